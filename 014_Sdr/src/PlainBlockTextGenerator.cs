@@ -1,0 +1,9 @@
+/// <summary>
+/// Adds nothing to TextGenerator; the base behaviour is used unchanged.
+/// </summary>
+internal class PlainBlockTextGenerator:TextGenerator
+{
+    public PlainBlockTextGenerator()
+        {
+        }
+}

@@ -1,0 +1,63 @@
+using System;
+using System.Windows.Forms;
+using Elrevia.Together.XMIExchange.util;
+using Elrevia.Together.XMIExchange.elements;
+using Elrevia.Together.OpenAPI3;
+using Elrevia.Together.OpenAPI3.Utility;
+using Elrevia.Together.OpenAPI3.PI;
+using Elrevia.Together.OpenAPI3.PI.Utility;
+using Elrevia.Together.OpenAPI3.Model;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Utils;
+using Elrevia.Together.OpenAPI3.Model.Metrics;
+using Elrevia.Together.OpenAPI3.Model.Diagrams;
+using Elrevia.Together.InternalAPI.Core;
+using Elrevia.Together.InternalAPI.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Search;
+
+namespace Elrevia.Together.XMIExchange.handlers{	
+	/// <summary>
+	/// Handles components. The two-argument form can also mark the created element with the
+	/// interface stereotype.
+	/// </summary>
+	public class XMIComponentHandler : XMIHandler 
+	{
+		/// <exception cref="XMIException" / >
+		public XMIComponentHandler(Entity parent,bool isInterface):this(parent) 
+		{
+			// interface
+			if (isInterface && myRwiElement.canSetPropertyValue("@stereotype","interface"))
+			{
+				// Runs only when the property may be set. In pass 1 nothing has been created yet,
+				// so myRwiElement may be null there.
+				myRwiElement.setPropertyValue("@stereotype","interface");
+			}
+		}
+
+		/// <exception cref="XMIException" / >
+		public XMIComponentHandler(Entity parent):base(parent) 
+		{
+			// The base constructor has already set myRwiElement to the parent. In pass 1 it keeps
+			// that value, and pass 2 replaces it with the created element.
+			if (XMI11Import.getPass() == 1) 
+			{
+				myXMIElement = new XMIComponent();
+				XMI11Import.addXMIElementInOrder(myXMIElement);
+			} 
+			else 
+			{
+				myXMIElement = (XMIElement) (XMI11Import.getXMIElementInOrder());
+				myRwiElement = myXMIElement.createRwiElement(findParent(parent));
+			}
+		}
+
+		/// <exception cref="XMIException" / >
+		public /* protected internal */ override bool storeElement(System.String localName,System.String value) 
+		{
+			// Always false, so no attribute is stored or skipped at this point, in either pass.
+			bool storedSuccessfully = false;
+			return storedSuccessfully;
+		}
+
+	}
+}

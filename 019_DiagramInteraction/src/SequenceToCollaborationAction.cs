@@ -1,0 +1,118 @@
+using System;
+using System.Windows.Forms;
+
+using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.Actions.Utils;
+using Elrevia.Together.OpenAPI3.Diagram.Actions;
+using Elrevia.Together.OpenAPI3.Actions.UI;
+using Elrevia.Together.OpenAPI3.Diagram;
+using Elrevia.Together.OpenAPI3.Diagram.UI;
+using Elrevia.Together.OpenAPI3.Diagram.UI.Overrider;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Remotable;
+using Elrevia.Together.OpenAPI3.Model;
+using Elrevia.Together.OpenAPI3.Model.UI;
+using Elrevia.Together.DiagramBasics;
+using Elrevia.Together.DiagramBasics.Actions;
+
+using Elrevia.Together.DiagramClass;
+using Elrevia.Together.DiagramClass.Actions;
+using Elrevia.Together.DiagramInteraction.Dialog;
+using Elrevia.Together.DiagramInteraction.SDA;
+using Elrevia.Together.OpenAPI3.Diagram.Util;
+using Elrevia.Together.OpenAPI3.Model.UI.visitors;
+using Elrevia.Together.OpenAPI3.Diagram.UI.Alignment;
+
+/// <summary>
+/// Switches a diagram shown as a sequence view to the collaboration view.
+/// </summary>
+internal class SequenceToCollaborationAction : BaseDiagramAction {
+	public SequenceToCollaborationAction(AbstractAction.ActionInitializer initializer)
+		:base(initializer) {
+	}
+	
+	public override bool IsApplicable(IActionContext context) {
+		bool isApplicable=false;
+		if(base.StandardIsApplicable(context)) {
+			Element element=context.Subject;
+			if(element!=null) {
+				IDiagram diagram=DiagramManagerAccess.Manager.getDiagram(element.getUniqueName().getID() );
+				if(diagram!=null) {
+					Entity diagramReference=diagram.DiagramReference;
+					String viewType=diagramReference.getPropertyValue("ViewType");
+					// A missing ViewType does not count as sequence here, so this action and
+					// CollaborationToSequenceAction are never both applicable.
+					isApplicable="Sequence".Equals(viewType);
+				}
+			}
+		} 
+		return isApplicable;
+	}
+	
+	public override bool CanApply(IActionContext context) {
+		// Only the exact string "True" marks the subject read-only; any other value, including
+		// null, lets the action run.
+		return (context.Subject!=null)&&!(bool.TrueString.Equals(context.Subject.getPropertyValue("ReadOnly"))) ;
+	}
+
+	public override bool Apply(IActionContext context) {
+		bool bRetVal=false;
+		Element element=context.Subject;
+		if(element!=null) {
+			// The property is set on the subject itself, while the applicability check reads it
+			// from the diagram reference.
+			element.setPropertyValue("ViewType","Collaboration");
+			// The toolbox is refreshed so its tools follow the new view type.
+			ActionsAccess.ToolboxManager.Refresh();
+			bRetVal=true;
+		}
+		return bRetVal;
+	}
+}
+
+/// <summary>
+/// Switches a diagram back to the sequence view.
+/// </summary>
+internal class CollaborationToSequenceAction : BaseDiagramAction {
+	public CollaborationToSequenceAction(AbstractAction.ActionInitializer initializer)
+		:base(initializer) {
+	}
+	
+	public override bool IsApplicable(IActionContext context) {
+		bool isApplicable=false;
+		if(base.StandardIsApplicable(context)) {
+			Element element=context.Subject;
+			if(element!=null) {
+				IDiagram diagram=DiagramManagerAccess.Manager.getDiagram(element.getUniqueName().getID() );
+				if(diagram!=null) {
+					Entity diagramReference=diagram.DiagramReference;
+					String viewType=diagramReference.getPropertyValue("ViewType");
+					// A diagram with no ViewType is treated as collaboration, so this is the
+					// action offered for it.
+					isApplicable=((viewType==null) || "Collaboration".Equals(viewType));
+				}
+			}
+		} 
+		return isApplicable;
+	}
+	
+	public override bool CanApply(IActionContext context) {
+		return (context.Subject!=null)&&!(bool.TrueString.Equals(context.Subject.getPropertyValue("ReadOnly"))) ;
+	}
+
+	public override bool Apply(IActionContext context) {
+		bool bRetVal=false;
+		Element element=context.Subject;
+		if(element!=null) {
+			IDiagram diagram=DiagramManagerAccess.Manager.getDiagram(element.getUniqueName().getID() );
+			if(diagram!=null) {
+				Entity diagramReference=diagram.DiagramReference;
+				// Written on the diagram reference, the same entity IsApplicable reads.
+				diagramReference.setPropertyValue("ViewType","Sequence");
+				ActionsAccess.ToolboxManager.Refresh();
+				bRetVal=true;
+			}
+		}
+		return bRetVal;
+	}
+}

@@ -1,0 +1,41 @@
+using com.elrevia.velbero.apt;
+
+namespace com.elrevia.velbero.audit.plugin
+{
+    public class UCD : AuditRule {
+        public UCD() : base(4) {
+        }
+
+        public override void visitClass(AptClass type) {
+            if (type.isInterface())
+                return;
+            // countConstants is -1 for any non-static member, so the sum is positive only when no
+            // member is instance-level and at least one list is not empty.
+            bool constantsOnly = countConstants(type.getFields()) + countConstants(type.getMethods()) > 0;
+            if (constantsOnly) {
+                AptMethod[] constructors = type.getConstructors();
+                if (constructors.Length == 0) { 
+                    // With no explicit constructor, the implicit public one lets the class be
+                    // instantiated.
+                    message(type, "AuditUCD.1", new object[] { type });
+                }
+                for (int i = 0; i < constructors.Length; ++i) {
+                    // Every non-private constructor is reported on its own.
+                    if (!constructors[i].isPrivate()) {
+                        message(constructors[i], "AuditUCD.2", new object[] { type });
+                    }
+                }
+            }
+        }
+        
+        private int countConstants(AptDeclaration[] decls) {
+            if (decls.Length == 0)
+                return 0;
+            for (int i = 0; i < decls.Length; ++i) {
+                if (!decls[i].isStatic())
+                    return -1;
+            }
+            return 1;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using vjally.posix;
+using System.Security;
+using com.ms.vjcor;
+using com.ms.vjsharp;
+using com.ms.vjsharp.cor;
+namespace com.elrevia.velbero.apt
+{
+	using AutoBoxing = System.Object;
+	using AutoUnboxing = System.Object;
+	[JavaInterfaces("1;com/elrevia/velbero/apt/AptStatement;")]
+	public interface AptThrowStatement:AptStatement
+	{
+		/// <summary>
+		/// Expression whose value is thrown, typed as a general AptExpression.
+		/// </summary>
+		AptExpression getExpression();
+	}
+
+}

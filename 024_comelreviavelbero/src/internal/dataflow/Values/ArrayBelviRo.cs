@@ -1,0 +1,309 @@
+/*
+ * Extends the belviro with array facts: the possible range of the length and, optionally,
+ * two sets of element values, in (known present) and notIn (known absent). The two sets are
+ * created together, so they are either both null, meaning elements are not tracked, or both
+ * present. join0, intersect0 and the doADD/doSUB/doMUL operations each build a fresh result
+ * through createDefaultDomain, which lets subclasses decide the result type. They then fill it
+ * with new sets combined by union or retention. doIN answers a membership question for one
+ * constant value from these sets.
+ */
+using BSSupport;
+using System;
+using System.Text;
+using Com.Elrevia.Velbero.Apt;
+using Com.Elrevia.Velbero.Dataflow.Values;
+using Com.Elrevia.Velbero.Internal.Dataflow.Values;
+using Com.Elrevia.Velbero.Util;
+
+namespace Com.Elrevia.Velbero.Internal.Dataflow.Values
+{
+	/// <summary> Describes an array reference value.</summary>
+
+    public class ArrayBelviRo : BelviRo, AptArrayBelviRo
+	{
+		/// <summary> The range of the length values; may be constant 0.
+		/// </summary>
+		protected /* internal */ AptIntegralDomain lengthDomain;
+		/// <summary> Track constant element values in an arry.</summary>
+		protected internal /* internal */ SafeHashSet @in;
+		/// <summary>
+		/// Values known to be absent; created together with in, so code that has checked in for
+		/// null may use notIn.
+		/// </summary>
+		protected internal /* internal */ SafeHashSet notIn;
+		
+		public override AptIntegralDomain arrayLengthDomain()
+		{
+			return lengthDomain;
+		}
+		
+		/// <summary> @return true iff this domain is an array reference domain.</summary>
+		public override bool isArrayDomain()
+		{
+			return true;
+		}
+		
+		
+		/// <summary> Return an integer code indicating whether this domain is for an
+		/// AptBelviRo, an AptIntegerDomain or an AptBooleanDomain.
+		/// </summary>
+		public override int getValueType()
+		{
+			return 15;
+		}
+		
+		public override String printBrief(int language)
+		{
+			StringBuilder buf = new StringBuilder(base.printBrief(language));
+			buf.Append("   Is array domain range = ");
+			// A null length domain prints as NULL instead of failing.
+			if (lengthDomain == null)
+			{
+				buf.Append("NULL\n");
+			}
+			else
+			{
+				buf.Append(lengthDomain.printBrief(language));
+				buf.Append("\n");
+			}
+			return buf.ToString();
+		}
+		
+		/// <summary> Two ArrayBelviRos are equal if they are of the same general type (exact, nonnull, etc)
+		/// and have range in lengthDomain and the same compileType and run time types.
+		/// </summary>
+		public override bool equals0(AptBelviRo element)
+		{
+			if (element is ArrayBelviRo)
+			{
+				ArrayBelviRo ae = (ArrayBelviRo) element;
+                // Unequal when the other domain is empty or not an array, the length ranges
+                // differ, the masks differ, or the runtime types differ; runtime types match when
+                // they are the same reference, including both null, or are Equals.
+                return !(ae.isEmpty() || !ae.isArrayDomain() || !lengthDomain.equalsValue(ae.arrayLengthDomain()) ||
+				       mask != ae.mask ||
+				       (runtimeType != ae.runtimeType && (runtimeType == null || !runtimeType.Equals(ae.runtimeType))));
+			}
+			else
+				return false;
+		}
+		
+		public ArrayBelviRo(AptType compileType, AptType runtimeType, AptIntegralDomain lengthDomain):
+			base(compileType, runtimeType)
+		{
+			this.lengthDomain = lengthDomain;
+		}
+
+        public ArrayBelviRo(int mask, AptType compileType, AptType runtimeType, AptIntegralDomain lengthDomain)
+            : base(mask, compileType, runtimeType)
+        {
+            this.lengthDomain = lengthDomain;
+        }
+		
+		/// <summary> Build a more precise domain whenever both domains are array reference domains
+		/// with cross-mapings that share solution sets.  This type of domain
+		/// should never be returned to users.
+		/// </summary>
+		protected internal override AptValueDomain join0(AptBelviRo domain)
+		{
+			if (@in != null && domain is ArrayBelviRo)
+			{
+				ArrayBelviRo ado = (ArrayBelviRo) domain;
+				// The result type comes from createDefaultDomain, so a constant domain joined with
+				// a constant yields another constant.
+				ArrayBelviRo nado = createDefaultDomain(ado);
+				nado.@in = new SafeHashSet(@in);
+				nado.notIn = new SafeHashSet(notIn);
+				// Join widens: a value present on either side stays present, but only values
+				// absent on both sides stay absent; e.g. in {1} and {2} give {1,2}, and notIn
+				// {3,4} and {4} give {4}.
+				nado.@in.addAll(ado.@in);
+				nado.notIn.retainAll(ado.notIn);
+				
+				return nado;
+			}
+			else
+			{
+				// Without element sets on this side, only the object-level join applies.
+				return base.join0(domain);
+			}
+		}
+		
+		/// <summary> For intersect, track the elements that overlap.
+		/// I.e., we need both domains to define constant elements at the same index
+		/// position to continue to track values. If either does not track a constant
+		/// value, or the constant value does not overlap, then no constant is tracked by the result.
+		/// </summary>
+		protected internal override AptBelviRo intersect0(AptBelviRo domain)
+		{
+			if (@in != null && domain is ArrayBelviRo)
+			{
+				ArrayBelviRo ado = (ArrayBelviRo) domain;
+				ArrayBelviRo nado = createDefaultDomain(ado);
+				nado.@in = new SafeHashSet(@in);
+				nado.notIn = new SafeHashSet(notIn);
+				// Intersect narrows the other way: present only if present on both, absent if
+				// absent on either; e.g. in {1,2} and {2,3} give {2}, and notIn {5} and {6} give
+				// {5,6}.
+				nado.@in.retainAll(ado.@in);
+				nado.notIn.addAll(ado.notIn);
+				
+				return nado;
+			}
+			else
+			{
+				return base.intersect0(domain);
+			}
+		}
+		
+		/// <summary> Test if the element at index "op" is in this arrays domain.
+		/// Conversly, if it is in the es domain, return true.
+		/// If we don't track element values, or if the index is a range, then return a MAYBE.
+		/// </summary>
+		public virtual AptBooleanDomain doIN(AptIntegralDomain op)
+		{
+			// Only a single exact value can be looked up; a range such as 0..3 gives the default
+			// maybe domain.
+			if (@in == null || op.getLowValue() != op.getHighValue())
+				return BooleanDomain.getDefault();
+			
+			System.Int64 longVal = op.getLowValue();
+			// in is checked first, so a value held in both sets reports true.
+			if (@in.contains(longVal))
+			{
+				return new BooleanConstant(true);
+			}
+			else if (notIn.contains(longVal))
+			{
+				return new BooleanConstant(false);
+			}
+			else
+			{
+				return BooleanDomain.getDefault();
+			}
+		}
+		
+		/// <summary> Used internally to create an empty array belviro
+		/// with the properties of the specified domain. Called from within
+		/// the join, intersect and mutually-exclusive-union methods to ensure that
+		/// the returned domain is of the appropriate subtype.
+		/// </summary>
+		protected internal /* internal */ virtual ArrayBelviRo createDefaultDomain(ArrayBelviRo domain)
+		{
+            // The result starts with no element sets and the default array-index length range,
+            // whatever the inputs' lengths were; callers add the sets afterwards.
+            return new ArrayBelviRo(12, compileType, runtimeType, IntegralDomain.defaultDomainForArrayIndex());
+		}
+		
+		/// <summary> Add an element to the ".in" set. Create the set if it doesn't already exist.
+		/// </summary>
+		public /* internal */ virtual void  addElement(long val)
+		{
+			// Creating both sets together keeps the rule that in and notIn are null or present as
+			// a pair.
+			if (@in == null)
+			{
+				@in = new SafeHashSet();
+				notIn = new SafeHashSet();
+			}
+			
+			// Only in is updated; a value already in notIn stays there as well, and doIN will then
+			// report true.
+			@in.@add((System.Int64) val);
+		}
+		
+		/// <summary> Add an element to the "not in" set. Create it if it doesn't already exist.
+		/// </summary>
+		public /* internal */ virtual void  removeElement(long val)
+		{
+			if (@in == null)
+			{
+				@in = new SafeHashSet();
+				notIn = new SafeHashSet();
+			}
+			
+			// Only notIn is updated, so a value added to in earlier stays there too.
+			notIn.@add((System.Int64) val);
+		}
+		
+		/// <summary> Treat "in" and "notIn" sets of array object domains as object of type SafeHashSet.</summary>
+		public override System.Object MemberwiseClone()
+		{
+			// Mask, types and the length domain reference are reused, while new set objects are
+			// built for the element sets.
+			ArrayBelviRo aodomain = new ArrayBelviRo(mask, compileType, runtimeType, lengthDomain);
+			if (@in != null)
+			{
+				aodomain.@in = new SafeHashSet(@in);
+				aodomain.notIn = new SafeHashSet(notIn);
+			}
+			return aodomain;
+		}
+
+        #region AptArrayValues Members
+
+        public virtual AptArrayBelviRo doADD(AptArrayBelviRo domain)
+        {
+            ArrayBelviRo ado = (ArrayBelviRo)domain;
+            // Unlike join0, sets are built when either side tracks elements, combined as a union
+            // of present values and only the common absent values.
+            ArrayBelviRo nado = createDefaultDomain(ado);
+
+            //create columns
+            if ((@in != null) || (ado.@in != null))
+            {
+                nado.@in = new SafeHashSet(@in);
+                nado.notIn = new SafeHashSet(notIn);
+                nado.@in.addAll(ado.@in);
+                nado.notIn.retainAll(ado.notIn);
+            }
+
+            return nado;
+        }
+
+		/// <summary> Given two array object domains, return the difference of their "in" and "notin" sets.</summary>
+		public virtual AptArrayBelviRo doSUB(AptArrayBelviRo domain)
+		{
+			ArrayBelviRo ado = (ArrayBelviRo) domain;
+			ArrayBelviRo nado = createDefaultDomain(ado);
+			
+			//create columns
+			if (@in != null || ado.@in != null)
+			{
+				nado.@in = new SafeHashSet(@in);
+				nado.notIn = new SafeHashSet(notIn);
+				// Values present in the argument move from present to absent, and the argument's
+				// notIn is ignored; e.g. in {1,2,3} minus in {2} gives in {1,3} and adds 2 to
+				// notIn.
+				nado.@in.removeAll(ado.@in);
+				nado.notIn.addAll(ado.@in);
+			}
+			
+			return nado;
+		}
+		
+		/// <summary> Given two array object domains, 
+		/// return their intersection.
+		/// </summary>
+		public virtual AptArrayBelviRo doMUL(AptArrayBelviRo domain)
+		{
+			ArrayBelviRo ado = (ArrayBelviRo) domain;
+			ArrayBelviRo nado = createDefaultDomain(ado);
+			
+			//create columns
+			if (@in != null || ado.@in != null)
+			{
+				nado.@in = new SafeHashSet(@in);
+				nado.notIn = new SafeHashSet(notIn);
+				// Same combination as intersect0: present on both stays present, absent on either
+				// becomes absent.
+				nado.@in.retainAll(ado.@in);
+				nado.notIn.addAll(ado.notIn);
+			}
+			
+			return nado;
+		}
+
+        #endregion
+	}
+}
