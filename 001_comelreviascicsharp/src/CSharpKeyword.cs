@@ -7,7 +7,7 @@ namespace com.elrevia.sci.csharp
 	/// exactly.
 	/// </summary>
 	[JavaInterface]
-	public interface CSharpKeyword
+	public class CSharpKeyword
 	{
 		// base keyword
 		public const String KW_BASE = "base";

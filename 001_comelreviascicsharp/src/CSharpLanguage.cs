@@ -187,12 +187,12 @@ namespace com.elrevia.sci.csharp
 
 		public static bool isObject(SciType type)
 		{
-			return StringSupport.equals(TYPE_OBJECT, type.CanonicalText);
+			return StringSupport.equals(TYPE_OBJECT, type.getCanonicalText());
 		}
 
 		public static bool isObject(SciClass clazz)
 		{
-			return StringSupport.equals(TYPE_OBJECT, ((SciElement)clazz).QualifiedName);
+			return StringSupport.equals(TYPE_OBJECT, ((SciElement)clazz).getQualifiedName());
 		}
 
 		/// <summary>
@@ -226,7 +226,7 @@ namespace com.elrevia.sci.csharp
 		public static bool isReferenceToPredefinedType(SciReferenceExpression expr)
 		{
 			//support for reference to primitive types(object, bool etc)
-			string typeName = ((SciReference)expr).ReferenceText;
+			string typeName = ((SciReference)expr).getReferenceText();
 			// Only the text of the reference is checked, so a qualified spelling such as
 			// "System.Int32" returns false while "int" returns true.
 			string qualifiedName = getAliasedTypeQualifiedName(typeName);
@@ -256,35 +256,35 @@ namespace com.elrevia.sci.csharp
 
 		public static bool isSimpleType(SciType type)
 		{
-			string qualifiedName = type.CanonicalText;
+			string qualifiedName = type.getCanonicalText();
 			return isSimpleType(qualifiedName);
 		}
 
 		public static bool isSimpleType(SciElement element)
 		{
-			return isSimpleType(element.QualifiedName);
+			return isSimpleType(element.getQualifiedName());
 		}
 
 		public static bool isVoidType(SciType type)
 		{
 			// Compares the written reference text rather than a canonical name, so only the
 			// keyword spelling "void" is recognised.
-			return StringSupport.equals("void", ((SciReference)type).ReferenceText);
+			return StringSupport.equals("void", ((SciReference)type).getReferenceText());
 		}
 
 		public static bool isClassType(SciType type)
 		{
-			return isClass(((SciReference)type).ReferencedElement);
+			return isClass(((SciReference)type).getReferencedElement());
 		}
 
 		public static bool isEnumType(SciType type)
 		{
-			return isEnum(((SciReference)type).ReferencedElement);
+			return isEnum(((SciReference)type).getReferencedElement());
 		}
 
 		public static bool isStructType(SciType type)
 		{
-			return isStruct(((SciReference)type).ReferencedElement);
+			return isStruct(((SciReference)type).getReferencedElement());
 		}
 
 		/// <summary>
@@ -292,24 +292,24 @@ namespace com.elrevia.sci.csharp
 		/// </summary>
 		public static bool isInterfaceType(SciType type)
 		{
-			SciElement referencedElement = ((SciReference)type).ReferencedElement;
-			return referencedElement != null && referencedElement.Kind == KIND_INTERFACE;
+			SciElement referencedElement = ((SciReference)type).getReferencedElement();
+			return referencedElement != null && referencedElement.getKind() == KIND_INTERFACE;
 		}
 
 		public static bool isDelegateType(SciType type)
 		{
-			SciElement referencedElement = ((SciReference)type).ReferencedElement;
-			return referencedElement != null && referencedElement.Kind == KIND_DELEGATE;
+			SciElement referencedElement = ((SciReference)type).getReferencedElement();
+			return referencedElement != null && referencedElement.getKind() == KIND_DELEGATE;
 		}
 
 		public static bool isMethod(SciElement element)
 		{
-			return element.Kind == KIND_METHOD;
+			return element.getKind() == KIND_METHOD;
 		}
 
 		public static bool isConstructor(SciElement element)
 		{
-			return element.Kind == KIND_CONSTRUCTOR;
+			return element.getKind() == KIND_CONSTRUCTOR;
 		}
 
 		public static bool isMethodOrConstructor(SciElement element)
@@ -324,17 +324,17 @@ namespace com.elrevia.sci.csharp
 
 		public static bool isClass(SciElement element)
 		{
-			return element != null && element.Kind == KIND_CLASS;
+			return element != null && element.getKind() == KIND_CLASS;
 		}
 
 		public static bool isEnum(SciElement element)
 		{
-			return element != null && element.Kind == KIND_ENUM;
+			return element != null && element.getKind() == KIND_ENUM;
 		}
 
 		public static bool isStruct(SciElement element)
 		{
-			return element != null && element.Kind == KIND_STRUCT;
+			return element != null && element.getKind() == KIND_STRUCT;
 		}
 
 		/// <summary>
@@ -347,7 +347,7 @@ namespace com.elrevia.sci.csharp
 			if (isAccessor(element))
 			{
 				SciAccessor accessor = (SciAccessor)element;
-				SciCompoundMember parent = accessor.ContainingMember;
+				SciCompoundMember parent = accessor.getContainingMember();
 				return ((SciElement)parent).hasProperty(PROPERTY_STATIC);
 			}
 			else
@@ -364,7 +364,7 @@ namespace com.elrevia.sci.csharp
 			if (isAccessor(element))
 			{
 				SciAccessor accessor = (SciAccessor)element;
-				SciCompoundMember parent = accessor.ContainingMember;
+				SciCompoundMember parent = accessor.getContainingMember();
 				return ((SciElement)parent).hasProperty(PROPERTY_ABSTRACT);
 			}
 			else
@@ -378,11 +378,11 @@ namespace com.elrevia.sci.csharp
 		{
 			// Only the first entry of the extends list is taken; it counts as the base only when
 			// it resolves to a class, so an unresolved or non-class first entry gives null.
-			SciInheritanceEnumeration extendsSet = thisClass.ExtendsList.inheritances();
+			SciInheritanceEnumeration extendsSet = thisClass.getExtendsList().inheritances();
 			if (extendsSet.hasMoreElements())
 			{
 				SciInheritance extend = extendsSet.nextSciInheritance();
-				SciElement referencedElement = ((SciReference)extend).ReferencedElement;
+				SciElement referencedElement = ((SciReference)extend).getReferencedElement();
 				if (referencedElement is SciClass)
 				{
 					return (SciClass)referencedElement;
@@ -408,7 +408,7 @@ namespace com.elrevia.sci.csharp
 			}
 			// Only interfaces can be implemented, so a class or struct target is rejected before
 			// walking the hierarchy.
-			if (((SciElement)t).Kind != KIND_INTERFACE)
+			if (((SciElement)t).getKind() != KIND_INTERFACE)
 			{
 				return false;
 			}
@@ -417,11 +417,11 @@ namespace com.elrevia.sci.csharp
 			// never checked.
 			while (!isObject(s))
 			{
-				SciInheritanceEnumeration implementsSet = s.ImplementsList.inheritances();
+				SciInheritanceEnumeration implementsSet = s.getImplementsList().inheritances();
 				while (implementsSet.hasMoreElements())
 				{
 					SciInheritance extend = implementsSet.nextSciInheritance();
-					SciElement references = ((SciReference)extend).ReferencedElement;
+					SciElement references = ((SciReference)extend).getReferencedElement();
 					// Identity comparison, so both sides must be the same model object; interfaces
 					// inherited by other interfaces are not followed.
 					if ((object)references == (object)t)
@@ -450,8 +450,8 @@ namespace com.elrevia.sci.csharp
 		/// </param>
 		public static bool isImplements(SciType s, SciType t)
 		{
-			SciElement referS = ((SciReference)s).ReferencedElement;
-			SciElement referT = ((SciReference)t).ReferencedElement;
+			SciElement referS = ((SciReference)s).getReferencedElement();
+			SciElement referT = ((SciReference)t).getReferencedElement();
 			if (referS is SciClass && referT is SciClass && isImplements((SciClass)referS, (SciClass)referT))
 			{
 				return true;
@@ -464,8 +464,8 @@ namespace com.elrevia.sci.csharp
 		/// </summary>
 		public static bool isDerived(SciType s, SciType t)
 		{
-			SciElement referS = ((SciReference)s).ReferencedElement;
-			SciElement referT = ((SciReference)t).ReferencedElement;
+			SciElement referS = ((SciReference)s).getReferencedElement();
+			SciElement referT = ((SciReference)t).getReferencedElement();
 			// Unresolved references on either side mean no derivation can be proven.
 			if (referS == null || referT == null)
 			{
@@ -510,7 +510,7 @@ namespace com.elrevia.sci.csharp
 		{
 			// Compares the canonical name, so only the exact text "System.Array" matches, not an
 			// array type such as int[].
-			return type != null && StringSupport.equals(type.CanonicalText, TYPE_ARRAY);
+			return type != null && StringSupport.equals(type.getCanonicalText(), TYPE_ARRAY);
 		}
 
 		/// <summary>
@@ -518,7 +518,7 @@ namespace com.elrevia.sci.csharp
 		/// </summary>
 		public static bool isSystemDelegate(SciType type)
 		{
-			return type != null && StringSupport.equals(type.CanonicalText, TYPE_DELEGATE);
+			return type != null && StringSupport.equals(type.getCanonicalText(), TYPE_DELEGATE);
 		}
 
 		/// <summary>
@@ -526,7 +526,7 @@ namespace com.elrevia.sci.csharp
 		/// </summary>
 		public static bool isSystemICloneable(SciType type)
 		{
-			return type != null && StringSupport.equals(type.CanonicalText, TYPE_ICLONEABLE);
+			return type != null && StringSupport.equals(type.getCanonicalText(), TYPE_ICLONEABLE);
 		}
 
 		/// <summary>

@@ -10,7 +10,6 @@ namespace com.elrevia.sci.csharp
 	using SciObject = com.tormera.openapi.sci.SciObject;
 	using SciOperation = com.tormera.openapi.sci.SciOperation;
 	using SciScope = com.tormera.openapi.sci.SciScope;
-	using SciSymTable = com.tormera.openapi.sci.SciSymTable;
 	using SciExpressionEnumeration = com.tormera.openapi.sci.@enum.SciExpressionEnumeration;
 
 	/// <summary>
@@ -33,7 +32,7 @@ namespace com.elrevia.sci.csharp
 		private ArrayList lookupIndexers(IResolvedType derivingType, SciSymTable additionalSymbols)
 		{
 			// Indexers are looked up under the member name "this" on the type being indexed.
-			MemberLookup memberLookup = new MemberLookup("this", derivingType, ((SciObject)containingScope).Project);
+			MemberLookup memberLookup = new MemberLookup("this", derivingType, ((SciObject)containingScope).getProject());
 			ArrayList result = memberLookup.lookup(additionalSymbols, false);
 
 			return result;
@@ -69,6 +68,30 @@ namespace com.elrevia.sci.csharp
 				return new ResolutionIndexerAccess((SciCompoundMember)matchingIndexer);
 			else
 				return new ResolutionError();
+		}
+
+		/// <summary>
+		/// An array element is a variable of the element type; on any other type the indexer chosen
+		/// by overload resolution over the index arguments is accessed.
+		/// </summary>
+		public Resolution resolve(SciSymTable symTable)
+		{
+			SciExpressionEnumeration operands = elementAccessExpression.operands();
+			if (!operands.hasMoreElements())
+				return new ResolutionError();
+			IResolvedType indexedType = ExpressionResolver.getExpressionType(operands.nextSciExpression(), containingScope, symTable);
+			if (indexedType == null)
+				return new ResolutionError();
+			if (indexedType is com.elrevia.sci.csharp.resolution.ResolvedTypeArray)
+			{
+				IResolvedType elementType = ((com.elrevia.sci.csharp.resolution.ResolvedTypeArray)indexedType).getElementType(symTable);
+				return elementType == null ? (Resolution)new ResolutionError() : new com.elrevia.sci.csharp.resolution.ResolutionVariable(elementType);
+			}
+			ArrayList indexers = lookupIndexers(indexedType, symTable);
+			ArrayList argumentTypes = getIndexArgumentTypes(elementAccessExpression, symTable);
+			if (indexers == null || indexers.isEmpty() || argumentTypes == null)
+				return new ResolutionError();
+			return resolveIndexer(indexers, argumentTypes, symTable);
 		}
 	}
 }

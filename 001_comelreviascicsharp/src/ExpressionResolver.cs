@@ -584,14 +584,10 @@ namespace com.elrevia.sci.csharp
 				case com.tormera.openapi.sci.SciExpression.EXPRESSION_TYPEOF:
 				case com.tormera.openapi.sci.SciExpression.EXPRESSION_SIZEOF:
 				{
-					// Both typeof and sizeof take their type from the operand, not from
-					// System.Type or System.Int32.
-					com.tormera.openapi.sci.SciType t = expression.operands().nextSciExpression().getType();
+					// typeof gives a System.Type value, sizeof a System.Int32 value.
+					string t = expression.getKind() == com.tormera.openapi.sci.SciExpression.EXPRESSION_TYPEOF ? "System.Type" : "System.Int32";
 					com.elrevia.sci.csharp.resolution.Resolution retResult;
-					if (t != null)
-						retResult = new com.elrevia.sci.csharp.resolution.ResolutionValue(com.elrevia.sci.csharp.resolution.FactoryResolvedType.newResolvedType(t));
-					else
-						retResult = new com.elrevia.sci.csharp.resolution.ResolutionError();
+					retResult = new com.elrevia.sci.csharp.resolution.ResolutionValue(com.elrevia.sci.csharp.resolution.FactoryResolvedType.newResolvedType(t, ((com.tormera.openapi.sci.SciObject)containingScope).getProject(), containingScope));
 
 					return new ExpressionEvaluationResult(retResult, expression);
 
@@ -607,9 +603,10 @@ namespace com.elrevia.sci.csharp
 				case com.tormera.openapi.sci.SciExpression.EXPRESSION_POST_INCREMENT:
 				case com.tormera.openapi.sci.SciExpression.EXPRESSION_POST_DECREMENT:
 				{
-					// Postfix increment and decrement always give null here, unlike the prefix
-					// forms, which take the operand type.
-					return null;
+					// Postfix increment and decrement give a value of the operand's type.
+					ExpressionEvaluationResult operandResult =
+						evaluateExpression(expression.operands().nextSciExpression(), containingScope, symTable);
+					return newEvaluationResultTypedValueFromEvaluationResultType(operandResult, expression);
 				}
 				
 				// A type name used as an expression resolves to a System.Type value.

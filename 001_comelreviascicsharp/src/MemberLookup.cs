@@ -432,7 +432,7 @@ namespace com.elrevia.sci.csharp
 								continue;
 							}
 							
-							declaredMembers.remove(j);
+							declaredMembers.remove(j--);
 						}
 					}
 				}
@@ -460,13 +460,13 @@ namespace com.elrevia.sci.csharp
 							{
 								if (signature.Equals(((com.tormera.openapi.sci.SciMember) (com.tormera.openapi.sci.SciOperation) declaredMember).getSignature()))
 								{
-									declaredMembers.remove(j);
+									declaredMembers.remove(j--);
 								}
 							}
 							else
 							{
 								// Hidden by identifier.
-								declaredMembers.remove(j);
+								declaredMembers.remove(j--);
 							}
 						}
 					}

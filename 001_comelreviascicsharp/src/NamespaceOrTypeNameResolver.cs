@@ -25,17 +25,15 @@ namespace com.elrevia.sci.csharp
         /// <param name="symTable">system symbol table</param>
         /// <returns></returns>
         public static Resolution resolve(String namespaceOrTypeName, SciScope containingScope, SciSymTable symTable) {
-            // Predefined type names are tried before the null checks, so that lookup also receives
-            // a null name or scope.
+            // A null name or scope gives an error and never throws here.
+            if (namespaceOrTypeName == null || containingScope == null) {
+                return new ResolutionError();
+            }
             Resolution resolution = Resolver.resolveToPredefinedType(namespaceOrTypeName, containingScope.getProject(), containingScope);
             if (resolution != null) {
                 return resolution;
             }
           
-            // A null name or scope gives an error and never throws here.
-            if (namespaceOrTypeName == null || containingScope == null) {
-                return new ResolutionError();
-            }
             // An empty string is not simple; it goes on to the dotted path, where no separator is
             // found.
             if (isSimpleName(namespaceOrTypeName)) {

@@ -390,5 +390,73 @@ namespace com.elrevia.sci.csharp
 			}
 			return expressionEvaluationResult.getReferencedElement();
 		}
+		/// <summary>
+		/// The type a (possibly qualified, possibly array) type name denotes in the scope, such as
+		/// "int", "System.Text.StringBuilder" or "Foo[,]"; null when the name does not denote a type.
+		/// </summary>
+		public static IResolvedType resolveTypeName(string typeName, SciScope scope, SciSymTable symTable)
+		{
+			if (typeName == null || scope == null)
+			{
+				return null;
+			}
+			ArrayTypeName name = new ArrayTypeName(typeName);
+			Resolution resolution = NamespaceOrTypeNameResolver.resolve(name.getNoArrayTypeName(), scope, symTable);
+			if (resolution == null || Resolution.TYPE != resolution.getClassification())
+			{
+				return null;
+			}
+			IResolvedType type = ((ResolutionType)resolution).getType();
+			if (name.getArrayDimensions() == null)
+			{
+				return type;
+			}
+			return new ResolvedTypeArray(type, name.getArrayDimensions());
+		}
+		/// <summary>
+		/// A C# alias of a predefined type ("int", "string", ...) as a type resolution; null for any
+		/// other name.
+		/// </summary>
+		public static Resolution resolveToPredefinedType(string name, SciProject project, SciScope scope)
+		{
+			string qualifiedName = CSharpLanguage.getAliasedTypeQualifiedName(name);
+			if (qualifiedName == null)
+			{
+				return null;
+			}
+			return Resolver.resolveQaulifiedToPredefinedType(qualifiedName, project, scope);
+		}
+		/// <summary>
+		/// A predefined type by its qualified name ("System.Int32") as a type resolution; an error
+		/// when the project does not know the class.
+		/// </summary>
+		public static Resolution resolveQaulifiedToPredefinedType(string qualifiedName, SciProject project, SciScope scope)
+		{
+			if (Resolver.resolveQaulifiedToPredefinedTypeClass(qualifiedName, project) == null)
+			{
+				return new ResolutionError();
+			}
+			return new ResolutionType(FactoryResolvedType.newResolvedType(qualifiedName, project, scope));
+		}
+		public static SciClass resolveQaulifiedToPredefinedTypeClass(string qualifiedName, SciProject project)
+		{
+			if (qualifiedName == null || project == null)
+			{
+				return null;
+			}
+			return project.findKnownClass(qualifiedName);
+		}
+		/// <summary>
+		/// The nearest element (function, accessor, class, namespace) among the scope and the scopes
+		/// around it.
+		/// </summary>
+		public static SciElement getImmediatelyEnclosingElementOf(SciScope scope)
+		{
+			while (scope != null && !(scope is SciElement))
+			{
+				scope = scope.getContainingScope();
+			}
+			return (SciElement)scope;
+		}
 	}
 }

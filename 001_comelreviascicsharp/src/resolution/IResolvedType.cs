@@ -7,18 +7,20 @@ namespace com.elrevia.sci.csharp.resolution
 	using com.elrevia.sci.csharp;
 	using com.tormera.openapi.sci;
 	using com.tormera.openapi.sci.@enum;
-	using com.tormera.openapi.sci.project;
 	/// <summary>
 	/// A type as seen by resolution, with conversion, promotion and member-lookup queries.
 	/// </summary>
-	[JavaInterface]
-	public interface IResolvedType
+	public class ResolvedTypeClassification_Fields
 	{
-		// Constants
 		public const int RAW_TYPE = 0;
 		public const int VOID = 1;
 		public const int ARRAY = 2;
 		public const int NULL = 3;
+	}
+
+	[JavaInterface]
+	public interface IResolvedType
+	{
 		bool isDelegateType();
 		bool isClassType();
 		bool isAbstract();

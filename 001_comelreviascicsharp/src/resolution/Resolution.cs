@@ -9,6 +9,17 @@ namespace com.elrevia.sci.csharp.resolution
 	/// </summary>
 	public class Resolution : SciResolution, ResolutionClassification
 	{
+		public const int ERROR = ResolutionClassification_Fields.ERROR;
+		public const int NAMESPACE = ResolutionClassification_Fields.NAMESPACE;
+		public const int TYPE = ResolutionClassification_Fields.TYPE;
+		public const int RESOLUTION_ERROR = ResolutionClassification_Fields.ERROR;
+		public const int RESOLUTION_VALUE = ResolutionClassification_Fields.VALUE;
+		public const int RESOLUTION_VARIABLE = ResolutionClassification_Fields.VARIABLE;
+		public const int RESOLUTION_TYPE = ResolutionClassification_Fields.TYPE;
+		public const int RESOLUTION_METHOD_GROUP = ResolutionClassification_Fields.METHOD_GROUP;
+		public const int RESOLUTION_PROPERTY_ACCESS = ResolutionClassification_Fields.PROPERTY;
+		public const int RESOLUTION_INDEXER_ACCESS = ResolutionClassification_Fields.INDEXER;
+
 		private int classification;
 		
 		[com.ms.vjsharp.cor.JavaFlags(4)]

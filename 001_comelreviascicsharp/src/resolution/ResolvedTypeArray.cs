@@ -132,8 +132,7 @@ namespace com.elrevia.sci.csharp.resolution
 			{
 				return elementType;
 			}
-			// Note that the original dimension string is passed, not the trimmed one.
-			return new ResolvedTypeArray(elementType, this.dimensions);
+			return new ResolvedTypeArray(elementType, trimmedDimensions);
 		}
 		
 		/// <summary>

@@ -1,0 +1,61 @@
+// Stand-in for the platform's C# front end (com.elrevia.sci.jcparser): the factory through which
+// the resolver (001) turns the types it works out back into model type references.
+namespace com.elrevia.sci.jcparser
+{
+	using com.elrevia.sci.csharp;
+	using com.tormera.openapi.sci;
+
+	public partial class CSharpTypeFactory : SciTypeFactory
+	{
+		private static SciType classType(SciObject owner, SciElement referencedElement)
+		{
+			return referencedElement is SciClass ? owner.getProject().newTypeReference((SciClass)referencedElement) : null;
+		}
+
+		private static SciType arrayType(SciObject owner, SciType baseElementType, string dimensions)
+		{
+			return baseElementType == null || dimensions == null ? null : owner.getProject().newArrayTypeReference(baseElementType, dimensions);
+		}
+
+		public virtual SciType newExpressionType(SciExpression expression, SciScope scope, SciElement referencedElement)
+		{
+			return classType(expression, referencedElement);
+		}
+
+		public virtual SciType newExpressionType(SciExpression expression, SciScope scope, SciType t)
+		{
+			return t;
+		}
+
+		public virtual SciType newExpressionTypeArray(SciExpression expression, SciScope scope, SciType baseElementType, string nonArrayTypeReferenceText, string dimensions)
+		{
+			return arrayType(expression, baseElementType, dimensions);
+		}
+
+		public virtual SciType newExpressionTypeArray(SciExpression expression, SciType arraySciType)
+		{
+			return arraySciType;
+		}
+
+		public virtual SciType newVariableType(SciVariable variable, SciElement referencedElement)
+		{
+			return classType(variable, referencedElement);
+		}
+
+		public virtual SciType newVariableTypeArray(SciVariable variable, SciType baseElementType, string nonArrayTypeReferenceText, string dimensions)
+		{
+			return arrayType(variable, baseElementType, dimensions);
+		}
+
+		public virtual SciType newVariableTypeArray(SciVariable variable, SciType arraySciType)
+		{
+			return arraySciType;
+		}
+
+		public virtual SciType newVoidType(SciScope containingScope)
+		{
+			SciClass v = containingScope.getProject().findKnownClass("System.Void");
+			return v == null ? null : containingScope.getProject().newTypeReference(v);
+		}
+	}
+}

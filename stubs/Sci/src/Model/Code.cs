@@ -1,0 +1,665 @@
+// Stand-in for the platform's source-code model: code blocks and statements over Roslyn syntax,
+// and the factory that gives each syntax node its one model object.
+namespace com.tormera.openapi.sci.model
+{
+	using System.Collections;
+	using System.Linq;
+	using Microsoft.CodeAnalysis;
+	using Microsoft.CodeAnalysis.CSharp;
+	using Microsoft.CodeAnalysis.CSharp.Syntax;
+	using com.tormera.openapi.sci;
+	using com.tormera.openapi.sci.@enum;
+
+	internal static partial class SciCodeFactory
+	{
+		internal static object create(SciProjectImpl project, SyntaxNode n)
+		{
+			if (n is BaseNamespaceDeclarationSyntax)
+			{
+				return new SciNamespaceDeclarationImpl(project, (BaseNamespaceDeclarationSyntax)n);
+			}
+			if (n is UsingDirectiveSyntax)
+			{
+				return new SciDirectiveImpl(project, (UsingDirectiveSyntax)n);
+			}
+			if (n is BlockSyntax || n is ArrowExpressionClauseSyntax)
+			{
+				return new SciBlockImpl(project, n);
+			}
+			if (n is CatchClauseSyntax)
+			{
+				return new SciCatchBlockStatementImpl(project, n);
+			}
+			if (n is StatementSyntax)
+			{
+				return statement(project, (StatementSyntax)n);
+			}
+			if (n is ConstructorInitializerSyntax)
+			{
+				return SciCallImpl.constructorInitializer(project, (ConstructorInitializerSyntax)n);
+			}
+			if (n is ExpressionSyntax)
+			{
+				return SciExprImpl.create(project, (ExpressionSyntax)n);
+			}
+			return null;
+		}
+
+		private static object statement(SciProjectImpl project, StatementSyntax s)
+		{
+			switch (s.Kind())
+			{
+				case SyntaxKind.IfStatement: return new SciIfStatementImpl(project, s);
+				case SyntaxKind.ForStatement: return new SciLoopStatementImpl(project, s, SciStatement_Kind.FOR);
+				case SyntaxKind.WhileStatement: return new SciLoopStatementImpl(project, s, SciStatement_Kind.WHILE);
+				case SyntaxKind.DoStatement: return new SciLoopStatementImpl(project, s, SciStatement_Kind.DO);
+				case SyntaxKind.ForEachStatement:
+				case SyntaxKind.ForEachVariableStatement: return new SciForeachStatementImpl(project, s);
+				case SyntaxKind.SwitchStatement: return new SciSwitchStatementImpl(project, s);
+				case SyntaxKind.BreakStatement:
+				case SyntaxKind.YieldBreakStatement: return new SciFlowChangeStatementImpl(project, s, SciStatement_Kind.BREAK);
+				case SyntaxKind.ContinueStatement: return new SciFlowChangeStatementImpl(project, s, SciStatement_Kind.CONTINUE);
+				case SyntaxKind.GotoStatement:
+				case SyntaxKind.GotoCaseStatement:
+				case SyntaxKind.GotoDefaultStatement: return new SciFlowChangeStatementImpl(project, s, SciStatement_Kind.GOTO);
+				case SyntaxKind.ReturnStatement:
+				case SyntaxKind.YieldReturnStatement: return new SciReturnStatementImpl(project, s);
+				case SyntaxKind.LocalDeclarationStatement: return new SciDeclarationStatementImpl(project, s, ((LocalDeclarationStatementSyntax)s).Declaration);
+				case SyntaxKind.ExpressionStatement: return new SciExpressionStatementImpl(project, s, SciStatement_Kind.EXPRESSION);
+				case SyntaxKind.TryStatement: return new SciTryStatementImpl(project, s);
+				case SyntaxKind.ThrowStatement: return new SciExpressionStatementImpl(project, s, SciStatement_Kind.THROW);
+				case SyntaxKind.LockStatement: return new SciParametrizedStatementImpl(project, s, SciStatement_Kind.LOCK);
+				case SyntaxKind.UsingStatement: return new SciParametrizedStatementImpl(project, s, SciStatement_Kind.USING);
+				case SyntaxKind.FixedStatement: return new SciParametrizedStatementImpl(project, s, SciStatement_Kind.FIXED);
+				case SyntaxKind.CheckedStatement: return new SciParametrizedCompoundStatementImpl(project, s, SciStatement_Kind.CHECKED);
+				case SyntaxKind.UncheckedStatement: return new SciParametrizedCompoundStatementImpl(project, s, SciStatement_Kind.UNCHECKED);
+				case SyntaxKind.UnsafeStatement: return new SciParametrizedCompoundStatementImpl(project, s, SciStatement_Kind.UNSAFE);
+				case SyntaxKind.LabeledStatement: return project.node(((LabeledStatementSyntax)s).Statement);
+			}
+			return new SciStatementImpl(project, s, SciStatement_Kind.EMPTY);
+		}
+
+		internal static IList statements(SciProjectImpl project, System.Collections.Generic.IEnumerable<StatementSyntax> list)
+		{
+			ArrayList result = new ArrayList();
+			foreach (StatementSyntax s in list)
+			{
+				result.Add(project.node(s));
+			}
+			return result;
+		}
+
+		/// <summary>Locals a declaration declares.</summary>
+		internal static IList locals(SciProjectImpl project, VariableDeclarationSyntax declaration)
+		{
+			ArrayList result = new ArrayList();
+			if (declaration != null)
+			{
+				foreach (VariableDeclaratorSyntax v in declaration.Variables)
+				{
+					SciElement e = project.declared(v);
+					if (e != null)
+					{
+						result.Add(e);
+					}
+				}
+			}
+			return result;
+		}
+	}
+
+	/// <summary>Common part of code blocks and statements.</summary>
+	public partial class SciStatementImpl : SciStatement
+	{
+		internal readonly SciProjectImpl project;
+		internal readonly SyntaxNode syntax;
+		private readonly int kind;
+
+		internal SciStatementImpl(SciProjectImpl project, SyntaxNode syntax, int kind)
+		{
+			this.project = project;
+			this.syntax = syntax;
+			this.kind = kind;
+		}
+
+		protected SciExpression expr(SyntaxNode n)
+		{
+			return n == null ? null : (SciExpression)project.node(n);
+		}
+
+		protected SciStatement stmt(SyntaxNode n)
+		{
+			return n == null ? null : (SciStatement)project.node(n);
+		}
+
+		public virtual int getKind()
+		{
+			return kind;
+		}
+
+		public virtual SciObjectEnumeration objects()
+		{
+			return new SciList(declared());
+		}
+
+		public virtual SciElementEnumeration declaredElements()
+		{
+			return new SciList(declared());
+		}
+
+		internal virtual IList declared()
+		{
+			return new ArrayList();
+		}
+
+		public virtual string getText()
+		{
+			return syntax.ToString();
+		}
+
+		public virtual string getLanguage()
+		{
+			return "csharp";
+		}
+
+		public virtual SciProject getProject()
+		{
+			return project;
+		}
+
+		public virtual SciTextPositions getPositions()
+		{
+			return new SciTextPositionsImpl(syntax.GetLocation());
+		}
+
+		public virtual SciFile getContainingFile()
+		{
+			return project.file(syntax.SyntaxTree);
+		}
+
+		public virtual SciScope getContainingScope()
+		{
+			return project.scopeOf(syntax);
+		}
+
+		public override string ToString()
+		{
+			return getText();
+		}
+	}
+
+	/// <summary>A block: the body of a function or accessor (an expression body counts as a block of one statement), or a block statement.</summary>
+	public partial class SciBlockImpl : SciStatementImpl, SciCodeBlock, SciCompoundStatement
+	{
+		private IList statementList;
+
+		internal SciBlockImpl(SciProjectImpl project, SyntaxNode syntax) : base(project, syntax, SciStatement_Kind.BLOCK)
+		{
+		}
+
+		public virtual SciObject getOwner()
+		{
+			SyntaxNode p = syntax.Parent;
+			if (p is BaseMethodDeclarationSyntax || p is AccessorDeclarationSyntax)
+			{
+				return project.declared(p);
+			}
+			if (p is PropertyDeclarationSyntax || p is IndexerDeclarationSyntax)
+			{
+				return project.element(((IPropertySymbol)project.semantic(p.SyntaxTree).GetDeclaredSymbol(p)).GetMethod);
+			}
+			if (p is CatchClauseSyntax || p is StatementSyntax)
+			{
+				return (SciObject)project.node(p);
+			}
+			return null;
+		}
+
+		public virtual SciStatementEnumeration statements()
+		{
+			if (statementList == null)
+			{
+				if (syntax is BlockSyntax)
+				{
+					statementList = SciCodeFactory.statements(project, ((BlockSyntax)syntax).Statements);
+				}
+				else
+				{
+					statementList = new ArrayList { new SciArrowStatementImpl(project, ((ArrowExpressionClauseSyntax)syntax).Expression, this) };
+				}
+			}
+			return new SciList(statementList);
+		}
+
+		public virtual SciCodeBlock getCodeBlock()
+		{
+			return this;
+		}
+
+		internal override IList declared()
+		{
+			ArrayList result = new ArrayList();
+			if (syntax is BlockSyntax)
+			{
+				foreach (StatementSyntax s in ((BlockSyntax)syntax).Statements)
+				{
+					StatementSyntax inner = s is LabeledStatementSyntax ? ((LabeledStatementSyntax)s).Statement : s;
+					if (inner is LocalDeclarationStatementSyntax)
+					{
+						result.AddRange(SciCodeFactory.locals(project, ((LocalDeclarationStatementSyntax)inner).Declaration));
+					}
+				}
+			}
+			return result;
+		}
+
+		public override SciScope getContainingScope()
+		{
+			SciObject owner = getOwner();
+			return owner is SciElement ? (SciScope)owner : project.scopeOf(syntax);
+		}
+	}
+
+	/// <summary>The one statement of an expression body: a return, or an expression statement where nothing is returned.</summary>
+	public partial class SciArrowStatementImpl : SciStatementImpl, SciReturnStatement, SciExpressionStatement
+	{
+		private readonly SciBlockImpl block;
+
+		internal SciArrowStatementImpl(SciProjectImpl project, ExpressionSyntax expression, SciBlockImpl block) : base(project, expression, 0)
+		{
+			this.block = block;
+		}
+
+		public override int getKind()
+		{
+			IMethodSymbol m = null;
+			SciObject owner = block.getOwner();
+			if (owner is SciElementImpl)
+			{
+				m = ((SciElementImpl)owner).symbol as IMethodSymbol;
+			}
+			return m == null || m.ReturnsVoid ? SciStatement_Kind.EXPRESSION : SciStatement_Kind.RETURN;
+		}
+
+		public virtual SciExpression getReturnExpression()
+		{
+			return expr(syntax);
+		}
+
+		public virtual SciExpression getExpression()
+		{
+			return expr(syntax);
+		}
+
+		public override SciScope getContainingScope()
+		{
+			return block;
+		}
+	}
+
+	public partial class SciIfStatementImpl : SciStatementImpl, SciIfStatement
+	{
+		internal SciIfStatementImpl(SciProjectImpl project, SyntaxNode syntax) : base(project, syntax, SciStatement_Kind.IF)
+		{
+		}
+
+		private IfStatementSyntax s { get { return (IfStatementSyntax)syntax; } }
+
+		public virtual SciExpression getCondition() { return expr(s.Condition); }
+		public virtual SciStatement getThenStatement() { return stmt(s.Statement); }
+		public virtual SciStatement getElseStatement() { return s.Else == null ? null : stmt(s.Else.Statement); }
+	}
+
+	public partial class SciLoopStatementImpl : SciStatementImpl, SciLoopStatement
+	{
+		private SciStatement initialization;
+		private SciStatement iteration;
+
+		internal SciLoopStatementImpl(SciProjectImpl project, SyntaxNode syntax, int kind) : base(project, syntax, kind)
+		{
+		}
+
+		public virtual SciStatement getInitialization()
+		{
+			ForStatementSyntax f = syntax as ForStatementSyntax;
+			if (f == null || initialization != null)
+			{
+				return initialization;
+			}
+			if (f.Declaration != null)
+			{
+				initialization = new SciDeclarationStatementImpl(project, f.Declaration, f.Declaration);
+			}
+			else if (f.Initializers.Count > 0)
+			{
+				initialization = new SciExpressionListStatementImpl(project, syntax, f.Initializers);
+			}
+			return initialization;
+		}
+
+		public virtual SciExpression getRepeatCondition()
+		{
+			if (syntax is ForStatementSyntax) return expr(((ForStatementSyntax)syntax).Condition);
+			if (syntax is WhileStatementSyntax) return expr(((WhileStatementSyntax)syntax).Condition);
+			return expr(((DoStatementSyntax)syntax).Condition);
+		}
+
+		public virtual SciStatement getIteration()
+		{
+			ForStatementSyntax f = syntax as ForStatementSyntax;
+			if (f != null && iteration == null)
+			{
+				iteration = new SciExpressionListStatementImpl(project, syntax, f.Incrementors);
+			}
+			return iteration;
+		}
+
+		public virtual SciStatement getBodyStatement()
+		{
+			if (syntax is ForStatementSyntax) return stmt(((ForStatementSyntax)syntax).Statement);
+			if (syntax is WhileStatementSyntax) return stmt(((WhileStatementSyntax)syntax).Statement);
+			return stmt(((DoStatementSyntax)syntax).Statement);
+		}
+
+		internal override IList declared()
+		{
+			ForStatementSyntax f = syntax as ForStatementSyntax;
+			return f == null ? new ArrayList() : SciCodeFactory.locals(project, f.Declaration);
+		}
+	}
+
+	public partial class SciForeachStatementImpl : SciStatementImpl, SciForeachStatement
+	{
+		internal SciForeachStatementImpl(SciProjectImpl project, SyntaxNode syntax) : base(project, syntax, SciStatement_Kind.FOREACH)
+		{
+		}
+
+		public virtual SciVariable getParameter()
+		{
+			return syntax is ForEachStatementSyntax ? (SciVariable)project.declared(syntax) : null;
+		}
+
+		public virtual SciExpression getExpression() { return expr(((CommonForEachStatementSyntax)syntax).Expression); }
+		public virtual SciStatement getBodyStatement() { return stmt(((CommonForEachStatementSyntax)syntax).Statement); }
+
+		internal override IList declared()
+		{
+			SciVariable v = getParameter();
+			return v == null ? new ArrayList() : new ArrayList { v };
+		}
+	}
+
+	public partial class SciSwitchStatementImpl : SciStatementImpl, SciSwitchStatement
+	{
+		private SciSwitchBlockImpl block;
+
+		internal SciSwitchStatementImpl(SciProjectImpl project, SyntaxNode syntax) : base(project, syntax, SciStatement_Kind.SWITCH)
+		{
+		}
+
+		public virtual SciExpression getExpression()
+		{
+			return expr(((SwitchStatementSyntax)syntax).Expression);
+		}
+
+		/// <summary>The sections as one block: each section's case and default labels, then its statements.</summary>
+		public virtual SciCodeBlock getCodeBlock()
+		{
+			if (block == null)
+			{
+				block = new SciSwitchBlockImpl(project, this);
+			}
+			return block;
+		}
+
+		internal override IList declared()
+		{
+			ArrayList result = new ArrayList();
+			foreach (SwitchSectionSyntax section in ((SwitchStatementSyntax)syntax).Sections)
+			{
+				foreach (StatementSyntax s in section.Statements)
+				{
+					if (s is LocalDeclarationStatementSyntax)
+					{
+						result.AddRange(SciCodeFactory.locals(project, ((LocalDeclarationStatementSyntax)s).Declaration));
+					}
+				}
+			}
+			return result;
+		}
+	}
+
+	public partial class SciSwitchBlockImpl : SciStatementImpl, SciCodeBlock
+	{
+		private readonly SciSwitchStatementImpl owner;
+		private IList statementList;
+
+		internal SciSwitchBlockImpl(SciProjectImpl project, SciSwitchStatementImpl owner) : base(project, owner.syntax, SciStatement_Kind.BLOCK)
+		{
+			this.owner = owner;
+		}
+
+		public virtual SciObject getOwner()
+		{
+			return owner;
+		}
+
+		public virtual SciStatementEnumeration statements()
+		{
+			if (statementList == null)
+			{
+				ArrayList list = new ArrayList();
+				foreach (SwitchSectionSyntax section in ((SwitchStatementSyntax)syntax).Sections)
+				{
+					foreach (SwitchLabelSyntax label in section.Labels)
+					{
+						list.Add(new SciCaseStatementImpl(project, label));
+					}
+					list.AddRange(SciCodeFactory.statements(project, section.Statements));
+				}
+				statementList = list;
+			}
+			return new SciList(statementList);
+		}
+
+		public override SciScope getContainingScope()
+		{
+			return owner;
+		}
+	}
+
+	public partial class SciCaseStatementImpl : SciStatementImpl, SciCaseStatement
+	{
+		internal SciCaseStatementImpl(SciProjectImpl project, SwitchLabelSyntax syntax)
+			: base(project, syntax, syntax is DefaultSwitchLabelSyntax ? SciStatement_Kind.DEFAULT : SciStatement_Kind.CASE)
+		{
+		}
+
+		public virtual SciExpression getExpression()
+		{
+			CaseSwitchLabelSyntax c = syntax as CaseSwitchLabelSyntax;
+			return c == null ? null : expr(c.Value);
+		}
+	}
+
+	public partial class SciFlowChangeStatementImpl : SciStatementImpl, SciFlowChangeStatement
+	{
+		internal SciFlowChangeStatementImpl(SciProjectImpl project, SyntaxNode syntax, int kind) : base(project, syntax, kind)
+		{
+		}
+
+		/// <summary>break and continue: the loop or switch left; goto: the labelled statement, or the switch for goto case/default.</summary>
+		public virtual SciStatement getTargetStatement()
+		{
+			if (syntax.IsKind(SyntaxKind.GotoStatement))
+			{
+				string label = ((GotoStatementSyntax)syntax).Expression.ToString();
+				SyntaxNode member = syntax.Ancestors().FirstOrDefault(a => a is MemberDeclarationSyntax || a is AccessorDeclarationSyntax);
+				LabeledStatementSyntax target = member == null ? null : member.DescendantNodes().OfType<LabeledStatementSyntax>().FirstOrDefault(l => l.Identifier.ValueText == label);
+				return target == null ? null : stmt(target.Statement);
+			}
+			foreach (SyntaxNode a in syntax.Ancestors())
+			{
+				if (a is ForStatementSyntax || a is WhileStatementSyntax || a is DoStatementSyntax || a is CommonForEachStatementSyntax
+					|| (a is SwitchStatementSyntax && !syntax.IsKind(SyntaxKind.ContinueStatement)))
+				{
+					return stmt(a);
+				}
+				if (a is MemberDeclarationSyntax || a is AnonymousFunctionExpressionSyntax)
+				{
+					break;
+				}
+			}
+			return null;
+		}
+	}
+
+	public partial class SciReturnStatementImpl : SciStatementImpl, SciReturnStatement
+	{
+		internal SciReturnStatementImpl(SciProjectImpl project, SyntaxNode syntax) : base(project, syntax, SciStatement_Kind.RETURN)
+		{
+		}
+
+		public virtual SciExpression getReturnExpression()
+		{
+			return syntax is ReturnStatementSyntax ? expr(((ReturnStatementSyntax)syntax).Expression) : expr(((YieldStatementSyntax)syntax).Expression);
+		}
+	}
+
+	public partial class SciDeclarationStatementImpl : SciStatementImpl, SciDeclarationStatement
+	{
+		private readonly VariableDeclarationSyntax declaration;
+
+		internal SciDeclarationStatementImpl(SciProjectImpl project, SyntaxNode syntax, VariableDeclarationSyntax declaration)
+			: base(project, syntax, SciStatement_Kind.DECLARATION)
+		{
+			this.declaration = declaration;
+		}
+
+		public virtual SciElementEnumeration elements()
+		{
+			return new SciList(SciCodeFactory.locals(project, declaration));
+		}
+	}
+
+	/// <summary>An expression statement, or a throw statement (its expression is the thrown value).</summary>
+	public partial class SciExpressionStatementImpl : SciStatementImpl, SciExpressionStatement, SciThrowStatement
+	{
+		internal SciExpressionStatementImpl(SciProjectImpl project, SyntaxNode syntax, int kind) : base(project, syntax, kind)
+		{
+		}
+
+		public virtual SciExpression getExpression()
+		{
+			return syntax is ExpressionStatementSyntax ? expr(((ExpressionStatementSyntax)syntax).Expression) : expr(((ThrowStatementSyntax)syntax).Expression);
+		}
+	}
+
+	public partial class SciExpressionListStatementImpl : SciStatementImpl, SciExpressionListStatement
+	{
+		private readonly SeparatedSyntaxList<ExpressionSyntax> list;
+
+		internal SciExpressionListStatementImpl(SciProjectImpl project, SyntaxNode syntax, SeparatedSyntaxList<ExpressionSyntax> list)
+			: base(project, syntax, SciStatement_Kind.EXPRESSION_LIST)
+		{
+			this.list = list;
+		}
+
+		public virtual SciExpressionEnumeration expressions()
+		{
+			return new SciList(list.Select(e => project.node(e)).ToList());
+		}
+	}
+
+	public partial class SciTryStatementImpl : SciStatementImpl, SciTryStatement
+	{
+		internal SciTryStatementImpl(SciProjectImpl project, SyntaxNode syntax) : base(project, syntax, SciStatement_Kind.TRY)
+		{
+		}
+
+		private TryStatementSyntax s { get { return (TryStatementSyntax)syntax; } }
+
+		public virtual SciStatement getTryBlock() { return stmt(s.Block); }
+		public virtual SciStatementEnumeration catchBlocks() { return new SciList(s.Catches.Select(c => project.node(c)).ToList()); }
+		public virtual SciStatement getFinallyBlock() { return s.Finally == null ? null : stmt(s.Finally.Block); }
+	}
+
+	public partial class SciCatchBlockStatementImpl : SciStatementImpl, SciCatchBlockStatement
+	{
+		internal SciCatchBlockStatementImpl(SciProjectImpl project, SyntaxNode syntax) : base(project, syntax, SciStatement_Kind.CATCH)
+		{
+		}
+
+		public virtual SciCodeBlock getCodeBlock()
+		{
+			return (SciCodeBlock)project.node(((CatchClauseSyntax)syntax).Block);
+		}
+
+		public virtual SciVariable getParameter()
+		{
+			CatchDeclarationSyntax d = ((CatchClauseSyntax)syntax).Declaration;
+			return d == null ? null : (SciVariable)project.declared(d);
+		}
+
+		internal override IList declared()
+		{
+			SciVariable v = getParameter();
+			return v == null ? new ArrayList() : new ArrayList { v };
+		}
+	}
+
+	/// <summary>lock (an expression), using and fixed (a declaration or an expression), each with a body.</summary>
+	public partial class SciParametrizedStatementImpl : SciStatementImpl, SciParametrizedStatement
+	{
+		private SciObject parameter;
+
+		internal SciParametrizedStatementImpl(SciProjectImpl project, SyntaxNode syntax, int kind) : base(project, syntax, kind)
+		{
+		}
+
+		public virtual SciObject getParameterObject()
+		{
+			if (parameter == null)
+			{
+				if (syntax is LockStatementSyntax)
+				{
+					parameter = expr(((LockStatementSyntax)syntax).Expression);
+				}
+				else
+				{
+					VariableDeclarationSyntax d = syntax is UsingStatementSyntax ? ((UsingStatementSyntax)syntax).Declaration : ((FixedStatementSyntax)syntax).Declaration;
+					parameter = d != null ? new SciDeclarationStatementImpl(project, d, d) : (SciObject)expr(((UsingStatementSyntax)syntax).Expression);
+				}
+			}
+			return parameter;
+		}
+
+		public virtual SciStatement getBodyStatement()
+		{
+			if (syntax is LockStatementSyntax) return stmt(((LockStatementSyntax)syntax).Statement);
+			if (syntax is UsingStatementSyntax) return stmt(((UsingStatementSyntax)syntax).Statement);
+			return stmt(((FixedStatementSyntax)syntax).Statement);
+		}
+
+		internal override IList declared()
+		{
+			if (syntax is UsingStatementSyntax) return SciCodeFactory.locals(project, ((UsingStatementSyntax)syntax).Declaration);
+			if (syntax is FixedStatementSyntax) return SciCodeFactory.locals(project, ((FixedStatementSyntax)syntax).Declaration);
+			return new ArrayList();
+		}
+	}
+
+	/// <summary>checked, unchecked and unsafe blocks.</summary>
+	public partial class SciParametrizedCompoundStatementImpl : SciStatementImpl, SciParametrizedCompoundStatement
+	{
+		internal SciParametrizedCompoundStatementImpl(SciProjectImpl project, SyntaxNode syntax, int kind) : base(project, syntax, kind)
+		{
+		}
+
+		public virtual SciCodeBlock getCodeBlock()
+		{
+			BlockSyntax b = syntax is CheckedStatementSyntax ? ((CheckedStatementSyntax)syntax).Block : ((UnsafeStatementSyntax)syntax).Block;
+			return (SciCodeBlock)project.node(b);
+		}
+	}
+}
