@@ -14,9 +14,6 @@ using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.SCI;
 using Elrevia.Together.OpenAPI3.IDECore;
 using Elrevia.Together.InternalAPI.Util.Persistence;
-using Elrevia.Together.InternalAPI.UI;
-using Elrevia.Together.InternalAPI.UI.Actions.Base;
-using Elrevia.Together.InternalAPI.UI.WinForms;
 
 class ModelActionProvider : ActionExtensionProvider
 {

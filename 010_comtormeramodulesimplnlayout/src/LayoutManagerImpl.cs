@@ -27,14 +27,14 @@ namespace com.tormera.modules.impl.nlayout
 				response = null;
 				return response;
 			}
-			com.tormera.modules.nlayout.graph.Vertex vertex = this.HelperService.getVertexHelper().createVertexFromInfo(this.myGraph, vertexInfo, avoidOverlapping, true);
+			com.tormera.modules.nlayout.graph.Vertex vertex = HelperService.getVertexHelper().createVertexFromInfo(this.myGraph, vertexInfo, avoidOverlapping, true);
 			if ((vertex == null))
 			{
 				response = null;
 				return response;
 			}
 			this.myGraph.addVertex(vertex);
-			if (this.HelperService.getVertexHelper().lastElementWasUpdated())
+			if (HelperService.getVertexHelper().lastElementWasUpdated())
 			{
 				response = vertex.getInfo();
 				return response;
@@ -56,10 +56,10 @@ namespace com.tormera.modules.impl.nlayout
 				return infoStore2;
 			}
 			com.tormera.modules.nlayout.graph.info.VertexInfo vertexInfo2 = vertexInfo;
-			com.tormera.modules.nlayout.graph.Vertex vertex = this.HelperService.getVertexHelper().scanVertexLocationParametersFromInfo(this.myGraph, vertexInfo2, avoidOverlapping);
+			com.tormera.modules.nlayout.graph.Vertex vertex = HelperService.getVertexHelper().scanVertexLocationParametersFromInfo(this.myGraph, vertexInfo2, avoidOverlapping);
 			// Read right after the scan and before cascadeEdgeUpdate. A later helper call could
 			// change this flag.
-			bool lastElementWasUpdated = this.HelperService.getVertexHelper().lastElementWasUpdated();
+			bool lastElementWasUpdated = HelperService.getVertexHelper().lastElementWasUpdated();
 			com.tormera.modules.nlayout.graph.GraphSubset graphSubset = com.tormera.modules.impl.nlayout.graph.CascadeUpdater.cascadeEdgeUpdate(this.myGraph, vertex);
 			com.tormera.modules.nlayout.graph.info.InfoStore infoStore = null;
 			if (!lastElementWasUpdated && (graphSubset != null))
@@ -68,7 +68,7 @@ namespace com.tormera.modules.impl.nlayout
 				// the subset. Only its cascaded edges are then reported.
 				graphSubset.removeFrom(vertex, 1);
 			}
-			if (!graphSubset.isEmpty())
+			if ((graphSubset != null) && !graphSubset.isEmpty())
 			{
 				infoStore = new com.tormera.modules.impl.nlayout.graph.info.InfoStoreImpl();
 				this.packInfoToSelectedGroupResponse(graphSubset, infoStore);
@@ -96,7 +96,7 @@ namespace com.tormera.modules.impl.nlayout
 				response = null;
 				return response;
 			}
-			com.tormera.modules.nlayout.graph.Edge edge = this.HelperService.getEdgeHelper().createEdgeFromInfo(this.myGraph, edgeInfo);
+			com.tormera.modules.nlayout.graph.Edge edge = HelperService.getEdgeHelper().createEdgeFromInfo(this.myGraph, edgeInfo);
 			if ((edge == null))
 			{
 				response = null;
@@ -153,8 +153,8 @@ namespace com.tormera.modules.impl.nlayout
 				com.tormera.modules.nlayout.graph.info.EdgeInfo edgeInfo3;
 				if ((actionPoint == null))
 				{
-					// This early return leaves the copy in the graph in place of the original
-					// edge.
+					this.myGraph.deleteEdge(edge2.getId());
+					this.myGraph.addEdge(edge);
 					edgeInfo3 = response;
 					return edgeInfo3;
 				}
@@ -408,6 +408,9 @@ namespace com.tormera.modules.impl.nlayout
 				}
 			}
 			com.tormera.modules.nlayout.graph.GraphSubset resizedParents = new com.tormera.modules.impl.nlayout.graph.GraphSubsetImpl();
+			// The children are placed 10 units inside the parent, so the parent needs that margin
+			// on every side of the inner box.
+			int shiftWithParent = 10;
 			com.tormera.modules.nlayout.graph.Vertex ancestor = vertexParent;
 			// Walks up from the parent and grows each ancestor that is smaller than the inner box.
 			// The walk stops at the graph root, or at the first ancestor that needed no growth,
@@ -415,16 +418,16 @@ namespace com.tormera.modules.impl.nlayout
 			for (bool resized = true; !this.myGraph.Equals(ancestor) && resized; ancestor = ancestor.getParent())
 			{
 				resized = false;
-				if (ancestor.getWidth() < innerBox.width)
+				if (ancestor.getWidth() < innerBox.width + 2 * shiftWithParent)
 				{
-					ancestor.setWidth(innerBox.width);
+					ancestor.setWidth(innerBox.width + 2 * shiftWithParent);
 					resized = true;
 				}
-				if (ancestor.getHeight() < innerBox.height)
+				if (ancestor.getHeight() < innerBox.height + 2 * shiftWithParent)
 				{
 					// setWidth has already run, so the width passed here is the one just set. Only
 					// the height changes.
-					ancestor.setSize(ancestor.getWidth(), innerBox.height);
+					ancestor.setSize(ancestor.getWidth(), innerBox.height + 2 * shiftWithParent);
 					resized = true;
 				}
 				if (resized)
@@ -436,7 +439,6 @@ namespace com.tormera.modules.impl.nlayout
 			// Moves the laid-out children so the inner box's top-left corner sits 10 units inside
 			// the parent's top-left corner. For example, a parent at (100,50) and a box at (30,40)
 			// give a shift of (80,20).
-			int shiftWithParent = 10;
 			com.tormera.modules.impl.nlayout.graph.GraphUtil.applyParallelTranslation(new com.tormera.modules.impl.nlayout.util.operation.Iterators(updatedElements.get(1), updatedElements.get(2)), new java.awt.Point(vertexParent.getX() + shiftWithParent - innerBox.x, vertexParent.getY() + shiftWithParent - innerBox.y));
 			
 			//form a info store
@@ -831,12 +833,12 @@ namespace com.tormera.modules.impl.nlayout
 						v_x = v.getX();
 						v_y = v.getY();
 					}
-					v = this.HelperService.getVertexHelper().scanVertexLocationParametersFromInfo(this.myGraph, ithVertex, avoidVertexOverlapping);
+					v = HelperService.getVertexHelper().scanVertexLocationParametersFromInfo(this.myGraph, ithVertex, avoidVertexOverlapping);
 					if (v == null)
 					{
 						continue;
 					}
-					bool vertexVerification = !this.HelperService.getVertexHelper().lastElementWasUpdated();
+					bool vertexVerification = !HelperService.getVertexHelper().lastElementWasUpdated();
 					java.awt.Point shiftPoint = new java.awt.Point(v.getX(), v.getY());
 					com.tormera.modules.nlayout.graph.GraphSubset updatedDueToTranslation = null;
 					if (v_x != shiftPoint.x || v_y != shiftPoint.y)
@@ -871,7 +873,7 @@ namespace com.tormera.modules.impl.nlayout
 				while (edgesWithMovedBend.hasNext())
 				{
 					com.tormera.modules.nlayout.graph.info.EdgeInfo bendpointsInfoPart = (com.tormera.modules.nlayout.graph.info.EdgeInfo)(edgesWithMovedBend.next());
-					com.tormera.modules.nlayout.graph.Edge e = this.HelperService.getEdgeHelper().scanEdgeLocationParametersFromInfo(this.myGraph, bendpointsInfoPart, true);
+					com.tormera.modules.nlayout.graph.Edge e = HelperService.getEdgeHelper().scanEdgeLocationParametersFromInfo(this.myGraph, bendpointsInfoPart, true);
 					if (e == null)
 					{
 						continue;
@@ -918,7 +920,7 @@ namespace com.tormera.modules.impl.nlayout
 				while (verticesInformations.hasNext())
 				{
 					com.tormera.modules.nlayout.graph.info.VertexInfo ithVertex = (com.tormera.modules.nlayout.graph.info.VertexInfo)(verticesInformations.next());
-					this.HelperService.getVertexHelper().scanVertexLocationParametersFromInfo(this.myGraph, ithVertex, false);
+					HelperService.getVertexHelper().scanVertexLocationParametersFromInfo(this.myGraph, ithVertex, false);
 				}
 			}
 			java.util.Iterator edgesWithMovedBend = updatedElements.getEdgesInfos();
@@ -927,7 +929,7 @@ namespace com.tormera.modules.impl.nlayout
 				while (edgesWithMovedBend.hasNext())
 				{
 					com.tormera.modules.nlayout.graph.info.EdgeInfo bendpointsInfoPart = (com.tormera.modules.nlayout.graph.info.EdgeInfo)(edgesWithMovedBend.next());
-					this.HelperService.getEdgeHelper().scanEdgeLocationParametersFromInfo(this.myGraph, bendpointsInfoPart, false);
+					HelperService.getEdgeHelper().scanEdgeLocationParametersFromInfo(this.myGraph, bendpointsInfoPart, false);
 				}
 			}
 		}

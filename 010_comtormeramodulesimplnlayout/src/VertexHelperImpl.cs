@@ -188,9 +188,8 @@ namespace com.tormera.modules.impl.nlayout
 			// Here the flag reflects only the overlap correction, not the copied values.
 			mIsImportingVertexes = shapeWasCorrected;
 
-			// Null means the info matched the vertex; a change made only by overlap correction
-			// still returns null and is visible only through the flag.
-			return ( !vertexSizedWasUpdated && !vertexPositionWasUpdated)
+			// Null means the info matched the vertex and nothing was corrected.
+			return ( !vertexSizedWasUpdated && !vertexPositionWasUpdated && !shapeWasCorrected)
 				? null
 				: vertex;
 		}

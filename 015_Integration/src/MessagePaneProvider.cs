@@ -1,11 +1,9 @@
 using System.Collections;
 using Microsoft.Win32;
 
-using Elrevia.Together.OpenAPI3.FileBasedModel;
 using Elrevia.Together.IDECoreImpl.MessagePane;
-using Elrevia.Together.IDECoreImpl.Settings;
 
-internal class MessagePaneProvider: IMessagePaneProvider
+internal partial class MessagePaneProvider: IMessagePaneProvider
 {
     /// <summary>
     /// Created empty in the constructor.

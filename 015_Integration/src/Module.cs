@@ -7,13 +7,11 @@ using Elrevia.Together.Integration;
 using Elrevia.Together.Integration.Diagram;
 using Elrevia.Together.Integration.ModelView;
 using Elrevia.Together.Integration.Properties;
-using Elrevia.Together.Integration.Selection;
 using Elrevia.Together.InternalAPI.Diagram;
 using Elrevia.Together.InternalAPI.IDEInterop;
 using Elrevia.Together.InternalAPI.ModelView;
 using Elrevia.Together.OpenAPI3.Config;
 using Elrevia.Together.OpenAPI3.Inspector;
-using Elrevia.Together.OpenAPI3.ModelElement;
 using Elrevia.Together.OpenAPI3.Selection;
 using Elrevia.Together.OpenAPI3.ServiceProvider;
 using Elrevia.Together.ResourcesForUnmanagedCode;
@@ -831,7 +829,7 @@ internal partial class Module {
     }
     GCHandle h = (GCHandle)new IntPtr(*(int*)((byte*)p + 28));
     IInspectableObject obj = (IInspectableObject)(h.Target);
-    EnumManager.Instance.GetEnumAdapter(((IPropertyDescriptor)obj.GetProperties()[memid-1]).GetValues(), ppEnumAdapter);
+    EnumManager.Instance.GetEnumAdapter(((IPropertyDescriptor)obj.Properties[memid-1]).GetValues(), ppEnumAdapter);
   }
 
   public static unsafe int PropertyAdapterGetTypeComp(PropertyAdapter* p, ITypeComp** ppTComp) {

@@ -7,11 +7,10 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Collections;
 using Microsoft.Win32;
-using Microsoft.Office.Core;
+using Microsoft.VisualStudio.CommandBars;
 using Elrevia.Together.OpenAPI3.ServiceProvider;
 using Elrevia.Together.IDECoreImpl;
 
-using Elrevia.Together.IDECoreImpl.ExtPointManager;
 using Elrevia.Together.InternalAPI.IDEInterop;
 
 /// <summary>
@@ -318,7 +317,7 @@ unsafe internal partial class VSIdeServiceImpl: IdeServiceBase
             Handler = m_IdDelegate[MenuId] as MenuItemClickHandler;
 
             // Ids without a registered handler are ignored.
-            if ( Handler != null ) Handler();
+            if ( Handler != null ) Handler( MenuId );
         }
     }
 

@@ -39,7 +39,7 @@ using Assembly = System.Reflection.Assembly;
          // Cuts the file name off the assembly path and climbs three directories: dir\a\b\c\x.dll
          // becomes dir\a\b\c\..\..\.., which resolves to dir. A path without a separator is
          // returned unchanged.
-         return idx < 0 ? assemblyPath : assemblyPath.Substring(0, idx) + "\\..\\..\\..";
+         return idx < 0 ? assemblyPath : assemblyPath.Substring(0, idx) + "\\..\\..\\..".Replace('\\', java.io.File.separatorChar);
      }
 
 	 /*

@@ -3,7 +3,7 @@ using System.Xml;
 using com.ms.vjsharp.lang;
 namespace com.elrevia.velbero.util
 {
-	public class XMLParser
+	public partial class XMLParser
 	{
 		public XMLParser()
 		{

@@ -47,7 +47,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 	///  </seealso>
 	/// <since> 1.0 </since>
 
-	public abstract class EdgeImpl : GraphElementImpl, Edge
+	public abstract partial class EdgeImpl : GraphElementImpl, Edge
 	{
 		/// <summary>! Стартовая вершина дуги </summary>
 		public GraphElement myStart;
@@ -590,9 +590,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 		{
 			bool result = false;
 
-			// bodyIsEmpty checks this edge's own body, not the body passed in, so the result for
-			// some other body still depends on this edge having points.
-			if (startOrEnd == null || bodyIsEmpty())
+			if (startOrEnd == null || body == null || body.isEmpty())
 			{
 				return result;
 			}

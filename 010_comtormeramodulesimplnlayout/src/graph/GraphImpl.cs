@@ -280,7 +280,7 @@ namespace com.tormera.modules.impl.nlayout.graph {
             return result;
         }
 
-        public override java.awt.Rectangle getBounds(java.util.ArrayList ids) {
+        public virtual java.awt.Rectangle getBounds(java.util.ArrayList ids) {
             // Returns null when ids is null or empty. Otherwise it returns the union of all
             // element boxes, built up in place in the first element's rectangle.
             java.awt.Rectangle bounds = null;

@@ -49,9 +49,9 @@ namespace com.tormera.modules.impl.nlayout.graph
 		public GraphSubsetImpl(java.util.ArrayList vertices, java.util.ArrayList simpleEdges, java.util.ArrayList semiEdges)
 		{
 			
-			set(vertices, VERTEX);
-			set(simpleEdges, SIMPLE_EDGE);
-			set(semiEdges, SEMI_EDGE);
+			set(vertices, VERTEX_CASE);
+			set(simpleEdges, SIMPLE_EDGE_CASE);
+			set(semiEdges, SEMI_EDGE_CASE);
 		}
 		
 		/// <returns> whether the subset for this case is null
@@ -117,7 +117,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 			}
 		}
 		
-		/// <param name="someCase"> one of constants, like VERTEX
+		/// <param name="someCase"> one of constants, like VERTEX_CASE
 		/// 
 		/// </param>
 		/// <returns> the map corresponding to this case
@@ -128,13 +128,13 @@ namespace com.tormera.modules.impl.nlayout.graph
 			switch (someCase)
 			{
 			
-				case VERTEX: 
+				case VERTEX_CASE: 
 					return this.vertices;
 				
-				case SIMPLE_EDGE: 
+				case SIMPLE_EDGE_CASE: 
 					return this.simpleEdges;
 				
-				case SEMI_EDGE: 
+				case SEMI_EDGE_CASE: 
 					return this.semiEdges;
 				
 				default: 
@@ -214,17 +214,17 @@ namespace com.tormera.modules.impl.nlayout.graph
 			switch (someCase)
 			{
 				
-				case VERTEX: 
+				case VERTEX_CASE: 
 					if (this.vertices == null)
 						this.vertices = new java.util.HashMap();
 					return true;
 				
-				case SIMPLE_EDGE: 
+				case SIMPLE_EDGE_CASE: 
 					if (this.simpleEdges == null)
 						this.simpleEdges = new java.util.HashMap();
 					return true;
 				
-				case SEMI_EDGE: 
+				case SEMI_EDGE_CASE: 
 					if (this.semiEdges == null)
 						this.semiEdges = new java.util.HashMap();
 					return true;
@@ -245,8 +245,8 @@ namespace com.tormera.modules.impl.nlayout.graph
 		/// <param name="someCase"> the case to add to
 		/// 
 		/// </param>
-		/// <boolean name="If"> someCase is not whether VERTEX, SIMPLE_EDGE, or
-		/// SEMI_EDGE, or element is null, then the method does nothing
+		/// <boolean name="If"> someCase is not whether VERTEX_CASE, SIMPLE_EDGE_CASE, or
+		/// SEMI_EDGE_CASE, or element is null, then the method does nothing
 		/// 
 		/// </boolean>
 		public override void  addTo(GraphElement element, sbyte someCase)
@@ -277,15 +277,15 @@ namespace com.tormera.modules.impl.nlayout.graph
 			// vertices only; an element of none of the three kinds is ignored.
 			if (element is Vertex)
 			{
-				addTo(element, VERTEX);
+				addTo(element, VERTEX_CASE);
 			}
 			else if (element is SimpleEdge)
 			{
-				addTo(element, SIMPLE_EDGE);
+				addTo(element, SIMPLE_EDGE_CASE);
 			}
 			else if (element is SemiEdge)
 			{
-				addTo(element, SEMI_EDGE);
+				addTo(element, SEMI_EDGE_CASE);
 			}
 		}
 		
@@ -389,9 +389,9 @@ namespace com.tormera.modules.impl.nlayout.graph
 			// A new list on every call, in the order vertex, simple edge, semi edge; callers may
 			// modify it.
 			java.util.ArrayList result = new java.util.ArrayList();
-			result.add(new java.lang.Byte(VERTEX));
-			result.add(new java.lang.Byte(SIMPLE_EDGE));
-			result.add(new java.lang.Byte(SEMI_EDGE));
+			result.add(new java.lang.Byte(VERTEX_CASE));
+			result.add(new java.lang.Byte(SIMPLE_EDGE_CASE));
+			result.add(new java.lang.Byte(SEMI_EDGE_CASE));
 			return result;
 		}
 		
@@ -400,11 +400,11 @@ namespace com.tormera.modules.impl.nlayout.graph
 		/// </returns>
 		public static System.String getCaseName(sbyte someCase)
 		{
-			if (someCase == VERTEX)
+			if (someCase == VERTEX_CASE)
 				return "vertex";
-			if (someCase == SIMPLE_EDGE)
+			if (someCase == SIMPLE_EDGE_CASE)
 				return "simple edge";
-			if (someCase == SEMI_EDGE)
+			if (someCase == SEMI_EDGE_CASE)
 				return "semi edge";
 			return "unknown";
 		}

@@ -22,7 +22,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 	using SimpleEdge = com.tormera.modules.nlayout.graph.SimpleEdge;
 	using Vertex = com.tormera.modules.nlayout.graph.Vertex;
 	using BodySegment = com.tormera.modules.nlayout.graph.body.BodySegment;
-	using Edge = com.tormera.modules.nlayout.graph.edge.Edge;
+	using Edge = com.tormera.modules.nlayout.graph.Edge;
 	using Label = com.tormera.modules.nlayout.graph.edge.Label;
 	using EdgeInfo = com.tormera.modules.nlayout.graph.info.EdgeInfo;
 	using GraphInfo = com.tormera.modules.nlayout.graph.info.GraphInfo;
@@ -159,7 +159,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 		}
 		
 		/// <summary> метод</summary>
-		public override void  updateEnds(bool sceletonIsSeparated)
+		public virtual void  updateEnds(bool sceletonIsSeparated)
 		{
 			// Semi-edges are refreshed only when at least one end actually moved, so calls where
 			// both ends are still attached cost no graph traversal.

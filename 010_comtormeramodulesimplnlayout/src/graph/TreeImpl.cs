@@ -83,7 +83,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 		/// <param name="vertexId"> id of vertex that goes into the graph
 		/// @returns   true if adding vertex was done without fail
 		/// </param>
-		public override bool addVertex(com.tormera.modules.nlayout.identification.GraphElementId vertexId)
+		public virtual bool addVertex(com.tormera.modules.nlayout.identification.GraphElementId vertexId)
 		{
 			// Always false and nothing is added. Vertices must go through addNode so that the tree
 			// structure stays in step with the graph.
@@ -105,7 +105,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 		/// <param name="edgeId"> id of edge that goes into the graph
 		/// @returns   true if adding edge was done without fail
 		/// </param>
-		public override bool addEdge(com.tormera.modules.nlayout.identification.GraphElementId edgeId)
+		public virtual bool addEdge(com.tormera.modules.nlayout.identification.GraphElementId edgeId)
 		{
 			bool b = false;
 			return b;
@@ -182,7 +182,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 		/// <returns> if vertexId is null or vertexId is root id, return
 		/// null; else return node, that is parent of specified element
 		/// </returns>
-		public override com.tormera.modules.nlayout.graph.Vertex getParent(com.tormera.modules.nlayout.identification.GraphElementId vertexId)
+		public virtual com.tormera.modules.nlayout.graph.Vertex getParent(com.tormera.modules.nlayout.identification.GraphElementId vertexId)
 		{
 			// Returns null for the root, when the structure reports no parent.
 			com.tormera.modules.nlayout.identification.GraphElementId b = structure.getParentId(vertexId);

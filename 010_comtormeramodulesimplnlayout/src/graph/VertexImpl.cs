@@ -9,7 +9,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 
 
     /// <summary> Implementation of interface Vertex</summary>
-	public class VertexImpl:GraphElementImpl, Vertex
+	public partial class VertexImpl:GraphElementImpl, Vertex
 	{
 	    /// <summary> default position</summary>
 		public static readonly Point DEFAULT_POSITION = new Point(0, 0);

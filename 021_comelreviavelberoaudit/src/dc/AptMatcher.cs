@@ -334,7 +334,7 @@ namespace com.elrevia.velbero.audit.dc
 			return true;
 		}
 
-		public virtual void  print(System.IO.TextWriter @out)
+		public virtual void  print(java.io.PrintStream @out)
 		{
 			int max = 0;
 			
@@ -351,9 +351,9 @@ namespace com.elrevia.velbero.audit.dc
 					if (cc.size() > 1)
 						if (cc.depth() >= minDepth || cc.weight() >= minWeight)
 						{
-							@out.Write("AptClass(" + cc.depth() + "," + cc.weight() + "): ");
+							@out.print("AptClass(" + cc.depth() + "," + cc.weight() + "): ");
 							cc.print(@out);
-							@out.WriteLine();
+							@out.println();
 						}
 				}
 			}

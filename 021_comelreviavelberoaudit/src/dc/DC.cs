@@ -76,9 +76,9 @@ namespace com.elrevia.velbero.audit.dc
 		
 		private void  processAPTClasses()
 		{
-			java.util.Iterator it = matcher.iterator();
-			while (it.hasNext())
-				processAPTClass((AptCongruentClass) it.next());
+			System.Collections.IEnumerator it = matcher.iterator();
+			while (it.MoveNext())
+				processAPTClass((AptCongruentClass) it.Current);
 		}
 		
 		/// <summary>

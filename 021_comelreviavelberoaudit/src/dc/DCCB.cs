@@ -45,7 +45,7 @@ namespace com.elrevia.velbero.audit.dc
 			// Only an if with an else, where both branches are compound blocks, is compared.
 			if (els == null)
 				return ;
-			if (thn.getKind() != KindStatement.COMPOUND || els.getKind() != KindStatement.COMPOUND)
+			if (thn.getKind() != AptObject.COMPOUND_STATEMENT || els.getKind() != AptObject.COMPOUND_STATEMENT)
 				return ;
 			AptMatcher.LinkInfo difference = matcher.factorBlock((AptCompoundStatement) thn, (AptCompoundStatement) els);
 			if (difference.s1.Length > 0)

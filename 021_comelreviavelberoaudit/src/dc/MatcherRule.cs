@@ -8,7 +8,6 @@ using com.elrevia.velbero.apt;
 using com.elrevia.velbero.core;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.core.misc.template;
-using com.elrevia.velbero.sharedresources;
 using com.elrevia.velbero.util;
 
 namespace com.elrevia.velbero.audit.dc
@@ -23,10 +22,7 @@ namespace com.elrevia.velbero.audit.dc
 		public int minDepth;
 		public int minWeight;
 		
-		/// <summary>
-		/// Every matcher rule is also placed in the PERFORMANCE group.
-		/// </summary>
-		public MatcherRule(int group):base(group | PERFORMANCE)
+		public MatcherRule(int group):base(group)
 		{
 		}
 		

@@ -12,7 +12,6 @@ using com.elrevia.velbero.apt;
 using com.elrevia.velbero.core;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.core.misc;
-using com.elrevia.velbero.core.misc.manager.xml;
 using com.elrevia.velbero.@internal.apt;
 using com.elrevia.velbero.util;
 
@@ -61,11 +60,11 @@ namespace com.elrevia.velbero.audit.impl
 		{
 			AptObject par = obj.getParent();
 			// Recursing before running means analyzers run from the outermost declaration inward.
-			// The IS_VISITED bit keeps any ancestor from running twice across roots.
-			if (par is AptDeclaration && (((AptObjectImpl) par).getMask() & AptObjectImpl.IS_VISITED) == 0)
+			// The VISITED bit keeps any ancestor from running twice across roots.
+			if (par is AptDeclaration && (((AptObjectImpl) par).getMask() & AptObjectImpl.VISITED) == 0)
             {
                 visitParents(cv, par);
-                ((AptObjectImpl) par).setBits(AptObjectImpl.IS_VISITED);
+                ((AptObjectImpl) par).setBits(AptObjectImpl.VISITED);
                 cv.runDeclarationAnalyzers((AptDeclaration) par);
             }
 		}
@@ -73,12 +72,12 @@ namespace com.elrevia.velbero.audit.impl
 		{
 			// Delphi declarations, the model and compilation units themselves get no
 			// compilation-unit pass.
-			if (decl.getLanguage() == KindLanguage.DELPHI)
+			if (decl.getLanguage() == AptObject.DELPHI_LANGUAGE)
 				return ;
-			if (decl.getKind() == KindDeclaration.MODEL || decl.getKind() == KindDeclaration.COMPILATIONUNIT)
+			if (decl.getKind() == AptObject.MODEL || decl.getKind() == AptObject.COMPILATION_UNIT)
 				return ;
 			AptDeclaration[] pkgMembers = null;
-			if (decl.getKind() == KindDeclaration.PACKAGE)
+			if (decl.getKind() == AptObject.PACKAGE_DECLARATION)
 			{
 				AptPackage me = (AptPackage) decl;
 				pkgMembers = me.getMembers();
@@ -90,11 +89,11 @@ namespace com.elrevia.velbero.audit.impl
 			for (int i = 0; i < pkgMembers.Length; i++)
 			{
 				AptCompilationUnit comp = pkgMembers[i].getCompilationUnit();
-				// The IS_VISITED bit makes a compilation unit shared by several package members
+				// The VISITED bit makes a compilation unit shared by several package members
 				// run only once.
-				if (comp != null && !System.Object.ReferenceEquals(decl, comp) && ((((AptObjectImpl) comp).getMask() & AptObjectImpl.IS_VISITED) == 0))
+				if (comp != null && !System.Object.ReferenceEquals(decl, comp) && ((((AptObjectImpl) comp).getMask() & AptObjectImpl.VISITED) == 0))
 				{
-					((AptObjectImpl) comp).setBits(AptObjectImpl.IS_VISITED);
+					((AptObjectImpl) comp).setBits(AptObjectImpl.VISITED);
 					cv.runDeclarationAnalyzers(comp);
 				}
 			}
@@ -163,7 +162,7 @@ namespace com.elrevia.velbero.audit.impl
 			if (ErrorLog.timering)
 			{
 				long t2 = Util.nanoTime();
-				ErrorLog.log(ErrorLog.INFORMATION, Util.nanoToString(t2 - t1) + "\tSort Audit messages");
+				ErrorLog.log(ErrorLog.ERRLEVEL_INFO, Util.nanoToString(t2 - t1) + "\tSort Audit messages");
 			}
 		}
 		
@@ -191,17 +190,17 @@ namespace com.elrevia.velbero.audit.impl
             }
 			it = ht.entrySet().iterator();
 			long total = 0;
-			ErrorLog.log(ErrorLog.INFORMATION, "===Audit===");
-			ErrorLog.log(ErrorLog.INFORMATION, ncheck + "\tCount");
+			ErrorLog.log(ErrorLog.ERRLEVEL_INFO, "===Audit===");
+			ErrorLog.log(ErrorLog.ERRLEVEL_INFO, ncheck + "\tCount");
 			while (it.hasNext())
 			{
 				java.util.Map.Entry m = (java.util.Map.Entry) it.next();
                 String s = (String)m.getKey();
 				java.lang.Long value = (java.lang.Long) m.getValue();
 				total += value.longValue();
-				ErrorLog.log(ErrorLog.INFORMATION, Util.nanoToString(value.longValue()) + "\t" + s);
+				ErrorLog.log(ErrorLog.ERRLEVEL_INFO, Util.nanoToString(value.longValue()) + "\t" + s);
 			}
-			ErrorLog.log(ErrorLog.INFORMATION, Util.nanoToString(total) + "\tAll");
+			ErrorLog.log(ErrorLog.ERRLEVEL_INFO, Util.nanoToString(total) + "\tAll");
 		}
 		
 		//-------------------------------------
@@ -247,6 +246,19 @@ namespace com.elrevia.velbero.audit.impl
 			return rule;
 		}
 		
+		private AuditRule createAudit(ILog log, IAnalyzerDescriptor analyzerDescriptor)
+		{
+			try
+			{
+				return (AuditRule) ((com.elrevia.velbero.@internal.core.AnalyzerDescriptor) analyzerDescriptor).createExecutable(analyzerDescriptor.getImplementation(), java.lang.Class.FromType(typeof(AuditRule)));
+			}
+			catch (System.Exception e)
+			{
+				log.log(Messages.getMessages().getString("AuditPlugin.8"), new System.Object[]{analyzerDescriptor.getId(), e.Message});
+				return null;
+			}
+		}
+		
 		//-------------------------------------
 		
 		private void  setTopScope(AptDeclaration[] decls, JobControl jobControl)
@@ -262,11 +274,11 @@ namespace com.elrevia.velbero.audit.impl
 				}
 				// Compilation units are not marked themselves; their package members are marked
 				// INSIDE_SCOPE instead.
-				if (decls[i].getKind() == KindDeclaration.COMPILATIONUNIT)
+				if (decls[i].getKind() == AptObject.COMPILATION_UNIT)
 					// need these two seps since all we have is the interface
 					setTopScope(((AptPackage) ((AptCompilationUnit) decls[i])).getMembers(), jobControl);
 				else
-				    ((AptDeclarationImpl) decls[i]).setBits(AptObjectImpl.INSIDE_SCOPE);
+				    ((AptDeclarationImpl) decls[i]).setBits(AptObjectImpl.TOP_SCOPE);
 			}
 		}
 	}

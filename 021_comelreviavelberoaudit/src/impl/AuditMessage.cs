@@ -11,7 +11,6 @@ using com.elrevia.velbero.core;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.core.misc;
 using com.elrevia.velbero.core.misc.audit;
-using com.elrevia.velbero.sharedresources;
 using com.elrevia.velbero.util;
 
 namespace com.elrevia.velbero.audit.impl
@@ -38,7 +37,7 @@ namespace com.elrevia.velbero.audit.impl
 
 		public AuditMessage(ITemplateFormatter templateFormatter, AuditRule audit, AptPosition position, 
             System.String text, System.Object[] values)
-            : base(SEV_WARNING, text, values)
+            : base(IAuditMessage_Fields.SEVERITY_WARNING, text, values)
 		{
 			this.templateFormatter = templateFormatter;
 			this.position = position;
@@ -135,7 +134,7 @@ namespace com.elrevia.velbero.audit.impl
 					AptDeclaration dec = position.getScope();
 					// Walks up from the scope to the enclosing package. If none is found, pkg
 					// stays null and the package value is written empty.
-					while (dec != null && dec.getKind() != KindDeclaration.PACKAGE)
+					while (dec != null && dec.getKind() != AptObject.PACKAGE_DECLARATION)
 						dec = (AptDeclaration) dec.getParent();
 					if (dec != null)
 						pkg = dec.getName();
@@ -226,7 +225,7 @@ namespace com.elrevia.velbero.audit.impl
 			if (values != null)
 			{
 				if (other.values == null)
-					return true;
+					return false;
 				if (values.Length != other.values.Length)
 					return false;
 				for (int i = 0; i < values.Length; i++)

@@ -5,8 +5,6 @@
 using com.elrevia.velbero.audit.sync;
 using com.elrevia.velbero.core;
 using com.elrevia.velbero.core.audit;
-using com.elrevia.velbero.core.misc.manager.xml;
-using com.elrevia.velbero.sharedresources;
 
 namespace com.elrevia.velbero.audit.impl
 {

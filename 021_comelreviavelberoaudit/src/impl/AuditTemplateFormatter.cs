@@ -44,20 +44,20 @@ namespace com.elrevia.velbero.audit.impl
                     switch (((java.lang.Integer)printObject).intValue())
                     {
 
-                        case Constants.SHIFT_LEFT:
+                        case AptObject.SL_EXPRESSION:
                             return "<<";
-                        case Constants.SHIFT_RIGHT:
+                        case AptObject.SR_EXPRESSION:
                             return ">>";
-                        case Constants.URSHIFT:
+                        case AptObject.BSR_EXPRESSION:
                             return ">>>";
                     }
                     return null;
                 case 'T':
                     switch (((java.lang.Integer)printObject).intValue())
                     {
-                        case KindType.INT:
+                        case AptObject.INT_TYPE:
                             return "int";
-                        case KindType.LONG:
+                        case AptObject.LONG_TYPE:
                             return "long";
                     }
                     return null;

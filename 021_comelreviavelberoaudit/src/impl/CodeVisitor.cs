@@ -111,11 +111,11 @@ namespace com.elrevia.velbero.audit.impl
 
 		/// <summary>
 		/// Called with operation -1 before an analyzer runs and +1 after it, so the stored value
-		/// grows by end minus start; it does nothing unless ErrorLog.debug is on and a map is set.
+		/// grows by end minus start; it does nothing unless ErrorLog.timering is on and a map is set.
 		/// </summary>
 		private void add(System.Object plugin, long operation)
 		{
-			if (com.elrevia.velbero.util.ErrorLog.debug)
+			if (com.elrevia.velbero.util.ErrorLog.timering)
 			{
 				if (myPluginTimering == null)
 				{
@@ -493,7 +493,15 @@ namespace com.elrevia.velbero.audit.impl
 		/// </summary>
 		private bool safeRun(Runnable analyzerLauncher, System.String msg)
 		{
-			Throwable ex = com.elrevia.velbero.util.Util.safeRun(analyzerLauncher);
+			Throwable ex = null;
+			try
+			{
+				analyzerLauncher.run();
+			}
+			catch (System.Exception e)
+			{
+				ex = e is Throwable ? (Throwable) e : com.elrevia.velbero.util.Util.wrapException(e);
+			}
 			if (ex != null)
 			{
 				if (com.elrevia.velbero.util.ErrorLog.debug)
@@ -532,7 +540,7 @@ namespace com.elrevia.velbero.audit.impl
 		/// </summary>
 		[JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
 		[JavaFlags(4227077)]
-		public override System.Object MemberwiseClone()
+		public new virtual System.Object MemberwiseClone()
 		{
 			ObjectImpl.clone(this);
 			return base.MemberwiseClone();
@@ -570,7 +578,6 @@ namespace com.elrevia.velbero.audit.impl
 				return this;
 			}
 
-			[JavaFlags(2)]
 			[JavaFlags(2)]
 			public AnalyzerLauncher()
 			{
@@ -615,7 +622,6 @@ namespace com.elrevia.velbero.audit.impl
 				myVisitor = null;
 			}
 
-			[JavaFlags(2)]
 			[JavaFlags(2)]
 			public VisitorLauncher()
 			{

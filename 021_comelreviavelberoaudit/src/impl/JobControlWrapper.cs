@@ -25,7 +25,7 @@ namespace com.elrevia.velbero.audit.impl
 
             [JavaFlags(4227077)]
             [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
-            public override System.Object MemberwiseClone()
+            public new virtual System.Object MemberwiseClone()
             {
                 ObjectImpl.clone(this);
                 return base.MemberwiseClone();
@@ -115,7 +115,7 @@ namespace com.elrevia.velbero.audit.impl
 
         [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
         [JavaFlags(4227077)]
-        public override System.Object MemberwiseClone()
+        public new virtual System.Object MemberwiseClone()
         {
             ObjectImpl.clone(this);
             return base.MemberwiseClone();

@@ -47,7 +47,7 @@ namespace com.elrevia.velbero.audit.impl
 		/// <summary>
 		/// Created once during static initialization and shared by all lookups.
 		/// </summary>
-		private static readonly com.elrevia.velbero.util.PropertyLoader propertyLoader = new com.elrevia.velbero.util.PropertyLoader("com.elrevia.velbero.audit.AuditPluginMessages");
+		private static readonly com.elrevia.velbero.util.PropertyLoader propertyLoader = new com.elrevia.velbero.util.PropertyLoader(new MessagesBundle(), BUNDLE_NAME);
 
 		private static readonly com.elrevia.velbero.core.audit.IMessagesBundle messageBundle = new MessagesBundle();
 

@@ -63,7 +63,7 @@ namespace com.elrevia.velbero.audit.impl
             // replaced by a logged notice and is not kept.
             if ( XMLOutput && ( pos == null || pos.getScope() == null ) )
             {
-               log.log( new Message( 2, audit.getMessagesBundle().
+               log.log( new com.elrevia.velbero.core.misc.Message( 2, audit.getMessagesBundle().
                                     getString( "ReportManager.2" ) ) );
                return null;
             }

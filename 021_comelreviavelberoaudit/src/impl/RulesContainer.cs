@@ -62,9 +62,9 @@ namespace com.elrevia.velbero.audit.impl
       {
          int group = auditRule.getGroup();
          // Group is a bit mask, and each set bit adds the rule to its list independently. A rule
-         // with DATAFLOW_GROUP | EXPRESSION_GROUP is visited in the expression phase and also
+         // with DATAFLOW_REQ | EXPRESSION_GRP is visited in the expression phase and also
          // contributes FSAs.
-         if ( ( group & AuditRule.DATAFLOW_GROUP ) != 0 )
+         if ( ( group & AuditRule.DATAFLOW_REQ ) != 0 )
          {
             // One dataflow analyzer is built on the model when the first dataflow rule arrives;
             // with no such rule, getDataflowAnalyzer returns null.
@@ -73,11 +73,11 @@ namespace com.elrevia.velbero.audit.impl
 
             myDataflowRules.add( auditRule );
          }
-         if ( ( group & AuditRule.STATEMENT_GROUP ) != 0 )
+         if ( ( group & AuditRule.STATEMENT_GRP ) != 0 )
             myStatementRules.add( auditRule );
-         if ( ( group & AuditRule.EXPRESSION_GROUP ) != 0 )
+         if ( ( group & AuditRule.EXPRESSION_GRP ) != 0 )
             myExpressionRules.add( auditRule );
-         if ( ( group & AuditRule.DECLARATION_GROUP ) != 0 )
+         if ( ( group & AuditRule.DECLARATION_GRP ) != 0 )
             myDeclarationRules.add( auditRule );
 
          // Only AuditRuleImpl rules receive the lock analyzer; any other rule with the
@@ -86,7 +86,7 @@ namespace com.elrevia.velbero.audit.impl
          {
             AuditRuleImpl ruleImpl = (AuditRuleImpl)auditRule;
 
-            if ( ( group & AuditRule.SYNCHRONIZATION_GROUP ) != 0 )
+            if ( ( group & AuditRuleImpl.RESOURCE_LOCK_REQ ) != 0 )
                ruleImpl.setLockAnalyzer( getLockAnalyzer( myInspector ) );
          }
       }

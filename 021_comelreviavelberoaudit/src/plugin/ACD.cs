@@ -14,7 +14,7 @@ namespace com.elrevia.velbero.audit.plugin
    public class ACD : AuditRuleImpl
    {
       public ACD()
-         : base( AuditRule.DECLARATION_GROUP )
+         : base( AuditRule.DECLARATION_GRP )
       {
       }
 
@@ -22,8 +22,8 @@ namespace com.elrevia.velbero.audit.plugin
       {
          if ( type.isInterface() == false && type.isAbstract() == true )
          {
-            if ( containsDeclaration( type.getAllMethods(), Modifier.ABSTRACT, false ) == false &&
-                 containsDeclaration( type.getAllProperties(), Modifier.ABSTRACT, false ) == false )
+            if ( containsDeclaration( type.getAllMethods(), AptModifier.ABSTRACT, false ) == false &&
+                 containsDeclaration( type.getAllProperties(), AptModifier.ABSTRACT, false ) == false )
             {
                message( type, "AuditACD.1", new object[]{ type } );
             }

@@ -13,7 +13,7 @@ namespace com.elrevia.velbero.audit.plugin
    public class ACE : AuditRuleImpl
    {
       public ACE()
-         : base( AuditRule.EXPRESSION_GROUP )
+         : base( AuditRule.EXPRESSION_GRP )
       {
       }
 

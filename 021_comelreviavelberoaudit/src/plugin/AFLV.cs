@@ -12,7 +12,7 @@ namespace com.elrevia.velbero.audit.plugin
    public class AFLV : AuditRuleImpl
    {
       public AFLV()
-         : base( AuditRule.EXPRESSION_GROUP )
+         : base( AuditRule.EXPRESSION_GRP )
       {
       }
 

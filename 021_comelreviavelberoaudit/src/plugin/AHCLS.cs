@@ -10,7 +10,7 @@ namespace com.elrevia.velbero.audit.plugin
    public class AHCLS : AuditRuleImpl
    {
       public AHCLS()
-         : base( EXPRESSION_GROUP )
+         : base( EXPRESSION_GRP )
       {
       }
 

@@ -14,7 +14,7 @@ namespace com.elrevia.velbero.audit.plugin
    public class AIOR : AuditRuleImpl
    {
       public AIOR()
-         : base( DATAFLOW_GROUP | EXPRESSION_GROUP )
+         : base( DATAFLOW_REQ | EXPRESSION_GRP )
       {
       }
 

@@ -11,7 +11,7 @@ namespace com.elrevia.velbero.audit.plugin
    public class ALN : AuditRuleImpl
    {
       public ALN()
-         : base( DATAFLOW_GROUP | EXPRESSION_GROUP )
+         : base( DATAFLOW_REQ | EXPRESSION_GRP )
       {
       }
 

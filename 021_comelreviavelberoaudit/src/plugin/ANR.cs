@@ -12,7 +12,7 @@ namespace com.elrevia.velbero.audit.plugin
    public class ANR : AuditRuleImpl
    {
       public ANR()
-         : base( DATAFLOW_GROUP | EXPRESSION_GROUP )
+         : base( DATAFLOW_REQ | EXPRESSION_GRP )
       {
       }
 

@@ -198,7 +198,7 @@ namespace com.elrevia.velbero.audit.plugin
 
 			[JavaFlags(4227077)]
 			[JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
-			public override System.Object MemberwiseClone()
+			public new virtual System.Object MemberwiseClone()
 			{
 				ObjectImpl.clone(this);
 				return base.MemberwiseClone();
@@ -728,7 +728,7 @@ namespace com.elrevia.velbero.audit.plugin
 			}
 			[JavaFlags(4227077)]
 			[JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
-			public override System.Object MemberwiseClone()
+			public new virtual System.Object MemberwiseClone()
 			{
 				ObjectImpl.clone(this);
 				return base.MemberwiseClone();

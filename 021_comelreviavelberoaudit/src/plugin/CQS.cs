@@ -52,7 +52,7 @@ namespace com.elrevia.velbero.audit.plugin
 			}
 			[JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
 			[JavaFlags(4227077)]
-			public override System.Object MemberwiseClone()
+			public new virtual System.Object MemberwiseClone()
 			{
 				ObjectImpl.clone(this);
 				return base.MemberwiseClone();

@@ -177,7 +177,7 @@ namespace com.elrevia.velbero.audit.plugin {
 
             [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
             [JavaFlags(4227077)]
-            public override object MemberwiseClone() {
+            public new virtual object MemberwiseClone() {
                 ObjectImpl.clone((object) this);
                 return base.MemberwiseClone();
             }
@@ -441,7 +441,7 @@ namespace com.elrevia.velbero.audit.plugin {
 
             [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
             [JavaFlags(4227077)]
-            public override object MemberwiseClone() {
+            public new virtual object MemberwiseClone() {
                 ObjectImpl.clone((object) this);
                 return base.MemberwiseClone();
             }

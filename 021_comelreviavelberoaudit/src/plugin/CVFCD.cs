@@ -109,7 +109,7 @@ namespace com.elrevia.velbero.audit.plugin {
 
             [JavaFlags(4227077)]
             [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
-            public override object MemberwiseClone() {
+            public new virtual object MemberwiseClone() {
                 ObjectImpl.clone((object) this);
                 return base.MemberwiseClone();
             }

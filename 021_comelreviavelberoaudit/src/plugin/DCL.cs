@@ -268,7 +268,7 @@ namespace com.elrevia.velbero.audit.plugin{
             }
 
             [JavaFlags(4227077)]
-            public override object MemberwiseClone() {
+            public new virtual object MemberwiseClone() {
                 ObjectImpl.clone(this);
                 return base.MemberwiseClone();
             }

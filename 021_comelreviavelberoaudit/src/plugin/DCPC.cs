@@ -93,7 +93,7 @@ using AptMethod = com.elrevia.velbero.apt.AptMethod;
             }
             
             [JavaFlags(4227077)]
-            public override object MemberwiseClone() {
+            public new virtual object MemberwiseClone() {
                 ObjectImpl.clone(this);
                 return base.MemberwiseClone();
             }

@@ -2,13 +2,13 @@ using System;
 
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.core;
-using com.elrevia.velbero.core.plugin.audit;
+using com.elrevia.velbero.core.audit;
 
 namespace com.elrevia.velbero.audit.plugin
 {
 	/// <summary> DeclareLessSpecificvariables
 	/// </summary>
-	public class DLSV : AuditRule
+	public class DLSV : com.elrevia.velbero.audit.impl.AuditRuleImpl
 	{
         AptClass[] basetypes;
 		

@@ -5,7 +5,7 @@ namespace com.elrevia.velbero.audit.plugin
   // This rule picks out the usage of readResolve and writeReplace methods
   // Since this rule checks that usages of those methods aren't there, subclass this rule
   // and set the appropriate messages if you wish to change the logic of the rule
-  public class EJB_SUBST : AuditRule{
+  public class EJB_SUBST : com.elrevia.velbero.audit.impl.AuditRuleImpl{
 
     private const int MethodVisit = 4;
 

@@ -409,7 +409,7 @@ namespace com.elrevia.velbero.audit.plugin
             }
 
 			[JavaThrownExceptions("1;java/lang/CloneNotSupportedException;"), JavaFlags(4227077)]
-			public override object MemberwiseClone()
+			public new virtual object MemberwiseClone()
 			{
 				ObjectImpl.clone(this);
 				return base.MemberwiseClone();

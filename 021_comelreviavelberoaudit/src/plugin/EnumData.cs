@@ -36,7 +36,12 @@ namespace com.elrevia.velbero.audit.plugin
 		/// such a constant is remembered as not belonging to any group.
 		/// </summary>
 		private static readonly EnumData SINGLE_VALUE = new EnumData.SingleValue();
+		/// <summary>
+		/// Shared group standing for the literal 0 in mask expressions.
+		/// </summary>
+		public static readonly EnumData ZERO_MASK = new EnumData();
 		private int myPrevVal;
+		private int myStep;
 		private SafeArrayList myList;
 		private AptVariable[] myVarsArray;
 		private bool myIsArithmeticalProgression;
@@ -68,6 +73,32 @@ namespace com.elrevia.velbero.audit.plugin
 		public virtual bool isProgression() => this.myIsArithmeticalProgression | this.myIsGeometricProgression;
 
 		public virtual int getPrevVal() => this.myPrevVal;
+
+		/// <summary>
+		/// Appends the next constant of the group. The group stays arithmetical while the step
+		/// between neighbours is the same, and geometric while each value doubles the one before,
+		/// starting from a value other than 0.
+		/// </summary>
+		public virtual void add(AptVariable var)
+		{
+			int value = getValue(var);
+			int count = this.myList.size();
+			if (count == 0)
+			{
+				this.myIsGeometricProgression = value != 0;
+			}
+			else
+			{
+				if (count == 1)
+					this.myStep = value - this.myPrevVal;
+				else if (value - this.myPrevVal != this.myStep)
+					this.myIsArithmeticalProgression = false;
+				if (value != this.myPrevVal * 2)
+					this.myIsGeometricProgression = false;
+			}
+			this.myPrevVal = value;
+			this.myList.add(var);
+		}
 
 		/// <summary>
 		/// Reads a constant's int value. An Integer literal is returned directly. A unary
@@ -273,7 +304,7 @@ namespace com.elrevia.velbero.audit.plugin
 		}
 
 		[JavaThrownExceptions("1;java/lang/CloneNotSupportedException;"), JavaFlags(4227077)]
-		public override object MemberwiseClone()
+		public new virtual object MemberwiseClone()
 		{
 			ObjectImpl.clone(this);
             return base.MemberwiseClone();

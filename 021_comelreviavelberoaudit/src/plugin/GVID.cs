@@ -33,7 +33,7 @@ namespace com.elrevia.velbero.audit.plugin
 			{
 				this.refs = new java.util.HashMap();
 			}
-			public override System.Object MemberwiseClone()
+			public new virtual System.Object MemberwiseClone()
 			{
 				com.ms.vjsharp.lang.ObjectImpl.clone(this);
 				return base.MemberwiseClone();

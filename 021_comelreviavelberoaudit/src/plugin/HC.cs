@@ -211,7 +211,7 @@ namespace com.elrevia.velbero.audit.plugin
                 
 			}
 			
-			public override System.Object MemberwiseClone()
+			public new virtual System.Object MemberwiseClone()
 			{
 				com.ms.vjsharp.lang.ObjectImpl.clone(this);
 				return base.MemberwiseClone();

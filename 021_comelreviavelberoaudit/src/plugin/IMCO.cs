@@ -12,9 +12,7 @@ using System;
 using com.elrevia.velbero.core;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.apt;
-using com.elrevia.velbero.dataflow.aptfacts;
 using com.elrevia.velbero.dataflow.values;
-using com.elrevia.velbero.dataflow.ssa;
 using com.elrevia.velbero.dataflow.fsa;
 using com.elrevia.velbero.util;
 namespace com.elrevia.velbero.audit.plugin

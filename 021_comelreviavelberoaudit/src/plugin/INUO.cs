@@ -6,7 +6,7 @@ namespace com.elrevia.velbero.audit.plugin
  * INUO - Inner class No Underscore Outer class
  *   Small sample Java Audit plugin
  */
-public class INUO : AuditRule
+public class INUO : com.elrevia.velbero.audit.impl.AuditRuleImpl
 {
   public INUO()
     : base(6)

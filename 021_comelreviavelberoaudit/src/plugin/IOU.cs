@@ -6,7 +6,6 @@ using com.elrevia.velbero.core;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.dataflow.values;
-using com.elrevia.velbero.dataflow.cfg;
 namespace com.elrevia.velbero.audit.plugin
 {
     public class IOU : com.elrevia.velbero.audit.impl.AuditRuleImpl

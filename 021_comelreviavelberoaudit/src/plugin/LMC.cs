@@ -216,7 +216,7 @@ namespace com.elrevia.velbero.audit.plugin
                 v.@in.@add(this);
             }
             
-            public override object MemberwiseClone()
+            public new virtual object MemberwiseClone()
             {
                 object tmp = this;
                 ObjectImpl.clone(tmp);

@@ -9,7 +9,6 @@
  */
 using System;
 using com.elrevia.velbero.apt;
-using com.elrevia.velbero.apt.visitors;
 using com.elrevia.velbero.audit.impl;
 using com.elrevia.velbero.core;
 using com.elrevia.velbero.core.audit;

@@ -17,7 +17,7 @@ namespace com.elrevia.velbero.audit.plugin
 {
     public class MAP : AuditRuleImpl
     {
-        public MAP() : base(STATIC | OTHER)
+        public MAP() : base(EXPRESSION_GRP | DECLARATION_GRP)
         { }
 
         public override void visitMethodCallExpression(AptMethodCallExpression call)

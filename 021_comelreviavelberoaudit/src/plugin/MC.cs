@@ -15,7 +15,7 @@ namespace com.elrevia.velbero.audit.plugin
 {
     public class MC : AuditRuleImpl
     {
-        public MC() : base(InterfaceMember.STATIC | InterfaceMember.OTHER)
+        public MC() : base(EXPRESSION_GRP | DECLARATION_GRP)
         { }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace com.elrevia.velbero.audit.plugin
 {
     public class MCC : AuditRuleImpl
     {
-        public MCC() : base(INSTANCE_FIELD | INSTANCE_METHOD)
+        public MCC() : base(EXPRESSION_GRP | DECLARATION_GRP)
         { }
 
         /// <summary>
@@ -43,10 +43,10 @@ namespace com.elrevia.velbero.audit.plugin
         {
             switch (expr.getKind())
             {
-                case AptUnaryExpression.PreIncrementation :
-                case AptUnaryExpression.PreDecrementation :
-                case AptUnaryExpression.PostIncrementation :
-                case AptUnaryExpression.PostDecrementation :
+                case AptObject.PRE_INC_EXPRESSION :
+                case AptObject.PRE_DEC_EXPRESSION :
+                case AptObject.POST_INC_EXPRESSION :
+                case AptObject.POST_DEC_EXPRESSION :
                     if (isSelfFieldAccess(expr.getOperand()))
                    nonConstantAccess(expr);
                     break;
@@ -65,7 +65,7 @@ namespace com.elrevia.velbero.audit.plugin
             // class that is or derives from the callee's class, or when its target is itself a
             // self-field access. The mark is set only when the enclosing method is not const or is
             // virtual.
-            if (((target == null || target.getKind() == AptExpression.NullLiteral) &&
+            if (((target == null || target.getKind() == AptObject.NULL_LITERAL_EXPRESSION) &&
                 isSelfComponentAccess(expr, refCls)) ||
                 (target != null && isSelfFieldAccess(target)))
                 if (met != null && (!met.isConst() || met.isVirtual()))
@@ -79,7 +79,7 @@ namespace com.elrevia.velbero.audit.plugin
         {
             switch (expr.getKind())
             {
-                case AptExpression.VariableAccess:
+                case AptObject.FIELD_ACCESS_EXPRESSION:
                     AptVariable decl = ((AptVariableAccessExpression)expr).getVariable();
                     // Allow accesses to local fieds, but disallow static accesses
                     // or on mutable fields
@@ -90,12 +90,12 @@ namespace com.elrevia.velbero.audit.plugin
                     // self-field access, so a field reached through a pointer does not count.
                     AptClass refCls = decl.getDeclaringClass();
                     AptExpression baseExpr = ((AptVariableAccessExpression)expr).getReference();
-                    if (baseExpr == null || baseExpr.getKind() == AptExpression.NullLiteral)
+                    if (baseExpr == null || baseExpr.getKind() == AptObject.NULL_LITERAL_EXPRESSION)
                         return isSelfComponentAccess(expr, refCls);
                     else
                         return !baseExpr.getType().isPointer() && isSelfFieldAccess(baseExpr);
                 // An element write such as arr[i] = v counts when arr itself is a self field.
-                case AptExpression.ArrayAccess:
+                case AptObject.ARRAY_ACCESS_EXPRESSION:
                     return isSelfFieldAccess(((AptArrayAccessExpression)expr).getBase());
                 default:
                     return false;

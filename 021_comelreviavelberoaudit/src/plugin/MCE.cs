@@ -12,7 +12,7 @@ namespace com.elrevia.velbero.audit.plugin
 {
     public class MCE : AuditRuleImpl
     {
-        public MCE() : base(InterfaceMember.OTHER)
+        public MCE() : base(EXPRESSION_GRP)
         { }
 
         public override void visitMethodCallExpression(com.elrevia.velbero.apt.AptMethodCallExpression expr)

@@ -16,7 +16,7 @@ namespace com.elrevia.velbero.audit.plugin
 {
     public class MCP : AuditRuleImpl
     {
-        public MCP() : base(INSTANCE_FIELD | INSTANCE_METHOD)
+        public MCP() : base(EXPRESSION_GRP | DECLARATION_GRP)
         { }
 
         public override void setParameters(IParameterRegistry registry)
@@ -107,10 +107,10 @@ namespace com.elrevia.velbero.audit.plugin
                 // declaration.
                 if (!var.isSingleDeclaration())
                     return;
-                RefactoringAutofixFactory.changeModifiers(m, getAutoFixName(m), var, InterfaceMember.PROTECTED, InterfaceMember.PRIVATE);
+                RefactoringAutofixFactory.changeModifiers(m, getAutoFixName(m), var, AptModifier.PROTECTED, AptModifier.PRIVATE);
             }
             else
-                RefactoringAutofixFactory.changeModifiers(m, getAutoFixName(m), member, InterfaceMember.PROTECTED, InterfaceMember.PRIVATE);
+                RefactoringAutofixFactory.changeModifiers(m, getAutoFixName(m), member, AptModifier.PROTECTED, AptModifier.PRIVATE);
         }
 
     }

@@ -12,14 +12,12 @@ using System;
 using com.elrevia.velbero.core;
 using com.elrevia.velbero.core.audit;
 using com.ms.vjsharp.cor;
-using com.elrevia.velbero.@internal.util;
 using com.ms.vjsharp.util;
 using com.elrevia.velbero.util;
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.dataflow;
 using com.elrevia.velbero.dataflow.values;
 using com.elrevia.velbero.core.misc.audit;
-using com.elrevia.velbero.util.concurrent;
 using com.ms.vjsharp;
 using com.ms.vjsharp.lang;
 using com.elrevia.velbero.audit.impl;
@@ -174,7 +172,7 @@ namespace com.elrevia.velbero.audit.plugin {
 */
 			[JavaFlags(4227077)]
 			[JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
-			public override  Object MemberwiseClone()
+			public new virtual  Object MemberwiseClone()
 			{
 				ObjectImpl.clone(this);
 				return base.MemberwiseClone();
@@ -207,7 +205,7 @@ namespace com.elrevia.velbero.audit.plugin {
 */
 			[JavaFlags(4227077)]
 			[JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
-			public override  Object MemberwiseClone()
+			public new virtual  Object MemberwiseClone()
 			{
 				ObjectImpl.clone(this);
 				return base.MemberwiseClone();

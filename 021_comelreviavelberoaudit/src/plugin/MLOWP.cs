@@ -7,14 +7,12 @@
 using com.elrevia.velbero.core;
 using com.elrevia.velbero.core.audit;
 using com.ms.vjsharp.cor;
-using com.elrevia.velbero.@internal.util;
 using com.ms.vjsharp.util;
 using com.elrevia.velbero.util;
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.dataflow;
 using com.elrevia.velbero.dataflow.values;
 using com.elrevia.velbero.core.misc.audit;
-using com.elrevia.velbero.util.concurrent;
 using com.ms.vjsharp;
 using com.elrevia.velbero.audit.impl;
 

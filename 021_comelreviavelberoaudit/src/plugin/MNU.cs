@@ -83,6 +83,8 @@ public partial class MNU : AuditRuleImpl
 
    private class Used : AptAuditData
    {}
+
+   private static readonly Used usedFlag = new Used();
 	
 public virtual bool isVariableInitialization (AptAccessExpression acc)
    {
@@ -106,7 +108,7 @@ public virtual bool isVariableInitialization (AptAccessExpression acc)
          return;
       if (method.getAuditData(java.lang.Class.FromType(typeof(Used))) != null)
          return;
-      IAuditMessage message = message(method, "AuditMNU.1", new object [] {method});
+      IAuditMessage message = this.message(method, "AuditMNU.1", new object [] {method});
       if (message != null)
          RefactoringAutofixFactory.remove(
              message, getAutoFixName(message, 1), method);
@@ -125,7 +127,7 @@ public virtual bool isVariableInitialization (AptAccessExpression acc)
           || name.Equals("serialVersionUID")
           || name.Equals("serialPersistentFields"))
          return;
-      IAuditMessage message = message(field, 
+      IAuditMessage message = this.message(field, 
                                       field.isPrivate() ? "AuditMNU.2" : "AuditMNU.3",
                                       new object [] {field});
       // The message is already issued above; only the remove autofix is limited to fields declared

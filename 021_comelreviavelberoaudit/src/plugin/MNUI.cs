@@ -1,13 +1,13 @@
 using System;
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.core;
-using com.elrevia.velbero.core.plugin.audit;
+using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.@internal.core.plugin.audit;
 
 namespace com.elrevia.velbero.audit.plugin
 {
 
-	public class MNUI : AuditRule
+	public class MNUI : com.elrevia.velbero.audit.impl.AuditRuleImpl
 	{
 		public MNUI()
 			: base(6)
@@ -20,7 +20,7 @@ namespace com.elrevia.velbero.audit.plugin
 			{
 			}
 
-			public override System.Object MemberwiseClone()
+			public new virtual System.Object MemberwiseClone()
 			{
 				com.ms.vjsharp.lang.ObjectImpl.clone(this);
 				return base.MemberwiseClone();

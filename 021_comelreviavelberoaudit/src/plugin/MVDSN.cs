@@ -48,8 +48,8 @@ public class MVDSN : AuditRuleImpl {
             if (getKind(outerDecl) != kind ||
                 (kind != 306 && cls != outerDecl.getDeclaringClass())) {
                if (message == null)
-                  message = message(decl, "AuditMVDSN.1", null);
-               message(message, outerDecl, "AuditMVDSN.2", new object [] {outerDecl});
+                  message = this.message(decl, "AuditMVDSN.1", null);
+               this.message(message, outerDecl, "AuditMVDSN.2", new object [] {outerDecl});
             }
          }
       }

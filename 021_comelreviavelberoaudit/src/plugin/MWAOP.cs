@@ -137,7 +137,7 @@ public class MWAOP : AuditRuleImpl
       AptExpression right = skipCast(ex.getRightOperand());
       if (mixArithmetic(ex, left, right) || mixShift(ex, left, right) || mixBit(ex, left, right) || mixCmp(ex, left, right) || mixLogical(ex, left, right))
       {
-         IAuditMessage message = message(ex, "AuditMWAOP", null);
+         IAuditMessage message = this.message(ex, "AuditMWAOP", null);
          if (message != null)
          {
             // Adding parenthesis to all expressions

@@ -1,8 +1,7 @@
 using java.util;
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.core;
-using com.elrevia.velbero.core.plugin;
-using com.elrevia.velbero.core.plugin.audit;
+using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.dataflow;
 using com.elrevia.velbero.dataflow.fsa;
 using com.elrevia.velbero.dataflow.values;
@@ -10,7 +9,7 @@ using com.elrevia.velbero.@internal.core.plugin.audit;
 
 namespace com.elrevia.velbero.audit.plugin
 {
-	public class NFSA : AuditRule
+	public class NFSA : com.elrevia.velbero.audit.impl.AuditRuleImpl
 	{
 		public NFSA() : base(4)
 		{
@@ -21,14 +20,14 @@ namespace com.elrevia.velbero.audit.plugin
 		/// </summary>
 		public override void visitVariable(AptVariable field)
 		{
-			if (field.getKind() != AptObject.FIELD)
+			if (field.getKind() != AptObject.FIELD_DECLARATION)
 			  return;
 			if (field.isStatic() && !field.isFinal())
 			{
 				IAuditMessage msg = this.message(field, "AuditNFSA.1", new object[]{field});
 				if (msg != null)
 				{
-					ESAutoFix fix = new ESAutoFix(msg, AuditRule.getAutoFixName(msg));
+					ESAutoFix fix = new ESAutoFix(msg, getAutoFixName(msg));
 					// The keyword is inserted at the start of the enclosing declaration, ahead of
 					// any modifiers already there.
 					fix.insert(field.getParent().getPosition(), "final ");

@@ -4,13 +4,11 @@
  * with key AuditNLC.1 only when isSuspicious accepts it, which happens only for four literal kinds
  * whose value is not 0, 1 or -1. Every other literal kind is never reported.
  */
-using com.elrevia.velbero.core.audit.plugin;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.dataflow.values;
 using com.elrevia.velbero.audit.impl;
 using com.elrevia.velbero.core;
-using com.elrevia.velbero.core.counters;
 
 namespace com.elrevia.velbero.audit.plugin
 {

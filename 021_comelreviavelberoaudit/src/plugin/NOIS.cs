@@ -4,15 +4,12 @@
  * branch is always reported. Without an else, only operands of certain kinds are reported and all
  * others are left alone.
  */
-using com.elrevia.velbero.core.audit.plugin;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.dataflow.values;
 using com.elrevia.velbero.audit.impl;
 using com.elrevia.velbero.core;
-using com.elrevia.velbero.core.counters;
 using com.elrevia.velbero.dataflow.fsa;
-using com.elrevia.velbero.dataflow.guards;
 using com.elrevia.velbero.util;
 
 namespace com.elrevia.velbero.audit.plugin

@@ -4,10 +4,8 @@
  * equality against getQualifiedName.
  */
 using System;
-using com.elrevia.velbero.core.audit.plugin;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.core;
-using com.elrevia.velbero.core.counters;
 using com.elrevia.velbero.dataflow.values;
 
 using com.elrevia.velbero.util;

@@ -8,13 +8,11 @@
  * nodes involved, and new states often share those lists with the state they came from.
  */
 using System;
-using com.elrevia.velbero.core.audit.plugin;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.dataflow.values;
 using com.elrevia.velbero.audit.impl;
 using com.elrevia.velbero.core;
-using com.elrevia.velbero.core.counters;
 using com.elrevia.velbero.dataflow.fsa;
 using com.elrevia.velbero.util;
 

@@ -6,13 +6,11 @@
  * neither method and is never reported.
  */
 using System;
-using com.elrevia.velbero.core.audit.plugin;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.dataflow.values;
 using com.elrevia.velbero.audit.impl;
 using com.elrevia.velbero.core;
-using com.elrevia.velbero.core.counters;
 
 namespace com.elrevia.velbero.audit.plugin
 {

@@ -7,13 +7,11 @@
  * strictness comes from the level parameter and is 1 by default.
  */
 using System.Collections;
-using com.elrevia.velbero.core.audit.plugin;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.dataflow.values;
 using com.elrevia.velbero.audit.impl;
 using com.elrevia.velbero.core;
-using com.elrevia.velbero.core.counters;
 
 namespace com.elrevia.velbero.audit.plugin
 {

@@ -3,13 +3,11 @@
  * the message argument, and attaches an automatic fix that changes that modifier. A class that is
  * not an interface, or an interface without the bit, returns at once.
  */
-using com.elrevia.velbero.core.audit.plugin;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.dataflow.values;
 using com.elrevia.velbero.audit.impl;
 using com.elrevia.velbero.core;
-using com.elrevia.velbero.core.counters;
 using com.elrevia.velbero.core.misc.audit;
 
 namespace com.elrevia.velbero.audit.plugin

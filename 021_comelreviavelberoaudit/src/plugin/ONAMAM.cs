@@ -17,7 +17,7 @@ namespace com.elrevia.velbero.audit.plugin
     /// </summary>
     public class ONAMAM : AuditRuleImpl
     {
-        public ONAMAM() : base(AptProgramElement.METHOD)
+        public ONAMAM() : base(DECLARATION_GRP)
         {
         }
 

@@ -26,7 +26,7 @@ namespace com.elrevia.velbero.audit.plugin
         /// </summary>
         private const int OTHER_SUBTRACT = 168;
 
-        public ONE() : base(AptProgramElement.BINARY_EXPRESSION | AptProgramElement.UNARY_EXPRESSION)
+        public ONE() : base(EXPRESSION_GRP)
         {
         }
 
@@ -50,47 +50,47 @@ namespace com.elrevia.velbero.audit.plugin
 
             switch (expr.getKind())
             {
-                case AptProgramElement.MULTIPLY:
-                case AptProgramElement.mASSIGN_MUL:
+                case AptObject.MUL_EXPRESSION:
+                case AptObject.ASSIGNMENT_MUL_EXPRESSION:
                     {
                         // The second argument names the zero operand: 2 when the left domain is
                         // not zero, else 1, so for a*b with only b known to be zero it is 2.
                         if (Util.isZero(leftDomain) || Util.isZero(rightDomain))
                             message(expr, "AuditONE.1",
-                                    new Object[]{new java.lang.Integer(AptProgramElement.MULTIPLY),
+                                    new Object[]{new java.lang.Integer(AptObject.MUL_EXPRESSION),
                                     new java.lang.Integer(!Util.isZero(leftDomain) ? 2 : 1)});
                         break;
                     }
-                case AptProgramElement.DIVIDE:
-                case AptProgramElement.DIVIDE_eq:
+                case AptObject.DIV_EXPRESSION:
+                case AptObject.ASSIGNMENT_DIV_EXPRESSION:
                     {
                         if (Util.isZero(rightDomain))
                             message(expr, "AuditONE.1",
-                                    new Object[] { new java.lang.Integer(AptProgramElement.DIVIDE) });
+                                    new Object[] { new java.lang.Integer(AptObject.DIV_EXPRESSION) });
                         break;
                     }
-                case AptProgramElement.ADD:
-                case AptProgramElement.mASSIGN_ADD:
+                case AptObject.ADD_EXPRESSION:
+                case AptObject.ASSIGNMENT_ADD_EXPRESSION:
                     {
                         if (Util.isOne(leftDomain) || Util.isOne(rightDomain))
                             message(expr, "AuditONE.1", 
-                                    new Object[] {new java.lang.Integer(AptProgramElement.ADD),
+                                    new Object[] {new java.lang.Integer(AptObject.ADD_EXPRESSION),
                                     new java.lang.Integer(!Util.isZero(leftDomain) ? 2 : 1)});
                         break;
                     }
-                case AptProgramElement.SUBTRACT:
+                case AptObject.SUB_EXPRESSION:
                 case OTHER_SUBTRACT:
-                case AptProgramElement.mASSIGN_SUB:
+                case AptObject.ASSIGNMENT_SUB_EXPRESSION:
                     {
                         // Only the right operand matters here: subtracting a one is reported,
                         // while a one on the left is not.
                         if (Util.isOne(rightDomain))
                             message(expr, "AuditONE.1", 
-                                    new Object[] { new java.lang.Integer(AptProgramElement.SUBTRACT) });
+                                    new Object[] { new java.lang.Integer(AptObject.SUB_EXPRESSION) });
                         break;
                     }
-                case AptProgramElement.REMAINDER:
-                case AptProgramElement.mASSIGN_MOD:
+                case AptObject.MOD_EXPRESSION:
+                case AptObject.ASSIGNMENT_MOD_EXPRESSION:
                     {
                         // Non-integral operands yield null, so floating-point remainders are never
                         // examined.
@@ -115,7 +115,7 @@ namespace com.elrevia.velbero.audit.plugin
                         }
                         break;
                     }
-                case AptProgramElement.mASSIGN:
+                case AptObject.ASSIGNMENT_EXPRESSION:
                     {
                         AptVariable v = left.getReferencedVariable();
                         // A self-assignment is reported only when both sides reference the same
@@ -143,6 +143,17 @@ namespace com.elrevia.velbero.audit.plugin
             if (val is AptIntegralDomain)
                 return (AptIntegralDomain)val;
             return null;
+        }
+
+        /// <summary>
+        /// True for a variable access on the current object: no qualifier, or this/base.
+        /// </summary>
+        private bool isThisReference(AptExpression expr)
+        {
+            if (!(expr is AptVariableAccessExpression))
+                return false;
+            AptExpression reference = ((AptVariableAccessExpression)expr).getReference();
+            return reference == null || reference is AptSelfExpression;
         }
 
         public override void visitBinaryExpression(AptBinaryExpression expr)

@@ -45,7 +45,7 @@ namespace com.elrevia.velbero.audit.plugin
         /// </summary>
         private MethodUse finallyList;
 
-        public ONF() : base(AptProgramElement.METHOD_CALL_EXPRESSION)
+        public ONF() : base(EXPRESSION_GRP | DECLARATION_GRP)
         {
         }
 
@@ -100,7 +100,7 @@ namespace com.elrevia.velbero.audit.plugin
                         // A nested try with catch clauses is skipped along with its exceptions;
                         // any other earlier statement with a non-empty getExceptions result
                         // counts.
-                        if (preStat.getKind() == AptProgramElement.TRY_STATEMENT &&
+                        if (preStat.getKind() == AptObject.TRY_STATEMENT &&
                             ((AptTryStatement)preStat).getCatchClauses().Length > 0)
                             continue;
                         AptClass[] ex = preStat.getExceptions();
@@ -121,7 +121,7 @@ namespace com.elrevia.velbero.audit.plugin
                     for (int i = 0; i < st2.Length && st2[i] != st; i++)
                     {
                         AptStatement preStat = st2[i];
-                        if ((preStat.getKind() == AptProgramElement.TRY_STATEMENT
+                        if ((preStat.getKind() == AptObject.TRY_STATEMENT
                              && ((AptTryStatement)preStat).getCatchClauses().Length > 0))
                             continue;
                         AptClass[] ex = preStat.getExceptions();

@@ -15,7 +15,7 @@ namespace com.elrevia.velbero.audit.plugin
     /// </summary>
     public class OPM : AuditRuleImpl
     {
-        public OPM() : base(AptProgramElement.METHOD)
+        public OPM() : base(DECLARATION_GRP)
         {
         }
 

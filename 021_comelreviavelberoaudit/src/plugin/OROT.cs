@@ -29,7 +29,7 @@ namespace com.elrevia.velbero.audit.plugin
         private bool checkNew;
 
 
-        public OROT() : base(AptProgramElement.METHOD)
+        public OROT() : base(DECLARATION_GRP)
         {
         }
 
@@ -58,7 +58,21 @@ namespace com.elrevia.velbero.audit.plugin
         /// <summary>
         /// Maps operator method names to boxed kind constants.
         /// </summary>
-        private static HashMap operatorsMap;
+        private static HashMap operatorsMap = newOperatorsMap();
+
+        private static HashMap newOperatorsMap()
+        {
+            HashMap map = new HashMap();
+            map.put("operator==", new java.lang.Integer(EQUAL));
+            map.put("operator!=", new java.lang.Integer(NOT_EQUAL));
+            map.put("operator+", new java.lang.Integer(ADD));
+            map.put("operator+=", new java.lang.Integer(ASSIGN_ADD));
+            map.put("operator-", new java.lang.Integer(SUB));
+            map.put("operator-=", new java.lang.Integer(ASSIGN_SUB));
+            map.put("operator new", new java.lang.Integer(NEW));
+            map.put("operator delete", new java.lang.Integer(DELETE));
+            return map;
+        }
 
         public override void visitClass(AptClass type)
         {

@@ -16,7 +16,7 @@ namespace com.elrevia.velbero.audit.plugin
     /// </summary>
     public class OSMWNS : AuditRuleImpl
     {
-        public OSMWNS() : base(AptProgramElement.METHOD)
+        public OSMWNS() : base(DECLARATION_GRP)
         {
         }
 

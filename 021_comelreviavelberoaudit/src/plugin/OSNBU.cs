@@ -12,7 +12,7 @@ namespace com.elrevia.velbero.audit.plugin
     /// </summary>
     public class OSNBU : AuditRuleImpl
     {
-        public OSNBU() : base(AptProgramElement.CONDITIONAL_EXPRESSION)
+        public OSNBU() : base(EXPRESSION_GRP)
         {
         }
 

@@ -21,7 +21,7 @@ namespace com.elrevia.velbero.audit.plugin
     /// </summary>
     public class OWS : AuditRuleImpl
     {
-        public OWS() : base(AptProgramElement.METHOD)
+        public OWS() : base(DECLARATION_GRP)
         {
         }
 

@@ -24,7 +24,7 @@ namespace com.elrevia.velbero.audit.plugin
 			}
 			[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
 			[com.ms.vjsharp.cor.JavaFlags(4227077)]
-			public override System.Object MemberwiseClone()
+			public new virtual System.Object MemberwiseClone()
 			{
 				com.ms.vjsharp.lang.ObjectImpl.clone(this);
 				return base.MemberwiseClone();
@@ -35,6 +35,7 @@ namespace com.elrevia.velbero.audit.plugin
 				return com.ms.vjsharp.lang.ObjectImpl.jloToString(this);
 			}
 		}
+		private static readonly VariableAccess MODIFIED = new VariableAccess();
 		public PCC()
 			: base(6)
 		{
@@ -185,7 +186,7 @@ PCC this_Renamed = this;
 			// VariableAccess audit data. It has a non-empty name, modifier bit 67108864 is clear,
 			// and it is a formal parameter not already pointing to const. Its method is not
 			// virtual or native, has a body and is not the main method.
-			if (var.getAuditData(java.lang.Class.FromType(typeof(PCC.VariableAccess))) == null && var.getName() != null && var.getName().Length != 0 && (var.getModifiers() & 67108864) == 0 && var.isFormalParameter() && !this_Renamed.isConstantPointerType(var.getType()) && !((com.elrevia.velbero.apt.AptObject) var).getDeclaringMethod().isVirtual() && !((com.elrevia.velbero.apt.AptObject) var).getDeclaringMethod().isNative() && ((com.elrevia.velbero.apt.AptObject) var).getDeclaringMethod().getBody() != null && !com.elrevia.velbero.util.Util.isMainMethod(((com.elrevia.velbero.apt.AptObject) var).getDeclaringMethod()))
+			if (var.getAuditData(java.lang.Class.FromType(typeof(PCC.VariableAccess))) == null && var.getName() != null && var.getName().Length != 0 && (var.getModifiers() & 67108864) == 0 && var.isFormalParameter() && !this_Renamed.isConstantPointerType(var.getType()) && !((com.elrevia.velbero.apt.AptObject) var).getDeclaringMethod().isVirtual() && !((com.elrevia.velbero.apt.AptObject) var).getDeclaringMethod().isNative() && ((com.elrevia.velbero.apt.AptObject) var).getDeclaringMethod().getBody() != null && !Util.isMainMethod(((com.elrevia.velbero.apt.AptObject) var).getDeclaringMethod()))
 			{
 				com.elrevia.velbero.audit.plugin.PCC this_1 = this_Renamed;
 				com.elrevia.velbero.core.audit.IAuditMessage autofix = null;

@@ -43,7 +43,7 @@ namespace com.elrevia.velbero.audit.plugin
 			}
 		}
 
-		public RVNC():base((int) com.elrevia.velbero.apt.AptConstants.VISIT_MODE_EXPRESSIONS)
+		public RVNC():base(EXPRESSION_GRP | DECLARATION_GRP)
 		{
 		}
 		
@@ -53,7 +53,7 @@ namespace com.elrevia.velbero.audit.plugin
 
 			// A call's value is discarded only when its parent is an expression statement; for
 			// example, x = f(); has an assignment as its parent and is skipped.
-			if ((m != null) && (m.getReturnType().getKind() != AptConstants.KIND_VOID) && (expr.getParent() is AptExpressionStatement))
+			if ((m != null) && (m.getReturnType().getKind() != AptObject.VOID_TYPE) && (expr.getParent() is AptExpressionStatement))
 			{
                 java.lang.Class key = java.lang.Class.FromType(typeof(MethodReferences));
                 MethodReferences data = (MethodReferences)m.getAuditData(key);

@@ -15,7 +15,7 @@ namespace com.elrevia.velbero.audit.plugin
 	/// </summary>
 	public class RZLA:AuditRuleImpl
 	{
-		public RZLA():base((int) com.elrevia.velbero.apt.AptConstants.VISIT_MODE_STATEMENTS_AND_POINTS)
+		public RZLA():base(STATEMENT_GRP)
 		{
 		}
 		
@@ -44,7 +44,7 @@ namespace com.elrevia.velbero.audit.plugin
 			{
                 // The language alone picks the checked type, so a C# method returning an array, or
                 // a non-C# method returning a string, is never flagged.
-                if (com.elrevia.velbero.apt.AptConstants.LANG_CSHARP == ((AptObject) method).getLanguage())
+                if (AptObject.CSHARP_LANGUAGE == ((AptObject) method).getLanguage())
                 {
                     return method.getReturnType().isString();
                 }

@@ -14,7 +14,6 @@ using com.elrevia.velbero.apt;
 using com.elrevia.velbero.audit.impl;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.util;
-using AptConstants = com.elrevia.velbero.apt.AptConstants;
 using com.elrevia.velbero.core.misc.audit;
 using AptObject = com.elrevia.velbero.apt.AptObject;
 using AptSynchronizedStatement = com.elrevia.velbero.apt.AptSynchronizedStatement;
@@ -26,7 +25,7 @@ namespace com.elrevia.velbero.audit.plugin
 	/// </summary>
 	public class SANN:AuditRuleImpl
 	{
-		public static readonly NonSynchronizedCall nonSynchronizedFlag;
+		public static readonly NonSynchronizedCall nonSynchronizedFlag = new NonSynchronizedCall();
 
 		/// <summary>
 		/// Marker type with no members; its class serves as the audit data key.
@@ -35,7 +34,7 @@ namespace com.elrevia.velbero.audit.plugin
 		{
 		}
 		
-		public SANN():base((int) com.elrevia.velbero.apt.AptConstants.VISIT_MODE_EXPRESSIONS)
+		public SANN():base(EXPRESSION_GRP | DECLARATION_GRP)
 		{
 		}
 		

@@ -10,7 +10,6 @@ using System;
 
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.audit.impl;
-using AptConstants = com.elrevia.velbero.apt.AptConstants;
 using AptVariable = com.elrevia.velbero.apt.AptVariable;
 using AptExpression = com.elrevia.velbero.apt.AptExpression;
 
@@ -28,7 +27,7 @@ namespace com.elrevia.velbero.audit.plugin
 
 		public override void  visitDeclaration(AptDeclaration field)
 		{
-			if (((AptObject) field).getKind() == AptConstants.KIND_VARIABLE && ((AptDeclaration) field).isStatic() == true)
+			if (((AptObject) field).getKind() == AptObject.FIELD_DECLARATION && ((AptDeclaration) field).isStatic() == true)
 			{
 				// Need to visit initializer
 				AptExpression init = ((AptVariable) field).getInitValue();
@@ -53,7 +52,7 @@ namespace com.elrevia.velbero.audit.plugin
 			AptVariable var = expr.getVariable();
 			// Final statics are skipped; only non-final static variables of variable kind raise
 			// AuditSAUI.1.
-			if (var != null && ((AptObject) var).getKind() == AptConstants.KIND_VARIABLE && ((AptDeclaration) var).isStatic() && ((AptDeclaration) var).isFinal() == false)
+			if (var != null && ((AptObject) var).getKind() == AptObject.FIELD_DECLARATION && ((AptDeclaration) var).isStatic() && ((AptDeclaration) var).isFinal() == false)
 			{
 				message(expr, "AuditSAUI.1", new System.Object[]{var});
 			}

@@ -15,7 +15,7 @@ namespace com.elrevia.velbero.audit.plugin
 	/// </summary>
 	public class SBC:AuditRuleImpl
 	{
-		public SBC():base((int) com.elrevia.velbero.apt.AptConstants.VISIT_MODE_STATEMENTS)
+		public SBC():base(STATEMENT_GRP)
 		{
 		}
 		
@@ -53,12 +53,12 @@ namespace com.elrevia.velbero.audit.plugin
 						AptStatement target = ((AptBranchStatement) last).getTarget();
 						switch (((AptObject) last).getKind())
 						{
-							case AptConstants.KIND_CONTINUE: 
+							case AptObject.CONTINUE_STATEMENT: 
 								if (target == stmt)
 									cont++;
 								break;
 							
-							case AptConstants.KIND_BREAK: 
+							case AptObject.BREAK_STATEMENT: 
 								if (target == obj)
 									brk++;
 								break;
@@ -79,7 +79,7 @@ namespace com.elrevia.velbero.audit.plugin
 			AptStatement target = stmt.getTarget();
 			switch (((AptObject) stmt).getKind())
 			{
-				case AptConstants.KIND_CONTINUE: 
+				case AptObject.CONTINUE_STATEMENT: 
 					AptSwitchGroup switchGroup = null;
 					// The first switch group met on the way up is the innermost one, and later
 					// groups never replace it.
@@ -109,7 +109,7 @@ namespace com.elrevia.velbero.audit.plugin
 					break;
 				
 				// break statement
-				case AptConstants.KIND_BREAK: 
+				case AptObject.BREAK_STATEMENT: 
 
 					while ((obj = obj.getParent()) != null)
 					{

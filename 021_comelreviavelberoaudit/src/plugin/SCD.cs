@@ -21,7 +21,7 @@ namespace com.elrevia.velbero.audit.plugin
 
 	public class SCD:AuditRuleImpl
 	{
-		public SCD():base((int) com.elrevia.velbero.apt.AptConstants.VISIT_MODE_CLASS)
+		public SCD():base(DECLARATION_GRP)
 		{
 		}
 		

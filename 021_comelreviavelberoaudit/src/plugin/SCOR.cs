@@ -15,7 +15,6 @@ using AptNullableDomain = com.elrevia.velbero.dataflow.values.AptNullableDomain;
 using AptValueDomain = com.elrevia.velbero.dataflow.values.AptValueDomain;
 using AptType = com.elrevia.velbero.apt.AptType;
 using AptBinaryExpression = com.elrevia.velbero.apt.AptBinaryExpression;
-using AptConstants = com.elrevia.velbero.apt.AptConstants;
 
 namespace com.elrevia.velbero.audit.plugin
 {
@@ -34,12 +33,12 @@ namespace com.elrevia.velbero.audit.plugin
 
 			switch (((AptObject) expr).getKind())
 			{
-				case AptConstants.KIND_RIGHT_SHIFT: 
-				case AptConstants.KIND_LEFT_SHIFT: 
-				case AptConstants.KIND_RIGHT_SHIFT_UNSIGNED: 
-				case AptConstants.KIND_RIGHT_SHIFT_ASSIGN: 
-				case AptConstants.KIND_LEFT_SHIFT_ASSIGN: 
-				case AptConstants.KIND_RIGHT_SHIFT_UNSIGNED_ASSIGN: 
+				case AptObject.SR_EXPRESSION: 
+				case AptObject.SL_EXPRESSION: 
+				case AptObject.BSR_EXPRESSION: 
+				case AptObject.ASSIGNMENT_SR_EXPRESSION: 
+				case AptObject.ASSIGNMENT_SL_EXPRESSION: 
+				case AptObject.ASSIGNMENT_BSR_EXPRESSION: 
 					AptIntegralDomain rhs = getAsIntegral(expr.getRightOperand().getDomain());
 					if (rhs != null && !((AptValueDomain) rhs).isEmpty())
 					{
@@ -75,8 +74,8 @@ namespace com.elrevia.velbero.audit.plugin
 				type = (AptType) type.getTemplateParameters()[0];
 			switch (((AptObject) type).getKind())
 			{
-				case AptConstants.KIND_LONG: 
-				case AptConstants.KIND_ULONG: 
+				case AptObject.LONG_TYPE: 
+				case AptObject.ULONG_TYPE: 
 					return true;
 				
 				default: 

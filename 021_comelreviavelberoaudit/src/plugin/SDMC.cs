@@ -19,7 +19,7 @@ namespace com.elrevia.velbero.audit.plugin
 	/// </summary>
 	public class SDMC:AuditRuleImpl
 	{
-		public SDMC():base((int) com.elrevia.velbero.apt.AptConstants.VISIT_MODE_CLASS)
+		public SDMC():base(DECLARATION_GRP)
 		{
 		}
 		

@@ -22,7 +22,7 @@ namespace com.elrevia.velbero.audit.plugin
 		private bool loopBodies;
 		private bool methodBodies;
 		
-		public SEB():base((int) com.elrevia.velbero.apt.AptConstants.VISIT_MODE_STATEMENTS)
+		public SEB():base(STATEMENT_GRP)
 		{
 		}
 		
@@ -57,7 +57,7 @@ namespace com.elrevia.velbero.audit.plugin
 				return ;
 			
 			// Check if we want to consider catch-clauses
-            if (catchClauses == false && ((AptObject)stmt).getParent().getKind() == AptConstants.KIND_CATCH)
+            if (catchClauses == false && ((AptObject)stmt).getParent().getKind() == AptObject.CATCH_CLAUSE)
             {
                 return;
             }

@@ -20,7 +20,7 @@ namespace com.elrevia.velbero.audit.plugin
 	{
 		private bool checkCondition;
 		
-		public SFS():base((int) com.elrevia.velbero.apt.AptConstants.VISIT_MODE_STATEMENTS)
+		public SFS():base(STATEMENT_GRP | EXPRESSION_GRP)
 		{
 		}
 		
@@ -33,7 +33,7 @@ namespace com.elrevia.velbero.audit.plugin
 		
 		public override void  visitLoopStatement(AptLoopStatement forStmt)
 		{
-			if (((AptObject) forStmt).getKind() != AptConstants.KIND_FOR)
+			if (((AptObject) forStmt).getKind() != AptObject.FOR_STATEMENT)
 				return ;
 			
 			AptExpression cond = forStmt.getCondition();

@@ -30,7 +30,7 @@ namespace com.elrevia.velbero.audit.plugin {
 		}
 		
 		/// <summary>  Stores audit data in AptDeclaration </summary>
-		public static SocketInputStream socketAuditData;
+		public static SocketInputStream socketAuditData = new SocketInputStream();
 		
 		public SIOP():base(6) {
 		}

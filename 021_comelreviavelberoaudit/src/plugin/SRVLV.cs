@@ -7,7 +7,6 @@
 using com.elrevia.velbero.audit.impl;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.apt;
-using com.elrevia.velbero.core.ast;
 using com.elrevia.velbero.core.misc.audit;
 using java.util;
 using com.elrevia.velbero.core;

@@ -2,7 +2,7 @@ using com.elrevia.velbero.apt;
 
 namespace com.elrevia.velbero.audit.plugin
 {
-    public class UCD : AuditRule {
+    public class UCD : com.elrevia.velbero.audit.impl.AuditRuleImpl {
         public UCD() : base(4) {
         }
 

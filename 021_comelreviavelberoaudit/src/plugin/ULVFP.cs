@@ -58,5 +58,7 @@ namespace com.elrevia.velbero.audit.plugin
 			{
 			}
 		}
+
+		private static readonly VariableAccess ACCESSED = new VariableAccess();
 	}
 }

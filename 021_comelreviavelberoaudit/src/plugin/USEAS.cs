@@ -13,7 +13,7 @@ namespace com.elrevia.velbero.audit.plugin
 public class USEAS : AuditRuleImpl
 {   
 	public USEAS()
-		: base(AuditRule.Type.REDUNDANCY)
+		: base(ALL_GRP)
 	{
 	}
 	

@@ -13,7 +13,7 @@ namespace com.elrevia.velbero.audit.plugin
 public class USP : AuditRuleImpl
 {
 	public USP()
-		: base(AuditRule.Type.USE)
+		: base(DECLARATION_GRP)
 	{
 	}
 
@@ -85,9 +85,9 @@ public class USP : AuditRuleImpl
 					}
 					if (numNotStaticConstructors == 0)
 					{
-						// Classes of kind CLASS_INTERFACE_IMPLEMENT are exempt from the
+						// Modules are exempt from the
 						// missing-constructor message.
-						if (type.getKind() != AptObject.CLASS_INTERFACE_IMPLEMENT)
+						if (type.getKind() != AptObject.MODULE_DECLARATION)
 							message(type, "AuditUSP.2", new object[] {type});
 					}
 					for (int i = 0; i < constructors.Length; i++)

@@ -6,7 +6,6 @@
  */
 using System;
 using com.elrevia.velbero.apt;
-using com.elrevia.velbero.apt.impl;
 using com.elrevia.velbero.dataflow.values;
 
 namespace com.elrevia.velbero.audit.plugin
@@ -36,25 +35,25 @@ public class Util
       if (methodSignature == null)
           return false;
       switch (method.getLanguage()) {
-      case AptLanguage.JAVA:
+      case AptObject.JAVA_LANGUAGE:
         if(!method.isPublic())
           return false;
 
         AptType returnType = method.getReturnType();
         if(returnType.getNumberOfArrayDimensions() > 0 
-                || (AptObject.TYPE_VOID != returnType.getKind()))
+                || (AptObject.VOID_TYPE != returnType.getKind()))
           return false;
 
 		return "main(java.lang.String[])".Equals(methodSignature);
 		
-      case AptLanguage.MC:
+      case AptObject.CSHARP_LANGUAGE:
         return "Main(System.String[])".Equals(methodSignature)
             || "Main()".Equals(methodSignature);
 
-      case AptLanguage.COBOL:
+      case AptObject.VBNET_LANGUAGE:
         return "Main()".Equals(methodSignature);
       
-      case AptLanguage.NAT:
+      case AptObject.CPP_LANGUAGE:
 		AptClass fnClass = method.getDeclaringClass();
 		if(fnClass != null)
 			return false;
@@ -87,7 +86,7 @@ public class Util
 				return false;
 			}
 		}
-		return apt.getKind()==AptObject.NULL;
+		return apt.getKind()==AptObject.NULL_LITERAL_EXPRESSION;
 	}
 
 	public static bool hasFullInfo(AptDeclaration m)
@@ -106,12 +105,12 @@ public class Util
 
 	public static bool isPolymorpic(AptMethod method)
 	{
-        if ((method.getLanguage() == AptLanguage.MC)
-            || (method.getLanguage() == AptLanguage.EIFFEL)
-            || (method.getLanguage() == AptLanguage.COBOL)
-            || (method.getLanguage() == AptLanguage.NAT)) 
+        if ((method.getLanguage() == AptObject.CSHARP_LANGUAGE)
+            || (method.getLanguage() == AptObject.MSIL_LANGUAGE)
+            || (method.getLanguage() == AptObject.VBNET_LANGUAGE)
+            || (method.getLanguage() == AptObject.CPP_LANGUAGE)) 
 			return method.isVirtual();
-		else if(method.getLanguage() == AptLanguage.JAVA)
+		else if(method.getLanguage() == AptObject.JAVA_LANGUAGE)
 		{
 			// For Java, a method counts when it is virtual or overrides at least one method.
 			if( method.isVirtual() || method.getOverridden().Length > 0)
@@ -193,7 +192,7 @@ public class Util
         AptStatement[] stats = body.getStatements();
         if (stats.Length != 1)
             return null;
-        if (stats[0].getKind() != AptObject.RETURN)
+        if (stats[0].getKind() != AptObject.RETURN_STATEMENT)
             return null;
         AptExpression expr = ((AptReturnStatement)stats[0]).getReturnExpression();
         if (expr == null)
@@ -213,7 +212,7 @@ public class Util
         AptStatement[] stats = body.getStatements();
         if (stats.Length == 1 && stats[0] is AptReturnStatement) {
             return ((AptReturnStatement)stats[0]).getReturnExpression();
-        } else if (method.getLanguage() == AptLanguage.MC) {
+        } else if (method.getLanguage() == AptObject.CSHARP_LANGUAGE) {
             int resultIndex = -1;
             if (stats.Length == 3 
                     && stats[0] is AptDeclarationStatement) {
@@ -226,7 +225,7 @@ public class Util
             if (resultIndex > 0 
                 && stats[resultIndex] is AptExpressionStatement 
                 && ((AptExpressionStatement)stats[resultIndex])
-                        .getExpression().getKind() == AptObject.ASSIGN
+                        .getExpression().getKind() == AptObject.ASSIGNMENT_EXPRESSION
                 && stats[resultIndex+1] is AptReturnStatement) {
                 AptAssignmentExpression assign 
                     = (AptAssignmentExpression)((AptExpressionStatement)
@@ -251,7 +250,7 @@ public class Util
 		// Only Java serialization hook signatures are recognized; every other language gives
 		// false.
 		switch(method.getLanguage()) {
-		  case AptLanguage.JAVA: 
+		  case AptObject.JAVA_LANGUAGE: 
 			{
 			string sig = method.getSignature();
 			return ("readObject(java.io.ObjectInputStream)".Equals(sig) 
@@ -274,7 +273,7 @@ public class Util
 		// True when the variable's declaration sits directly under a loop but is not the loop
 		// body, that is, when it is declared in the loop header.
 		AptObject decl = var.getParent();
-		if(decl.getKind() == AptObject.DECLARATION)
+		if(decl.getKind() == AptObject.DECLARATION_STATEMENT)
 		{
 			AptObject parent = decl.getParent();
 			if(parent is AptLoopStatement)

@@ -10,7 +10,7 @@ namespace com.elrevia.velbero.audit.plugin
 public class WOP : AuditRuleImpl
 {
 	public WOP()
-		: base(AuditRule.Type.USE)
+		: base(DECLARATION_GRP)
 	{
 	}
 

@@ -1,9 +1,9 @@
 using System;
 using com.elrevia.velbero.apt;
-using com.elrevia.velbero.core.plugin.audit;
+using com.elrevia.velbero.core.audit;
 namespace com.elrevia.velbero.audit.plugin
 {
-	public class HIF : AuditRule
+	public class HIF : com.elrevia.velbero.audit.impl.AuditRuleImpl
 	{
 		public HIF() : base(4)
 		{
@@ -15,7 +15,8 @@ namespace com.elrevia.velbero.audit.plugin
 		/// </summary>
 		public override void  visitClass(com.elrevia.velbero.apt.AptClass subclass)
 		{
-			com.elrevia.velbero.apt.AptClass superClass = subclass.getSuperClass();
+			com.elrevia.velbero.apt.AptClass[] superClasses = subclass.getSuperClass();
+			com.elrevia.velbero.apt.AptClass superClass = superClasses != null && superClasses.Length > 0 ? superClasses[0] : null;
 			if (superClass != null)
 			{
 				com.elrevia.velbero.apt.AptVariable[] fields = subclass.getFields();
@@ -25,7 +26,7 @@ namespace com.elrevia.velbero.audit.plugin
 					com.elrevia.velbero.apt.AptVariable hidden = superClass.findField(field.getName(), true);
 					if (hidden != null && subclass.isSuperclassMemberAccessible(hidden))
 					{
-						com.elrevia.velbero.core.plugin.audit.IAuditMessage fieldMessage = message(field, "AuditHIF.1", new System.Object[]{field, hidden.getDeclaringClass()});
+						IAuditMessage fieldMessage = message(field, "AuditHIF.1", new System.Object[]{field, hidden.getDeclaringClass()});
 						if (fieldMessage != null)
 							message(fieldMessage, hidden, "AuditHIF.2", new System.Object[]{hidden, field.getDeclaringClass()});
 					}

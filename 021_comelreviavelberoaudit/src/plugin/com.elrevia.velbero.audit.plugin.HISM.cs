@@ -1,9 +1,9 @@
 using System;
 using com.elrevia.velbero.apt;
-using com.elrevia.velbero.core.plugin.audit;
+using com.elrevia.velbero.core.audit;
 namespace com.elrevia.velbero.audit.plugin
 {
-	public class HISM : AuditRule
+	public class HISM : com.elrevia.velbero.audit.impl.AuditRuleImpl
 	{
 		public HISM() : base(4)
 		{
@@ -15,7 +15,8 @@ namespace com.elrevia.velbero.audit.plugin
 		/// </summary>
 		public override void  visitClass(com.elrevia.velbero.apt.AptClass subclass)
 		{
-			com.elrevia.velbero.apt.AptClass superClass = subclass.getSuperClass();
+			com.elrevia.velbero.apt.AptClass[] superClasses = subclass.getSuperClass();
+			com.elrevia.velbero.apt.AptClass superClass = superClasses != null && superClasses.Length > 0 ? superClasses[0] : null;
 			if (superClass != null)
 			{
 				com.elrevia.velbero.apt.AptMethod[] methods = subclass.getMethods();
@@ -27,7 +28,7 @@ namespace com.elrevia.velbero.audit.plugin
 					// reported here.
 					if (hidden != null && hidden.isStatic() && subclass.isSuperclassMemberAccessible(hidden))
 					{
-						com.elrevia.velbero.core.plugin.audit.IAuditMessage methodMessage = message(method, "AuditHISM.1", new System.Object[]{method, hidden.getDeclaringClass()});
+						IAuditMessage methodMessage = message(method, "AuditHISM.1", new System.Object[]{method, hidden.getDeclaringClass()});
 						if (methodMessage != null)
 							message(methodMessage, hidden, "AuditHISM.2", new System.Object[]{hidden, subclass});
 					}

@@ -12,7 +12,7 @@ namespace com.elrevia.velbero.audit.sync
 public class CWCL : AuditRuleImpl
 {
 	public CWCL()
-		: base(AuditRule.Type.CORRECTNESS)
+		: base(EXPRESSION_GRP)
 	{
 	}
 	

@@ -17,8 +17,8 @@ public class CallContext
 	public GraphVertex[] monitors;
 	private int ctxHashCode;
 
-	public static CallContext entryPoint;
-	public static CallContext synchronizedEnter;
+	public static CallContext entryPoint = new CallContext();
+	public static CallContext synchronizedEnter = new CallContext();
 
 	public virtual bool equalState(CallContext cc)
 	{

@@ -12,7 +12,7 @@ namespace com.elrevia.velbero.audit.sync
 public class DBLCK : AuditRuleImpl
 {
 	public DBLCK()
-		: base(AuditRule.Type.CRITICAL)
+		: base(STATEMENT_GRP)
 	{
 	}
 

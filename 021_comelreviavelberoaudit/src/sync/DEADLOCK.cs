@@ -8,7 +8,6 @@ using com.ms.vjsharp.cor;
 using com.elrevia.velbero.core;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.apt;
-using com.elrevia.velbero.attribute;
 using com.elrevia.velbero.audit.impl;
 
 namespace com.elrevia.velbero.audit.sync

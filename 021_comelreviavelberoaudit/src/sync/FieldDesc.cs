@@ -43,7 +43,7 @@ namespace com.elrevia.velbero.audit.sync
 		}
 
         [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;"), JavaFlags(4227077)]
-        public override System.Object MemberwiseClone()
+        public new virtual System.Object MemberwiseClone()
         {
             Object obj2 = ((Object)this);
             Object obj1 = com.ms.vjsharp.lang.ObjectImpl.clone(((System.Object)obj2));

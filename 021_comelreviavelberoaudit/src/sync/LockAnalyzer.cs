@@ -14,7 +14,6 @@ using com.elrevia.velbero.core;
 using com.elrevia.velbero.core.audit;
 using com.elrevia.velbero.util;
 using com.elrevia.velbero.apt;
-using com.elrevia.velbero.attribute;
 using com.elrevia.velbero.audit.impl;
 
 namespace com.elrevia.velbero.audit.sync
@@ -336,7 +335,7 @@ namespace com.elrevia.velbero.audit.sync
 		}
 
 		[JavaThrownExceptions("1;java/lang/CloneNotSupportedException;"), JavaFlags(4227077)]
-		public override System.Object MemberwiseClone()
+		public new virtual System.Object MemberwiseClone()
 		{
 			ObjectImpl.clone(this);
 			return base.MemberwiseClone();
@@ -422,6 +421,48 @@ namespace com.elrevia.velbero.audit.sync
 		public static bool reportAllLoops = false;
 		public static bool allPublicReentrant = false;
 		public static bool overrideAlienMethods = false;
-		private static SafeArrayList entryPointsDefinitions = null;
+		private static SafeArrayList entryPointsDefinitions = newEntryPointsDefinitions();
+
+		/// <summary>
+		/// Library methods that start a thread of control when a class overrides them.
+		/// </summary>
+		private static SafeArrayList newEntryPointsDefinitions()
+		{
+			SafeArrayList list = new SafeArrayList();
+			list.add(new EntryPoint("java.lang.Runnable", "run", "run()"));
+			list.add(new EntryPoint("javax.servlet.Servlet", "doPost", "doPost(javax.servlet.http.HttpServletRequest,javax.servlet.http.HttpServletResponse)"));
+			list.add(new EntryPoint("javax.servlet.Servlet", "doGet", "doGet(javax.servlet.http.HttpServletRequest,javax.servlet.http.HttpServletResponse)"));
+			list.add(new EntryPoint("javax.servlet.Servlet", "init", "init(javax.servlet.ServletConfig)"));
+			list.add(new EntryPoint("javax.servlet.Servlet", "destroy", "destroy()"));
+			list.add(new EntryPoint("javax.servlet.Servlet", "service", "service(javax.servlet.http.HttpServletRequest,javax.servlet.http.HttpServletResponse)"));
+			list.add(new EntryPoint("javax.servlet.http.HttpServlet", "doPost", "doPost(javax.servlet.http.HttpServletRequest,javax.servlet.http.HttpServletResponse)"));
+			list.add(new EntryPoint("javax.servlet.http.HttpServlet", "doGet", "doGet(javax.servlet.http.HttpServletRequest,javax.servlet.http.HttpServletResponse)"));
+			list.add(new EntryPoint("javax.servlet.http.HttpServlet", "init", "init(javax.servlet.ServletConfig)"));
+			list.add(new EntryPoint("javax.servlet.http.HttpServlet", "destroy", "destroy()"));
+			list.add(new EntryPoint("javax.servlet.http.HttpServlet", "service", "service(javax.servlet.http.HttpServletRequest,javax.servlet.http.HttpServletResponse)"));
+			list.add(new EntryPoint("com.elrevia.vcbeans.IVCCommand", "doCommand", "doCommand(com.elrevia.vcbeans.VCCommandEvent)"));
+			list.add(new EntryPoint("com.elrevia.bcl.Plugin", "destroy", "destroy()"));
+			list.add(new EntryPoint("com.elrevia.bcl.Plugin", "init", "init(com.elrevia.bcl.PluginEnvironment)"));
+			list.add(new EntryPoint("com.elrevia.bcl.Plugin", "configure", "configure()"));
+			list.add(new EntryPoint("com.elrevia.velbero.core.plugin.PluginBase", "destroy", "destroy()"));
+			list.add(new EntryPoint("com.elrevia.velbero.core.plugin.PluginBase", "init", "init(com.elrevia.velbero.core.plugin.IPluginHost)"));
+			list.add(new EntryPoint("com.elrevia.velbero.core.plugin.PluginBase", "configure", "configure()"));
+			list.add(new EntryPoint("com.elrevia.velbero.core.plugin.PluginBase", "run", "run()"));
+			list.add(new EntryPoint("com.elrevia.velbero.core.IOptionsPage", "getOptions", "getOptions()"));
+			list.add(new EntryPoint("java.beans.PropertyChangeListener", "propertyChange", "propertyChange(java.beans.PropertyChangeEvent)"));
+			list.add(new EntryPoint("java.awt.event.ActionListener", "actionPerformed", "actionPerformed(java.awt.event.ActionEvent)"));
+			list.add(new EntryPoint("java.awt.event.MouseListener", "mouseClicked", "mouseClicked(java.awt.event.MouseEvent)"));
+			list.add(new EntryPoint("java.awt.event.MouseListener", "mousePressed", "mousePressed(java.awt.event.MouseEvent)"));
+			list.add(new EntryPoint("java.awt.event.MouseListener", "mouseReleased", "mouseReleased(java.awt.event.MouseEvent)"));
+			list.add(new EntryPoint("java.awt.event.MouseListener", "mouseEntered", "mouseEntered(java.awt.event.MouseEvent)"));
+			list.add(new EntryPoint("java.awt.event.MouseListener", "mouseExited", "mouseExited(java.awt.event.MouseEvent)"));
+			list.add(new EntryPoint("java.awt.event.FocusListener", "focusGained", "focusGained(java.awt.event.FocusEvent)"));
+			list.add(new EntryPoint("java.awt.event.FocusListener", "focusLost", "focusLost(java.awt.event.FocusEvent)"));
+			list.add(new EntryPoint("javax.swing.event.HyperlinkListener", "hyperlinkUpdate", "hyperlinkUpdate(javax.swing.event.HyperlinkEvent)"));
+			list.add(new EntryPoint("java.awt.event.KeyListener", "keyPressed", "keyPressed(java.awt.event.KeyEvent)"));
+			list.add(new EntryPoint("java.awt.event.KeyListener", "keyReleased", "keyReleased(java.awt.event.KeyEvent)"));
+			list.add(new EntryPoint("java.awt.event.KeyListener", "keyTyped", "keyTyped(java.awt.event.KeyEvent)"));
+			return list;
+		}
 	}
 }

@@ -444,6 +444,7 @@ namespace com.elrevia.velbero.apt
 		public const int CPP_LANGUAGE = 32;
 		public const int ANY_LANGUAGE = -1;
 	    int getKind();
+		AptComment getComment(bool before);
 	    int getTranslatedKind();
 	    AptObject getParent();
 	    AptObject[] getChildren();
@@ -644,6 +645,17 @@ namespace com.elrevia.velbero.apt
 	/// </summary>
 	public interface AptType : AptObject
 	{
+		/// <summary>
+		/// Value-type codes of the dataflow domains (the AptDomainType numbering), named the way the
+		/// tuples and value tables read them, and the type kinds they name that the kind table lacks.
+		/// </summary>
+		public const int TYPE_I1 = 1, TYPE_U1 = 2, TYPE_I2 = 3, TYPE_U2 = 4, TYPE_I4 = 5, TYPE_U4 = 6, TYPE_I8 = 7, TYPE_U8 = 8,
+			TYPE_CHAR = 9, TYPE_FLOAT = 10, TYPE_DOUBLE = 11, TYPE_BOOLEAN = 13, TYPE_OBJECT = 14, TYPE_ARRAY = 15,
+			TYPE_STRING = 16, TYPE_POINTER = 20, TYPE_NULLABLE = 21;
+		public const int I1 = 1, U1 = 2, I2 = 3, U2 = 4, I4 = 5, U4 = 6, I8 = 7, U8 = 8, CHAR = 9, F4 = 10, F8 = 11,
+			BOOL = 13, OBJECT = 14, ARRAY = 15, STRING = 16;
+		public const int U1_TYPE = UBYTE_TYPE, U2_TYPE = USHORT_TYPE, U4_TYPE = UINT_TYPE, U8_TYPE = ULONG_TYPE,
+			NAMESPACE_TYPE = PACKAGE_TYPE, ENUM_CONSTANT_TYPE = 512, CS_ENUM_TYPE = 513, ANNOTATION_TYPE = 514;
 	    AptObject[] getTemplateParameters();
 	    int getNumberOfArrayDimensions();
 	    int getLowArrayBound(int index);

@@ -21,6 +21,8 @@ public partial class SciToApt
     private bool m_generateImplicitCastExpression;
     private bool isOnUses;
     private com.elrevia.velbero.apt.AptMethod m_aptMethod;
+    ///<summary>Serves names, positions, bodies and comments to every tree object this converter makes.</summary>
+    private readonly SciSourceAccessor scia;
     private com.tormera.openapi.sci.SciModel sciModel;
     private System.Collections.Hashtable subclassMap;
     private static System.Collections.Hashtable NAME_TO_APT_TYPE;
@@ -37,12 +39,13 @@ public partial class SciToApt
         this.subclassMap = new System.Collections.Hashtable();
         this.fieldMap = new System.Collections.Hashtable();
         this.objMap = new System.Collections.Hashtable();
+        this.scia = new SciSourceAccessor(this);
 	}
 
     ///<summary>Converts SciObject into AptDeclaration</summary>
 	public virtual com.elrevia.velbero.apt.AptDeclaration convertDeclaration(com.tormera.openapi.sci.SciObject sciObj) 
 	{
-		return convertDeclaration(100, sciObj);
+		return convertDeclaration(306, sciObj);
 	}
 
 	/// <summary>
@@ -119,11 +122,7 @@ public partial class SciToApt
 			return aptModel;
 		}		
 
-		SciSourceAccessor scia = new SciSourceAccessor(this);
-		// The source accessor is a static field, so the converter that most recently converted a
-		// model serves all tree objects.
-		com.elrevia.velbero.@internal.apt.AptObjectImpl.sourceAccessor = scia;
-		aptModel = new com.elrevia.velbero.@internal.apt.AptModelImpl();
+		aptModel = new com.elrevia.velbero.@internal.apt.AptModelImpl(scia);
 			// The model is cached before System.Exception is looked up, so a conversion started by
 			// the lookup finds the model already present.
 			this.objMap[sciModel] = aptModel;
@@ -165,7 +164,7 @@ public partial class SciToApt
 			refs.Add(new SciClassReference(this, aClass));
 		}
 
-		aptPackage = new com.elrevia.velbero.@internal.apt.AptPackageImpl(94, sciNamespace, getAptAttributes(sciNamespace), (com.elrevia.velbero.@internal.apt.AptDeclarationReference[])refs.ToArray(typeof(com.elrevia.velbero.@internal.apt.AptClassReference)) , isSrc);
+		aptPackage = new com.elrevia.velbero.@internal.apt.AptPackageImpl(scia, 300, sciNamespace, getAptAttributes(sciNamespace), (com.elrevia.velbero.@internal.apt.AptDeclarationReference[])refs.ToArray(typeof(com.elrevia.velbero.@internal.apt.AptClassReference)) , isSrc);
 		this.objMap[sciNamespace] = aptPackage;    	
 		return aptPackage;
 	}
@@ -189,7 +188,7 @@ public partial class SciToApt
         ToArray(typeof(com.elrevia.velbero.apt.AptDeclaration));
         com.elrevia.velbero.apt.AptImport[] aptIs = (com.elrevia.velbero.apt.AptImport[])aptniList.ToArray(typeof(com.elrevia.velbero.apt.AptImport));
         aptCompilationUnit = 
-		new com.elrevia.velbero.@internal.apt.AptCompilationUnitImpl(sciFile, getAptAttributes(sciFile), aptds, aptIs, false);
+		new com.elrevia.velbero.@internal.apt.AptCompilationUnitImpl(scia, sciFile, getAptAttributes(sciFile), aptds, aptIs, false);
         this.objMap[sciFile] = aptCompilationUnit;
         return aptCompilationUnit;
     }
@@ -220,16 +219,16 @@ public partial class SciToApt
 				case 11:
 					// Accessor kind 11 is the getter and takes no parameters. Kind 12 is the
 					// setter, which returns void and takes the accessor's single parameter.
-					getm = new com.elrevia.velbero.@internal.apt.AptAccessorImpl(prop, getAptAttributes(prop), Modifiers, m_noAnnotations, type, m_noVariables, this.exceptionType);
+					getm = new com.elrevia.velbero.@internal.apt.AptAccessorImpl(scia, prop, getAptAttributes(prop), Modifiers, m_noAnnotations, type, m_noVariables, this.exceptionType);
 					this.objMap[prop] = getm;
 					break;
 				case 12:
-					setm = new com.elrevia.velbero.@internal.apt.AptAccessorImpl(prop, getAptAttributes(prop), Modifiers, m_noAnnotations, com.elrevia.velbero.@internal.apt.AptTypeImpl.Void, new com.elrevia.velbero.apt.AptVariable[]{convertDeclaration(99, (com.tormera.openapi.sci.SciVariable)prop.getParameter())}, this.exceptionType);
+					setm = new com.elrevia.velbero.@internal.apt.AptAccessorImpl(scia, prop, getAptAttributes(prop), Modifiers, m_noAnnotations, com.elrevia.velbero.@internal.apt.AptTypeImpl.Void, new com.elrevia.velbero.apt.AptVariable[]{convertDeclaration(305, (com.tormera.openapi.sci.SciVariable)prop.getParameter())}, this.exceptionType);
 					this.objMap[prop] = setm;
 					break;
 			}
 		}
-      	aptprop = new com.elrevia.velbero.@internal.apt.AptPropertyImpl(cprop, getAptAttributes(cprop), Modifiers, type, getm, setm);
+      	aptprop = new com.elrevia.velbero.@internal.apt.AptPropertyImpl(scia, cprop, getAptAttributes(cprop), Modifiers, type, getm, setm);
 		objMap[cprop] = aptprop;
         
         return aptprop;
@@ -256,13 +255,13 @@ public partial class SciToApt
 		while(e.hasMoreElements())
 		{
 			com.tormera.openapi.sci.SciParameter p = e.nextSciParameter();
-			com.elrevia.velbero.apt.AptVariable av = convertDeclaration(99, (com.tormera.openapi.sci.SciVariable)p);
+			com.elrevia.velbero.apt.AptVariable av = convertDeclaration(305, (com.tormera.openapi.sci.SciVariable)p);
 			((com.elrevia.velbero.@internal.apt.AptVariableImpl)av).setParameterIndex(i);
 			ads.Add(av);
 			i++;
 		}
 
-		am = new com.elrevia.velbero.@internal.apt.AptMethodImpl(106, sciDecl, getAptAttributes(sciDecl), getAptModifiers(sciDecl), m_noAnnotations, convertType(sciDecl.getReturnType()), (com.elrevia.velbero.apt.AptVariable[])ads.ToArray(typeof(com.elrevia.velbero.apt.AptVariable)), this.exceptionType, null);
+		am = new com.elrevia.velbero.@internal.apt.AptMethodImpl(scia, 313, sciDecl, getAptAttributes(sciDecl), getAptModifiers(sciDecl), m_noAnnotations, convertType(sciDecl.getReturnType()), (com.elrevia.velbero.apt.AptVariable[])ads.ToArray(typeof(com.elrevia.velbero.apt.AptVariable)), this.exceptionType, null);
 		objMap[sciDecl] = am;
 		return am;
     }
@@ -285,11 +284,11 @@ public partial class SciToApt
      			switch (prop.getKind()) 
 				{
 					case 17:
-						get = new com.elrevia.velbero.@internal.apt.AptMethodImpl(103, prop, getAptAttributes(prop), getAptModifiers(prop), m_noAnnotations, type, m_noVariables, this.exceptionType, null);
+						get = new com.elrevia.velbero.@internal.apt.AptMethodImpl(scia, 309, prop, getAptAttributes(prop), getAptModifiers(prop), m_noAnnotations, type, m_noVariables, this.exceptionType, null);
 						objMap[prop] = get;
 						break;
 					case 18:
-						set = new com.elrevia.velbero.@internal.apt.AptMethodImpl(103, prop, getAptAttributes(prop), getAptModifiers(prop), m_noAnnotations, com.elrevia.velbero.@internal.apt.AptTypeImpl.Void, m_noVariables, this.exceptionType, null);
+						set = new com.elrevia.velbero.@internal.apt.AptMethodImpl(scia, 309, prop, getAptAttributes(prop), getAptModifiers(prop), m_noAnnotations, com.elrevia.velbero.@internal.apt.AptTypeImpl.Void, m_noVariables, this.exceptionType, null);
 						objMap[prop] = set;
 				break;
 				}
@@ -301,7 +300,7 @@ public partial class SciToApt
 	    }
 
 		com.elrevia.velbero.apt.AptEvent aptVar = 
-		new com.elrevia.velbero.@internal.apt.AptEventImpl(cDecl, getAptAttributes(cDecl), getAptModifiers(cDecl), type, get, set);
+		new com.elrevia.velbero.@internal.apt.AptEventImpl(scia, cDecl, getAptAttributes(cDecl), getAptModifiers(cDecl), type, get, set);
 		objMap[cDecl] = aptVar;
 		return aptVar;
 		}
@@ -321,7 +320,7 @@ public partial class SciToApt
 			com.tormera.openapi.sci.SciAttribute attr = attrEnum.nextSciAttribute();
 			attrlist.Add(convertVariable((com.tormera.openapi.sci.SciVariable)attr));
 		}
-		com.elrevia.velbero.apt.AptEnum aptEnum = new com.elrevia.velbero.@internal.apt.AptEnumImpl(sciEnum, getAptAttributes(sciEnum), getAptModifiers(sciEnum), (com.elrevia.velbero.apt.AptVariable[])attrlist.ToArray(typeof(com.elrevia.velbero.apt.AptVariable)));
+		com.elrevia.velbero.apt.AptEnum aptEnum = new com.elrevia.velbero.@internal.apt.AptEnumImpl(scia, sciEnum, getAptAttributes(sciEnum), getAptModifiers(sciEnum), (com.elrevia.velbero.apt.AptVariable[])attrlist.ToArray(typeof(com.elrevia.velbero.apt.AptVariable)));
 		objMap[sciEnum] = aptEnum;
 		return aptEnum;
 	}
@@ -338,7 +337,7 @@ public partial class SciToApt
 			
 			return aptInit;
 		}			
-		aptInit = new com.elrevia.velbero.@internal.apt.AptMethodImpl(107, sciInit, getAptAttributes(sciInit), getAptModifiers(sciInit), m_noAnnotations, com.elrevia.velbero.@internal.apt.AptTypeImpl.Void, m_noVariables, this.exceptionType, null);
+		aptInit = new com.elrevia.velbero.@internal.apt.AptMethodImpl(scia, 314, sciInit, getAptAttributes(sciInit), getAptModifiers(sciInit), m_noAnnotations, com.elrevia.velbero.@internal.apt.AptTypeImpl.Void, m_noVariables, this.exceptionType, null);
 		objMap[sciInit] = aptInit;
 		return aptInit;
     }
@@ -368,7 +367,7 @@ public partial class SciToApt
 		while(en.hasMoreElements())
 		{
 			com.tormera.openapi.sci.SciParameter sp = en.nextSciParameter();
-			com.elrevia.velbero.apt.AptVariable av = convertDeclaration(99, (com.tormera.openapi.sci.SciVariable)sp);
+			com.elrevia.velbero.apt.AptVariable av = convertDeclaration(305, (com.tormera.openapi.sci.SciVariable)sp);
 			((com.elrevia.velbero.@internal.apt.AptVariableImpl)av).setParameterIndex(i);
 			arrlist.Add(av);
 			i++;
@@ -383,7 +382,7 @@ public partial class SciToApt
 			// Kind 24 is a constructor. On C# projects its base or this initializer call is kept.
 			// Kind 25 maps to 145, kind 5 maps to 106, and everything else is an ordinary method.
 			case 24:
-				kind = 105;
+				kind = 311;
 				com.tormera.openapi.sci.SciLanguageHelper helper = ((com.tormera.openapi.sci.SciObject)sciMethod).getProject().getLanguageHelper();
 				if(helper is com.tormera.openapi.sci.SciCSharpHelper) 
 				{
@@ -393,20 +392,20 @@ public partial class SciToApt
 				}
 				break;
 			case 25:
-				kind = 145;
+				kind = 312;
 				break;
 			default: 
 				if(sciMethod.getKind() == 5) 
 				{
-					kind = 106;
+					kind = 313;
 				} 
 				else
 				{
-					kind = 103;
+					kind = 309;
 				}
 				break;
 		}
-		aptMethod = new com.elrevia.velbero.@internal.apt.AptMethodImpl(kind, sciMethod, getAptAttributes(sciMethod), getAptModifiers(sciMethod), m_noAnnotations, convertType(((com.tormera.openapi.sci.SciFunction)sciMethod).getReturnType()), aptVars, this.exceptionType, _this);
+		aptMethod = new com.elrevia.velbero.@internal.apt.AptMethodImpl(scia, kind, sciMethod, getAptAttributes(sciMethod), getAptModifiers(sciMethod), m_noAnnotations, convertType(((com.tormera.openapi.sci.SciFunction)sciMethod).getReturnType()), aptVars, this.exceptionType, _this);
 		objMap[sciMethod] = aptMethod;
 		return aptMethod;
 		
@@ -415,7 +414,7 @@ public partial class SciToApt
 	/// <summary>converting sci variable into apt variable</summary>
 	public virtual com.elrevia.velbero.apt.AptVariable convertVariable(com.tormera.openapi.sci.SciVariable sciVariable) 
 	{
-		return convertDeclaration(100, sciVariable);
+		return convertDeclaration(306, sciVariable);
 	}
 	private com.elrevia.velbero.apt.AptVariable convertDeclaration(int typeOrClass, com.tormera.openapi.sci.SciVariable sciVar) 
 	{
@@ -452,10 +451,10 @@ public partial class SciToApt
 				// The initializer assignment is built before the variable exists. The direct
 				// reference is filled in once the variable has been constructed below.
 				sIC = new DirectVariableReference(null);
-				aptValInitializer = new com.elrevia.velbero.@internal.apt.AptAssignmentExpressionImpl(29, sciVar, aptType, new com.elrevia.velbero.@internal.apt.AptVariableAccessExpressionImpl(accessKind, sciVar, aptType, null, sIC), this.castType(aptType, aptInit), false);
+				aptValInitializer = new com.elrevia.velbero.@internal.apt.AptAssignmentExpressionImpl(scia, 103, sciVar, aptType, new com.elrevia.velbero.@internal.apt.AptVariableAccessExpressionImpl(scia, accessKind, sciVar, aptType, null, sIC), this.castType(aptType, aptInit), false);
 			}
 		}
-		aptVar = new com.elrevia.velbero.@internal.apt.AptVariableImpl(typeOrClass, sciVar, getAptAttributes(sciVar), getAptModifiers(sciVar), aptType, aptInit, aptValInitializer);
+		aptVar = new com.elrevia.velbero.@internal.apt.AptVariableImpl(scia, typeOrClass, sciVar, getAptAttributes(sciVar), getAptModifiers(sciVar), aptType, aptInit, aptValInitializer);
 		if(aptValInitializer != null) 
 		{
 			sIC.variable = aptVar;
@@ -506,7 +505,7 @@ public partial class SciToApt
 					{
 						arr = convertExpressions(exprList.expressions());
 					}
-					com.elrevia.velbero.apt.AptAttribute aAttr =  new com.elrevia.velbero.@internal.apt.AptAttributeImpl(sa, new SciClassReference(this, (com.tormera.openapi.sci.SciClass)sa.getAttributeClassRef()), arr);
+					com.elrevia.velbero.apt.AptAttribute aAttr =  new com.elrevia.velbero.@internal.apt.AptAttributeImpl(scia, sa, new SciClassReference(this, (com.tormera.openapi.sci.SciClass)sa.getAttributeClassRef()), arr);
 					objMap[sa] = aAttr;
 					return aAttr;
 				}
@@ -517,27 +516,27 @@ public partial class SciToApt
         System.Collections.ArrayList localList = new System.Collections.ArrayList();
         if (decl.hasProperty(0)) 
         {
-            localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(1, null));
+            localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 1, null));
         }
         if (decl.hasProperty(1))
         {
-            localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(2, null));
+            localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 2, null));
         }
         if (decl.hasProperty(2))
         {
-            localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(4, null));
+            localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 4, null));
         }
         if (decl.hasProperty(8)) 
         {
-            localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(16, null));
+            localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 16, null));
         }
         if (decl.hasProperty(24)) 
         {
-            localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(128, null));
+            localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 128, null));
         }
         if (decl.hasProperty(10))
         {
-            localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(2048, null));
+            localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 1024, null));
         }
  		string language = ((com.tormera.openapi.sci.SciObject)decl).getLanguage();
  		// The C# and MSIL modifier flags are mapped only for those languages. Property 4 adds both
@@ -547,74 +546,74 @@ public partial class SciToApt
  		{
 			if (decl.hasProperty(3)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(8, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 8, null));
 			}
 			if (decl.hasProperty(4)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(4, null));
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(8, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 4, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 8, null));
 			}
 			if (decl.hasProperty(29)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(512, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 512, null));
 			}
 			if (decl.hasProperty(11)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(4194304, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 32768, null));
 			}
 			if (decl.hasProperty(12)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(65536, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 2048, null));
 			}
 			if (decl.hasProperty(13)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(524288, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 4096, null));
 			}
 			if (decl.hasProperty(15)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(1048576, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 8192, null));
 			}
 			if (decl.hasProperty(25)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(2097152, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 16384, null));
 			}
 			if (decl.hasProperty(27)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(8388608, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 65536, null));
 			}
 			if (decl.hasProperty(26)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(16777216, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 131072, null));
 			}
 			if (decl.hasProperty(56)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(67108864, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 524288, null));
 			}
 			else if (decl.hasProperty(54)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(33554432, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 262144, null));
 			}
 			else if (decl.hasProperty(59)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(134217728, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 1048576, null));
 			}
 		} else if (language == "java") 
 		{
 			if (decl.hasProperty(9)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(32, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 32, null));
 			}
 			if (decl.hasProperty(38)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(64, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 64, null));
 			}
 			if (decl.hasProperty(44)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(256, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 256, null));
 			}
 			if (decl.hasProperty(39)) 
 			{
-				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(512, null));
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 512, null));
 			}
 		}				
 
@@ -807,7 +806,7 @@ public partial class SciToApt
 		{
 			com.tormera.openapi.sci.SciExpression k = e.nextSciExpression();
 			
-            res.Add(new com.elrevia.velbero.@internal.apt.AptExpressionStatementImpl(k, convertExpression(k)));				
+            res.Add(new com.elrevia.velbero.@internal.apt.AptExpressionStatementImpl(scia, k, convertExpression(k)));				
 		}
  		return (com.elrevia.velbero.apt.AptExpressionStatement[])res.ToArray(typeof(com.elrevia.velbero.apt.AptExpressionStatement));       
     }
@@ -824,7 +823,7 @@ public partial class SciToApt
         
       com.elrevia.velbero.apt.AptObject obj = _ob;
         return  
-		new com.elrevia.velbero.@internal.apt.AptUsingStatementImpl(sciSt, obj, convertStatement(sciSt.getBodyStatement()));
+		new com.elrevia.velbero.@internal.apt.AptUsingStatementImpl(scia, sciSt, obj, convertStatement(sciSt.getBodyStatement()));
 	}        
 
 	 ///convert CODE_block statments
@@ -860,7 +859,7 @@ public partial class SciToApt
     {
         com.elrevia.velbero.apt.AptStatement aptBody = convertStatement(sciSt.getBodyStatement());
         com.elrevia.velbero.apt.AptForeachStatement aptSt = 
-		new com.elrevia.velbero.@internal.apt.AptForeachStatementImpl(sciSt, convertDeclaration(98, (com.tormera.openapi.sci.SciVariable)sciSt.getParameter()), convertExpression(sciSt.getExpression()), aptBody);
+		new com.elrevia.velbero.@internal.apt.AptForeachStatementImpl(scia, sciSt, convertDeclaration(304, (com.tormera.openapi.sci.SciVariable)sciSt.getParameter()), convertExpression(sciSt.getExpression()), aptBody);
         return aptSt;
     }
 
@@ -871,20 +870,20 @@ public partial class SciToApt
     private com.elrevia.velbero.apt.AptStatement convertStatement(com.tormera.openapi.sci.SciAssertStatement sciSt) 
     {
         com.tormera.openapi.sci.SciExpression sciExprError = sciSt.getError();
-        return new com.elrevia.velbero.@internal.apt.AptAssertStatementImpl(sciSt, convertExpression(sciSt.getCondition()), sciExprError == null ? null : convertExpression(sciExprError), null);
+        return new com.elrevia.velbero.@internal.apt.AptAssertStatementImpl(scia, sciSt, convertExpression(sciSt.getCondition()), sciExprError == null ? null : convertExpression(sciExprError), null);
     }    
 
 
     ///convert Lock() statements
     private com.elrevia.velbero.apt.AptStatement convertLockStatement(com.tormera.openapi.sci.SciParametrizedStatement sciSt) 
     {
-    return new com.elrevia.velbero.@internal.apt.AptSynchronizedStatementImpl(sciSt, convertExpression((com.tormera.openapi.sci.SciExpression) sciSt.getParameterObject()), convertStatement(sciSt.getBodyStatement()));
+    return new com.elrevia.velbero.@internal.apt.AptSynchronizedStatementImpl(scia, sciSt, convertExpression((com.tormera.openapi.sci.SciExpression) sciSt.getParameterObject()), convertStatement(sciSt.getBodyStatement()));
     }
 
 
     private com.elrevia.velbero.apt.AptStatement convertStatement(com.tormera.openapi.sci.SciThrowStatement sciSt) 
     {
-		return new com.elrevia.velbero.@internal.apt.AptThrowStatementImpl(sciSt, convertExpression(sciSt.getExpression()));
+		return new com.elrevia.velbero.@internal.apt.AptThrowStatementImpl(scia, sciSt, convertExpression(sciSt.getExpression()));
 	}    
 
 	private com.elrevia.velbero.apt.AptStatement convertStatement(com.tormera.openapi.sci.SciTryStatement sciSt) 
@@ -895,21 +894,21 @@ public partial class SciToApt
         while(catList.hasMoreElements())
         {
         	com.tormera.openapi.sci.SciCatchBlockStatement sciCat = (com.tormera.openapi.sci.SciCatchBlockStatement)catList.nextSciStatement();           
-			com.elrevia.velbero.apt.AptCatchClause aptCat = new com.elrevia.velbero.@internal.apt.AptCatchClauseImpl(sciSt, convertDeclaration(98, (com.tormera.openapi.sci.SciVariable)sciCat.getParameter()), convertCompoundStatement((com.tormera.openapi.sci.SciCompoundStatement)sciCat));                     
+			com.elrevia.velbero.apt.AptCatchClause aptCat = new com.elrevia.velbero.@internal.apt.AptCatchClauseImpl(scia, sciSt, convertDeclaration(304, (com.tormera.openapi.sci.SciVariable)sciCat.getParameter()), convertCompoundStatement((com.tormera.openapi.sci.SciCompoundStatement)sciCat));                     
             catsize.Add(aptCat);
         }       
         com.elrevia.velbero.apt.AptFinallyClause aptFin = null;
         if(sciSt.getFinallyBlock() != null) 
         {
             com.tormera.openapi.sci.SciCompoundStatement sciF = (com.tormera.openapi.sci.SciCompoundStatement)sciSt.getFinallyBlock();
-            aptFin = new com.elrevia.velbero.@internal.apt.AptFinallyClauseImpl(sciF, convertCompoundStatement(sciF));
+            aptFin = new com.elrevia.velbero.@internal.apt.AptFinallyClauseImpl(scia, sciF, convertCompoundStatement(sciF));
         }
-        return new com.elrevia.velbero.@internal.apt.AptTryStatementImpl(sciSt, aptBody, (com.elrevia.velbero.apt.AptCatchClause[])catsize.ToArray(typeof(com.elrevia.velbero.apt.AptCatchClause)), aptFin);
+        return new com.elrevia.velbero.@internal.apt.AptTryStatementImpl(scia, sciSt, aptBody, (com.elrevia.velbero.apt.AptCatchClause[])catsize.ToArray(typeof(com.elrevia.velbero.apt.AptCatchClause)), aptFin);
     }
 
 	private com.elrevia.velbero.apt.AptStatement convertEmptyStatement(com.tormera.openapi.sci.SciStatement sciEmpty) 
 	{
-		return new com.elrevia.velbero.@internal.apt.AptEmptyStatementImpl(sciEmpty);
+		return new com.elrevia.velbero.@internal.apt.AptEmptyStatementImpl(scia, sciEmpty);
 	}
 	
 	///<summary>converting sci code block into apt code block</summary>
@@ -921,7 +920,7 @@ public partial class SciToApt
 	///<summary>convert SciExpressionstatement into AptExpressionStatemen</summary>   
     private com.elrevia.velbero.apt.AptStatement convertStatement(com.tormera.openapi.sci.SciExpressionStatement sciSt) 
     {
-        return new com.elrevia.velbero.@internal.apt.AptExpressionStatementImpl(sciSt, convertExpression(sciSt.getExpression()));
+        return new com.elrevia.velbero.@internal.apt.AptExpressionStatementImpl(scia, sciSt, convertExpression(sciSt.getExpression()));
     }  
    
 
@@ -933,9 +932,9 @@ public partial class SciToApt
         while(e.hasMoreElements()) 
         {
 			com.tormera.openapi.sci.SciElement sciElem = e.nextSciElement();
-			list.Add(convertDeclaration(98, (com.tormera.openapi.sci.SciObject)sciElem));
+			list.Add(convertDeclaration(304, (com.tormera.openapi.sci.SciObject)sciElem));
         }
-        return new com.elrevia.velbero.@internal.apt.AptDeclarationStatementImpl(sciSt, (com.elrevia.velbero.apt.AptVariable[])list.ToArray(typeof(com.elrevia.velbero.apt.AptVariable)));
+        return new com.elrevia.velbero.@internal.apt.AptDeclarationStatementImpl(scia, sciSt, (com.elrevia.velbero.apt.AptVariable[])list.ToArray(typeof(com.elrevia.velbero.apt.AptVariable)));
     }
 
     
@@ -945,7 +944,7 @@ public partial class SciToApt
         // The return value is cast to the return type of the method whose body is being converted,
         // so m_aptMethod must be set, as getMethodBody does.
         expr = castType(m_aptMethod.getReturnType(), expr);
-        return new com.elrevia.velbero.@internal.apt.AptReturnStatementImpl(sciSt, expr);
+        return new com.elrevia.velbero.@internal.apt.AptReturnStatementImpl(scia, sciSt, expr);
     }
 
     
@@ -966,7 +965,7 @@ public partial class SciToApt
 				return lab;
 			}
 		}
-		com.elrevia.velbero.@internal.apt.AptLabelImpl newLabel = new com.elrevia.velbero.@internal.apt.AptLabelImpl(93, sciSt, labelName);
+		com.elrevia.velbero.@internal.apt.AptLabelImpl newLabel = new com.elrevia.velbero.@internal.apt.AptLabelImpl(scia, 27, sciSt, labelName);
 		newLabel.next = currentLabel;
 		this.mapSciLabels[sciSt] = newLabel;
 		return newLabel;
@@ -986,24 +985,24 @@ public partial class SciToApt
 	}
     private com.elrevia.velbero.apt.AptStatement convertGotoStatement(com.tormera.openapi.sci.SciFlowChangeStatement sciSt) 
     {
-        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(25, sciSt, this.getTargetLabel(sciSt),null);
+        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 25, sciSt, this.getTargetLabel(sciSt),null);
        
     }
 
     private com.elrevia.velbero.apt.AptStatement convertContinueStatement(com.tormera.openapi.sci.SciFlowChangeStatement sciSt) 
     {
-        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(12, sciSt, this.getTargetLabel(sciSt),null);
+        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 12, sciSt, this.getTargetLabel(sciSt),null);
        
     }
     private com.elrevia.velbero.apt.AptStatement convertBreakStatement(com.tormera.openapi.sci.SciFlowChangeStatement sciSt) 
     {
-        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(13, sciSt, this.getTargetLabel(sciSt),null);
+        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 13, sciSt, this.getTargetLabel(sciSt),null);
        
     }
 
 	private com.elrevia.velbero.apt.AptCaseLabel convertCaseLabel(com.tormera.openapi.sci.SciStatement sciSt) 
 	{
-		com.elrevia.velbero.@internal.apt.AptCaseLabelImpl s = new com.elrevia.velbero.@internal.apt.AptCaseLabelImpl(sciSt, sciSt.getKind() == 23 ? null : convertExpression(((com.tormera.openapi.sci.SciCaseStatement)sciSt).getExpression()));
+		com.elrevia.velbero.@internal.apt.AptCaseLabelImpl s = new com.elrevia.velbero.@internal.apt.AptCaseLabelImpl(scia, sciSt, sciSt.getKind() == 23 ? null : convertExpression(((com.tormera.openapi.sci.SciCaseStatement)sciSt).getExpression()));
 		mapSciLabels[sciSt] = s;
 		return s;
 	} 
@@ -1030,7 +1029,7 @@ public partial class SciToApt
 			{
 				if(stmtslist.Count != 0) 
 				{
-					switchlist.Add(new com.elrevia.velbero.@internal.apt.AptSwitchGroupImpl(sciSt, (com.elrevia.velbero.apt.AptCaseLabel[])labellist.ToArray(typeof(com.elrevia.velbero.apt.AptCaseLabel)), (com.elrevia.velbero.apt.AptStatement[])stmtslist.ToArray(typeof(com.elrevia.velbero.apt.AptStatement)), isOnUses));
+					switchlist.Add(new com.elrevia.velbero.@internal.apt.AptSwitchGroupImpl(scia, sciSt, (com.elrevia.velbero.apt.AptCaseLabel[])labellist.ToArray(typeof(com.elrevia.velbero.apt.AptCaseLabel)), (com.elrevia.velbero.apt.AptStatement[])stmtslist.ToArray(typeof(com.elrevia.velbero.apt.AptStatement)), isOnUses));
 					labellist.Clear();
 					stmtslist.Clear();
 				}
@@ -1040,22 +1039,22 @@ public partial class SciToApt
         // Trailing labels that have no statements still form a final group.
         if(labellist.Count != 0 || stmtslist.Count != 0) 
 		{
-			switchlist.Add(new com.elrevia.velbero.@internal.apt.AptSwitchGroupImpl(sciSt, (com.elrevia.velbero.apt.AptCaseLabel[])labellist.ToArray(typeof(com.elrevia.velbero.apt.AptCaseLabel)), (com.elrevia.velbero.apt.AptStatement[])stmtslist.ToArray(typeof(com.elrevia.velbero.apt.AptStatement)), isOnUses));
+			switchlist.Add(new com.elrevia.velbero.@internal.apt.AptSwitchGroupImpl(scia, sciSt, (com.elrevia.velbero.apt.AptCaseLabel[])labellist.ToArray(typeof(com.elrevia.velbero.apt.AptCaseLabel)), (com.elrevia.velbero.apt.AptStatement[])stmtslist.ToArray(typeof(com.elrevia.velbero.apt.AptStatement)), isOnUses));
 		}
-		return new com.elrevia.velbero.@internal.apt.AptSwitchStatementImpl(sciSt, aptExpr, (com.elrevia.velbero.apt.AptSwitchGroup[])switchlist.ToArray(typeof(com.elrevia.velbero.apt.AptSwitchGroup)));
+		return new com.elrevia.velbero.@internal.apt.AptSwitchStatementImpl(scia, sciSt, aptExpr, (com.elrevia.velbero.apt.AptSwitchGroup[])switchlist.ToArray(typeof(com.elrevia.velbero.apt.AptSwitchGroup)));
 	}
 	
 	
 
     private com.elrevia.velbero.apt.AptStatement convertDoStatement(com.tormera.openapi.sci.SciLoopStatement sciSt) 
 	{   			
-		return new com.elrevia.velbero.@internal.apt.AptLoopStatementImpl(24, sciSt, null, null, null, convertStatement(sciSt.getBodyStatement()), convertExpression(sciSt.getRepeatCondition()));       
+		return new com.elrevia.velbero.@internal.apt.AptLoopStatementImpl(scia, 24, sciSt, null, null, null, convertStatement(sciSt.getBodyStatement()), convertExpression(sciSt.getRepeatCondition()));       
     }
 
 	
 	private com.elrevia.velbero.apt.AptStatement convertWhileStatement(com.tormera.openapi.sci.SciLoopStatement sciSt) 
 	{
-		return new com.elrevia.velbero.@internal.apt.AptLoopStatementImpl(3, sciSt, null, convertExpression(sciSt.getRepeatCondition()), null, convertStatement(sciSt.getBodyStatement()), null);
+		return new com.elrevia.velbero.@internal.apt.AptLoopStatementImpl(scia, 3, sciSt, null, convertExpression(sciSt.getRepeatCondition()), null, convertStatement(sciSt.getBodyStatement()), null);
     }
 
    
@@ -1076,7 +1075,7 @@ public partial class SciToApt
 			aptTest = new com.elrevia.velbero.apt.AptStatement[]{convertStatement(sciTest)};
 		}
        
-		return new com.elrevia.velbero.@internal.apt.AptLoopStatementImpl(10, sciSt, aptTest, convertExpression(sciSt.getRepeatCondition()), convertStatement((com.tormera.openapi.sci.SciExpressionListStatement)sciSt.getIteration()), convertStatement(sciSt.getBodyStatement()), null);
+		return new com.elrevia.velbero.@internal.apt.AptLoopStatementImpl(scia, 10, sciSt, aptTest, convertExpression(sciSt.getRepeatCondition()), convertStatement((com.tormera.openapi.sci.SciExpressionListStatement)sciSt.getIteration()), convertStatement(sciSt.getBodyStatement()), null);
     }    
 
     private com.elrevia.velbero.apt.AptStatement convertStatement(com.tormera.openapi.sci.SciIfStatement sciSt) 
@@ -1085,7 +1084,7 @@ public partial class SciToApt
         com.elrevia.velbero.apt.AptExpression aptExpr = convertExpression(sciSt.getCondition());
         com.elrevia.velbero.apt.AptStatement aptThen = convertStatement(sciSt.getThenStatement());
         com.elrevia.velbero.apt.AptStatement aptElse = convertStatement(sciSt.getElseStatement());
-        return new com.elrevia.velbero.@internal.apt.AptIfStatementImpl(sciSt, aptExpr, aptThen, aptElse);
+        return new com.elrevia.velbero.@internal.apt.AptIfStatementImpl(scia, sciSt, aptExpr, aptThen, aptElse);
        
     }
 
@@ -1100,7 +1099,7 @@ public partial class SciToApt
 			aptStList.Add(convertStatement(s));
         }
 		com.elrevia.velbero.apt.AptStatement[] sArr = (com.elrevia.velbero.apt.AptStatement[])(aptStList.ToArray(typeof(com.elrevia.velbero.apt.AptStatement)));
-		return new com.elrevia.velbero.@internal.apt.AptCompoundStatementImpl(sciBlock, sArr);
+		return new com.elrevia.velbero.@internal.apt.AptCompoundStatementImpl(scia, sciBlock, sArr);
 
     }
     
@@ -1140,9 +1139,9 @@ public partial class SciToApt
 			// wrapped in a cast to Int, so narrow operands are promoted before the operator is
 			// applied.
 			if (operandKind != 115 && operandKind != 116 && operandKind != 120 && operandKind != 121 && operandKind != 119)
-				operand = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Int, operand);
+				operand = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Int, operand);
 		}
-		return new com.elrevia.velbero.@internal.apt.AptUnaryExpressionImpl(kind, expr, type, operand, m_generateImplicitCastExpression);
+		return new com.elrevia.velbero.@internal.apt.AptUnaryExpressionImpl(scia, kind, expr, type, operand, m_generateImplicitCastExpression);
     }
 
     
@@ -1156,147 +1155,147 @@ public partial class SciToApt
 		com.elrevia.velbero.apt.AptType aptType1 = opr1.getType();
 		int aptTypeKind = aptType.getKind();
 		int aptType1Kind = aptType1.getKind();
-		// Numeric promotion runs only when both operand type kinds lie strictly between 109 and
-		// 121 (110 to 120); any other pair, such as a class type, keeps both operands unconverted.
-		if (aptTypeKind > 109 && aptTypeKind < 121 && aptType1Kind > 109 && aptType1Kind < 121)
+		// Numeric promotion runs only when both operand type kinds lie strictly between 401 and
+		// 413 (402 to 412); any other pair, such as a class type, keeps both operands unconverted.
+		if (aptTypeKind > 401 && aptTypeKind < 413 && aptType1Kind > 401 && aptType1Kind < 413)
 		{
-			// The cases follow one pattern: if either side is kind 119 both sides are cast to
+			// The cases follow one pattern: if either side is kind 411 both sides are cast to
 			// Double, a wider kind on the right makes the left take that type, and a wider kind on
-			// the left makes the right take the left's type. For example, a left of kind 117 and a
-			// right of kind 118 wraps the left in a cast to kind 118.
+			// the left makes the right take the left's type. For example, a left of kind 409 and a
+			// right of kind 410 wraps the left in a cast to kind 410.
 			switch (aptTypeKind) 
 			{
-				case 115: 
+				case 407: 
 					switch (aptType1Kind) 
 					{
-						case 119: 
-							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
+						case 411: 
+							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
 							break;
-						case 117: 
-						case 118: 
-						case 120: 
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(aptType1, opr);
+						case 409: 
+						case 410: 
+						case 412: 
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType1, opr);
 							break; 
-						case 115: 
+						case 407: 
 							break;
-						// Mixing kinds 115 and 116 casts both operands to Long, not to either
+						// Mixing kinds 407 and 408 casts both operands to Long, not to either
 						// operand's own type. The same rule is applied in the mirrored branch
 						// below.
-						case 116: 
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Long, opr);
-							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Long, opr1);
+						case 408: 
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Long, opr);
+							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Long, opr1);
 							break;
 						default: 
-							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(aptType, opr1);
+							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType, opr1);
 							break;
 					}
 					break; 
-				case 116: 
+				case 408: 
 					switch (aptType1Kind) 
 					{
-						case 119: 
-							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
+						case 411: 
+							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
 							break;
-						case 117: 
-						case 118: 
-						case 120: 
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(aptType1, opr);
+						case 409: 
+						case 410: 
+						case 412: 
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType1, opr);
 							break; 
-						case 116: 
+						case 408: 
 							break;
-						case 115: 
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Long, opr);
-							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Long, opr1);
+						case 407: 
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Long, opr);
+							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Long, opr1);
 							break;
 						default: 
-							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(aptType, opr1);
+							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType, opr1);
 							break;
 					} 
 					break; 
-				case 117: 
+				case 409: 
 					switch (aptType1Kind) 
 					{
-						case 119: 
-							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
+						case 411: 
+							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
 							break;
-						case 118: 
-						case 120: 
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(aptType1, opr);
+						case 410: 
+						case 412: 
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType1, opr);
 							break; 
-						case 117: 
+						case 409: 
 							break; 
 						default: 
-							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(aptType, opr1);
+							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType, opr1);
 							break;
 					} 
 					break; 
-				case 118: 
+				case 410: 
 					switch (aptType1Kind) 
 					{
-						case 119: 
-							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
+						case 411: 
+							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
 							break;
-						case 120: 
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(aptType1, opr);
+						case 412: 
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType1, opr);
 							break; 
-						case 118: 
+						case 410: 
 							break; 
 						default: 
-							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(aptType, opr1);
+							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType, opr1);
 							break;
 					} 
 					break; 
-				case 119: 
+				case 411: 
 					switch (aptType1Kind) 
 					{
-						case 119: 
+						case 411: 
 							break; 
-						case 120: 
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
+						case 412: 
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
 							break; 
 						default: 
-							// A left of kind 119 with a right narrower than 120 casts only the
-							// right operand, and it is cast to Float, unlike the other kind 119
+							// A left of kind 411 with a right narrower than 412 casts only the
+							// right operand, and it is cast to Float, unlike the other kind 411
 							// pairings, which cast to Double.
-							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Float, opr1);
+							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Float, opr1);
 							break;
 					} 
 					break; 
-				case 120: 
-					if (aptType1Kind != 120) 
+				case 412: 
+					if (aptType1Kind != 412) 
 					{
-						opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
+						opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
 					}
 					break; 
 				default: 
 					switch (aptType1Kind) 
 					{
-						case 119: 
-							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
+						case 411: 
+							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
 							break;
-						case 115: 
-						case 116: 
-						case 117: 
-						case 118: 
-						case 120: 
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(aptType1, opr);
+						case 407: 
+						case 408: 
+						case 409: 
+						case 410: 
+						case 412: 
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType1, opr);
 							break; 
-						// Two operand kinds that both fall outside 115 to 120 are both cast to
-						// Int. For example, two operands of kind 111 become two casts to Int.
+						// Two operand kinds that both fall outside 407 to 412 are both cast to
+						// Int. For example, two operands of kind 403 become two casts to Int.
 						default: 
-							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Int, opr1);
-							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(com.elrevia.velbero.@internal.apt.AptTypeImpl.Int, opr);
+							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Int, opr1);
+							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Int, opr);
 							break;
 					}
 					break; 
 			} 
         }
-        return new com.elrevia.velbero.@internal.apt.AptBinaryExpressionImpl(kind, expr, type, opr, opr1, m_generateImplicitCastExpression);
+        return new com.elrevia.velbero.@internal.apt.AptBinaryExpressionImpl(scia, kind, expr, type, opr, opr1, m_generateImplicitCastExpression);
     }
 
 
@@ -1312,7 +1311,7 @@ public partial class SciToApt
 			return expr;
 		}
 		// The type comparison uses Equals, so a cast is added only when the types differ.
-		return !type.Equals(exprType) ? new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(type, expr) : expr;
+		return !type.Equals(exprType) ? new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, type, expr) : expr;
 	}
     
 	
@@ -1330,7 +1329,7 @@ public partial class SciToApt
 		}
 		com.elrevia.velbero.apt.AptExpression aptRValue = convertExpression(assignExpr.getRValue());
 		
-		return new com.elrevia.velbero.@internal.apt.AptAssignmentExpressionImpl(kind, expr, type, aptLValue, castType(aptLValue.getType(), aptRValue), m_generateImplicitCastExpression);
+		return new com.elrevia.velbero.@internal.apt.AptAssignmentExpressionImpl(scia, kind, expr, type, aptLValue, castType(aptLValue.getType(), aptRValue), m_generateImplicitCastExpression);
 	}
 
 
@@ -1393,22 +1392,22 @@ public partial class SciToApt
 				switch (decl.getKind()) 
 				{
 					case 4: 
-						kind = 126;
+						kind = 503;
 						break;
 					case 3: 
-						kind = 125;
+						kind = 502;
 						break;
 					case 2: 
-						kind = 124;
+						kind = 501;
 						break;
 					case 5: 
-						kind = 127;
+						kind = 504;
 						break;
 					default: 
-						kind = 123;
+						kind = 500;
 						break;
 				}
-				aptType = new com.elrevia.velbero.@internal.apt.AptTypeImpl(kind, aktype, new SciDeclarationReference(this, decl), null, 0);
+				aptType = new com.elrevia.velbero.@internal.apt.AptTypeImpl(scia, kind, aktype, new SciDeclarationReference(this, decl), null, 0);
 			} 
 			else 
 			{
@@ -1421,7 +1420,7 @@ public partial class SciToApt
 		if(numDims > 0)
 		{
 			// Kind 129 is the array type; it stores the dimension count.
-			aptType = new com.elrevia.velbero.@internal.apt.AptTypeImpl(129, null, aptType.getDeclarationReference(), aptType, numDims);
+			aptType = new com.elrevia.velbero.@internal.apt.AptTypeImpl(scia, 506, null, aptType.getDeclarationReference(), aptType, numDims);
 		}
 		return aptType;
 	}
@@ -1430,25 +1429,25 @@ public partial class SciToApt
 	{
         if (sciVar == null) 
         {
-			return new com.elrevia.velbero.@internal.apt.AptVariableAccessExpressionImpl(74, expr, type, aptScope, new DirectVariableReference(null));
+			return new com.elrevia.velbero.@internal.apt.AptVariableAccessExpressionImpl(scia, 139, expr, type, aptScope, new DirectVariableReference(null));
         }
         if(sciVar is com.tormera.openapi.sci.SciMember) 
         {
-  			return new com.elrevia.velbero.@internal.apt.AptVariableAccessExpressionImpl(74, expr, type, aptScope, new SciVariableReference(this, sciVar));
+  			return new com.elrevia.velbero.@internal.apt.AptVariableAccessExpressionImpl(scia, 139, expr, type, aptScope, new SciVariableReference(this, sciVar));
         }
         int kind;
         com.elrevia.velbero.@internal.apt.AptVariableImpl var;
         if(sciVar is com.tormera.openapi.sci.SciParameter) 
         {
-        	kind = 76;
+        	kind = 141;
         	var = (com.elrevia.velbero.@internal.apt.AptVariableImpl)objMap[sciVar];
         } else 
         {
-        	kind = 75;
+        	kind = 140;
         	var = (com.elrevia.velbero.@internal.apt.AptVariableImpl)fieldMap[sciVar];
         }
         com.elrevia.velbero.apt.AptVariableAccessExpression ret = 
-		new com.elrevia.velbero.@internal.apt.AptVariableAccessExpressionImpl(kind, expr, type, aptScope, new DirectVariableReference(var));
+		new com.elrevia.velbero.@internal.apt.AptVariableAccessExpressionImpl(scia, kind, expr, type, aptScope, new DirectVariableReference(var));
         if(var != null) 
         {
         	var.addReference(ret);
@@ -1484,7 +1483,7 @@ public partial class SciToApt
 				args = new com.elrevia.velbero.apt.AptExpression[1]; args[0] = castType(type, convertExpression(((com.tormera.openapi.sci.SciAssignmentExpression)parent).getRValue()));
 				com.tormera.openapi.sci.SciAccessor setAcs = getSciAccessor(12, sciProp);
 				
-				return new com.elrevia.velbero.@internal.apt.AptPropertyAccessExpressionImpl(141, expr, type, aptScope, new SciPropertyReference(this, setAcs), args);
+				return new com.elrevia.velbero.@internal.apt.AptPropertyAccessExpressionImpl(scia, 162, expr, type, aptScope, new SciPropertyReference(this, setAcs), args);
 			}	
 			int parentKind = parent == null ? 0 : parent.getKind();
 			// Parent kinds 48 to 51 are increment and decrement forms, so the property is read
@@ -1494,11 +1493,11 @@ public partial class SciToApt
 			{
 				com.tormera.openapi.sci.SciAccessor getAcs = getSciAccessor(11, sciProp);
 				com.tormera.openapi.sci.SciAccessor setAcs1 = getSciAccessor(12, sciProp);
-				args = new com.elrevia.velbero.apt.AptExpression[1]; args[0] = new com.elrevia.velbero.@internal.apt.AptPropertyAccessExpressionImpl(140, expr, type, aptScope, new SciPropertyReference(this, getAcs), m_noExpressions);
-				return new com.elrevia.velbero.@internal.apt.AptPropertyAccessExpressionImpl(141, expr, type, aptScope, new SciPropertyReference(this, setAcs1), args);
+				args = new com.elrevia.velbero.apt.AptExpression[1]; args[0] = new com.elrevia.velbero.@internal.apt.AptPropertyAccessExpressionImpl(scia, 161, expr, type, aptScope, new SciPropertyReference(this, getAcs), m_noExpressions);
+				return new com.elrevia.velbero.@internal.apt.AptPropertyAccessExpressionImpl(scia, 162, expr, type, aptScope, new SciPropertyReference(this, setAcs1), args);
 			}
 			com.tormera.openapi.sci.SciAccessor getAcs1 = getSciAccessor(11, sciProp);
-			return new com.elrevia.velbero.@internal.apt.AptPropertyAccessExpressionImpl(140, expr, type, aptScope, new SciPropertyReference(this, getAcs1), args);
+			return new com.elrevia.velbero.@internal.apt.AptPropertyAccessExpressionImpl(scia, 161, expr, type, aptScope, new SciPropertyReference(this, getAcs1), args);
      	}
      	if (memberKind == 6) 
      	{
@@ -1507,10 +1506,10 @@ public partial class SciToApt
 			if(parent != null && parent.getKind() == 2) 
 			 {
 				com.tormera.openapi.sci.SciAccessor addAcs = getSciAccessor(17, sciProp);
-				return new com.elrevia.velbero.@internal.apt.AptEventAccessExpressionImpl(142, expr, type, aptScope, new SciEventReference(this, addAcs), args);
+				return new com.elrevia.velbero.@internal.apt.AptEventAccessExpressionImpl(scia, 163, expr, type, aptScope, new SciEventReference(this, addAcs), args);
 			 }
     			com.tormera.openapi.sci.SciAccessor rmvAcs = getSciAccessor(18, sciProp); 
-    			return new com.elrevia.velbero.@internal.apt.AptEventAccessExpressionImpl(143, expr, type, aptScope, new SciEventReference(this, rmvAcs), args);
+    			return new com.elrevia.velbero.@internal.apt.AptEventAccessExpressionImpl(scia, 164, expr, type, aptScope, new SciEventReference(this, rmvAcs), args);
     	}
     	// Members of any kind other than 15 and 6 give null, and callers store that null as the
     	// expression.
@@ -1560,7 +1559,7 @@ public partial class SciToApt
 							resExps = rslts;
 							
 							resExps[i] = 
-							new com.elrevia.velbero.@internal.apt.AptArrayCreationExpressionImpl(null, paramType, m_noExpressions, new com.elrevia.velbero.@internal.apt.AptArrayInitializerExpressionImpl(null, paramType, newArgs));
+							new com.elrevia.velbero.@internal.apt.AptArrayCreationExpressionImpl(scia, null, paramType, m_noExpressions, new com.elrevia.velbero.@internal.apt.AptArrayInitializerExpressionImpl(scia, null, paramType, newArgs));
 						}
 					}
 				}
@@ -1588,7 +1587,7 @@ public partial class SciToApt
     	{
     		parmList = ((com.tormera.openapi.sci.SciFunction)op).getParameterList();
     	}
-        return new com.elrevia.velbero.@internal.apt.AptConstructorInvocationExpressionImpl(cExpression, "base".Equals(((com.tormera.openapi.sci.SciObject)expr).getText()), new SciMethodReference(this, op), convertExpressions(convertExpressions(argexpr.expressions()), parmList));
+        return new com.elrevia.velbero.@internal.apt.AptConstructorInvocationExpressionImpl(scia, cExpression, "base".Equals(((com.tormera.openapi.sci.SciObject)expr).getText()), new SciMethodReference(this, op), convertExpressions(convertExpressions(argexpr.expressions()), parmList));
 		
         
     }    
@@ -1597,7 +1596,7 @@ public partial class SciToApt
     
 	private com.elrevia.velbero.apt.AptExpression convertLiteral(com.tormera.openapi.sci.SciConstantExpression sciExpr, com.elrevia.velbero.apt.AptType type, com.tormera.openapi.sci.SciExpression prefExpr) 
 	{
-    	int kind = 135;
+    	int kind = 210;
 		
     		System.Object value = sciExpr.getValue();
     		// Boxed .NET primitives are rewrapped as java.lang objects so the negation below and
@@ -1637,43 +1636,43 @@ public partial class SciToApt
     		case 112: 
     		case 113: 
     		case 115: 
-    		kind = 66; 
+    		kind = 203; 
     		break;
     		case 116: 
-    		kind = 137; 
+    		kind = 158; 
     		break;
     		case 117: 
-    		kind = 67; 
+    		kind = 204; 
     		break;
 			case 118: 
-    		kind = 138; 
+    		kind = 159; 
     		break;
     		case 119: 
-    		kind = 68; 
+    		kind = 205; 
     		break;    	
     		case 120: 
-    		kind = 69; 
+    		kind = 206; 
     		break;
 	    	case 114: 
-    		kind = 64; 
+    		kind = 201; 
     		break;
 	    	case 122: 
-    		kind = 70; 
+    		kind = 207; 
     		break;
     		// A kind 123 type gets kind 63 only when it is a string. Any other reference type
     		// keeps the default kind 135.
     		case 123: 
     		if(type.isString()) 
     		{
-    			kind = 63;  
+    			kind = 200;  
     		}
     		break;
     		case 121: 
-    		kind = 71; 
+    		kind = 208; 
     		break;
  		}
 		
-		return new com.elrevia.velbero.@internal.apt.AptLiteralExpressionImpl(kind, prefExpr != null ? prefExpr : sciExpr, type, value, sciExpr.getText());
+		return new com.elrevia.velbero.@internal.apt.AptLiteralExpressionImpl(scia, kind, prefExpr != null ? prefExpr : sciExpr, type, value, sciExpr.getText());
 	}    
     
     
@@ -1707,7 +1706,7 @@ public partial class SciToApt
 		    	{
 			    	com.elrevia.velbero.apt.AptExpression _type = convertExpression(ops);
 					com.tormera.openapi.sci.SciTypeExpression crea = (com.tormera.openapi.sci.SciTypeExpression)ops.nextSciExpression();
-					res = new com.elrevia.velbero.@internal.apt.AptInstanceofExpressionImpl(sciExpr, convertType(crea), _type);
+					res = new com.elrevia.velbero.@internal.apt.AptInstanceofExpressionImpl(scia, sciExpr, convertType(crea), _type);
 					break;
 				}
 			// Kinds 76 and 75 turn implicit-cast generation off or on for the inner expression
@@ -1733,19 +1732,19 @@ public partial class SciToApt
 
 			case 60:
 			    {             
-				    res = new com.elrevia.velbero.@internal.apt.AptAccessExpressionImpl(90, sciExpr, aptType, convertExpression(ops));
+				    res = new com.elrevia.velbero.@internal.apt.AptAccessExpressionImpl(scia, 155, sciExpr, aptType, convertExpression(ops));
 				    break;
 		        }
 
 			case 71:
 			    {             
-				    res = new com.elrevia.velbero.@internal.apt.AptExpressionImpl(89, sciExpr, aptType);
+				    res = new com.elrevia.velbero.@internal.apt.AptExpressionImpl(scia, 154, sciExpr, aptType);
 				    break;
 		        }
 
 			case 72:
 			    {             
-				    res = new com.elrevia.velbero.@internal.apt.AptArrayInitializerExpressionImpl(sciExpr, aptType, convertExpressions(ops));
+				    res = new com.elrevia.velbero.@internal.apt.AptArrayInitializerExpressionImpl(scia, sciExpr, aptType, convertExpressions(ops));
 				    break;
 		        }
 			        
@@ -1782,7 +1781,7 @@ public partial class SciToApt
 		                }
 		            }
 					com.elrevia.velbero.apt.AptExpression[] aexps = (com.elrevia.velbero.apt.AptExpression[])ae.ToArray(typeof(com.elrevia.velbero.apt.AptExpression));
-		            res = new com.elrevia.velbero.@internal.apt.AptArrayCreationExpressionImpl(sciExpr, aptType, aexps, arrinit);
+		            res = new com.elrevia.velbero.@internal.apt.AptArrayCreationExpressionImpl(scia, sciExpr, aptType, aexps, arrinit);
 		            break;
 				}
 				
@@ -1804,7 +1803,7 @@ public partial class SciToApt
             	}
         
                 com.tormera.openapi.sci.SciOperation op = dec is com.tormera.openapi.sci.SciOperation ? (com.tormera.openapi.sci.SciOperation)dec : null;
-                res = new com.elrevia.velbero.@internal.apt.AptObjectCreationExpressionImpl(sciExpr,aptType, null, new SciMethodReference(this, op), convertExpressions(argexpr), null);
+                res = new com.elrevia.velbero.@internal.apt.AptObjectCreationExpressionImpl(scia, sciExpr,aptType, null, new SciMethodReference(this, op), convertExpressions(argexpr), null);
 		        break;
     		}
 
@@ -1815,11 +1814,11 @@ public partial class SciToApt
 					System.String lang = sciExpr.getLanguage();
 	               if((id.Equals("super") && lang == "java") || (id.Equals("base") && (lang == "msil" || lang == "csharp")) ) 
 					{
-						res = new com.elrevia.velbero.@internal.apt.AptSelfExpressionImpl(77, sciExpr, (com.elrevia.velbero.apt.AptType)aptType);
+						res = new com.elrevia.velbero.@internal.apt.AptSelfExpressionImpl(scia, 142, sciExpr, (com.elrevia.velbero.apt.AptType)aptType);
 					} 
 					else if(id.Equals("this")) 
 					{
-						res = new com.elrevia.velbero.@internal.apt.AptSelfExpressionImpl(78, sciExpr, (com.elrevia.velbero.apt.AptType)aptType);
+						res = new com.elrevia.velbero.@internal.apt.AptSelfExpressionImpl(scia, 143, sciExpr, (com.elrevia.velbero.apt.AptType)aptType);
 					} 
 					else 
 					{
@@ -1833,10 +1832,10 @@ public partial class SciToApt
 			        		res = convertMemberAccess(sciExpr, (com.elrevia.velbero.apt.AptType)aptType, null, (com.tormera.openapi.sci.SciCompoundMember)sciDecl);
 			        	} else if(sciDecl is com.tormera.openapi.sci.SciClass) 
 			        	{
-			        		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(139, sciExpr, aptType, new SciClassReference(this, (com.tormera.openapi.sci.SciClass)sciDecl));
+			        		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(scia, 160, sciExpr, aptType, new SciClassReference(this, (com.tormera.openapi.sci.SciClass)sciDecl));
 			        	} else if(sciDecl is com.tormera.openapi.sci.SciOperation) 
 			        	{
-			        		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(144, sciExpr, aptType, new SciMethodReference(this, (com.tormera.openapi.sci.SciOperation)sciDecl));
+			        		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(scia, 165, sciExpr, aptType, new SciMethodReference(this, (com.tormera.openapi.sci.SciOperation)sciDecl));
 			        	} else
 			        	{
 			        		res = convertVariableAccess(sciExpr, (com.elrevia.velbero.apt.AptType)aptType, null, (com.tormera.openapi.sci.SciVariable)sciDecl);
@@ -1854,7 +1853,7 @@ public partial class SciToApt
                     // resolution below, which still runs.
                     if(memName.Equals("class")) 
                     {
-                    	res = new com.elrevia.velbero.@internal.apt.AptExpressionImpl(89, sciExpr, aptType);                   	
+                    	res = new com.elrevia.velbero.@internal.apt.AptExpressionImpl(scia, 154, sciExpr, aptType);                   	
                     } 
 					com.elrevia.velbero.apt.AptExpression aptObjExpr = null;
 					if (objExpr != null) 
@@ -1882,17 +1881,17 @@ public partial class SciToApt
                     		res = convertMemberAccess(sciExpr, (com.elrevia.velbero.apt.AptType)aptType, aptObjExpr, (com.tormera.openapi.sci.SciCompoundMember)memDecl);
                     	} else if(memDecl is com.tormera.openapi.sci.SciClass) 
                     	{
-                    		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(139, sciExpr, aptType, new SciClassReference(this, (com.tormera.openapi.sci.SciClass)memDecl));
+                    		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(scia, 160, sciExpr, aptType, new SciClassReference(this, (com.tormera.openapi.sci.SciClass)memDecl));
                     	} else if(memDecl is com.tormera.openapi.sci.SciOperation) 
                     	{
-                    		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(144, sciExpr, aptType, new SciMethodReference(this, (com.tormera.openapi.sci.SciOperation)memDecl));
+                    		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(scia, 165, sciExpr, aptType, new SciMethodReference(this, (com.tormera.openapi.sci.SciOperation)memDecl));
                     	} else
                     	{
                     		res = convertVariableAccess(sciExpr, (com.elrevia.velbero.apt.AptType)aptType, aptObjExpr, (com.tormera.openapi.sci.SciVariable)memDecl);
                     	}
 					} else 
 					{
-						res = new com.elrevia.velbero.@internal.apt.AptAccessExpressionImpl(90, sciExpr, aptType, aptObjExpr);
+						res = new com.elrevia.velbero.@internal.apt.AptAccessExpressionImpl(scia, 155, sciExpr, aptType, aptObjExpr);
 					}					
 					break;
 				}
@@ -1924,142 +1923,142 @@ public partial class SciToApt
 				
 				case 51: 
 				{
-					res = convertUnaryExpression(88, sciExpr, aptType, ops);
+					res = convertUnaryExpression(153, sciExpr, aptType, ops);
 					break;
 				}
 				case 50: 
 				{
-					res = convertUnaryExpression(87, sciExpr, aptType, ops);
+					res = convertUnaryExpression(152, sciExpr, aptType, ops);
 					break;
                 }
 				case 49: 
 				{
-					res = convertUnaryExpression(86, sciExpr, aptType, ops);
+					res = convertUnaryExpression(151, sciExpr, aptType, ops);
 					break;
                 }
 				case 48: 
 				{
-					res = convertUnaryExpression(85, sciExpr, aptType, ops);
+					res = convertUnaryExpression(150, sciExpr, aptType, ops);
 					break;
                 }
 				case 47:
 				{ 
-					res = convertUnaryExpression(82, sciExpr, aptType, ops);
+					res = convertUnaryExpression(147, sciExpr, aptType, ops);
 					break;
                 }
 				case 46: 
 				{
-					res = convertUnaryExpression(81, sciExpr, aptType, ops);
+					res = convertUnaryExpression(146, sciExpr, aptType, ops);
 					break;
                 }
 				case 45: 
 				{
-					res = convertBinaryExpression(43, sciExpr, aptType, ops);
+					res = convertBinaryExpression(117, sciExpr, aptType, ops);
 					break;
                 }
 				case 44: 
 				{
-					res = convertBinaryExpression(41, sciExpr, aptType, ops);
+					res = convertBinaryExpression(115, sciExpr, aptType, ops);
 					break;
                 }
 				case 43: 
 				{
-					res = convertBinaryExpression(42, sciExpr, aptType, ops);
+					res = convertBinaryExpression(116, sciExpr, aptType, ops);
 					break;
                 }
 				case 42: 
 				{
-					res = convertBinaryExpression(45, sciExpr, aptType, ops);
+					res = convertBinaryExpression(119, sciExpr, aptType, ops);
 					break;
                 }
 				case 41: 
 				{
-					res =  convertBinaryExpression(44, sciExpr, aptType, ops);
+					res =  convertBinaryExpression(118, sciExpr, aptType, ops);
 					break;
                 }
 				case 40: 
 				{
-					res = convertBinaryExpression(48, sciExpr, aptType, ops);
+					res = convertBinaryExpression(122, sciExpr, aptType, ops);
 					break;
                 }
 				case 39: 
 				{
-					res = convertBinaryExpression(47, sciExpr, aptType, ops);
+					res = convertBinaryExpression(121, sciExpr, aptType, ops);
 					break;
                 }
 				case 38: 
 				{
-					res =  convertBinaryExpression(46, sciExpr, aptType, ops);
+					res =  convertBinaryExpression(120, sciExpr, aptType, ops);
 					break;
                 }
 				case 36: 
 				{
-					res = convertBinaryExpression(58, sciExpr, aptType, ops);
+					res = convertBinaryExpression(132, sciExpr, aptType, ops);
 					break;
                 }
 				case 35: 
 				{
-					res = convertBinaryExpression(59, sciExpr, aptType, ops);
+					res = convertBinaryExpression(133, sciExpr, aptType, ops);
 					break;
                 }
 				case 34: 
 				{
-					res = convertBinaryExpression(51, sciExpr, aptType, ops);
+					res = convertBinaryExpression(125, sciExpr, aptType, ops);
 					break;
                 }
 				case 33: 
 				{
-					res = convertBinaryExpression(52, sciExpr, aptType, ops);
+					res = convertBinaryExpression(126, sciExpr, aptType, ops);
 					break;
 				}
 				case 32: 
 				{
-					res = convertBinaryExpression(61, sciExpr, aptType, ops);
+					res = convertBinaryExpression(135, sciExpr, aptType, ops);
 					break;
 				}
 				case 31: 
 				{
-					res = convertBinaryExpression(60, sciExpr, aptType, ops);
+					res = convertBinaryExpression(134, sciExpr, aptType, ops);
 					break;
 				}
 				case 30: 
 				{
-					res = convertUnaryExpression(83, sciExpr, aptType, ops);
+					res = convertUnaryExpression(148, sciExpr, aptType, ops);
 					break;
 				}
 				case 29: 
 				{
-					res = convertBinaryExpression(54, sciExpr, aptType, ops);
+					res = convertBinaryExpression(128, sciExpr, aptType, ops);
 					break;
 				}
 				case 28: 
 				{
-					res = convertBinaryExpression(53, sciExpr, aptType, ops);
+					res = convertBinaryExpression(127, sciExpr, aptType, ops);
 					break;
 				}
 				case 27: 
 				{
-					res = convertBinaryExpression(55, sciExpr, aptType, ops);
+					res = convertBinaryExpression(129, sciExpr, aptType, ops);
 					break;
 				}
 				case 26: 
 				{
-					res = convertUnaryExpression(84, sciExpr, aptType, ops);
+					res = convertUnaryExpression(149, sciExpr, aptType, ops);
 					break;
 				}
 				case 25: 
 				{
-					res = convertBinaryExpression(54, sciExpr, aptType, ops);
+					res = convertBinaryExpression(128, sciExpr, aptType, ops);
 					break;
 				}
 				case 24: 
 				{
-					res = convertBinaryExpression(56, sciExpr, aptType, ops);
+					res = convertBinaryExpression(130, sciExpr, aptType, ops);
 					break;
 				}
 				case 23: 
 				{
-					res = convertBinaryExpression(57, sciExpr, aptType, ops);
+					res = convertBinaryExpression(131, sciExpr, aptType, ops);
 					break;
 				}
 				
@@ -2067,7 +2066,7 @@ public partial class SciToApt
 				{
 					com.elrevia.velbero.apt.AptExpression sciarr = convertExpression(ops);
 					com.elrevia.velbero.apt.AptExpression sciInd =  convertExpression(ops);
-					res = new com.elrevia.velbero.@internal.apt.AptArrayAccessExpressionImpl(sciExpr, aptType, sciarr, sciInd);
+					res = new com.elrevia.velbero.@internal.apt.AptArrayAccessExpressionImpl(scia, sciExpr, aptType, sciarr, sciInd);
 					break;
                 }
 				case 19: 
@@ -2075,7 +2074,7 @@ public partial class SciToApt
 					com.elrevia.velbero.apt.AptExpression _e1 = convertExpression(ops);
 					com.elrevia.velbero.apt.AptExpression _e2 =  convertExpression(ops);
 					com.elrevia.velbero.apt.AptExpression _e3 = convertExpression(ops);
-					res = new com.elrevia.velbero.@internal.apt.AptConditionalExpressionImpl(sciExpr, aptType, _e1, _e2, _e3);
+					res = new com.elrevia.velbero.@internal.apt.AptConditionalExpressionImpl(scia, sciExpr, aptType, _e1, _e2, _e3);
 					break;
                 }
 				case 15: 
@@ -2083,13 +2082,13 @@ public partial class SciToApt
 					// The first operand is the target type, which aptType already carries, so it
 					// is skipped.
 					ops.nextSciExpression();
-					res = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(79, sciExpr, aptType, convertExpression(ops));
+					res = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 144, sciExpr, aptType, convertExpression(ops));
 					break;
 				}
 				case 63: 
 				{
 					ops.nextSciExpression();
-					res = new com.elrevia.velbero.@internal.apt.AptAsExpressionImpl(sciExpr, aptType, convertExpression(ops));
+					res = new com.elrevia.velbero.@internal.apt.AptAsExpressionImpl(scia, sciExpr, aptType, convertExpression(ops));
 					break;                        						
 				}
 
@@ -2140,69 +2139,69 @@ public partial class SciToApt
                     	error("Referenced method for expression '" + (sciExpr.getText()) + "' could not be resolved");
                     }
                     args = convertExpressions(args, parms);
-                    res = new com.elrevia.velbero.@internal.apt.AptMethodCallExpressionImpl(72, sciExpr, aptType, expr2, op, args); 
+                    res = new com.elrevia.velbero.@internal.apt.AptMethodCallExpressionImpl(scia, 137, sciExpr, aptType, expr2, op, args); 
                     break;
                     
                 }
 
 				case 12: 
 				{
-					res = convertAssignment(39, aptType, sciExpr);
+					res = convertAssignment(113, aptType, sciExpr);
 					break;
 				}
 				case 11: 
 				{
-					res = convertAssignment(40, aptType, sciExpr);
+					res = convertAssignment(114, aptType, sciExpr);
 					break;
 				}
 				case 10: 
 				{
-					res = convertAssignment(38, aptType, sciExpr);
+					res = convertAssignment(112, aptType, sciExpr);
 					break;
 				}
 				case 9: 
 				{
-					res = convertAssignment(37, aptType, sciExpr);
+					res = convertAssignment(111, aptType, sciExpr);
 					break;
 				}
 				case 8: 
 				{
-					res = convertAssignment(36, aptType, sciExpr);
+					res = convertAssignment(110, aptType, sciExpr);
 					break;
 				}
 				case 7: 
 				{
-					res = convertAssignment(35, aptType, sciExpr);
+					res = convertAssignment(109, aptType, sciExpr);
 					break;
 				}
 				case 6: 
 				{
-					res = convertAssignment(32, aptType, sciExpr);
+					res = convertAssignment(106, aptType, sciExpr);
 					break;
 				}
 				case 5: 
 				{
-					res = convertAssignment(31, aptType, sciExpr);
+					res = convertAssignment(105, aptType, sciExpr);
 					break;
 				}
 				case 4: 
 				{
-					res = convertAssignment(30, aptType, sciExpr);
+					res = convertAssignment(104, aptType, sciExpr);
 					break;
 				}
 				case 3: 
 				{
-					res = convertAssignment(34, aptType, sciExpr);
+					res = convertAssignment(108, aptType, sciExpr);
 					break;
 				}
 				case 2: 
 				{
-					res = convertAssignment(33, aptType, sciExpr);
+					res = convertAssignment(107, aptType, sciExpr);
 					break;
 				}
 				case 1: 
 				{
-					res = convertAssignment(29, aptType, sciExpr);
+					res = convertAssignment(103, aptType, sciExpr);
 					break;
 				}
 				case 0: 
@@ -2799,7 +2798,7 @@ public partial class SciToApt
 			com.tormera.openapi.sci.SciComment sciComment = helper.getComment(sciObj, before);
 			if (sciComment != null)
 			{
-				com.elrevia.velbero.apt.AptComment aptComment = new com.elrevia.velbero.@internal.apt.AptCommentImpl(sciComment, sciComment.getText(), sciComment.getContent());
+				com.elrevia.velbero.apt.AptComment aptComment = new com.elrevia.velbero.@internal.apt.AptCommentImpl(this, sciComment, sciComment.getText(), sciComment.getContent());
 				return aptComment;
 			}
 			return null;

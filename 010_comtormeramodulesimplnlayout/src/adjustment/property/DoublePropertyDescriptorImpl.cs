@@ -4,7 +4,7 @@ namespace com.tormera.modules.impl.nlayout.adjustment.property
 	/// Decimal option descriptor with an inclusive min..max range and a default. The setters do not
 	/// check that min &lt;= default &lt;= max.
 	/// </summary>
-	public class DoublePropertyDescriptorImpl:PropertyDescriptorImpl, com.tormera.modules.nlayout.adjustment.DoublePropertyDescriptor
+	public partial class DoublePropertyDescriptorImpl:PropertyDescriptorImpl, com.tormera.modules.nlayout.adjustment.DoublePropertyDescriptor
 	{
 		/**
 		* Maximum valid value
@@ -37,8 +37,8 @@ namespace com.tormera.modules.impl.nlayout.adjustment.property
 		/// </summary>
 		public DoublePropertyDescriptorImpl(System.String name):base(name, 2)
 		{
-			myMaxValue = com.tormera.modules.nlayout.adjustment.DoublePropertyDescriptor.DEFAULT_MAX_VALUE;
-			myMinValue = com.tormera.modules.nlayout.adjustment.DoublePropertyDescriptor.DEFAULT_MIN_VALUE;
+			myMaxValue = com.tormera.modules.nlayout.adjustment.DoublePropertyDescriptor_Fields.DEFAULT_MAX_VALUE;
+			myMinValue = com.tormera.modules.nlayout.adjustment.DoublePropertyDescriptor_Fields.DEFAULT_MIN_VALUE;
 			myDefaultValue = DEFAULT_DEFAULT_VALUE;
 		}
 

@@ -5,7 +5,7 @@ namespace com.tormera.modules.impl.nlayout.adjustment.property
 	/// Whole-number option descriptor with an inclusive min..max range and a default. The setters
 	/// do not keep min &lt;= max.
 	/// </summary>
-	public class IntPropertyDescriptorImpl:PropertyDescriptorImpl, com.tormera.modules.nlayout.adjustment.IntPropertyDescriptor
+	public partial class IntPropertyDescriptorImpl:PropertyDescriptorImpl, com.tormera.modules.nlayout.adjustment.IntPropertyDescriptor
 	{
 		/**
 		* Maximum valid value

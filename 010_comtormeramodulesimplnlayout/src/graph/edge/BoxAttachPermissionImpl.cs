@@ -495,7 +495,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 		{
 			ArrayList sMs = new ArrayList();
 			
-			java.util.Iterator it = attachIntervals.keySet().iterator();
+			java.util.Iterator it = this.attachIntervals.keySet().iterator();
 			
 			ArrayList attachIntervals;
 			System.Object key;

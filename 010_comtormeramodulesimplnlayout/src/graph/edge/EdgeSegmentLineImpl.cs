@@ -143,7 +143,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 		}
 
 		public virtual bool pointDealsWithSegment(Point point, int proximity)
-		{ return PlaneSegment.pointBelongToSegment(this.outPoint, this.inPoint, point, proximity); }
+		{ return PlaneSegment.pointBelongToSegment(point, this.outPoint, this.inPoint, proximity); }
 
 		/// <summary>
 		/// Points are copied so the copy can be changed without affecting this piece.

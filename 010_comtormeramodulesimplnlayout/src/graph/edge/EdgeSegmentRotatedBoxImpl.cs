@@ -298,10 +298,10 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			}
 			// Corners are taken from the axis-aligned bounds and rotated so the drawn outline
 			// follows the line.
-			java.awt.Point temp_point = BoxInfo.getCorner(temp_rectangle, BoxInfo.TOP_LEFT);
-			java.awt.Point temp_point2 = BoxInfo.getCorner(temp_rectangle, BoxInfo.TOP_RIGHT);
-			java.awt.Point temp_point3 = BoxInfo.getCorner(temp_rectangle, BoxInfo.BOTTOM_LEFT);
-			java.awt.Point temp_point4 = BoxInfo.getCorner(temp_rectangle, BoxInfo.BOTTOM_RIGHT);
+			java.awt.Point temp_point = BoxInfo.getCorner(temp_rectangle, BoxInfo.LEFT_TOP_CORNER);
+			java.awt.Point temp_point2 = BoxInfo.getCorner(temp_rectangle, BoxInfo.RIGHT_TOP_CORNER);
+			java.awt.Point temp_point3 = BoxInfo.getCorner(temp_rectangle, BoxInfo.LEFT_BOTTOM_CORNER);
+			java.awt.Point temp_point4 = BoxInfo.getCorner(temp_rectangle, BoxInfo.RIGHT_BOTTOM_CORNER);
 			rotatePoint(temp_point);
 			rotatePoint(temp_point2);
 			rotatePoint(temp_point3);

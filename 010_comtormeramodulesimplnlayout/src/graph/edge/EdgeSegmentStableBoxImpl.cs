@@ -114,7 +114,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			}
 			// Connectors enter through the left side and leave through the right side of the
 			// bounds.
-			temp_arr_PlaneSegment[0] = BoxInfo.getSide(getBounds(), BoxInfo.LEFT);
+			temp_arr_PlaneSegment[0] = BoxInfo.getSide(getBounds(), BoxInfo.LEFT_SIDE);
 			PlaneSegment[] temp_arr_PlaneSegment2 = temp_arr_PlaneSegment;
 			return temp_arr_PlaneSegment2;
 		}
@@ -131,7 +131,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			{
 				throw new java.lang.NegativeArraySizeException();
 			}
-			temp_arr_PlaneSegment[0] = BoxInfo.getSide(getBounds(), BoxInfo.RIGHT);
+			temp_arr_PlaneSegment[0] = BoxInfo.getSide(getBounds(), BoxInfo.RIGHT_SIDE);
 			PlaneSegment[] temp_arr_PlaneSegment2 = temp_arr_PlaneSegment;
 			return temp_arr_PlaneSegment2;
 		}

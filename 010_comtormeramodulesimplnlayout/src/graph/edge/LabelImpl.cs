@@ -292,7 +292,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 		
 		public static bool affixmentGroupIsValid(sbyte affixmentGroup)
 		{
-			return affixmentGroup == com.tormera.modules.nlayout.graph.edge.Label.ealgFrom || affixmentGroup == com.tormera.modules.nlayout.graph.edge.Label.ealgNone || affixmentGroup == com.tormera.modules.nlayout.graph.edge.Label.ealgTo;
+			return affixmentGroup == com.tormera.modules.nlayout.graph.edge.Label_Fields.ealgFrom || affixmentGroup == com.tormera.modules.nlayout.graph.edge.Label_Fields.ealgNone || affixmentGroup == com.tormera.modules.nlayout.graph.edge.Label_Fields.ealgTo;
 		}
 		
 		public override System.String ToString()
@@ -374,9 +374,9 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 		public static System.String getAffixmentGroupName(sbyte affixmentGroup)
 		{
 			System.String result;
-			if (affixmentGroup == com.tormera.modules.nlayout.graph.edge.Label.ealgFrom)
+			if (affixmentGroup == com.tormera.modules.nlayout.graph.edge.Label_Fields.ealgFrom)
 				result = "start";
-			else if (affixmentGroup == com.tormera.modules.nlayout.graph.edge.Label.ealgTo)
+			else if (affixmentGroup == com.tormera.modules.nlayout.graph.edge.Label_Fields.ealgTo)
 				result = "end";
 			else
 				result = "no";

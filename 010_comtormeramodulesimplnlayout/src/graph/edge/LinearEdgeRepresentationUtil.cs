@@ -59,7 +59,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			for (int i = segmentNo; i < body.getSegmentsAmount(); i++)
 			{
 				actionSegmentClaimant = body.getSegmentWithNo(i);
-				if (actionSegmentClaimant.getType() == com.tormera.modules.nlayout.graph.edge.EdgeSegment.esLine)
+				if (actionSegmentClaimant.getType() == com.tormera.modules.nlayout.graph.edge.EdgeSegment_Fields.esLine)
 					break;
 			}
 			
@@ -67,7 +67,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			Debug.logMe(new java.lang.StringBuffer().append("\nsegmentNo = \n").append(segmentNo).ToString(), false);
 			Debug.logMe(new java.lang.StringBuffer().append("\nactionSegmentClaimant = \n").append((object) actionSegmentClaimant).ToString(), false);
 			
-			if (actionSegmentClaimant == null || actionSegmentClaimant.getType() != com.tormera.modules.nlayout.graph.edge.EdgeSegment.esLine)
+			if (actionSegmentClaimant == null || actionSegmentClaimant.getType() != com.tormera.modules.nlayout.graph.edge.EdgeSegment_Fields.esLine)
 				return false;
 			com.tormera.modules.nlayout.graph.edge.EdgeSegmentLine es = (com.tormera.modules.nlayout.graph.edge.EdgeSegmentLine) actionSegmentClaimant;
 			
@@ -178,7 +178,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 				for (int sn = 0; sn < body.getSegmentsAmount(); sn++)
 				{
 					workSegment = body.getSegmentWithNo(sn);
-					if (workSegment == null || !workSegment.isValid() || workSegment.getType() != com.tormera.modules.nlayout.graph.edge.EdgeSegment.esLine)
+					if (workSegment == null || !workSegment.isValid() || workSegment.getType() != com.tormera.modules.nlayout.graph.edge.EdgeSegment_Fields.esLine)
 						continue;
 					
 					joint = (EdgeSegmentLineImpl) workSegment;
@@ -209,7 +209,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 					for (int sn2 = body.getSegmentsAmount() - 1; sn2 > sn; sn2--)
 					{
 						workSegment = body.getSegmentWithNo(sn2);
-						if (workSegment == null || !workSegment.isValid() || workSegment.getType() != com.tormera.modules.nlayout.graph.edge.EdgeSegment.esLine)
+						if (workSegment == null || !workSegment.isValid() || workSegment.getType() != com.tormera.modules.nlayout.graph.edge.EdgeSegment_Fields.esLine)
 							continue;
 						
 						intersection = (EdgeSegmentLineImpl) workSegment;

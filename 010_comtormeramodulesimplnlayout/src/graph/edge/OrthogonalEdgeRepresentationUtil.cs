@@ -698,7 +698,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge {
             for(int i = 0; i < arrivedEdges.size(); i++) {
                 com.tormera.modules.nlayout.graph.SimpleEdge aEdge = (com.tormera.modules.nlayout.graph.SimpleEdge)arrivedEdges.get(i);
                 com.tormera.modules.nlayout.graph.edge.SimpleEdgeBody body = aEdge.getBody();
-                if (((com.tormera.modules.nlayout.graph.Edge)aEdge).isHierarchical()
+                if (aEdge.isHierarchical()
                      && targetVertex.Equals(((com.tormera.modules.nlayout.graph.Edge)aEdge).getEnd())
                      && body != null
                      && body.coreSegments().hasNext()) {

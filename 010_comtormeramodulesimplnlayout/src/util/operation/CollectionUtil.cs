@@ -185,9 +185,9 @@ namespace com.tormera.modules.impl.nlayout.util.operation
 			}
 		}
 		
-		public static readonly java.util.ArrayList EMPTY_LIST;
+		public static readonly java.util.ArrayList EMPTY_LIST = new EmptyArrayList();
 		
-		public static readonly java.util.Iterator EMPTY_ITERATOR;
+		public static readonly java.util.Iterator EMPTY_ITERATOR = new EmptyIterator();
 		
 		/// <summary> Adds the elements of addition that replenished does not yet contain.</summary>
 		public static void  addAll(java.util.List replenished, java.util.List addition)

@@ -20,10 +20,10 @@ namespace com.tormera.modules.impl.nlayout.util.operation
 		private bool traversalOrder = true;
 		
 		/// <summary> the traversal start corner </summary>
-		private sbyte startCorner = BoxInfo.TOP_LEFT;
+		private sbyte startCorner = BoxInfo.LEFT_TOP_CORNER;
 		
 		/// <summary> the traversal stop corner</summary>
-		private sbyte stopCorner = BoxInfo.TOP_LEFT;
+		private sbyte stopCorner = BoxInfo.LEFT_TOP_CORNER;
 		
 		/// <summary> the move step size</summary>
 		private int stepSize = DEFAULT_STEP_SIZE;
@@ -174,46 +174,46 @@ namespace com.tormera.modules.impl.nlayout.util.operation
 			sbyte side = this.curSide;
 			
 			//when no end of a side is reached, the checks of the following side are applied
-			if (side == BoxInfo.TOP)
+			if (side == BoxInfo.TOP_SIDE)
 			{
 				//Top
 				if ((this.isFoward) && this.curPos >= this.traversedRectangle.x + this.traversedRectangle.width)
-					return BoxInfo.TOP_RIGHT;
+					return BoxInfo.RIGHT_TOP_CORNER;
 				else if ((!this.isFoward) && this.curPos <= this.traversedRectangle.x)
-					return BoxInfo.TOP_LEFT;
+					return BoxInfo.LEFT_TOP_CORNER;
 				else
-					side = BoxInfo.RIGHT;
+					side = BoxInfo.RIGHT_SIDE;
 			}
 			
-			if (side == BoxInfo.RIGHT)
+			if (side == BoxInfo.RIGHT_SIDE)
 			{
 				//Right
 				if ((this.isFoward) && this.curPos >= this.traversedRectangle.y + this.traversedRectangle.height)
-					return BoxInfo.BOTTOM_RIGHT;
+					return BoxInfo.RIGHT_BOTTOM_CORNER;
 				else if ((!this.isFoward) && this.curPos <= this.traversedRectangle.y)
-					return BoxInfo.TOP_RIGHT;
+					return BoxInfo.RIGHT_TOP_CORNER;
 				else
-					side = BoxInfo.BOTTOM;
+					side = BoxInfo.BOTTOM_SIDE;
 			}
 			
-			if (side == BoxInfo.BOTTOM)
+			if (side == BoxInfo.BOTTOM_SIDE)
 			{
 				//Bottom
 				if ((this.isFoward) && this.curPos >= this.traversedRectangle.x + this.traversedRectangle.width)
-					return BoxInfo.BOTTOM_RIGHT;
+					return BoxInfo.RIGHT_BOTTOM_CORNER;
 				else if ((!this.isFoward) && this.curPos <= this.traversedRectangle.x)
-					return BoxInfo.BOTTOM_LEFT;
+					return BoxInfo.LEFT_BOTTOM_CORNER;
 				else
-					side = BoxInfo.LEFT;
+					side = BoxInfo.LEFT_SIDE;
 			}
 			
-			if (side == BoxInfo.LEFT)
+			if (side == BoxInfo.LEFT_SIDE)
 			{
 				//Left
 				if ((this.isFoward) && this.curPos >= this.traversedRectangle.y + this.traversedRectangle.height)
-					return BoxInfo.BOTTOM_LEFT;
+					return BoxInfo.LEFT_BOTTOM_CORNER;
 				else if ((!this.isFoward) && this.curPos <= this.traversedRectangle.y)
-					return BoxInfo.TOP_LEFT;
+					return BoxInfo.LEFT_TOP_CORNER;
 			}
 			return tmp;
 		}
@@ -230,74 +230,74 @@ namespace com.tormera.modules.impl.nlayout.util.operation
 			switch (corner)
 			{
 				
-				case BoxInfo.TOP_LEFT: 
+				case BoxInfo.LEFT_TOP_CORNER: 
 					//top-left
 					this.curPos = this.traversedRectangle.y;
 					if (this.traversalOrder == tmp)
 					{
 						//forward-traversal
-						this.curSide = BoxInfo.TOP; //the order is TOP->RIGHT->BOTTOM->LEFT
+						this.curSide = BoxInfo.TOP_SIDE; //the order is TOP->RIGHT->BOTTOM->LEFT
 						this.curPos = this.traversedRectangle.x;
 						this.isFoward = true;
 					}
 					else
 					{
 						//backward-traversal
-						this.curSide = BoxInfo.LEFT; //the order is LEFT->BOTTOM->RIGHT->TOP
+						this.curSide = BoxInfo.LEFT_SIDE; //the order is LEFT->BOTTOM->RIGHT->TOP
 						this.curPos = this.traversedRectangle.y;
 						this.isFoward = true;
 					}
 					break;
 				
-				case BoxInfo.TOP_RIGHT: 
+				case BoxInfo.RIGHT_TOP_CORNER: 
 					//top-right corner
 					if (this.traversalOrder == tmp)
 					{
 						//forward-traversal
-						this.curSide = BoxInfo.RIGHT; //the order is RIGHT->BOTTOM->LEFT->TOP
+						this.curSide = BoxInfo.RIGHT_SIDE; //the order is RIGHT->BOTTOM->LEFT->TOP
 						this.curPos = this.traversedRectangle.y;
 						this.isFoward = true;
 					}
 					else
 					{
 						//backward-traversal
-						this.curSide = BoxInfo.TOP; //the order is TOP->LEFT->BOTTOM->RIGHT
+						this.curSide = BoxInfo.TOP_SIDE; //the order is TOP->LEFT->BOTTOM->RIGHT
 						this.curPos = this.traversedRectangle.x + this.traversedRectangle.width;
 						this.isFoward = false;
 					}
 					break;
 				
-				case BoxInfo.BOTTOM_RIGHT: 
+				case BoxInfo.RIGHT_BOTTOM_CORNER: 
 					//BOTTOM_RIGHT corner;
 					if (this.traversalOrder == tmp)
 					{
 						//forward-traversal
-						this.curSide = BoxInfo.BOTTOM; //the order is BOTTOM->LEFT->TOP->RIGHT
+						this.curSide = BoxInfo.BOTTOM_SIDE; //the order is BOTTOM->LEFT->TOP->RIGHT
 						this.curPos = this.traversedRectangle.x + this.traversedRectangle.width;
 						this.isFoward = false;
 					}
 					else
 					{
 						//backward-traversal
-						this.curSide = BoxInfo.RIGHT; //the order is RIGHT->TOP->LEFT->BOTTOM
+						this.curSide = BoxInfo.RIGHT_SIDE; //the order is RIGHT->TOP->LEFT->BOTTOM
 						this.curPos = this.traversedRectangle.y + this.traversedRectangle.height;
 						this.isFoward = false;
 					}
 					break;
 				
-				case BoxInfo.BOTTOM_LEFT: 
+				case BoxInfo.LEFT_BOTTOM_CORNER: 
 					//BOTTOM_LEFT corner
 					if (this.traversalOrder == tmp)
 					{
 						//forward-traversal
-						this.curSide = BoxInfo.LEFT; //the order is LEFT->TOP->RIGHT->BOTTOM
+						this.curSide = BoxInfo.LEFT_SIDE; //the order is LEFT->TOP->RIGHT->BOTTOM
 						this.curPos = this.traversedRectangle.y + this.traversedRectangle.height;
 						this.isFoward = false;
 					}
 					else
 					{
 						//backward-traversal
-						this.curSide = BoxInfo.BOTTOM; //the order is BOTTOM->RIGHT->TOP->LEFT
+						this.curSide = BoxInfo.BOTTOM_SIDE; //the order is BOTTOM->RIGHT->TOP->LEFT
 						this.curPos = this.traversedRectangle.x;
 						this.isFoward = true;
 					}

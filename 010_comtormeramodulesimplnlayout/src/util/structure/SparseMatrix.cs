@@ -192,16 +192,13 @@ namespace com.tormera.modules.impl.nlayout
 			com.tormera.modules.nlayout.AlgorithmInfo result = null;
 			sbyte q;
 			// Starting at 0 means an algorithm wins only with a strictly positive quality. If none
-			// has one, the first algorithm in the list is returned, even one not applicable to the
-			// type.
+			// has one, the first algorithm applicable to the type is returned.
 			sbyte mq = 0;
 			int i;
 			for (i = 0; i < infos.size(); i++)
 			{
 				info = (com.tormera.modules.nlayout.AlgorithmInfo)infos.get(i);
-				// Remembers the first info before the quality check, so a non-empty list never
-				// yields null.
-				if (result == null)
+				if (result == null && info.isApplicable(diagramType))
 				{
 					result = info;
 				}
@@ -273,12 +270,16 @@ namespace com.tormera.modules.impl.nlayout
 			AlgorithmsKeeperImpl thisAsLayoutAlgorithmsKeeper = this;
 			int i;
 			com.tormera.modules.nlayout.AlgorithmInfo info;
-			// The name list is built once, for the diagram type of the first call, and returned
-			// unchanged afterwards. Later calls with another type get the same list, and callers
-			// that modify it change the cached copy.
+			// The name list is built once per diagram type and returned unchanged afterwards, so
+			// callers that modify it change the cached copy.
 			if ((object)diagramTypeToItsAlgorithmNamesMap == null)
 			{
-				diagramTypeToItsAlgorithmNamesMap = new java.util.ArrayList();
+				diagramTypeToItsAlgorithmNamesMap = new java.util.HashMap();
+			}
+			java.util.List names = (java.util.List)diagramTypeToItsAlgorithmNamesMap.get(diagramType);
+			if ((object)names == null)
+			{
+				names = new java.util.ArrayList();
 				if ((object)infos == null)
 				{
 					thisAsLayoutAlgorithmsKeeper.initData();
@@ -288,11 +289,12 @@ namespace com.tormera.modules.impl.nlayout
 					info = (com.tormera.modules.nlayout.AlgorithmInfo)infos.get(i);
 					if (info.isApplicable(diagramType))
 					{
-						diagramTypeToItsAlgorithmNamesMap.add(info.getName());
+						names.add(info.getName());
 					}
 				}
+				diagramTypeToItsAlgorithmNamesMap.put(diagramType, names);
 			}
-			java.util.List ret = diagramTypeToItsAlgorithmNamesMap;
+			java.util.List ret = names;
 			return ret;
 		}
 
@@ -321,7 +323,7 @@ namespace com.tormera.modules.impl.nlayout
 		}
 
 		private java.util.List infos;
-		private java.util.List diagramTypeToItsAlgorithmNamesMap;
+		private java.util.HashMap diagramTypeToItsAlgorithmNamesMap;
 	}
 
 }

@@ -21,7 +21,7 @@ namespace com.elrevia.velbero.core.misc
 	using XMLMemento = com.elrevia.velbero.util.XMLMemento;
 
 
-	public class XMLConfigStorage
+	public partial class XMLConfigStorage
 	{
 		private const string ROOT_NODE = "analyzer-configuration";
 		private const string VERSION_ID = "version";

@@ -12,7 +12,6 @@ namespace com.elrevia.velbero.dataflow.fsa
 	using AptExpression = com.elrevia.velbero.apt.AptExpression;
 	using AptExpressionStatement = com.elrevia.velbero.apt.AptExpressionStatement;
 	using AptMethod = com.elrevia.velbero.apt.AptMethod;
-	using AptMethodDeclaration = com.elrevia.velbero.apt.AptMethodDeclaration;
 	using AptObject = com.elrevia.velbero.apt.AptObject;
 	using AptStatement = com.elrevia.velbero.apt.AptStatement;
 	using AptVariable = com.elrevia.velbero.apt.AptVariable;

@@ -18,7 +18,7 @@ namespace com.elrevia.velbero.@internal.apt
     /// Class declaration node. Member lists are resolved lazily and cached per instance; the string
     /// and object type checks are asked of the source accessor once and remembered.
     /// </summary>
-    [JavaInterfacesAttribute(@"1;com/elrevia/velbero/apt/AptClass;")]
+    [JavaInterfaces(@"1;com/elrevia/velbero/apt/AptClass;")]
     public class AptClassImpl : AptDeclarationImpl, AptClass
     {
         private static readonly AptDeclaration[] NO_MEMBERS;

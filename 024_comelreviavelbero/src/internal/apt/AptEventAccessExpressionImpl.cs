@@ -100,7 +100,7 @@ namespace com.elrevia.velbero.@internal.apt
 		}
 		public override int GetHashCode()
 		{
-			return this.kind ^ ((System.Object)this.eventRef is System.String?com.ms.vjsharp.lang.StringImpl.hashCode((System.String) this.eventRef):com.ms.vjsharp.lang.ObjectImpl.hashCode((System.Object) this.eventRef)) ^ (this.target == null?0:((System.Object)this.target is System.String?com.ms.vjsharp.lang.StringImpl.hashCode((System.String) this.target):com.ms.vjsharp.lang.ObjectImpl.hashCode((System.Object) this.target)));
+			return this.kind ^ ((System.Object)this.eventRef is System.String?com.ms.vjsharp.lang.StringImpl.hashCode((System.String)(System.Object) this.eventRef):com.ms.vjsharp.lang.ObjectImpl.hashCode((System.Object) this.eventRef)) ^ (this.target == null?0:((System.Object)this.target is System.String?com.ms.vjsharp.lang.StringImpl.hashCode((System.String)(System.Object) this.target):com.ms.vjsharp.lang.ObjectImpl.hashCode((System.Object) this.target)));
 		}
 		
 		public virtual bool isDirectInitCall()

@@ -9,6 +9,10 @@ namespace com.elrevia.velbero.@internal.apt
 	public class AptInheritanceImpl : AptDeclarationImpl, com.elrevia.velbero.apt.AptInheritance
 	{
 		private AptClassReference baseClass;
+		public AptInheritanceImpl(AptSourceAccessor sourceAccessor, System.Object ast, AptModifier[] modifiers, AptClassReference baseClass) : base(sourceAccessor, AptObject.INHERITANCE_DECLARATION, ast, new AptAttribute[0], modifiers)
+		{
+			this.baseClass = baseClass;
+		}
 		public virtual AptClass getInheritedClass()
 		{
 			return baseClass.getClassDeclaration();

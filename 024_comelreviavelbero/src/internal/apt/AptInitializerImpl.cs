@@ -15,8 +15,15 @@ namespace com.elrevia.velbero.@internal.apt
 		/// Shared by getExceptions and getDeclaredExceptions, so both return the same array
 		/// instance.
 		/// </summary>
-		private static readonly AptClass[] EMPTY_EXCEPTIONS_SET;
+		private static readonly AptClass[] EMPTY_EXCEPTIONS_SET = new AptClass[0];
 		private AptCompoundStatement body;
+		public AptInitializerImpl(AptSourceAccessor sourceAccessor, AptClass owner, AptCompoundStatement body) : base(sourceAccessor, AptObject.CLASS_INITIALIZER_DECLARATION, null, new AptAttribute[0], new AptModifier[0])
+		{
+			this.body = body;
+			setParent(owner);
+			if (body is AptObjectImpl)
+				((AptObjectImpl) body).setParent(this);
+		}
 		public override AptClass[] getExceptions()
 		{
 			return EMPTY_EXCEPTIONS_SET;

@@ -57,7 +57,7 @@ namespace com.elrevia.velbero.@internal.apt
 		}
 		public override int GetHashCode()
 		{
-			return kind ^ ((System.Object)type is System.String?com.ms.vjsharp.lang.StringImpl.hashCode((System.String) type):com.ms.vjsharp.lang.ObjectImpl.hashCode((System.Object) type)) ^ ((System.Object)expr is System.String?com.ms.vjsharp.lang.StringImpl.hashCode((System.String) expr):com.ms.vjsharp.lang.ObjectImpl.hashCode((System.Object) expr));
+			return kind ^ ((System.Object)type is System.String?com.ms.vjsharp.lang.StringImpl.hashCode((System.String)(System.Object) type):com.ms.vjsharp.lang.ObjectImpl.hashCode((System.Object) type)) ^ ((System.Object)expr is System.String?com.ms.vjsharp.lang.StringImpl.hashCode((System.String)(System.Object) expr):com.ms.vjsharp.lang.ObjectImpl.hashCode((System.Object) expr));
 		}
 	}
 }

@@ -8,8 +8,6 @@ using com.elrevia.velbero.apt;
 using com.elrevia.velbero.util;
 using System;
 using java.util;
-using com.elrevia.velbero.@internal.util;
-using com.elrevia.velbero.util.io;
 
 namespace com.elrevia.velbero.@internal.apt
 {

@@ -6,7 +6,6 @@
  * matching base data, method reference, target and arguments.
  */
 using com.elrevia.velbero.apt;
-using com.elrevia.velbero.@internal.util;
 using System;
 using java.lang.reflect;
 

@@ -11,15 +11,13 @@ using com.elrevia.velbero.apt;
 using com.elrevia.velbero.dataflow;
 using com.elrevia.velbero.@internal.dataflow.known;
 using com.elrevia.velbero.util;
-using com.elrevia.velbero.util.io;
 using System;
 using java.lang.reflect;
 using java.util;
-using com.elrevia.velbero.@internal.util;
 
 namespace com.elrevia.velbero.@internal.apt
 {
-	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/apt/AptMethod;")]	public class AptMethodImpl:AptDeclarationImpl, AptMethod
+	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/apt/AptMethod;")]	public partial class AptMethodImpl:AptDeclarationImpl, AptMethod
 	{
 		
 		private static AptMethod[] EMPTY_METHOD_SET;

@@ -15,6 +15,9 @@ namespace com.elrevia.velbero.@internal.apt
 	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/apt/AptModel;")]	public class AptModelImpl:AptDeclarationImpl, AptModel
 	{
 		
+		public AptModelImpl(AptSourceAccessor sourceAccessor) : base(sourceAccessor, AptObject.MODEL, null, new AptAttribute[0], new AptModifier[0])
+		{
+		}
 		public override System.String getQualifiedName()
 		{
 			return "<project>";

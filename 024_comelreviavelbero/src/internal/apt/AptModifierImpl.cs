@@ -8,7 +8,7 @@ using System;
 namespace com.elrevia.velbero.@internal.apt
 {
 	
-	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/apt/AptModifier;")]	public class AptModifierImpl:AptObjectWithCachedPosition, AptModifier
+	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/apt/AptModifier;")]	public partial class AptModifierImpl:AptObjectWithCachedPosition, AptModifier
 	{
 		private int modifier;
 		

@@ -18,6 +18,14 @@ namespace com.elrevia.velbero.@internal.apt
 
 		private AptDeclaration[] members = null;
 		private bool sourcePackage = false;
+		public AptPackageImpl(AptSourceAccessor sourceAccessor, int kind, System.Object ast, AptAttribute[] attributes, bool sourcePackage) : base(sourceAccessor, kind, ast, attributes, new AptModifier[0])
+		{
+			this.sourcePackage = sourcePackage;
+		}
+		public AptPackageImpl(AptSourceAccessor sourceAccessor, int kind, System.Object ast, AptAttribute[] attributes, AptDeclarationReference[] memberRefs, bool sourcePackage) : this(sourceAccessor, kind, ast, attributes, sourcePackage)
+		{
+			this.memberRefs = memberRefs;
+		}
 
 		public virtual bool isDefaultPackage()
 		{

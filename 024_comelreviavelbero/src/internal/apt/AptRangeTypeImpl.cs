@@ -11,7 +11,7 @@ using com.elrevia.velbero.apt;
 namespace com.elrevia.velbero.@internal.apt
 {
 	[com.ms.vjsharp.cor.JavaInterfaces(@"1;com/elrevia/velbero/apt/AptRangeType;")]
-	public class AptRangeTypeImpl : AptTypeImpl, AptRangeType
+	public partial class AptRangeTypeImpl : AptTypeImpl, AptRangeType
 	{
 		private AptExpression bound;
 

@@ -10,6 +10,10 @@ namespace com.elrevia.velbero.@internal.apt
 	public class AptRecordInitializerExpressionImpl:AptObjectCreationExpressionImpl, com.elrevia.velbero.apt.AptRecordInitializerExpression
 	{
 		private com.elrevia.velbero.apt.AptAssignmentExpression[] initializers;
+		public AptRecordInitializerExpressionImpl(AptSourceAccessor sourceAccessor, System.Object ast, com.elrevia.velbero.apt.AptType type, AptMethodReference constructor, com.elrevia.velbero.apt.AptExpression[] arguments, com.elrevia.velbero.apt.AptAssignmentExpression[] initializers) : base(sourceAccessor, ast, type, null, constructor, arguments)
+		{
+			this.initializers = initializers;
+		}
 
 		public virtual com.elrevia.velbero.apt.AptAssignmentExpression[] getInitializers()
 		{

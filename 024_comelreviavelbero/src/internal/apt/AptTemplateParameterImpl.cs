@@ -11,6 +11,10 @@ namespace com.elrevia.velbero.@internal.apt
 	public class AptTemplateParameterImpl:AptDeclarationImpl, com.elrevia.velbero.apt.AptTemplateParameter
 	{
 		private com.elrevia.velbero.apt.AptTemplateParameterConstraint[] constraints;
+		public AptTemplateParameterImpl(AptSourceAccessor sourceAccessor, System.Object ast, com.elrevia.velbero.apt.AptTemplateParameterConstraint[] constraints) : base(sourceAccessor, com.elrevia.velbero.apt.AptObject.GENERIC_PARAMETER_DECLARATION, ast, new com.elrevia.velbero.apt.AptAttribute[0], new com.elrevia.velbero.apt.AptModifier[0])
+		{
+			this.constraints = constraints;
+		}
 
 		public virtual com.elrevia.velbero.apt.AptTemplateParameterConstraint[] getConstraints()
 		{

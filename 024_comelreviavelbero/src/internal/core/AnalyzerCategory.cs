@@ -91,6 +91,10 @@ namespace com.elrevia.velbero.@internal.core
 		{
 			return new StringBuffer().append("<AnalyzerCategory id=").append(this.id).append(" name=").append(this.name).append(" />").ToString();
 		}
+		public object Clone()
+		{
+			return MemberwiseClone();
+		}
         [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
 		public object MemberwiseClone()
 		{

@@ -81,6 +81,10 @@ namespace com.elrevia.velbero.@internal.core
 			analyzerDescriptor.registry = (IParameterRegistry)this.registry.MemberwiseClone();
 			return analyzerDescriptor;
 		}
+		public object Clone()
+		{
+			return MemberwiseClone();
+		}
 		[com.ms.vjsharp.cor.JavaFlags(0)]
 		public void setCategory(IAnalyzerCategory category)
 		{

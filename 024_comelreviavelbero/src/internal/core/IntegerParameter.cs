@@ -6,6 +6,7 @@
  * through the string overload of setValue.
  */
 using com.elrevia.velbero.core;
+using com.ms.vjsharp.lang;
 using java.lang;
 namespace com.elrevia.velbero.@internal.core
 {

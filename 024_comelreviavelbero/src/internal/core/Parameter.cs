@@ -70,6 +70,9 @@ namespace com.elrevia.velbero.@internal.core {
             return copy;
         }
 
+        public virtual object Clone() {
+            return MemberwiseClone();
+        }
         public virtual int supportedLanguages() {
             return this.languages;
         }

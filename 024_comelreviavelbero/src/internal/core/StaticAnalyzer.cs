@@ -34,7 +34,7 @@ namespace com.elrevia.velbero.@internal.core
 	{
 		 [JavaFlags(32778)]
 		 [EditorBrowsable(EditorBrowsableState.Never)]
-		 private static Class staticAnalyzerClass;
+		 private static Class staticAnalyzerClass = Class.FromType(typeof(StaticAnalyzer));
 		
 		 /// <summary>
 		 /// Created by init; while it is null the query methods behave as if no plugins were

@@ -5,8 +5,6 @@ using System.Resources;
 using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
 using Elrevia.Together.OpenAPI3.ModuleManager;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
-using Elrevia.Together.OpenAPI3.ModuleManager.Model;
-using Elrevia.Together.OpenAPI3.ModuleManager.Type;
 using Elrevia.Together.OpenAPI3.Extensibility;
 
 

@@ -3,10 +3,7 @@ using Elrevia.Together.Core.Resources;
 using Elrevia.Together.Core.Plugin;
 using Elrevia.Together.Actions;
 using Elrevia.Together.Actions.ServiceProvider;
-using Elrevia.Together.Actions.Utils;
 using Elrevia.Together.IDECoreImpl.Toolbox;
-using Elrevia.Together.Core.ErrorsManagement.Services;
-using Elrevia.Together.OpenAPI3.Errors;
 using Elrevia.Together.IDECoreImpl.Project;
 
 
@@ -44,6 +41,7 @@ namespace Elrevia.Together.IDECoreImpl
 			}
 			else
 			{
+				Elrevia.Together.OpenAPI3.ServiceProvider.ServiceProvider.Instance.AddService(typeof(Elrevia.Together.InternalAPI.Undo.IUndoService), new DteUndoService());
 				TogetherCore.Start();
 			    // The listener is not stored; it stays alive only through the IDE event handlers
 			    // it registers.

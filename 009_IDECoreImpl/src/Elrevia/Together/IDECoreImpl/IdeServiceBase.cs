@@ -4,24 +4,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.Model.UML.Structural;
 using Elrevia.Together.OpenAPI3.IDECore;
 using Elrevia.Together.OpenAPI3.IDECore.Project;
-using Elrevia.Together.OpenAPI3.IDECore.ModelTree;
-using Elrevia.Together.OpenAPI3.IDECore.Browser;
-using Elrevia.Together.OpenAPI3.IDECore.Editor;
 using Elrevia.Together.OpenAPI3.ServiceProvider;
-using Elrevia.Together.OpenAPI3.UI.Toolbox;
 using Elrevia.Together.InternalAPI.IDEInterop;
 using Elrevia.Together.IDECoreImpl.Project;
-using Elrevia.Together.IDECoreImpl.Diagram;
 using Elrevia.Together.IDECoreImpl.Actions;
-using Elrevia.Together.OpenAPI3.UniqueName;
-using Elrevia.Together.IDECoreImpl.Utils;
-using Elrevia.Together.IDECoreImpl.SCI;
 using Elrevia.SCI;
 using Elrevia.SCI.VS;
-using Elrevia.SCI.Impl;
 using EnvDTE;
 
 namespace Elrevia.Together.IDECoreImpl {

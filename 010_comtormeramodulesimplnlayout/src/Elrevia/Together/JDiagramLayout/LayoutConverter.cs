@@ -32,6 +32,7 @@ namespace Elrevia.Together.JDiagramLayout
 
 		public LayoutConverter(DiagramType dt)
 		{
+			com.tormera.modules.impl.nlayout.LServiceManagerImpl.install();
 			this.elementInfos = new java.util.Hashtable();
 			this.diagramElements = new java.util.Hashtable();
 			this.layoutManager = LayoutAccess.getLayoutFactoryManager().getLayoutFactory().createLayoutManager(dt, null);
@@ -283,8 +284,7 @@ namespace Elrevia.Together.JDiagramLayout
 			LayoutConverter self = this;
 			LayoutRequest request = LayoutAccess.getLayoutFactoryManager().getEventFactory().createLayoutRequest();
 			
-			// The engine request is sent without print options even though doLayout stores them.
-			request.setPrintOptions(null);
+			request.setPrintOptions(this.printOptions);
 			request.setAlgorithmName(this.algorithmName);
 			LayoutResponse response = self.layoutManager.doLayout(request);
 			InfoStore store = LayoutAccess.getLayoutFactoryManager().getGraphElementFactory().createInfoStore();

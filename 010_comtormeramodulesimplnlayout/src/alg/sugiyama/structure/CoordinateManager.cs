@@ -14,7 +14,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure {
     public class CoordinateManager {
         public static int getX(java.awt.Point p) {
             int value;
-            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.structure.SugiyamaAlgorithm.outHierarchyDirection) {
+            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.SugiyamaAlgorithm.outHierarchyDirection) {
                 value = p.x;
             }
             else {
@@ -24,7 +24,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure {
         }
         public static int getY(java.awt.Point p) {
             int value;
-            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.structure.SugiyamaAlgorithm.outHierarchyDirection) {
+            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.SugiyamaAlgorithm.outHierarchyDirection) {
                 value = p.y;
             }
             else {
@@ -34,7 +34,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure {
         }
         public static int getX(int px, int py) {
             int value;
-            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.structure.SugiyamaAlgorithm.outHierarchyDirection) {
+            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.SugiyamaAlgorithm.outHierarchyDirection) {
                 value = px;
             }
             else {
@@ -44,7 +44,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure {
         }
         public static int getY(int px, int py) {
             int value;
-            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.structure.SugiyamaAlgorithm.outHierarchyDirection) {
+            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.SugiyamaAlgorithm.outHierarchyDirection) {
                 value = py;
             }
             else {
@@ -53,7 +53,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure {
             return value;
         }
         public static void setX(java.awt.Point p, int x) {
-            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.structure.SugiyamaAlgorithm.outHierarchyDirection) {
+            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.SugiyamaAlgorithm.outHierarchyDirection) {
                 p.x = x;
             }
             else {
@@ -61,7 +61,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure {
             }
         }
         public static void setY(java.awt.Point p, int y) {
-            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.structure.SugiyamaAlgorithm.outHierarchyDirection) {
+            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.SugiyamaAlgorithm.outHierarchyDirection) {
                 p.y = y;
             }
             else {
@@ -73,7 +73,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure {
         /// adds 3 to y and 5 to x.
         /// </summary>
         public static void move(java.awt.Point p, java.awt.Point moveVector) {
-            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.structure.SugiyamaAlgorithm.outHierarchyDirection) {
+            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.SugiyamaAlgorithm.outHierarchyDirection) {
                 p.x = p.x + moveVector.x;
                 p.y = p.y + moveVector.y;
             }
@@ -88,7 +88,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure {
         /// point.
         /// </summary>
         public static void checkPosition(java.awt.Point p) {
-            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.structure.SugiyamaAlgorithm.outHierarchyDirection) {
+            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.SugiyamaAlgorithm.outHierarchyDirection) {
                 return;
             }
             int temp = p.x;
@@ -99,7 +99,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure {
         /// Only the origin is swapped. Width and height stay as they are.
         /// </summary>
         public static void checkPosition(java.awt.Rectangle rect) {
-            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.structure.SugiyamaAlgorithm.outHierarchyDirection) {
+            if (global::com.tormera.modules.impl.nlayout.alg.sugiyama.SugiyamaAlgorithm.outHierarchyDirection) {
                 return;
             }
             int temp = rect.x;

@@ -3,7 +3,6 @@ using java.awt;
 using System.Xml.Serialization;
 
 using com.tormera.modules.nlayout.identification;
-using com.tormera.modules.nlayout.structureInfo;
 using com.tormera.modules.nlayout.geometry;
 using com.tormera.modules.nlayout.graph;
 

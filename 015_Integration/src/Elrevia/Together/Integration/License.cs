@@ -23,7 +23,7 @@ namespace Elrevia.Together.Integration
 			if (null == s_Instance)
 			{
 				s_Instance = new License(); 
-				NotificationDispatcher.Instance.SubscribeToCategory(EVENT_CATEGORY.EVENT_CATEGORY_OIS_LICENSE, s_Instance);
+				NotificationDispatcher.Instance.SubscribeToCategory(EVENT_CATEGORY.LICENSE, s_Instance);
                 // Only a setup result of zero counts as a valid licence.
                 s_Valid = LicenseSetup.Setup() == 0;
 			}
@@ -36,7 +36,7 @@ namespace Elrevia.Together.Integration
 		{
 			// Assumes Start ran first; with s_Instance null this throws. s_Valid keeps its last
 			// value after shutdown.
-			NotificationDispatcher.Instance.UnsubscribeToCategory(EVENT_CATEGORY.EVENT_CATEGORY_OIS_LICENSE, s_Instance.Id);
+			NotificationDispatcher.Instance.UnsubscribeToCategory(EVENT_CATEGORY.LICENSE, s_Instance.Id);
 			s_Instance = null;
 		}
 

@@ -11,9 +11,7 @@ namespace com.elrevia.velbero.core.misc.report
 {
 	using IAnalyzerDescriptor = com.elrevia.velbero.core.IAnalyzerDescriptor;
 	using IExtensionDescriptor = com.elrevia.velbero.core.IExtensionDescriptor;
-	using IMessageFilter = com.elrevia.velbero.core.IMessageFilter;
 	using IParameter = com.elrevia.velbero.core.IParameter;
-	using IReporter = com.elrevia.velbero.core.IReporter;
 
 	public class ReportManager
 	{

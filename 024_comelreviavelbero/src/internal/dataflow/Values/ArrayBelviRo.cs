@@ -7,15 +7,15 @@
  * with new sets combined by union or retention. doIN answers a membership question for one
  * constant value from these sets.
  */
-using BSSupport;
+using com.ms.vjsharp.lang;
 using System;
 using System.Text;
-using Com.Elrevia.Velbero.Apt;
-using Com.Elrevia.Velbero.Dataflow.Values;
-using Com.Elrevia.Velbero.Internal.Dataflow.Values;
-using Com.Elrevia.Velbero.Util;
+using com.elrevia.velbero.apt;
+using com.elrevia.velbero.dataflow.values;
+using com.elrevia.velbero.@internal.dataflow.values;
+using com.elrevia.velbero.util;
 
-namespace Com.Elrevia.Velbero.Internal.Dataflow.Values
+namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	/// <summary> Describes an array reference value.</summary>
 
@@ -104,7 +104,7 @@ namespace Com.Elrevia.Velbero.Internal.Dataflow.Values
 		/// with cross-mapings that share solution sets.  This type of domain
 		/// should never be returned to users.
 		/// </summary>
-		protected internal override AptValueDomain join0(AptBelviRo domain)
+		public override AptValueDomain join0(AptBelviRo domain)
 		{
 			if (@in != null && domain is ArrayBelviRo)
 			{
@@ -134,7 +134,7 @@ namespace Com.Elrevia.Velbero.Internal.Dataflow.Values
 		/// position to continue to track values. If either does not track a constant
 		/// value, or the constant value does not overlap, then no constant is tracked by the result.
 		/// </summary>
-		protected internal override AptBelviRo intersect0(AptBelviRo domain)
+		public override AptBelviRo intersect0(AptBelviRo domain)
 		{
 			if (@in != null && domain is ArrayBelviRo)
 			{

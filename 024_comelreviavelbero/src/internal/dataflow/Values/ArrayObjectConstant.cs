@@ -5,14 +5,14 @@
  * results. It also answers element membership from the in set alone and copies itself with new
  * element sets.
  */
-using BSSupport;
+using com.ms.vjsharp.lang;
 using System;
-using Com.Elrevia.Velbero.Apt;
-using Com.Elrevia.Velbero.Dataflow.Values;
-using Com.Elrevia.Velbero.Internal.Dataflow.Values;
-using Com.Elrevia.Velbero.Util;
+using com.elrevia.velbero.apt;
+using com.elrevia.velbero.dataflow.values;
+using com.elrevia.velbero.@internal.dataflow.values;
+using com.elrevia.velbero.util;
 
-namespace Com.Elrevia.Velbero.Internal.Dataflow.Values
+namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	/// <summary> Describes a constant array reference; tracks which runtime type is passed.</summary>
 

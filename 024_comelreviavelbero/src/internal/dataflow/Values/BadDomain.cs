@@ -4,12 +4,12 @@
  * anything return it unchanged, and it equals only itself. It reports itself as bad, empty and
  * full at once.
  */
-using BSSupport;
+using com.ms.vjsharp.lang;
 using System;
-using Com.Elrevia.Velbero.Apt;
-using Com.Elrevia.Velbero.Dataflow.Values;
+using com.elrevia.velbero.apt;
+using com.elrevia.velbero.dataflow.values;
 
-namespace Com.Elrevia.Velbero.Internal.Dataflow.Values
+namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	public class BadDomain:ValueDomain
 	{
@@ -39,7 +39,7 @@ namespace Com.Elrevia.Velbero.Internal.Dataflow.Values
 		
 		public override AptType frontEndType()
 		{
-			return Com.Elrevia.Velbero.Internal.Apt.AptTypeImpl.Bad;
+			return com.elrevia.velbero.@internal.apt.AptTypeImpl.Bad;
 		}
 		
 		public override int getValueType()

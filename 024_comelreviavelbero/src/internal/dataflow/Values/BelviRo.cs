@@ -12,6 +12,9 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptBelviRo;")]
 	public class BelviRo : ValueDomain, com.elrevia.velbero.dataflow.values.AptBelviRo
 	{
+		/// <summary> Nullness mask of a newly created object. </summary>
+		public const int OC_VALUE = NORMAL;
+
 		[com.ms.vjsharp.cor.JavaFlags(0)]
 		public int mask;
 		[com.ms.vjsharp.cor.JavaFlags(0)]

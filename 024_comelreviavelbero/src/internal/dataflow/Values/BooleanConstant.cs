@@ -6,12 +6,12 @@
  * keeps this constant when the other domain allows its value and otherwise returns the empty
  * boolean domain, or the bad domain for an invalid operand.
  */
-using BSSupport;
+using com.ms.vjsharp.lang;
 using System;
-using Com.Elrevia.Velbero.Dataflow.Values;
-using Com.Elrevia.Velbero.Internal.Dataflow.Values;
+using com.elrevia.velbero.dataflow.values;
+using com.elrevia.velbero.@internal.dataflow.values;
 
-namespace Com.Elrevia.Velbero.Internal.Dataflow.Values
+namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	/// <summary> Represent the value of a boolean variable or constant.
 	/// At present we do not lift this into IntegralDomain - if this is

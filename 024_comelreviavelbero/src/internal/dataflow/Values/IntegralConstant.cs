@@ -10,7 +10,6 @@
 using System;
 using AptBooleanDomain = com.elrevia.velbero.dataflow.values.AptBooleanDomain;
 using AptIntegralDomain = com.elrevia.velbero.dataflow.values.AptIntegralDomain;
-using Location = com.elrevia.velbero.dataflow.values.Location;
 
 namespace com.elrevia.velbero.@internal.dataflow.values
 {

@@ -8,11 +8,8 @@
  * U4 and U8 are worked in 64-bit arithmetic; all other types are first cut to int.
  */
 using System;
-using com.elrevia.velbero.@internal.lang;
-using com.elrevia.velbero.@internal.runtime;
 using com.elrevia.velbero.dataflow.values;
 using com.elrevia.velbero.@internal.dataflow.values;
-using com.elrevia.velbero.@internal.util;
 using com.elrevia.velbero.util;
 using com.ms.vjsharp.cor;
 using com.ms.vjsharp.lang;
@@ -32,7 +29,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		/// <summary>The printable names of the value types, by type.
 		/// </summary>
-		private static java.util.HashMap ourTypes;
+		private static java.util.HashMap ourTypes = typeNames();
 		
 		/// <summary> Get the number of bits in this domain's type.
 		/// 

@@ -44,7 +44,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// Two method domains never compare equal, even with themselves; intersect and join both
 		/// return this domain unchanged.
 		/// </summary>
-		public override bool equals(AptValueDomain domain)
+		public override bool equalsValue(AptValueDomain domain)
 		{
 			return false;
 		}
@@ -59,8 +59,9 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return false;
 		}
 		
-		public override void  printBrief(java.io.PrintStream @out)
+		public override string printBrief(int language)
 		{
+			return "";
 		}
 		
 		public override AptValueDomain join(AptValueDomain domain)

@@ -10,7 +10,6 @@ using System;
 using java.lang;
 using com.ms.vjsharp.lang;
 using com.elrevia.velbero.dataflow.flowgraph;
-using com.elrevia.velbero.dataflow.support;
 using com.elrevia.velbero.dataflow.values;
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.@internal.apt;
@@ -20,7 +19,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	[com.ms.vjsharp.cor.JavaInterfaces("3;com/elrevia/velbero/dataflow/values/AptValueDomain;com/elrevia/velbero/dataflow/flowgraph/IVal;System/ICloneable;")]
 	public abstract class ValueDomain : AptValueDomain, IVal, ICloneable
-	{ 
+	{
+		/// <summary> Nullness mask of a reference known to point at an object (BelviRo bits 2 and 8). </summary>
+		public const int NORMAL = 10;
+ 
 		/// <summary>
 		/// Expression attached to this domain. setSymbolicValue only fills it while it is null, and
 		/// Clone copies the reference rather than the expression.
@@ -644,6 +646,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			{
 				return this;
 			}
+		}
+
+		public new virtual System.Object MemberwiseClone()
+		{
+			return Clone();
 		}
 	}
 }

@@ -9,7 +9,6 @@ using com.ms.vjsharp.lang;
 using java.io;
 using java.lang;
 using com.elrevia.velbero.dataflow.flowgraph;
-using com.elrevia.velbero.dataflow.support;
 using com.elrevia.velbero.dataflow.values;
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.@internal.apt;

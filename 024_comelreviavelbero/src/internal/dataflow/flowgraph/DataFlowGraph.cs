@@ -13,7 +13,7 @@ using System.Text;
 
 using com.ms.vjsharp.cor;
 using Generic=System.Collections.Generic;
-using com.elrevia.velbero.dataflow;using com.elrevia.velbero.dataflow.values;using com.elrevia.velbero.dataflow.flowgraph;using com.elrevia.velbero.dataflow.flowgraph.graphtraverser;using com.elrevia.velbero.apt;using com.elrevia.velbero.apt.mirror;using com.elrevia.velbero.pattern;using com.elrevia.velbero.pattern.parser;using com.elrevia.velbero.util;using com.elrevia.velbero.@internal.dataflow.values;using com.elrevia.velbero.@internal.dataflow.tuples;using com.elrevia.velbero.@internal.apt;using com.elrevia.velbero.@internal.dataflow.flowgraph;
+using com.elrevia.velbero.dataflow;using com.elrevia.velbero.dataflow.values;using com.elrevia.velbero.dataflow.flowgraph;using com.elrevia.velbero.apt;using com.elrevia.velbero.util;using com.elrevia.velbero.@internal.dataflow.values;using com.elrevia.velbero.@internal.dataflow.tuples;using com.elrevia.velbero.@internal.apt;using com.elrevia.velbero.@internal.dataflow.flowgraph;
 
 namespace com.elrevia.velbero.@internal.dataflow.flowgraph{
 	/// <summary>
@@ -22,7 +22,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph{
 	/// </summary>
 	/// <see cref="com.elrevia.velbero.dataflow.flowgraph.IDataFlowGraph"/>
 	[JavaInterfaces("1;com/elrevia/velbero/dataflow/flowgraph/IDataFlowGraph;")]
-	public class DataFlowGraph:ControlFlowGraph, IDataFlowGraph{
+	public partial class DataFlowGraph:ControlFlowGraph, IDataFlowGraph{
 		/// <summary>
 		/// Result of the doValuePropagation call in doLocalDataflowAnalysis2, read by
 		/// doLocalDataflowAnalysis3; it stays false if step 3 runs before step 2, and then loop

@@ -9,6 +9,11 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
     
     public class SpecialVariable : Var
     {
+        public const int THIS = com.elrevia.velbero.dataflow.flowgraph.IVar_Fields.THIS;
+        public const int SUPER = com.elrevia.velbero.dataflow.flowgraph.IVar_Fields.SUPER;
+        public const int THIS_TYPE = com.elrevia.velbero.@internal.dataflow.values.ValueType.OBJECT;
+        public const int SUPER_TYPE = com.elrevia.velbero.@internal.dataflow.values.ValueType.OBJECT;
+
         private int variableKind;
         
         public override int getVariableKind()

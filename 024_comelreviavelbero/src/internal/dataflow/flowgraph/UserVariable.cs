@@ -12,6 +12,29 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
     [com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/dataflow/flowgraph/IUserVariable;")]
     public class UserVariable : Var, com.elrevia.velbero.dataflow.flowgraph.IUserVariable
     {
+        public const int LOCAL = com.elrevia.velbero.dataflow.flowgraph.IVar_Fields.LOCAL;
+        public const int PARAMETER = com.elrevia.velbero.dataflow.flowgraph.IVar_Fields.PARAMETER;
+        /// <summary> Domain kinds of the shared pseudo-values every value table starts with. </summary>
+        public const int DOMAIN_NORMAL = 0;
+        public const int DOMAIN_PSEUDO_VALUE = 1;
+        public const System.String RESULT_NAME = "\u00ee\u00ee\u00eeResult\u00ee\u00ee\u00ee";
+        private static int nextPseudoIndex;
+        private int domainKind;
+
+        /// <summary>
+        /// A shared pseudo-value of external kind; they are made once, in the order every value
+        /// table adds them, so each takes the slot it will hold in every table.
+        /// </summary>
+        public UserVariable(int type, System.String nameValue, int domainKind) : this(type, nameValue, com.elrevia.velbero.dataflow.flowgraph.IVar_Fields.EXTERNAL, null, nextPseudoIndex++)
+        {
+            this.domainKind = domainKind;
+        }
+
+        public virtual int getDomainKind()
+        {
+            return domainKind;
+        }
+
         public com.elrevia.velbero.apt.AptVariable var;
         [com.ms.vjsharp.cor.JavaFlags(4)]
         public System.String name;

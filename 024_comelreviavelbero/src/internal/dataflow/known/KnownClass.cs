@@ -50,7 +50,7 @@ namespace com.elrevia.velbero.@internal.dataflow.known
         }
         public virtual void addMethod(KnownMethod m)
         {
-            ((java.util.ArrayList)(methods)).add(m);
+            methods.add(m);
         }
         public virtual java.lang.Class getMetaObject()
         {

@@ -20,7 +20,6 @@ using com.elrevia.velbero.util;
 using com.elrevia.velbero.@internal;
 using com.elrevia.velbero.@internal.dataflow.flowgraph;
 using com.elrevia.velbero.@internal.dataflow.values;
-using com.elrevia.velbero.@internal.dataflow.visitors;
 namespace com.elrevia.velbero.@internal.dataflow.tuples
 {
 
@@ -29,9 +28,6 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 	using Var = com.elrevia.velbero.@internal.dataflow.flowgraph.Var;
 
 	using BadDomain = com.elrevia.velbero.@internal.dataflow.values.BadDomain;
-	using Constant = com.elrevia.velbero.@internal.dataflow.values.Constant;
-	using EmptyDomain = com.elrevia.velbero.@internal.dataflow.values.EmptyDomain;
-	using NullConstant = com.elrevia.velbero.@internal.dataflow.values.NullConstant;
 	using ValueDomain = com.elrevia.velbero.@internal.dataflow.values.ValueDomain;
 	using AptExpression = com.elrevia.velbero.apt.AptExpression;
 	using AptMethod = com.elrevia.velbero.apt.AptMethod;

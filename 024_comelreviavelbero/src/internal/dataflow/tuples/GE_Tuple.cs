@@ -22,7 +22,6 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 	using BooleanConstant = com.elrevia.velbero.@internal.dataflow.values.BooleanConstant;
 	using BooleanDomain = com.elrevia.velbero.@internal.dataflow.values.BooleanDomain;
 	using FloatingPointDomain = com.elrevia.velbero.@internal.dataflow.values.FloatingPointDomain;
-	using GenericFloatDomain = com.elrevia.velbero.@internal.dataflow.values.GenericFloatDomain;
 	using IntegralDomain = com.elrevia.velbero.@internal.dataflow.values.IntegralDomain;
 	using NullableDomain = com.elrevia.velbero.@internal.dataflow.values.NullableDomain;
 	using BelviRo = com.elrevia.velbero.@internal.dataflow.values.BelviRo;

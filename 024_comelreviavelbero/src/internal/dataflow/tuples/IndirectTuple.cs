@@ -33,7 +33,7 @@ public class IndirectTuple : ExprTuple {
 
     // The shift operand exists only when the constructor received a non-null shiftVal; its value
     // is refreshed but does not affect the result.
-    if (operands.Length > 1)
+    if (operands().Length > 1)
       updateOperandValue (1);
     
     if (voidValues())

@@ -14,7 +14,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 	/// <summary>
 	/// Tuples contain the elementary operations of the flow graph.
 	/// </summary>
-	public abstract class Tuple : com.elrevia.velbero.@internal.apt.ReferenceToApt, com.elrevia.velbero.dataflow.flowgraph.ITuple
+	public abstract partial class Tuple : com.elrevia.velbero.@internal.dataflow.tuples.ReferenceToApt, com.elrevia.velbero.dataflow.flowgraph.ITuple
 	{
 		public abstract int getCode();
 

@@ -6,15 +6,15 @@
  * other way: when a branch fixes the result to true, it narrows the operand variable's object
  * domain to the checked type and pushes that onto the constraint collection.
  */
-using BSSupport;
+using com.ms.vjsharp.lang;
 using System;
-using Com.Elrevia.Velbero.Apt;
-using Com.Elrevia.Velbero.Dataflow.FlowGraph;
-using Com.Elrevia.Velbero.Dataflow.Values;
-using Com.Elrevia.Velbero.Internal.Dataflow.FlowGraph;
-using Com.Elrevia.Velbero.Internal.Dataflow.Values;
+using com.elrevia.velbero.apt;
+using com.elrevia.velbero.dataflow.flowgraph;
+using com.elrevia.velbero.dataflow.values;
+using com.elrevia.velbero.@internal.dataflow.flowgraph;
+using com.elrevia.velbero.@internal.dataflow.values;
 
-namespace Com.Elrevia.Velbero.Internal.Dataflow.Tuples
+namespace com.elrevia.velbero.@internal.dataflow.tuples
 {
 	public class TypeidEqTuple : ExprTuple
 	{

@@ -6,15 +6,15 @@
  * shifts the result's bounds and bit masks left to rebuild what the operand could have held. It
  * then intersects that with the operand's current domain and records it.
  */
-using BSSupport;
+using com.ms.vjsharp.lang;
 using System;
-using Com.Elrevia.Velbero.Apt;
-using Com.Elrevia.Velbero.Dataflow.FlowGraph;
-using Com.Elrevia.Velbero.Dataflow.Values;
-using Com.Elrevia.Velbero.Internal.Dataflow.FlowGraph;
-using Com.Elrevia.Velbero.Internal.Dataflow.Values;
+using com.elrevia.velbero.apt;
+using com.elrevia.velbero.dataflow.flowgraph;
+using com.elrevia.velbero.dataflow.values;
+using com.elrevia.velbero.@internal.dataflow.flowgraph;
+using com.elrevia.velbero.@internal.dataflow.values;
 
-namespace Com.Elrevia.Velbero.Internal.Dataflow.Tuples
+namespace com.elrevia.velbero.@internal.dataflow.tuples
 {
 	public class UnsignedShiftRightTuple : ExprTuple
 	{

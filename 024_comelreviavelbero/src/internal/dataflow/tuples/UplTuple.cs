@@ -3,15 +3,15 @@
  * to the result, and constrain hands any constraint on the result straight to the operand when it
  * is a variable.
  */
-using BSSupport;
+using com.ms.vjsharp.lang;
 using System;
-using Com.Elrevia.Velbero.Apt;
-using Com.Elrevia.Velbero.Dataflow.FlowGraph;
-using Com.Elrevia.Velbero.Dataflow.Values;
-using Com.Elrevia.Velbero.Internal.Dataflow.FlowGraph;
-using Com.Elrevia.Velbero.Internal.Dataflow.Values;
+using com.elrevia.velbero.apt;
+using com.elrevia.velbero.dataflow.flowgraph;
+using com.elrevia.velbero.dataflow.values;
+using com.elrevia.velbero.@internal.dataflow.flowgraph;
+using com.elrevia.velbero.@internal.dataflow.values;
 
-namespace Com.Elrevia.Velbero.Internal.Dataflow.Tuples
+namespace com.elrevia.velbero.@internal.dataflow.tuples
 {
 	public class UplTuple : ExprTuple
 	{

@@ -4,13 +4,13 @@
  * the call's referenced declaration and widens it to that declaration plus every overrider, so
  * later analysis can consider each method that might run at this call site.
  */
-using BSSupport;
-using Com.Elrevia.Velbero.Apt;
-using Com.Elrevia.Velbero.Dataflow.FlowGraph;
-using Com.Elrevia.Velbero.Dataflow.Values;
-using Com.Elrevia.Velbero.Internal.Dataflow.FlowGraph;
+using com.ms.vjsharp.lang;
+using com.elrevia.velbero.apt;
+using com.elrevia.velbero.dataflow.flowgraph;
+using com.elrevia.velbero.dataflow.values;
+using com.elrevia.velbero.@internal.dataflow.flowgraph;
 
-namespace Com.Elrevia.Velbero.Internal.Dataflow.Tuples
+namespace com.elrevia.velbero.@internal.dataflow.tuples
 {
 	public abstract class VarArgsTuple : ExprTuple
 	{
@@ -23,7 +23,7 @@ namespace Com.Elrevia.Velbero.Internal.Dataflow.Tuples
 		{
 			// Replaces the slot in place; the index must lie within the array given to the
 			// constructor, or the array access throws.
-			this.operands[operandNumber] = value;
+			this.ar[operandNumber] = value;
 		}
 		
 		/// <summary> Obtain the type checked method declaration corresponding to this call.
@@ -74,13 +74,13 @@ namespace Com.Elrevia.Velbero.Internal.Dataflow.Tuples
 		{
 			// The array reference is stored, not duplicated, so the caller's array and later
 			// setOperand calls share the same slots.
-			this.operands = operands;
+			this.ar = operands;
 		}
 		
 		public /* internal */ VarArgsTuple(IVal[] operands, int backEndTypeValue, ITuple prevTuple, AptObject associatedObject):
 			base(backEndTypeValue, prevTuple, associatedObject)
 		{
-			this.operands = operands;
+			this.ar = operands;
 		}
 		/// <summary>
 		/// Shared zero-length result for calls without a declaration; being empty, it cannot be

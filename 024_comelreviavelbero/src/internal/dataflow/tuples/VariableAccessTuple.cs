@@ -5,15 +5,15 @@
  * resets the block's current value for the variable to its default domain. resultValue returns the
  * snapshot.
  */
-using BSSupport;
+using com.ms.vjsharp.lang;
 using System;
-using Com.Elrevia.Velbero.Apt;
-using Com.Elrevia.Velbero.Dataflow.FlowGraph;
-using Com.Elrevia.Velbero.Dataflow.Values;
-using Com.Elrevia.Velbero.Internal.Dataflow.FlowGraph;
-using Com.Elrevia.Velbero.Internal.Dataflow.Values;
+using com.elrevia.velbero.apt;
+using com.elrevia.velbero.dataflow.flowgraph;
+using com.elrevia.velbero.dataflow.values;
+using com.elrevia.velbero.@internal.dataflow.flowgraph;
+using com.elrevia.velbero.@internal.dataflow.values;
 
-namespace Com.Elrevia.Velbero.Internal.Dataflow.Tuples
+namespace com.elrevia.velbero.@internal.dataflow.tuples
 {
 	public class VariableAccessTuple : Tuple
 	{
@@ -41,7 +41,7 @@ namespace Com.Elrevia.Velbero.Internal.Dataflow.Tuples
 				// the block, replacing it with its default domain.
 				if (expr.isPassedByRef())
 				{
-					((BasicBlock) block).setCurrentValue(var, ((Var) var).defaultDomain());
+					((BasicBlock) aq).setCurrentValue(var, ((Var) var).defaultDomain());
 				}
 			}
 		}
@@ -95,7 +95,7 @@ namespace Com.Elrevia.Velbero.Internal.Dataflow.Tuples
 		{
 			// Reads live from the block, so the answer follows later block updates, unlike the
 			// snapshot in av.
-			return ((BasicBlock) block).getCurrentValue(var);
+			return ((BasicBlock) aq).getCurrentValue(var);
 		}
 
 		public override int getCode()

@@ -1,4 +1,3 @@
-using Elrevia.Together.OpenAPI3.Model.UML.Structural;
 
 namespace Elrevia.Together.IDECoreImpl.Actions {
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using EnvDTE;
 
 using Elrevia.Together.OpenAPI3.ServiceProvider;
-using Elrevia.Together.OpenAPI3.UI.Actions;
 
 namespace Elrevia.Together.IDECoreImpl.MessagePane {
   /// <summary>

@@ -291,9 +291,7 @@ namespace Elrevia.Together.IDECoreImpl.MessagePane
     /// <param name="e">event arg</param>
     private void OnChildCloseClick(object sender, System.EventArgs e)
     {
-      // The map is keyed by pane type Guids, so this lookup finds an entry only if the sender
-      // equals one of those keys.
-      MessagePaneEntry oPaneInfo = m_oHashPane2Window[sender] as MessagePaneEntry;
+      MessagePaneEntry oPaneInfo = m_oHashPane2Window[((MessagePaneTemplate)sender).PaneTypeId] as MessagePaneEntry;
       if (oPaneInfo != null)
       {
         oPaneInfo.GetWindow().Close(vsSaveChanges.vsSaveChangesNo);

@@ -3,9 +3,7 @@ using System.Collections;
 using EnvDTE;
 using VSLangProj;
 using Elrevia.Together.InternalAPI.IDEInterop;
-using Elrevia.Together.OpenAPI3.Model.ElementTypes;
 using Elrevia.Together.OpenAPI3.IDECore.Project;
-using Elrevia.Together.OpenAPI3.IDECore.Project.EventSourceHelpers;
 using Elrevia.Together.OpenAPI3.ServiceProvider;
 
 namespace Elrevia.Together.IDECoreImpl.Project
@@ -356,9 +354,8 @@ namespace Elrevia.Together.IDECoreImpl.Project
 			projectName = null;
 			try
 			{
-				// FileNames is a one-based COM collection in this API; index 0 is passed here as
-				// is.
-				path = item.get_FileNames(0);
+				// FileNames is a one-based COM collection in this API.
+				path = item.get_FileNames(1);
 				projectName = item.ContainingProject.Name;
 			}
 			catch (Exception)

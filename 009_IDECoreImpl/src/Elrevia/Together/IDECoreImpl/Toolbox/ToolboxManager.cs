@@ -4,7 +4,6 @@ using Elrevia.Together.InternalAPI.IDEInterop;
 using Elrevia.Together.OpenAPI3.ServiceProvider;
 using Elrevia.Together.OpenAPI3.Actions.ToolBox;
 using Elrevia.Together.OpenAPI3.Actions;
-using Elrevia.Together.OpenAPI3.Actions.CommandActions;
 
 namespace Elrevia.Together.IDECoreImpl.Toolbox
 {

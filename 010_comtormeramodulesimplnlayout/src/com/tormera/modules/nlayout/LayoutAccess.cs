@@ -18,9 +18,9 @@ namespace com.tormera.modules.nlayout
 		{
 			if (com.tormera.modules.nlayout.LayoutAccess.factoryManager == null)
 			{
-				// Precondition: serviceManager must be non-null here, or this throws; nothing in
-				// this class ever assigns it. Unsynchronized lazy init, so concurrent first calls
-				// may each resolve an implementation.
+				// Precondition: serviceManager must be non-null here (setServiceManager), or this
+				// throws. Unsynchronized lazy init, so concurrent first calls may each resolve an
+				// implementation.
 				com.tormera.modules.nlayout.LayoutAccess.factoryManager = (LayoutFactoryManager)com.tormera.modules.nlayout.LayoutAccess.serviceManager.getImplementation(java.lang.Class.FromType(typeof(LayoutFactoryManager)));
 			}
 			LayoutFactoryManager manager;
@@ -39,6 +39,11 @@ namespace com.tormera.modules.nlayout
 			PropertyManager manager;
 			manager = com.tormera.modules.nlayout.LayoutAccess.propertyManager;
 			return manager;
+		}
+
+		public static void setServiceManager(LServiceManager manager)
+		{
+			com.tormera.modules.nlayout.LayoutAccess.serviceManager = manager;
 		}
 
 		public static LServiceManager getServiceManager()

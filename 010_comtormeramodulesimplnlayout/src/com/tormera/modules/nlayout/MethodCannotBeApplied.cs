@@ -13,7 +13,7 @@ namespace com.tormera.modules.nlayout
 		}
 
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;"), com.ms.vjsharp.cor.JavaFlags(4227076)]
-		public override object  MemberwiseClone()
+		public new object  MemberwiseClone()
 		{
 			com.ms.vjsharp.lang.ObjectImpl.clone(this);
 			object clone;

@@ -10,7 +10,7 @@ namespace Elrevia.Together.Integration.Properties
     /// <remarks>
     /// This class is not threadsafe.
     /// </remarks>
-    internal class EnumManager
+    internal partial class EnumManager
     {
         /// <summary>
         /// The singleton instance.

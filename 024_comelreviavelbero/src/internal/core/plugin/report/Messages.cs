@@ -4,7 +4,7 @@
  */
 namespace com.elrevia.velbero.@internal.core.plugin.report {
     public class Messages {
-        private static readonly java.util.ResourceBundle RESOURCE_BUNDLE;
+        private static readonly java.util.ResourceBundle RESOURCE_BUNDLE = java.util.ResourceBundle.getBundle("com.elrevia.velbero.internal.core.plugin.report.messages");
 
         public static string getString(string key) {
 

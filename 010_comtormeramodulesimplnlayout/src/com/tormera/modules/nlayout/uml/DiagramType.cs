@@ -9,7 +9,7 @@ namespace com.tormera.modules.nlayout.uml
 	* state diagram and use case diagram.
 	*/
 	
-	public class DiagramType
+	public partial class DiagramType
 	{
 		
 		

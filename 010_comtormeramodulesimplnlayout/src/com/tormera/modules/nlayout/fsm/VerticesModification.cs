@@ -1,0 +1,6 @@
+namespace com.tormera.modules.nlayout.fsm
+{
+	public interface VerticesModification
+	{
+	}
+}

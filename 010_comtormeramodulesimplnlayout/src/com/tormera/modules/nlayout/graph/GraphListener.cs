@@ -1,0 +1,7 @@
+namespace com.tormera.modules.nlayout.graph
+{
+	public interface GraphListener
+	{
+		void contentChanged();
+	}
+}

@@ -1,0 +1,6 @@
+namespace com.tormera.modules.nlayout.graph.body
+{
+	public interface BodySegment
+	{
+	}
+}

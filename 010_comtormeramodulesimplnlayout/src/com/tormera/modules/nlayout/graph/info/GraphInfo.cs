@@ -1,0 +1,6 @@
+namespace com.tormera.modules.nlayout.graph.info
+{
+	public interface GraphInfo
+	{
+	}
+}

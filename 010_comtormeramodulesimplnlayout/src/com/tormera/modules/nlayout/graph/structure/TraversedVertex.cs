@@ -1,0 +1,7 @@
+namespace com.tormera.modules.nlayout.graph.structure
+{
+	public interface TraversedVertex : TraversedGraphElement
+	{
+		com.tormera.modules.nlayout.graph.Vertex getVertex();
+	}
+}

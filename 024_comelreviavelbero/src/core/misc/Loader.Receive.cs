@@ -1,0 +1,33 @@
+using com.elrevia.velbero.core.audit;
+
+namespace com.elrevia.velbero.core.misc
+{
+    public partial class Loader
+    {
+        /// <summary>
+        /// With --report, audit messages are collected for the reporters; every other message is
+        /// printed (to the log file when one is open), and in quiet mode only errors are.
+        /// </summary>
+        public virtual void receive(IMessage message)
+        {
+            if (messageList != null && message is IAuditMessage)
+            {
+                messageList.add(new ReportMessage(templateFormatter, project == null ? null : project.getProjectName(), (IAuditMessage) message));
+                return;
+            }
+            if (quiet && message.getStatus() != SEVERITY_ERROR)
+            {
+                return;
+            }
+            string text = message.getMessage(templateFormatter, xml);
+            if (flog != null)
+            {
+                flog.println(text);
+            }
+            else
+            {
+                java.lang.System.@out.println(text);
+            }
+        }
+    }
+}

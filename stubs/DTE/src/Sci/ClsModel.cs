@@ -1,0 +1,52 @@
+// Stands in for the IDE side of the platform's source-code model (Elrevia.SCI.VS, Elrevia.SCI.Ext):
+// files written through the IDE, and the file-change events the IDE core's undo records.
+using System.IO;
+using Elrevia.SCI;
+using Elrevia.SCI.Ext;
+
+namespace Elrevia.SCI.Ext
+{
+	public enum SciFileChangeKind { Added, Removed, ContentChanged, RenamingFile, RenamedFile, NameChanged }
+
+	public delegate void SciFileListener(SciFile sciFile, SciFileChangeKind change);
+}
+
+namespace Elrevia.SCI.VS
+{
+	/// <summary>A source file that is an item of an IDE project.</summary>
+	public interface ClsFile : SciFile
+	{
+		EnvDTE.ProjectItem GetProjectItem();
+	}
+
+	/// <summary>Writes source files and tells the listeners what changed.</summary>
+	public class ClsModel
+	{
+		public static ClsModel Instance = new ClsModel();
+
+		public event SciFileListener fileChangeListener;
+
+		public SciFile CreateFile(SciProject project, string fileName, string text)
+		{
+			File.WriteAllText(fileName, text);
+			SciFile file = project.FindFile(fileName);
+			if (file != null && fileChangeListener != null)
+				fileChangeListener(file, SciFileChangeKind.Added);
+			return file;
+		}
+
+		public void SetFileText(SciFile file, string text)
+		{
+			if (fileChangeListener != null)
+				fileChangeListener(file, SciFileChangeKind.ContentChanged);
+			File.WriteAllText(file.QualifiedName, text);
+		}
+
+		public void DeleteFile(SciFile file)
+		{
+			if (fileChangeListener != null)
+				fileChangeListener(file, SciFileChangeKind.Removed);
+			file.Delete();
+		}
+	}
+}

@@ -1,0 +1,453 @@
+// Stands in for the platform's action framework (Elrevia.Together.OpenAPI3.Actions.*,
+// Elrevia.Together.Actions): actions, their contexts and UI descriptors, the registry that collects
+// the actions and action infos of every loaded module, and the platform's own model actions.
+using System;
+using System.Collections;
+using Elrevia.Together.OpenAPI3.Actions.Utils;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
+
+namespace Elrevia.Together.OpenAPI3.Actions
+{
+	public partial class ActionUseArea
+	{
+		private readonly string m_name;
+		public ActionUseArea(string name) { m_name = name; }
+		public override string ToString() { return m_name; }
+		public static readonly ActionUseArea MENU = new ActionUseArea("MENU");
+		public static readonly ActionUseArea MainMenu = new ActionUseArea("MainMenu");
+		public static readonly ActionUseArea ContextMenu = new ActionUseArea("ContextMenu");
+		public static readonly ActionUseArea AREA_MAIN_MENU = new ActionUseArea("AREA_MAIN_MENU");
+		public static readonly ActionUseArea Browser = new ActionUseArea("Browser");
+		public static readonly ActionUseArea External = new ActionUseArea("External");
+		public static readonly ActionUseArea Toolbox = new ActionUseArea("Toolbox");
+	}
+
+	public partial class ActionUIResource
+	{
+		private readonly string m_name;
+		public ActionUIResource(string name) { m_name = name; }
+		public override string ToString() { return m_name; }
+		public static readonly ActionUIResource DEFAULT = new ActionUIResource("DEFAULT");
+	}
+
+	public partial interface IActionUIDescriptor
+	{
+		string Group { get; }
+		int Position { get; }
+		string GetUIResourceText(ActionUIResource resource);
+	}
+
+	public partial interface IActionContext
+	{
+		Element Subject { get; }
+		Element[] GetSubjects();
+		int SubjectCount { get; }
+		string SubjectMetaclass { get; }
+		Element Diagram { get; }
+		string DiagramMetaclass { get; }
+		Element Template { get; }
+		ActionUseArea UseArea { get; }
+		object GetParameter(string name);
+		/// <summary>Language of the subject's project.</summary>
+		string Language { get; }
+	}
+
+	public partial interface IAction
+	{
+		string Id { get; }
+		IActionUIDescriptor GetUIDescriptor(IActionContext context);
+		bool IsApplicable(IActionContext context);
+		bool CanApply(IActionContext context);
+		bool Apply(IActionContext context);
+		void PostApply(IActionContext context);
+	}
+
+	public partial interface IActionSet
+	{
+		int Count { get; }
+		IAction this[int index] { get; }
+	}
+
+	public partial interface IActionRegistry
+	{
+		IAction GetAction(string id);
+		/// <summary>The actions offered in a context: those whose infos match it (or that have none) and that find themselves applicable.</summary>
+		IActionSet GetActions(IActionContext context);
+		/// <summary>Every registered action, platform and modules.</summary>
+		IActionSet GetAllActions();
+	}
+
+	public partial interface IContextCreator
+	{
+		IActionContext CreateContext(ActionUseArea area);
+		void AddContextParameters(IActionContext context, IDictionary parameters);
+	}
+
+	public partial class ActionsAccess
+	{
+		public static IActionRegistry ActionRegistry { get; set; }
+		public static IContextCreator ContextCreator { get; set; }
+		public static Elrevia.Together.OpenAPI3.Actions.ToolBox.IToolboxManager ToolboxManager { get; set; }
+	}
+
+	public partial class ActionContext : IActionContext
+	{
+		private readonly ArrayList m_subjects = new ArrayList();
+		private readonly Hashtable m_parameters = new Hashtable();
+
+		public ActionContext(ActionUseArea area, params Element[] subjects)
+		{
+			UseArea = area;
+			if (subjects != null)
+				foreach (Element s in subjects)
+					if (s != null) m_subjects.Add(s);
+		}
+
+		public Element Subject { get { return m_subjects.Count > 0 ? (Element)m_subjects[0] : null; } }
+		public Element[] GetSubjects() { return (Element[])m_subjects.ToArray(typeof(Element)); }
+		public int SubjectCount { get { return m_subjects.Count; } }
+		public string SubjectMetaclass { get { return Subject == null ? null : Subject.getUniqueName().getMetaclass(); } }
+		public Element Diagram { get; set; }
+		private string m_diagramMetaclass;
+		public string DiagramMetaclass
+		{
+			get { return m_diagramMetaclass ?? (Diagram == null ? null : Diagram.getUniqueName().getMetaclass()); }
+			set { m_diagramMetaclass = value; }
+		}
+		public Element Template { get; set; }
+		public ActionUseArea UseArea { get; private set; }
+		public object GetParameter(string name) { return m_parameters[name]; }
+		public void SetParameter(string name, object value) { m_parameters[name] = value; }
+		public string Language { get { return Subject == null ? null : Subject.Language; } }
+	}
+
+	internal class ActionSet : IActionSet
+	{
+		private readonly ArrayList m_actions;
+		public ActionSet(ArrayList actions) { m_actions = actions; }
+		public int Count { get { return m_actions.Count; } }
+		public IAction this[int index] { get { return (IAction)m_actions[index]; } }
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Actions.ToolBox
+{
+	public partial interface IToolboxPane
+	{
+		string Diagram { get; }
+		string Caption { get; }
+		IActionSet Actions { get; }
+	}
+
+	public partial interface IToolboxManager
+	{
+		IToolboxPane SelectedPane { get; set; }
+		IAction SelectedAction { get; }
+		IToolboxPane CreatePane(IActionContext context, string caption);
+		bool AddPane(IToolboxPane pane);
+		bool RemovePane(IToolboxPane pane);
+		bool HasPane(IToolboxPane pane);
+		IToolboxPane FindPane(string diagram);
+		void Refresh();
+		void ActionCompleted();
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Actions.Utils
+{
+	public partial class ActionUIDescriptor : IActionUIDescriptor
+	{
+		private readonly Hashtable m_texts = new Hashtable();
+
+		public ActionUIDescriptor(string group, int position) { Group = group; Position = position; }
+
+		public string Group { get; private set; }
+		public int Position { get; private set; }
+		public void SetUIResourceText(ActionUIResource resource, string text) { m_texts[resource] = text; }
+		public string GetUIResourceText(ActionUIResource resource) { return m_texts[resource] as string; }
+	}
+
+	/// <summary>Tells where an action is offered: subject kinds, diagram kinds, language (null: any).</summary>
+	public partial class ActionInfo
+	{
+		public ActionInfo(string actionId, string subject) : this(actionId, subject, null, null) { }
+		public ActionInfo(string actionId, string subject, string diagram) : this(actionId, subject, diagram, null) { }
+
+		public ActionInfo(string actionId, string subject, string diagram, string language)
+			: this(actionId, subject == null ? null : new string[] { subject }, diagram == null ? null : new string[] { diagram })
+		{
+			Language = language;
+		}
+
+		public ActionInfo(string actionId, ICollection subjects) : this(actionId, subjects, null) { }
+
+		public ActionInfo(string actionId, ICollection subjects, ICollection diagrams)
+		{
+			ActionId = actionId;
+			Subjects = subjects;
+			Diagrams = diagrams;
+		}
+
+		public string ActionId { get; private set; }
+		public ICollection Subjects { get; private set; }
+		public ICollection Diagrams { get; private set; }
+		public string Language { get; private set; }
+
+		public bool Matches(IActionContext context)
+		{
+			return In(Subjects, context.SubjectMetaclass) && In(Diagrams, context.DiagramMetaclass)
+				&& (Language == null || Language == context.Language);
+		}
+
+		private static bool In(ICollection names, string name)
+		{
+			if (names == null)
+				return true;
+			foreach (object n in names)
+				if (Equals(n, name))
+					return true;
+			return false;
+		}
+	}
+
+	public abstract partial class AbstractAction : IAction
+	{
+		public partial class ActionInitializer
+		{
+			public ActionInitializer(string id, ActionUIDescriptor descriptor)
+			{
+				Id = id;
+				Descriptor = descriptor;
+				UseAreas = new ArrayList();
+				Subjects = new ArrayList();
+				Diagrams = new ArrayList();
+			}
+
+			public string Id { get; private set; }
+			public ActionUIDescriptor Descriptor { get; private set; }
+			public IList UseAreas { get; private set; }
+			public IList Subjects { get; private set; }
+			public IList Diagrams { get; private set; }
+			public void SetUIDescriptor(ActionUIDescriptor descriptor) { Descriptor = descriptor; }
+		}
+
+		private readonly ActionInitializer m_initializer;
+
+		protected AbstractAction(ActionInitializer initializer) { m_initializer = initializer; }
+
+		public string Id { get { return m_initializer.Id; } }
+		public IList UseAreas { get { return m_initializer.UseAreas; } }
+		public IList Subjects { get { return m_initializer.Subjects; } }
+		public IList Diagrams { get { return m_initializer.Diagrams; } }
+		public virtual IActionUIDescriptor GetUIDescriptor(IActionContext context) { return m_initializer.Descriptor; }
+		public virtual bool IsApplicable(IActionContext context) { return true; }
+		public virtual bool CanApply(IActionContext context) { return true; }
+		public abstract bool Apply(IActionContext context);
+		public virtual void PostApply(IActionContext context) { }
+	}
+}
+
+namespace Elrevia.Together.Actions.ServiceProvider
+{
+	using Elrevia.Together.OpenAPI3.Actions;
+
+	/// <summary>Creates action contexts.</summary>
+	public partial class ContextCreator : IContextCreator
+	{
+		public IActionContext CreateContext(ActionUseArea area) { return new ActionContext(area); }
+
+		public void AddContextParameters(IActionContext context, IDictionary parameters)
+		{
+			foreach (DictionaryEntry p in parameters)
+				((ActionContext)context).SetParameter((string)p.Key, p.Value);
+		}
+	}
+}
+
+namespace Elrevia.Together.Actions
+{
+	using Elrevia.Together.OpenAPI3.Actions;
+	using Elrevia.Together.OpenAPI3.ModuleManager;
+
+	/// <summary>
+	/// The action registry: the platform's own actions plus the actions of every loaded module's
+	/// action provider ("Module.ExtType.Action"). An id that only action infos name and that starts
+	/// with "$create_" is the platform's create action for that kind.
+	/// </summary>
+	public partial class ActionManager : IActionRegistry
+	{
+		private readonly Hashtable m_platformActions = new Hashtable();
+
+		public ActionManager()
+		{
+			Add(new CutAction());
+			Add(new PasteAction());
+			ActionsAccess.ActionRegistry = this;
+			ActionsAccess.ContextCreator = new Elrevia.Together.Actions.ServiceProvider.ContextCreator();
+		}
+
+		private void Add(IAction action) { m_platformActions[action.Id] = action; }
+
+		private IList Providers() { return ModuleManagerAccess.Manager.GetExtensionProviders("Module.ExtType.Action"); }
+
+		public IAction GetAction(string id)
+		{
+			foreach (ActionExtensionProvider p in Providers())
+				foreach (IAction a in p.Actions)
+					if (a.Id == id)
+						return a;
+			IAction action = m_platformActions[id] as IAction;
+			if (action == null && id != null && id.StartsWith(CreateElementAction.PREFIX) && Infos(id).Count > 0)
+				Add(action = new CreateElementAction(id));
+			return action;
+		}
+
+		public IList Infos(string id)
+		{
+			ArrayList infos = new ArrayList();
+			foreach (ActionExtensionProvider p in Providers())
+				foreach (ActionInfo info in p.ActionInfos)
+					if (info.ActionId == id)
+						infos.Add(info);
+			return infos;
+		}
+
+		public IActionSet GetAllActions()
+		{
+			ArrayList ids = new ArrayList();
+			foreach (ActionExtensionProvider p in Providers())
+			{
+				foreach (IAction a in p.Actions)
+					if (!ids.Contains(a.Id)) ids.Add(a.Id);
+				foreach (ActionInfo i in p.ActionInfos)
+					if (!ids.Contains(i.ActionId)) ids.Add(i.ActionId);
+			}
+			foreach (string id in m_platformActions.Keys)
+				if (!ids.Contains(id)) ids.Add(id);
+			ArrayList actions = new ArrayList();
+			foreach (string id in ids)
+			{
+				IAction a = GetAction(id);
+				if (a != null)
+					actions.Add(a);
+			}
+			return new ActionSet(actions);
+		}
+
+		public IActionSet GetActions(IActionContext context)
+		{
+			ArrayList offered = new ArrayList();
+			IActionSet all = GetAllActions();
+			for (int i = 0; i < all.Count; i++)
+				if (IsOffered(all[i], context))
+					offered.Add(all[i]);
+			return new ActionSet(offered);
+		}
+
+		/// <summary>Offered where one of its infos matches (an action without infos: everywhere) and the action finds itself applicable.</summary>
+		public bool IsOffered(IAction action, IActionContext context)
+		{
+			IList infos = Infos(action.Id);
+			bool matched = infos.Count == 0;
+			foreach (ActionInfo info in infos)
+				matched |= info.Matches(context);
+			return matched && action.IsApplicable(context);
+		}
+	}
+
+	/// <summary>The platform's create action for one kind: the CREATE performer for the kind, container and language makes the element.</summary>
+	public partial class CreateElementAction : AbstractAction
+	{
+		public const string PREFIX = "$create_";
+
+		public CreateElementAction(string id) : base(new ActionInitializer(id, new ActionUIDescriptor("$create", 0)))
+		{
+			Metaclass = KindOf(id);
+		}
+
+		public string Metaclass { get; private set; }
+
+		/// <summary>"$create_class" gives "Class", "$create_note_link" gives "Note Link".</summary>
+		public static string KindOf(string id)
+		{
+			string[] words = id.Substring(PREFIX.Length).Split('_');
+			for (int i = 0; i < words.Length; i++)
+				if (words[i].Length > 0)
+					words[i] = char.ToUpperInvariant(words[i][0]) + words[i].Substring(1);
+			return string.Join(" ", words);
+		}
+
+		private Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer Performer(IActionContext context)
+		{
+			Element parent = context.Subject;
+			return parent == null ? null : Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerRegistry.Find(
+				Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory.CREATE,
+				Metaclass, parent.getUniqueName().getMetaclass(), null, null, context.Language) as Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer;
+		}
+
+		public override bool CanApply(IActionContext context)
+		{
+			Entity parent = context.Subject as Entity;
+			Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = Performer(context);
+			return parent != null && (performer == null ? !parent.isDeleted() : performer.IsCreatable(parent, Metaclass, (Entity)context.Template));
+		}
+
+		public override bool Apply(IActionContext context)
+		{
+			Entity parent = (Entity)context.Subject;
+			Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = Performer(context);
+			if (performer == null)
+				performer = new Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer(Metaclass);
+			Entity created = performer.PerformCreate(parent, Metaclass, (Entity)context.Template);
+			((ActionContext)context).SetParameter("$created", created);
+			return created != null;
+		}
+	}
+
+	/// <summary>Marks the subject to be moved by a later "$paste".</summary>
+	public partial class CutAction : AbstractAction
+	{
+		public static Entity Clipboard;
+
+		public CutAction() : base(new ActionInitializer("$cut", new ActionUIDescriptor("$edit", 1))) { }
+
+		public override bool CanApply(IActionContext context)
+		{
+			return context.Subject is Entity && context.Subject.getUniqueName().getMetaclass() != "Project";
+		}
+
+		public override bool Apply(IActionContext context)
+		{
+			Clipboard = (Entity)context.Subject;
+			return true;
+		}
+	}
+
+	/// <summary>Moves the cut element into the subject, as the PASTE_ELEMENT performer for the two kinds and the language allows.</summary>
+	public partial class PasteAction : AbstractAction
+	{
+		public PasteAction() : base(new ActionInitializer("$paste", new ActionUIDescriptor("$edit", 2))) { }
+
+		public override bool CanApply(IActionContext context)
+		{
+			Entity container = context.Subject as Entity;
+			Entity element = CutAction.Clipboard;
+			if (container == null || element == null || element.isDeleted())
+				return false;
+			Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer performer = Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerRegistry.Find(
+				Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory.PASTE_ELEMENT,
+				element.getUniqueName().getMetaclass(), container.getUniqueName().getMetaclass(), context.Language) as Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer;
+			if (performer == null)
+				performer = new Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer();
+			return performer.IsMovable(element, container, null);
+		}
+
+		public override bool Apply(IActionContext context)
+		{
+			ModelAccess.getInstance().Move(CutAction.Clipboard, (Entity)context.Subject);
+			CutAction.Clipboard = null;
+			return true;
+		}
+	}
+}

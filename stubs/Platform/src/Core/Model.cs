@@ -1,0 +1,389 @@
+// Stands in for the platform's in-memory model (Elrevia.Together.OpenAPI3.Model.*): entities, links,
+// unique names, properties, and a project model kept between runs in a plain file in the project folder.
+using System;
+using System.Collections;
+using System.IO;
+using System.Text;
+using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+using Elrevia.Together.OpenAPI3.Model.Enums;
+
+namespace Elrevia.Together.OpenAPI3.Model.Elements
+{
+	public partial class UniqueName
+	{
+		private readonly string m_metaclass, m_id, m_domain, m_name;
+
+		public UniqueName(string metaclass, string id, string domain, string name)
+		{
+			m_metaclass = metaclass; m_id = id; m_domain = domain; m_name = name;
+		}
+
+		public string getMetaclass() { return m_metaclass; }
+		public string getID() { return m_id; }
+		public string getDomain() { return m_domain; }
+		public string getName() { return m_name; }
+		public string getUin() { return m_id; }
+		public override bool Equals(object o) { UniqueName u = o as UniqueName; return u != null && u.m_id == m_id; }
+		public override int GetHashCode() { return m_id == null ? 0 : m_id.GetHashCode(); }
+		public override string ToString() { return m_metaclass + ":" + m_id; }
+	}
+
+	/// <summary>Names what a create performer makes: kind and name under a parent.</summary>
+	public partial class UniqueNameDescriptor
+	{
+		public UniqueNameDescriptor(string metaclass, string name) { Metaclass = metaclass; Name = name; }
+		public string Metaclass { get; private set; }
+		public string Name { get; private set; }
+	}
+
+	internal class ListEntityEnumeration : EntityEnumeration
+	{
+		private readonly IList m_list;
+		private int m_index;
+		public ListEntityEnumeration(IList list) { m_list = list; }
+		public bool hasMoreElements() { return m_index < m_list.Count; }
+		public Entity next() { return (Entity)m_list[m_index++]; }
+	}
+
+	public partial class Element
+	{
+		internal readonly Hashtable m_properties = new Hashtable();
+		internal Entity m_parent;
+		private UniqueName m_name;
+
+		internal Element(string metaclass, string id, string name)
+		{
+			m_name = new UniqueName(metaclass, id, null, name);
+			m_properties["$name"] = name;
+		}
+
+		public UniqueName getUniqueName()
+		{
+			Entity project = Project;
+			string domain = project == null ? null : project.getPropertyValue("$name");
+			if (m_name.getDomain() != domain)
+				m_name = new UniqueName(m_name.getMetaclass(), m_name.getID(), domain, m_name.getName());
+			return m_name;
+		}
+
+		public Entity getParent() { return m_parent; }
+
+		public string getName() { return getPropertyValue("$name"); }
+
+		public bool hasProperty(string key) { return m_properties.ContainsKey(key); }
+
+		public string getPropertyValue(string key) { return m_properties[key] as string; }
+
+		/// <summary>Through the PROPERTY performer registered for the element's kind and language, if any.</summary>
+		public void setPropertyValue(string key, string value)
+		{
+			PropertyPerformer performer = PerformerRegistry.Find(PerformerCategory.PROPERTY, null, getUniqueName().getMetaclass(), null, Language) as PropertyPerformer;
+			if (performer != null)
+				performer.SetValue(this, key, value);
+			else
+				m_properties[key] = value;
+			ModelAccess.getInstance().MarkChanged();
+		}
+
+		/// <summary>The project this element lies in.</summary>
+		public Entity Project
+		{
+			get
+			{
+				Element e = this;
+				while (e.m_parent != null)
+					e = e.m_parent;
+				return e.getUniqueName_Metaclass() == "Project" ? (Entity)e : null;
+			}
+		}
+
+		internal string getUniqueName_Metaclass() { return m_name.getMetaclass(); }
+
+		/// <summary>The language of the project the element lies in ("csharp", "vbnet", ...).</summary>
+		public string Language
+		{
+			get { Entity p = Project; return p == null ? null : p.getPropertyValue("$language"); }
+		}
+
+		public bool isDeleted() { return m_parent == null && getUniqueName_Metaclass() != "Project"; }
+
+		public override string ToString() { return getName(); }
+	}
+
+	public partial class Entity : Element
+	{
+		internal readonly ArrayList m_children = new ArrayList();
+
+		internal Entity(string metaclass, string id, string name) : base(metaclass, id, name) { }
+
+		/// <summary>Children as the CHILD_ENTITIES performer of the kind lists them, else all of them.</summary>
+		public EntityEnumeration children()
+		{
+			Elrevia.Together.ModelPerformers.Children.ChildEntitiesPerformer performer =
+				PerformerRegistry.Find(PerformerCategory.CHILD_ENTITIES, getUniqueName().getMetaclass(), Language) as Elrevia.Together.ModelPerformers.Children.ChildEntitiesPerformer;
+			if (performer == null)
+				performer = PerformerRegistry.Find(PerformerCategory.CHILD_ENTITIES, getUniqueName().getMetaclass()) as Elrevia.Together.ModelPerformers.Children.ChildEntitiesPerformer;
+			return new ListEntityEnumeration(performer != null ? performer.GetChildren(this) : (IList)m_children.ToArray());
+		}
+
+		internal void AddChild(Element child)
+		{
+			if (child.m_parent != null)
+				child.m_parent.m_children.Remove(child);
+			child.m_parent = this;
+			m_children.Add(child);
+		}
+
+		internal void RemoveChild(Element child)
+		{
+			m_children.Remove(child);
+			child.m_parent = null;
+		}
+	}
+
+	public partial class Link : Entity
+	{
+		internal Link(string metaclass, string id, string name, Entity source, Entity destination) : base(metaclass, id, name)
+		{
+			Source = source;
+			Destination = destination;
+		}
+
+		public Entity Source { get; internal set; }
+		public Entity Destination { get; internal set; }
+	}
+
+	/// <summary>
+	/// The model of the open projects. A project opened from a folder keeps its model in the file
+	/// <see cref="ModelFileName"/> in that folder; its sources come in through the readers in
+	/// <see cref="SourceReaders"/>.
+	/// </summary>
+	public partial class ModelAccess
+	{
+		public const string ModelFileName = "together.model";
+		private static ModelAccess s_instance = new ModelAccess();
+		private readonly ArrayList m_projects = new ArrayList();
+		private readonly Hashtable m_byId = new Hashtable();
+		private int m_nextId = 1;
+
+		/// <summary>Fill a freshly opened project from its folder (C# sources come in through stubs/Sci).</summary>
+		public static readonly ArrayList SourceReaders = new ArrayList();
+
+		public delegate void SourceReader(Entity project, string folder);
+
+		public static ModelAccess getInstance() { return s_instance; }
+
+		public IList Projects { get { return ArrayList.ReadOnly(m_projects); } }
+
+		public Element findElement(string id) { return m_byId[id] as Element; }
+
+		/// <summary>Finds an element by id, or by its name or dotted path ("Project.Package.Class").</summary>
+		public Element FindByName(string nameOrPath)
+		{
+			Element byId = findElement(nameOrPath);
+			if (byId != null)
+				return byId;
+			foreach (Element e in m_byId.Values)
+				if (nameOrPath == e.getName() || nameOrPath == QualifiedName(e))
+					return e;
+			return null;
+		}
+
+		public static string QualifiedName(Element e)
+		{
+			return e.getParent() == null ? e.getName() : QualifiedName(e.getParent()) + "." + e.getName();
+		}
+
+		/// <summary>Merges changes made outside the model; the in-memory model has none pending.</summary>
+		public void synchronizeExternalChanges()
+		{
+		}
+
+		public Entity CreateProject(string name, string language, string folder)
+		{
+			Entity project = new Entity("Project", NewId(), name);
+			project.m_properties["$language"] = language;
+			project.m_properties["$path"] = folder;
+			Register(project);
+			m_projects.Add(project);
+			return project;
+		}
+
+		public Entity CreateEntity(Entity parent, string metaclass, string name)
+		{
+			Entity e = new Entity(metaclass, NewId(), name);
+			Register(e);
+			parent.AddChild(e);
+			MarkChanged();
+			return e;
+		}
+
+		public Link CreateLink(string metaclass, Entity source, Entity destination)
+		{
+			Link link = new Link(metaclass, NewId(), metaclass, source, destination);
+			Register(link);
+			source.AddChild(link);
+			MarkChanged();
+			return link;
+		}
+
+		public void Move(Entity element, Entity container)
+		{
+			container.AddChild(element);
+			MarkChanged();
+		}
+
+		public void Delete(Element element)
+		{
+			if (element.getParent() != null)
+				element.getParent().RemoveChild(element);
+			m_byId.Remove(element.getUniqueName().getID());
+			MarkChanged();
+		}
+
+		/// <summary>Opens the project kept in a folder: its model file if present, then its sources.</summary>
+		public Entity OpenProject(string folder, string language)
+		{
+			folder = Path.GetFullPath(folder);
+			Entity project = CreateProject(Path.GetFileName(folder.TrimEnd(Path.DirectorySeparatorChar)), language, folder);
+			string file = Path.Combine(folder, ModelFileName);
+			if (File.Exists(file))
+				Load(project, file);
+			if (language == "csharp")
+				com.tormera.openapi.sci.SciModelAccess.openFolder(folder);
+			foreach (SourceReader reader in SourceReaders)
+				reader(project, folder);
+			m_changed = false;
+			return project;
+		}
+
+		public void CloseProject(Entity project)
+		{
+			m_projects.Remove(project);
+			Unregister(project);
+		}
+
+		private bool m_changed;
+		internal void MarkChanged() { m_changed = true; }
+		public bool IsChanged { get { return m_changed; } }
+
+		/// <summary>Writes the project's model to its folder: one line per element, parents first.</summary>
+		public void SaveProject(Entity project)
+		{
+			StringBuilder text = new StringBuilder();
+			Write(project, project, text);
+			File.WriteAllText(Path.Combine(project.getPropertyValue("$path"), ModelFileName), text.ToString());
+			m_changed = false;
+		}
+
+		private void Write(Entity project, Entity parent, StringBuilder text)
+		{
+			foreach (Element child in parent.m_children)
+			{
+				Link link = child as Link;
+				text.Append(child.getUniqueName().getID()).Append('\t').Append(parent == project ? "0" : parent.getUniqueName().getID()).Append('\t')
+					.Append(child.getUniqueName().getMetaclass()).Append('\t')
+					.Append(link == null ? "" : link.Destination.getUniqueName().getID());
+				foreach (DictionaryEntry p in child.m_properties)
+					text.Append('\t').Append(Escape((string)p.Key)).Append('=').Append(Escape((string)p.Value));
+				text.Append('\n');
+				if (child is Entity)
+					Write(project, (Entity)child, text);
+			}
+		}
+
+		private void Load(Entity project, string file)
+		{
+			Hashtable ids = new Hashtable();
+			ids["0"] = project;
+			string[] lines = File.ReadAllLines(file);
+			foreach (string line in lines)
+			{
+				string[] f = line.Split('\t');
+				if (f.Length < 4 || f[3].Length > 0)
+					continue;
+				Entity e = CreateEntity((Entity)ids[f[1]] ?? project, f[2], null);
+				ReadProperties(e, f);
+				ids[f[0]] = e;
+			}
+			foreach (string line in lines)
+			{
+				string[] f = line.Split('\t');
+				if (f.Length < 4 || f[3].Length == 0 || ids[f[1]] == null || ids[f[3]] == null)
+					continue;
+				Link l = CreateLink(f[2], (Entity)ids[f[1]], (Entity)ids[f[3]]);
+				ReadProperties(l, f);
+				ids[f[0]] = l;
+			}
+		}
+
+		private static void ReadProperties(Element e, string[] f)
+		{
+			for (int i = 4; i < f.Length; i++)
+			{
+				int eq = f[i].IndexOf('=');
+				if (eq > 0)
+					e.m_properties[Unescape(f[i].Substring(0, eq))] = Unescape(f[i].Substring(eq + 1));
+			}
+		}
+
+		private static string Escape(string s)
+		{
+			return s == null ? "" : s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("=", "\\e");
+		}
+
+		private static string Unescape(string s)
+		{
+			StringBuilder b = new StringBuilder();
+			for (int i = 0; i < s.Length; i++)
+			{
+				if (s[i] == '\\' && i + 1 < s.Length)
+				{
+					char c = s[++i];
+					b.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c == 'e' ? '=' : c);
+				}
+				else
+					b.Append(s[i]);
+			}
+			return b.ToString();
+		}
+
+		private string NewId() { return (m_nextId++).ToString(); }
+
+		private void Register(Element e) { m_byId[e.getUniqueName().getID()] = e; }
+
+		private void Unregister(Entity e)
+		{
+			m_byId.Remove(e.getUniqueName().getID());
+			foreach (Element child in e.m_children)
+				if (child is Entity) Unregister((Entity)child); else m_byId.Remove(child.getUniqueName().getID());
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Model.Utils
+{
+	using Elrevia.Together.OpenAPI3.Model.Elements;
+
+	public partial class ModelSearchHelper
+	{
+		/// <summary>The entity an element stands for: the element itself when it is one.</summary>
+		public static Entity GetEntity(Element element) { return element as Entity; }
+	}
+
+	public partial class LinkHelper
+	{
+		public static bool IsLink(Element element) { return element is Link; }
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Model.Enums
+{
+	using Elrevia.Together.OpenAPI3.Model.Elements;
+
+	public partial interface EntityEnumeration
+	{
+		bool hasMoreElements();
+		Entity next();
+	}
+}

@@ -1,0 +1,338 @@
+// Stands in for the platform's module manager, plug-in interface, extension providers and the
+// model performers they register (Elrevia.Together.OpenAPI3.ModuleManager.*, .Extensibility,
+// .Model.Extension.Performers, Elrevia.Together.ModelPerformers.*).
+using System;
+using System.Collections;
+using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.Actions.Utils;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
+using Elrevia.Together.OpenAPI3.Resources;
+
+namespace Elrevia.Together.OpenAPI3.Extensibility
+{
+	/// <summary>What the platform loads from each plug-in assembly.</summary>
+	public partial interface ITogetherPlugin
+	{
+		void OnLoad();
+		void OnUnload();
+		void Install();
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.ModuleManager
+{
+	public partial interface IModuleManager
+	{
+		void Load(BaseModule module);
+		IList Modules { get; }
+		BaseModule FindModule(string name);
+		/// <summary>The providers of one extension type ("Module.ExtType.Action", ...) of every loaded module, in load order.</summary>
+		IList GetExtensionProviders(string extensionType);
+	}
+
+	public partial class ModuleManagerAccess
+	{
+		public static IModuleManager Manager = new Elrevia.Together.Core.ModuleManagerImpl();
+	}
+}
+
+namespace Elrevia.Together.Core
+{
+	using Elrevia.Together.OpenAPI3.ModuleManager;
+
+	public partial class ModuleManagerImpl : IModuleManager
+	{
+		private readonly ArrayList m_modules = new ArrayList();
+
+		public void Load(BaseModule module)
+		{
+			if (FindModule(module.Name) == null)
+				m_modules.Add(module);
+		}
+
+		public IList Modules { get { return ArrayList.ReadOnly(m_modules); } }
+
+		public BaseModule FindModule(string name)
+		{
+			foreach (BaseModule m in m_modules)
+				if (m.Name == name)
+					return m;
+			return null;
+		}
+
+		public IList GetExtensionProviders(string extensionType)
+		{
+			ArrayList list = new ArrayList();
+			foreach (BaseModule m in m_modules)
+			{
+				object provider = m.GetExtensionProvider(extensionType);
+				if (provider != null)
+					list.Add(provider);
+			}
+			return list;
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
+{
+	public partial class BaseModule
+	{
+		private readonly Hashtable m_providers = new Hashtable();
+
+		public BaseModule(string name) { Name = name; }
+
+		public string Name { get; private set; }
+
+		/// <summary>Normal start: registers the module's extension providers.</summary>
+		public virtual void Startup() { }
+
+		/// <summary>Install time.</summary>
+		public virtual void Setup() { }
+
+		public void registerExtensionProvider(string extensionType, object provider)
+		{
+			m_providers[extensionType] = provider;
+		}
+
+		public object GetExtensionProvider(string extensionType) { return m_providers[extensionType]; }
+	}
+
+	public partial class ExtensionProvider
+	{
+		/// <summary>Resources of the assembly the provider comes from.</summary>
+		public IResourceProvider ResProvider
+		{
+			get { return ResourcesAccess.ResManager.AssemblyResourceProvider(GetType().Assembly); }
+		}
+	}
+
+	public partial class ActionExtensionProvider : ExtensionProvider
+	{
+		private readonly ArrayList m_actions = new ArrayList();
+		private readonly ArrayList m_infos = new ArrayList();
+
+		public void AddAction(IAction action) { m_actions.Add(action); }
+		public void AddActionInfo(ActionInfo info) { m_infos.Add(info); }
+		public IList Actions { get { return m_actions; } }
+		public IList ActionInfos { get { return m_infos; } }
+	}
+
+	public partial class PropertyExtensionProvider : ExtensionProvider
+	{
+		private readonly Hashtable m_keys = new Hashtable();
+
+		public void AddPropertyInfo(string[] keys, string metaclass) { AddPropertyInfo(keys, metaclass, null); }
+
+		public void AddPropertyInfo(string[] keys, string metaclass, string language)
+		{
+			m_keys[metaclass + "|" + language] = keys;
+		}
+
+		/// <summary>The property keys shown for an element kind in a language (or for every language).</summary>
+		public string[] GetPropertyKeys(string metaclass, string language)
+		{
+			return (m_keys[metaclass + "|" + language] ?? m_keys[metaclass + "|"]) as string[];
+		}
+	}
+
+	public partial class ResourceExtensionProvider : ExtensionProvider
+	{
+		private readonly Hashtable m_resources = new Hashtable();
+
+		public void registerResource(string name, BitmapType type, string resourceName, string language)
+		{
+			m_resources[name + "|" + type + "|" + language] = resourceName;
+		}
+
+		public string GetResourceName(string name, BitmapType type, string language)
+		{
+			return m_resources[name + "|" + type + "|" + language] as string;
+		}
+	}
+
+	/// <summary>Holds model performers, each under its category and keys (a null key stands for any value).</summary>
+	public partial class ModelExtensionProvider : ExtensionProvider
+	{
+		internal readonly ArrayList m_entries = new ArrayList();
+
+		/// <summary>args: the category, then the keys, then the performer.</summary>
+		public void addPerformer(object[] args)
+		{
+			object[] keys = new object[args.Length - 2];
+			Array.Copy(args, 1, keys, 0, keys.Length);
+			m_entries.Add(new object[] { args[0], keys, args[args.Length - 1] });
+		}
+
+		public void addPerformer(PerformerCategory category, string metaclass, object performer)
+		{
+			addPerformer(new object[] { category, metaclass, performer });
+		}
+
+		public object FindPerformer(PerformerCategory category, object[] keys)
+		{
+			foreach (object[] entry in m_entries)
+			{
+				object[] registered = (object[])entry[1];
+				if (!category.Equals(entry[0]) || registered.Length != keys.Length)
+					continue;
+				bool match = true;
+				for (int i = 0; i < keys.Length && match; i++)
+					match = registered[i] == null || registered[i].Equals(keys[i]);
+				if (match)
+					return entry[2];
+			}
+			return null;
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
+{
+	public enum PerformerCategory
+	{
+		CREATE, CREATE_REFERENCE, POST_CREATE_REFERENCE, DELETE, DELETE_REFERENCE, POST_DELETE, LINK, PASTE,
+		PASTE_ELEMENT, PASTE_TO_CLIPBOARD, POST_MOVE, PROPERTY, POST_PROPERTY, REFERENCE_PROPERTY, REF_COLLECTION,
+		POST_SET_PARTICIPANTS, CHILD_ENTITIES, RELOAD_ELEMENT
+	}
+
+	/// <summary>Looks a performer up in the model providers of the loaded modules, first registered first.</summary>
+	public partial class PerformerRegistry
+	{
+		public static object Find(PerformerCategory category, params object[] keys)
+		{
+			foreach (ModelExtensionProvider provider in Elrevia.Together.OpenAPI3.ModuleManager.ModuleManagerAccess.Manager.GetExtensionProviders("Module.ExtType.Model"))
+			{
+				object performer = provider.FindPerformer(category, keys);
+				if (performer != null)
+					return performer;
+			}
+			return null;
+		}
+	}
+
+	/// <summary>Sets a property of an element.</summary>
+	public partial class PropertyPerformer
+	{
+		public virtual void SetValue(Element element, string key, string value)
+		{
+			element.m_properties[key] = value;
+		}
+	}
+
+	/// <summary>Reloads an element from its source.</summary>
+	public partial class ReloadPerformer
+	{
+		public virtual void Reload(Element element) { }
+	}
+}
+
+namespace Elrevia.Together.ModelPerformers.Create
+{
+	/// <summary>Creates a node of one kind under a parent.</summary>
+	public partial class SciCreateNodePerformer
+	{
+		private readonly string m_metaclass;
+
+		public SciCreateNodePerformer(string metaclass) { m_metaclass = metaclass; }
+
+		public string Metaclass { get { return m_metaclass; } }
+
+		protected bool CanCreate(Entity parent) { return parent != null && !parent.isDeleted(); }
+
+		protected virtual bool CanCreate(Entity parent, string childMetaclass, Entity template)
+		{
+			return CanCreate(parent) && childMetaclass == m_metaclass;
+		}
+
+		protected virtual UniqueNameDescriptor Create(Entity parent, string childMetaclass, Entity template, Entity source, Entity destination)
+		{
+			int n = 1;
+			string name;
+			do name = childMetaclass + n++; while (HasChild(parent, name));
+			return new UniqueNameDescriptor(childMetaclass, name);
+		}
+
+		public bool IsCreatable(Entity parent, string childMetaclass, Entity template) { return CanCreate(parent, childMetaclass, template); }
+
+		public Entity PerformCreate(Entity parent, string childMetaclass, Entity template)
+		{
+			UniqueNameDescriptor d = Create(parent, childMetaclass, template, null, null);
+			return ModelAccess.getInstance().CreateEntity(parent, d.Metaclass, d.Name);
+		}
+
+		private static bool HasChild(Entity parent, string name)
+		{
+			foreach (Element child in parent.m_children)
+				if (child.getName() == name)
+					return true;
+			return false;
+		}
+	}
+
+	public partial class CreateNamespacePerformer : SciCreateNodePerformer { public CreateNamespacePerformer() : base("Package") { } }
+	public partial class CreateClassPerformer : SciCreateNodePerformer { public CreateClassPerformer() : base("Class") { } }
+	public partial class CreateInterfacePerformer : SciCreateNodePerformer { public CreateInterfacePerformer() : base("Interface") { } }
+	public partial class CreateStructPerformer : SciCreateNodePerformer { public CreateStructPerformer() : base("Struct") { } }
+	public partial class CreateEnumPerformer : SciCreateNodePerformer { public CreateEnumPerformer() : base("Enum") { } }
+	public partial class CreateDelegatePerformer : SciCreateNodePerformer { public CreateDelegatePerformer() : base("Delegate") { } }
+}
+
+namespace Elrevia.Together.ModelPerformers.Properties
+{
+	using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+
+	public partial class OperationPropertyPerformer : PropertyPerformer { }
+	public partial class ConstructorPropertyPerformer : PropertyPerformer { }
+	public partial class PropertyPropertyPerformer : PropertyPerformer { }
+	public partial class AccessorPropertyPerformer : PropertyPerformer { }
+}
+
+namespace Elrevia.Together.ModelPerformers.Children
+{
+	/// <summary>Lists the children of an element as the model tree shows them.</summary>
+	public partial class ChildEntitiesPerformer
+	{
+		public virtual IList GetChildren(Entity parent) { return parent.m_children.ToArray(); }
+	}
+
+	public partial class ProjectChildNodesPerformer : ChildEntitiesPerformer { }
+	public partial class NamespaceChildEntitiesPerformer : ChildEntitiesPerformer { }
+
+	/// <summary>Only the accessors of a property or event.</summary>
+	public partial class ChildAccessorsPerformer : ChildEntitiesPerformer
+	{
+		public override IList GetChildren(Entity parent)
+		{
+			ArrayList list = new ArrayList();
+			foreach (Element child in parent.m_children)
+				if (child.getUniqueName().getMetaclass() == "Accessor")
+					list.Add(child);
+			return list;
+		}
+	}
+}
+
+namespace Elrevia.Together.ModelPerformers.CopyPaste
+{
+	/// <summary>Decides whether an element may be moved (cut and pasted) into a container.</summary>
+	public partial class SciPasteNodePerformer
+	{
+		protected virtual bool CanMove(Element element, Entity container, Entity template)
+		{
+			return element != null && container != null && element != container && !IsAncestor(element, container);
+		}
+
+		public bool IsMovable(Element element, Entity container, Entity template) { return CanMove(element, container, template); }
+
+		private static bool IsAncestor(Element element, Entity container)
+		{
+			for (Entity e = container; e != null; e = e.getParent())
+				if (e == element)
+					return true;
+			return false;
+		}
+	}
+}

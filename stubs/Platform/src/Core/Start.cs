@@ -1,0 +1,247 @@
+// Stands in for the platform's start (Elrevia.Together.Core.TogetherCore, Core.Plugin.PluginManager),
+// its undo service (Core.Undo, InternalAPI.Undo, OpenAPI3.Commands), the model explorer access
+// (OpenAPI3.ModelView) and the list of model support files (InternalAPI.Util.Persistence).
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using Elrevia.Together.OpenAPI3.Commands;
+using Elrevia.Together.OpenAPI3.Extensibility;
+using Elrevia.Together.InternalAPI.Undo;
+
+namespace Elrevia.Together.Core.Plugin
+{
+	/// <summary>
+	/// Finds the plug-ins: every public ITogetherPlugin class with a default constructor in the
+	/// assemblies of the plug-in folder (the program's folder) that reference the platform.
+	/// </summary>
+	public partial class PluginManager
+	{
+		private static readonly ArrayList s_pluginTypes = new ArrayList();
+		private static bool s_started;
+
+		public static string PluginDirectory = AppDomain.CurrentDomain.BaseDirectory;
+
+		public static IList PluginTypes { get { return ArrayList.ReadOnly(s_pluginTypes); } }
+
+		public static void Start(bool setupMode)
+		{
+			if (s_started)
+				return;
+			s_started = true;
+			string platform = typeof(PluginManager).Assembly.GetName().Name;
+			ArrayList files = new ArrayList(Directory.GetFiles(PluginDirectory, "*.dll"));
+			files.Sort(StringComparer.Ordinal);
+			foreach (string file in files)
+			{
+				Assembly assembly;
+				try
+				{
+					assembly = Assembly.Load(AssemblyName.GetAssemblyName(file));
+				}
+				catch (Exception)
+				{
+					continue;
+				}
+				bool usesPlatform = false;
+				foreach (AssemblyName reference in assembly.GetReferencedAssemblies())
+					usesPlatform |= reference.Name == platform;
+				if (!usesPlatform)
+					continue;
+				foreach (Type type in assembly.GetExportedTypes())
+					if (typeof(ITogetherPlugin).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+						s_pluginTypes.Add(type);
+			}
+		}
+	}
+}
+
+namespace Elrevia.Together.Core
+{
+	using Elrevia.Together.Core.Plugin;
+
+	/// <summary>The platform's normal start: resources, actions, then every plug-in loaded (OnLoad).</summary>
+	public partial class TogetherCore
+	{
+		private static readonly ArrayList s_plugins = new ArrayList();
+
+		public static IList Plugins { get { return ArrayList.ReadOnly(s_plugins); } }
+
+		public static bool Started { get; private set; }
+
+		public static void Start()
+		{
+			if (Started)
+				return;
+			Started = true;
+			if (!(Elrevia.Together.OpenAPI3.Resources.ResourcesAccess.ResManager is Elrevia.Together.Core.Resources.ResourceManager))
+				new Elrevia.Together.Core.Resources.ResourceManager();
+			if (Elrevia.Together.OpenAPI3.Actions.ActionsAccess.ActionRegistry == null)
+				new Elrevia.Together.Actions.ActionManager();
+			PluginManager.Start(false);
+			foreach (Type type in PluginManager.PluginTypes)
+			{
+				ITogetherPlugin plugin = (ITogetherPlugin)Activator.CreateInstance(type);
+				plugin.OnLoad();
+				s_plugins.Add(plugin);
+			}
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Commands
+{
+	public partial interface IUndoableCommand
+	{
+		string Description { get; }
+		void Execute();
+	}
+}
+
+namespace Elrevia.Together.InternalAPI.Undo
+{
+	public partial interface IFileProxy
+	{
+		string GetContent();
+		string FilePath { get; }
+		void Create();
+		void SetContent(string content);
+		bool IsDirectory { get; }
+		void Delete();
+		void PrepareForUndo();
+	}
+
+	public partial interface IFileChanges
+	{
+		IFileProxy[] GetDeletedFiles();
+		IFileProxy[] GetNewFiles();
+		IFileProxy[] GetModifiedFiles();
+	}
+
+	public partial interface IUndoProvider
+	{
+		IFileChanges StartSavingChanges();
+		void FinishSavingChanges(IFileChanges changes);
+		string GetOriginalContentForFile(string filePath);
+		void ClearChanges();
+	}
+
+	public partial interface IUndoService
+	{
+		void AddUndoProvider(IUndoProvider provider);
+		void Execute(IUndoableCommand command);
+		bool CanUndo { get; }
+		void Undo();
+	}
+}
+
+namespace Elrevia.Together.Core.Undo
+{
+	/// <summary>
+	/// Runs commands between BeforeExecute and AfterExecute while the undo providers record the files
+	/// they change; Undo puts the files of the last command back as they were.
+	/// </summary>
+	public partial class UndoService : IUndoService
+	{
+		private readonly ArrayList m_providers = new ArrayList();
+		private readonly Stack m_done = new Stack();
+
+		public void AddUndoProvider(IUndoProvider provider) { m_providers.Add(provider); }
+
+		protected virtual void BeforeExecute(IUndoableCommand command) { }
+		protected virtual void AfterExecute(IUndoableCommand command) { }
+
+		public void Execute(IUndoableCommand command)
+		{
+			ArrayList changes = new ArrayList();
+			foreach (IUndoProvider provider in m_providers)
+			{
+				provider.ClearChanges();
+				changes.Add(provider.StartSavingChanges());
+			}
+			BeforeExecute(command);
+			try
+			{
+				command.Execute();
+			}
+			finally
+			{
+				AfterExecute(command);
+				ArrayList undo = new ArrayList();
+				for (int i = 0; i < m_providers.Count; i++)
+				{
+					IUndoProvider provider = (IUndoProvider)m_providers[i];
+					IFileChanges c = (IFileChanges)changes[i];
+					provider.FinishSavingChanges(c);
+					foreach (IFileProxy f in c.GetNewFiles())
+						undo.Add(new object[] { f, null });
+					foreach (IFileProxy f in c.GetModifiedFiles())
+						undo.Add(new object[] { f, provider.GetOriginalContentForFile(f.FilePath) });
+					foreach (IFileProxy f in c.GetDeletedFiles())
+						undo.Add(new object[] { f, provider.GetOriginalContentForFile(f.FilePath) });
+				}
+				m_done.Push(undo);
+			}
+		}
+
+		public bool CanUndo { get { return m_done.Count > 0; } }
+
+		public void Undo()
+		{
+			foreach (object[] change in (ArrayList)m_done.Pop())
+			{
+				IFileProxy file = (IFileProxy)change[0];
+				file.PrepareForUndo();
+				if (change[1] == null)
+					file.Delete();
+				else
+					file.SetContent((string)change[1]);
+			}
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.ModelView
+{
+	public partial interface ITreeSelection
+	{
+		void SetSelection(string id);
+		string Selected { get; }
+	}
+
+	public partial interface IModelTree
+	{
+		ITreeSelection Selection { get; }
+	}
+
+	/// <summary>The model explorer: which model element is selected.</summary>
+	public partial class ModelViewTree : IModelTree, ITreeSelection
+	{
+		public ITreeSelection Selection { get { return this; } }
+		public string Selected { get; private set; }
+		public void SetSelection(string id) { Selected = id; }
+	}
+
+	public partial class ModelViewAccess
+	{
+		private static readonly ModelViewAccess s_instance = new ModelViewAccess();
+		public static ModelViewAccess GetInstance() { return s_instance; }
+		public object ModelViewTree = new ModelViewTree();
+	}
+}
+
+namespace Elrevia.Together.InternalAPI.Util.Persistence
+{
+	/// <summary>Files the model keeps in a project: the model file and diagram files.</summary>
+	public partial class ModelSupportFiles
+	{
+		public static readonly ModelSupportFiles Instance = new ModelSupportFiles();
+		private static readonly string[] s_extensions = { ".txv", ".tgs" };
+
+		public bool isModelSupportFile(string fileName)
+		{
+			return Path.GetFileName(fileName) == Elrevia.Together.OpenAPI3.Model.Elements.ModelAccess.ModelFileName
+				|| Array.IndexOf(s_extensions, Path.GetExtension(fileName)) >= 0;
+		}
+	}
+}

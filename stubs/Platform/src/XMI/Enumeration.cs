@@ -1,0 +1,13 @@
+// Stands in for the platform's common base of the model's enumerations (entities, properties,
+// reference collections), as the XMI exchange (016) walks them.
+namespace Elrevia.Together.OpenAPI3.Model.Enums
+{
+	public partial interface Enumeration
+	{
+		bool hasMoreElements();
+	}
+
+	public partial interface EntityEnumeration : Enumeration
+	{
+	}
+}

@@ -1,0 +1,48 @@
+// Stand-in for the parts of the platform's source-code model (Elrevia.SCI) that the IDE core
+// (009_IDECoreImpl) and the QA user interface (018_QAui) call on a file: its qualified name, whether
+// it is deleted, deleting it, and the element or object at a text offset.
+namespace Elrevia.SCI
+{
+	/// <summary>MOST_SPECIFIC is the innermost declared element, as SCI_POSITION_LEVEL_ELEMENT.</summary>
+	public enum SciObjectAtPositionLevel { SCI_POSITION_LEVEL_ELEMENT, SCI_POSITION_LEVEL_OBJECT, MOST_SPECIFIC = SCI_POSITION_LEVEL_ELEMENT }
+
+	public partial interface SciFile
+	{
+		string QualifiedName { get; }
+		bool IsDeleted { get; }
+		void Delete();
+		/// <summary>The innermost element (or object) that covers the offset, or null.</summary>
+		SciObject ObjectAtPosition(SciObjectAtPositionLevel level, int offset);
+	}
+}
+
+namespace com.tormera.openapi.sci.model
+{
+	using Microsoft.CodeAnalysis;
+
+	public partial class SciFileImpl
+	{
+		private bool m_deleted;
+
+		string Elrevia.SCI.SciFile.QualifiedName { get { return getQualifiedName(); } }
+
+		bool Elrevia.SCI.SciFile.IsDeleted { get { return m_deleted || !System.IO.File.Exists(getQualifiedName()); } }
+
+		void Elrevia.SCI.SciFile.Delete()
+		{
+			System.IO.File.Delete(getQualifiedName());
+			m_deleted = true;
+		}
+
+		Elrevia.SCI.SciObject Elrevia.SCI.SciFile.ObjectAtPosition(Elrevia.SCI.SciObjectAtPositionLevel level, int offset)
+		{
+			for (SyntaxNode n = tree.GetRoot().FindToken(offset).Parent; n != null; n = n.Parent)
+			{
+				object o = level == Elrevia.SCI.SciObjectAtPositionLevel.SCI_POSITION_LEVEL_ELEMENT ? project.declared(n) : project.node(n) ?? project.declared(n);
+				if (o is Elrevia.SCI.SciObject)
+					return (Elrevia.SCI.SciObject)o;
+			}
+			return null;
+		}
+	}
+}

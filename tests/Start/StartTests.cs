@@ -1,0 +1,193 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Elrevia.Stubs.Host;
+using Elrevia.Together.InternalAPI.License;
+using Elrevia.Together.InternalAPI.Undo;
+using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.Commands;
+using Elrevia.Together.OpenAPI3.IDECore;
+using Elrevia.Together.OpenAPI3.IDECore.Project;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.ModelView;
+using Elrevia.Together.OpenAPI3.ModuleManager;
+using Elrevia.Together.OpenAPI3.ServiceProvider;
+using Elrevia.Together.ResourcesForUnmanagedCode;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Start
+{
+	/// <summary>The program's start as the host wires it; one project folder per test.</summary>
+	[Collection("Start")]
+	public class StartTests : IDisposable
+	{
+		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
+		private readonly Entity m_project;
+
+		public StartTests()
+		{
+			Directory.CreateDirectory(Path.Combine(m_folder, "Shapes"));
+			File.WriteAllText(Path.Combine(m_folder, "Shapes", "Shape.cs"), "namespace Demo\n{\n    public class Shape\n    {\n    }\n}\n");
+			HostSession.Start();
+			m_project = HostSession.OpenProject(m_folder);
+		}
+
+		public void Dispose()
+		{
+			HostSession.CloseProject();
+			Directory.Delete(m_folder, true);
+		}
+
+		private string Name { get { return m_project.getName(); } }
+
+		[Fact]
+		public void Licence_refuses_every_feature_and_diagram_and_keeps_refusing()
+		{
+			Assert.NotEqual(0, HostSession.LicenseResult);
+			Assert.NotEqual(0, Elrevia.Together.License.LicenseSetup.Setup());
+			ILicenseManager licence = LicenseManagerAccess.LicenseManager;
+			Assert.False(licence.IsFeatureAllowed("license.csharp"));
+			Assert.False(licence.IsDiagramAllowed("Class Diagram"));
+			Assert.False(licence.IsDiagramAllowed("No Such Diagram"));
+			Assert.Null(licence.GetPatternList());
+		}
+
+		[Fact]
+		public void Start_loads_the_plugins_of_the_build()
+		{
+			Assert.NotNull(ModuleManagerAccess.Manager.FindModule("Module.IdeCore"));
+			Assert.NotNull(ModuleManagerAccess.Manager.FindModule("Module.LanguageSupport.CSharp"));
+		}
+
+		[Fact]
+		public void Resources_give_strings_and_product_id()
+		{
+			Assert.Equal("Version 1.2.3 Build 45", UnmanagedResources.GetProductID("1", "2", "3", "45"));
+			Assert.Equal("Elrevia Together", UnmanagedResources.GetOfficialName());
+		}
+
+		[Fact]
+		public void Create_actions_make_elements_kept_in_the_project_folder()
+		{
+			Assert.Equal("$create_class: done (" + Name + ".Class1)", HostSession.Run("$create_class", Name));
+			Assert.Equal("$create_destructor: not applicable", HostSession.Run("$create_destructor", Name));
+			Assert.Equal("$create_destructor: done (" + Name + ".Class1.Destructor1)", HostSession.Run("$create_destructor", Name + ".Class1"));
+			HostSession.OpenProject(m_folder);
+			Assert.Equal("Destructor", ModelAccess.getInstance().FindByName(Name + ".Class1.Destructor1").getUniqueName().getMetaclass());
+		}
+
+		[Fact]
+		public void Paste_refuses_moving_a_class_into_a_class_that_inherits_it()
+		{
+			ModelAccess model = ModelAccess.getInstance();
+			Entity baseClass = model.CreateEntity(m_project, "Class", "Base");
+			Entity derived = model.CreateEntity(m_project, "Class", "Derived");
+			model.CreateEntity(m_project, "Class", "Other");
+			model.CreateLink("Generalization Link", derived, baseClass);
+			HostSession.Run("$cut", Name + ".Base");
+			Assert.Equal("$paste: disabled", HostSession.Run("$paste", Name + ".Derived"));
+			HostSession.Run("$cut", Name + ".Other");
+			Assert.Equal("$paste: done", HostSession.Run("$paste", Name + ".Derived"));
+			Assert.Same(derived, model.FindByName(Name + ".Derived.Other").getParent());
+		}
+
+		[Fact]
+		public void Synchronize_model_view_selects_the_element_at_the_caret()
+		{
+			string file = Path.Combine(m_folder, "Shapes", "Shape.cs");
+			Assert.Equal("$synchronize_model_view: disabled", HostSession.Run("$synchronize_model_view", null));
+			Entity shape = ModelAccess.getInstance().CreateEntity(ModelAccess.getInstance().CreateEntity(m_project, "Package", "Demo"), "Class", "Shape");
+			Assert.Equal("$synchronize_model_view: done", HostSession.Run("$synchronize_model_view", file + ":" + File.ReadAllText(file).IndexOf("Shape")));
+			Assert.Equal(shape.getUniqueName().getID(), ((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.Selected);
+		}
+
+		[Fact]
+		public void Model_support_dialog_takes_support_from_unchecked_projects()
+		{
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				Form form = Application.OpenForms.Count == 0 ? null : Application.OpenForms[Application.OpenForms.Count - 1];
+				if (form == null || form.GetType().Name != "ModelSupportDialog")
+					return;
+				timer.Stop();
+				((CheckedListBox)form.GetType().GetProperty("Projects").GetValue(form, null)).SetItemChecked(0, false);
+				form.DialogResult = DialogResult.OK;
+			};
+			timer.Start();
+			Assert.Equal("$model_support_dialog: done", HostSession.Run("$model_support_dialog", null));
+			Assert.Equal(1, IdeCoreAccess.ProjectManager.IdeGroup.ProjectCount);
+			Assert.Equal(0, IdeCoreAccess.ProjectManager.SupportedGroup.ProjectCount);
+			Assert.Empty(ModelAccess.getInstance().Projects);
+		}
+
+		[Fact]
+		public void Output_pane_and_progress_write_to_the_console()
+		{
+			StringWriter console = new StringWriter();
+			TextWriter old = Console.Out;
+			Console.SetOut(console);
+			try
+			{
+				IdeCoreAccess.IdeOutput.DefaultPane.OutputText("hello");
+				Elrevia.Together.OpenAPI3.IDECore.Progress.IIdeProgress progress = IdeCoreAccess.IdeProgressIndicator.Start(false, 200, "{2}: {0} of {1} ({3}%)");
+				progress.SetProgress(80, "Reading");
+				progress.Stop();
+			}
+			finally
+			{
+				Console.SetOut(old);
+			}
+			Assert.Equal("[Together] hello\n[progress] Reading: 80 of 200 (40%) (80/200)\n", console.ToString().Replace("\r", ""));
+		}
+
+		[Fact]
+		public void Project_lists_its_folders_and_files()
+		{
+			IIdeProject project = IdeCoreAccess.ProjectManager.IdeGroup.GetProject(Name);
+			string shapes = Path.Combine(m_folder, "Shapes") + Path.DirectorySeparatorChar;
+			Assert.Equal("csharp", project.Language);
+			Assert.Equal(1, project.FolderCount);
+			Assert.Equal(shapes, project.FindProjectFolder(shapes).FullName);
+			Assert.True(project.Contains(Path.Combine(shapes, "Shape.cs")));
+			Assert.False(project.Contains(Path.Combine(m_folder, "Missing.cs")));
+		}
+
+		[Fact]
+		public void Toolbox_keeps_one_pane_per_diagram()
+		{
+			ActionContext context = new ActionContext(ActionUseArea.Toolbox);
+			context.DiagramMetaclass = "Package Diagram";
+			Elrevia.Together.OpenAPI3.Actions.ToolBox.IToolboxManager toolbox = ActionsAccess.ToolboxManager;
+			Elrevia.Together.OpenAPI3.Actions.ToolBox.IToolboxPane pane = toolbox.CreatePane(context, "Class");
+			Assert.True(toolbox.AddPane(pane));
+			Assert.False(toolbox.AddPane(toolbox.CreatePane(context, "Other")));
+			Assert.Same(pane, toolbox.FindPane("Class Diagram"));
+			Assert.True(toolbox.RemovePane(pane));
+		}
+
+		private class Command : IUndoableCommand
+		{
+			public Action Body;
+			public string Description { get { return "edit"; } }
+			public void Execute() { Body(); }
+		}
+
+		[Fact]
+		public void Undo_service_wraps_a_command_in_an_ide_undo_context_unless_one_is_open()
+		{
+			IUndoService undo = (IUndoService)ServiceProvider.Instance.GetService(typeof(IUndoService));
+			Elrevia.Stubs.DTE.DteUndoContext context = (Elrevia.Stubs.DTE.DteUndoContext)Elrevia.Stubs.DTE.AutomationProxy.Target(HostSession.Dte.View.UndoContext);
+			int closed = context.Closed;
+			bool openInside = false;
+			undo.Execute(new Command { Body = delegate { openInside = context.IsOpen; } });
+			Assert.True(openInside);
+			Assert.Equal(closed + 1, context.Closed);
+			context.Open("outside", false);
+			undo.Execute(new Command { Body = delegate { } });
+			Assert.True(context.IsOpen);
+			context.Close();
+		}
+	}
+}
