@@ -142,8 +142,7 @@ class SynchronizeModelViewAction : AbstractAction
     }
 
     /// <summary>
-    /// Enabled only when the active document belongs to a project known to the model; with no
-    /// active document this throws instead of returning false.
+    /// Enabled only when the active document belongs to a project known to the model.
     /// </summary>
     public override bool CanApply(IActionContext objContext)
     {
@@ -151,6 +150,8 @@ class SynchronizeModelViewAction : AbstractAction
         // the model.
         ModelAccess.getInstance().synchronizeExternalChanges();
         _DTE dte = (_DTE)ServiceProvider.Instance.GetService(typeof(_DTE));
+        if (dte.ActiveDocument == null)
+            return false;
 
         TextSelection selection = (TextSelection)dte.ActiveDocument.Selection;
         string projectName = IdeService.Instance.GetActiveDocumentProjectName();

@@ -108,16 +108,14 @@ internal class PropertyInfoProvider : Elrevia.Together.OpenAPI3.ModuleManager.Ba
 
   private void addPropertyPropertiesValue()
   {
-    // The getter key is spelled "$property..getter" with two dots, while setter has one; a lookup
-    // by key must use this exact string.
-    string[] strArray = new string[] { "$property.common.alias", "$property.abstract", "$property.associates", "$property.extern", "$property..getter", "$property.new", "$property.override", "$property.output", "$property.postcondition", "$property.precondition", "$property.common.stereotype", "$property.sealed", "$property.semantics", "$property.setter", "$property.static", "$property.type", "$property.virtual", "$property.visibility", "$property.common.name" };
+    string[] strArray = new string[] { "$property.common.alias", "$property.abstract", "$property.associates", "$property.extern", "$property.getter", "$property.new", "$property.override", "$property.output", "$property.postcondition", "$property.precondition", "$property.common.stereotype", "$property.sealed", "$property.semantics", "$property.setter", "$property.static", "$property.type", "$property.virtual", "$property.visibility", "$property.common.name" };
     this.AddPropertyInfo(strArray, "Property", "csharp");
   }
 
   private void addIndexerPropertiesValue()
   {
-    // Indexers list no name key, and the getter key has the same two-dot spelling as in Property.
-    string[] strArray = new string[] { "$property.common.alias", "$property.abstract", "$property.associates", "$property..getter", "$property.new", "$property.override", "$property.params", "$property.common.stereotype", "$property.sealed", "$property.extern", "$property.setter", "$property.type", "$property.virtual", "$property.visibility" };
+    // Indexers list no name key.
+    string[] strArray = new string[] { "$property.common.alias", "$property.abstract", "$property.associates", "$property.getter", "$property.new", "$property.override", "$property.params", "$property.common.stereotype", "$property.sealed", "$property.extern", "$property.setter", "$property.type", "$property.virtual", "$property.visibility" };
     this.AddPropertyInfo(strArray, "Indexer", "csharp");
   }
 

@@ -317,7 +317,7 @@ unsafe internal partial class VSIdeServiceImpl: IdeServiceBase
             Handler = m_IdDelegate[MenuId] as MenuItemClickHandler;
 
             // Ids without a registered handler are ignored.
-            if ( Handler != null ) Handler( MenuId );
+            if ( Handler != null ) Handler();
         }
     }
 

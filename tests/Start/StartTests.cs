@@ -43,7 +43,7 @@ namespace Elrevia.Together.Tests.Start
 		[Fact]
 		public void Licence_refuses_every_feature_and_diagram_and_keeps_refusing()
 		{
-			Assert.NotEqual(0, HostSession.LicenseResult);
+			Assert.False(HostSession.LicenseValid);
 			Assert.NotEqual(0, Elrevia.Together.License.LicenseSetup.Setup());
 			ILicenseManager licence = LicenseManagerAccess.LicenseManager;
 			Assert.False(licence.IsFeatureAllowed("license.csharp"));
@@ -92,12 +92,13 @@ namespace Elrevia.Together.Tests.Start
 		}
 
 		[Fact]
-		public void Synchronize_model_view_selects_the_element_at_the_caret()
+		public void Synchronize_model_view_menu_selects_the_source_element_at_the_caret()
 		{
 			string file = Path.Combine(m_folder, "Shapes", "Shape.cs");
-			Assert.Equal("$synchronize_model_view: disabled", HostSession.Run("$synchronize_model_view", null));
-			Entity shape = ModelAccess.getInstance().CreateEntity(ModelAccess.getInstance().CreateEntity(m_project, "Package", "Demo"), "Class", "Shape");
-			Assert.Equal("$synchronize_model_view: done", HostSession.Run("$synchronize_model_view", file + ":" + File.ReadAllText(file).IndexOf("Shape")));
+			Assert.Equal("807: disabled", HostSession.Menu(807, null));
+			Assert.Equal("807: done", HostSession.Menu(807, file + ":" + File.ReadAllText(file).IndexOf("Shape")));
+			Element shape = ModelAccess.getInstance().FindByName(Name + ".Demo.Shape");
+			Assert.Equal(file, shape.getPropertyValue("$file"));
 			Assert.Equal(shape.getUniqueName().getID(), ((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.Selected);
 		}
 
@@ -139,7 +140,8 @@ namespace Elrevia.Together.Tests.Start
 			{
 				Console.SetOut(old);
 			}
-			Assert.Equal("[Together] hello\n[progress] Reading: 80 of 200 (40%) (80/200)\n", console.ToString().Replace("\r", ""));
+			Assert.Contains("[Together] hello\n", console.ToString().Replace("\r", ""));
+			Assert.Contains("[progress] Reading: 80 of 200 (40%) (80/200)\n", console.ToString().Replace("\r", ""));
 		}
 
 		[Fact]
@@ -172,6 +174,7 @@ namespace Elrevia.Together.Tests.Start
 			public Action Body;
 			public string Description { get { return "edit"; } }
 			public void Execute() { Body(); }
+			public Elrevia.Together.OpenAPI3.Undo.IUndoContext[] GetUndoContexts() { return null; }
 		}
 
 		[Fact]

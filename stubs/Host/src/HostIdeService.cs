@@ -49,8 +49,7 @@ namespace Elrevia.Stubs.Host
 		/// <summary>Writes the element selected in the model explorer.</summary>
 		public override void ShowModelExplorer(bool Activate)
 		{
-			string id = ((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.Selected;
-			Element selected = id == null ? null : ModelAccess.getInstance().findElement(id);
+			Element selected = ModelAccess.getInstance().findElement(((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.Selected);
 			Console.WriteLine("[model explorer] " + (selected == null ? "" : ModelAccess.QualifiedName(selected)));
 		}
 

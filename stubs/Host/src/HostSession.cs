@@ -1,14 +1,16 @@
-// The program's start, doing the IDE's part: the licence setup (013), the IDE's automation object and
-// service, the IDE core start (009, which starts the platform and loads every plug-in), a project
-// folder opened as the solution, and actions listed and run on model elements or at a caret in a file.
+// The program's start, doing the IDE's part: the package's licence start (015 through 013), the IDE's
+// automation object and service, the IDE core start (009, which starts the platform and loads every
+// plug-in), the package's message panes, a project folder opened as the solution, actions listed and
+// run on model elements or at a caret in a file, and main menu ids dispatched as the package does.
 using System;
 using System.Collections;
 using System.IO;
 using Elrevia.Stubs.DTE;
 using Elrevia.Together.Actions;
 using Elrevia.Together.IDECoreImpl;
+using Elrevia.Together.IDECoreImpl.MessagePane;
 using Elrevia.Together.InternalAPI.IDEInterop;
-using Elrevia.Together.License;
+using Elrevia.Together.Integration;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.ServiceProvider;
@@ -17,19 +19,21 @@ namespace Elrevia.Stubs.Host
 {
 	public static class HostSession
 	{
-		public static int LicenseResult { get; private set; }
+		public static bool LicenseValid { get; private set; }
 		public static Dte Dte { get; private set; }
 
-		/// <summary>Licence setup, then the IDE core; once per process.</summary>
+		/// <summary>Licence start, then the IDE core and the message panes; once per process.</summary>
 		public static void Start()
 		{
 			if (Dte != null)
 				return;
-			LicenseResult = LicenseSetup.Setup();
+			License.Start();
+			LicenseValid = License.IsValid;
 			Dte = new Dte(null);
 			ServiceProvider.Instance.AddService(typeof(EnvDTE._DTE), Dte.View);
 			ServiceProvider.Instance.AddService(typeof(IIdeService), new HostIdeService());
 			IdeCoreStarter.Start(false);
+			new MessagePaneManagerImpl(new MessagePaneProvider());
 		}
 
 		/// <summary>Opens the folder as the solution's one project, closing the solution open before.</summary>
@@ -86,6 +90,21 @@ namespace Elrevia.Stubs.Host
 				canApply = false;
 			}
 			return canApply ? "enabled" : "disabled";
+		}
+
+		/// <summary>
+		/// A main menu item as the package handles it, with the document at "file:offset" active if
+		/// given: its state, and its action run when enabled.
+		/// </summary>
+		public static string Menu(uint menuId, string document)
+		{
+			if (document != null)
+				Context(document);
+			uint state = MainMenuHelper.GetStateForMenu(menuId);
+			if ((state & 16) != 0 || (state & 2) == 0)
+				return menuId + ": " + ((state & 16) != 0 ? "not applicable" : "disabled");
+			MainMenuHelper.ExecuteAction(menuId);
+			return menuId + ": done";
 		}
 
 		public static void ListActions(string element, TextWriter output)

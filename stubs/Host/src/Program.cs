@@ -4,7 +4,7 @@ namespace Elrevia.Stubs.Host
 {
 	public static class Program
 	{
-		private const string Usage = "usage: together <project folder> [--actions [element] | --run <action> [element]]";
+		private const string Usage = "usage: together <project folder> [--actions [element] | --run <action> [element] | --menu <id> [file:offset]]";
 
 		[STAThread]
 		public static int Main(string[] args)
@@ -15,7 +15,7 @@ namespace Elrevia.Stubs.Host
 				return 2;
 			}
 			HostSession.Start();
-			Console.WriteLine("licence: " + (HostSession.LicenseResult == 0 ? "valid" : "refused (" + HostSession.LicenseResult + ")"));
+			Console.WriteLine("licence: " + (HostSession.LicenseValid ? "valid" : "refused"));
 			foreach (Type plugin in Elrevia.Together.Core.Plugin.PluginManager.PluginTypes)
 				Console.WriteLine("loaded " + plugin.FullName);
 			if (HostSession.OpenProject(args[0]) == null)
@@ -26,6 +26,8 @@ namespace Elrevia.Stubs.Host
 					HostSession.ListActions(args.Length > 2 ? args[2] : null, Console.Out);
 				else if (args.Length > 2 && args[1] == "--run")
 					Console.WriteLine(HostSession.Run(args[2], args.Length > 3 ? args[3] : null));
+				else if (args.Length > 2 && args[1] == "--menu")
+					Console.WriteLine(HostSession.Menu(uint.Parse(args[2]), args.Length > 3 ? args[3] : null));
 				else if (args.Length > 1)
 				{
 					Console.Error.WriteLine(Usage);

@@ -20,17 +20,7 @@ namespace com.ms.vjsharp.lang
 
 		public static string jloToString(object o)
 		{
-			if (o == null) return "null";
-			if (o is string s) return s;
-			if (o is bool b) return b ? "true" : "false";
-			if (o is double d) return java.lang.Double.toString(d);
-			if (o is float f) return java.lang.Float.toString(f);
-			if (o is char c) return c.ToString();
-			Type t = o.GetType();
-			MethodInfo m = t.GetMethod("ToString", Type.EmptyTypes);
-			if (m != null && m.DeclaringType == typeof(object))
-				return java.lang.Class.FromType(t).getName() + "@" + System.Convert.ToString(o.GetHashCode(), 16);
-			return o.ToString();
+			return java.lang.Class.FromType(o.GetType()).getName() + "@" + System.Convert.ToString(o.GetHashCode(), 16);
 		}
 
 		public static java.lang.Class getClass(object o) { return java.lang.Class.FromType(o.GetType()); }
@@ -109,7 +99,19 @@ namespace com.ms.vjsharp.lang
 		public static string createString(sbyte[] v, int off, int len, string enc) { return java.io.Charsets.get(enc).GetString((byte[])(object)v, off, len); }
 		public static string createString(java.lang.StringBuffer b) { return b.ToString(); }
 		public static string createString(string s) { return s; }
-		public static string valueOf(object o) { return ObjectImpl.jloToString(o); }
+		public static string valueOf(object o)
+		{
+			if (o == null) return "null";
+			if (o is string s) return s;
+			if (o is bool b) return b ? "true" : "false";
+			if (o is double d) return java.lang.Double.toString(d);
+			if (o is float f) return java.lang.Float.toString(f);
+			if (o is char c) return c.ToString();
+			MethodInfo m = o.GetType().GetMethod("ToString", Type.EmptyTypes);
+			if (m != null && m.DeclaringType == typeof(object))
+				return ObjectImpl.jloToString(o);
+			return o.ToString();
+		}
 		public static string valueOf(char[] v) { return new string(v); }
 		public static string valueOf(bool b) { return b ? "true" : "false"; }
 		public static string valueOf(char c) { return c.ToString(); }

@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
 
 namespace Elrevia.Together.OpenAPI3.Actions
@@ -21,6 +22,12 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		public static readonly ActionUseArea Browser = new ActionUseArea("Browser");
 		public static readonly ActionUseArea External = new ActionUseArea("External");
 		public static readonly ActionUseArea Toolbox = new ActionUseArea("Toolbox");
+		public static readonly ActionUseArea Diagram = new ActionUseArea("Diagram");
+		public static readonly ActionUseArea IN_DIAGRAM = new ActionUseArea("IN_DIAGRAM");
+		public static readonly ActionUseArea CANVAS = new ActionUseArea("CANVAS");
+		public static readonly ActionUseArea TREE_MODEL = new ActionUseArea("TREE_MODEL");
+		public static readonly ActionUseArea ACTION_ZONE = new ActionUseArea("ACTION_ZONE");
+		public static readonly ActionUseArea OVERVIEW_DIAGRAM = new ActionUseArea("OVERVIEW_DIAGRAM");
 	}
 
 	public partial class ActionUIResource
@@ -41,12 +48,12 @@ namespace Elrevia.Together.OpenAPI3.Actions
 	public partial interface IActionContext
 	{
 		Element Subject { get; }
-		Element[] GetSubjects();
+		IElementEnumerator GetSubjects();
 		int SubjectCount { get; }
 		string SubjectMetaclass { get; }
-		Element Diagram { get; }
+		ReferenceCollection Diagram { get; }
 		string DiagramMetaclass { get; }
-		Element Template { get; }
+		Entity Template { get; }
 		ActionUseArea UseArea { get; }
 		object GetParameter(string name);
 		/// <summary>Language of the subject's project.</summary>
@@ -105,17 +112,17 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		}
 
 		public Element Subject { get { return m_subjects.Count > 0 ? (Element)m_subjects[0] : null; } }
-		public Element[] GetSubjects() { return (Element[])m_subjects.ToArray(typeof(Element)); }
+		public IElementEnumerator GetSubjects() { return new ListElementEnumerator(m_subjects); }
 		public int SubjectCount { get { return m_subjects.Count; } }
 		public string SubjectMetaclass { get { return Subject == null ? null : Subject.getUniqueName().getMetaclass(); } }
-		public Element Diagram { get; set; }
+		public ReferenceCollection Diagram { get; set; }
 		private string m_diagramMetaclass;
 		public string DiagramMetaclass
 		{
 			get { return m_diagramMetaclass ?? (Diagram == null ? null : Diagram.getUniqueName().getMetaclass()); }
 			set { m_diagramMetaclass = value; }
 		}
-		public Element Template { get; set; }
+		public Entity Template { get; set; }
 		public ActionUseArea UseArea { get; private set; }
 		public object GetParameter(string name) { return m_parameters[name]; }
 		public void SetParameter(string name, object value) { m_parameters[name] = value; }
@@ -224,7 +231,7 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 				Diagrams = new ArrayList();
 			}
 
-			public string Id { get; private set; }
+			public string Id { get; set; }
 			public ActionUIDescriptor Descriptor { get; private set; }
 			public IList UseAreas { get; private set; }
 			public IList Subjects { get; private set; }
@@ -287,7 +294,7 @@ namespace Elrevia.Together.Actions
 			ActionsAccess.ContextCreator = new Elrevia.Together.Actions.ServiceProvider.ContextCreator();
 		}
 
-		private void Add(IAction action) { m_platformActions[action.Id] = action; }
+		private void Add(IAction action) { lock (m_platformActions) m_platformActions[action.Id] = action; }
 
 		private IList Providers() { return ModuleManagerAccess.Manager.GetExtensionProviders("Module.ExtType.Action"); }
 
@@ -297,10 +304,13 @@ namespace Elrevia.Together.Actions
 				foreach (IAction a in p.Actions)
 					if (a.Id == id)
 						return a;
-			IAction action = m_platformActions[id] as IAction;
-			if (action == null && id != null && id.StartsWith(CreateElementAction.PREFIX) && Infos(id).Count > 0)
-				Add(action = new CreateElementAction(id));
-			return action;
+			lock (m_platformActions)
+			{
+				IAction action = m_platformActions[id] as IAction;
+				if (action == null && id != null && id.StartsWith(CreateElementAction.PREFIX) && Infos(id).Count > 0)
+					Add(action = new CreateElementAction(id));
+				return action;
+			}
 		}
 
 		public IList Infos(string id)
@@ -323,8 +333,9 @@ namespace Elrevia.Together.Actions
 				foreach (ActionInfo i in p.ActionInfos)
 					if (!ids.Contains(i.ActionId)) ids.Add(i.ActionId);
 			}
-			foreach (string id in m_platformActions.Keys)
-				if (!ids.Contains(id)) ids.Add(id);
+			lock (m_platformActions)
+				foreach (string id in m_platformActions.Keys)
+					if (!ids.Contains(id)) ids.Add(id);
 			ArrayList actions = new ArrayList();
 			foreach (string id in ids)
 			{
@@ -390,7 +401,7 @@ namespace Elrevia.Together.Actions
 		{
 			Entity parent = context.Subject as Entity;
 			Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = Performer(context);
-			return parent != null && (performer == null ? !parent.isDeleted() : performer.IsCreatable(parent, Metaclass, (Entity)context.Template));
+			return parent != null && (performer == null ? !parent.isDeleted() : performer.IsCreatable(parent, Metaclass, context.Template));
 		}
 
 		public override bool Apply(IActionContext context)
@@ -399,7 +410,7 @@ namespace Elrevia.Together.Actions
 			Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = Performer(context);
 			if (performer == null)
 				performer = new Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer(Metaclass);
-			Entity created = performer.PerformCreate(parent, Metaclass, (Entity)context.Template);
+			Entity created = performer.PerformCreate(parent, Metaclass, context.Template);
 			((ActionContext)context).SetParameter("$created", created);
 			return created != null;
 		}

@@ -161,7 +161,7 @@ namespace Elrevia.Together.InternalAPI.IDEInterop
 	using Elrevia.Together.OpenAPI3.Notify;
 
 	public enum RootMenu { File, Edit, View, Project, Build, Debug, Tools, CodeWindow }
-	public delegate void MenuItemClickHandler(int menuItemId);
+	public delegate void MenuItemClickHandler();
 	public enum QueryEditResult { QER_EditOK, QER_NoEdit }
 	[Flags] public enum QueryEditFlags { QEF_None = 0 }
 	[Flags] public enum QueryEditResultFlags { QER_None = 0, QER_INMEMORY = 1 }

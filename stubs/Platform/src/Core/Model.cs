@@ -11,20 +11,20 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 {
 	public partial class UniqueName
 	{
-		private readonly string m_metaclass, m_id, m_domain, m_name;
+		private readonly string m_metaclass, m_domain, m_name;
+		private readonly int m_id;
 
-		public UniqueName(string metaclass, string id, string domain, string name)
+		public UniqueName(string metaclass, int id, string domain, string name)
 		{
 			m_metaclass = metaclass; m_id = id; m_domain = domain; m_name = name;
 		}
 
 		public string getMetaclass() { return m_metaclass; }
-		public string getID() { return m_id; }
+		public int getID() { return m_id; }
 		public string getDomain() { return m_domain; }
 		public string getName() { return m_name; }
-		public string getUin() { return m_id; }
 		public override bool Equals(object o) { UniqueName u = o as UniqueName; return u != null && u.m_id == m_id; }
-		public override int GetHashCode() { return m_id == null ? 0 : m_id.GetHashCode(); }
+		public override int GetHashCode() { return m_id; }
 		public override string ToString() { return m_metaclass + ":" + m_id; }
 	}
 
@@ -51,7 +51,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		internal Entity m_parent;
 		private UniqueName m_name;
 
-		internal Element(string metaclass, string id, string name)
+		internal Element(string metaclass, int id, string name)
 		{
 			m_name = new UniqueName(metaclass, id, null, name);
 			m_properties["$name"] = name;
@@ -72,7 +72,11 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 		public bool hasProperty(string key) { return m_properties.ContainsKey(key); }
 
-		public string getPropertyValue(string key) { return m_properties[key] as string; }
+		/// <summary>A stored property; "$registrationClass" names the element's kind ("rc:" + metaclass).</summary>
+		public string getPropertyValue(string key)
+		{
+			return key == "$registrationClass" ? "rc:" + getUniqueName_Metaclass() : m_properties[key] as string;
+		}
 
 		/// <summary>Through the PROPERTY performer registered for the element's kind and language, if any.</summary>
 		public void setPropertyValue(string key, string value)
@@ -114,7 +118,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 	{
 		internal readonly ArrayList m_children = new ArrayList();
 
-		internal Entity(string metaclass, string id, string name) : base(metaclass, id, name) { }
+		internal Entity(string metaclass, int id, string name) : base(metaclass, id, name) { }
 
 		/// <summary>Children as the CHILD_ENTITIES performer of the kind lists them, else all of them.</summary>
 		public EntityEnumeration children()
@@ -143,7 +147,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 	public partial class Link : Entity
 	{
-		internal Link(string metaclass, string id, string name, Entity source, Entity destination) : base(metaclass, id, name)
+		internal Link(string metaclass, int id, string name, Entity source, Entity destination) : base(metaclass, id, name)
 		{
 			Source = source;
 			Destination = destination;
@@ -151,6 +155,22 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 		public Entity Source { get; internal set; }
 		public Entity Destination { get; internal set; }
+	}
+
+	/// <summary>An element of a diagram standing for a model entity.</summary>
+	public partial class Reference : Entity
+	{
+		private readonly Entity m_entity;
+
+		internal Reference(string metaclass, int id, string name, Entity entity) : base(metaclass, id, name) { m_entity = entity; }
+
+		public Entity getEntity() { return m_entity; }
+	}
+
+	/// <summary>A diagram: the references it shows.</summary>
+	public partial class ReferenceCollection : Reference
+	{
+		internal ReferenceCollection(string metaclass, int id, string name, Entity entity) : base(metaclass, id, name, entity) { }
 	}
 
 	/// <summary>
@@ -167,7 +187,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		private int m_nextId = 1;
 
 		/// <summary>Fill a freshly opened project from its folder (C# sources come in through stubs/Sci).</summary>
-		public static readonly ArrayList SourceReaders = new ArrayList();
+		public static readonly ArrayList SourceReaders = new ArrayList(new SourceReader[] { Elrevia.Together.OpenAPI3.SCI.SciModelReader.Read });
 
 		public delegate void SourceReader(Entity project, string folder);
 
@@ -175,7 +195,13 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 		public IList Projects { get { return ArrayList.ReadOnly(m_projects); } }
 
-		public Element findElement(string id) { return m_byId[id] as Element; }
+		public Element findElement(int id) { return m_byId[id] as Element; }
+
+		public Element findElement(string id)
+		{
+			int n;
+			return int.TryParse(id, out n) ? findElement(n) : null;
+		}
 
 		/// <summary>Finds an element by id, or by its name or dotted path ("Project.Package.Class").</summary>
 		public Element FindByName(string nameOrPath)
@@ -281,9 +307,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			foreach (Element child in parent.m_children)
 			{
 				Link link = child as Link;
-				text.Append(child.getUniqueName().getID()).Append('\t').Append(parent == project ? "0" : parent.getUniqueName().getID()).Append('\t')
+				text.Append(child.getUniqueName().getID()).Append('\t').Append(parent == project ? 0 : parent.getUniqueName().getID()).Append('\t')
 					.Append(child.getUniqueName().getMetaclass()).Append('\t')
-					.Append(link == null ? "" : link.Destination.getUniqueName().getID());
+					.Append(link == null ? "" : link.Destination.getUniqueName().getID().ToString());
 				foreach (DictionaryEntry p in child.m_properties)
 					text.Append('\t').Append(Escape((string)p.Key)).Append('=').Append(Escape((string)p.Value));
 				text.Append('\n');
@@ -348,9 +374,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			return b.ToString();
 		}
 
-		private string NewId() { return (m_nextId++).ToString(); }
+		internal int NewId() { return m_nextId++; }
 
-		private void Register(Element e) { m_byId[e.getUniqueName().getID()] = e; }
+		internal void Register(Element e) { m_byId[e.getUniqueName().getID()] = e; }
 
 		private void Unregister(Entity e)
 		{
@@ -368,12 +394,16 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 	public partial class ModelSearchHelper
 	{
 		/// <summary>The entity an element stands for: the element itself when it is one.</summary>
-		public static Entity GetEntity(Element element) { return element as Entity; }
+		public static Entity GetEntity(Element element)
+		{
+			Reference reference = element as Reference;
+			return reference != null ? reference.getEntity() : element as Entity;
+		}
 	}
 
 	public partial class LinkHelper
 	{
-		public static bool IsLink(Element element) { return element is Link; }
+		public static bool IsLink(Element element) { return ModelSearchHelper.GetEntity(element) is Link; }
 	}
 }
 
@@ -385,5 +415,21 @@ namespace Elrevia.Together.OpenAPI3.Model.Enums
 	{
 		bool hasMoreElements();
 		Entity next();
+	}
+
+	public partial interface IElementEnumerator : IEnumerator
+	{
+		Element CurrentElement { get; }
+	}
+
+	internal class ListElementEnumerator : IElementEnumerator
+	{
+		private readonly IList m_list;
+		private int m_index = -1;
+		public ListElementEnumerator(IList list) { m_list = list; }
+		public bool MoveNext() { return ++m_index < m_list.Count; }
+		public void Reset() { m_index = -1; }
+		public object Current { get { return m_list[m_index]; } }
+		public Element CurrentElement { get { return (Element)m_list[m_index]; } }
 	}
 }

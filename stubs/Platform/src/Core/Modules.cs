@@ -48,15 +48,16 @@ namespace Elrevia.Together.Core
 
 		public void Load(BaseModule module)
 		{
-			if (FindModule(module.Name) == null)
-				m_modules.Add(module);
+			lock (m_modules)
+				if (FindModule(module.Name) == null)
+					m_modules.Add(module);
 		}
 
-		public IList Modules { get { return ArrayList.ReadOnly(m_modules); } }
+		public IList Modules { get { lock (m_modules) return ArrayList.ReadOnly((ArrayList)m_modules.Clone()); } }
 
 		public BaseModule FindModule(string name)
 		{
-			foreach (BaseModule m in m_modules)
+			foreach (BaseModule m in Modules)
 				if (m.Name == name)
 					return m;
 			return null;
@@ -65,7 +66,7 @@ namespace Elrevia.Together.Core
 		public IList GetExtensionProviders(string extensionType)
 		{
 			ArrayList list = new ArrayList();
-			foreach (BaseModule m in m_modules)
+			foreach (BaseModule m in Modules)
 			{
 				object provider = m.GetExtensionProvider(extensionType);
 				if (provider != null)

@@ -24,7 +24,16 @@ namespace Elrevia.Together.Core.Plugin
 
 		public static IList PluginTypes { get { return ArrayList.ReadOnly(s_pluginTypes); } }
 
+		/// <summary>Finds the plug-ins; at setup each is also installed (Install).</summary>
 		public static void Start(bool setupMode)
+		{
+			Discover();
+			if (setupMode)
+				foreach (Type type in s_pluginTypes)
+					((ITogetherPlugin)Activator.CreateInstance(type)).Install();
+		}
+
+		private static void Discover()
 		{
 			if (s_started)
 				return;
@@ -48,7 +57,17 @@ namespace Elrevia.Together.Core.Plugin
 					usesPlatform |= reference.Name == platform;
 				if (!usesPlatform)
 					continue;
-				foreach (Type type in assembly.GetExportedTypes())
+				Type[] types;
+				try
+				{
+					types = assembly.GetExportedTypes();
+				}
+				catch (Exception e)
+				{
+					Console.Error.WriteLine("plug-in assembly " + assembly.GetName().Name + " not loaded: " + e.Message);
+					continue;
+				}
+				foreach (Type type in types)
 					if (typeof(ITogetherPlugin).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
 						s_pluginTypes.Add(type);
 			}
@@ -81,9 +100,16 @@ namespace Elrevia.Together.Core
 			PluginManager.Start(false);
 			foreach (Type type in PluginManager.PluginTypes)
 			{
-				ITogetherPlugin plugin = (ITogetherPlugin)Activator.CreateInstance(type);
-				plugin.OnLoad();
-				s_plugins.Add(plugin);
+				try
+				{
+					ITogetherPlugin plugin = (ITogetherPlugin)Activator.CreateInstance(type);
+					plugin.OnLoad();
+					s_plugins.Add(plugin);
+				}
+				catch (Exception e)
+				{
+					Console.Error.WriteLine("plug-in " + type.FullName + " failed to load: " + (e.InnerException ?? e).Message);
+				}
 			}
 		}
 	}
@@ -205,8 +231,8 @@ namespace Elrevia.Together.OpenAPI3.ModelView
 {
 	public partial interface ITreeSelection
 	{
-		void SetSelection(string id);
-		string Selected { get; }
+		void SetSelection(int id);
+		int Selected { get; }
 	}
 
 	public partial interface IModelTree
@@ -218,8 +244,8 @@ namespace Elrevia.Together.OpenAPI3.ModelView
 	public partial class ModelViewTree : IModelTree, ITreeSelection
 	{
 		public ITreeSelection Selection { get { return this; } }
-		public string Selected { get; private set; }
-		public void SetSelection(string id) { Selected = id; }
+		public int Selected { get; private set; }
+		public void SetSelection(int id) { Selected = id; }
 	}
 
 	public partial class ModelViewAccess

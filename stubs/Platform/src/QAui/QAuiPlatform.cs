@@ -24,7 +24,7 @@ namespace Elrevia.Together.OpenAPI3.Extensibility
 
 namespace Elrevia.Together.InternalAPI.Util.XmlUtil
 {
-	/// <summary>An XML file with a named root element, read when it exists.</summary>
+	/// <summary>An XML file with a named root element, read when it exists (either path separator is taken).</summary>
 	public partial class XDocument
 	{
 		private readonly string m_file;
@@ -34,12 +34,12 @@ namespace Elrevia.Together.InternalAPI.Util.XmlUtil
 
 		public XDocument(string file, string rootName, string encoding)
 		{
-			m_file = file;
+			m_file = file == null ? null : file.Replace(System.IO.Path.DirectorySeparatorChar == '/' ? '\\' : '/', System.IO.Path.DirectorySeparatorChar);
 			m_rootName = rootName;
 			m_encoding = encoding;
 			m_doc = new XmlDocument();
-			if (file != null && System.IO.File.Exists(file))
-				m_doc.Load(file);
+			if (m_file != null && System.IO.File.Exists(m_file))
+				m_doc.Load(m_file);
 			if (m_doc.DocumentElement == null)
 				Clear();
 		}
@@ -332,8 +332,10 @@ namespace Elrevia.Together.InternalAPI.QA
 	}
 }
 
-namespace Elrevia.Together.InternalAPI.IDEInterop
+namespace Elrevia.Together
 {
+	using Elrevia.Together.InternalAPI.IDEInterop;
+
 	/// <summary>
 	/// The IDE services the QA views call beyond IIdeService. Without an IDE (no service
 	/// registered) they do nothing, and dialogs get no owner window.
@@ -382,5 +384,367 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 	{
 		/// <summary>Whether the action applies to a selection of several elements at once.</summary>
 		public virtual bool CanProcessSeveralSubjects { get { return false; } }
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.SCI
+{
+	using Elrevia.SCI;
+	using Elrevia.Together.OpenAPI3.Model.Elements;
+
+	public partial class SciHelper
+	{
+		/// <summary>The source project of the element's project (same name), or null.</summary>
+		public SciProject FindSciProject(Entity entity)
+		{
+			Entity project = entity == null || "Project".Equals(entity.getUniqueName().getMetaclass()) ? entity : entity.Project;
+			return project == null ? null : FindSciProject(project.getPropertyValue("$name"));
+		}
+
+		/// <summary>
+		/// The source element a model element below a project stands for: the class, namespace or
+		/// class member with the same dotted name below the project; null for a project itself.
+		/// </summary>
+		public SciElement FindSciElement(Entity entity)
+		{
+			SciProject project = FindSciProject(entity);
+			if (project == null || "Project".Equals(entity.getUniqueName().getMetaclass()))
+				return null;
+			string name = ModelAccess.QualifiedName(entity);
+			name = name.Substring(name.IndexOf('.') + 1);
+			com.tormera.openapi.sci.SciProject p = (com.tormera.openapi.sci.SciProject)project;
+			object found = p.findClass(name);
+			if (found == null)
+				found = p.findNamespace(name);
+			int dot = name.LastIndexOf('.');
+			com.tormera.openapi.sci.SciClass owner = found == null && dot > 0 ? p.findClass(name.Substring(0, dot)) : null;
+			if (owner != null)
+				for (java.util.Enumeration e = owner.members(); e.hasMoreElements() && found == null; )
+				{
+					com.tormera.openapi.sci.SciElement m = (com.tormera.openapi.sci.SciElement)e.nextElement();
+					if (m.getName() == name.Substring(dot + 1))
+						found = m;
+				}
+			return found as SciElement;
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Model.Elements
+{
+	using Elrevia.Together.OpenAPI3.Model.Enums;
+
+	/// <summary>Read access to an element's properties.</summary>
+	public partial interface PropertyMap
+	{
+		string getPropertyValue(string key);
+	}
+
+	public partial class Element : PropertyMap
+	{
+	}
+
+	/// <summary>An element holding child entities.</summary>
+	public partial interface Container
+	{
+		EntityEnumeration childEntities();
+	}
+
+	/// <summary>What the model knows about a registration class: its meta type ("rc:Class" is "mt:Class").</summary>
+	public partial class MetaInfo
+	{
+		public MetaInfo(string metaType) { TheMetaType = metaType; }
+		public string TheMetaType { get; private set; }
+	}
+
+	/// <summary>The model: its top-level entities (the projects) and its meta information.</summary>
+	public partial interface Model : Container
+	{
+		MetaInfo getMetaInfo(string registrationClass);
+	}
+
+	public partial class ModelAccess : Model
+	{
+		public EntityEnumeration childEntities() { return new ListEntityEnumeration(Projects); }
+
+		public MetaInfo getMetaInfo(string registrationClass)
+		{
+			if (registrationClass == null)
+				return new MetaInfo(null);
+			return new MetaInfo("mt:" + registrationClass.Substring(registrationClass.IndexOf(':') + 1));
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Model.Utils
+{
+	using Elrevia.Together.OpenAPI3.Model.Elements;
+
+	public partial class ModelSearchHelper
+	{
+		/// <summary>The nearest enclosing entity of the given kind, the element itself included when asked.</summary>
+		public static Entity FindParentByMetaclass(Element element, string metaclass, bool includeSelf)
+		{
+			for (Element e = element == null ? null : includeSelf ? element : element.getParent(); e != null; e = e.getParent())
+				if (e is Entity && metaclass.Equals(e.getUniqueName().getMetaclass()))
+					return (Entity)e;
+			return null;
+		}
+	}
+}
+
+namespace Elrevia.Together.InternalAPI.Util
+{
+	using Elrevia.Together.OpenAPI3.Model.Elements;
+
+	public partial class ProjectUtils
+	{
+		/// <summary>A design project is a model without source code (no source language).</summary>
+		public static bool IsDesignProject(Entity project)
+		{
+			return project.getPropertyValue("$language") == null;
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.IDECore.Project
+{
+	using System.Collections;
+
+	public partial interface IIdeProjectEnumerator
+	{
+		bool MoveNext();
+		IIdeProject CurrentProject { get; }
+	}
+
+	public partial class IdeProjectGroup
+	{
+		public IIdeProjectEnumerator ProjectEnumerator { get { return new ProjectList(m_projects); } }
+
+		private class ProjectList : IIdeProjectEnumerator
+		{
+			private readonly IEnumerator m_e;
+			public ProjectList(ArrayList projects) { m_e = ((ArrayList)projects.Clone()).GetEnumerator(); }
+			public bool MoveNext() { return m_e.MoveNext(); }
+			public IIdeProject CurrentProject { get { return (IIdeProject)m_e.Current; } }
+		}
+	}
+
+	public partial class IdeProjectManager
+	{
+		/// <summary>The folder that keeps the model support files of library projects.</summary>
+		public string GetLibrariesModelSupportFolderPath()
+		{
+			return System.IO.Path.Combine(Elrevia.Together.OpenAPI3.Config.PluginConfigAccess.GetInstallationDirectory(), "Libraries");
+		}
+	}
+
+	public static partial class IdeProjectQAExtensions
+	{
+		extension(IIdeProject project)
+		{
+			/// <summary>The folder the project lies in.</summary>
+			public string Folder
+			{
+				get { return System.IO.Directory.Exists(project.Path) ? project.Path : System.IO.Path.GetDirectoryName(project.Path); }
+			}
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Config
+{
+	public enum PluginConfigDirectory { QA_APPLICATION_HOME, QA_USER_APPLICATION_HOME }
+
+	public partial class PluginConfigAccess
+	{
+		/// <summary>
+		/// A folder of the installation: the setting "qa.home" (default: the installation folder's
+		/// "QA") or "user.home" (default: the user's application data folder).
+		/// </summary>
+		public string getDirectory(PluginConfigDirectory directory)
+		{
+			if (directory == PluginConfigDirectory.QA_APPLICATION_HOME)
+				return GetValue("qa.home") ?? System.IO.Path.Combine(GetInstallationDirectory(), "QA");
+			return GetValue("user.home") ?? Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+		}
+	}
+}
+
+namespace Elrevia.Together.DrawingSurface
+{
+	public partial class PaintOptions
+	{
+		/// <summary>Scale in percent (100: actual size).</summary>
+		public int Zoom = 100;
+	}
+}
+
+namespace Elrevia.Together.DrawingSurface.Util
+{
+	public static partial class ZoomHelper
+	{
+		/// <summary>A length scaled by a zoom in percent, rounded.</summary>
+		public static int roundScale(int value, int zoom)
+		{
+			return (int)Math.Round(value * zoom / 100.0);
+		}
+
+		public static System.Drawing.Size roundScale(System.Drawing.Size size, int zoom)
+		{
+			return new System.Drawing.Size(roundScale(size.Width, zoom), roundScale(size.Height, zoom));
+		}
+	}
+}
+
+namespace Elrevia.Together.InternalAPI.Diagnostics
+{
+	/// <summary>The platform's diagnostic log (written to standard error).</summary>
+	public partial class GlobalLog
+	{
+		public static readonly GlobalLog Instance = new GlobalLog();
+
+		public void Trace(int level, string module, string category, string source, string text)
+		{
+			Console.Error.WriteLine("[" + module + "] " + text);
+		}
+
+		public void Trace(int level, string module, string category, string source, string text, string detail)
+		{
+			Console.Error.WriteLine("[" + module + "] " + text + Environment.NewLine + detail);
+		}
+
+		public void TraceException(string module, string category, Exception e)
+		{
+			Console.Error.WriteLine("[" + module + "] " + e);
+		}
+
+		public void TraceException(string module, string category, Exception e, string text)
+		{
+			Console.Error.WriteLine("[" + module + "] " + text + Environment.NewLine + e);
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.ModuleManager
+{
+	using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
+
+	public partial interface IExtensionManager
+	{
+		void Load(ActionExtensionProvider provider);
+	}
+
+	/// <summary>Loads a module's action provider: the provider joins the module manager as a module named after its group.</summary>
+	public partial class ExtensionManagerAccess : IExtensionManager
+	{
+		public static readonly IExtensionManager Manager = new ExtensionManagerAccess();
+
+		public void Load(ActionExtensionProvider provider)
+		{
+			BaseModule module = new BaseModule(provider.Group);
+			module.registerExtensionProvider("Module.ExtType.Action", provider);
+			ModuleManagerAccess.Manager.Load(module);
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
+{
+	using System.Collections;
+	using Elrevia.Together.OpenAPI3.Actions.Utils;
+
+	public partial class ActionExtensionProvider
+	{
+		private readonly ArrayList m_groups = new ArrayList();
+
+		public ActionExtensionProvider() { }
+		public ActionExtensionProvider(string group) { Group = group; }
+
+		/// <summary>The name of the module group the provider belongs to.</summary>
+		public string Group { get; private set; }
+		public void AddActionGroup(ActionGroup group) { m_groups.Add(group); }
+		public IList ActionGroups { get { return m_groups; } }
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Actions.Utils
+{
+	using Elrevia.Together.OpenAPI3.Actions;
+	using Elrevia.Together.OpenAPI3.Resources;
+
+	/// <summary>A group of actions in a menu, at a position.</summary>
+	public partial class ActionGroup
+	{
+		public ActionGroup(string id, int position) { Id = id; Position = position; }
+		public string Id { get; private set; }
+		public int Position { get; private set; }
+	}
+
+	public enum ActionKind { Default, State }
+
+	public partial class ActionUIDescriptor
+	{
+		private readonly System.Collections.Hashtable m_images = new System.Collections.Hashtable();
+
+		public void SetUIResourceText(ActionUIResource resource, string text, IResourceProvider provider)
+		{
+			SetUIResourceText(resource, text);
+		}
+
+		/// <summary>The image of the action, named in the provider's resources.</summary>
+		public void SetUIResourceImage(ActionUIResource resource, string name, IResourceProvider provider)
+		{
+			m_images[resource] = name;
+		}
+	}
+
+	public abstract partial class AbstractAction
+	{
+		protected AbstractAction() : this(new ActionInitializer()) { }
+
+		/// <summary>Takes the id, descriptor, kind and lists of the initializer.</summary>
+		protected void Initialize(ActionInitializer initializer)
+		{
+			m_initializer.CopyFrom(initializer);
+		}
+
+		public partial class ActionInitializer
+		{
+			public ActionInitializer() : this(null, null) { }
+
+			public ActionKind Kind { get; set; }
+
+			public ActionUIDescriptor UIDescriptor
+			{
+				get { return Descriptor; }
+				set { SetUIDescriptor(value); }
+			}
+
+			internal void CopyFrom(ActionInitializer other)
+			{
+				Id = other.Id;
+				Descriptor = other.Descriptor;
+				Kind = other.Kind;
+				UseAreas = other.UseAreas;
+				Subjects = other.Subjects;
+				Diagrams = other.Diagrams;
+			}
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Actions
+{
+	public partial class ActionUIResource
+	{
+		public static readonly ActionUIResource Text = new ActionUIResource("Text");
+		public static readonly ActionUIResource Description = new ActionUIResource("Description");
+		public static readonly ActionUIResource Image = new ActionUIResource("Image");
+	}
+
+	public partial class ActionUseArea
+	{
+		public static readonly ActionUseArea DiagramLocalMenu = new ActionUseArea("DiagramLocalMenu");
 	}
 }

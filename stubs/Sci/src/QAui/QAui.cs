@@ -162,3 +162,20 @@ namespace com.tormera.openapi.sci.model
 	public partial class SciAccessorImpl : Elrevia.SCI.SciAccessor { }
 	public partial class SciCompoundMemberImpl : Elrevia.SCI.SciCompoundMember { }
 }
+
+namespace Elrevia.SCI
+{
+	public partial interface SciFile
+	{
+		/// <summary>The file's name without its folder.</summary>
+		string Name { get; }
+	}
+}
+
+namespace com.tormera.openapi.sci.model
+{
+	public partial class SciFileImpl
+	{
+		string Elrevia.SCI.SciFile.Name { get { return getName(); } }
+	}
+}

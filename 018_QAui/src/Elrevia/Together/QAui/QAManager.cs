@@ -48,6 +48,7 @@ namespace Elrevia.Together.QAui {
             // below uses it.
             QAManagerAccess.Manager = this;
             RegisterListeners();
+            OpenAPI3.ServiceProvider.ServiceProvider.Instance.AddService(typeof(Elrevia.Together.InternalAPI.QA.IQADocumentManager), new QADocumentManager());
         }
 
         public override void OnUnload() {

@@ -31,7 +31,7 @@ namespace Elrevia.Together.QAui
 
 		// The accessor must always be the class'es instance.
 		// Do not change this value.
-		private static IResProvider provider = ResourcesAccess.ResManager.CallerResourceProvider();
+		private static IResourceProvider provider = ResourcesAccess.ResManager.CallerResourceProvider();
 		private static String test = "";
 	}
 }

@@ -150,7 +150,7 @@ namespace java.io
 		public override void close() { try { @out.close(); } catch (IOException) { error = true; } }
 		public virtual bool checkError() { flush(); return error; }
 		public virtual void print(string s) { write(s ?? "null"); }
-		public virtual void print(object o) { write(com.ms.vjsharp.lang.ObjectImpl.jloToString(o)); }
+		public virtual void print(object o) { write(com.ms.vjsharp.lang.StringImpl.valueOf(o)); }
 		public virtual void print(char c) { write(c); }
 		public virtual void print(char[] c) { write(c); }
 		public virtual void print(bool b) { write(b ? "true" : "false"); }

@@ -218,7 +218,7 @@ namespace java.io
 		public virtual bool checkError() { flush(); return error; }
 		private void w(string s) { try { writer.Write(s); } catch (System.IO.IOException) { error = true; } catch (IOException) { error = true; } }
 		public virtual void print(string s) { w(s ?? "null"); }
-		public virtual void print(object o) { w(com.ms.vjsharp.lang.ObjectImpl.jloToString(o)); }
+		public virtual void print(object o) { w(com.ms.vjsharp.lang.StringImpl.valueOf(o)); }
 		public virtual void print(char c) { w(c.ToString()); }
 		public virtual void print(char[] c) { w(new string(c)); }
 		public virtual void print(bool b) { w(b ? "true" : "false"); }

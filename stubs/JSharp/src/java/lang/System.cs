@@ -13,7 +13,7 @@ namespace java.lang
 		public StringBuffer(int capacity) { sb = new StringBuilder(capacity); }
 		public StringBuffer(string s) { sb = new StringBuilder(s); }
 		public StringBuffer append(string s) { sb.Append(s ?? "null"); return this; }
-		public StringBuffer append(object o) { sb.Append(com.ms.vjsharp.lang.ObjectImpl.jloToString(o)); return this; }
+		public StringBuffer append(object o) { sb.Append(com.ms.vjsharp.lang.StringImpl.valueOf(o)); return this; }
 		public StringBuffer append(StringBuffer b) { sb.Append(b == null ? "null" : b.ToString()); return this; }
 		public StringBuffer append(char c) { sb.Append(c); return this; }
 		public StringBuffer append(char[] c) { sb.Append(c); return this; }
@@ -30,7 +30,7 @@ namespace java.lang
 		public StringBuffer insert(int off, long i) { return insert(off, i.ToString()); }
 		public StringBuffer insert(int off, bool b) { return insert(off, b ? "true" : "false"); }
 		public StringBuffer insert(int off, double d) { return insert(off, Double.toString(d)); }
-		public StringBuffer insert(int off, object o) { return insert(off, com.ms.vjsharp.lang.ObjectImpl.jloToString(o)); }
+		public StringBuffer insert(int off, object o) { return insert(off, com.ms.vjsharp.lang.StringImpl.valueOf(o)); }
 		public int length() { return sb.Length; }
 		public int capacity() { return sb.Capacity; }
 		public void ensureCapacity(int c) { sb.EnsureCapacity(c); }

@@ -96,7 +96,7 @@ namespace java.lang
 	public partial class InternalError : Error { public InternalError() { } public InternalError(string m) : base(m) { } }
 	public partial class OutOfMemoryError : Error { public OutOfMemoryError() { } public OutOfMemoryError(string m) : base(m) { } }
 	public partial class StackOverflowError : Error { public StackOverflowError() { } public StackOverflowError(string m) : base(m) { } }
-	public partial class AssertionError : Error { public AssertionError() { } public AssertionError(object m) : base(com.ms.vjsharp.lang.ObjectImpl.jloToString(m)) { } }
+	public partial class AssertionError : Error { public AssertionError() { } public AssertionError(object m) : base(com.ms.vjsharp.lang.StringImpl.valueOf(m)) { } }
 	public partial class LinkageError : Error { public LinkageError() { } public LinkageError(string m) : base(m) { } }
 	public partial class NoClassDefFoundError : LinkageError { public NoClassDefFoundError() { } public NoClassDefFoundError(string m) : base(m) { } }
 }

@@ -76,7 +76,7 @@ namespace java.text
 				}
 				return result;
 			}
-			return com.ms.vjsharp.lang.ObjectImpl.jloToString(o);
+			return com.ms.vjsharp.lang.StringImpl.valueOf(o);
 		}
 		internal static bool isNumber(object o) { return o is java.lang.Number || o is int || o is long || o is double || o is float || o is short || o is sbyte || o is byte || o is decimal; }
 	}

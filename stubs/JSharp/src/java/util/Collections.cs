@@ -337,7 +337,7 @@ namespace java.util
 		public object setValue(object v) { object r = value; value = v; return r; }
 		public override bool Equals(object o) { var e = o as Map.Entry; return e != null && J.eq(key, e.getKey()) && J.eq(value, e.getValue()); }
 		public override int GetHashCode() { return J.hash(key) ^ J.hash(value); }
-		public override string ToString() { return com.ms.vjsharp.lang.ObjectImpl.jloToString(key) + "=" + com.ms.vjsharp.lang.ObjectImpl.jloToString(value); }
+		public override string ToString() { return com.ms.vjsharp.lang.StringImpl.valueOf(key) + "=" + com.ms.vjsharp.lang.StringImpl.valueOf(value); }
 	}
 
 	public partial class HashMap : AbstractMap, java.lang.Cloneable, java.io.Serializable

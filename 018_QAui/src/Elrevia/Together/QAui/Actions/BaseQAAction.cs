@@ -22,7 +22,7 @@ using Elrevia.Together.OpenAPI3.SCI;
 
 namespace Elrevia.Together.QAui.Actions
 {
-	internal abstract class BaseQAAction : AbstractAction
+	internal abstract partial class BaseQAAction : AbstractAction
 	{
 		/// <summary>
 		/// Exactly four language values are accepted. A null entity, or one with no enclosing
@@ -48,7 +48,7 @@ namespace Elrevia.Together.QAui.Actions
 		/// Return the resources provider for the caller (action).<br/>
 		/// Note: Each time we call 'ResProvider' we must call again the CallerResourceProvider() to ensure that the method is called by the action.
 		/// </summary>
-		protected IResProvider ResProvider{
+		protected IResourceProvider ResProvider{
 			get{return ResourcesAccess.ResManager.CallerResourceProvider();}
 		}
 		
@@ -59,7 +59,7 @@ namespace Elrevia.Together.QAui.Actions
 		protected bool IsAvaliableProject(){
 			// With no model loaded there can be no project, so no project is reported as
 			// available.
-			Model m = ModelAccess.getInstance();
+			Elrevia.Together.OpenAPI3.Model.Elements.Model m = ModelAccess.getInstance();
 			if (m == null)
 			{
 				return false;

@@ -408,14 +408,14 @@ namespace Elrevia.Together.QAui.AuditView
         }
         // First tries the element at start; if there is none, it searches the file's object tree
         // for an element whose span covers start to end.
-        SciElement el = file.ObjectAtPosition(SciObjectAtPositionLevel.SCI_POSITION_LEVEL_ELEMENT, this.start) as SciElement;
+        SciElement el = file.ObjectAtPosition(SciObjectAtPositionLevel.MOST_SPECIFIC, this.start) as SciElement;
         if (el == null)
           el = this.findObject();
         // The element kind picks the wrapper: class, method-like, variable-like, or the whole file
         // as a compilation unit when nothing matched.
         if (el is SciClass)
           this.declaration = new AptClassImpl(null, 0, el, new AptAttribute[0], new AptModifier[0],
-            null, null);
+            (AptClassReference)null, null);
         else if (el is SciMethod || el is SciFunction || el is SciDelegate)
           this.declaration = new AptMethodImpl(null, 0, el, new AptAttribute[0], new AptModifier[0],
             new AptAttribute[0], null, new AptVariable[0], null, null);

@@ -62,7 +62,7 @@ namespace Elrevia.Together.QAui.AuditView
 		/// </summary>
 		private void addItem(AuditItem item, bool selected)
 		{
-			if (item.Type == AuditItemType.QA_ITEM)
+			if (item.Type == AuditItem.QA_ANALYZER)
 			{
 				// With selected true only enabled items pass; with false every QA item passes,
 				// whatever its Enabled state.

@@ -21,7 +21,7 @@ namespace Elrevia.Together.QAui.AuditView
 		/// Non-null only between a successful init and the end of Start. Start uses it, together
 		/// with m_Project and m_Analizer, as the sign that init succeeded.
 		/// </summary>
-		private com.elrevia.velbero.converter.sci.SciToApt bridge = null;
+		private com.elrevia.velbero.converter.SciToApt bridge = null;
 		private com.elrevia.velbero.core.IStaticAnalyzer m_Analizer = null;
 		private com.elrevia.velbero.core.ILogListener m_Items = null;
 		private Core.Registry.AuditItem m_Root = null;
@@ -66,15 +66,13 @@ namespace Elrevia.Together.QAui.AuditView
 			try {
   				// getProject picks the project of the first live selected entity, and
   				// getSciProject matches it by $name. A null from either step ends init with false.
-  				com.elrevia.tg.sci.SciProject sciproject = (com.elrevia.tg.sci.SciProject)getSciProject(getProject());
+  				com.tormera.openapi.sci.SciProject sciproject = (com.tormera.openapi.sci.SciProject)(m_sciProject = getSciProject(getProject()));
 				if (sciproject != null) {
 					int aptLanguage = 
 						com.elrevia.velbero.core.misc.LanguageConverter.getAptLanguage(sciproject.getLanguage());
 					bridge =
-						new com.elrevia.velbero.converter.sci.SciToApt(
-							(com.elrevia.tg.sci.SciModel) Elrevia.SCI.SciModelAccess.Model, 
-							sciproject,
-							TranslateStdFunction);
+						new com.elrevia.velbero.converter.SciToApt(
+							(com.tormera.openapi.sci.SciModel) Elrevia.SCI.SciModelAccess.Model);
  					m_Model = bridge.convertModel();
 					m_Project = new com.elrevia.velbero.core.misc.Project("name", m_Model, true, aptLanguage);
 					PrepareContext(m_Project, bridge);
@@ -103,7 +101,7 @@ namespace Elrevia.Together.QAui.AuditView
 		{
 			if	(entity == null || entity.isDeleted())
 				return null;
-			SciHelper helper = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper;
+			Elrevia.Together.OpenAPI3.SCI.SciHelper helper = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper;
 			if	(helper != null) {
 				SciElement sci = helper.FindSciElement(entity);
 				if	(sci != null) {
@@ -114,7 +112,7 @@ namespace Elrevia.Together.QAui.AuditView
 				else if	("Project".Equals(entity.getUniqueName().getMetaclass())) {
 					SciModel m = SciModelAccess.Model;
 					if	(m != null) {
-						foreach(SciProject sciProject in m.Projects()) {
+						foreach(SciProject sciProject in m.Projects) {
 							if (entity.getPropertyValue("$name").Equals(sciProject.Name))
 								return sciProject.RootNamespace;
 						}
@@ -207,7 +205,7 @@ namespace Elrevia.Together.QAui.AuditView
 			if (entity != null && "Project".Equals(entity.getUniqueName().getMetaclass())) {
 				SciModel model = Elrevia.SCI.SciModelAccess.Model;
 				if (model != null) {
-					foreach(SciProject p in model.Projects()) {
+					foreach(SciProject p in model.Projects) {
 						if (entity.getPropertyValue("$name").Equals(p.Name))
 							return p;
 					}
@@ -261,7 +259,7 @@ namespace Elrevia.Together.QAui.AuditView
 					m_Progress = new Progress(Type);
 				// Exceptions from the analyzers are traced and swallowed, so the caller gets no
 				// failure signal.
-				m_Analizer.run(m_Project, list, m_Progress, "tvs");
+				m_Analizer.run(m_Project, list, m_Progress, m_sPlatform);
 			} catch(Exception e)	{
 				if (Tracer.Debug && Tracer.MIN_LEVEL >= Tracer.ERROR)
 					Tracer.Trace(Tracer.ERROR, "Not catched exception:", e);
@@ -270,13 +268,12 @@ namespace Elrevia.Together.QAui.AuditView
 				if (Tracer.Debug && Tracer.MIN_LEVEL >= Tracer.INFO) 
 			  		Tracer.Trace(Tracer.INFO, "End of " + Type + "'s running.");
 				// After this cleanup the listener gets no further messages, Model returns null,
-				// and the converter is cleaned and dropped.
+				// and the converter is dropped.
 				m_Project.getLog().removeLogListener(m_Items);
 				m_Analizer.getLog().removeLogListener(m_Items);
 				m_Project.forgetModel();
 				m_Model = null;
 				m_Progress = null; 
-				bridge.clean();
 				bridge = null;
 			}
 		}

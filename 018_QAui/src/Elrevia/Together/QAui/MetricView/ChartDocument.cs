@@ -16,7 +16,7 @@ namespace Elrevia.Together.QAui.MetricView
 	using Elrevia.Together.InternalAPI.IDEInterop;
 	using Elrevia.Together.QAui.ImageExport;
 
-	internal abstract class ChartDocument : IDiagramDocument
+	internal abstract partial class ChartDocument : IDiagramDocument
 	{
 		private string fileName;
 		private QADocumentManager manager;
@@ -136,7 +136,7 @@ namespace Elrevia.Together.QAui.MetricView
 						// The diagram is closed under the old name, FileName is switched, and the
 						// diagram is reopened under the new name so the IDE shows the saved copy.
 						// A copy failure skips all of this.
-						IdeService.Instance.CloseDiagram(FileName, SaveChanges.DISCARD_CHANGES);
+						IdeService.Instance.CloseDiagram(FileName, SaveChanges.DISCARD);
 						FileName = newFileName;
 						IdeService.Instance.OpenDiagram(FileName);
 					}

@@ -393,7 +393,7 @@ namespace Elrevia.Together.QAui.MetricView {
         MetricTreeItems metricList = model.Metrics;
         metricRunModel.List = metricList;
         QAManagerAccess.Manager.RunQA(
-        new PerformQA(metricRunModel, (FactoryQAModel)model, this, true));
+        new PerformQA(metricRunModel, (FactoryQAModel)model, this, false));
       } catch (Exception ex) {
         if (Tracer.Debug && Tracer.MIN_LEVEL >= Tracer.ERROR) {
           Tracer.Trace(Tracer.ERROR, "Not catched exception:", ex);

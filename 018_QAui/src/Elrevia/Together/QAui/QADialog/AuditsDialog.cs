@@ -242,8 +242,8 @@ namespace Elrevia.Together.QAui.QADialog {
           scopeTag.Add(projectElement);
         }
         else {
-          Model model = ModelAccess.getInstance();
-          EntityEnumeration ee = ((Container)model).childEntities();
+          Elrevia.Together.OpenAPI3.Model.Elements.Model model = ModelAccess.getInstance();
+          EntityEnumeration ee = ((Elrevia.Together.OpenAPI3.Model.Elements.Container)model).childEntities();
           while (ee.hasMoreElements()){
             Entity e = ee.next();
             // Library imports and projects in unsupported languages get no scope entry.
@@ -773,7 +773,7 @@ namespace Elrevia.Together.QAui.QADialog {
       }
       else if (analizers.Length >1) {
         IAnalyzerRegistry[] analizersRegistry = new IAnalyzerRegistry[] {analizers[0].getRegistry(),analizers[1].getRegistry()};
-        qaRoot = new Elrevia.Together.QAui.Core.Registry.AuditItem(qaRoot, analizersRegistry, language, platform);
+        qaRoot = new Elrevia.Together.QAui.Core.Registry.AuditItem(null, analizersRegistry, language, platform);
       }
       if (current) {
         string filePath = CurrentSet;
@@ -1001,7 +1001,7 @@ namespace Elrevia.Together.QAui.QADialog {
     /// Opens the audits or metrics help topic, depending on the mode.
     /// </summary>
     private void ShowHelp() {
-      IIdeService ide = ServiceProvider.ServiceProvider.Instance.GetService(typeof(IIdeService)) as IIdeService;
+      IIdeService ide = OpenAPI3.ServiceProvider.ServiceProvider.Instance.GetService(typeof(IIdeService)) as IIdeService;
       if (m_bAudit) {
         ide.ShowHelpTopicFromKeyword("Help.Topic.AuditsDialog");   
       }

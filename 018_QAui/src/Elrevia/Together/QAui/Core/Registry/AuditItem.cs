@@ -13,7 +13,7 @@ namespace Elrevia.Together.QAui.Core.Registry {
   
   using Elrevia.Together.QAui.Core.Registry;
   
-  internal class AuditItem  {
+  internal partial class AuditItem  {
     
     private string m_sId;
     private string m_sName;

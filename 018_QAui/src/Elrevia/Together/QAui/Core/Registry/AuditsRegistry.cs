@@ -34,7 +34,7 @@ namespace Elrevia.Together.QAui.Core.Registry {
 			}
 		
 		public  IStaticAnalyzer LoadVelbero () {
-			IStaticAnalyzer analyzer = Factory.getStaticAnalyzer();
+			IStaticAnalyzer analyzer = com.elrevia.velbero.core.Factory.getStaticAnalyzer();
 			analyzer.getLog().addLogListener(this);
 			try {
 				initAnalyzer(analyzer);

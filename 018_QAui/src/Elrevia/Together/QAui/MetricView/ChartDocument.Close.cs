@@ -1,0 +1,10 @@
+namespace Elrevia.Together.QAui.MetricView
+{
+	internal abstract partial class ChartDocument
+	{
+		public void Close()
+		{
+			Close(false);
+		}
+	}
+}

@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("Elrevia.Together.Tests")]
+[assembly: InternalsVisibleTo("together")]

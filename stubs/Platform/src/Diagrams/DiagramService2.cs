@@ -1,0 +1,333 @@
+// Stands in for the platform's diagram service (continued): the diagram, its elements by id, hit testing,
+// handles, grid, layout, link routing and shape size optimisation.
+namespace Elrevia.Together.InternalAPI.Diagram
+{
+  using System;
+  using System.Collections;
+  using System.Drawing;
+  using Elrevia.Together.OpenAPI3.Diagram;
+  using Elrevia.Together.OpenAPI3.Diagram.Element;
+  using Elrevia.Together.OpenAPI3.Diagram.Shape;
+  using Elrevia.Together.OpenAPI3.Model.Elements;
+
+  internal class DiagramConfig
+  {
+    internal static Elrevia.Together.OpenAPI3.Config.IConfigOption GetDefault(string name)
+    {
+      return Elrevia.Together.OpenAPI3.Config.ConfigAccess.getInstance().getDefaultLevel().getOption(name);
+    }
+  }
+
+  /// <summary>
+  /// One open diagram: its elements by entity id, the root node for the diagram itself, and the
+  /// drawing settings.
+  /// </summary>
+  public partial class DiagramService : IDiagram
+  {
+    private ReferenceCollection reference;
+    private Hashtable elements = new Hashtable();
+    private ArrayList order = new ArrayList();
+    private DiagramNode root;
+    private RootShape rootShape;
+    private DiagramSelection selection;
+    private DiagramVisibility visibility;
+    private DiagramOptions options = new DiagramOptions();
+    private IShapeStyle style;
+    private LayoutUtility layoutUtility = new LayoutUtility();
+    private Size gridSize = new Size(10, 10);
+    private bool showGrid, snapToGrid, showPageBorders, compartmentAsLine;
+
+    public DiagramService(ReferenceCollection reference)
+    {
+      this.reference = reference;
+      selection = new DiagramSelection(this);
+      visibility = new DiagramVisibility(this);
+      root = new DiagramNode(this, reference);
+      rootShape = new RootShape();
+      style = rootShape.Style;
+      root.shape = rootShape;
+      rootShape.ID = root.EntityId;
+      elements[root.EntityId] = root;
+      order.Add(root);
+    }
+
+    public ReferenceCollection DiagramReference { get { return reference; } }
+    public string DiagramMetaclass { get { return reference.getUniqueName().getMetaclass(); } }
+    public string DiagramViewtype { get { return reference.getPropertyValue("$viewtype"); } }
+    public IDiagramNode RootDiagramNode { get { return root; } }
+    public RootShape RootShape { get { return rootShape; } }
+    public IDiagramSelection DiagramSelection { get { return selection; } }
+    public IDiagramVisibility DiagramVisibility { get { return visibility; } }
+    public IDiagramOptions Options { get { return options; } }
+    public IShapeStyle Style { get { return style; } }
+    public ILayoutUtility LayoutUtility { get { return layoutUtility; } }
+    public Size GridSize { get { return gridSize; } set { gridSize = value; } }
+    public bool ShowGrid { get { return showGrid; } set { showGrid = value; } }
+    public bool SnapToGrid { get { return snapToGrid; } set { snapToGrid = value; } }
+    public bool ShowPageBorders { get { return showPageBorders; } set { showPageBorders = value; } }
+    public bool CompartmentAsLine { get { return compartmentAsLine; } set { compartmentAsLine = value; } }
+
+    public ICollection AllElements
+    {
+      get { return new ArrayList(order); }
+    }
+
+    public void execute(DiagramBatch batch, params object[] data)
+    {
+      batch(data);
+      DiagramManager.Instance.update();
+    }
+
+    /// <summary>
+    /// The mode tells how the change is announced; here every batch is followed by an update.
+    /// </summary>
+    public void execute(int mode, DiagramBatch batch, params object[] data)
+    {
+      execute(batch, data);
+    }
+
+    public IDiagramElement getDiagramElement(int id)
+    {
+      return elements[id] as IDiagramElement;
+    }
+
+    /// <summary>
+    /// The topmost visible element at the point: links first when asked for, then the innermost
+    /// node; the root when nothing else is there.
+    /// </summary>
+    public IDiagramElement findElement(int x, int y, bool withLinks)
+    {
+      if (withLinks)
+        for (int i = order.Count - 1; i >= 0; i--)
+        {
+          IDiagramLink l = order[i] as IDiagramLink;
+          if (l != null && l.Shape != null && l.Shape.Visible && l.Shape.containsPoint(x, y))
+            return l;
+        }
+      IDiagramElement found = root;
+      int foundDepth = -1;
+      for (int i = order.Count - 1; i >= 0; i--)
+      {
+        IDiagramNode n = order[i] as IDiagramNode;
+        if (n == null || n == root || n.Shape == null || !n.Shape.Visible || !n.Shape.DisplayBox.Contains(x, y))
+          continue;
+        int depth = 0;
+        for (IDiagramNode c = n.ContainerHolder; c != null; c = c.ContainerHolder)
+          depth++;
+        if (depth > foundDepth)
+        {
+          found = n;
+          foundDepth = depth;
+        }
+      }
+      return found;
+    }
+
+    public IDiagramElement findElement(int x, int y)
+    {
+      return findElement(x, y, true);
+    }
+
+    public IHandle findOuterHandle(int x, int y)
+    {
+      foreach (IDiagramElement e in selection.SelectedDiagramElements)
+      {
+        if (e.Shape == null || !e.Shape.Visible)
+          continue;
+        IList handles = e.Shape.getOuterHandles();
+        if (handles != null)
+          foreach (IHandle h in handles)
+            if (h.Enabled && h.containsPoint(x, y))
+              return h;
+      }
+      return null;
+    }
+
+    public IHandle findHandle(int x, int y)
+    {
+      IHandle h = findOuterHandle(x, y);
+      if (h != null)
+        return h;
+      foreach (IDiagramElement e in AllElements)
+      {
+        INodeShape node = e.Shape as INodeShape;
+        if (node == null || !node.Visible)
+          continue;
+        IList handles = node.getInnerHandles();
+        if (handles != null)
+          foreach (IHandle inner in handles)
+            if (inner.Enabled && inner.containsPoint(x, y))
+              return inner;
+      }
+      return null;
+    }
+
+    public Point getNearestGridPoint(int x, int y)
+    {
+      if (!snapToGrid || gridSize.Width <= 0 || gridSize.Height <= 0)
+        return new Point(x, y);
+      return new Point((int)Math.Round((double)x / gridSize.Width) * gridSize.Width,
+                       (int)Math.Round((double)y / gridSize.Height) * gridSize.Height);
+    }
+
+    public IDiagramNode createDiagramNode(Reference reference)
+    {
+      return new DiagramNode(this, reference);
+    }
+
+    public IDiagramLink createDiagramLink(Reference reference)
+    {
+      return new DiagramLink(this, reference);
+    }
+
+    public void addDiagramElement(IDiagramElement element, IDiagramNode container)
+    {
+      DiagramElement e = (DiagramElement)element;
+      if (e.container != null && e.container != container)
+        e.container.children.Remove(e);
+      e.container = (DiagramNode)container;
+      if (container != null && !e.container.children.Contains(e))
+        e.container.children.Add(e);
+      elements[e.EntityId] = e;
+      if (!order.Contains(e))
+        order.Add(e);
+    }
+
+    public void removeDiagramElement(IDiagramElement element)
+    {
+      DiagramElement e = (DiagramElement)element;
+      foreach (IDiagramElement child in new ArrayList(e is DiagramNode ? ((DiagramNode)e).children : new ArrayList()))
+        removeDiagramElement(child);
+      detachShape(e);
+      if (e.container != null)
+        e.container.children.Remove(e);
+      selection.removeSelection(e);
+      elements.Remove(e.EntityId);
+      order.Remove(e);
+    }
+
+    private void detachShape(DiagramElement e)
+    {
+      if (e.shape == null)
+        return;
+      if (e is IDiagramLink)
+        rootShape.removeLink(e.shape);
+      else if (e.container != null && e.container.shape is IElementShapeContainer)
+        ((IElementShapeContainer)e.container.shape).removeElementShape(e.shape, e.Metaclass);
+    }
+
+    /// <summary>
+    /// Element nodes on the diagram itself, and nodes that hold other elements, can be moved,
+    /// resized and linked; nodes inside compartments cannot.
+    /// </summary>
+    public void assignShapeToElement(IDiagramElement element, IElementShape shape)
+    {
+      DiagramElement e = (DiagramElement)element;
+      detachShape(e);
+      e.shape = shape;
+      if (shape == null)
+        return;
+      shape.ID = e.EntityId;
+      if (e is IDiagramNode && (e.container == root || shape is IElementShapeContainer))
+      {
+        shape.Movable = true;
+        shape.Resizable = true;
+        shape.Connectable = true;
+      }
+      if (e is IDiagramLink)
+        rootShape.addLink(shape);
+      else if (e.container != null && e.container.shape is IElementShapeContainer)
+        ((IElementShapeContainer)e.container.shape).addElementShape(shape, e.Metaclass);
+    }
+
+    public void registerMovableElement(IDiagramElement element, int status)
+    {
+      ((DiagramElement)element).movableStatus = status;
+    }
+
+    public void unregisterMovableElement(IDiagramElement element)
+    {
+      ((DiagramElement)element).movableStatus = -1;
+    }
+
+    /// <summary>
+    /// Places the top-level nodes left to right in rows, keeps their sizes, stores the new
+    /// bounds in the references and routes every link straight.
+    /// </summary>
+    public void layout()
+    {
+      const int gap = 40;
+      int x = gap, y = gap, rowHeight = 0, width = 800;
+      foreach (IDiagramNode node in root.Nodes)
+      {
+        INodeShape shape = node.Shape as INodeShape;
+        if (shape == null || !shape.Visible)
+          continue;
+        Size size = shape.Size;
+        if (x > gap && x + size.Width > width)
+        {
+          x = gap;
+          y += rowHeight + gap;
+          rowHeight = 0;
+        }
+        shape.Location = new Point(x, y);
+        node.setReferenceProperty("bounds", x + "," + y + "," + size.Width + "," + size.Height);
+        x += size.Width + gap;
+        rowHeight = Math.Max(rowHeight, size.Height);
+      }
+      routeLinks(null);
+    }
+
+    /// <summary>
+    /// Drops the bend points of the given links (all links for null), so each runs straight
+    /// between its ends.
+    /// </summary>
+    public void routeLinks(ICollection ids)
+    {
+      foreach (IDiagramElement e in AllElements)
+      {
+        IDiagramLink link = e as IDiagramLink;
+        if (link == null || link.LinkShape == null || (ids != null && !contains(ids, link.EntityId)))
+          continue;
+        link.LinkShape.willChange();
+        link.LinkShape.removePoints();
+        link.LinkShape.UserSize = false;
+        link.LinkShape.changed();
+        link.setReferenceProperty("LinkPoints", null);
+      }
+    }
+
+    private static bool contains(ICollection ids, int id)
+    {
+      foreach (object o in ids)
+        if (o is int && (int)o == id)
+          return true;
+      return false;
+    }
+
+    public void optimizeAllShapeSizes()
+    {
+      optimize(AllElements);
+    }
+
+    public void optimizeSelectedShapeSizes()
+    {
+      optimize(selection.SelectedDiagramElements);
+    }
+
+    private void optimize(ICollection list)
+    {
+      foreach (IDiagramElement e in list)
+      {
+        INodeShape shape = e.Shape as INodeShape;
+        if (shape == null || e == root || !shape.Resizable)
+          continue;
+        shape.UserSize = false;
+        shape.Size = shape.getPreferredSize();
+        Rectangle r = shape.DisplayBox;
+        e.setReferenceProperty("bounds", r.X + "," + r.Y + "," + r.Width + "," + r.Height);
+        e.setReferenceProperty("UserSize", bool.FalseString);
+      }
+    }
+  }
+}

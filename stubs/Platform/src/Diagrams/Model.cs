@@ -1,0 +1,516 @@
+// Stands in for the parts of the platform's model (Elrevia.Together.OpenAPI3.Model.Elements) that
+// diagrams use: references that show entities on diagrams, diagrams (reference collections),
+// element creation through the CREATE performers, object properties, deletion, and the model
+// delta that the diagram updaters read.
+namespace Elrevia.Together.OpenAPI3.Model.Elements
+{
+  using System;
+  using System.Collections;
+  using Elrevia.Together.OpenAPI3.Model.Enums;
+  using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+
+  public partial class Element
+  {
+    internal Hashtable m_objectProperties = new Hashtable();
+    internal bool m_cut;
+
+    public object getObjectPropertyValue(string name)
+    {
+      object value = m_objectProperties[name];
+      return value != null ? value : m_properties[name];
+    }
+
+    public void setObjectPropertyValue(string name, object value)
+    {
+      if (value == null)
+        m_objectProperties.Remove(name);
+      else
+        m_objectProperties[name] = value;
+    }
+
+    public bool canSetPropertyValue(string key, string value)
+    {
+      return !isDeleted();
+    }
+
+    public bool IsCut()
+    {
+      return m_cut;
+    }
+
+    /// <summary>
+    /// Removes the element from the model with everything that shows or links it, a project stays.
+    /// </summary>
+    public virtual void delete()
+    {
+      Entity entity = this as Entity;
+      if (isDeleted() || (entity != null && !ModelAccess.getInstance().canDelete(entity)))
+        return;
+      ModelAccess.getInstance().deleteEntity(this);
+    }
+  }
+
+  public partial class Entity
+  {
+    public IList getChildEntities()
+    {
+      return new ArrayList(m_children);
+    }
+
+    public bool canCreateChildEntity(string metaclass, Entity template)
+    {
+      if (this is ReferenceCollection && getParent() != null)
+        return getParent().canCreateChildEntity(metaclass, template);
+      if (isDeleted() || metaclass == null)
+        return false;
+      Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = CreatePerformer(metaclass);
+      return performer == null || performer.IsCreatable(this, metaclass, template);
+    }
+
+    private Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer CreatePerformer(string metaclass)
+    {
+      return PerformerRegistry.Find(PerformerCategory.CREATE, metaclass, getUniqueName().getMetaclass(), null, null, Language)
+        as Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer;
+    }
+
+    /// <summary>
+    /// A diagram holds no elements itself; what is drawn on it is created in the element the
+    /// diagram lies in. A link is made when the template names both ends ("Source",
+    /// "Destination"); the template's properties and "ElementProperties" are copied onto the new
+    /// element.
+    /// </summary>
+    public Entity createChildEntity(string metaclass, Entity template)
+    {
+      if (this is ReferenceCollection && getParent() != null)
+        return getParent().createChildEntity(metaclass, template);
+      if (!canCreateChildEntity(metaclass, template))
+        return null;
+      Entity source = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Source"));
+      Entity destination = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Destination"));
+      Entity child;
+      if (source != null && destination != null)
+      {
+        child = ModelAccess.getInstance().CreateLink(metaclass, source, destination);
+        if (child.getParent() != this)
+          AddChild(child);
+      }
+      else
+      {
+        Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = CreatePerformer(metaclass);
+        child = performer != null ? performer.PerformCreate(this, metaclass, template)
+                                  : ModelAccess.getInstance().CreateEntity(this, metaclass, ModelAccess.getInstance().newName(this, metaclass));
+      }
+      ModelAccess.getInstance().applyTemplate(template, child);
+      return child;
+    }
+
+    public bool canCreateChildReferenceCollection(string metaclass, Entity template)
+    {
+      return !isDeleted() && metaclass != null;
+    }
+
+    public ReferenceCollection createChildReferenceCollection(string metaclass, Entity template)
+    {
+      if (!canCreateChildReferenceCollection(metaclass, template))
+        return null;
+      ReferenceCollection diagram = ModelAccess.getInstance().createDiagram(this, metaclass);
+      ModelAccess.getInstance().applyTemplate(template, diagram);
+      return diagram;
+    }
+  }
+
+  public partial class Link
+  {
+    public bool canSetParticipants(Entity source, Entity destination)
+    {
+      return source != null && destination != null && !source.isDeleted() && !destination.isDeleted();
+    }
+
+    public void setParticipants(Entity source, Entity destination)
+    {
+      Source = source;
+      Destination = destination;
+      ModelAccess.getInstance().MarkChanged();
+    }
+  }
+
+  internal class ModelSearchHelperAccess
+  {
+    internal static Entity EntityOf(object o)
+    {
+      Reference r = o as Reference;
+      return r != null ? r.getEntity() : o as Entity;
+    }
+  }
+
+  /// <summary>
+  /// Shows an entity on a diagram: an element of the model with an id of its own and the
+  /// entity's metaclass; its own properties hold the layout (bounds, points, colours, hidden).
+  /// </summary>
+  public partial class Reference
+  {
+    internal Reference m_parentRef;
+    internal ReferenceCollection m_collection;
+    internal ArrayList m_childRefs = new ArrayList();
+    internal bool m_deleted;
+
+    public virtual Reference getParentReference() { return m_parentRef; }
+    public virtual ReferenceCollection getReferenceCollection() { return m_collection; }
+    public bool IsInitialized { get { return true; } }
+    public new virtual bool isDeleted() { return m_deleted || getEntity() == null || getEntity().isDeleted(); }
+
+    public new void setPropertyValue(string key, string value)
+    {
+      if (value == null)
+        m_properties.Remove(key);
+      else
+        m_properties[key] = value;
+      ModelAccess.getInstance().MarkChanged();
+    }
+
+    public virtual Element Source
+    {
+      get { Link l = getEntity() as Link; return l == null || l.Source == null ? null : (Element)m_collection.findReference(l.Source.getUniqueName().getID()); }
+    }
+
+    public virtual Element Destination
+    {
+      get { Link l = getEntity() as Link; return l == null || l.Destination == null ? null : (Element)m_collection.findReference(l.Destination.getUniqueName().getID()); }
+    }
+
+    public virtual ReferenceEnumeration references() { return new ReferenceList(m_childRefs); }
+
+    public virtual Reference addReference(Entity entity, Reference template)
+    {
+      return m_collection.add(this, entity, template);
+    }
+
+    public override void delete()
+    {
+      m_collection.remove(this);
+    }
+  }
+
+  /// <summary>
+  /// A diagram: an entity in the model, and the root of the references it shows (as a
+  /// reference it stands for itself).
+  /// </summary>
+  public partial class ReferenceCollection
+  {
+    internal ArrayList m_allRefs = new ArrayList();
+
+    public override Reference getParentReference() { return null; }
+    public override ReferenceCollection getReferenceCollection() { return this; }
+    public override bool isDeleted() { return ((Element)this).isDeleted(); }
+    public override Element Source { get { return null; } }
+    public override Element Destination { get { return null; } }
+
+    public override Reference addReference(Entity entity, Reference template)
+    {
+      return add(null, entity, template);
+    }
+
+    public override void delete()
+    {
+      ModelAccess.getInstance().deleteEntity(this);
+    }
+
+    /// <summary>
+    /// The reference that shows the entity with the given id on this diagram.
+    /// </summary>
+    public Reference findReference(int entityId)
+    {
+      foreach (Reference r in m_allRefs)
+        if (r.getEntity().getUniqueName().getID() == entityId && !r.isDeleted())
+          return r;
+      return null;
+    }
+
+    public IList AllReferences
+    {
+      get { return new ArrayList(m_allRefs); }
+    }
+
+    /// <summary>
+    /// The ids of the link references on this diagram that have the element (or its reference)
+    /// at one of their ends.
+    /// </summary>
+    public IIdEnumerator getLinkReferencesByParticipant(int id)
+    {
+      ElementDelta ids = new ElementDelta();
+      foreach (Reference r in m_allRefs)
+      {
+        if (!(r.getEntity() is Link) || r.isDeleted())
+          continue;
+        Link l = (Link)r.getEntity();
+        Element source = r.Source, destination = r.Destination;
+        if ((l.Source != null && l.Source.getUniqueName().getID() == id) || (l.Destination != null && l.Destination.getUniqueName().getID() == id)
+            || (source != null && source.getUniqueName().getID() == id) || (destination != null && destination.getUniqueName().getID() == id))
+          ids.newIds.Add(r.getUniqueName().getID());
+      }
+      return ids.getNewElements();
+    }
+
+    /// <summary>
+    /// An entity shows at most once on a diagram. Layout properties of the template (bounds,
+    /// points) are copied onto the new reference.
+    /// </summary>
+    internal Reference add(Reference parentRef, Entity entity, Reference template)
+    {
+      if (entity == null || isDeleted() || findReference(entity.getUniqueName().getID()) != null)
+        return null;
+      Reference r = ModelAccess.getInstance().newReference(entity, parentRef == null ? (Reference)this : parentRef, this);
+      (parentRef == null ? m_childRefs : parentRef.m_childRefs).Add(r);
+      m_allRefs.Add(r);
+      if (template != null)
+        foreach (DictionaryEntry p in template.m_properties)
+          if ((string)p.Key != "$name")
+            r.m_properties[p.Key] = p.Value;
+      ModelAccess.getInstance().MarkChanged();
+      return r;
+    }
+
+    internal void remove(Reference r)
+    {
+      foreach (Reference child in new ArrayList(r.m_childRefs))
+        remove(child);
+      r.m_deleted = true;
+      ModelAccess.getInstance().unregister(r);
+      m_allRefs.Remove(r);
+      r.m_parentRef.m_childRefs.Remove(r);
+      ModelAccess.getInstance().MarkChanged();
+    }
+
+    internal void move(Reference r, Reference newParent)
+    {
+      r.m_parentRef.m_childRefs.Remove(r);
+      r.m_parentRef = newParent == null ? this : newParent;
+      r.m_parentRef.m_childRefs.Add(r);
+      ModelAccess.getInstance().MarkChanged();
+    }
+  }
+
+  public partial class ModelAccess
+  {
+    private ModelDelta m_delta = new ModelDelta();
+    private Elrevia.Together.InternalAPI.Model.ModelClipboardImpl m_clipboard = new Elrevia.Together.InternalAPI.Model.ModelClipboardImpl();
+    private ArrayList m_diagrams = new ArrayList();
+
+    public object getModel() { return m_projects; }
+    internal IDictionary ElementsById { get { return m_byId; } }
+    public ModelDelta getModelDelta() { return m_delta; }
+    public Elrevia.Together.OpenAPI3.Model.Extension.ModelClipboard.ICopyHelper getCopyHelper() { return m_clipboard; }
+    public Elrevia.Together.OpenAPI3.Model.Extension.ModelClipboard.IModelClipboard getModelClipboard() { return m_clipboard; }
+
+    public Elrevia.Together.OpenAPI3.Model.Utils.Batch.ModelTransactionHelper getTransactionHelper()
+    {
+      return new Elrevia.Together.OpenAPI3.Model.Utils.Batch.ModelTransactionHelper();
+    }
+
+    public Entity createEntityTemplate()
+    {
+      return new ReferenceCollection("Template", 0, null, null);
+    }
+
+    public ReferenceCollection createReferenceCollectionTemplate()
+    {
+      return new ReferenceCollection("Template", 0, null, null);
+    }
+
+    /// <summary>The diagrams in the model.</summary>
+    public IList Diagrams
+    {
+      get
+      {
+        ArrayList result = new ArrayList();
+        foreach (ReferenceCollection d in m_diagrams)
+          if (!d.isDeleted())
+            result.Add(d);
+        return result;
+      }
+    }
+
+    internal Reference newReference(Entity entity, Reference parentRef, ReferenceCollection collection)
+    {
+      Reference r = new Reference(entity.getUniqueName().getMetaclass(), NewId(), null, entity);
+      r.m_properties.Remove("$name");
+      r.m_parentRef = parentRef;
+      r.m_collection = collection;
+      Register(r);
+      return r;
+    }
+
+    internal void unregister(Element element)
+    {
+      m_byId.Remove(element.getUniqueName().getID());
+    }
+
+    internal ReferenceCollection createDiagram(Entity parent, string metaclass)
+    {
+      ReferenceCollection diagram = new ReferenceCollection(metaclass, NewId(), newName(parent, metaclass), null);
+      diagram.m_collection = diagram;
+      Register(diagram);
+      parent.AddChild(diagram);
+      m_diagrams.Add(diagram);
+      MarkChanged();
+      return diagram;
+    }
+
+    /// <summary>The metaclass without spaces followed by the first number no sibling uses.</summary>
+    internal string newName(Entity parent, string metaclass)
+    {
+      string stem = metaclass.Replace(" ", "");
+      for (int n = 1; ; n++)
+      {
+        bool used = false;
+        foreach (Element child in parent.m_children)
+          used |= child.getName() == stem + n;
+        if (!used)
+          return stem + n;
+      }
+    }
+
+    internal void applyTemplate(Entity template, Element target)
+    {
+      if (template == null || target == null)
+        return;
+      foreach (DictionaryEntry p in template.m_properties)
+        if ((string)p.Key != "$name" || p.Value != null)
+          target.setPropertyValue((string)p.Key, (string)p.Value);
+      Hashtable table = template.getObjectPropertyValue("ElementProperties") as Hashtable;
+      if (table != null)
+        foreach (DictionaryEntry p in table)
+          target.setPropertyValue((string)p.Key, p.Value == null ? null : p.Value.ToString());
+    }
+
+    internal object takeSnapshot()
+    {
+      ArrayList state = new ArrayList();
+      state.Add(new Hashtable(m_byId));
+      state.Add(new ArrayList(m_diagrams));
+      ArrayList items = new ArrayList();
+      foreach (Element e in m_byId.Values)
+      {
+        Entity entity = e as Entity;
+        Link link = e as Link;
+        items.Add(new object[] { e, new Hashtable(e.m_properties), e.m_parent,
+                                 entity == null ? null : new ArrayList(entity.m_children),
+                                 link == null ? null : link.Source, link == null ? null : link.Destination });
+      }
+      state.Add(items);
+      ArrayList refs = new ArrayList();
+      foreach (ReferenceCollection d in m_diagrams)
+      {
+        refs.Add(new object[] { d, new ArrayList(d.m_childRefs), new ArrayList(d.m_allRefs) });
+        foreach (Reference r in d.m_allRefs)
+          refs.Add(new object[] { r, new Hashtable(r.m_properties), r.m_parentRef, new ArrayList(r.m_childRefs), r.m_deleted });
+      }
+      state.Add(refs);
+      return state;
+    }
+
+    internal void restoreSnapshot(object snapshot)
+    {
+      ArrayList state = (ArrayList)snapshot;
+      Hashtable before = (Hashtable)state[0];
+      foreach (DictionaryEntry e in new Hashtable(m_byId))
+        if (!before.ContainsKey(e.Key))
+        {
+          ((Element)e.Value).m_parent = null;
+          Reference r = e.Value as Reference;
+          if (r != null)
+            r.m_deleted = true;
+        }
+      m_byId.Clear();
+      foreach (DictionaryEntry e in before)
+        m_byId[e.Key] = e.Value;
+      m_diagrams.Clear();
+      m_diagrams.AddRange((ArrayList)state[1]);
+      foreach (object[] item in (ArrayList)state[2])
+      {
+        Element e = (Element)item[0];
+        e.m_properties.Clear();
+        foreach (DictionaryEntry p in (Hashtable)item[1])
+          e.m_properties[p.Key] = p.Value;
+        e.m_parent = (Entity)item[2];
+        if (item[3] != null)
+        {
+          ((Entity)e).m_children.Clear();
+          ((Entity)e).m_children.AddRange((ArrayList)item[3]);
+        }
+        if (e is Link)
+        {
+          ((Link)e).Source = (Entity)item[4];
+          ((Link)e).Destination = (Entity)item[5];
+        }
+      }
+      foreach (object[] item in (ArrayList)state[3])
+      {
+        ReferenceCollection d = item[0] as ReferenceCollection;
+        if (d != null)
+        {
+          d.m_childRefs.Clear();
+          d.m_childRefs.AddRange((ArrayList)item[1]);
+          d.m_allRefs.Clear();
+          d.m_allRefs.AddRange((ArrayList)item[2]);
+          continue;
+        }
+        Reference r = (Reference)item[0];
+        r.m_properties.Clear();
+        foreach (DictionaryEntry p in (Hashtable)item[1])
+          r.m_properties[p.Key] = p.Value;
+        r.m_parentRef = (Reference)item[2];
+        r.m_childRefs.Clear();
+        r.m_childRefs.AddRange((ArrayList)item[3]);
+        r.m_deleted = (bool)item[4];
+      }
+      MarkChanged();
+    }
+
+    internal bool canDelete(Entity entity)
+    {
+      return entity.getUniqueName().getMetaclass() != "Project";
+    }
+
+    /// <summary>
+    /// Deletes an element, its children, the links to it and the references that show any of
+    /// them.
+    /// </summary>
+    internal void deleteEntity(Element element)
+    {
+      Entity entity = element as Entity;
+      if (entity != null)
+      {
+        foreach (Element child in new ArrayList(entity.m_children))
+          deleteEntity(child);
+        foreach (Element e in new ArrayList(m_byId.Values))
+        {
+          Link link = e as Link;
+          if (link != null && !link.isDeleted() && (link.Source == entity || link.Destination == entity))
+            deleteEntity(link);
+        }
+        foreach (ReferenceCollection d in m_diagrams)
+        {
+          Reference r = d.findReference(entity.getUniqueName().getID());
+          if (r != null)
+            r.delete();
+        }
+      }
+      Delete(element);
+    }
+  }
+}
+
+namespace Elrevia.Together.OpenAPI3.Model.Elements
+{
+  public partial class UniqueName
+  {
+    /// <summary>
+    /// The unique name as text: metaclass and id.
+    /// </summary>
+    public string getUin()
+    {
+      return getMetaclass() + ":" + getID();
+    }
+  }
+}

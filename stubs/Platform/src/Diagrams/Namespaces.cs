@@ -1,0 +1,23 @@
+// Namespaces the diagram folders import without using any type from them; each holds a marker so
+// that the namespace exists in the platform assembly.
+namespace Elrevia.Together.OpenAPI3.Browser { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Core.Common { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Core.Editing.PropertyEditors { internal class NamespaceMarker { } }
+namespace Elrevia.Together.Diagram { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Model.Elements.Diagram { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Model.Elements.Diagram.Nodes { internal class NamespaceMarker { } }
+namespace Elrevia.Together.DiagramManager { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Dialog { internal class NamespaceMarker { } }
+namespace Elrevia.Together.InternalAPI.DragAndDrop { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Actions.Impl { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Integration { internal class NamespaceMarker { } }
+namespace Elrevia.Together.Model { internal class NamespaceMarker { } }
+namespace Elrevia.Together.InternalAPI.Util.NavUtil { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Diagram.Element.Node { internal class NamespaceMarker { } }
+namespace Elrevia.Together.Core.Print { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Properties { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Model.Relations { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Diagram.Service { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Style { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.UI { internal class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Resources.Utils { internal class NamespaceMarker { } }

@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using com.tormera.modules.impl.nlayout;
+using com.tormera.modules.nlayout;
+using com.tormera.modules.nlayout.@event;
+using com.tormera.modules.nlayout.geometry;
+using com.tormera.modules.nlayout.graph.edge;
+using com.tormera.modules.nlayout.graph.info;
+using com.tormera.modules.nlayout.identification;
+using com.tormera.modules.nlayout.uml;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Layout
+{
+	public class LayoutEngineTests
+	{
+		// a class hierarchy of 12 vertices: child -> parent edges
+		static readonly string[] Names = { "Shape", "Circle", "Rect", "Square", "Poly", "Tri", "Canvas", "Render", "Style", "Color", "Point", "Brush" };
+		static readonly int[,] Edges = { { 1, 0 }, { 2, 0 }, { 3, 2 }, { 4, 0 }, { 5, 4 }, { 6, 7 }, { 7, 8 }, { 8, 9 }, { 0, 10 }, { 0, 8 }, { 11, 8 } };
+
+		class Diagram
+		{
+			public LayoutManager Manager;
+			public LayoutFactoryManager Factories;
+			public GraphElementId[] Vertices;
+			public GraphElementId[] EdgeIds;
+		}
+
+		static Diagram Build(bool hierarchical = false)
+		{
+			LServiceManagerImpl.install();
+			var d = new Diagram { Factories = LayoutAccess.getLayoutFactoryManager() };
+			d.Manager = d.Factories.getLayoutFactory().createLayoutManager(DiagramType.getDiagramType(DiagramType.CLASS), null);
+			IdGenerator ids = d.Factories.getIdentificationFactory().createIdGenerator();
+			d.Manager.setIdGenerator(ids);
+			d.Vertices = new GraphElementId[Names.Length];
+			for (int i = 0; i < Names.Length; i++)
+			{
+				d.Vertices[i] = ids.getWhiteId();
+				VertexInfo v = d.Factories.getGraphElementFactory().createVertexInfo(d.Vertices[i]);
+				v.setPosition(0, 0);
+				v.setSize(60 + 10 * (i % 3), 40);
+				d.Manager.vertexCreated(v, false);
+			}
+			d.EdgeIds = new GraphElementId[Edges.GetLength(0)];
+			for (int i = 0; i < d.EdgeIds.Length; i++)
+			{
+				d.EdgeIds[i] = ids.getWhiteId();
+				EdgeInfo e = d.Factories.getGraphElementFactory().createEdgeInfo(d.EdgeIds[i]);
+				e.setStartElementId(d.Vertices[Edges[i, 0]]);
+				e.setEndElementId(d.Vertices[Edges[i, 1]]);
+				e.setHierarchical(hierarchical);
+				d.Manager.edgeCreated(e, true);
+			}
+			return d;
+		}
+
+		static Dictionary<string, VertexInfo> ToMap(java.util.Iterator infos)
+		{
+			var map = new Dictionary<string, VertexInfo>();
+			while (infos != null && infos.hasNext())
+			{
+				VertexInfo v = (VertexInfo) infos.next();
+				map[v.getId().ToString()] = v;
+			}
+			return map;
+		}
+
+		static Dictionary<string, EdgeInfo> EdgeMap(java.util.Iterator infos)
+		{
+			var map = new Dictionary<string, EdgeInfo>();
+			while (infos != null && infos.hasNext())
+			{
+				EdgeInfo e = (EdgeInfo) infos.next();
+				map[e.getId().ToString()] = e;
+			}
+			return map;
+		}
+
+		static java.awt.Rectangle Box(VertexInfo v)
+		{
+			return new java.awt.Rectangle(v.getX(), v.getY(), v.getWidth(), v.getHeight());
+		}
+
+		static bool OnBorder(java.awt.Point p, java.awt.Rectangle r)
+		{
+			for (sbyte side = 12; side <= 18; side += 2)
+				if (BoxInfo.pointBelongToSide(r, side, p, 2))
+					return true;
+			return false;
+		}
+
+		static void AssertPlaced(Diagram d, LayoutResponse response, bool apart)
+		{
+			var vertices = ToMap(response.getVerticesInfos());
+			var edges = EdgeMap(response.getEdgesInfos());
+			Assert.Equal(Names.Length, d.Vertices.Count(id => vertices.ContainsKey(id.ToString())));
+			for (int i = 0; i < d.Vertices.Length && apart; i++)
+				for (int j = i + 1; j < d.Vertices.Length; j++)
+					Assert.False(Box(vertices[d.Vertices[i].ToString()]).intersects(Box(vertices[d.Vertices[j].ToString()])), Names[i] + " overlaps " + Names[j]);
+			for (int i = 0; i < d.EdgeIds.Length; i++)
+			{
+				java.util.ArrayList body = edges[d.EdgeIds[i].ToString()].getBody();
+				Assert.True(body.size() > 0);
+				java.awt.Point first = ((EdgeSegmentLine) body.get(0)).getOutPoint();
+				java.awt.Point last = ((EdgeSegmentLine) body.get(body.size() - 1)).getInPoint();
+				Assert.True(OnBorder(first, Box(vertices[d.Vertices[Edges[i, 0]].ToString()])), "edge " + i + " starts off its vertex at " + first);
+				Assert.True(OnBorder(last, Box(vertices[d.Vertices[Edges[i, 1]].ToString()])), "edge " + i + " ends off its vertex at " + last);
+			}
+		}
+
+		[Theory]
+		[InlineData("Sugiyama")]
+		[InlineData("UCLayout")]
+		[InlineData("SpringEmbedder")]
+		[InlineData("SimpleOrthogonal")]
+		[InlineData("SimpleOrthogonalBalanced")]
+		[InlineData("SimpleOrthogonalTree")]
+		[InlineData(null)]
+		public void EachAlgorithmPlacesVerticesApartAndEdgesOnTheirEnds(string algorithm)
+		{
+			Diagram d = Build();
+			LayoutResponse response = d.Manager.doLayout(d.Factories.getEventFactory().createLayoutRequest(algorithm));
+			// the spring embedder starts from random places and does not promise to end apart
+			AssertPlaced(d, response, algorithm != "SpringEmbedder");
+		}
+
+		[Fact]
+		public void SugiyamaPutsEveryParentInALayerAboveItsChildren()
+		{
+			Diagram d = Build(hierarchical: true);
+			var vertices = ToMap(d.Manager.doLayout(d.Factories.getEventFactory().createLayoutRequest("Sugiyama")).getVerticesInfos());
+			for (int i = 0; i < d.EdgeIds.Length; i++)
+			{
+				VertexInfo child = vertices[d.Vertices[Edges[i, 0]].ToString()], parent = vertices[d.Vertices[Edges[i, 1]].ToString()];
+				Assert.True(parent.getY() + parent.getHeight() <= child.getY(), Names[Edges[i, 1]] + " is not above " + Names[Edges[i, 0]]);
+			}
+		}
+
+		[Fact]
+		public void AlgorithmNamesFollowTheDiagramType()
+		{
+			Diagram d = Build();
+			Assert.Equal(6, d.Manager.getAlgorithmsNames().size());
+			d.Manager.setDiagramType(DiagramType.getDiagramType(DiagramType.SEQUENCE));
+			Assert.Equal(0, d.Manager.getAlgorithmsNames().size());
+		}
+
+		[Fact]
+		public void MovingAVertexReturnsItAndTheEdgesThatFollowIt()
+		{
+			Diagram d = Build();
+			d.Manager.doLayout(d.Factories.getEventFactory().createLayoutRequest("Sugiyama"));
+			VertexInfo moved = d.Factories.getGraphElementFactory().createVertexInfo(d.Vertices[9], new java.awt.Point(900, 900), new java.awt.Dimension(60, 40));
+			InfoStore changed = d.Manager.vertexReshaped(moved, false);
+			// the location was taken as sent, so only the edges it dragged along come back
+			Assert.False(changed.containsInfoForVertex(d.Vertices[9]));
+			var edges = EdgeMap(changed.getEdgesInfos());
+			Assert.Equal(new[] { d.EdgeIds[7].ToString() }, edges.Keys.ToArray());
+			java.util.ArrayList body = edges[d.EdgeIds[7].ToString()].getBody();
+			Assert.True(OnBorder(((EdgeSegmentLine) body.get(body.size() - 1)).getInPoint(), new java.awt.Rectangle(900, 900, 60, 40)));
+		}
+
+		[Fact]
+		public void AligningVerticesPutsTheirLeftSidesOnTheLeftmostOne()
+		{
+			Diagram d = Build();
+			var before = ToMap(d.Manager.doLayout(d.Factories.getEventFactory().createLayoutRequest("Sugiyama")).getVerticesInfos());
+			var ids = new java.util.ArrayList();
+			ids.add(d.Vertices[1]);
+			ids.add(d.Vertices[2]);
+			ids.add(d.Vertices[4]);
+			int left = new[] { 1, 2, 4 }.Min(i => before[d.Vertices[i].ToString()].getX());
+			InfoStore changed = d.Manager.alignVertices(ids, BoxInfo.LEFT_SIDE);
+			var after = ToMap(changed.getVerticesInfos());
+			foreach (int i in new[] { 1, 2, 4 })
+				Assert.Equal(left, after[d.Vertices[i].ToString()].getX());
+		}
+
+		[Fact]
+		public void PartialLayoutPlacesOnlyTheRequestedVerticesClearOfTheOthers()
+		{
+			Diagram d = Build();
+			var placed = ToMap(d.Manager.doLayout(d.Factories.getEventFactory().createLayoutRequest("Sugiyama")).getVerticesInfos());
+			PartialLayoutRequest request = d.Factories.getEventFactory().createPartialLayoutRequest();
+			int[] requested = { 9, 10, 11 };
+			VertexInfo shape = placed[d.Vertices[0].ToString()];
+			foreach (int i in requested)
+			{
+				// dropped on top of Shape
+				VertexInfo v = d.Factories.getGraphElementFactory().createVertexInfo(d.Vertices[i], new java.awt.Point(shape.getX(), shape.getY()), new java.awt.Dimension(60, 40));
+				d.Manager.vertexReshaped(v, false);
+				placed[d.Vertices[i].ToString()] = v;
+				request.getInfoStore().addVertexInfo(v);
+			}
+			var moved = ToMap(d.Manager.doPartialLayout(request).getVerticesInfos());
+			Assert.NotEmpty(moved);
+			foreach (var id in moved.Keys)
+				Assert.Contains(Array.FindIndex(d.Vertices, v => v.ToString() == id), requested);
+			foreach (var v in moved.Values)
+				placed[v.getId().ToString()] = v;
+			foreach (int i in requested)
+				for (int j = 0; j < Names.Length; j++)
+					Assert.True(i == j || !Box(placed[d.Vertices[i].ToString()]).intersects(Box(placed[d.Vertices[j].ToString()])), Names[i] + " overlaps " + Names[j]);
+		}
+
+		[Fact]
+		public void InnerLayoutKeepsTheChildrenInsideTheirGrownParent()
+		{
+			LServiceManagerImpl.install();
+			LayoutFactoryManager f = LayoutAccess.getLayoutFactoryManager();
+			LayoutManager m = f.getLayoutFactory().createLayoutManager(DiagramType.getDiagramType(DiagramType.CLASS), null);
+			IdGenerator ids = f.getIdentificationFactory().createIdGenerator();
+			m.setIdGenerator(ids);
+			GraphElementId parent = ids.getWhiteId();
+			m.vertexCreated(f.getGraphElementFactory().createVertexInfo(parent, new java.awt.Point(10, 10), new java.awt.Dimension(100, 80)), false);
+			var children = new GraphElementId[4];
+			for (int i = 0; i < children.Length; i++)
+			{
+				children[i] = ids.getWhiteId();
+				VertexInfo v = f.getGraphElementFactory().createVertexInfo(children[i], new java.awt.Point(20, 20), new java.awt.Dimension(50, 30));
+				v.setParentId(parent);
+				m.vertexCreated(v, false);
+				if (i > 0)
+				{
+					EdgeInfo e = f.getGraphElementFactory().createEdgeInfo(ids.getWhiteId());
+					e.setStartElementId(children[i]);
+					e.setEndElementId(children[0]);
+					m.edgeCreated(e, true);
+				}
+			}
+			var placed = ToMap(m.doInnerLayout(f.getEventFactory().createInnerLayoutRequest(parent, "Sugiyama")).getInfoStore().getVerticesInfos());
+			java.awt.Rectangle outer = Box(placed[parent.ToString()]);
+			for (int i = 0; i < children.Length; i++)
+			{
+				Assert.True(outer.contains(Box(placed[children[i].ToString()])), "child " + i + " outside its parent");
+				for (int j = i + 1; j < children.Length; j++)
+					Assert.False(Box(placed[children[i].ToString()]).intersects(Box(placed[children[j].ToString()])));
+			}
+		}
+	}
+}
