@@ -7,7 +7,6 @@ using com.ms.vjsharp.lang;
 using java.lang;
 using java.util;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.Model.Utils.Annotations;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Model.Utils.Batch;
 
@@ -20,7 +19,7 @@ namespace Elrevia.Together.XMIExchange
 	/// Exports the model to XMI 1.1.
 	/// </summary>
 	/// 
-	public class XMI11Export
+	public partial class XMI11Export
 	{
 
     #region Constants
@@ -631,7 +630,13 @@ namespace Elrevia.Together.XMIExchange
     {
       if (uniqueName == null)
         return null;
-      return (String) _exportedElements.get(uniqueName);
+      java.util.Enumeration keys = _exportedElements.keys();
+      while (keys.hasMoreElements()) {
+        Object key = keys.nextElement();
+        if (uniqueName.Equals(key.ToString()))
+          return (String) _exportedElements.get(key);
+      }
+      return null;
     }
 
     ///<summary>
@@ -641,7 +646,7 @@ namespace Elrevia.Together.XMIExchange
     {
       if (rwiElement == null)
         return null;
-      String uniqueName = rwiElement.getPropertyValue("$uniqueName");
+      UniqueName uniqueName = rwiElement.getUniqueName();
       if (uniqueName == null)
         return null;
       return (String) _exportedElements.get(uniqueName);
@@ -955,7 +960,7 @@ namespace Elrevia.Together.XMIExchange
       }
 
       //Adds export incompatible element to the collection for warning handling.
-      if (!isCompatible && !_incompatibleElements.contains(entity))
+      if (!isCompatible && !_incompatibleElements.containsKey(entity))
         addIncompatibleElement(entity, diagram);
 
       return isCompatible;

@@ -133,7 +133,7 @@ namespace Elrevia.Together.Tests.Audits
 			string manifest = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "audit", "velbero.xml");
 			StaticAnalyzer analyzer = StaticAnalyzer.getInstance();
 			Assert.True(analyzer.init(new[] { manifest }, null, null));
-			IAnalyzerRegistry registry = analyzer.getCodeInspector("audit").getRegistry();
+			IAnalyzerRegistry registry = analyzer.getCodeInspector("Audit").getRegistry();
 			AptModel model = BuildTree();
 			var project = new com.elrevia.velbero.core.misc.Project("demo", model, true, AptObject.CSHARP_LANGUAGE);
 			project.addDeclaration(model);
@@ -144,9 +144,9 @@ namespace Elrevia.Together.Tests.Audits
 		}
 
 		[Fact]
-		public void DeclarationRuleReportsStaticFieldThatIsNotFinal()
+		public void DeclarationRuleReportsOneCharacterVariableName()
 		{
-			Assert.Equal(new[] { "NFSA@2" }, Audit("NFSA"));
+			Assert.Equal(new[] { "UCVN@5" }, Audit("UCVN"));
 		}
 
 		[Fact]

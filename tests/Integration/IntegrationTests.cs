@@ -20,7 +20,7 @@ namespace Elrevia.Together.Tests.Integration
         {
             public bool Applicable = true, Applies = true;
             public ArrayList Calls = new ArrayList();
-            public string Id { get { return "$qa_audit"; } }
+            public string Id { get { return "$refactoring.tools.Rename"; } }
             public ActionKind Kind { get { return ActionKind.Default; } }
             public IActionUIDescriptor GetUIDescriptor(IActionContext context) { return null; }
             public bool IsApplicable(IActionContext context) { return Applicable; }
@@ -43,13 +43,13 @@ namespace Elrevia.Together.Tests.Integration
 
             try
             {
-                Assert.Equal(3u, MainMenuHelper.GetStateForMenu(773));
+                Assert.Equal(3u, MainMenuHelper.GetStateForMenu(787));
                 action.Applies = false;
-                Assert.Equal(1u, MainMenuHelper.GetStateForMenu(773));
+                Assert.Equal(1u, MainMenuHelper.GetStateForMenu(787));
                 action.Applicable = false;
-                Assert.Equal(17u, MainMenuHelper.GetStateForMenu(773));
+                Assert.Equal(17u, MainMenuHelper.GetStateForMenu(787));
 
-                MainMenuHelper.ExecuteAction(773);
+                MainMenuHelper.ExecuteAction(787);
                 Assert.Equal(new object[] { "Apply AREA_MAIN_MENU", "PostApply AREA_MAIN_MENU" }, action.Calls.ToArray());
                 Assert.Throws<ArgumentException>(() => MainMenuHelper.ExecuteAction(1));
             }

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Diagnostics;
 using Elrevia.Together.XMIExchange.Actions;
-using Elrevia.Together.OpenAPI3.Model.Extensibility;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 
 namespace Elrevia.Together.XMIExchange.Actions {

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.XMIExchange.Wizards;
-using Elrevia.Together.OpenAPI3.CommandModel;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
 

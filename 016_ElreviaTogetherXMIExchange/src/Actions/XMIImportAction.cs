@@ -4,7 +4,6 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.XMIExchange.Wizards;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Actions;
-using Elrevia.Together.OpenAPI3.CommandModel;
 using Elrevia.Together.InternalAPI.Util;
 using Elrevia.Together.InternalAPI.License;
 

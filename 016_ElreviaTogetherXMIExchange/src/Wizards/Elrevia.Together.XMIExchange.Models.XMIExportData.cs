@@ -5,7 +5,7 @@ namespace Elrevia.Together.XMIExchange.Wizards
     using Elrevia.Together.OpenAPI3.IDECore;
     using Elrevia.Together.OpenAPI3.IDECore.Project;
 
-    public class XMIExportData
+    public partial class XMIExportData
     {
         Entity theProject;
         string fileName;

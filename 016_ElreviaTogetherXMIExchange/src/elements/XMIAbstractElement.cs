@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using com.ms.vjsharp.lang;
-using Elrevia.Together.OpenAPI3.CommandModel;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.XMIExchange.util;
 
@@ -21,6 +20,8 @@ namespace Elrevia.Together.XMIExchange.elements {
       myWriter = writer;
       myDiagram = diagram;
     }
+    public const String UML = "UML";
+
     public String myName;
     public XMLWriter myWriter;
     public XMIDiagram myDiagram;
@@ -289,6 +290,38 @@ namespace Elrevia.Together.XMIExchange.elements {
       String result = null;
       return result;
     }
-  } // end of XMIAbstractElement
+  
+    /// <summary>
+    /// Builds a link element (imported after all ends exist); the default has none to build.
+    /// </summary>
+    public virtual Entity createRwiElement(){
+      return myElement;
+    }
+
+    public virtual Entity createRwiElement(Entity parent, String pattern){
+      return createRwiElement(parent);
+    }
+
+    public virtual void setReference(int role, String idref){
+    }
+
+    public virtual void setParent(String idref){
+    }
+
+    /// <summary>
+    /// Creates a link of the given metaclass from source to destination, as a child of the
+    /// source.
+    /// </summary>
+    public static Entity createLink(Entity source, Entity destination, String metaclass){
+      Entity template = source.getModel().createEntityTemplate();
+      template.setObjectPropertyValue("Source", source);
+      template.setObjectPropertyValue("Destination", destination);
+      if (!((Container)source).canCreateChildEntity(metaclass, template)) {
+        throw new XMIException("xmi.import.error.cannot.create.link2", metaclass,
+          source.getPropertyValue("$name"), destination.getPropertyValue("$name"));
+      }
+      return ((Container)source).createChildEntity(metaclass, template);
+    }
+} // end of XMIAbstractElement
 
 } // end of namespace Elrevia.Together.XMIExchange.elements

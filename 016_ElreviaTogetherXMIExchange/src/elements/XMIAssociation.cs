@@ -314,5 +314,34 @@ namespace Elrevia.Together.XMIExchange.elements
                 base.addStereotype();
             }
         }
-    }
+    
+        /// <summary>
+        /// Creates the link between the participants of the two ends, the first end being the
+        /// client (source); an aggregate end makes it an aggregation.
+        /// </summary>
+        public override Entity createRwiElement()
+        {
+            if (myAssociationEnd1 == null || myAssociationEnd2 == null)
+            {
+                throw new XMIException("xmi.import.error.cannot.create.null", ASSOCIATION + " " + myID);
+            }
+            Entity client = XMI11Import.getElement(myAssociationEnd1.getReference());
+            Entity supplier = XMI11Import.getElement(myAssociationEnd2.getReference());
+            if (client == null || supplier == null)
+            {
+                throw new XMIException("xmi.import.error.cannot.create.null", ASSOCIATION + " " + myID);
+            }
+            string kind = myAssociationEnd1.isAggregate() || myAssociationEnd2.isAggregate()
+                ? "Aggregates Link" : "Association Link";
+            myElement = createLink(client, supplier, kind);
+            if (myName1 != null && myName1.Length > 0 && myElement.canSetPropertyValue("@label", myName1))
+            {
+                myElement.setPropertyValue("@label", myName1);
+            }
+            XMIMultiplicity.setClientCardinality(myElement, myAssociationEnd1.getMultiplicity());
+            XMIMultiplicity.setSupplierCardinality(myElement, myAssociationEnd2.getMultiplicity());
+            XMI11Import.addElement(myID, myElement);
+            return myElement;
+        }
+}
 }

@@ -127,7 +127,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		public override void  writeXMI11Element()
 		{
 			base.writeXMI11Element();
-			Link link = myElement;
+			Link link = (Link)myElement;
 			Entity otherEnd = null;
 			System.String cardinality;
 			System.String cardinalityKey;

@@ -76,7 +76,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		{
 			base.writeXMI11Element();
 			Diagnostic.print("Writing out " + this.myName + ", visible " + (this.visible ? "true" : "false"));
-			Link link = myElement;
+			Link link = (Link)myElement;
 			Entity classA = ((Entity) link.Source);
 			Entity  classB = ((Entity) link.Destination);
 			// A link missing either end is skipped completely, and no start tag is written.
@@ -126,7 +126,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		/// </exception>
 		private void  writeAssociationEndRole(System.String end)
 		{
-			Link link = myElement;
+			Link link = (Link)myElement;
 			Entity otherEnd = null;
 			System.String cardinality;
 			System.String role;

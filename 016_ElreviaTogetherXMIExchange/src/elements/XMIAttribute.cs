@@ -118,7 +118,7 @@ namespace Elrevia.Together.XMIExchange.elements
 			}
 			//Datatype
 			myWriter.writeStartTag(XMIHeader.UML, "StructuralFeature.type", true);
-			Model exportModel = InterchangeUtils.getExportData().getModel();
+			Elrevia.Together.OpenAPI3.Model.Elements.Model exportModel = InterchangeUtils.getExportData().getModel();
 			Entity typeIdentifier = null;
 
 			String datatypeID;

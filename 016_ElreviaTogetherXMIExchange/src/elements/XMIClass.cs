@@ -128,7 +128,7 @@ namespace Elrevia.Together.XMIExchange.elements
                     }
 
                     String baseClass = myElement.getPropertyValue("Extends");
-                    Model model = InterchangeUtils.getExportData().getModel();
+                    Elrevia.Together.OpenAPI3.Model.Elements.Model model = InterchangeUtils.getExportData().getModel();
                     Entity ole = null;
                     if (baseClass!=null)
                     {
@@ -151,7 +151,7 @@ namespace Elrevia.Together.XMIExchange.elements
 
                     if (ole!=null)
                     {
-                        String id = XMI11Export.getElementID(ole);
+                        String id = getGeneralizationID(ole);
 
                         myWriter.writeStartTag("UML", "GeneralizableElement.generalization", true);
 
@@ -264,10 +264,10 @@ namespace Elrevia.Together.XMIExchange.elements
                                 // applied to the replacement element only after the deletion.
                                 String e = myElement.getPropertyValue("$name");
                                 stereotypedElement.setPropertyValue("originalName", myElement.getPropertyValue("originalName"));
-                                stereotypedElement.setPropertyValue("$private", BooleanUtil.toString(myElement.hasProperty("$private")));
-                                stereotypedElement.setPropertyValue("$abstract", BooleanUtil.toString(myElement.hasProperty("$abstract")));
-                                stereotypedElement.setPropertyValue("$final", BooleanUtil.toString(myElement.hasProperty("$final")));
-                                stereotypedElement.setPropertyValue("Static", BooleanUtil.toString(myElement.hasProperty("Static")));
+                                stereotypedElement.setPropertyValue("$private", BooleanUtil.toPropertyValue(myElement.hasProperty("$private")));
+                                stereotypedElement.setPropertyValue("$abstract", BooleanUtil.toPropertyValue(myElement.hasProperty("$abstract")));
+                                stereotypedElement.setPropertyValue("$final", BooleanUtil.toPropertyValue(myElement.hasProperty("$final")));
+                                stereotypedElement.setPropertyValue("Static", BooleanUtil.toPropertyValue(myElement.hasProperty("Static")));
                                 // The flags above are copied as "is present" booleans from the old
                                 // element. Deleting it must come after they are read.
                                 myElement.delete();

@@ -153,7 +153,7 @@ namespace Elrevia.Together.XMIExchange.elements
             string name;
             while (entities.hasMoreElements())
             {
-                Element current_entity = entities.next();
+                Entity current_entity = entities.next();
                 metaclass = current_entity.getUniqueName().getMetaclass();
                 name = ((PropertyMap) current_entity).getPropertyValue("$name");
                 if ("Dependency Link".Equals(metaclass))

@@ -13,9 +13,9 @@ namespace Elrevia.Together.XMIExchange.elements
     {
         public const string DATATYPE = "DataType";
         private string dtName;
-        private static Hashtable java_conversionTable;
-        private static Hashtable cs_conversionTable;
-        private static Hashtable vb_conversionTable;
+        private static Hashtable java_conversionTable = new Hashtable();
+        private static Hashtable cs_conversionTable = new Hashtable();
+        private static Hashtable vb_conversionTable = new Hashtable();
 
         public XMIDataType()
         {

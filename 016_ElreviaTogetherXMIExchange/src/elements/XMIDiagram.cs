@@ -350,7 +350,7 @@ namespace Elrevia.Together.XMIExchange.elements
         private static Rectangle getBounds(Reference reference)
         {
             String bounds = ((PropertyMap)reference).getPropertyValue("bounds");
-            Rectangle result = _2(bounds);
+            Rectangle result = parseBounds(bounds);
             return result;
         }
 

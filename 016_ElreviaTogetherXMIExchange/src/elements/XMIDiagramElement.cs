@@ -307,7 +307,7 @@ namespace Elrevia.Together.XMIExchange.elements {
 	                		Diagnostic.print("Shortcut to DIAGRAM");
 	                	}
 	                	
-		                if (XMI11Import.isElementAlreadyCreated(reference)) {
+		                if (XMI11Import.isElementAlreadyCreated(element)) {
 		                    Diagnostic.print("This is shortcut!");
 		                    property.setPropertyValue("Shortcut", bool.TrueString);
 		                }

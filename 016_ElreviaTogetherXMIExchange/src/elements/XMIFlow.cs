@@ -233,5 +233,24 @@ namespace Elrevia.Together.XMIExchange.elements
 
             return myElement;
         }
-    }
+    
+        /// <summary>
+        /// Creates the object flow from the source to the target state.
+        /// </summary>
+        public override Entity createRwiElement()
+        {
+            Entity source = XMI11Import.getElement(sourceID);
+            Entity target = XMI11Import.getElement(targetID);
+            if (source == null || target == null)
+            {
+                throw new XMIException("xmi.import.error.cannot.create.null", FLOW + " " + myID);
+            }
+            myElement = createLink(source, target, "Object Flow");
+            if (flowName != null && flowName.Length > 0 && myElement.canSetPropertyValue("@label", flowName))
+            {
+                myElement.setPropertyValue("@label", flowName);
+            }
+            return myElement;
+        }
+}
 }

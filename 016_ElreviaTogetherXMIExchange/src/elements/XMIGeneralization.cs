@@ -330,5 +330,25 @@ namespace Elrevia.Together.XMIExchange.elements
             System.String tempString = this.childId;
             return tempString;
         }
-    }
+    
+        /// <summary>
+        /// Creates the inheritance link from child to parent; a class below an interface gets an
+        /// implementation link.
+        /// </summary>
+        public override Entity createRwiElement()
+        {
+            Entity child = XMI11Import.getElement(childId);
+            Entity parent = XMI11Import.getElement(parentId);
+            if (child == null || parent == null)
+            {
+                throw new XMIException("xmi.import.error.cannot.create.null", GENERALIZATION + " " + myID);
+            }
+            String kind = "Interface".Equals(parent.getUniqueName().getMetaclass())
+                && !"Interface".Equals(child.getUniqueName().getMetaclass())
+                ? "Implementation Link" : "Generalization Link";
+            myElement = createLink(child, parent, kind);
+            XMI11Import.addElement(myID, myElement);
+            return myElement;
+        }
+}
 }

@@ -103,7 +103,7 @@ namespace Elrevia.Together.XMIExchange.elements
     private void setMessageOperation(Entity rwiOperation)
     {
       // create a dependency link between the message and the operation
-      Model   model         = myElement.getModel();
+      Elrevia.Together.OpenAPI3.Model.Elements.Model   model         = myElement.getModel();
       Entity  entityTemplate= model.createEntityTemplate();
 			// Links are created by template with the numeric unique-name ids written as strings
 			// for Source and Destination.
@@ -128,7 +128,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		public override void writeXMI11Element()
 		{
 			base.writeXMI11Element();			
-			Link		rwiMessage		  = myElement;
+			Link		rwiMessage		  = (Link)myElement;
 			System.String	name;
 			System.String	labelName;
       Entity	rwiEntity;
@@ -374,7 +374,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		private void createMessage(Entity fromElement, Entity toElement)
 		{
 			Entity	link = null;
-			Model	model = fromElement.getModel();
+			Elrevia.Together.OpenAPI3.Model.Elements.Model	model = fromElement.getModel();
 			Entity	entityTemplate = model.createEntityTemplate();
 			
 			System.String	sourceID = new java.lang.Integer(((Entity) fromElement).getUniqueName().getID()).ToString();
@@ -423,7 +423,7 @@ namespace Elrevia.Together.XMIExchange.elements
 				{
 					if (myElement.canSetPropertyValue("@label", name))
 					{
-						Property property = myElement.setPropertyValue("@label", name); 
+						myElement.setPropertyValue("@label", name); 
 					}
 				}
 

@@ -13,6 +13,7 @@ namespace Elrevia.Together.XMIExchange.elements
         public const string OPERATION = "Operation";
 
         public string elementKind = OPERATION;
+        public const string CONCURRENCY = "concurrency";
 
         bool subroutine = false;
 
@@ -82,7 +83,7 @@ namespace Elrevia.Together.XMIExchange.elements
 
             myWriter.writeStartTag(UML, myName);
             myWriter.writeAttribute("xmi.id", myID);
-            string name = ((PropertyMap)myElement).getPropertyValue(PropertyMap.NAME);
+            string name = ((PropertyMap)myElement).getPropertyValue(XMIPropertySet.NAME);
             myWriter.writeAttribute("name", name, true);
             myWriter.writeAttribute("visibility", visibilityValue());
             myWriter.writeAttribute("isSpecification", isSpecificationValue(), true);
@@ -117,7 +118,7 @@ namespace Elrevia.Together.XMIExchange.elements
             paramName = name + '.' + RETURN;
             languageType = ((PropertyMap)myElement).getPropertyValue("TypeName");
 
-            paramType = ((PropertyMap)myElement).getPropertyValue(PropertyMap.TYPE_REFERENCED_ELEMENT);
+            paramType = ((PropertyMap)myElement).getPropertyValue(XMIPropertySet.TYPE_REFERENCED_ELEMENT);
 
             // paramEntity is still null at this point, so the return parameter is always written
             // from the language type name and paramType is read but not used.
@@ -153,12 +154,12 @@ namespace Elrevia.Together.XMIExchange.elements
                     // Reset for each parameter so that an entity resolved for an earlier parameter
                     // is never reused when this one has no referenced type.
                     paramEntity = null;
-                    paramName = propertyValue.getPropertyValue(PropertyMap.NAME);
+                    paramName = propertyValue.getPropertyValue(XMIPropertySet.NAME);
                     languageType = propertyValue.getPropertyValue("TypeName");
 
-                    paramType = propertyValue.getPropertyValue(PropertyMap.TYPE_REFERENCED_ELEMENT);
+                    paramType = propertyValue.getPropertyValue(XMIPropertySet.TYPE_REFERENCED_ELEMENT);
                     if (paramType != null) {
-                        Model model = ((Element)myElement).getModel();
+                        Elrevia.Together.OpenAPI3.Model.Elements.Model model = ((Element)myElement).getModel();
                         // A referenced type is resolved only among the entities included in this
                         // export; if it is not found, the parameter falls back to its plain type
                         // name.
@@ -203,8 +204,8 @@ namespace Elrevia.Together.XMIExchange.elements
         */
         public override Entity createRwiElement(Entity parent, string pattern) {
             Entity scope = parent;
-            string name = ((PropertyMap)parent).getPropertyValue(PropertyMap.NAME);
-            string originalName = ((PropertyMap)parent).getPropertyValue(PropertyMap.ORIGINAL_NAME);
+            string name = ((PropertyMap)parent).getPropertyValue(XMIPropertySet.NAME);
+            string originalName = ((PropertyMap)parent).getPropertyValue(XMIPropertySet.ORIGINAL_NAME);
 
             // A deleted parent only produces a console message; creation still goes ahead.
             if (((Element)scope).isDeleted())
@@ -268,7 +269,7 @@ namespace Elrevia.Together.XMIExchange.elements
             if (((PropertyMap)myElement).canAddProperty("Params", paramVal)) {
                 ((PropertyMap)myElement).addProperty("Params", paramVal);
             } else {
-                throw new XMIException("Cannot_set_parameters__31",paramVal, ((PropertyMap)myElement).getPropertyValue(PropertyMap.NAME));
+                throw new XMIException("Cannot_set_parameters__31",paramVal, ((PropertyMap)myElement).getPropertyValue(XMIPropertySet.NAME));
             }
         }
 
@@ -365,6 +366,13 @@ namespace Elrevia.Together.XMIExchange.elements
             XMI11Export.addTaggedValue((Element)myElement, myWriter, myID, "Output");
             //Time
             XMI11Export.addTaggedValue((Element)myElement, myWriter, myID, "Time");
+        }
+
+        /// <summary>
+        /// A synchronized operation is guarded; any other is sequential.
+        /// </summary>
+        public virtual string concurrencyValue() {
+            return "True".Equals(((PropertyMap)myElement).getPropertyValue(XMIPropertySet.SYNCHRONIZED)) ? "guarded" : "sequential";
         }
 
         public virtual bool isSubroutine ()

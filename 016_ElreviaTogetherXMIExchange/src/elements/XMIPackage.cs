@@ -72,7 +72,7 @@ namespace Elrevia.Together.XMIExchange.elements
             XMI11Export.createInteraction(myWriter);
             XMI11Export.createStateMachine(myID);
 
-            string name = ((PropertyMap)myElement).getPropertyValue(PropertyMap.NAME);
+            string name = ((PropertyMap)myElement).getPropertyValue(XMIPropertySet.NAME);
 
             string metaclass = ((Element)myElement).getUniqueName().getMetaclass();
 
@@ -180,9 +180,8 @@ namespace Elrevia.Together.XMIExchange.elements
 
             if (toBeExported) {
                 // This second pass runs after the package is closed, so it appears as a sibling
-                // element with the same ID. Since this constructor leaves componentsOnly false,
-                // the second pass again writes non-component children only.
-                XMIPackage xmiPackage = new XMIPackage( myWriter, myElement, myDiagram);
+                // element with the same ID, and writes the components and subsystems only.
+                XMIPackage xmiPackage = new XMIPackage( myWriter, myElement, myDiagram, true);
                 xmiPackage.setForRoseExport();
                 xmiPackage.writeXMI11Element();
             }
@@ -216,7 +215,7 @@ namespace Elrevia.Together.XMIExchange.elements
                 {
                     myElement = ((Container)parent).createChildEntity(PACKAGE, null);
                 } else {
-                    throw new XMIException("Can_not_create_sub_package_on__5",((PropertyMap)parent).getPropertyValue(PropertyMap.NAME));
+                    throw new XMIException("Can_not_create_sub_package_on__5",((PropertyMap)parent).getPropertyValue(XMIPropertySet.NAME));
                 }
             }else{
                 throw new XMIException("xmi.import.error.cannot.create", PACKAGE);

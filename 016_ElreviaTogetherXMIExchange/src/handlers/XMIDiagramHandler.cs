@@ -3,17 +3,9 @@ using System.Windows.Forms;
 using Elrevia.Together.XMIExchange.util;
 using Elrevia.Together.XMIExchange.elements;
 using Elrevia.Together.OpenAPI3;
-using Elrevia.Together.OpenAPI3.Utility;
-using Elrevia.Together.OpenAPI3.PI;
-using Elrevia.Together.OpenAPI3.PI.Utility;
 using Elrevia.Together.OpenAPI3.Model;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Utils;
-using Elrevia.Together.OpenAPI3.Model.Metrics;
-using Elrevia.Together.OpenAPI3.Model.Diagrams;
-using Elrevia.Together.InternalAPI.Core;
-using Elrevia.Together.InternalAPI.Model.Elements;
-using Elrevia.Together.OpenAPI3.Model.Search;
 
 namespace Elrevia.Together.XMIExchange.handlers{	
 	/// <summary>

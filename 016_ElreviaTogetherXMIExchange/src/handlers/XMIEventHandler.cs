@@ -3,17 +3,9 @@ using System.Windows.Forms;
 using Elrevia.Together.XMIExchange.util;
 using Elrevia.Together.XMIExchange.elements;
 using Elrevia.Together.OpenAPI3;
-using Elrevia.Together.OpenAPI3.Utility;
-using Elrevia.Together.OpenAPI3.PI;
-using Elrevia.Together.OpenAPI3.PI.Utility;
 using Elrevia.Together.OpenAPI3.Model;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Utils;
-using Elrevia.Together.OpenAPI3.Model.Metrics;
-using Elrevia.Together.OpenAPI3.Model.Diagrams;
-using Elrevia.Together.InternalAPI.Core;
-using Elrevia.Together.InternalAPI.Model.Elements;
-using Elrevia.Together.OpenAPI3.Model.Search;
 
 namespace Elrevia.Together.XMIExchange.handlers{	
 	/// <summary>
@@ -36,12 +28,30 @@ namespace Elrevia.Together.XMIExchange.handlers{
 			m_xmiMode = 0;
 		}
 
+		/// <summary>
+		/// A parameter of the event switches to mode 1 until it ends; its name is the argument.
+		/// </summary>
+		public override XMLParserHandler startElement(System.String uri,System.String localName,System.String qName) {
+			if ("Parameter".Equals(localName)) {
+				myCurrentElement = localName;
+				m_xmiMode = 1;
+				currentParameter = new XMIParameter(myRwiElement);
+				return this;
+			}
+			return base.startElement(uri,localName,qName);
+		}
+
+		public override void endElement(System.String uri,System.String localName,System.String qName) {
+			if ("Parameter".Equals(localName)) {
+				m_xmiMode = 0;
+				currentParameter = null;
+			}
+		}
+
 		#region setAttribute
 
 		public override void setAttribute(System.String url,System.String localName,System.String value) {
 			try {
-				// m_xmiMode and currentParameter are never changed in this class, so the argument
-				// branch only runs if a subclass sets them.
 				if (m_xmiMode == 1) {
 					if ("name".Equals(localName) && currentParameter != null) {
 						((XMIEvent) myXMIElement).setArgument(value);

@@ -3,17 +3,9 @@ using System.Windows.Forms;
 using Elrevia.Together.XMIExchange.elements;
 using Elrevia.Together.XMIExchange.util;
 using Elrevia.Together.OpenAPI3;
-using Elrevia.Together.OpenAPI3.Utility;
-using Elrevia.Together.OpenAPI3.PI;
-using Elrevia.Together.OpenAPI3.PI.Utility;
 using Elrevia.Together.OpenAPI3.Model;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Utils;
-using Elrevia.Together.OpenAPI3.Model.Metrics;
-using Elrevia.Together.OpenAPI3.Model.Diagrams;
-using Elrevia.Together.InternalAPI.Core;
-using Elrevia.Together.InternalAPI.Model.Elements;
-using Elrevia.Together.OpenAPI3.Model.Search;
 
 namespace Elrevia.Together.XMIExchange.handlers{	
 	public partial class XMIHandler : XMLParserHandler
@@ -50,7 +42,8 @@ namespace Elrevia.Together.XMIExchange.handlers{
 			// Records the latest child name so subclasses can tell which nested element an
 			// attribute belongs to.
 			myCurrentElement = localName;
-			XMLParserHandler obj = this;
+			enterRole(localName);
+			XMLParserHandler obj = createHandler(localName);
 			return obj;
 		}
 

@@ -5,7 +5,6 @@ namespace Elrevia.Together.XMIExchange.handlers
 	using com.ms.vjsharp.lang;
 	using com.ms.vjsharp.util;
 	using Entity = Elrevia.Together.OpenAPI3.Model.Elements.Entity;
-	using Stereotype = Elrevia.Together.OpenAPI3.Model.Elements.Stereotype;
 	using XMIElement = Elrevia.Together.XMIExchange.elements.XMIElement;
 	using XMIModel = Elrevia.Together.XMIExchange.elements.XMIModel;
 	using XMIStereotype = Elrevia.Together.XMIExchange.elements.XMIStereotype;

@@ -5,9 +5,6 @@ namespace Elrevia.Together.XMIExchange.handlers
 	using com.ms.vjsharp.lang;
 	using com.ms.vjsharp.util;
 	using Entity = Elrevia.Together.OpenAPI3.Model.Elements.Entity;
-	using Operation = Elrevia.Together.OpenAPI3.Model.Elements.Operation;
-	using Stereotype = Elrevia.Together.OpenAPI3.Model.Elements.Stereotype;
-	using VirtualNode = Elrevia.Together.OpenAPI3.VirtualNode;
 	using XMIElement = Elrevia.Together.XMIExchange.elements.XMIElement;
 	using XMIOperation = Elrevia.Together.XMIExchange.elements.XMIOperation;
 	using XMIException = Elrevia.Together.XMIExchange.util.XMIException;

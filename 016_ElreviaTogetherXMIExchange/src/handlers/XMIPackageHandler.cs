@@ -4,12 +4,10 @@ namespace Elrevia.Together.XMIExchange.handlers
 	using com.ms.vjsharp.cor;
 	using com.ms.vjsharp.lang;
 	using com.ms.vjsharp.util;
-	using VirtualNode = Elrevia.Together.OpenAPI3.VirtualNode;
 	using Entity = Elrevia.Together.OpenAPI3.Model.Elements.Entity;
 	using XMIElement = Elrevia.Together.XMIExchange.elements.XMIElement;
 	using XMIPackage = Elrevia.Together.XMIExchange.elements.XMIPackage;
 	using XMIModel = Elrevia.Together.XMIExchange.elements.XMIModel;
-	using ModelElement = Elrevia.Together.OpenAPI3.Model.Elements.ModelElement;
 	using XMIException = Elrevia.Together.XMIExchange.util.XMIException;
 	using XMI11Import = Elrevia.Together.XMIExchange.util.XMI11Import;
 

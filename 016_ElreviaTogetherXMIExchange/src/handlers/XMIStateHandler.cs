@@ -10,7 +10,6 @@ namespace Elrevia.Together.XMIExchange.handlers
 	using XMIState = Elrevia.Together.XMIExchange.elements.XMIState;
 	using XMIException = Elrevia.Together.XMIExchange.util.XMIException;
 	using XMI11Import = Elrevia.Together.XMIExchange.util.XMI11Import;
-	using State = Elrevia.Together.OpenAPI3.Model.Elements.State;
 
 /// <summary>
 /// States are queued in pass 1 with their name and created in pass 2 in the same order.

@@ -4,9 +4,6 @@ namespace Elrevia.Together.XMIExchange.handlers
 	using com.ms.vjsharp.lang;
 	using com.ms.vjsharp.util;
 	using Entity = Elrevia.Together.OpenAPI3.Model.Elements.Entity;
-	using Stereotype = Elrevia.Together.OpenAPI3.Model.Elements.Stereotype;
-	using Port = Elrevia.Together.OpenAPI3.Model.Diagrams.Port;
-	using Link = Elrevia.Together.OpenAPI3.Model.Diagrams.Link;
 	using XMIElement = Elrevia.Together.XMIExchange.elements.XMIElement;
 	using XMIStereotype = Elrevia.Together.XMIExchange.elements.XMIStereotype;
 	using XMIException = Elrevia.Together.XMIExchange.util.XMIException;

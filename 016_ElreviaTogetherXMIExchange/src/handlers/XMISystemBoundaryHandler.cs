@@ -4,7 +4,6 @@ namespace Elrevia.Together.XMIExchange.handlers
 	using com.ms.vjsharp.lang;
 	using com.ms.vjsharp.util;
 	using Entity = Elrevia.Together.OpenAPI3.Model.Elements.Entity;
-	using VirtualNode = Elrevia.Together.OpenAPI3.VirtualNode;
 	using XMIElement = Elrevia.Together.XMIExchange.elements.XMIElement;
 	using XMISystemBoundary = Elrevia.Together.XMIExchange.elements.XMISystemBoundary;
 	using XMIException = Elrevia.Together.XMIExchange.util.XMIException;

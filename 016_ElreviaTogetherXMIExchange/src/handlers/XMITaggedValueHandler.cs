@@ -5,7 +5,6 @@ namespace Elrevia.Together.XMIExchange.handlers
 	using com.ms.vjsharp.lang;
 	using com.ms.vjsharp.util;
 	using Entity = Elrevia.Together.OpenAPI3.Model.Elements.Entity;
-	using ModelElement = Elrevia.Together.OpenAPI3.Model.Elements.ModelElement;
 	using XMIElement = Elrevia.Together.XMIExchange.elements.XMIElement;
 	using XMIAbstractElement = Elrevia.Together.XMIExchange.elements.XMIAbstractElement;
 	using XMITaggedValue = Elrevia.Together.XMIExchange.elements.XMITaggedValue;

@@ -4,10 +4,8 @@ namespace Elrevia.Together.XMIExchange.handlers
 	using com.ms.vjsharp.cor;
 	using com.ms.vjsharp.lang;
 	using com.ms.vjsharp.util;
-	using Elrevia.Together.OpenAPI3.Model.Diagrams;
 	using Elrevia.Together.OpenAPI3.Model.Elements;
 	using Entity = Elrevia.Together.OpenAPI3.Model.Elements.Entity;
-	using VirtualNode = Elrevia.Together.OpenAPI3.VirtualNode;
 	using XMIElement = Elrevia.Together.XMIExchange.elements.XMIElement;
 	using XMIGuard = Elrevia.Together.XMIExchange.elements.XMIGuard;
 	using XMIModel = Elrevia.Together.XMIExchange.elements.XMIModel;
@@ -45,7 +43,7 @@ public class XMITransitionHandler : XMIHandler
 					// references.
 					if (StringImpl.equals("Behavioral_Elements.State_Machines.StateVertex", this.myCurrentElement) || StringImpl.equals("Behavioral_Elements.State_Machines.Event", this.myCurrentElement) || StringImpl.equals("StateVertex", this.myCurrentElement) || StringImpl.equals("Event", this.myCurrentElement))
 					{
-						((XMITransition) myXMIElement).setReference(transitionIndex, value);
+						((XMITransition) myXMIElement).setReference(transitionIndex++, value);
 					}
 				}
 				else if (StringImpl.equals("trigger", localName))

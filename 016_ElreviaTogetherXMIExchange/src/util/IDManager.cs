@@ -25,7 +25,7 @@ namespace Elrevia.Together.XMIExchange.util
         /// new key, e.g. prefix "a" yields "a.0", "a.1". A null element yields an empty string and
         /// takes no number.
         /// </summary>
-        public override string getID(object element)
+        public virtual string getID(object element)
         {
             if(element == null)
                 return "";

@@ -286,7 +286,7 @@ namespace Elrevia.Together.XMIExchange.util
 
         public static Entity findElementByFQN(string fqn, Entity anchor)
         {
-            Entity ent = SciHelperAccess.SciHelper.FindClassByFQName(fqn, anchor);
+            Entity ent = (Entity)SciHelperAccess.SciHelper.FindClassByFQName(fqn, anchor);
             return ent;
         }
 

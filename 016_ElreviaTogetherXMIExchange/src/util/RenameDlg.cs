@@ -38,7 +38,7 @@ public class RenameDlg : System.Windows.Forms.Form
     /// Clean up any resources being used.
     /// </summary>
     [com.ms.vjsharp.cor.JavaFlags(4)]
-    public override void Dispose(bool disposing)
+    protected override void Dispose(bool disposing)
     {
         if (disposing)
         {

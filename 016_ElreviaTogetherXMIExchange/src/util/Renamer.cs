@@ -46,16 +46,21 @@ public class Renamer
         
         if (!StringImpl.equals(name, oldName))
         {
-            // If the model refuses the name, it is treated as a clash, and renameOrReplace may
-            // show the dialog.
+            // If the model refuses the name, the element that already bears it is renamed or
+            // replaced (renameOrReplace may show the dialog).
             if (element.canSetPropertyValue("$name", name))
             {
-                Property p = element.setPropertyValue("$name", name);
+                element.setPropertyValue("$name", name);
                 result = element;
             }
             else
             {
-                result = renameOrReplace(element, name);
+                Entity existing = _findNamedSibling(element, name);
+                if (existing != null && renameOrReplace(existing, name) != null && element.canSetPropertyValue("$name", name))
+                {
+                    element.setPropertyValue("$name", name);
+                    result = element;
+                }
             }
         }
         else
@@ -117,11 +122,11 @@ public class Renamer
             }
         }
         
-        // Rename and replace both return the element, and replace deletes it first. Any other
-        // value returns null.
+        // Rename gives the existing element a free name, replace deletes it; both return it.
+        // Any other value returns null.
         if (replacementType == 2)
         {
-            resultant = element;
+            resultant = _renameMR(element, name);
         }
         else if (replacementType == 1)
         {
@@ -206,6 +211,26 @@ public class Renamer
         return result;
     }
     
+    /// <summary>
+    /// The other element of the same metaclass under the same parent that already bears the name.
+    /// </summary>
+    private static Entity _findNamedSibling(Entity element, String name)
+    {
+        Entity parent = element.getParent();
+        if (parent == null)
+            return null;
+        EntityEnumeration enum_ = parent.childEntities();
+        while (enum_.hasMoreElements())
+        {
+            Entity entity = (Entity) enum_.next();
+            if (entity != element && !entity.isDeleted()
+                && StringImpl.equals(element.getUniqueName().getMetaclass(), entity.getUniqueName().getMetaclass())
+                && StringImpl.equals(name, entity.getPropertyValue("$name")))
+                return entity;
+        }
+        return null;
+    }
+
     [com.ms.vjsharp.cor.JavaThrownExceptions("1;Elrevia/Together/XMIExchange/util/XMIException;")]
     private static Element _renameMR(Entity element, String name)
     {
@@ -216,8 +241,8 @@ public class Renamer
         {
             if (element.canSetPropertyValue("$name", name + i))
             {
-                Property p = element.setPropertyValue("$name", name + i);
-                result = p.getElement();
+                element.setPropertyValue("$name", name + i);
+                result = element;
                 element.setPropertyValue("originalName", name);
                 return result;
             }

@@ -189,20 +189,20 @@ namespace Elrevia.Together.XMIExchange.util
 			// and flows come after stereotypes. Each pass reads the tables filled while parsing,
 			// and the passes shown here report per-element failures to the error handler and carry
 			// on.
-			_3();
-			_4();
+			setParameters();
+			setAttributeTypes();
 			setOperationNames();
 			setConstructors();
 			createGeneralizations();
 			createAssociations();
-			_10();
+			setClassifierRoleBases();
 			createMessages();
 			createTransitions();
 			setStereotypes();
-			_11();
+			setAdditionalElements();
 			createDependencies();
 			createFlows();
-			_1(1);
+			setTaggedValues(1);
 			// The flag is cleared only if every call above returns. An XMIException that escapes
 			// one of them leaves it set.
 			importRunning = false;
@@ -214,9 +214,9 @@ namespace Elrevia.Together.XMIExchange.util
 			// This second stage runs diagram references first, then sequence numbers. Each diagram
 			// element gets its diagram resolved with pass number 2.
 			setEmptyReferences();
-			_1(2);
+			setTaggedValues(2);
 			setSequenceNumbers();
-			_12();
+			createNoteLinks();
 		}
 		
 		public static void addPackageInOrder(Object pkg)
@@ -780,7 +780,7 @@ namespace Elrevia.Together.XMIExchange.util
 
         public static void removeStereotypeById(String id)
         {
-            if (stereotypes == null)
+            if (stereotypesById == null)
             {
                 return;
             }
@@ -892,17 +892,15 @@ namespace Elrevia.Together.XMIExchange.util
         }
 
         /// <summary>
-        /// The reference is dereferenced for the log line before the null check below, so a null
-        /// reference throws there. Only styles starting with "Message" that contain "SQN=" are
-        /// used.
+        /// Only styles starting with "Message" that contain "SQN=" are used.
         /// </summary>
         public static void addMessageReference(Reference reference, String style)
         {
-            Diagnostic.print("addMessageReference(" + reference.getEntity().getUniqueName().getName() + ", " + style + ")");
             if (reference == null || style == null || !style.StartsWith("Message"))
             {
                 return;
             }
+            Diagnostic.print("addMessageReference(" + reference.getEntity().getUniqueName().getName() + ", " + style + ")");
             // The text after the last "SQN=" is cut at its last comma and trimmed. For example,
             // "Message,SQN=1.2,x" gives "1.2". The map is keyed by that number, so two messages
             // with the same number keep only the later one.
@@ -921,17 +919,13 @@ namespace Elrevia.Together.XMIExchange.util
             return;
         }
 
-        /// <summary>
-        /// This overload logs from entity before checking it for null, so a null entity throws at
-        /// the log line.
-        /// </summary>
         public static void addMessageReference(Entity entity, String style)
         {
-            Diagnostic.print("addMessageReference(" + entity.getUniqueName().getName() + ", " + style + ")");
             if (entity == null || style == null || !style.StartsWith("Message"))
             {
                 return;
             }
+            Diagnostic.print("addMessageReference(" + entity.getUniqueName().getName() + ", " + style + ")");
             int position = style.LastIndexOf("SQN=");
             if (position > - 1)
             {

@@ -37,5 +37,11 @@ namespace Elrevia.Together.XMIExchange.util
 			m_TccSpecific = tccSpecific;
 			m_LogFile = logFile;
 		}
+
+		public virtual object execute(object[] parameters)
+		{
+			Elrevia.Together.XMIExchange.XMI11Export.run(this);
+			return null;
+		}
 	}
 }

@@ -27,5 +27,12 @@ namespace Elrevia.Together.XMIExchange.util
 			m_Stream = stream;
 			m_Root = root;
 		}
+
+		public virtual object execute(object[] parameters)
+		{
+			XMI11Import.setPass(m_Pass);
+			m_Parser.parse(m_Stream, m_Root);
+			return null;
+		}
 	}
 }

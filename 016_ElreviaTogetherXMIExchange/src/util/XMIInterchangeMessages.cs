@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 using com.ms.vjsharp.lang;
 using java.lang;
 using java.text;

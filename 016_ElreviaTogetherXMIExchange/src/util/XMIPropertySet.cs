@@ -12,6 +12,8 @@ namespace Elrevia.Together.XMIExchange.util
 	{
 		public const string NAME = "$name";
 
+		public const string ORIGINAL_NAME = "originalName";
+
 		public const string TRUE = "True";
 
 		public const string CLIENT = "Source";

@@ -7,16 +7,16 @@ namespace com.elrevia.velbero.converter
 ///<summary>Converts SciModel to AptModel</summary>
 public partial class SciToApt 
 {
-    private static readonly com.elrevia.velbero.apt.AptModifier[] m_noModifiers;
-    private static readonly com.elrevia.velbero.apt.AptAttribute[] m_noAnnotations;
-    private static readonly com.elrevia.velbero.apt.AptVariable[] m_noVariables;
-    private static readonly com.elrevia.velbero.apt.AptExpression[] m_noExpressions;
-    private static readonly com.elrevia.velbero.apt.AptClass[] m_noClasses;
-    private static readonly com.elrevia.velbero.apt.AptExpressionStatement[] m_noStatements;
+    private static readonly com.elrevia.velbero.apt.AptModifier[] m_noModifiers = new com.elrevia.velbero.apt.AptModifier[0];
+    private static readonly com.elrevia.velbero.apt.AptAttribute[] m_noAnnotations = new com.elrevia.velbero.apt.AptAttribute[0];
+    private static readonly com.elrevia.velbero.apt.AptVariable[] m_noVariables = new com.elrevia.velbero.apt.AptVariable[0];
+    private static readonly com.elrevia.velbero.apt.AptExpression[] m_noExpressions = new com.elrevia.velbero.apt.AptExpression[0];
+    private static readonly com.elrevia.velbero.apt.AptClass[] m_noClasses = new com.elrevia.velbero.apt.AptClass[0];
+    private static readonly com.elrevia.velbero.apt.AptExpressionStatement[] m_noStatements = new com.elrevia.velbero.apt.AptExpressionStatement[0];
     private readonly com.elrevia.velbero.@internal.apt.AptMethodReference m_unresolvedMethod;
     private System.Collections.Hashtable fieldMap;
     private System.Collections.Hashtable objMap;
-    private System.Collections.Hashtable mapSciLabels;
+    private System.Collections.Hashtable mapSciLabels = new System.Collections.Hashtable();
     private AssignMap m;
     private bool m_generateImplicitCastExpression;
     private bool isOnUses;
@@ -27,8 +27,8 @@ public partial class SciToApt
     private System.Collections.Hashtable subclassMap;
     private static System.Collections.Hashtable NAME_TO_APT_TYPE;
     private com.elrevia.velbero.@internal.apt.AptClassReference[] exceptionType;
-    private static System.Collections.Hashtable JAVA_NAME_TO_APT_TYPE;
-    private static System.Collections.Hashtable CSHARP_NAME_TO_APT_TYPE;
+    private static System.Collections.Hashtable JAVA_NAME_TO_APT_TYPE = javaTypes();
+    private static System.Collections.Hashtable CSHARP_NAME_TO_APT_TYPE = csharpTypes();
 
     ///<summary>Constructions new Converter to convert SciModel to AptModel</summary>
 	public SciToApt(com.tormera.openapi.sci.SciModel model) 
@@ -49,8 +49,8 @@ public partial class SciToApt
 	}
 
 	/// <summary>
-	/// The typeOrClass value is passed unchanged to variable conversion. In this file, 100 is the
-	/// public entry value, 99 is used for parameters, and 98 is used for locals, catch and foreach
+	/// The typeOrClass value is passed unchanged to variable conversion. In this file, 306 is the
+	/// public entry value, 305 is used for parameters, and 304 is used for locals, catch and foreach
 	/// variables.
 	/// </summary>
 	private com.elrevia.velbero.apt.AptDeclaration convertDeclaration(int typeOrClass, com.tormera.openapi.sci.SciObject sciObj) 
@@ -188,7 +188,8 @@ public partial class SciToApt
         ToArray(typeof(com.elrevia.velbero.apt.AptDeclaration));
         com.elrevia.velbero.apt.AptImport[] aptIs = (com.elrevia.velbero.apt.AptImport[])aptniList.ToArray(typeof(com.elrevia.velbero.apt.AptImport));
         aptCompilationUnit = 
-		new com.elrevia.velbero.@internal.apt.AptCompilationUnitImpl(scia, sciFile, getAptAttributes(sciFile), aptds, aptIs, false);
+		new com.elrevia.velbero.@internal.apt.AptCompilationUnitImpl(scia, sciFile, getAptAttributes(sciFile), aptIs, false);
+        ((com.elrevia.velbero.@internal.apt.AptCompilationUnitImpl)aptCompilationUnit).setMembers(aptds);
         this.objMap[sciFile] = aptCompilationUnit;
         return aptCompilationUnit;
     }
@@ -228,7 +229,7 @@ public partial class SciToApt
 					break;
 			}
 		}
-      	aptprop = new com.elrevia.velbero.@internal.apt.AptPropertyImpl(scia, cprop, getAptAttributes(cprop), Modifiers, type, getm, setm);
+      	aptprop = new com.elrevia.velbero.@internal.apt.AptPropertyImpl(scia, cprop, getAptAttributes(cprop), Modifiers, type, m_noVariables, getm, setm);
 		objMap[cprop] = aptprop;
         
         return aptprop;
@@ -320,7 +321,8 @@ public partial class SciToApt
 			com.tormera.openapi.sci.SciAttribute attr = attrEnum.nextSciAttribute();
 			attrlist.Add(convertVariable((com.tormera.openapi.sci.SciVariable)attr));
 		}
-		com.elrevia.velbero.apt.AptEnum aptEnum = new com.elrevia.velbero.@internal.apt.AptEnumImpl(scia, sciEnum, getAptAttributes(sciEnum), getAptModifiers(sciEnum), (com.elrevia.velbero.apt.AptVariable[])attrlist.ToArray(typeof(com.elrevia.velbero.apt.AptVariable)));
+		com.elrevia.velbero.@internal.apt.AptEnumImpl aptEnum = new com.elrevia.velbero.@internal.apt.AptEnumImpl(scia, sciEnum, getAptAttributes(sciEnum), getAptModifiers(sciEnum), null, new com.elrevia.velbero.@internal.apt.AptClassReference[0]);
+		aptEnum.setMembers((com.elrevia.velbero.apt.AptVariable[])attrlist.ToArray(typeof(com.elrevia.velbero.apt.AptVariable)));
 		objMap[sciEnum] = aptEnum;
 		return aptEnum;
 	}
@@ -445,9 +447,9 @@ public partial class SciToApt
 			aptInit = convertExpression(sciInit);
 			if(aptInit != null) 
 			{
-				// A variable entered with typeOrClass 100 is accessed with kind 74; any other
-				// entry value uses 75.
-				int accessKind = typeOrClass != 100 ? 75 : 74;
+				// A variable entered with typeOrClass 306 is accessed with kind 139; any other
+				// entry value uses 140.
+				int accessKind = typeOrClass != 306 ? 140 : 139;
 				// The initializer assignment is built before the variable exists. The direct
 				// reference is filled in once the variable has been constructed below.
 				sIC = new DirectVariableReference(null);
@@ -461,9 +463,9 @@ public partial class SciToApt
 			aptValInitializer.setParent(aptVar);
 			aptValInitializer.buildTree();
 		}
-		// Locals (98) go into fieldMap, which getMethodBody swaps out for each method body, so
+		// Locals (304) go into fieldMap, which getMethodBody swaps out for each method body, so
 		// locals of one body are not seen by another.
-		if(typeOrClass == 98)
+		if(typeOrClass == 304)
 		{
 			fieldMap[sciVar] = aptVar;
 		}
@@ -759,7 +761,7 @@ public partial class SciToApt
                 }
             default: 
             {
-                com.elrevia.velbero.core.Factory.getStaticAnalyzer().getLog().log(new com.elrevia.velbero.core.Message(3, "convertStatement(): unknown statement kind %i", new object[] {new java.lang.Integer(sciSt.getKind())}));
+                com.elrevia.velbero.core.Factory.getStaticAnalyzer().getLog().log(new com.elrevia.velbero.core.misc.Message(3, "convertStatement(): unknown statement kind %i", new object[] {new java.lang.Integer(sciSt.getKind())}));
                 break;
             	}
         } // switch
@@ -770,8 +772,6 @@ public partial class SciToApt
 	        {
 	            this.getSciLabels(sciSt, (System.String)labels.Current);
 	        }
-	        // mapSciLabels is never assigned in the code shown, so the lookups on it depend on its
-	        // being set before statements are converted.
 	        com.elrevia.velbero.@internal.apt.AptLabelImpl label = (com.elrevia.velbero.@internal.apt.AptLabelImpl)this.mapSciLabels[sciSt];
 	        if (label != null)
 	        {
@@ -859,7 +859,7 @@ public partial class SciToApt
     {
         com.elrevia.velbero.apt.AptStatement aptBody = convertStatement(sciSt.getBodyStatement());
         com.elrevia.velbero.apt.AptForeachStatement aptSt = 
-		new com.elrevia.velbero.@internal.apt.AptForeachStatementImpl(scia, sciSt, convertDeclaration(304, (com.tormera.openapi.sci.SciVariable)sciSt.getParameter()), convertExpression(sciSt.getExpression()), aptBody);
+		new com.elrevia.velbero.@internal.apt.AptForeachStatementImpl(scia, sciSt, convertDeclaration(304, (com.tormera.openapi.sci.SciVariable)sciSt.getParameter()), null, convertExpression(sciSt.getExpression()), aptBody);
         return aptSt;
     }
 
@@ -1448,10 +1448,6 @@ public partial class SciToApt
         }
         com.elrevia.velbero.apt.AptVariableAccessExpression ret = 
 		new com.elrevia.velbero.@internal.apt.AptVariableAccessExpressionImpl(scia, kind, expr, type, aptScope, new DirectVariableReference(var));
-        if(var != null) 
-        {
-        	var.addReference(ret);
-        }
         return ret;
     }
 
@@ -1528,7 +1524,8 @@ public partial class SciToApt
     	    // The array has one spare slot beyond the argument count, so a params parameter that
     	    // receives zero arguments still fits.
     	    com.tormera.openapi.sci.SciParameter[] sciParams = new com.tormera.openapi.sci.SciParameter[resExps.Length + 1];
-			while(e.hasMoreElements()) 
+			// Parameters left to their default values (C#) are not read beyond the spare slot.
+			while(e.hasMoreElements() && i < sciParams.Length) 
 			{
 				sciParams[i++] = e.nextSciParameter();
 			}
@@ -1566,7 +1563,7 @@ public partial class SciToApt
 
 				// Each argument, including the packed array, is cast to its declared parameter
 				// type. Arguments beyond the declared parameters are left unconverted.
-				for (int j = 0; j < i; j++) 
+				for (int j = 0; j < i && j < resExps.Length; j++) 
 				{
 					
 					resExps[j] = castType(convertType(((com.tormera.openapi.sci.SciVariable)sciParams[j]).getType()), resExps[j]);
@@ -1602,7 +1599,11 @@ public partial class SciToApt
     		// Boxed .NET primitives are rewrapped as java.lang objects so the negation below and
     		// the code that uses the literal value see one set of value types. A ulong is
     		// reinterpreted as a signed long, so values above long.MaxValue become negative.
-    		if(value is ulong)
+    		if(value is int)
+    			value = new java.lang.Integer((int)value);
+    		else if(value is long)
+    			value = new java.lang.Long((long)value);
+    		else if(value is ulong)
     			value = new java.lang.Long((long)(ulong)value);
     		else if(value is double)
 	    		value = new java.lang.Double((double)value);
@@ -1613,7 +1614,7 @@ public partial class SciToApt
     		else if(value is bool)
 	    		value = new java.lang.Boolean((bool)value);
 	    	
-	    // A non-null prefix expression means the literal came from unary kind 82, so the value is
+	    // A non-null prefix expression means the literal came from unary kind 147, so the value is
 	    // negated here. Integer and Character values are widened to Long while negating, so the
 	    // stored value type can differ from the literal's own value type.
 	    if(prefExpr != null) 
@@ -1631,43 +1632,43 @@ public partial class SciToApt
   		}
     	switch (type.getKind()) 
     	{
-    		case 110: 
-    		case 111: 
-    		case 112: 
-    		case 113: 
-    		case 115: 
+    		case 402: 
+    		case 403: 
+    		case 404: 
+    		case 405: 
+    		case 407: 
     		kind = 203; 
     		break;
-    		case 116: 
+    		case 408: 
     		kind = 158; 
     		break;
-    		case 117: 
+    		case 409: 
     		kind = 204; 
     		break;
-			case 118: 
+			case 410: 
     		kind = 159; 
     		break;
-    		case 119: 
+    		case 411: 
     		kind = 205; 
     		break;    	
-    		case 120: 
+    		case 412: 
     		kind = 206; 
     		break;
-	    	case 114: 
+	    	case 406: 
     		kind = 201; 
     		break;
-	    	case 122: 
+	    	case 416: 
     		kind = 207; 
     		break;
-    		// A kind 123 type gets kind 63 only when it is a string. Any other reference type
-    		// keeps the default kind 135.
-    		case 123: 
+    		// A kind 500 type gets kind 200 only when it is a string. Any other reference type
+    		// keeps the default kind 210.
+    		case 500: 
     		if(type.isString()) 
     		{
     			kind = 200;  
     		}
     		break;
-    		case 121: 
+    		case 413: 
     		kind = 208; 
     		break;
  		}
@@ -1706,7 +1707,7 @@ public partial class SciToApt
 		    	{
 			    	com.elrevia.velbero.apt.AptExpression _type = convertExpression(ops);
 					com.tormera.openapi.sci.SciTypeExpression crea = (com.tormera.openapi.sci.SciTypeExpression)ops.nextSciExpression();
-					res = new com.elrevia.velbero.@internal.apt.AptInstanceofExpressionImpl(scia, sciExpr, convertType(crea), _type);
+					res = new com.elrevia.velbero.@internal.apt.AptInstanceofExpressionImpl(scia, com.elrevia.velbero.apt.AptObject.IS_EXPRESSION, sciExpr, convertType(crea), _type);
 					break;
 				}
 			// Kinds 76 and 75 turn implicit-cast generation off or on for the inner expression
@@ -1803,7 +1804,7 @@ public partial class SciToApt
             	}
         
                 com.tormera.openapi.sci.SciOperation op = dec is com.tormera.openapi.sci.SciOperation ? (com.tormera.openapi.sci.SciOperation)dec : null;
-                res = new com.elrevia.velbero.@internal.apt.AptObjectCreationExpressionImpl(scia, sciExpr,aptType, null, new SciMethodReference(this, op), convertExpressions(argexpr), null);
+                res = new com.elrevia.velbero.@internal.apt.AptObjectCreationExpressionImpl(scia, sciExpr,aptType, null, new SciMethodReference(this, op), convertExpressions(argexpr));
 		        break;
     		}
 
@@ -1832,12 +1833,13 @@ public partial class SciToApt
 			        		res = convertMemberAccess(sciExpr, (com.elrevia.velbero.apt.AptType)aptType, null, (com.tormera.openapi.sci.SciCompoundMember)sciDecl);
 			        	} else if(sciDecl is com.tormera.openapi.sci.SciClass) 
 			        	{
-			        		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(scia, 160, sciExpr, aptType, new SciClassReference(this, (com.tormera.openapi.sci.SciClass)sciDecl));
+			        		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(scia, 160, sciExpr, aptType, null, new SciClassReference(this, (com.tormera.openapi.sci.SciClass)sciDecl));
 			        	} else if(sciDecl is com.tormera.openapi.sci.SciOperation) 
 			        	{
-			        		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(scia, 165, sciExpr, aptType, new SciMethodReference(this, (com.tormera.openapi.sci.SciOperation)sciDecl));
-			        	} else
+			        		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(scia, 165, sciExpr, aptType, null, new SciMethodReference(this, (com.tormera.openapi.sci.SciOperation)sciDecl));
+			        	} else if(!(sciDecl is com.tormera.openapi.sci.SciNamespace))
 			        	{
+			        		// A namespace that qualifies a name gives no expression of its own.
 			        		res = convertVariableAccess(sciExpr, (com.elrevia.velbero.apt.AptType)aptType, null, (com.tormera.openapi.sci.SciVariable)sciDecl);
 			        	}
 			        }
@@ -1881,11 +1883,11 @@ public partial class SciToApt
                     		res = convertMemberAccess(sciExpr, (com.elrevia.velbero.apt.AptType)aptType, aptObjExpr, (com.tormera.openapi.sci.SciCompoundMember)memDecl);
                     	} else if(memDecl is com.tormera.openapi.sci.SciClass) 
                     	{
-                    		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(scia, 160, sciExpr, aptType, new SciClassReference(this, (com.tormera.openapi.sci.SciClass)memDecl));
+                    		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(scia, 160, sciExpr, aptType, null, new SciClassReference(this, (com.tormera.openapi.sci.SciClass)memDecl));
                     	} else if(memDecl is com.tormera.openapi.sci.SciOperation) 
                     	{
-                    		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(scia, 165, sciExpr, aptType, new SciMethodReference(this, (com.tormera.openapi.sci.SciOperation)memDecl));
-                    	} else
+                    		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(scia, 165, sciExpr, aptType, null, new SciMethodReference(this, (com.tormera.openapi.sci.SciOperation)memDecl));
+                    	} else if(!(memDecl is com.tormera.openapi.sci.SciNamespace))
                     	{
                     		res = convertVariableAccess(sciExpr, (com.elrevia.velbero.apt.AptType)aptType, aptObjExpr, (com.tormera.openapi.sci.SciVariable)memDecl);
                     	}
@@ -2066,7 +2068,7 @@ public partial class SciToApt
 				{
 					com.elrevia.velbero.apt.AptExpression sciarr = convertExpression(ops);
 					com.elrevia.velbero.apt.AptExpression sciInd =  convertExpression(ops);
-					res = new com.elrevia.velbero.@internal.apt.AptArrayAccessExpressionImpl(scia, sciExpr, aptType, sciarr, sciInd);
+					res = new com.elrevia.velbero.@internal.apt.AptArrayAccessExpressionImpl(scia, sciExpr, aptType, sciarr, new com.elrevia.velbero.apt.AptExpression[] { sciInd });
 					break;
                 }
 				case 19: 
@@ -2210,7 +2212,7 @@ public partial class SciToApt
 				}
                 default: 
     			{
-					com.elrevia.velbero.core.Factory.getStaticAnalyzer().getLog().log(new com.elrevia.velbero.core.Message(3, "convertExpression(): unknown expression kind %i", new object[] {new java.lang.Integer(sciExpr.getKind())}));
+					com.elrevia.velbero.core.Factory.getStaticAnalyzer().getLog().log(new com.elrevia.velbero.core.misc.Message(3, "convertExpression(): unknown expression kind %i", new object[] {new java.lang.Integer(sciExpr.getKind())}));
 					break;                        	
                 	}                          
             } // switch
@@ -2334,9 +2336,8 @@ public partial class SciToApt
 
 		public virtual com.elrevia.velbero.apt.AptPosition getSubposition(int offs, int length)
 		{
-			// The subposition's end is start plus length, measured from the parent's start and not
-			// from offs. For example, start 100, offs 5 and length 10 give the range 105 to 110.
-			return new SciPosition(scope, path, start + offs, start + length, comment);
+			// For example, start 100, offs 5 and length 10 give the range 105 to 115.
+			return new SciPosition(scope, path, start + offs, start + offs + length, comment);
 		}
 
 		public virtual int compareTo(object o)
@@ -2560,7 +2561,7 @@ public partial class SciToApt
 		}
 	}
 
-	public class SciSourceAccessor : com.elrevia.velbero.@internal.apt.AptSourceAccessor
+	public partial class SciSourceAccessor : com.elrevia.velbero.@internal.apt.AptSourceAccessor
 	{
 		private SciToApt converter;
 
@@ -2793,12 +2794,16 @@ public partial class SciToApt
 		public virtual com.elrevia.velbero.apt.AptComment getComment(com.elrevia.velbero.@internal.apt.AptObjectImpl aptObj, bool before)
 		{
 			com.tormera.openapi.sci.SciObject sciObj = (com.tormera.openapi.sci.SciObject)aptObj.getUnderlyingObject();
+			if (sciObj == null)
+			{
+				return null;
+			}
 			com.tormera.openapi.sci.SciModel model = com.tormera.openapi.sci.SciModelAccess.getModel();
 			com.tormera.openapi.sci.SciLanguageHelper helper = model.getLanguageHelper(sciObj.getLanguage());
 			com.tormera.openapi.sci.SciComment sciComment = helper.getComment(sciObj, before);
 			if (sciComment != null)
 			{
-				com.elrevia.velbero.apt.AptComment aptComment = new com.elrevia.velbero.@internal.apt.AptCommentImpl(this, sciComment, sciComment.getText(), sciComment.getContent());
+				com.elrevia.velbero.apt.AptComment aptComment = new com.elrevia.velbero.@internal.apt.AptCommentImpl(this, sciComment, sciComment.getText());
 				return aptComment;
 			}
 			return null;
@@ -2807,7 +2812,11 @@ public partial class SciToApt
 		public virtual com.elrevia.velbero.apt.AptPosition getPosition(com.elrevia.velbero.@internal.apt.AptObjectImpl aptObj)
 		{
 			com.tormera.openapi.sci.SciObject sciObj = (com.tormera.openapi.sci.SciObject)aptObj.getUnderlyingObject();
-			com.tormera.openapi.sci.SciTextPositions positions = sciObj.getPositions();
+			com.tormera.openapi.sci.SciTextPositions positions = sciObj == null ? null : sciObj.getPositions();
+			if (positions == null)
+			{
+				return null;
+			}
 			int start = positions.getStartOffset();
 			int end = positions.getEndOffset();
 			com.tormera.openapi.sci.SciFile file = sciObj.getContainingFile();
@@ -2817,7 +2826,7 @@ public partial class SciToApt
 				int kind = current.getKind();
 				// The scope is the nearest ancestor, including the object itself, whose kind is
 				// one of the declaration kinds listed. It is null when there is none.
-				if (kind != 106 && kind != 95 && kind != 96 && kind != 97 && kind != 101 && kind != 94)
+				if (kind != 313 && kind != 301 && kind != 302 && kind != 303 && kind != 307 && kind != 300)
 				{
 					continue;
 				}

@@ -21,13 +21,13 @@ namespace com.elrevia.velbero.core
 		private const int SEVERITY_ERROR = 3;
 		
 		/// <summary>
-		/// Static, so setupStaticAnalyzer initialises it once and later Loader instances reuse the
-		/// same analyzer.
+		/// Static, so setupStaticAnalyzer initialises it once per run and the static log methods
+		/// reach the same analyzer.
 		/// </summary>
 		private static IStaticAnalyzer staticAnalyzer = null;
 		private static bool				 flag;
-		private SafeArrayList			 runAnalyzer = new SafeArrayList();
-		private SafeArrayList			 skipAnalyzer = new SafeArrayList();
+		private java.util.ArrayList	 runAnalyzer = new java.util.ArrayList();
+		private java.util.ArrayList	 skipAnalyzer = new java.util.ArrayList();
 		private SafeArrayList			 plugInputNames = new SafeArrayList();
 		private SafeArrayList			 plugInputValues = new SafeArrayList();
 		private String[]				 exts = null;
@@ -259,16 +259,22 @@ namespace com.elrevia.velbero.core
 					continue ;
 				
 				var analyzers = findAnalyzers(inspector);
+				loadParams(inspector, analyzers);
+				IAnalyzerDescriptor[] chosen = (IAnalyzerDescriptor[]) analyzers.toArray(new IAnalyzerDescriptor[analyzers.size()]);
 				
-				// Each inspector runs over the same model and project with its own filtered
-				// analyzer list and the same progress job.
-				staticAnalyzer.run(model, project, analyzers, job);
-				// Settings are written after every run to the same fixed file, so with several
-				// inspectors the last one's list is what remains.
-				staticAnalyzer.saveSettings(new File("lala.cfg"), analyzers);
+				// Each inspector runs over the same project with its own filtered analyzer list
+				// and the same progress job.
+				staticAnalyzer.run(project, chosen, job, IStaticAnalyzer_Fields.PLATFORM_TVS_ID);
+				// A settings file named with "--cfg" that does not exist yet receives the settings
+				// of this run, so that later runs read them back.
+				if (propFile != null && !propFile.exists())
+					com.elrevia.velbero.core.misc.XMLConfigStorage.saveSettings(propFile, chosen);
 			}
 			
+			// After the shutdown the next run sets the analyzer up again.
 			staticAnalyzer.shutdown();
+			staticAnalyzer.getLog().removeLogListener(this);
+			staticAnalyzer = null;
 		}
 		
 		private java.util.List findAnalyzers(ICodeInspectorDescriptor inspector)
@@ -305,7 +311,7 @@ namespace com.elrevia.velbero.core
 					// Unknown names are reported only with a single inspector, since with several
 					// a name may belong to another inspector.
 					if (inspectors.Length == 1 && category == null && analyzerDescriptor == null)
-						log(SEVERITY_ERROR, com.elrevia.velbero.@internal.core.Messages.getString("Loader.analyzerNotFound"), new System.Object[]{name});
+						log(SEVERITY_ERROR, "Loader.analyzerNotFound", new System.Object[]{name});
 				}
 			}
 			else
@@ -338,45 +344,54 @@ namespace com.elrevia.velbero.core
 					analyzers.remove(analyzerDescriptor);
 				
 				if (inspectors.Length == 1 && category == null && analyzerDescriptor == null)
-					log(SEVERITY_ERROR, com.elrevia.velbero.@internal.core.Messages.getString("Loader.analyzerNotFound"), new System.Object[]{name});
+					log(SEVERITY_ERROR, "Loader.analyzerNotFound", new System.Object[]{name});
 			}
 			
 			// Settings from "--cfg" are applied to the final filtered list, after run and skip
 			// filtering.
-			if (propFile != null)
-				staticAnalyzer.loadSettings(propFile, analyzers);
+			if (propFile != null && propFile.exists())
+				com.elrevia.velbero.core.misc.XMLConfigStorage.loadSettings(propFile, (IAnalyzerDescriptor[]) analyzers.toArray(new IAnalyzerDescriptor[analyzers.size()]));
 			
 			return analyzers;
 		}
 		
-		private void  loadParams(ICodeInspectorDescriptor inspector)
+		private void  loadParams(ICodeInspectorDescriptor inspector, java.util.List analyzers)
 		{
-			IParameter[] ins = ((IExtensionDescriptor) inspector).getParameterRegistry().getParameters();
+			// The inspector's parameters first, then those of each analyzer chosen to run.
+			java.util.List all = new java.util.ArrayList();
+			all.add(((IExtensionDescriptor) inspector).getParameterRegistry());
+			all.addAll(analyzers);
 			
 			for (int i = 0; i < plugInputNames.size(); i++)
 			{
 				System.String pName = (System.String) plugInputNames.get(i);
 				System.String pValue = (System.String) plugInputValues.get(i);
 				
-				int j;
-				for (j = 0; j < ins.Length; j++)
+				bool found = false;
+				for (int k = 0; k < all.size(); k++)
 				{
-					// Stops at the first parameter whose id matches; a rejected value is logged
-					// but still counts as found.
-					if (ins[j].getId().Equals(pName))
+					System.Object owner = all.get(k);
+					IParameterRegistry registry = owner is IAnalyzerDescriptor ? ((IAnalyzerDescriptor) owner).getParameterRegistry() : (IParameterRegistry) owner;
+					IParameter[] ins = registry.getParameters(true);
+					for (int j = 0; j < ins.Length; j++)
 					{
-						if (!ins[j].setValue(pValue))
+						// Sets the first parameter whose id matches in each registry; a rejected
+						// value is logged but still counts as found.
+						if (ins[j].getId().Equals(pName))
 						{
-							log(SEVERITY_ERROR, com.elrevia.velbero.@internal.core.Messages.getString("Loader.2"), new System.Object[]{pName});
+							found = true;
+							if (!ins[j].setValue(pValue))
+							{
+								log(SEVERITY_ERROR, "Loader.2", new System.Object[]{pName});
+							}
+							
+							break;
 						}
-						
-						break;
 					}
 				}
 				
-				// The loop ran to the end only when no id matched.
-				if (j == ins.Length)
-					log(SEVERITY_ERROR, com.elrevia.velbero.@internal.core.Messages.getString("Loader.parameterNotFound"), new System.Object[]{pName});
+				if (!found)
+					log(SEVERITY_ERROR, "Loader.parameterNotFound", new System.Object[]{pName});
 			}
 		}
 		

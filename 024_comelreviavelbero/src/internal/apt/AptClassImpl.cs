@@ -21,7 +21,7 @@ namespace com.elrevia.velbero.@internal.apt
     [JavaInterfaces(@"1;com/elrevia/velbero/apt/AptClass;")]
     public class AptClassImpl : AptDeclarationImpl, AptClass
     {
-        private static readonly AptDeclaration[] NO_MEMBERS;
+        private static readonly AptDeclaration[] NO_MEMBERS = new AptDeclaration[0];
         private AptClassPart[] parts = null;
         private AptTemplateParameter[] @params;
         private AptClassReference template;
@@ -978,7 +978,7 @@ namespace com.elrevia.velbero.@internal.apt
         public override void visitChildren(AptVisitor visitor)
         {
             AptCompilationUnit unit = this.getCompilationUnit();
-            if (unit != null && !((AptCompilationUnitImpl)unit).visitClasses && this.getAuditData(java.lang.Class.FromType(typeof(AptClassImpl.Visited))) == null)
+            if (unit != null && !((AptCompilationUnitImpl)unit).visitClasses && unit.getAuditData(java.lang.Class.FromType(typeof(AptClassImpl.Visited))) == null)
             {
                 // The marker is set on the unit before the unit is visited.
                 unit.setAuditData(new AptClassImpl.Visited());

@@ -18,7 +18,7 @@ namespace com.elrevia.velbero.@internal.apt
 	public class AptCommentImpl : AptObjectWithCachedPosition, AptComment
 	{
 
-		public static readonly AptCommentTag[] NO_TAGS;
+		public static readonly AptCommentTag[] NO_TAGS = new AptCommentTag[0];
 		private bool isDoc;
 		private System.String text;
 		public override System.String getText()

@@ -20,8 +20,8 @@ namespace com.elrevia.velbero.@internal.apt
 	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/apt/AptMethod;")]	public partial class AptMethodImpl:AptDeclarationImpl, AptMethod
 	{
 		
-		private static AptMethod[] EMPTY_METHOD_SET;
-		private static AptClass[] EMPTY_EXCEPTIONS_SET;
+		private static AptMethod[] EMPTY_METHOD_SET = new AptMethod[0];
+		private static AptClass[] EMPTY_EXCEPTIONS_SET = new AptClass[0];
 		
 		private AptTemplateParameter[] @params;
 		/// <summary>

@@ -12,8 +12,8 @@ namespace com.elrevia.velbero.@internal.apt
 	public class AptStatementImpl:AptObjectWithCachedPosition, com.elrevia.velbero.apt.AptStatement
 	{
 		[JavaFlags(28)]
-		public static readonly com.elrevia.velbero.apt.AptStatement[] EMPTY_STMT_SET;
-		private static readonly com.elrevia.velbero.apt.AptLabel[] EMPTY_LABEL_SET;
+		public static readonly com.elrevia.velbero.apt.AptStatement[] EMPTY_STMT_SET = new com.elrevia.velbero.apt.AptStatement[0];
+		private static readonly com.elrevia.velbero.apt.AptLabel[] EMPTY_LABEL_SET = new com.elrevia.velbero.apt.AptLabel[0];
 		private com.elrevia.velbero.apt.AptLabel[] labels;
 		public LabelTuple label;
 		private bool isPseudoFlag;

@@ -76,6 +76,10 @@ namespace com.elrevia.velbero.@internal.core
 				return false;
 			}
 			URL location = manifest.getAbsoluteFile().getParentFile().toURL();
+			// Without a properties URL the manifest's names come from velbero.properties beside it.
+			java.io.File beside = new java.io.File(manifest.getAbsoluteFile().getParentFile(), "velbero.properties");
+			if (props == null && beside.isFile())
+				props = beside.toURL();
 			Plugin plugin = new Plugin(location, props, attribute(root, "library"), parent);
 			for (XMLParser.Element e = root.getFirstElement("inspector"); e != null; e = e.getNextElement("inspector"))
 			{

@@ -218,7 +218,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
 
     /// <summary>
     /// Element nodes on the diagram itself, and nodes that hold other elements, can be moved,
-    /// resized and linked; nodes inside compartments cannot.
+    /// resized and linked and lay themselves out; nodes inside compartments cannot.
     /// </summary>
     public void assignShapeToElement(IDiagramElement element, IElementShape shape)
     {
@@ -233,6 +233,10 @@ namespace Elrevia.Together.InternalAPI.Diagram
         shape.Movable = true;
         shape.Resizable = true;
         shape.Connectable = true;
+        // Such a shape lays out its own parts again whenever one of them changes.
+        System.Reflection.PropertyInfo layoutRoot = shape.GetType().GetProperty("LayoutRoot");
+        if (layoutRoot != null && layoutRoot.CanWrite)
+          layoutRoot.SetValue(shape, true, null);
       }
       if (e is IDiagramLink)
         rootShape.addLink(shape);

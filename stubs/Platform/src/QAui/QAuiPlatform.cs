@@ -559,13 +559,14 @@ namespace Elrevia.Together.OpenAPI3.Config
 	public partial class PluginConfigAccess
 	{
 		/// <summary>
-		/// A folder of the installation: the setting "qa.home" (default: the installation folder's
-		/// "QA") or "user.home" (default: the user's application data folder).
+		/// A folder of the installation: the setting "qa.home" (default: the installation folder,
+		/// which holds the audit plug-in's "audit" folder) or "user.home" (default: the user's
+		/// application data folder).
 		/// </summary>
 		public string getDirectory(PluginConfigDirectory directory)
 		{
 			if (directory == PluginConfigDirectory.QA_APPLICATION_HOME)
-				return GetValue("qa.home") ?? System.IO.Path.Combine(GetInstallationDirectory(), "QA");
+				return GetValue("qa.home") ?? GetInstallationDirectory();
 			return GetValue("user.home") ?? Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 		}
 	}

@@ -11,3 +11,18 @@ namespace Elrevia.Together.OpenAPI3.Model.Enums
 	{
 	}
 }
+
+namespace Elrevia.Together.OpenAPI3.Model.Enums
+{
+	public partial interface PropertyEnumeration : Enumeration
+	{
+	}
+
+	public partial interface ReferenceEnumeration : Enumeration
+	{
+	}
+
+	public partial interface ReferenceCollectionEnumeration : Enumeration
+	{
+	}
+}

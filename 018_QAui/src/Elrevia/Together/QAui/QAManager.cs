@@ -37,7 +37,7 @@ using Elrevia.Together.OpenAPI3.IDECore.MessagePane;
 using Elrevia.Together.OpenAPI3.IDECore.Project;
 
 namespace Elrevia.Together.QAui {
-    internal class QAManager : TogetherPlugin, INotificationListener {
+    public class QAManager : TogetherPlugin, INotificationListener {
         public QAManager() {
         }
 

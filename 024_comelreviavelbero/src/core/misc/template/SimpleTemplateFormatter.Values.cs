@@ -32,7 +32,7 @@ namespace com.elrevia.velbero.core.misc.template
 				{
 					object value = values[next++];
 					string text = value == null ? null : format(char.IsUpper(key), char.ToLowerInvariant(key), value);
-					result.Append(text != null ? text : com.ms.vjsharp.lang.ObjectImpl.jloToString(value));
+					result.Append(text != null ? text : value == null ? "null" : com.ms.vjsharp.lang.ObjectImpl.jloToString(value));
 				}
 			}
 			return result.ToString();

@@ -8,8 +8,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptIntegralDomain;")]
 	public class U1Constant : IntegralDomain, com.elrevia.velbero.dataflow.values.AptIntegralDomain
 	{
-		public static long MIN_VALUE;
-		public static long MAX_VALUE;
+		public static long MIN_VALUE = 0L;
+		public static long MAX_VALUE = 255L;
 		private short value;
 		public override bool isConstant()
 		{

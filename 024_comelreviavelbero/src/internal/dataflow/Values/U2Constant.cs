@@ -8,8 +8,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptIntegralDomain;")]
 	public class U2Constant : IntegralDomain, com.elrevia.velbero.dataflow.values.AptIntegralDomain
 	{
-		public static long MIN_VALUE;
-		public static long MAX_VALUE;
+		public static long MIN_VALUE = 0L;
+		public static long MAX_VALUE = 65535L;
 		private int value;
 		public override bool isConstant()
 		{

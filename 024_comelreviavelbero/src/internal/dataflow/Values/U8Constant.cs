@@ -15,8 +15,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptIntegralDomain;")]
 	public class U8Constant : IntegralDomain, AptIntegralDomain
 	{
-		public static long MIN_VALUE;
-		public static long MAX_VALUE;
+		public static long MIN_VALUE = 0L;
+		public static long MAX_VALUE = -1L;
 		private long value;
 		
 		public override bool isConstant()

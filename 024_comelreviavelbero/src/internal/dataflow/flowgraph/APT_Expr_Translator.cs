@@ -42,7 +42,18 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
         /// Maps a kind number to a display name. It is read only by getKindName, which uses it to
         /// build error messages.
         /// </summary>
-        private static System.Collections.Hashtable ourAptKinds;
+        private static System.Collections.Hashtable ourAptKinds = kindNames();
+
+        private static System.Collections.Hashtable kindNames()
+        {
+            System.Collections.Hashtable names = new System.Collections.Hashtable();
+            foreach (System.Reflection.FieldInfo f in typeof(com.elrevia.velbero.apt.AptObject).GetFields())
+            {
+                if (f.IsLiteral && f.FieldType == typeof(int) && !f.Name.EndsWith("_LANGUAGE"))
+                    names[f.GetValue(null)] = f.Name;
+            }
+            return names;
+        }
 
         /// <summary>
         /// Main entry point: returns the value for expr and appends the tuples that compute it

@@ -119,6 +119,7 @@ namespace java.io
 			try { return new System.IO.FileStream(name, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite); }
 			catch (System.IO.IOException e) { throw new FileNotFoundException(name + " (" + e.Message + ")"); }
 			catch (UnauthorizedAccessException e) { throw new FileNotFoundException(name + " (" + e.Message + ")"); }
+			catch (ArgumentException e) { throw new FileNotFoundException(name + " (" + e.Message + ")"); }
 		}
 	}
 

@@ -35,8 +35,8 @@ namespace com.elrevia.velbero.@internal.core.plugin.report
 		private const System.String SPACE = " ";
 		private const System.String PROJECT = "project";
 		private ParameterRegistry registry;
-		private static readonly XmlSummaryReport.IdComparator ID_COMPARATOR;
-		private static readonly XmlSummaryReport.PosComparator posComparator;
+		private static readonly XmlSummaryReport.IdComparator ID_COMPARATOR = new XmlSummaryReport.IdComparator();
+		private static readonly XmlSummaryReport.PosComparator posComparator = new XmlSummaryReport.PosComparator();
 
 		public override System.String name()
 		{

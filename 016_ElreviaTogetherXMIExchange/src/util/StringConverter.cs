@@ -1,0 +1,10 @@
+namespace Elrevia.Together.XMIExchange.util
+{
+	public class StringConverter
+	{
+	}
+
+	public class CommonConstants
+	{
+	}
+}

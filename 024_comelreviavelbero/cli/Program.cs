@@ -1,0 +1,35 @@
+/*
+ * The command-line start of the audit: velbero FOLDER [options]. The C# files under FOLDER are read
+ * into the source model, converted to the program tree and handed with the options to
+ * core.Loader.startAudit. Without "--inspector" the audit inspector runs; without "--plugins" the
+ * audit manifest beside the program is read.
+ */
+using System.Collections.Generic;
+using com.elrevia.velbero.apt;
+
+namespace com.elrevia.velbero.cli
+{
+	public static class Program
+	{
+		public static void Main(string[] args)
+		{
+			if (args.Length == 0 || args[0].StartsWith("-") || args[0].StartsWith("+"))
+			{
+				com.elrevia.velbero.core.Loader.startAudit(null, null, new[] { "--help" });
+				return;
+			}
+			AptModel model = new com.elrevia.velbero.converter.SciToApt(com.tormera.openapi.sci.SciModelAccess.openFolder(args[0])).convertModel();
+			var project = new com.elrevia.velbero.core.misc.Project(System.IO.Path.GetFileName(System.IO.Path.GetFullPath(args[0])), model, true, AptObject.CSHARP_LANGUAGE);
+			foreach (AptPackage p in model.getPackages())
+				foreach (AptDeclaration d in p.getMembers())
+					if (d.hasSources())
+						project.addDeclaration(d);
+			var options = new List<string>(args).GetRange(1, args.Length - 1);
+			if (!options.Contains("--inspector"))
+				options.AddRange(new[] { "--inspector", "Audit" });
+			if (!options.Contains("--plugins"))
+				options.AddRange(new[] { "--plugins", System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "audit", "velbero.xml") });
+			com.elrevia.velbero.core.Loader.startAudit(model, project, options.ToArray());
+		}
+	}
+}
