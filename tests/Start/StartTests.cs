@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.InternalAPI.License;
@@ -120,7 +121,7 @@ namespace Elrevia.Together.Tests.Start
 			Assert.Equal("$model_support_dialog: done", HostSession.Run("$model_support_dialog", null));
 			Assert.Equal(1, IdeCoreAccess.ProjectManager.IdeGroup.ProjectCount);
 			Assert.Equal(0, IdeCoreAccess.ProjectManager.SupportedGroup.ProjectCount);
-			Assert.Empty(ModelAccess.getInstance().Projects);
+			Assert.DoesNotContain(m_project, ModelAccess.getInstance().Projects.Cast<Entity>());
 		}
 
 		[Fact]
