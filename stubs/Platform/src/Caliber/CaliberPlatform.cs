@@ -74,7 +74,7 @@ namespace Elrevia.Together.Core.Resources
 			{
 				Bitmap bitmap = m_elementBitmaps[metaclass] as Bitmap;
 				if (bitmap == null)
-					m_elementBitmaps[metaclass] = bitmap = CoreResourceProvider.GetBitmap(metaclass);
+					m_elementBitmaps[metaclass] = bitmap = CoreResourceProvider().GetBitmap(metaclass);
 				return bitmap;
 			}
 		}

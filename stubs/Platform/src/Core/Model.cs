@@ -164,7 +164,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 		internal Reference(string metaclass, int id, string name, Entity entity) : base(metaclass, id, name) { m_entity = entity; }
 
-		public Entity getEntity() { return m_entity; }
+		public Entity getEntity() { return m_entity ?? this; }
 	}
 
 	/// <summary>A diagram: the references it shows.</summary>

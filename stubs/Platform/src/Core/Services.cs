@@ -151,7 +151,7 @@ namespace Elrevia.Together.InternalAPI.License
 
 namespace Elrevia.Together.OpenAPI3.Resources
 {
-	public enum BitmapType { ACTION, MODEL, DIAGRAM, TOOLBOX }
+	public enum BitmapType { ACTION, MODEL, DIAGRAM, TOOLBOX, LARGE, SMALL, PALETTE, MASK, LARGE_GIF, SMALL_GIF, TEAR_OFF_GIF, Large, Small, Palette, Translucent, LARGE_ICON, TOOLBAR_ICON, TRANSPARENT_ICON, REGULAR, TRAN, TRANSPARENT, Toolbar, Tree }
 
 	public partial interface IResourceProvider
 	{
@@ -201,7 +201,7 @@ namespace Elrevia.Together.OpenAPI3.Resources
 	{
 		IResourceProvider CallerResourceProvider();
 		IResourceProvider AssemblyResourceProvider(Assembly assembly);
-		IResourceProvider CoreResourceProvider { get; }
+		IResourceProvider CoreResourceProvider();
 	}
 
 	public partial class ResourcesAccess
@@ -252,9 +252,9 @@ namespace Elrevia.Together.Core.Resources
 			}
 		}
 
-		public IResourceProvider CoreResourceProvider
+		public IResourceProvider CoreResourceProvider()
 		{
-			get { return AssemblyResourceProvider(typeof(ResourceManager).Assembly); }
+			return AssemblyResourceProvider(typeof(ResourceManager).Assembly);
 		}
 	}
 }

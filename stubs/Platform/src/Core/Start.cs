@@ -252,7 +252,7 @@ namespace Elrevia.Together.OpenAPI3.ModelView
 	{
 		private static readonly ModelViewAccess s_instance = new ModelViewAccess();
 		public static ModelViewAccess GetInstance() { return s_instance; }
-		public object ModelViewTree = new ModelViewTree();
+		public ModelViewTree ModelViewTree = new ModelViewTree();
 	}
 }
 

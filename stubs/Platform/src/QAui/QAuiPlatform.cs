@@ -682,7 +682,7 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 		public int Position { get; private set; }
 	}
 
-	public enum ActionKind { Default, State }
+	public enum ActionKind { Default, State, CLICK, CREATE, CREATE_ELEMENT, CREATE_LINK, SHADOW_PATH, ActionApplication, ActionConstructiveCreateLink, ActionDialog, Command, Create, CreateLink, Creative, DYNAMIC, DesignTime, Extended, Flat, Idle, InvisibleAction, LINK, ModelMenu, Modifying, Normal, PUSH_ACTION, TOGGLE_ACTION, ToggleAction, Tool, UI }
 
 	public partial class ActionUIDescriptor
 	{
