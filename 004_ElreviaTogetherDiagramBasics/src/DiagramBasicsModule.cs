@@ -4,7 +4,7 @@ namespace Elrevia.Together.DiagramBasics {
     using Elrevia.Together.Core.Print;
     using Elrevia.Together.DiagramBasics.InplaceEditor;
     using Elrevia.Together.DiagramBasics.Properties;
-    using Elrevia.Together.DiagramBasics.Toolfactory;
+    using Elrevia.Together.DiagramBasics.Tool;
     using Elrevia.Together.DiagramBasics.Update;
     using Elrevia.Together.DiagramBasics.Viewmap;
     using Elrevia.Together.DiagramBasics.Viewmap.Decorator;

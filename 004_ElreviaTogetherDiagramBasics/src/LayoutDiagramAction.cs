@@ -10,6 +10,7 @@ using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.OpenAPI3.Properties;
 using Elrevia.Together.OpenAPI3.Utils;
 using System.Windows.Forms;
+using ResourcesAccess = Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 
 /// <summary>
 /// Lays out the active diagram.

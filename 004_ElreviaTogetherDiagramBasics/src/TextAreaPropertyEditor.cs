@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 using Elrevia.Together.OpenAPI3.Inspector;
 using Elrevia.Together.OpenAPI3.Inspector.Basics;
 using Elrevia.Together.InternalAPI.UI;

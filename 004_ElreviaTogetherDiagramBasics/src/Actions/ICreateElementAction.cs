@@ -12,5 +12,9 @@ namespace Elrevia.Together.DiagramBasics.Actions
 		{
 			get;
 		}
+
+        bool CanAcceptSource(IActionContext context, Element participant);
+
+        bool CanAcceptDestination(IActionContext context, Element participant);
     }
 }

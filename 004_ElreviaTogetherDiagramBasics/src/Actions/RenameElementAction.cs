@@ -8,9 +8,9 @@ namespace Elrevia.Together.DiagramBasics.Actions
 	/// </summary>
 	internal class RenameElementAction : BaseDiagramAction
 	{
-		private const ActionUseArea ModelViewUseArea = (ActionUseArea)4;
+		private static readonly ActionUseArea ModelViewUseArea = ActionUseArea.Browser;
 
-		private const ActionUseArea DiagramUseArea = (ActionUseArea)2;
+		private static readonly ActionUseArea DiagramUseArea = ActionUseArea.Diagram;
 
 		public RenameElementAction(Elrevia.Together.OpenAPI3.Actions.Utils.AbstractAction.ActionInitializer initializer) : base(initializer)
 		{

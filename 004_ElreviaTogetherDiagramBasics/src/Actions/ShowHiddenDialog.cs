@@ -4,6 +4,7 @@ using Elrevia.Together.InternalAPI.UI.Trees;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Resources;
+using ResourcesAccess = Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 
 namespace Elrevia.Together.DiagramBasics.Actions
 {

@@ -11,7 +11,7 @@ namespace Elrevia.Together.DiagramBasics.InplaceEditor {
 	/// Multi-line editing panel with Apply and Cancel buttons, a border and a size grip. It can be
 	/// resized by dragging the bottom-right corner.
 	/// </summary>
-	public class TextAreaControl : UserControl {
+	public partial class TextAreaControl : UserControl {
 		private ClipboardTextBox textBox;
 		private Button applyBt;
 		private Button cancelBt;

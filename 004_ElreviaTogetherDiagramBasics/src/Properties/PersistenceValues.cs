@@ -1,6 +1,6 @@
 using Elrevia.Together.OpenAPI3.Core.Editing.PropertyEditors;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.Model.Elements.Property;
+using Elrevia.Together.OpenAPI3.Model.Elements;
 
 namespace Elrevia.Together.DiagramBasics.Properties
 {

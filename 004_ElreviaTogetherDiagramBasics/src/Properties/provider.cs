@@ -6,7 +6,7 @@ using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
 using Elrevia.Together.OpenAPI3.Model.Utils;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Resources;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 using Elrevia.Together.DiagramBasics.Properties;
 
  namespace Elrevia.Together.DiagramBasics.Properties {
@@ -32,11 +32,11 @@ using Elrevia.Together.DiagramBasics.Properties;
 
      private void AddEditors () {
        AddPropertyEditor (new ColorEditor ());
-       AddPropertyEditor(new _35());
+       AddPropertyEditor(new TextAreaPropertyEditor());
        AddPropertyEditor(new DiagramStereotypeEditor());
-       AddPropertyEditor(new _38());
-       AddPropertyEditor(new _36());
-       AddPropertyEditor(new _37());
+       AddPropertyEditor(new LinkStereotypeComboEditor());
+       AddPropertyEditor(new BooleanComboEditor());
+       AddPropertyEditor(new LinkTypeComboEditor());
        AddPropertyEditor(new ObjectStereotypeEditor());
        AddPropertyEditor(new PersistenceEditor());
        AddPropertyEditor(new ClassChooserEditor());

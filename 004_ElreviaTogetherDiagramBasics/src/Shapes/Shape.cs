@@ -67,7 +67,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes
     private int myEventCategory = 0;
     private int mySubShapeEventCategory = 0;
 
-    public int ShapeId{get{return myID;} set{myID = value;}}
+    public int ID{get{return myID;} set{myID = value;}}
 
     public bool InFront 
     {

@@ -108,7 +108,7 @@ namespace Elrevia.Together.DiagramBasics.Sorting
 				IElementShape shape1 = elem1 as IElementShape;
 				IElementShape shape2 = elem2 as IElementShape;
 
-				Model model = ModelAccess.getInstance();
+				ModelAccess model = ModelAccess.getInstance();
 				Entity e1 = ModelSearchHelper.GetEntity( model.findElement(shape1.ID) );
 				Entity e2 = ModelSearchHelper.GetEntity( model.findElement(shape2.ID) );
 

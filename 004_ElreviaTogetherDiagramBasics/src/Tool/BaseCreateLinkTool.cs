@@ -16,7 +16,7 @@ namespace Elrevia.Together.DiagramBasics.Tool
 	/// <summary>
 	/// BaseCreateLinkTool class somewhere is analogue to BaseCreateLinkDetectTool.
 	/// </summary>
-	public class BaseCreateLinkTool : BaseTool, IAutoScrollClient
+	public partial class BaseCreateLinkTool : BaseTool, IAutoScrollClient
 	{
 		#region Fields
 

@@ -21,6 +21,7 @@ using System.Windows.Forms;
 using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.OpenAPI3.UI;
 using Elrevia.Together.OpenAPI3.Commands;
+using ResourcesAccess = Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 
 namespace Elrevia.Together.DiagramBasics.Tool {
 	public class BaseDragTool:BaseTool, IAutoScrollClient {

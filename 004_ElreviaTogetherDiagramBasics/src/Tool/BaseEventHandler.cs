@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Elrevia.Together.OpenAPI3.UI;
 using Elrevia.Together.OpenAPI3.Integration;
 using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Actions.ToolBox;
 using Elrevia.Together.OpenAPI3.Undo;
 using Elrevia.Together.OpenAPI3.Model.Elements;
@@ -479,11 +480,11 @@ namespace Elrevia.Together.DiagramBasics.Tool {
 		protected virtual ITool getCreationTool(IAction objAction,string createdElemMetaclass) {
 			ITool tool = null;
 
-			if (ActionKind.CREATE_ELEMENT == objAction.Kind) {
+			if (ActionKind.CREATE == objAction.Kind) {
 									
 				tool=createTool("Create_Node",createdElemMetaclass);
 				
-			} else if (ActionKind.CREATE_LINK == objAction.Kind) {
+			} else if (ActionKind.SHADOW_PATH == objAction.Kind) {
 
 				tool=createTool("Create_Link",createdElemMetaclass);						
 			}

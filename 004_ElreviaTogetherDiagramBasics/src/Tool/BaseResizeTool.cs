@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.OpenAPI3.Commands;
 using Elrevia.Together.InternalAPI.Util.Undo;
+using ResourcesAccess = Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 
 namespace Elrevia.Together.DiagramBasics.Tool {
 	public class BaseResizeTool:BaseTool {

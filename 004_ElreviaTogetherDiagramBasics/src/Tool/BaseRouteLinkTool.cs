@@ -200,7 +200,7 @@ namespace Elrevia.Together.DiagramBasics.Tool
                 Elrevia.Together.OpenAPI3.Model.Elements.Reference linkRef = myDiagramLink.ElementReference;
                 if (copyHelper.CanMoveTo((Element)linkRef, myNewNode.ElementEntity, template))
                 {
-                    Elrevia.Together.OpenAPI3.Commands.CommandProcessorAccess.CommandProcessor.ExecuteUndoableCommand(new MoveLinkCommand(linkRef, myNewNode.ElementEntity, template));
+                    Elrevia.Together.OpenAPI3.Commands.CommandProcessorAccess.CommandProcessor.ExecuteUndoableCommand(new MoveLinkCommand((Element)linkRef, myNewNode.ElementEntity, template));
                 }
             }
         }

@@ -15,6 +15,7 @@ using Elrevia.Together.OpenAPI3.Model.Extension.ModelClipboard;
 using Elrevia.Together.OpenAPI3.Model.Utils;
 using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.OpenAPI3.Undo;
+using ResourcesAccess = Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 
 namespace Elrevia.Together.DiagramBasics.Tool
 {
@@ -312,8 +313,8 @@ namespace Elrevia.Together.DiagramBasics.Tool
 			{
 				// A link moves with the nodes only if both of its ends are inside the moved
 				// subtree. Links that cross the boundary keep their points.
-				if (clipboardSet.Contains(((Link)linkRef).Source)
-					&& clipboardSet.Contains(((Link)linkRef).Destination))
+				if (clipboardSet.Contains(linkRef.Source)
+					&& clipboardSet.Contains(linkRef.Destination))
 				{
 					IDiagramLink diagLink = DiagramService.getDiagramElement(
 						linkRef.getUniqueName().getID()) as IDiagramLink;

@@ -255,7 +255,7 @@ namespace Elrevia.Together.DiagramBasics.Update
 						// For nodes update or add it
 						if (!diagNode.canBeContainer())
 						{
-							return;
+							continue;
 						}
 					
 						IDiagramNode childNode = diagNode.Diagram.getDiagramElement(metaType) as IDiagramNode;

@@ -4,7 +4,7 @@ using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Commands;
 using Elrevia.Together.OpenAPI3.Config;
 using Elrevia.Together.OpenAPI3.Diagram.Element;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 using Elrevia.Together.DiagramBasics.Viewmap;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.DiagramBasics.Shapes.Node;

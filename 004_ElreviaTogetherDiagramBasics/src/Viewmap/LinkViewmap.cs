@@ -6,6 +6,7 @@ using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Inspector;
 using Elrevia.Together.DiagramBasics.InplaceEditor;
+using PropertyManagerAccess = Elrevia.Together.OpenAPI3.Inspector.PropertyManagerAccess;
 
 namespace Elrevia.Together.DiagramBasics.Viewmap
 {

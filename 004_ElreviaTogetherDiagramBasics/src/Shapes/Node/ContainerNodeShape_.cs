@@ -334,7 +334,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
 
 		public override int Type {
 			get {
-				return Handle.EXPAND_JUNCTION_TYPE;
+				return HandleType.EXPAND_JUNCTION_TYPE;
 			}
 		}
 

@@ -9,7 +9,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node {
 	/// </summary>
 	/// @see ILayoutManager
 	/// @model
-    public class GridBagConstraints : ICloneable {
+    public partial class GridBagConstraints : ICloneable {
 
         /// <summary>
         /// Specifies relative position to last component.

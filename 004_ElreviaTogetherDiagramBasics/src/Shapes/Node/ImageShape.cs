@@ -1,7 +1,7 @@
 #region
 
 using System.Drawing;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 
 #endregion
 

@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 
 using Elrevia.Together.DiagramBasics.Shapes.Common;
 using Elrevia.Together.DiagramBasics.Shapes.Node.Figure;
-using Elrevia.Together.DiagramBasics.Shapes.Util;
+using Elrevia.Together.DiagramBasics.Util;
 using Elrevia.Together.DiagramBasics.Shapes.Styles;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.Diagram;
@@ -217,9 +217,9 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
 
 		protected virtual void paintDecorators(IDiagramGraphics g)
 		{
-			if(decorators == null)
+			if(Decorators == null)
 				return;
-			IDictionaryEnumerator enumerator = decorators.GetEnumerator();
+			IDictionaryEnumerator enumerator = Decorators.GetEnumerator();
 			while(enumerator.MoveNext())
 			{
 				// Each decorator maps to a bool; only true entries are painted, in enumeration

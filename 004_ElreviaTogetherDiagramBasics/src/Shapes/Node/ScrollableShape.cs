@@ -23,7 +23,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
 		public ScrollableShape() : base()
 		{
 			ContentShape = new ContainerNodeShape();
-			((INodeShape)ContentShape).LayoutManager = new StackLayout();
+			((IContainerNodeShape)ContentShape).LayoutManager = new StackLayout();
 			add(ContentShape);
 			scrollHandle = new ScrollHandle(this);
 		}

@@ -18,7 +18,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
 	{
 		private IList outerHandles = null;
 		private Hashtable containersMap = null;
-		protected string DEFAULTCONTAINERMETACLASS;
+		protected string DEFAULTCONTAINERMETACLASS = "$default";
 		private Size initialContentSize;
 
 		/// <summary>

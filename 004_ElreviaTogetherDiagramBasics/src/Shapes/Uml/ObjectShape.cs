@@ -6,6 +6,7 @@ using Elrevia.Together.DiagramBasics.InplaceEditor;
 using Elrevia.Together.DiagramBasics.Shapes.Node;
 using Elrevia.Together.DiagramBasics.Shapes.Node.Figure;
 using Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml;
+using PropertyManagerAccess = Elrevia.Together.OpenAPI3.Inspector.PropertyManagerAccess;
 
 namespace Elrevia.Together.DiagramBasics.Shapes.Uml
 {

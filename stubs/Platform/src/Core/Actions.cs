@@ -356,11 +356,14 @@ namespace Elrevia.Together.Actions
 			return new ActionSet(offered);
 		}
 
-		/// <summary>Offered where one of its infos matches (an action without infos: everywhere) and the action finds itself applicable.</summary>
+		/// <summary>
+		/// Offered where one of its infos matches (an action without infos: everywhere) and the action finds itself applicable.
+		/// The platform's cut and paste apply to every element of the model tree; infos extend them to diagram elements.
+		/// </summary>
 		public bool IsOffered(IAction action, IActionContext context)
 		{
 			IList infos = Infos(action.Id);
-			bool matched = infos.Count == 0;
+			bool matched = infos.Count == 0 || context.Diagram == null && (action is CutAction || action is PasteAction);
 			foreach (ActionInfo info in infos)
 				matched |= info.Matches(context);
 			return matched && action.IsApplicable(context);

@@ -30,7 +30,7 @@ namespace Elrevia.Together.OpenAPI3.Actions
 
   public enum DescriptorInfoType
   {
-    ACSG, DIAGRAM, SUBJECT
+    ACSG, DIAGRAM, SUBJECT, DefaultButtonAndMenu, SINGLE, ActionSpecific, PALETTE, Toolbar_Alone_NO_Border
   }
 
   public partial interface IUIDescriptorInfo
@@ -87,6 +87,25 @@ namespace Elrevia.Together.OpenAPI3.Actions
         action.PostApply(context);
       return command.result;
     }
+  }
+
+  /// <summary>
+  /// How an action shows in one use area of one diagram kind.
+  /// </summary>
+  public partial class UIDescriptorInfo : IUIDescriptorInfo
+  {
+    public UIDescriptorInfo(DescriptorInfoType type, ActionUseArea area, string name, IActionUIDescriptor descriptor)
+    {
+      InfoType = type;
+      UseArea = area;
+      Name = name;
+      Descriptor = descriptor;
+    }
+
+    public DescriptorInfoType InfoType { get; private set; }
+    public ActionUseArea UseArea { get; private set; }
+    public string Name { get; private set; }
+    public IActionUIDescriptor Descriptor { get; private set; }
   }
 
   public partial interface IContextCreator
@@ -151,25 +170,6 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 
 
 
-  }
-
-  /// <summary>
-  /// How an action shows in one use area of one diagram kind.
-  /// </summary>
-  public partial class UIDescriptorInfo : IUIDescriptorInfo
-  {
-    public UIDescriptorInfo(DescriptorInfoType type, ActionUseArea area, string name, IActionUIDescriptor descriptor)
-    {
-      InfoType = type;
-      UseArea = area;
-      Name = name;
-      Descriptor = descriptor;
-    }
-
-    public DescriptorInfoType InfoType { get; private set; }
-    public ActionUseArea UseArea { get; private set; }
-    public string Name { get; private set; }
-    public IActionUIDescriptor Descriptor { get; private set; }
   }
 
   public partial class ActionInfo

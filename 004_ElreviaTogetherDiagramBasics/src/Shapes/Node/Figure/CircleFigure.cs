@@ -9,7 +9,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure
   /// <summary>
   /// Describes the outside shape of a circle figure.
   /// </summary>
-  public class CircleFigure : AbstractFigure
+  public partial class CircleFigure : AbstractFigure
   {
     Rectangle circle;
 

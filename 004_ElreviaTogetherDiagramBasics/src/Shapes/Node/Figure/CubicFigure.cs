@@ -8,7 +8,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure
   /// <summary>
   /// The geomertic figure for a cuboid shape.
   /// </summary>
-  public class CubicFigure : AbstractFigure
+  public partial class CubicFigure : AbstractFigure
   {
     Rectangle innerRect;
     Rectangle outerRect;

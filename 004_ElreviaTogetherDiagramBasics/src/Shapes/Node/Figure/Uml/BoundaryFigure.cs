@@ -8,7 +8,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml
   /// <summary>
   /// The geomertic figure of a boundary shape.
   /// </summary>
-  public class BoundaryFigure : AbstractFigure
+  public partial class BoundaryFigure : AbstractFigure
   {
     Rectangle radius;
 

@@ -10,7 +10,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml
   /// <summary>
   /// The geomertic figure of a control shape.
   /// </summary>
-  public class ControlFigure : AbstractFigure
+  public partial class ControlFigure : AbstractFigure
   {
     Rectangle shadowRect;
     int radius;

@@ -8,7 +8,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml
   /// <summary>
   /// The geomertic figure for an entity shape.
   /// </summary>
-  public class EntityFigure : AbstractFigure
+  public partial class EntityFigure : AbstractFigure
   {
     Rectangle ellipseRect;
     Rectangle rect;

@@ -8,7 +8,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml
   /// <summary>
   /// The geomertic figure for a worker shape.
   /// </summary>
-  public class WorkerFigure : AbstractFigure
+  public partial class WorkerFigure : AbstractFigure
   {
     Rectangle radius;
     float h;

@@ -1,0 +1,7 @@
+namespace Elrevia.Together.DiagramBasics.InplaceEditor {
+	public partial class TextAreaControl {
+		public TextAreaControl() {
+			InitializeComponent();
+		}
+	}
+}
