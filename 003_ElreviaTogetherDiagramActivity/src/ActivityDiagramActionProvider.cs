@@ -6,6 +6,7 @@ using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.DiagramStateChart.Actions;
+using Elrevia.Together.DiagramActivity.Actions;
 /// <summary>
 /// Registers the activity-diagram creation actions and maps editing commands to element kinds. The
 /// kind names ("Activity", "Decision", "Signal Receipt", "Signal Sending", "Swimlane", "Object
@@ -137,9 +138,9 @@ internal class ActivityDiagramActionProvider : BaseActionExtensionProvider {
         initializer.Subjects.Add("Activity Diagram");
         initializer.Subjects.Add("State");
         initializer.Subjects.Add("Swimlane");
-        // The string given to _11 is the kind of element the action creates. It must match a name
+        // The string given to CreateActivityNodeAction is the kind of element the action creates. It must match a name
         // used in the subject arrays.
-        return new _11(initializer, "Activity");
+        return new CreateActivityNodeAction(initializer, "Activity");
     }
     private IAction CreateDecisionAction() {
         ActionUIDescriptor menuDescriptor = new ActionUIDescriptor("$diagram.basic.create_new", 915);
@@ -160,7 +161,7 @@ internal class ActivityDiagramActionProvider : BaseActionExtensionProvider {
         initializer.Subjects.Add("Activity Diagram");
         initializer.Subjects.Add("State");
         initializer.Subjects.Add("Swimlane");
-        return new _11(initializer, "Decision");
+        return new CreateActivityNodeAction(initializer, "Decision");
     }
     private IAction CreateSignalReceiptAction() {
         ActionUIDescriptor menuDescriptor = new ActionUIDescriptor("$diagram.basic.create_new", 920);
@@ -181,7 +182,7 @@ internal class ActivityDiagramActionProvider : BaseActionExtensionProvider {
         initializer.Subjects.Add("Activity Diagram");
         initializer.Subjects.Add("State");
         initializer.Subjects.Add("Swimlane");
-        return new _11(initializer, "Signal Receipt");
+        return new CreateActivityNodeAction(initializer, "Signal Receipt");
     }
     private IAction CreateSignalSendAction() {
         ActionUIDescriptor menuDescriptor = new ActionUIDescriptor("$diagram.basic.create_new", 925);
@@ -202,7 +203,7 @@ internal class ActivityDiagramActionProvider : BaseActionExtensionProvider {
         initializer.Subjects.Add("Activity Diagram");
         initializer.Subjects.Add("State");
         initializer.Subjects.Add("Swimlane");
-        return new _11(initializer, "Signal Sending");
+        return new CreateActivityNodeAction(initializer, "Signal Sending");
     }
     /// <summary>
     /// Swimlanes can only be created with the diagram itself as the subject, not a State or another
@@ -229,7 +230,7 @@ internal class ActivityDiagramActionProvider : BaseActionExtensionProvider {
         initializer.Subjects.Add("Activity Diagram");
         // This overload also passes two colours: a grey of (200,200,200), and Color.Empty as the
         // second.
-        return new _11(initializer, "Swimlane", Color.FromArgb(200, 200, 200), Color.Empty);
+        return new CreateActivityNodeAction(initializer, "Swimlane", Color.FromArgb(200, 200, 200), Color.Empty);
     }
     /// <summary>
     /// This action lives in the model tree, not on a diagram. It is offered for packages and

@@ -46,7 +46,7 @@ namespace Elrevia.Together.DiagramActivity
 		public override void Setup(){
 			// Startup registers a second action provider of the same type, so one that sets up and
 			// then starts the module carries two action providers.
-			registerExtensionProvider("Module.ExtType.Action", new DiagramActivityActionExtensionProvider());
+			registerExtensionProvider("Module.ExtType.Action", new ActivityDiagramActionProvider());
 		}
 
 		///<summary>
@@ -143,7 +143,7 @@ namespace Elrevia.Together.DiagramActivity
 			modelExtensionProvider.addMetaData(new ObjectData());
 
 			//Register the Action Provider and the Property Provider
-			registerExtensionProvider("Module.ExtType.Action", new DiagramActivityActionExtensionProvider());
+			registerExtensionProvider("Module.ExtType.Action", new ActivityDiagramActionProvider());
 			// The property provider is registered last, once the model metadata its editors refer
 			// to is in place.
 			registerExtensionProvider("Module.ExtType.Property",  new Properties.ActivityPropertyProvider());

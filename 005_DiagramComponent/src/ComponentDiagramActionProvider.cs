@@ -1,7 +1,7 @@
 using Elrevia.Together.DiagramBasics.Actions;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 
 /// <summary>
 /// Registers the component diagram's creation actions and lists which shared edit and view actions
@@ -218,7 +218,7 @@ class ComponentDiagramActionProvider : BaseActionExtensionProvider
 
 		// The generic dependency link button shares the create toolbar at position 40, after
 		// supports links.
-		Elrevia.Together.OpenAPI3.Actions.Utils.UIDescriptorInfo uiInfo = new Elrevia.Together.OpenAPI3.Actions.Utils.UIDescriptorInfo(
+		Elrevia.Together.OpenAPI3.Actions.UIDescriptorInfo uiInfo = new Elrevia.Together.OpenAPI3.Actions.UIDescriptorInfo(
 			DescriptorInfoType.Toolbar_Alone_NO_Border, ActionUseArea.Toolbar,
 			"Component Diagram", 40);
 		base.AddActionInfo(new Elrevia.Together.OpenAPI3.Actions.Utils.ActionInfo("$create_dependency_link", uiInfo));

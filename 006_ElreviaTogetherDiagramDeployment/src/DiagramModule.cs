@@ -61,7 +61,7 @@ namespace Elrevia.Together.DiagramDeployment
 		{
 			registerExtensionProvider(
 				"Module.ExtType.Action", 
-				new ActionExtensionProvider());
+				new DeploymentDiagramActions());
 		}
 
 		public override void Startup()
@@ -85,19 +85,20 @@ namespace Elrevia.Together.DiagramDeployment
 			// kinds in the metadata below.
 			diagramExtensionProvider.addViewmap( new object[]{ "Node", new DeployNodeViewmap() } );
 			diagramExtensionProvider.addViewmap( new object[]{ "Aggregates Link", new AggregatesLinkViewmap() } );
+			diagramExtensionProvider.addViewmap( new object[]{ "Association Link", "Deployment Diagram", new AggregatesLinkViewmap() } );
 
 			ModelExtensionProvider modelExtensionProvider = new ModelExtensionProvider();
 			registerExtensionProvider("Module.ExtType.Model", modelExtensionProvider);
 			modelExtensionProvider.addMetaData( new DiagramDeploymentData() );
 			modelExtensionProvider.addMetaData( new NodeData() );
-			modelExtensionProvider.addMetaData( new ComponentData() );			
+			modelExtensionProvider.addMetaData( new ModelPerformers.ComponentData() );			
 			modelExtensionProvider.addMetaData( new ObjectData() );
-			modelExtensionProvider.addMetaData( new SupportsLinkData() );
+			modelExtensionProvider.addMetaData( new ModelPerformers.SupportsLinkData() );
 			modelExtensionProvider.addMetaData( new AssociationLinkData() );
 			modelExtensionProvider.addMetaData( new AggregationLinkData() );
 			// Association and dependency links get create, link and paste performers scoped to
 			// "Node" ends.
-			modelExtensionProvider.addPerformer(PerformerCategory.CREATE,"Association Link","Node",new AssociationLinkCreatePerformer() );                    			
+			modelExtensionProvider.addPerformer(PerformerCategory.CREATE,"Association Link","Node",new ModelPerformers.AssociationLinkCreatePerformer() );                    			
 			modelExtensionProvider.addPerformer(PerformerCategory.CREATE,"Dependency Link","Node",new DependencyLinkCreatePerformer() );                    			
 			modelExtensionProvider.addPerformer(PerformerCategory.LINK,"Dependency Link","Node",new DependencyLinkPerformer() );                    			
 			modelExtensionProvider.addPerformer(PerformerCategory.LINK,"Association Link","Node",new AssociationLinkPerformer() );                    			
@@ -110,7 +111,7 @@ namespace Elrevia.Together.DiagramDeployment
             
 			// The action provider is registered here as well as in Setup, so a normal load has one
 			// too.
-			registerExtensionProvider("Module.ExtType.Action", new ActionExtensionProvider());
+			registerExtensionProvider("Module.ExtType.Action", new DeploymentDiagramActions());
 			registerExtensionProvider("Module.ExtType.Property", new DeploymentPropertyProvider() );
 		}
 	}

@@ -11,7 +11,7 @@ class UseCaseNodeNamePerformer : DMCreateNodePerformer {
 
     protected override string generateNewElementName(IDSElement dsElement, string metaclass, Elrevia.Together.OpenAPI3.Model.Elements.Entity template) {
         // The template is not used in naming.
-        return Elrevia.Together.DesignModel.DSModel.DSUtils.GenerateNameForMember(
+        return Elrevia.Together.OpenAPI3.Model.Elements.DSUtils.GenerateNameForMember(
             dsElement, metaclass);
     }
 }

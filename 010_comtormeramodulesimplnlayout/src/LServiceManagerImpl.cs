@@ -34,6 +34,7 @@ namespace com.tormera.modules.impl.nlayout
 			registerAlgorithm(typeof(alg.orthogonal.SimpleOrthogonalAlgorithmBalanced), "SimpleOrthogonalBalanced", ALL_TYPES, "5 5 5 6 6 5 5");
 			registerAlgorithm(typeof(alg.orthogonal.SimpleOrthogonalAlgorithmDummy), "SimpleOrthogonal", ALL_TYPES, "3 3 3 4 4 3 3");
 			registerAlgorithm(typeof(alg.orthogonal.SimpleOrthogonalAlgorithmTree), "SimpleOrthogonalTree", ALL_TYPES, "4 4 4 4 4 4 4");
+			registerAlgorithm(typeof(alg.legacy.LegacyAlgorithm), "Legacy", ALL_TYPES, "2 2 2 2 2 2 2");
 		}
 
 		private void registerAlgorithm(Type algorithm, string name, string types, string qualities)

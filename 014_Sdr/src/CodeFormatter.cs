@@ -17,9 +17,7 @@ internal class CodeFormatter
 	{
 		int startOffset = (  method).Positions.StartOffset;
 		string fileText = ( (  method).ContainingFile).GetText();
-		// Stops one character before the start offset; a start offset of zero would make the
-		// length negative and throw.
-		string before = fileText.Substring( 0, startOffset-1);
+		string before = fileText.Substring( 0, startOffset);
 		return before;
 	}
 

@@ -156,9 +156,8 @@ class ExpertDialog : Form
       {
         int width = (int) (column.Width * scale);
         remainder -= width;
-        // The post-increment index reaches at most Count - 1 inside the loop, so this branch is
-        // never taken and the truncation remainder is left unassigned.
-        if (index++ == tableStyle.GridColumnStyles.Count)
+        // The last column takes the truncation remainder.
+        if (++index == tableStyle.GridColumnStyles.Count)
         {
           width += remainder;
         }

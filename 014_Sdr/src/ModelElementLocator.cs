@@ -26,7 +26,7 @@ class ModelElementLocator
         SciModel model = SciModelAccess.Model;
         if (model != null)
         {
-          System.Collections.IEnumerator projects = model.Projects().GetEnumerator();
+          System.Collections.IEnumerator projects = model.Projects.GetEnumerator();
           while (projects.MoveNext())
           {
             SciProject project = (SciProject) projects.Current;

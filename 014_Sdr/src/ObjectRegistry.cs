@@ -92,7 +92,7 @@ class ObjectRegistry
           return sdaObject;
         }
 
-        SciClass targetClass = call.GetTarget().GetObjectClass();
+        SciClass targetClass = call.GetTarget().GetClass();
         SciClass objectClass = sdaObject.ObjectClass;
         if (targetClass.Equals(objectClass) || ClassHierarchy.IsSubclassOf(objectClass, targetClass, true))
         {
@@ -108,8 +108,8 @@ class ObjectRegistry
       return sdaObject;
     }
 
-    string name = descriptor.GetName();
-    SciClass descriptorClass = descriptor.GetObjectClass();
+    string name = descriptor.GetDisplayName();
+    SciClass descriptorClass = descriptor.GetClass();
     // The key must match the format of GetObjectKey so objects registered from the diagram are
     // found here.
     string key = name + ":" + descriptorClass.QualifiedName;

@@ -11,7 +11,7 @@ using Elrevia.Together.OpenAPI3.SDA.Events;
 /// A call of an operation on a target object. It is also the base for the default constructor and
 /// destructor events, which have no operation.
 /// </summary>
-internal class MessageCall : ProcessingEvent
+internal partial class MessageCall : ProcessingEvent
 {
     internal MessageCall(SciExpression eventExpression, SciMethod sciOperation, ChildContext operationContext, ObjectDescriptor target)
         : base(eventExpression, operationContext)
@@ -372,7 +372,7 @@ internal class CatchBlock : ProcessingEvent
     /// </summary>
     internal string ParameterText()
     {
-        SciParameter parameter = this.sciCatchBlockStatement.Parameter;
+        SciVariable parameter = this.sciCatchBlockStatement.Parameter;
 
         if (parameter != null)
         {

@@ -1,6 +1,4 @@
-using Elrevia.Together.OpenAPI3.Report.Value;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.Report;
 using Elrevia.Together.OpenAPI3.Config;
 using Elrevia.Together.OpenAPI3.Model.Utils;
 

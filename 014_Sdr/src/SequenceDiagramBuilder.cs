@@ -41,9 +41,8 @@ class SequenceDiagramBuilder
     ArrayList operations = new ArrayList();
     foreach (Element element in elements)
     {
-      // The cast assumes any processing event found for an element is an SdaMessage.
       SdaProcessingEvent processingEvent = model.getProcessingEvent(element);
-      if (processingEvent != null && ((SdaMessage) processingEvent).Operation != null)
+      if (processingEvent is SdaMessage && ((SdaMessage) processingEvent).Operation != null)
       {
         messages.Add(processingEvent);
         operations.Add(((SdaMessage) processingEvent).Operation);
@@ -70,7 +69,7 @@ class SequenceDiagramBuilder
     // A count of 1 or less is treated as nothing new to add.
     if (selection.GetCallCount() <= 1)
     {
-      MessageLog.WriteIfEnabled(Resources2.GetString2("$messageNothingToCreate."));
+      MessageLog.WriteIfEnabled(Resources2.GetString2("$messageNothingToCreate"));
       return;
     }
 
@@ -82,7 +81,7 @@ class SequenceDiagramBuilder
     {
       try
       {
-        SdaFactory factory = new ProxySDAFactory(model.Factory, dialogProgress);
+        SdaFactory factory = new ProxySDAFactory(model.Factory, progress);
         objectRegistry = new ObjectRegistry(factory);
         // Objects already on the diagram are registered first so new messages reuse lifelines with
         // the same name and class instead of duplicating them.
@@ -221,10 +220,10 @@ class SequenceDiagramBuilder
     settings.LoadSettings(containingPackage);
     Elrevia.Together.Sdr.Utils.SdrProgress setupProgress = new Elrevia.Together.Sdr.Utils.SdrProgress();
     // Progress is sized at 7 steps per nesting level, e.g. a nesting of 3 gives 21.
-    setupProgress.start(settings.MaxCallNestingNum() * 7);
+    setupProgress.start(settings.MaxCallNestingNum * 7);
     MethodSelection selection = new MethodSelection(setupProgress);
-    selection.SetMaxCallNesting(settings.MaxCallNestingNum());
-    selection.SetIncludeSelfMessages(settings.IncludeSelfMessages());
+    selection.SetMaxCallNesting(settings.MaxCallNestingNum);
+    selection.SetIncludeSelfMessages(settings.IncludeSelfMessages);
     selection.AddMethod(method);
     ExpertDialog dialog = new ExpertDialog(selection, setupProgress);
     setupProgress.finish();
@@ -371,7 +370,7 @@ class SequenceDiagramBuilder
   /// </summary>
   private int GetNextDiagramIndex(Entity container, string baseName)
   {
-    EntityEnumeration children = ((Container) container).children();
+    EntityEnumeration children = ((Container) container).childEntities();
     int maxIndex = -1;
     while (children.hasMoreElements())
     {

@@ -27,7 +27,7 @@ class StatementTranslator
 	{
 		// Called before the null check, so it runs once for every visited statement, including
 		// null ones.
-		context._1();
+		context.AdvanceProgress();
 
 		if( g == null)
 		{
@@ -121,10 +121,10 @@ class StatementTranslator
 		if( SciStatementKind.Default == g.Kind)
 		{
 			DefaultBlock dw = ProcessingEventFactory._1(
-				context._3(), g);
+				context.GetContext(), g);
 			if( dw != null)
 			{
-				context._1( dw);
+				context.AddEvent( dw);
 			}
 			else
 			{
@@ -218,7 +218,7 @@ class StatementTranslator
 			typeString)._1( var.InitialValue);
 		if( dw != null)
 		{
-			context._1( (ProcessingEvent) dw);
+			context.AddEvent( (ProcessingEvent) dw);
 		}
 		else
 		{
@@ -240,10 +240,10 @@ class StatementTranslator
 		}
 
 		ConditionalBranch dw =
-			ProcessingEventFactory._1( context._3(), g);
+			ProcessingEventFactory._1( context.GetContext(), g);
 		if( dw != null)
 		{
-			context._1( dw);
+			context.AddEvent( dw);
 		}
 		else
 		{
@@ -263,10 +263,10 @@ class StatementTranslator
 	internal object TranslateLoop( SciLoopStatement g)
 	{
 		LoopIteration dw =
-			ProcessingEventFactory._1( context._3(), g);
+			ProcessingEventFactory._1( context.GetContext(), g);
 		if( dw != null)
 		{
-			context._1( dw);
+			context.AddEvent( dw);
 		}
 		else
 		{
@@ -286,10 +286,10 @@ class StatementTranslator
 	{
 		ForeachIteration dw =
 			ProcessingEventFactory._1(
-				context._3(), g);
+				context.GetContext(), g);
 		if( dw != null)
 		{
-			context._1( dw);
+			context.AddEvent( dw);
 		}
 		else
 		{
@@ -315,10 +315,10 @@ class StatementTranslator
 	internal object TranslateTry( SciTryStatement g)
 	{
 		ProcessingEvent dw =
-			ProcessingEventFactory._1( context._3(), g);
+			ProcessingEventFactory._1( context.GetContext(), g);
 		if( dw != null)
 		{
-			context._1( dw);
+			context.AddEvent( dw);
 		}
 		else
 		{
@@ -339,10 +339,10 @@ class StatementTranslator
 		if( finallyBlock != null)
 		{
 			dw =
-				ProcessingEventFactory._2( context._3(), g);
+				ProcessingEventFactory._2( context.GetContext(), g);
 			if( dw != null)
 			{
-				context._1( dw);
+				context.AddEvent( dw);
 			}
 			else
 			{
@@ -357,10 +357,10 @@ class StatementTranslator
 	internal object TranslateCatchBlock( SciCatchBlockStatement g)
 	{
 		CatchBlock dw =
-			ProcessingEventFactory._1( context._3(), g);
+			ProcessingEventFactory._1( context.GetContext(), g);
 		if( dw != null)
 		{
-			context._1( dw);
+			context.AddEvent( dw);
 		}
 		else
 		{
@@ -379,10 +379,10 @@ class StatementTranslator
 		}
 
 		SwitchBlock dw =
-			ProcessingEventFactory._1( context._3(), g);
+			ProcessingEventFactory._1( context.GetContext(), g);
 		if( dw != null)
 		{
-			context._1( dw);
+			context.AddEvent( dw);
 		}
 		else
 		{
@@ -411,9 +411,9 @@ class StatementTranslator
 		{
 			// Labels the context for the duration of this expression and is cleared afterwards; an
 			// exception in between leaves it set.
-			context.de = "'throw' expression";
+			context.contextDescription = "'throw' expression";
 			this.TranslateExpression( expression);
-			context.de = null;
+			context.contextDescription = null;
 		}
 
 		return null;
@@ -429,10 +429,10 @@ class StatementTranslator
 		}
 
 		CaseBlock dw =
-			ProcessingEventFactory._1( context._3(), g);
+			ProcessingEventFactory._1( context.GetContext(), g);
 		if( dw != null)
 		{
-			context._1( dw);
+			context.AddEvent( dw);
 		}
 		else
 		{
@@ -474,7 +474,7 @@ class StatementTranslator
 	internal object TranslateExpression( SciExpression g)
 	{
 		// Runs once for each visited expression, before the null check.
-		context._1();
+		context.AdvanceProgress();
 		if( g == null)
 		{
 			return null;
@@ -520,7 +520,7 @@ class StatementTranslator
 				context, (string) null)._1( g);
 			if( dw != null)
 			{
-				context._1( dw);
+				context.AddEvent( dw);
 			}
 			else
 			{
@@ -609,7 +609,7 @@ class StatementTranslator
 
 		if( dw != null)
 		{
-			context._1( (ProcessingEvent) dw);
+			context.AddEvent( (ProcessingEvent) dw);
 		}
 		else
 		{
@@ -665,7 +665,7 @@ class StatementTranslator
 			new ProcessingEventBuilder( context)._1( (SciExpression) g);
 		if( dw != null)
 		{
-			context._1( (ProcessingEvent) dw);
+			context.AddEvent( (ProcessingEvent) dw);
 		}
 		else
 		{
@@ -699,7 +699,7 @@ class StatementTranslator
 			new ProcessingEventBuilder( context)._1( g);
 		if( dw != null)
 		{
-			context._1( (ProcessingEvent) dw);
+			context.AddEvent( (ProcessingEvent) dw);
 		}
 		else
 		{

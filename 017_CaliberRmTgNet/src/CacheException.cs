@@ -6,7 +6,6 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Utils;
 
 using CaliberRmTgNet;
-using CaliberRMSDK.NET;
 
 class CacheException : Exception
 {

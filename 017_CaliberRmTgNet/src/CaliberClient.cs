@@ -130,7 +130,7 @@ internal class CaliberClient
 		// Every server call goes through here, so all of them throw CacheException while
 		// disconnected.
 		if(null==session)
-			throw new CacheException(StringResources.Instance.GetString("not_connected_to_caliberrm_server"));
+			throw new CacheException(StringResources.Instance().GetString("not_connected_to_caliberrm_server"));
 		return session;
 	}
     private static CaliberClient instance= new CaliberClient();
@@ -254,7 +254,7 @@ internal class CaliberClient
         Requirement source = CaliberClient.GetInstance().GetRequirement(id);
 
         if (source == null)
-            throw new CacheException(StringResources.Instance.GetString("req_not_found") + id);
+            throw new CacheException(StringResources.Instance().GetString("req_not_found") + id);
 
         RequirementFactory factory = new RequirementFactoryClass();
         // The clone is traced from the source requirement through SaveRequirement.
@@ -268,7 +268,7 @@ internal class CaliberClient
     {
         IRequirement req = this.GetRequirement(id);
         if (req == null)
-            throw new CacheException(StringResources.Instance.GetString("req_not_found") + id);
+            throw new CacheException(StringResources.Instance().GetString("req_not_found") + id);
         return req.RequirementType.RequirementTypeID.IDNumber;
     }
 
@@ -302,7 +302,7 @@ internal class CaliberClient
         IntegrationManager manager = GetSession().IntegrationManager;
         Requirement req = GetRequirement(id);
         if (req == null)
-            throw new CacheException(StringResources.Instance.GetString("req_not_found") + id);
+            throw new CacheException(StringResources.Instance().GetString("req_not_found") + id);
         ITrace newTrace = manager.createTrace2(req, true, "Elrevia.Together", contextId);
 
         // The new trace is added to the cache so a cached status includes it without another trip
@@ -364,13 +364,13 @@ internal class CaliberClient
     public static ReqTraceStatus ComputeTraceStatus(TraceSnapshot snapshot, IVendorIdFilter vendorFilter)
     {
         ReqTraceStatus status = ReqTraceStatus.NotTraced;
-        // A vendor id that passes the filter, or no filter at all, gives Suspect or UpToDate; one
-        // rejected by the filter gives NeedToUpdate or Traced. The suspect flag picks which of
+        // A vendor id that passes the filter, or no filter at all, gives TracedSuspect or Traced; one
+        // rejected by the filter gives TracedSuspectOther or TracedOther. The suspect flag picks which of
         // each pair.
         if (vendorFilter==null || vendorFilter.Test(snapshot.VendorObjectId))
-            status |= ((snapshot.Suspect) ? ReqTraceStatus.Suspect : ReqTraceStatus.UpToDate);
+            status |= ((snapshot.Suspect) ? ReqTraceStatus.TracedSuspect : ReqTraceStatus.Traced);
         else
-            status |= ((snapshot.Suspect) ? ReqTraceStatus.NeedToUpdate : ReqTraceStatus.Traced);
+            status |= ((snapshot.Suspect) ? ReqTraceStatus.TracedSuspectOther : ReqTraceStatus.TracedOther);
         return status;
     }
 
@@ -671,7 +671,7 @@ internal class CaliberClient
         }
         // The requirement is saved before the trace from the parent is created; with no parent no
         // trace is created.
-        req.save(StringResources.Instance.GetString("exported_from_together"));
+        req.save(StringResources.Instance().GetString("exported_from_together"));
 
         if (parent != null)
             CreateTraceLink(parent, req, false);

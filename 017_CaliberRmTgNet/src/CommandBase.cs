@@ -24,12 +24,12 @@ abstract class CommandBase : IExecutableAction, IActionItem
     }
 
     /// <summary>
-    /// By default a command is neither applicable nor applicable to the context; subclasses opt in
+    /// By default a command is listed, and cannot apply to the context; subclasses opt in
     /// by overriding these.
     /// </summary>
     public virtual bool IsApplicable(CommandContext Ctx)
     {
-        return false;
+        return true;
     }
 
     public virtual bool CanApply(CommandContext Ctx)
@@ -60,21 +60,21 @@ abstract class CommandBase : IExecutableAction, IActionItem
             // matched as a substring of the message. The first match wins, and any unmatched
             // message is shown as it stands.
             if (x.Message.IndexOf("com.starbase.caliber.server.InvalidLoginException") >= 0)
-                lCaption += StringResources.Instance.GetString("invalid_userid_message");
+                lCaption += StringResources.Instance().GetString("invalid_userid_message");
             else if (x.Message.IndexOf("com.starbase.caliber.security.CaliberSecurityException") >= 0
              || x.Message.IndexOf("java.lang.SecurityException") >= 0)
-                lCaption += StringResources.Instance.GetString("access_denied_message");
+                lCaption += StringResources.Instance().GetString("access_denied_message");
             else if (x.Message.IndexOf("com.starbase.caliber.server.AccountDisabledException") >= 0)
-                lCaption += StringResources.Instance.GetString("account_disabled_message");
+                lCaption += StringResources.Instance().GetString("account_disabled_message");
             else if (x.Message.IndexOf("UnknownHostException") >= 0)
-                lCaption += StringResources.Instance.GetString("unknown_host_message");
+                lCaption += StringResources.Instance().GetString("unknown_host_message");
             else if (x.Message.IndexOf("com.starbase.caliber.server.LicenseExpirationException") >= 0
                 || x.Message.IndexOf("com.starbase.caliber.server.NoAvailableLicenseException") >= 0)
-                lCaption += StringResources.Instance.GetString("no_license_message");
+                lCaption += StringResources.Instance().GetString("no_license_message");
             else if (x.Message.IndexOf("com.starbase.caliber.server.UserMustChangePasswordException") >= 0)
-                lCaption += StringResources.Instance.GetString("must_change_password_message");
+                lCaption += StringResources.Instance().GetString("must_change_password_message");
             else if (x.Message.IndexOf("com.starbase.caliber.server.RemoteServerException") >= 0)
-                lCaption += StringResources.Instance.GetString("server_error_message");
+                lCaption += StringResources.Instance().GetString("server_error_message");
             else
                 lCaption += x.Message;
             ErrorLogger.Error(this, lCaption, x);

@@ -75,7 +75,7 @@ internal class ContextMenuBuilder
 	private void CreateCommands(RequirementPane pane)
 	{
 		m_Items.Add(
-			new CreateTraceLinkCommand(
+			new LinkElementsToRequirementCommand(
 			StringResources.Instance().GetString("create_trace_command_title"),
 			pane ));
 		m_Items.Add(
@@ -83,11 +83,11 @@ internal class ContextMenuBuilder
 			StringResources.Instance().GetString("create_use_case_diagram_command_title"),
 			pane ));
 		m_Items.Add(
-			new OpenInCaliberCommand(
+			new RequirementExportCommand(
 			StringResources.Instance().GetString("open_in_caliberrm_command_title"),
 			pane ));
 		m_Items.Add(
-			new RemoveTraceCommand(
+			new RemoveRequirementCommand(
 			StringResources.Instance().GetString("remove_trace_command_title"),
 			pane ));
 		m_Items.Add(

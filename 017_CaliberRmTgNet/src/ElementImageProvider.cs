@@ -31,7 +31,7 @@ internal class ElementImageProvider
     {
         // Returns -1 when the element has no default bitmap.
         int imageIndex = -1;
-        Bitmap bitmap = ResourcesAccess.ResManager.GetBitmap(element, BitmapType.DEFAULT);
+        Bitmap bitmap = ResourcesAccess.ResManager.GetBitmap(element, BitmapType.MODEL);
         if (bitmap != null)
         {
             imageIndex = this.GetImageIndex(imageList, bitmap);

@@ -14,18 +14,18 @@ class ElementTreeNode : TreeNode
         base.ImageIndex = base.SelectedImageIndex = Index;
     }
 
-    public Element ModelElement
+    public Element ModelElement()
     {
-        get { return _element; }
+        return _element;
     }
 
-    public int ElementId
+    public int ElementId()
     {
-        get { return _element.getUniqueName().getID();}            
+        return _element.getUniqueName().getID();
     }
 
     public void UpdateText()
     {
-        Text = ModelElement.getPropertyValue("$name");
+        Text = ModelElement().getPropertyValue("$name");
     }
 }

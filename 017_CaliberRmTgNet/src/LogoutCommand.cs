@@ -28,7 +28,7 @@ class LogoutCommand : CommandBase
 
     public override void ExecuteImpl(CommandContext Ctx)
     {
-        WaitCursorScope lWait = new WaitCursorScope(StringResources.Instance.GetString("logging_out_status_message"));
+        WaitCursorScope lWait = new WaitCursorScope(StringResources.Instance().GetString("logging_out_status_message"));
         // Disconnect errors are only logged as warnings, so the pane always switches back to
         // login. The finally block restores the ready status even when disconnecting fails.
         try
@@ -43,8 +43,8 @@ class LogoutCommand : CommandBase
         // A failure to reset the caption is logged and does not stop the switch to the login pane.
         try
         {
-            ActiveWindowHolder.Instance.ActiveWindow.Caption =
-                StringResources.Instance.GetString("addin_title");
+            ActiveWindowHolder.Instance().ActiveWindow.Caption =
+                StringResources.Instance().GetString("addin_title");
         } catch (System.Exception x) {
             ErrorLogger.Bug(this, "failed to set tool window caption", x);
         }

@@ -4,10 +4,7 @@ using System.Windows.Forms;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Utils;
 
-using CaliberRmTgNet.Properties;
-using CaliberRMSDK.NET;
 using CaliberRmTgNet;
-using CaliberRmTgNetControlHostLib;
 
 //
 class ShowReqIdsCommand : CommandBase, IContextCondition
@@ -107,7 +104,7 @@ class AllFiltersOffCommand : CommandBase, IContextCondition
 
 
 //
-class ShowLinkedElementsCommand : CommandBase
+partial class ShowLinkedElementsCommand : CommandBase
 {
     public ShowLinkedElementsCommand( string Name, RequirementPane Pane )
         : base( Name, Pane )

@@ -7,7 +7,7 @@ class NodeFactory
 	public static TreeNode CreateNode(Starbase.CaliberRM.Interop.RequirementTreeNode Node)
 	{
 		RequirementInfo reqInfo = new RequirementInfo(
-			CaliberClient.GetInstance().Server(),
+			CaliberClient.GetInstance().Server,
 			((Starbase.CaliberRM.Interop.ICaliberObjectID)Node.AssociatedObjectID).IDNumber,
 			Node.Name);
 
@@ -32,9 +32,9 @@ class NodeFactory
 		bool tagFoundInModel = false; 
 		
 		RequirementKey id = FindEntry(ReqInfo, out tagFoundInModel);
-		// A null field set from the server marks the requirement Frozen; its key is still built,
+		// A null field set from the server marks the requirement Dead; its key is still built,
 		// with a null type tag.
-		ReqLivingStatus reqStatus = tagFoundInModel ? ReqLivingStatus.Alive : ReqLivingStatus.Frozen;
+		ReqLivingStatus reqStatus = tagFoundInModel ? ReqLivingStatus.Alive : ReqLivingStatus.Dead;
 
 		return new RequirementNode(id, reqStatus, CheckTracedStatus);
 	}

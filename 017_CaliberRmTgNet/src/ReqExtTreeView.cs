@@ -39,7 +39,7 @@ class RequirementElementsTree : TraceTreeView
 				// The element is used as found, with no null check, unlike Load in the selection
 				// tree.
 				Element elem = ModelUtils.FindElement(id);
-				ElementTreeNode elemNode = new ElementTreeNode(elem, ElementImageProvider.GetInstance().GetElemIndex(ImageList, elem));
+				ElementTreeNode elemNode = new ElementTreeNode(elem, ElementImageProvider.GetInstance().GetImageIndex(ImageList, elem));
 				reqNode.Nodes.Add(elemNode);
 			}
 

@@ -22,9 +22,9 @@ class RequirementNode : ImageTreeNode
 	{
 		int image = 4;
 
-		// Frozen wins over everything else, so a requirement whose type tag was not found keeps
+		// Dead wins over everything else, so a requirement whose type tag was not found keeps
 		// its icon even when tracing is checked.
-		if (mStatus == ReqLivingStatus.Frozen)
+		if (mStatus == ReqLivingStatus.Dead)
 			image = 5;
 		else if (ReqTraced == false)
 			image = 4;
@@ -35,14 +35,14 @@ class RequirementNode : ImageTreeNode
 			ReqTraceStatus rts = CaliberClient.GetInstance().GetTraceStatus(ReqIdentifier);
 
 			// The status is a bit set and several bits may be on at once; the order of these tests
-			// decides which icon wins, Consistent first.
-			if ((ReqTraceStatus.Consistent & rts) != 0)
+			// decides which icon wins, Traced first.
+			if ((ReqTraceStatus.Traced & rts) != 0)
 				image = 7;
-			else if ((ReqTraceStatus.Traced & rts) != 0)
+			else if ((ReqTraceStatus.TracedOther & rts) != 0)
 				image = 6;
-			else if ((ReqTraceStatus.TwProblem & rts) != 0)
+			else if ((ReqTraceStatus.TracedSuspect & rts) != 0)
 				image = 9;
-			else if ((ReqTraceStatus.TwInconsistent & rts) != 0)
+			else if ((ReqTraceStatus.TracedSuspectOther & rts) != 0)
 				image = 8;
 			else
 				image = 4;

@@ -32,7 +32,7 @@ class RequirementAdder
             // stay in the requested field list.
             RequirementKey lReqNode = new RequirementKey(lReqInfo.ReqInfo.ReqId.Server, lReqInfo.ReqInfo.ReqId.Id,
                 lReqInfo.ReqInfo.Name, lReqAttrs.GetAttribute("TypeTag"));
-            Pane.GetSelectedElemsTree().OnReqLinkAdded(Element, lReqNode, ReqLivingStatus.Alive);
+            Pane.GetSelectedElemsTree().AddRequirement(Element, lReqNode, ReqLivingStatus.Alive);
 
             Logger.GetInstance().Debug(this, 
                 "added req " + lReqId + " for elem " + Element);

@@ -29,9 +29,9 @@ internal partial class RequirementPane: System.Windows.Forms.UserControl
 		this.InitializeComponent();
 
 		// image lists for: tree views, context menu, main tool bar
-		m_ModelTreeView.ImageList = ElementImageProvider.GetInstance().GetImageList();
-		m_RequirementTableView.ImageList = ElementImageProvider.GetInstance().GetImageList();
-		m_RequirementTreeView.ImageList = ElementImageProvider.GetInstance().GetImageList();
+		m_ModelTreeView.ImageList = ElementImageProvider.GetInstance().Images;
+		m_RequirementTableView.ImageList = ElementImageProvider.GetInstance().Images;
+		m_RequirementTreeView.ImageList = ElementImageProvider.GetInstance().Images;
 		m_ModelTreeView.ContextMenu = m_ContextMenu;
 		m_RequirementTableView.ContextMenu = m_ContextMenu;
 		m_RequirementTreeView.ContextMenu = m_ContextMenu;
@@ -215,7 +215,7 @@ internal partial class RequirementPane: System.Windows.Forms.UserControl
 													 });
 		m_MainToolBar.ButtonSize = new System.Drawing.Size(19, 16);
 		m_MainToolBar.DropDownArrows = true;
-		m_MainToolBar.ImageList = ElementImageProvider.GetInstance().GetImageList();
+		m_MainToolBar.ImageList = ElementImageProvider.GetInstance().Images;
 		m_MainToolBar.Location = new System.Drawing.Point(0, 0);
 		m_MainToolBar.Name = "mainToolbar";
 		m_MainToolBar.ShowToolTips = true;
@@ -296,7 +296,7 @@ internal partial class RequirementPane: System.Windows.Forms.UserControl
 			// selected.
 			RequirementNode node=m_ModelTreeView.SelectedNode();
 			if (node!=null)
-				m_RequirementTableView.LoadRequirement(node.Entry(), node.LivingStatus());
+				m_RequirementTableView.LoadRequirement(node.Entry, node.LivingStatus);
 			else
 				m_RequirementTableView.Clear();
 		}

@@ -42,7 +42,7 @@ interface IValidationRule
 	string Desc { get; }
 	bool Enabled { get; set; }
 	string CurrentOption { get; set; }
-	IValidationOption[] GetOptions();
+	SelectOption[] GetOptions();
 	bool Test(Starbase.CaliberRM.Interop.IRequirement SvrReq, string Option);
 }
 

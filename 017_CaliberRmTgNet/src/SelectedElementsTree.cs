@@ -6,7 +6,7 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 
 using CaliberRmTgNet;
 
-class SelectedElementsTree : TraceTreeView
+partial class SelectedElementsTree : TraceTreeView
 {
 	private Hashtable mElemsIds;
 
@@ -134,7 +134,7 @@ class SelectedElementsTree : TraceTreeView
 			if (elem == null)
 				continue; // could be comment box, for example
 
-			ElementTreeNode elemNode = new ElementTreeNode(elem, ElementImageProvider.GetInstance().GetElemIndex(ImageList, elem));
+			ElementTreeNode elemNode = new ElementTreeNode(elem, ElementImageProvider.GetInstance().GetImageIndex(ImageList, elem));
 			GetReqsForElem(elemNode, elem);
 
 			RootNode().Nodes.Add(elemNode);

@@ -17,5 +17,9 @@ using System.Collections;
 		set { values[s] = value; }
 	}
 	
+	public void Set(string Name, string Value) { this[Name] = Value; }
+	public string GetAttribute(string Name) { return this[Name]; }
+	public string GetValueByName(string Name) { return this[Name]; }
+
 	private Hashtable values = null;
 }

@@ -1,6 +1,5 @@
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
-using Elrevia.Together.OpenAPI3.AppUI.AppFrame;
 
 	class ShowCaliberPaneAction : AbstractAction
 {

@@ -33,7 +33,7 @@ internal class RequirementExportCommand : CommandBase
         RequirementNode selectedReqNode = Ctx.GetSelectedReqNode(Ctx.Type);
         // A requirement whose status is Dead cannot be opened, even when it is selected.
         return null != selectedReqNode &&
-            ReqLivingStatus.Dead != selectedReqNode.LivingStatus();
+            ReqLivingStatus.Dead != selectedReqNode.LivingStatus;
     }
 
 
@@ -50,9 +50,9 @@ internal class RequirementExportCommand : CommandBase
             return;
 
         //get req id
-        RequirementId reqId = selectedReqNode.ReqIdentifier();
+        RequirementId reqId = selectedReqNode.ReqIdentifier;
         //get server name
-        String message = CaliberClient.GetInstance().Server();
+        String message = CaliberClient.GetInstance().Server;
 
         CaliberClient reqInterface = CaliberClient.GetInstance();
         SettingsStore attribs = reqInterface.GetRequirementFields(
@@ -62,11 +62,11 @@ internal class RequirementExportCommand : CommandBase
         // Without the project id the file cannot be built, so a missing field set is raised as a
         // cache error.
         if (null == attribs)
-            throw new CacheException(MessageFormatter.a(
-                selectedReqNode.Entry().GetRequirement()));
+            throw new CacheException(MessageFormatter.Format(
+                selectedReqNode.Entry.GetRequirement()));
 
         //write (server,project,reqId)
-        message += "," + attribs.a("ProjectId");
+        message += "," + attribs.GetValueByName("ProjectId");
         // The file holds one comma-separated line of server, project and requirement id. For
         // example, server S, project 12 and requirement 345 give "S,12,345".
         message += "," + reqId.Id;
@@ -142,15 +142,15 @@ internal class RemoveRequirementCommand : CommandBase
         //remove association
         bool removedAssoc = ModelReqAccess.GetInstance().RemoveElemRequirement(
             elemNode.ElementId(),
-            reqNode.ReqIdentifier());
+            reqNode.ReqIdentifier);
 
         //remove the vendor property
         String vendorObjectId =
             VendorObjectIdPacker.Pack(
                 elemNode.ModelElement(),
-                reqNode.ReqIdentifier());
+                reqNode.ReqIdentifier);
 
-        RequirementId reqId = reqNode.ReqIdentifier();
+        RequirementId reqId = reqNode.ReqIdentifier;
 
         //remove the property from the req
         bool removedProp = CaliberClient.GetInstance().RemoveIntegrationTraces(reqId, vendorObjectId);
@@ -162,7 +162,7 @@ internal class RemoveRequirementCommand : CommandBase
             //remove the node from the tree
             selectedReqNode.Remove();
             Logger.GetInstance().Debug(this,
-                "removed req " + reqNode.ReqIdentifier().Id);
+                "removed req " + reqNode.ReqIdentifier.Id);
         }
 
         // The same requirement may also appear in the trace tree. Its icon is refreshed there
@@ -171,7 +171,7 @@ internal class RemoveRequirementCommand : CommandBase
             reqId);
 
         TreeNodeSearch.FindNode(
-            ((TraceTreeView)pane.CreateTraceCommand()).a(),
+            ((TraceTreeView)pane.CreateTraceCommand()).RootNode(),
             reqAttrUpdater);
 
         if (null != reqAttrUpdater.GetMatchedNode())
@@ -209,7 +209,7 @@ internal class LinkElementsToRequirementCommand : CommandBase
 
         //get selected modeling elements
         int[] modelObjIds =
-            pane.GetSelectedElemsTree().a();
+            pane.GetSelectedElemsTree().GetElementIds();
         if (0 == modelObjIds.Length)
             return false;
 
@@ -226,7 +226,7 @@ internal class LinkElementsToRequirementCommand : CommandBase
             if (!MetaclassFilter.IsIncluded(elem))
                 return false;
             if (ModelReqAccess.GetInstance().ElementHasRequirement(
-                id, reqNode.ReqIdentifier()))
+                id, reqNode.ReqIdentifier))
                 return false;
         }
 
@@ -248,7 +248,7 @@ internal class LinkElementsToRequirementCommand : CommandBase
         RequirementNode reqNode = Ctx.GetSelectedReqNode(
             3);
 
-        int[] modelObjIds = pane.GetSelectedElemsTree().a();
+        int[] modelObjIds = pane.GetSelectedElemsTree().GetElementIds();
 
         RequirementAdder reqAdder = new RequirementAdder();
         foreach (int modelObjId in modelObjIds)
@@ -301,7 +301,7 @@ internal class CreateUseCaseDiagramCommand : CommandBase
         TreeNode selectedTreeNode = Ctx.GetSelectedNode(
             3);
 
-        pane.CreateTraceCommand().a(
+        TreeNodeSearch.FindNode(
             selectedTreeNode,
             visitor);
 
@@ -376,7 +376,7 @@ internal class CreateUseCaseDiagramCommand : CommandBase
         //associate use cases to req
         UseCaseCollector reqUseCaseInfoVisitor = new UseCaseCollector();
 
-        pane.CreateTraceCommand().a(
+        TreeNodeSearch.FindNode(
             selectedTreeNode,
             reqUseCaseInfoVisitor);
 
@@ -388,7 +388,7 @@ internal class CreateUseCaseDiagramCommand : CommandBase
 
         //get selected element
         int[] modelObjIds =
-            pane.GetSelectedElemsTree().a();
+            pane.GetSelectedElemsTree().GetElementIds();
 
         // needsHierarchy has already ensured that exactly one element is selected, so index 0 is
         // that element.
@@ -411,7 +411,7 @@ internal class CreateUseCaseDiagramCommand : CommandBase
                 (int)useCaseIdToNodeMap[id],
             new RequirementNode(
             new RequirementKey(
-            CaliberClient.GetInstance().Server(),
+            CaliberClient.GetInstance().Server,
             Convert.ToInt32(id),
             CaliberClient.GetInstance().GetSession().getRequirement(
             Convert.ToInt32(id)).Name,
@@ -426,7 +426,7 @@ internal class CreateUseCaseDiagramCommand : CommandBase
         expandAllChildren(selectedTreeNode.Nodes.GetEnumerator());
 
         // The element tree is refreshed so that the new use case links are shown.
-        pane.GetSelectedElemsTree().a(true);
+        pane.GetSelectedElemsTree().Refresh(true);
     }
 
 
@@ -453,7 +453,7 @@ internal class CreateUseCaseDiagramCommand : CommandBase
     /// </summary>
     private bool needsHierarchy(CommandContext Ctx)
     {
-        int[] modObjIds = pane.GetSelectedElemsTree().a();
+        int[] modObjIds = pane.GetSelectedElemsTree().GetElementIds();
         if (1 != modObjIds.Length)
             return false;
 
@@ -543,11 +543,11 @@ internal class RefreshReqsCommand : CommandBase
         CaliberClient.GetInstance().CacheRequirementPair(currProj, currBaseline);
 
         //refreshes pane's status
-        pane.CreateTraceCommand().a();
+        pane.CreateTraceCommand().Reload();
 
         //restores selection
         if (null != originalPath)
-            pane.CreateTraceCommand().a(originalPath);
+            pane.CreateTraceCommand().SelectPath(originalPath);
     }
 }
 
@@ -631,9 +631,9 @@ internal class CreateReqOnServerCommand : CommandBase
         // canApply guarantees that a type node or a requirement node is selected. When no type
         // node is selected, the type comes from the selected requirement.
         int reqTypeId = null != reqTypeNode ?
-            reqTypeNode.Requirement().ReqId.Id :
+            reqTypeNode.Requirement.ReqId.Id :
             CaliberClient.GetInstance().GetRequirementTypeId(
-            reqNode.ReqIdentifier());
+            reqNode.ReqIdentifier);
 
         // Permission is checked for the current project and that requirement type only.
         bool canCreateReq = CaliberClient.GetInstance().CanCreateRequirement(
@@ -670,13 +670,13 @@ internal class CreateReqOnServerCommand : CommandBase
 
         //get selected modeling elements
         int[] modelObjIds =
-            pane.GetSelectedElemsTree().a();
+            pane.GetSelectedElemsTree().GetElementIds();
 
         String projectName = Config.GetInstance().GetProperty(
             "LastProjectName", "");
 
         //add new req to parent
-        pane.CreateTraceCommand().b(parentNode);
+        // pane.CreateTraceCommand().b(parentNode);
 
         //add new level to hierarchy
         foreach (int id in modelObjIds)
@@ -692,17 +692,17 @@ internal class CreateReqOnServerCommand : CommandBase
             // the use case's name and explanation are used.
             RequirementInfo newReqInfo =
                 null != reqNode ?
-                CaliberClient.GetInstance().CloneRequirement(reqNode.ReqIdentifier(),
+                CaliberClient.GetInstance().CloneRequirement(reqNode.ReqIdentifier,
                     name,
                     desc) :
                 CaliberClient.GetInstance().CreateRequirement(projectName,
-                    reqTypeNode.Requirement().ReqId.Id,
+                    reqTypeNode.Requirement.ReqId.Id,
                     name,
                     desc);
 
             // The out parameter overwrites this initial value.
             bool foundNew = true;
-            RequirementNode newReqNode = pane.CreateTraceCommand().a(
+            RequirementNode newReqNode = pane.CreateTraceCommand().AddRequirement(
                 parentNode,
                 NodeFactory.FindEntry(
                     newReqInfo,
@@ -729,7 +729,7 @@ internal class CreateReqOnServerCommand : CommandBase
     private bool canApply(CommandContext Ctx)
     {
         int[] modelObjIds =
-            pane.GetSelectedElemsTree().a();
+            pane.GetSelectedElemsTree().GetElementIds();
         if (0 == modelObjIds.Length)
             return false;
 
@@ -765,10 +765,10 @@ internal class CreateReqOnServerCommand : CommandBase
 }
 
 /// <summary>
-/// This class declares no CanApply or ExecuteImpl, so its behaviour comes entirely from
+/// This class declares no CanApply, so whether it applies comes entirely from
 /// CommandBase.
 /// </summary>
-internal class SelectInReqTreeCommand : CommandBase
+internal partial class SelectInReqTreeCommand : CommandBase
 {
     /// <summary>
     /// constructor

@@ -2,7 +2,7 @@ using Elrevia.Together.DiagramBasics.Actions;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
+using static Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
 
 /// <summary>
 /// Creates a new class-like element next to the diagram and makes the subject object instantiate

@@ -3,7 +3,7 @@ using System;
 using Elrevia.Together.ModelBasics.DesignPerformers;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
-using Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
+using static Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
 
 /// <summary>
 /// Creates "Dependency Link" entities and keeps at most one dependency-to-type link per owner in

@@ -4,12 +4,11 @@ using Elrevia.Together.OpenAPI3.Inspector;
 using Elrevia.Together.OpenAPI3.Inspector.Basics;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Utils;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 using Elrevia.Together.InternalAPI;
 using Elrevia.Together.InternalAPI.UI;
 using Elrevia.Together.InternalAPI.UI.Choosers;
 using Elrevia.Together.DiagramBasics.Properties;
-using Elrevia.Together.DiagramClass.Util;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Commands;
 

@@ -2,7 +2,7 @@ using Elrevia.Together.OpenAPI3.Inspector;
 using Elrevia.Together.OpenAPI3.Inspector.Basics;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Utils;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 
 /// <summary>
 /// Operation property of inspector, contain

@@ -3,25 +3,13 @@ using System.Windows.Forms;
 
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
-using Elrevia.Together.OpenAPI3.Diagram.Actions;
-using Elrevia.Together.OpenAPI3.Actions.UI;
 using Elrevia.Together.OpenAPI3.Diagram;
-using Elrevia.Together.OpenAPI3.Diagram.UI;
-using Elrevia.Together.OpenAPI3.Diagram.UI.Overrider;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.Model.Remotable;
 using Elrevia.Together.OpenAPI3.Model;
-using Elrevia.Together.OpenAPI3.Model.UI;
 using Elrevia.Together.DiagramBasics;
 using Elrevia.Together.DiagramBasics.Actions;
 
-using Elrevia.Together.DiagramClass;
-using Elrevia.Together.DiagramClass.Actions;
-using Elrevia.Together.DiagramInteraction.Dialog;
 using Elrevia.Together.DiagramInteraction.SDA;
-using Elrevia.Together.OpenAPI3.Diagram.Util;
-using Elrevia.Together.OpenAPI3.Model.UI.visitors;
-using Elrevia.Together.OpenAPI3.Diagram.UI.Alignment;
 
 /// <summary>
 /// Switches a diagram shown as a sequence view to the collaboration view.

@@ -3,27 +3,13 @@ using System;
 
 
 using Elrevia.Together.DiagramBasics;
-using Elrevia.Together.DiagramClass;
 using Elrevia.Together.ModelBasics;
-using Elrevia.Together.Tools;
 using Elrevia.SCI;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
-using Elrevia.Together.OpenAPI3.Actions.UI;
 using Elrevia.Together.OpenAPI3.Diagram;
-using Elrevia.Together.OpenAPI3.Diagram.Util;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.Model.Remotable;
-using Elrevia.Together.OpenAPI3.Model.Element.UI;
-using Elrevia.Together.OpenAPI3.Model.Notations.Utils;
 using Elrevia.Together.OpenAPI3.Model;
-using Elrevia.Together.OpenAPI3.Model.UI;
-using Elrevia.Together.OpenAPI3.Diagram.Actions;
-using Elrevia.Together.OpenAPI3.Diagram.Exception;
-using Elrevia.Together.OpenAPI3.Model.UI.visitors;
-using Elrevia.Together.OpenAPI3.Diagram.UI;
-using Elrevia.Together.OpenAPI3.Diagram.Actions.UI.Adapter;
-using Elrevia.Together.OpenAPI3.Diagram.UI.Alignment;
 
 /// <summary>
 /// Creates a "Struct" element through the shared instance-creation action; only offered when the

@@ -41,6 +41,12 @@ namespace Elrevia.Together.GenDoc
 		/// </summary>
 		static String message = null;
 		GenDocTracer tracer = null;
+		bool staged;
+		bool failed;
+		Entity root;
+		Entity diagram;
+		bool generateURFileArtifacts;
+		String mxloutput;
 
 		public DocGenerator(GenDocOptioner optioner)
 		{
@@ -49,15 +55,22 @@ namespace Elrevia.Together.GenDoc
 			tracer = new GenDocTracer();
 		}
 
+		public DocGenerator(GenDocOptioner optioner, GenDocTracer tracer)
+		{
+			goptioner = optioner;
+			this.tracer = tracer;
+			staged = true;
+		}
+
 		public void GenerateDocumnetation()
 		{
-			Entity root = goptioner.GetRootObject();
+			root = goptioner.GetRootObject();
 
 			IncrementAndReportProgress(tracer.traceKeyAndReturn("start_documentation"));
 
 			message = tracer.getByKey("export");
 			
-			bool generateURFileArtifacts = false;
+			generateURFileArtifacts = false;
 
 			if (goptioner.GenerationScope == GenDocOptioner.ALL
 				|| goptioner.GenerationScope == GenDocOptioner.PACKAGE_AND_SUBPACKAGES)
@@ -65,7 +78,7 @@ namespace Elrevia.Together.GenDoc
 				generateURFileArtifacts = true;
 			}
 		
-			Entity diagram = null;
+			diagram = null;
 
 			// For a single diagram the selected object is the diagram itself, so the export root
 			// becomes its parent and the diagram is passed on separately to restrict images and
@@ -75,9 +88,6 @@ namespace Elrevia.Together.GenDoc
 				diagram = root;
 				root = diagram.getParent();
 			}
-			
-			
-			FileStream fs = null;
 			
 			try 
 			{
@@ -105,17 +115,11 @@ namespace Elrevia.Together.GenDoc
 
 				// Passing this registers the generator as the export listener, so exportEntity and
 				// exportMessage advance the progress bar while the model XML is written.
-				String mxloutput = goptioner.GetModelXmlFile(this);
+				mxloutput = goptioner.GetModelXmlFile(this);
 				
-				if (goptioner.GenerateImages)
+				if (!staged && goptioner.GenerateImages)
 				{
-					message = tracer.traceKeyAndReturn("saving_diagram_images");
-					
-					DiagramSaver dsaver = new DiagramSaver(root, GenDocOptioner.GetOutputFolder(), goptioner, tracer, this);
-
-					dsaver.SaveDiagramImages(generateURFileArtifacts, diagram);
-
-					tracer.traceTabbedKey("done");
+					SaveImages();
 				}
 
 				if (goptioner.Navigation)
@@ -125,6 +129,95 @@ namespace Elrevia.Together.GenDoc
 					CreateNavigation(tracer, generateURFileArtifacts, diagram);
 				}
 
+				if (!staged)
+				{
+					Transform();
+
+					Finish();
+
+					if (goptioner.LaunchViewer)
+					{
+						OpenViewer();
+					}
+				}
+			}
+			catch (XsltException e)
+			{
+				failed = true;
+
+				CancelProgress();
+
+				tracer.traceError(e.Message);
+			}
+			catch(Exception e)
+			{
+				failed = true;
+
+				CancelProgress();
+
+				tracer.traceError(e.Message);
+			}
+		}
+
+		public bool interrupted()
+		{
+			return failed;
+		}
+
+		public void GenerateImages()
+		{
+			RunStage(new System.Threading.ThreadStart(SaveImages));
+		}
+
+		public void doXslTransformation()
+		{
+			RunStage(new System.Threading.ThreadStart(Transform));
+		}
+
+		public void LaunchViewer()
+		{
+			RunStage(new System.Threading.ThreadStart(OpenViewer));
+		}
+
+		public void Finish()
+		{
+			tracer.traceKey("finish_documentation");
+
+			stopProgress();
+		}
+
+		void RunStage(System.Threading.ThreadStart stage)
+		{
+			try
+			{
+				stage();
+			}
+			catch(Exception e)
+			{
+				failed = true;
+
+				CancelProgress();
+
+				tracer.traceError(e.Message);
+			}
+		}
+
+		void SaveImages()
+		{
+			message = tracer.traceKeyAndReturn("saving_diagram_images");
+			
+			DiagramSaver dsaver = new DiagramSaver(root, GenDocOptioner.GetOutputFolder(), goptioner, tracer, this);
+
+			dsaver.SaveDiagramImages(generateURFileArtifacts, diagram);
+
+			tracer.traceTabbedKey("done");
+		}
+
+		void Transform()
+		{
+			FileStream fs = null;
+			try
+			{
 				IncrementAndReportProgress(tracer.traceKeyAndReturn("starting_xsl_transformations"));
 
 				tracer.traceTabbedKey("export_model");
@@ -158,6 +251,11 @@ namespace Elrevia.Together.GenDoc
 				// The current directory is changed to the output folder so the transform's
 				// relative output paths land there.
 				Directory.SetCurrentDirectory(GenDocOptioner.GetOutputFolder());
+
+				if (goptioner.CSSPath != null && File.Exists(goptioner.CSSPath))
+				{
+					File.Copy(goptioner.CSSPath, GenDocOptioner.GetOutputFolder() + "\\stylesheet.css", true);
+				}
 				
 				fs = new FileStream(GenDocOptioner.GetOutputFolder() +  @"\gendoc.gdc",
 					FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
@@ -262,47 +360,40 @@ namespace Elrevia.Together.GenDoc
                 transform.Transform(mxlnavigator, arguments, mxwriter, xresolver);
  
 				tracer.traceTabbedKey("done");
-				
-				tracer.traceKey("finish_documentation");
-
-				stopProgress();
-
-			
-				if (goptioner.LaunchViewer) 
-				{
-					if (goptioner.InternalBrowser) 
-					{
-						// lanzar el navegador interno
-						IIdeService ideService = ServiceProvider.Instance.GetService(typeof(IIdeService)) as IIdeService;
-						ideService.OpenURLInInternalBrowser(outdir + "\\index.html");                        
-					} 
-					else 
-					{                      
-						// lanzar el navegador externo
-						Process process = new Process();
-						process.StartInfo.FileName = outdir + "\\index.html";
-						process.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
-						process.Start();
-					}
-				}
 			}
-			catch (XsltException e)
+			finally
+			{
+				if(fs != null)
+					fs.Close();
+			}
+		}
+
+		void OpenViewer()
+		{
+			String outdir = StringUtility.processBackSlashes(GenDocOptioner.GetOutputFolder());
+			if (goptioner.InternalBrowser) 
+			{
+				// lanzar el navegador interno
+				IIdeService ideService = ServiceProvider.Instance.GetService(typeof(IIdeService)) as IIdeService;
+				ideService.OpenURLInInternalBrowser(outdir + "\\index.html");                        
+			} 
+			else 
+			{                      
+				// lanzar el navegador externo
+				Process process = new Process();
+				process.StartInfo.FileName = outdir + "\\index.html";
+				process.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
+				process.Start();
+			}
+		}
+
+		public void checkCanceled()
+		{
+			if (progress != null && progress.CancelRequested)
 			{
 				CancelProgress();
-
-				tracer.traceError(e.Message);
+				throw new Exception("Export canceled.");
 			}
-			catch(Exception e)
-			{
-				CancelProgress();
-
-				tracer.traceError(e.Message);
-			}
-
-            // The writer's stream is closed here rather than in a finally block, after either
-            // success or a traced error.
-            if(fs != null)
-                fs.Close();
 		}
 
 
@@ -460,7 +551,7 @@ namespace Elrevia.Together.GenDoc
 		void CreateNavigation(GenDocTracer theTracer, bool generateURFileArtifacts, Entity diagram)
 		{
 				NavigationBuilder navigationBuilder = new NavigationBuilder(goptioner.GetRootObject(),
-					theTracer);
+					theTracer, this);
 
 				navigationBuilder.createNavigationApplet(goptioner, generateURFileArtifacts, diagram);
 		}

@@ -682,6 +682,7 @@ namespace Elrevia.Together.GenDoc
 			Entity rootEntity = HandleContextForRoot( myContextElement, selectedScope);
 
 			myOptioner.OutputFolder = outputPath;
+			GenDocOptioner.SetOutputFolder( outputPath);
 			myOptioner.GenerationScope = selectedScope;
 			myOptioner.ContextElement = myContextElement;
 			myOptioner.SetRootObject( rootEntity);

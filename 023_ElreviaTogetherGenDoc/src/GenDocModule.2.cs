@@ -5,9 +5,6 @@ namespace Elrevia.Together.GenDoc
 	using Elrevia.Together.OpenAPI3.Extensibility;
 	using Elrevia.Together.OpenAPI3.ModuleManager;
 	using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
-	using Elrevia.Together.OpenAPI3.Model.NodeFactory;
-	using Elrevia.Together.OpenAPI3.UIIntegration.Actions;
-	using Elrevia.Together.OpenAPI3.UIIntegration.Navigators;
 
 	public class GenDocModule : BaseModule, ITogetherPlugin
 	{
@@ -50,7 +47,7 @@ namespace Elrevia.Together.GenDoc
 		{
 			// This registers the provider for action extensions, which supplies the documentation
 			// menu action.
-			this.registerExtensionProvider("Module.ExtType.Action",new ActionExtensionProvider2());
+			this.registerExtensionProvider("Module.ExtType.Action",new GenDocActionProvider());
 		}
 
 		/// <summary>

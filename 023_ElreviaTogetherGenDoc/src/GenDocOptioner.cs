@@ -22,7 +22,7 @@ using Elrevia.Together.OpenAPI3.Model;
 
 namespace Elrevia.Together.GenDoc
 {
-	public class GenDocOptioner
+	public partial class GenDocOptioner
 	{
 
 		public const bool notExportMSCoreLib = true;
@@ -57,28 +57,6 @@ namespace Elrevia.Together.GenDoc
 		public void SetRootObject(Entity root)
 		{
 			myRootObject = root;
-		}
-
-		/// <summary>
-		/// Both overloads write model.xml into the output folder and return its path. Reading
-		/// ExportOptions here creates the cached options if they do not exist yet.
-		/// </summary>
-		public virtual string GetModelXmlFile()
-		{
-            string modelFile = this.OutputFolder + "\\model.xml";
-            XmlPlugin plugin = new XmlPlugin();
-            plugin.exportModel(this.myRootObject, modelFile, this.ExportOptions);
-			return modelFile;
-		}
-
-        public virtual string GetModelXmlFile(ExportListener listener)
-		{
-			string modelFile = this.OutputFolder + "\\model.xml";
-			XmlPlugin plugin = new XmlPlugin();
-
-			// Same export as above, except that the listener is handed to the exporter.
-			plugin.exportModel(this.myRootObject, modelFile, this.ExportOptions, listener);
-			return modelFile;
 		}
 
 		public string WindowTitle
@@ -310,11 +288,6 @@ namespace Elrevia.Together.GenDoc
         /// These checks and getExportedElements read the cached field directly, so ExportOptions
         /// must have been read first; with the field still null they throw.
         /// </summary>
-        private bool isSatisfyOptions(Entity entity)
-        {
-            return myModelExportOptions.isSatisfyOptions(entity);
-        }
-
         public bool isSatisfy(Entity entity)
         {
             return myModelExportOptions.isSatisfy(entity);

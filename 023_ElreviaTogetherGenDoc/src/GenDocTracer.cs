@@ -16,7 +16,7 @@ namespace Elrevia.Together.GenDoc
     {
   
         // The resource manager object.
-        private IResProvider myResourceManager;
+        private IResourceProvider myResourceManager;
 
         private IIdeOutputPane myPane;
         public GenDocTracer()

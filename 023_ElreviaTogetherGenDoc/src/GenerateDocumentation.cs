@@ -4,10 +4,8 @@
  * DocCommand with them.
  */
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.Editors.Utils;
 using Elrevia.Together.OpenAPI3.Model;
 using System.Windows.Forms;
-using Elrevia.Together.OpenAPI3.Editors;
 
 
 namespace Elrevia.Together.GenDoc

@@ -134,6 +134,32 @@ namespace Elrevia.Together.Tests.Diagrams
 		}
 
 		[Fact]
+		public void LayoutActionPlacesNodesThroughTheEngine()
+		{
+			Elrevia.Stubs.Host.HostSession.Start();
+			IDiagramElement[] nodes = new IDiagramElement[3];
+			for (int i = 0; i < nodes.Length; i++)
+				nodes[i] = Run(i == 0 ? "$create_object" : "$create_note", new Rectangle(20, 20, 120, 60), null);
+			Hashtable ends = new Hashtable();
+			ends["Source"] = nodes[0].ElementReference;
+			ends["Destination"] = nodes[1].ElementReference;
+			IDiagramElement link = Run("$create_dependency_link", Rectangle.Empty, ends);
+			ActionContext context = new ActionContext(ActionUseArea.CANVAS, m_diagram);
+			context.Diagram = m_diagram;
+			ActionsUtil.ExecuteUndoableAction(ActionsAccess.ActionRegistry.GetAction("$do_full_layout"), context);
+			for (int i = 0; i < nodes.Length; i++)
+			{
+				Rectangle r = nodes[i].Shape.DisplayBox;
+				Assert.Equal(r.X + "," + r.Y + "," + r.Width + "," + r.Height, nodes[i].getReferenceProperty("bounds"));
+				for (int j = i + 1; j < nodes.Length; j++)
+					Assert.False(r.IntersectsWith(nodes[j].Shape.DisplayBox));
+			}
+			ILinkShape shape = (ILinkShape)link.Shape;
+			Assert.True(nodes[0].Shape.DisplayBox.Contains(shape.getPointAt(0)) || ((INodeShape)nodes[0].Shape).LinkAttachBox.Contains(shape.getPointAt(0)));
+			Assert.NotNull(link.getReferenceProperty("LinkPoints"));
+		}
+
+		[Fact]
 		public void ZoomActionsScaleTheActiveView()
 		{
 			ActionContext context = new ActionContext(ActionUseArea.CANVAS, m_diagram);

@@ -117,6 +117,7 @@ namespace Elrevia.Together.Tests.Layout
 		[InlineData("SimpleOrthogonal")]
 		[InlineData("SimpleOrthogonalBalanced")]
 		[InlineData("SimpleOrthogonalTree")]
+		[InlineData("Legacy")]
 		[InlineData(null)]
 		public void EachAlgorithmPlacesVerticesApartAndEdgesOnTheirEnds(string algorithm)
 		{
@@ -142,7 +143,7 @@ namespace Elrevia.Together.Tests.Layout
 		public void AlgorithmNamesFollowTheDiagramType()
 		{
 			Diagram d = Build();
-			Assert.Equal(6, d.Manager.getAlgorithmsNames().size());
+			Assert.Equal(7, d.Manager.getAlgorithmsNames().size());
 			d.Manager.setDiagramType(DiagramType.getDiagramType(DiagramType.SEQUENCE));
 			Assert.Equal(0, d.Manager.getAlgorithmsNames().size());
 		}

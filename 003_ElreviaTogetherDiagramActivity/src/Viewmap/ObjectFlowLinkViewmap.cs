@@ -8,7 +8,7 @@ using Elrevia.Together.OpenAPI3.Diagram;
 using System.Drawing.Drawing2D;
 using Elrevia.Together.OpenAPI3.Model;
 using Elrevia.Together.DiagramBasics.Viewmap;
-using DashStyle=Elrevia.Together.OpenAPI3.Diagram.DashStyle;
+using DashStyle=System.Drawing.Drawing2D.DashStyle;
 
 namespace Elrevia.Together.DiagramActivity.Viewmap
 {

@@ -93,17 +93,17 @@ class DeploymentDiagramActions : Elrevia.Together.DiagramBasics.Actions.BaseActi
         // The trailing number is the palette position. The create node (10) and aggregates link
         // (45) entries set theirs in their own descriptors, so the palette reads 10, 15, 20, 35,
         // 40, 45, 50, 55.
-        descriptorInfo = new Elrevia.Together.OpenAPI3.Actions.Utils.UIDescriptorInfo(Elrevia.Together.OpenAPI3.Actions.DescriptorInfoType.PALETTE, Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE, "Deployment Diagram", 15);
+        descriptorInfo = new Elrevia.Together.OpenAPI3.Actions.UIDescriptorInfo(Elrevia.Together.OpenAPI3.Actions.DescriptorInfoType.PALETTE, Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE, "Deployment Diagram", 15);
         base.AddActionInfo(new Elrevia.Together.OpenAPI3.Actions.Utils.ActionInfo("$create_component", descriptorInfo));
-        descriptorInfo = new Elrevia.Together.OpenAPI3.Actions.Utils.UIDescriptorInfo(Elrevia.Together.OpenAPI3.Actions.DescriptorInfoType.PALETTE, Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE, "Deployment Diagram", 20);
+        descriptorInfo = new Elrevia.Together.OpenAPI3.Actions.UIDescriptorInfo(Elrevia.Together.OpenAPI3.Actions.DescriptorInfoType.PALETTE, Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE, "Deployment Diagram", 20);
         base.AddActionInfo(new Elrevia.Together.OpenAPI3.Actions.Utils.ActionInfo("$create_component_interface", descriptorInfo));
-        descriptorInfo = new Elrevia.Together.OpenAPI3.Actions.Utils.UIDescriptorInfo(Elrevia.Together.OpenAPI3.Actions.DescriptorInfoType.PALETTE, Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE, "Deployment Diagram", 50);
+        descriptorInfo = new Elrevia.Together.OpenAPI3.Actions.UIDescriptorInfo(Elrevia.Together.OpenAPI3.Actions.DescriptorInfoType.PALETTE, Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE, "Deployment Diagram", 50);
         base.AddActionInfo(new Elrevia.Together.OpenAPI3.Actions.Utils.ActionInfo("$create_object", descriptorInfo));
-        descriptorInfo = new Elrevia.Together.OpenAPI3.Actions.Utils.UIDescriptorInfo(Elrevia.Together.OpenAPI3.Actions.DescriptorInfoType.PALETTE, Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE, "Deployment Diagram", 55);
+        descriptorInfo = new Elrevia.Together.OpenAPI3.Actions.UIDescriptorInfo(Elrevia.Together.OpenAPI3.Actions.DescriptorInfoType.PALETTE, Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE, "Deployment Diagram", 55);
         base.AddActionInfo(new Elrevia.Together.OpenAPI3.Actions.Utils.ActionInfo("$create_dependency_link", descriptorInfo));
-        descriptorInfo = new Elrevia.Together.OpenAPI3.Actions.Utils.UIDescriptorInfo(Elrevia.Together.OpenAPI3.Actions.DescriptorInfoType.PALETTE, Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE, "Deployment Diagram", 40);
+        descriptorInfo = new Elrevia.Together.OpenAPI3.Actions.UIDescriptorInfo(Elrevia.Together.OpenAPI3.Actions.DescriptorInfoType.PALETTE, Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE, "Deployment Diagram", 40);
         base.AddActionInfo(new Elrevia.Together.OpenAPI3.Actions.Utils.ActionInfo("$create_association_link", descriptorInfo));
-        descriptorInfo = new Elrevia.Together.OpenAPI3.Actions.Utils.UIDescriptorInfo(Elrevia.Together.OpenAPI3.Actions.DescriptorInfoType.PALETTE, Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE, "Deployment Diagram", 35);
+        descriptorInfo = new Elrevia.Together.OpenAPI3.Actions.UIDescriptorInfo(Elrevia.Together.OpenAPI3.Actions.DescriptorInfoType.PALETTE, Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE, "Deployment Diagram", 35);
         base.AddActionInfo(new Elrevia.Together.OpenAPI3.Actions.Utils.ActionInfo("$create_supports_link", descriptorInfo));
     }
     private Elrevia.Together.OpenAPI3.Actions.IAction CreateNodeAction() {
@@ -123,7 +123,7 @@ class DeploymentDiagramActions : Elrevia.Together.DiagramBasics.Actions.BaseActi
         // One action serves the create menu, the model view and the palette. It needs both a
         // Deployment Diagram and a Node as subjects, so nodes can be nested inside nodes, as
         // NodeData allows.
-        initializer = new Elrevia.Together.OpenAPI3.Actions.Utils.AbstractAction.ActionInitializer("$create_node", Elrevia.Together.OpenAPI3.Actions.ActionKind.UI, createNewDescriptor);
+        initializer = new Elrevia.Together.OpenAPI3.Actions.Utils.AbstractAction.ActionInitializer("$create_node", Elrevia.Together.OpenAPI3.Actions.Utils.ActionKind.UI, createNewDescriptor);
         initializer.SetUIDescriptor(Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE, paletteDescriptor);
         initializer.UseAreas.Add(Elrevia.Together.OpenAPI3.Actions.ActionUseArea.MENU);
         initializer.UseAreas.Add(Elrevia.Together.OpenAPI3.Actions.ActionUseArea.MODEL);
@@ -142,7 +142,7 @@ class DeploymentDiagramActions : Elrevia.Together.DiagramBasics.Actions.BaseActi
         descriptor.SetUIResourceText(Elrevia.Together.OpenAPI3.Actions.ActionUIResource.DESCRIPTION, base.ResProvider.GetString("action_description_create_deployment_diagram"));
         Elrevia.Together.OpenAPI3.Actions.Utils.AbstractAction.ActionInitializer initializer;
         // The diagram is created from the create menu of a package or a project.
-        initializer = new Elrevia.Together.OpenAPI3.Actions.Utils.AbstractAction.ActionInitializer("$create_deployment_diagram", Elrevia.Together.OpenAPI3.Actions.ActionKind.UI, descriptor);
+        initializer = new Elrevia.Together.OpenAPI3.Actions.Utils.AbstractAction.ActionInitializer("$create_deployment_diagram", Elrevia.Together.OpenAPI3.Actions.Utils.ActionKind.UI, descriptor);
         initializer.UseAreas.Add(Elrevia.Together.OpenAPI3.Actions.ActionUseArea.CREATE_MENU);
         initializer.Subjects.Add("Package");
         initializer.Subjects.Add("Project");
@@ -159,7 +159,7 @@ class DeploymentDiagramActions : Elrevia.Together.DiagramBasics.Actions.BaseActi
         Elrevia.Together.OpenAPI3.Actions.Utils.AbstractAction.ActionInitializer initializer;
         // ActionKind.LINK makes this a two-click link tool, driven by the CanAcceptSource and
         // CanAcceptDestination overrides above.
-        initializer = new Elrevia.Together.OpenAPI3.Actions.Utils.AbstractAction.ActionInitializer("$create_aggregates_link", Elrevia.Together.OpenAPI3.Actions.ActionKind.LINK, descriptor);
+        initializer = new Elrevia.Together.OpenAPI3.Actions.Utils.AbstractAction.ActionInitializer("$create_aggregates_link", Elrevia.Together.OpenAPI3.Actions.Utils.ActionKind.LINK, descriptor);
         initializer.UseAreas.Add(Elrevia.Together.OpenAPI3.Actions.ActionUseArea.PALETTE);
         initializer.Diagrams.Add("Deployment Diagram");
         return new AggregatesLinkAction(initializer);

@@ -44,7 +44,7 @@ namespace com {
                                     options.setLayoutQuality(3);
 
                                     // create the layouter for these options
-                                    Layouter layouter = factory.createLayouter(options);
+                                    service.layout.Layouter layouter = factory.createLayouter(options);
 
                                     // retrieve the diagram to layout
                                     Graph graph = request.getGraph();

@@ -3,13 +3,9 @@ using System.Text;
 using System.Windows.Forms;
 
 using Elrevia.Together.OpenAPI3.Actions;
-using Elrevia.Together.OpenAPI3.CodeGeneration.Utility;
-using Elrevia.Together.OpenAPI3.Extensibility.Plugins;
-using Elrevia.Together.OpenAPI3.Factories;
 using Elrevia.Together.OpenAPI3.Model;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Notify;
-using Elrevia.Together.OpenAPI3.Servers.UI;
 
 namespace CaliberRmTgNet
 {

@@ -152,7 +152,7 @@ namespace CaliberRmTgNet
 				return new int[0];
 
 			ILoginHandler callback = new ILoginHandler(ReqId);
-			scan(model.children(), callback);
+			scan(model.childEntities(), callback);
 
 			return callback.ToIdArray();
 		}

@@ -22,24 +22,24 @@ namespace CaliberRmTgNet
 			int elemid = element.getUniqueName().getID();
 
 			// check the outgoing req view (id = requirement)
-			int[] outgoing_ids = CaliberControlAccess.Instance.GetCaliberControl().GetOutgoingView().GetAllElemIds();
+			int[] outgoing_ids = CaliberControlAccess.Instance.GetCaliberControl().GetSelectedElemsTree().GetElementIds();
 			// Only the first match is acted on; the whole tree is refreshed once, not per matching
 			// node.
 			foreach(int modelid in outgoing_ids)
 				if (elemid == modelid)
 				{
 					// repaint all views, just to be sure
-					TreeNodeSearch.FindNode(((TraceTreeView)CaliberControlAccess.Instance.GetCaliberControl().GetOutgoingView()).RootNode, new RefreshNodeVisitor());
+					TreeNodeSearch.FindNode(((TraceTreeView)CaliberControlAccess.Instance.GetCaliberControl().GetSelectedElemsTree()).RootNode(), new RefreshNodeVisitor());
 					break;
 				}
 
 			// check the incoming req view (id=model element)
-			int[] incoming_ids = CaliberControlAccess.Instance.GetCaliberControl().GetIncomingView().GetAllElemIds();
+			int[] incoming_ids = CaliberControlAccess.Instance.GetCaliberControl().GetSelectedReqsTree().GetElementIds();
 			foreach(int modelid in incoming_ids)
 				if (elemid == modelid)
 				{
 					// repaint all views, just to be sure
-					TreeNodeSearch.FindNode(((TraceTreeView)CaliberControlAccess.Instance.GetCaliberControl().GetIncomingView()).RootNode, new RefreshNodeVisitor());
+					TreeNodeSearch.FindNode(((TraceTreeView)CaliberControlAccess.Instance.GetCaliberControl().GetSelectedReqsTree()).RootNode(), new RefreshNodeVisitor());
 					break;
 				}
 		}

@@ -46,11 +46,11 @@ namespace CaliberRmTgNet
 						RequirementNodeFinder fn = new RequirementNodeFinder(modelRequirement.ReqInfo.ReqId);
 						// Throws if no caliber control is open; the catch below logs it per
 						// requirement.
-						TreeNodeSearch.FindNode(((TraceTreeView)CaliberControlAccess.Instance.GetCaliberControl().GetTraceView()).RootNode,
+						TreeNodeSearch.FindNode(((TraceTreeView)CaliberControlAccess.Instance.GetCaliberControl().CreateTraceCommand()).RootNode(),
 							fn);
 						// Only the first matching node is unlinked.
 						if (null != fn.GetMatchedNode())
-							fn.GetMatchedNode().RemoveLink(true);
+							fn.GetMatchedNode().UpdateIcon(true);
 					}
 				}
 				catch (Exception e)

@@ -10,7 +10,7 @@ namespace CaliberRmTgNet
 {
 	public class ReportOptioner: Elrevia.Together.GenDoc.GenDocOptioner
 	{
-		public override string GetModelXmlFile()
+		public override string GetModelXmlFile(ExportListener listener)
 		{
 			XmlPlugin ip = new XmlPlugin();
 			// The model is first exported to a temporary file in the output folder, then run

@@ -75,7 +75,7 @@ namespace CaliberRmTgNet
 		{
 			string packed = ((PropertyMap)Elem).getPropertyValue("$metaclass") + ": ";
 			packed += ((PropertyMap)Elem).getPropertyValue("$name") + " in ";
-			string projFile = System.IO.Path.GetFileName(((EnvDTE._Solution)DteService.Instance().Dte.Solution).FullName);
+			string projFile = System.IO.Path.GetFileName(((EnvDTE._Solution)DteService.Instance().Dte().Solution).FullName);
 			packed += projFile;
 			packed += " //[" + Elem.getUniqueName().getUin() +
 				">" + " ";

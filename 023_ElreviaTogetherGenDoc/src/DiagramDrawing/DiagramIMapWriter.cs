@@ -150,8 +150,8 @@ namespace Elrevia.Together.GenDoc.DiagramDrawing
 		
 		private System.String getUrl(Element element)
 		{
-			DocPathResolver docPathResolver = new DocPathResolver(element, GenDocOptioner.GetOutputFolder());
-			return docPathResolver.getElementDocPath(StringUtility.processBackSlashes(fileName));
+			DocPathResolver docPathResolver = new DocPathResolver(element, GenDocOptioner.GetOutputFolder(), diagramEntity, optioner.NavViewType);
+			return docPathResolver.getElementDocPath(StringUtility.processBackSlashes(fileName.Substring(GenDocOptioner.GetOutputFolder().Length)));
 		}
 		
 		/// <summary>
@@ -161,7 +161,7 @@ namespace Elrevia.Together.GenDoc.DiagramDrawing
 		/// </summary>
 		private System.String getSubDir()
 		{
-			DocPathResolver docPathResolver = new DocPathResolver(diagramEntity, GenDocOptioner.GetOutputFolder());
+			DocPathResolver docPathResolver = new DocPathResolver(diagramEntity, GenDocOptioner.GetOutputFolder(), diagramEntity, optioner.NavViewType);
 			System.String path = docPathResolver.getElementDocPath();
 			int i = path.IndexOf("/");
 			if (i > 0)

@@ -85,7 +85,7 @@ namespace Elrevia.Together.GenDoc.DiagramDrawing
 			while (diags.hasMoreElements())
 			{
 	        	ReferenceCollection diag = diags.next();
-				System.String diagramName = ((Entity)((Reference) diag).getEntity()).getPropertyValue("$name");
+				System.String diagramName = ((Element) diag).getPropertyValue("$name");
 				System.String subDir = createSubDir(diag);
 				SaveDiagram(diag, diagramName, subDir);
 				trace.traceTabbedKey("create_image_map");
@@ -103,7 +103,7 @@ namespace Elrevia.Together.GenDoc.DiagramDrawing
 		/// </summary>
 		private System.String createSubDir(ReferenceCollection diagram)
 		{
-			System.String diagramParent = ((Entity) (((Element) diagram).getParent())).getPropertyValue("Package");
+			System.String diagramParent = DocPathResolver.getPackageFolder(((Element) diagram).getParent());
 			diagramParent = StringUtility.processPackageName(diagramParent);
 			// create the docfiles directory
 			System.String subDir = dirToSave + diagramParent + "\\doc-files";
@@ -133,7 +133,9 @@ namespace Elrevia.Together.GenDoc.DiagramDrawing
 			trace.traceString("\t"+dir+"\\"+diagramName+".gif\n");
 			// The file name must match DiagramIMapWriter's imageFileName (diagramName + ".gif") in
 			// the same folder.
-			diagramImage.Save(dir+"\\"+diagramName+".gif",Drawing.Imaging.ImageFormat.Gif);
+			IO.FileStream imageFile = new IO.FileStream(dir+"\\"+diagramName+".gif", IO.FileMode.Create);
+			diagramImage.Save(imageFile,Drawing.Imaging.ImageFormat.Gif);
+			imageFile.Close();
 		}
 	}
 }

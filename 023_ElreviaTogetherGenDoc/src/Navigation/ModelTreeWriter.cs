@@ -53,7 +53,7 @@ namespace Elrevia.Together.GenDoc.Navigation
 			// Overwrites any existing file and uses UTF-8 without a byte order mark. The
 			// model-tree folder must already exist; NavigationBuilder creates it before
 			// constructing this writer.
-			string modelTreeFile = myOptioner.OutputFolder + "\\model-tree\\model.tree";
+			string modelTreeFile = GenDocOptioner.GetOutputFolder() + "\\model-tree\\model.tree";
 			this.myWriter = new System.IO.StreamWriter(modelTreeFile,false,new UTF8Encoding(false));
     	}
         public void generateContents(bool recurseSubpackages, Entity diagramEntity)
@@ -522,7 +522,7 @@ namespace Elrevia.Together.GenDoc.Navigation
 			// navigation view type; a null result means no class-frame link.
 			DocPathResolver resolver = new DocPathResolver(
 				element, 
-				myOptioner.OutputFolder, 
+				GenDocOptioner.GetOutputFolder(), 
 				diagram, 
                 myOptioner.NavViewType);
 
@@ -544,9 +544,13 @@ namespace Elrevia.Together.GenDoc.Navigation
 
 			// Icons are shared by file name: the first element that yields a name writes the GIF,
 			// and later elements with the same name reuse it unchanged.
-			string imgFile = myOptioner.OutputFolder + "\\model-tree\\ST_" + filename + ".gif";
+			string imgFile = GenDocOptioner.GetOutputFolder() + "\\model-tree\\ST_" + filename + ".gif";
 			if(!System.IO.File.Exists(imgFile))
-				img.Save(imgFile, ImageFormat.Gif);		
+			{
+				System.IO.FileStream imageFile = new System.IO.FileStream(imgFile, System.IO.FileMode.Create);
+				img.Save(imageFile, ImageFormat.Gif);
+				imageFile.Close();
+			}
 
 			return imgFile;
 		}

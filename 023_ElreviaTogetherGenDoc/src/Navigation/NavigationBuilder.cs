@@ -51,7 +51,7 @@ namespace Elrevia.Together.GenDoc.Navigation
 			// overwrites an existing navigation.jar.
 			byte[] appletJar = (byte[])myAppletResourceManager.GetObject("navigation");
 			
-			string outputFolder = optioner.OutputFolder;
+			string outputFolder = GenDocOptioner.GetOutputFolder();
 
 			//generate the jar
             this.myTracer.traceTabbedKey("create_navigation_jar");

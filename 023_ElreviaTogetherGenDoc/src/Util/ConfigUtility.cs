@@ -16,7 +16,6 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 using Draw = Elrevia.Together.DrawingSurface;
 using Point = System.Drawing.Point;
 using Rect = System.Drawing.Rectangle;
-using Bounds = Elrevia.Together.OpenAPI3.Model.Elements.Bounds;
 using Elrevia.Together.GenDoc.Util;
 
 namespace Elrevia.Together.GenDoc.Util

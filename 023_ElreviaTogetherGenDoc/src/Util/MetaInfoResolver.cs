@@ -125,21 +125,21 @@ namespace Elrevia.Together.GenDoc.Util
 			if(item == null) return true;
 			MetaInfo minfo = item.getMetaInfo();
 			if(minfo != null && minfo.IsInternal) return true;
-			String regClass = regClass(item);
-			return regClass != null ?
-				"rc:design:AssociationClassLinkAspect".Equals(regClass) || //$NON-NLS-1$
-					"rc:design:AssociationClassConnectorAspect".Equals(regClass) || //$NON-NLS-1$
-					"rc:design:AssociationClassLinkAspect20".Equals(regClass) || //$NON-NLS-1$
-					"rc:design:AssociationClassConnectorAspect20".Equals(regClass) || //$NON-NLS-1$
-					"rc:AssociationClassLinkAspect".Equals(regClass) || //$NON-NLS-1$
-					"rc:sc:AssociationClassConnectorAspect".Equals(regClass) || //$NON-NLS-1$
-					"Interaction Container".Equals(regClass) || //$NON-NLS-1$
-					"Interaction Container Link".Equals(regClass) || //$NON-NLS-1$
-					"ValueSpecification".Equals(regClass) || //$NON-NLS-1$
-					"SD20_Int_CommunicationLink".Equals(regClass) || //$NON-NLS-1$
-					"Parameter".Equals(regClass) || //$NON-NLS-1$
-					"CollaborationOccurrenceOwningClassifierLink20".Equals(regClass) || //$NON-NLS-1$
-					"UML20:Collaborations:CollaborationOccurrence:+type".Equals(regClass) //$NON-NLS-1$
+			String registration = regClass(item);
+			return registration != null ?
+				"rc:design:AssociationClassLinkAspect".Equals(registration) || //$NON-NLS-1$
+					"rc:design:AssociationClassConnectorAspect".Equals(registration) || //$NON-NLS-1$
+					"rc:design:AssociationClassLinkAspect20".Equals(registration) || //$NON-NLS-1$
+					"rc:design:AssociationClassConnectorAspect20".Equals(registration) || //$NON-NLS-1$
+					"rc:AssociationClassLinkAspect".Equals(registration) || //$NON-NLS-1$
+					"rc:sc:AssociationClassConnectorAspect".Equals(registration) || //$NON-NLS-1$
+					"Interaction Container".Equals(registration) || //$NON-NLS-1$
+					"Interaction Container Link".Equals(registration) || //$NON-NLS-1$
+					"ValueSpecification".Equals(registration) || //$NON-NLS-1$
+					"SD20_Int_CommunicationLink".Equals(registration) || //$NON-NLS-1$
+					"Parameter".Equals(registration) || //$NON-NLS-1$
+					"CollaborationOccurrenceOwningClassifierLink20".Equals(registration) || //$NON-NLS-1$
+					"UML20:Collaborations:CollaborationOccurrence:+type".Equals(registration) //$NON-NLS-1$
 					: false;
 		}
 

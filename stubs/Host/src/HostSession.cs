@@ -32,6 +32,7 @@ namespace Elrevia.Stubs.Host
 			Dte = new Dte(null);
 			ServiceProvider.Instance.AddService(typeof(EnvDTE._DTE), Dte.View);
 			ServiceProvider.Instance.AddService(typeof(IIdeService), new HostIdeService());
+			Elrevia.Together.InternalAPI.Diagram.DiagramService.Layouter = new EngineLayouter();
 			IdeCoreStarter.Start(false);
 			new MessagePaneManagerImpl(new MessagePaneProvider());
 		}

@@ -15,7 +15,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 	/// 	@see	Icon
 	/// 	@see	EdgeBase
 	/// </summary>
-	public class Edge : EdgeBase, com.tormera.modules.impl.nlayout.alg.legacy.service.layout.LayoutLink
+	public partial class Edge : EdgeBase, com.tormera.modules.impl.nlayout.alg.legacy.service.layout.LayoutLink
 	{
 		private System.Object userObject;
 		public int srcOffset;

@@ -4,7 +4,7 @@ using com.tormera.modules.impl.nlayout.alg.legacy.geometry;
 using com.tormera.modules.impl.nlayout.alg.legacy.service.layout;
 namespace com.tormera.modules.impl.nlayout.alg.legacy
 {
-	public class Icon:GRectangle, LayoutIcon,Processible
+	public partial class Icon:GRectangle, LayoutIcon,Processible
 	{
 		public Icon() : base(0, 0, 0, 0, (float) 0, (float) 0, null)
 		{
@@ -26,77 +26,77 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		private new System.Object userObject;
 		
 		[JavaFlags(17)]
-		sealed override public void  setDirected(bool f)
+		public void  setDirected(bool f)
 		{
 			isDirected_Renamed = f;
 		}
 		[JavaFlags(17)]
-		sealed override public void  setGrouped(bool f)
+		public void  setGrouped(bool f)
 		{
 			_grouped = f;
 		}
 		[JavaFlags(17)]
-		sealed override public void  setHorPos(int pos)
+		public void  setHorPos(int pos)
 		{
 			horPos_Renamed_Field = pos;
 		}
 		[JavaFlags(17)]
-		sealed override public void  setVertPos(int pos)
+		public void  setVertPos(int pos)
 		{
 			vertPos_Renamed_Field = pos;
 		}
 		[JavaFlags(17)]
-		sealed override public void  setIconsDistCorrection(int correction)
+		public void  setIconsDistCorrection(int correction)
 		{
 			iconsDistCorrection_Renamed_Field = correction;
 		}
 		[JavaFlags(17)]
-		sealed override public bool isDirected()
+		public bool isDirected()
 		{
 			return isDirected_Renamed;
 		}
 		[JavaFlags(17)]
-		sealed override public bool isGrouped()
+		public bool isGrouped()
 		{
 			return _grouped;
 		}
 		[JavaFlags(17)]
-		sealed override public int getHorPos()
+		public int getHorPos()
 		{
 			return horPos_Renamed_Field;
 		}
 		[JavaFlags(17)]
-		sealed override public int getVertPos()
+		public int getVertPos()
 		{
 			return vertPos_Renamed_Field;
 		}
 		[JavaFlags(17)]
-		sealed override public int getIconsDistCorrection()
+		public int getIconsDistCorrection()
 		{
 			return iconsDistCorrection_Renamed_Field;
 		}
 		[JavaFlags(17)]
-		sealed override public void  setSelected(bool f)
+		public void  setSelected(bool f)
 		{
 			_selected = f;
 		}
 		[JavaFlags(17)]
-		sealed override public bool isSelected()
+		public bool isSelected()
 		{
 			return _selected;
 		}
 		[JavaFlags(17)]
-		sealed override public LayoutPoint getBasePoint()
+		public LayoutPoint getBasePoint()
 		{
 			return basePoint_Renamed_Field;
 		}
 		[JavaFlags(17)]
-		sealed override public LayoutPoint getInnerVector()
+		public LayoutPoint getInnerVector()
 		{
 			return innerVector_Renamed_Field;
 		}
 		[JavaFlags(17)]
-		sealed override public float getDirectedSin()
+		public float getDirectedSin()
 		{
 			// The direction runs from the next point back to the current one, so the sine and
 			// cosine point against the segment's order; a zero-length segment gives sin 0.
@@ -115,7 +115,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 			return result;
 		}
 		[JavaFlags(17)]
-		sealed override public float getDirectedCos()
+		public float getDirectedCos()
 		{
 			// Same reversed direction as getDirectedSin; a zero-length segment gives cos 1, so the
 			// pair stays a unit vector (0, 1) meaning no turn.
@@ -133,52 +133,52 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 			}
 			return result;
 		}
-		public override void setUserObject(System.Object obj)
+		public virtual void setUserObject(System.Object obj)
 		{
 			userObject = obj;
 		}
-		public override System.Object getUserObject()
+		public virtual System.Object getUserObject()
 		{
 			return this.userObject;
 		}
 		bool processed = false;
 		
 		[JavaFlags(17)]
-		sealed override public void  process()
+		public void  process()
 		{
 			processed = true;
 		}
 		[JavaFlags(17)]
-		sealed override public void  unprocess()
+		public void  unprocess()
 		{
 			processed = false;
 		}
 		[JavaFlags(17)]
-		sealed override public bool isProcessed()
+		public bool isProcessed()
 		{
 			return processed;
 		}
 		Edge parent_Renamed;
 		
 		[JavaFlags(17)]
-		sealed override public Edge getParent()
+		public Edge getParent()
 		{
 			return parent_Renamed;
 		}
 		[JavaFlags(17)]
-		sealed override public void  setParent(Edge edge)
+		public void  setParent(Edge edge)
 		{
 			parent_Renamed = edge;
 		}
 		int segment_Renamed;
 		
 		[JavaFlags(17)]
-		sealed override public int getSegment()
+		public int getSegment()
 		{
 			return segment_Renamed;
 		}
 		[JavaFlags(17)]
-		sealed override public void  setSegment(int segment)
+		public void  setSegment(int segment)
 		{
 			segment_Renamed = segment;
 		}
@@ -191,22 +191,22 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 			return (obj == this);
 		}
 		[JavaFlags(17)]
-		sealed override public void  setBasePoint(Point p)
+		public void  setBasePoint(Point p)
 		{
 			basePoint_Renamed_Field = p;
 		}
 		[JavaFlags(17)]
-		sealed override public void  setInnerVector(Point v)
+		public void  setInnerVector(Point v)
 		{
 			innerVector_Renamed_Field = v;
 		}
 		[JavaFlags(17)]
-		sealed override public void  setInnerVector(int x, int y)
+		public void  setInnerVector(int x, int y)
 		{
 			innerVector_Renamed_Field = new Point(x, y);
 		}
 		[JavaFlags(17)]
-		sealed override public void  setSinCosForLine(Point p1, Point p2)
+		public void  setSinCosForLine(Point p1, Point p2)
 		{
 			// Undirected icons always keep sin 0 and cos 1. Directed ones take the unit direction
 			// from p1 to p2, for example p1 (0,0) and p2 (3,4) give sin 0.8 and cos 0.6.

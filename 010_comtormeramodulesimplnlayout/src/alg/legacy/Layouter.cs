@@ -1,7 +1,7 @@
 using System;
 namespace com.tormera.modules.impl.nlayout.alg.legacy
 {
-	public sealed class Layouter : com.tormera.modules.impl.nlayout.alg.legacy.AbstractLayouter
+	public sealed partial class Layouter : com.tormera.modules.impl.nlayout.alg.legacy.AbstractLayouter
 	{
 		private com.tormera.modules.impl.nlayout.alg.legacy.AbstractLayouter myLayouter;
 		private com.tormera.modules.impl.nlayout.alg.legacy.Optioner myOptioner;

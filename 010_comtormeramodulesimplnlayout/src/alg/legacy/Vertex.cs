@@ -7,7 +7,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 	/// <summary>
 	/// A box on the diagram with selection, reshape, containment and processed flags.
 	/// </summary>
-	public class Vertex:Rectangle, LayoutNode,Processible
+	public partial class Vertex:Rectangle, LayoutNode,Processible
 	{
 		public Vertex() : base(0, 0, 0, 0, null)
 		{
@@ -26,41 +26,41 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		private new System.Object userObject;
 		
 		[JavaFlags(17)]
-		sealed override public void  setSelected(bool f)
+		public void  setSelected(bool f)
 		{
 			isSelected_Renamed = f;
 		}
 		[JavaFlags(17)]
-		sealed override public bool isSelected()
+		public bool isSelected()
 		{
 			return isSelected_Renamed;
 		}
 		[JavaFlags(17)]
-		sealed override public void  setReshaped(bool f)
+		public void  setReshaped(bool f)
 		{
 			isReshaped_Renamed = f;
 		}
 		[JavaFlags(17)]
-		sealed override public bool isReshaped()
+		public bool isReshaped()
 		{
 			return isReshaped_Renamed;
 		}
 		[JavaFlags(17)]
-		sealed override public void  setContainingNode(LayoutNode node)
+		public void  setContainingNode(LayoutNode node)
 		{
 			// The cast throws if the node is a LayoutNode that is not a Vertex.
 			myContainingVertex = (Vertex) node;
 		}
 		[JavaFlags(17)]
-		sealed override public LayoutNode getContainingNode()
+		public LayoutNode getContainingNode()
 		{
 			return myContainingVertex;
 		}
-		public override void  setUserObject(System.Object obj)
+		public virtual void  setUserObject(System.Object obj)
 		{
 			this.userObject = obj;
 		}
-		public override System.Object getUserObject()
+		public virtual System.Object getUserObject()
 		{
 			return this.userObject;
 		}
@@ -72,17 +72,17 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		bool processed = false;
 		
 		[JavaFlags(17)]
-		sealed override public void  process()
+		public void  process()
 		{
 			processed = true;
 		}
 		[JavaFlags(17)]
-		sealed override public void  unprocess()
+		public void  unprocess()
 		{
 			processed = false;
 		}
 		[JavaFlags(17)]
-		sealed override public bool isProcessed()
+		public bool isProcessed()
 		{
 			return processed;
 		}
@@ -93,12 +93,12 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		}
 		bool shouldberesized;
 		
-		public override bool isShouldBeResized()
+		public virtual bool isShouldBeResized()
 		{
 			return shouldberesized;
 		}
 		
-		public override void  setShouldBeResized(bool shouldberesized)
+		public virtual void  setShouldBeResized(bool shouldberesized)
 		{
 			this.shouldberesized = shouldberesized;
 		}

@@ -245,7 +245,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 
 		protected virtual bool CanCreate(Entity parent, string childMetaclass, Entity template)
 		{
-			return CanCreate(parent) && childMetaclass == m_metaclass;
+			return CanCreate(parent) && (m_metaclass == null || childMetaclass == m_metaclass);
 		}
 
 		protected virtual UniqueNameDescriptor Create(Entity parent, string childMetaclass, Entity template, Entity source, Entity destination)
@@ -285,10 +285,10 @@ namespace Elrevia.Together.ModelPerformers.Properties
 {
 	using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
 
-	public partial class OperationPropertyPerformer : PropertyPerformer { }
-	public partial class ConstructorPropertyPerformer : PropertyPerformer { }
-	public partial class PropertyPropertyPerformer : PropertyPerformer { }
-	public partial class AccessorPropertyPerformer : PropertyPerformer { }
+	public partial class OperationPropertyPerformer : SciPropertyPerformer { }
+	public partial class ConstructorPropertyPerformer : SciPropertyPerformer { }
+	public partial class PropertyPropertyPerformer : SciPropertyPerformer { }
+	public partial class AccessorPropertyPerformer : SciPropertyPerformer { }
 }
 
 namespace Elrevia.Together.ModelPerformers.Children

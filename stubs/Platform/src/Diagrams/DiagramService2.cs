@@ -255,11 +255,36 @@ namespace Elrevia.Together.InternalAPI.Diagram
     }
 
     /// <summary>
-    /// Places the top-level nodes left to right in rows, keeps their sizes, stores the new
-    /// bounds in the references and routes every link straight.
+    /// Lays the diagram out through the installed layout engine and stores the new bounds and
+    /// link points in the references. Without an engine it places the top-level nodes left to
+    /// right in rows, keeps their sizes, stores the new bounds and routes every link straight.
     /// </summary>
     public void layout()
     {
+      if (Layouter != null)
+      {
+        Layouter.layout(this);
+        foreach (IDiagramElement e in AllElements)
+        {
+          if (e == root || e.Shape == null)
+            continue;
+          IDiagramLink link = e as IDiagramLink;
+          if (link == null)
+          {
+            Rectangle r = e.Shape.DisplayBox;
+            e.setReferenceProperty("bounds", r.X + "," + r.Y + "," + r.Width + "," + r.Height);
+            continue;
+          }
+          string points = "";
+          for (int i = 0; i < link.LinkShape.pointCount(); i++)
+          {
+            Point p = link.LinkShape.getPointAt(i);
+            points += (i > 0 ? "," : "") + p.X + "," + p.Y;
+          }
+          link.setReferenceProperty("LinkPoints", points.Length > 0 ? points : null);
+        }
+        return;
+      }
       const int gap = 40;
       int x = gap, y = gap, rowHeight = 0, width = 800;
       foreach (IDiagramNode node in root.Nodes)

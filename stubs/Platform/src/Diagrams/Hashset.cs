@@ -19,6 +19,11 @@ namespace Elrevia.Together.InternalAPI.Util
         Add(o);
     }
 
+    public Hashset Clone()
+    {
+      return new Hashset(this);
+    }
+
     public bool Add(object o)
     {
       if (items.ContainsKey(o))

@@ -11,6 +11,7 @@ namespace Elrevia.Together.OpenAPI3.Inspector
   {
     None = 0,
     ReadOnly = 1,
+    READ_ONLY = ReadOnly,
     Hidden = 2
   }
 

@@ -349,6 +349,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     {
       ReferenceCollection diagram = new ReferenceCollection(metaclass, NewId(), newName(parent, metaclass), null);
       diagram.m_collection = diagram;
+      diagram.m_properties["$file"] = diagram.getName() + ".txv";
       Register(diagram);
       parent.AddChild(diagram);
       m_diagrams.Add(diagram);

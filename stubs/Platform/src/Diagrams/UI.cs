@@ -86,6 +86,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     {
       public int Id { get; set; }
       public bool Changed { get; set; }
+      public bool IsShortcut { get; set; }
     }
 
     public static IDSDiagramStorage getInstance()

@@ -554,19 +554,24 @@ namespace Elrevia.Together.OpenAPI3.IDECore.Project
 
 namespace Elrevia.Together.OpenAPI3.Config
 {
-	public enum PluginConfigDirectory { QA_APPLICATION_HOME, QA_USER_APPLICATION_HOME }
+	public enum PluginConfigDirectory { QA_APPLICATION_HOME, QA_USER_APPLICATION_HOME, PLUGINCFGDIR_JARS, PLUGIN_CONFIG, TRANSLATIONS }
 
 	public partial class PluginConfigAccess
 	{
 		/// <summary>
 		/// A folder of the installation: the setting "qa.home" (default: the installation folder,
-		/// which holds the audit plug-in's "audit" folder) or "user.home" (default: the user's
-		/// application data folder).
+		/// which holds the audit plug-in's "audit" folder), the plug-ins' configuration folder and its
+		/// translations (the setting of the same name; default: "config" in the installation folder)
+		/// or "user.home" (default: the user's application data folder).
 		/// </summary>
 		public string getDirectory(PluginConfigDirectory directory)
 		{
 			if (directory == PluginConfigDirectory.QA_APPLICATION_HOME)
 				return GetValue("qa.home") ?? GetInstallationDirectory();
+			if (directory == PluginConfigDirectory.PLUGINCFGDIR_JARS || directory == PluginConfigDirectory.PLUGIN_CONFIG)
+				return GetValue(directory.ToString()) ?? System.IO.Path.Combine(GetInstallationDirectory(), "config");
+			if (directory == PluginConfigDirectory.TRANSLATIONS)
+				return GetValue(directory.ToString()) ?? System.IO.Path.Combine(GetInstallationDirectory(), "config", "translations");
 			return GetValue("user.home") ?? Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 		}
 	}
@@ -682,7 +687,14 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 		public int Position { get; private set; }
 	}
 
-	public enum ActionKind { Default, State, CLICK, CREATE, CREATE_ELEMENT, CREATE_LINK, SHADOW_PATH, ActionApplication, ActionConstructiveCreateLink, ActionDialog, Command, Create, CreateLink, Creative, DYNAMIC, DesignTime, Extended, Flat, Idle, InvisibleAction, LINK, ModelMenu, Modifying, Normal, PUSH_ACTION, TOGGLE_ACTION, ToggleAction, Tool, UI }
+	/// <summary>The kinds of action; the folders spell the node-creating and link-creating kinds in several ways, each one value.</summary>
+	public enum ActionKind
+	{
+		Default, State, CLICK, ActionApplication, ActionDialog, Command, DYNAMIC, DesignTime, Flat, Idle, InvisibleAction, ModelMenu, Modifying, Normal,
+		TOGGLE_ACTION, ToggleAction, Tool, UI,
+		CREATE, CREATE_ELEMENT = CREATE, Create = CREATE, Creative = CREATE, PUSH_ACTION = CREATE,
+		SHADOW_PATH, CREATE_LINK = SHADOW_PATH, CreateLink = SHADOW_PATH, LINK = SHADOW_PATH, Extended = SHADOW_PATH, ActionConstructiveCreateLink = SHADOW_PATH
+	}
 
 	public partial class ActionUIDescriptor
 	{

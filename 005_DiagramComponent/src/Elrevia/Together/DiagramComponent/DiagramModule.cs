@@ -1,8 +1,4 @@
-using Elrevia.Together.DiagramBasics.Attributes;
-using Elrevia.Together.DiagramBasics.IDiagram;
-using Elrevia.Together.DiagramBasics.QueryObject;
 using Elrevia.Together.DiagramComponent.Actions;
-using Elrevia.Together.DiagramComponent.Beans;
 using Elrevia.Together.DiagramComponent.ModelPerformers;
 using Elrevia.Together.DiagramComponent.Properties;
 using Elrevia.Together.DiagramComponent.Viewmap;

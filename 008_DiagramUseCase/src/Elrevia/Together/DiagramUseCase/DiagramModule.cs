@@ -97,6 +97,7 @@ namespace Elrevia.Together.DiagramUseCase
             diagramProvider.addViewmap("Extension Point", new ExtensionPointViewmap());
             diagramProvider.addViewmap("System Boundary", new SystemBoundaryViewmap ());
             diagramProvider.addViewmap("Communicates Link", new CommunicatesLinkViewmap());
+            diagramProvider.addViewmap("Association Link", "Use Case Diagram", new CommunicatesLinkViewmap());
             diagramProvider.addViewmap("Extends Link", new ExtendsLinkViewmap());
             diagramProvider.addViewmap("Includes Link", new IncludesLinkViewmap());
 

@@ -110,7 +110,7 @@ rightBound = null;
 	/// skips. Absolute positions are assigned after that so dummies get slots too. The incremental
 	/// pass sees the arrays with dummies already removed.
 	/// </summary>
-	public void  doLayout(Vertex[] vertices, Edge[] edges, RightBound startX, int startY)
+	public override void  doLayout(Vertex[] vertices, Edge[] edges, RightBound startX, int startY)
 		{
 		uy = vertices;
 		allEdges = edges;

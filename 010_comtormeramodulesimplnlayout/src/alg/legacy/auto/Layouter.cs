@@ -26,7 +26,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
         /// Lays out each component in turn, advancing the shared right bound, then places vertices
         /// with no edges.
         /// </summary>
-        public void doLayout(java.util.Vector verticesArray, java.util.Vector edgesArray)
+        public override void doLayout(java.util.Vector verticesArray, java.util.Vector edgesArray)
         {
             vertices = verticesArray;
             edges = edgesArray;

@@ -4,9 +4,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 	using Array = com.ms.vjsharp.lang.ArrayImpl;
 	using PropertyResourceBundle = java.util.PropertyResourceBundle;
 	using Vector = java.util.Vector;
-	using Edge = com.tormera.modules.impl.nlayout.alg.legacy.graph.Edge;
-	using Link = com.tormera.modules.impl.nlayout.alg.legacy.graph.Link;
-	using Vertex = com.tormera.modules.impl.nlayout.alg.legacy.graph.Vertex;
+	using Edge = com.tormera.modules.impl.nlayout.alg.legacy.Edge;
+	using Link = com.tormera.modules.impl.nlayout.alg.legacy.Link;
+	using Vertex = com.tormera.modules.impl.nlayout.alg.legacy.Vertex;
 
 	/// <summary>
 	/// functions used to assign Y coordinates to nodes

@@ -59,23 +59,23 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
             myElements = new java.util.Vector();
         }
 
-        public sealed override void resetElements()
+        public void resetElements()
         {
             myElements.removeAllElements();
         }
 
-        public sealed override void addElement(Element elem)
+        public void addElement(Element elem)
         {
             myElements.addElement(elem);
         }
 
-        public sealed override int getElementCount()
+        public int getElementCount()
         {
             int i = myElements.size();
             return i;
         }
 
-        public sealed override Element getElement(int i)
+        public Element getElement(int i)
         {
             // The cast fails if something other than an Element was stored, though addElement only
             // accepts Elements.
@@ -195,7 +195,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
             this.cos = cos;
         }
 
-        public sealed override void @set(int x, int y, int w, int h, float sin, float cos)
+        public void @set(int x, int y, int w, int h, float sin, float cos)
         {
             this.x = x;
             this.y = y;
@@ -205,7 +205,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
             this.cos = cos;
         }
 
-        public sealed override void @set(int x, int y, int w, int h, float sin, float cos, object obj)
+        public void @set(int x, int y, int w, int h, float sin, float cos, object obj)
         {
             this.x = x;
             this.y = y;
@@ -216,67 +216,67 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
             setObject(obj);
         }
 
-        public sealed override void setX(int x)
+        public void setX(int x)
         {
             this.x = x;
         }
 
-        public sealed override void setY(int y)
+        public void setY(int y)
         {
             this.y = y;
         }
 
-        public sealed override void setWidth(int w)
+        public void setWidth(int w)
         {
             this.w = w;
         }
 
-        public sealed override void setHeight(int h)
+        public void setHeight(int h)
         {
             this.h = h;
         }
 
-        public sealed override void setSin(float sin)
+        public void setSin(float sin)
         {
             this.sin = sin;
         }
 
-        public sealed override void setCos(float cos)
+        public void setCos(float cos)
         {
             this.cos = cos;
         }
 
-        public sealed override int getX()
+        public int getX()
         {
             int x1 = x;
             return x1;
         }
 
-        public sealed override int getY()
+        public int getY()
         {
             int y1 = y;
             return y1;
         }
 
-        public sealed override int getWidth()
+        public int getWidth()
         {
             int w1 = w;
             return w1;
         }
 
-        public sealed override int getHeight()
+        public int getHeight()
         {
             int h1 = h;
             return h1;
         }
 
-        public sealed override float getSin()
+        public float getSin()
         {
             float sin1 = sin;
             return sin1;
         }
 
-        public sealed override float getCos()
+        public float getCos()
         {
             float cos1 = cos;
             return cos1;
@@ -331,7 +331,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
             return flag;
         }
 
-        public sealed override void setLeftTopAt(int x, int y)
+        public void setLeftTopAt(int x, int y)
         {
             this.x = x;
             this.y = y;
@@ -341,25 +341,25 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         /// Each setXxxAt moves the anchor so that the named point of the rotated shape lands on (x,
         /// y). Here corner 4 is at anchor + (-h·sin, h·cos), so that offset is subtracted.
         /// </summary>
-        public sealed override void setLeftBottomAt(int x, int y)
+        public void setLeftBottomAt(int x, int y)
         {
             this.x = x + java.lang.Math.round((float)h * sin);
             this.y = y - java.lang.Math.round((float)h * cos);
         }
 
-        public sealed override void setLeftCenterAt(int x, int y)
+        public void setLeftCenterAt(int x, int y)
         {
             this.x = x + java.lang.Math.round(((float)h * sin) / 2.0f);
             this.y = y - java.lang.Math.round(((float)h * cos) / 2.0f);
         }
 
-        public sealed override void setRightTopAt(int x, int y)
+        public void setRightTopAt(int x, int y)
         {
             this.x = x - java.lang.Math.round((float)w * cos);
             this.y = y - java.lang.Math.round((float)w * sin);
         }
 
-        public sealed override void setCenterTopAt(int x, int y)
+        public void setCenterTopAt(int x, int y)
         {
             this.x = x - java.lang.Math.round(((float)w * cos) / 2.0f);
             this.y = y - java.lang.Math.round(((float)w * sin) / 2.0f);
@@ -369,7 +369,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         /// The opposite corner is at anchor + (w·cos - h·sin, w·sin + h·cos). Example: w=10, h=4,
         /// cos=1, sin=0, target (20, 20) gives anchor (10, 16).
         /// </summary>
-        public sealed override void setRightBottomAt(int x, int y)
+        public void setRightBottomAt(int x, int y)
         {
             this.x = x + java.lang.Math.round((float)h * sin - (float)w * cos);
             this.y = y - java.lang.Math.round((float)h * cos + (float)w * sin);
@@ -379,19 +379,19 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         /// Half of the corner-3 offset; each half is rounded once, so odd sizes can land one unit
         /// off the true center.
         /// </summary>
-        public sealed override void setCenterAt(int x, int y)
+        public void setCenterAt(int x, int y)
         {
             this.x = x + java.lang.Math.round(((float)h * sin - (float)w * cos) / 2.0f);
             this.y = y - java.lang.Math.round(((float)h * cos + (float)w * sin) / 2.0f);
         }
 
-        public sealed override void setRightCenterAt(int x, int y)
+        public void setRightCenterAt(int x, int y)
         {
             this.x = x + java.lang.Math.round(((float)h * sin) / 2.0f - (float)w * cos);
             this.y = y - java.lang.Math.round(((float)h * cos) / 2.0f + (float)w * sin);
         }
 
-        public sealed override void setCenterBottomAt(int x, int y)
+        public void setCenterBottomAt(int x, int y)
         {
             this.x = x + java.lang.Math.round((float)h * sin - ((float)w * cos) / 2.0f);
             this.y = y - java.lang.Math.round((float)h * cos + ((float)w * sin) / 2.0f);
@@ -402,7 +402,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         /// moves x by the smallest gap so the nearest corner touches the line. A horizontal line
         /// (y1 == y2) leads to a division by zero in the intersection.
         /// </summary>
-        public sealed override void setLeftAt(int x1, int y1, int x2, int y2)
+        public void setLeftAt(int x1, int y1, int x2, int y2)
         {
             int i = calculateX1() - Geometer.calculateIntersectionWithHorizontal(x1, y1, x2, y2, calculateY1());
             int j = calculateX2() - Geometer.calculateIntersectionWithHorizontal(x1, y1, x2, y2, calculateY2());
@@ -415,7 +415,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         /// <summary>
         /// Mirror of setLeftAt: moves right by the smallest gap from a corner to the line.
         /// </summary>
-        public sealed override void setRightAt(int x1, int y1, int x2, int y2)
+        public void setRightAt(int x1, int y1, int x2, int y2)
         {
             int i = Geometer.calculateIntersectionWithHorizontal(x1, y1, x2, y2, calculateY1()) - calculateX1();
             int j = Geometer.calculateIntersectionWithHorizontal(x1, y1, x2, y2, calculateY2()) - calculateX2();
@@ -429,7 +429,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         /// For each corner, finds the vertical gap to the line at that corner's x, then moves by
         /// the smallest one. A vertical line (x1 == x2) leads to a division by zero.
         /// </summary>
-        public sealed override void setTopAt(int x1, int y1, int x2, int y2)
+        public void setTopAt(int x1, int y1, int x2, int y2)
         {
             int i = calculateY1() - Geometer.calculateIntersectionWithVertical(x1, y1, x2, y2, calculateX1());
             int j = calculateY2() - Geometer.calculateIntersectionWithVertical(x1, y1, x2, y2, calculateX2());
@@ -442,7 +442,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         /// <summary>
         /// Mirror of setTopAt: moves down by the smallest gap from a corner to the line.
         /// </summary>
-        public sealed override void setBottomAt(int x1, int y1, int x2, int y2)
+        public void setBottomAt(int x1, int y1, int x2, int y2)
         {
             int i = Geometer.calculateIntersectionWithVertical(x1, y1, x2, y2, calculateX1()) - calculateY1();
             int j = Geometer.calculateIntersectionWithVertical(x1, y1, x2, y2, calculateX2()) - calculateY2();
@@ -521,13 +521,13 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         /// Width of the bounding box is |h·sin| + |w·cos|, each term rounded separately. Example:
         /// w=10, h=4, sin=0.6, cos=0.8 gives 2 + 8 = 10.
         /// </summary>
-        public sealed override int calculateMaxWidth()
+        public int calculateMaxWidth()
         {
             int i = java.lang.Math.abs(java.lang.Math.round((float)h * sin)) + java.lang.Math.abs(java.lang.Math.round((float)w * cos));
             return i;
         }
 
-        public sealed override int calculateMaxHeight()
+        public int calculateMaxHeight()
         {
             int i = java.lang.Math.abs(java.lang.Math.round((float)w * sin)) + java.lang.Math.abs(java.lang.Math.round((float)h * cos));
             return i;
@@ -537,7 +537,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         /// Built from getLeft and getTop plus the extents. Rounding may make left+width differ from
         /// getRight by one.
         /// </summary>
-        public sealed override Rectangle calculateBoundingRectangle()
+        public Rectangle calculateBoundingRectangle()
         {
             Rectangle rectangle = new Rectangle(getLeft(), getTop(), calculateMaxWidth(), calculateMaxHeight());
             return rectangle;
@@ -547,49 +547,49 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         /// Corners are numbered from the anchor, 1 to 4: along the width edge, then across, then
         /// back along the height edge.
         /// </summary>
-        public sealed override int calculateX1()
+        public int calculateX1()
         {
             int i = x;
             return i;
         }
 
-        public sealed override int calculateY1()
+        public int calculateY1()
         {
             int i = y;
             return i;
         }
 
-        public sealed override int calculateX2()
+        public int calculateX2()
         {
             int i = x + java.lang.Math.round((float)w * cos);
             return i;
         }
 
-        public sealed override int calculateY2()
+        public int calculateY2()
         {
             int i = y + java.lang.Math.round((float)w * sin);
             return i;
         }
 
-        public sealed override int calculateX3()
+        public int calculateX3()
         {
             int i = x + java.lang.Math.round(((float)w * cos) - (float)h * sin);
             return i;
         }
 
-        public sealed override int calculateY3()
+        public int calculateY3()
         {
             int i = y + java.lang.Math.round((float)w * sin + (float)h * cos);
             return i;
         }
 
-        public sealed override int calculateX4()
+        public int calculateX4()
         {
             int i = x - java.lang.Math.round((float)h * sin);
             return i;
         }
 
-        public sealed override int calculateY4()
+        public int calculateY4()
         {
             int i = y + java.lang.Math.round((float)h * cos);
             return i;
@@ -626,7 +626,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 
         #endregion
 
-        public override void set(int x1, int y1, int x2, int y2)
+        public void set(int x1, int y1, int x2, int y2)
         {
             this.x1 = x1;
             this.y1 = y1;
@@ -634,7 +634,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
             this.y2 = y2;
         }
 
-        public override void set(int x1, int y1, int x2, int y2, object obj)
+        public void set(int x1, int y1, int x2, int y2, object obj)
         {
             this.x1 = x1;
             this.y1 = y1;
@@ -688,25 +688,25 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
             y2 = j;
         }
 
-        public override int getX1()
+        public int getX1()
         {
             int i = x1;
             return i;
         }
 
-        public override int getY1()
+        public int getY1()
         {
             int i = y1;
             return i;
         }
 
-        public override int getX2()
+        public int getX2()
         {
             int i = x2;
             return i;
         }
 
-        public override int getY2()
+        public int getY2()
         {
             int i = y2;
             return i;
@@ -740,7 +740,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         /// Integer math; the product is formed before division and truncates toward zero. Also, x1
         /// == x2 makes this divide by zero, and large coordinates can overflow the product.
         /// </summary>
-        public override int calculateIntersectionWithVertical(int x)
+        public int calculateIntersectionWithVertical(int x)
         {
             int i = y1 + (x - x1) * (y1 - y2) / (x1 - x2);
             return i;
@@ -750,7 +750,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         /// Same as above, mirrored: y1 == y2 makes this divide by zero, and large coordinates can
         /// overflow.
         /// </summary>
-        public override int calculateIntersectionWithHorizontal(int y)
+        public int calculateIntersectionWithHorizontal(int y)
         {
             int i = x1 + (y - y1) * (x1 - x2) / (y1 - y2);
             return i;
@@ -787,13 +787,13 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         }
 
         #endregion
-        public override void set(int x, int y)
+        public void set(int x, int y)
         {
             this.x = x;
             this.y = y;
         }
 
-        public override void set(int x, int y, object obj)
+        public void set(int x, int y, object obj)
         {
             this.x = x;
             this.y = y;
@@ -868,24 +868,24 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
             return s;
         }
 
-        public override int getX()
+        public int getX()
         {
             int i = x;
             return i;
         }
 
-        public override int getY()
+        public int getY()
         {
             int i = y;
             return i;
         }
 
-        public override void setX(int x)
+        public void setX(int x)
         {
             this.x = x;
         }
 
-        public override void setY(int y)
+        public void setY(int y)
         {
             this.y = y;
         }
@@ -943,7 +943,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
             return flag;
         }
 
-        public sealed override void set(int left, int top, int w, int h)
+        public void set(int left, int top, int w, int h)
         {
             myLeft = left;
             myTop = top;
@@ -951,7 +951,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
             myHeight = h;
         }
 
-        public sealed override void set(int left, int top, int w, int h, object obj)
+        public void set(int left, int top, int w, int h, object obj)
         {
             myLeft = left;
             myTop = top;
@@ -960,22 +960,22 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
             setObject(obj);
         }
 
-        public sealed override void setX(int x)
+        public void setX(int x)
         {
             myLeft = x;
         }
 
-        public sealed override void setY(int y)
+        public void setY(int y)
         {
             myTop = y;
         }
 
-        public sealed override void setWidth(int w)
+        public void setWidth(int w)
         {
             myWidth = w;
         }
 
-        public sealed override void setHeight(int h)
+        public void setHeight(int h)
         {
             myHeight = h;
         }
@@ -1004,25 +1004,25 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
             return i;
         }
 
-        public sealed override int getX()
+        public int getX()
         {
             int i = myLeft;
             return i;
         }
 
-        public sealed override int getY()
+        public int getY()
         {
             int i = myTop;
             return i;
         }
 
-        public sealed override int getWidth()
+        public int getWidth()
         {
             int i = myWidth;
             return i;
         }
 
-        public sealed override int getHeight()
+        public int getHeight()
         {
             int i = myHeight;
             return i;

@@ -12,7 +12,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		{
 		}
 
-		public override Object MemberwiseClone()
+		public new Object MemberwiseClone()
 		{
 			com.ms.vjsharp.lang.ObjectImpl.clone(this);
 			Object obj = base.MemberwiseClone();

@@ -18,7 +18,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.increment
 					= new com.tormera.modules.impl.nlayout.alg.legacy.auto.ComponentLayouter(this.optioner, dummyManager);
 		}
 
-		public void doLayout(
+		public override void doLayout(
 			Vertex[] vertices,
 			Edge[] edges,
 			RightBound startX,

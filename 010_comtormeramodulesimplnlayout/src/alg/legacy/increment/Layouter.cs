@@ -18,7 +18,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.increment
 			_lManager = new LinesManager( _opt );
 		}
 
-		public void doLayout( java.util.Vector verticesArray, java.util.Vector edgesArray )
+		public override void doLayout( java.util.Vector verticesArray, java.util.Vector edgesArray )
 		{
 			var me = this;
 			this._vertices = verticesArray;

@@ -66,7 +66,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 		/// arranged arrays, then either re-routes the one edge with a dragged point or runs the
 		/// vertex, link and icon layouters.
 		/// </summary>
-		public void  doLayout(java.util.Vector verticesArray, java.util.Vector edgesArray)
+		public override void  doLayout(java.util.Vector verticesArray, java.util.Vector edgesArray)
 		{
 			
 			myVertices = verticesArray;

@@ -87,7 +87,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto {
 		/// Moves the first and last points to the injection points. An inject value of -1 means
 		/// none is set, and the existing end point is kept.
 		/// </summary>
-		public override void changeInjections(Edge e) {
+		protected internal override void changeInjections(Edge e) {
 			int count = e.getPointCount();
 			Point srcPt;
 			if (e.srcInject != -1) {

@@ -2,7 +2,6 @@ using System;
 
 using Elrevia.Together.OpenAPI3.ModuleManager;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
-using Elrevia.Together.OpenAPI3.ModuleManager.Exceptions;
 using Elrevia.Together.OpenAPI3.Extensibility;
 
 namespace Elrevia.Together.Sdr {

@@ -1,13 +1,10 @@
-using Elrevia.Together.DiagramComponent.Beans;
 using Elrevia.Together.DiagramComponent.ModelPerformers;
 using Elrevia.Together.Kernel;
 using Elrevia.Together.Model;
 using Elrevia.Together.Model.ObjectModel;
 using Elrevia.Together.Model.Stereotype;
 using Elrevia.Together.Model.StereotypeObject;
-using Elrevia.Together.OpenAPI3.Model.Element;
 using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
-using Elrevia.Together.OpenAPI3.Model.Link;
 using Elrevia.Together.OpenAPI3.Properties;
 using Elrevia.Together.OpenAPI3.Properties.Basics;
 

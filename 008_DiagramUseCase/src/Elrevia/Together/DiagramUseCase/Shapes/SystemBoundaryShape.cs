@@ -7,7 +7,7 @@ using Elrevia.Together.DiagramBasics.Shapes.Node;
 using Elrevia.Together.DiagramBasics.Shapes.Node.Figure;
 using Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml;
 using Elrevia.Together.DiagramBasics.Shapes.Styles;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 using Elrevia.Together.DiagramBasics.InplaceEditor;
 
 namespace Elrevia.Together.DiagramUseCase.Shapes{

@@ -6,7 +6,7 @@ using Elrevia.Together.DiagramBasics.Shapes.Node.Figure;
 using Elrevia.Together.DiagramBasics.Shapes.Styles;
 using Elrevia.Together.DiagramBasics.InplaceEditor;
 using Elrevia.Together.DiagramBasics.Viewmap;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 
 namespace Elrevia.Together.DiagramUseCase.Shapes {
     public class UseCaseShape : NamedStereoTopShape{

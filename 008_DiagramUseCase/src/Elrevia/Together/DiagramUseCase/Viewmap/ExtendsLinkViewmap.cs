@@ -1,6 +1,6 @@
 using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 using Elrevia.Together.DiagramBasics.Shapes;
 using Elrevia.Together.DiagramBasics.InplaceEditor;
 using Elrevia.Together.DiagramBasics.Viewmap;

@@ -6,8 +6,8 @@ namespace Elrevia.Together.DiagramInteraction.Actions
     using Elrevia.Together.OpenAPI3.Actions.Utils;
     using Elrevia.Together.OpenAPI3.Model.Elements;
     using Elrevia.Together.OpenAPI3.Model.Utils;
-    using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
-    using Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
+    using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+    using static Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
 
     /// <summary>
     /// Lets the user set which class an object instantiates.

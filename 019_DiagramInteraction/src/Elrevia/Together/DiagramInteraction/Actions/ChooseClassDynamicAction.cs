@@ -6,10 +6,9 @@ using Elrevia.Together.DiagramBasics.Actions;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Resources;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 using Elrevia.Together.OpenAPI3.SCI;
 using Elrevia.Together.OpenAPI3.Model.Enums;
-using Elrevia.Together.DiagramClass.Util;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
 
 namespace Elrevia.Together.DiagramInteraction.Actions

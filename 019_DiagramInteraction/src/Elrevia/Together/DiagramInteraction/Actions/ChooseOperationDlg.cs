@@ -7,9 +7,8 @@ using Elrevia.Together.OpenAPI3.ModelView;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Model.Utils.Enums;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
-using Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
-using Elrevia.Together.DiagramClass.Util;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
 
 using Elrevia.Together.InternalAPI.UI.Choosers;
 using Elrevia.Together.InternalAPI.UI.Trees;

@@ -10,13 +10,11 @@
 #region Using directives
 
 using System;
-using Elrevia.Together.Diagram.Basics.Actions;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.DiagramInteraction.Properties;
 using Elrevia.Together.DiagramInteraction.Util;
-using Elrevia.Together.UMLDiagrams1x.Common.Actions;
 
 #endregion
 

@@ -3,19 +3,10 @@ namespace Elrevia.Together.DiagramInteraction.Actions {
 
 	using Elrevia.Together.DiagramBasics;
 	using Elrevia.Together.DiagramBasics.Actions;
-	using Elrevia.Together.DiagramClass;
    	using Elrevia.Together.OpenAPI3.Actions;
 	using Elrevia.Together.OpenAPI3.Actions.Utils;
-	using Elrevia.Together.OpenAPI3.Diagram.Actions;
-	using Elrevia.Together.OpenAPI3.Actions.UI;
 	using Elrevia.Together.OpenAPI3.Diagram;
-	using Elrevia.Together.OpenAPI3.Diagram.UI;
-   	using Elrevia.Together.OpenAPI3.Diagram.Util;
-   	using Elrevia.Together.OpenAPI3.Diagram.UI.Alignment;
 	using Elrevia.Together.OpenAPI3.Model.Elements;
-	using Elrevia.Together.OpenAPI3.Model.Remotable;
-   	using Elrevia.Together.OpenAPI3.Model.UI.visitors;
-	using Elrevia.Together.OpenAPI3.Model.Notations.Utils;
 
 
 	public class UnlinkClassAction :  BaseDiagramAction {

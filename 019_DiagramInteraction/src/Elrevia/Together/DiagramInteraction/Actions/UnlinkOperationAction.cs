@@ -6,11 +6,8 @@ using System;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.Model.Elements.EndPoints;
-using Elrevia.Together.OpenAPI3.Actions.Model;
 using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.OpenAPI3.UI;
-using Elrevia.Together.Diagram.Basics.Diagram;
 
 namespace Elrevia.Together.DiagramInteraction.Actions
 {

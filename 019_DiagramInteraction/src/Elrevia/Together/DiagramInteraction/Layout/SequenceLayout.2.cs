@@ -404,8 +404,8 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
 				return;
 			}
 
-			Reference source = ((Link) ret).Source as Reference;
-			Reference destination = ((Link) ret).Destination as Reference;
+			Reference source = (ret).Source as Reference;
+			Reference destination = (ret).Destination as Reference;
 			INodeShape sourceShape = getDiagramShape(source) as INodeShape;
 			INodeShape destinationShape = getDiagramShape(destination) as INodeShape;
 			Rectangle sourceBox = sourceShape.DisplayBox;
@@ -478,7 +478,7 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
 			for (int i = 0; i < points.Length; ++i) {
 				returnShape.addPoint(points[i]);
 			}
-			returnShape.updateLabelPositions();
+			((Elrevia.Together.DiagramBasics.Shapes.Link.LinkShape) returnShape).updateLabelPositions();
 		}
 
 		private int getBranchedActivationBottom(Entity activation, Entity message) {
@@ -554,9 +554,9 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
 		private void adjustSourceHeights(IList messages) {
 			foreach (Reference message in messages) {
 				if (message != null && !message.isDeleted()) {
-					Reference source = ((Link) message).Source as Reference;
+					Reference source = (message).Source as Reference;
 					INodeShape sourceShape = getDiagramShape(source) as INodeShape;
-					Reference destination = ((Link) message).Destination as Reference;
+					Reference destination = (message).Destination as Reference;
 					INodeShape destinationShape = getDiagramShape(destination) as INodeShape;
 					int branchedBottom = getBranchedActivationBottom(source.getEntity(), message.getEntity());
 					int bottom = branchedBottom > destinationShape.DisplayBox.Bottom ? branchedBottom : destinationShape.DisplayBox.Bottom;
@@ -837,7 +837,7 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
 				placeBranchAnchor(reference, shapeWrapper);
 			}
 
-			Reference source = ((Link) reference).Source as Reference;
+			Reference source = (reference).Source as Reference;
 			System.Collections.IList branchedRefs = source.getObjectPropertyValue("Branched_Activations") as System.Collections.IList;
 			if (branchedRefs != null) {
 				foreach (Reference branchedActivation in branchedRefs) {
@@ -1000,7 +1000,7 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
 
 		private Reference getContainingReference(Reference predecessor) {
 			if (InteractionModelUtil.IsBranchedMessage(predecessor)) {
-				Reference reference = ((Link) predecessor).Source as Reference;
+				Reference reference = (predecessor).Source as Reference;
 				Object branchingKey = reference.getEntity().getObjectPropertyValue("Anchor_Activation");
 				// The anchor activation key is cast straight to int, so branched messages are
 				// assumed to carry Anchor_Activation.
@@ -1023,11 +1023,11 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
 		}
 		
 		private Reference getDestinationReference(Reference predecessor) {
-			return ((Link) predecessor).Destination as Reference;
+			return (predecessor).Destination as Reference;
 		}
 
 		private Reference getSourceReference(Reference predecessor) {
-			return ((Link) predecessor).Source as Reference;
+			return (predecessor).Source as Reference;
 		}
 
 		private IShape getDiagramShape(Reference reference) {
@@ -1147,8 +1147,8 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
 		}
 
 		private bool isRecursive(Reference message) {
-			Reference source = ((Link) message).Source as Reference;
-			Reference destination = ((Link) message).Destination as Reference;
+			Reference source = (message).Source as Reference;
+			Reference destination = (message).Destination as Reference;
 			// A self-call's destination activation is nested under its source.
 			return source == destination.getParentReference();
 		}

@@ -4,22 +4,16 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 
-using Elrevia.Together.OpenAPI3.Extender.Tables;
-using Elrevia.Together.OpenAPI3.Extender.Utils;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Model.Exceptions;
 using Elrevia.Together.OpenAPI3.Model.Extension;
 using Elrevia.Together.OpenAPI3.Model.Extension.Cache;
 using Elrevia.Together.OpenAPI3.Model.Utils;
-using Elrevia.Together.OpenAPI3.Model.Utils.Access;
-using Elrevia.Together.OpenAPI3.Model.Utils.Properties;
-using Elrevia.Together.OpenAPI3.Model.Xml;
 using Elrevia.Together.OpenAPI3.SCI;
 using Elrevia.Together.DiagramBasics;
 using Elrevia.Together.DesignModel;
 using Elrevia.Together.ModelBasics.DesignPerformers;
-using Elrevia.Together.ModelBasics.CompletionBasics;
 using Elrevia.Together.DiagramInteraction;
 using Elrevia.Together.DiagramInteraction.Util;
 

@@ -5,11 +5,7 @@ using System.Windows.Forms;
 
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
-using Elrevia.Together.OpenAPI3.Model.Utils.Properties;
-using Elrevia.Together.OpenAPI3.Model.Utils.Access;
-using Elrevia.Together.OpenAPI3.Extender.Tables;
 using Elrevia.Together.OpenAPI3.Model.Extension;
-using Elrevia.Together.OpenAPI3.Model.Xml;
 using Elrevia.Together.OpenAPI3.SCI;
 using Elrevia.Together.DiagramBasics;
 using Elrevia.Together.DesignModel;
@@ -20,10 +16,8 @@ using Elrevia.Together.DiagramInteraction.Util;
 
 using Elrevia.Together.OpenAPI3.Model.Utils;
 using Elrevia.Together.ModelBasics;
-using Elrevia.Together.OpenAPI3.Extender.Utils;
 using Elrevia.Together.OpenAPI3.Model.Extension.Cache;
 using Elrevia.Together.OpenAPI3.Model.Exceptions;
-using Elrevia.Together.OpenAPI3.Model.Jot;
 using System.Windows.Forms.Design;
 
 #endregion

@@ -6,15 +6,12 @@
  * P_INSTANTIATES, so the object's class follows the link.
  */
 using System;
-using Elrevia.Together.DiagramClass.ModelPerformers;
 using Elrevia.Together.DiagramInteraction.Signature;
 using Elrevia.Together.DiagramInteraction.Util;
 using Elrevia.Together.ModelBasics.DesignPerformers;
-using Elrevia.Together.OpenAPI3.Compatibility.Interop;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Model.Utils;
-using Elrevia.Together.OpenAPI3.Model.Utils.Properties;
 
 namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 {

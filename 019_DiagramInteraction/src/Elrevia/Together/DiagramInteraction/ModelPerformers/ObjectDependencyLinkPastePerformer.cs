@@ -16,7 +16,7 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 	/// <summary>
 	/// Summary description for ObjectDependencyLinkPastePerformer.
 	/// </summary>
-	internal class ObjectDependencyLinkPastePerformer : DesignPerformers.DMPasteLinkPerformer
+	internal class ObjectDependencyLinkPastePerformer : ModelBasics.DesignPerformers.DMPasteLinkPerformer
 	{
 		#region Utility Methods
 		protected override UniqueNameDescriptor Move(Element element, ref Entity container, Entity template)
@@ -57,7 +57,7 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 		
 		protected override Entity GetTemplate(Element element, Entity template)
 		{
-			return DesignPerformers.DMPerformerUtil.GetDependencyLinkTemplate(element);
+			return ModelBasics.DesignPerformers.DMPerformerUtil.GetDependencyLinkTemplate(element);
 		}
 		#endregion
 	}

@@ -15,14 +15,13 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.InternalAPI.Util;
 using Elrevia.Together.DiagramInteraction.Util;
 using Elrevia.Together.OpenAPI3.Model.Utils;
-using Elrevia.Together.OpenAPI3.Model.Utils.Properties;
 using Elrevia.Together.InternalAPI.Util.Persistence;
 namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 {
     /// <summary>
     /// Performer to modify default behavior for get-ting object properties.
     /// </summary>
-    internal class ObjectPropertyPerformer : DesignPerformers.PropertiesPerformer
+    internal class ObjectPropertyPerformer : ModelBasics.DesignPerformers.PropertiesPerformer
     {
         protected override string GetValue(Element element, string propName)
         {

@@ -10,7 +10,7 @@ using Elrevia.Together.DiagramInteraction.Util;
 
 namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 {
-    public class ObjectShortcutPropertyPerformer : DesignPerformers.ShortcutPropertyPerformer
+    public class ObjectShortcutPropertyPerformer : ModelBasics.DesignPerformers.ShortcutPropertyPerformer
     {
         public ObjectShortcutPropertyPerformer() : base("$imported")
         {

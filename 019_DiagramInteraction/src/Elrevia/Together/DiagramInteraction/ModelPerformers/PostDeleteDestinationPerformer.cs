@@ -9,14 +9,13 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Extension.Cache;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.DiagramInteraction.Util;
-using Elrevia.Together.UMLDiagrams1x.Common.ModelPerformers;
 
 namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 {
 	/// <summary>
 	/// Summary description for PostDeleteDestinationPerformer.
 	/// </summary>
-	internal class PostDeleteDestinationPerformer : BasicPerformers.BasicPostDeletePerformer
+	internal class PostDeleteDestinationPerformer : ModelBasics.BasicPerformers.BasicPostDeletePerformer
 	{
 		#region Utility Methods
 		protected override void PostDelete(Entity entity)

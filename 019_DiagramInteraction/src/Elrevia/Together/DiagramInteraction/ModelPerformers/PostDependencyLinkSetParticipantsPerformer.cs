@@ -9,7 +9,7 @@ using Elrevia.Together.DiagramInteraction.Util;
 
 namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 {
-	internal class PostDependencyLinkSetParticipantsPerformer : BasicPerformers.BasicPostSetParticipantsPerformer
+	internal class PostDependencyLinkSetParticipantsPerformer : ModelBasics.BasicPerformers.BasicPostSetParticipantsPerformer
 	{
 		public PostDependencyLinkSetParticipantsPerformer()
 		{

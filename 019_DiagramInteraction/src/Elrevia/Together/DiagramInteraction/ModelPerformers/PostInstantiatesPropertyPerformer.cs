@@ -8,14 +8,10 @@ using System.Windows.Forms;
 using Elrevia.Together.ModelBasics;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.DesignModel.DSModel;
-using Elrevia.Together.DesignModel.DSModel.DSUtils;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Model.Extension.Cache;
 using Elrevia.Together.OpenAPI3.Model.Utils;
-using Elrevia.Together.UMLDiagrams1x.Common.ModelPerformers;
 using Elrevia.Together.DiagramInteraction.Util;
-using Elrevia.Together.UMLDiagrams1x.Util;
-using Elrevia.Together.OpenAPI3.Model.Utils.Search;
 
 
 namespace Elrevia.Together.DiagramInteraction.ModelPerformers
@@ -23,7 +19,7 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 	/// <summary>
 	/// Summary description for PostInstantiatesPropertyPerformer.
 	/// </summary>
-	internal class PostInstantiatesPropertyPerformer : BasicPerformers.BasicPostPropertyPerformer
+	internal class PostInstantiatesPropertyPerformer : ModelBasics.BasicPerformers.BasicPostPropertyPerformer
 	{
 		#region Utility Methods
 		protected override void PostSetValue(Element element, string propName, string newValue, string oldValue)

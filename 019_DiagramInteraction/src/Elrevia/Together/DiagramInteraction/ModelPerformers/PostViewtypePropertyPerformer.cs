@@ -12,7 +12,7 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 	/// <summary>
 	/// Summary description for PostViewtypePropertyPerformer.
 	/// </summary>
-	public class PostViewtypePropertyPerformer : BasicPerformers.BasicPostPropertyPerformer
+	public class PostViewtypePropertyPerformer : ModelBasics.BasicPerformers.BasicPostPropertyPerformer
 	{
 		#region Utility Methods
 		protected override void PostSetValue(Element element, string propName, string newValue, string oldValue)

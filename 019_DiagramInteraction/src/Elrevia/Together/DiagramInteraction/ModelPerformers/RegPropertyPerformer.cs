@@ -16,7 +16,7 @@ using Elrevia.Together.DiagramInteraction.Util;
 
 namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 {
-	internal class RegPropertyPerformer : BasicPerformers.RegistrationClassPropertyPerformer
+	internal class RegPropertyPerformer : ModelBasics.BasicPerformers.RegistrationClassPropertyPerformer
 	{
 		public RegPropertyPerformer() : base()
 		{
@@ -35,7 +35,7 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 
 			//Inspect the viewtype property in the design model
 			Entity entity = ModelSearchHelper.GetEntity(element);
-			IDSElement dsElement = DesignPerformers.DMPerformerUtil.FindDSElement(element);
+			IDSElement dsElement = ModelBasics.DesignPerformers.DMPerformerUtil.FindDSElement(element);
 			
 			if (dsElement != null)
 			{

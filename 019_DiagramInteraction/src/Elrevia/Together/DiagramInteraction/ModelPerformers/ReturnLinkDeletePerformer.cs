@@ -14,7 +14,7 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 	/// <summary>
 	/// Summary description for ReturnLinkDeletePerformer.
 	/// </summary>
-	public class ReturnLinkDeletePerformer : DesignPerformers.DMDeletePerformer 
+	public class ReturnLinkDeletePerformer : ModelBasics.DesignPerformers.DMDeletePerformer 
 	{
 		#region Utility Methods
 		protected override bool Delete(Entity entity)

@@ -19,7 +19,7 @@ namespace Elrevia.Together.DiagramInteraction.Properties
     private Button createButton;
     private PictureBox iconPictureBox;
     private string signature;
-    private Container components = null;
+    private System.ComponentModel.Container components = null;
     private bool renameRequested = false;
     private Entity link;
     private Label text1Label;

@@ -1,5 +1,5 @@
 using System;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 using Elrevia.Together.OpenAPI3.Inspector.Basics;
 
 namespace Elrevia.Together.DiagramInteraction.Properties

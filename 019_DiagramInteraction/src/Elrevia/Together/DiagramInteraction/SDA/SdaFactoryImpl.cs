@@ -5,7 +5,7 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Utils;
 using Elrevia.Together.OpenAPI3.SDA;
 using Elrevia.Together.OpenAPI3.SDA.Events;
-using Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
+using static Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
 
 namespace Elrevia.Together.DiagramInteraction.SDA
 {

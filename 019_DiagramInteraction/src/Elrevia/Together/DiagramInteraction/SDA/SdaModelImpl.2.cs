@@ -5,8 +5,6 @@ using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.SCI;
 using Elrevia.Together.OpenAPI3.SDA.Events;
 using Elrevia.Together.OpenAPI3.SDA;
-using Elrevia.Together.OpenAPI3.Util.Collections;
-using Elrevia.Together.OpenAPI3.Util.Collections.Iterators;
 using Elrevia.Together.DiagramInteraction.SDA.Events;
 
 namespace Elrevia.Together.DiagramInteraction.SDA
@@ -157,7 +155,7 @@ namespace Elrevia.Together.DiagramInteraction.SDA
 			}
 		
 			//Find all message chains and starting processing from them
-			IList messageChains = Elrevia.Together.DiagramInteraction.Util.InteractionModelUtil.GetChainSequence(diagram);
+			IList messageChains = Elrevia.Together.DiagramInteraction.Util.InteractionModelUtil.GetChainSequence(diagram) ?? new ArrayList();
             
 			
 			foreach (Reference msgReference in messageChains)
@@ -262,7 +260,7 @@ namespace Elrevia.Together.DiagramInteraction.SDA
 			{
 				// For a message, the events that follow it hang under the shape at its
 				// destination, not under the link itself.
-				reference = ((Link) reference).Destination as Reference;
+				reference = (reference).Destination as Reference;
 			}
 			ReferenceEnumeration referenceEnumeration = reference.references();
 			while (referenceEnumeration.hasMoreElements()) 

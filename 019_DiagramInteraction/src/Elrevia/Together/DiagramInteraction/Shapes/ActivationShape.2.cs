@@ -5,11 +5,9 @@ using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.DiagramBasics.Shapes.Common;
 using Elrevia.Together.DiagramBasics.Shapes.Handle;
 using Elrevia.Together.DiagramBasics.Shapes.Node;
-using Elrevia.Together.DiagramBasics.Shapes.Node.ContainerAware.Container;
 using Elrevia.Together.DiagramBasics.Shapes.Node.Figure;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.Diagram.Shape.Msg;
 
 namespace Elrevia.Together.DiagramInteraction.Shapes
 {
@@ -30,7 +28,7 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
 		/// Its point is updated on each handle request, so the bottom handle follows the current
 		/// height.
 		/// </summary>
-		private IHandleLocator highestY =  new AbsoluteLocator(PointF.Empty);
+		private AbsoluteLocator highestY =  new AbsoluteLocator(PointF.Empty);
 
 		public ActivationShape()
 		{
@@ -75,7 +73,7 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
 			{
 				outerHandles = new ArrayList();							
 				// Only north and south handles exist, so the user can change height but not width.
-				outerHandles.Add(new NResizeHandle(this, new AbsoluteLocator(minWidth/2.0f,0)));
+				outerHandles.Add(new NResizeHandle(this, new AbsoluteLocator(new PointF(minWidth/2.0f,0))));
 				outerHandles.Add(new SResizeHandle(this, highestY));
 			}
 			

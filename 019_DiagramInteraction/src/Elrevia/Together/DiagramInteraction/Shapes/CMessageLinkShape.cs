@@ -5,8 +5,8 @@ using Elrevia.Together.DiagramBasics.Shapes.Common;
 using Elrevia.Together.DiagramBasics.Shapes.Link;
 using Elrevia.Together.DiagramBasics.Shapes.Node;
 using Elrevia.Together.DiagramInteraction.Shapes.MessageDecorations;
+using Elrevia.Together.DiagramInteraction.Viewmap;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
-using Elrevia.Together.OpenAPI3.Diagram.Shape.Common;
 using Elrevia.Together.OpenAPI3.Diagram;
 
 namespace Elrevia.Together.DiagramInteraction.Shapes

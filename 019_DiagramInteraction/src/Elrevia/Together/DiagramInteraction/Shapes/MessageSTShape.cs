@@ -6,9 +6,6 @@ using Elrevia.Together.DiagramBasics.Shapes;
 using Elrevia.Together.DiagramBasics.Shapes.Node;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.Diagram;
-using Elrevia.SCI.Com;
-using On = Elrevia.Together.OpenAPI3.On;
-using Elrevia.Together.DesignModel.Operation;
 using Elrevia.Together.ModelPerformers;
 using Elrevia.Together.DiagramInteraction.Shapes.MessageDecorations;
 using Elrevia.Together.DiagramInteraction.Shapes;
@@ -26,9 +23,6 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
 		/// </summary>
 		private System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 
-		/// <summary>
-		/// The length field is not read anywhere in this code.
-		/// </summary>
 		float length = 25;
 
 		Point start = Point.Empty;

@@ -245,7 +245,7 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
         public SequenceObjectShape(): base(false)
         {
             // Находим его базовый шейп
-            InplaceElement objectName = NameLabelShape;
+            TextShape objectName = NameLabelShape;
 
             // и оборачиваем его
             baseShapeInplace = new ObjectShape.ObjectShapeInplace(objectName);
@@ -563,8 +563,8 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
         private LifelineTailShape myTail;
 		private CrossShape myCross;
         private IList _resizePointList = null;
-        private IHandleLocator _westResizePoint = new AbsoluteLocator(PointF.Empty);
-        private IHandleLocator _eastResizePoint = new AbsoluteLocator(PointF.Empty);
+        private AbsoluteLocator _westResizePoint = new AbsoluteLocator(PointF.Empty);
+        private AbsoluteLocator _eastResizePoint = new AbsoluteLocator(PointF.Empty);
 
         private bool isConstructed = false;
         // Флаг, определяющий наличие события destruct на диаграмме

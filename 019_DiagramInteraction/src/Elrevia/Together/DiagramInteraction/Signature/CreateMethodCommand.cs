@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Commands;
-using Elrevia.Together.InternalAPI.Model.Elements;
 
 namespace Elrevia.Together.DiagramInteraction.Signature
 {	

@@ -11,14 +11,11 @@ namespace Elrevia.Together.DiagramInteraction.Signature
     using System.Windows.Forms;
     using Elrevia.Together.DiagramInteraction;
 
-    using Elrevia.Together.DiagramInteraction.Translators;
     using Elrevia.Together.DiagramInteraction.Util;
 
-    using Elrevia.Together.OpenAPI3.Util;
     using Elrevia.Together.OpenAPI3.Diagram;
     using Elrevia.Together.OpenAPI3.Model.Elements;
     using Elrevia.Together.OpenAPI3.Resources;
-    using Elrevia.Together.OpenAPI3.ShortCuts;
     using Elrevia.Together.InternalAPI.Util;
 
 

@@ -9,7 +9,6 @@
  */
 namespace Elrevia.Together.DiagramInteraction.Signature
 {
-	using Elrevia.Together.OpenAPI3.Collab;
 	using Elrevia.Together.OpenAPI3.Model.Elements;
 	using Elrevia.Together.OpenAPI3.Model.Enums;
 	using Elrevia.Together.OpenAPI3.Resources;

@@ -6,9 +6,7 @@ using System.Windows.Forms;
 using Elrevia.Together.DiagramInteraction;
 using Elrevia.Together.DiagramInteraction.Shapes;
 using Elrevia.Together.DiagramInteraction.Util;
-using Elrevia.Together.DiagramBasics.Diagram;
 using Elrevia.Together.DiagramBasics.Tool;
-using Elrevia.Together.DiagramClass;
 using Elrevia.Together.OpenAPI3;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Commands;
@@ -17,7 +15,6 @@ using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Resources;
-using Elrevia.Together.OpenAPI3.Util;
 
 namespace Elrevia.Together.DiagramInteraction.Tool {
 
@@ -78,7 +75,7 @@ namespace Elrevia.Together.DiagramInteraction.Tool {
             Entity msgEnt = getPredecessorMessage(diagramNode.ElementReference).getEntity();
             // True when the activation is the target of the message, so the destination end is
             // rerouted; otherwise the source end is.
-            bool destParent = msgEnt.Destination.Equals(activation);
+            bool destParent = ((Link) msgEnt).Destination.Equals(activation);
             return InteractionToolUtil.CanRouteMessage(msgEnt, parent, destParent);
         }
 
@@ -93,12 +90,12 @@ namespace Elrevia.Together.DiagramInteraction.Tool {
             // Source and destination are read before the null check below, so a null link fails
             // there and never reaches the check.
             Entity link = getPredecessorMessage(activationNode.ElementReference).getEntity();
-            Entity msgSrc = link.Source as Entity;
-            Entity msgDest = link.Destination as Entity;            
+            Entity msgSrc = ((Link) link).Source as Entity;
+            Entity msgDest = ((Link) link).Destination as Entity;            
                       
             if(link==null) return; // Should never happen.
             // Decides which end of the message follows the dropped activation.
-            bool reroutePreDestination = link.Destination.Equals(activationNode.ElementEntity);
+            bool reroutePreDestination = ((Link) link).Destination.Equals(activationNode.ElementEntity);
             int linkOrderNumber = InteractionModelUtil.GetOrderNumber(link);
             int msgSrcOrderNumber = InteractionModelUtil.GetOrderNumber(msgSrc);
             int msgDestOrderNumber = InteractionModelUtil.GetOrderNumber(msgDest);
@@ -108,9 +105,9 @@ namespace Elrevia.Together.DiagramInteraction.Tool {
                 // An object source has no activation order, so the destination is lifted to its
                 // owning object and the message order stays unchanged.
                 if("Object".Equals(msgSrc.getUniqueName().getMetaclass()))
-                    msgDest = InteractionModelUtil.FindParentByMetaclass(link.Destination as Entity, "Object", false);
+                    msgDest = InteractionModelUtil.FindParentByMetaclass(((Link) link).Destination as Entity, "Object", false);
                 else {
-                    msgDest = InteractionModelUtil.FindDestinationActivation(link.Destination as Entity, msgSrc);
+                    msgDest = InteractionModelUtil.FindDestinationActivation(((Link) link).Destination as Entity, msgSrc);
                     // The message order is recomputed from the drop height only when the new
                     // source is an activation.
                     linkOrderNumber = InteractionToolUtil.defineMessageOrderEnt(msgSrc, this.DiagramService, pressPoint.Y);
@@ -118,7 +115,7 @@ namespace Elrevia.Together.DiagramInteraction.Tool {
                 InteractionToolUtil.defineActivationsOrderEnt(ref msgSrcOrderNumber, ref msgDestOrderNumber, msgSrc, msgDest, this.DiagramService, pressPoint.Y);
             }
             else {
-                msgSrc = link.Source as Entity;                
+                msgSrc = ((Link) link).Source as Entity;                
                 // Only the destination activation and its order change; the source and the message
                 // order keep their current values.
                 msgDest = InteractionModelUtil.FindDestinationActivation(futureParentNode.ElementEntity, msgSrc);

@@ -5,10 +5,7 @@ using System.Windows.Forms;
 using Elrevia.Together.DiagramInteraction.Shapes;
 
 using Elrevia.Together.DiagramInteraction.Util;
-using Elrevia.Together.DiagramBasics.Diagram;
 using Elrevia.Together.DiagramBasics.Tool;
-using Elrevia.Together.DiagramBasics.Shape;
-using Elrevia.Together.DiagramClass;
 using Elrevia.Together.OpenAPI3;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Commands;
@@ -18,7 +15,6 @@ using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Resources;
-using Elrevia.Together.OpenAPI3.Util;
 
 
 namespace Elrevia.Together.DiagramInteraction.Tool
@@ -56,8 +52,8 @@ namespace Elrevia.Together.DiagramInteraction.Tool
             
             // Dropping the link back onto the end it is already attached to is refused, so no
             // command is run that changes nothing.
-            if((myChangeDest && (object)link.Destination == node_) || 
-                !myChangeDest && (object)link.Source == node_) return false;
+            if((myChangeDest && (object)((Link) link).Destination == node_) || 
+                !myChangeDest && (object)((Link) link).Source == node_) return false;
             return true;
         }
     }

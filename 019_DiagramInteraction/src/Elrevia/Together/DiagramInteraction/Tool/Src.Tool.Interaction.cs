@@ -8,20 +8,15 @@ using Elrevia.Together.DiagramInteraction;
 
 using Elrevia.Together.DiagramInteraction.Util;
 using Elrevia.Together.DiagramInteraction.Shapes;
-using Elrevia.Together.DiagramBasics.Action;
-using Elrevia.Together.DiagramBasics.Diagram;
 using Elrevia.Together.DiagramBasics.Tool;
-using Elrevia.Together.DiagramClass;
 using Elrevia.Together.OpenAPI3;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Commands;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
-using Elrevia.Together.DiagramExtensions.Util;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Resources;
-using Elrevia.Together.OpenAPI3.Util;
 
 using Reference = Elrevia.Together.OpenAPI3.Model.Elements.Reference;
 
@@ -70,7 +65,7 @@ namespace Elrevia.Together.DiagramInteraction.Tool
             if("Return Link".Equals(Action.ElementMetaclass) && SourceNode!= null) {
                 // A return link goes back to the source of the message that leads to the source
                 // node, so that message must exist.
-                Reference pred = InteractionModelUtil.GetPredecessorMessage(((IDiagramElement)SourceNode).ElementEntity);
+                Entity pred = InteractionModelUtil.GetPredecessorMessage(((IDiagramElement)SourceNode).ElementEntity);
                 Entity ent = ((Link)pred).Source as Entity;
                    
                 // The model entity is mapped to its reference in this diagram to find the node

@@ -5,9 +5,7 @@ using System.Windows.Forms;
 using Elrevia.Together.DiagramInteraction;
 using Elrevia.Together.DiagramInteraction.Shapes;
 using Elrevia.Together.DiagramInteraction.Util;
-using Elrevia.Together.DiagramBasics.Diagram;
 using Elrevia.Together.DiagramBasics.Tool;
-using Elrevia.Together.DiagramClass;
 using Elrevia.Together.OpenAPI3;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Commands;
@@ -16,7 +14,6 @@ using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Resources;
-using Elrevia.Together.OpenAPI3.Util;
 
 
 namespace Elrevia.Together.DiagramInteraction.Tool
@@ -39,8 +36,8 @@ namespace Elrevia.Together.DiagramInteraction.Tool
             // The current order numbers are read first; each branch recomputes only the values
             // that its end of the link affects.
             Entity link = myDiagramLink.ElementEntity;
-            Entity msgSrc = link.Source as Entity;
-            Entity msgDest = link.Destination as Entity;
+            Entity msgSrc = ((Link) link).Source as Entity;
+            Entity msgDest = ((Link) link).Destination as Entity;
 
             int linkOrderNumber = InteractionModelUtil.GetOrderNumber(link);
             int msgSrcOrderNumber = InteractionModelUtil.GetOrderNumber(msgSrc);
@@ -51,15 +48,15 @@ namespace Elrevia.Together.DiagramInteraction.Tool
                 bool isObject = "Object".Equals(msgSrc.getUniqueName().getMetaclass());
                 // A new object source has no activation order, so the destination is lifted to its
                 // object.
-                if (isObject)  msgDest = InteractionModelUtil.FindParentByMetaclass(link.Destination as Entity, "Object", false);
-                else msgDest = InteractionModelUtil.FindDestinationActivation(link.Destination as Entity, msgSrc);
+                if (isObject)  msgDest = InteractionModelUtil.FindParentByMetaclass(((Link) link).Destination as Entity, "Object", false);
+                else msgDest = InteractionModelUtil.FindDestinationActivation(((Link) link).Destination as Entity, msgSrc);
                 
                 // Unlike the activation drag, the message order is recomputed even for an object
                 // source, using the drag height.
                 linkOrderNumber = InteractionToolUtil.defineMessageOrderEnt(msgSrc, this.DiagramService, this.DragPoint.Y);
                 InteractionToolUtil.defineActivationsOrderEnt(ref msgSrcOrderNumber, ref msgDestOrderNumber, msgSrc, msgDest, this.DiagramService, this.DragPoint.Y);
              } else {
-                msgSrc = link.Source as Entity;
+                msgSrc = ((Link) link).Source as Entity;
                 msgDest = InteractionModelUtil.FindDestinationActivation(myNewNode.ElementEntity, msgSrc);
                 InteractionToolUtil.defineActivationOrderEnt(ref msgDestOrderNumber, msgDest, this.DragPoint.Y, this.DiagramService);
             }

@@ -4,9 +4,7 @@ using System.Drawing;
 using Elrevia.Together.DiagramInteraction;
 using Elrevia.Together.DiagramInteraction.Shapes;
 using Elrevia.Together.DiagramInteraction.Util;
-using Elrevia.Together.DiagramBasics.Diagram;
 using Elrevia.Together.DiagramBasics.Tool;
-using Elrevia.Together.DiagramClass;
 using Elrevia.Together.OpenAPI3;
 using Elrevia.Together.OpenAPI3.Commands;
 using Elrevia.Together.OpenAPI3.Diagram;
@@ -14,7 +12,6 @@ using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Resources;
-using Elrevia.Together.OpenAPI3.Util;
 
 namespace Elrevia.Together.DiagramInteraction.Tool {
     /// <summary>

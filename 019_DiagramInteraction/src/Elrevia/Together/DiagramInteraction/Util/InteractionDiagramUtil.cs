@@ -1,4 +1,3 @@
-using Elrevia.Together.DiagramBasics.Visual;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;

@@ -71,8 +71,8 @@ namespace Elrevia.Together.DiagramInteraction.Util
 			Reference entity = null;
 			if("Message Link".Equals(metaclass))
 			{
-				if(((Link) subj).Destination is Reference)
-					entity = (Reference) ((Link) subj).Destination;
+				if((subj).Destination is Reference)
+					entity = (Reference) (subj).Destination;
 			}
 			else
 			{
@@ -92,7 +92,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
 
 		public static Reference GetMessageForReturn(Reference ret)
 		{
-			Reference source = ((Link) ret).Source as Reference;
+			Reference source = (ret).Source as Reference;
 			return GetPredecessorMessage(source);
 		}
 
@@ -127,8 +127,8 @@ namespace Elrevia.Together.DiagramInteraction.Util
 			Reference entity = null;
 			if("Message Link".Equals(metaclass))
 			{
-				if(((Link) subj).Destination is Reference)
-					entity = (Reference) ((Link) subj).Destination;
+				if((subj).Destination is Reference)
+					entity = (Reference) (subj).Destination;
 			}
 			else
 			{
@@ -169,7 +169,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
 					string num = subj.getPropertyValue("ChainNumber");
 					if(num != null)
 						return Convert.ToInt32(num);
-					Reference source = ((Link) subj).Source as Reference;
+					Reference source = (subj).Source as Reference;
 					return GetChainNumber(source);
 				case "Conditional Block":
 					return GetChainNumber(subj.getParentReference());
@@ -262,7 +262,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
 				case "Message Link" :
 					object predecessorId = reference.getObjectPropertyValue("Predecessor_Id");
 					if (predecessorId == null)
-						return GetPredecessorMessage(((Link) reference).Source as Reference);
+						return GetPredecessorMessage((reference).Source as Reference);
 					return reference.getModel().findElement((int) predecessorId) as Reference;
 				case "Conditional Block" :
 					return GetPredecessorMessage(reference.getParentReference());
@@ -1055,8 +1055,8 @@ namespace Elrevia.Together.DiagramInteraction.Util
 			Entity newMessage = null;
 			if (newSequence.Length == 1)
 			{
-				Reference source = FindParentByMetaclass(((Link) message).Source as Reference, "Object", true);
-				Reference dest = FindParentByMetaclass(((Link) message).Destination as Reference, "Object", true);
+				Reference source = FindParentByMetaclass((message).Source as Reference, "Object", true);
+				Reference dest = FindParentByMetaclass((message).Destination as Reference, "Object", true);
 				int srcOrder = CalculateOrderNumber(newSequence, source.getEntity());
 				int dstOrder = CalculateOrderNumber(newSequence, dest.getEntity());
 				newMessage = CopyMessage(message.getEntity(), source.getEntity(), newSequence[0], 0, srcOrder, dstOrder, false, true);
@@ -1163,7 +1163,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
 
 		public static void ValidateSequenceNumber(Reference message, ref int[] sn)
 		{
-			Reference destinationActivation = ((Link) message).Destination as Reference;
+			Reference destinationActivation = (message).Destination as Reference;
 			IList messages = CollectSortedMessagesFromActivation(destinationActivation);
 			if (sn[sn.Length-1] > messages.Count + 1)
 				sn[sn.Length-1] = messages.Count + 1;
@@ -1188,7 +1188,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
 			IList chain = GetChainSequence(diagEntity);
 			// This indexes the diagram's Chain_Sequence list, not a count of chain messages.
 			Reference message = chain[seqNum[0]-1] as Reference;
-			Reference nextActiv = ((Link) message).Destination as Reference;
+			Reference nextActiv = (message).Destination as Reference;
 			if (seqNum.Length > 1)
 			{
 				for (int i = 1; i < seqNum.Length; i++)
@@ -1197,7 +1197,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
 					if (sqlist == null || sqlist.Count == 0)
 						break;
 					message = sqlist[seqNum[i]-1] as Reference;
-					nextActiv = ((Link) message).Destination as Reference;
+					nextActiv = (message).Destination as Reference;
 				}
 			}
 			return message;
@@ -1814,7 +1814,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
 		public static Reference FindPreviousForBranch(Reference message, ReferenceCollection diagram)
 		{
 			Reference retVal = null;
-			Reference realSource = FindParentByMetaclass(((Link) message).Source as Reference, "Object", true);
+			Reference realSource = FindParentByMetaclass((message).Source as Reference, "Object", true);
 			if (IsChainMessage(message))
 			{
 				IList chain = GetChainSequence(diagram);
@@ -1826,7 +1826,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
 				for (int i = prev; i >= 0; i--)
 				{
 					retVal = chain[i] as Reference;
-					Reference realDest = FindParentByMetaclass(((Link) retVal).Source as Reference, "Object", false);
+					Reference realDest = FindParentByMetaclass((retVal).Source as Reference, "Object", false);
 					string branchAnchor = retVal.getEntity().getPropertyValue("branchingAnchorUid");
 					if (branchAnchor == null && realSource == realDest)
 					{
@@ -1836,14 +1836,14 @@ namespace Elrevia.Together.DiagramInteraction.Util
 			}
 			else
 			{
-				Reference source = ((Link) message).Source as Reference;
+				Reference source = (message).Source as Reference;
 				IList nextActivationMessages = CollectSortedMessagesFromActivation(source);
 				int index = nextActivationMessages.IndexOf(message) - 1;
 				for (int i = index; i >= 0; i--)
 				{
 					retVal = nextActivationMessages[i] as Reference;
 					// root message found
-					if (((Link) message).Source == ((Link) (nextActivationMessages[i] as Reference)).Source)
+					if ((message).Source == ((nextActivationMessages[i] as Reference)).Source)
 					{
 						string branchAnchor = retVal.getEntity().getPropertyValue("branchingAnchorUid");
 						if (branchAnchor == null)
@@ -2094,8 +2094,9 @@ namespace Elrevia.Together.DiagramInteraction.Util
 				message.delete();
 				message = newMsg;
 			}
-			// The return value is true when setPropertyValue returns non-null.
-			return message.setPropertyValue("branchingAnchorUid", anchorMessageUinStr) != null;
+			// The return value is true when the anchor is set afterwards.
+			message.setPropertyValue("branchingAnchorUid", anchorMessageUinStr);
+			return message.getPropertyValue("branchingAnchorUid") != null;
 		}
 
 		public static bool BranchMessage(Reference message, Reference anchorMessage)

@@ -188,7 +188,7 @@ namespace Elrevia.Together.DiagramInteraction.Util {
             // up one number. A false value means it is moving up, so they each move down one
             // number.
             bool verse = newY > oldY;
-            Entity activation = msg.Source as Entity;
+            Entity activation = ((Link) msg).Source as Entity;
             bool chain = InteractionModelUtil.IsChainMessage(msg);
             int thisOrderNumber = 0;
             if (chain) {
@@ -228,7 +228,7 @@ namespace Elrevia.Together.DiagramInteraction.Util {
                                 if (isWithInRange(number, thisOrderNumber, thisNewOrderNumber, true, true)) {
                                     number = verse? number - 1: number + 1;
                                     message.setPropertyValue("ChainNumber", number.ToString());
-                                    InteractionModelUtil.UpdateMessageOrderNumbers(message.Destination as Entity);
+                                    InteractionModelUtil.UpdateMessageOrderNumbers(((Link) message).Destination as Entity);
                                     message.setPropertyValue("Creation", bool.FalseString);
                                     message.setPropertyValue("Destruction", bool.FalseString);
                                     result = true;
@@ -252,7 +252,7 @@ namespace Elrevia.Together.DiagramInteraction.Util {
                 if (result) {
                     if(chain) {
                         msg.setPropertyValue("ChainNumber", thisNewOrderNumber.ToString());
-                        InteractionModelUtil.UpdateMessageOrderNumbers (msg.Destination as Entity);
+                        InteractionModelUtil.UpdateMessageOrderNumbers (((Link) msg).Destination as Entity);
                     }
                     else {
                         msg.setPropertyValue("OrderNumber", thisNewOrderNumber.ToString());
@@ -262,9 +262,9 @@ namespace Elrevia.Together.DiagramInteraction.Util {
                     // A chain message's source activation lies on the moving path too, so it is
                     // adjusted as well as the destination.
                     if (chain) {
-                        adjustActivationsOrderNumbersInSelectedRange((msg.Source as Entity), oldY, newY, verse, diagram);
+                        adjustActivationsOrderNumbersInSelectedRange((((Link) msg).Source as Entity), oldY, newY, verse, diagram);
                     }
-                    adjustActivationsOrderNumbersInSelectedRange((msg.Destination as Entity), oldY, newY, verse, diagram);
+                    adjustActivationsOrderNumbersInSelectedRange((((Link) msg).Destination as Entity), oldY, newY, verse, diagram);
                 }
             }
             return result;    
@@ -337,8 +337,8 @@ namespace Elrevia.Together.DiagramInteraction.Util {
         /// Object, an Activation or a Conditional Block, and any other metaclass is refused.
         /// </summary>
         public static bool CanRouteMessage(Entity link, Entity newParticipant, bool changeDest) {
-            Entity src = link.Source as Entity;
-            Entity dstn = link.Destination as Entity;
+            Entity src = ((Link) link).Source as Entity;
+            Entity dstn = ((Link) link).Destination as Entity;
             bool noPredecessor = !InteractionModelUtil.HasPredecessor(src);
             if (!changeDest) {
                 if (newParticipant == src) return false;
@@ -387,7 +387,7 @@ namespace Elrevia.Together.DiagramInteraction.Util {
         /// through messages sent from it, or any statement block on it.
         /// </summary>
         public static bool IsNewMessageClientValid(Entity message, Entity newClient) {
-            Entity clientParent = message.Destination as Entity;
+            Entity clientParent = ((Link) message).Destination as Entity;
             if (newClient == clientParent) return false;
             IList messages = InteractionModelUtil.CollectMessagesFromActivation(clientParent);
             foreach (Entity msg in messages) {
@@ -413,7 +413,7 @@ namespace Elrevia.Together.DiagramInteraction.Util {
             Entity tmpMsg = null;
             ArrayList usedParents = new ArrayList();
             while (true) {
-                Entity src = (tmpMsg != null) ? tmpMsg.Source as Entity : client;
+                Entity src = (tmpMsg != null) ? ((Link) tmpMsg).Source as Entity : client;
                 Entity parent = ModelSearchHelper.FindParentByMetaclass(src, "Object");
                 if (src == newSupplier) {
                     if (!usedParents.Contains(parent)) return true;
@@ -439,7 +439,7 @@ namespace Elrevia.Together.DiagramInteraction.Util {
             Entity tmpMsg = null;
             ArrayList usedParents = new ArrayList();
             while(true) { 
-                Entity src= (tmpMsg != null) ? tmpMsg.Source as Entity : client;
+                Entity src= (tmpMsg != null) ? ((Link) tmpMsg).Source as Entity : client;
                 Entity parent=ModelSearchHelper.FindParentByMetaclass(src,"Object");
                 if (!usedParents.Contains(parent)) usedParents.Add(parent);                
                 if (null==InteractionModelUtil.GetPredecessor(src)) break;
@@ -465,8 +465,8 @@ namespace Elrevia.Together.DiagramInteraction.Util {
         }
 
         public static void RerouteCollaboration(Entity collab, Entity newObj, bool chDest){
-            Entity src= collab.Source as Entity;
-            Entity dstn = collab.Destination as Entity;
+            Entity src= ((Link) collab).Source as Entity;
+            Entity dstn = ((Link) collab).Destination as Entity;
             Entity oldObj = chDest ? dstn : src;
 
             //reroute the whole list of messages
@@ -488,7 +488,7 @@ namespace Elrevia.Together.DiagramInteraction.Util {
                 if (message == null) break;
                 // Messages that end on the old object get a new supplier. Any other message is
                 // copied with newObj as its new end.
-                if (oldObj.Equals(InteractionModelUtil.FindParentByMetaclass(message.Destination as Entity, "Object", true)))
+                if (oldObj.Equals(InteractionModelUtil.FindParentByMetaclass(((Link) message).Destination as Entity, "Object", true)))
                     rerouted = (null != InteractionModelUtil.CopyMessageWithNewSupplier(message, newObj, true));
                 else
                     rerouted = (null != InteractionModelUtil.CopyMessage(message, newObj, false, true, true));

@@ -569,10 +569,10 @@ namespace Elrevia.Together.DiagramInteraction.Util
                     int comparison = compareParents(ref1, ref2);
                     if (comparison != 0)
                     {
-                        Entity originSrcEntity = ((Reference)((Link)ref1).Source).getEntity();
-                        Entity originDestEntity = ((Reference)((Link)ref1).Destination).getEntity();
-                        Entity comparisonSrcEntity = ((Reference)((Link)ref2).Source).getEntity();
-                        Entity comparisonDestEntity = ((Reference)((Link)ref2).Destination).getEntity();
+                        Entity originSrcEntity = ((Reference)(ref1).Source).getEntity();
+                        Entity originDestEntity = ((Reference)(ref1).Destination).getEntity();
+                        Entity comparisonSrcEntity = ((Reference)(ref2).Source).getEntity();
+                        Entity comparisonDestEntity = ((Reference)(ref2).Destination).getEntity();
                         int originalSrcValue = System.Convert.ToInt32(((Entity)originSrcEntity).getPropertyValue("OrderNumber"));
                         int originalDestValue = System.Convert.ToInt32(((Entity)originDestEntity).getPropertyValue("OrderNumber"));
 
@@ -628,11 +628,11 @@ namespace Elrevia.Together.DiagramInteraction.Util
             /// 
             private int compareParents(Reference elem1, Reference elem2)
             {
-                Reference link1SrcObject = InteractionModelUtil.FindParentByMetaclass(((Link)elem1).Source as Reference, "Object", false);
-                Reference link1DestObject = InteractionModelUtil.FindParentByMetaclass(((Link)elem1).Destination as Reference, "Object", false);
+                Reference link1SrcObject = InteractionModelUtil.FindParentByMetaclass((elem1).Source as Reference, "Object", false);
+                Reference link1DestObject = InteractionModelUtil.FindParentByMetaclass((elem1).Destination as Reference, "Object", false);
 
-                Reference link2SrcObject = InteractionModelUtil.FindParentByMetaclass(((Link)elem2).Source as Reference, "Object", false);
-                Reference link2DestObject = InteractionModelUtil.FindParentByMetaclass(((Link)elem2).Destination as Reference, "Object", false);
+                Reference link2SrcObject = InteractionModelUtil.FindParentByMetaclass((elem2).Source as Reference, "Object", false);
+                Reference link2DestObject = InteractionModelUtil.FindParentByMetaclass((elem2).Destination as Reference, "Object", false);
 
                 if (link1SrcObject == link2SrcObject)
                     return 1;

@@ -4,11 +4,8 @@ using System.Text.RegularExpressions;
 
 using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
-using Elrevia.Together.OpenAPI3.Diagram.Shape.Link;
-using Elrevia.Together.OpenAPI3.Diagram.Utils;
 
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.Model.Elements.DesignModel;
 using Elrevia.Together.OpenAPI3.Model.Utils;
 
 using Elrevia.Together.DiagramBasics.Actions;
@@ -56,7 +53,7 @@ namespace Elrevia.Together.DiagramInteraction.Viewmap
       // handed to the link as its parent. Every other view type gets a collaboration shape.
       if ("Sequence".Equals(getViewType(diagel)))
       {
-        INodeShape parentShape = (diagel.Destination.ContainerHolder as IDiagramElement).Shape as INodeShape;
+        INodeShape parentShape = (link.Destination.ContainerHolder as IDiagramElement).Shape as INodeShape;
         linkShape = new SMessageLinkShape(link.Source.Shape as IElementNodeShape
                                             , link.Destination.Shape as IElementNodeShape
                                             , parentShape );
@@ -121,7 +118,7 @@ namespace Elrevia.Together.DiagramInteraction.Viewmap
       (shape as SMessageLinkShape).Branched = (branchAnchor != null);
 
       string mType = (diagel as IDiagramElement).getEntityProperty("Synchronization");
-      (shape as ILinkShape).LinkStyle.EndDecoration = MessageSTShape.getDecoration(mType);
+      (shape as LinkShape).LinkStyle.EndDecoration = MessageSTShape.getDecoration(mType);
 
       /*
       to display the link label as "label", let the EntryPoints of ElementLinkShape to store the label, 
@@ -363,7 +360,7 @@ internal class MessageLabelParser
 
 internal class MessageLabelInplace : PropertyShapeInplace
 {
-  public MessageLabelInplace( NodeShape shape ) : base(shape)
+  public MessageLabelInplace( NodeShape shape ) : base(shape, (string) null)
   {
   }
 

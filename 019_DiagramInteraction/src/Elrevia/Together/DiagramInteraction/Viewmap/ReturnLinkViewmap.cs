@@ -2,7 +2,6 @@ using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
 
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.Model.Elements.DesignModel;
 using Elrevia.Together.OpenAPI3.Model.Utils;
 
 using Elrevia.Together.DiagramBasics.InplaceEditor;

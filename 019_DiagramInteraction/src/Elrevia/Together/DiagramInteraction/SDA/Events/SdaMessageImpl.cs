@@ -5,7 +5,7 @@ using Elrevia.Together.DiagramInteraction.Util;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Model.Utils;
-using Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
+using static Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
 using Elrevia.Together.OpenAPI3.SDA;
 using Elrevia.Together.OpenAPI3.SDA.Events;
 

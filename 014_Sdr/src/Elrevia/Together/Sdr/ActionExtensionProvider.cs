@@ -1,0 +1,66 @@
+using System.Collections;
+using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.Actions.Utils;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
+
+namespace Elrevia.Together.Sdr {
+    /// <summary>
+    /// The round trip's commands: a new sequence diagram from the selected operation, and the
+    /// calls made by the operations of the selected messages added to their diagram.
+    /// </summary>
+    internal class ActionExtensionProvider : Elrevia.Together.OpenAPI3.ModuleManager.Basics.ActionExtensionProvider {
+        internal const string GENERATE_ACTION = "Sdr.GenerateSequenceDiagram";
+        internal const string EXTEND_ACTION = "Sdr.AddCallsToSequenceDiagram";
+
+        public ActionExtensionProvider() {
+            AddAction(new GenerateSequenceDiagramAction());
+            AddAction(new AddCallsAction());
+            AddActionInfo(new ActionInfo(GENERATE_ACTION, "Operation"));
+            AddActionInfo(new ActionInfo(GENERATE_ACTION, "Constructor"));
+            AddActionInfo(new ActionInfo(EXTEND_ACTION, "Message Link", "Interaction Diagram"));
+        }
+
+        private static AbstractAction.ActionInitializer Initializer(string id, string text) {
+            ActionUIDescriptor descriptor = new ActionUIDescriptor("Sdr", 0);
+            descriptor.SetUIResourceText(ActionUIResource.DEFAULT, text);
+            return new AbstractAction.ActionInitializer(id, descriptor);
+        }
+
+        internal static IList Subjects(IActionContext context) {
+            ArrayList subjects = new ArrayList();
+            IElementEnumerator elements = context.GetSubjects();
+            while (elements.MoveNext()) {
+                subjects.Add(elements.CurrentElement);
+            }
+            return subjects;
+        }
+
+        private class GenerateSequenceDiagramAction : AbstractAction {
+            public GenerateSequenceDiagramAction() : base(Initializer(GENERATE_ACTION, "Generate Sequence Diagram")) {
+            }
+
+            public override bool CanApply(IActionContext context) {
+                return context.Subject is Entity;
+            }
+
+            public override bool Apply(IActionContext context) {
+                return new SequenceDiagramBuilder().CreateDiagramFromSelection(Subjects(context)) != null;
+            }
+        }
+
+        private class AddCallsAction : AbstractAction {
+            public AddCallsAction() : base(Initializer(EXTEND_ACTION, "Add Calls to Sequence Diagram")) {
+            }
+
+            public override bool CanApply(IActionContext context) {
+                return context.Diagram != null && context.SubjectCount > 0;
+            }
+
+            public override bool Apply(IActionContext context) {
+                new SequenceDiagramBuilder().BuildSequenceDiagram(Subjects(context), context.Diagram);
+                return true;
+            }
+        }
+    }
+}

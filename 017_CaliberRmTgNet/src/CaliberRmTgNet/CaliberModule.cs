@@ -1,0 +1,48 @@
+using Elrevia.Together.OpenAPI3.Extensibility;
+using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
+using Elrevia.Together.OpenAPI3.ServiceProvider;
+
+namespace CaliberRmTgNet
+{
+	/// <summary>
+	/// The requirements plug-in: for a licensed user it registers the show-pane action and the
+	/// performers that keep requirement links in step with the model, and creates the pane.
+	/// </summary>
+	public class CaliberModule : BaseModule, ITogetherPlugin
+	{
+		public CaliberModule() : base("Module.CaliberRmTgNet") { }
+
+		public void OnLoad()
+		{
+			if (!LicenseGuard.IsLicensed())
+				return;
+			Startup();
+			Elrevia.Together.OpenAPI3.ModuleManager.ModuleManagerAccess.Manager.Load(this);
+			DteService.Instance().Dte((EnvDTE._DTE)ServiceProvider.Instance.GetService(typeof(EnvDTE._DTE)));
+			CaliberControlAccess.Instance.Control = new Control();
+		}
+
+		public void OnUnload()
+		{
+			if (CaliberControlAccess.Instance.Control != null)
+				CaliberControlAccess.Instance.Control.Shutdown();
+			CaliberClient.GetInstance().Disconnect();
+		}
+
+		public void Install()
+		{
+			Setup();
+		}
+
+		public override void Startup()
+		{
+			registerExtensionProvider("Module.ExtType.Action", new CaliberActionExtensionProvider());
+			ModelExtensionProvider modelExt = new ModelExtensionProvider();
+			registerExtensionProvider("Module.ExtType.Model", modelExt);
+			modelExt.addPerformer(PerformerCategory.CREATE, null, new PostCreatePerformer());
+			modelExt.addPerformer(PerformerCategory.DELETE, null, new PreDeletePerformer());
+			modelExt.addPerformer(new object[] { PerformerCategory.POST_PROPERTY, null, "$name", new PostNamePropertyPerformer() });
+		}
+	}
+}

@@ -1,0 +1,303 @@
+<?xml version="1.0" encoding="utf-8"?>
+<!--
+  Turns the exported model (model.xml) into HTML pages. Each page is a gd:document element that
+  the generator's writer saves under its href, relative to the output folder: index.html (frames),
+  overview-frame.html, overview-summary.html, index-all.html, and per package
+  <folder>/package-summary.html, per classifier <folder>/<Outer.Name>.html, per diagram
+  <folder>/<file>.html. Folders follow the package names with dots as slashes.
+-->
+<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform"
+    xmlns:gd="urn:elrevia:gendoc:redirect" exclude-result-prefixes="gd">
+
+  <xsl:output method="xml" indent="yes" encoding="utf-8"/>
+
+  <xsl:param name="outdir"/>
+  <xsl:param name="navigation" select="false()"/>
+  <xsl:param name="images" select="false()"/>
+  <xsl:param name="scope_param" select="'all'"/>
+  <xsl:param name="root_element_name_param"/>
+  <xsl:param name="lang" select="'en'"/>
+  <xsl:param name="literals"/>
+  <xsl:param name="tree_param" select="true()"/>
+  <xsl:param name="index_param" select="true()"/>
+  <xsl:param name="use_param" select="true()"/>
+  <xsl:param name="help_param" select="false()"/>
+  <xsl:param name="navbar_param" select="true()"/>
+  <xsl:param name="split_param" select="false()"/>
+  <xsl:param name="title_param" select="'Generated Documentation'"/>
+  <xsl:param name="doctitle_param"/>
+  <xsl:param name="header_param"/>
+  <xsl:param name="footer_param"/>
+  <xsl:param name="bottom_param"/>
+
+  <xsl:variable name="classifiers" select="'|Class|Interface|Struct|Enum|Delegate|Module|'"/>
+  <xsl:variable name="operations" select="'|Operation|Constructor|Destructor|Indexer|Operator|'"/>
+
+  <xsl:key name="by-id" match="element" use="@id"/>
+
+  <xsl:template match="/model">
+    <gendoc>
+      <gd:document href="index.html">
+        <html>
+          <head><title><xsl:value-of select="$title_param"/></title></head>
+          <frameset cols="25%,75%">
+            <frame src="overview-frame.html" name="packageListFrame"/>
+            <frame src="overview-summary.html" name="classFrame"/>
+          </frameset>
+        </html>
+      </gd:document>
+      <gd:document href="overview-frame.html">
+        <xsl:call-template name="page">
+          <xsl:with-param name="up" select="''"/>
+          <xsl:with-param name="title" select="$title_param"/>
+          <xsl:with-param name="body">
+            <p><a href="overview-summary.html" target="classFrame"><xsl:value-of select="$root_element_name_param"/></a></p>
+            <xsl:for-each select="//element[@metaclass='Package']">
+              <xsl:sort select="@name"/>
+              <xsl:call-template name="link">
+                <xsl:with-param name="e" select="."/>
+                <xsl:with-param name="up" select="''"/>
+                <xsl:with-param name="target" select="'classFrame'"/>
+              </xsl:call-template>
+              <br/>
+            </xsl:for-each>
+          </xsl:with-param>
+        </xsl:call-template>
+      </gd:document>
+      <gd:document href="overview-summary.html">
+        <xsl:call-template name="page">
+          <xsl:with-param name="up" select="''"/>
+          <xsl:with-param name="title" select="$root_element_name_param"/>
+          <xsl:with-param name="body">
+            <h1><xsl:value-of select="$doctitle_param"/></h1>
+            <xsl:call-template name="contents">
+              <xsl:with-param name="e" select="//element[@metaclass='Project'][1]"/>
+              <xsl:with-param name="up" select="''"/>
+            </xsl:call-template>
+            <h2>Packages</h2>
+            <xsl:for-each select="//element[@metaclass='Package']">
+              <xsl:sort select="@name"/>
+              <xsl:call-template name="link">
+                <xsl:with-param name="e" select="."/>
+                <xsl:with-param name="up" select="''"/>
+              </xsl:call-template>
+              <br/>
+            </xsl:for-each>
+          </xsl:with-param>
+        </xsl:call-template>
+      </gd:document>
+      <xsl:if test="$index_param">
+        <gd:document href="index-all.html">
+          <xsl:call-template name="page">
+            <xsl:with-param name="up" select="''"/>
+            <xsl:with-param name="title" select="'Index'"/>
+            <xsl:with-param name="body">
+              <h1>Index</h1>
+              <p><xsl:value-of select="$literals"/></p>
+              <xsl:for-each select="//element[@metaclass='Package' or contains($classifiers, concat('|', @metaclass, '|')) or contains(@metaclass, 'Diagram')]">
+                <xsl:sort select="@name"/>
+                <xsl:call-template name="link">
+                  <xsl:with-param name="e" select="."/>
+                  <xsl:with-param name="up" select="''"/>
+                </xsl:call-template>
+                <xsl:text> (</xsl:text><xsl:value-of select="@metaclass"/><xsl:text>)</xsl:text>
+                <br/>
+              </xsl:for-each>
+            </xsl:with-param>
+          </xsl:call-template>
+        </gd:document>
+      </xsl:if>
+      <xsl:apply-templates select="//element" mode="page"/>
+    </gendoc>
+  </xsl:template>
+
+  <!-- Pages of packages, classifiers and diagrams; other elements have none. -->
+  <xsl:template match="element" mode="page">
+    <xsl:variable name="path"><xsl:call-template name="path"><xsl:with-param name="e" select="."/></xsl:call-template></xsl:variable>
+    <xsl:if test="string($path) != '' and string($path) != 'overview-summary.html'">
+      <xsl:variable name="up"><xsl:call-template name="up"><xsl:with-param name="path" select="$path"/></xsl:call-template></xsl:variable>
+      <gd:document href="{$path}">
+        <xsl:call-template name="page">
+          <xsl:with-param name="up" select="$up"/>
+          <xsl:with-param name="title" select="@name"/>
+          <xsl:with-param name="body">
+            <h1><xsl:value-of select="@metaclass"/><xsl:text> </xsl:text><xsl:value-of select="@name"/></h1>
+            <xsl:if test="../@metaclass">
+              <p>In <xsl:call-template name="link"><xsl:with-param name="e" select=".."/><xsl:with-param name="up" select="$up"/></xsl:call-template></p>
+            </xsl:if>
+            <p><xsl:value-of select="property[@name='$documentation' or @name='@documentation']"/></p>
+            <xsl:choose>
+              <xsl:when test="contains(@metaclass, 'Diagram')">
+                <xsl:if test="$images">
+                  <p><a href="doc-files/{@name}.html" target="_self"><img src="doc-files/{@name}.gif" alt="{@name}" border="0"/></a></p>
+                </xsl:if>
+                <h2>Elements</h2>
+                <xsl:for-each select=".//reference">
+                  <xsl:call-template name="link">
+                    <xsl:with-param name="e" select="key('by-id', @entity)"/>
+                    <xsl:with-param name="up" select="$up"/>
+                  </xsl:call-template>
+                  <br/>
+                </xsl:for-each>
+              </xsl:when>
+              <xsl:otherwise>
+                <xsl:call-template name="contents">
+                  <xsl:with-param name="e" select="."/>
+                  <xsl:with-param name="up" select="$up"/>
+                </xsl:call-template>
+              </xsl:otherwise>
+            </xsl:choose>
+          </xsl:with-param>
+        </xsl:call-template>
+      </gd:document>
+    </xsl:if>
+  </xsl:template>
+
+  <!-- The children of a container: subpackages, classifiers and diagrams linked; members listed with anchors. -->
+  <xsl:template name="contents">
+    <xsl:param name="e"/>
+    <xsl:param name="up"/>
+    <xsl:for-each select="$e/element[not(@source)]">
+      <xsl:choose>
+        <xsl:when test="contains($operations, concat('|', @metaclass, '|')) or @metaclass='Attribute' or @metaclass='Property' or @metaclass='Event' or @metaclass='EnumValue'">
+          <p>
+            <a><xsl:attribute name="name"><xsl:call-template name="anchor"><xsl:with-param name="e" select="."/></xsl:call-template></xsl:attribute></a>
+            <xsl:value-of select="property[@name='Visibility']"/><xsl:text> </xsl:text>
+            <xsl:value-of select="@metaclass"/><xsl:text> </xsl:text><b><xsl:value-of select="@name"/></b>
+          </p>
+        </xsl:when>
+        <xsl:otherwise>
+          <xsl:call-template name="link">
+            <xsl:with-param name="e" select="."/>
+            <xsl:with-param name="up" select="$up"/>
+          </xsl:call-template>
+          <xsl:text> (</xsl:text><xsl:value-of select="@metaclass"/><xsl:text>)</xsl:text>
+          <br/>
+        </xsl:otherwise>
+      </xsl:choose>
+    </xsl:for-each>
+  </xsl:template>
+
+  <xsl:template name="page">
+    <xsl:param name="up"/>
+    <xsl:param name="title"/>
+    <xsl:param name="body"/>
+    <html>
+      <head>
+        <title><xsl:value-of select="$title"/></title>
+        <link rel="stylesheet" type="text/css" href="{$up}stylesheet.css"/>
+      </head>
+      <body>
+        <xsl:if test="$navbar_param">
+          <div class="navbar">
+            <a href="{$up}overview-summary.html">Overview</a>
+            <xsl:if test="$index_param"><xsl:text> | </xsl:text><a href="{$up}index-all.html">Index</a></xsl:if>
+          </div>
+        </xsl:if>
+        <div class="header"><xsl:value-of select="$header_param"/></div>
+        <xsl:copy-of select="$body"/>
+        <div class="footer"><xsl:value-of select="$footer_param"/></div>
+        <div class="bottom"><xsl:value-of select="$bottom_param"/></div>
+      </body>
+    </html>
+  </xsl:template>
+
+  <xsl:template name="link">
+    <xsl:param name="e"/>
+    <xsl:param name="up"/>
+    <xsl:param name="target"/>
+    <xsl:variable name="path"><xsl:call-template name="path"><xsl:with-param name="e" select="$e"/></xsl:call-template></xsl:variable>
+    <xsl:choose>
+      <xsl:when test="string($path) != ''">
+        <a href="{$up}{$path}">
+          <xsl:if test="$target"><xsl:attribute name="target"><xsl:value-of select="$target"/></xsl:attribute></xsl:if>
+          <xsl:value-of select="$e/@name"/>
+        </a>
+      </xsl:when>
+      <xsl:otherwise><xsl:value-of select="$e/@name"/></xsl:otherwise>
+    </xsl:choose>
+  </xsl:template>
+
+  <!-- The page of an element, from the documentation root; empty for elements without a page. -->
+  <xsl:template name="path">
+    <xsl:param name="e"/>
+    <xsl:choose>
+      <xsl:when test="$e/@metaclass='Project'">overview-summary.html</xsl:when>
+      <xsl:when test="$e/@metaclass='Package'">
+        <xsl:call-template name="in-folder">
+          <xsl:with-param name="folder"><xsl:call-template name="folder"><xsl:with-param name="e" select="$e"/></xsl:call-template></xsl:with-param>
+          <xsl:with-param name="file" select="'package-summary.html'"/>
+        </xsl:call-template>
+      </xsl:when>
+      <xsl:when test="contains($classifiers, concat('|', $e/@metaclass, '|'))">
+        <xsl:call-template name="in-folder">
+          <xsl:with-param name="folder"><xsl:call-template name="folder"><xsl:with-param name="e" select="$e/ancestor::element[@metaclass='Package' or @metaclass='Project'][1]"/></xsl:call-template></xsl:with-param>
+          <xsl:with-param name="file">
+            <xsl:for-each select="$e/ancestor-or-self::element[contains($classifiers, concat('|', @metaclass, '|'))]">
+              <xsl:value-of select="translate(@name, '&lt;&gt;', '__')"/><xsl:if test="position() != last()">.</xsl:if>
+            </xsl:for-each>
+            <xsl:text>.html</xsl:text>
+          </xsl:with-param>
+        </xsl:call-template>
+      </xsl:when>
+      <xsl:when test="contains($e/@metaclass, 'Diagram')">
+        <xsl:call-template name="in-folder">
+          <xsl:with-param name="folder"><xsl:call-template name="folder"><xsl:with-param name="e" select="$e/.."/></xsl:call-template></xsl:with-param>
+          <xsl:with-param name="file">
+            <xsl:call-template name="last-segment"><xsl:with-param name="s" select="translate($e/property[@name='$file'], ' ', '_')"/></xsl:call-template>
+            <xsl:text>.html</xsl:text>
+          </xsl:with-param>
+        </xsl:call-template>
+      </xsl:when>
+    </xsl:choose>
+  </xsl:template>
+
+  <xsl:template name="in-folder">
+    <xsl:param name="folder"/>
+    <xsl:param name="file"/>
+    <xsl:if test="string($folder) != ''"><xsl:value-of select="$folder"/>/</xsl:if>
+    <xsl:value-of select="$file"/>
+  </xsl:template>
+
+  <!-- A package's folder: $Package, else $qualified_name, else its name, dots as slashes; the project's is the root. -->
+  <xsl:template name="folder">
+    <xsl:param name="e"/>
+    <xsl:if test="$e and $e/@metaclass != 'Project'">
+      <xsl:choose>
+        <xsl:when test="string($e/property[@name='$Package']) != ''"><xsl:value-of select="translate($e/property[@name='$Package'], '.\', '//')"/></xsl:when>
+        <xsl:when test="string($e/property[@name='$qualified_name']) != ''"><xsl:value-of select="translate($e/property[@name='$qualified_name'], '.\', '//')"/></xsl:when>
+        <xsl:otherwise><xsl:value-of select="translate($e/@name, '.', '/')"/></xsl:otherwise>
+      </xsl:choose>
+    </xsl:if>
+  </xsl:template>
+
+  <xsl:template name="last-segment">
+    <xsl:param name="s"/>
+    <xsl:choose>
+      <xsl:when test="contains($s, '\')"><xsl:call-template name="last-segment"><xsl:with-param name="s" select="substring-after($s, '\')"/></xsl:call-template></xsl:when>
+      <xsl:otherwise><xsl:value-of select="$s"/></xsl:otherwise>
+    </xsl:choose>
+  </xsl:template>
+
+  <!-- "../" once for each folder of a page's path. -->
+  <xsl:template name="up">
+    <xsl:param name="path"/>
+    <xsl:if test="contains($path, '/')">
+      <xsl:text>../</xsl:text>
+      <xsl:call-template name="up"><xsl:with-param name="path" select="substring-after($path, '/')"/></xsl:call-template>
+    </xsl:if>
+  </xsl:template>
+
+  <!-- A member's anchor: its name, operations followed by their parameter types, "(int/String)". -->
+  <xsl:template name="anchor">
+    <xsl:param name="e"/>
+    <xsl:value-of select="$e/@name"/>
+    <xsl:if test="contains($operations, concat('|', $e/@metaclass, '|'))">
+      <xsl:text>(</xsl:text>
+      <xsl:for-each select="$e/property[starts-with(@name, '$Parameters[') and substring-after(@name, '].') = '$shortType']">
+        <xsl:value-of select="."/><xsl:if test="position() != last()">/</xsl:if>
+      </xsl:for-each>
+      <xsl:text>)</xsl:text>
+    </xsl:if>
+  </xsl:template>
+</xsl:stylesheet>

@@ -1,0 +1,137 @@
+// Stands in for the platform's performer bases the interaction diagrams (019) derive from: the
+// hooks the model calls after a delete, a reference creation, a change of link ends; the copy,
+// move and reference-creation rules; the registration class of an element. Each default does what
+// the model does without a module's rule (nothing more after a change; copy, move and reference
+// creation allowed and done plainly).
+using System;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
+using Elrevia.Together.OpenAPI3.Model.Extension.ModelClipboard;
+
+namespace Elrevia.Together.ModelBasics.BasicPerformers
+{
+	public partial class BasicPostDeletePerformer
+	{
+		protected virtual void PostDelete(Entity entity) { }
+	}
+
+	public partial class BasicPostReferenceCreatePerformer
+	{
+		protected virtual void PostCreate(Reference parent, Reference child, ReferenceCollection refCollection) { }
+	}
+
+	public partial class BasicPostSetParticipantsPerformer
+	{
+		protected virtual void PostSetParticipants(Entity link, Entity source, Entity destination) { }
+	}
+
+	/// <summary>The registration class of an element: its metaclass.</summary>
+	public partial class RegistrationClassPropertyPerformer
+	{
+		protected virtual String GetRegistrationClassForElement(Element element)
+		{
+			return element.getUniqueName().getMetaclass();
+		}
+
+		protected virtual String GetRegistrationClassForMetaclass(String metaClass, Element template, Entity parent)
+		{
+			return metaClass;
+		}
+	}
+
+	/// <summary>Keeps a diagram's derived data in step: when it is opened and after each change.</summary>
+	public partial class BasicRefCollectionPerformer
+	{
+		protected virtual bool Initialized(ReferenceCollection refColl) { return true; }
+		protected virtual bool Modified(ReferenceCollection refColl, ElementDelta delta) { return true; }
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Model.Extension
+{
+	/// <summary>Pastes the clipboard's elements into a container.</summary>
+	public partial class PastePerformer
+	{
+		protected virtual bool Copy(Element[] elements, Entity container, IClipboardBuffer buffer, Entity template)
+		{
+			return elements != null && container != null;
+		}
+
+		protected virtual bool ProcessOutgoingLinks(IClipboardBuffer buffer) { return true; }
+	}
+}
+
+namespace Elrevia.Together.ModelBasics.DesignPerformers
+{
+	/// <summary>Puts an entity on a diagram: allowed where the container lies on that diagram.</summary>
+	public partial class ReferenceCreatePerformer
+	{
+		protected virtual bool CanCreate(Entity origin, Reference container, ReferenceCollection refCollection, PropertyMap template)
+		{
+			return origin != null && !origin.isDeleted() && refCollection != null;
+		}
+
+		protected virtual UniqueNameDescriptor Create(Entity origin, Element refContainer, ReferenceCollection refCollection, PropertyMap template)
+		{
+			return new UniqueNameDescriptor(origin.getUniqueName().getMetaclass(), origin.getUniqueName().getName());
+		}
+	}
+
+	/// <summary>Copies and moves design nodes with their child nodes and links.</summary>
+	public partial class DMPasteNodePerformer : Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer
+	{
+		protected virtual Element Copy(Element element, Entity container, IClipboardBuffer buffer, Entity template)
+		{
+			return null;
+		}
+
+		protected virtual UniqueNameDescriptor Move(Element element, ref Entity container, Entity template)
+		{
+			ModelAccess.getInstance().Move((Entity)element, container);
+			return new UniqueNameDescriptor(element.getUniqueName().getMetaclass(), element.getUniqueName().getName());
+		}
+
+		protected virtual bool ProcessChildLinks(Entity objParent, Entity objChild) { return true; }
+		protected virtual bool ProcessChildNodes(Entity objParent, Entity objChild) { return true; }
+	}
+
+	public partial class DMPasteLinkPerformer
+	{
+		protected virtual bool CanCopy(Element element, Entity container, IClipboardBuffer buffer, Entity template)
+		{
+			return element != null && container != null;
+		}
+
+		protected virtual UniqueNameDescriptor Move(Element element, ref Entity container, Entity template)
+		{
+			ModelAccess.getInstance().Move((Entity)element, container);
+			return new UniqueNameDescriptor(element.getUniqueName().getMetaclass(), element.getUniqueName().getName());
+		}
+	}
+
+	public partial class DMCreateLinkPerformer
+	{
+		/// <summary>Last step before a new link is committed to the model.</summary>
+		protected virtual void BeforeCommit(Entity newEntity, Entity template) { }
+	}
+
+	/// <summary>Whether an element stands on a diagram only as a shortcut: its shortcut property.</summary>
+	public partial class ShortcutPropertyPerformer : PropertyPerformer
+	{
+	}
+
+	/// <summary>Property rules that may depend on the template an element is created from.</summary>
+	public partial class PropertiesPerformer
+	{
+		protected virtual bool CanSetValue(Element element, string propName, string propValue, Element template)
+		{
+			return CanSetValue(element, propName, propValue);
+		}
+
+		protected virtual Property SetValue(Element element, string propName, string propValue, Element template)
+		{
+			SetValue(element, propName, propValue);
+			return new Property(element, propName, element.getPropertyValue(propName));
+		}
+	}
+}

@@ -1,0 +1,33 @@
+// Namespaces of the platform that the pattern module names in using directives but takes no type from.
+// Each holds one internal marker so that the directive resolves.
+namespace Elrevia.Together.ModelPerformers.Basics { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.AdapterServices { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.AnalysisLibrary.PackageConsistency { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Code { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Code.Enums { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Code.Enums.Visibilities { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Code.Extensions { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Code.Extensions.ExtendedCodeMember { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Code.Extensions.ExtendedPackageMember { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Code.Members { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Code.Operations { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Code.Parameters { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Diagram.ConsistencyChecks { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Diagram.Elementstates { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Diagram.Factories { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Diagram.Layout { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Diagram.Properties { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Diagram.Shape.Internal { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.InternalPersistence { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Model.CascadeDelete { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Model.ConsistencyChecks { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Model.Constraints { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Model.Core { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Model.CurrentUser { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Model.Exceptions { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Model.ModelPropertyChangedListeners { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Model.Navigation { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Model.References { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Model.Utility { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Navigator.Basics { internal static class NamespaceMarker { } }
+namespace Elrevia.Together.OpenAPI3.Utils.Exceptions { internal static class NamespaceMarker { } }

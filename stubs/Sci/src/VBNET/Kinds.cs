@@ -1,0 +1,139 @@
+// Stands in for members of the source-code model (Elrevia.SCI) that the VB.NET module (012) names.
+namespace Elrevia.SCI
+{
+	public partial class SciElementKind
+	{
+		/// <summary>A VB.NET Module: a source module whose members are shared.</summary>
+		public const int SOURCE_MODULE = 26;
+	}
+}
+
+namespace Elrevia.SCI
+{
+	/// <summary>The Implements clause of a VB.NET member, as text.</summary>
+	public partial interface SciInterfaceMemeberList
+	{
+		string GetText();
+		bool CanSetText(string text);
+		void SetText(string text);
+	}
+
+	/// <summary>The VB.NET language helper (the model answers none: only C# sources are read).</summary>
+	public partial interface SciVBNetHelper : SciLanguageHelper
+	{
+		SciInterfaceMemeberList GetInterfaceMemberList(SciMember member);
+	}
+}
+
+namespace Elrevia.SCI
+{
+	/// <summary>Language modifiers of a source element that a performer reads and switches.</summary>
+	public enum SciProperty
+	{
+		OVERLOADS, READ_ONLY, WRITE_ONLY, PARAMETRIZED_PROPERTY, INTERFACE_MEMBER_IMPLEMENTATION, WithEvents
+	}
+
+	/// <summary>The modifiers of one element: on or off.</summary>
+	public partial class SciProperties
+	{
+		private readonly System.Collections.Hashtable m_values = new System.Collections.Hashtable();
+
+		public bool this[SciProperty property]
+		{
+			get { object v = m_values[property]; return v != null && (bool)v; }
+			set { m_values[property] = value; }
+		}
+	}
+
+	public partial interface SciElement
+	{
+		SciProperties SciProperties { get; }
+	}
+
+	public partial interface SciClass
+	{
+		/// <summary>The qualified name of the namespace the class lies in.</summary>
+		string Namespace { get; }
+	}
+
+	/// <summary>The Handles clause of a VB.NET method, as text.</summary>
+	public partial interface SciEventList
+	{
+		string GetText();
+		bool CanSetText(string text);
+		void SetText(string text);
+	}
+
+	public partial interface SciVBNetHelper
+	{
+		SciEventList GetEventList(SciMethod method);
+	}
+}
+
+namespace com.tormera.openapi.sci.model
+{
+	public partial class SciElementImpl
+	{
+		private readonly Elrevia.SCI.SciProperties m_sciProperties = new Elrevia.SCI.SciProperties();
+
+		Elrevia.SCI.SciProperties Elrevia.SCI.SciElement.SciProperties { get { return m_sciProperties; } }
+	}
+
+	public partial class SciClassImpl
+	{
+		string Elrevia.SCI.SciClass.Namespace { get { return getContainingNamespace().getQualifiedName(); } }
+	}
+}
+
+namespace Elrevia.SCI
+{
+	public partial interface SciMethod
+	{
+		SciType ReturnType { get; }
+	}
+
+	/// <summary>The model is read from the sources and is not written back: no text or reference can be set.</summary>
+	public partial interface SciParameterList
+	{
+		string Text { get; set; }
+		bool CanSetText(string text);
+	}
+
+	public partial interface SciType
+	{
+		bool CanSetText(string text);
+		void SetText(string text);
+	}
+
+	public partial interface SciReference
+	{
+		bool CanSetReferencedElement(SciElement element);
+	}
+}
+
+namespace com.tormera.openapi.sci.model
+{
+	public partial class SciOperationImpl
+	{
+		Elrevia.SCI.SciType Elrevia.SCI.SciMethod.ReturnType { get { return getReturnType() as Elrevia.SCI.SciType; } }
+	}
+
+	public partial class SciParameterListImpl
+	{
+		string Elrevia.SCI.SciParameterList.Text { get { return getText(); } set { throw new System.NotSupportedException(); } }
+		bool Elrevia.SCI.SciParameterList.CanSetText(string text) { return false; }
+	}
+
+	public partial class SciTypeImpl
+	{
+		bool Elrevia.SCI.SciType.CanSetText(string text) { return false; }
+		void Elrevia.SCI.SciType.SetText(string text) { throw new System.NotSupportedException(); }
+		bool Elrevia.SCI.SciReference.CanSetReferencedElement(Elrevia.SCI.SciElement element) { return false; }
+	}
+
+	public partial class SciRefImpl
+	{
+		bool Elrevia.SCI.SciReference.CanSetReferencedElement(Elrevia.SCI.SciElement element) { return false; }
+	}
+}
+

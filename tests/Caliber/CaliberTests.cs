@@ -1,0 +1,220 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Windows.Forms;
+using CaliberRmTgNet;
+using Elrevia.Stubs.Host;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Selection;
+using Starbase.CaliberRM.Interop;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Caliber
+{
+	/// <summary>
+	/// The requirements pane against the stand-in server (stubs/CaliberRM/sample.xml), from behind
+	/// the licence check: logged in through the pane's login command, each job run as its menu runs it.
+	/// </summary>
+	[Collection("Start")]
+	public class CaliberTests : IDisposable
+	{
+		private class ModelSelection : ISelection, ISelectionManager
+		{
+			public ArrayList Ids = new ArrayList();
+			public ICollection SelectedElementIds { get { return Ids; } }
+			public ISelection Selection { get { return this; } }
+		}
+
+		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "caliber-" + Guid.NewGuid().ToString("N"));
+		private readonly ModelSelection m_selection = new ModelSelection();
+		private readonly Entity m_project;
+		private readonly CaliberRmTgNet.Control m_control;
+
+		public CaliberTests()
+		{
+			Directory.CreateDirectory(m_folder);
+			HostSession.Start();
+			m_project = HostSession.OpenProject(m_folder);
+			SelectionManagerAccess.Manager = m_selection;
+			DteService.Instance().Dte(HostSession.Dte.View);
+			CaliberServerFactoryClass.DataFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/CaliberRM/sample.xml");
+			Config.GetInstance().SetProperty("LastProjectName", "Shop");
+			Config.GetInstance().SetProperty("LastBaselineName", "Current Baseline");
+			FilterRegistry.GetInstance().DisableAllFilters();
+
+			m_control = new CaliberRmTgNet.Control();
+			m_control.LoginPane.Controls.Find("ServerNameEdt", true)[0].Text = "localhost";
+			m_control.LoginPane.Controls.Find("UserNameEdt", true)[0].Text = "alice";
+			m_control.LoginPane.Controls.Find("PasswordEdt", true)[0].Text = "secret";
+			new LoginCommand("", m_control).Execute(new PaneContext());
+		}
+
+		public void Dispose()
+		{
+			CaliberClient.GetInstance().Disconnect();
+			HostSession.CloseProject();
+			Directory.Delete(m_folder, true);
+		}
+
+		private RequirementPane Pane { get { return m_control.RequirementsPane; } }
+
+		private Entity Element(Entity parent, string metaclass, string name)
+		{
+			Entity e = ModelAccess.getInstance().CreateEntity(parent, metaclass, name);
+			e.setPropertyValue("$metaclass", metaclass);
+			return e;
+		}
+
+		private void Select(params Entity[] elements)
+		{
+			m_selection.Ids.Clear();
+			foreach (Entity e in elements)
+				m_selection.Ids.Add(e.getUniqueName().getID());
+			Pane.GetSelectedElemsTree().Refresh(true);
+		}
+
+		private static TreeNode Find(TreeView tree, string text)
+		{
+			foreach (TreeNode node in All(tree.Nodes))
+				if (node.Text.StartsWith(text))
+					return node;
+			return null;
+		}
+
+		private static ArrayList All(TreeNodeCollection nodes)
+		{
+			ArrayList list = new ArrayList();
+			foreach (TreeNode node in nodes)
+			{
+				list.Add(node);
+				list.AddRange(All(node.Nodes));
+			}
+			return list;
+		}
+
+		private void Run(CommandBase command, TreeView view, TreeNode node)
+		{
+			view.SelectedNode = node;
+			new CommandMenuItem(command, null).Execute(new PaneContext(Pane));
+		}
+
+		private static IEnumerable IntegrationTraces(int reqId)
+		{
+			ArrayList traces = new ArrayList();
+			foreach (trace t in CaliberClient.GetInstance().GetSession().getRequirement(reqId).TracesTo)
+				if (t.ToObject is IntegrationObject)
+					traces.Add(((IntegrationObject)t.ToObject).IntegrationContextID);
+			return traces;
+		}
+
+		[Fact]
+		public void LoginShowsTheProjectsBaselinesAndRequirementTree()
+		{
+			Assert.NotNull(Pane);
+			Assert.Equal(new[] { "Shop", "Library" }, CaliberClient.GetInstance().GetProjectNames());
+			Assert.Equal(new[] { "Current Baseline", "Release 1" }, CaliberClient.GetInstance().GetBaselineNames("Shop"));
+			RequirementTreeView tree = Pane.CreateTraceCommand();
+			TreeNode pay = Find(tree, "Pay - UC101");
+			Assert.Equal("Order goods - UC100", pay.Parent.Text);
+			Assert.IsType<RequirementTypeNode>(pay.Parent.Parent);
+			Assert.IsType<BaselineNode>(pay.Parent.Parent.Parent);
+		}
+
+		[Fact]
+		public void ContextMenuOffersThePaneCommandsAndProjects()
+		{
+			ContextMenu menu = new ContextMenu();
+			new ContextMenuBuilder(Pane).BuildMenu(menu, new PaneContext(Pane), null);
+			System.Collections.Generic.List<string> texts = new System.Collections.Generic.List<string>();
+			foreach (MenuItem item in menu.MenuItems)
+				texts.Add(item.Text);
+			Assert.Contains("Link Elements to Requirement", texts);
+			Assert.Contains("Refresh", texts);
+			Assert.Contains("Shop", texts);
+		}
+
+		[Fact]
+		public void LinkAnElementToARequirementThenRemoveTheLink()
+		{
+			Entity order = Element(m_project, "Class", "Order");
+			Select(order);
+			Run(new LinkElementsToRequirementCommand("", Pane), Pane.CreateTraceCommand(), Find(Pane.CreateTraceCommand(), "Track delivery"));
+
+			RequirementId id = new RequirementId("localhost", 102);
+			Assert.Equal(new[] { order.getUniqueName().getID() }, ModelReqAccess.GetInstance().GetReqElements(id));
+			Assert.Single(IntegrationTraces(102));
+			Assert.Equal(7, Find(Pane.CreateTraceCommand(), "Track delivery").ImageIndex);
+			TreeNode linked = Find(Pane.GetSelectedElemsTree(), "Track delivery");
+			Assert.Same(order, ((ElementTreeNode)linked.Parent).ModelElement());
+
+			Run(new RemoveRequirementCommand("", Pane), Pane.GetSelectedElemsTree(), linked);
+			Assert.Empty(ModelReqAccess.GetInstance().GetReqElements(id));
+			Assert.Empty(IntegrationTraces(102));
+		}
+
+		[Fact]
+		public void RemovingOneLinkKeepsTheElementsOtherLinks()
+		{
+			Entity order = Element(m_project, "Class", "Basket");
+			Select(order);
+			foreach (string req in new[] { "Open the shop", "Pay" })
+				Run(new LinkElementsToRequirementCommand("", Pane), Pane.CreateTraceCommand(), Find(Pane.CreateTraceCommand(), req));
+			Run(new RemoveRequirementCommand("", Pane), Pane.GetSelectedElemsTree(), Find(Pane.GetSelectedElemsTree(), "Open the shop"));
+			ModelRequirementInfo[] left = ModelReqAccess.GetInstance().GetElemRequirements(order);
+			Assert.Equal(101, Assert.Single(left).ReqId.Id);
+		}
+
+		[Fact]
+		public void CreateRequirementsFromUseCases()
+		{
+			Entity useCase = Element(m_project, "Use Case", "Return goods");
+			useCase.setPropertyValue("$explanation", "The customer sends goods back.");
+			Select(useCase);
+			Run(new CreateReqOnServerCommand("", Pane), Pane.CreateTraceCommand(), Find(Pane.CreateTraceCommand(), "Use Case Requirements"));
+
+			Requirement created = null;
+			foreach (Requirement r in CaliberClient.GetInstance().GetBaselineRequirements("Shop", "Current Baseline"))
+				if (r.Name == "Return goods")
+					created = r;
+			Assert.NotNull(created);
+			Assert.Equal("The customer sends goods back.", created.Description.Text);
+			Assert.Equal("UC", created.RequirementType.Tag);
+			Assert.Equal(created.ID.IDNumber, Assert.Single(ModelReqAccess.GetInstance().GetElemRequirements(useCase)).ReqId.Id);
+		}
+
+		[Fact]
+		public void CreateUseCaseDiagramFromARequirementHierarchy()
+		{
+			m_project.setPropertyValue("$metaclass", "Project");
+			Select(m_project);
+			Run(new CreateUseCaseDiagramCommand("", Pane), Pane.CreateTraceCommand(), Find(Pane.CreateTraceCommand(), "Order goods"));
+
+			foreach (string name in new[] { "Order goods", "Pay", "Track delivery" })
+				Assert.Equal("Use Case", ModelAccess.getInstance().FindByName(name).getUniqueName().getMetaclass());
+		}
+
+		[Fact]
+		public void WrongPasswordKeepsTheLoginPane()
+		{
+			CaliberRmTgNet.Control control = new CaliberRmTgNet.Control();
+			control.LoginPane.Controls.Find("ServerNameEdt", true)[0].Text = "localhost";
+			control.LoginPane.Controls.Find("UserNameEdt", true)[0].Text = "alice";
+			control.LoginPane.Controls.Find("PasswordEdt", true)[0].Text = "wrong";
+			new LoginCommand("", control).Execute(new PaneContext());
+			Assert.Null(control.RequirementsPane);
+			Assert.Equal("", control.LoginPane.GetPassword());
+		}
+
+		[Fact]
+		public void OwnerFilterHidesOtherOwnersRequirementsUntilFiltersAreOff()
+		{
+			RequirementTreeView tree = Pane.CreateTraceCommand();
+			new CommandMenuItem(new FilterOptionCommand("", Pane, "Owner", "alice"), null).Execute(new PaneContext(Pane));
+			Assert.NotNull(Find(tree, "Track delivery"));
+			Assert.Null(Find(tree, "Pay"));
+
+			new CommandMenuItem(new AllFiltersOffCommand("", Pane), null).Execute(new PaneContext(Pane));
+			Assert.NotNull(Find(tree, "Pay"));
+		}
+	}
+}

@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Elrevia.Stubs.Host;
+using Elrevia.Together.GenDoc;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Xunit;
+
+namespace Elrevia.Together.Tests.GenDoc
+{
+	/// <summary>
+	/// Documentation of a model made for the purpose, generated from behind the licence check (the
+	/// command the menu action runs once the dialog is closed).
+	/// </summary>
+	[Collection("Start")]
+	public class GenDocTests : IDisposable
+	{
+		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "gendoc-" + Guid.NewGuid().ToString("N"));
+		private readonly string m_directory = Directory.GetCurrentDirectory();
+		private readonly Entity m_project, m_shapes;
+
+		public GenDocTests()
+		{
+			Directory.CreateDirectory(m_folder);
+			HostSession.Start();
+			m_project = HostSession.OpenProject(m_folder);
+			ModelAccess model = ModelAccess.getInstance();
+			m_shapes = model.CreateEntity(m_project, "Package", "shapes");
+			Entity other = model.CreateEntity(m_project, "Package", "other");
+			Entity shape = model.CreateEntity(m_shapes, "Class", "Shape");
+			Entity area = model.CreateEntity(shape, "Operation", "Area");
+			area.setPropertyValue("Visibility", "public");
+			model.CreateEntity(other, "Class", "Other");
+			ReferenceCollection diagram = m_shapes.createChildReferenceCollection("Class Diagram", null);
+			diagram.setPropertyValue("$file", "Shapes");
+			diagram.addReference(shape, null);
+			foreach (Entity e in new Entity[] { m_project, m_shapes, other, shape, area, diagram })
+				e.setPropertyValue("$registrationClass", "rc:" + e.getUniqueName().getMetaclass());
+		}
+
+		public void Dispose()
+		{
+			HostSession.CloseProject();
+			Directory.SetCurrentDirectory(m_directory);
+			Directory.Delete(m_folder, true);
+		}
+
+		private string Generate(Entity root, int scope)
+		{
+			string output = Path.Combine(m_folder, "out", "doc");
+			string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config");
+			GenDocOptioner optioner = new GenDocOptioner(root);
+			GenDocOptioner.SetOutputFolder(output);
+			optioner.GenerationScope = scope;
+			optioner.XSLTransformation = Path.Combine(config, "uml.xsl");
+			optioner.CSSPath = Path.Combine(config, "stylesheet.css");
+			optioner.GenerateImages = true;
+			optioner.Navigation = false;
+			optioner.LaunchViewer = false;
+			new GenDocDialog.DocCommand(optioner, new GenDocTracer()).execute();
+			return output;
+		}
+
+		/// <summary>Every relative link and image of every page leads to a file that was written.</summary>
+		private static void AssertLinksResolve(string output)
+		{
+			foreach (string page in Directory.GetFiles(output, "*.html", SearchOption.AllDirectories))
+				foreach (Match m in Regex.Matches(File.ReadAllText(page), "(?:href|src)\\s*=\\s*\"([^\"#]+)", RegexOptions.IgnoreCase))
+					Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(page), m.Groups[1].Value)), page + " links to missing " + m.Groups[1].Value);
+		}
+
+		[Fact]
+		public void Documentation_of_the_project_is_linked_pages_with_diagram_images()
+		{
+			Assert.Equal("$generate_documentation: disabled", HostSession.Run("$generate_documentation", m_project.getName()));
+
+			string output = Generate(m_project, GenDocOptioner.SCOPE_ALL);
+
+			foreach (string page in new string[] { "index.html", "overview-summary.html", "shapes/package-summary.html", "shapes/Shape.html",
+				"shapes/Shapes.html", "other/package-summary.html", "other/Other.html", "shapes/doc-files/ClassDiagram1.gif", "shapes/doc-files/ClassDiagram1.html" })
+				Assert.True(File.Exists(Path.Combine(output, page)), page);
+			Assert.Contains("<a name=\"Area()\"", File.ReadAllText(Path.Combine(output, "shapes/Shape.html")));
+			Assert.Contains("href=\"../shapes/Shape.html\"", File.ReadAllText(Path.Combine(output, "shapes/Shapes.html")));
+			Assert.Contains("<IMG SRC = \"ClassDiagram1.gif\" USEMAP = \"#Beauty\">", File.ReadAllText(Path.Combine(output, "shapes/doc-files/ClassDiagram1.html")));
+			AssertLinksResolve(output);
+		}
+
+		[Fact]
+		public void Documentation_of_a_package_leaves_the_other_packages_out()
+		{
+			string output = Generate(m_shapes, GenDocOptioner.SCOPE_CURRENT);
+
+			Assert.True(File.Exists(Path.Combine(output, "shapes/Shape.html")));
+			Assert.False(File.Exists(Path.Combine(output, "other/package-summary.html")));
+			Assert.DoesNotContain("other", File.ReadAllText(Path.Combine(output, "overview-frame.html")));
+			AssertLinksResolve(output);
+		}
+	}
+}
