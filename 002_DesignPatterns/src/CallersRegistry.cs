@@ -71,7 +71,7 @@ internal class ParticipantActionProvider : PatternActionBase, IDynamicAction
         if(entity!=null) {
             String pattern = GetPatternUPID(entity);
             if(pattern!=null && pattern.Length>0) {
-                IRegistryItem[] items = PatternRegistry.GetGlobal().FindHandlers(pattern);
+                IRegistryItem[] items = PatternRegistry.GetRegistry().FindHandlers(pattern);
                 // FindHandlers yields an empty array when the pattern has no handlers, so the loop
                 // then adds nothing and an empty action array is returned.
                 if(items.Length>=0) {
@@ -141,7 +141,7 @@ internal class ParticipantActionProvider : PatternActionBase, IDynamicAction
         actionInitializer.Id = "$add_participant.dynamic";
         // Kind is InvisibleAction and the subject is restricted to "Pattern", so the provider is
         // only a source of generated entries on pattern elements in the menu bar and context menu.
-        actionInitializer.Kind =  Elrevia.Together.OpenAPI3.Actions.ActionKind.InvisibleAction;
+        actionInitializer.Kind =  Elrevia.Together.OpenAPI3.Actions.Utils.ActionKind.InvisibleAction;
         actionInitializer.UIDescriptor = actionUIDescriptor;
         actionInitializer.UseAreas.Add(Elrevia.Together.OpenAPI3.Actions.ActionUseArea.Menubar);
         actionInitializer.UseAreas.Add(Elrevia.Together.OpenAPI3.Actions.ActionUseArea.ContextMenu);
@@ -223,7 +223,7 @@ internal class CreateByPatternAction : PatternActionBase, Elrevia.Together.OpenA
 
         initializer = new Elrevia.Together.OpenAPI3.Actions.Utils.AbstractAction.ActionInitializer(
             "$create_by_pattern",
-            ActionKind.ToggleAction,
+            Elrevia.Together.OpenAPI3.Actions.Utils.ActionKind.ToggleAction,
             descriptor);
 
         initializer.UIDescriptor =  descriptor;
@@ -308,7 +308,7 @@ internal class CreateByPatternAction : PatternActionBase, Elrevia.Together.OpenA
             query.Add("goal", PatternGoal.Design);
         }
         query.Add("enabled", true);
-        return PatternRegistry.GetGlobal().HasItems(query);
+        return PatternRegistry.GetRegistry().HasItems(query);
     }
 
     public override bool CanApply(Elrevia.Together.OpenAPI3.Actions.IActionContext context)
@@ -371,7 +371,7 @@ internal class DeletePatternAction : PatternActionBase
         // The id string "$adelete_pattern" is kept exactly as written, since actions are looked up
         // by id.
         initializer.Id = "$adelete_pattern";
-        initializer.Kind =  Elrevia.Together.OpenAPI3.Actions.ActionKind.ToggleAction;
+        initializer.Kind =  Elrevia.Together.OpenAPI3.Actions.Utils.ActionKind.ToggleAction;
         initializer.UseAreas.Add(Elrevia.Together.OpenAPI3.Actions.ActionUseArea.Menubar);
         initializer.UseAreas.Add(Elrevia.Together.OpenAPI3.Actions.ActionUseArea.ContextMenu);
         initializer.Subjects.Add("Pattern");
@@ -531,7 +531,7 @@ internal class HideParticipantsAction : PatternActionBase
         actionUIDescriptor.SetUIResourceText(Elrevia.Together.OpenAPI3.Actions.ActionUIResource.Description, this.GetResourceProvider().GetString("action_description_hide_participants"));
         initializer.UIDescriptor = actionUIDescriptor;
         initializer.Id = "$hide_participants";
-        initializer.Kind = Elrevia.Together.OpenAPI3.Actions.ActionKind.ToggleAction;
+        initializer.Kind = Elrevia.Together.OpenAPI3.Actions.Utils.ActionKind.ToggleAction;
         initializer.UseAreas.Add(Elrevia.Together.OpenAPI3.Actions.ActionUseArea.Menubar);
         initializer.Subjects.Add("Pattern");
         return initializer;
@@ -570,7 +570,7 @@ internal class PatternApplyAction : PatternActionBase
         actionUIDescriptor.SetUIResourceText(Elrevia.Together.OpenAPI3.Actions.ActionUIResource.Description, this.description);
         initializer.UIDescriptor = actionUIDescriptor;
         initializer.Id = this.id;
-        initializer.Kind = Elrevia.Together.OpenAPI3.Actions.ActionKind.InvisibleAction;
+        initializer.Kind = Elrevia.Together.OpenAPI3.Actions.Utils.ActionKind.InvisibleAction;
 
         initializer.UseAreas.Add(Elrevia.Together.OpenAPI3.Actions.ActionUseArea.Menubar);
         initializer.Diagrams.Add ("Class Diagram");

@@ -34,9 +34,7 @@ internal class CreateStubHeader : IPatternConfig
                     return "Class Diagram,Package Diagram"; 
                 
                 case "containerMetaclasses":
-                    // Unlike the proxy header, this list starts with "Class Diagram" instead of
-                    // "Class".
-                    return "Class Diagram,Interface,Struct,Package,Project"; 
+                    return "Class,Interface,Struct,Package,Project"; 
                 
                 case "enabled":
                     return "n";

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
+using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 
 internal class ItemTreeNode : TreeNode
 {
@@ -19,7 +20,7 @@ internal class ItemTreeNode : TreeNode
   {
     // Categories always get image 2; other nodes read IsExpanded only when this runs, so call
     // again after expanding or collapsing.
-    if (mNode.Type == NodeType.CATEGORY)
+    if (mNode.Type == PatternShortcutType.Folder)
       ImageIndex = 2;
     else if (IsExpanded)
       ImageIndex = 1;

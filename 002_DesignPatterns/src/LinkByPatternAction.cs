@@ -181,7 +181,7 @@ internal class LinkByPatternAction : PatternActionBase, IToolboxActionState
         desc.Add("enabled", true);
 
         desc.Add("category", PatternCategory.Link);
-        return PatternRegistry.GetInstance().HasItems(desc);
+        return PatternRegistry.GetRegistry().HasItems(desc);
     }
 
 	#endregion

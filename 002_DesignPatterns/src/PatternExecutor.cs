@@ -17,7 +17,7 @@ internal partial class PatternExecutor : StatementExecutor {
 			base.GetStatement().GetLog().AddError(ErrorLevel.Error, PatternResources.GetString("$error_bad_value"), "upid", base.GetStatement().Number);
 		} else {
 			String sUpid = objPropertyUpid.Operation.Value.Value as String;
-			IRegistryItem objImpl = PatternRegistry.GetInstance().FindItem(sUpid);
+			IRegistryItem objImpl = PatternRegistry.GetRegistry().FindItem(sUpid);
 			if (objImpl != null && PatternType.CodePattern.Equals(objImpl.Type)) {
 				PatternImpl objPattern = PatternToolSmithAccess.getToolSmith(sUpid);
 				objPattern.Initialize();

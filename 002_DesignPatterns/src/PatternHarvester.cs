@@ -50,7 +50,7 @@ internal class PatternHarvester //Factory
                     {
                         String role = participants.GetRole(i);
                         Entity src = participants.GetEntity(i);
-                        Entity temp = pattern.getModel().createEntityTemplate(null);
+                        Entity temp = pattern.getModel().createEntityTemplate();
                         Hashtable properties = new Hashtable();
                         temp.setObjectPropertyValue("ElementProperties", properties);
                         // Source is the new pattern's ID and Destination the participant's ID, so

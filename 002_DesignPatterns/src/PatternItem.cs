@@ -7,7 +7,7 @@ using Elrevia.Together.DesignPatterns.Core.Harvesting;
 using Elrevia.Together.DesignPatterns.Core.Globalization;
 using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 
-class PatternItem : GlobalizedObject, IRegistryItem
+partial class PatternItem : GlobalizedObject, IRegistryItem
 {
   //
   // external

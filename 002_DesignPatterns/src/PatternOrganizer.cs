@@ -210,7 +210,7 @@ internal class PatternOrganizer : IShortcutRepository
 		while(iter.MoveNext())
 		{
 			ShortcutView view= iter.Value as ShortcutView;
-			view.GetTreeBuilder()._1(objOldFolder, objNewFolder);
+			view.GetTreeBuilder().AddNode(objOldFolder, objNewFolder);
 		}
 		m_itemsResults.Clear();
 	}
@@ -222,7 +222,7 @@ internal class PatternOrganizer : IShortcutRepository
 		while(iter.MoveNext())
 		{
 			ShortcutView view= iter.Value as ShortcutView;
-			view.GetTreeBuilder()._1(objNewFolder);
+			view.GetTreeBuilder().RemoveNode(objNewFolder);
 		}
 		m_itemsResults.Clear();
 	}

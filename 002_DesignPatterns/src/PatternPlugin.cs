@@ -12,7 +12,7 @@ using Elrevia.Together.DesignPatterns.Core.Pattern;
 using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 
 using Elrevia.Together.OpenAPI3.Notify;
-using Elrevia.Together.InternalAPI.License.LicenseManagerAccess;
+using static Elrevia.Together.InternalAPI.License.LicenseManagerAccess;
 
 
 class PatternPlugin : INotificationListener, Elrevia.Together.OpenAPI3.Extensibility.ITogetherPlugin
@@ -37,6 +37,8 @@ class PatternPlugin : INotificationListener, Elrevia.Together.OpenAPI3.Extensibi
 	/// </summary>
 	public void OnLoad() 
 	{
+		Elrevia.Together.OpenAPI3.DesignPatterns.PatternManagerAccess.Manager = new PatternManager();
+
 		PatternModule module = new PatternModule();
 		module.Startup();
 

@@ -24,7 +24,7 @@ class PatternRegistry2 : IPatternRegistry
   /// </summary>
   public bool HasItems (IRegistryItemFilter objFilter)
   {
-    int nPreresult = PatternRegistry.GetResultCache ().HasItemsResult (objFilter);
+    int nPreresult = PatternRegistry.GetShortcutRepository().HasItemsResult (objFilter);
     if (nPreresult >= 0)
     {
       return nPreresult == 1;
@@ -40,17 +40,17 @@ class PatternRegistry2 : IPatternRegistry
         // The UPID set is fetched once, and only when some item passes the filter.
         if (ht_upids == null)
         {
-          ht_upids = PatternRegistry.GetResultCache ().GetAllUpids ();
+          ht_upids = PatternRegistry.GetShortcutRepository().GetAllUpids ();
         }
         if (ht_upids.ContainsKey (objItem.UPID))
         {
-          PatternRegistry.GetResultCache ().AddItemsResult (objFilter, 1);
+          PatternRegistry.GetShortcutRepository().AddItemsResult (objFilter, 1);
           return true;
         }
       }
     }
 
-    PatternRegistry.GetResultCache ().AddItemsResult (objFilter, 0);
+    PatternRegistry.GetShortcutRepository().AddItemsResult (objFilter, 0);
     return false;
   }
 

@@ -12,7 +12,7 @@ using Elrevia.Together.DesignPatterns.Core.Globalization;
 using Elrevia.Together.DesignPatterns.MetaInfo;
 
 using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
-using Elrevia.Together.InternalAPI.License.LicenseManagerAccess;
+using static Elrevia.Together.InternalAPI.License.LicenseManagerAccess;
 
 using System.Reflection;
 

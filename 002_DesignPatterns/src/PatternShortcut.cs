@@ -308,7 +308,7 @@ class PatternShortcut : GlobalizedObject, IShortcutItem
     set 
     {
       m_v_sUPID = value;
-      IRegistryItem objRegistryItem = PatternRegistry.GetItemRegistry ().FindItem (m_v_sUPID);
+      IRegistryItem objRegistryItem = PatternRegistry.GetRegistry().FindItem (m_v_sUPID);
       if (objRegistryItem != null)
       {
         RegistryItem = objRegistryItem;

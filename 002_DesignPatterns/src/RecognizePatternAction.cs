@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Model.Utils;
@@ -269,7 +270,7 @@ internal class RecognizePatternAction : PatternActionBase
             desc.Add("language", ((PropertyMap)pack).getPropertyValue("$language"));
 
         ArrayList items = new ArrayList();
-        IRegistryItemCollection templates = PatternRegistry.GetInstance().getFilteredItems(desc);
+        IRegistryItemCollection templates = PatternRegistry.GetRegistry().getFilteredItems(desc);
 
         for (int count = 0; count < templates.Count; count++)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Model.Utils;
 using Elrevia.Together.OpenAPI3.Model.Elements;

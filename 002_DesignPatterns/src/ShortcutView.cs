@@ -1,6 +1,6 @@
 using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 
-class ShortcutView: IShortcutTree
+partial class ShortcutView: IShortcutTree
 {
   private int m_v_nViewId;
   private PatternOrganizer m_v_objRegistry;

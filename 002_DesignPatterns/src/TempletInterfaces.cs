@@ -175,6 +175,10 @@ internal interface IPatternError
 	{
 		get;
 	}
+	PatternErrorStage Stage
+	{
+		get;
+	}
 }
 
 internal interface IInputParameterContainer

@@ -39,8 +39,8 @@ internal class TransformOptionsAction : PatternActionBase
 	private ArrayList CollectEnabledItems() {
 		ArrayList items = new ArrayList();
 		CriteriaSet criteria = new CriteriaSet();
-		criteria.AddCriterion("enabled", true);
-		IRegistryItemCollection enabledItems = PatternRegistry.GetInstance().getFilteredItems(criteria);
+		criteria.Add("enabled", true);
+		IRegistryItemCollection enabledItems = PatternRegistry.GetRegistry().getFilteredItems(criteria);
 		for (int i = 0; i < enabledItems.Count; i++) {
 			IRegistryItem item = enabledItems[i];
 			items.Add(item);

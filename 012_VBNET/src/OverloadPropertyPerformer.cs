@@ -62,7 +62,7 @@ internal class OverloadPropertyPerformer : ConstructorPropertyPerformer
                 SciMethod methodSci = SciUtils.FindCodeElement(element) as SciMethod;
                 // A non-method element leaves methodSci null, and the resulting exception is
                 // swallowed into a null result.
-                ret = methodSci.SciProperties[SciProperty.Overloads].ToString();
+                ret = methodSci.SciProperties[SciProperty.OVERLOADS].ToString();
             }
         }
         catch(Exception )
@@ -93,7 +93,7 @@ internal class OverloadPropertyPerformer : ConstructorPropertyPerformer
             {
                 SciMethod methodSci = SciUtils.FindCodeElement(element) as SciMethod;
                 ret = SciUtils.CanSetSciProperty(methodSci, parentSciEl,
-                    SciProperty.Overloads,
+                    SciProperty.OVERLOADS,
                     Boolean.TrueString.Equals(propValue));
             }
         }
@@ -127,7 +127,7 @@ internal class OverloadPropertyPerformer : ConstructorPropertyPerformer
             {
                 methodSci = SciUtils.FindCodeElement(element) as SciMethod;
                 isSuccess = SciUtils.SetSciProperty(methodSci,
-                    SciProperty.Overloads,
+                    SciProperty.OVERLOADS,
                     Boolean.TrueString.Equals(propVal));
             }
         

@@ -4,7 +4,7 @@ using Elrevia.Together.DiagramBasics.Viewmap;
 using Elrevia.Together.LanguageSupport.VBNET.Diagram;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 
 /// <summary>
 /// Registers two viewmaps. The two-slot form maps the "Module" metaclass to its viewmap. The

@@ -203,7 +203,7 @@ internal class VbNetPropertyProvider : PropertyExtensionProvider
 				"$property.params_vb",
 				"$property.postcondition",
 				"$property.precondition",
-				"$proeprty.read_write_access",
+				"$property.read_write_access",
 				"$property.return_type_vb",
 				"$property.semantics",
 				"$property.shadows",

@@ -3,6 +3,7 @@ using System;
 using Elrevia.Together.ModelBasics.DesignPerformers;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
+using Elrevia.Together.OpenAPI3.Model.Utils;
 using static Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
 
 /// <summary>

@@ -2,6 +2,7 @@ using System;
 
 using Elrevia.Together.ModelBasics.DesignPerformers;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Utils.Properties;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Model.Utils;
 using static Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
@@ -80,7 +81,7 @@ internal class InstantiatesPropertiesPerformer : PropertiesPerformer
 				}
 				else
 				{
-					Entity entity = SciHelper.FindClassByFQName(propValue, element);
+					Entity entity = SciHelper.FindClassByFQName(propValue, element) as Entity;
 					Entity entity2 = MethodSignatureRegex.FindDependencyTarget(element);
 					Entity entity3 = FindDependencyLink(element as Entity);
 					// An existing link is retargeted instead of replaced; an unresolved name
@@ -123,7 +124,7 @@ internal class InstantiatesPropertiesPerformer : PropertiesPerformer
 	private bool IsTypeName(string className, Element context)
 	{
 		bool result = false;
-		Entity entity = SciHelper.FindClassByFQName(className, context);
+		Entity entity = SciHelper.FindClassByFQName(className, context) as Entity;
 		if (entity != null)
 		{
 			result = MethodSignatureRegex.IsTypeElement(entity);
@@ -137,7 +138,7 @@ internal class InstantiatesPropertiesPerformer : PropertiesPerformer
 	private bool CreateDependencyLink(string className, Entity owner)
 	{
 		bool result = false;
-		Entity entity = SciHelper.FindClassByFQName(className, owner);
+		Entity entity = SciHelper.FindClassByFQName(className, owner) as Entity;
 		if (entity != null)
 		{
 			Entity template = TemplateHelper.CreateTemplateForLink(owner, entity);

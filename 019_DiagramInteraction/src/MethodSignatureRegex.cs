@@ -641,15 +641,15 @@ internal sealed class MethodSignatureRegex
 			Entity baseType = null;
 			if ("Class" == metaclass)
 			{
-				baseType = SciHelper.FindClassByFQName("System.Object", aClass);
+				baseType = SciHelper.FindClassByFQName("System.Object", aClass) as Entity;
 			}
 			else if ("Struct" == metaclass || "Enum" == metaclass)
 			{
-				baseType = SciHelper.FindClassByFQName("System.ValueType", aClass);
+				baseType = SciHelper.FindClassByFQName("System.ValueType", aClass) as Entity;
 			}
 			else if ("Delegate" == metaclass)
 			{
-				baseType = SciHelper.FindClassByFQName("System.MulticastDelegate", aClass);
+				baseType = SciHelper.FindClassByFQName("System.MulticastDelegate", aClass) as Entity;
 			}
 			return baseType;
 		}

@@ -85,13 +85,13 @@ namespace Elrevia.Together.ModelBasics.DesignPerformers
   }
 
   /// <summary>Reads and sets one property (or any, when no name is given) under the performer's rules.</summary>
-  public partial class PropertyPerformer : Elrevia.Together.OpenAPI3.Model.Extension.Performers.PropertyPerformer
+  public partial class PropertyRules : Elrevia.Together.OpenAPI3.Model.Extension.Performers.PropertyPerformer
   {
     private readonly string m_propName;
 
-    public PropertyPerformer() { }
+    public PropertyRules() { }
 
-    public PropertyPerformer(string propName) { m_propName = propName; }
+    public PropertyRules(string propName) { m_propName = propName; }
 
     protected virtual string GetValue(Element element, string propName)
     {
@@ -121,11 +121,35 @@ namespace Elrevia.Together.ModelBasics.DesignPerformers
     public override void SetValue(Element element, string key, string value)
     {
       if (CanSet(element, key, value))
-        base.SetValue(element, key, value);
+        ChangeValue(element, key, value);
+    }
+
+    protected virtual Property ChangeValue(Element element, string key, string value)
+    {
+      base.SetValue(element, key, value);
+      return new Property(element, key, value);
     }
   }
 
-  public partial class DMLinkPropertyPerformer : PropertyPerformer
+  /// <summary>The property rules for performers that set a value and give back the property set (null when refused).</summary>
+  public partial class PropertyPerformer : PropertyRules
+  {
+    public PropertyPerformer() { }
+
+    public PropertyPerformer(string propName) : base(propName) { }
+
+    protected override Property ChangeValue(Element element, string key, string value)
+    {
+      return SetValue(element, key, value);
+    }
+
+    protected new virtual Property SetValue(Element element, string propName, string propValue)
+    {
+      return base.ChangeValue(element, propName, propValue);
+    }
+  }
+
+  public partial class DMLinkPropertyPerformer : PropertyRules
   {
   }
 

@@ -59,12 +59,23 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
     public bool canCreateChildEntity(string metaclass, Entity template)
     {
-      if (this is ReferenceCollection && getParent() != null)
+      if (this is ReferenceCollection && getParent() != null && !HoldsOwn(metaclass))
         return getParent().canCreateChildEntity(metaclass, template);
       if (isDeleted() || metaclass == null)
         return false;
       Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = CreatePerformer(metaclass);
       return performer == null || performer.IsCreatable(this, metaclass, template);
+    }
+
+    /// <summary>
+    /// A diagram whose metadata names the kind as its child, where the metadata of the element the
+    /// diagram lies in does not, holds elements of that kind itself.
+    /// </summary>
+    private bool HoldsOwn(string metaclass)
+    {
+      Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaData data = Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaDataRegistry.Get(getUniqueName().getMetaclass());
+      Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaData parentData = Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaDataRegistry.Get(getParent().getUniqueName().getMetaclass());
+      return data != null && data.m_children.Contains(metaclass) && (parentData == null || !parentData.m_children.Contains(metaclass));
     }
 
     private Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer CreatePerformer(string metaclass)
@@ -74,14 +85,14 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     }
 
     /// <summary>
-    /// A diagram holds no elements itself; what is drawn on it is created in the element the
-    /// diagram lies in. A link is made when the template names both ends ("Source",
+    /// A diagram holds the kinds that only its own metadata names as children (HoldsOwn); anything
+    /// else drawn on it is created in the element the diagram lies in. A link is made when the template names both ends ("Source",
     /// "Destination"); the template's properties and "ElementProperties" are copied onto the new
     /// element.
     /// </summary>
     public Entity createChildEntity(string metaclass, Entity template)
     {
-      if (this is ReferenceCollection && getParent() != null)
+      if (this is ReferenceCollection && getParent() != null && !HoldsOwn(metaclass))
         return getParent().createChildEntity(metaclass, template);
       if (!canCreateChildEntity(metaclass, template))
         return null;

@@ -31,15 +31,6 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
   {
     public NodeMetaData(string metaclass) : base(metaclass) { }
 
-    public void addOutgoing(string linkMetaclass, string[] destinations)
-    {
-      ArrayList list = (ArrayList)m_outgoing[linkMetaclass];
-      if (list == null)
-        m_outgoing[linkMetaclass] = list = new ArrayList();
-      foreach (string destination in destinations)
-        if (!list.Contains(destination))
-          list.Add(destination);
-    }
 
     public void addSelfLink(string linkMetaclass)
     {

@@ -62,7 +62,7 @@ namespace Elrevia.SCI
 
 	public partial interface SciReference : SciObject
 	{
-		SciElement ReferencedElement { get; }
+		SciElement ReferencedElement { get; set; }
 	}
 
 	public partial interface SciType : SciReference

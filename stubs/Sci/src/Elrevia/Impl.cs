@@ -118,7 +118,7 @@ namespace com.tormera.openapi.sci.model
 		Elrevia.SCI.SciProject Elrevia.SCI.SciObject.Project { get { return project; } }
 		Elrevia.SCI.SciFile Elrevia.SCI.SciObject.ContainingFile { get { return (Elrevia.SCI.SciFile)getContainingFile(); } }
 		Elrevia.SCI.SciTextPositions Elrevia.SCI.SciObject.Positions { get { return (Elrevia.SCI.SciTextPositions)getPositions(); } }
-		Elrevia.SCI.SciElement Elrevia.SCI.SciReference.ReferencedElement { get { return (Elrevia.SCI.SciElement)getReferencedElement(); } }
+		Elrevia.SCI.SciElement Elrevia.SCI.SciReference.ReferencedElement { get { return (Elrevia.SCI.SciElement)getReferencedElement(); } set { throw new System.NotSupportedException(); } }
 		string Elrevia.SCI.SciType.GetCanonicalText() { return getCanonicalText(); }
 	}
 
@@ -232,7 +232,7 @@ namespace com.tormera.openapi.sci.model
 
 	public partial class SciRefImpl : Elrevia.SCI.SciReferenceExpression
 	{
-		Elrevia.SCI.SciElement Elrevia.SCI.SciReference.ReferencedElement { get { return (Elrevia.SCI.SciElement)getReferencedElement(); } }
+		Elrevia.SCI.SciElement Elrevia.SCI.SciReference.ReferencedElement { get { return (Elrevia.SCI.SciElement)getReferencedElement(); } set { throw new System.NotSupportedException(); } }
 	}
 
 	public partial class SciMemberAccessImpl : Elrevia.SCI.SciMemberAccessExpression

@@ -815,7 +815,7 @@ namespace Elrevia.Together.DesignPatterns.UI {
     /// </summary>
     void buildPatternsView() {
       IShortcutFilter props = new ViewCriteria();
-      PatternView view = PatternRegistry.GetInstance().CreateView( props );
+      PatternView view = PatternRegistry.GetShortcutRepository().CreateView( props );
       cbxPatternsRoots.BeginUpdate();
       cbxPatternsRoots.Items.Clear();
       if( view != null ) {
@@ -827,7 +827,7 @@ namespace Elrevia.Together.DesignPatterns.UI {
       cbxPatternsRoots.Items.Add( allTrees );
       cbxPatternsRoots.SelectedIndex = cbxPatternsRoots.Items.Count - 1;
       cbxPatternsRoots.EndUpdate();
-      PatternRegistry.GetInstance().RemoveView( view );
+      PatternRegistry.GetShortcutRepository().RemoveView( view );
     }
 
     /// <summary>
@@ -836,7 +836,7 @@ namespace Elrevia.Together.DesignPatterns.UI {
     /// </summary>
     void removePatternView() {
       if( pwView != null ) {
-        PatternRegistry.GetInstance().RemoveView( pwView );
+        PatternRegistry.GetShortcutRepository().RemoveView( pwView );
       }
       pwView = null;
       if( lastModelElement == null ) {
@@ -897,7 +897,7 @@ namespace Elrevia.Together.DesignPatterns.UI {
             new string[] {parentKind, destination.getUniqueName().getMetaclass()});
         }
       }
-      pwView = PatternRegistry.GetInstance().CreateView( props );
+      pwView = PatternRegistry.GetShortcutRepository().CreateView( props );
     }
 
     /// <summary>
@@ -955,7 +955,7 @@ namespace Elrevia.Together.DesignPatterns.UI {
         // gives null.
         IShortcutItem patternNode = current.Tag as IShortcutItem;
         if( patternNode != null &&
-            ShortcutItemType.Pattern == patternNode.Type &&
+            PatternShortcutType.Pattern == patternNode.Type &&
             patternNode.RegistryItem != null
         ) {
           registryItem = patternNode.RegistryItem;

@@ -8,7 +8,7 @@ using Elrevia.Together.InternalAPI.UI;
 using Elrevia.Together.InternalAPI.IDEInterop;
 using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 using Elrevia.Together.DesignPatterns.Model.Utils;
-using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
 
 namespace Elrevia.Together.DesignPatterns.UI
 {
@@ -525,7 +525,7 @@ namespace Elrevia.Together.DesignPatterns.UI
                                 // entry.
                                 if ( i > 0 )
                                     newItem = rootItem.CreatePattern( PatternResources.GetString("$dlg_pattern_orginizer_new_pattern_name"), "");
-                                newItem.RegistryItem = PatternRegistry.GetItemRegistry().FindItem(values[i]);
+                                newItem.RegistryItem = PatternRegistry.GetRegistry().FindItem(values[i]);
                                 shortcutPropertyGrid.Refresh();
                                 SetDescriptionText(newItem);
                                 // Requires FindItem to resolve the UPID, because the name is read
@@ -557,7 +557,7 @@ namespace Elrevia.Together.DesignPatterns.UI
                     // is assigned and the edit flag stays unchanged.
                     if ( upids != null && upids.IndexOf(',') < 0 )
                     {
-                        rootItem.RegistryItem = PatternRegistry.GetItemRegistry().FindItem(upids);
+                        rootItem.RegistryItem = PatternRegistry.GetRegistry().FindItem(upids);
                         shortcutPropertyGrid.Refresh();
                         SetDescriptionText(rootItem);
                         m_bEditFlag = true;
@@ -754,7 +754,7 @@ namespace Elrevia.Together.DesignPatterns.UI
             // Rebuilds the whole tree from the registry root, then selects and expands the root.
             this.treeView.BeginUpdate();
             treeView.Nodes.Clear();
-            IShortcutItem root = PatternRegistry.GetShortcutRegistry().Root;
+            IShortcutItem root = PatternRegistry.GetShortcutRepository().Root;
             TreeNode rootNode = SetupRootNode();
             AddChildren( rootNode, root );
             treeView.SelectedNode = rootNode;
@@ -764,7 +764,7 @@ namespace Elrevia.Together.DesignPatterns.UI
 
         private TreeNode SetupRootNode()
         {
-            IShortcutItem root = PatternRegistry.GetShortcutRegistry().Root;
+            IShortcutItem root = PatternRegistry.GetShortcutRepository().Root;
             TreeNode rootNode = new ShortcutNode(root.Id);
             treeView.Nodes.Add( rootNode );
             return rootNode;
@@ -952,7 +952,7 @@ namespace Elrevia.Together.DesignPatterns.UI
 
         private bool IsRootFolder(int id)
         {
-            return id == PatternRegistry.GetShortcutRegistry().Root.Id;
+            return id == PatternRegistry.GetShortcutRepository().Root.Id;
         }
 
         /// <summary>
@@ -963,7 +963,7 @@ namespace Elrevia.Together.DesignPatterns.UI
         {
             if ( IsRootFolder(id) )
                 return false;
-            IShortcutItem item = PatternRegistry.GetShortcutRegistry().Find(id);
+            IShortcutItem item = PatternRegistry.GetShortcutRepository().Find(id);
             return IsRootFolder(item.Parent.Id);
         }
 
@@ -986,7 +986,7 @@ namespace Elrevia.Together.DesignPatterns.UI
             // Tag holds the shortcut item Id as an int. The item is looked up in the registry by
             // that Id.
             int selectedNodeId = (int)e.Node.Tag;
-            IShortcutItem currentItem = PatternRegistry.GetShortcutRegistry().Find(selectedNodeId);
+            IShortcutItem currentItem = PatternRegistry.GetShortcutRepository().Find(selectedNodeId);
             this.shortcutPropertyGrid.SelectedObject = new ShorcutItemWrapper(currentItem);
             SetDescriptionText(currentItem);
             // The root's properties are shown but cannot be edited.
@@ -1059,15 +1059,15 @@ namespace Elrevia.Together.DesignPatterns.UI
                 // PatternOrganizer.
                 if ( DialogResult.Yes == result )
                 {
-                    if ( !PatternRegistry.GetShortcutRegistry().Save() )
+                    if ( !PatternRegistry.GetShortcutRepository().Save() )
                     {
-                        ((PatternOrganizer) PatternRegistry.GetShortcutRegistry()).SaveAll();
+                        ((PatternOrganizer) PatternRegistry.GetShortcutRepository()).SaveAll();
                         return ;
                     }
                 }
                 else
                 {
-                    ((PatternOrganizer) PatternRegistry.GetShortcutRegistry()).SaveAll();
+                    ((PatternOrganizer) PatternRegistry.GetShortcutRepository()).SaveAll();
                 }
             }
         }

@@ -45,7 +45,7 @@ namespace Elrevia.Together.LanguageSupport.VBNET
 		/// </summary>
 		public override void Startup() 
 		{
-			registerExtensionProvider("Module.ExtType.Action", new VBNETActionProvider());
+			registerExtensionProvider("Module.ExtType.Action", new VBNetActionProvider());
 			registerExtensionProvider("Module.ExtType.Property", new VbNetPropertyProvider());
 			registerExtensionProvider("Module.ExtType.Resource", new VbNetResourceProvider());
 			registerExtensionProvider("Module.ExtType.Model", new VbNetModelExtensionProvider());

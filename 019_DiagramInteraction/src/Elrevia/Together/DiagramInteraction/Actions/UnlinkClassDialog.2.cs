@@ -271,7 +271,7 @@ namespace Elrevia.Together.DiagramInteraction.Actions
 
 		private void InitFromResources()
 		{
-			Elrevia.Together.OpenAPI3.Resources.IResProvider resReader = ResourcesAccess.ResManager.CallerResourceProvider();
+			Elrevia.Together.OpenAPI3.Resources.IResProvider resReader = Elrevia.Together.OpenAPI3.Resources.ResourcesAccess.ResManager.CallerResourceProvider();
 
 			iconPictureBox.Image = resReader.GetBitmap("icon_question");
 

@@ -1,9 +1,6 @@
 #region Using directives
 
-using Elrevia.Together.OpenAPI3.ModuleManager.Declaration;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
-using Elrevia.Together.OpenAPI3.Extender.Utils;
-using Elrevia.Together.OpenAPI3.Extender.Tables;
 
 
 #endregion

@@ -23,7 +23,8 @@ namespace Elrevia.Together.DesignPatterns.Core.Code
 		public virtual bool SetProperty(Entity entity, string propertyValue) {
 			// custom implementers do not have to go through client checks: property-relert, readonly
 			if (entity.canSetPropertyValue(PropertyName, propertyValue)) {
-				Property p = entity.setPropertyValue(PropertyName, propertyValue);
+				entity.setPropertyValue(PropertyName, propertyValue);
+				Property p = entity.getProperty(PropertyName);
 				if (p != null)
 					return propertyValue.Equals(p.getValue());
 			}
@@ -306,7 +307,8 @@ namespace Elrevia.Together.DesignPatterns.Core.Code
 				if (val != null && val.Equals(oldVal)) return 0;
 				else {
 					if (entity.canSetPropertyValue(property, val)) {
-						Property p = entity.setPropertyValue(property, val);
+						entity.setPropertyValue(property, val);
+						Property p = entity.getProperty(property);
 						if (p != null) {
 							return val.Equals(p.getValue()) ?
 								1 : -1;

@@ -37,7 +37,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Code
 					if ("Project".Equals(entity.getUniqueName().getMetaclass())) {
 						SciModel sci = SciModelAccess.Model;
 						if (sci != null) {
-							IEnumerator enumerator = sci.Projects().GetEnumerator();
+							IEnumerator enumerator = sci.Projects.GetEnumerator();
 							while (enumerator.MoveNext()) {
 								SciProject si = (SciProject)enumerator.Current;
 								if (entity.getPropertyValue("$name").Equals(si.Name)) {
@@ -114,7 +114,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Code
 				}
 			}
 			// then iterate over all
-			IEnumerator projectEnumerator = sm.Projects().GetEnumerator();
+			IEnumerator projectEnumerator = sm.Projects.GetEnumerator();
 			while (projectEnumerator.MoveNext()) {
 				SciProject sp = (SciProject)projectEnumerator.Current;
 				sc = sp.FindClass(fqn);

@@ -4,7 +4,7 @@ using Elrevia.SCI;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.DesignPatterns.Core.Code;
-using Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
+using static Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
 
 
 namespace Elrevia.Together.DesignPatterns.Core.Harvesting

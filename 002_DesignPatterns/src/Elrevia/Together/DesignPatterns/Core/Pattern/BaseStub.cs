@@ -43,7 +43,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 				// types that were never checked.
 				if(!IsAbstract(iface))
 				{
-					AddError(ELevel.eError, PatternResources.GetFormattedString("$error_proxy_abstract",iface.getPropertyValue("$name")), "");
+					AddError(ErrorSeverity.Error, PatternResources.GetFormattedString("$error_proxy_abstract",iface.getPropertyValue("$name")), "");
 					return false;
 				}
 
@@ -222,14 +222,14 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 							}
 							else
 							{
-								AddError(ELevel.eError, PatternResources.GetFormattedString("$error_proxy_return_conflict", ename, mc, etype, creturn), "");
+								AddError(ErrorSeverity.Error, PatternResources.GetFormattedString("$error_proxy_return_conflict", ename, mc, etype, creturn), "");
 								return false;
 							}
 						}
 					}
 					if(!alocal)
 					{
-						EntityTemplate et = Container.getModel().createEntityTemplate();
+						Entity et = Container.getModel().createEntityTemplate();
 						Hashtable eprop = new Hashtable();
 						et.setObjectPropertyValue("ElementProperties", eprop);
 						// A member of another kind with the same name blocks a plain override in a
@@ -241,7 +241,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 								hasdifreturn = true;
 							else
 							{
-								AddError(ELevel.eError, PatternResources.GetFormattedString("$error_proxy_name_conflict", ename, mc), "");
+								AddError(ErrorSeverity.Error, PatternResources.GetFormattedString("$error_proxy_name_conflict", ename, mc), "");
 								return false;
 							}
 						}
@@ -325,13 +325,13 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 
 						if(t == null)
 						{
-							AddError(ELevel.eError, PatternResources.GetFormattedString("$error_proxy_create_member", eprop["$name"] as string, mc), "");
+							AddError(ErrorSeverity.Error, PatternResources.GetFormattedString("$error_proxy_create_member", eprop["$name"] as string, mc), "");
 							return false;
 						}
 
 						if (hackedName!=null && !setProperty(t, "$name", hackedName ))
 						{
-							AddError(ELevel.eError, PatternResources.GetFormattedString("$error_proxy_set_property", "$name", hackedName, "Operation"), "");
+							AddError(ErrorSeverity.Error, PatternResources.GetFormattedString("$error_proxy_set_property", "$name", hackedName, "Operation"), "");
 							_return = false;
 						}
 
@@ -365,7 +365,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 
 							if (!setProperty(t, "Body", body))
 							{
-								AddError(ELevel.eError, PatternResources.GetFormattedString("$error_proxy_set_property", "Body", body, "Operation"), "");
+								AddError(ErrorSeverity.Error, PatternResources.GetFormattedString("$error_proxy_set_property", "Body", body, "Operation"), "");
 								_return = false;
 							}
 						}
@@ -390,7 +390,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 			}
 			catch (Exception ee)
 			{
-				AddError(ELevel.eError, PatternResources.GetFormattedString("$error_proxy_exception", ee.Message + "\n" + ee.StackTrace), "");
+				AddError(ErrorSeverity.Error, PatternResources.GetFormattedString("$error_proxy_exception", ee.Message + "\n" + ee.StackTrace), "");
 				return false;
 			}
 
@@ -425,7 +425,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 				if(!expected.Equals(actual))
 				{
 					string metaclass = entity.getUniqueName().getMetaclass();
-					AddError(ELevel.eError, PatternResources.GetFormattedString("$error_proxy_notequal_property",propName,expected,metaclass,actual), "");
+					AddError(ErrorSeverity.Error, PatternResources.GetFormattedString("$error_proxy_notequal_property",propName,expected,metaclass,actual), "");
 					return false;
 				}
 			}

@@ -59,8 +59,8 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 			{
 				// The interface is asked for as parameter kind 2 and the delegate attribute as
 				// kind 1.
-				this.InputParameters().setMemberDefinition(new InputParameterInfo(INTERFACE, 2, INTERFACE, "Impemented Interface", null, null));
-				this.InputParameters().setMemberDefinition(new InputParameterInfo(ATTRIBUTE, 1, ATTRIBUTE, "Delegate attribute", null, null));
+				this.InputParameters().AddInputParameter(new InputParameterInfo(INTERFACE, 2, INTERFACE, "Impemented Interface", null, null));
+				this.InputParameters().AddInputParameter(new InputParameterInfo(ATTRIBUTE, 1, ATTRIBUTE, "Delegate attribute", null, null));
 
 				ElementGroupBuilder _ui = new ElementGroupBuilder(this.InputParameters());
 				this.GetProperties()["$ui"] = _ui.Build();
@@ -76,13 +76,13 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 				Entity iface = this.GetEntity(INTERFACE);
 				if(iface == null)
 				{
-					AddError(ELevel.eError, PatternResources.GetFormattedString("$error_proxy_interface", INTERFACE), "");
+					AddError(ErrorSeverity.Error, PatternResources.GetFormattedString("$error_proxy_interface", INTERFACE), "");
 					return false;
 				}
 
 				if(!IsAbstract(iface))
 				{
-					AddError(ELevel.eError, PatternResources.GetFormattedString("$error_proxy_abstract", INTERFACE), "");
+					AddError(ErrorSeverity.Error, PatternResources.GetFormattedString("$error_proxy_abstract", INTERFACE), "");
 					return false;
 				}
 
@@ -101,7 +101,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 
 				if(attr == null || attr.Length == 0)
 				{
-					AddError(ELevel.eError, PatternResources.GetFormattedString("$error_proxy_attribute", ATTRIBUTE), "");
+					AddError(ErrorSeverity.Error, PatternResources.GetFormattedString("$error_proxy_attribute", ATTRIBUTE), "");
 					return false;
 				}
 				// A null comment means the generated forwarding bodies get no comment lines.

@@ -103,7 +103,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 					{
 						string sContainerName
 							= this.Container.getPropertyValue("$name");
-						AddError(ErrorLevel.Warning, PatternResources.GetFormattedString(
+						AddError(ErrorSeverity.Warning, PatternResources.GetFormattedString(
 							"$cannot_apply_interface", sContainerName), "");
 						return false;
 					}
@@ -115,7 +115,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 					{
 						string sInterfaceName = objInterface.getPropertyValue(
 							"$name");
-						AddError(ErrorLevel.Warning, PatternResources.GetFormattedString(
+						AddError(ErrorSeverity.Warning, PatternResources.GetFormattedString(
 							"$cannot_apply_abstract", sInterfaceName), "");
 						return false;
 					}
@@ -155,7 +155,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 					{
 						string sContainerName
 							= this.Container.getPropertyValue("$name");
-						AddError(ErrorLevel.Error, PatternResources.GetFormattedString(
+						AddError(ErrorSeverity.Error, PatternResources.GetFormattedString(
 							"$error_proxy_interface", sContainerName), "");
 						return false;
 					}
@@ -179,7 +179,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 					{
 						string sInterfaceName = objInterface.getPropertyValue(
 							"$name");
-						AddError(ErrorLevel.Error, PatternResources.GetFormattedString(
+						AddError(ErrorSeverity.Error, PatternResources.GetFormattedString(
 							"$error_proxy_abstract", sInterfaceName), "");
 						return false;
 					}

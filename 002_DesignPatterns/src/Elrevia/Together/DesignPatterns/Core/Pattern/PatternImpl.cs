@@ -10,7 +10,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
     /// Base for applying a pattern: locates the target container, copies input parameters into
     /// properties, and collects errors.
     /// </summary>
-    public abstract class PatternImpl : IPattern
+    public abstract partial class PatternImpl : IPattern
     {
         //For parameters.
         private Hashtable properties;

@@ -47,7 +47,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
                 m_templates = new Hashtable();
 
                 // System Pattern Repository
-                string strPatternReposistoryRoot = AppEnvironment._1()._2() + "\\templates\\CSHARP";  // //$NON-NLS-1$
+                string strPatternReposistoryRoot = AppEnvironment.GetInstance().GetInstallPath() + "\\templates\\CSHARP";  // //$NON-NLS-1$
                 // System folders load before user folders for each language. Hashtable.Add throws
                 // on a duplicate UPID, and the exception ends that folder's load without stopping
                 // the others, so the first template with a UPID wins.
@@ -56,19 +56,19 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
                 loadTemplates1( strPatternReposistoryRoot + "\\CLASS", "class", "csharp-class", "csharp", "cs" );                    
 
                 // User Pattern Repository
-                strPatternReposistoryRoot = AppEnvironment._1()._3() + "\\templates\\CSHARP";  // //$NON-NLS-1$
+                strPatternReposistoryRoot = AppEnvironment.GetInstance().GetUserPath() + "\\templates\\CSHARP";  // //$NON-NLS-1$
                 loadTemplates1( strPatternReposistoryRoot + "\\MEMBER", "member", "csharp-member", "csharp", "cs" );
                 loadTemplates1( strPatternReposistoryRoot + "\\LINK", "link", "csharp-link", "csharp", "cs" );
                 loadTemplates1( strPatternReposistoryRoot + "\\CLASS", "class", "csharp-class", "csharp", "cs" );                    
 
                 // System Pattern Repository
-                strPatternReposistoryRoot = AppEnvironment._1()._2() + "\\templates\\VBNET";  // //$NON-NLS-1$
+                strPatternReposistoryRoot = AppEnvironment.GetInstance().GetInstallPath() + "\\templates\\VBNET";  // //$NON-NLS-1$
                 loadTemplates1( strPatternReposistoryRoot + "\\MEMBER", "member", "vbnet-member", "vbnet", "vb" );
                 loadTemplates1( strPatternReposistoryRoot + "\\LINK", "link", "vbnet-link", "vbnet", "vb" );
                 loadTemplates1( strPatternReposistoryRoot + "\\CLASS", "class", "vbnet-class", "vbnet", "vb" );                    
 
                 // User Pattern Repository
-                strPatternReposistoryRoot = AppEnvironment._1()._3() + "\\templates\\VBNET";  // //$NON-NLS-1$
+                strPatternReposistoryRoot = AppEnvironment.GetInstance().GetUserPath() + "\\templates\\VBNET";  // //$NON-NLS-1$
                 loadTemplates1( strPatternReposistoryRoot + "\\MEMBER", "member", "vbnet-member", "vbnet", "vb" );
                 loadTemplates1( strPatternReposistoryRoot + "\\LINK", "link", "vbnet-link", "vbnet", "vb" );
                 loadTemplates1( strPatternReposistoryRoot + "\\CLASS", "class", "vbnet-class", "vbnet", "vb" );                    

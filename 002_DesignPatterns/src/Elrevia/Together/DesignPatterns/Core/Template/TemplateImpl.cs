@@ -230,7 +230,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 					valid =  m_header.GetStoredProperty(key); //$NON-NLS-1$
 				}
 				InputParameterInfo input = new InputParameterInfo(sInputName, 1, sDispName, sDesc, sValue, valid);
-				base.InputParameters()._1(input);
+				base.InputParameters().AddInputParameter(input);
 			}
 		}
 
@@ -256,7 +256,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				string sPresentationName = PatternResources.GetString("$template_ui_name"); //$NON-NLS-1$
 				string sDescrption = PatternResources.GetString("$template_ui_name_description"); //$NON-NLS-1$
 
-				base.InputParameters()._1(new InputParameterInfo(sName, 1, sPresentationName, sDescrption, sValue, null));
+				base.InputParameters().AddInputParameter(new InputParameterInfo(sName, 1, sPresentationName, sDescrption, sValue, null));
 			}
 		}
 		private void loadTypeParameter()
@@ -275,7 +275,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				string sDescrption = PatternResources.GetString("$template_ui_type_description"); //$NON-NLS-1$
 
 				InputParameterInfo type = new InputParameterInfo(sType, 1, sPresentationName, sDescrption, sValue, "ClassifierName");
-				base.InputParameters()._1(type);
+				base.InputParameters().AddInputParameter(type);
 			}
 		}
 		private void loadDestinationParameter()
@@ -295,7 +295,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 					string sPresentationName = PatternResources.GetString("$template_ui_supplier"); //$NON-NLS-1$
 					string sDescrption = PatternResources.GetString("$template_ui_supplier_description"); //$NON-NLS-1$
 					InputParameterInfo supplier = new InputParameterInfo(sDst, 1, sPresentationName, sDescrption, sValue, "ClassifierName");
-					base.InputParameters()._1(supplier);
+					base.InputParameters().AddInputParameter(supplier);
 				}
 			}
 		}
@@ -332,7 +332,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				// other
 				this.loadParametersFromTemplateText();
 				ElementGroupBuilder ui = new ElementGroupBuilder(base.InputParameters());
-				GetProperties()["$ui"] = ui._1();  //$NON-NLS-1$
+				GetProperties()["$ui"] = ui.Build();  //$NON-NLS-1$
 				return true;
 			}
 			return false;

@@ -20,6 +20,7 @@ namespace Elrevia.Together.DesignPatterns.InternalAPI.Registry
 	public enum PatternShortcutType : int
 	{
 		Shortcut = 0,
+		Pattern = Shortcut,
 		Folder = 1,
 	}
 

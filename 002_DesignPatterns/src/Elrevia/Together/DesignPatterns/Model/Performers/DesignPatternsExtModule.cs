@@ -153,12 +153,12 @@ namespace Elrevia.Together.DesignPatterns.Model.Performers {
 			}		
 		return propValue;
 		}	
-		protected override Property SetValue( Element element, string propName, string propValue )
+		public override void SetValue( Element element, string propName, string propValue )
 		{
 			Entity linkElement = element as Entity;
 			if( linkElement == null )
-				return null;
-			Property property =  base.SetValue( element, propName, propValue );
+				return;
+			base.SetValue( element, propName, propValue );
 			
 				// A changed supplier role changes the participant list of the source pattern, so
 				// its cached "PatternParticipants" is dropped here.
@@ -171,7 +171,7 @@ namespace Elrevia.Together.DesignPatterns.Model.Performers {
 					}
 				}	
 				
-		return property;			
+		return;			
 		}
 	}
 

@@ -253,12 +253,12 @@ namespace Elrevia.Together.DesignPatterns.Model.Utils
       }
     }
     else if ("MethodSignature".Equals(template))
-      return !MethodSignatureFactory.Parse(name,lang).IsInvalid();
+      return !MethodSignatureFactory.Create(name,lang).IsInvalid();
     else if (template.StartsWith("{MethodSignature}")) {
   	      if (template.EndsWith("}01")) {
 		      	if (name == null || name.Length == 0)
                   return true;
-                return !MethodSignatureFactory.Parse(name,lang).IsInvalid();
+                return !MethodSignatureFactory.Create(name,lang).IsInvalid();
 		    }
 		    else if (template.EndsWith("}0n")) {
 		      if (name == null || name.Length == 0)
@@ -271,7 +271,7 @@ namespace Elrevia.Together.DesignPatterns.Model.Utils
               parts = new String[optionalNames.Length];
               for (optionalIndex = 0; optionalIndex < optionalNames.Length; optionalIndex++) {
                 MethodSignature signature =
-                			MethodSignatureFactory.Parse(optionalNames[optionalIndex],lang);
+                			MethodSignatureFactory.Create(optionalNames[optionalIndex],lang);
                 if (signature.IsInvalid())
                   return false;
                 parts[optionalIndex] = signature.ToString();
@@ -286,7 +286,7 @@ namespace Elrevia.Together.DesignPatterns.Model.Utils
               parts = new String[optionalNames.Length];
               for (optionalIndex = 0; optionalIndex < optionalNames.Length; optionalIndex++) {
                 MethodSignature signature =
-                			MethodSignatureFactory.Parse(optionalNames[optionalIndex],lang);
+                			MethodSignatureFactory.Create(optionalNames[optionalIndex],lang);
                 if (signature.IsInvalid())
                   return false;
                 parts[optionalIndex] = signature.ToString();

@@ -7,7 +7,7 @@ namespace Elrevia.Together.LanguageSupport.VBNET.Diagram
     using Elrevia.Together.DiagramBasics.Shapes.Node.Figure;
     using Elrevia.Together.DiagramBasics.Shapes.Styles;
     using Elrevia.Together.OpenAPI3.Diagram.Shape;
-    using Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
+    using static Elrevia.Together.OpenAPI3.Resources.ResourcesAccess;
     /// <summary>
     /// Draws an interface either as a box with a name, an extends line and member compartments, or
     /// as a 30x30 circle when "$circleView" is set.

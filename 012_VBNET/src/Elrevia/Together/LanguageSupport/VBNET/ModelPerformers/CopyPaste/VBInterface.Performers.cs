@@ -10,7 +10,7 @@ using Elrevia.Together.ModelPerformers.CopyPaste;
 using Elrevia.Together.ModelPerformers.Create;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Extension.ModelClipboard;
-using Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
+using static Elrevia.Together.OpenAPI3.SCI.SciHelperAccess;
 
 /// <summary>
 /// Both passes add into one shared set and fan, with design dependencies first. The cast yields
@@ -35,7 +35,7 @@ internal class NamespaceValidKindPerformer : NamespaceChildEntitiesPerformer
 	/// Accepts the same six kinds as ProjectValidKindPerformer. Changing only one list makes
 	/// namespaces and projects accept different children.
 	/// </summary>
-	protected override Boolean IsValidSciKind(SciElementKind kind)
+	protected override Boolean IsValidSciKind(int kind)
 	{
 		switch (kind)
 		{
@@ -57,7 +57,7 @@ internal class ProjectValidKindPerformer : ProjectChildNodesPerformer
 	/// <summary>
 	/// Accepts the same six kinds as NamespaceValidKindPerformer. Any other kind is rejected.
 	/// </summary>
-	protected override Boolean IsValidSciKind(SciElementKind kind)
+	protected override Boolean IsValidSciKind(int kind)
 	{
 		switch (kind)
 		{
@@ -377,7 +377,7 @@ internal class NodeKindCreatePerformer : SciCreateNodePerformer
 	/// <summary>
 	/// Elements created here are source modules.
 	/// </summary>
-	protected override SciElementKind GetElementKind()
+	protected override int GetElementKind()
 	{
 		return SciElementKind.SOURCE_MODULE;
 	}
