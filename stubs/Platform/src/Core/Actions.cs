@@ -122,7 +122,7 @@ namespace Elrevia.Together.OpenAPI3.Actions
 			get { return m_diagramMetaclass ?? (Diagram == null ? null : Diagram.getUniqueName().getMetaclass()); }
 			set { m_diagramMetaclass = value; }
 		}
-		public Entity Template { get; set; }
+		public Entity Template { get { return GetParameter("$template") as Entity; } set { SetParameter("$template", value); } }
 		public ActionUseArea UseArea { get; private set; }
 		public object GetParameter(string name) { return m_parameters[name]; }
 		public void SetParameter(string name, object value) { m_parameters[name] = value; }

@@ -177,10 +177,10 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 			foreach (object[] entry in m_entries)
 			{
 				object[] registered = (object[])entry[1];
-				if (!category.Equals(entry[0]) || registered.Length != keys.Length)
+				if (!category.Equals(entry[0]) || registered.Length > keys.Length)
 					continue;
 				bool match = true;
-				for (int i = 0; i < keys.Length && match; i++)
+				for (int i = 0; i < registered.Length && match; i++)
 					match = registered[i] == null || registered[i].Equals(keys[i]);
 				if (match)
 					return entry[2];
