@@ -9,7 +9,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml
   /// <summary>
   /// The geomertic figure for an actor shape.
   /// </summary>
-  public class ActorFigure : AbstractFigure
+  public partial class ActorFigure : AbstractFigure
   {
     RectangleF leftArm;
     RectangleF shadowRect;

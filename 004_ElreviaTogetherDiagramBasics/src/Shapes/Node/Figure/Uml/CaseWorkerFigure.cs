@@ -8,7 +8,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml
   /// <summary>
   /// The geomertic figure for a case worker shape.
   /// </summary>
-  public class CaseWorkerFigure : AbstractFigure
+  public partial class CaseWorkerFigure : AbstractFigure
   {
     RectangleF radius;
     float w;

@@ -8,7 +8,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml
   /// <summary>
   /// The geomertic figure for a component shape.
   /// </summary>
-  public class ComponentFigure : AbstractFigure
+  public partial class ComponentFigure : AbstractFigure
   {
     RectangleF boxLeft;
     RectangleF boxTop;
