@@ -46,7 +46,7 @@ using Elrevia.SCI;
       IPatternProperty propertyRoot = GetStatement().getInProperty("parent");
       if (propertyRoot == null)
       {
-        GetStatement().getService().addErrorMessage(Record.ELEMENT,
+        GetStatement().GetLog().AddError(ErrorSeverity.Error,
           PatternResources.GetString("$error_bad_value"),
           "parent", GetStatement().Number);
         return false;
@@ -55,7 +55,7 @@ using Elrevia.SCI;
       parent = propertyRoot.Operation.Value.Value as Entity;
       if (parent == null)
       {
-        GetStatement().getService().addErrorMessage(Record.ELEMENT,
+        GetStatement().GetLog().AddError(ErrorSeverity.Error,
           PatternResources.GetString("$error_bad_value"),
           "parent", GetStatement().Number);
         return false;
@@ -63,12 +63,12 @@ using Elrevia.SCI;
 
       // Registers the parent as the create-service root before the metaclass is resolved, so it is
       // set even if later steps fail.
-      GetStatement().getService().setCreateServiceRoot(parent);
+      GetStatement().GetLog().setCreateServiceRoot(parent);
 
       IPatternProperty createKindProperty = GetStatement().getInProperty("shapetype");
       if (createKindProperty == null)
       {
-        GetStatement().getService().addErrorMessage(Record.ELEMENT,
+        GetStatement().GetLog().AddError(ErrorSeverity.Error,
           PatternResources.GetString("$error_bad_value"),
           "shapetype", GetStatement().Number);
         return false;
@@ -128,7 +128,7 @@ using Elrevia.SCI;
           
           // An element already claimed by another statement in this run is not reused, so a fresh
           // one is created instead.
-          if (GetStatement().getService().isElementUsed(createdEntity))
+          if (GetStatement().GetLog().isElementUsed(createdEntity))
           {
             createdEntity = null;
           }
@@ -150,7 +150,7 @@ using Elrevia.SCI;
           
             // Marking the new element as used keeps later statements with UseExistent from picking
             // it up again.
-            GetStatement().getService().markElementUsed(createdEntity);
+            GetStatement().GetLog().markElementUsed(createdEntity);
           }
           catch (Exception)
           {
@@ -160,7 +160,7 @@ using Elrevia.SCI;
         if (createdEntity == null)
 		    {
           String msgReference = parent.getUniqueName().getMetaclass() + ".createChildEntity(" + metaclass + ")";
-          GetStatement().getService().addErrorMessage(Record.ELEMENT, PatternResources.GetFormattedString("$error_create_failed", metaclass), msgReference, GetStatement().Number.ToString());
+          GetStatement().GetLog().AddError(ErrorSeverity.Error, PatternResources.GetFormattedString("$error_create_failed", metaclass), msgReference, GetStatement().Number.ToString());
         }
 		    else
 		    {		            
@@ -247,8 +247,8 @@ using Elrevia.SCI;
             }
           }
 
-          GetStatement().getService().CreatedElement = createdEntity;
-          GetStatement().getService().setStatementElement(GetStatement().Number, createdEntity);
+          GetStatement().GetLog().CreatedElement = createdEntity;
+          GetStatement().GetLog().setStatementElement(GetStatement().Number, createdEntity);
           
           Reference reference = null;
           bool diagramHandled = false;
@@ -263,7 +263,7 @@ using Elrevia.SCI;
           // the stored position is kept.
           bool applyToDefault = retVal;
           // If the new element is a namespace element and lives directly in a diagram not as child of another element
-          if (GetStatement().getService().ClassDiagram != null &&
+          if (GetStatement().GetLog().ClassDiagram != null &&
             SourceMetaclasses.IsSourceAndNamespace(metaclass))
           {
             // Namespace elements created under a Package or Project that owns the active class
@@ -276,20 +276,20 @@ using Elrevia.SCI;
               Entity realParent = null;
               
               if ("Project".Equals(parentMeta))
-                realParent = ModelSearchHelper.FindParentByMetaclass(GetStatement().getService().ClassDiagram as Entity, "Project", true);
+                realParent = ModelSearchHelper.FindParentByMetaclass(GetStatement().GetLog().ClassDiagram as Entity, "Project", true);
               else
-                realParent = ModelSearchHelper.FindParentByMetaclass(GetStatement().getService().ClassDiagram as Entity, "Package", true);
+                realParent = ModelSearchHelper.FindParentByMetaclass(GetStatement().GetLog().ClassDiagram as Entity, "Package", true);
               
               if (realParent != null &&
                 parent.getUniqueName().getID() == realParent.getUniqueName().getID())
               {
               
                 Reference reference2Element = null;
-                if ("Class Diagram".Equals(((ReferenceCollection)GetStatement().getService().ClassDiagram).getUniqueName().getMetaclass()))
+                if ("Class Diagram".Equals(((ReferenceCollection)GetStatement().GetLog().ClassDiagram).getUniqueName().getMetaclass()))
                 {
                   if (retVal)
                     reference = getDiagramReference(
-                        (Reference)GetStatement().getService().ClassDiagram, 
+                        (Reference)GetStatement().GetLog().ClassDiagram, 
                         false);
                   
                   // No existing reference was found in a class diagram, so the new reference is
@@ -305,7 +305,7 @@ using Elrevia.SCI;
                 
                 if (reference == null)
                 {
-                  reference = ((Reference)GetStatement().getService().ClassDiagram).addReference(createdEntity, reference2Element);
+                  reference = ((Reference)GetStatement().GetLog().ClassDiagram).addReference(createdEntity, reference2Element);
                   // A new reference gets the requested bounds even when the element was reused.
                   applyToDefault = false;
                 }
@@ -355,9 +355,9 @@ using Elrevia.SCI;
       if ("Package".Equals(parent.getUniqueName().getMetaclass()) ||
         "Project".Equals(parent.getUniqueName().getMetaclass()))
       {
-        if (!SourceMetaclasses.IsSourceAndNamespace(metaclass) && GetStatement().getService().ClassDiagram != null)
+        if (!SourceMetaclasses.IsSourceAndNamespace(metaclass) && GetStatement().GetLog().ClassDiagram != null)
         {
-          return getDiagramReference((Reference)(GetStatement().getService().ClassDiagram as ReferenceCollection), true);
+          return getDiagramReference((Reference)(GetStatement().GetLog().ClassDiagram as ReferenceCollection), true);
         }
         ReferenceCollectionEnumeration childRefCollections = ((Container)parent).childReferenceCollections();
         while (childRefCollections.hasMoreElements())
@@ -482,8 +482,8 @@ using Elrevia.SCI;
             // "10,20,100,50" with origin (200,300) becomes "210,320,100,50".
             if (reference.getParent() is ReferenceCollection)
             {
-              x += GetStatement().getService().InvocationRectangle.Left;
-              y += GetStatement().getService().InvocationRectangle.Top;
+              x += GetStatement().GetLog().InvocationRectangle.Left;
+              y += GetStatement().GetLog().InvocationRectangle.Top;
             }
             
             values[0] = x.ToString();
@@ -625,8 +625,8 @@ using Elrevia.SCI;
         {
           // Non-namespace elements go into the active class diagram when there is one, otherwise
           // into the parent's Package Diagram.
-          if (!SourceMetaclasses.IsSourceAndNamespace(metaclass) && GetStatement().getService().ClassDiagram != null)
-            createTarget = GetStatement().getService().ClassDiagram as ReferenceCollection;
+          if (!SourceMetaclasses.IsSourceAndNamespace(metaclass) && GetStatement().GetLog().ClassDiagram != null)
+            createTarget = GetStatement().GetLog().ClassDiagram as ReferenceCollection;
           
           Entity newDescriptor = createCreatedEntity((Entity)createTarget);
     
@@ -697,7 +697,7 @@ using Elrevia.SCI;
       Entity source = doSource("client");
       if (source == null)
       {
-        GetStatement().getService().addErrorMessage(Record.ELEMENT,
+        GetStatement().GetLog().AddError(ErrorSeverity.Error,
           PatternResources.GetString("$error_bad_value"),
           "client", GetStatement().Number);
           return linkOwnerEntity;
@@ -706,7 +706,7 @@ using Elrevia.SCI;
       Entity dest = doSource("supplier");
       if (dest == null)
       {
-        GetStatement().getService().addErrorMessage(Record.ELEMENT,
+        GetStatement().GetLog().AddError(ErrorSeverity.Error,
           PatternResources.GetString("$error_bad_value"),
           "supplier", GetStatement().Number);
           return linkOwnerEntity;
@@ -877,7 +877,7 @@ using Elrevia.SCI;
 
 	    private void doOutDefinitions()
 	    {
-	        GetStatement().getService().setCreatedElement(createdEntity);
+	        GetStatement().GetLog().CreatedElement = createdEntity;
 	        IPatternProperty objProperty = GetStatement().getOutProperty("Result");
 	        if (objProperty != null)
 	            objProperty.Operation.Value.Value = createdEntity;

@@ -18,7 +18,7 @@ internal partial class DesignTreeBuilder
 		{
 			return;
 		}
-		DesignTreeNode tmp = nodeData.CreateChild();
+		DesignTreeNode tmp = nodeData.AddChild();
 		// The new node's visibility comes from the combo box's SelectedIndex, so it is set before
 		// the caption is read.
 		SetVisibility(tmp, cmbControlVisibility.SelectedIndex);

@@ -9,12 +9,13 @@ internal partial class DesignTreeNode
 	private ArrayList children;
 
 	/// <summary>
-	/// The root always has Input, Output, Locals and Body as its children, in that order; code that
-	/// reads children by index depends on this.
+	/// The root always has General, Input, Output, Locals and Body as its children, in that order;
+	/// code that reads children by index depends on this.
 	/// </summary>
 	public static DesignTreeNode CreateRoot()
 	{
 		DesignTreeNode root = new DesignTreeNode(null, NodeKind.Root, null);
+		root.children.Add(new DesignTreeNode(root, NodeKind.General, null));
 		root.children.Add(new DesignTreeNode(root, NodeKind.Input, null));
 		root.children.Add(new DesignTreeNode(root, NodeKind.Output, null));
 		root.children.Add(new DesignTreeNode(root, NodeKind.Locals, null));

@@ -39,6 +39,6 @@ class ElementPlacement
 	{
 		originLeft = this.left - originLeft;
 		originTop = this.top - originTop;
-		this.property.Description("" + originLeft + "," + originTop + this.size);
+		this.property.Description = "" + originLeft + "," + originTop + this.size;
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Elrevia.Together.DesignPatterns;
 using Elrevia.Together.DesignPatterns.Core.Templet.Compiler;
 
 /// <summary>

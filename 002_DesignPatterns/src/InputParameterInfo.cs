@@ -29,6 +29,7 @@ internal class InputParameterInfo : IInputParameter
 
 	public string Name { get { return m_sName; } }
 	public int Kind { get { return m_nKind; } }
+	public ValueKind Type { get { return m_nKind == 2 ? ValueKind.ModelElement : ValueKind.String; } }
 	public string DisplayName { get { return m_sDisplayName; } }
 	public string Description { get { return m_sDescription; } }
 	public object DefaultValue { get { return m_objDefaultValue; } }

@@ -127,7 +127,7 @@ internal class MetaInfoCollector
 		{
 			string[] childNodes = mi.ChildNodes;
 			string[] links = mi.OutgoingLinks;
-			MetaInfoCategory cat = mi.TheMetaCategory;
+			string cat = mi.TheMetaCategory;
 			// A null array counts as zero, but neither count is stored or returned.
 			int count1 = (childNodes == null) ? 0 : childNodes.Length;
 			int count2 = (links == null) ? 0 : links.Length;

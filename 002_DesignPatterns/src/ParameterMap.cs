@@ -35,14 +35,6 @@ internal class ParameterMap
 /// <summary>
 /// A value a templet hands back after it has run.
 /// </summary>
-internal interface IOutputParameter
+internal interface IOutputParameter : IVariable
 {
-	string Name
-	{
-		get;
-	}
-	object Value
-	{
-		get;
-	}
 }

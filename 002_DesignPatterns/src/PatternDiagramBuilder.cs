@@ -84,7 +84,7 @@ partial class PatternDiagramBuilder
 	public void GeneratePattern(TemplateParameterList parameters, bool addPatternShape)
 	{
 		// Leaving early keeps a tree the user has already edited from being rebuilt over.
-		if ((this.parametersNode.ChildCount() + this.outputsNode.ChildCount() + this.elementsNode.ChildCount()) > 0)
+		if ((this.parametersNode.ChildCount + this.outputsNode.ChildCount + this.elementsNode.ChildCount) > 0)
 		{
 			return;
 		}
@@ -129,18 +129,18 @@ partial class PatternDiagramBuilder
 			TemplateUIParameter parameter = parameters.GetParameter(index);
 			Entity entity = parameter.Entity;
 			DesignTreeNode node = this.parametersNode.AddChild();
-			ParameterNodeData parameterData = (node.Data() as ParameterNodeData);
-			parameterData.DefaultValue(parameter.DefaultValue);
-			parameterData.Description(parameter.Description);
-			parameterData.Name(parameter.DisplayName);
-			((NamedNodeData)parameterData).Name(parameter.Name);
-			((NamedNodeData)parameterData).Type(NodeType.Parameter);
+			ParameterNodeData parameterData = (node.Data as ParameterNodeData);
+			parameterData.DefaultValue = parameter.DefaultValue;
+			parameterData.Description = parameter.Description;
+			parameterData.Name = parameter.DisplayName;
+			((NamedNodeData)parameterData).Name = parameter.Name;
+			((NamedNodeData)parameterData).Type = ValueKind.Single;
 			node = this.outputsNode.AddChild();
-			OutputNodeData outputData = (node.Data() as OutputNodeData);
-			outputData.Name(this.GetResultName(parameter));
-			outputData.Type(NodeType.Output);
-			this.resultValues[entity] = "@" + outputData.Name();
-			this.entityValues[entity] = '@' + outputData.Name();
+			OutputNodeData outputData = (node.Data as OutputNodeData);
+			outputData.Name = this.GetResultName(parameter);
+			outputData.Type = ValueKind.Single;
+			this.resultValues[entity] = "@" + outputData.Name;
+			this.entityValues[entity] = '@' + outputData.Name;
 			this.AddElement('#' + "Container", entity, parameter.Reference, parameter.UseExistent);
 		}
 		// Children are handled only after every parameter has its value. Then a child can point at
@@ -221,9 +221,9 @@ partial class PatternDiagramBuilder
 				if (!this.HasProperty(linkNode, "oldUin"))
 				{
 					DesignTreeNode propertyNode = linkNode.AddChild();
-					TypedNodeData propertyData = (propertyNode.Data() as TypedNodeData);
-					propertyData.Name("oldUin");
-					propertyData.Description(uin + "_old_uin");
+					TypedNodeData propertyData = (propertyNode.Data as TypedNodeData);
+					propertyData.Name = "oldUin";
+					propertyData.Description = uin + "_old_uin";
 				}
 			}
 		}
@@ -343,13 +343,13 @@ partial class PatternDiagramBuilder
 				{
 					typeName = StringUtil.replaceTypeReference(typeName, this.typeReplacements);
 				}
-				if (propertyData.Description().Length == 0)
+				if (propertyData.Description.Length == 0)
 				{
-					propertyData.Description(typeName);
+					propertyData.Description = typeName;
 				}
 				else
 				{
-					propertyData.Description(propertyData.Description() + ", " + typeName);
+					propertyData.Description = propertyData.Description + ", " + typeName;
 				}
 			}
 		}
@@ -380,26 +380,26 @@ partial class PatternDiagramBuilder
 		}
 		DesignTreeNode linkNode = this.elementsNode.AddChild();
 		this.linkNodes[link] = linkNode;
-		ValueNodeData linkData = linkNode.Data() as ValueNodeData;
-		linkData.Kind(ElementKind.Shape);
-		linkData.IsChecked(this.existentEntities.ContainsKey(container));
+		ValueNodeData linkData = linkNode.Data as ValueNodeData;
+		linkData.Kind = ViewLocation.Shape;
+		linkData.IsChecked = this.existentEntities.ContainsKey(container);
 		DesignTreeNode propertyNode = linkNode.AddChild();
-		TypedNodeData propertyData = propertyNode.Data() as TypedNodeData;
-		propertyData.Name("parent");
-		propertyData.Description(this.entityValues[container] as String);
+		TypedNodeData propertyData = propertyNode.Data as TypedNodeData;
+		propertyData.Name = "parent";
+		propertyData.Description = this.entityValues[container] as String;
 		propertyNode = linkNode.AddChild();
-		propertyData = propertyNode.Data() as TypedNodeData;
-		propertyData.Name("client");
-		propertyData.Description(this.entityValues[client] as String);
+		propertyData = propertyNode.Data as TypedNodeData;
+		propertyData.Name = "client";
+		propertyData.Description = this.entityValues[client] as String;
 		propertyNode = linkNode.AddChild();
-		propertyData = propertyNode.Data() as TypedNodeData;
-		propertyData.Name("supplier");
-		propertyData.Description(this.entityValues[supplier] as String);
+		propertyData = propertyNode.Data as TypedNodeData;
+		propertyData.Name = "supplier";
+		propertyData.Description = this.entityValues[supplier] as String;
 		propertyNode = linkNode.AddChild();
-		propertyData = propertyNode.Data() as TypedNodeData;
-		propertyData.Name("shapetype");
+		propertyData = propertyNode.Data as TypedNodeData;
+		propertyData.Name = "shapetype";
 
-		propertyData.Description(MetaInfoRegistry.GetKeyByMetaclass(metaclass));
+		propertyData.Description = MetaInfoRegistry.GetKeyByMetaclass(metaclass);
 		for (int index = 0; index < patternMetaMetaclass.Count; index++)
 		{
 			IPatternMetaProperty patternMetaProperty = patternMetaMetaclass[index];
@@ -409,9 +409,9 @@ partial class PatternDiagramBuilder
 			{
 				value = patternMetaProperty.GetPersistentValue(value);
 				propertyNode = linkNode.AddChild();
-				propertyData = propertyNode.Data() as TypedNodeData;
-				propertyData.Name(persistentId);
-				propertyData.Description(value);
+				propertyData = propertyNode.Data as TypedNodeData;
+				propertyData.Name = persistentId;
+				propertyData.Description = value;
 			}
 		}
 	}
@@ -428,34 +428,34 @@ partial class PatternDiagramBuilder
 			return;
 		}
 		DesignTreeNode node = this.elementsNode.AddChild();
-		ValueNodeData nodeData = node.Data() as ValueNodeData;
-		nodeData.Kind(ElementKind.Shape);
+		ValueNodeData nodeData = node.Data as ValueNodeData;
+		nodeData.Kind = ViewLocation.Shape;
 		DesignTreeNode propertyNode = node.AddChild();
-		TypedNodeData propertyData = propertyNode.Data() as TypedNodeData;
-		propertyData.Name("parent");
-		propertyData.Description('#' + "Container");
+		TypedNodeData propertyData = propertyNode.Data as TypedNodeData;
+		propertyData.Name = "parent";
+		propertyData.Description = '#' + "Container";
 		propertyNode = node.AddChild();
-		propertyData = propertyNode.Data() as TypedNodeData;
-		propertyData.Name("shapetype");
-		propertyData.Description(MetaInfoRegistry.GetKeyByMetaclass("Pattern"));
+		propertyData = propertyNode.Data as TypedNodeData;
+		propertyData.Name = "shapetype";
+		propertyData.Description = MetaInfoRegistry.GetKeyByMetaclass("Pattern");
 		propertyNode = node.AddChild();
-		propertyData = propertyNode.Data() as TypedNodeData;
-		propertyData.Name("name");
-		propertyData.Description(this.generalData.Name());
+		propertyData = propertyNode.Data as TypedNodeData;
+		propertyData.Name = "name";
+		propertyData.Description = this.generalData.Name;
 		propertyNode = node.AddChild();
-		propertyData = propertyNode.Data() as TypedNodeData;
-		propertyData.Name("patternUPID");
-		propertyData.Description(this.generalData.Upid());
+		propertyData = propertyNode.Data as TypedNodeData;
+		propertyData.Name = "patternUPID";
+		propertyData.Description = this.generalData.Upid;
 		String resultName = "Result_FirstClassCitizen";
 		propertyNode = node.AddChild();
-		propertyData = propertyNode.Data() as TypedNodeData;
-		propertyData.Kind(PropertyKind.Result);
-		propertyData.Name("Result");
-		propertyData.Description('@' + resultName);
+		propertyData = propertyNode.Data as TypedNodeData;
+		propertyData.Kind = ContainerKind.Result;
+		propertyData.Name = "Result";
+		propertyData.Description = '@' + resultName;
 		node = this.outputsNode.AddChild();
-		OutputNodeData outputData = node.Data() as OutputNodeData;
-		outputData.Name(resultName);
-		outputData.Type(NodeType.Output);
+		OutputNodeData outputData = node.Data as OutputNodeData;
+		outputData.Name = resultName;
+		outputData.Type = ValueKind.Single;
 		for (int j = 0; j < parameters.Count(); j++)
 		{
 			TemplateUIParameter now = parameters.GetParameter(j);
@@ -464,28 +464,28 @@ partial class PatternDiagramBuilder
 					|| "Interface".Equals(entity.getUniqueName().getMetaclass()))
 			{
 				node = this.elementsNode.AddChild();
-				nodeData = node.Data() as ValueNodeData;
-				nodeData.Kind(ElementKind.Shape);
+				nodeData = node.Data as ValueNodeData;
+				nodeData.Kind = ViewLocation.Shape;
 				propertyNode = node.AddChild();
-				propertyData = propertyNode.Data() as TypedNodeData;
-				propertyData.Name("parent");
-				propertyData.Description('@' + resultName);
+				propertyData = propertyNode.Data as TypedNodeData;
+				propertyData.Name = "parent";
+				propertyData.Description = '@' + resultName;
 				propertyNode = node.AddChild();
-				propertyData = propertyNode.Data() as TypedNodeData;
-				propertyData.Name("client");
-				propertyData.Description('@' + resultName);
+				propertyData = propertyNode.Data as TypedNodeData;
+				propertyData.Name = "client";
+				propertyData.Description = '@' + resultName;
 				propertyNode = node.AddChild();
-				propertyData = propertyNode.Data() as TypedNodeData;
-				propertyData.Name("supplier");
-				propertyData.Description(this.GetResultValue(entity));
+				propertyData = propertyNode.Data as TypedNodeData;
+				propertyData.Name = "supplier";
+				propertyData.Description = this.GetResultValue(entity);
 				propertyNode = node.AddChild();
-				propertyData = propertyNode.Data() as TypedNodeData;
-				propertyData.Name("shapetype");
-				propertyData.Description(MetaInfoRegistry.GetKeyByMetaclass("Pattern Link"));
+				propertyData = propertyNode.Data as TypedNodeData;
+				propertyData.Name = "shapetype";
+				propertyData.Description = MetaInfoRegistry.GetKeyByMetaclass("Pattern Link");
 				propertyNode = node.AddChild();
-				propertyData = propertyNode.Data() as TypedNodeData;
-				propertyData.Name("supplierRole");
-				propertyData.Description("_" + now.Name);
+				propertyData = propertyNode.Data as TypedNodeData;
+				propertyData.Name = "supplierRole";
+				propertyData.Description = "_" + now.Name;
 			}
 		}
 	}
@@ -542,38 +542,38 @@ partial class PatternDiagramBuilder
 			return;
 		}
 		DesignTreeNode elementNode = this.elementsNode.AddChild();
-		ValueNodeData elementData = elementNode.Data() as ValueNodeData;
-		elementData.Kind(ElementKind.Shape);
-		elementData.IsChecked(useExistent);
+		ValueNodeData elementData = elementNode.Data as ValueNodeData;
+		elementData.Kind = ViewLocation.Shape;
+		elementData.IsChecked = useExistent;
 		this.elementNodes[entity] = elementNode;
 		if (!this.entityValues.ContainsKey(entity))
 		{
-			// elementData.Value() is read right after the node is created, so it must already be
+			// elementData.Value is read right after the node is created, so it must already be
 			// set by AddChild.
-			this.entityValues.Add(entity, "#Get(" + elementData.Value() + ",default)");
+			this.entityValues.Add(entity, "#Get(" + elementData.Value + ",default)");
 		}
 		if (useExistent)
 		{
 			this.existentEntities[entity] = useExistent;
 		}
 		DesignTreeNode propertyNode = elementNode.AddChild();
-		TypedNodeData propertyData = propertyNode.Data() as TypedNodeData;
-		propertyData.Name("parent");
-		propertyData.Description(parentValue);
+		TypedNodeData propertyData = propertyNode.Data as TypedNodeData;
+		propertyData.Name = "parent";
+		propertyData.Description = parentValue;
 		propertyNode = elementNode.AddChild();
-		propertyData = propertyNode.Data() as TypedNodeData;
-		propertyData.Name("shapetype");
-		propertyData.Description(MetaInfoRegistry.GetKeyByMetaclass(metaclass));
+		propertyData = propertyNode.Data as TypedNodeData;
+		propertyData.Name = "shapetype";
+		propertyData.Description = MetaInfoRegistry.GetKeyByMetaclass(metaclass);
 		if (MetaInfoRegistry.IsLinkMetaclass(entity.getUniqueName().getMetaclass()))
 		{
 			propertyNode = elementNode.AddChild();
-			propertyData = propertyNode.Data() as TypedNodeData;
-			propertyData.Name("client");
-			propertyData.Description(parentValue);
+			propertyData = propertyNode.Data as TypedNodeData;
+			propertyData.Name = "client";
+			propertyData.Description = parentValue;
 			propertyNode = elementNode.AddChild();
-			propertyData = propertyNode.Data() as TypedNodeData;
-			propertyData.Name("supplier");
-			propertyData.Description('#' + "Supplier");
+			propertyData = propertyNode.Data as TypedNodeData;
+			propertyData.Name = "supplier";
+			propertyData.Description = '#' + "Supplier";
 		}
 		for (int index = 0; index < patternMetaMetaclass.Count; index++)
 		{
@@ -640,9 +640,9 @@ partial class PatternDiagramBuilder
 						}
 					}
 					propertyNode = elementNode.AddChild();
-					propertyData = propertyNode.Data() as TypedNodeData;
-					propertyData.Name(persistentId);
-					propertyData.Description(value);
+					propertyData = propertyNode.Data as TypedNodeData;
+					propertyData.Name = persistentId;
+					propertyData.Description = value;
 				}
 			}
 		}
@@ -696,9 +696,9 @@ partial class PatternDiagramBuilder
 								}
 								linkedValue = patternMetaProperty.GetPersistentValue(linkedValue);
 								propertyNode = elementNode.AddChild();
-								propertyData = propertyNode.Data() as TypedNodeData;
-								propertyData.Name("link." + linkedPersistentId);
-								propertyData.Description(linkedValue);
+								propertyData = propertyNode.Data as TypedNodeData;
+								propertyData.Name = "link." + linkedPersistentId;
+								propertyData.Description = linkedValue;
 							}
 						}
 					}
@@ -713,9 +713,9 @@ partial class PatternDiagramBuilder
 				Rectangle bounds = BoundsUtil.createPositionsFromBounds(boundsText);
 				String size = "," + bounds.Width + "," + bounds.Height;
 				propertyNode = elementNode.AddChild();
-				propertyData = propertyNode.Data() as TypedNodeData;
-				propertyData.Name("positions");
-				propertyData.Description(boundsText);
+				propertyData = propertyNode.Data as TypedNodeData;
+				propertyData.Name = "positions";
+				propertyData.Description = boundsText;
 				// Only shapes placed directly on a diagram are moved to relative positions. Nested
 				// shapes keep their original bounds text.
 				if (reference.getParent() is ReferenceCollection)
@@ -729,9 +729,9 @@ partial class PatternDiagramBuilder
 				if (backgroundColor.Length > 0)
 				{
 					propertyNode = elementNode.AddChild();
-					propertyData = propertyNode.Data() as TypedNodeData;
-					propertyData.Name("backgroundColor");
-					propertyData.Description(backgroundColor);
+					propertyData = propertyNode.Data as TypedNodeData;
+					propertyData.Name = "backgroundColor";
+					propertyData.Description = backgroundColor;
 				}
 			}
 			String foregroundColor = reference.getPropertyValue("foreground_color");
@@ -740,9 +740,9 @@ partial class PatternDiagramBuilder
 				if (foregroundColor.Length > 0)
 				{
 					propertyNode = elementNode.AddChild();
-					propertyData = propertyNode.Data() as TypedNodeData;
-					propertyData.Name("foregroundColor");
-					propertyData.Description(foregroundColor);
+					propertyData = propertyNode.Data as TypedNodeData;
+					propertyData.Name = "foregroundColor";
+					propertyData.Description = foregroundColor;
 				}
 			}
 		}
@@ -750,10 +750,10 @@ partial class PatternDiagramBuilder
 		if (parentValue.Equals('#' + "Container"))
 		{
 			propertyNode = elementNode.AddChild();
-			propertyData = propertyNode.Data() as TypedNodeData;
-			propertyData.Kind(PropertyKind.Result);
-			propertyData.Name("Result");
-			propertyData.Description(this.GetResultValue(entity));
+			propertyData = propertyNode.Data as TypedNodeData;
+			propertyData.Kind = ContainerKind.Result;
+			propertyData.Name = "Result";
+			propertyData.Description = this.GetResultValue(entity);
 		}
 	}
 

@@ -1,28 +1,30 @@
-using System;
-
 /// <summary>
-/// The engine that loads, compiles and runs templets. The templet compiler is not part of this
-/// build, so each step refuses.
+/// The engine that loads, compiles and runs templets.
 /// </summary>
 internal class PatternEngine : IPatternEngine
 {
+	/// <summary>
+	/// A context for the registered templet; a UPID the registry does not know gives a context
+	/// that is not loaded.
+	/// </summary>
 	public IPatternContext CreateContext(string sUPID)
 	{
-		throw new NotSupportedException("The templet compiler is not part of this build.");
+		IRegistryItem objItem = PatternRegistry.GetRegistry().FindItem(sUPID);
+		return new CompileContext(sUPID, objItem == null ? null : objItem.Path);
 	}
 
 	public bool Compile(IPatternContext objContext)
 	{
-		throw new NotSupportedException("The templet compiler is not part of this build.");
+		return objContext.IsLoaded && ((CompileContext)objContext).Compile();
 	}
 
 	public bool Execute(IPatternContext objContext)
 	{
-		throw new NotSupportedException("The templet compiler is not part of this build.");
+		return objContext.IsCompiled && ((CompileContext)objContext).Execute();
 	}
 
 	public IPatternContext CreateTemporaryContext(string sFileName)
 	{
-		throw new NotSupportedException("The templet compiler is not part of this build.");
+		return new CompileContext(null, sFileName);
 	}
 }

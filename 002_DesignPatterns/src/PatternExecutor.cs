@@ -14,7 +14,7 @@ internal partial class PatternExecutor : StatementExecutor {
 		bool blnResult = false;
 		IPatternProperty objPropertyUpid = base.GetStatement().getInProperty("upid");
 		if (objPropertyUpid == null) {
-			base.GetStatement().GetLog().AddError(ErrorLevel.Error, PatternResources.GetString("$error_bad_value"), "upid", base.GetStatement().Number);
+			base.GetStatement().GetLog().AddError(ErrorSeverity.Error, PatternResources.GetString("$error_bad_value"), "upid", base.GetStatement().Number);
 		} else {
 			String sUpid = objPropertyUpid.Operation.Value.Value as String;
 			IRegistryItem objImpl = PatternRegistry.GetRegistry().FindItem(sUpid);
@@ -78,7 +78,7 @@ internal partial class PatternExecutor : StatementExecutor {
 			IPatternProperty objProperty = base.GetStatement().getOutProperty(index);
 			String sName = objProperty.Name;
 			if ("Result".Equals(sName)) {
-				objProperty.Operation.Value.Value = objImpl.GetProperties()["$out_element"];
+				objProperty.Operation.Value.Value = objImpl.GetProperties()["$out_element"] is int ? Elrevia.Together.OpenAPI3.Model.Elements.ModelAccess.getInstance().findElement((int)objImpl.GetProperties()["$out_element"]) : null;
 			}
 		}
 		return blnVerified;

@@ -42,10 +42,10 @@ internal class PatternHarvester //Factory
             if (flg) {
                 // result must be a Container, or the cast throws.
                 Entity pattern = ((Container)result).createChildEntity("Pattern", null);
-                pattern.setPropertyValue("PatternUPID", props.UPID);
-                pattern.setPropertyValue("$name", props.Name);
                 if (pattern != null)
                 {
+                    pattern.setPropertyValue("PatternUPID", props.UPID);
+                    pattern.setPropertyValue("$name", props.Name);
                     for (int i = 0; i < participants.Count; i++)
                     {
                         String role = participants.GetRole(i);

@@ -245,8 +245,10 @@ partial class PatternItem : GlobalizedObject, IRegistryItem
     {
       m_v_bEnabled = PatternNameMap.ParseBool (sEnabled);
     }
-    // The sets are merged into, not cleared, so loading twice into one item keeps the earlier
-    // entries.
+    // The sets are cleared first, so loading again into one item drops the earlier entries.
+    m_v_htDiagrams.Clear ();
+    m_v_htSupportedShapetypes.Clear ();
+    m_v_htCreatedShapetypes.Clear ();
     SplitInto (GetValue (props, "diagrams"), m_v_htDiagrams);
     SplitInto (GetValue (props, "containerMetaclasses"), m_v_htSupportedShapetypes);
     SplitInto (GetValue (props, "createdMetaclasses"), m_v_htCreatedShapetypes);

@@ -15,7 +15,7 @@ using Elrevia.Together.OpenAPI3.Notify;
 using static Elrevia.Together.InternalAPI.License.LicenseManagerAccess;
 
 
-class PatternPlugin : INotificationListener, Elrevia.Together.OpenAPI3.Extensibility.ITogetherPlugin
+public class PatternPlugin : INotificationListener, Elrevia.Together.OpenAPI3.Extensibility.ITogetherPlugin
 {
 	#region ITogetherPlugin implementaion
 

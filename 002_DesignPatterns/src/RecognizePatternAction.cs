@@ -104,8 +104,8 @@ internal class RecognizePatternAction : PatternActionBase
         if (language == null)
             return false;
 
-        // Null when IsApplicable has not yet cached templates for this language.
-        ArrayList templates = myTemplatesByLanguage[language] as ArrayList;
+        // Null when IsApplicable has not yet cached templates for this language and diagram.
+        ArrayList templates = myTemplatesByLanguage[language + "/" + context.DiagramMetaclass] as ArrayList;
         if (templates == null)
             return false;
 
@@ -222,12 +222,12 @@ internal class RecognizePatternAction : PatternActionBase
         if (language == null)
             return false;
 
-        // Templates are filtered from the first diagram checked for a language, so its diagram
-        // metaclass decides the cached list for every later diagram of that language.
-        if (!myTemplatesByLanguage.ContainsKey(language))
-            myTemplatesByLanguage[language] = FilterTemplates(objContext);
+        // Templates are filtered by language and diagram metaclass, and cached per pair.
+        string key = language + "/" + objContext.DiagramMetaclass;
+        if (!myTemplatesByLanguage.ContainsKey(key))
+            myTemplatesByLanguage[key] = FilterTemplates(objContext);
 
-        ArrayList templates = myTemplatesByLanguage[language] as ArrayList;
+        ArrayList templates = myTemplatesByLanguage[key] as ArrayList;
         // Disabled when no enabled template for this language has a harvest fact.
         if (templates.Count == 0)
             return false;

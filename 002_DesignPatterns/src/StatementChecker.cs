@@ -3,7 +3,7 @@ using System.Collections.Specialized;
 using Elrevia.Together.DesignPatterns.Core.Templet.Compiler;
 using Elrevia.Together.OpenAPI3.DesignPatterns.Templet;
 
-internal class StatementChecker {
+internal partial class StatementChecker {
     private Statement statement;
 
     public StatementChecker(Statement objStatement) {
@@ -51,7 +51,7 @@ internal class StatementChecker {
     /// </summary>
     private bool CheckEndForeach() {
         if (statement.InPropertyCount > 0 || statement.OutPropertyCount > 0) {
-            statement.GetContext().GetChecker().ReportError(PatternResources.GetFormattedString("$error_bad_endforeach", statement.Number.ToString()), "", statement.Number.ToString());
+            statement.GetLog().GetChecker().ReportError(PatternResources.GetFormattedString("$error_bad_endforeach", statement.Number.ToString()), "", statement.Number.ToString());
             return false;
         }
         return (true);
@@ -59,7 +59,7 @@ internal class StatementChecker {
 
     private bool CheckEndIfdef() {
         if (statement.InPropertyCount > 0 || statement.OutPropertyCount > 0) {
-            statement.GetContext().GetChecker().ReportError(PatternResources.GetFormattedString("$error_bad_endifdef", statement.Number.ToString()), "", statement.Number.ToString());
+            statement.GetLog().GetChecker().ReportError(PatternResources.GetFormattedString("$error_bad_endifdef", statement.Number.ToString()), "", statement.Number.ToString());
             return false;
         }
         return (true);
@@ -73,7 +73,7 @@ internal class StatementChecker {
         while (objEnumerator.MoveNext()) {
             String sPropertyName = objEnumerator.Current;
             if (statement.getInProperty(sPropertyName) == null) {
-                statement.GetContext().GetChecker().ReportError(PatternResources.GetString("$error_in_required"), statement.Number.ToString(), sPropertyName);
+                statement.GetLog().GetChecker().ReportError(PatternResources.GetString("$error_in_required"), statement.Number.ToString(), sPropertyName);
                 bSuccess = false;
                 break;
             }

@@ -14,14 +14,14 @@ internal abstract class StatementExecutor {
 		try {
 			blnResult = DoExecute();
 		} catch (Exception objException) {
-			statement.GetLog().AddError(ErrorLevel.Error, PatternResources.GetString("$error_exception"), objException.Message, objException.StackTrace);
+			statement.GetLog().AddError(ErrorSeverity.Error, PatternResources.GetString("$error_exception"), objException.Message, objException.StackTrace);
 			blnResult = false;
 		}
 		return blnResult;
 	}
 	
 	internal void ReportException(Exception objException) {
-		statement.GetLog().AddError(ErrorLevel.Error, PatternResources.GetString("$error_exception"), objException.Message, objException.StackTrace);
+		statement.GetLog().AddError(ErrorSeverity.Error, PatternResources.GetString("$error_exception"), objException.Message, objException.StackTrace);
 	}
 	
 	/// <summary>

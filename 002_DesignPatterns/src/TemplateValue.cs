@@ -9,7 +9,7 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 	/// of several arguments, or a single argument passed through.
 	/// </summary>
 	[System.Reflection.DefaultMemberAttribute("Item")]
-	internal class TemplateValue : IPatternValue {
+	internal partial class TemplateValue : IPatternValue {
 		public TemplateValue(PropertyItem objOwner, String sSourceText) {
 			owner = objOwner;
 			sourceText = sSourceText;
@@ -60,7 +60,7 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 						// One unresolved macro logs an error and makes the whole value null rather
 						// than a partly filled template.
 						if (sValue == null) {
-							GetLog().AddError(ErrorLevel.Error,
+							GetLog().AddError(ErrorSeverity.Error,
 								PatternResources.GetString("$error_null_concat"),
 								objMacro.GetSource(), GetSourceText());
 							sText = null;
@@ -75,7 +75,7 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 						ParameterValue objMacro = GetArgument(index);
 						String sValue = objMacro.GetValue() as String;
 						if (sValue == null) {
-							GetLog().AddError(ErrorLevel.Error,
+							GetLog().AddError(ErrorSeverity.Error,
 								PatternResources.GetString("$error_null_concat"),
 								objMacro.GetSource(), GetSourceText());
 							sText = null;
@@ -95,7 +95,7 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 				if (CanSetValue(value)) {
 					GetFirstArgument().SetValue(value);
 				} else {
-					GetLog().AddError(ErrorLevel.Error,
+					GetLog().AddError(ErrorSeverity.Error,
 						PatternResources.GetString("$error_bad_set_value"),
 						""+value, GetSourceText());
 				}

@@ -225,6 +225,10 @@ internal interface IVariable
 	{
 		get;
 	}
+	ValueKind Type
+	{
+		get;
+	}
 	object Value
 	{
 		get;

@@ -19,7 +19,7 @@ internal class TransformTableWriter
 	{
 		get
 		{
-			return AppEnvironment.GetInstance ().GetLocation ("Transforms.xml");
+			return AppEnvironment.GetInstance ().GetUserFile ("Transforms.xml");
 		}
 	}
 
@@ -37,7 +37,7 @@ internal class TransformTableWriter
 			// Removes any content the document may hold so the saved file lists only the table's
 			// current transforms.
 			xmlDoc.Root.Clear ();
-			xmlDoc.Root.SetAttribute ("version", AppEnvironment.GetInstance().VersionInfo());
+			xmlDoc.Root.SetAttribute ("version", AppEnvironment.GetInstance().GetVersion());
 
 			for (var i = 0; i < table.Size(); i++)
 			{

@@ -6,7 +6,7 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 /// Value source bound to a template input, output or local variable; unlike function sources it can
 /// be assigned.
 /// </summary>
-internal class VariableValueSource : ParameterValue {
+internal partial class VariableValueSource : ParameterValue {
     private IVariable variable;
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using CaliberRmTgNet;
-using Elrevia.Together.OpenAPI3.IDECore;
 
 /// <summary>
 /// reports failures: to the log, and to the user where a command failed
@@ -24,18 +23,17 @@ internal class ErrorLogger
 	}
 
 	/// <summary>
-	/// a failed command: the message goes to the IDE's output window
+	/// a failure the user has to know of: logged, then shown in a message box
 	/// </summary>
 	public static void Error(object Sender, string Message, Exception Ex)
 	{
 		Log(Sender, Message, Ex);
-		IdeCoreAccess.IdeOutput.DefaultPane.OutputText(StringResources.Instance().GetString("addin_title") + ": " + Message, true);
+		MessageBox.Show(Message, StringResources.Instance().GetString("addin_title"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 	}
 
 	public static void ShowError(object Sender, string Message, Exception Ex)
 	{
-		Log(Sender, Message, Ex);
-		MessageBox.Show(Message, StringResources.Instance().GetString("addin_title"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+		Error(Sender, Message, Ex);
 	}
 }
 

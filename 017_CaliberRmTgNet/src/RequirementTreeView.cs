@@ -50,6 +50,14 @@ class RequirementTreeView : TraceTreeView
 	}
 
 	/// <summary>
+	/// opens the node so the requirements added under it show
+	/// </summary>
+	public void ExpandNode(TreeNode Node)
+	{
+		Node.Expand();
+	}
+
+	/// <summary>
 	/// shows a requirement just created on the server under the given node
 	/// </summary>
 	public RequirementNode AddRequirement(TreeNode Parent, RequirementKey Key)

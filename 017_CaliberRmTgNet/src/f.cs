@@ -676,7 +676,7 @@ internal class CreateReqOnServerCommand : CommandBase
             "LastProjectName", "");
 
         //add new req to parent
-        // pane.CreateTraceCommand().b(parentNode);
+        pane.CreateTraceCommand().ExpandNode(parentNode);
 
         //add new level to hierarchy
         foreach (int id in modelObjIds)

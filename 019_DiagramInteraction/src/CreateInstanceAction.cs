@@ -16,8 +16,7 @@ internal class CreateInstanceAction : BaseCreateNodeAction
     }
 
     /// <summary>
-    /// Throws if no enclosing package or project is found, since the result is used without a null
-    /// check.
+    /// Only inside a package or project that takes the metaclass.
     /// </summary>
     public override bool CanApply(IActionContext context)
     {
@@ -25,7 +24,7 @@ internal class CreateInstanceAction : BaseCreateNodeAction
 
         Element sourceModelElement = GetRealSubject(context);
         Entity diagramType = this.GetEnclosingPackage(sourceModelElement);
-        retVal = diagramType.canCreateChildEntity(ElementMetaclass, null);
+        retVal = diagramType != null && diagramType.canCreateChildEntity(ElementMetaclass, null);
 
         return retVal;
     }

@@ -45,7 +45,7 @@ internal class CreateOperationAction : ChooseOperationAction
     }
 
     /// <summary>
-    /// Always returns false, even when a child was created.
+    /// True when the operation was created and bound to the message.
     /// </summary>
     public override bool Apply(IActionContext context)
     {
@@ -60,18 +60,19 @@ internal class CreateOperationAction : ChooseOperationAction
         if (cls != null)
         {
             Entity createdOper = cls.createChildEntity(GetMetaclass(), context.Template);
-            string operation = msg.getPropertyValue("Operation");
-            string simpleName = MethodSignatureRegex.UnquoteName(operation);
-            // When the message text already matches a method signature, that signature is copied
-            // onto the new operation before the display name is written back.
-            if (MethodSignatureRegex.IsMatchingMethodSignature(createdOper, simpleName)) {
-                MethodSignatureRegex.UpdateMethodFromSignature(createdOper, simpleName);
-            }
             if (createdOper != null)
             {
+                string operation = msg.getPropertyValue("Operation");
+                string simpleName = MethodSignatureRegex.UnquoteName(operation);
+                // When the message text already matches a method signature, that signature is copied
+                // onto the new operation before the display name is written back.
+                if (MethodSignatureRegex.IsMatchingMethodSignature(createdOper, simpleName)) {
+                    MethodSignatureRegex.UpdateMethodFromSignature(createdOper, simpleName);
+                }
                 // The display name replaces the message's "Operation" text, so the signature
                 // parsed above is lost unless it was applied.
                 msg.setPropertyValue("Operation", MethodSignatureRegex.GetMethodDisplayName(createdOper, true, true));
+                retVal = true;
             }
         }
 

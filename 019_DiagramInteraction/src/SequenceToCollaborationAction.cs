@@ -46,10 +46,10 @@ internal class SequenceToCollaborationAction : BaseDiagramAction {
 	public override bool Apply(IActionContext context) {
 		bool bRetVal=false;
 		Element element=context.Subject;
-		if(element!=null) {
-			// The property is set on the subject itself, while the applicability check reads it
-			// from the diagram reference.
-			element.setPropertyValue("ViewType","Collaboration");
+		IDiagram diagram=element==null ? null : DiagramManagerAccess.Manager.getDiagram(element.getUniqueName().getID() );
+		if(diagram!=null) {
+			// Written on the diagram reference, the same entity IsApplicable reads.
+			diagram.DiagramReference.setPropertyValue("ViewType","Collaboration");
 			// The toolbox is refreshed so its tools follow the new view type.
 			ActionsAccess.ToolboxManager.Refresh();
 			bRetVal=true;

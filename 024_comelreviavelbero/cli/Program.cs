@@ -2,7 +2,8 @@
  * The command-line start of the audit: velbero FOLDER [options]. The C# files under FOLDER are read
  * into the source model, converted to the program tree and handed with the options to
  * core.Loader.startAudit. Without "--inspector" the audit inspector runs; without "--plugins" the
- * audit manifest beside the program is read.
+ * audit manifest beside the program is read. With "--report" core.misc.Loader runs the audit and
+ * hands the violations to the reporters, which write the file named with "--f".
  */
 using System.Collections.Generic;
 using com.elrevia.velbero.apt;
@@ -29,7 +30,10 @@ namespace com.elrevia.velbero.cli
 				options.AddRange(new[] { "--inspector", "Audit" });
 			if (!options.Contains("--plugins"))
 				options.AddRange(new[] { "--plugins", System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "audit", "velbero.xml") });
-			com.elrevia.velbero.core.Loader.startAudit(model, project, options.ToArray());
+			if (options.Contains("--report"))
+				com.elrevia.velbero.core.misc.Loader.startAudit(project, options.ToArray());
+			else
+				com.elrevia.velbero.core.Loader.startAudit(model, project, options.ToArray());
 		}
 	}
 }

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using CaliberRmTgNet;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.ModuleManager;
 using Elrevia.Together.OpenAPI3.Selection;
 using Starbase.CaliberRM.Interop;
 using Xunit;
@@ -26,6 +27,7 @@ namespace Elrevia.Together.Tests.Caliber
 		}
 
 		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "caliber-" + Guid.NewGuid().ToString("N"));
+		private readonly string m_directory = Directory.GetCurrentDirectory();
 		private readonly ModelSelection m_selection = new ModelSelection();
 		private readonly Entity m_project;
 		private readonly CaliberRmTgNet.Control m_control;
@@ -42,7 +44,7 @@ namespace Elrevia.Together.Tests.Caliber
 			Config.GetInstance().SetProperty("LastBaselineName", "Current Baseline");
 			FilterRegistry.GetInstance().DisableAllFilters();
 
-			m_control = new CaliberRmTgNet.Control();
+			CaliberControlAccess.Instance.Control = m_control = new CaliberRmTgNet.Control();
 			m_control.LoginPane.Controls.Find("ServerNameEdt", true)[0].Text = "localhost";
 			m_control.LoginPane.Controls.Find("UserNameEdt", true)[0].Text = "alice";
 			m_control.LoginPane.Controls.Find("PasswordEdt", true)[0].Text = "secret";
@@ -53,6 +55,7 @@ namespace Elrevia.Together.Tests.Caliber
 		{
 			CaliberClient.GetInstance().Disconnect();
 			HostSession.CloseProject();
+			Directory.SetCurrentDirectory(m_directory);
 			Directory.Delete(m_folder, true);
 		}
 
@@ -98,11 +101,12 @@ namespace Elrevia.Together.Tests.Caliber
 			new CommandMenuItem(command, null).Execute(new PaneContext(Pane));
 		}
 
-		private static IEnumerable IntegrationTraces(int reqId)
+		/// <summary>The requirement's traces to model elements whose description starts so (the server keeps earlier tests' traces).</summary>
+		private static IEnumerable IntegrationTraces(int reqId, string element)
 		{
 			ArrayList traces = new ArrayList();
 			foreach (trace t in CaliberClient.GetInstance().GetSession().getRequirement(reqId).TracesTo)
-				if (t.ToObject is IntegrationObject)
+				if (t.ToObject is IntegrationObject && ((IntegrationObject)t.ToObject).IntegrationContextID.StartsWith(element))
 					traces.Add(((IntegrationObject)t.ToObject).IntegrationContextID);
 			return traces;
 		}
@@ -142,14 +146,14 @@ namespace Elrevia.Together.Tests.Caliber
 
 			RequirementId id = new RequirementId("localhost", 102);
 			Assert.Equal(new[] { order.getUniqueName().getID() }, ModelReqAccess.GetInstance().GetReqElements(id));
-			Assert.Single(IntegrationTraces(102));
+			Assert.Single(IntegrationTraces(102, "Class: Order "));
 			Assert.Equal(7, Find(Pane.CreateTraceCommand(), "Track delivery").ImageIndex);
 			TreeNode linked = Find(Pane.GetSelectedElemsTree(), "Track delivery");
 			Assert.Same(order, ((ElementTreeNode)linked.Parent).ModelElement());
 
 			Run(new RemoveRequirementCommand("", Pane), Pane.GetSelectedElemsTree(), linked);
 			Assert.Empty(ModelReqAccess.GetInstance().GetReqElements(id));
-			Assert.Empty(IntegrationTraces(102));
+			Assert.Empty(IntegrationTraces(102, "Class: Order "));
 		}
 
 		[Fact]
@@ -162,6 +166,35 @@ namespace Elrevia.Together.Tests.Caliber
 			Run(new RemoveRequirementCommand("", Pane), Pane.GetSelectedElemsTree(), Find(Pane.GetSelectedElemsTree(), "Open the shop"));
 			ModelRequirementInfo[] left = ModelReqAccess.GetInstance().GetElemRequirements(order);
 			Assert.Equal(101, Assert.Single(left).ReqId.Id);
+		}
+
+		/// <summary>The module's model performers, registered as its start does behind the licence check; the element linked to "Track delivery".</summary>
+		private Entity LinkedWithPerformers(string name)
+		{
+			CaliberModule module = new CaliberModule();
+			module.Startup();
+			ModuleManagerAccess.Manager.Load(module);
+			Entity element = Element(m_project, "Class", name);
+			Select(element);
+			Run(new LinkElementsToRequirementCommand("", Pane), Pane.CreateTraceCommand(), Find(Pane.CreateTraceCommand(), "Track delivery"));
+			return element;
+		}
+
+		[Fact]
+		public void DeletingALinkedElementRemovesItsServerTrace()
+		{
+			LinkedWithPerformers("Parcel").delete();
+			Assert.Empty(IntegrationTraces(102, "Class: Parcel "));
+		}
+
+		[Fact]
+		public void RenamingALinkedElementKeepsItsLinksAndShowsTheNewName()
+		{
+			Entity renamed = LinkedWithPerformers("Cart");
+			renamed.setPropertyValue("$name", "Trolley");
+			Assert.NotNull(Find(Pane.GetSelectedElemsTree(), "Trolley"));
+			Assert.Single(ModelReqAccess.GetInstance().GetElemRequirements(renamed));
+			Assert.Single(IntegrationTraces(102, "Class: Cart "));
 		}
 
 		[Fact]
@@ -194,13 +227,40 @@ namespace Elrevia.Together.Tests.Caliber
 		}
 
 		[Fact]
+		public void ReportOfAnElementListsItsRequirements()
+		{
+			Entity invoice = Element(m_project, "Class", "Invoice");
+			Select(invoice);
+			Run(new LinkElementsToRequirementCommand("", Pane), Pane.CreateTraceCommand(), Find(Pane.CreateTraceCommand(), "Pay"));
+			string output = Path.Combine(m_folder, "report");
+			Directory.CreateDirectory(output);
+			Config.GetInstance().SetProperty("InstallDir", AppDomain.CurrentDomain.BaseDirectory);
+			Timer ok = new Timer { Interval = 100 };
+			ok.Tick += delegate
+			{
+				Form dialog = null;
+				foreach (Form form in Application.OpenForms)
+					dialog = form is GenReportDialog ? form : dialog;
+				if (dialog == null)
+					return;
+				ok.Stop();
+				dialog.Controls.Find("outputDirTextBox", true)[0].Text = output;
+				((CheckBox)dialog.Controls.Find("launcherCheckBox", true)[0]).Checked = false;
+				((Button)dialog.Controls.Find("okButon", true)[0]).PerformClick();
+			};
+			ok.Start();
+			Run(new GenerateReportCommand("", Pane), Pane.GetSelectedElemsTree(), Find(Pane.GetSelectedElemsTree(), "Invoice"));
+			Assert.Contains("Requirements: Pay (Shop #101)", File.ReadAllText(Path.Combine(output, "Invoice.html")));
+		}
+
+		[Fact]
 		public void WrongPasswordKeepsTheLoginPane()
 		{
 			CaliberRmTgNet.Control control = new CaliberRmTgNet.Control();
 			control.LoginPane.Controls.Find("ServerNameEdt", true)[0].Text = "localhost";
 			control.LoginPane.Controls.Find("UserNameEdt", true)[0].Text = "alice";
 			control.LoginPane.Controls.Find("PasswordEdt", true)[0].Text = "wrong";
-			new LoginCommand("", control).Execute(new PaneContext());
+			Assert.Contains("InvalidLoginException", Assert.ThrowsAny<Exception>(() => new LoginCommand("", control).ExecuteImpl(new PaneContext())).Message);
 			Assert.Null(control.RequirementsPane);
 			Assert.Equal("", control.LoginPane.GetPassword());
 		}

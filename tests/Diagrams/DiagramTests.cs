@@ -1,10 +1,14 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Elrevia.Together.DiagramBasics;
 using Elrevia.Together.DiagramBasics.Shapes.Handle;
 using Elrevia.Together.DiagramBasics.Shapes.Uml;
+using Elrevia.Together.DiagramBasics.Actions;
+using Elrevia.Together.DiagramBasics.Util;
+using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.InternalAPI.Diagram;
 using Elrevia.Together.InternalAPI.Util.Undo;
 using Elrevia.Together.OpenAPI3.Actions;
@@ -16,22 +20,29 @@ using Xunit;
 
 namespace Elrevia.Together.Tests.Diagrams
 {
-	/// <summary>The diagram framework's jobs on a class diagram of a fresh project, through its actions.</summary>
+	/// <summary>The diagram framework's jobs on a class diagram of a fresh project opened by the start, through its actions.</summary>
 	[Collection("Start")]
-	public class DiagramTests
+	public class DiagramTests : IDisposable
 	{
+		private readonly string m_folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "diagrams-" + Guid.NewGuid().ToString("N"));
+		private readonly Entity m_project;
 		private readonly ReferenceCollection m_diagram;
 		private readonly IDiagramView m_view;
 
 		public DiagramTests()
 		{
-			if (DiagramRegistry.Find(DiagramRegistry.Viewmaps, "Note", "Class Diagram", null) == null)
-				new DiagramBasicsModule().OnLoad();
-			if (ActionsAccess.ActionRegistry == null)
-				new Elrevia.Together.Actions.ActionManager();
-			Entity project = ModelAccess.getInstance().CreateProject("Diagrams" + Guid.NewGuid().ToString("N"), "csharp", System.IO.Path.GetTempPath());
-			m_diagram = project.createChildReferenceCollection("Class Diagram", null);
+			System.IO.Directory.CreateDirectory(m_folder);
+			System.IO.File.WriteAllText(System.IO.Path.Combine(m_folder, System.IO.Path.GetFileName(m_folder) + ".csproj"), "<Project />");
+			Elrevia.Stubs.Host.HostSession.Start();
+			m_project = Elrevia.Stubs.Host.HostSession.OpenProject(m_folder);
+			m_diagram = m_project.createChildReferenceCollection("Class Diagram", null);
 			m_view = DiagramManagerAccess.Manager.openDiagram(m_diagram.getUniqueName().getID());
+		}
+
+		public void Dispose()
+		{
+			Elrevia.Stubs.Host.HostSession.CloseProject();
+			System.IO.Directory.Delete(m_folder, true);
 		}
 
 		private IDiagramElement Run(string actionId, Rectangle bounds, Hashtable parameters)
@@ -47,6 +58,23 @@ namespace Elrevia.Together.Tests.Diagrams
 			foreach (IDiagramElement e in ((DiagramService)m_view.DiagramService).AllElements)
 				created = e;
 			return created;
+		}
+
+		private bool RunOn(string actionId, IDiagramElement subject, ActionUseArea area)
+		{
+			ActionContext context = new ActionContext(area, subject == null ? (Element)m_diagram : subject.ElementReference);
+			context.Diagram = m_diagram;
+			return ActionsUtil.ExecuteUndoableAction(ActionsAccess.ActionRegistry.GetAction(actionId), context);
+		}
+
+		private IDiagramElement[] ObjectNoteAndLink(string linkAction, string destination = "$create_note")
+		{
+			IDiagramElement obj = Run("$create_object", new Rectangle(220, 40, 100, 50), null);
+			IDiagramElement note = Run(destination, new Rectangle(20, 20, 120, 60), null);
+			Hashtable ends = new Hashtable();
+			ends["Source"] = obj.ElementReference;
+			ends["Destination"] = note.ElementReference;
+			return new IDiagramElement[] { obj, note, Run(linkAction, Rectangle.Empty, ends) };
 		}
 
 		[Fact]
@@ -66,17 +94,104 @@ namespace Elrevia.Together.Tests.Diagrams
 		}
 
 		[Fact]
-		public void DependencyLinkJoinsObjectAndNote()
+		public void DependencyLinkJoinsObjectAndNoteAndIsDrawnBetweenThem()
 		{
-			IDiagramElement obj = Run("$create_object", new Rectangle(220, 40, 100, 50), null);
+			IDiagramElement[] e = ObjectNoteAndLink("$create_dependency_link");
+			ILinkShape shape = (ILinkShape)e[2].Shape;
+			Assert.Equal("Dependency Link", e[2].Metaclass);
+			Assert.Same(e[0].Shape, shape.SourceShape);
+			Assert.Same(e[1].Shape, shape.DestinationShape);
+			Assert.Equal(new Point(220, 61), shape.getPointAt(0));
+			Assert.Equal(140, shape.getPointAt(shape.pointCount() - 1).X);
+			using (Bitmap png = ((DiagramView)m_view).render())
+				Assert.NotEqual(Color.White.ToArgb(), png.GetPixel(180, 57).ToArgb());
+		}
+
+		[Theory]
+		[InlineData("$do_route_all_links")]
+		[InlineData("$do_route_sel_links")]
+		public void RoutingGoesThroughTheEngine(string actionId)
+		{
+			IDiagramElement[] e = ObjectNoteAndLink("$create_dependency_link");
+			((ILinkShape)e[2].Shape).insertPointAt(new Point(500, 500), 1);
+			m_view.DiagramService.DiagramSelection.setSelection(e[0]);
+			RunOn(actionId, e[0], ActionUseArea.CANVAS);
+			Assert.DoesNotContain(new Point(500, 500), ((ILinkShape)e[2].Shape).PointList.Cast<Point>());
+			Assert.NotNull(e[2].getReferenceProperty("LinkPoints"));
+		}
+
+		[Fact]
+		public void LinkTypeIsSetOnAnAssociation()
+		{
+			IDiagramElement link = ObjectNoteAndLink("$create_association_link", "$create_object")[2];
+			Assert.True(RunOn("$link_type.composition", link, ActionUseArea.CANVAS));
+			Assert.Equal("aggregationByValue", link.ElementEntity.getPropertyValue("@link"));
+		}
+
+		[Fact]
+		public void HiddenNoteIsShownAgainFromTheDialog()
+		{
+			IDiagramElement note = ObjectNoteAndLink("$create_dependency_link")[1];
+			RunOn("$hide", note, ActionUseArea.CANVAS);
+			Assert.False(note.Shape.Visible);
+			Timer answer = new Timer { Interval = 50 };
+			answer.Tick += (sender, args) =>
+			{
+				foreach (Form form in new ArrayList(Application.OpenForms))
+					if (form.GetType().Name == "ShowHiddenDialog")
+					{
+						answer.Stop();
+						Controls<ListBox>(form).Items.Clear();
+						form.DialogResult = DialogResult.OK;
+					}
+			};
+			answer.Start();
+			RunOn("$show_hide", null, ActionUseArea.CANVAS);
+			Elrevia.Together.InternalAPI.Diagram.DiagramManager.Instance.update();
+			Assert.True(note.Shape.Visible);
+		}
+
+		private static T Controls<T>(Control parent) where T : Control
+		{
+			foreach (Control c in parent.Controls)
+			{
+				T found = c as T ?? Controls<T>(c);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		[Fact]
+		public void FitToWindowAndOptimiseSizes()
+		{
+			IDiagramElement note = Run("$create_note", new Rectangle(400, 300, 300, 200), null);
+			((DiagramView)m_view).Viewport = new Size(350, 250);
+			RunOn("$fit_in_window", null, ActionUseArea.CANVAS);
+			Assert.True(m_view.ZoomFactor * 700 <= 350);
+			RunOn("$optimize_all_size", null, ActionUseArea.CANVAS);
+			Size size = ((INodeShape)note.Shape).Size;
+			Assert.Equal(((INodeShape)note.Shape).getPreferredSize(), size);
+			Assert.Equal("400,300," + size.Width + "," + size.Height, note.getReferenceProperty("bounds"));
+		}
+
+		[Fact]
+		public void RenameOpensTheInplaceEditorOnTheElement()
+		{
 			IDiagramElement note = Run("$create_note", new Rectangle(20, 20, 120, 60), null);
-			Hashtable ends = new Hashtable();
-			ends["Source"] = obj.ElementReference;
-			ends["Destination"] = note.ElementReference;
-			IDiagramElement link = Run("$create_dependency_link", Rectangle.Empty, ends);
-			Assert.Equal("Dependency Link", link.Metaclass);
-			Assert.Same(obj.Shape, ((ILinkShape)link.Shape).SourceShape);
-			Assert.Same(note.Shape, ((ILinkShape)link.Shape).DestinationShape);
+			note.ElementEntity.setPropertyValue("$note_text", "to do");
+			InplaceEditorManager.Instance.DisposeInplaceEditor(m_diagram.getUniqueName().getID());
+			Assert.True(RunOn("$rename_element", note, ActionUseArea.Diagram));
+			Assert.Equal("to do", InplaceEditorManager.Instance.GetInplaceEditor(m_diagram.getUniqueName().getID()).Value);
+		}
+
+		[Fact]
+		public void AddNewDiagramOffersNoKindWhileTheLicenceRefuses()
+		{
+			Assert.Empty(new AddNewDiagramDlg(m_diagram, false, m_project).Choices.Items);
+			ActionContext context = new ActionContext(ActionUseArea.Browser, m_project);
+			Assert.True(ActionsAccess.ActionRegistry.GetAction("$create_statechart_diagram").Apply(context));
+			Assert.Contains(m_project.getChildEntities().Cast<Element>(), e => e.getUniqueName().getMetaclass() == "State Diagram");
 		}
 
 		[Fact]
@@ -136,7 +251,6 @@ namespace Elrevia.Together.Tests.Diagrams
 		[Fact]
 		public void LayoutActionPlacesNodesThroughTheEngine()
 		{
-			Elrevia.Stubs.Host.HostSession.Start();
 			IDiagramElement[] nodes = new IDiagramElement[3];
 			for (int i = 0; i < nodes.Length; i++)
 				nodes[i] = Run(i == 0 ? "$create_object" : "$create_note", new Rectangle(20, 20, 120, 60), null);

@@ -17,7 +17,7 @@ namespace Elrevia.Together.Tests.GenDoc
 	{
 		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "gendoc-" + Guid.NewGuid().ToString("N"));
 		private readonly string m_directory = Directory.GetCurrentDirectory();
-		private readonly Entity m_project, m_shapes;
+		private readonly Entity m_project, m_shapes, m_diagram;
 
 		public GenDocTests()
 		{
@@ -34,6 +34,7 @@ namespace Elrevia.Together.Tests.GenDoc
 			ReferenceCollection diagram = m_shapes.createChildReferenceCollection("Class Diagram", null);
 			diagram.setPropertyValue("$file", "Shapes");
 			diagram.addReference(shape, null);
+			m_diagram = diagram;
 			foreach (Entity e in new Entity[] { m_project, m_shapes, other, shape, area, diagram })
 				e.setPropertyValue("$registrationClass", "rc:" + e.getUniqueName().getMetaclass());
 		}
@@ -93,6 +94,17 @@ namespace Elrevia.Together.Tests.GenDoc
 			Assert.True(File.Exists(Path.Combine(output, "shapes/Shape.html")));
 			Assert.False(File.Exists(Path.Combine(output, "other/package-summary.html")));
 			Assert.DoesNotContain("other", File.ReadAllText(Path.Combine(output, "overview-frame.html")));
+			AssertLinksResolve(output);
+		}
+
+		[Fact]
+		public void Documentation_of_a_diagram_is_its_page_and_image()
+		{
+			string output = Generate(m_diagram, GenDocOptioner.SCOPE_DIAGRAM);
+
+			foreach (string page in new string[] { "index.html", "shapes/Shapes.html", "shapes/doc-files/ClassDiagram1.gif", "shapes/doc-files/ClassDiagram1.html" })
+				Assert.True(File.Exists(Path.Combine(output, page)), page);
+			Assert.False(File.Exists(Path.Combine(output, "other/package-summary.html")));
 			AssertLinksResolve(output);
 		}
 	}

@@ -1,4 +1,8 @@
 using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Windows.Forms;
+using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.DesignPatterns;
 using Elrevia.Together.OpenAPI3.Extensibility;
 using Elrevia.Together.OpenAPI3.Model.Elements;
@@ -8,7 +12,7 @@ using Xunit;
 
 namespace Elrevia.Together.Tests.Patterns
 {
-	/// <summary>Design patterns applied as the pattern actions apply them, past the licence check that guards those actions.</summary>
+	/// <summary>Design patterns applied as the pattern actions and wizards apply them, past the licence check that guards those actions.</summary>
 	[Collection("Start")]
 	public class PatternTests
 	{
@@ -23,6 +27,11 @@ namespace Elrevia.Together.Tests.Patterns
 			}
 		}
 
+		private static Entity NewProject()
+		{
+			return ModelAccess.getInstance().CreateProject("Patterns" + Guid.NewGuid().ToString("N"), "csharp", System.IO.Path.GetTempPath());
+		}
+
 		private static Entity Child(Entity parent, string metaclass, string name)
 		{
 			Entity child = parent.createChildEntity(metaclass, null);
@@ -32,38 +41,289 @@ namespace Elrevia.Together.Tests.Patterns
 			return child;
 		}
 
-		[Fact]
-		public void CreateStubImplementsTheInterfaceOperations()
+		private static Entity Find(Entity parent, string metaclass, string name)
 		{
-			Entity project = ModelAccess.getInstance().CreateProject("Patterns" + Guid.NewGuid().ToString("N"), "csharp", System.IO.Path.GetTempPath());
-			Entity shape = Child(project, "Interface", "IShape");
-			Entity area = Child(shape, "Operation", "Area");
-			area.setPropertyValue("TypeName", "double");
+			EntityEnumeration children = parent.childEntities();
+			while (children.hasMoreElements())
+			{
+				Entity e = children.next();
+				if (e.getUniqueName().getMetaclass() == metaclass && (name == null || name == e.getPropertyValue("$name")))
+					return e;
+			}
+			return null;
+		}
+
+		/// <summary>A class implementing an interface with one operation, as Create stub and Create proxy expect.</summary>
+		private static Entity Square(out Entity shape)
+		{
+			Entity project = NewProject();
+			shape = Child(project, "Interface", "IShape");
+			Child(shape, "Operation", "Area").setPropertyValue("TypeName", "double");
 			Entity square = Child(project, "Class", "Square");
 			square.setPropertyValue("ImplementsText", "IShape");
 			Entity template = ModelAccess.getInstance().createEntityTemplate();
 			template.setObjectPropertyValue("Source", square);
 			template.setObjectPropertyValue("Destination", shape);
 			square.createChildEntity("Implementation Link", template);
+			return square;
+		}
 
-			IPattern stubPattern = PatternManagerAccess.Manager.GetPattern("Create stub");
-			stubPattern.GetProperties()["$container"] = square.getUniqueName().getID();
-			Assert.True(stubPattern.Prepare());
-			stubPattern.GetProperties()["$container"] = square.getUniqueName().getID();
-			Assert.True(stubPattern.CanApply());
-			stubPattern.Apply();
+		/// <summary>
+		/// Applies the pattern as the pattern wizard does: context properties, Prepare, the values typed
+		/// into the parameter grid of "$ui", then CanApply and Apply; gives the errors when Apply fails.
+		/// </summary>
+		private static string Apply(string upid, Entity container, params string[] parameters)
+		{
+			IPattern pattern = PatternManagerAccess.Manager.GetPattern(upid);
+			pattern.GetProperties()["$container"] = container.getUniqueName().getID();
+			Assert.True(pattern.Prepare(), Errors(pattern));
+			object grid = ((PropertyGrid)pattern.GetProperties()["$ui"]).SelectedObject;
+			for (int i = 0; i < parameters.Length; i += 2)
+				TypeDescriptor.GetProperties(grid)[parameters[i]].SetValue(grid, parameters[i + 1]);
+			Assert.True(pattern.CanApply(), Errors(pattern));
+			return pattern.Apply() ? null : Errors(pattern);
+		}
 
-			Entity stub = null;
-			EntityEnumeration children = square.childEntities();
-			while (children.hasMoreElements())
+		private static Entity ApplyObserver(Entity container)
+		{
+			Assert.Null(Apply("Observer", container, "Subject", "Stock"));
+			return Find(container, "Pattern", "Observer");
+		}
+
+		private static string Errors(IPattern pattern)
+		{
+			string errors = "";
+			foreach (object error in (ArrayList)pattern.GetProperties()["$out_errors"])
+				errors += error.GetType().GetProperty("Message").GetValue(error) + " " + error.GetType().GetProperty("Source").GetValue(error) + "; ";
+			return errors;
+		}
+
+		private static Entity Participant(Entity pattern, string role)
+		{
+			EntityEnumeration links = pattern.childEntities();
+			while (links.hasMoreElements())
 			{
-				Entity e = children.next();
-				if (e.getUniqueName().getMetaclass() == "Operation")
-					stub = e;
+				Entity link = links.next();
+				if (link.getPropertyValue("@supplierRole") == role)
+					return (Entity)((Link)link).Destination;
 			}
+			return null;
+		}
+
+		[Fact]
+		public void CreateStubImplementsTheInterfaceOperations()
+		{
+			Entity shape;
+			Entity square = Square(out shape);
+			Apply("Create stub", square);
+
+			Entity stub = Find(square, "Operation", "Area");
 			Assert.NotNull(stub);
-			Assert.Equal("Area", stub.getPropertyValue("$name"));
 			Assert.Equal("double", stub.getPropertyValue("TypeName"));
+		}
+
+		[Fact]
+		public void CreateProxyImplementsTheInterfaceForTheDelegate()
+		{
+			Entity shape;
+			Entity square = Square(out shape);
+			Apply("Create proxy", square, "interface", "IShape", "attribute", "inner");
+
+			Entity proxy = Find(square, "Operation", "Area");
+			Assert.NotNull(proxy);
+			Assert.Equal("double", proxy.getPropertyValue("TypeName"));
+		}
+
+		private static TreeNode FindNode(TreeNodeCollection nodes, string text)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				TreeNode found = node.Text == text ? node : FindNode(node.Nodes, text);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		[Fact]
+		public void CodeTemplateWritesTheMemberIntoTheClassSource()
+		{
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Patterns" + Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(folder);
+			string source = System.IO.Path.Combine(folder, "Square.cs");
+			System.IO.File.WriteAllText(source, "namespace Shapes\n{\n    public class Square\n    {\n    }\n}\n");
+			Entity project = ModelAccess.getInstance().OpenProject(folder, "csharp");
+			Entity square = (Entity)ModelAccess.getInstance().FindByName(project.getName() + ".Shapes.Square");
+
+			Assert.Null(Apply("csharp-member/Method", square, "%Name%", "Area", "%Type%", "double"));
+
+			Assert.NotNull(Find(square, "Operation", "Area"));
+			Assert.Contains("public double Area()", System.IO.File.ReadAllText(source));
+			Assert.Contains("return default(double);", System.IO.File.ReadAllText(source));
+		}
+
+		[Fact]
+		public void WizardAppliesTheChosenTempletOnTheDiagram()
+		{
+			Entity project = NewProject();
+			ReferenceCollection diagram = project.createChildReferenceCollection("Class Diagram", null);
+			ActionContext context = new ActionContext(ActionUseArea.Diagram, diagram);
+			context.Diagram = diagram;
+			using (Form wizard = new Elrevia.Together.DesignPatterns.UI.PatternWizard(context, Elrevia.Together.DesignPatterns.InternalAPI.Registry.PatternCategory.Class))
+			{
+				wizard.Show();
+				TreeView patterns = (TreeView)wizard.GetType().GetField("trvPatterns", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(wizard);
+				patterns.SelectedNode = FindNode(patterns.Nodes, "Observer");
+				wizard.DialogResult = DialogResult.OK;
+				wizard.Close();
+			}
+
+			Entity pattern = Find(project, "Pattern", "Observer");
+			Entity subject = Participant(pattern, "_Subject");
+			Entity observer = Participant(pattern, "_Observer");
+			Assert.Equal("IObserver observer", Find(subject, "Operation", "Attach").getPropertyValue("Params"));
+			Assert.Equal("Subject subject", Find(observer, "Operation", "Update").getPropertyValue("Params"));
+			Assert.True(diagram.FindReferencesForOrigin(subject).hasMoreElements());
+		}
+
+		[Fact]
+		public void TempletNamingAnUnknownVariableDoesNotCompile()
+		{
+			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Patterns" + Guid.NewGuid().ToString("N") + ".xml");
+			System.IO.File.WriteAllText(file, "<tgroot><templet><input /><output /><locals /><body><create number=\"10\">"
+				+ "<in name=\"parent\" value=\"#Container\" /><in name=\"shapetype\" value=\"Class\" /><in name=\"name\" value=\"@Missing\" />"
+				+ "</create></body></templet></tgroot>");
+			try
+			{
+				IPatternContext context = CompilerService.GetInstance().CreateTemporaryContext(file);
+				Assert.True(context.IsLoaded);
+				Assert.False(CompilerService.GetInstance().Compile(context));
+				Assert.Equal("Unknown variable \"@Missing\".", context.getError(0).Message);
+			}
+			finally
+			{
+				System.IO.File.Delete(file);
+			}
+		}
+
+		[Fact]
+		public void AddParticipantAppliesTheHandlerToThePattern()
+		{
+			Entity project = NewProject();
+			Entity pattern = ApplyObserver(project);
+
+			IAction[] actions = ((IDynamicAction)Activator.CreateInstance(typeof(Elrevia.Together.DesignPatterns.PatternModule).Assembly.GetType("ParticipantActionProvider")))
+				.Actions(new ActionContext(ActionUseArea.ContextMenu, pattern));
+			Assert.Contains(actions, a => a.Id == "$add_participant.Observer.ConcreteObserver");
+			Assert.Null(Apply("Observer.ConcreteObserver", pattern, "Name", "Display"));
+
+			Entity display = Participant(pattern, "_ConcreteObserver");
+			Assert.Same(display, Find(project, "Class", "Display"));
+			Assert.Equal("IObserver", display.getPropertyValue("ImplementsText"));
+		}
+
+		[Fact]
+		public void LinkByPatternCreatesTheLinkAndItsField()
+		{
+			Entity project = NewProject();
+			Entity car = Child(project, "Class", "Car");
+			Entity engine = Child(project, "Class", "Engine");
+
+			Element link = PatternManagerAccess.Manager.CreateLinkByPattern(PatternManagerAccess.Manager.GetPattern("Association"), car, engine);
+
+			Assert.Same(engine, ((Link)link).Destination);
+			Assert.Equal("engine", link.getPropertyValue("@supplierRole"));
+			Assert.Equal("Engine", Find(car, "Attribute", "engine").getPropertyValue("TypeName"));
+		}
+
+		[Fact]
+		public void SavedTempletAppliesAgainElsewhere()
+		{
+			Entity engines = NewProject().createChildEntity("Package", null);
+			engines.setPropertyValue("$name", "Engines");
+			engines.createChildReferenceCollection("Class Diagram", null);
+			Child(Child(engines, "Class", "Engine"), "Operation", "Start").setPropertyValue("TypeName", "void");
+
+			TemplateEditor editor = new TemplateEditor(new ActionContext(ActionUseArea.ContextMenu, engines));
+			editor.LoadTree(new TreeView(), new Elrevia.Together.DesignPatterns.UI.Templet.TemplateParameterList(editor.Subjects), true);
+			TextBox message = new TextBox();
+			Assert.True(editor.ValidateName(message) && editor.ValidateBody(message), message.Text);
+			System.IO.Directory.CreateDirectory(AppEnvironment.GetInstance().GetUserPath("templets"));
+			Assert.True(editor.SaveTemplate());
+			try
+			{
+				PatternRegistry.GetRegistry().Synchronize();
+				Entity other = NewProject();
+				Assert.Null(Apply(editor.GeneralData.Upid, other));
+				Entity copy = Find(Find(other, "Package", "Engines"), "Class", "Engine");
+				Assert.Equal("void", Find(copy, "Operation", "Start").getPropertyValue("TypeName"));
+			}
+			finally
+			{
+				System.IO.File.Delete(editor.TemplatePath.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+			}
+		}
+
+		[Fact]
+		public void DeletePatternDeletesItsParticipants()
+		{
+			Entity project = NewProject();
+			Entity pattern = ApplyObserver(project);
+			Entity subject = Participant(pattern, "_Subject");
+
+			DeletePatternAction delete = new DeletePatternAction();
+			ActionContext context = new ActionContext(ActionUseArea.ContextMenu, pattern);
+			Assert.True(delete.CanApply(context));
+			delete.Apply(context);
+
+			Assert.True(pattern.isDeleted());
+			Assert.True(subject.isDeleted());
+			Assert.Null(Find(project, "Interface", "IObserver"));
+		}
+
+		[Fact]
+		public void HideAndShowParticipantsOnTheDiagram()
+		{
+			Entity project = NewProject();
+			Entity pattern = ApplyObserver(project);
+			ReferenceCollection diagram = project.createChildReferenceCollection("Class Diagram", null);
+			Reference subject = diagram.addReference(Participant(pattern, "_Subject"), null);
+			ActionContext context = new ActionContext(ActionUseArea.ContextMenu, pattern);
+			context.Diagram = diagram;
+			HideParticipantsAction hide = new HideParticipantsAction();
+			ShowParticipantsAction show = new ShowParticipantsAction();
+
+			Assert.False(show.CanApply(context));
+			Assert.True(hide.CanApply(context));
+			hide.Apply(context);
+			Assert.Equal(bool.TrueString, subject.getPropertyValue("$hidden"));
+			Assert.False(hide.CanApply(context));
+			Assert.True(show.CanApply(context));
+			show.Apply(context);
+			Assert.Equal(bool.FalseString, subject.getPropertyValue("$hidden"));
+		}
+
+		[Fact]
+		public void OrganizerRegistryAndSaveDialogsOpen()
+		{
+			Entity project = NewProject();
+			Entity engine = Child(project, "Class", "Engine");
+			project.createChildReferenceCollection("Class Diagram", null).addReference(engine, null);
+			using (Form organizer = new Elrevia.Together.DesignPatterns.UI.RegistryOrganizer())
+			using (Elrevia.Together.DesignPatterns.UI.PatternRegistryDialog registry = new Elrevia.Together.DesignPatterns.UI.PatternRegistryDialog("Observer"))
+			using (Form save = new Elrevia.Together.DesignPatterns.UI.Templet.CreateTempletWizard(new ActionContext(ActionUseArea.ContextMenu, engine)))
+			{
+				foreach (Form form in new Form[] { organizer, registry, save })
+				{
+					form.Show();
+					Application.DoEvents();
+					Assert.True(form.Visible, form.Text);
+				}
+				ListView patterns = (ListView)registry.Controls[0];
+				Assert.Equal("Observer", ((ListViewItem)patterns.SelectedItems[0]).SubItems[1].Text);
+				TreeView design = (TreeView)save.Controls[1];
+				Assert.True(design.GetNodeCount(true) > 4);
+			}
 		}
 	}
 }

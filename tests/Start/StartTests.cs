@@ -68,6 +68,33 @@ namespace Elrevia.Together.Tests.Start
 		}
 
 		[Fact]
+		public void Png_option_draws_a_diagram_kept_in_the_project_folder_with_its_link()
+		{
+			ReferenceCollection diagram = m_project.createChildReferenceCollection("State Diagram", null);
+			Elrevia.Together.OpenAPI3.Diagram.DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+			Reference[] states = new Reference[2];
+			for (int i = 0; i < 2; i++)
+			{
+				ActionContext context = new ActionContext(ActionUseArea.CANVAS, diagram) { Diagram = diagram };
+				context.SetParameter("$bounds", new System.Drawing.Rectangle(20 + 200 * i, 20, 80, 40));
+				Assert.True(ActionsUtil.ExecuteUndoableAction(ActionsAccess.ActionRegistry.GetAction("$create_state"), context));
+				states[i] = (Reference)diagram.AllReferences[i];
+			}
+			ActionContext link = new ActionContext(ActionUseArea.CANVAS, diagram) { Diagram = diagram };
+			link.SetParameter("Source", states[0]);
+			link.SetParameter("Destination", states[1]);
+			Assert.True(ActionsUtil.ExecuteUndoableAction(ActionsAccess.ActionRegistry.GetAction("$create_transition_link"), link));
+			HostSession.CloseProject();
+			string png = Path.Combine(m_folder, "d.png");
+			Assert.Equal(0, Program.Main(new[] { m_folder, "--png", diagram.getName(), png }));
+			using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(png))
+			{
+				Assert.True(Enumerable.Range(100, 120).Any(x => bitmap.GetPixel(x, 40).ToArgb() != System.Drawing.Color.White.ToArgb()));
+				Assert.NotEqual(System.Drawing.Color.White.ToArgb(), bitmap.GetPixel(20, 40).ToArgb());
+			}
+		}
+
+		[Fact]
 		public void Create_actions_make_elements_kept_in_the_project_folder()
 		{
 			Assert.Equal("$create_class: done (" + Name + ".Class1)", HostSession.Run("$create_class", Name));

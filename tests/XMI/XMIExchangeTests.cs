@@ -13,6 +13,7 @@ namespace Elrevia.Together.Tests.XMI
 {
 	// The XMI commands are licence-guarded and refused here; the tests run what the commands
 	// open: the export of the export dialog and the import driver.
+	[Collection("Start")]
 	public class XMIExchangeTests
 	{
 		static readonly ModelAccess Models = ModelAccess.getInstance();
@@ -29,10 +30,13 @@ namespace Elrevia.Together.Tests.XMI
 			return Models.CreateProject(name, "csharp", folder);
 		}
 
-		// Shape (attribute name, operation area), Circle below Shape, Circle linked to Point.
+		// Shape (attribute name, operation area), Circle below Shape, Circle linked to many Points,
+		// Point depending on Shape; a use case diagram (actor User using Draw) and a statechart
+		// (start, Idle, a transition); the project's default class diagram.
 		static Entity SampleModel()
 		{
 			Entity project = Project("Geometry");
+			project.createChildReferenceCollection("Class Diagram", null);
 			Entity package = Models.CreateEntity(project, "Package", "shapes");
 			Entity shape = Models.CreateEntity(package, "Class", "Shape");
 			Models.CreateEntity(shape, "Attribute", "name").setPropertyValue("TypeName", "string");
@@ -40,8 +44,24 @@ namespace Elrevia.Together.Tests.XMI
 			Entity circle = Models.CreateEntity(package, "Class", "Circle");
 			Entity point = Models.CreateEntity(package, "Class", "Point");
 			Models.CreateLink("Generalization Link", circle, shape);
-			Models.CreateLink("Association Link", circle, point);
+			Models.CreateLink("Association Link", circle, point).setPropertyValue("@supplierCardinality", "0..*");
+			Models.CreateLink("Dependency Link", point, shape);
+			Drawn(package, "Use Case Diagram", "Actor", "User", "Use Case", "Draw", "Communicates Link");
+			Drawn(package, "State Diagram", "Start State", null, "State", "Idle", "Transition");
 			return project;
+		}
+
+		// A diagram holding two elements joined by a link, each shown on it.
+		static void Drawn(Entity package, string kind, string sourceKind, string source, string destinationKind, string destination, string linkKind)
+		{
+			ReferenceCollection diagram = package.createChildReferenceCollection(kind, null);
+			Entity from = diagram.createChildEntity(sourceKind, null), to = diagram.createChildEntity(destinationKind, null);
+			if (source != null)
+				from.setPropertyValue("$name", source);
+			to.setPropertyValue("$name", destination);
+			Models.CreateLink(linkKind, from, to);
+			diagram.addReference(from, null);
+			diagram.addReference(to, null);
 		}
 
 		static string Export(Entity project, int variant)
@@ -55,12 +75,9 @@ namespace Elrevia.Together.Tests.XMI
 
 		static Entity Child(Entity parent, string metaclass, string name)
 		{
-			for (EntityEnumeration e = parent.childEntities(); e.hasMoreElements();)
-			{
-				Entity child = e.next();
+			foreach (Entity child in parent.getChildEntities())
 				if (child.getUniqueName().getMetaclass() == metaclass && (name == null || child.getName() == name))
 					return child;
-			}
 			return null;
 		}
 
@@ -93,6 +110,10 @@ namespace Elrevia.Together.Tests.XMI
 				Assert.NotEmpty(xmi.GetElementsByTagName("UML:Operation"));
 				Assert.NotEmpty(xmi.GetElementsByTagName("UML:Generalization"));
 				Assert.NotEmpty(xmi.GetElementsByTagName("UML:Association"));
+				Assert.NotEmpty(xmi.GetElementsByTagName("UML:Actor"));
+				Assert.NotEmpty(xmi.GetElementsByTagName("UML:UseCase"));
+				Assert.NotEmpty(xmi.GetElementsByTagName("UML:SimpleState"));
+				Assert.NotEmpty(xmi.GetElementsByTagName("UML:Transition"));
 			}
 		}
 
@@ -112,28 +133,59 @@ namespace Elrevia.Together.Tests.XMI
 			Assert.Equal("string", Child(shape, "Attribute", "name").getPropertyValue("TypeName"));
 			Assert.NotNull(Child(shape, "Operation", "area"));
 			Assert.Same(shape, ((Link)Child(circle, "Generalization Link", null)).Destination);
-			Assert.Same(point, ((Link)Child(circle, "Association Link", null)).Destination);
+			Link association = (Link)Child(circle, "Association Link", null);
+			Assert.Same(point, association.Destination);
+			Assert.Equal("0..*", association.getPropertyValue("@supplierCardinality"));
+			Assert.Same(shape, ((Link)Child(point, "Dependency Link", null)).Destination);
 		}
 
-		// A clash keeps both elements on rename (the one already there takes a free name) and
-		// leaves only the imported one on replace.
+		// Diagrams travel in the Unisys variant: each comes back in its package with the elements
+		// it holds, their link (a communication comes back as the association XMI makes of it), a
+		// view of each; a dependency's ends come in nested tags there.
+		[Fact]
+		public void ImportRebuildsUseCaseDiagramAndStatechart()
+		{
+			string file = Export(SampleModel(), 1);
+			Entity target = Project("Target");
+			XMI11Import.importXMI(new XMIImportData(target, file));
+
+			Entity package = Child(target, "Package", "shapes");
+			ReferenceCollection useCases = (ReferenceCollection)Child(package, "Use Case Diagram", null);
+			Entity user = Child(useCases, "Actor", "User");
+			Assert.Same(Child(useCases, "Use Case", "Draw"), ((Link)Child(user, "Association Link", null)).Destination);
+			Assert.Equal(2, useCases.AllReferences.Count);
+			ReferenceCollection states = (ReferenceCollection)Child(package, "State Diagram", null);
+			Entity start = Child(states, "Start State", null);
+			Assert.Same(Child(states, "State", "Idle"), ((Link)Child(start, "Transition", null)).Destination);
+			Assert.Equal(2, states.AllReferences.Count);
+			Assert.Same(Child(package, "Class", "Shape"), ((Link)Child(Child(package, "Class", "Point"), "Dependency Link", null)).Destination);
+		}
+
+		// The model refuses the package's name while the package already there bears it: on
+		// rename that one takes a free name and keeps its class, on replace it goes; either way the
+		// imported package gets the name.
 		[Theory]
 		[InlineData(XMI11Import.RENAME)]
 		[InlineData(XMI11Import.REPLACE)]
-		public void NameClashRenamesOrReplacesTheElementAlreadyThere(int choice)
+		public void NameClashOnImportRenamesOrReplacesThePackageAlreadyThere(int choice)
 		{
-			Entity package = Models.CreateEntity(Project("Clash"), "Package", "shapes");
-			Entity existing = Models.CreateEntity(package, "Class", "Shape");
+			string file = Export(SampleModel(), 0);
+			Entity target = Project("Clash");
+			Entity existing = Models.CreateEntity(target, "Package", "shapes");
+			Entity shape = Models.CreateEntity(existing, "Class", "Shape");
 			XMI11Import.setReplacementType(choice);
+			XMI11Import.importXMI(new XMIImportData(target, file));
 
-			Assert.Same(existing, Renamer.renameOrReplace(existing, "Shape"));
+			Entity imported = Child(target, "Package", "shapes");
+			Assert.NotSame(existing, imported);
+			Assert.Equal(new[] { "Circle", "Point", "Shape" }, Children(imported, "Class"));
 			if (choice == XMI11Import.RENAME)
 			{
-				Assert.Equal("Shape1", existing.getName());
-				Assert.Equal("Shape", existing.getPropertyValue("originalName"));
+				Assert.Equal("shapes1", existing.getName());
+				Assert.Same(existing, shape.getParent());
 			}
 			else
-				Assert.True(existing.isDeleted());
+				Assert.True(shape.isDeleted());
 		}
 	}
 }

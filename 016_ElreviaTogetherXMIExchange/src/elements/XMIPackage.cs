@@ -165,6 +165,10 @@ namespace Elrevia.Together.XMIExchange.elements
                             ElementWriter.writeElement( myWriter, entity, myDiagram);
                         }
                     } //while
+
+                    ReferenceCollectionEnumeration diagrams = ((Container)parentElement).childReferenceCollections();
+                    while (!componentsOnly && diagrams.hasMoreElements())
+                        ElementWriter.writeElement(myWriter, diagrams.next(), myDiagram);
                 } // if
             } // if
 

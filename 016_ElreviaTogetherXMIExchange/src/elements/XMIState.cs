@@ -224,6 +224,8 @@ namespace Elrevia.Together.XMIExchange.elements
 		/// 
 		public override Entity createRwiElement(Entity parent)
 		{
+			if (parent == null)
+				throw new XMIException("xmi.import.error.cannot.create", myName);
 			String type = null;
             if (SIMPLESTATE.Equals(myName)
                 || COMPOSITESTATE.Equals(myName)

@@ -7,6 +7,7 @@ namespace Elrevia.Together.XMIExchange.handlers
 	public partial class XMIHandler
 	{
 		private string pendingLower;
+		private int referenceRole;
 
 		/// <summary>
 		/// Picks the handler for a nested XMI tag; property tags (with a dot) and tags without a
@@ -132,7 +133,7 @@ namespace Elrevia.Together.XMIExchange.handlers
 
 		/// <summary>
 		/// Roles of the nested reference tags: the idrefs inside them name the generalization's
-		/// ends and the association end's participant.
+		/// ends, the association end's participant, the dependency's and the message's ends.
 		/// </summary>
 		private void enterRole(string localName)
 		{
@@ -163,6 +164,14 @@ namespace Elrevia.Together.XMIExchange.handlers
 					((XMIParameter)myXMIElement).setAllowType(true);
 				}
 			}
+			else if (myXMIElement is XMIDependency && (XMIDependency.DEPENDENCY_CLIENT.Equals(localName) || XMIDependency.DEPENDENCY_SUPPLIER.Equals(localName)))
+			{
+				referenceRole = XMIDependency.DEPENDENCY_CLIENT.Equals(localName) ? XMIDependency.ROLE_CLIENT : XMIDependency.ROLE_SUPPLIER;
+			}
+			else if (myXMIElement is XMIMessage && (XMIMessage.MESSAGE_SENDER.Equals(localName) || XMIMessage.MESSAGE_RECEIVER.Equals(localName)))
+			{
+				referenceRole = XMIMessage.MESSAGE_SENDER.Equals(localName) ? XMIMessage.ROLE_SENDER : XMIMessage.ROLE_RECEIVER;
+			}
 			else if (myXMIElement is XMIAssociationEnd)
 			{
 				if (XMIAssociationEnd.ASSOCIATIONEND_PARTICIPANT.Equals(localName) || XMIAssociationEnd.ASSOCIATIONEND_TYPE.Equals(localName))
@@ -177,13 +186,21 @@ namespace Elrevia.Together.XMIExchange.handlers
 		}
 
 		/// <summary>
-		/// An attribute of the current tag: kept unless this pass skips it, then set on the XMI
-		/// element; an idref inside a role tag goes to the role.
+		/// An attribute of the current tag: an idref is the element's reference in each pass; kept
+		/// unless this pass skips it, then set on the XMI element; an idref inside a role tag goes
+		/// to the role.
 		/// </summary>
 		public virtual void setAttribute(string url, string localName, string value)
 		{
 			try
 			{
+				if (XMINames.XMI_IDREF.Equals(localName) && myXMIElement is XMIAbstractElement)
+				{
+					if (referenceRole != 0)
+						((XMIAbstractElement)myXMIElement).setReference(referenceRole, value);
+					else
+						((XMIAbstractElement)myXMIElement).setReference(value);
+				}
 				if (storeElement(localName, value))
 				{
 					return;

@@ -42,7 +42,7 @@ namespace CaliberRmTgNet
 			registerExtensionProvider("Module.ExtType.Model", modelExt);
 			modelExt.addPerformer(PerformerCategory.CREATE, null, new PostCreatePerformer());
 			modelExt.addPerformer(PerformerCategory.DELETE, null, new PreDeletePerformer());
-			modelExt.addPerformer(new object[] { PerformerCategory.POST_PROPERTY, null, "$name", new PostNamePropertyPerformer() });
+			modelExt.addPerformer(new object[] { PerformerCategory.POST_PROPERTY, "$name", new PostNamePropertyPerformer() });
 		}
 	}
 }

@@ -67,6 +67,7 @@ namespace CaliberRmTgNet
 		public ReportOptioner(Entity root):base(root)
 		{
 			m_ExportOptions=new ModelExportOptions();
+			base.ExportOptions=m_ExportOptions;
 		}
 		private ModelExportOptions m_ExportOptions;
 		public override ModelExportOptions ExportOptions

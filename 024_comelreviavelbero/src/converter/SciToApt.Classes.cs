@@ -269,10 +269,17 @@ public partial class SciToApt
 			return scope == null ? null : getComment(scope, before);
 		}
 
-		/// <summary> The source model gives comments only next to elements, so a file lists none. </summary>
+		/// <summary> The comments of the file, in text order. </summary>
 		public virtual com.elrevia.velbero.apt.AptComment[] getAllComments(com.elrevia.velbero.apt.AptCompilationUnit unit)
 		{
-			return new com.elrevia.velbero.apt.AptComment[0];
+			System.Collections.Generic.List<com.elrevia.velbero.apt.AptComment> list = new System.Collections.Generic.List<com.elrevia.velbero.apt.AptComment>();
+			com.tormera.openapi.sci.SciFile file = unit.getUnderlyingObject() as com.tormera.openapi.sci.SciFile;
+			for (com.tormera.openapi.sci.@enum.SciObjectEnumeration e = file == null ? null : file.comments(); e != null && e.hasMoreElements(); )
+			{
+				com.tormera.openapi.sci.SciComment comment = (com.tormera.openapi.sci.SciComment)e.nextSciObject();
+				list.Add(new com.elrevia.velbero.@internal.apt.AptCommentImpl(this, comment, comment.getText()));
+			}
+			return list.ToArray();
 		}
 
 		public virtual bool isObjectType(com.elrevia.velbero.apt.AptObject type)

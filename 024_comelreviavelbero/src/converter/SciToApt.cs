@@ -1845,6 +1845,19 @@ public partial class SciToApt
 			        }
                     break;
                 }
+                case 18:
+                {
+                	// A type written as an expression (the int of int.MaxValue) is an access to its class.
+                	com.tormera.openapi.sci.SciElement typeDecl = ((com.tormera.openapi.sci.SciReference)sciExpr).getReferencedElement();
+                	if(typeDecl is com.tormera.openapi.sci.SciClass) 
+                	{
+                		res = new com.elrevia.velbero.@internal.apt.AptDeclarationAccessExpressionImpl(scia, 160, sciExpr, aptType, null, new SciClassReference(this, (com.tormera.openapi.sci.SciClass)typeDecl));
+                	} else 
+                	{
+                		error("Referenced class for expression '" + (sciExpr.getText()) + "' could not be resolved");
+                	}
+                	break;
+                }
                 case 54: 
                 {
                 	com.tormera.openapi.sci.SciMemberAccessExpression mexp = (com.tormera.openapi.sci.SciMemberAccessExpression)sciExpr;

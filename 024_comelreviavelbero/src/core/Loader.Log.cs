@@ -24,9 +24,10 @@ namespace com.elrevia.velbero.core
 		
 		/// <summary>
 		/// Prints each message: a violation as "ID [severity N] file:line: text", the audit's data
-		/// lines (the XML wrapper) as they are, any other message with its severity prefix to
-		/// standard error. Quiet mode keeps errors only, "--nolog" drops those other messages.
-		/// Violations suppressed in the source ($SUP-ID$) are left out.
+		/// lines (the XML wrapper) as they are, to the "--f" file when one is named; any other
+		/// message with its severity prefix to standard error. Quiet mode keeps errors only,
+		/// "--nolog" drops those other messages. Violations suppressed in the source ($SUP-ID$)
+		/// are left out.
 		/// </summary>
 		public virtual void  receive(IMessage message)
 		{
@@ -39,12 +40,12 @@ namespace com.elrevia.velbero.core
 			System.String text = message.getMessage(formatter, xmlMode);
 			if (audit != null && !xmlMode)
 				text = audit.getAnalyzer().getId() + " [severity " + audit.getSeverity() + "] " + text;
-			else if (other && !xmlMode)
-				text = prefix(message.getStatus()) + text;
-			if (logWriter != null)
-				logWriter.write(text + System.Environment.NewLine);
 			else if (other)
+				text = prefix(message.getStatus()) + text;
+			if (other)
 				System.Console.Error.WriteLine(text);
+			else if (logWriter != null)
+				logWriter.write(text + System.Environment.NewLine);
 			else
 				System.Console.Out.WriteLine(text);
 		}

@@ -10,11 +10,21 @@ namespace Elrevia.Stubs.Host
 {
 	/// <summary>
 	/// Hands the nodes on the diagram and the links between them to a LayoutConverter of the
-	/// diagram's type and runs its layout with the best algorithm.
+	/// diagram's type and runs its layout with the best algorithm, or routes links with it.
 	/// </summary>
 	public class EngineLayouter : IDiagramLayouter
 	{
 		public void layout(IDiagram diagram)
+		{
+			Converter(diagram, null).doLayout(null, null);
+		}
+
+		public void routeLinks(IDiagram diagram, ICollection links)
+		{
+			Converter(diagram, links).routeLinks(links == null ? null : links.GetEnumerator());
+		}
+
+		private static LayoutConverter Converter(IDiagram diagram, ICollection routed)
 		{
 			DiagramService service = (DiagramService)diagram;
 			sbyte type = DiagramType.getTypeForName(service.DiagramMetaclass.Replace(" Diagram", "").Replace(" ", "").ToUpper());
@@ -31,8 +41,8 @@ namespace Elrevia.Stubs.Host
 			}
 			foreach (IDiagramLink link in links)
 				if (link.Source != null && link.Destination != null)
-					converter.linkCreated(link, true);
-			converter.doLayout(null, null);
+					converter.linkCreated(link, routed == null || new ArrayList(routed).Contains(link));
+			return converter;
 		}
 	}
 }

@@ -11,6 +11,8 @@ using Elrevia.Together.IDECoreImpl;
 using Elrevia.Together.IDECoreImpl.MessagePane;
 using Elrevia.Together.InternalAPI.IDEInterop;
 using Elrevia.Together.Integration;
+using Elrevia.Together.InternalAPI.Diagram;
+using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.ServiceProvider;
@@ -114,6 +116,17 @@ namespace Elrevia.Stubs.Host
 			IActionSet actions = ActionsAccess.ActionRegistry.GetAllActions();
 			for (int i = 0; i < actions.Count; i++)
 				output.WriteLine(actions[i].Id + "\t" + State(actions[i], context));
+		}
+
+		/// <summary>Opens a diagram as the IDE's diagram window does and draws it to a PNG file.</summary>
+		public static string Png(string diagram, string file)
+		{
+			ReferenceCollection d = ModelAccess.getInstance().FindByName(diagram) as ReferenceCollection;
+			if (d == null)
+				throw new ArgumentException("No such diagram: " + diagram);
+			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(d.getUniqueName().getID());
+			((DiagramView)view).saveAsPng(file);
+			return file + ": " + view.DiagramBounds.Width + "x" + view.DiagramBounds.Height;
 		}
 
 		/// <summary>Runs an action as the IDE does when its command is chosen: only when it is enabled.</summary>

@@ -4,7 +4,7 @@ namespace Elrevia.Stubs.Host
 {
 	public static class Program
 	{
-		private const string Usage = "usage: together <project folder> [--actions [element] | --run <action> [element] | --menu <id> [file:offset]]";
+		private const string Usage = "usage: together <project folder> [--actions [element] | --run <action> [element] | --menu <id> [file:offset] | --png <diagram> <file.png>]";
 
 		[STAThread]
 		public static int Main(string[] args)
@@ -28,6 +28,8 @@ namespace Elrevia.Stubs.Host
 					Console.WriteLine(HostSession.Run(args[2], args.Length > 3 ? args[3] : null));
 				else if (args.Length > 2 && args[1] == "--menu")
 					Console.WriteLine(HostSession.Menu(uint.Parse(args[2]), args.Length > 3 ? args[3] : null));
+				else if (args.Length > 3 && args[1] == "--png")
+					Console.WriteLine(HostSession.Png(args[2], args[3]));
 				else if (args.Length > 1)
 				{
 					Console.Error.WriteLine(Usage);

@@ -21,6 +21,13 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
 		protected string DEFAULTCONTAINERMETACLASS = "$default";
 		private Size initialContentSize;
 
+		/// <summary>A framed box whose parts are stacked top to bottom, unless the shape chooses another figure or layout.</summary>
+		public TopShape()
+		{
+			GeomFigure = new Elrevia.Together.DiagramBasics.Shapes.Node.Figure.RectangleFigure();
+			LayoutManager = new StackLayout();
+		}
+
 		/// <summary>
 		/// The map is created lazily, so every reader must treat a null map as "no containers
 		/// registered". Registering the same metaclass again replaces the earlier container.

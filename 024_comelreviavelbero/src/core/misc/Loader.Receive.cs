@@ -19,7 +19,7 @@ namespace com.elrevia.velbero.core.misc
             {
                 return;
             }
-            string text = message.getMessage(templateFormatter, xml);
+            string text = getPrefix(message.getStatus()) + message.getMessage(templateFormatter, xml);
             if (flog != null)
             {
                 flog.println(text);

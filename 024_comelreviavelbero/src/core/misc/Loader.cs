@@ -443,12 +443,19 @@ namespace com.elrevia.velbero.core.misc
                     continue;
                 }
                 SafeArrayList analyzers = getAnalyzers(inspector);
+                setParameters(analyzers);
                 // Each inspector gets its own platform.run call with the analyzer set computed for
                 // it.
                 platform.run(project, (IAnalyzerDescriptor[])analyzers.toArray(new IAnalyzerDescriptor[analyzers.size()]), jobControl, null);
             }
+            if (messageList != null)
+            {
+                // The collected messages go to the loaded reporters, into the file named with --f.
+                new ReportManager().run(project.getProjectName(), reporters(), new IMessageFilter[0], new java.io.File(filename), messageList, jobControl);
+            }
             // The platform is shut down once, after all inspectors have run.
             platform.shutdown();
+            platform.getLog().removeLogListener(this);
         }
 
         /// <summary>
@@ -681,6 +688,11 @@ namespace com.elrevia.velbero.core.misc
                         packageName = ((AptPackage)scope).getQualifiedName();
                     }
 
+                }
+                // A class's parent is its package, so the file comes from the scope's compilation unit.
+                if (fileName == null && message.getPosition().getScope() != null && message.getPosition().getScope().getCompilationUnit() != null)
+                {
+                    fileName = message.getPosition().getScope().getCompilationUnit().getName();
                 }
             }
 

@@ -21,18 +21,14 @@ namespace Elrevia.Together.OpenAPI3.Actions
 {
 	public partial class ActionUIResource
 	{
-		private static readonly ActionUIResource[] s_byNumber = { Text, Description, Image };
-
 		/// <summary>The resource by its number: 0 text, 1 description, 2 image.</summary>
-		public static explicit operator ActionUIResource(int number) { return s_byNumber[number]; }
+		public static explicit operator ActionUIResource(int number) { return new ActionUIResource[] { Text, Description, Image }[number]; }
 	}
 
 	public partial class ActionUseArea
 	{
-		private static readonly ActionUseArea[] s_byNumber = { MENU, MainMenu, ContextMenu, Toolbox, Browser, Diagram };
-
 		/// <summary>The use area by its number: 0 menu, 1 main menu, 2 context menu, 3 toolbox, 4 browser, 5 diagram.</summary>
-		public static explicit operator ActionUseArea(int number) { return s_byNumber[number]; }
+		public static explicit operator ActionUseArea(int number) { return new ActionUseArea[] { MENU, MainMenu, ContextMenu, Toolbox, Browser, Diagram }[number]; }
 	}
 }
 

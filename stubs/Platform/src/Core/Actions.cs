@@ -19,13 +19,14 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		public static readonly ActionUseArea MainMenu = new ActionUseArea("MainMenu");
 		public static readonly ActionUseArea ContextMenu = new ActionUseArea("ContextMenu");
 		public static readonly ActionUseArea AREA_MAIN_MENU = new ActionUseArea("AREA_MAIN_MENU");
-		public static readonly ActionUseArea Browser = new ActionUseArea("Browser");
 		public static readonly ActionUseArea External = new ActionUseArea("External");
 		public static readonly ActionUseArea Toolbox = new ActionUseArea("Toolbox");
-		public static readonly ActionUseArea Diagram = new ActionUseArea("Diagram");
 		public static readonly ActionUseArea IN_DIAGRAM = new ActionUseArea("IN_DIAGRAM");
 		public static readonly ActionUseArea CANVAS = new ActionUseArea("CANVAS");
 		public static readonly ActionUseArea TREE_MODEL = new ActionUseArea("TREE_MODEL");
+		/// <summary>Other spellings of the diagram canvas and the model tree.</summary>
+		public static readonly ActionUseArea Diagram = CANVAS;
+		public static readonly ActionUseArea Browser = TREE_MODEL;
 		public static readonly ActionUseArea ACTION_ZONE = new ActionUseArea("ACTION_ZONE");
 		public static readonly ActionUseArea OVERVIEW_DIAGRAM = new ActionUseArea("OVERVIEW_DIAGRAM");
 	}
@@ -395,9 +396,9 @@ namespace Elrevia.Together.Actions
 		private Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer Performer(IActionContext context)
 		{
 			Element parent = context.Subject;
-			return parent == null ? null : Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerRegistry.Find(
+			return parent == null ? null : Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerRegistry.Find<Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer>(
 				Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory.CREATE,
-				Metaclass, parent.getUniqueName().getMetaclass(), null, null, context.Language) as Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer;
+				Metaclass, parent.getUniqueName().getMetaclass(), null, null, context.Language);
 		}
 
 		public override bool CanApply(IActionContext context)
@@ -449,9 +450,9 @@ namespace Elrevia.Together.Actions
 			Entity element = CutAction.Clipboard;
 			if (container == null || element == null || element.isDeleted())
 				return false;
-			Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer performer = Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerRegistry.Find(
+			Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer performer = Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerRegistry.Find<Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer>(
 				Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory.PASTE_ELEMENT,
-				element.getUniqueName().getMetaclass(), container.getUniqueName().getMetaclass(), context.Language) as Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer;
+				element.getUniqueName().getMetaclass(), container.getUniqueName().getMetaclass(), context.Language);
 			if (performer == null)
 				performer = new Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer();
 			return performer.IsMovable(element, container, null);

@@ -60,7 +60,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		public UniqueName getUniqueName()
 		{
 			Entity project = Project;
-			string domain = project == null ? null : project.getPropertyValue("$name");
+			string domain = project == null ? null : project.m_properties["$name"] as string;
 			if (m_name.getDomain() != domain)
 				m_name = new UniqueName(m_name.getMetaclass(), m_name.getID(), domain, m_name.getName());
 			return m_name;
@@ -72,29 +72,88 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 		public bool hasProperty(string key) { return m_properties.ContainsKey(key); }
 
-		/// <summary>A stored property; "$registrationClass" names the element's kind ("rc:" + metaclass).</summary>
+		/// <summary>
+		/// A property as the PROPERTY performer registered for it reads it, else the stored value;
+		/// "$registrationClass" names the element's kind ("rc:" + metaclass), "$metaclass" the kind.
+		/// </summary>
 		public string getPropertyValue(string key)
 		{
-			return key == "$registrationClass" ? "rc:" + getUniqueName_Metaclass() : m_properties[key] as string;
+			if (key == "$registrationClass")
+				return "rc:" + getUniqueName_Metaclass();
+			if (key == "$metaclass")
+				return getUniqueName_Metaclass();
+			IPropertyRules performer = Performer<IPropertyRules>(key);
+			if (performer == null || !PerformerRegistry.Enter(this, key))
+				return m_properties[key] as string;
+			try
+			{
+				return performer.ReadValue(this, key);
+			}
+			finally
+			{
+				PerformerRegistry.Leave();
+			}
 		}
 
-		/// <summary>Through the PROPERTY performer registered for the element's kind and language, if any.</summary>
+		/// <summary>
+		/// Through the PROPERTY performer registered for the property, the element's kind, its
+		/// parent's kind and language, if any; then the POST_PROPERTY performers when the value changed.
+		/// </summary>
 		public void setPropertyValue(string key, string value)
 		{
-			PropertyPerformer performer = PerformerRegistry.Find(PerformerCategory.PROPERTY, null, getUniqueName().getMetaclass(), null, Language) as PropertyPerformer;
-			if (performer != null)
-				performer.SetValue(this, key, value);
-			else
+			PropertyPerformer performer = Performer<PropertyPerformer>(key);
+			if (performer != null && PerformerRegistry.Busy(this, key))
+			{
 				m_properties[key] = value;
+				ModelAccess.getInstance().MarkChanged();
+				return;
+			}
+			string old = getPropertyValue(key);
+			if (performer == null)
+				m_properties[key] = value;
+			else
+			{
+				PerformerRegistry.Enter(this, key);
+				try
+				{
+					performer.SetValue(this, key, value);
+				}
+				finally
+				{
+					PerformerRegistry.Leave();
+				}
+			}
 			ModelAccess.getInstance().MarkChanged();
+			string now = getPropertyValue(key);
+			if (now == old || (this is Reference && !(this is ReferenceCollection)) || !PerformerRegistry.Enter(this, "!" + key))
+				return;
+			try
+			{
+				foreach (object post in PerformerRegistry.FindAll(PerformerCategory.POST_PROPERTY, PerformerRegistry.PropertyKeys(this, key)))
+					if (post is IPostPropertyStep)
+						((IPostPropertyStep)post).AfterSet(this, key, now, old);
+			}
+			finally
+			{
+				PerformerRegistry.Leave();
+			}
 		}
 
-		/// <summary>The project this element lies in.</summary>
+		/// <summary>The PROPERTY performer for a property of this element; references keep their own properties.</summary>
+		internal T Performer<T>(string key) where T : class
+		{
+			if (this is Reference && !(this is ReferenceCollection))
+				return null;
+			return PerformerRegistry.Find<T>(PerformerCategory.PROPERTY, PerformerRegistry.PropertyKeys(this, key));
+		}
+
+		/// <summary>The project this element lies in; a reference lies where its diagram does.</summary>
 		public Entity Project
 		{
 			get
 			{
-				Element e = this;
+				Reference r = this as Reference;
+				Element e = r != null && r.m_collection != null && r.m_collection != r ? r.m_collection : this;
 				while (e.m_parent != null)
 					e = e.m_parent;
 				return e.getUniqueName_Metaclass() == "Project" ? (Entity)e : null;
@@ -106,7 +165,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>The language of the project the element lies in ("csharp", "vbnet", ...).</summary>
 		public string Language
 		{
-			get { Entity p = Project; return p == null ? null : p.getPropertyValue("$language"); }
+			get { Entity p = Project; return p == null ? null : p.m_properties["$language"] as string; }
 		}
 
 		public bool isDeleted() { return m_parent == null && getUniqueName_Metaclass() != "Project"; }
@@ -124,9 +183,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		public EntityEnumeration children()
 		{
 			Elrevia.Together.ModelPerformers.Children.ChildEntitiesPerformer performer =
-				PerformerRegistry.Find(PerformerCategory.CHILD_ENTITIES, getUniqueName().getMetaclass(), Language) as Elrevia.Together.ModelPerformers.Children.ChildEntitiesPerformer;
+				PerformerRegistry.Find<Elrevia.Together.ModelPerformers.Children.ChildEntitiesPerformer>(PerformerCategory.CHILD_ENTITIES, getUniqueName().getMetaclass(), Language);
 			if (performer == null)
-				performer = PerformerRegistry.Find(PerformerCategory.CHILD_ENTITIES, getUniqueName().getMetaclass()) as Elrevia.Together.ModelPerformers.Children.ChildEntitiesPerformer;
+				performer = PerformerRegistry.Find<Elrevia.Together.ModelPerformers.Children.ChildEntitiesPerformer>(PerformerCategory.CHILD_ENTITIES, getUniqueName().getMetaclass());
 			return new ListEntityEnumeration(performer != null ? performer.GetChildren(this) : (IList)m_children.ToArray());
 		}
 
@@ -200,6 +259,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		public Element findElement(string id)
 		{
 			int n;
+			int colon = id == null ? -1 : id.LastIndexOf(':');
+			if (colon > 0 && int.TryParse(id.Substring(colon + 1), out n))
+				return findElement(n) != null && findElement(n).getUniqueName().getUin() == id ? findElement(n) : null;
 			return int.TryParse(id, out n) ? findElement(n) : null;
 		}
 
@@ -293,29 +355,54 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		internal void MarkChanged() { m_changed = true; }
 		public bool IsChanged { get { return m_changed; } }
 
-		/// <summary>Writes the project's model to its folder: one line per element, parents first.</summary>
+		/// <summary>
+		/// Writes the project's model to its folder: one line per element, parents first, then the
+		/// references each diagram shows ("D" marks a diagram, "R" and the entity's id a reference,
+		/// "source:destination" a link).
+		/// </summary>
 		public void SaveProject(Entity project)
 		{
 			StringBuilder text = new StringBuilder();
-			Write(project, project, text);
-			File.WriteAllText(Path.Combine(project.getPropertyValue("$path"), ModelFileName), text.ToString());
+			ArrayList diagrams = new ArrayList();
+			Write(project, project, text, diagrams);
+			foreach (ReferenceCollection diagram in diagrams)
+				WriteReferences(diagram, diagram, text);
+			File.WriteAllText(Path.Combine(project.m_properties["$path"] as string, ModelFileName), text.ToString());
 			m_changed = false;
 		}
 
-		private void Write(Entity project, Entity parent, StringBuilder text)
+		private void Write(Entity project, Entity parent, StringBuilder text, ArrayList diagrams)
 		{
 			foreach (Element child in parent.m_children)
 			{
 				Link link = child as Link;
-				text.Append(child.getUniqueName().getID()).Append('\t').Append(parent == project ? 0 : parent.getUniqueName().getID()).Append('\t')
-					.Append(child.getUniqueName().getMetaclass()).Append('\t')
-					.Append(link == null ? "" : link.Destination.getUniqueName().getID().ToString());
-				foreach (DictionaryEntry p in child.m_properties)
-					text.Append('\t').Append(Escape((string)p.Key)).Append('=').Append(Escape((string)p.Value));
-				text.Append('\n');
+				if (child is ReferenceCollection)
+					diagrams.Add(child);
+				WriteLine(child, parent == project ? 0 : parent.getUniqueName().getID(),
+					link != null ? link.Source.getUniqueName().getID() + ":" + link.Destination.getUniqueName().getID() : child is ReferenceCollection ? "D" : "", text);
 				if (child is Entity)
-					Write(project, (Entity)child, text);
+					Write(project, (Entity)child, text, diagrams);
 			}
+		}
+
+		private void WriteReferences(Reference parent, ReferenceCollection diagram, StringBuilder text)
+		{
+			foreach (Reference r in parent.m_childRefs)
+			{
+				if (r.isDeleted())
+					continue;
+				WriteLine(r, parent.getUniqueName().getID(), "R" + r.getEntity().getUniqueName().getID(), text);
+				WriteReferences(r, diagram, text);
+			}
+		}
+
+		private static void WriteLine(Element e, int parentId, string kind, StringBuilder text)
+		{
+			text.Append(e.getUniqueName().getID()).Append('\t').Append(parentId).Append('\t')
+				.Append(e.getUniqueName().getMetaclass()).Append('\t').Append(kind);
+			foreach (DictionaryEntry p in e.m_properties)
+				text.Append('\t').Append(Escape((string)p.Key)).Append('=').Append(Escape((string)p.Value));
+			text.Append('\n');
 		}
 
 		private void Load(Entity project, string file)
@@ -326,20 +413,41 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			foreach (string line in lines)
 			{
 				string[] f = line.Split('\t');
-				if (f.Length < 4 || f[3].Length > 0)
+				if (f.Length < 4 || (f[3].Length > 0 && f[3] != "D"))
 					continue;
-				Entity e = CreateEntity((Entity)ids[f[1]] ?? project, f[2], null);
+				Entity parent = (Entity)ids[f[1]] ?? project;
+				Entity e = f[3] == "D" ? createDiagram(parent, f[2]) : CreateEntity(parent, f[2], null);
 				ReadProperties(e, f);
 				ids[f[0]] = e;
 			}
 			foreach (string line in lines)
 			{
 				string[] f = line.Split('\t');
-				if (f.Length < 4 || f[3].Length == 0 || ids[f[1]] == null || ids[f[3]] == null)
+				if (f.Length < 4 || f[3].Length == 0 || f[3] == "D" || f[3][0] == 'R')
 					continue;
-				Link l = CreateLink(f[2], (Entity)ids[f[1]], (Entity)ids[f[3]]);
+				string[] ends = f[3].Split(':');
+				Entity source = (Entity)ids[ends.Length > 1 ? ends[0] : f[1]], destination = (Entity)ids[ends[ends.Length - 1]];
+				if (source == null || destination == null || ids[f[1]] == null)
+					continue;
+				Link l = CreateLink(f[2], source, destination);
+				if (l.getParent() != ids[f[1]])
+					((Entity)ids[f[1]]).AddChild(l);
 				ReadProperties(l, f);
 				ids[f[0]] = l;
+			}
+			foreach (string line in lines)
+			{
+				string[] f = line.Split('\t');
+				Reference parent = f.Length < 4 || f[3].Length < 2 || f[3][0] != 'R' ? null : ids[f[1]] as Reference;
+				Entity entity = parent == null ? null : ids[f[3].Substring(1)] as Entity;
+				if (entity == null)
+					continue;
+				ReferenceCollection diagram = parent.getReferenceCollection();
+				Reference r = diagram.add(parent == diagram ? null : parent, entity, null);
+				if (r == null)
+					continue;
+				ReadProperties(r, f);
+				ids[f[0]] = r;
 			}
 		}
 

@@ -167,25 +167,20 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 			m_entries.Add(new object[] { args[0], keys, args[args.Length - 1] });
 		}
 
+		/// <summary>A property performer registered for a kind alone serves every property of the kind.</summary>
 		public void addPerformer(PerformerCategory category, string metaclass, object performer)
 		{
-			addPerformer(new object[] { category, metaclass, performer });
+			if (category == PerformerCategory.PROPERTY || category == PerformerCategory.POST_PROPERTY)
+				addPerformer(new object[] { category, null, metaclass, performer });
+			else
+				addPerformer(new object[] { category, metaclass, performer });
 		}
 
 		public object FindPerformer(PerformerCategory category, object[] keys)
 		{
-			foreach (object[] entry in m_entries)
-			{
-				object[] registered = (object[])entry[1];
-				if (!category.Equals(entry[0]) || registered.Length > keys.Length)
-					continue;
-				bool match = true;
-				for (int i = 0; i < registered.Length && match; i++)
-					match = registered[i] == null || registered[i].Equals(keys[i]);
-				if (match)
-					return entry[2];
-			}
-			return null;
+			System.Collections.ArrayList found = new System.Collections.ArrayList();
+			FindAll(category, keys, found);
+			return found.Count > 0 ? found[0] : null;
 		}
 	}
 }
@@ -261,7 +256,9 @@ namespace Elrevia.Together.ModelPerformers.Create
 		public Entity PerformCreate(Entity parent, string childMetaclass, Entity template)
 		{
 			UniqueNameDescriptor d = Create(parent, childMetaclass, template, null, null);
-			return ModelAccess.getInstance().CreateEntity(parent, d.Metaclass, d.Name);
+			Entity child = ModelAccess.getInstance().CreateEntity(parent, d.Metaclass, d.Name);
+			ModelAccess.getInstance().AfterCreate(parent, child);
+			return child;
 		}
 
 		private static bool HasChild(Entity parent, string name)

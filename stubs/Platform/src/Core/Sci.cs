@@ -99,6 +99,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			entity.m_properties["$isSourceCode"] = bool.TrueString;
 			entity.m_properties["$file"] = source.getContainingFile().getQualifiedName();
 			entity.m_properties["$offset"] = positions.getStartOffset().ToString();
+			entity.m_properties["$language"] = entity.Language;
 			return entity;
 		}
 

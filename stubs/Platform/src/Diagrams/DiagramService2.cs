@@ -233,6 +233,9 @@ namespace Elrevia.Together.InternalAPI.Diagram
         shape.Movable = true;
         shape.Resizable = true;
         shape.Connectable = true;
+        // A movable shape shows the colours its reference keeps.
+        shape.setPropertyValue("background_color", e.getReferenceProperty("background_color"));
+        shape.setPropertyValue("foreground_color", e.getReferenceProperty("foreground_color"));
         // Such a shape lays out its own parts again whenever one of them changes.
         System.Reflection.PropertyInfo layoutRoot = shape.GetType().GetProperty("LayoutRoot");
         if (layoutRoot != null && layoutRoot.CanWrite)
@@ -244,9 +247,64 @@ namespace Elrevia.Together.InternalAPI.Diagram
         ((IElementShapeContainer)e.container.shape).addElementShape(shape, e.Metaclass);
     }
 
+    /// <summary>
+    /// The diagram keeps the ends of a link on the borders of the shapes it joins, from the time
+    /// the link is placed and whenever one of them changes; a link without points of its own
+    /// runs straight between them.
+    /// </summary>
     public void registerMovableElement(IDiagramElement element, int status)
     {
       ((DiagramElement)element).movableStatus = status;
+      IDiagramLink link = element as IDiagramLink;
+      if (link == null || link.LinkShape == null)
+        return;
+      link.LinkShape.ShapeChanged -= linkChanged;
+      link.LinkShape.ShapeChanged += linkChanged;
+      connect(link.LinkShape);
+    }
+
+    private bool connecting;
+
+    private void linkChanged(IShape shape, int category)
+    {
+      if (!connecting)
+        connect((ILinkShape)shape);
+    }
+
+    private void connect(ILinkShape link)
+    {
+      IShape source = link.SourceShape, destination = link.DestinationShape;
+      if (source == null || destination == null || connecting)
+        return;
+      connecting = true;
+      try
+      {
+        int n = link.pointCount();
+        if (n < 2)
+        {
+          Rectangle s = source.DisplayBox, d = destination.DisplayBox;
+          Point[] points = source == destination
+            ? new Point[] { new Point(s.Right - s.Width / 4, s.Top), new Point(s.Right - s.Width / 4, s.Top - 20), new Point(s.Right + 20, s.Top - 20), new Point(s.Right + 20, s.Top + s.Height / 4), new Point(s.Right, s.Top + s.Height / 4) }
+            : new Point[] { source.getConnectionPoint(center(d)), destination.getConnectionPoint(center(s)) };
+          link.removePoints();
+          foreach (Point p in points)
+            link.addPoint(p);
+          return;
+        }
+        if (source == destination && n > 2)
+          return;
+        link.setPointAt(source.getConnectionPoint(n > 2 ? link.getPointAt(1) : center(destination.DisplayBox)), 0);
+        link.setPointAt(destination.getConnectionPoint(n > 2 ? link.getPointAt(n - 2) : center(source.DisplayBox)), n - 1);
+      }
+      finally
+      {
+        connecting = false;
+      }
+    }
+
+    private static Point center(Rectangle r)
+    {
+      return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
     }
 
     public void unregisterMovableElement(IDiagramElement element)
@@ -273,15 +331,9 @@ namespace Elrevia.Together.InternalAPI.Diagram
           {
             Rectangle r = e.Shape.DisplayBox;
             e.setReferenceProperty("bounds", r.X + "," + r.Y + "," + r.Width + "," + r.Height);
-            continue;
           }
-          string points = "";
-          for (int i = 0; i < link.LinkShape.pointCount(); i++)
-          {
-            Point p = link.LinkShape.getPointAt(i);
-            points += (i > 0 ? "," : "") + p.X + "," + p.Y;
-          }
-          link.setReferenceProperty("LinkPoints", points.Length > 0 ? points : null);
+          else
+            storePoints(link);
         }
         return;
       }
@@ -307,20 +359,41 @@ namespace Elrevia.Together.InternalAPI.Diagram
       routeLinks(null);
     }
 
+    private static void storePoints(IDiagramLink link)
+    {
+      string points = "";
+      for (int i = 0; i < link.LinkShape.pointCount(); i++)
+      {
+        Point p = link.LinkShape.getPointAt(i);
+        points += (i > 0 ? "," : "") + p.X + "," + p.Y;
+      }
+      link.setReferenceProperty("LinkPoints", points.Length > 0 ? points : null);
+    }
+
     /// <summary>
-    /// Drops the bend points of the given links (all links for null), so each runs straight
-    /// between its ends.
+    /// Routes the given links (all links for null) through the installed layout engine and stores
+    /// their points; without an engine it drops their bend points, so each runs straight between
+    /// the shapes it joins.
     /// </summary>
     public void routeLinks(ICollection ids)
     {
+      ArrayList links = new ArrayList();
       foreach (IDiagramElement e in AllElements)
+        if (e is IDiagramLink && ((IDiagramLink)e).LinkShape != null && (ids == null || contains(ids, e.EntityId)))
+          links.Add(e);
+      if (Layouter != null)
       {
-        IDiagramLink link = e as IDiagramLink;
-        if (link == null || link.LinkShape == null || (ids != null && !contains(ids, link.EntityId)))
-          continue;
+        Layouter.routeLinks(this, ids == null ? null : links);
+        foreach (IDiagramLink link in links)
+          storePoints(link);
+        return;
+      }
+      foreach (IDiagramLink link in links)
+      {
         link.LinkShape.willChange();
         link.LinkShape.removePoints();
         link.LinkShape.UserSize = false;
+        connect(link.LinkShape);
         link.LinkShape.changed();
         link.setReferenceProperty("LinkPoints", null);
       }

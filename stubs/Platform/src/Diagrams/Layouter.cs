@@ -8,6 +8,9 @@ namespace Elrevia.Together.InternalAPI.Diagram
   public interface IDiagramLayouter
   {
     void layout(IDiagram diagram);
+
+    /// <summary>Routes the given links of the diagram (all of them for null).</summary>
+    void routeLinks(IDiagram diagram, System.Collections.ICollection links);
   }
 
   public partial class DiagramService

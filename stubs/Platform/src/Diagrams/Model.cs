@@ -28,9 +28,20 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         m_objectProperties[name] = value;
     }
 
+    /// <summary>As the PROPERTY performer for the property rules, if any.</summary>
     public bool canSetPropertyValue(string key, string value)
     {
-      return !isDeleted();
+      IPropertyRules performer = Performer<IPropertyRules>(key);
+      if (isDeleted() || performer == null || !PerformerRegistry.Enter(this, "?" + key))
+        return !isDeleted();
+      try
+      {
+        return performer.CanChange(this, key, value);
+      }
+      finally
+      {
+        PerformerRegistry.Leave();
+      }
     }
 
     public bool IsCut()
@@ -40,13 +51,43 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
     /// <summary>
     /// Removes the element from the model with everything that shows or links it, a project stays.
+    /// The DELETE performers for its kind, its parent's kind and language come first: those that act
+    /// before the deletion, then the first that deletes (its answer stands); the POST_DELETE
+    /// performers after.
     /// </summary>
     public virtual void delete()
     {
       Entity entity = this as Entity;
       if (isDeleted() || (entity != null && !ModelAccess.getInstance().canDelete(entity)))
         return;
-      ModelAccess.getInstance().deleteEntity(this);
+      if (entity == null || !PerformerRegistry.Enter(this, "$delete"))
+      {
+        ModelAccess.getInstance().deleteEntity(this);
+        return;
+      }
+      object[] keys = { getUniqueName_Metaclass(), m_parent == null ? null : m_parent.getUniqueName_Metaclass(), Language };
+      try
+      {
+        IList performers = PerformerRegistry.FindAll(PerformerCategory.DELETE, keys);
+        foreach (object performer in performers)
+          if (performer is IPreDeleteStep)
+            ((IPreDeleteStep)performer).BeforeDelete(entity);
+        IDeleteStep deleter = null;
+        foreach (object performer in performers)
+          if (deleter == null)
+            deleter = performer as IDeleteStep;
+        if (deleter == null)
+          ModelAccess.getInstance().deleteEntity(this);
+        else if (!deleter.PerformDelete(entity) && !isDeleted())
+          return;
+      }
+      finally
+      {
+        PerformerRegistry.Leave();
+      }
+      foreach (object performer in PerformerRegistry.FindAll(PerformerCategory.POST_DELETE, keys))
+        if (performer is IPostDeleteStep)
+          ((IPostDeleteStep)performer).AfterDelete(entity);
     }
   }
 
@@ -80,8 +121,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
     private Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer CreatePerformer(string metaclass)
     {
-      return PerformerRegistry.Find(PerformerCategory.CREATE, metaclass, getUniqueName().getMetaclass(), null, null, Language)
-        as Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer;
+      return PerformerRegistry.Find<Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer>(PerformerCategory.CREATE, metaclass, getUniqueName().getMetaclass(), null, null, Language);
     }
 
     /// <summary>
@@ -99,19 +139,24 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       Entity source = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Source"));
       Entity destination = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Destination"));
       Entity child;
+      Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = null;
       if (source != null && destination != null)
       {
+        if (CreateLinkByPerformer(metaclass, template, source, destination, out child))
+          return child;
         child = ModelAccess.getInstance().CreateLink(metaclass, source, destination);
         if (child.getParent() != this)
           AddChild(child);
       }
       else
       {
-        Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = CreatePerformer(metaclass);
+        performer = CreatePerformer(metaclass);
         child = performer != null ? performer.PerformCreate(this, metaclass, template)
                                   : ModelAccess.getInstance().CreateEntity(this, metaclass, ModelAccess.getInstance().newName(this, metaclass));
       }
       ModelAccess.getInstance().applyTemplate(template, child);
+      if (performer == null)
+        ModelAccess.getInstance().AfterCreate(this, child);
       return child;
     }
 
@@ -150,6 +195,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     internal static Entity EntityOf(object o)
     {
       Reference r = o as Reference;
+      int id;
+      if (o is string && int.TryParse((string)o, out id))
+        return ModelAccess.getInstance().findElement(id) as Entity;
       return r != null ? r.getEntity() : o as Entity;
     }
   }

@@ -224,8 +224,8 @@ namespace Elrevia.Together.InternalAPI.Model
     private static bool canPaste(Entity entity, Entity parent)
     {
       Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer performer =
-        PerformerRegistry.Find(PerformerCategory.PASTE_ELEMENT, entity.getUniqueName().getMetaclass(),
-                               parent.getUniqueName().getMetaclass(), parent.Language) as Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer;
+        PerformerRegistry.Find<Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer>(PerformerCategory.PASTE_ELEMENT, entity.getUniqueName().getMetaclass(),
+                               parent.getUniqueName().getMetaclass(), parent.Language);
       if (performer == null)
         performer = new Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer();
       return performer.IsMovable(entity, parent, null);

@@ -13,3 +13,10 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 	{
 	}
 }
+
+namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
+{
+	public partial class DiagramExtensionProvider : Elrevia.Together.OpenAPI3.ModuleManager.IExtensionProvider
+	{
+	}
+}

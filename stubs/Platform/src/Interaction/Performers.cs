@@ -88,7 +88,7 @@ namespace Elrevia.Together.ModelBasics.DesignPerformers
 		protected virtual UniqueNameDescriptor Move(Element element, ref Entity container, Entity template)
 		{
 			ModelAccess.getInstance().Move((Entity)element, container);
-			return new UniqueNameDescriptor(element.getUniqueName().getMetaclass(), element.getUniqueName().getName());
+			return new UniqueNameDescriptor(element.getUniqueName());
 		}
 
 		protected virtual bool ProcessChildLinks(Entity objParent, Entity objChild) { return true; }
@@ -105,7 +105,7 @@ namespace Elrevia.Together.ModelBasics.DesignPerformers
 		protected virtual UniqueNameDescriptor Move(Element element, ref Entity container, Entity template)
 		{
 			ModelAccess.getInstance().Move((Entity)element, container);
-			return new UniqueNameDescriptor(element.getUniqueName().getMetaclass(), element.getUniqueName().getName());
+			return new UniqueNameDescriptor(element.getUniqueName());
 		}
 	}
 

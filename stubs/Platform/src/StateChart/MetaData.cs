@@ -53,18 +53,19 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
   {
     /// <summary>
     /// Keeps the metadata; a link kind also gets a create performer, so that creating a link of
-    /// that kind asks the rules of its source.
+    /// that kind asks the rules of its source where no module's performer for it does.
     /// </summary>
     public void addMetaData(MetaData data)
     {
       MetaDataRegistry.Add(data);
       if (data is LinkMetaData)
-        addPerformer(new object[] { PerformerCategory.CREATE, data.Metaclass, null, null, null, null, new Elrevia.Together.ModelBasics.DesignPerformers.DMCreateNodePerformer() });
+        addPerformer(new object[] { PerformerCategory.CREATE, data.Metaclass, null, null, null, null, new Elrevia.Together.ModelBasics.DesignPerformers.MetaDataLinkCreatePerformer() });
     }
 
+    /// <summary>A performer for a kind and its parent's kind; a property performer for a property and the element's kind.</summary>
     public void addPerformer(PerformerCategory category, string metaclass, string parentMetaclass, object performer)
     {
-      addPerformer(new object[] { category, metaclass, parentMetaclass, null, null, null, performer });
+      addPerformer(new object[] { category, metaclass, parentMetaclass, performer });
     }
   }
 
@@ -144,6 +145,23 @@ namespace Elrevia.Together.ModelBasics.DesignPerformers
 {
   using Elrevia.Together.OpenAPI3.Model.Elements;
   using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
+
+  /// <summary>
+  /// The create rule of a link kind's metadata: where a module registers a create performer for the
+  /// kind and the source's kind, that performer decides, else the metadata of the source.
+  /// </summary>
+  public partial class MetaDataLinkCreatePerformer : DMCreateLinkPerformer
+  {
+    protected override bool CanCreate(Entity parent, string childMetaclass, Entity template)
+    {
+      if (parent != null)
+        foreach (object performer in Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerRegistry.FindAll(
+                   Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory.CREATE, childMetaclass, parent.getUniqueName().getMetaclass(), null, null, parent.Language))
+          if (!(performer is MetaDataLinkCreatePerformer) && performer is Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer)
+            return ((Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer)performer).IsCreatable(parent, childMetaclass, template);
+      return base.CanCreate(parent, childMetaclass, template);
+    }
+  }
 
   /// <summary>Creates an element where the metadata allows it.</summary>
   public partial class DMCreateNodePerformer : Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer

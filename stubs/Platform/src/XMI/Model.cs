@@ -1,7 +1,7 @@
 // Stands in for the platform model members the XMI exchange (016) calls: the model of an element
 // and its lookups by qualified name and unique name, named properties with their values,
 // multi-valued properties, and the property-map, container and model interfaces used through
-// casts. Only what 016 calls.
+// casts, and link templates whose ends may be given as element ids. Only what 016 calls.
 using System.Collections;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 
@@ -87,7 +87,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 	public static partial class ModelInterfaceMethods
 	{
 		public static Property setPropertyValue(this PropertyMap map, string key, string value) { Element e = (Element)map; e.setPropertyValue(key, value); return e.getProperty(key); }
-		public static bool canSetPropertyValue(this PropertyMap map, string key, string value) { Element e = map as Element; return e != null && e.canSetPropertyValue(key, value); }
+		public static bool canSetPropertyValue(this PropertyMap map, string key, string value) { Entity e = map as Entity; return e != null ? e.canSetPropertyValue(key, value) : map is Element && ((Element)map).canSetPropertyValue(key, value); }
 		public static bool hasPropertyValue(this PropertyMap map, string key, string value) { return value != null && value == map.getPropertyValue(key); }
 		public static void removePropertyValue(this PropertyMap map, string key) { ((Element)map).removePropertyValue(key); }
 		public static bool canAddProperty(this PropertyMap map, string key, string value) { Element e = map as Element; return e != null && e.canAddProperty(key, value); }
@@ -99,7 +99,33 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		public static bool canCreateChildReferenceCollection(this Container container, string metaclass, Entity template) { Entity e = container as Entity; return e != null && e.canCreateChildReferenceCollection(metaclass, template); }
 		public static ReferenceCollection createChildReferenceCollection(this Container container, string metaclass, Entity template) { return ((Entity)container).createChildReferenceCollection(metaclass, template); }
 
-		public static Entity createEntityTemplate(this Model model) { return ModelAccess.getInstance().createEntityTemplate(); }
+		/// <summary>A template made through the model: link ends ("Source", "Destination") may be given as element ids in text.</summary>
+		public static Entity createEntityTemplate(this Model model)
+		{
+			Entity template = ModelAccess.getInstance().createEntityTemplate();
+			template.m_objectProperties = new LinkEnds(template);
+			return template;
+		}
+
+		/// <summary>Object properties of a template: a link end held as an id stands for the element with that id.</summary>
+		private class LinkEnds : Hashtable
+		{
+			private readonly Element m_template;
+
+			public LinkEnds(Element template) { m_template = template; }
+
+			public override object this[object key]
+			{
+				get
+				{
+					object value = base[key];
+					if (value == null && ("Source".Equals(key) || "Destination".Equals(key)))
+						value = ModelAccess.getInstance().findElement(m_template.getPropertyValue((string)key));
+					return value;
+				}
+				set { base[key] = value; }
+			}
+		}
 
 		/// <summary>A reference template: the layout properties given to the reference made from it.</summary>
 		public static Reference createReferenceTemplate(this Model model) { return ModelAccess.getInstance().createReferenceCollectionTemplate(); }

@@ -149,6 +149,8 @@ namespace com.tormera.openapi.sci
 		string getName();
 		string getQualifiedName();
 		SciClassEnumeration classes();
+		/// <summary>The file's comments (SciComment) in text order.</summary>
+		SciObjectEnumeration comments();
 	}
 
 	public partial interface SciNamespaceDeclaration : SciScope

@@ -34,13 +34,11 @@ namespace com.tormera.openapi.sci.model
 			}
 			if (symbol is IMethodSymbol)
 			{
-				switch (((IMethodSymbol)symbol).MethodKind)
+				// accessors, also those of explicitly implemented interface properties and events
+				ISymbol owner = SciAccessorImpl.ownerOf((IMethodSymbol)symbol);
+				if (owner is IPropertySymbol || owner is IEventSymbol)
 				{
-					case MethodKind.PropertyGet:
-					case MethodKind.PropertySet:
-					case MethodKind.EventAdd:
-					case MethodKind.EventRemove:
-						return new SciAccessorImpl(project, symbol);
+					return new SciAccessorImpl(project, symbol);
 				}
 				return new SciOperationImpl(project, symbol);
 			}
@@ -517,8 +515,22 @@ namespace com.tormera.openapi.sci.model
 
 	public partial class SciAccessorImpl : SciElementImpl, SciAccessor
 	{
+		private readonly ISymbol owner;
+
 		internal SciAccessorImpl(SciProjectImpl project, ISymbol symbol) : base(project, symbol)
 		{
+			owner = ownerOf((IMethodSymbol)symbol);
+		}
+
+		/// <summary>The property or event the method is an accessor of (metadata names none for explicit interface implementations); null for other methods.</summary>
+		internal static ISymbol ownerOf(IMethodSymbol m)
+		{
+			if (m.AssociatedSymbol != null || m.MethodKind != MethodKind.ExplicitInterfaceImplementation)
+			{
+				return m.AssociatedSymbol;
+			}
+			return m.ContainingType.GetMembers().FirstOrDefault(s => s is IPropertySymbol && (m.Equals(((IPropertySymbol)s).GetMethod) || m.Equals(((IPropertySymbol)s).SetMethod))
+				|| s is IEventSymbol && (m.Equals(((IEventSymbol)s).AddMethod) || m.Equals(((IEventSymbol)s).RemoveMethod)));
 		}
 
 		private IMethodSymbol method
@@ -528,24 +540,23 @@ namespace com.tormera.openapi.sci.model
 
 		public override int getKind()
 		{
-			switch (method.MethodKind)
+			IPropertySymbol property = owner as IPropertySymbol;
+			if (property != null)
 			{
-				case MethodKind.PropertyGet: return SciElement_Kind.GETTER;
-				case MethodKind.PropertySet: return SciElement_Kind.SETTER;
-				case MethodKind.EventAdd: return SciElement_Kind.ADDER;
+				return method.Equals(property.GetMethod) ? SciElement_Kind.GETTER : SciElement_Kind.SETTER;
 			}
-			return SciElement_Kind.REMOVER;
+			return method.Equals(((IEventSymbol)owner).AddMethod) ? SciElement_Kind.ADDER : SciElement_Kind.REMOVER;
 		}
 
 		public virtual SciCompoundMember getContainingMember()
 		{
-			return (SciCompoundMember)project.element(method.AssociatedSymbol);
+			return (SciCompoundMember)project.element(owner);
 		}
 
 		/// <summary>The implicit value parameter of a set, add or remove accessor; null for a getter.</summary>
 		public virtual SciParameter getParameter()
 		{
-			if (method.MethodKind == MethodKind.PropertyGet || method.Parameters.Length == 0)
+			if (getKind() == SciElement_Kind.GETTER || method.Parameters.Length == 0)
 			{
 				return null;
 			}
@@ -564,7 +575,7 @@ namespace com.tormera.openapi.sci.model
 
 		public override SciScope getContainingScope()
 		{
-			return (SciScope)project.element(method.AssociatedSymbol);
+			return (SciScope)project.element(owner);
 		}
 	}
 

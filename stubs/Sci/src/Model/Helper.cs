@@ -31,7 +31,14 @@ namespace com.tormera.openapi.sci.model
 			return null;
 		}
 
-		/// <summary>The comments just before (leading) or after (trailing, on the same line) the object's syntax; null when there are none.</summary>
+		internal static bool isComment(SyntaxTrivia t)
+		{
+			return t.IsKind(SyntaxKind.SingleLineCommentTrivia) || t.IsKind(SyntaxKind.MultiLineCommentTrivia)
+				|| t.IsKind(SyntaxKind.SingleLineDocumentationCommentTrivia) || t.IsKind(SyntaxKind.MultiLineDocumentationCommentTrivia);
+		}
+
+		/// <summary>The comments just before the object's syntax (leading), or those of its file's comment list that
+		/// start after it on the line where it ends (trailing, also past a closing ';'); null when there are none.</summary>
 		public virtual SciComment getComment(SciObject obj, bool before)
 		{
 			SyntaxNode n = syntaxOf(obj);
@@ -39,9 +46,26 @@ namespace com.tormera.openapi.sci.model
 			{
 				return null;
 			}
-			SyntaxTriviaList trivia = before ? n.GetLeadingTrivia() : n.GetTrailingTrivia();
-			SyntaxTrivia[] comments = trivia.Where(t => t.IsKind(SyntaxKind.SingleLineCommentTrivia) || t.IsKind(SyntaxKind.MultiLineCommentTrivia)
-				|| t.IsKind(SyntaxKind.SingleLineDocumentationCommentTrivia) || t.IsKind(SyntaxKind.MultiLineDocumentationCommentTrivia)).ToArray();
+			SyntaxTrivia[] comments;
+			if (before)
+			{
+				comments = n.GetLeadingTrivia().Where(isComment).ToArray();
+			}
+			else
+			{
+				int lineEnd = n.SyntaxTree.GetText().Lines.GetLineFromPosition(n.Span.End).End;
+				ArrayList after = new ArrayList();
+				SciFileImpl file = ((SciProjectImpl)obj.getProject()).file(n.SyntaxTree);
+				for (SciObjectEnumeration e = file == null ? new SciList(null) : file.comments(); e.hasMoreElements(); )
+				{
+					SciCommentImpl c = (SciCommentImpl)e.nextSciObject();
+					if (c.start >= n.Span.End && c.start <= lineEnd)
+					{
+						after.AddRange(c.comments);
+					}
+				}
+				comments = after.Cast<SyntaxTrivia>().ToArray();
+			}
 			if (comments.Length == 0)
 			{
 				return null;
@@ -99,7 +123,9 @@ namespace com.tormera.openapi.sci.model
 	{
 		private readonly SciProjectImpl project;
 		private readonly SyntaxTree tree;
-		private readonly SyntaxTrivia[] comments;
+		internal readonly SyntaxTrivia[] comments;
+
+		internal int start { get { return comments[0].SpanStart; } }
 
 		internal SciCommentImpl(SciProjectImpl project, SyntaxTree tree, SyntaxTrivia[] comments)
 		{

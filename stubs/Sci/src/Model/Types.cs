@@ -177,6 +177,18 @@ namespace com.tormera.openapi.sci.model
 			return new SciList(SciNamespaceDeclarationImpl.contents(project, tree.GetRoot()));
 		}
 
+		private ArrayList commentList;
+
+		/// <summary>One SciComment for each comment of the file, in text order.</summary>
+		public virtual SciObjectEnumeration comments()
+		{
+			if (commentList == null)
+			{
+				commentList = new ArrayList(tree.GetRoot().DescendantTrivia().Where(SciCSharpHelperImpl.isComment).Select(t => new SciCommentImpl(project, tree, new[] { t })).ToList());
+			}
+			return new SciList(commentList);
+		}
+
 		public virtual SciElementEnumeration declaredElements()
 		{
 			return new SciList(SciNamespaceDeclarationImpl.contents(project, tree.GetRoot()).Cast<object>().Where(o => o is SciElement).ToList());

@@ -218,3 +218,15 @@ namespace com.tormera.openapi.sci.model
 		IEnumerable Elrevia.SCI.SciScope.DeclaredElements { get { return ((Elrevia.SCI.SciScope)clazz).DeclaredElements; } }
 	}
 }
+
+namespace com.tormera.openapi.sci.model
+{
+	/// <summary>An expression list (a for loop's incrementors) reads as its expressions, comma separated.</summary>
+	public partial class SciExpressionListStatementImpl
+	{
+		public override string getText()
+		{
+			return string.Join(", ", System.Linq.Enumerable.Select(list, e => e.ToString()));
+		}
+	}
+}

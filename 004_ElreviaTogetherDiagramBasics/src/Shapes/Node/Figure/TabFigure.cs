@@ -8,7 +8,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure
 	/// <summary>
 	/// Summary description for TabFigure.
 	/// </summary>
-	public class TabFigure : AbstractFigure
+	public partial class TabFigure : AbstractFigure
 	{
 		public TabFigure() : base(){ }
 		public override void paintShadow(IDiagramGraphics g, Rectangle bounds, IShapeStyle style)

@@ -7,7 +7,9 @@ using Elrevia.Together.OpenAPI3.Model.Utils;
 namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 {
 	/// <summary>
-	/// Creates a message sent from an activation: it takes the activation's next free message order.
+	/// Creates a message sent from an activation: the receiver gets an activation of its own for it,
+	/// whose predecessor the message is, and the message takes the activation's next free message
+	/// order unless it already has a number.
 	/// </summary>
 	public class ActivationCreateMessagePerformer : DMCreateLinkPerformer
 	{
@@ -19,19 +21,32 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 			{
 				sender.createChildEntity("Collaboration Link", CreateLinkTemplate(sender, receiver));
 			}
-			destination = InteractionModelUtil.FindDestinationActivation(destination, parent);
-			Entity link = CreateLinkTemplate(parent, destination);
 			System.Collections.Hashtable props = template.getObjectPropertyValue("ElementProperties") as System.Collections.Hashtable;
 			if (props == null)
 			{
 				props = new System.Collections.Hashtable();
 			}
+			int dstOrder = Convert.ToInt32(template.getPropertyValue("Destination_Order"));
+			if (dstOrder == 0)
+			{
+				dstOrder = InteractionModelUtil.GetAvailableActivationOrder(InteractionModelUtil.FindDestinationActivation(destination, parent));
+			}
+			destination = InteractionModelUtil.CreateDestinationActivation(destination, parent, dstOrder);
+			Entity link = CreateLinkTemplate(parent, destination);
 			link.setObjectPropertyValue("ElementProperties", props);
-			props["OrderNumber"] = InteractionModelUtil.GetAvailableMessageOrder(parent).ToString();
-			link.setPropertyValue("Source_Order", InteractionModelUtil.GetAvailableActivationOrder(parent).ToString());
-			link.setPropertyValue("Destination_Order", InteractionModelUtil.GetAvailableActivationOrder(destination).ToString());
-			parent.createChildEntity(childMetaclass, link);
-			return link.getObjectPropertyValue("UNDescriptor") as UniqueNameDescriptor;
+			if (props["ChainNumber"] == null && props["OrderNumber"] == null)
+			{
+				props["OrderNumber"] = InteractionModelUtil.GetAvailableMessageOrder(parent).ToString();
+			}
+			string srcOrder = template.getPropertyValue("Source_Order");
+			link.setPropertyValue("Source_Order", srcOrder != null ? srcOrder : InteractionModelUtil.GetAvailableActivationOrder(parent).ToString());
+			link.setPropertyValue("Destination_Order", dstOrder.ToString());
+			UniqueNameDescriptor created = base.Create(parent, childMetaclass, link, parent, destination);
+			if (created != null && destination.getPropertyValue("PredecessorUin") == null)
+			{
+				destination.setPropertyValue("PredecessorUin", created.getUin());
+			}
+			return created;
 		}
 	}
 }

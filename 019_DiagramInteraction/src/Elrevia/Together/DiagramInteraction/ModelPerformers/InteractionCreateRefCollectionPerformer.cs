@@ -12,6 +12,12 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 	/// </summary>
 	public class InteractionCreateRefCollectionPerformer : DMCreateNodePerformer
 	{
+		/// <summary>The module registers this performer for the packages and projects that hold interaction diagrams.</summary>
+		protected override bool CanCreate(Entity parent, string childMetaclass, Entity template)
+		{
+			return CanCreate(parent);
+		}
+
 		protected override UniqueNameDescriptor Create(Entity parent, string childMetaclass, Entity template, Entity source, Entity destination)
 		{
 			UniqueNameDescriptor result = base.Create(parent, childMetaclass, template, source, destination);

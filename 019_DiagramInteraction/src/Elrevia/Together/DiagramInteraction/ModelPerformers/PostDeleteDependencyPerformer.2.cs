@@ -31,7 +31,7 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 			// target stay.
 			ElementIdRegistry.GetInstance().Remove(num, num2);
 			// The diagram storage element with the same uid is also removed so no view remains.
-			Elrevia.Together.DesignModel.DSModel.IDSElement idsElement = Elrevia.Together.DesignModel.DSModel.DSDiagramStorageAccess.getInstance().FindByUid(Elrevia.Together.DesignModel.DSModel.DSUtils.UinHelper.getUid((entity).getUniqueName().getUin()));
+			Elrevia.Together.DesignModel.DSModel.IDSElement idsElement = DSDiagramStorageAccess.getInstance().FindByUid(DSUtils.UinHelper.getUid((entity).getUniqueName().getUin()));
 			if (idsElement != null)
 			{
 				idsElement.Delete();

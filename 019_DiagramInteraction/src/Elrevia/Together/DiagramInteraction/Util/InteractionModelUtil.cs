@@ -866,16 +866,12 @@ namespace Elrevia.Together.DiagramInteraction.Util
 		}
 		
 		/// <summary>
-		/// A shorter sequence always sorts first, whatever its values. Sequences of equal length
-		/// compare part by part. For example, [3] comes before [1,1], and [1,2] comes before [1,3].
+		/// Sequences compare part by part; a sequence that is the start of another sorts first. For
+		/// example, [1,1] comes before [3], [1] before [1,1], and [1,2] before [1,3].
 		/// </summary>
 		public static int CompareSequenceNumbers(int[] first, int[] second)
 		{
-			if (first.Length < second.Length)
-				return -1;
-			if (first.Length > second.Length)
-				return 1;
-			for (int i = 0; i < first.Length; i++)
+			for (int i = 0; i < first.Length && i < second.Length; i++)
 			{
 				if (first[i] != second[i])
 				{
@@ -885,6 +881,10 @@ namespace Elrevia.Together.DiagramInteraction.Util
 						return -1;
 				}
 			}
+			if (first.Length < second.Length)
+				return -1;
+			if (first.Length > second.Length)
+				return 1;
 			return 0;
 		}
 

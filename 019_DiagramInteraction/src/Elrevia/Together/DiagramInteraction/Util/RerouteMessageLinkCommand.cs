@@ -6,11 +6,7 @@ using Elrevia.Together.OpenAPI3.Undo;
 
 namespace Elrevia.Together.DiagramInteraction.Util {
     public class RerouteMessageLinkCommand : IUndoableCommand {
-        /// <summary>
-        /// The description is static, so every instance reports the text given to the most recently
-        /// constructed command.
-        /// </summary>
-        private static String description;
+        private String description;
         private Entity message;
         private Entity newParent;
         private bool isDestinationChange;
@@ -19,7 +15,7 @@ namespace Elrevia.Together.DiagramInteraction.Util {
         private int destinationOrder;
 
         public RerouteMessageLinkCommand(Entity message, Entity newParent, bool isDestinationChange, int orderNumber, int sourceOrder, int destinationOrder, String description) {
-            RerouteMessageLinkCommand.description=description;
+            this.description=description;
             this.message=message;
             this.newParent= newParent;
             this.isDestinationChange= isDestinationChange;

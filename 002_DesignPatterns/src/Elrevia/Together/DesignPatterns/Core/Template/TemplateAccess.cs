@@ -81,11 +81,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
         /// <param name="path">the path of a file or folder.</param>
         private static string getName( string path )
         {
-            // Backslash is tried first, then forward slash; with neither, nPos is -1 and the whole
-            // path is returned.
-            int nPos = path.LastIndexOf( "\\" );
-            if ( nPos < 0 )
-                nPos = path.LastIndexOf( "/" );
+            // The name follows the last backslash or forward slash; with neither, nPos is -1 and the
+            // whole path is returned.
+            int nPos = path.LastIndexOfAny( new char[] { '\\', '/' } );
             string name = path.Substring( nPos + 1 );
             return name;
         }
@@ -149,9 +147,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
                             pattern = new TemplateLink(upidType + "/" + patternUPID, subFolders[i], sPropertyFile, language);  // //$NON-NLS-1$
                             break;
                         case "class":  // //$NON-NLS-1$
-                            // Class templates take the folder UPID only, without the file name, so
-                            // two class files in one folder collide and the second is not added.
-                            pattern = new TemplateClass(upidType, subFolders[i], sPropertyFile, language);
+                            pattern = new TemplateClass(upidType + "/" + patternUPID, subFolders[i], sPropertyFile, language);
                             break;
                     }
                     if (pattern != null)

@@ -1,18 +1,23 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using Elrevia.Together.OpenAPI3.DesignPatterns;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Utils;
 
 namespace Elrevia.Together.DesignPatterns.Core.Templet
 {
 	/// <summary>
-	/// A design template (templet) seen as a pattern. Templets are run by the templet compiler and
-	/// engine, which this build does not hold: preparing one reports that as a load error.
+	/// A design template (templet) seen as a pattern: Prepare loads and compiles it and offers its
+	/// input parameters in "$ui"; Apply runs it where the wizard's properties say, taking as input
+	/// values the properties named after the inputs.
 	/// </summary>
 	internal class TempletPatternImpl : IPattern
 	{
 		private string upid;
 		private Hashtable properties = new Hashtable();
 		private ArrayList errors = new ArrayList();
+		private IPatternContext context;
 
 		public TempletPatternImpl(string upid)
 		{
@@ -27,19 +32,60 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet
 
 		public bool Prepare()
 		{
-			errors.Add(new PatternError(ErrorSeverity.Error, PatternErrorStage.Load, upid,
-				"Design templates need the templet compiler, which is not part of this build.", GetType().FullName, ""));
-			return false;
+			context = CompilerService.GetInstance().CreateContext(upid);
+			if (!context.IsLoaded || !CompilerService.GetInstance().Compile(context))
+			{
+				CollectErrors();
+				return false;
+			}
+			properties["$ui"] = new ElementGroupBuilder(context.Templet).Build();
+			return true;
 		}
 
 		public bool CanApply()
 		{
-			return false;
+			return context != null && context.IsCompiled && FindEntity("$container") != null;
 		}
 
 		public bool Apply()
 		{
-			return false;
+			context.ApplyFor = FindEntity("$container");
+			context.Client = FindEntity("$in_linkclient");
+			context.Supplier = FindEntity("$in_linksupplier");
+			context.ClassDiagram = FindEntity("$class_diagram");
+			for (int i = 0; i < context.Templet.InputParametersCount; i++)
+			{
+				string name = context.Templet.getInputParameter(i).Name;
+				if (properties.ContainsKey(name))
+				{
+					context.setInputParameter(name, properties[name]);
+				}
+			}
+			if (properties["$invocation_rectangle"] is Rectangle)
+			{
+				context.InvocationRectangle = (Rectangle)properties["$invocation_rectangle"];
+			}
+			bool result = CompilerService.GetInstance().Execute(context);
+			CollectErrors();
+			if (context.CreatedElement != null)
+			{
+				properties["$out_element"] = context.CreatedElement.getUniqueName().getID();
+			}
+			return result;
+		}
+
+		private Entity FindEntity(string key)
+		{
+			object id = properties[key];
+			return id is int ? ModelAccess.getInstance().findElement((int)id) as Entity : null;
+		}
+
+		private void CollectErrors()
+		{
+			for (int i = 0; i < context.ErrorCount; i++)
+			{
+				errors.Add(context.getError(i));
+			}
 		}
 	}
 }

@@ -176,7 +176,7 @@ namespace Elrevia.Together.DiagramInteraction.SDA.Events
 			{
 				// Compares with "True" exactly, matching what the setter writes through
 				// bool.ToString.
-				return getProperty("Creation").Equals(System.Boolean.TrueString);
+				return System.Boolean.TrueString.Equals(getProperty("Creation"));
 			}
 
 			set
@@ -261,7 +261,7 @@ namespace Elrevia.Together.DiagramInteraction.SDA.Events
 		{
 			get
 			{
-				return getProperty("Destruction").Equals(System.Boolean.TrueString);
+				return System.Boolean.TrueString.Equals(getProperty("Destruction"));
 			}
 
 			set

@@ -1,0 +1,187 @@
+// Stands in for the platform's side of the model performers (Elrevia.Together.OpenAPI3.Model.Extension.Performers):
+// what the model asks of the performers the modules register when an element is created, deleted,
+// renamed or has a property read or set, and how the performer bases answer.
+using System.Collections;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+
+namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
+{
+	/// <summary>A PROPERTY performer: reads a property and tells whether a value may be set.</summary>
+	public partial interface IPropertyRules
+	{
+		string ReadValue(Element element, string key);
+		bool CanChange(Element element, string key, string value);
+	}
+
+	/// <summary>A DELETE performer that deletes the entity itself: true when it did.</summary>
+	public partial interface IDeleteStep
+	{
+		bool PerformDelete(Entity entity);
+	}
+
+	/// <summary>A DELETE performer that acts before the entity is deleted.</summary>
+	public partial interface IPreDeleteStep
+	{
+		void BeforeDelete(Entity entity);
+	}
+
+	/// <summary>A POST_DELETE performer.</summary>
+	public partial interface IPostDeleteStep
+	{
+		void AfterDelete(Entity entity);
+	}
+
+	/// <summary>A POST_PROPERTY performer.</summary>
+	public partial interface IPostPropertyStep
+	{
+		void AfterSet(Element element, string key, string newValue, string oldValue);
+	}
+
+	/// <summary>A CREATE performer that acts once the element is made.</summary>
+	public partial interface IPostCreateStep
+	{
+		void AfterCreate(Entity parent, Entity child);
+	}
+
+	public partial class PerformerRegistry
+	{
+		/// <summary>Every performer registered for the category and keys, first registered first.</summary>
+		public static IList FindAll(PerformerCategory category, params object[] keys)
+		{
+			ArrayList all = new ArrayList();
+			foreach (Elrevia.Together.OpenAPI3.ModuleManager.Basics.ModelExtensionProvider provider in Elrevia.Together.OpenAPI3.ModuleManager.ModuleManagerAccess.Manager.GetExtensionProviders("Module.ExtType.Model"))
+				provider.FindAll(category, keys, all);
+			return all;
+		}
+
+		/// <summary>The first performer of the kind the caller works with.</summary>
+		public static T Find<T>(PerformerCategory category, params object[] keys) where T : class
+		{
+			foreach (object performer in FindAll(category, keys))
+				if (performer is T)
+					return (T)performer;
+			return null;
+		}
+
+		/// <summary>The element and key a performer is working on: the model answers them plainly meanwhile.</summary>
+		[System.ThreadStatic] private static ArrayList s_busy;
+
+		internal static bool Busy(object element, string key)
+		{
+			if (s_busy != null)
+				foreach (object[] item in s_busy)
+					if (item[0] == element && item[1] as string == key)
+						return true;
+			return false;
+		}
+
+		internal static bool Enter(object element, string key)
+		{
+			if (Busy(element, key))
+				return false;
+			if (s_busy == null)
+				s_busy = new ArrayList();
+			s_busy.Add(new object[] { element, key });
+			return true;
+		}
+
+		internal static void Leave() { s_busy.RemoveAt(s_busy.Count - 1); }
+
+		/// <summary>The keys of a PROPERTY lookup: the property, the element's kind, its parent's kind, its language.</summary>
+		internal static object[] PropertyKeys(Element element, string key)
+		{
+			Entity parent = element.getParent();
+			return new object[] { key, element.getUniqueName_Metaclass(), parent == null ? null : parent.getUniqueName_Metaclass(), element.Language };
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
+{
+	public partial class ModelExtensionProvider
+	{
+		internal void FindAll(Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory category, object[] keys, IList into)
+		{
+			foreach (object[] entry in m_entries)
+			{
+				object[] registered = (object[])entry[1];
+				if (!category.Equals(entry[0]) || registered.Length > keys.Length)
+					continue;
+				bool match = true;
+				for (int i = 0; i < registered.Length && match; i++)
+					match = registered[i] == null || registered[i].Equals(keys[i]);
+				if (match)
+					into.Add(entry[2]);
+			}
+		}
+	}
+}
+
+namespace Elrevia.Together.ModelBasics.DesignPerformers
+{
+	using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+
+	public partial class PropertyRules : IPropertyRules
+	{
+		public string ReadValue(Element element, string key) { return GetValue(element, key); }
+		public bool CanChange(Element element, string key, string value) { return CanSet(element, key, value); }
+	}
+
+	public partial class DMDeletePerformer : IDeleteStep
+	{
+		public bool PerformDelete(Entity entity) { return Delete(entity); }
+	}
+}
+
+namespace Elrevia.Together.ModelPerformers.Properties
+{
+	using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+
+	public partial class SciPropertyPerformer : IPropertyRules
+	{
+		public string ReadValue(Element element, string key) { return GetValue(element, key); }
+		public bool CanChange(Element element, string key, string value) { return CanSetValue(element, key, value); }
+	}
+}
+
+namespace Elrevia.Together.ModelBasics.BasicPerformers
+{
+	using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+
+	public partial class BasicPreDeletePerformer : IPreDeleteStep
+	{
+		public void BeforeDelete(Entity entity) { PreDelete(entity); }
+	}
+
+	public partial class BasicPostDeletePerformer : IPostDeleteStep
+	{
+		public void AfterDelete(Entity entity) { PostDelete(entity); }
+	}
+
+	public partial class BasicPostPropertyPerformer : IPostPropertyStep
+	{
+		public void AfterSet(Element element, string key, string newValue, string oldValue) { PostSetValue(element, key, newValue, oldValue); }
+	}
+
+	public partial class BasicPostCreatePerformer : IPostCreateStep
+	{
+		public void AfterCreate(Entity parent, Entity child) { PostCreate(parent, child); }
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Model.Elements
+{
+	using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+
+	public partial class ModelAccess
+	{
+		/// <summary>The CREATE performers for the new element's kind, its parent's kind and language that act once it is made.</summary>
+		internal void AfterCreate(Entity parent, Entity child)
+		{
+			if (child != null)
+				foreach (object performer in PerformerRegistry.FindAll(PerformerCategory.CREATE, child.getUniqueName_Metaclass(), parent.getUniqueName_Metaclass(), null, null, child.Language))
+					if (performer is IPostCreateStep)
+						((IPostCreateStep)performer).AfterCreate(parent, child);
+		}
+	}
+}

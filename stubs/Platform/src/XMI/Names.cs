@@ -1,0 +1,23 @@
+// Stands in for the platform's namespace rule on names, as the XMI import (016) meets it when it
+// names the elements it creates: an entity cannot take the name another entity of its kind under
+// the same parent already bears (links, named after their kind, are exempt).
+namespace Elrevia.Together.OpenAPI3.Model.Elements
+{
+	public partial class Entity
+	{
+		/// <summary>As for any element, and refused for a name a sibling of the same kind bears.</summary>
+		public new bool canSetPropertyValue(string key, string value)
+		{
+			return base.canSetPropertyValue(key, value) && !(key == "$name" && !(this is Link) && NameTaken(value));
+		}
+
+		private bool NameTaken(string name)
+		{
+			if (m_parent != null)
+				foreach (Element sibling in m_parent.m_children)
+					if (sibling != this && !(sibling is Link) && sibling.getUniqueName_Metaclass() == getUniqueName_Metaclass() && sibling.getName() == name)
+						return true;
+			return false;
+		}
+	}
+}

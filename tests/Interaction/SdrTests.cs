@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Elrevia.Stubs.Host;
+using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Interaction
+{
+	/// <summary>Sequence diagrams generated from C# methods by the round trip module (014).</summary>
+	[Collection("Start")]
+	public class SdrTests : IDisposable
+	{
+		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "sdr-" + Guid.NewGuid().ToString("N"));
+
+		public SdrTests()
+		{
+			Directory.CreateDirectory(m_folder);
+			File.WriteAllText(Path.Combine(m_folder, "Calc.cs"),
+				"namespace Demo\n{\n\tpublic class Calc\n\t{\n\t\tprivate Adder adder = new Adder();\n" +
+				"\t\tpublic int Run(int n)\n\t\t{\n\t\t\tint total = 0;\n\t\t\tfor (int i = 0; i < n; i++)\n\t\t\t{\n" +
+				"\t\t\t\tif (i % 2 == 0)\n\t\t\t\t\ttotal = adder.Add(total, i);\n\t\t\t\telse\n\t\t\t\t\tLog(total);\n\t\t\t}\n" +
+				"\t\t\treturn total;\n\t\t}\n\t\tprivate void Log(int v) { }\n\t}\n" +
+				"\tpublic class Adder\n\t{\n\t\tpublic int Add(int a, int b) { return a + b; }\n\t}\n}\n");
+			HostSession.Start();
+			HostSession.OpenProject(m_folder);
+		}
+
+		public void Dispose()
+		{
+			HostSession.CloseProject();
+			Directory.Delete(m_folder, true);
+		}
+
+		/// <summary>Runs the action, accepting the calls its dialog lists as the user does with OK.</summary>
+		private static bool Accepting(IAction action, IActionContext context)
+		{
+			using (Timer timer = new Timer())
+			{
+				timer.Interval = 50;
+				timer.Tick += delegate
+				{
+					foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+						if (form.Modal)
+							((Button)form.Controls.Find("anOkButton", true)[0]).PerformClick();
+				};
+				timer.Start();
+				return action.Apply(context);
+			}
+		}
+
+		private static Entity Child(Entity parent, string metaclass, int index)
+		{
+			foreach (Entity e in parent.getChildEntities())
+				if (e.getUniqueName().getMetaclass() == metaclass && index-- == 0)
+					return e;
+			return null;
+		}
+
+		private static string Target(Entity element)
+		{
+			return ((Link)Child(element, "Dependency Link", 0)).Destination.getName();
+		}
+
+		/// <summary>
+		/// Calc.Run, traced: the actor calls Run on a Calc object, whose activation holds the for
+		/// loop (with its if and else blocks) and then, in order, the call to the Adder object and
+		/// the self call to Log; each message is bound to its operation, each object to its class.
+		/// </summary>
+		[Fact]
+		public void GeneratedDiagramShowsLifelinesNestedCallsAndBlocksInOrder()
+		{
+			IActionContext context = HostSession.Context(Path.GetFileName(m_folder) + ".Demo.Calc.Run");
+			Assert.True(Accepting(ActionsAccess.ActionRegistry.GetAction("Sdr.GenerateSequenceDiagram"), context));
+			ReferenceCollection diagram = null;
+			foreach (ReferenceCollection d in ModelAccess.getInstance().Diagrams)
+				if (d.getName() == "Calc.Run" && d.Project == context.Subject.Project)
+					diagram = d;
+			Assert.Equal("Sequence", diagram.getPropertyValue("ViewType"));
+
+			Entity actor = Child(diagram, "Object", 0), calc = Child(diagram, "Object", 1), adder = Child(diagram, "Object", 2);
+			Assert.Equal(new string[] { "Calc", "Adder" }, new string[] { Target(calc), Target(adder) });
+			Entity run = Child(Child(actor, "Activation", 0), "Message Link", 0);
+			Assert.Equal("Run(int):int", run.getPropertyValue("Operation"));
+			Entity body = Child(calc, "Activation", 0);
+			Assert.Same(body, ((Link)run).Destination);
+
+			Entity loop = Child(body, "Conditional Block", 0);
+			Assert.Equal("for", loop.getPropertyValue("StatementType"));
+			Assert.Equal("int i = 0;i < n;i++", loop.getPropertyValue("StatementExpression"));
+			Assert.Equal("i % 2 == 0", Child(loop, "Conditional Block", 0).getPropertyValue("StatementExpression"));
+			Assert.Equal("else", Child(loop, "Conditional Block", 1).getPropertyValue("StatementType"));
+
+			Link add = (Link)Child(body, "Message Link", 0), log = (Link)Child(body, "Message Link", 1);
+			Assert.Equal(new string[] { "Add(int,int):int", "1", "Log(int):void", "2" },
+				new string[] { add.getPropertyValue("Operation"), add.getPropertyValue("OrderNumber"), log.getPropertyValue("Operation"), log.getPropertyValue("OrderNumber") });
+			Assert.Same(adder, add.Destination.getParent());
+			Assert.Same(calc, log.Destination.getParent().getParent());
+			Assert.Equal("Add", Target(add));
+		}
+	}
+}
