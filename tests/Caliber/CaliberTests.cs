@@ -254,6 +254,19 @@ namespace Elrevia.Together.Tests.Caliber
 		}
 
 		[Fact]
+		public void ShowPaneActionShowsThePaneWindowTheStartCreated()
+		{
+			new CaliberModule().Start();
+			EnvDTE.Window window = ActiveWindowHolder.Instance().ActiveWindow;
+			Assert.False(window.Visible);
+			Assert.Equal("$caliber_intagration_pane: done", HostSession.Run("$caliber_intagration_pane", null));
+			Assert.True(window.Visible);
+			Assert.Equal("Requirements", window.Caption);
+			Assert.Same(CaliberControlAccess.Instance.Control, window.Object);
+			window.Visible = false;
+		}
+
+		[Fact]
 		public void WrongPasswordKeepsTheLoginPane()
 		{
 			CaliberRmTgNet.Control control = new CaliberRmTgNet.Control();

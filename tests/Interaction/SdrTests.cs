@@ -1,8 +1,13 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Elrevia.Stubs.Host;
+using Elrevia.Together.DiagramInteraction.Layout;
+using Elrevia.Together.InternalAPI.Diagram;
 using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.Config;
+using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Xunit;
 
@@ -22,7 +27,8 @@ namespace Elrevia.Together.Tests.Interaction
 				"\t\tpublic int Run(int n)\n\t\t{\n\t\t\tint total = 0;\n\t\t\tfor (int i = 0; i < n; i++)\n\t\t\t{\n" +
 				"\t\t\t\tif (i % 2 == 0)\n\t\t\t\t\ttotal = adder.Add(total, i);\n\t\t\t\telse\n\t\t\t\t\tLog(total);\n\t\t\t}\n" +
 				"\t\t\treturn total;\n\t\t}\n\t\tprivate void Log(int v) { }\n\t}\n" +
-				"\tpublic class Adder\n\t{\n\t\tpublic int Add(int a, int b) { return a + b; }\n\t}\n}\n");
+				"\tpublic class Adder\n\t{\n\t\tpublic int Add(int a, int b) { return Check(a) + b; }\n" +
+				"\t\tprivate int Check(int v) { return v; }\n\t}\n}\n");
 			HostSession.Start();
 			HostSession.OpenProject(m_folder);
 		}
@@ -50,6 +56,17 @@ namespace Elrevia.Together.Tests.Interaction
 			}
 		}
 
+		private ReferenceCollection Generate(string method)
+		{
+			IActionContext context = HostSession.Context(Path.GetFileName(m_folder) + ".Demo." + method);
+			Assert.True(Accepting(ActionsAccess.ActionRegistry.GetAction("Sdr.GenerateSequenceDiagram"), context));
+			ReferenceCollection diagram = null;
+			foreach (ReferenceCollection d in ModelAccess.getInstance().Diagrams)
+				if (d.getName() == method && d.Project == context.Subject.Project)
+					diagram = d;
+			return diagram;
+		}
+
 		private static Entity Child(Entity parent, string metaclass, int index)
 		{
 			foreach (Entity e in parent.getChildEntities())
@@ -71,12 +88,7 @@ namespace Elrevia.Together.Tests.Interaction
 		[Fact]
 		public void GeneratedDiagramShowsLifelinesNestedCallsAndBlocksInOrder()
 		{
-			IActionContext context = HostSession.Context(Path.GetFileName(m_folder) + ".Demo.Calc.Run");
-			Assert.True(Accepting(ActionsAccess.ActionRegistry.GetAction("Sdr.GenerateSequenceDiagram"), context));
-			ReferenceCollection diagram = null;
-			foreach (ReferenceCollection d in ModelAccess.getInstance().Diagrams)
-				if (d.getName() == "Calc.Run" && d.Project == context.Subject.Project)
-					diagram = d;
+			ReferenceCollection diagram = Generate("Calc.Run");
 			Assert.Equal("Sequence", diagram.getPropertyValue("ViewType"));
 
 			Entity actor = Child(diagram, "Object", 0), calc = Child(diagram, "Object", 1), adder = Child(diagram, "Object", 2);
@@ -98,6 +110,43 @@ namespace Elrevia.Together.Tests.Interaction
 			Assert.Same(adder, add.Destination.getParent());
 			Assert.Same(calc, log.Destination.getParent().getParent());
 			Assert.Equal("Add", Target(add));
+		}
+
+		/// <summary>
+		/// Generated one call deep, Calc.Run's diagram is laid out and draws its lifelines; adding
+		/// the calls of the Add message then puts Adder's self call to Check under Add's activation.
+		/// </summary>
+		[Fact]
+		public void GeneratedDiagramIsDrawnAndExtendedByTheCallsOfAMessage()
+		{
+			IConfigLevel options = ConfigAccess.getInstance().getDefaultLevel();
+			options.setOption("SDR.MaxCallNestingNum", "1");
+			try
+			{
+				ReferenceCollection diagram = Generate("Calc.Run");
+				IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+				new SequenceLayoutFactory().createDiagramLayout(view.DiagramService).layoutAll();
+				using (Bitmap png = ((DiagramView)view).render())
+					for (int i = 0; i < 3; i++)
+					{
+						Rectangle box = view.DiagramService.getDiagramElement(diagram.findReference(Child(diagram, "Object", i).getUniqueName().getID()).getUniqueName().getID()).Shape.DisplayBox;
+						bool lifeline = false;
+						for (int y = box.Top + box.Height / 2; y < box.Bottom; y++)
+							lifeline |= png.GetPixel(box.Left + box.Width / 2, y).ToArgb() != Color.White.ToArgb();
+						Assert.True(lifeline);
+					}
+
+				Link add = (Link)Child(Child(Child(diagram, "Object", 1), "Activation", 0), "Message Link", 0);
+				Assert.Null(Child(add.Destination, "Message Link", 0));
+				ActionContext context = new ActionContext(ActionUseArea.CANVAS, add);
+				context.Diagram = diagram;
+				Assert.True(Accepting(ActionsAccess.ActionRegistry.GetAction("Sdr.AddCallsToSequenceDiagram"), context));
+				Assert.Equal("Check(int):int", Child(add.Destination, "Message Link", 0).getPropertyValue("Operation"));
+			}
+			finally
+			{
+				options.setOption("SDR.MaxCallNestingNum", null);
+			}
 		}
 	}
 }

@@ -225,12 +225,14 @@ namespace Elrevia.Together.Tests.Kinds
 			Assert.Equal("communicate", communicates.getEntityProperty("@stereotype"));
 			IDiagramElement extends = Link("$create_extends_link", included, useCase);
 			IDiagramElement includes = Link("$create_includes_link", useCase, included);
-			Assert.Equal("Generalization Link", Link("$create_generalization_link", included, useCase).Metaclass);
+			IDiagramElement parent = Run("$create_actor", 20, 200, 60, 90);
+			IDiagramElement generalization = Link("$create_generalization_link", actor, parent);
+			Assert.Equal("Generalization Link", generalization.Metaclass);
 			Assert.Null(Link("$create_includes_link", actor, useCase));
 			Assert.Throws<InvalidOperationException>(() => Property(useCase, "$abstract").Value = "sometimes");
 			Assert.Null(useCase.getEntityProperty("$abstract"));
 			Assert.Contains<object>("actor", ((ComboBoxEditor)PropertyManager.GetEditor(Property(useCase, "@stereotype").Descriptor.EditorId)).Values.Cast<object>());
-			AssertDrawn(actor, useCase, included, boundary, point, communicates, extends, includes);
+			AssertDrawn(actor, useCase, included, boundary, point, parent, communicates, extends, includes, generalization);
 		}
 	}
 }

@@ -53,13 +53,24 @@ namespace Elrevia.Together.Tests.Patterns
 			return null;
 		}
 
-		/// <summary>A class implementing an interface with one operation, as Create stub and Create proxy expect.</summary>
-		private static Entity Square(out Entity shape)
+		/// <summary>The class Square of a project opened from a folder holding its source file.</summary>
+		private static Entity SquareSource(out string source)
 		{
-			Entity project = NewProject();
-			shape = Child(project, "Interface", "IShape");
-			Child(shape, "Operation", "Area").setPropertyValue("TypeName", "double");
-			Entity square = Child(project, "Class", "Square");
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Patterns" + Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(folder);
+			source = System.IO.Path.Combine(folder, "Square.cs");
+			System.IO.File.WriteAllText(source, "namespace Shapes\n{\n    public class Square\n    {\n    }\n}\n");
+			Entity project = ModelAccess.getInstance().OpenProject(folder, "csharp");
+			return (Entity)ModelAccess.getInstance().FindByName(project.getName() + ".Shapes.Square");
+		}
+
+		/// <summary>The class Square implementing an interface with one property and one operation, as Create stub and Create proxy expect.</summary>
+		private static Entity Square(out string source)
+		{
+			Entity square = SquareSource(out source);
+			Entity shape = Child(square.getParent(), "Interface", "IShape");
+			Child(shape, "Property", "Area").setPropertyValue("TypeName", "double");
+			Child(shape, "Operation", "Scale").setPropertyValue("TypeName", "void");
 			square.setPropertyValue("ImplementsText", "IShape");
 			Entity template = ModelAccess.getInstance().createEntityTemplate();
 			template.setObjectPropertyValue("Source", square);
@@ -111,27 +122,31 @@ namespace Elrevia.Together.Tests.Patterns
 		}
 
 		[Fact]
-		public void CreateStubImplementsTheInterfaceOperations()
+		public void CreateStubWritesTheInterfaceMembersIntoTheClassSource()
 		{
-			Entity shape;
-			Entity square = Square(out shape);
-			Apply("Create stub", square);
+			string source;
+			Entity square = Square(out source);
+			Assert.Null(Apply("Create stub", square));
 
-			Entity stub = Find(square, "Operation", "Area");
-			Assert.NotNull(stub);
-			Assert.Equal("double", stub.getPropertyValue("TypeName"));
+			Assert.Equal("double", Find(square, "Property", "Area").getPropertyValue("TypeName"));
+			string text = System.IO.File.ReadAllText(source);
+			Assert.Contains("public double Area", text);
+			Assert.Contains("return 0;", text);
+			Assert.Contains("Scale()", text);
 		}
 
 		[Fact]
-		public void CreateProxyImplementsTheInterfaceForTheDelegate()
+		public void CreateProxyWritesMembersDelegatingToTheAttribute()
 		{
-			Entity shape;
-			Entity square = Square(out shape);
-			Apply("Create proxy", square, "interface", "IShape", "attribute", "inner");
+			string source;
+			Entity square = Square(out source);
+			Assert.Null(Apply("Create proxy", square, "interface", "IShape", "attribute", "inner"));
 
-			Entity proxy = Find(square, "Operation", "Area");
-			Assert.NotNull(proxy);
-			Assert.Equal("double", proxy.getPropertyValue("TypeName"));
+			Assert.Equal("double", Find(square, "Property", "Area").getPropertyValue("TypeName"));
+			string text = System.IO.File.ReadAllText(source);
+			Assert.Contains("return inner.Area;", text);
+			Assert.Contains("inner.Area=value;", text);
+			Assert.Contains("inner.Scale(", text);
 		}
 
 		private static TreeNode FindNode(TreeNodeCollection nodes, string text)
@@ -148,12 +163,8 @@ namespace Elrevia.Together.Tests.Patterns
 		[Fact]
 		public void CodeTemplateWritesTheMemberIntoTheClassSource()
 		{
-			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Patterns" + Guid.NewGuid().ToString("N"));
-			System.IO.Directory.CreateDirectory(folder);
-			string source = System.IO.Path.Combine(folder, "Square.cs");
-			System.IO.File.WriteAllText(source, "namespace Shapes\n{\n    public class Square\n    {\n    }\n}\n");
-			Entity project = ModelAccess.getInstance().OpenProject(folder, "csharp");
-			Entity square = (Entity)ModelAccess.getInstance().FindByName(project.getName() + ".Shapes.Square");
+			string source;
+			Entity square = SquareSource(out source);
 
 			Assert.Null(Apply("csharp-member/Method", square, "%Name%", "Area", "%Type%", "double"));
 

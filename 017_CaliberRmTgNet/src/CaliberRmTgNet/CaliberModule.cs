@@ -17,10 +17,19 @@ namespace CaliberRmTgNet
 		{
 			if (!LicenseGuard.IsLicensed())
 				return;
+			Start();
+		}
+
+		/// <summary>The start of a licensed user; the pane is created in its tool window, hidden until shown.</summary>
+		internal void Start()
+		{
 			Startup();
 			Elrevia.Together.OpenAPI3.ModuleManager.ModuleManagerAccess.Manager.Load(this);
 			DteService.Instance().Dte((EnvDTE._DTE)ServiceProvider.Instance.GetService(typeof(EnvDTE._DTE)));
-			CaliberControlAccess.Instance.Control = new Control();
+			object control = null;
+			ActiveWindowHolder.Instance().ActiveWindow = DteService.Instance().Dte().Windows.CreateToolWindow(null, "CaliberRmTgNet.Control",
+				StringResources.Instance().GetString("addin_title"), "{2caea9a0-af7c-463c-892f-fe9d94a36ed5}", ref control);
+			CaliberControlAccess.Instance.Control = (Control)control;
 		}
 
 		public void OnUnload()

@@ -55,7 +55,7 @@ namespace Elrevia.Stubs.DTE
 				for (int i = 0; i < args.Length; i++)
 					if (args[i] != null && !parameters[i].ParameterType.IsInstanceOfType(args[i]) && args[i] is IConvertible)
 						args[i] = Convert.ChangeType(args[i], parameters[i].ParameterType);
-				return new ReturnMessage(method.Invoke(m_target, args), null, 0, call.LogicalCallContext, call);
+				return new ReturnMessage(method.Invoke(m_target, args), args, args.Length, call.LogicalCallContext, call);
 			}
 			catch (TargetInvocationException e)
 			{

@@ -8,7 +8,7 @@ using EnvDTE;
 
 namespace Elrevia.Stubs.DTE
 {
-	public class Dte
+	public partial class Dte
 	{
 		public const string OutputWindowKind = "{34E76E81-EE4A-11D0-AE2E-00A0C90FFFC3}";
 		public const string CSharpLanguage = "{B5E9BD34-6D3E-4B5D-925E-8A43B79820B4}";

@@ -1,13 +1,64 @@
 // Stands in for the class-diagram module (Elrevia.Together.DiagramClass), which is not in the
-// repository: the interface viewmap that language modules specialise, and the create performers
-// they register for class diagrams.
+// repository: its plug-in start, the interface viewmap that language modules specialise, the
+// Generalization Link viewmap that other diagram kinds draw with, and the create performers
+// language modules register for class diagrams.
+namespace Elrevia.Together.DiagramClass
+{
+  using Elrevia.Together.DiagramClass.Viewmap;
+  using Elrevia.Together.OpenAPI3.ModuleManager;
+  using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
+
+  /// <summary>The class-diagram module: registers the viewmaps it lends to every diagram kind.</summary>
+  public class DiagramModule : BaseModule, Elrevia.Together.OpenAPI3.Extensibility.ITogetherPlugin
+  {
+    public DiagramModule() : base("Module.Diagram.Class") { }
+
+    public void OnLoad()
+    {
+      Startup();
+      ModuleManagerAccess.Manager.Load(this);
+    }
+
+    public void OnUnload() { }
+
+    public void Install()
+    {
+      ModuleManagerAccess.Manager.Load(this);
+    }
+
+    public override void Startup()
+    {
+      DiagramExtensionProvider diagramProvider = new DiagramExtensionProvider();
+      registerExtensionProvider("Module.ExtType.Diagram", diagramProvider);
+      diagramProvider.addViewmap("Generalization Link", new GeneralizationLinkViewmap());
+    }
+  }
+}
+
 namespace Elrevia.Together.DiagramClass.Viewmap
 {
+  using Elrevia.Together.DiagramBasics.InplaceEditor;
+  using Elrevia.Together.DiagramBasics.Shapes.Link;
   using Elrevia.Together.DiagramBasics.Viewmap;
+  using Elrevia.Together.OpenAPI3.Diagram.Element;
+  using Elrevia.Together.OpenAPI3.Diagram.Shape;
 
   /// <summary>Draws an interface as a named node with in-place editing.</summary>
   public class InterfaceViewmap : InplaceViewmap
   {
+  }
+
+  /// <summary>Draws a generalization as a solid line with a hollow triangle at the parent's end, with its label and stereotype.</summary>
+  public class GeneralizationLinkViewmap : LinkViewmap
+  {
+    protected override void updateCustomProperties(IElementShape shape, IDiagramElement diagel)
+    {
+      shape.setPropertyValue(LinkShapeStyle.LINESTYLE, LinkShapeStyle.LINESTYLE_SOLID);
+      shape.setPropertyValue(LinkShapeStyle.ENDARROW, LinkShapeStyle.POINTER_TRIANGLE);
+      ILinkShape link = shape as ILinkShape;
+      link.attachLabel("@label", diagel.getEntityProperty("@label"), 3, new PropertyShapeInplace("@label"));
+      AttachStereotypeLabel(diagel.getEntityProperty("@stereotype"), link, 2);
+    }
   }
 }
 

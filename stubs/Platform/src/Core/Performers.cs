@@ -43,6 +43,26 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
 		void AfterCreate(Entity parent, Entity child);
 	}
 
+	/// <summary>A CREATE_REFERENCE performer: whether an entity may go on a diagram, and as what.</summary>
+	public partial interface IReferenceCreateStep
+	{
+		bool IsCreatable(Entity origin, Reference container, ReferenceCollection refCollection, PropertyMap template);
+		UniqueNameDescriptor PerformCreate(Entity origin, Reference container, ReferenceCollection refCollection, PropertyMap template);
+	}
+
+	/// <summary>A POST_CREATE_REFERENCE performer.</summary>
+	public partial interface IPostReferenceCreateStep
+	{
+		void AfterCreate(Reference parent, Reference child, ReferenceCollection refCollection);
+	}
+
+	/// <summary>A REF_COLLECTION performer: keeps a diagram's derived data in step when it is opened and after changes.</summary>
+	public partial interface IRefCollectionStep
+	{
+		bool AfterOpen(ReferenceCollection refCollection);
+		bool AfterChange(ReferenceCollection refCollection, ElementDelta delta);
+	}
+
 	public partial class PerformerRegistry
 	{
 		/// <summary>Every performer registered for the category and keys, first registered first.</summary>

@@ -25,6 +25,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
   using Elrevia.Together.OpenAPI3.Diagram.Element;
   using Elrevia.Together.OpenAPI3.Diagram.Shape;
   using Elrevia.Together.OpenAPI3.Model.Elements;
+  using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
   using ModelElement = Elrevia.Together.OpenAPI3.Model.Elements.Element;
 
   public partial class DiagramManager : IDiagramManager, IDiagramFacilities
@@ -58,6 +59,10 @@ namespace Elrevia.Together.InternalAPI.Diagram
     {
       DiagramService diagram = new DiagramService(reference);
       diagrams[reference.getUniqueName().getID()] = diagram;
+      ModelAccess.getInstance().showHeld(reference);
+      foreach (object performer in PerformerRegistry.FindAll(PerformerCategory.REF_COLLECTION, diagram.DiagramMetaclass))
+        if (performer is IRefCollectionStep)
+          ((IRefCollectionStep)performer).AfterOpen(reference);
       applyOptionSetters(diagram);
       IDiagramUpdater updater = getDiagramUpdater(diagram.DiagramMetaclass);
       if (updater != null)
@@ -198,6 +203,9 @@ namespace Elrevia.Together.InternalAPI.Diagram
       {
         if (d.DiagramReference.isDeleted())
           continue;
+        foreach (object performer in PerformerRegistry.FindAll(PerformerCategory.REF_COLLECTION, d.DiagramMetaclass))
+          if (performer is IRefCollectionStep)
+            ((IRefCollectionStep)performer).AfterChange(d.DiagramReference, delta.getReferenceCollectionDelta(d.DiagramReference.getUniqueName().getID()));
         IDiagramUpdater updater = getDiagramUpdater(d.DiagramMetaclass);
         if (updater != null)
           updater.updateByDelta(d);

@@ -143,7 +143,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       if (source != null && destination != null)
       {
         if (CreateLinkByPerformer(metaclass, template, source, destination, out child))
+        {
+          ModelAccess.getInstance().showOnDiagram(child);
           return child;
+        }
         child = ModelAccess.getInstance().CreateLink(metaclass, source, destination);
         if (child.getParent() != this)
           AddChild(child);
@@ -157,6 +160,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       ModelAccess.getInstance().applyTemplate(template, child);
       if (performer == null)
         ModelAccess.getInstance().AfterCreate(this, child);
+      ModelAccess.getInstance().showOnDiagram(child);
       return child;
     }
 
@@ -212,6 +216,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     internal ReferenceCollection m_collection;
     internal ArrayList m_childRefs = new ArrayList();
     internal bool m_deleted;
+    internal bool m_shownByModel;
 
     public virtual Reference getParentReference() { return m_parentRef; }
     public virtual ReferenceCollection getReferenceCollection() { return m_collection; }
@@ -311,16 +316,35 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     }
 
     /// <summary>
-    /// An entity shows at most once on a diagram. Layout properties of the template (bounds,
-    /// points) are copied onto the new reference.
+    /// An entity shows at most once on a diagram; the reference the model gave an entity made
+    /// inside the diagram is handed out once more. The CREATE_REFERENCE performer for the entity's
+    /// kind, its container's kind, the diagram's kind and language decides and names the reference;
+    /// the POST_CREATE_REFERENCE performers follow. Layout properties of the template (bounds,
+    /// points) are copied onto the reference.
     /// </summary>
     internal Reference add(Reference parentRef, Entity entity, Reference template)
     {
-      if (entity == null || isDeleted() || findReference(entity.getUniqueName().getID()) != null)
+      if (entity == null || isDeleted())
         return null;
-      Reference r = ModelAccess.getInstance().newReference(entity, parentRef == null ? (Reference)this : parentRef, this);
-      (parentRef == null ? m_childRefs : parentRef.m_childRefs).Add(r);
-      m_allRefs.Add(r);
+      Reference r = findReference(entity.getUniqueName().getID());
+      if (r != null && !r.m_shownByModel)
+        return null;
+      if (r == null)
+      {
+        Reference container = parentRef == null ? (Reference)this : parentRef;
+        object[] keys = { entity.getUniqueName_Metaclass(), container.getEntity().getUniqueName_Metaclass(), getUniqueName_Metaclass(), entity.Language };
+        IReferenceCreateStep performer = PerformerRegistry.Find<IReferenceCreateStep>(PerformerCategory.CREATE_REFERENCE, keys);
+        if (performer != null && !performer.IsCreatable(entity, container, this, template))
+          return null;
+        UniqueNameDescriptor name = performer == null ? null : performer.PerformCreate(entity, container, this, template);
+        r = ModelAccess.getInstance().newReference(entity, container, this, name == null ? null : name.Metaclass);
+        container.m_childRefs.Add(r);
+        m_allRefs.Add(r);
+        foreach (object post in PerformerRegistry.FindAll(PerformerCategory.POST_CREATE_REFERENCE, keys))
+          if (post is IPostReferenceCreateStep)
+            ((IPostReferenceCreateStep)post).AfterCreate(container, r, this);
+      }
+      r.m_shownByModel = false;
       if (template != null)
         foreach (DictionaryEntry p in template.m_properties)
           if ((string)p.Key != "$name")
@@ -389,9 +413,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       }
     }
 
-    internal Reference newReference(Entity entity, Reference parentRef, ReferenceCollection collection)
+    internal Reference newReference(Entity entity, Reference parentRef, ReferenceCollection collection, string metaclass = null)
     {
-      Reference r = new Reference(entity.getUniqueName().getMetaclass(), NewId(), null, entity);
+      Reference r = new Reference(metaclass ?? entity.getUniqueName().getMetaclass(), NewId(), null, entity);
       r.m_properties.Remove("$name");
       r.m_parentRef = parentRef;
       r.m_collection = collection;
@@ -428,6 +452,65 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         if (!used)
           return stem + n;
       }
+    }
+
+    /// <summary>
+    /// An entity made inside an open diagram shows on it (see show).
+    /// </summary>
+    internal void showOnDiagram(Entity child)
+    {
+      ReferenceCollection diagram = null;
+      for (Entity e = child == null ? null : child.getParent(); e != null && diagram == null; e = e.getParent())
+        diagram = e as ReferenceCollection;
+      if (diagram != null && Elrevia.Together.OpenAPI3.Diagram.DiagramManagerAccess.Manager.getDiagram(diagram.getUniqueName().getID()) != null)
+        show(diagram, child);
+    }
+
+    /// <summary>
+    /// On opening, a diagram shows what it holds: its entities, then the links between them.
+    /// </summary>
+    internal void showHeld(ReferenceCollection diagram)
+    {
+      ArrayList links = new ArrayList();
+      showHeld(diagram, diagram, links);
+      foreach (Link link in links)
+        show(diagram, link);
+    }
+
+    private void showHeld(ReferenceCollection diagram, Entity parent, ArrayList links)
+    {
+      foreach (Element child in new ArrayList(parent.m_children))
+      {
+        if (child is Reference || !(child is Entity))
+          continue;
+        if (child is Link)
+          links.Add(child);
+        else
+          show(diagram, (Entity)child);
+        showHeld(diagram, (Entity)child, links);
+      }
+    }
+
+    /// <summary>
+    /// Shows an entity under the reference of its parent on the diagram; a link only where both
+    /// its ends show.
+    /// </summary>
+    private void show(ReferenceCollection diagram, Entity child)
+    {
+      if (child is Reference || child.getParent() == null || shows(diagram, child))
+        return;
+      Reference parentRef = child.getParent() == diagram ? diagram : diagram.findReference(child.getParent().getUniqueName().getID());
+      Link link = child as Link;
+      if (parentRef == null || (link != null && (!shows(diagram, link.Source) || !shows(diagram, link.Destination))))
+        return;
+      Reference r = diagram.add(parentRef == diagram ? null : parentRef, child, null);
+      if (r != null)
+        r.m_shownByModel = true;
+    }
+
+    private static bool shows(ReferenceCollection diagram, Entity e)
+    {
+      return e != null && (e == diagram || diagram.findReference(e.getUniqueName().getID()) != null);
     }
 
     internal void applyTemplate(Entity template, Element target)

@@ -15,9 +15,10 @@ namespace Elrevia.Together.ModelBasics.BasicPerformers
 		protected virtual void PostDelete(Entity entity) { }
 	}
 
-	public partial class BasicPostReferenceCreatePerformer
+	public partial class BasicPostReferenceCreatePerformer : Elrevia.Together.OpenAPI3.Model.Extension.Performers.IPostReferenceCreateStep
 	{
 		protected virtual void PostCreate(Reference parent, Reference child, ReferenceCollection refCollection) { }
+		public void AfterCreate(Reference parent, Reference child, ReferenceCollection refCollection) { PostCreate(parent, child, refCollection); }
 	}
 
 	public partial class BasicPostSetParticipantsPerformer
@@ -40,10 +41,12 @@ namespace Elrevia.Together.ModelBasics.BasicPerformers
 	}
 
 	/// <summary>Keeps a diagram's derived data in step: when it is opened and after each change.</summary>
-	public partial class BasicRefCollectionPerformer
+	public partial class BasicRefCollectionPerformer : Elrevia.Together.OpenAPI3.Model.Extension.Performers.IRefCollectionStep
 	{
 		protected virtual bool Initialized(ReferenceCollection refColl) { return true; }
 		protected virtual bool Modified(ReferenceCollection refColl, ElementDelta delta) { return true; }
+		public bool AfterOpen(ReferenceCollection refColl) { return Initialized(refColl); }
+		public bool AfterChange(ReferenceCollection refColl, ElementDelta delta) { return Modified(refColl, delta); }
 	}
 }
 
@@ -64,8 +67,11 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension
 namespace Elrevia.Together.ModelBasics.DesignPerformers
 {
 	/// <summary>Puts an entity on a diagram: allowed where the container lies on that diagram.</summary>
-	public partial class ReferenceCreatePerformer
+	public partial class ReferenceCreatePerformer : Elrevia.Together.OpenAPI3.Model.Extension.Performers.IReferenceCreateStep
 	{
+		public bool IsCreatable(Entity origin, Reference container, ReferenceCollection refCollection, PropertyMap template) { return CanCreate(origin, container, refCollection, template); }
+		public UniqueNameDescriptor PerformCreate(Entity origin, Reference container, ReferenceCollection refCollection, PropertyMap template) { return Create(origin, container, refCollection, template); }
+
 		protected virtual bool CanCreate(Entity origin, Reference container, ReferenceCollection refCollection, PropertyMap template)
 		{
 			return origin != null && !origin.isDeleted() && refCollection != null;

@@ -142,11 +142,11 @@ namespace com.tormera.openapi.sci.model
 
 	public partial class SciAccessorImpl
 	{
-		/// <summary>The accessor's code block; the model is read from files, so a new body is not taken.</summary>
+		/// <summary>The accessor's code block; a new one is written into the source file in its place.</summary>
 		public Elrevia.SCI.SciCodeBlock Body
 		{
 			get { return getCodeBlock() as Elrevia.SCI.SciCodeBlock; }
-			set { throw new System.NotSupportedException("The source model is read from files and cannot be changed."); }
+			set { SciSourceEdit.SetBody(project, syntax(), value.GetText()); }
 		}
 	}
 
@@ -201,14 +201,61 @@ namespace com.tormera.openapi.sci.model
 			return null;
 		}
 
+		/// <summary>The text as the body of a method of its own.</summary>
 		public Elrevia.SCI.SciCodeBlock NewCodeBlock(string text)
 		{
-			return null;
+			SciOperationImpl holder = NewMember("void SciTextBlock()" + System.Environment.NewLine + "{" + System.Environment.NewLine + text + System.Environment.NewLine + "}", null) as SciOperationImpl;
+			return holder == null ? null : holder.getCodeBlock() as Elrevia.SCI.SciCodeBlock;
 		}
 
+		/// <summary>The text as the accessor of a property of its own; null when it holds no accessor.</summary>
 		public Elrevia.SCI.SciAccessor NewAccessor(string text)
 		{
+			SciCompoundMemberImpl holder = NewMember("object SciTextAccessor" + System.Environment.NewLine + "{" + System.Environment.NewLine + text + System.Environment.NewLine + "}", null) as SciCompoundMemberImpl;
+			if (holder != null)
+				foreach (object accessor in holder.Accessors)
+					return accessor as Elrevia.SCI.SciAccessor;
 			return null;
+		}
+	}
+
+	/// <summary>Writes a new body into a declaration's source file and reads the project's sources again.</summary>
+	internal static class SciSourceEdit
+	{
+		/// <summary>
+		/// The declaration is found again in the file as it is now (by its place among its parent's
+		/// children, from the root down) and its body, expression body or ';' is replaced by the block.
+		/// </summary>
+		internal static void SetBody(SciProjectImpl project, Microsoft.CodeAnalysis.SyntaxNode declaration, string block)
+		{
+			string path = declaration.SyntaxTree.FilePath;
+			string text = System.IO.File.ReadAllText(path);
+			System.Collections.Generic.List<int> places = new System.Collections.Generic.List<int>();
+			for (Microsoft.CodeAnalysis.SyntaxNode node = declaration; node.Parent != null; node = node.Parent)
+				places.Insert(0, System.Linq.Enumerable.ToList(node.Parent.ChildNodes()).IndexOf(node));
+			Microsoft.CodeAnalysis.SyntaxNode current = Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(text).GetRoot();
+			foreach (int place in places)
+				current = System.Linq.Enumerable.ElementAt(current.ChildNodes(), place);
+			Microsoft.CodeAnalysis.SyntaxNode body = null;
+			Microsoft.CodeAnalysis.SyntaxToken semicolon = default(Microsoft.CodeAnalysis.SyntaxToken);
+			Microsoft.CodeAnalysis.CSharp.Syntax.AccessorDeclarationSyntax accessor = current as Microsoft.CodeAnalysis.CSharp.Syntax.AccessorDeclarationSyntax;
+			Microsoft.CodeAnalysis.CSharp.Syntax.BaseMethodDeclarationSyntax method = current as Microsoft.CodeAnalysis.CSharp.Syntax.BaseMethodDeclarationSyntax;
+			if (accessor != null)
+			{
+				body = (Microsoft.CodeAnalysis.SyntaxNode)accessor.Body ?? accessor.ExpressionBody;
+				semicolon = accessor.SemicolonToken;
+			}
+			else if (method != null)
+			{
+				body = (Microsoft.CodeAnalysis.SyntaxNode)method.Body ?? method.ExpressionBody;
+				semicolon = method.SemicolonToken;
+			}
+			else
+				throw new System.NotSupportedException(current + " has no body.");
+			int start = body != null ? body.SpanStart : semicolon.SpanStart;
+			int end = semicolon.Span.Length > 0 ? semicolon.Span.End : body.Span.End;
+			System.IO.File.WriteAllText(path, text.Substring(0, start) + block + text.Substring(end));
+			com.tormera.openapi.sci.SciModelAccess.reopen(project);
 		}
 	}
 }

@@ -104,7 +104,7 @@ namespace com.tormera.openapi.sci.model
 
 	public partial class SciOperationImpl
 	{
-		Elrevia.SCI.SciCodeBlock Elrevia.SCI.SciMethod.Body { get { return getCodeBlock() as Elrevia.SCI.SciCodeBlock; } set { throw new System.NotSupportedException("The source model is read from files and cannot be changed."); } }
+		Elrevia.SCI.SciCodeBlock Elrevia.SCI.SciMethod.Body { get { return getCodeBlock() as Elrevia.SCI.SciCodeBlock; } set { SciSourceEdit.SetBody(project, syntax(), value.GetText()); } }
 		Elrevia.SCI.SciParameterList Elrevia.SCI.SciMethod.ParameterList { get { return getParameterList() as Elrevia.SCI.SciParameterList; } }
 	}
 
