@@ -3,11 +3,12 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Elrevia.Stubs.Host;
-using Elrevia.Together.DiagramInteraction.Layout;
+using Elrevia.Together.DiagramInteraction.Shapes;
 using Elrevia.Together.InternalAPI.Diagram;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Config;
 using Elrevia.Together.OpenAPI3.Diagram;
+using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Xunit;
 
@@ -112,9 +113,18 @@ namespace Elrevia.Together.Tests.Interaction
 			Assert.Equal("Add", Target(add));
 		}
 
+		private static IShape Shape(IDiagramView view, ReferenceCollection diagram, Entity element)
+		{
+			return view.DiagramService.getDiagramElement(diagram.findReference(element.getUniqueName().getID()).getUniqueName().getID()).Shape;
+		}
+
 		/// <summary>
-		/// Generated one call deep, Calc.Run's diagram is laid out and draws its lifelines; adding
-		/// the calls of the Add message then puts Adder's self call to Check under Add's activation.
+		/// Generated one call deep, Calc.Run's diagram is laid out on opening and draws its lifelines
+		/// and activation bars; Run, Add and the self call Log run down the diagram in that order
+		/// below the for block, Run and Add drawn level from the caller's bar to the callee's bar on
+		/// the next lifeline.
+		/// Adding the calls of the Add message then puts Adder's self call to Check under Add's
+		/// activation.
 		/// </summary>
 		[Fact]
 		public void GeneratedDiagramIsDrawnAndExtendedByTheCallsOfAMessage()
@@ -125,18 +135,42 @@ namespace Elrevia.Together.Tests.Interaction
 			{
 				ReferenceCollection diagram = Generate("Calc.Run");
 				IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
-				new SequenceLayoutFactory().createDiagramLayout(view.DiagramService).layoutAll();
+				Entity body = Child(Child(diagram, "Object", 1), "Activation", 0);
+				Link[] messages = { (Link)Child(Child(Child(diagram, "Object", 0), "Activation", 0), "Message Link", 0),
+					(Link)Child(body, "Message Link", 0), (Link)Child(body, "Message Link", 1) };
 				using (Bitmap png = ((DiagramView)view).render())
+				{
+					Func<int, int, bool> ink = (x, y) => png.GetPixel(x, y).ToArgb() != Color.White.ToArgb();
+					int[] rows = new int[3], lifelines = new int[3];
 					for (int i = 0; i < 3; i++)
 					{
-						Rectangle box = view.DiagramService.getDiagramElement(diagram.findReference(Child(diagram, "Object", i).getUniqueName().getID()).getUniqueName().getID()).Shape.DisplayBox;
+						Rectangle box = Shape(view, diagram, Child(diagram, "Object", i)).DisplayBox;
 						bool lifeline = false;
+						lifelines[i] = box.Left + box.Width / 2;
 						for (int y = box.Top + box.Height / 2; y < box.Bottom; y++)
-							lifeline |= png.GetPixel(box.Left + box.Width / 2, y).ToArgb() != Color.White.ToArgb();
+							lifeline |= ink(lifelines[i], y);
 						Assert.True(lifeline);
 					}
+					for (int i = 0; i < 3; i++)
+					{
+						ILinkShape arrow = (ILinkShape)Shape(view, diagram, messages[i]);
+						Rectangle from = Shape(view, diagram, messages[i].Source).DisplayBox, to = Shape(view, diagram, messages[i].Destination).DisplayBox;
+						foreach (Rectangle bar in new Rectangle[] { from, to })
+							Assert.True(ink(bar.Left, bar.Top + bar.Height / 2) && ink(bar.Left + ActivationShape.minWidth, bar.Top + bar.Height / 2));
+						rows[i] = arrow.SourcePoint.Y;
+						if (i < 2)
+						{
+							Assert.Equal(new Point[] { new Point(from.Left + ActivationShape.minWidth, to.Top), new Point(to.Left, to.Top) }, new Point[] { arrow.SourcePoint, arrow.DestinationPoint });
+							Assert.True(ink((from.Right + to.Left) / 2, to.Top));
+							Assert.InRange(lifelines[i] - from.Left, 7, 8);
+							Assert.InRange(lifelines[i + 1] - to.Left, 7, 8);
+						}
+					}
+					Rectangle loop = Shape(view, diagram, Child(body, "Conditional Block", 0)).DisplayBox;
+					Assert.True(rows[0] < loop.Top && loop.Bottom < rows[1] && rows[1] < rows[2], string.Join(",", rows));
+				}
 
-				Link add = (Link)Child(Child(Child(diagram, "Object", 1), "Activation", 0), "Message Link", 0);
+				Link add = messages[1];
 				Assert.Null(Child(add.Destination, "Message Link", 0));
 				ActionContext context = new ActionContext(ActionUseArea.CANVAS, add);
 				context.Diagram = diagram;

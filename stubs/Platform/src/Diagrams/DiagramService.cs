@@ -67,7 +67,17 @@ namespace Elrevia.Together.InternalAPI.Diagram
       IDiagramUpdater updater = getDiagramUpdater(diagram.DiagramMetaclass);
       if (updater != null)
         updater.updateTotal(diagram);
+      layoutAll(diagram);
       return diagram;
+    }
+
+    /// <summary>A diagram whose kind and view type have a layout factory is laid out by it.</summary>
+    private static void layoutAll(DiagramService diagram)
+    {
+      IDiagramLayoutFactory factory = DiagramRegistry.Find(Elrevia.Together.OpenAPI3.ModuleManager.Basics.DiagramExtensionProvider.LayoutFactories,
+        diagram.DiagramMetaclass, diagram.DiagramReference.getPropertyValue("ViewType")) as IDiagramLayoutFactory;
+      if (factory != null)
+        factory.createDiagramLayout(diagram).layoutAll();
     }
 
     private void applyOptionSetters(DiagramService diagram)
@@ -209,6 +219,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
         IDiagramUpdater updater = getDiagramUpdater(d.DiagramMetaclass);
         if (updater != null)
           updater.updateByDelta(d);
+        layoutAll(d);
       }
     }
 

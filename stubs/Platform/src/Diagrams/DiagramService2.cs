@@ -233,7 +233,9 @@ namespace Elrevia.Together.InternalAPI.Diagram
         shape.Movable = true;
         shape.Resizable = true;
         shape.Connectable = true;
-        // A movable shape shows the colours its reference keeps.
+        // A movable shape takes the diagram's style, as the viewmaps give it, and shows the
+        // colours its reference keeps.
+        shape.Style.setDefaultStyle(style, false);
         shape.setPropertyValue("background_color", e.getReferenceProperty("background_color"));
         shape.setPropertyValue("foreground_color", e.getReferenceProperty("foreground_color"));
         // Such a shape lays out its own parts again whenever one of them changes.
@@ -248,8 +250,9 @@ namespace Elrevia.Together.InternalAPI.Diagram
     }
 
     /// <summary>
-    /// The diagram keeps the ends of a link on the borders of the shapes it joins, from the time
-    /// the link is placed and whenever one of them changes; a link without points of its own
+    /// The diagram keeps the ends of a link on the shapes it joins, from the time the link is
+    /// placed and whenever one of them changes: an end its shape has left goes back to the
+    /// border, while the points the link's owner sets stay; a link without points of its own
     /// runs straight between them.
     /// </summary>
     public void registerMovableElement(IDiagramElement element, int status)
@@ -258,20 +261,28 @@ namespace Elrevia.Together.InternalAPI.Diagram
       IDiagramLink link = element as IDiagramLink;
       if (link == null || link.LinkShape == null)
         return;
-      link.LinkShape.ShapeChanged -= linkChanged;
-      link.LinkShape.ShapeChanged += linkChanged;
-      connect(link.LinkShape);
+      foreach (IShape participant in new IShape[] { link.LinkShape.SourceShape, link.LinkShape.DestinationShape })
+        if (participant != null)
+        {
+          participant.ShapeChanged -= participantChanged;
+          participant.ShapeChanged += participantChanged;
+        }
+      connect(link.LinkShape, null);
     }
 
     private bool connecting;
 
-    private void linkChanged(IShape shape, int category)
+    private void participantChanged(IShape shape, int category)
     {
-      if (!connecting)
-        connect((ILinkShape)shape);
+      foreach (IDiagramElement e in AllElements)
+      {
+        IDiagramLink link = e as IDiagramLink;
+        if (!connecting && link != null && link.LinkShape != null && (link.LinkShape.SourceShape == shape || link.LinkShape.DestinationShape == shape))
+          connect(link.LinkShape, shape);
+      }
     }
 
-    private void connect(ILinkShape link)
+    private void connect(ILinkShape link, IShape moved)
     {
       IShape source = link.SourceShape, destination = link.DestinationShape;
       if (source == null || destination == null || connecting)
@@ -293,13 +304,22 @@ namespace Elrevia.Together.InternalAPI.Diagram
         }
         if (source == destination && n > 2)
           return;
-        link.setPointAt(source.getConnectionPoint(n > 2 ? link.getPointAt(1) : center(destination.DisplayBox)), 0);
-        link.setPointAt(destination.getConnectionPoint(n > 2 ? link.getPointAt(n - 2) : center(source.DisplayBox)), n - 1);
+        if (moved != destination && !touches(source, link.getPointAt(0)))
+          link.setPointAt(source.getConnectionPoint(n > 2 ? link.getPointAt(1) : center(destination.DisplayBox)), 0);
+        if (moved != source && !touches(destination, link.getPointAt(n - 1)))
+          link.setPointAt(destination.getConnectionPoint(n > 2 ? link.getPointAt(n - 2) : center(source.DisplayBox)), n - 1);
       }
       finally
       {
         connecting = false;
       }
+    }
+
+    private static bool touches(IShape shape, Point end)
+    {
+      Rectangle box = shape.DisplayBox;
+      box.Inflate(1, 1);
+      return box.Contains(end);
     }
 
     private static Point center(Rectangle r)
@@ -393,7 +413,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
         link.LinkShape.willChange();
         link.LinkShape.removePoints();
         link.LinkShape.UserSize = false;
-        connect(link.LinkShape);
+        connect(link.LinkShape, null);
         link.LinkShape.changed();
         link.setReferenceProperty("LinkPoints", null);
       }

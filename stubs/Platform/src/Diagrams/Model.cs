@@ -501,11 +501,23 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         return;
       Reference parentRef = child.getParent() == diagram ? diagram : diagram.findReference(child.getParent().getUniqueName().getID());
       Link link = child as Link;
-      if (parentRef == null || (link != null && (!shows(diagram, link.Source) || !shows(diagram, link.Destination))))
+      if (parentRef == null || (link != null && (!shows(diagram, link.Source) || !shows(diagram, link.Destination) || !fits(diagram, link))))
         return;
       Reference r = diagram.add(parentRef == diagram ? null : parentRef, child, null);
       if (r != null)
         r.m_shownByModel = true;
+    }
+
+    /// <summary>Whether the reference updater registered for the link lets the diagram show it.</summary>
+    private static bool fits(ReferenceCollection diagram, Link link)
+    {
+      Elrevia.Together.ModelBasics.BasicUpdaters.LinkReferenceUpdater updater = Elrevia.Together.InternalAPI.Diagram.DiagramRegistry.Find(
+        Elrevia.Together.OpenAPI3.ModuleManager.Basics.ModelExtensionProvider.m_referenceUpdaters, link.getUniqueName().getMetaclass(),
+        link.Source.getUniqueName().getMetaclass(), link.Destination.getUniqueName().getMetaclass(), diagram.getUniqueName().getMetaclass())
+        as Elrevia.Together.ModelBasics.BasicUpdaters.LinkReferenceUpdater;
+      Reference parentRef = null;
+      return updater == null || updater.isValidParticipantAndParentReferences(link, diagram,
+        diagram.findReference(link.Source.getUniqueName().getID()), diagram.findReference(link.Destination.getUniqueName().getID()), ref parentRef);
     }
 
     private static bool shows(ReferenceCollection diagram, Entity e)

@@ -1,6 +1,6 @@
 // Stands in for the platform's diagram-layout hooks: a diagram kind (and view type) may register a
-// layout factory; the diagram service asks it for one layout per open diagram and calls it when an
-// element is added to or reshaped on that diagram, and for a full re-layout.
+// layout factory; the diagram manager asks it for a layout of such a diagram when it opens or
+// updates it, and has the diagram laid out in full.
 using Elrevia.Together.OpenAPI3.Model.Elements;
 
 namespace Elrevia.Together.OpenAPI3.Diagram

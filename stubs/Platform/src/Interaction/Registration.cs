@@ -66,7 +66,7 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 			addPerformer(new object[] { category, key1, key2, key3, key4, performer });
 		}
 
-		internal readonly ArrayList m_referenceUpdaters = new ArrayList();
+		internal static readonly ArrayList m_referenceUpdaters = new ArrayList();
 
 		/// <summary>data: the link kind, optionally its source kind, destination kind and diagram kind, then the updater.</summary>
 		public void addLinkReferenceUpdater(params object[] data)

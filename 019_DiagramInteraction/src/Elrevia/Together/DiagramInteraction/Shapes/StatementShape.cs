@@ -19,7 +19,13 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
         public const int minHeight = 25;
 
         private TextShape myStatementShape;
-        private Size textInset;
+        private Size textInset = new Size(5, 15);
+
+        public StatementShape()
+        {
+            myStatementShape = new TextShape();
+            myStatementShape.Style.setDefaultStyle(this.Style, true);
+        }
                         
         #region Public properties
         public override Rectangle PaintBox 
