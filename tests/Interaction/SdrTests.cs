@@ -105,11 +105,11 @@ namespace Elrevia.Together.Tests.Interaction
 			Assert.Equal("i % 2 == 0", Child(loop, "Conditional Block", 0).getPropertyValue("StatementExpression"));
 			Assert.Equal("else", Child(loop, "Conditional Block", 1).getPropertyValue("StatementType"));
 
-			Link add = (Link)Child(body, "Message Link", 0), log = (Link)Child(body, "Message Link", 1);
+			Link add = (Link)Child(Child(loop, "Conditional Block", 0), "Message Link", 0), log = (Link)Child(Child(loop, "Conditional Block", 1), "Message Link", 0);
 			Assert.Equal(new string[] { "Add(int,int):int", "1", "Log(int):void", "2" },
 				new string[] { add.getPropertyValue("Operation"), add.getPropertyValue("OrderNumber"), log.getPropertyValue("Operation"), log.getPropertyValue("OrderNumber") });
 			Assert.Same(adder, add.Destination.getParent());
-			Assert.Same(calc, log.Destination.getParent().getParent());
+			Assert.Same(log.Source, log.Destination.getParent());
 			Assert.Equal("Add", Target(add));
 		}
 
@@ -135,9 +135,9 @@ namespace Elrevia.Together.Tests.Interaction
 			{
 				ReferenceCollection diagram = Generate("Calc.Run");
 				IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
-				Entity body = Child(Child(diagram, "Object", 1), "Activation", 0);
+				Entity loop = Child(Child(Child(diagram, "Object", 1), "Activation", 0), "Conditional Block", 0);
 				Link[] messages = { (Link)Child(Child(Child(diagram, "Object", 0), "Activation", 0), "Message Link", 0),
-					(Link)Child(body, "Message Link", 0), (Link)Child(body, "Message Link", 1) };
+					(Link)Child(Child(loop, "Conditional Block", 0), "Message Link", 0), (Link)Child(Child(loop, "Conditional Block", 1), "Message Link", 0) };
 				using (Bitmap png = ((DiagramView)view).render())
 				{
 					Func<int, int, bool> ink = (x, y) => png.GetPixel(x, y).ToArgb() != Color.White.ToArgb();
@@ -162,12 +162,14 @@ namespace Elrevia.Together.Tests.Interaction
 						{
 							Assert.Equal(new Point[] { new Point(from.Left + ActivationShape.minWidth, to.Top), new Point(to.Left, to.Top) }, new Point[] { arrow.SourcePoint, arrow.DestinationPoint });
 							Assert.True(ink((from.Right + to.Left) / 2, to.Top));
-							Assert.InRange(lifelines[i] - from.Left, 7, 8);
+							if (i == 0)
+								Assert.InRange(lifelines[i] - from.Left, 7, 8);
 							Assert.InRange(lifelines[i + 1] - to.Left, 7, 8);
 						}
 					}
-					Rectangle loop = Shape(view, diagram, Child(body, "Conditional Block", 0)).DisplayBox;
-					Assert.True(rows[0] < loop.Top && loop.Bottom < rows[1] && rows[1] < rows[2], string.Join(",", rows));
+					Rectangle block = Shape(view, diagram, loop).DisplayBox, branch = Shape(view, diagram, messages[1].Source).DisplayBox;
+					Assert.True(rows[0] < block.Top && rows[1] < rows[2] && rows[2] < block.Bottom, string.Join(",", rows));
+					Assert.InRange(rows[1], branch.Top, branch.Bottom);
 				}
 
 				Link add = messages[1];

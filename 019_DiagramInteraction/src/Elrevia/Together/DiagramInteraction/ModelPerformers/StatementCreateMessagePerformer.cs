@@ -7,13 +7,13 @@ using Elrevia.Together.OpenAPI3.Model.Utils;
 namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 {
 	/// <summary>
-	/// Creates a message inside a conditional block: it is sent from the activation that holds the block.
+	/// Creates a message inside a conditional block: the block sends it and holds it.
 	/// </summary>
 	public class StatementCreateMessagePerformer : ActivationCreateMessagePerformer
 	{
 		protected override UniqueNameDescriptor Create(Entity parent, string childMetaclass, Entity template, Entity source, Entity destination)
 		{
-			return base.Create(InteractionModelUtil.FindParentByMetaclass(parent, "Activation", true), childMetaclass, template, source, destination);
+			return base.Create(parent, childMetaclass, template, source, destination);
 		}
 	}
 }
