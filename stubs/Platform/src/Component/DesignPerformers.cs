@@ -157,8 +157,7 @@ namespace Elrevia.Together.ModelBasics.DesignPerformers
   {
     internal static Entity EntityOf(object o)
     {
-      Reference r = o as Reference;
-      return r != null ? r.getEntity() : o as Entity;
+      return ModelSearchHelperAccess.EntityOf(o);
     }
 
     internal static string TemplateProperty(Entity template, string name)

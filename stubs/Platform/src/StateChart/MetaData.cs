@@ -115,8 +115,8 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
     {
       if (IsLink(metaclass))
       {
-        Entity source = template == null ? null : EntityOf(template.getObjectPropertyValue("Source"));
-        Entity destination = template == null ? null : EntityOf(template.getObjectPropertyValue("Destination"));
+        Entity source = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Source"));
+        Entity destination = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Destination"));
         if (source == null)
           return true;
         MetaData data = Get(source.getUniqueName().getMetaclass());
@@ -131,12 +131,6 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
       }
       MetaData parentData = parent == null ? null : Get(parent.getUniqueName().getMetaclass());
       return parentData == null || Get(metaclass) == null || parentData.m_children.Contains(metaclass);
-    }
-
-    private static Entity EntityOf(object o)
-    {
-      Reference r = o as Reference;
-      return r != null ? r.getEntity() : o as Entity;
     }
   }
 }

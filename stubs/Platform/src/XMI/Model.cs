@@ -1,7 +1,7 @@
 // Stands in for the platform model members the XMI exchange (016) calls: the model of an element
 // and its lookups by qualified name and unique name, named properties with their values,
 // multi-valued properties, and the property-map, container and model interfaces used through
-// casts, and link templates whose ends may be given as element ids. Only what 016 calls.
+// casts. Only what 016 calls.
 using System.Collections;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 
@@ -99,33 +99,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		public static bool canCreateChildReferenceCollection(this Container container, string metaclass, Entity template) { Entity e = container as Entity; return e != null && e.canCreateChildReferenceCollection(metaclass, template); }
 		public static ReferenceCollection createChildReferenceCollection(this Container container, string metaclass, Entity template) { return ((Entity)container).createChildReferenceCollection(metaclass, template); }
 
-		/// <summary>A template made through the model: link ends ("Source", "Destination") may be given as element ids in text.</summary>
-		public static Entity createEntityTemplate(this Model model)
-		{
-			Entity template = ModelAccess.getInstance().createEntityTemplate();
-			template.m_objectProperties = new LinkEnds(template);
-			return template;
-		}
-
-		/// <summary>Object properties of a template: a link end held as an id stands for the element with that id.</summary>
-		private class LinkEnds : Hashtable
-		{
-			private readonly Element m_template;
-
-			public LinkEnds(Element template) { m_template = template; }
-
-			public override object this[object key]
-			{
-				get
-				{
-					object value = base[key];
-					if (value == null && ("Source".Equals(key) || "Destination".Equals(key)))
-						value = ModelAccess.getInstance().findElement(m_template.getPropertyValue((string)key));
-					return value;
-				}
-				set { base[key] = value; }
-			}
-		}
+		public static Entity createEntityTemplate(this Model model) { return ModelAccess.getInstance().createEntityTemplate(); }
 
 		/// <summary>A reference template: the layout properties given to the reference made from it.</summary>
 		public static Reference createReferenceTemplate(this Model model) { return ModelAccess.getInstance().createReferenceCollectionTemplate(); }
