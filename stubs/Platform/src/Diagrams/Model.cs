@@ -28,9 +28,11 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         m_objectProperties[name] = value;
     }
 
-    /// <summary>As the PROPERTY performer for the property rules, if any.</summary>
+    /// <summary>As the PROPERTY performer for the property rules, if any; an entity's name not as a sibling's.</summary>
     public bool canSetPropertyValue(string key, string value)
     {
+      if (key == "$name" && this is Entity && ((Entity)this).NameTaken(value))
+        return false;
       IPropertyRules performer = Performer<IPropertyRules>(key);
       if (isDeleted() || performer == null || !PerformerRegistry.Enter(this, "?" + key))
         return !isDeleted();

@@ -87,7 +87,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 	public static partial class ModelInterfaceMethods
 	{
 		public static Property setPropertyValue(this PropertyMap map, string key, string value) { Element e = (Element)map; e.setPropertyValue(key, value); return e.getProperty(key); }
-		public static bool canSetPropertyValue(this PropertyMap map, string key, string value) { Entity e = map as Entity; return e != null ? e.canSetPropertyValue(key, value) : map is Element && ((Element)map).canSetPropertyValue(key, value); }
+		public static bool canSetPropertyValue(this PropertyMap map, string key, string value) { Element e = map as Element; return e != null && e.canSetPropertyValue(key, value); }
 		public static bool hasPropertyValue(this PropertyMap map, string key, string value) { return value != null && value == map.getPropertyValue(key); }
 		public static void removePropertyValue(this PropertyMap map, string key) { ((Element)map).removePropertyValue(key); }
 		public static bool canAddProperty(this PropertyMap map, string key, string value) { Element e = map as Element; return e != null && e.canAddProperty(key, value); }

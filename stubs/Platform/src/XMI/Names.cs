@@ -5,15 +5,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 {
 	public partial class Entity
 	{
-		/// <summary>As for any element, and refused for a name a sibling of the same kind bears.</summary>
-		public new bool canSetPropertyValue(string key, string value)
+		/// <summary>Whether a sibling of the same kind bears the name; never for a link.</summary>
+		internal bool NameTaken(string name)
 		{
-			return base.canSetPropertyValue(key, value) && !(key == "$name" && !(this is Link) && NameTaken(value));
-		}
-
-		private bool NameTaken(string name)
-		{
-			if (m_parent != null)
+			if (m_parent != null && !(this is Link))
 				foreach (Element sibling in m_parent.m_children)
 					if (sibling != this && !(sibling is Link) && sibling.getUniqueName_Metaclass() == getUniqueName_Metaclass() && sibling.getName() == name)
 						return true;
