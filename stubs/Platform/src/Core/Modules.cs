@@ -175,13 +175,6 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 			else
 				addPerformer(new object[] { category, metaclass, performer });
 		}
-
-		public object FindPerformer(PerformerCategory category, object[] keys)
-		{
-			System.Collections.ArrayList found = new System.Collections.ArrayList();
-			FindAll(category, keys, found);
-			return found.Count > 0 ? found[0] : null;
-		}
 	}
 }
 
@@ -192,21 +185,6 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
 		CREATE, CREATE_REFERENCE, POST_CREATE_REFERENCE, DELETE, DELETE_REFERENCE, POST_DELETE, LINK, PASTE,
 		PASTE_ELEMENT, PASTE_TO_CLIPBOARD, POST_MOVE, PROPERTY, POST_PROPERTY, REFERENCE_PROPERTY, REF_COLLECTION,
 		POST_SET_PARTICIPANTS, CHILD_ENTITIES, RELOAD_ELEMENT
-	}
-
-	/// <summary>Looks a performer up in the model providers of the loaded modules, first registered first.</summary>
-	public partial class PerformerRegistry
-	{
-		public static object Find(PerformerCategory category, params object[] keys)
-		{
-			foreach (ModelExtensionProvider provider in Elrevia.Together.OpenAPI3.ModuleManager.ModuleManagerAccess.Manager.GetExtensionProviders("Module.ExtType.Model"))
-			{
-				object performer = provider.FindPerformer(category, keys);
-				if (performer != null)
-					return performer;
-			}
-			return null;
-		}
 	}
 
 	/// <summary>Sets a property of an element.</summary>

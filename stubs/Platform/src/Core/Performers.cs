@@ -63,6 +63,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
 		bool AfterChange(ReferenceCollection refCollection, ElementDelta delta);
 	}
 
+	/// <summary>Looks performers up in the model providers of the loaded modules, first registered first.</summary>
 	public partial class PerformerRegistry
 	{
 		/// <summary>Every performer registered for the category and keys, first registered first.</summary>
