@@ -261,7 +261,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			int n;
 			int colon = id == null ? -1 : id.LastIndexOf(':');
 			if (colon > 0 && int.TryParse(id.Substring(colon + 1), out n))
-				return findElement(n) != null && findElement(n).getUniqueName().getUin() == id ? findElement(n) : null;
+			{
+				Element e = findElement(n);
+				return e != null && e.getUniqueName().getUin() == id ? e : null;
+			}
 			return int.TryParse(id, out n) ? findElement(n) : null;
 		}
 
