@@ -1,7 +1,7 @@
 /*
  * Flags binary expressions whose operands' computed value domains make the operation pointless:
- * multiplying by zero, dividing by zero, adding or subtracting a value known to be one, a
- * remainder that always returns its left operand, and assigning a field to itself.
+ * adding or subtracting a value known to be zero, multiplying or dividing by a value known to be
+ * one, a remainder that always returns its left operand, and assigning a field to itself.
  * visitBinaryExpression hands each expression and its two operands to checkBinaryOperation, which
  * switches on the expression kind. Each plain operator shares its case with its
  * compound-assignment kind.
@@ -21,12 +21,7 @@ namespace com.elrevia.velbero.audit.plugin
     /// </summary>
     public class ONE : AuditRuleImpl
     {
-        /// <summary>
-        /// Expression kind handled exactly like SUBTRACT and mASSIGN_SUB in the switch below.
-        /// </summary>
-        private const int OTHER_SUBTRACT = 168;
-
-        public ONE() : base(EXPRESSION_GRP)
+        public ONE() : base(EXPRESSION_GRP | DATAFLOW_REQ)
         {
         }
 
@@ -50,43 +45,43 @@ namespace com.elrevia.velbero.audit.plugin
 
             switch (expr.getKind())
             {
-                case AptObject.MUL_EXPRESSION:
-                case AptObject.ASSIGNMENT_MUL_EXPRESSION:
-                    {
-                        // The second argument names the zero operand: 2 when the left domain is
-                        // not zero, else 1, so for a*b with only b known to be zero it is 2.
-                        if (Util.isZero(leftDomain) || Util.isZero(rightDomain))
-                            message(expr, "AuditONE.1",
-                                    new Object[]{new java.lang.Integer(AptObject.MUL_EXPRESSION),
-                                    new java.lang.Integer(!Util.isZero(leftDomain) ? 2 : 1)});
-                        break;
-                    }
-                case AptObject.DIV_EXPRESSION:
-                case AptObject.ASSIGNMENT_DIV_EXPRESSION:
-                    {
-                        if (Util.isZero(rightDomain))
-                            message(expr, "AuditONE.1",
-                                    new Object[] { new java.lang.Integer(AptObject.DIV_EXPRESSION) });
-                        break;
-                    }
                 case AptObject.ADD_EXPRESSION:
                 case AptObject.ASSIGNMENT_ADD_EXPRESSION:
                     {
-                        if (Util.isOne(leftDomain) || Util.isOne(rightDomain))
-                            message(expr, "AuditONE.1", 
-                                    new Object[] {new java.lang.Integer(AptObject.ADD_EXPRESSION),
+                        // The second argument names the zero operand: 2 when the left domain is
+                        // not zero, else 1, so for a+b with only b known to be zero it is 2.
+                        if (Util.isZero(leftDomain) || Util.isZero(rightDomain))
+                            message(expr, "AuditONE.1",
+                                    new Object[]{new java.lang.Integer(AptObject.ADD_EXPRESSION),
                                     new java.lang.Integer(!Util.isZero(leftDomain) ? 2 : 1)});
                         break;
                     }
                 case AptObject.SUB_EXPRESSION:
-                case OTHER_SUBTRACT:
                 case AptObject.ASSIGNMENT_SUB_EXPRESSION:
                     {
-                        // Only the right operand matters here: subtracting a one is reported,
+                        if (Util.isZero(rightDomain))
+                            message(expr, "AuditONE.1",
+                                    new Object[] { new java.lang.Integer(AptObject.SUB_EXPRESSION) });
+                        break;
+                    }
+                case AptObject.MUL_EXPRESSION:
+                case AptObject.ASSIGNMENT_MUL_EXPRESSION:
+                    {
+                        if (Util.isOne(leftDomain) || Util.isOne(rightDomain))
+                            message(expr, "AuditONE.1", 
+                                    new Object[] {new java.lang.Integer(AptObject.MUL_EXPRESSION),
+                                    new java.lang.Integer(!Util.isZero(leftDomain) ? 2 : 1)});
+                        break;
+                    }
+                case AptObject.DIV_EXPRESSION:
+                case AptObject.INT_DIV_EXPRESSION:
+                case AptObject.ASSIGNMENT_DIV_EXPRESSION:
+                    {
+                        // Only the right operand matters here: dividing by a one is reported,
                         // while a one on the left is not.
                         if (Util.isOne(rightDomain))
                             message(expr, "AuditONE.1", 
-                                    new Object[] { new java.lang.Integer(AptObject.SUB_EXPRESSION) });
+                                    new Object[] { new java.lang.Integer(AptObject.DIV_EXPRESSION) });
                         break;
                     }
                 case AptObject.MOD_EXPRESSION:
