@@ -137,7 +137,7 @@ namespace com.elrevia.velbero.audit.impl
 					while (dec != null && dec.getKind() != AptObject.PACKAGE_DECLARATION)
 						dec = (AptDeclaration) dec.getParent();
 					if (dec != null)
-						pkg = dec.getName();
+						pkg = dec.getQualifiedName();
 				}
 				System.Text.StringBuilder nmsg = new System.Text.StringBuilder();
 				// Replaces < and > with entities before the text goes into the message attribute.

@@ -689,10 +689,10 @@ namespace com.elrevia.velbero.core.misc
                     }
 
                 }
-                // A class's parent is its package, so the file comes from the scope's compilation unit.
-                if (fileName == null && message.getPosition().getScope() != null && message.getPosition().getScope().getCompilationUnit() != null)
+                // A class's parent is its package, so the file is the path of the message's position.
+                if (fileName == null)
                 {
-                    fileName = message.getPosition().getScope().getCompilationUnit().getName();
+                    fileName = message.getPosition().getFilePath();
                 }
             }
 

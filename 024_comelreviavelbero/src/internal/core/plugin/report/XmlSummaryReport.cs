@@ -146,15 +146,15 @@ namespace com.elrevia.velbero.@internal.core.plugin.report
 			// attribute followed by '>' and the message text.
 			out_.println(ident + "<" + VIOLATION);
 			System.String file = message.getFileName();
-			// Package dots become slashes: package com.x with file A.java gives
-			// file="com/x/A.java", and a null file name leaves just "com/x".
+			// The file's path; without one the package's dots become slashes: package com.x
+			// gives file="com/x".
 			if (file == null)
 			{
 				out_.println(ident + HALF_IDENT + (printAttr(FILE, StringImpl.replace(message.getPackageName(), '.', '/'))));
 			}
 			else
 			{
-				out_.println(ident + HALF_IDENT + (printAttr(FILE, (StringImpl.replace(message.getPackageName(), '.', '/')) + '/' + file)));
+				out_.println(ident + HALF_IDENT + (printAttr(FILE, file)));
 			}
 			out_.print(ident + HALF_IDENT + (printAttr(LINE, "" + message.getStartLine())) + ">");
 			// The message is trimmed, then escaped for XML text with '&' replaced first, so the
