@@ -158,6 +158,8 @@ namespace com.elrevia.velbero.core
 			System.Console.Error.WriteLine(com.elrevia.velbero.@internal.core.Messages.getString("Loader.inspector_parameter.key"));
 			System.Console.Error.WriteLine(com.elrevia.velbero.@internal.core.Messages.getString("Loader.redirect_output.key"));
 			System.Console.Error.WriteLine(com.elrevia.velbero.@internal.core.Messages.getString("Loader.read_settings.key"));
+			System.Console.Error.WriteLine(com.elrevia.velbero.@internal.core.Messages.getString("Loader.set_parameter.key"));
+			System.Console.Error.WriteLine(com.elrevia.velbero.@internal.core.Messages.getString("Loader.report.key"));
 			System.Console.Error.WriteLine(com.elrevia.velbero.@internal.core.Messages.getString("Loader.use_path.key"));
 			System.Console.Error.WriteLine(com.elrevia.velbero.@internal.core.Messages.getString("Loader.generate_XML.key"));
 			System.Console.Error.WriteLine(com.elrevia.velbero.@internal.core.Messages.getString("Loader.quiet_mode.key"));

@@ -313,6 +313,7 @@ namespace com.elrevia.velbero.core.misc
             Console.Error.WriteLine(Messages.getString("Loader.inspector_parameter.key"));
             Console.Error.WriteLine(Messages.getString("Loader.redirect_output.key"));
             Console.Error.WriteLine(Messages.getString("Loader.read_settings.key"));
+            Console.Error.WriteLine(Messages.getString("Loader.set_parameter.key"));
             Console.Error.WriteLine(Messages.getString("Loader.generate_XML.key"));
             Console.Error.WriteLine(Messages.getString("Loader.package.key"));
             Console.Error.WriteLine(Messages.getString("Loader.packageNext.key"));
