@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -11,49 +12,52 @@ namespace Elrevia.Together.Tests.Engine
 	/// Audits run through the command-line start (velbero FOLDER options): C# source written for
 	/// each test, read by the source model, converted, audited with the shipped manifest.
 	/// </summary>
-	public class EngineTests
+	public class EngineTests : System.IDisposable
 	{
 		const string Calc = "namespace Demo\n{\n    public class Calc\n    {\n        public int Ratio()\n        {\n            int x = 0;\n            return 10 / x;\n        }\n    }\n}\n";
 
-		static string Folder(string source)
-		{
-			string dir = Path.Combine(Path.GetTempPath(), "velbero-" + System.Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			File.WriteAllText(Path.Combine(dir, "T.cs"), source);
-			return dir;
-		}
+		readonly VelberoFolder m_velbero = new VelberoFolder();
 
-		/// <summary> What the program prints on standard output. </summary>
-		static string Run(string dir, params string[] options)
+		public void Dispose()
 		{
-			var output = new StringWriter();
-			TextWriter saved = System.Console.Out;
-			System.Console.SetOut(output);
-			try
-			{
-				com.elrevia.velbero.cli.Program.Main(new[] { dir }.Concat(options).ToArray());
-			}
-			finally
-			{
-				System.Console.SetOut(saved);
-			}
-			return output.ToString();
-		}
-
-		/// <summary> "ID@file:line" of each violation printed for one class holding the members. </summary>
-		static string[] Violations(string members, params string[] options)
-		{
-			string text = Run(Folder("namespace Demo\n{\n    public class T\n    {\n        " + members + "\n    }\n}\n"), options);
-			return text.Split('\n').Where(l => l.Contains(" [severity ")).Select(l => l.Substring(0, l.IndexOf(' ')) + "@"
-				+ Path.GetFileName(l.Substring(l.IndexOf("] ") + 2, l.IndexOf(": ") - l.IndexOf("] ") - 2))).ToArray();
+			m_velbero.Dispose();
 		}
 
 		[Fact]
 		public void StartAuditsAFolderOfSources()
 		{
-			string dir = Folder(Calc);
-			string text = Run(dir, "+DBZ", "+SEB");
-			Assert.Equal("DBZ [severity 2] " + Path.Combine(dir, "T.cs") + ":8: Division by zero", text.Trim());
+			string text = m_velbero.Run(Calc, "+DBZ", "+SEB");
+			Assert.Equal("DBZ [severity 2] " + Path.Combine(m_velbero.Dir, "T.cs") + ":8: Division by zero", text.Trim());
+		}
+
+		[Fact]
+		public void ListShowsEachCategoryWithItsAnalyzers()
+		{
+			m_velbero.Source(Calc);
+			string exe = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "velbero.exe");
+			var start = new ProcessStartInfo("mono", "\"" + exe + "\" \"" + m_velbero.Dir + "\" --list")
+				{ UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+			string[] lines;
+			using (Process velbero = Process.Start(start))
+			{
+				velbero.StandardError.ReadToEndAsync();
+				lines = velbero.StandardOutput.ReadToEnd().Split('\n');
+				velbero.WaitForExit();
+				Assert.Equal(0, velbero.ExitCode);
+			}
+			Assert.Equal(new[] { "Declarations", "Expressions", "Statements", "Data flow", "Synchronization", "Duplicated code", "Enterprise beans" },
+				lines.Where(l => l.Length > 0 && l[0] != '\t'));
+			int seb = System.Array.IndexOf(lines, "\tSEB (Empty block or statement)");
+			Assert.InRange(seb, System.Array.IndexOf(lines, "Statements"), System.Array.IndexOf(lines, "Data flow"));
+		}
+
+		[Fact]
+		public void MinusLeavesAnAnalyzerOutOfTheChosenCategory()
+		{
+			string[] all = m_velbero.Run(Calc, "+dataflow").Split('\n');
+			string[] rest = m_velbero.Run(Calc, "+dataflow", "-DBZ").Split('\n');
+			Assert.Contains(all, l => l.StartsWith("DBZ "));
+			Assert.Equal(all.Where(l => !l.StartsWith("DBZ ")), rest);
 		}
 
 		// one rule of each group the engine dispatches, firing on line 5 and quiet on a near case
@@ -71,8 +75,8 @@ namespace Elrevia.Together.Tests.Engine
 		public void RuleFiresAndStaysQuiet(string id, string firing, string quiet)
 		{
 			string repeated = string.Concat(Enumerable.Repeat("n = n + v; ", 10));
-			Assert.Equal(new[] { id + "@T.cs:5" }, Violations(firing.Replace("#", repeated), "+" + id));
-			Assert.Empty(Violations(quiet, "+" + id));
+			Assert.Equal(new[] { id + "@T.cs:5" }, m_velbero.Violations(firing.Replace("#", repeated), "+" + id));
+			Assert.Empty(m_velbero.Violations(quiet, "+" + id));
 		}
 
 		sealed class CallTargets : AptVisitor
@@ -88,7 +92,7 @@ namespace Elrevia.Together.Tests.Engine
 		[Fact]
 		public void TypeWrittenAsExpressionIsAccessToItsClass()
 		{
-			string dir = Folder("class T { string F(int a) { return string.Format(\"{0}\", a); } }");
+			string dir = m_velbero.Source("class T { string F(int a) { return string.Format(\"{0}\", a); } }");
 			AptModel model = new com.elrevia.velbero.converter.SciToApt(com.tormera.openapi.sci.SciModelAccess.openFolder(dir)).convertModel();
 			CallTargets calls = new CallTargets();
 			new AptRecursiveVisitor(calls).visit(model.findClass("T"));
@@ -99,36 +103,36 @@ namespace Elrevia.Together.Tests.Engine
 		public void ParameterChangesTheResultAndIsSavedAndReadBack()
 		{
 			const string compare = "public bool F(int x) { return x == 3; }";
-			string cfg = Path.Combine(Folder(""), "audit.cfg");
-			Assert.Empty(Violations(compare, "+PCSS"));
-			Assert.Equal(new[] { "PCSS@T.cs:5" }, Violations(compare, "+PCSS", "--p", "Side=left", "--cfg", cfg));
-			Assert.Equal(new[] { "PCSS@T.cs:5" }, Violations(compare, "+PCSS", "--cfg", cfg));
+			string cfg = Path.Combine(m_velbero.Dir, "audit.cfg");
+			Assert.Empty(m_velbero.Violations(compare, "+PCSS"));
+			Assert.Equal(new[] { "PCSS@T.cs:5" }, m_velbero.Violations(compare, "+PCSS", "--p", "Side=left", "--cfg", cfg));
+			Assert.Equal(new[] { "PCSS@T.cs:5" }, m_velbero.Violations(compare, "+PCSS", "--cfg", cfg));
 		}
 
 		[Fact]
 		public void SummaryReportCountsTheViolationsOfEachAnalyzer()
 		{
-			string dir = Folder("namespace Demo\n{\n    public class T\n    {\n        public bool F(int x) { return x == 3; }\n    }\n}\n");
-			string file = Path.Combine(dir, "summary.xml");
-			Run(dir, "+PCSS", "+NLC", "--p", "Side=left", "--report", "--f", file);
+			string file = Path.Combine(m_velbero.Dir, "summary.xml");
+			string source = Path.Combine(m_velbero.Dir, "T.cs");
+			m_velbero.Run("namespace Demo.Flow\n{\n    public class T\n    {\n        public bool F(int x) { return x == 3; }\n    }\n}\n",
+				"+PCSS", "+NLC", "--p", "Side=left", "--report", "--f", file);
 			XElement project = XElement.Load(file);
 			Assert.Equal("2", (string) project.Attribute("violations"));
-			Assert.Equal(new[] { "NLC 1 Demo/T.cs:5", "PCSS 1 Demo/T.cs:5" }, project.Elements("descripror").SelectMany(d => d.Elements("violation")
+			Assert.Equal(new[] { "NLC 1 " + source + ":5", "PCSS 1 " + source + ":5" }, project.Elements("descripror").SelectMany(d => d.Elements("violation")
 				.Select(v => d.Attribute("ID").Value + " " + d.Attribute("violations").Value + " " + v.Attribute("file").Value + ":" + v.Attribute("line").Value)));
 		}
 
 		[Fact]
 		public void XmlOutputFileListsTheViolations()
 		{
-			string dir = Folder(Calc);
-			string file = Path.Combine(dir, "audit.xml");
-			Assert.Equal("", Run(dir, "+DBZ", "--xml", "--f", file));
+			string file = Path.Combine(m_velbero.Dir, "audit.xml");
+			Assert.Equal("", m_velbero.Run(Calc.Replace("namespace Demo", "namespace Demo.Flow"), "+DBZ", "--xml", "--f", file));
 			XElement audit = XElement.Load(file);
 			XElement result = Assert.Single(audit.Elements("testresult"));
 			var properties = result.Elements("property").ToDictionary(p => (string) p.Attribute("name"));
 			Assert.Equal("DBZ", (string) properties["id"].Attribute("value"));
-			Assert.Equal("Demo", (string) properties["package"].Attribute("value"));
-			Assert.Equal(Path.Combine(dir, "T.cs"), (string) properties["url"].Attribute("file"));
+			Assert.Equal("Demo.Flow", (string) properties["package"].Attribute("value"));
+			Assert.Equal(Path.Combine(m_velbero.Dir, "T.cs"), (string) properties["url"].Attribute("file"));
 			Assert.Equal("8", (string) properties["url"].Attribute("line"));
 		}
 	}
