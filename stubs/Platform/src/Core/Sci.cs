@@ -90,7 +90,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		}
 
 		/// <summary>The element for a declaration in the sources; one the sources do not spell out (a default constructor) is left out.</summary>
-		private static Entity Element(Entity parent, string metaclass, com.tormera.openapi.sci.SciElement source)
+		internal static Entity Element(Entity parent, string metaclass, com.tormera.openapi.sci.SciElement source)
 		{
 			com.tormera.openapi.sci.SciTextPositions positions = source.getPositions();
 			if (positions == null)
@@ -103,7 +103,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			return entity;
 		}
 
-		private static Entity Child(Entity parent, string metaclass, string name)
+		internal static Entity Child(Entity parent, string metaclass, string name)
 		{
 			foreach (Element child in parent.m_children)
 				if (child is Entity && child.getName() == name && child.getUniqueName().getMetaclass() == metaclass)

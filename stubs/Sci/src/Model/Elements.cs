@@ -44,7 +44,12 @@ namespace com.tormera.openapi.sci.model
 			}
 			if (symbol is IPropertySymbol)
 			{
-				return ((IPropertySymbol)symbol).IsIndexer ? new SciIndexerImpl(project, symbol) : new SciCompoundMemberImpl(project, symbol);
+				// VB.NET: a WithEvents variable is a field of the source; a Default property keeps its name.
+				if (((IPropertySymbol)symbol).IsWithEvents)
+				{
+					return new SciFieldImpl(project, symbol);
+				}
+				return ((IPropertySymbol)symbol).IsIndexer && symbol.Language == LanguageNames.CSharp ? new SciIndexerImpl(project, symbol) : new SciCompoundMemberImpl(project, symbol);
 			}
 			if (symbol is IEventSymbol)
 			{
@@ -308,6 +313,7 @@ namespace com.tormera.openapi.sci.model
 				case TypeKind.Interface: return SciElement_Kind.INTERFACE;
 				case TypeKind.Enum: return SciElement_Kind.ENUM;
 				case TypeKind.Delegate: return SciElement_Kind.DELEGATE;
+				case TypeKind.Module: return Elrevia.SCI.SciElementKind.SOURCE_MODULE;
 			}
 			return SciElement_Kind.CLASS;
 		}

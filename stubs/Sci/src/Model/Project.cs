@@ -101,7 +101,7 @@ namespace com.tormera.openapi.sci.model
 
 		private readonly SciModelImpl model;
 		private readonly string name;
-		internal readonly CSharpCompilation compilation;
+		internal readonly Compilation compilation;
 		private readonly List<SciFileImpl> fileList = new List<SciFileImpl>();
 		private readonly Dictionary<SyntaxTree, SciFileImpl> fileByTree = new Dictionary<SyntaxTree, SciFileImpl>();
 		private readonly Dictionary<SyntaxTree, SemanticModel> semanticModels = new Dictionary<SyntaxTree, SemanticModel>();
