@@ -1,24 +1,84 @@
 using System;
 using System.Drawing;
+using System.IO;
+using Elrevia.Stubs.Host;
 using Elrevia.Together.InternalAPI.Diagram;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
 using Xunit;
 
 namespace Elrevia.Together.Tests.Diagrams
 {
 	/// <summary>The VB.NET module's elements and performers in a VB.NET project of the started program.</summary>
 	[Collection("Start")]
-	public class VbNetTests
+	public class VbNetTests : IDisposable
 	{
 		private readonly Entity m_project;
+		private string m_folder;
 
 		public VbNetTests()
 		{
 			Elrevia.Stubs.Host.HostSession.Start();
 			m_project = ModelAccess.getInstance().CreateProject("Vb" + Guid.NewGuid().ToString("N"), "vbnet", System.IO.Path.GetTempPath());
+		}
+
+		public void Dispose()
+		{
+			if (m_folder == null)
+				return;
+			HostSession.CloseProject();
+			Directory.Delete(m_folder, true);
+		}
+
+		/// <summary>A folder with a .vbproj and one source file, opened by the start as the IDE opens a solution.</summary>
+		private Entity OpenVbProject(string source)
+		{
+			m_folder = Path.Combine(Path.GetTempPath(), "vb-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(m_folder);
+			File.WriteAllText(Path.Combine(m_folder, "Shop.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(m_folder, "Module1.vb"), source);
+			return HostSession.OpenProject(m_folder);
+		}
+
+		private Element Find(Entity project, string path)
+		{
+			return ModelAccess.getInstance().FindByName(project.getName() + "." + path);
+		}
+
+		[Fact]
+		public void FolderWithVbprojOpensAsVbNetWithItsModuleInTheModel()
+		{
+			Entity project = OpenVbProject("Namespace Shop\n    Public Module Module1\n        Public Sub Main()\n        End Sub\n    End Module\nEnd Namespace\n");
+			Assert.Equal("vbnet", project.Language);
+			EntityEnumeration children = ((Entity)Find(project, "Shop")).children();
+			Entity module = children.next();
+			Assert.False(children.hasMoreElements());
+			Assert.Equal("Module", module.getPropertyValue("$metaclass"));
+			Assert.Equal("Module1", module.getName());
+			Assert.Equal("Operation", Find(project, "Shop.Module1.Main").getPropertyValue("$metaclass"));
+		}
+
+		[Fact]
+		public void PropertyPerformersWriteModifiersIntoTheSource()
+		{
+			Entity project = OpenVbProject("Public Class Basket\n    Public Timer As System.Timers.Timer\n    Sub Add()\n    End Sub\n"
+				+ "    Public ReadOnly Property Label() As String\n        Get\n            Return \"\"\n        End Get\n    End Property\nEnd Class\n");
+			string file = Path.Combine(m_folder, "Module1.vb");
+			Element timer = Find(project, "Basket.Timer");
+			timer.setPropertyValue("$withevents", "True");
+			Assert.Contains("Public WithEvents Timer As", File.ReadAllText(file));
+			Assert.Equal("True", Find(project, "Basket.Timer").getPropertyValue("$withevents"));
+			Find(project, "Basket.Add").setPropertyValue("$overloads", "True");
+			Assert.Contains("    Overloads Sub Add()", File.ReadAllText(file));
+			Element label = Find(project, "Basket.Label");
+			label.setPropertyValue("$readwriteaccess", "writeonly");
+			Assert.Contains("    Public WriteOnly Property Label()", File.ReadAllText(file));
+			Assert.Equal("writeonly", label.getPropertyValue("$readwriteaccess"));
+			timer.setPropertyValue("$withevents", "False");
+			Assert.Contains("    Public Timer As", File.ReadAllText(file));
 		}
 
 		[Fact]

@@ -12,6 +12,7 @@ namespace Elrevia.Stubs.DTE
 	{
 		public const string OutputWindowKind = "{34E76E81-EE4A-11D0-AE2E-00A0C90FFFC3}";
 		public const string CSharpLanguage = "{B5E9BD34-6D3E-4B5D-925E-8A43B79820B4}";
+		public const string VBLanguage = "{B5E9BD33-6D3E-4B5D-925E-8A43B79820B4}";
 		public const string FolderKind = "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}";
 		public const string FileKind = "{6BB5F8EE-4483-11D3-8BCF-00C04F8EC28C}";
 
@@ -160,7 +161,7 @@ namespace Elrevia.Stubs.DTE
 			return null;
 		}
 
-		/// <summary>Opens a solution of one C# project per folder, as the IDE does when a solution is opened.</summary>
+		/// <summary>Opens a solution of one project per folder, as the IDE does when a solution is opened.</summary>
 		public void Open(string[] folders)
 		{
 			foreach (string folder in folders)
@@ -183,22 +184,27 @@ namespace Elrevia.Stubs.DTE
 		private readonly Dte m_dte;
 		internal readonly DteProjectItems Items;
 
+		/// <summary>A folder with a .vbproj file is a VB.NET project; any other folder a C# one.</summary>
 		internal DteProject(Dte dte, string folder)
 		{
 			m_dte = dte;
 			Folder = folder;
 			Name = Path.GetFileName(folder.TrimEnd(Path.DirectorySeparatorChar));
+			string[] vbProjects = Directory.GetFiles(folder, "*.vbproj");
+			Array.Sort(vbProjects, StringComparer.Ordinal);
+			FullName = vbProjects.Length > 0 ? vbProjects[0] : Path.Combine(Folder, Name + ".csproj");
 			Items = new DteProjectItems(dte, this, null, folder);
 		}
 
+		private bool IsVB { get { return Path.GetExtension(FullName) == ".vbproj"; } }
 		public string Folder { get; private set; }
 		public string Name { get; set; }
-		public string FullName { get { return Path.Combine(Folder, Name + ".csproj"); } }
+		public string FullName { get; private set; }
 		public string FileName { get { return FullName; } }
-		public string Kind { get { return "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}"; } }
+		public string Kind { get { return IsVB ? "{F184B08F-C81C-45F6-A57F-5ABD9991F28F}" : "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}"; } }
 		public ProjectItems ProjectItems { get { return AutomationProxy.As<ProjectItems>(Items); } }
 		public CodeModel CodeModel { get { return AutomationProxy.As<CodeModel>(this); } }
-		public string Language { get { return Dte.CSharpLanguage; } }
+		public string Language { get { return IsVB ? Dte.VBLanguage : Dte.CSharpLanguage; } }
 		public object Object { get { return null; } }
 
 		public Properties Properties

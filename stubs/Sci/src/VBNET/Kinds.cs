@@ -18,7 +18,7 @@ namespace Elrevia.SCI
 		void SetText(string text);
 	}
 
-	/// <summary>The VB.NET language helper (the model answers none: only C# sources are read).</summary>
+	/// <summary>The VB.NET language helper (the model answers none).</summary>
 	public partial interface SciVBNetHelper : SciLanguageHelper
 	{
 		SciInterfaceMemeberList GetInterfaceMemberList(SciMember member);
@@ -33,15 +33,30 @@ namespace Elrevia.SCI
 		OVERLOADS, READ_ONLY, WRITE_ONLY, PARAMETRIZED_PROPERTY, INTERFACE_MEMBER_IMPLEMENTATION, WithEvents
 	}
 
-	/// <summary>The modifiers of one element: on or off.</summary>
+	/// <summary>
+	/// The modifiers of one element: on or off. A modifier that the element's VB.NET declaration
+	/// spells as a keyword is read from the source and written into it; any other is kept here.
+	/// </summary>
 	public partial class SciProperties
 	{
 		private readonly System.Collections.Hashtable m_values = new System.Collections.Hashtable();
+		private readonly com.tormera.openapi.sci.model.SciElementImpl m_element;
+
+		internal SciProperties(com.tormera.openapi.sci.model.SciElementImpl element) { m_element = element; }
 
 		public bool this[SciProperty property]
 		{
-			get { object v = m_values[property]; return v != null && (bool)v; }
-			set { m_values[property] = value; }
+			get
+			{
+				bool? spelled = m_element.hasKeyword(property);
+				object v = m_values[property];
+				return spelled ?? (v != null && (bool)v);
+			}
+			set
+			{
+				if (!m_element.writeKeyword(property, value))
+					m_values[property] = value;
+			}
 		}
 	}
 
@@ -74,9 +89,9 @@ namespace com.tormera.openapi.sci.model
 {
 	public partial class SciElementImpl
 	{
-		private readonly Elrevia.SCI.SciProperties m_sciProperties = new Elrevia.SCI.SciProperties();
+		private Elrevia.SCI.SciProperties m_sciProperties;
 
-		Elrevia.SCI.SciProperties Elrevia.SCI.SciElement.SciProperties { get { return m_sciProperties; } }
+		Elrevia.SCI.SciProperties Elrevia.SCI.SciElement.SciProperties { get { return m_sciProperties ?? (m_sciProperties = new Elrevia.SCI.SciProperties(this)); } }
 	}
 
 	public partial class SciClassImpl

@@ -1,0 +1,72 @@
+// Stands in for the platform's reading of a VB.NET project's sources into the model: the project's
+// .vb files opened in the source model (stubs/Sci), then namespaces as packages, modules, classes,
+// structures, interfaces, enums and delegates, their fields, methods, constructors, properties and
+// events, each with its file and offset. Elements already in the model are kept and updated.
+namespace Elrevia.Together.OpenAPI3.Model.Elements
+{
+	public partial class ModelAccess
+	{
+		/// <summary>A VB.NET project's sources come in through the VB.NET reader.</summary>
+		static ModelAccess()
+		{
+			SourceReaders.Add(new SourceReader(Elrevia.Together.OpenAPI3.SCI.VBNetModelReader.Read));
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.SCI
+{
+	using Elrevia.Together.OpenAPI3.Model.Elements;
+	using Kind = com.tormera.openapi.sci.SciElement_Kind;
+
+	internal static class VBNetModelReader
+	{
+		/// <summary>The folder's .vb files are opened anew each time, so the model follows them once they are written.</summary>
+		internal static void Read(Entity project, string folder)
+		{
+			if (project.Language != "vbnet")
+				return;
+			com.tormera.openapi.sci.SciModelAccess.openVisualBasicFolder(folder);
+			com.tormera.openapi.sci.SciProject source = (com.tormera.openapi.sci.SciProject)SciHelperAccess.SciHelper.FindSciProject(project.getName());
+			for (java.util.Enumeration files = source.files(); files.hasMoreElements(); )
+				for (java.util.Enumeration classes = ((com.tormera.openapi.sci.SciFile)files.nextElement()).classes(); classes.hasMoreElements(); )
+				{
+					com.tormera.openapi.sci.SciClass type = (com.tormera.openapi.sci.SciClass)classes.nextElement();
+					Entity parent = project;
+					foreach (string name in type.getContainingNamespace().getQualifiedName().Split(new char[] { '.' }, System.StringSplitOptions.RemoveEmptyEntries))
+						parent = SciModelReader.Child(parent, "Package", name);
+					ReadType(parent, type);
+				}
+		}
+
+		private static void ReadType(Entity parent, com.tormera.openapi.sci.SciClass type)
+		{
+			string[] kinds = { "Class", "Struct", "Interface", "Enum", "Delegate" };
+			int kind = type.getKind();
+			Entity entity = SciModelReader.Element(parent, kind == Elrevia.SCI.SciElementKind.SOURCE_MODULE ? "Module" : kinds[kind - Kind.CLASS], type);
+			for (java.util.Enumeration members = type.members(); members.hasMoreElements(); )
+			{
+				com.tormera.openapi.sci.SciElement member = (com.tormera.openapi.sci.SciElement)members.nextElement();
+				if (member is com.tormera.openapi.sci.SciClass)
+					ReadType(entity, (com.tormera.openapi.sci.SciClass)member);
+				else if (MemberKind(member.getKind(), kind) != null)
+					SciModelReader.Element(entity, MemberKind(member.getKind(), kind), member);
+			}
+		}
+
+		/// <summary>The model kind of a member of the source kind, in a type of the source kind; null for one the model leaves out.</summary>
+		private static string MemberKind(int kind, int typeKind)
+		{
+			switch (kind)
+			{
+				case Kind.ATTRIBUTE: return typeKind == Kind.ENUM ? "EnumValue" : "Attribute";
+				case Kind.OPERATION: return "Operation";
+				case Kind.CONSTRUCTOR: return "Constructor";
+				case Kind.COMPOUND_MEMBER:
+				case Kind.INDEXER: return "Property";
+				case Kind.EVENT: return "Event";
+			}
+			return null;
+		}
+	}
+}
