@@ -47,22 +47,21 @@ internal class VBNetActionProvider : ActionExtensionProvider
     {
       AddActionInfo(new ActionInfo(actions[i], "Module"));
     }
-    // From here on, most registrations pass "vbnet" as the language, while the diagram kinds are
-    // registered without one.
+    // From here on, every registration passes "vbnet" as the language.
     AddActionInfo(new ActionInfo("$create_class", "Interface", null, "vbnet"));
     AddActionInfo(new ActionInfo("$create_interface", "Interface", null, "vbnet"));
     AddActionInfo(new ActionInfo("$create_enum", "Interface", null, "vbnet"));
     AddActionInfo(new ActionInfo("$create_delegate", "Interface", null, "vbnet"));
     AddActionInfo(new ActionInfo("$create_module", "Project", null, "vbnet"));
     AddActionInfo(new ActionInfo("$create_module", "Package", null, "vbnet"));
-    AddActionInfo(new ActionInfo("$create_module", "Class Diagram"));
-    AddActionInfo(new ActionInfo("$create_module", "Package Diagram"));
+    AddActionInfo(new ActionInfo("$create_module", "Class Diagram", null, "vbnet"));
+    AddActionInfo(new ActionInfo("$create_module", "Package Diagram", null, "vbnet"));
     AddActionInfo(new ActionInfo("$create_subroutine", "Class", null, "vbnet"));
     AddActionInfo(new ActionInfo("$create_subroutine", "Interface", null, "vbnet"));
     AddActionInfo(new ActionInfo("$create_subroutine", "Module", null, "vbnet"));
     AddActionInfo(new ActionInfo("$create_delegate_as_function", "Package", null, "vbnet"));
-    AddActionInfo(new ActionInfo("$create_delegate_as_function", "Class Diagram"));
-    AddActionInfo(new ActionInfo("$create_delegate_as_function", "Package Diagram"));
+    AddActionInfo(new ActionInfo("$create_delegate_as_function", "Class Diagram", null, "vbnet"));
+    AddActionInfo(new ActionInfo("$create_delegate_as_function", "Package Diagram", null, "vbnet"));
     AddActionInfo(new ActionInfo("$create_delegate_as_function", "Class", null, "vbnet"));
     AddActionInfo(new ActionInfo("$create_delegate_as_function", "Interface", null, "vbnet"));
     AddActionInfo(new ActionInfo("$create_delegate_as_function", "Module", null, "vbnet"));

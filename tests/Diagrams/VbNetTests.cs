@@ -82,6 +82,18 @@ namespace Elrevia.Together.Tests.Diagrams
 		}
 
 		[Fact]
+		public void ModuleIsOfferedOnlyInVbNetDiagrams()
+		{
+			IAction create = ActionsAccess.ActionRegistry.GetAction("$create_module");
+			Entity csharp = ModelAccess.getInstance().CreateProject("Cs" + Guid.NewGuid().ToString("N"), "csharp", Path.GetTempPath());
+			foreach (string kind in new string[] { "Class Diagram", "Package Diagram" })
+			{
+				Assert.False(((Elrevia.Together.Actions.ActionManager)ActionsAccess.ActionRegistry).IsOffered(create, new ActionContext(ActionUseArea.TREE_MODEL, csharp.createChildReferenceCollection(kind, null))));
+				Assert.True(((Elrevia.Together.Actions.ActionManager)ActionsAccess.ActionRegistry).IsOffered(create, new ActionContext(ActionUseArea.TREE_MODEL, m_project.createChildReferenceCollection(kind, null))));
+			}
+		}
+
+		[Fact]
 		public void ModuleIsCreatedOnlyWithoutRootNamespaceAndDrawnAsAModule()
 		{
 			IAction create = ActionsAccess.ActionRegistry.GetAction("$create_module");
