@@ -37,7 +37,9 @@ namespace com.tormera.openapi.sci
 				files.Add(f);
 			}
 			files.Sort(System.StringComparer.Ordinal);
-			return openFiles(Path.GetFileName(folder), files.ToArray());
+			SciModel m = openFiles(Path.GetFileName(folder), files.ToArray());
+			((SciProjectImpl)m.projects().nextElement()).folder = folder;
+			return m;
 		}
 
 		/// <summary>Loads the given .cs files as one project and makes it the current model.</summary>

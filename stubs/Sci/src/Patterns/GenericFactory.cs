@@ -1,5 +1,6 @@
 // Stands in for the platform source model's code factory (Elrevia.SCI.SciGenericFactory): makes
-// classes, members, code blocks and accessors of one language from source text.
+// classes, members, code blocks and accessors of one language from source text; and for pasting
+// code into the classes and namespaces of the sources (SciContainer), which moves code already there.
 namespace Elrevia.SCI
 {
 	public partial interface SciGenericFactory
@@ -80,6 +81,10 @@ namespace Elrevia.SCI
 	{
 	}
 
+	public partial interface SciNamespace : SciContainer
+	{
+	}
+
 	public partial interface SciAccessor
 	{
 		SciCodeBlock Body { get; set; }
@@ -97,15 +102,19 @@ namespace com.tormera.openapi.sci.model
 
 	public partial class SciClassImpl
 	{
-		/// <summary>A member made from text can be pasted into a class declared in a source file.</summary>
+		/// <summary>
+		/// A member made from text, or a class made from text or declared elsewhere in the sources, can
+		/// be pasted into a class declared in a source file (not into the class pasted itself).
+		/// </summary>
 		public bool CanPaste(Elrevia.SCI.SciObject obj, Elrevia.SCI.SciObject anchor, bool before)
 		{
-			return obj is Elrevia.SCI.SciMember && Declaration() != null;
+			return (obj is Elrevia.SCI.SciMember || obj is Elrevia.SCI.SciClass) && Declaration() != null && !SciSourceEdit.Encloses(obj, Declaration());
 		}
 
 		/// <summary>
-		/// Writes the member's text at the end of the class in its source file, reads the project's
-		/// sources again and gives the member as the new model has it (null when it cannot).
+		/// Writes the member's or class's text at the end of the class in its source file (a class of
+		/// these sources leaves its old place), reads the project's sources again and gives the
+		/// pasted element as the new model has it (null when it cannot).
 		/// </summary>
 		public Elrevia.SCI.SciObject Paste(Elrevia.SCI.SciObject obj, Elrevia.SCI.SciObject anchor, bool before)
 		{
@@ -113,9 +122,10 @@ namespace com.tormera.openapi.sci.model
 				return null;
 			Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax declaration = Declaration();
 			string path = declaration.SyntaxTree.FilePath;
-			string text = System.IO.File.ReadAllText(path);
 			int end = declaration.CloseBraceToken.SpanStart;
-			System.IO.File.WriteAllText(path, text.Substring(0, end) + obj.GetText().Trim() + System.Environment.NewLine + text.Substring(end));
+			string pasting = SciSourceEdit.Cut(project, obj, path, ref end);
+			string text = System.IO.File.ReadAllText(path);
+			System.IO.File.WriteAllText(path, text.Substring(0, end) + pasting + System.Environment.NewLine + text.Substring(end));
 			string name = ((Elrevia.SCI.SciElement)obj).Name;
 			Elrevia.SCI.SciClass pasted = null;
 			foreach (Elrevia.SCI.SciProject reopened in SciModelAccess.reopen(project).Projects)
@@ -138,6 +148,52 @@ namespace com.tormera.openapi.sci.model
 			}
 			return null;
 		}
+	}
+
+	public partial class SciNamespaceImpl
+	{
+		/// <summary>A class made from text or declared elsewhere in the sources can be pasted into a namespace that has a folder.</summary>
+		public bool CanPaste(Elrevia.SCI.SciObject obj, Elrevia.SCI.SciObject anchor, bool before)
+		{
+			return obj is Elrevia.SCI.SciClass && Folder() != null;
+		}
+
+		/// <summary>The folder of the namespace's first source file, else the project's folder.</summary>
+		private string Folder()
+		{
+			foreach (SciClassImpl c in SciExpression.list(classes()))
+				if (c.syntax() != null && System.IO.File.Exists(c.syntax().SyntaxTree.FilePath))
+					return System.IO.Path.GetDirectoryName(c.syntax().SyntaxTree.FilePath);
+			return project.folder;
+		}
+
+		/// <summary>
+		/// Writes the class into a new file named after it, inside a declaration of the namespace,
+		/// in the folder of the namespace's first source file (else the project's folder); a class
+		/// of these sources leaves its old place. The project's sources are read again, with the new
+		/// file, and the class is given as the new model has it.
+		/// </summary>
+		public Elrevia.SCI.SciObject Paste(Elrevia.SCI.SciObject obj, Elrevia.SCI.SciObject anchor, bool before)
+		{
+			if (!CanPaste(obj, anchor, before))
+				return null;
+			string name = ((Elrevia.SCI.SciElement)obj).Name, ns = getQualifiedName(), folder = Folder(), nl = System.Environment.NewLine;
+			int none = 0;
+			string text = SciSourceEdit.Cut(project, obj, null, ref none);
+			string path = System.IO.Path.Combine(folder, name + ".cs");
+			for (int n = 2; System.IO.File.Exists(path); n++)
+				path = System.IO.Path.Combine(folder, name + n + ".cs");
+			System.IO.File.WriteAllText(path, ns.Length == 0 ? text + nl : "namespace " + ns + nl + "{" + nl + text + nl + "}" + nl);
+			foreach (Elrevia.SCI.SciProject reopened in SciModelAccess.reopen(project, path).Projects)
+				return reopened.FindClass(ns.Length == 0 ? name : ns + "." + name);
+			return null;
+		}
+	}
+
+	public partial class SciProjectImpl
+	{
+		/// <summary>The folder the project was opened from (openFolder), where new files go.</summary>
+		internal string folder;
 	}
 
 	public partial class SciAccessorImpl
@@ -222,6 +278,35 @@ namespace com.tormera.openapi.sci.model
 	/// <summary>Writes a new body into a declaration's source file and reads the project's sources again.</summary>
 	internal static class SciSourceEdit
 	{
+		/// <summary>Whether the object is a declaration of the sources that holds the node (the node's own declaration included).</summary>
+		internal static bool Encloses(Elrevia.SCI.SciObject obj, Microsoft.CodeAnalysis.SyntaxNode node)
+		{
+			SciElementImpl element = obj as SciElementImpl;
+			Microsoft.CodeAnalysis.SyntaxNode declaration = element == null ? null : element.syntax();
+			return declaration != null && declaration.SyntaxTree.FilePath == node.SyntaxTree.FilePath && declaration.Span.Contains(node.Span);
+		}
+
+		/// <summary>
+		/// The object's text to paste. An element declared in the project's sources is moved: its
+		/// declaration, with the comments before it, leaves its file (a file left blank goes); where
+		/// that file is the one pasted into (path), the offset to paste at follows.
+		/// </summary>
+		internal static string Cut(SciProjectImpl project, Elrevia.SCI.SciObject obj, string path, ref int offset)
+		{
+			SciElementImpl element = obj as SciElementImpl;
+			Microsoft.CodeAnalysis.SyntaxNode old = element != null && element.project == project ? element.syntax() : null;
+			if (old == null || !System.IO.File.Exists(old.SyntaxTree.FilePath))
+				return obj.GetText().Trim();
+			string file = old.SyntaxTree.FilePath, rest = System.IO.File.ReadAllText(file).Remove(old.FullSpan.Start, old.FullSpan.Length);
+			if (file == path && old.FullSpan.Start < offset)
+				offset -= old.FullSpan.Length;
+			if (rest.Trim().Length == 0 && file != path)
+				System.IO.File.Delete(file);
+			else
+				System.IO.File.WriteAllText(file, rest);
+			return old.ToFullString().Trim();
+		}
+
 		/// <summary>
 		/// The declaration is found again in the file as it is now (by its place among its parent's
 		/// children, from the root down) and its body, expression body or ';' is replaced by the block.
@@ -267,14 +352,21 @@ namespace com.tormera.openapi.sci
 		/// <summary>Raised with the project's name once its sources have been read again.</summary>
 		public static event System.Action<string> SourcesChanged;
 
-		/// <summary>Reads the project's source files again, as the current model, and tells whoever listens.</summary>
-		internal static Elrevia.SCI.SciModel reopen(com.tormera.openapi.sci.model.SciProjectImpl project)
+		/// <summary>Reads the project's source files that are still there and the new ones again, as the current model, and tells whoever listens.</summary>
+		internal static Elrevia.SCI.SciModel reopen(com.tormera.openapi.sci.model.SciProjectImpl project, params string[] newFiles)
 		{
 			System.Collections.Generic.List<string> paths = new System.Collections.Generic.List<string>();
 			java.util.Enumeration files = project.files();
 			while (files.hasMoreElements())
-				paths.Add(((Elrevia.SCI.SciFile)files.nextElement()).FileName);
+			{
+				string path = ((Elrevia.SCI.SciFile)files.nextElement()).FileName;
+				if (System.IO.File.Exists(path))
+					paths.Add(path);
+			}
+			paths.AddRange(newFiles);
 			Elrevia.SCI.SciModel reopened = (Elrevia.SCI.SciModel)openFiles(project.getName(), paths.ToArray());
+			foreach (com.tormera.openapi.sci.model.SciProjectImpl p in SciExpression.list(((SciModel)reopened).projects()))
+				p.folder = project.folder;
 			if (SourcesChanged != null)
 				SourcesChanged(project.getName());
 			return reopened;
