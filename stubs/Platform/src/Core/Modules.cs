@@ -235,8 +235,30 @@ namespace Elrevia.Together.ModelPerformers.Create
 		{
 			UniqueNameDescriptor d = Create(parent, childMetaclass, template, null, null);
 			Entity child = ModelAccess.getInstance().CreateEntity(parent, d.Metaclass, d.Name);
+			WriteSource(parent, child);
 			ModelAccess.getInstance().AfterCreate(parent, child);
 			return child;
+		}
+
+		/// <summary>
+		/// A class, interface, struct, enum or delegate made where the sources have a container for it
+		/// (a project's root namespace, a namespace or a class) is written into them: a declaration of
+		/// its kind, visibility (public unless set) and name, made by the code factory of the project's
+		/// language and pasted into that container.
+		/// </summary>
+		private static void WriteSource(Entity parent, Entity child)
+		{
+			int kind = Array.IndexOf(new string[] { "Class", "Interface", "Struct", "Enum", "Delegate" }, child.getUniqueName().getMetaclass());
+			Elrevia.SCI.SciContainer container = kind < 0 ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(parent);
+			Elrevia.SCI.SciGenericFactory factory = container == null ? null : Elrevia.SCI.SciModelAccess.Model.GetGenericFactory(child.Language);
+			if (factory == null)
+				return;
+			string nl = Environment.NewLine, metaclass = child.getUniqueName().getMetaclass();
+			string text = (child.getPropertyValue("Visibility") ?? "public") + " " + metaclass.ToLowerInvariant() + " "
+				+ (metaclass == "Delegate" ? "void " + child.getName() + "();" : child.getName() + nl + "{" + nl + "}");
+			Elrevia.SCI.SciClass declaration = factory.NewClass(text);
+			if (declaration != null && container.CanPaste(declaration, null, false))
+				container.Paste(declaration, null, false);
 		}
 
 		private static bool HasChild(Entity parent, string name)
@@ -303,12 +325,37 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 
 		public bool IsMovable(Element element, Entity container, Entity template) { return CanMove(element, container, template); }
 
+		/// <summary>Once the model has moved a class of the sources, its declaration moves into the source container of its new parent.</summary>
+		public void AfterMove(Entity entity, Entity container)
+		{
+			Elrevia.SCI.SciClass source = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElementAt(entity) as Elrevia.SCI.SciClass;
+			Elrevia.SCI.SciContainer target = source == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
+			if (target != null && target.CanPaste(source, null, false))
+				target.Paste(source, null, false);
+		}
+
 		private static bool IsAncestor(Element element, Entity container)
 		{
 			for (Entity e = container; e != null; e = e.getParent())
 				if (e == element)
 					return true;
 			return false;
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Model.Elements
+{
+	using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+
+	public partial class ModelAccess
+	{
+		/// <summary>Once an entity is moved, the PASTE_ELEMENT performer for its kind, its new container's kind and language (else the plain one) moves its sources.</summary>
+		internal void AfterMove(Entity element, Entity container)
+		{
+			Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer performer = PerformerRegistry.Find<Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer>(
+				PerformerCategory.PASTE_ELEMENT, element.getUniqueName_Metaclass(), container.getUniqueName_Metaclass(), container.Language);
+			(performer ?? new Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer()).AfterMove(element, container);
 		}
 	}
 }
