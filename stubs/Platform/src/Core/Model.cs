@@ -322,6 +322,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		{
 			container.AddChild(element);
 			MarkChanged();
+			AfterMove(element, container);
 		}
 
 		public void Delete(Element element)
