@@ -1,6 +1,7 @@
 // Stands in for the platform's command processor and undo (Elrevia.Together.OpenAPI3.Commands,
-// .Undo, InternalAPI.Util.Undo): a command runs with the model journaling its changes, the
-// diagrams are brought up to date, and the change can be undone and redone per diagram.
+// .Undo, InternalAPI.Util.Undo): a command runs through the IDE's undo service with the model
+// journaling its changes, the diagrams are brought up to date, and the change can be undone and
+// redone per diagram.
 namespace Elrevia.Together.OpenAPI3.Undo
 {
   public partial interface IUndoContext
@@ -73,9 +74,20 @@ namespace Elrevia.Together.InternalAPI.Util.Undo
 
   public partial class CommandProcessor : ICommandProcessor
   {
+    /// <summary>
+    /// Runs the command through the undo service the IDE core registered (which wraps it in an undo
+    /// context of the IDE), or plainly without one, with the model journaling its changes.
+    /// </summary>
     public void ExecuteUndoableCommand(IUndoableCommand command)
     {
-      ModelJournal journal = ModelJournal.Run(command.Execute);
+      Elrevia.Together.InternalAPI.Undo.IUndoService service = Elrevia.Together.OpenAPI3.ServiceProvider.ServiceProvider.Instance.GetService(typeof(Elrevia.Together.InternalAPI.Undo.IUndoService)) as Elrevia.Together.InternalAPI.Undo.IUndoService;
+      ModelJournal journal = ModelJournal.Run(delegate
+      {
+        if (service != null)
+          service.Execute(command);
+        else
+          command.Execute();
+      });
       DiagramManager.Instance.update();
       IUndoContext[] contexts = command.GetUndoContexts();
       if (contexts != null)
