@@ -469,12 +469,17 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     }
 
     /// <summary>
-    /// On opening, a diagram shows what it holds: its entities, then the links between them.
+    /// On opening, a diagram shows what it holds: its entities, then the links between them and
+    /// the links of the entities it shows from elsewhere.
     /// </summary>
     internal void showHeld(ReferenceCollection diagram)
     {
       ArrayList links = new ArrayList();
       showHeld(diagram, diagram, links);
+      foreach (Reference r in diagram.AllReferences)
+        foreach (Element child in r.getEntity().m_children)
+          if (child is Link && !links.Contains(child))
+            links.Add(child);
       foreach (Link link in links)
         show(diagram, link);
     }
