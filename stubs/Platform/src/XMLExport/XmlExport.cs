@@ -66,6 +66,7 @@ namespace Elrevia.Together.XMLExport
 		/// Whether the entity lies in the exported part: the root's project when there is no root,
 		/// else the root and what it holds (a package below the root and its content only with
 		/// subpackages), plus the parents above the root, which the export writes as the path to it.
+		/// A diagram's export holds, the same way, the elements the diagram shows.
 		/// </summary>
 		public bool isSatisfyScope(Entity entity)
 		{
@@ -73,17 +74,35 @@ namespace Elrevia.Together.XMLExport
 				return false;
 			if (m_root == null)
 				return true;
-			for (Entity e = m_root; e != null; e = e.getParent())
-				if (e == entity)
-					return true;
-			for (Entity e = entity; e != null; e = e.getParent())
+			ArrayList tops = new ArrayList();
+			tops.Add(m_root);
+			if (m_root is ReferenceCollection)
+				Shown(((ReferenceCollection)m_root).references(), tops);
+			foreach (Entity top in tops)
 			{
-				if (e == m_root)
-					return true;
-				if (!m_subpackages && "Package".Equals(e.getUniqueName().getMetaclass()))
-					return false;
+				for (Entity e = top; e != null; e = e.getParent())
+					if (e == entity)
+						return true;
+				for (Entity e = entity; e != null; e = e.getParent())
+				{
+					if (e == top)
+						return true;
+					if (!m_subpackages && "Package".Equals(e.getUniqueName().getMetaclass()))
+						break;
+				}
 			}
 			return false;
+		}
+
+		private static void Shown(ReferenceEnumeration references, ArrayList entities)
+		{
+			while (references.hasMoreElements())
+			{
+				Reference r = references.next();
+				if (!r.isDeleted() && r.getEntity() != null)
+					entities.Add(r.getEntity());
+				Shown(r.references(), entities);
+			}
 		}
 
 		public bool isSatisfy(Entity entity)
@@ -119,9 +138,10 @@ namespace Elrevia.Together.XMLExport
 		}
 
 		/// <summary>
-		/// &lt;model root="id" language=".."&gt; holds the project and the parents down to the root,
-		/// then each exported entity as &lt;element id metaclass name parent [source destination]&gt;
-		/// with its properties as &lt;property name=".."&gt;value&lt;/property&gt;, nested as in the model.
+		/// &lt;model root="id" language=".."&gt; holds the project and the parents down to the root
+		/// (and to what a diagram root shows), then each exported entity as &lt;element id metaclass
+		/// name parent [source destination]&gt; with its properties as &lt;property
+		/// name=".."&gt;value&lt;/property&gt;, nested as in the model.
 		/// </summary>
 		public void exportModel(Entity root, string file, ModelExportOptions options, ExportListener listener)
 		{
@@ -138,17 +158,10 @@ namespace Elrevia.Together.XMLExport
 				writer.WriteStartElement("model");
 				writer.WriteAttributeString("root", root.getUniqueName().getID().ToString());
 				writer.WriteAttributeString("language", root.Language ?? "");
-				ArrayList path = new ArrayList();
-				for (Entity e = root.getParent(); e != null; e = e.getParent())
-					path.Insert(0, e);
-				foreach (Entity e in path)
-				{
-					writer.WriteStartElement("element");
-					WriteHead(writer, e);
-				}
-				Write(writer, root, options, listener);
-				foreach (Entity e in path)
-					writer.WriteEndElement();
+				Entity top = root;
+				while (top.getParent() != null)
+					top = top.getParent();
+				Write(writer, top, options, listener);
 				writer.WriteEndElement();
 				writer.WriteEndDocument();
 			}
