@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Text.RegularExpressions;
 using Elrevia.Stubs.Host;
@@ -98,7 +99,7 @@ namespace Elrevia.Together.Tests.GenDoc
 		}
 
 		[Fact]
-		public void Documentation_of_a_diagram_is_its_page_and_image()
+		public void Documentation_of_a_diagram_is_its_page_and_an_image_that_shows_its_classes()
 		{
 			string output = Generate(m_diagram, GenDocOptioner.SCOPE_DIAGRAM);
 
@@ -106,6 +107,18 @@ namespace Elrevia.Together.Tests.GenDoc
 				Assert.True(File.Exists(Path.Combine(output, page)), page);
 			Assert.False(File.Exists(Path.Combine(output, "other/package-summary.html")));
 			AssertLinksResolve(output);
+
+			// The image draws the class where the image map's area for the class's page lies.
+			string map = File.ReadAllText(Path.Combine(output, "shapes/doc-files/ClassDiagram1.html"));
+			Match area = Regex.Match(map, "<AREA SHAPE = \"RECT\" COORDS=\"(\\d+),(\\d+),(\\d+),(\\d+)\" HREF = \"../../shapes/Shape.html\">");
+			Assert.True(area.Success, map);
+			Assert.EndsWith("</MAP>", map.Substring(0, map.IndexOf("</BODY>")).TrimEnd());
+			int inked = 0;
+			using (Bitmap image = new Bitmap(Path.Combine(output, "shapes/doc-files/ClassDiagram1.gif")))
+				for (int x = int.Parse(area.Groups[1].Value); x < int.Parse(area.Groups[3].Value); x++)
+					for (int y = int.Parse(area.Groups[2].Value); y < int.Parse(area.Groups[4].Value); y++)
+						inked += image.GetPixel(x, y).ToArgb() == Color.White.ToArgb() ? 0 : 1;
+			Assert.True(inked > 20, inked + " pixels drawn");
 		}
 	}
 }

@@ -1,14 +1,15 @@
 // Stands in for the class-diagram module (Elrevia.Together.DiagramClass), which is not in the
-// repository: its plug-in start, the interface viewmap that language modules specialise, the
-// Generalization Link viewmap that other diagram kinds draw with, and the create performers
-// language modules register for class diagrams.
+// repository: its plug-in start, the viewmaps of classes and the other types (drawn plainly, a box
+// with the type's name; language modules specialise the interface viewmap), the Generalization Link
+// viewmap that other diagram kinds draw with, and the create performers language modules register
+// for class diagrams.
 namespace Elrevia.Together.DiagramClass
 {
   using Elrevia.Together.DiagramClass.Viewmap;
   using Elrevia.Together.OpenAPI3.ModuleManager;
   using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
 
-  /// <summary>The class-diagram module: registers the viewmaps it lends to every diagram kind.</summary>
+  /// <summary>The class-diagram module: registers the viewmaps of types and those it lends to every diagram kind.</summary>
   public class DiagramModule : BaseModule, Elrevia.Together.OpenAPI3.Extensibility.ITogetherPlugin
   {
     public DiagramModule() : base("Module.Diagram.Class") { }
@@ -30,6 +31,9 @@ namespace Elrevia.Together.DiagramClass
     {
       DiagramExtensionProvider diagramProvider = new DiagramExtensionProvider();
       registerExtensionProvider("Module.ExtType.Diagram", diagramProvider);
+      foreach (string kind in new string[] { "Class", "Struct", "Enum", "Delegate" })
+        diagramProvider.addViewmap(kind, new ClassViewmap());
+      diagramProvider.addViewmap("Interface", new InterfaceViewmap());
       diagramProvider.addViewmap("Generalization Link", new GeneralizationLinkViewmap());
     }
   }
@@ -39,13 +43,37 @@ namespace Elrevia.Together.DiagramClass.Viewmap
 {
   using Elrevia.Together.DiagramBasics.InplaceEditor;
   using Elrevia.Together.DiagramBasics.Shapes.Link;
+  using Elrevia.Together.DiagramBasics.Shapes.Node;
   using Elrevia.Together.DiagramBasics.Viewmap;
   using Elrevia.Together.OpenAPI3.Diagram.Element;
   using Elrevia.Together.OpenAPI3.Diagram.Shape;
 
-  /// <summary>Draws an interface as a named node with in-place editing.</summary>
+  /// <summary>Draws a class, struct, enum or delegate as a box with its stereotype and name.</summary>
+  public class ClassViewmap : InplaceViewmap
+  {
+    protected override IElementShape createTopShape(IDiagramElement diagel)
+    {
+      return new ClassShape();
+    }
+  }
+
+  /// <summary>A box holding a type's stereotype and name.</summary>
+  public class ClassShape : NamedStereoTopShape
+  {
+    public ClassShape()
+    {
+      add(StereotypeShape);
+      add(NameLabelShape);
+    }
+  }
+
+  /// <summary>Draws an interface as a box with its stereotype and name, with in-place editing.</summary>
   public class InterfaceViewmap : InplaceViewmap
   {
+    protected override IElementShape createTopShape(IDiagramElement diagel)
+    {
+      return new ClassShape();
+    }
   }
 
   /// <summary>Draws a generalization as a solid line with a hollow triangle at the parent's end, with its label and stereotype.</summary>
