@@ -47,7 +47,7 @@ namespace Elrevia.Together.Tests.GenDoc
 			Directory.Delete(m_folder, true);
 		}
 
-		private string Generate(Entity root, int scope)
+		private string Generate(Entity root, int scope, bool navigation = false)
 		{
 			string output = Path.Combine(m_folder, "out", "doc");
 			string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config");
@@ -57,7 +57,7 @@ namespace Elrevia.Together.Tests.GenDoc
 			optioner.XSLTransformation = Path.Combine(config, "uml.xsl");
 			optioner.CSSPath = Path.Combine(config, "stylesheet.css");
 			optioner.GenerateImages = true;
-			optioner.Navigation = false;
+			optioner.Navigation = navigation;
 			optioner.LaunchViewer = false;
 			new GenDocDialog.DocCommand(optioner, new GenDocTracer()).execute();
 			return output;
@@ -85,6 +85,16 @@ namespace Elrevia.Together.Tests.GenDoc
 			Assert.Contains("href=\"../shapes/Shape.html\"", File.ReadAllText(Path.Combine(output, "shapes/Shapes.html")));
 			Assert.Contains("<IMG SRC = \"ClassDiagram1.gif\" USEMAP = \"#Beauty\">", File.ReadAllText(Path.Combine(output, "shapes/doc-files/ClassDiagram1.html")));
 			AssertLinksResolve(output);
+		}
+
+		[Fact]
+		public void Navigation_tree_and_its_images_go_into_the_output_folder()
+		{
+			string output = Generate(m_project, GenDocOptioner.SCOPE_ALL, true);
+
+			foreach (string file in new string[] { "navigation.jar", "model-tree/model.tree", "model-tree/true.gif", "model-tree/false.gif" })
+				Assert.True(File.Exists(Path.Combine(output, file)), file);
+			Assert.Equal(new string[] { output }, Directory.GetFileSystemEntries(Path.GetDirectoryName(output)));
 		}
 
 		[Fact]

@@ -72,8 +72,10 @@ namespace Elrevia.Together.GenDoc.Navigation
 				dir.Create();
 			}
 			// The expand and collapse images are saved as true.gif and false.gif.
-			plusImage.Save(outputFolder + "\\true.gif",ImageFormat.Gif);
-			minusImage.Save(outputFolder + "\\false.gif",ImageFormat.Gif);
+			using (FileStream plusFile = new FileStream(outputFolder + "\\true.gif", FileMode.Create))
+				plusImage.Save(plusFile,ImageFormat.Gif);
+			using (FileStream minusFile = new FileStream(outputFolder + "\\false.gif", FileMode.Create))
+				minusImage.Save(minusFile,ImageFormat.Gif);
 
 			jarfile.Close();
 			this.myTracer.traceTabbedKey("generating_model_tree");
