@@ -409,12 +409,12 @@ internal class CaliberClient
         return status;
     }
 	
-	///<summary>Get a list of user ids.</summary>
+	///<summary>Get a list of user names.</summary>
     public String[] GetUserNames()
     {
         ArrayList names = new ArrayList();
         foreach (IUser user in GetSession().Users)
-            names.Add(user.UserIDString);
+            names.Add(user.Name);
         return (String[]) names.ToArray(typeof(String));
     }
 
@@ -434,7 +434,7 @@ internal class CaliberClient
             return new String[0];
         ArrayList names = new ArrayList();
         // A user assigned through several groups appears once per assignment, so the result can
-        // contain duplicates. Here user.Name is used, while GetUserNames uses UserIDString.
+        // contain duplicates.
         foreach (IGroupMemberAssignment assignment in req.Responsibilities)
             foreach (IUser user in assignment.AssignedMembers)
                 names.Add(user.Name);

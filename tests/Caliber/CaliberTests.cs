@@ -278,16 +278,40 @@ namespace Elrevia.Together.Tests.Caliber
 			Assert.Equal("", control.LoginPane.GetPassword());
 		}
 
+		private static MenuItem Item(Menu.MenuItemCollection items, string text)
+		{
+			foreach (MenuItem item in items)
+				if (item.Text == text)
+					return item;
+			return null;
+		}
+
+		/// <summary>Clicks the option the pane's context menu offers under the filter's title.</summary>
+		private void PickFilterOption(string filter, string option)
+		{
+			ContextMenu menu = new ContextMenu();
+			new ContextMenuBuilder(Pane).BuildMenu(menu, new PaneContext(Pane), null);
+			MenuItem item = Item(Item(menu.MenuItems, filter).MenuItems, option);
+			Assert.True(item != null, filter + " offers no " + option);
+			((CommandMenuItem)item).Execute(new PaneContext(Pane));
+		}
+
+		/// <summary>The owner and responsible user filters offer the users by name and keep the requirements that user owns or answers for.</summary>
 		[Fact]
-		public void OwnerFilterHidesOtherOwnersRequirementsUntilFiltersAreOff()
+		public void UserFiltersHideOtherUsersRequirementsUntilFiltersAreOff()
 		{
 			RequirementTreeView tree = Pane.CreateTraceCommand();
-			new CommandMenuItem(new FilterOptionCommand("", Pane, "Owner", "alice"), null).Execute(new PaneContext(Pane));
+			PickFilterOption("Owner", "Alice Archer");
 			Assert.NotNull(Find(tree, "Track delivery"));
 			Assert.Null(Find(tree, "Pay"));
 
 			new CommandMenuItem(new AllFiltersOffCommand("", Pane), null).Execute(new PaneContext(Pane));
 			Assert.NotNull(Find(tree, "Pay"));
+
+			PickFilterOption("Responsible User", "Alice Archer");
+			Assert.NotNull(Find(tree, "Order goods"));
+			Assert.Null(Find(tree, "Pay"));
+			Assert.Null(Find(tree, "Open the shop"));
 		}
 	}
 }
