@@ -17,13 +17,11 @@ namespace Elrevia.Together.Tests.QAui
 	/// <summary>
 	/// The QA user interface as a user drives it, started behind the licence check (the actions'
 	/// CanApply refuses here): the rule dialog on a project of C# files, the results pane, the saved
-	/// report and its reload. The product builds its folders the Windows way (backslashes, the leading
-	/// separator dropped), so the tests run from the file system root.
+	/// report and its reload.
 	/// </summary>
 	public class QAuiTests : IDisposable
 	{
 		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "qaui-" + Guid.NewGuid().ToString("N"));
-		private readonly string m_cwd = Environment.CurrentDirectory;
 		private readonly Entity m_project;
 
 		public QAuiTests()
@@ -35,14 +33,12 @@ namespace Elrevia.Together.Tests.QAui
 				new Elrevia.Together.IDECoreImpl.MessagePane.MessagePaneManagerImpl(new global::MessagePaneProvider());
 			PluginConfigAccess.getInstance().SetValue("user.home", m_folder);
 			m_project = HostSession.OpenProject(m_folder);
-			Environment.CurrentDirectory = "/";
 		}
 
 		public void Dispose()
 		{
 			string home = Elrevia.Together.QAui.Gate.FolderGate.GetInstance().GetQAUserApplicationHome();
 			try { Directory.Delete(home, true); } catch (IOException) { }
-			Environment.CurrentDirectory = m_cwd;
 			HostSession.CloseProject();
 			Directory.Delete(m_folder, true);
 		}

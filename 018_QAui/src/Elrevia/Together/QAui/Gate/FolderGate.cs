@@ -29,7 +29,8 @@ namespace Elrevia.Together.QAui.Gate {
 		
 		/// <summary>
 		/// Trims the text, turns slashes into backslashes, halves doubled backslashes, and drops
-		/// one trailing and one leading backslash. E.g. " C:/qa//home/ " becomes "C:\qa\home".
+		/// one trailing backslash and, on Windows, one leading backslash. E.g. " C:/qa//home/ "
+		/// becomes "C:\qa\home"; "/home/qa/" becomes "\home\qa" where paths start at "/".
 		/// </summary>
 		public static string trimLastSlash ( string s ) {
 			s = s.Trim().Replace("/", "\\");
@@ -37,7 +38,7 @@ namespace Elrevia.Together.QAui.Gate {
 			if (s.EndsWith("\\")) {
 				s = s.Substring(0, s.Length - 1);
 			}
-			if (s.StartsWith("\\")) {
+			if (s.StartsWith("\\") && Path.DirectorySeparatorChar == '\\') {
 				s = s.Substring(1);
 			}
 			return s;
