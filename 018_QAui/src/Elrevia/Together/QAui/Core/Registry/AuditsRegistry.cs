@@ -65,14 +65,14 @@ namespace Elrevia.Together.QAui.Core.Registry {
 
 			string urlSpec = null;
 			if (System.IO.File.Exists(Root + "\\" + inspector + "\\nl\\" + locale + "\\velbero.properties")) {
-				urlSpec = "file://" + Root + "\\" + inspector + "\\nl\\" + locale + "\\velbero.properties";
+				urlSpec = Root + "\\" + inspector + "\\nl\\" + locale + "\\velbero.properties";
 			} else {
-				urlSpec = "file://" + Root + "\\" + inspector + "\\velbero.properties";
+				urlSpec = Root + "\\" + inspector + "\\velbero.properties";
 			}
 
 			java.net.URL result = null;
 			try {
-				result = new URL(urlSpec);
+				result = new File(urlSpec).toURL();
 			} catch (MalformedURLException) {
 				result = null;
 			}
