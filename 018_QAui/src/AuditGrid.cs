@@ -1,21 +1,19 @@
 using System;
 using com.elrevia.velbero.core;
-using com.elrevia.velbero.core.model;
-using com.elrevia.velbero.core.plugin.audit;
-using Elrevia.Velbero.Core;
-using Elrevia.Together.Model;
+using com.elrevia.velbero.core.audit;
 using Elrevia.Together.InternalAPI.UI;
-using Elrevia.Together.QAui.AuditView;
+using Elrevia.Together.InternalAPI.Util.XmlUtil;
 using Elrevia.Together.QAui.Core.ListModel;
-using Elrevia.Together.InternalAPI.Util;
-using Elrevia.Together.OpenAPI;
+using Elrevia.Together.QAui.Core.Registry;
+using Elrevia.Together.QAui.Gate;
 
+namespace Elrevia.Together.QAui.AuditView {
 /// <summary>
-/// Shows the findings of an AuditRun in a list, with a tree on the left when grouped. Every tree
-/// node's Tag holds an AuditLogListener for one group, and mh and mi always point to the list model
+/// Shows the findings of an audit run in a list, with a tree on the left when grouped. Every tree
+/// node's Tag holds the AuditListItems of one group, and mh and mi always point to the list model
 /// now on screen.
 /// </summary>
-class AuditGrid : System.Windows.Forms.UserControl
+internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 {
 	private System.Windows.Forms.TreeView tree;
 	private System.Windows.Forms.ListView list;
@@ -31,14 +29,14 @@ class AuditGrid : System.Windows.Forms.UserControl
 	private System.ComponentModel.IContainer components;
 	private System.Windows.Forms.Panel listPanel;
 	private System.Windows.Forms.ContextMenu contextMenu;
-	private AuditRun model;
+	private AuditRunModel model;
 	private AuditListModel mh;
-	private AuditLogListener mi;
+	private AuditListItems mi;
 	private System.Windows.Forms.Panel panel1;
 	private System.Windows.Forms.Splitter splitter1;
-	private AuditLogListener vod;
-	private AuditRegistryItem root;
-	private AuditTreeItem violation;
+	private AuditListItems vod;
+	private AuditItem root;
+	private AuditListItem violation;
 
 	/// <summary>
 	/// -1 means unsorted. Once a column is clicked, sortedDir is 1 or -1.
@@ -52,13 +50,13 @@ class AuditGrid : System.Windows.Forms.UserControl
 	private int groupedColumn = -1;
 	private string groupedHeader = "";
 
-	private static string unGroup = ResourceStrings.GetText("audit.table.group.ungroup");
+	private static string unGroup = QAResources.GetString("audit.table.group.ungroup");
 
-	private static string showViolationDescription = ResourceStrings.GetText("audit.table.show_description");
+	private static string showViolationDescription = QAResources.GetString("audit.table.show_description");
 
-	private static string openSource = ResourceStrings.GetText("audit.table.open_source");
+	private static string openSource = QAResources.GetString("audit.table.open_source");
 
-	private static string copyToClipboardLabel = ResourceStrings.GetText("audit.table.copy_to_clipboard");
+	private static string copyToClipboardLabel = QAResources.GetString("audit.table.copy_to_clipboard");
 
 	/// <summary>
 	/// Indices into imageList. The mouse handler compares a row's ImageIndex with them to tell
@@ -72,10 +70,10 @@ class AuditGrid : System.Windows.Forms.UserControl
 	//
 	// constructors 
 	//
-	public AuditGrid(AuditRun model) : base()
+	internal AuditViewTable(AuditRunModel model) : base()
 	{
 		this.model = model;
-		this.vod = model.Items;
+		this.vod = model.List;
 		this.root = model.Root;
 		InitializeComponent();
 		this.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -87,7 +85,7 @@ class AuditGrid : System.Windows.Forms.UserControl
 		
 	// Actions
 		
-	internal void Release() 
+	internal void cleanup() 
 	{
 		this.Dispose(true);
 		this.model = null;
@@ -95,10 +93,10 @@ class AuditGrid : System.Windows.Forms.UserControl
 		this.mi = null;
 	}
 		
-	internal void BindModel(AuditRun model) 
+	public void Refresh(CommonRunModel model) 
 	{
-		this.model = model;
-		this.vod = model.Items;
+		this.model = (AuditRunModel)model;
+		this.vod = this.model.List;
 		this.root = model.Root;
 		// Regroups by the current groupedColumn, so every list model is rebuilt from the new run's
 		// items.
@@ -114,16 +112,16 @@ class AuditGrid : System.Windows.Forms.UserControl
 		// Builds a fresh model and listener and copies each item of vod with its direct children
 		// only; deeper levels are not copied.
 		this.mh = new AuditListModel(this.mh);
-		this.mi = new AuditLogListener(this.mh);
-		for (int i = 0; i < vod.ItemCount; i++)
+		this.mi = new AuditListItems(this.mh);
+		for (int i = 0; i < vod.Count; i++)
 		{
-			AuditTreeItem v = vod.GetItem(i);
-			AuditTreeItem item = new AuditTreeItem(v, this.mh);
-			for (int j = 0; j < v.ChildCount; j++)
+			AuditListItem v = vod[i];
+			AuditListItem item = new AuditListItem(v, this.mh);
+			for (int j = 0; j < v.Count; j++)
 			{
-				item.AddChild(new AuditTreeItem(v.GetChild(j), this.mh));
+				item.Add(new AuditListItem(v[j], this.mh));
 			}
-			this.mi.AddItem(item);
+			this.mi.Add(item);
 		}
 	}
 
@@ -140,9 +138,9 @@ class AuditGrid : System.Windows.Forms.UserControl
 
 		int i;
 		// Columns are taken from mh because each group's model carries its own column set.
-		for (i = 0; i < this.mh.Columns.GetCount(); i++)
+		for (i = 0; i < this.mh.ColumnModel.Count; i++)
 		{
-			this.list.Columns.Add(this.mh.Columns.GetColumn(i).ColumnHeader);
+			this.list.Columns.Add(this.mh.ColumnModel[i].ColumnHeader);
 		}
 			
 		// re-evaluate source vector
@@ -151,7 +149,7 @@ class AuditGrid : System.Windows.Forms.UserControl
 		{
 			this.mi.Sort(this.sortedColumn, this.sortedDir);
 		}
-		System.Collections.ArrayList v = this.mi.GetVisibleItems();
+		System.Collections.ArrayList v = this.mi.GetListViewItems();
 
 		for (i = 0; i < v.Count; i++)
 		{
@@ -177,7 +175,7 @@ class AuditGrid : System.Windows.Forms.UserControl
 	/// </summary>
 	private void InitializeComponent()
 	{
-		System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(AuditGrid));
+		System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(AuditViewTable));
 		this.components = new System.ComponentModel.Container();
 		this.tree = new System.Windows.Forms.TreeView();
 		this.list = new System.Windows.Forms.ListView();
@@ -419,12 +417,12 @@ class AuditGrid : System.Windows.Forms.UserControl
 				if (e.X < 17 && itm.ImageIndex != NON_COLLAPSABLE_IMAGE_INDEX)
 				{
 					// groups are just in level 0 until now
-					AuditTreeItem vItem = this.mh.FindItem(this.list.TopItem);
+					AuditListItem vItem = this.mh.GetAuditItem(this.list.TopItem);
 						
 					this.list.BeginUpdate();
 					// expand, collapse in source model..
 					// ...important, so we are able to reconstruct the list when resorting
-					AuditTreeItem vSource = this.mh.FindItem(itm);
+					AuditListItem vSource = this.mh.GetAuditItem(itm);
 					// The state is kept on the model item because resetItems rebuilds every row
 					// from it.
 					if (itm.ImageIndex == EXPANDED_IMAGE_INDEX) 
@@ -442,7 +440,7 @@ class AuditGrid : System.Windows.Forms.UserControl
 					// Scrolling to the last row and then back to the remembered row brings that
 					// row to the top again.
 					this.list.EnsureVisible(this.list.Items.Count-1);
-					this.list.EnsureVisible(this.list.Items.IndexOf(this.mh.FindView(vItem)));
+					this.list.EnsureVisible(this.list.Items.IndexOf(this.mh.GetListItem(vItem)));
 					this.list.EndUpdate();
 					return;
 				}
@@ -463,9 +461,9 @@ class AuditGrid : System.Windows.Forms.UserControl
 				{
 					// Kept in a field so the menu handlers act on the row that was clicked. Those
 					// handlers are only added when Message is not null.
-					this.violation = this.mh.FindItem(itm);
+					this.violation = this.mh.GetAuditItem(itm);
 					if ((this.violation != null) && 
-						( this.violation.Message != null ) ) 
+						( this.violation.AuditMessage != null ) ) 
 					{
 						item = new Elrevia.Together.InternalAPI.UI.VsStyleMenuItem(showViolationDescription, 
 							new System.EventHandler(this.ActionDescription));
@@ -495,7 +493,7 @@ class AuditGrid : System.Windows.Forms.UserControl
 		{
 			for (int i = 0; i < this.list.SelectedItems.Count; i++ )
 			{
-				this.violation = this.mh.FindItem(this.list.SelectedItems[i]);
+				this.violation = this.mh.GetAuditItem(this.list.SelectedItems[i]);
 				this.copyToClipboard(buffer);
 			}
 		}
@@ -512,7 +510,7 @@ class AuditGrid : System.Windows.Forms.UserControl
 	private void copyToClipboard(System.Text.StringBuilder buffer) 
 	{
 		if ( ( this.violation != null ) && 
-			( this.violation.Message != null ) ) 
+			( this.violation.AuditMessage != null ) ) 
 		{
 			if ( buffer.Length > 0 ) 
 			{
@@ -520,11 +518,11 @@ class AuditGrid : System.Windows.Forms.UserControl
 				// value" lines, then "-----", then the second finding's lines.
 				buffer.Append("-----\r\n");
 			}
-			for ( int i = 0; i < violation.SubItemCount; i++ )
+			for ( int i = 0; i < violation.Columns; i++ )
 			{
 				// Sub-item i is assumed to belong to column i of the current model.
-				string name = this.mh.Columns.GetColumn(i).Header;
-				string value = this.violation.GetSubItem(i);
+				string name = this.mh.ColumnModel[i].Header;
+				string value = this.violation.GetColumn(i);
 				buffer.Append(name);
 				buffer.Append(" : ");
 				buffer.Append(value);
@@ -535,12 +533,12 @@ class AuditGrid : System.Windows.Forms.UserControl
 
 	private void ActionDescription(object sender, System.EventArgs e) 
 	{
-		AnalyzerDocs.OpenAuditMessageDocs(this.violation.Message);
+		Opener.OpenExplanation(this.violation.AuditMessage, this.model.Language);
 	}
 
 	private void ActionOpenViolation(object sender, System.EventArgs e) 
 	{
-		AnalyzerDocs.SelectAuditMessageSource(this.violation.Message);
+		Opener.Open(this.violation.AuditMessage);
 	}
 
 	private void ListDoubleClicked(object sender, System.EventArgs e) 
@@ -548,10 +546,10 @@ class AuditGrid : System.Windows.Forms.UserControl
 		if ( this.list.SelectedItems.Count > 0 )
 		{
 			System.Windows.Forms.ListViewItem itm = this.list.SelectedItems[0];
-			AuditTreeItem item = this.mh.FindItem(itm); 
-			if (item.Message != null ) 
+			AuditListItem item = this.mh.GetAuditItem(itm); 
+			if (item.AuditMessage != null ) 
 			{
-				AnalyzerDocs.SelectAuditMessageSource(item.Message);
+				Opener.Open(item.AuditMessage);
 			}
 		}
 	}
@@ -568,14 +566,14 @@ class AuditGrid : System.Windows.Forms.UserControl
 
 	private VsStyleMenuItem createGroupMenuItem() 
 	{
-		VsStyleMenuItem menuItem = new Elrevia.Together.InternalAPI.UI.VsStyleMenuItem(ResourceStrings.GetText("audit.table.group.groupBy"));
+		VsStyleMenuItem menuItem = new Elrevia.Together.InternalAPI.UI.VsStyleMenuItem(QAResources.GetString("audit.table.group.groupBy"));
 		VsStyleMenuItem itm = null;
-		for ( int i = 0; i < this.mh.Columns.GetCount(); i++ )
+		for ( int i = 0; i < this.mh.ColumnModel.Count; i++ )
 		{
 			// The column already grouped by is left out of the menu.
 			if ( i != this.groupedColumn )
 			{
-				string header = ResourceStrings.GetText("audit.table.group." + mh.Columns.GetColumn(i).Id);
+				string header = QAResources.GetString("audit.table.group." + mh.ColumnModel[i].Id);
 				itm = new Elrevia.Together.InternalAPI.UI.VsStyleMenuItem(header, 
 					new System.EventHandler(this.ActionGroupBy));
 				menuItem.MenuItems.Add(itm);
@@ -597,14 +595,14 @@ class AuditGrid : System.Windows.Forms.UserControl
 		System.Windows.Forms.MenuItem itm = sender as System.Windows.Forms.MenuItem;
 		this.groupedColumn = -1;
 		this.groupedHeader = "";
-		for (int i = 0; i < this.mh.Columns.GetCount(); i++)
+		for (int i = 0; i < this.mh.ColumnModel.Count; i++)
 		{
-			string itmText = ResourceStrings.GetText("audit.table.group." + mh.Columns.GetColumn(i).Id);
+			string itmText = QAResources.GetString("audit.table.group." + mh.ColumnModel[i].Id);
 			// Matches by localized label, so if two columns share a label, the first one wins.
 			if ( itmText.Equals(itm.Text) ) 
 			{
 				this.groupedColumn = i;
-				this.groupedHeader = this.mh.Columns.GetColumn(i).Header;
+				this.groupedHeader = this.mh.ColumnModel[i].Header;
 				break;
 			}
 		}
@@ -634,10 +632,10 @@ class AuditGrid : System.Windows.Forms.UserControl
 		// them up as specified
 		//
 		System.Collections.SortedList l = new System.Collections.SortedList();
-		for ( int i = 0; i < this.vod.ItemCount; i++ ) 
+		for ( int i = 0; i < this.vod.Count; i++ ) 
 		{
-			AuditTreeItem record = this.vod.GetItem(i);
-			IComparable key = record.GetSortValue(this.groupedColumn);
+			AuditListItem record = this.vod[i];
+			IComparable key = record.GetValue(this.groupedColumn);
 			System.Collections.ArrayList recordsWithKey = null;
 			if ( !l.ContainsKey(key))
 			{
@@ -657,7 +655,7 @@ class AuditGrid : System.Windows.Forms.UserControl
 		System.Windows.Forms.TreeNode rootNode = new System.Windows.Forms.TreeNode(this.groupedHeader);
 		this.tree.Nodes.Add(rootNode);
 		this.mh = new AuditListModel(this.mh);
-		this.mi = new AuditLogListener(this.mh);
+		this.mi = new AuditListItems(this.mh);
 		rootNode.Tag = this.mi;
 		//
 		// ...for each key
@@ -669,22 +667,22 @@ class AuditGrid : System.Windows.Forms.UserControl
 			System.Collections.ArrayList recordsWithKey = l[key] as System.Collections.ArrayList;
 			// The node label is the display text of the group's first record; records with equal
 			// sort keys are assumed to show the same text.
-			string unfoldedKey = ((AuditTreeItem)recordsWithKey[0]).GetSubItem(this.groupedColumn);
+			string unfoldedKey = ((AuditListItem)recordsWithKey[0]).GetColumn(this.groupedColumn);
 			System.Windows.Forms.TreeNode newNode = new System.Windows.Forms.TreeNode(unfoldedKey);
 			rootNode.Nodes.Add(newNode);
 			this.mh = new AuditListModel(this.mh);
-			this.mi = new AuditLogListener(this.mh);
+			this.mi = new AuditListItems(this.mh);
 			newNode.Tag = this.mi;
 
 			for ( int j = 0; j < recordsWithKey.Count; j++ ) 
 			{
-				AuditTreeItem record = recordsWithKey[j] as AuditTreeItem;
-				AuditTreeItem item = new AuditTreeItem(record, this.mh);
-				for (int k = 0; k < record.ChildCount; k++)
+				AuditListItem record = recordsWithKey[j] as AuditListItem;
+				AuditListItem item = new AuditListItem(record, this.mh);
+				for (int k = 0; k < record.Count; k++)
 				{
-					item.AddChild(new AuditTreeItem(record.GetChild(k), this.mh));
+					item.Add(new AuditListItem(record[k], this.mh));
 				}
-				this.mi.AddItem(item);
+				this.mi.Add(item);
 			}
 		}
 		rootNode.Expand();
@@ -692,7 +690,7 @@ class AuditGrid : System.Windows.Forms.UserControl
 		//
 		// select top node and activate it
 		//
-		this.mi = rootNode.Tag as AuditLogListener;
+		this.mi = rootNode.Tag as AuditListItems;
 		this.mh = mi.Model;
 		this.resetItems(true);
 			
@@ -707,9 +705,9 @@ class AuditGrid : System.Windows.Forms.UserControl
 
 	private void HandleTreeSelected(object sender, System.Windows.Forms.TreeViewEventArgs e)
 	{
-		// Every tree node's Tag is an AuditLogListener, so selecting a node switches the list to
+		// Every tree node's Tag is an AuditListItems, so selecting a node switches the list to
 		// that group.
-		this.mi = e.Node.Tag as AuditLogListener;
+		this.mi = e.Node.Tag as AuditListItems;
 		this.mh = this.mi.Model;
 		this.resetItems(true);
 	}
@@ -718,27 +716,79 @@ class AuditGrid : System.Windows.Forms.UserControl
 	// Menu bar actions
 	//
 
-	internal void RegisterView()
-	{
-		PluginHolder.GetInstance().RegisterAuditGrid(this);
-	}
-
-	internal void ShowFixableItems()
+	internal void OnRefresh()
 	{
 		// Builds a check list from enabled checks only. The run's items are then replaced with an
-		// empty listener before the run restarts, and the view is rebound to the new run.
-		AuditSettingsBuilder filter = new AuditSettingsBuilder(this.model.Root, true);
-		AuditLogListener c = filter.Root;
-		this.model.SetItems(c);
-		this.model.Initialize();
-		this.model.Run(filter.GetAnalyzers());
-		this.BindModel(this.model);
+		// empty list before the run restarts, and the view is rebound to the new run.
+		FactoryAuditModel filter = new FactoryAuditModel(this.model.Root, true);
+		this.model.List = filter.Audits;
+		QAManagerAccess.Manager.RunQA(new PerformQA(this.model, filter, this, true));
 	}
 
-	internal void ShowColumnOptions() 
+	/// <summary>
+	/// Prints every finding, of all groups, one line of its columns each.
+	/// </summary>
+	internal void OnPrint() 
 	{
-		PrintAuditDialog dialog = new PrintAuditDialog(this);
-		dialog.ShowDialog();			
+		System.Collections.ArrayList rows = this.AllItems.GetListViewItems();
+		int next = 0;
+		using (System.Drawing.Printing.PrintDocument document = new System.Drawing.Printing.PrintDocument())
+		using (System.Windows.Forms.PrintDialog dialog = new System.Windows.Forms.PrintDialog())
+		{
+			document.DocumentName = QAResources.GetString("audit.pane.name");
+			document.PrintPage += delegate(object sender, System.Drawing.Printing.PrintPageEventArgs e)
+			{
+				float height = this.Font.GetHeight(e.Graphics);
+				for (float y = e.MarginBounds.Top; next < rows.Count && y + height <= e.MarginBounds.Bottom; next++, y += height)
+				{
+					System.Windows.Forms.ListViewItem row = (System.Windows.Forms.ListViewItem)rows[next];
+					string[] cells = new string[row.SubItems.Count];
+					for (int i = 0; i < cells.Length; i++)
+						cells[i] = row.SubItems[i].Text;
+					e.Graphics.DrawString(string.Join("  ", cells), this.Font, System.Drawing.Brushes.Black, e.MarginBounds.Left, y);
+				}
+				e.HasMorePages = next < rows.Count;
+			};
+			dialog.Document = document;
+			if (dialog.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+				document.Print();
+		}
+	}
+
+	/// <summary>
+	/// Writes every finding to the project's QA report, &lt;project root&gt;\QA\report.xml, which the
+	/// load action reads back: a project node holding the common path prefix, then one audit node
+	/// per finding with its url below that prefix.
+	/// </summary>
+	internal void OnSave()
+	{
+		string folder = FolderGate.GetInstance().getProjectRootFolder(this.model.getProject()) + "\\QA";
+		System.IO.Directory.CreateDirectory(folder);
+		XDocument doc = new XDocument(folder + "\\report.xml", "root", "UTF-8");
+		doc.Clear();
+		string maxPath = this.vod.MaxPath;
+		doc.Root.AddNode("project").SetAttribute("path", maxPath);
+		for (int i = 0; i < this.vod.Count; i++)
+		{
+			this.vod[i].AddNode(doc.Root, maxPath, this.model.Language);
+		}
+		if (!doc.Save())
+		{
+			System.Windows.Forms.MessageBox.Show(this, QAResources.GetString("audit.save.error", folder + "\\report.xml"), QAResources.GetString("audit.pane.name"));
+		}
+	}
+
+	/// <summary>
+	/// Reopens the rule dialog for this view, unless a run is in progress or the run's project is
+	/// gone.
+	/// </summary>
+	internal void OnRestart()
+	{
+		if (QAManagerAccess.Manager.isQAinProgress || this.model.getProject() == null)
+		{
+			return;
+		}
+		QAManagerAccess.Manager.RunQADialog(this);
 	}
 
 	internal void ApplyAutoFixes() 
@@ -746,11 +796,11 @@ class AuditGrid : System.Windows.Forms.UserControl
 		for ( int i = 0; i < this.list.SelectedItems.Count; i++ )
 		{
 			System.Windows.Forms.ListViewItem itm = this.list.SelectedItems[i] as System.Windows.Forms.ListViewItem;
-			AuditTreeItem violItem = this.mh.FindItem(itm); 
+			AuditListItem violItem = this.mh.GetAuditItem(itm); 
 			if ( violItem != null )
 			{
 				// Every auto-fix of each selected finding is applied, in selection order.
-				AutoFix[] aFix = violItem.Message.getAutoFixes();
+				AutoFix[] aFix = violItem.AuditMessage.getAutoFixes();
 				for ( int j = 0; j < aFix.Length; j++ )
 				{
 					string name = aFix[j].getName();
@@ -760,17 +810,11 @@ class AuditGrid : System.Windows.Forms.UserControl
 		}
 	}
 
-	internal void ShowAutoFixDialog()
-	{
-		AutoFixDialog refreshDialog = new AutoFixDialog(this);
-		refreshDialog.ShowDialog(this);
-	}
-
 	//
 	// Accesslors
 	//		
 
-	internal AuditRun Model
+	public CommonRunModel RunModel
 	{
 		get
 		{
@@ -778,7 +822,7 @@ class AuditGrid : System.Windows.Forms.UserControl
 		}
 	}
 
-	internal AuditLogListener CurrentItems
+	internal AuditListItems CurrentItems
 	{
 		get 
 		{
@@ -791,7 +835,7 @@ class AuditGrid : System.Windows.Forms.UserControl
 		return this.groupedColumn >= 0;
 	}
 
-	internal AuditLogListener AllItems
+	internal AuditListItems AllItems
 	{
 		get
 		{
@@ -804,19 +848,19 @@ class AuditGrid : System.Windows.Forms.UserControl
 			}
 			System.Windows.Forms.TreeNode rootNode = this.tree.Nodes[0];
 			AuditListModel ih = new AuditListModel(null);
-			AuditLogListener ii = new AuditLogListener(ih);
+			AuditListItems ii = new AuditListItems(ih);
 			for ( int i = 0; i < rootNode.Nodes.Count; i++ ) 
 			{
-				AuditLogListener childNode = rootNode.Nodes[i].Tag as AuditLogListener;
-				for (int j = 0; j < childNode.ItemCount; j++)
+				AuditListItems childNode = rootNode.Nodes[i].Tag as AuditListItems;
+				for (int j = 0; j < childNode.Count; j++)
 				{
-					AuditTreeItem child = childNode.GetItem(j);
-					AuditTreeItem newItem = new AuditTreeItem(child, ih);
-					for (int k = 0; k < child.ChildCount; k++)
+					AuditListItem child = childNode[j];
+					AuditListItem newItem = new AuditListItem(child, ih);
+					for (int k = 0; k < child.Count; k++)
 					{
-						newItem.AddChild(new AuditTreeItem(child.GetChild(k), ih));
+						newItem.Add(new AuditListItem(child[k], ih));
 					}
-					ii.AddItem(newItem);
+					ii.Add(newItem);
 				}
 			}
 			if ( this.sortedColumn >= 0 )
@@ -827,26 +871,26 @@ class AuditGrid : System.Windows.Forms.UserControl
 		}
 	}
 
-	internal AuditLogListener SelectedItemTree 
+	internal AuditListItems SelectedItemTree 
 	{
 		get 
 		{
 			// Copies the selected rows that map to a model item, with their direct children, into
 			// a new list.
 			AuditListModel ih = new AuditListModel(null);
-			AuditLogListener ii = new AuditLogListener(ih);
+			AuditListItems ii = new AuditListItems(ih);
 			for ( int i = 0; i < this.list.SelectedItems.Count; i++ )
 			{
 				System.Windows.Forms.ListViewItem itm = this.list.SelectedItems[i] as System.Windows.Forms.ListViewItem;
-				AuditTreeItem violItm = this.mh.FindItem(itm);
+				AuditListItem violItm = this.mh.GetAuditItem(itm);
 				if ( violItm != null )
 				{
-					AuditTreeItem newItem = new AuditTreeItem(violItm, ih);
-					for (int j = 0; j < violItm.ChildCount; j++)
+					AuditListItem newItem = new AuditListItem(violItm, ih);
+					for (int j = 0; j < violItm.Count; j++)
 					{
-						newItem.AddChild(new AuditTreeItem(violItm.GetChild(j), ih));
+						newItem.Add(new AuditListItem(violItm[j], ih));
 					}
-					ii.AddItem(newItem);
+					ii.Add(newItem);
 				}
 			}
 			if ( this.sortedColumn >= 0 )
@@ -857,7 +901,7 @@ class AuditGrid : System.Windows.Forms.UserControl
 		}
 	}
 
-	public void SetButtonHost(EnableButton b)
+	public void setEnableToolBoxDelegate(EnableButton b)
 	{
 		this.enableButton = b;
 		refreshValue();
@@ -868,8 +912,8 @@ class AuditGrid : System.Windows.Forms.UserControl
 		if (this.enableButton != null)
 		{
 			// Print and Save are enabled only when the run has at least one item.
-			this.enableButton.Invoke("Print", this.vod.ItemCount > 0);
-			this.enableButton.Invoke("Save", this.vod.ItemCount > 0);
+			this.enableButton.Invoke("Print", this.vod.Count > 0);
+			this.enableButton.Invoke("Save", this.vod.Count > 0);
 			this.enableButton.Invoke("Restart", true);
 			this.enableButton.Invoke("Refresh", true);
 			this.enableButton.Invoke("Fix", false);
@@ -877,4 +921,5 @@ class AuditGrid : System.Windows.Forms.UserControl
 
 		}
 	}
+}
 }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Elrevia.Stubs.Host;
+using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Config;
 using Elrevia.Together.OpenAPI3.IDECore.MessagePane;
 using Elrevia.Together.OpenAPI3.Model.Elements;
@@ -17,11 +18,13 @@ namespace Elrevia.Together.Tests.QAui
 	/// <summary>
 	/// The QA user interface as a user drives it, started behind the licence check (the actions'
 	/// CanApply refuses here): the rule dialog on a project of C# files, the results pane, the saved
-	/// report and its reload.
+	/// report and its reload, the metrics dialog. The user's QA folder is the project folder.
 	/// </summary>
 	public class QAuiTests : IDisposable
 	{
+		private const string Fixed = "namespace Demo\n{\n    public class Calc\n    {\n    }\n}\n";
 		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "qaui-" + Guid.NewGuid().ToString("N"));
+		private readonly string m_home = PluginConfigAccess.getInstance().GetValue("user.home");
 		private readonly Entity m_project;
 
 		public QAuiTests()
@@ -37,19 +40,19 @@ namespace Elrevia.Together.Tests.QAui
 
 		public void Dispose()
 		{
-			string home = Elrevia.Together.QAui.Gate.FolderGate.GetInstance().GetQAUserApplicationHome();
-			try { Directory.Delete(home, true); } catch (IOException) { }
 			HostSession.CloseProject();
+			PluginConfigAccess.getInstance().SetValue("user.home", m_home);
 			Directory.Delete(m_folder, true);
 		}
 
 		// the dialog as the audit action opens it, with only the named rule chosen, closed with Start
-		private PerformQA RunDialog(string ruleId)
+		private PerformQA RunDialog(string ruleId, Action<TreeView> look)
 		{
 			using (AuditsDialog dialog = new AuditsDialog(null, new ArrayList { m_project }, true))
 			{
 				dialog.Show();
 				TreeView tree = (TreeView)dialog.Controls.Find("pluginTree", true)[0];
+				look(tree);
 				foreach (TreeNode folder in tree.Nodes)
 				{
 					folder.Checked = false;
@@ -70,53 +73,69 @@ namespace Elrevia.Together.Tests.QAui
 			return (AuditViewTable)pane.Content;
 		}
 
-		private static string[] Row(ListViewItem item)
+		private static string[][] Rows(AuditViewTable table)
 		{
-			return item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray();
+			ListView list = (ListView)table.Controls.Find("list", true)[0];
+			return list.Items.Cast<ListViewItem>().Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToArray();
+		}
+
+		private void RunDivisionByZero()
+		{
+			QAManagerAccess.Manager.RunQA(RunDialog("DBZ", tree => { }));
 		}
 
 		[Fact]
-		public void DialogRunsChosenRuleAndPaneListsViolationWithFileAndLine()
+		public void DialogListsRulesByNameAndPaneShowsViolationWithResourceFileAndLine()
 		{
-			PerformQA run = RunDialog("DBZ");
-			QAManagerAccess.Manager.RunQA(run);
+			string[] labels = null;
+			QAManagerAccess.Manager.RunQA(RunDialog("DBZ", tree =>
+				labels = tree.Nodes.Cast<TreeNode>().SelectMany(f => f.Nodes.Cast<TreeNode>().Concat(new[] { f })).Select(n => n.Text).ToArray()));
 
-			string[] row = Row(Assert.Single(LastPane().List.Items.Cast<ListViewItem>()));
-			Assert.Equal("DBZ", row[0]);
-			Assert.Contains("Calc.cs", row[4]);
-			Assert.Equal("8", row[5]);
+			Assert.Contains("Data flow", labels);
+			Assert.Contains("Division by zero", labels);
+			Assert.DoesNotContain(labels, l => l.StartsWith("%"));
+			Assert.True(File.Exists(Path.Combine(m_folder, "QA", "current.adt")));
+			string[] row = Assert.Single(Rows(LastPane()));
+			Assert.Equal(new[] { "DBZ", "Division by zero", "Error", "Calc", Path.Combine(m_folder, "Calc.cs"), "8" }, row);
 		}
 
 		[Fact]
-		public void SavedReportReloadsIntoNewPane()
+		public void SavedReportReloadsWithItsResources()
 		{
-			QAManagerAccess.Manager.RunQA(RunDialog("DBZ"));
+			RunDivisionByZero();
 			AuditViewTable table = LastPane();
 			table.OnSave();
-			string report = table.ReportFile.Replace('\\', '/');
-			Assert.True(File.Exists(report));
+			Assert.True(File.Exists(Path.Combine(m_folder, "QA", "report.xml")));
 
-			AuditLoadModel load = new AuditLoadModel(new Elrevia.Together.QAui.Core.Registry.AuditsRegistry(true).LoadVelbero(), null, null, new ArrayList { m_project }, null, "csharp", null);
-			QAManagerAccess.Manager.LoadQA(new PerformQA(load, report, true));
+			ActionsAccess.ActionRegistry.GetAction("$qa_load_audit").PostApply(HostSession.Context(m_project.getPropertyValue("$name")));
 
 			Assert.NotSame(table, LastPane());
-			string[] row = Row(Assert.Single(LastPane().List.Items.Cast<ListViewItem>()));
-			Assert.Equal("DBZ", row[0]);
-			Assert.Equal("8", row[5]);
+			Assert.Equal(Rows(table), Rows(LastPane()));
 		}
 
 		[Fact]
-		public void RefreshRerunsIntoSamePane()
+		public void RefreshAfterFixingTheFileDropsItsRow()
 		{
-			QAManagerAccess.Manager.RunQA(RunDialog("DBZ"));
+			RunDivisionByZero();
 			AuditViewTable table = LastPane();
-			File.WriteAllText(Path.Combine(m_folder, "Calc.cs"), "namespace Demo\n{\n    public class Calc\n    {\n    }\n}\n");
-			com.tormera.openapi.sci.SciModelAccess.openFolder(m_folder);
+			File.WriteAllText(Path.Combine(m_folder, "Calc.cs"), Fixed);
 
 			table.OnRefresh();
 
 			Assert.Same(table, LastPane());
-			Assert.Empty(table.List.Items);
+			Assert.Empty(Rows(table));
+		}
+
+		[Fact]
+		public void MetricsDialogOpensWithNoMetric()
+		{
+			using (AuditsDialog dialog = new AuditsDialog(null, new ArrayList { m_project }, false))
+			{
+				dialog.Show();
+
+				Assert.Empty(((TreeView)dialog.Controls.Find("pluginTree", true)[0]).Nodes);
+				Assert.False(((Button)dialog.Controls.Find("btn_Start", true)[0]).Enabled);
+			}
 		}
 	}
 }
