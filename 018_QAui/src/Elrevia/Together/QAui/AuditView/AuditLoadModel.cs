@@ -158,7 +158,7 @@ namespace Elrevia.Together.QAui.AuditView
                 // Exact string match on prefix plus url: path "root/" and url "a/B.cs" are kept
                 // only if "root/a/B.cs" came from buildFiles.
                 if (files.Contains(maxPath + auditNode.GetAttribute("url")))
-                  List.receive(new LoadedAuditMessage(m_sciProject, this.Analyzer, auditNode, maxPath));
+                  List.receive(new LoadedAuditMessage(m_sciProject, Converter, this.Analyzer, auditNode, maxPath));
               }
               catch (Exception ve)
               {
@@ -200,7 +200,7 @@ namespace Elrevia.Together.QAui.AuditView
     private LoadedPosition position;
     private LoadedAuditMessage[] children;
 
-    internal LoadedAuditMessage(SciProject project, IStaticAnalyzer sa,
+    internal LoadedAuditMessage(SciProject project, com.elrevia.velbero.converter.SciToApt converter, IStaticAnalyzer sa,
       XDocNode node, string maxPath)
     {
       string ruleId = node.GetAttribute("id");
@@ -214,7 +214,7 @@ namespace Elrevia.Together.QAui.AuditView
 
       // Every node, nested ones included, gets a position built with the same project and path
       // prefix.
-      position = new LoadedPosition(project, maxPath, node);
+      position = new LoadedPosition(project, converter, maxPath, node);
 
       // Each nested audit child becomes a sub-message, recursively to any depth; this array is
       // what getSubMessages returns.
@@ -224,7 +224,7 @@ namespace Elrevia.Together.QAui.AuditView
       for (int j = 0; j < childs.Count; j++)
       {
         node = childs[j];
-        this.children[j] = new LoadedAuditMessage(project, sa, node, maxPath);
+        this.children[j] = new LoadedAuditMessage(project, converter, sa, node, maxPath);
       }
     }
 
@@ -349,8 +349,8 @@ namespace Elrevia.Together.QAui.AuditView
 
   /// <summary>
   /// Position of a loaded finding. The file path and line come from the report, the offsets come
-  /// from the report or are derived from the line, and the scope declaration wraps the code element
-  /// found there.
+  /// from the report or are derived from the line, and the scope is the declaration a run gives
+  /// the code element found there.
   /// </summary>
   public class LoadedPosition : AptPosition, java.lang.Comparable
   {
@@ -361,7 +361,7 @@ namespace Elrevia.Together.QAui.AuditView
     private SciFile file;
     private AptDeclaration declaration;
 
-    internal LoadedPosition(SciProject project, string maxPath, XDocNode node)
+    internal LoadedPosition(SciProject project, com.elrevia.velbero.converter.SciToApt converter, string maxPath, XDocNode node)
     {
       this.path = maxPath + node.GetAttribute("url");
       this.line = LoadedAuditMessage.getInt(node.GetAttribute("line"));
@@ -411,20 +411,13 @@ namespace Elrevia.Together.QAui.AuditView
         SciElement el = file.ObjectAtPosition(SciObjectAtPositionLevel.MOST_SPECIFIC, this.start) as SciElement;
         if (el == null)
           el = this.findObject();
-        // The element kind picks the wrapper: class, method-like, variable-like, or the whole file
-        // as a compilation unit when nothing matched.
-        if (el is SciClass)
-          this.declaration = new AptClassImpl(null, 0, el, new AptAttribute[0], new AptModifier[0],
-            (AptClassReference)null, null);
-        else if (el is SciMethod || el is SciFunction || el is SciDelegate)
-          this.declaration = new AptMethodImpl(null, 0, el, new AptAttribute[0], new AptModifier[0],
-            new AptAttribute[0], null, new AptVariable[0], null, null);
-        else if (el is SciField || el is SciAccessor || el is SciVariable || el is SciCompoundMember)
-          this.declaration = new AptVariableImpl(null, 0, el, new AptAttribute[0], new AptModifier[0],
-            null, null, null);
+        // The scope is the one a run gives a finding there: the nearest type or namespace around
+        // the element, as the run's converter makes it, or the whole file as a compilation unit
+        // when nothing matched.
+        if (el != null)
+          this.declaration = converter.convertDeclaration((com.tormera.openapi.sci.SciObject)el).getPosition().getScope();
         else
-          this.declaration = new AptCompilationUnitImpl(null, this.file, new AptAttribute[0],
-            new AptImport[0], false);
+          this.declaration = converter.convertCompilationUnit((com.tormera.openapi.sci.SciFile)this.file);
       }
     }
 

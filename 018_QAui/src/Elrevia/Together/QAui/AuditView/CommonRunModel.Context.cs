@@ -7,6 +7,12 @@ namespace Elrevia.Together.QAui.AuditView
 {
 	internal abstract partial class CommonRunModel
 	{
+		/// <summary>The converter of the sources, from init until the end of Start.</summary>
+		protected com.elrevia.velbero.converter.SciToApt Converter
+		{
+			get { return bridge; }
+		}
+
 		/// <summary>
 		/// Puts the converted declarations of the selected elements into the project as the roots the
 		/// analyzers visit. A namespace (for a selected project, its root namespace) brings the
