@@ -1,6 +1,7 @@
 // Stand-in for the parts of the platform's .NET source-code model (Elrevia.SCI) that the QA user
 // interface (018_QAui) calls: scopes and their objects, class parts, files by qualified name, the
-// element at a position, member kinds, the language helper and the model's change event.
+// element at a position, member kinds, the language helper, the model's change event, and the
+// model following its files as they change on disk.
 namespace Elrevia.SCI
 {
 	using System.Collections;
@@ -87,6 +88,17 @@ namespace com.tormera.openapi.sci.model
 
 	public partial class SciProjectImpl
 	{
+		private readonly System.DateTime readTime = System.DateTime.UtcNow;
+
+		/// <summary>Whether a source file of the project was written after the project read it.</summary>
+		internal bool changedOnDisk()
+		{
+			foreach (Elrevia.SCI.SciFile f in SciExpression.list(files()))
+				if (System.IO.File.Exists(f.FileName) && System.IO.File.GetLastWriteTimeUtc(f.FileName) > readTime)
+					return true;
+			return false;
+		}
+
 		Elrevia.SCI.SciLanguageHelper Elrevia.SCI.SciProject.GetLanguageHelper() { return getLanguageHelper() as Elrevia.SCI.SciLanguageHelper; }
 	}
 
@@ -177,5 +189,27 @@ namespace com.tormera.openapi.sci.model
 	public partial class SciFileImpl
 	{
 		string Elrevia.SCI.SciFile.Name { get { return getName(); } }
+	}
+}
+
+namespace com.tormera.openapi.sci
+{
+	public static partial class SciModelAccess
+	{
+		/// <summary>
+		/// Reads a project of the current model again when its files changed on disk since they were
+		/// read, as the IDE's source model follows its files.
+		/// </summary>
+		internal static void followFiles()
+		{
+			if (model == null)
+				return;
+			foreach (com.tormera.openapi.sci.model.SciProjectImpl p in SciExpression.list(model.projects()))
+				if (p.changedOnDisk())
+				{
+					reopen(p);
+					return;
+				}
+		}
 	}
 }
