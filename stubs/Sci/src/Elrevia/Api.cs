@@ -7,10 +7,14 @@ namespace Elrevia.SCI
 
 	public static partial class SciModelAccess
 	{
-		/// <summary>The current model (the one com.tormera.openapi.sci.SciModelAccess opened last).</summary>
+		/// <summary>The current model (the one com.tormera.openapi.sci.SciModelAccess opened last), read again when its files changed.</summary>
 		public static SciModel Model
 		{
-			get { return com.tormera.openapi.sci.SciModelAccess.getModel() as SciModel; }
+			get
+			{
+				com.tormera.openapi.sci.SciModelAccess.followFiles();
+				return com.tormera.openapi.sci.SciModelAccess.getModel() as SciModel;
+			}
 		}
 	}
 
