@@ -340,7 +340,7 @@ namespace Elrevia.Together.OpenAPI3.IDECore.MessagePane
 		protected static void SetInstance(IMessagePaneManager manager) { Instance = manager; }
 	}
 
-	/// <summary>The tabs of one message pane type: one tab per pane.</summary>
+	/// <summary>The tabs of one message pane type: one tab per pane, its content beside its toolbar.</summary>
 	public partial class MessagePaneTemplate : UserControl
 	{
 		private readonly TabControl m_tabs = new TabControl();
@@ -367,6 +367,11 @@ namespace Elrevia.Together.OpenAPI3.IDECore.MessagePane
 				pane.Content.Dock = DockStyle.Fill;
 				page.Controls.Add(pane.Content);
 			}
+			if (pane.ToolBar != null)
+			{
+				pane.ToolBar.Dock = DockStyle.Left;
+				page.Controls.Add(pane.ToolBar);
+			}
 			m_panes.Add(pane);
 			m_tabs.TabPages.Add(page);
 			m_tabs.SelectedTab = page;
@@ -385,6 +390,8 @@ namespace Elrevia.Together.OpenAPI3.IDECore.MessagePane
 			if (i < 0)
 				return;
 			m_panes.RemoveAt(i);
+			// the pane's controls go first, so the focus leaves the page before the page goes
+			m_tabs.TabPages[i].Controls.Clear();
 			m_tabs.TabPages.RemoveAt(i);
 			pane.OnClose();
 			if (m_panes.Count == 0 && Close != null)
