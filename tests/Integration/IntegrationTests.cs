@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Windows.Forms;
 using EnvDTE;
 using Elrevia.Together.Integration;
@@ -9,6 +10,10 @@ using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.IDECore.MessagePane;
 using Elrevia.Together.OpenAPI3.ModuleManager;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
+using Elrevia.Together.QAui.AuditView;
+using Elrevia.Together.QAui.Core;
+using Elrevia.Together.QAui.Core.ListModel;
+using Elrevia.Stubs.Host;
 using IdeLicense = Elrevia.Together.Integration.License;
 using Xunit;
 
@@ -70,38 +75,37 @@ namespace Elrevia.Together.Tests.Integration
             Assert.Equal(0, IdeNative.GetModelExplorer()->m_Shown);
         }
 
-        private class PaneType : IMessagePaneType
-        {
-            public string Name { get { return "Audit"; } }
-            public Guid Guid { get; } = Guid.NewGuid();
-        }
-
-        private class Pane : IMessagePane
-        {
-            public string Title { get { return "Results"; } }
-            public string ToolTip { get { return null; } }
-            public Control Content { get; } = new Label();
-            public ToolBar ToolBar { get { return null; } }
-            public void OnClose() { }
-        }
-
         [Fact]
         public void MessagePanesShareOneToolWindowPerType()
         {
-            MessagePaneProvider provider = new MessagePaneProvider();
-            MessagePaneManagerImpl manager = new MessagePaneManagerImpl(provider);
-            PaneType type = new PaneType();
+            string folder = Path.Combine(Path.GetTempPath(), "panes-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "A.cs"), "class A { }\n");
+            try
+            {
+                HostSession.Start();
+                AuditRunModel run = new AuditRunModel(null, new AuditListItems(new AuditListModel(null)), null, new ArrayList { HostSession.OpenProject(folder) }, null, "csharp", null);
+                Assert.True(run.init());
+                MessagePaneProvider provider = new MessagePaneProvider();
+                MessagePaneManagerImpl manager = new MessagePaneManagerImpl(provider);
+                AuditPaneType type = new AuditPaneType("Audit");
 
-            manager.CreateEmptyPane(type.Guid);
-            Window window = provider.CreateMessagePanesContainer("", type.Guid, null);
-            Assert.False(window.Visible);
+                manager.CreateEmptyPane(type.Guid);
+                Window window = provider.CreateMessagePanesContainer("", type.Guid, null);
+                Assert.False(window.Visible);
 
-            manager.AddPane(new Pane(), type);
-            manager.AddPane(new Pane(), type);
-            Assert.Equal(2, manager.GetSize(type));
-            Assert.True(window.Visible);
-            Assert.Equal("Audit", window.Caption);
-            Assert.Same(MessagePaneManager.Instance, manager);
+                manager.AddPane(new AuditTable(run), type);
+                manager.AddPane(new AuditTable(run), type);
+                Assert.Equal(2, manager.GetSize(type));
+                Assert.True(window.Visible);
+                Assert.Equal("Audit", window.Caption);
+                Assert.Same(MessagePaneManager.Instance, manager);
+            }
+            finally
+            {
+                HostSession.CloseProject();
+                Directory.Delete(folder, true);
+            }
         }
     }
 }
