@@ -14,8 +14,10 @@ namespace Elrevia.Together.Tests.Patterns
 {
 	/// <summary>Design patterns applied as the pattern actions and wizards apply them, past the licence check that guards those actions.</summary>
 	[Collection("Start")]
-	public class PatternTests
+	public class PatternTests : IDisposable
 	{
+		private Entity m_sourceProject;
+
 		public PatternTests()
 		{
 			if (ModuleManagerAccess.Manager.FindModule("Module.DesignPatterns.Model") == null)
@@ -25,6 +27,15 @@ namespace Elrevia.Together.Tests.Patterns
 				Type plugin = typeof(Elrevia.Together.DesignPatterns.PatternModule).Assembly.GetType("PatternPlugin");
 				((ITogetherPlugin)Activator.CreateInstance(plugin, true)).OnLoad();
 			}
+		}
+
+		public void Dispose()
+		{
+			if (m_sourceProject == null)
+				return;
+			string folder = m_sourceProject.getPropertyValue("$path");
+			ModelAccess.getInstance().CloseProject(m_sourceProject);
+			System.IO.Directory.Delete(folder, true);
 		}
 
 		private static Entity NewProject()
@@ -54,18 +65,18 @@ namespace Elrevia.Together.Tests.Patterns
 		}
 
 		/// <summary>The class Square of a project opened from a folder holding its source file.</summary>
-		private static Entity SquareSource(out string source)
+		private Entity SquareSource(out string source)
 		{
 			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Patterns" + Guid.NewGuid().ToString("N"));
 			System.IO.Directory.CreateDirectory(folder);
 			source = System.IO.Path.Combine(folder, "Square.cs");
 			System.IO.File.WriteAllText(source, "namespace Shapes\n{\n    public class Square\n    {\n    }\n}\n");
-			Entity project = ModelAccess.getInstance().OpenProject(folder, "csharp");
-			return (Entity)ModelAccess.getInstance().FindByName(project.getName() + ".Shapes.Square");
+			m_sourceProject = ModelAccess.getInstance().OpenProject(folder, "csharp");
+			return (Entity)ModelAccess.getInstance().FindByName(m_sourceProject.getName() + ".Shapes.Square");
 		}
 
 		/// <summary>The class Square implementing an interface with one property and one operation, as Create stub and Create proxy expect.</summary>
-		private static Entity Square(out string source)
+		private Entity Square(out string source)
 		{
 			Entity square = SquareSource(out source);
 			Entity shape = Child(square.getParent(), "Interface", "IShape");

@@ -14,26 +14,39 @@ namespace Elrevia.Together.Tests.XMI
 	// The XMI commands are licence-guarded and refused here; the tests run what the commands
 	// open: the export of the export dialog and the import driver.
 	[Collection("Start")]
-	public class XMIExchangeTests
+	public class XMIExchangeTests : IDisposable
 	{
 		static readonly ModelAccess Models = ModelAccess.getInstance();
+		readonly System.Collections.Generic.List<Entity> m_projects = new System.Collections.Generic.List<Entity>();
 
 		public XMIExchangeTests()
 		{
 			HostSession.Start();
 		}
 
-		static Entity Project(string name)
+		public void Dispose()
+		{
+			foreach (Entity project in m_projects)
+			{
+				string folder = project.getPropertyValue("$path");
+				Models.CloseProject(project);
+				Directory.Delete(folder, true);
+			}
+		}
+
+		Entity Project(string name)
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "xmi-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
-			return Models.CreateProject(name, "csharp", folder);
+			Entity project = Models.CreateProject(name, "csharp", folder);
+			m_projects.Add(project);
+			return project;
 		}
 
 		// Shape (attribute name, operation area), Circle below Shape, Circle linked to many Points,
 		// Point depending on Shape; a use case diagram (actor User using Draw) and a statechart
 		// (start, Idle, a transition); the project's default class diagram.
-		static Entity SampleModel()
+		Entity SampleModel()
 		{
 			Entity project = Project("Geometry");
 			project.createChildReferenceCollection("Class Diagram", null);
