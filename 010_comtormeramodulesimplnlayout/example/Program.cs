@@ -13,8 +13,10 @@ namespace LayoutExample
 {
 	/// <summary>
 	/// Lays out a graph read from a text file and prints where everything went.
-	/// File lines: "vertex NAME WIDTH HEIGHT" and "edge FROM TO"; '#' starts a comment.
-	/// Usage: LayoutExample FILE [ALGORITHM]   (no algorithm: the best one for class diagrams)
+	/// File lines: "diagram TYPE" (CLASS, ACTIVITY, STATE, ...; CLASS when absent), "vertex NAME WIDTH HEIGHT"
+	/// and "edge FROM TO [LINK]"; a Generalization or Implementation link is a parent-child edge, as the
+	/// platform's diagram layout hands it to the engine. '#' starts a comment.
+	/// Usage: LayoutExample FILE [ALGORITHM]   (no algorithm: the best one for the diagram type)
 	/// </summary>
 	public static class Program
 	{
@@ -27,7 +29,28 @@ namespace LayoutExample
 			}
 			com.tormera.modules.impl.nlayout.LServiceManagerImpl.install();
 			LayoutFactoryManager factories = LayoutAccess.getLayoutFactoryManager();
-			LayoutManager manager = factories.getLayoutFactory().createLayoutManager(DiagramType.getDiagramType(DiagramType.CLASS), null);
+			string[] lines = File.ReadAllLines(args[0]);
+			string typeName = DiagramType.CLASS_NAME;
+			foreach (string raw in lines)
+			{
+				string[] f = raw.Split('#')[0].Split((char[]) null, StringSplitOptions.RemoveEmptyEntries);
+				if (f.Length == 2 && f[0] == "diagram")
+					typeName = f[1];
+			}
+			sbyte type = DiagramType.getTypeForName(typeName);
+			if (!DiagramType.typeIsValid(type))
+			{
+				Console.Error.WriteLine("unknown diagram type " + typeName + "; known: ACTIVITY CLASS COLLABORATION COMPONENT DEPLOYMENT SEQUENCE STATE USECASE");
+				return 2;
+			}
+			LayoutManager manager = factories.getLayoutFactory().createLayoutManager(DiagramType.getDiagramType(type), null);
+			string algorithm = args.Length > 1 ? args[1] : null;
+			java.util.List algorithms = manager.getAlgorithmsNames();
+			if (algorithm != null && !algorithms.contains(algorithm))
+			{
+				Console.Error.WriteLine("unknown algorithm " + algorithm + "; known: " + algorithms);
+				return 2;
+			}
 			IdGenerator ids = factories.getIdentificationFactory().createIdGenerator();
 			manager.setIdGenerator(ids);
 			GraphElementFactory elements = factories.getGraphElementFactory();
@@ -35,12 +58,14 @@ namespace LayoutExample
 			var vertexIds = new Dictionary<string, GraphElementId>();
 			var names = new Dictionary<string, string>();
 			var edgeNames = new List<KeyValuePair<GraphElementId, string>>();
-			foreach (string raw in File.ReadAllLines(args[0]))
+			foreach (string raw in lines)
 			{
 				string line = raw.Split('#')[0].Trim();
 				if (line.Length == 0)
 					continue;
 				string[] f = line.Split((char[]) null, StringSplitOptions.RemoveEmptyEntries);
+				if (f[0] == "diagram" && f.Length == 2)
+					continue;
 				if (f[0] == "vertex" && f.Length == 4)
 				{
 					GraphElementId id = ids.getWhiteId();
@@ -51,12 +76,13 @@ namespace LayoutExample
 					vertexIds[f[1]] = id;
 					names[id.ToString()] = f[1];
 				}
-				else if (f[0] == "edge" && f.Length == 3 && vertexIds.ContainsKey(f[1]) && vertexIds.ContainsKey(f[2]))
+				else if (f[0] == "edge" && (f.Length == 3 || f.Length == 4) && vertexIds.ContainsKey(f[1]) && vertexIds.ContainsKey(f[2]))
 				{
 					GraphElementId id = ids.getWhiteId();
 					EdgeInfo info = elements.createEdgeInfo(id);
 					info.setStartElementId(vertexIds[f[1]]);
 					info.setEndElementId(vertexIds[f[2]]);
+					info.setHierarchical(f.Length == 4 && (f[3] == "Generalization" || f[3] == "Implementation"));
 					manager.edgeCreated(info, true);
 					edgeNames.Add(new KeyValuePair<GraphElementId, string>(id, f[1] + " -> " + f[2]));
 				}
@@ -67,7 +93,7 @@ namespace LayoutExample
 			}
 
 			LayoutRequest request = factories.getEventFactory().createLayoutRequest();
-			request.setAlgorithmName(args.Length > 1 ? args[1] : null);
+			request.setAlgorithmName(algorithm);
 			LayoutResponse response = manager.doLayout(request);
 			if (response == null || response.getVerticesInfos() == null)
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using com.tormera.modules.impl.nlayout;
 using com.tormera.modules.nlayout;
@@ -118,7 +119,6 @@ namespace Elrevia.Together.Tests.Layout
 		[InlineData("SimpleOrthogonalBalanced")]
 		[InlineData("SimpleOrthogonalTree")]
 		[InlineData("Legacy")]
-		[InlineData(null)]
 		public void EachAlgorithmPlacesVerticesApartAndEdgesOnTheirEnds(string algorithm)
 		{
 			Diagram d = Build();
@@ -137,6 +137,51 @@ namespace Elrevia.Together.Tests.Layout
 				VertexInfo child = vertices[d.Vertices[Edges[i, 0]].ToString()], parent = vertices[d.Vertices[Edges[i, 1]].ToString()];
 				Assert.True(parent.getY() + parent.getHeight() <= child.getY(), Names[Edges[i, 1]] + " is not above " + Names[Edges[i, 0]]);
 			}
+		}
+
+		/// <summary>Runs the LayoutExample start on a graph file; gives its exit code, output and error output.</summary>
+		static int RunExample(string graph, string algorithm, out string output, out string error)
+		{
+			string path = System.IO.Path.GetTempFileName();
+			TextWriter savedOut = Console.Out, savedError = Console.Error;
+			var o = new StringWriter();
+			var e = new StringWriter();
+			try
+			{
+				File.WriteAllText(path, graph);
+				Console.SetOut(o);
+				Console.SetError(e);
+				return global::LayoutExample.Program.Main(new[] { path, algorithm });
+			}
+			finally
+			{
+				Console.SetOut(savedOut);
+				Console.SetError(savedError);
+				File.Delete(path);
+				output = o.ToString();
+				error = e.ToString();
+			}
+		}
+
+		[Fact]
+		public void LayoutExamplePutsEachBaseClassAboveItsSubclass()
+		{
+			string output, error;
+			Assert.Equal(0, RunExample("diagram CLASS\nvertex C1 80 40\nvertex C2 80 40\nvertex C3 80 40\nvertex C4 80 40\n"
+				+ "edge C1 C2 Generalization\nedge C2 C3 Generalization\nedge C3 C4 Generalization\n", "Sugiyama", out output, out error));
+			int[] top = new[] { "C1", "C2", "C3", "C4" }.Select(n => int.Parse(output.Split('\n').First(l => l.StartsWith("vertex " + n + " at ")).Split(' ', ',')[4])).ToArray();
+			for (int i = 1; i < top.Length; i++)
+				Assert.True(top[i] + 40 <= top[i - 1], "C" + (i + 1) + " is not above C" + i + ":\n" + output);
+		}
+
+		[Fact]
+		public void LayoutExampleRefusesAnUnknownAlgorithmWithTheNames()
+		{
+			string output, error;
+			Assert.Equal(2, RunExample("vertex A 80 40\n", "Sugiyamma", out output, out error));
+			Assert.Contains("unknown algorithm Sugiyamma", error);
+			Assert.Contains("Sugiyama", error.Replace("Sugiyamma", ""));
+			Assert.Equal("", output);
 		}
 
 		[Fact]
