@@ -16,7 +16,8 @@ namespace com.elrevia.sci.csharp.example
 		public static int Main(string[] args)
 		{
 			string[] position = args.Length < 2 ? null : args[1].Split(':');
-			if (position == null || position.Length != 2)
+			int line = 0, column = 0;
+			if (position == null || position.Length != 2 || !int.TryParse(position[0], out line) || !int.TryParse(position[1], out column))
 			{
 				Console.Error.WriteLine("usage: com.elrevia.sci.csharp.example FILE.cs LINE:COLUMN [OTHER.cs ...]");
 				return 2;
@@ -24,7 +25,15 @@ namespace com.elrevia.sci.csharp.example
 			string[] files = new string[args.Length - 1];
 			files[0] = args[0];
 			Array.Copy(args, 2, files, 1, args.Length - 2);
-			Console.Write(describe(files, int.Parse(position[0]), int.Parse(position[1])));
+			try
+			{
+				Console.Write(describe(files, line, column));
+			}
+			catch (ArgumentOutOfRangeException e) when (e.ParamName == "position")
+			{
+				Console.Error.WriteLine(e.Message.Split('\n')[0].TrimEnd('\r'));
+				return 2;
+			}
 			return 0;
 		}
 
@@ -43,21 +52,30 @@ namespace com.elrevia.sci.csharp.example
 			SciScope scope = expression.getContainingScope();
 			ExpressionResolver.ExpressionEvaluationResult result = ExpressionResolver.evaluateExpression(expression, scope, symTable);
 			SciElement element = result == null ? null : result.getReferencedElement();
+			if (element == null && result != null && result.getResolutionResult() is ResolutionNamespace)
+			{
+				element = ((ResolutionNamespace)result.getResolutionResult()).getNamespace();
+			}
 			SciType type = ExpressionResolver.getExpressionType(expression, scope, new CSharpTypeFactory(), symTable);
 			return "expression: " + expression.getText() + "\n"
 				+ "refers to: " + (element == null ? "nothing" : kindName(element) + " " + nameOf(element)) + "\n"
 				+ "type: " + (type == null ? "unknown" : type.getCanonicalText()) + "\n";
 		}
 
+		/// <summary>The offset of a 1-based line and column; a position outside the file or the line is refused.</summary>
 		private static int offsetOf(string text, int line, int column)
 		{
-			int offset = 0;
-			for (int l = 1; l < line && offset < text.Length; offset++)
+			string[] lines = text.Split('\n');
+			int count = text.EndsWith("\n") ? lines.Length - 1 : lines.Length;
+			if (line < 1 || line > count || column < 1 || column > lines[line - 1].TrimEnd('\r').Length)
 			{
-				if (text[offset] == '\n')
-				{
-					l++;
-				}
+				throw new ArgumentOutOfRangeException("position", line + ":" + column + " is outside the file (" + count + " lines)"
+					+ (line < 1 || line > count ? "" : " or line " + line + " (" + lines[line - 1].TrimEnd('\r').Length + " columns)"));
+			}
+			int offset = 0;
+			for (int l = 1; l < line; l++)
+			{
+				offset += lines[l - 1].Length + 1;
 			}
 			return offset + column - 1;
 		}

@@ -894,11 +894,8 @@ namespace com.elrevia.sci.csharp
 				}
 				else
 				{
-					// The receiver is evaluated first; a failed evaluation arrives as a
-					// ResolutionError, which MemberAccessResolver receives instead of null.
-					com.elrevia.sci.csharp.resolution.Resolution recieverType = ExpressionEvaluationResult.getResolutionResult(
-						evaluateExpression(ope.getObjectExpression(), containingScope, symTable));
-					memberResolution = MemberAccessResolver.resolve(recieverType, r.getReferenceText(), containingScope, symTable);
+					// The whole member access is resolved, so a namespace on the left is looked into.
+					memberResolution = new MemberAccessResolver(ope, containingScope).resolve(symTable);
 				}
 
 				return new ExpressionEvaluationResult(memberResolution, r);

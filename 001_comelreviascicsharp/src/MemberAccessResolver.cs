@@ -220,7 +220,7 @@ namespace com.elrevia.sci.csharp
 							}
 							else if (isEventAccessible(member))
 							{
-								return new com.elrevia.sci.csharp.resolution.ResolutionEventAccess(member);
+								return new com.elrevia.sci.csharp.resolution.ResolutionVariable(member);
 							}
 						}					
 					}

@@ -27,6 +27,7 @@ namespace Shop
     }
     public class Book : Item
     {
+        public event EventHandler Changed;
         private double cost;
         public Book(double cost) : base(""book"") { this.cost = cost; }
         public override double Price() { return base.Price() + cost; }
@@ -44,8 +45,14 @@ namespace Shop
             var sb = new System.Text.StringBuilder(name);
             var c = sb[0];
             Missing.Call(l);
+            Changed(this, EventArgs.Empty);
+            int h = Shop.Tools.Helper.Twice(n);
         }
     }
+}
+namespace Shop.Tools
+{
+    public static class Helper { public static int Twice(int x) { return x * 2; } }
 }";
 
         private static string path;
@@ -79,6 +86,9 @@ namespace Shop
         [InlineData("this.cost = cost", "this.cost", 5, "field Shop.Book.cost", "System.Double")]
         [InlineData("var sb = new", "(name)", 1, "field Shop.Item.name", "System.String")]
         [InlineData("return base.Price", "Price", 0, "method Shop.Item.Price()", "System.Double")]
+        [InlineData("Changed(this", "Changed", 0, "event Shop.Book.Changed", "System.Void")]
+        [InlineData("int h = Shop", "Tools", 0, "namespace Shop.Tools", "unknown")]
+        [InlineData("int h = Shop", "Helper", 0, "class Shop.Tools.Helper", "Shop.Tools.Helper")]
         public void ResolvesElementAndType(string line, string text, int delta, string element, string type)
         {
             string report = at(line, text, delta);
@@ -118,6 +128,16 @@ namespace Shop
             Assert.Equal("System.Text.StringBuilder", ((ResolutionType)type).getType().getReferencedElement().getQualifiedName());
             Assert.Equal(ResolutionClassification_Fields.NAMESPACE, NamespaceOrTypeNameResolver.resolve("System.Text", scope, new CSharpSymTable()).getClassification());
             Assert.Equal(Resolution.ERROR, NamespaceOrTypeNameResolver.resolve("System.Nowhere", scope, new CSharpSymTable()).getClassification());
+        }
+
+        [Fact]
+        public void APositionOutsideTheFileOrTheLineIsRefused()
+        {
+            int row = Source.Substring(0, Source.IndexOf("Missing.Call")).Split('\n').Length;
+            int length = Source.Split('\n')[row - 1].TrimEnd('\r').Length;
+            Assert.NotNull(Resolve.describe(new[] { file() }, row, length));
+            Assert.Throws<System.ArgumentOutOfRangeException>(() => Resolve.describe(new[] { file() }, row, length + 1));
+            Assert.Throws<System.ArgumentOutOfRangeException>(() => Resolve.describe(new[] { file() }, 0, 0));
         }
 
         [Fact]
