@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Elrevia.Together.Tests.Resolver
 {
-    public class ResolverTests
+    public class ResolverTests : System.IDisposable
     {
         private const string Source = @"using System;
 using System.Text;
@@ -65,6 +65,15 @@ namespace Shop.Tools
                 File.WriteAllText(path, Source);
             }
             return path;
+        }
+
+        public void Dispose()
+        {
+            if (path != null)
+            {
+                File.Delete(path);
+                path = null;
+            }
         }
 
         /// <summary>The example's report for the expression at the start of the given text (plus delta) in its line.</summary>
