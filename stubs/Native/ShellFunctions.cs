@@ -44,10 +44,6 @@ internal unsafe partial class Module {
     return was;
   }
 
-  public static bool FileMonitoringOn() {
-    return s_FileMonitoring;
-  }
-
   /// <summary>IVsUIShell::RefreshPropertyBrowser.</summary>
   public static void UIShellRefreshPropertyBrowser() {
   }

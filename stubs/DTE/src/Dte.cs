@@ -553,7 +553,5 @@ namespace Elrevia.Stubs.DTE
 			IsOpen = false;
 			Closed++;
 		}
-
-		public void SetAborted() { IsOpen = false; }
 	}
 }

@@ -41,12 +41,5 @@ namespace Elrevia.SCI.VS
 				fileChangeListener(file, SciFileChangeKind.ContentChanged);
 			File.WriteAllText(file.QualifiedName, text);
 		}
-
-		public void DeleteFile(SciFile file)
-		{
-			if (fileChangeListener != null)
-				fileChangeListener(file, SciFileChangeKind.Removed);
-			file.Delete();
-		}
 	}
 }

@@ -17,8 +17,6 @@ namespace java.awt
 	public partial class Font : java.io.Serializable
 	{
 		public const int PLAIN = 0;
-		public const int BOLD = 1;
-		public const int ITALIC = 2;
 
 		private readonly string name;
 		private readonly int style;

@@ -46,7 +46,6 @@ namespace com.ms.vjsharp.lang
 			return s.Length - o.Length;
 		}
 		public static int compareTo(string s, object o) { return compareTo(s, (string)o); }
-		public static int compareToIgnoreCase(string s, string o) { return compareTo(s.ToUpperInvariant().ToLowerInvariant(), o.ToUpperInvariant().ToLowerInvariant()); }
 		public static string substring(string s, int b) { return substring(s, b, s.Length); }
 		public static string substring(string s, int b, int e)
 		{
@@ -81,7 +80,6 @@ namespace com.ms.vjsharp.lang
 		public static string toUpperCase(string s) { return s.ToUpperInvariant(); }
 		public static char[] toCharArray(string s) { return s.ToCharArray(); }
 		public static string concat(string s, string t) { return s + t; }
-		public static string intern(string s) { return string.Intern(s); }
 		public static string toString(string s) { return s; }
 		public static bool regionMatches(string s, int off, string o, int ooff, int len) { return regionMatches(s, false, off, o, ooff, len); }
 		public static bool regionMatches(string s, bool ic, int off, string o, int ooff, int len)
@@ -160,7 +158,6 @@ namespace com.ms.vjsharp.lang
 	{
 		private readonly Exception wrapped;
 		public ThrowableWrapper(Exception e) : base(e.Message) { wrapped = e; }
-		public virtual Exception getWrappedException() { return wrapped; }
 		public override string StackTrace { get { return wrapped.StackTrace; } }
 		public override string ToString() { return wrapped.GetType().FullName + ": " + wrapped.Message; }
 		public static java.lang.Throwable wrapThrowable(Exception e)

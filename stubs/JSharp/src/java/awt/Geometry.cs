@@ -67,22 +67,12 @@ namespace java.awt
 		public virtual double getY() { return y; }
 		public virtual double getWidth() { return width; }
 		public virtual double getHeight() { return height; }
-		public virtual double getMinX() { return x; }
-		public virtual double getMinY() { return y; }
 		public virtual double getMaxX() { return x + (double)width; }
-		public virtual double getMaxY() { return y + (double)height; }
-		public virtual double getCenterX() { return x + width / 2.0; }
-		public virtual double getCenterY() { return y + height / 2.0; }
 		public virtual Rectangle getBounds() { return new Rectangle(x, y, width, height); }
 		public virtual Point getLocation() { return new Point(x, y); }
 		public virtual Dimension getSize() { return new Dimension(width, height); }
 		public virtual void setBounds(int x, int y, int w, int h) { this.x = x; this.y = y; width = w; height = h; }
 		public virtual void setBounds(Rectangle r) { setBounds(r.x, r.y, r.width, r.height); }
-		public virtual void setRect(double x, double y, double w, double h)
-		{
-			int nx = (int)System.Math.Floor(x), ny = (int)System.Math.Floor(y);
-			setBounds(nx, ny, (int)System.Math.Ceiling(x + w) - nx, (int)System.Math.Ceiling(y + h) - ny);
-		}
 		public virtual void setLocation(int x, int y) { this.x = x; this.y = y; }
 		public virtual void setLocation(Point p) { setLocation(p.x, p.y); }
 		public virtual void setSize(int w, int h) { width = w; height = h; }
@@ -151,8 +141,6 @@ namespace java.awt
 		public virtual int getRed() { return (value >> 16) & 0xff; }
 		public virtual int getGreen() { return (value >> 8) & 0xff; }
 		public virtual int getBlue() { return value & 0xff; }
-		public virtual int getAlpha() { return (value >> 24) & 0xff; }
-		public virtual int getRGB() { return value; }
 		public override bool Equals(object o) { return o is Color c && c.value == value; }
 		public override int GetHashCode() { return value; }
 		public override string ToString() { return "java.awt.Color[r=" + getRed() + ",g=" + getGreen() + ",b=" + getBlue() + "]"; }

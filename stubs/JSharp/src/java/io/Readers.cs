@@ -130,7 +130,6 @@ namespace java.io
 		public BufferedWriter(Writer w, int size) { this.w = w; }
 		public override void write(char[] c, int off, int len) { w.write(c, off, len); }
 		public override void write(string s) { w.write(s); }
-		public virtual void newLine() { w.write(java.lang.System.getProperty("line.separator")); }
 		public override void flush() { w.flush(); }
 		public override void close() { w.close(); }
 	}
@@ -174,8 +173,6 @@ namespace java.io
 	{
 		public static readonly char separatorChar = System.IO.Path.DirectorySeparatorChar;
 		public static readonly string separator = separatorChar.ToString();
-		public static readonly char pathSeparatorChar = System.IO.Path.PathSeparator;
-		public static readonly string pathSeparator = pathSeparatorChar.ToString();
 		private readonly string path;
 		public File(string path) { if (path == null) throw new java.lang.NullPointerException(); this.path = normalize(path); }
 		public File(string parent, string child) { path = normalize(parent == null ? child : join(normalize(parent), child)); }
@@ -191,20 +188,12 @@ namespace java.io
 		public virtual string getName() { int i = path.LastIndexOf(separatorChar); return i < 0 ? path : path.Substring(i + 1); }
 		public virtual string getParent() { int i = path.LastIndexOf(separatorChar); return i < 0 ? null : i == 0 ? separator : path.Substring(0, i); }
 		public virtual File getParentFile() { string p = getParent(); return p == null ? null : new File(p); }
-		public virtual bool isAbsolute() { return System.IO.Path.IsPathRooted(path); }
 		public virtual string getAbsolutePath() { return System.IO.Path.GetFullPath(path.Length == 0 ? "." : path); }
 		public virtual File getAbsoluteFile() { return new File(getAbsolutePath()); }
-		public virtual string getCanonicalPath() { return normalize(System.IO.Path.GetFullPath(path.Length == 0 ? "." : path)); }
-		public virtual File getCanonicalFile() { return new File(getCanonicalPath()); }
 		public virtual bool exists() { return System.IO.File.Exists(path) || System.IO.Directory.Exists(path); }
 		public virtual bool isDirectory() { return System.IO.Directory.Exists(path); }
 		public virtual bool isFile() { return System.IO.File.Exists(path); }
-		public virtual bool canRead() { return exists(); }
-		public virtual bool canWrite() { return isDirectory() || (isFile() && (System.IO.File.GetAttributes(path) & System.IO.FileAttributes.ReadOnly) == 0); }
 		public virtual long length() { return isFile() ? new System.IO.FileInfo(path).Length : 0; }
-		public virtual long lastModified() { return exists() ? (System.IO.File.GetLastWriteTimeUtc(path).Ticks - 621355968000000000L) / 10000 : 0; }
-		public virtual bool setLastModified(long t) { if (!exists()) return false; System.IO.File.SetLastWriteTimeUtc(path, new DateTime(621355968000000000L + t * 10000, DateTimeKind.Utc)); return true; }
-		public virtual bool mkdir() { if (exists()) return false; string p = getParent(); if (p != null && !System.IO.Directory.Exists(p)) return false; try { System.IO.Directory.CreateDirectory(path); return true; } catch (System.Exception) { return false; } }
 		public virtual bool mkdirs() { if (exists()) return false; try { System.IO.Directory.CreateDirectory(path); return true; } catch (System.Exception) { return false; } }
 		public virtual bool delete()
 		{
@@ -215,12 +204,6 @@ namespace java.io
 			}
 			catch (System.Exception) { }
 			return false;
-		}
-		public virtual bool createNewFile() { if (exists()) return false; System.IO.File.Create(path).Dispose(); return true; }
-		public virtual bool renameTo(File d)
-		{
-			try { if (isDirectory()) System.IO.Directory.Move(path, d.path); else System.IO.File.Move(path, d.path); return true; }
-			catch (System.Exception) { return false; }
 		}
 		public virtual string[] list()
 		{
@@ -245,7 +228,6 @@ namespace java.io
 			System.IO.File.Create(p).Dispose();
 			return new File(p);
 		}
-		public virtual void deleteOnExit() { string p = path; AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { System.IO.File.Delete(p); } catch (System.Exception) { } }; }
 		public virtual int compareTo(object o) { return string.CompareOrdinal(path, ((File)o).path); }
 		public override bool Equals(object o) { return o is File f && f.path == path; }
 		public override int GetHashCode() { return path.GetHashCode() ^ 1234321; }

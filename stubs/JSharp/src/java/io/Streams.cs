@@ -147,7 +147,6 @@ namespace java.io
 		public virtual sbyte[] toByteArray() { return (sbyte[])(object)buf.ToArray(); }
 		public virtual int size() { return (int)buf.Length; }
 		public virtual void reset() { buf.SetLength(0); }
-		public virtual void writeTo(OutputStream o) { byte[] a = buf.ToArray(); o.write(a, 0, a.Length); }
 		public override string ToString() { return Charsets.Default.GetString(buf.ToArray()); }
 		public virtual string toString(string enc) { return Charsets.get(enc).GetString(buf.ToArray()); }
 	}
@@ -193,9 +192,7 @@ namespace java.io
 	public partial class DataOutputStream : FilterOutputStream
 	{
 		public DataOutputStream(OutputStream o) : base(o) { }
-		public void writeInt(int v) { write((int)((uint)v >> 24) & 0xff); write((v >> 16) & 0xff); write((v >> 8) & 0xff); write(v & 0xff); }
 		public void writeBytes(string s) { foreach (char c in s) write((byte)c); }
-		public void writeUTF(string s) { byte[] b = Charsets.Default.GetBytes(s); write((b.Length >> 8) & 0xff); write(b.Length & 0xff); write(b, 0, b.Length); }
 	}
 
 	public partial class PrintStream : FilterOutputStream

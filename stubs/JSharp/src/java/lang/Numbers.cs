@@ -26,7 +26,6 @@ namespace java.lang
 		public static double abs(double a) { return global::System.Math.Abs(a); }
 		public static long round(double a) { return com.ms.vjsharp.util.Utilities.doubleToLong(global::System.Math.Floor(a + 0.5)); }
 		public static int round(float a) { return com.ms.vjsharp.util.Utilities.doubleToInt(global::System.Math.Floor(a + 0.5f)); }
-		public static double rint(double a) { return global::System.Math.Round(a, MidpointRounding.ToEven); }
 		public static double floor(double a) { return global::System.Math.Floor(a); }
 		public static double ceil(double a) { return global::System.Math.Ceiling(a); }
 		public static double sqrt(double a) { return global::System.Math.Sqrt(a); }
@@ -35,13 +34,8 @@ namespace java.lang
 		public static double log(double a) { return global::System.Math.Log(a); }
 		public static double sin(double a) { return global::System.Math.Sin(a); }
 		public static double cos(double a) { return global::System.Math.Cos(a); }
-		public static double tan(double a) { return global::System.Math.Tan(a); }
 		public static double asin(double a) { return global::System.Math.Asin(a); }
-		public static double acos(double a) { return global::System.Math.Acos(a); }
 		public static double atan(double a) { return global::System.Math.Atan(a); }
-		public static double atan2(double y, double x) { return global::System.Math.Atan2(y, x); }
-		public static double toRadians(double a) { return a / 180.0 * PI; }
-		public static double toDegrees(double a) { return a * 180.0 / PI; }
 		public static double random() { lock (rnd) return rnd.NextDouble(); }
 	}
 
@@ -73,7 +67,6 @@ namespace java.lang
 		public static string toString(int i) { return i.ToString(CultureInfo.InvariantCulture); }
 		public static string toString(int i, int radix) { return Long.toString(i, radix); }
 		public static string toHexString(int i) { return global::System.Convert.ToString(i, 16); }
-		public static string toOctalString(int i) { return global::System.Convert.ToString(i, 8); }
 		public static string toBinaryString(int i) { return global::System.Convert.ToString(i, 2); }
 		public static int parseInt(string s) { return parseInt(s, 10); }
 		public static int parseInt(string s, int radix)
@@ -184,12 +177,6 @@ namespace java.lang
 		public override bool Equals(object o) { return o is Byte x && x.value == value; }
 		public override int GetHashCode() { return value; }
 		public override string ToString() { return value.ToString(CultureInfo.InvariantCulture); }
-		public static sbyte parseByte(string s)
-		{
-			int v = Integer.parseInt(s);
-			if (v < sbyte.MinValue || v > sbyte.MaxValue) throw new NumberFormatException("Value out of range. Value:\"" + s + "\"");
-			return (sbyte)v;
-		}
 	}
 
 	public sealed partial class Double : Number, Comparable
@@ -218,8 +205,6 @@ namespace java.lang
 		public override bool Equals(object o) { return o is Double d && doubleToLongBits(d.value) == doubleToLongBits(value); }
 		public override int GetHashCode() { long b = doubleToLongBits(value); return (int)(b ^ (long)((ulong)b >> 32)); }
 		public static long doubleToLongBits(double d) { return double.IsNaN(d) ? 0x7ff8000000000000L : BitConverter.DoubleToInt64Bits(d); }
-		public static long doubleToRawLongBits(double d) { return BitConverter.DoubleToInt64Bits(d); }
-		public static double longBitsToDouble(long l) { return BitConverter.Int64BitsToDouble(l); }
 		public override string ToString() { return toString(value); }
 		public static string toString(double d) { return Format(d, d.ToString("R", CultureInfo.InvariantCulture)); }
 		public static double parseDouble(string s)
@@ -284,7 +269,6 @@ namespace java.lang
 		public override bool Equals(object o) { return o is Float f && floatToIntBits(f.value) == floatToIntBits(value); }
 		public override int GetHashCode() { return floatToIntBits(value); }
 		public static int floatToIntBits(float f) { return float.IsNaN(f) ? 0x7fc00000 : BitConverter.ToInt32(BitConverter.GetBytes(f), 0); }
-		public static float intBitsToFloat(int i) { return BitConverter.ToSingle(BitConverter.GetBytes(i), 0); }
 		public override string ToString() { return toString(value); }
 		public static string toString(float f) { return Double.Format(f, f.ToString("R", CultureInfo.InvariantCulture)); }
 		public static float parseFloat(string s) { return (float)Double.parseDouble(s); }
@@ -305,14 +289,12 @@ namespace java.lang
 		public static string toString(bool b) { return b ? "true" : "false"; }
 		public static Boolean valueOf(bool b) { return b ? TRUE : FALSE; }
 		public static Boolean valueOf(string s) { return toBoolean(s) ? TRUE : FALSE; }
-		public static bool parseBoolean(string s) { return toBoolean(s); }
 		private static bool toBoolean(string s) { return s != null && string.Equals(s, "true", StringComparison.OrdinalIgnoreCase); }
 	}
 
 	public sealed partial class Character : Comparable
 	{
 		public const char MIN_VALUE = '\0', MAX_VALUE = '\uffff';
-		public const int MIN_RADIX = 2, MAX_RADIX = 36;
 		public static readonly Class TYPE = Class.FromType(typeof(char));
 		private readonly char value;
 		public Character(char c) { value = c; }
@@ -327,10 +309,8 @@ namespace java.lang
 			if (c == '\u00a0' || c == '\u2007' || c == '\u202f') return false;
 			return (c >= '\t' && c <= '\r') || (c >= '\u001c' && c <= '\u001f') || char.IsSeparator(c);
 		}
-		public static bool isSpaceChar(char c) { return char.IsSeparator(c); }
 		public static bool isDigit(char c) { return char.IsDigit(c); }
 		public static bool isLetter(char c) { return char.IsLetter(c); }
-		public static bool isLetterOrDigit(char c) { return char.IsLetterOrDigit(c); }
 		public static bool isUpperCase(char c) { return char.IsUpper(c); }
 		public static bool isLowerCase(char c) { return char.IsLower(c); }
 		public static char toUpperCase(char c) { return char.ToUpperInvariant(c); }

@@ -1,4 +1,4 @@
-// Stands in for the J# class library's java.lang.System, StringBuffer, Class, ClassLoader, Thread, Runtime.
+// Stands in for the J# class library's java.lang.System, StringBuffer, Class, ClassLoader, Thread.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -36,9 +36,7 @@ namespace java.lang
 		public void ensureCapacity(int c) { sb.EnsureCapacity(c); }
 		public char charAt(int i) { check(i, sb.Length - 1); return sb[i]; }
 		public void setCharAt(int i, char c) { check(i, sb.Length - 1); sb[i] = c; }
-		public void setLength(int n) { if (n < 0) throw new StringIndexOutOfBoundsException(n); sb.Length = n; }
 		public StringBuffer reverse() { char[] a = sb.ToString().ToCharArray(); Array.Reverse(a); sb.Clear().Append(a); return this; }
-		public StringBuffer deleteCharAt(int i) { check(i, sb.Length - 1); sb.Remove(i, 1); return this; }
 		public StringBuffer delete(int start, int end)
 		{
 			if (end > sb.Length) end = sb.Length;
@@ -56,7 +54,6 @@ namespace java.lang
 		public int indexOf(string s) { return sb.ToString().IndexOf(s, StringComparison.Ordinal); }
 		public int indexOf(string s, int from) { return com.ms.vjsharp.lang.StringImpl.indexOf(sb.ToString(), s, from); }
 		public int lastIndexOf(string s) { return com.ms.vjsharp.lang.StringImpl.lastIndexOf(sb.ToString(), s); }
-		public void getChars(int sb0, int se, char[] dst, int db) { sb.CopyTo(sb0, dst, db, se - sb0); }
 		public override string ToString() { return sb.ToString(); }
 		private static void check(int i, int max) { if (i < 0 || i > max) throw new StringIndexOutOfBoundsException(i); }
 	}
@@ -67,9 +64,6 @@ namespace java.lang
 		public static java.io.PrintStream err = new java.io.PrintStream(Console.Error);
 		public static java.io.InputStream @in = new java.io.StreamInputStream(Console.OpenStandardInput());
 		private static java.util.Properties props;
-
-		public static void setOut(java.io.PrintStream p) { @out = p; }
-		public static void setErr(java.io.PrintStream p) { err = p; }
 
 		public static void arraycopy(object src, int srcPos, object dest, int destPos, int length)
 		{
@@ -172,13 +166,10 @@ namespace java.lang
 			catch (TargetInvocationException e) { throw e.InnerException; }
 		}
 		public bool isInstance(object o) { return o != null && type.IsInstanceOfType(o); }
-		public bool isAssignableFrom(Class c) { return type.IsAssignableFrom(c.type); }
 		public bool isInterface() { return type.IsInterface; }
 		public bool isArray() { return type.IsArray; }
 		public bool isPrimitive() { return type.IsPrimitive || type == typeof(void); }
 		public Class getComponentType() { return FromType(type.GetElementType()); }
-		public Class getSuperclass() { return type.IsInterface ? null : FromType(type.BaseType); }
-		public Class[] getInterfaces() { return Array.ConvertAll(type.GetInterfaces(), FromType); }
 		public int getModifiers()
 		{
 			int m = type.IsPublic || type.IsNestedPublic ? 1 : 0;
@@ -213,7 +204,6 @@ namespace java.lang
 		protected ClassLoader() { }
 		private ClassLoader(Assembly a) { assembly = a; }
 		internal static ClassLoader For(Assembly a) { lock (loaders) { ClassLoader l; if (!loaders.TryGetValue(a, out l)) loaders[a] = l = new ClassLoader(a); return l; } }
-		public static ClassLoader getSystemClassLoader() { return For(Assembly.GetEntryAssembly() ?? typeof(ClassLoader).Assembly); }
 
 		public virtual Class loadClass(string name, bool resolve) { return loadClass(name); }
 		public virtual Class loadClass(string name)
@@ -241,8 +231,6 @@ namespace java.lang
 			}
 			return null;
 		}
-		public static java.net.URL getSystemResource(string name) { return getSystemClassLoader().getResource(name); }
-		public static java.io.InputStream getSystemResourceAsStream(string name) { return getSystemClassLoader().getResourceAsStream(name); }
 		private string findFile(string name)
 		{
 			var dirs = new List<string>();
@@ -264,12 +252,10 @@ namespace java.lang
 		private readonly Runnable target;
 		private string name;
 		private bool daemon, interrupted;
-		public const int MIN_PRIORITY = 1, NORM_PRIORITY = 5, MAX_PRIORITY = 10;
 		public Thread() { }
 		public Thread(Runnable r) { target = r; }
 		public Thread(string name) { this.name = name; }
 		public Thread(Runnable r, string name) { target = r; this.name = name; }
-		public static Thread currentThread() { if (current == null) current = new Thread { thread = global::System.Threading.Thread.CurrentThread }; return current; }
 		public static void sleep(long ms) { global::System.Threading.Thread.Sleep((int)ms); }
 		public static void yield() { global::System.Threading.Thread.Yield(); }
 		public virtual void run() { if (target != null) target.run(); }
@@ -283,26 +269,10 @@ namespace java.lang
 		public void join() { if (thread != null) thread.Join(); }
 		public void join(long ms) { if (thread != null) thread.Join((int)ms); }
 		public void interrupt() { interrupted = true; if (thread != null && thread != global::System.Threading.Thread.CurrentThread) thread.Interrupt(); }
-		public bool isInterrupted() { return interrupted; }
-		public static bool interrupted_() { Thread t = currentThread(); bool r = t.interrupted; t.interrupted = false; return r; }
-		public bool isAlive() { return thread != null && thread.IsAlive; }
 		public string getName() { return name ?? (thread != null ? thread.Name : null) ?? "Thread"; }
 		public void setName(string n) { name = n; }
 		public void setDaemon(bool d) { daemon = d; if (thread != null && !thread.IsAlive) thread.IsBackground = d; }
-		public bool isDaemon() { return daemon; }
 		public void setPriority(int p) { }
-		public int getPriority() { return NORM_PRIORITY; }
-	}
-
-	public partial class Runtime
-	{
-		private static readonly Runtime instance = new Runtime();
-		public static Runtime getRuntime() { return instance; }
-		public long totalMemory() { return GC.GetTotalMemory(false); }
-		public long freeMemory() { return 0; }
-		public long maxMemory() { return long.MaxValue; }
-		public void gc() { GC.Collect(); }
-		public int availableProcessors() { return Environment.ProcessorCount; }
 	}
 }
 

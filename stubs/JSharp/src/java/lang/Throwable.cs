@@ -14,9 +14,6 @@ namespace java.lang
 
 		public virtual string getMessage() { return message; }
 		public virtual string getLocalizedMessage() { return getMessage(); }
-		public virtual Throwable getCause() { return cause; }
-		public virtual Throwable initCause(Throwable c) { cause = c; return this; }
-		public virtual Throwable fillInStackTrace() { return this; }
 		public virtual void printStackTrace() { printStackTrace(System.err); }
 		public virtual void printStackTrace(java.io.PrintStream s) { s.println(stackText()); }
 		public virtual void printStackTrace(java.io.PrintWriter s) { s.println(stackText()); }

@@ -52,13 +52,9 @@ namespace java.net
 			if (hash >= 0) { @ref = file.Substring(hash + 1); file = file.Substring(0, hash); }
 			this.file = file;
 		}
-		public string getProtocol() { return protocol; }
 		public string getHost() { return host; }
-		public int getPort() { return port; }
 		public string getFile() { return file; }
 		public string getPath() { int q = file.IndexOf('?'); return q < 0 ? file : file.Substring(0, q); }
-		public string getQuery() { int q = file.IndexOf('?'); return q < 0 ? null : file.Substring(q + 1); }
-		public string getRef() { return @ref; }
 		public string toExternalForm()
 		{
 			string a = protocol + ":";

@@ -9,7 +9,6 @@ namespace java.text
 	{
 		private readonly int offset;
 		public ParseException(string m, int offset) : base(m) { this.offset = offset; }
-		public int getErrorOffset() { return offset; }
 	}
 
 	public abstract partial class Format
@@ -23,7 +22,6 @@ namespace java.text
 		private string pattern;
 		public MessageFormat(string pattern) { this.pattern = pattern; }
 		public virtual void applyPattern(string p) { pattern = p; }
-		public virtual string toPattern() { return pattern; }
 		public static string format(string pattern, object[] args) { return new MessageFormat(pattern).format(args); }
 		public string format(object[] args) { return apply(pattern, args); }
 		protected override string formatObject(object o) { return apply(pattern, o as object[] ?? new[] { o }); }
@@ -96,11 +94,7 @@ namespace java.text
 		public virtual void setMinimumFractionDigits(int n) { minFrac = System.Math.Max(0, n); if (maxFrac < minFrac) maxFrac = minFrac; }
 		public virtual void setMaximumIntegerDigits(int n) { maxInt = n; }
 		public virtual void setMinimumIntegerDigits(int n) { minInt = n; }
-		public virtual int getMaximumFractionDigits() { return maxFrac; }
-		public virtual int getMinimumFractionDigits() { return minFrac; }
 		public virtual void setGroupingUsed(bool g) { grouping = g; }
-		public virtual bool isGroupingUsed() { return grouping; }
-		public virtual void setParseIntegerOnly(bool b) { integerOnly = b; }
 		public string format(double d) { return formatDouble(d); }
 		public string format(long l) { return formatDouble(l); }
 		protected override string formatObject(object o) { return formatDouble(toDouble(o)); }
@@ -142,11 +136,10 @@ namespace java.text
 
 	public partial class DateFormat : Format
 	{
-		public const int FULL = 0, LONG = 1, MEDIUM = 2, SHORT = 3, DEFAULT = 2;
+		public const int LONG = 1, SHORT = 3;
 		protected string netPattern = "G";
 		public static DateFormat getDateInstance() { return new DateFormat { netPattern = "d" }; }
 		public static DateFormat getDateInstance(int style) { return new DateFormat { netPattern = style <= LONG ? "D" : "d" }; }
-		public static DateFormat getTimeInstance() { return new DateFormat { netPattern = "T" }; }
 		public static DateFormat getDateTimeInstance() { return new DateFormat(); }
 		public static DateFormat getDateTimeInstance(int ds, int ts) { return new DateFormat { netPattern = (ds <= LONG ? "D" : "d") == "D" ? "F" : "G" }; }
 		public static DateFormat getInstance() { return new DateFormat { netPattern = "g" }; }

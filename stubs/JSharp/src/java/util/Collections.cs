@@ -13,7 +13,6 @@ namespace java.util
 	public partial interface Enumeration { bool hasMoreElements(); object nextElement(); }
 	public partial interface Comparator { int compare(object a, object b); }
 	public partial interface RandomAccess { }
-	public partial interface EventListener { }
 
 	public partial interface Collection
 	{
@@ -204,8 +203,6 @@ namespace java.util
 		public override bool addAll(int i, Collection c) { object[] a = c.toArray(); items.InsertRange(i, a); modCount++; return a.Length > 0; }
 		public override object[] toArray() { return items.ToArray(); }
 		public virtual void ensureCapacity(int n) { if (items.Capacity < n) items.Capacity = n; }
-		public virtual void trimToSize() { items.TrimExcess(); }
-		protected virtual void removeRange(int from, int to) { items.RemoveRange(from, to - from); modCount++; }
 		public virtual object clone() { ArrayList c = (ArrayList)base.MemberwiseClone(); c.items = new List<object>(items); return c; }
 		private void check(int i) { if (i < 0 || i >= items.Count) throw new java.lang.IndexOutOfBoundsException("Index: " + i + ", Size: " + items.Count); }
 	}
@@ -214,12 +211,8 @@ namespace java.util
 	{
 		public LinkedList() { }
 		public LinkedList(Collection c) : base(c) { }
-		public virtual void addFirst(object o) { add(0, o); }
-		public virtual void addLast(object o) { add(o); }
 		public virtual object getFirst() { if (items.Count == 0) throw new NoSuchElementException(); return items[0]; }
 		public virtual object getLast() { if (items.Count == 0) throw new NoSuchElementException(); return items[items.Count - 1]; }
-		public virtual object removeFirst() { if (items.Count == 0) throw new NoSuchElementException(); return remove(0); }
-		public virtual object removeLast() { if (items.Count == 0) throw new NoSuchElementException(); return remove(items.Count - 1); }
 	}
 
 	public partial class Vector : ArrayList
@@ -229,7 +222,6 @@ namespace java.util
 		public Vector(int capacity, int increment) : base(capacity) { }
 		public Vector(Collection c) : base(c) { }
 		public virtual object elementAt(int i) { return get(i); }
-		public virtual object firstElement() { if (items.Count == 0) throw new NoSuchElementException(); return items[0]; }
 		public virtual object lastElement() { if (items.Count == 0) throw new NoSuchElementException(); return items[items.Count - 1]; }
 		public virtual void addElement(object o) { add(o); }
 		public virtual void insertElementAt(object o, int i) { add(i, o); }

@@ -263,14 +263,11 @@ namespace java.util
 		public virtual void and(BitSet s) { for (int i = 0; i < words.Length; i++) words[i] &= i < s.words.Length ? s.words[i] : 0; }
 		public virtual void or(BitSet s) { grow(s.words.Length - 1); for (int i = 0; i < s.words.Length; i++) words[i] |= s.words[i]; }
 		public virtual void xor(BitSet s) { grow(s.words.Length - 1); for (int i = 0; i < s.words.Length; i++) words[i] ^= s.words[i]; }
-		public virtual void andNot(BitSet s) { for (int i = 0; i < words.Length && i < s.words.Length; i++) words[i] &= ~s.words[i]; }
 		public virtual bool intersects(BitSet s) { for (int i = 0; i < words.Length && i < s.words.Length; i++) if ((words[i] & s.words[i]) != 0) return true; return false; }
 		public virtual int cardinality() { int n = 0; foreach (long w in words) { ulong v = (ulong)w; while (v != 0) { v &= v - 1; n++; } } return n; }
 		public virtual int length() { for (int w = words.Length - 1; w >= 0; w--) if (words[w] != 0) { int b = 63; while ((words[w] & (1L << b)) == 0) b--; return w * 64 + b + 1; } return 0; }
 		public virtual int size() { return words.Length * 64; }
 		public virtual bool isEmpty() { foreach (long w in words) if (w != 0) return false; return true; }
-		public virtual int nextSetBit(int from) { checkIndex(from); int n = words.Length * 64; for (int i = from; i < n; i++) if (get(i)) return i; return -1; }
-		public virtual int nextClearBit(int from) { checkIndex(from); int i = from; while (get(i)) i++; return i; }
 		public virtual object clone() { var c = (BitSet)base.MemberwiseClone(); c.words = (long[])words.Clone(); return c; }
 		public override bool Equals(object o)
 		{
@@ -291,8 +288,6 @@ namespace java.util
 	public static partial class Collections
 	{
 		public static readonly List EMPTY_LIST = new ArrayList();
-		public static readonly Set EMPTY_SET = new HashSet();
-		public static readonly Map EMPTY_MAP = new HashMap();
 		public static void sort(List l) { sort(l, null); }
 		public static void sort(List l, Comparator c)
 		{
@@ -314,23 +309,13 @@ namespace java.util
 			while (lo <= hi) { int mid = (lo + hi) >> 1, r = J.compare(c, l.get(mid), key); if (r < 0) lo = mid + 1; else if (r > 0) hi = mid - 1; else return mid; }
 			return -(lo + 1);
 		}
-		public static List singletonList(object o) { var l = new ArrayList(); l.add(o); return l; }
 		public static Set singleton(object o) { var s = new HashSet(); s.add(o); return s; }
-		public static List unmodifiableList(List l) { return l; }
-		public static Set unmodifiableSet(Set s) { return s; }
-		public static Map unmodifiableMap(Map m) { return m; }
-		public static Collection unmodifiableCollection(Collection c) { return c; }
-		public static List synchronizedList(List l) { return l; }
-		public static Map synchronizedMap(Map m) { return m; }
-		public static Set synchronizedSet(Set s) { return s; }
-		public static Comparator reverseOrder() { return new Reverse(); }
 		public static Enumeration enumeration(Collection c) { return new IteratorEnumeration(c.iterator()); }
 		private sealed class Reverse : Comparator { public int compare(object a, object b) { return J.compare(null, b, a); } }
 	}
 
 	public static partial class Arrays
 	{
-		public static List asList(object[] a) { return new ArrayWrap(a); }
 		public static void sort(object[] a) { J.mergeSort(a, 0, a.Length, null); }
 		public static void sort(object[] a, Comparator c) { J.mergeSort(a, 0, a.Length, c); }
 		public static void sort(object[] a, int from, int to) { J.mergeSort(a, from, to, null); }

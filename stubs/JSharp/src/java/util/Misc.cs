@@ -28,7 +28,6 @@ namespace java.util
 			return str.Substring(s, pos - s);
 		}
 		public virtual string nextToken(string d) { delims = d; return nextToken(); }
-		public virtual int countTokens() { int n = 0, p = pos; while (true) { p = skip(p); if (p >= str.Length) break; p = scan(p); n++; } return n; }
 		public virtual bool hasMoreElements() { return hasMoreTokens(); }
 		public virtual object nextElement() { return nextToken(); }
 	}
@@ -44,8 +43,6 @@ namespace java.util
 	public sealed partial class Locale
 	{
 		private readonly string language, country, variant;
-		public static readonly Locale ENGLISH = new Locale("en", ""), US = new Locale("en", "US"), GERMAN = new Locale("de", ""),
-			FRENCH = new Locale("fr", ""), JAPANESE = new Locale("ja", ""), ROOT = new Locale("", "");
 		private static Locale defaultLocale;
 		public Locale(string language) : this(language, "", "") { }
 		public Locale(string language, string country) : this(language, country, "") { }
@@ -60,7 +57,6 @@ namespace java.util
 			}
 			return defaultLocale;
 		}
-		public static void setDefault(Locale l) { defaultLocale = l; }
 		public string getLanguage() { return language; }
 		public string getCountry() { return country; }
 		public string getVariant() { return variant; }
@@ -82,7 +78,6 @@ namespace java.util
 			throw new MissingResourceException("Can't find resource for bundle " + GetType().FullName + ", key " + key, GetType().FullName, key);
 		}
 		public string getString(string key) { return (string)getObject(key); }
-		public string[] getStringArray(string key) { return (string[])getObject(key); }
 		public static ResourceBundle getBundle(string name) { return getBundle(name, Locale.getDefault()); }
 		public static ResourceBundle getBundle(string name, Locale l) { return getBundle(name, l, null); }
 		// Bundles are <name>[_lang[_COUNTRY]].properties files found beside the assemblies (by package path),
@@ -150,10 +145,9 @@ namespace java.util
 	public partial class Random
 	{
 		private long seed;
-		private double nextGaussianValue; private bool haveNextGaussian;
 		public Random() : this(DateTime.Now.Ticks) { }
 		public Random(long seed) { setSeed(seed); }
-		public virtual void setSeed(long s) { seed = (s ^ 0x5DEECE66DL) & ((1L << 48) - 1); haveNextGaussian = false; }
+		public virtual void setSeed(long s) { seed = (s ^ 0x5DEECE66DL) & ((1L << 48) - 1); }
 		protected virtual int next(int bits) { seed = (seed * 0x5DEECE66DL + 0xBL) & ((1L << 48) - 1); return (int)((ulong)seed >> (48 - bits)); }
 		public virtual int nextInt() { return next(32); }
 		public virtual int nextInt(int n)
@@ -164,19 +158,6 @@ namespace java.util
 			do { bits = next(31); val = bits % n; } while (bits - val + (n - 1) < 0);
 			return val;
 		}
-		public virtual long nextLong() { return ((long)next(32) << 32) + next(32); }
-		public virtual bool nextBoolean() { return next(1) != 0; }
-		public virtual float nextFloat() { return next(24) / (float)(1 << 24); }
-		public virtual double nextDouble() { return (((long)next(26) << 27) + next(27)) / (double)(1L << 53); }
-		public virtual double nextGaussian()
-		{
-			if (haveNextGaussian) { haveNextGaussian = false; return nextGaussianValue; }
-			double v1, v2, s;
-			do { v1 = 2 * nextDouble() - 1; v2 = 2 * nextDouble() - 1; s = v1 * v1 + v2 * v2; } while (s >= 1 || s == 0);
-			double m = System.Math.Sqrt(-2 * System.Math.Log(s) / s);
-			nextGaussianValue = v2 * m; haveNextGaussian = true;
-			return v1 * m;
-		}
 	}
 
 	public partial class Date : java.lang.Comparable
@@ -185,7 +166,6 @@ namespace java.util
 		public Date() { time = java.lang.System.currentTimeMillis(); }
 		public Date(long t) { time = t; }
 		public virtual long getTime() { return time; }
-		public virtual void setTime(long t) { time = t; }
 		public virtual bool before(Date d) { return time < d.time; }
 		public virtual bool after(Date d) { return time > d.time; }
 		public virtual int compareTo(object o) { long t = ((Date)o).time; return time < t ? -1 : time == t ? 0 : 1; }
@@ -193,12 +173,5 @@ namespace java.util
 		public override int GetHashCode() { return (int)time ^ (int)(time >> 32); }
 		internal DateTime ToDateTime() { return new DateTime(621355968000000000L + time * 10000, DateTimeKind.Utc).ToLocalTime(); }
 		public override string ToString() { return ToDateTime().ToString("ddd MMM dd HH:mm:ss yyyy", CultureInfo.InvariantCulture); }
-	}
-
-	public partial class EventObject
-	{
-		protected object source;
-		public EventObject(object source) { this.source = source; }
-		public virtual object getSource() { return source; }
 	}
 }
