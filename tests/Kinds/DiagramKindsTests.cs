@@ -205,6 +205,7 @@ namespace Elrevia.Together.Tests.Kinds
 			IDiagramElement iface = Run("$create_component_interface", 260, 160, 120, 80);
 			IDiagramElement aggregates = Link("$create_aggregates_link", node, part);
 			Assert.Equal("aggregation", aggregates.getEntityProperty("@link"));
+			Assert.NotNull(((Elrevia.Together.DiagramBasics.Shapes.Link.LinkShape)aggregates.Shape).LinkStyle.StartDecoration);
 			IDiagramElement association = Link("$create_association_link", component, node);
 			IDiagramElement supports = Link("$create_supports_link", component, iface);
 			Assert.Null(Link("$create_aggregates_link", node, iface));

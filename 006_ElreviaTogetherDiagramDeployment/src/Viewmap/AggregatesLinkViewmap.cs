@@ -34,24 +34,24 @@ namespace Elrevia.Together.DiagramDeployment.Viewmap
 		{
 			String linktype = diagel.getEntityProperty("@link");
 
-			// A missing "@link" value is treated as "1", an aggregation drawn in navy with a
-			// hollow rhomb.
-			if (linktype == null) linktype = "1";
+			// A missing "@link" value is treated as an aggregation, drawn in navy with a hollow
+			// rhomb.
+			if (linktype == null) linktype = "aggregation";
 
-			// Any value other than "0", "1" or "2" leaves colour and start arrow unchanged.
+			// Any value other than the three link types leaves colour and start arrow unchanged.
 			switch(linktype) 
 			{
-				case "0" :
+				case "association" :
 					shape.setPropertyValue("linkprops_linecolor", Color.Blue.Name);
 					shape.setPropertyValue("linkprops_start_arrow", "pointer_none");
 					break;
 
-				case "1" :
+				case "aggregation" :
 					shape.setPropertyValue("linkprops_linecolor", Color.Navy.Name);
 					shape.setPropertyValue("linkprops_start_arrow", "pointer_rhomb");
 					break;
 
-				case "2" :
+				case "aggregationByValue" :
 					shape.setPropertyValue("linkprops_linecolor", Color.Navy.Name);
 					shape.setPropertyValue("linkprops_start_arrow", "pointer_filledrhomb");
 					break;
