@@ -29,6 +29,20 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		public static readonly ActionUseArea Browser = TREE_MODEL;
 		public static readonly ActionUseArea ACTION_ZONE = new ActionUseArea("ACTION_ZONE");
 		public static readonly ActionUseArea OVERVIEW_DIAGRAM = new ActionUseArea("OVERVIEW_DIAGRAM");
+
+		private static readonly string[] s_diagramWindow = { "CANVAS", "IN_DIAGRAM", "DiagramView", "DiagramElement", "OVERVIEW_DIAGRAM", "ACTION_ZONE",
+			"Toolbox", "PALETTE", "Toolbar", "DiagramLocalMenu", "Page", "Shortcut" };
+		private static readonly string[] s_mainMenu = { "MENU", "MainMenu", "AREA_MAIN_MENU", "Menu", "Menubar", "DiagramMenus" };
+
+		/// <summary>
+		/// Where the IDE shows the area (the modules spell the areas each their own way): "diagram" for
+		/// a diagram window's canvas, palette, toolbar and local menu, "menu" for the main menu and
+		/// the product's menus, "model" for the model tree, the context menus and the rest.
+		/// </summary>
+		public string Place
+		{
+			get { return Array.IndexOf(s_diagramWindow, m_name) >= 0 ? "diagram" : Array.IndexOf(s_mainMenu, m_name) >= 0 ? "menu" : "model"; }
+		}
 	}
 
 	public partial class ActionUIResource
@@ -358,13 +372,21 @@ namespace Elrevia.Together.Actions
 		}
 
 		/// <summary>
-		/// Offered where one of its infos matches (an action without infos: everywhere) and the action finds itself applicable.
-		/// The platform's cut and paste apply to every element of the model tree; infos extend them to diagram elements.
+		/// Offered in the use areas its initializer names (none named: any) where its initializer's
+		/// subjects and diagrams or one of its infos match (an action that names neither and has no
+		/// infos: everywhere), and the action finds itself applicable. The platform's cut and paste
+		/// apply to every element of the model tree; infos extend them to diagram elements.
 		/// </summary>
 		public bool IsOffered(IAction action, IActionContext context)
 		{
+			AbstractAction declared = action as AbstractAction;
+			if (declared != null && declared.UseAreas.Count > 0 && !declared.UseAreas.Contains(context.UseArea))
+				return false;
 			IList infos = Infos(action.Id);
-			bool matched = infos.Count == 0 || context.Diagram == null && (action is CutAction || action is PasteAction);
+			bool named = declared != null && (declared.Subjects.Count > 0 || declared.Diagrams.Count > 0);
+			bool matched = infos.Count == 0 && !named || context.Diagram == null && (action is CutAction || action is PasteAction);
+			if (named)
+				matched |= new ActionInfo(action.Id, declared.Subjects.Count == 0 ? null : declared.Subjects, declared.Diagrams.Count == 0 ? null : declared.Diagrams).Matches(context);
 			foreach (ActionInfo info in infos)
 				matched |= info.Matches(context);
 			return matched && action.IsApplicable(context);

@@ -86,6 +86,9 @@ namespace Elrevia.Together.Core
 
 		public static IList Plugins { get { return ArrayList.ReadOnly(s_plugins); } }
 
+		/// <summary>Why a plug-in (by type) did not load: the error its OnLoad threw, or that a module plug-in registered no module.</summary>
+		public static readonly Hashtable Failures = new Hashtable();
+
 		public static bool Started { get; private set; }
 
 		public static void Start()
@@ -105,10 +108,13 @@ namespace Elrevia.Together.Core
 					ITogetherPlugin plugin = (ITogetherPlugin)Activator.CreateInstance(type);
 					plugin.OnLoad();
 					s_plugins.Add(plugin);
+					Elrevia.Together.OpenAPI3.ModuleManager.Basics.BaseModule module = plugin as Elrevia.Together.OpenAPI3.ModuleManager.Basics.BaseModule;
+					if (module != null && Elrevia.Together.OpenAPI3.ModuleManager.ModuleManagerAccess.Manager.FindModule(module.Name) == null)
+						Failures[type] = "registered no module";
 				}
 				catch (Exception e)
 				{
-					Console.Error.WriteLine("plug-in " + type.FullName + " failed to load: " + (e.InnerException ?? e).Message);
+					Failures[type] = (e.InnerException ?? e).Message;
 				}
 			}
 		}
@@ -240,12 +246,18 @@ namespace Elrevia.Together.OpenAPI3.ModelView
 		ITreeSelection Selection { get; }
 	}
 
-	/// <summary>The model explorer: which model element is selected.</summary>
+	/// <summary>The model explorer: which model element is selected; a new selection is sent to the SELECTION_EVENT listeners.</summary>
 	public partial class ModelViewTree : IModelTree, ITreeSelection
 	{
 		public ITreeSelection Selection { get { return this; } }
 		public int Selected { get; private set; }
-		public void SetSelection(int id) { Selected = id; }
+
+		public void SetSelection(int id)
+		{
+			Selected = id;
+			Elrevia.Together.OpenAPI3.Notify.NotificationDispatcher.Instance.SendNotification(new Elrevia.Together.OpenAPI3.Notify.NotificationEventArgs(
+				Elrevia.Together.OpenAPI3.Notify.EVENT_CATEGORY.SELECTION_EVENT, Elrevia.Together.OpenAPI3.Notify.SELECTION_EVENTS.CHANGED, id));
+		}
 	}
 
 	public partial class ModelViewAccess

@@ -250,14 +250,17 @@ namespace Elrevia.Together.InternalAPI.Diagram
     }
 
     /// <summary>
-    /// The diagram keeps the ends of a link on the shapes it joins, from the time the link is
-    /// placed and whenever one of them changes: an end its shape has left goes back to the
-    /// border, while the points the link's owner sets stay; a link without points of its own
-    /// runs straight between them.
+    /// A node on the diagram itself that comes without a place of its own (status 2) is put where
+    /// it overlaps no other node. The diagram keeps the ends of a link on the shapes it joins,
+    /// from the time the link is placed and whenever one of them changes: an end its shape has
+    /// left goes back to the border, while the points the link's owner sets stay; a link without
+    /// points of its own runs straight between them.
     /// </summary>
     public void registerMovableElement(IDiagramElement element, int status)
     {
       ((DiagramElement)element).movableStatus = status;
+      if (status == 2 && element is IDiagramNode && ((DiagramElement)element).container == root)
+        placeApart((IDiagramNode)element);
       IDiagramLink link = element as IDiagramLink;
       if (link == null || link.LinkShape == null)
         return;
@@ -268,6 +271,36 @@ namespace Elrevia.Together.InternalAPI.Diagram
           participant.ShapeChanged += participantChanged;
         }
       connect(link.LinkShape, null);
+    }
+
+    /// <summary>
+    /// The first place, in rows from the top left, where the node keeps a gap to every other
+    /// visible node on the diagram itself; its bounds are stored there.
+    /// </summary>
+    private void placeApart(IDiagramNode node)
+    {
+      const int gap = 40, width = 800;
+      INodeShape shape = node.Shape as INodeShape;
+      if (shape == null)
+        return;
+      Size size = shape.Size.IsEmpty ? shape.getPreferredSize() : shape.Size;
+      ArrayList taken = new ArrayList();
+      foreach (IDiagramNode other in root.Nodes)
+        if (other != node && other.Shape != null && other.Shape.Visible)
+          taken.Add(Rectangle.Inflate(other.Shape.DisplayBox, gap, gap));
+      for (int y = gap; ; y += gap / 2)
+        for (int x = gap; x == gap || x + size.Width <= width; x += gap / 2)
+        {
+          Rectangle place = new Rectangle(new Point(x, y), size);
+          bool free = true;
+          foreach (Rectangle r in taken)
+            free &= !r.IntersectsWith(place);
+          if (!free)
+            continue;
+          shape.Location = place.Location;
+          node.setReferenceProperty("bounds", x + "," + y + "," + size.Width + "," + size.Height);
+          return;
+        }
     }
 
     private bool connecting;

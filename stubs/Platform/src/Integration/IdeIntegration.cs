@@ -1,6 +1,6 @@
 // Stands in for the platform interfaces that the Visual Studio package (015_Integration) hands to
 // the IDE: diagram documents and the model view (InternalAPI.Diagram, InternalAPI.ModelView), the
-// property inspector (OpenAPI3.Inspector), the selection (OpenAPI3.Selection), the option pages
+// property inspector (OpenAPI3.Inspector), the selection (OpenAPI3.Selection, the model explorer's), the option pages
 // (OpenAPI3.Config), and the dispatcher's unsubscription by listener id.
 using System;
 using System.Collections;
@@ -66,7 +66,22 @@ namespace Elrevia.Together.OpenAPI3.Selection
 
 	public partial class SelectionManagerAccess
 	{
-		public static ISelectionManager Manager { get; set; }
+		public static ISelectionManager Manager { get; set; } = new SelectionManager();
+	}
+
+	/// <summary>The platform's selection: the element selected in the model explorer, by id.</summary>
+	public partial class SelectionManager : ISelectionManager, ISelection
+	{
+		public ISelection Selection { get { return this; } }
+
+		public ICollection SelectedElementIds
+		{
+			get
+			{
+				int id = Elrevia.Together.OpenAPI3.ModelView.ModelViewAccess.GetInstance().ModelViewTree.Selected;
+				return id == 0 ? new ArrayList() : new ArrayList { id };
+			}
+		}
 	}
 }
 
