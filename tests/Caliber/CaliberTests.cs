@@ -6,7 +6,7 @@ using CaliberRmTgNet;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.ModuleManager;
-using Elrevia.Together.OpenAPI3.Selection;
+using Elrevia.Together.OpenAPI3.ModelView;
 using Starbase.CaliberRM.Interop;
 using Xunit;
 
@@ -19,16 +19,8 @@ namespace Elrevia.Together.Tests.Caliber
 	[Collection("Start")]
 	public class CaliberTests : IDisposable
 	{
-		private class ModelSelection : ISelection, ISelectionManager
-		{
-			public ArrayList Ids = new ArrayList();
-			public ICollection SelectedElementIds { get { return Ids; } }
-			public ISelection Selection { get { return this; } }
-		}
-
 		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "caliber-" + Guid.NewGuid().ToString("N"));
 		private readonly string m_directory = Directory.GetCurrentDirectory();
-		private readonly ModelSelection m_selection = new ModelSelection();
 		private readonly Entity m_project;
 		private readonly CaliberRmTgNet.Control m_control;
 
@@ -37,7 +29,6 @@ namespace Elrevia.Together.Tests.Caliber
 			Directory.CreateDirectory(m_folder);
 			HostSession.Start();
 			m_project = HostSession.OpenProject(m_folder);
-			SelectionManagerAccess.Manager = m_selection;
 			DteService.Instance().Dte(HostSession.Dte.View);
 			CaliberServerFactoryClass.DataFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/CaliberRM/sample.xml");
 			Config.GetInstance().SetProperty("LastProjectName", "Shop");
@@ -68,11 +59,10 @@ namespace Elrevia.Together.Tests.Caliber
 			return e;
 		}
 
-		private void Select(params Entity[] elements)
+		/// <summary>Selects the element in the model explorer, the platform's selection.</summary>
+		private void Select(Entity element)
 		{
-			m_selection.Ids.Clear();
-			foreach (Entity e in elements)
-				m_selection.Ids.Add(e.getUniqueName().getID());
+			((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.SetSelection(element.getUniqueName().getID());
 			Pane.GetSelectedElemsTree().Refresh(true);
 		}
 
