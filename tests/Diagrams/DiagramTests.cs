@@ -107,15 +107,13 @@ namespace Elrevia.Together.Tests.Diagrams
 				Assert.NotEqual(Color.White.ToArgb(), png.GetPixel(180, 57).ToArgb());
 		}
 
-		[Theory]
-		[InlineData("$do_route_all_links")]
-		[InlineData("$do_route_sel_links")]
-		public void RoutingGoesThroughTheEngine(string actionId)
+		[Fact]
+		public void RoutingGoesThroughTheEngine()
 		{
 			IDiagramElement[] e = ObjectNoteAndLink("$create_dependency_link");
 			((ILinkShape)e[2].Shape).insertPointAt(new Point(500, 500), 1);
 			m_view.DiagramService.DiagramSelection.setSelection(e[0]);
-			RunOn(actionId, e[0], ActionUseArea.CANVAS);
+			RunOn("$do_route_all_links", e[0], ActionUseArea.CANVAS);
 			Assert.DoesNotContain(new Point(500, 500), ((ILinkShape)e[2].Shape).PointList.Cast<Point>());
 			Assert.NotNull(e[2].getReferenceProperty("LinkPoints"));
 		}

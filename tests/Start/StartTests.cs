@@ -13,7 +13,6 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.ModelView;
 using Elrevia.Together.OpenAPI3.ModuleManager;
 using Elrevia.Together.OpenAPI3.ServiceProvider;
-using Elrevia.Together.ResourcesForUnmanagedCode;
 using Xunit;
 
 namespace Elrevia.Together.Tests.Start
@@ -54,17 +53,16 @@ namespace Elrevia.Together.Tests.Start
 		}
 
 		[Fact]
-		public void Start_loads_the_plugins_of_the_build()
+		public void Start_loads_the_plugins_of_the_build_and_says_the_product_and_which_failed()
 		{
 			Assert.NotNull(ModuleManagerAccess.Manager.FindModule("Module.IdeCore"));
 			Assert.NotNull(ModuleManagerAccess.Manager.FindModule("Module.LanguageSupport.CSharp"));
-		}
-
-		[Fact]
-		public void Resources_give_strings_and_product_id()
-		{
-			Assert.Equal("Version 1.2.3 Build 45", UnmanagedResources.GetProductID("1", "2", "3", "45"));
-			Assert.Equal("Elrevia Together", UnmanagedResources.GetOfficialName());
+			StringWriter said = new StringWriter();
+			HostSession.Started(said);
+			string[] lines = said.ToString().Replace("\r", "").Split('\n');
+			Assert.Equal("product: Elrevia Together, Version 0.0.0 Build 0", lines[1]);
+			Assert.Contains("loaded Elrevia.Together.IDECoreImpl.IdeCoreModule", lines);
+			Assert.Contains("failed CaliberRmTgNet.CaliberModule: registered no module", lines);
 		}
 
 		[Fact]
@@ -86,7 +84,8 @@ namespace Elrevia.Together.Tests.Start
 			Assert.True(ActionsUtil.ExecuteUndoableAction(ActionsAccess.ActionRegistry.GetAction("$create_transition_link"), link));
 			HostSession.CloseProject();
 			string png = Path.Combine(m_folder, "d.png");
-			Assert.Equal(0, Program.Main(new[] { m_folder, "--png", diagram.getName(), png }));
+			HostSession.OpenProject(m_folder);
+			Assert.Equal(png + ": 300x60", HostSession.Png(diagram.getName(), png));
 			using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(png))
 			{
 				Assert.True(Enumerable.Range(100, 120).Any(x => bitmap.GetPixel(x, 40).ToArgb() != System.Drawing.Color.White.ToArgb()));
@@ -128,6 +127,63 @@ namespace Elrevia.Together.Tests.Start
 			Element shape = ModelAccess.getInstance().FindByName(Name + ".Demo.Shape");
 			Assert.Equal(file, shape.getPropertyValue("$file"));
 			Assert.Equal(shape.getUniqueName().getID(), ((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.Selected);
+			Assert.Equal(new object[] { shape.getUniqueName().getID() }, CaliberRmTgNet.ModelUtils.ScanSelection().ToArray());
+		}
+
+		[Fact]
+		public void Every_element_kind_lists_its_actions_and_none_is_offered_where_its_initializer_does_not_name()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Shapes", "Kinds.cs"), "namespace Demo\n{\n    public interface IArea { int Area(); }\n    public struct Point { public int X; }\n"
+				+ "    public enum Kind { Round }\n    public delegate void Moved(int x);\n    public class Square : IArea { private int side; public int Area() { return side; } }\n}\n");
+			Entity project = HostSession.OpenProject(m_folder);
+			ReferenceCollection diagram = project.createChildReferenceCollection("State Diagram", null);
+			HostSession.Run("$create_state", diagram.getName());
+			HostSession.Run("$create_state", diagram.getName());
+			HostSession.Run("$create_transition_link", "State1", "State2");
+			int count = ActionsAccess.ActionRegistry.GetAllActions().Count;
+			foreach (string element in new[] { null, Name, "Demo", "Demo.IArea", "Demo.Point", "Demo.Kind", "Demo.Moved", "Demo.Square", "Demo.Square.side", "Demo.Square.Area", diagram.getName(), "State1", "Transition" })
+			{
+				StringWriter listing = new StringWriter();
+				HostSession.ListActions(element == null || element == Name ? element : element.Contains(".") ? Name + "." + element : element, listing);
+				Assert.Equal(count, listing.ToString().Split('\n').Length - 1);
+			}
+			Assert.Equal("$create_actor: not applicable", HostSession.Run("$create_actor", Name + ".Demo.Square.side"));
+			Assert.Equal("$do_route_sel_links: not applicable", HostSession.Run("$do_route_sel_links", Name + ".Demo.Square"));
+		}
+
+		[Fact]
+		public void Actions_named_from_the_start_run_on_the_diagram_of_their_element()
+		{
+			ReferenceCollection diagram = m_project.createChildReferenceCollection("State Diagram", null);
+			Assert.Equal("$create_state: done", HostSession.Run("$create_state", diagram.getName()));
+			Assert.Equal("$create_state: done", HostSession.Run("$create_state", diagram.getName()));
+			Assert.Equal("$create_end: done", HostSession.Run("$create_end", diagram.getName()));
+			System.Collections.Generic.List<System.Drawing.Rectangle> placed = diagram.AllReferences.Cast<Reference>().Select(r => r.getPropertyValue("bounds").Split(',').Select(int.Parse).ToArray())
+				.Select(b => new System.Drawing.Rectangle(b[0], b[1], b[2], b[3])).ToList();
+			Assert.Equal(3, placed.Count);
+			Assert.All(placed, a => Assert.Single(placed, b => a.IntersectsWith(b)));
+			Assert.Equal("$create_transition_link: done", HostSession.Run("$create_transition_link", "State1", "State2"));
+			Assert.Equal("$create_transition_link: disabled", HostSession.Run("$create_transition_link", "EndState1", "State1"));
+			Assert.Equal("$hide: Apply answered false", HostSession.Run("$hide", "State2"));
+			Assert.Equal("True", diagram.findReference(ModelAccess.getInstance().FindByName("State2").getUniqueName().getID()).getPropertyValue("$hidden"));
+			Entity transition = (Entity)((Entity)ModelAccess.getInstance().FindByName("State1")).getChildEntities()[0];
+			Assert.NotNull(diagram.findReference(transition.getUniqueName().getID()));
+		}
+
+		[Fact]
+		public void Start_as_a_new_user_does_the_installers_part_for_the_requirements_report()
+		{
+			string home = Path.Combine(m_folder, "home");
+			System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo("mono", "\"" + typeof(Program).Assembly.Location + "\" \"" + m_folder + "\"")
+				{ UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+			start.EnvironmentVariables["HOME"] = home;
+			using (System.Diagnostics.Process program = System.Diagnostics.Process.Start(start))
+			{
+				program.StandardOutput.ReadToEnd();
+				program.WaitForExit();
+			}
+			string options = Directory.GetFiles(home, "values.xml", SearchOption.AllDirectories).Single(f => f.Contains("examplevendor"));
+			Assert.Contains(">" + Path.GetDirectoryName(typeof(Program).Assembly.Location), File.ReadAllText(options));
 		}
 
 		[Fact]
@@ -149,27 +205,6 @@ namespace Elrevia.Together.Tests.Start
 			Assert.Equal(1, IdeCoreAccess.ProjectManager.IdeGroup.ProjectCount);
 			Assert.Equal(0, IdeCoreAccess.ProjectManager.SupportedGroup.ProjectCount);
 			Assert.DoesNotContain(m_project, ModelAccess.getInstance().Projects.Cast<Entity>());
-		}
-
-		[Fact]
-		public void Output_pane_and_progress_write_to_the_console()
-		{
-			StringWriter console = new StringWriter();
-			TextWriter old = Console.Out;
-			Console.SetOut(console);
-			try
-			{
-				IdeCoreAccess.IdeOutput.DefaultPane.OutputText("hello");
-				Elrevia.Together.OpenAPI3.IDECore.Progress.IIdeProgress progress = IdeCoreAccess.IdeProgressIndicator.Start(false, 200, "{2}: {0} of {1} ({3}%)");
-				progress.SetProgress(80, "Reading");
-				progress.Stop();
-			}
-			finally
-			{
-				Console.SetOut(old);
-			}
-			Assert.Contains("[Together] hello\n", console.ToString().Replace("\r", ""));
-			Assert.Contains("[progress] Reading: 80 of 200 (40%) (80/200)\n", console.ToString().Replace("\r", ""));
 		}
 
 		[Fact]

@@ -5,6 +5,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Runtime.InteropServices;
 using Elrevia.Stubs.DTE;
 using Elrevia.Together.Actions;
 using Elrevia.Together.IDECoreImpl;
@@ -14,7 +15,10 @@ using Elrevia.Together.Integration;
 using Elrevia.Together.InternalAPI.Diagram;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.Actions.Utils;
+using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.ModelView;
 using Elrevia.Together.OpenAPI3.ServiceProvider;
 
 namespace Elrevia.Stubs.Host
@@ -39,6 +43,26 @@ namespace Elrevia.Stubs.Host
 			new MessagePaneManagerImpl(new MessagePaneProvider());
 		}
 
+		/// <summary>
+		/// What the start says once started: the licence's answer, the product's official name and id
+		/// as the IDE asks the package (015) for its About box, and which plug-ins loaded or why not.
+		/// </summary>
+		public static unsafe void Started(TextWriter output)
+		{
+			output.WriteLine("licence: " + (LicenseValid ? "valid" : "refused"));
+			char* name, id;
+			Module.InstProdOfficialName(null, &name);
+			Module.InstProdProductID(null, &id);
+			output.WriteLine("product: " + Marshal.PtrToStringBSTR((IntPtr)name) + ", " + Marshal.PtrToStringBSTR((IntPtr)id));
+			Marshal.FreeBSTR((IntPtr)name);
+			Marshal.FreeBSTR((IntPtr)id);
+			foreach (Type plugin in Elrevia.Together.Core.Plugin.PluginManager.PluginTypes)
+			{
+				string failure = Elrevia.Together.Core.TogetherCore.Failures[plugin] as string;
+				output.WriteLine(failure == null ? "loaded " + plugin.FullName : "failed " + plugin.FullName + ": " + failure);
+			}
+		}
+
 		/// <summary>Opens the folder as the solution's one project, closing the solution open before.</summary>
 		public static Entity OpenProject(string folder)
 		{
@@ -56,26 +80,88 @@ namespace Elrevia.Stubs.Host
 		}
 
 		/// <summary>
-		/// The context of an element: a model element by id, name or dotted path; or "file:offset", a
-		/// document opened with the caret at that (zero-based) offset.
+		/// What the user acts on: a model element by id, name or dotted path, selected in the model
+		/// explorer; a diagram, or an element that a diagram holds or shows, on that diagram, opened
+		/// (the element's reference on it, selected there); or "file:offset", a document opened with
+		/// the caret at that (zero-based) offset. Null for nothing.
 		/// </summary>
+		public static Element Subject(string element, out ReferenceCollection diagram)
+		{
+			diagram = null;
+			if (element == null)
+				return null;
+			Element subject = ModelAccess.getInstance().FindByName(element);
+			int colon = element.LastIndexOf(':');
+			if (subject == null && colon > 0)
+			{
+				DteWindow window = Dte.OpenDocumentAt(Path.GetFullPath(element.Substring(0, colon)), int.Parse(element.Substring(colon + 1)));
+				if (window == null)
+					throw new ArgumentException("No such element or file: " + element);
+				return null;
+			}
+			if (subject == null)
+				throw new ArgumentException("No such element: " + element);
+			diagram = subject is Reference ? ((Reference)subject).getReferenceCollection() : DiagramOf(subject as Entity);
+			if (diagram == null)
+			{
+				((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.SetSelection(subject.getUniqueName().getID());
+				return subject;
+			}
+			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+			if (!(subject is Reference))
+				subject = diagram.findReference(subject.getUniqueName().getID()) ?? subject;
+			IDiagramElement shown = view.DiagramService.getDiagramElement(subject.getUniqueName().getID());
+			if (shown != null)
+				view.DiagramService.DiagramSelection.setSelection(shown);
+			((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.SetSelection(subject.getUniqueName().getID());
+			return subject;
+		}
+
+		/// <summary>The diagram itself, the diagram the entity lies in, or else the first diagram that shows it.</summary>
+		private static ReferenceCollection DiagramOf(Entity entity)
+		{
+			for (Element e = entity; e != null; e = e.getParent())
+				if (e is ReferenceCollection)
+					return (ReferenceCollection)e;
+			foreach (ReferenceCollection d in ModelAccess.getInstance().Diagrams)
+				if (entity != null && d.findReference(entity.getUniqueName().getID()) != null)
+					return d;
+			return null;
+		}
+
+		/// <summary>
+		/// The context in which the IDE asks the action about the subject: in the first use area the
+		/// action names that the user reaches it from (the main menu always; the model explorer and
+		/// the context menus for an element; a diagram window's areas on a diagram), or, when it names
+		/// none, the main menu, the model explorer or the diagram. A destination makes it a link
+		/// drawn from the subject to there.
+		/// </summary>
+		public static ActionContext Context(IAction action, Element subject, ReferenceCollection diagram, Element destination)
+		{
+			ActionUseArea area = diagram != null ? ActionUseArea.CANVAS : subject != null ? ActionUseArea.TREE_MODEL : ActionUseArea.MainMenu;
+			AbstractAction declared = action as AbstractAction;
+			if (declared != null)
+				foreach (ActionUseArea named in declared.UseAreas)
+					if (named.Place == "menu" || named.Place == "model" && subject != null || diagram != null)
+					{
+						area = named;
+						break;
+					}
+			ActionContext context = new ActionContext(area, subject) { Diagram = diagram };
+			if (destination != null)
+			{
+				context.SetParameter("Source", subject);
+				context.SetParameter("Destination", destination);
+			}
+			return context;
+		}
+
+		/// <summary>The context of the element named (see Subject) for an action that names no use area.</summary>
 		public static IActionContext Context(string element)
 		{
-			Element subject = null;
-			if (element != null)
-			{
-				subject = ModelAccess.getInstance().FindByName(element);
-				int colon = element.LastIndexOf(':');
-				if (subject == null && colon > 0)
-				{
-					DteWindow window = Dte.OpenDocumentAt(Path.GetFullPath(element.Substring(0, colon)), int.Parse(element.Substring(colon + 1)));
-					if (window == null)
-						throw new ArgumentException("No such element or file: " + element);
-				}
-				else if (subject == null)
-					throw new ArgumentException("No such element: " + element);
-			}
-			return new ActionContext(ActionUseArea.MainMenu, subject);
+			ReferenceCollection diagram;
+			Element subject = Subject(element, out diagram);
+			return Context(null, subject, diagram, null);
 		}
 
 		/// <summary>"enabled" (offered and CanApply), "disabled" (offered, cannot apply) or "not applicable".</summary>
@@ -101,8 +187,8 @@ namespace Elrevia.Stubs.Host
 		/// </summary>
 		public static string Menu(uint menuId, string document)
 		{
-			if (document != null)
-				Context(document);
+			ReferenceCollection diagram;
+			Subject(document, out diagram);
 			uint state = MainMenuHelper.GetStateForMenu(menuId);
 			if ((state & 16) != 0 || (state & 2) == 0)
 				return menuId + ": " + ((state & 16) != 0 ? "not applicable" : "disabled");
@@ -112,10 +198,11 @@ namespace Elrevia.Stubs.Host
 
 		public static void ListActions(string element, TextWriter output)
 		{
-			IActionContext context = Context(element);
+			ReferenceCollection diagram;
+			Element subject = Subject(element, out diagram);
 			IActionSet actions = ActionsAccess.ActionRegistry.GetAllActions();
 			for (int i = 0; i < actions.Count; i++)
-				output.WriteLine(actions[i].Id + "\t" + State(actions[i], context));
+				output.WriteLine(actions[i].Id + "\t" + State(actions[i], Context(actions[i], subject, diagram, null)));
 		}
 
 		/// <summary>Opens a diagram as the IDE's diagram window does and draws it to a PNG file.</summary>
@@ -129,20 +216,32 @@ namespace Elrevia.Stubs.Host
 			return file + ": " + view.DiagramBounds.Width + "x" + view.DiagramBounds.Height;
 		}
 
-		/// <summary>Runs an action as the IDE does when its command is chosen: only when it is enabled.</summary>
-		public static string Run(string actionId, string element)
+		/// <summary>
+		/// Runs an action as the IDE does when its command is chosen: only when it is enabled, on a
+		/// diagram as one undoable command. A link action takes the element it is drawn to (on the
+		/// same diagram) as destination. Says what the action's Apply answered.
+		/// </summary>
+		public static string Run(string actionId, string element, string destination = null)
 		{
 			IAction action = ActionsAccess.ActionRegistry.GetAction(actionId);
 			if (action == null)
 				return "unknown action " + actionId;
-			IActionContext context = Context(element);
+			ReferenceCollection diagram, destinationDiagram = null;
+			Element to = destination == null ? null : Subject(destination, out destinationDiagram);
+			Element subject = Subject(element, out diagram);
+			if (to != null && destinationDiagram != diagram)
+				throw new ArgumentException(destination + " is not on the diagram of " + element);
+			IActionContext context = Context(action, subject, diagram, to);
 			string state = State(action, context);
 			if (state != "enabled")
 				return actionId + ": " + state;
-			if (action.Apply(context))
+			bool applied;
+			if (diagram != null)
+				applied = ActionsUtil.ExecuteUndoableAction(action, context);
+			else if (applied = action.Apply(context))
 				action.PostApply(context);
 			Element created = context.GetParameter("$created") as Element;
-			return actionId + ": done" + (created == null ? "" : " (" + ModelAccess.QualifiedName(created) + ")");
+			return actionId + ": " + (applied ? "done" : "Apply answered false") + (created == null ? "" : " (" + ModelAccess.QualifiedName(created) + ")");
 		}
 	}
 }

@@ -1,10 +1,19 @@
+// The program's start (together.exe): plays the IDE's part for the folders of the build, with no IDE.
+// It starts the platform as the Visual Studio package does (HostSession.Start), says the licence's
+// answer, the product's name and id as the IDE's About box asks the package for them, and which
+// plug-ins loaded; then opens a project folder and lists or runs actions, dispatches a main menu id,
+// or draws a diagram to a PNG. Run as a user starts it, it first does the installer's part.
 using System;
+using Microsoft.Win32;
 
 namespace Elrevia.Stubs.Host
 {
 	public static class Program
 	{
-		private const string Usage = "usage: together <project folder> [--actions [element] | --run <action> [element] | --menu <id> [file:offset] | --png <diagram> <file.png>]";
+		private const string Usage = "usage: together <project folder> [--actions [element] | --run <action> [element [destination]] | --menu <id> [file:offset] | --png <diagram> <file.png>]";
+
+		/// <summary>Where the requirements plug-in (017) reads its options; the installer writes its InstallDir there.</summary>
+		private const string CaliberOptionsKey = "Software\\ExampleVendor\\CaliberRM for Together VS .NET\\2.0\\Options";
 
 		[STAThread]
 		public static int Main(string[] args)
@@ -14,10 +23,9 @@ namespace Elrevia.Stubs.Host
 				Console.Error.WriteLine(Usage);
 				return 2;
 			}
+			Install();
 			HostSession.Start();
-			Console.WriteLine("licence: " + (HostSession.LicenseValid ? "valid" : "refused"));
-			foreach (Type plugin in Elrevia.Together.Core.Plugin.PluginManager.PluginTypes)
-				Console.WriteLine("loaded " + plugin.FullName);
+			HostSession.Started(Console.Out);
 			if (HostSession.OpenProject(args[0]) == null)
 				Console.WriteLine("no model support for " + args[0]);
 			try
@@ -25,7 +33,7 @@ namespace Elrevia.Stubs.Host
 				if (args.Length > 1 && args[1] == "--actions")
 					HostSession.ListActions(args.Length > 2 ? args[2] : null, Console.Out);
 				else if (args.Length > 2 && args[1] == "--run")
-					Console.WriteLine(HostSession.Run(args[2], args.Length > 3 ? args[3] : null));
+					Console.WriteLine(HostSession.Run(args[2], args.Length > 3 ? args[3] : null, args.Length > 4 ? args[4] : null));
 				else if (args.Length > 2 && args[1] == "--menu")
 					Console.WriteLine(HostSession.Menu(uint.Parse(args[2]), args.Length > 3 ? args[3] : null));
 				else if (args.Length > 3 && args[1] == "--png")
@@ -46,6 +54,14 @@ namespace Elrevia.Stubs.Host
 				HostSession.CloseProject();
 			}
 			return 0;
+		}
+
+		/// <summary>The installer's part: the folder the program runs from is where the plug-ins' files ship (017's Report).</summary>
+		private static void Install()
+		{
+			using (RegistryKey options = Registry.CurrentUser.CreateSubKey(CaliberOptionsKey))
+				if (options.GetValue("InstallDir") == null)
+					options.SetValue("InstallDir", AppDomain.CurrentDomain.BaseDirectory);
 		}
 	}
 }
