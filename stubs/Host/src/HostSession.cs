@@ -1,7 +1,8 @@
 // The program's start, doing the IDE's part: the package's licence start (015 through 013), the IDE's
 // automation object and service, the IDE core start (009, which starts the platform and loads every
 // plug-in), the package's message panes, a project folder opened as the solution, actions listed and
-// run on model elements or at a caret in a file, and main menu ids dispatched as the package does.
+// run on model elements, on the diagrams that hold them or at a caret in a file, and main menu ids
+// dispatched as the package does.
 using System;
 using System.Collections;
 using System.IO;
