@@ -190,6 +190,9 @@ namespace Elrevia.Together.Tests.Kinds
 			Assert.Equal("supports", supports.getEntityProperty("@stereotype"));
 			IDiagramElement dependency = Link("$create_dependency_link", subsystem, component);
 			Assert.Null(Link("$create_supports_link", iface, component));
+			Link rerouted = (Link)supports.ElementReference.getEntity();
+			Assert.True(rerouted.canSetParticipants(component.ElementReference.getEntity(), iface.ElementReference.getEntity()));
+			Assert.False(rerouted.canSetParticipants(iface.ElementReference.getEntity(), component.ElementReference.getEntity()));
 			Assert.Contains<object>("interface", ((ComboBoxEditor)PropertyManager.GetEditor(Property(component, "@stereotype").Descriptor.EditorId)).Values.Cast<object>());
 			Assert.Throws<InvalidOperationException>(() => Property(component, "@stereotype").Value = "interface");
 			AssertDrawn(component, iface, subsystem, supports, dependency);

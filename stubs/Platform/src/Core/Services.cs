@@ -23,11 +23,6 @@ namespace Elrevia.Together.OpenAPI3.ServiceProvider
 		{
 			lock (m_services) m_services[serviceType] = service;
 		}
-
-		public void RemoveService(Type serviceType)
-		{
-			lock (m_services) m_services.Remove(serviceType);
-		}
 	}
 }
 

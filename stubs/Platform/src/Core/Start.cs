@@ -82,10 +82,6 @@ namespace Elrevia.Together.Core
 	/// <summary>The platform's normal start: resources, actions, then every plug-in loaded (OnLoad).</summary>
 	public partial class TogetherCore
 	{
-		private static readonly ArrayList s_plugins = new ArrayList();
-
-		public static IList Plugins { get { return ArrayList.ReadOnly(s_plugins); } }
-
 		/// <summary>Why a plug-in (by type) did not load: the error its OnLoad threw, or that a module plug-in registered no module.</summary>
 		public static readonly Hashtable Failures = new Hashtable();
 
@@ -107,7 +103,6 @@ namespace Elrevia.Together.Core
 				{
 					ITogetherPlugin plugin = (ITogetherPlugin)Activator.CreateInstance(type);
 					plugin.OnLoad();
-					s_plugins.Add(plugin);
 					Elrevia.Together.OpenAPI3.ModuleManager.Basics.BaseModule module = plugin as Elrevia.Together.OpenAPI3.ModuleManager.Basics.BaseModule;
 					if (module != null && Elrevia.Together.OpenAPI3.ModuleManager.ModuleManagerAccess.Manager.FindModule(module.Name) == null)
 						Failures[type] = "registered no module";

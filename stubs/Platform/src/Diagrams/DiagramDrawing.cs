@@ -227,11 +227,6 @@ namespace Elrevia.Together.InternalAPI.Diagram
     public int Mode { get { return mode; } set { mode = value; } }
     public float DpiY { get { return g.DpiY; } }
 
-    public ICollection XorFigures
-    {
-      get { return new ArrayList(xorFigures); }
-    }
-
     public void DrawEllipse(Pen pen, Rectangle r) { g.DrawEllipse(pen, r); }
     public void DrawEllipse(Pen pen, int x, int y, int w, int h) { g.DrawEllipse(pen, x, y, w, h); }
     public void FillEllipse(Brush brush, Rectangle r) { g.FillEllipse(brush, r); }
@@ -347,7 +342,6 @@ namespace Elrevia.Together.InternalAPI.Diagram
     public Size Viewport { get { return viewport; } set { viewport = value; } }
     public Point LastClick { get { return lastClick; } set { lastClick = value; } }
     public Cursor Cursor { get { return cursor; } set { cursor = value; } }
-    public ICollection Highlights { get { return new ArrayList(highlights.Keys); } }
 
     public Point getGraphicsOrigin()
     {

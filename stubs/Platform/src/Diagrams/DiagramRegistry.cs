@@ -43,7 +43,6 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
     public virtual void addOptionSetter(params object[] data) { DiagramRegistry.Add(DiagramRegistry.OptionSetters, data); }
     public virtual void addOptionHandler(params object[] data) { DiagramRegistry.Add(DiagramRegistry.OptionHandlers, data); }
     public virtual void addFilter(params object[] data) { DiagramRegistry.Add(DiagramRegistry.Filters, data); }
-    public virtual void addSorter(params object[] data) { DiagramRegistry.Add(DiagramRegistry.Sorters, data); }
   }
 }
 

@@ -183,9 +183,14 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
   public partial class Link
   {
+    /// <summary>New ends for the link: the LINK performer for its kind and the new source's kind decides, where one is registered.</summary>
     public bool canSetParticipants(Entity source, Entity destination)
     {
-      return source != null && destination != null && !source.isDeleted() && !destination.isDeleted();
+      if (source == null || destination == null || source.isDeleted() || destination.isDeleted())
+        return false;
+      Elrevia.Together.ModelBasics.DesignPerformers.DMLinkPerformer performer = PerformerRegistry.Find<Elrevia.Together.ModelBasics.DesignPerformers.DMLinkPerformer>(
+        PerformerCategory.LINK, getUniqueName().getMetaclass(), source.getUniqueName().getMetaclass());
+      return performer == null || performer.CanSetParticipants(this, source, destination);
     }
 
     public void setParticipants(Entity source, Entity destination)

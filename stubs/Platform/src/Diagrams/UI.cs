@@ -289,13 +289,6 @@ namespace Elrevia.Together.InternalAPI.UI.Choosers
         initial.Add(element);
     }
 
-    protected void RemoveFromListBox(PropertyMap element)
-    {
-      foreach (ElementListItem item in new ArrayList(myList.Items))
-        if (item.ModelElement == element)
-          myList.Items.Remove(item);
-    }
-
     public IList AddedItems
     {
       get
