@@ -97,8 +97,8 @@ namespace Elrevia.Together.DiagramClass.ModelPerformers
   {
   }
 
-  /// <summary>Puts an element on a class diagram.</summary>
-  public class DiagramClassReferenceCreatePerformer
+  /// <summary>Puts an element on a class diagram, as the kind it is.</summary>
+  public class DiagramClassReferenceCreatePerformer : Elrevia.Together.ModelBasics.DesignPerformers.ReferenceCreatePerformer
   {
   }
 }
