@@ -49,6 +49,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 	{
 		internal readonly Hashtable m_properties = new Hashtable();
 		internal Entity m_parent;
+		internal Entity m_formerParent;
 		private UniqueName m_name;
 
 		internal Element(string metaclass, int id, string name)
@@ -66,7 +67,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			return m_name;
 		}
 
-		public Entity getParent() { return m_parent; }
+		/// <summary>The parent; a deleted element still names the one it was deleted from.</summary>
+		public Entity getParent() { return m_parent ?? m_formerParent; }
 
 		public string getName() { return getPropertyValue("$name"); }
 
@@ -74,7 +76,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 		/// <summary>
 		/// A property as the PROPERTY performer registered for it reads it, else the stored value;
-		/// "$registrationClass" names the element's kind ("rc:" + metaclass), "$metaclass" the kind.
+		/// "$registrationClass" names the element's kind ("rc:" + metaclass), "$metaclass" the kind,
+		/// "$language" (unless stored) the language of the element's project.
 		/// </summary>
 		public string getPropertyValue(string key)
 		{
@@ -82,6 +85,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				return "rc:" + getUniqueName_Metaclass();
 			if (key == "$metaclass")
 				return getUniqueName_Metaclass();
+			if (key == "$language" && !m_properties.ContainsKey(key))
+				return Language;
 			IPropertyRules performer = Performer<IPropertyRules>(key);
 			if (performer == null || !PerformerRegistry.Enter(this, key))
 				return m_properties[key] as string;
@@ -139,12 +144,20 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			}
 		}
 
-		/// <summary>The PROPERTY performer for a property of this element; references keep their own properties.</summary>
+		/// <summary>
+		/// The PROPERTY performer for a property of this element; for a reference on a diagram the
+		/// REFERENCE_PROPERTY performer for the property, the reference's kind, its parent reference's
+		/// kind and the diagram's kind.
+		/// </summary>
 		internal T Performer<T>(string key) where T : class
 		{
-			if (this is Reference && !(this is ReferenceCollection))
-				return null;
-			return PerformerRegistry.Find<T>(PerformerCategory.PROPERTY, PerformerRegistry.PropertyKeys(this, key));
+			Reference r = this as Reference;
+			if (r == null || r is ReferenceCollection)
+				return PerformerRegistry.Find<T>(PerformerCategory.PROPERTY, PerformerRegistry.PropertyKeys(this, key));
+			Reference parent = r.getParentReference();
+			ReferenceCollection diagram = r.getReferenceCollection();
+			return diagram == null ? null : PerformerRegistry.Find<T>(PerformerCategory.REFERENCE_PROPERTY, key, getUniqueName_Metaclass(),
+				parent == null ? null : parent.getUniqueName_Metaclass(), diagram.getUniqueName_Metaclass(), Language);
 		}
 
 		/// <summary>The project this element lies in; a reference lies where its diagram does.</summary>
@@ -161,6 +174,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		}
 
 		internal string getUniqueName_Metaclass() { return m_name.getMetaclass(); }
+
+		internal void SetID(int id) { m_name = new UniqueName(m_name.getMetaclass(), id, m_name.getDomain(), m_name.getName()); }
 
 		/// <summary>The language of the project the element lies in ("csharp", "vbnet", ...).</summary>
 		public string Language
@@ -200,8 +215,21 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		internal void RemoveChild(Element child)
 		{
 			m_children.Remove(child);
+			child.m_formerParent = this;
 			child.m_parent = null;
 		}
+	}
+
+	/// <summary>An element holding children (as the performers of its kind list them).</summary>
+	public partial interface Container
+	{
+		EntityEnumeration children();
+	}
+
+	public partial class ModelAccess
+	{
+		/// <summary>The model's children: the open projects.</summary>
+		public EntityEnumeration children() { return new ListEntityEnumeration(m_projects); }
 	}
 
 	public partial class Link : Entity
@@ -268,16 +296,21 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			return int.TryParse(id, out n) ? findElement(n) : null;
 		}
 
-		/// <summary>Finds an element by id, or by its name or dotted path ("Project.Package.Class").</summary>
+		/// <summary>
+		/// Finds an element by id, or by its name or dotted path ("Project.Package.Class"); where a
+		/// diagram shares the name or path of another element (a diagram generated from a method),
+		/// the other element.
+		/// </summary>
 		public Element FindByName(string nameOrPath)
 		{
 			Element byId = findElement(nameOrPath);
 			if (byId != null)
 				return byId;
+			Element found = null;
 			foreach (Element e in m_byId.Values)
-				if (nameOrPath == e.getName() || nameOrPath == QualifiedName(e))
-					return e;
-			return null;
+				if ((found == null || (found is Reference && !(e is Reference))) && (nameOrPath == e.getName() || nameOrPath == QualifiedName(e)))
+					found = e;
+			return found;
 		}
 
 		public static string QualifiedName(Element e)
@@ -348,8 +381,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			return project;
 		}
 
+		/// <summary>Closes the project with the diagrams open on it.</summary>
 		public void CloseProject(Entity project)
 		{
+			Elrevia.Together.InternalAPI.Diagram.DiagramManager.Instance.closeAll();
 			m_projects.Remove(project);
 			Unregister(project);
 		}
@@ -361,7 +396,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>
 		/// Writes the project's model to its folder: one line per element, parents first, then the
 		/// references each diagram shows ("D" marks a diagram, "R" and the entity's id a reference,
-		/// "source:destination" a link).
+		/// "source:destination" a link); a property set to null is written as its key alone.
 		/// </summary>
 		public void SaveProject(Entity project)
 		{
@@ -404,10 +439,15 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			text.Append(e.getUniqueName().getID()).Append('\t').Append(parentId).Append('\t')
 				.Append(e.getUniqueName().getMetaclass()).Append('\t').Append(kind);
 			foreach (DictionaryEntry p in e.m_properties)
-				text.Append('\t').Append(Escape((string)p.Key)).Append('=').Append(Escape((string)p.Value));
+			{
+				text.Append('\t').Append(Escape((string)p.Key));
+				if (p.Value != null)
+					text.Append('=').Append(Escape((string)p.Value));
+			}
 			text.Append('\n');
 		}
 
+		/// <summary>Reads a project's model file; each element keeps the id it was saved with, unless another element holds it.</summary>
 		private void Load(Entity project, string file)
 		{
 			Hashtable ids = new Hashtable();
@@ -415,11 +455,18 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			string[] lines = File.ReadAllLines(file);
 			foreach (string line in lines)
 			{
+				int id;
+				if (int.TryParse(line.Split('\t')[0], out id) && id >= m_nextId)
+					m_nextId = id + 1;
+			}
+			foreach (string line in lines)
+			{
 				string[] f = line.Split('\t');
 				if (f.Length < 4 || (f[3].Length > 0 && f[3] != "D"))
 					continue;
 				Entity parent = (Entity)ids[f[1]] ?? project;
 				Entity e = f[3] == "D" ? createDiagram(parent, f[2]) : CreateEntity(parent, f[2], null);
+				KeepID(e, f[0]);
 				ReadProperties(e, f);
 				ids[f[0]] = e;
 			}
@@ -435,6 +482,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				Link l = CreateLink(f[2], source, destination);
 				if (l.getParent() != ids[f[1]])
 					((Entity)ids[f[1]]).AddChild(l);
+				KeepID(l, f[0]);
 				ReadProperties(l, f);
 				ids[f[0]] = l;
 			}
@@ -449,9 +497,20 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				Reference r = diagram.add(parent == diagram ? null : parent, entity, null);
 				if (r == null)
 					continue;
+				KeepID(r, f[0]);
 				ReadProperties(r, f);
 				ids[f[0]] = r;
 			}
+		}
+
+		private void KeepID(Element e, string saved)
+		{
+			int id;
+			if (!int.TryParse(saved, out id) || m_byId.ContainsKey(id))
+				return;
+			m_byId.Remove(e.getUniqueName().getID());
+			e.SetID(id);
+			Register(e);
 		}
 
 		private static void ReadProperties(Element e, string[] f)
@@ -461,6 +520,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				int eq = f[i].IndexOf('=');
 				if (eq > 0)
 					e.m_properties[Unescape(f[i].Substring(0, eq))] = Unescape(f[i].Substring(eq + 1));
+				else if (f[i].Length > 0)
+					e.m_properties[Unescape(f[i])] = null;
 			}
 		}
 
@@ -492,6 +553,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		private void Unregister(Entity e)
 		{
 			m_byId.Remove(e.getUniqueName().getID());
+			if (e is ReferenceCollection)
+				foreach (Reference r in ((ReferenceCollection)e).m_allRefs)
+					m_byId.Remove(r.getUniqueName().getID());
 			foreach (Element child in e.m_children)
 				if (child is Entity) Unregister((Entity)child); else m_byId.Remove(child.getUniqueName().getID());
 		}
