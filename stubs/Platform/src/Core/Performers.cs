@@ -69,19 +69,35 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
 		/// <summary>Every performer registered for the category and keys, first registered first.</summary>
 		public static IList FindAll(PerformerCategory category, params object[] keys)
 		{
+			return FindAll(category, keys, null);
+		}
+
+		private static IList FindAll(PerformerCategory category, object[] keys, IList specificity)
+		{
 			ArrayList all = new ArrayList();
 			foreach (Elrevia.Together.OpenAPI3.ModuleManager.Basics.ModelExtensionProvider provider in Elrevia.Together.OpenAPI3.ModuleManager.ModuleManagerAccess.Manager.GetExtensionProviders("Module.ExtType.Model"))
-				provider.FindAll(category, keys, all);
+				provider.FindAll(category, keys, all, specificity);
 			return all;
 		}
 
-		/// <summary>The first performer of the kind the caller works with.</summary>
+		/// <summary>
+		/// The performer of the kind the caller works with registered for the most of the keys (one
+		/// registered for a property before one for any property of the kind); the first registered
+		/// of those.
+		/// </summary>
 		public static T Find<T>(PerformerCategory category, params object[] keys) where T : class
 		{
-			foreach (object performer in FindAll(category, keys))
-				if (performer is T)
-					return (T)performer;
-			return null;
+			ArrayList specificity = new ArrayList();
+			IList all = FindAll(category, keys, specificity);
+			T found = null;
+			int best = -1;
+			for (int i = 0; i < all.Count; i++)
+				if (all[i] is T && (int)specificity[i] > best)
+				{
+					found = (T)all[i];
+					best = (int)specificity[i];
+				}
+			return found;
 		}
 
 		/// <summary>The element and key a performer is working on: the model answers them plainly meanwhile.</summary>
@@ -121,7 +137,8 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 {
 	public partial class ModelExtensionProvider
 	{
-		internal void FindAll(Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory category, object[] keys, IList into)
+		/// <summary>The performers registered for the category and keys; with each, into specificity, how many keys it was registered for.</summary>
+		internal void FindAll(Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory category, object[] keys, IList into, IList specificity)
 		{
 			foreach (object[] entry in m_entries)
 			{
@@ -129,10 +146,17 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 				if (!category.Equals(entry[0]) || registered.Length > keys.Length)
 					continue;
 				bool match = true;
+				int given = 0;
 				for (int i = 0; i < registered.Length && match; i++)
+				{
 					match = registered[i] == null || registered[i].Equals(keys[i]);
-				if (match)
-					into.Add(entry[2]);
+					given += registered[i] == null ? 0 : 1;
+				}
+				if (!match)
+					continue;
+				into.Add(entry[2]);
+				if (specificity != null)
+					specificity.Add(given);
 			}
 		}
 	}
