@@ -1,6 +1,6 @@
 // Stands in for the platform's hyperlink manager (Elrevia.Together.HyperLinks): links from model
-// elements to other elements (e.g. from a method to the sequence diagram made from it), kept in memory.
-using System.Collections;
+// elements to other elements (e.g. from a method to the sequence diagram made from it), kept in the
+// element's "@url" property (one URL a line), so they are saved with the model.
 using Elrevia.Together.OpenAPI3.Model.Elements;
 
 namespace Elrevia.Together.HyperLinks
@@ -18,8 +18,6 @@ namespace Elrevia.Together.HyperLinks
 
     public partial class HyperlinkManager
     {
-        private readonly Hashtable links = new Hashtable();
-
         /// <summary>An URL naming the element by its unique name; null for no element.</summary>
         public IUrlItem CreateUrlItem(Element target)
         {
@@ -30,16 +28,11 @@ namespace Elrevia.Together.HyperLinks
 
         public void AddHyperlink(Element source, string url)
         {
-            ArrayList urls = (ArrayList)links[source];
+            string urls = source.getPropertyValue("@url");
             if (urls == null)
-                links[source] = urls = new ArrayList();
-            if (!urls.Contains(url))
-                urls.Add(url);
-        }
-
-        public IList GetHyperlinks(Element source)
-        {
-            return (IList)links[source] ?? new ArrayList();
+                source.setPropertyValue("@url", url);
+            else if (System.Array.IndexOf(urls.Split('\n'), url) < 0)
+                source.setPropertyValue("@url", urls + "\n" + url);
         }
     }
 
