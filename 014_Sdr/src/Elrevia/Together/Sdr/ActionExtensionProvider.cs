@@ -1,4 +1,5 @@
 using System.Collections;
+using Elrevia.Together.InternalAPI.License;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Model.Elements;
@@ -27,6 +28,15 @@ namespace Elrevia.Together.Sdr {
             return new AbstractAction.ActionInitializer(id, descriptor);
         }
 
+        /// <summary>
+        /// The licence allows the sequence-diagram round trip and interaction diagrams, as every
+        /// other diagram is created only where the licence allows its kind.
+        /// </summary>
+        internal static bool Licensed() {
+            return LicenseManagerAccess.LicenseManager.IsFeatureAllowed("license.SequenceDRoundtrip")
+                && LicenseManagerAccess.LicenseManager.IsDiagramAllowed("Interaction Diagram");
+        }
+
         internal static IList Subjects(IActionContext context) {
             ArrayList subjects = new ArrayList();
             IElementEnumerator elements = context.GetSubjects();
@@ -41,7 +51,7 @@ namespace Elrevia.Together.Sdr {
             }
 
             public override bool CanApply(IActionContext context) {
-                return context.Subject is Entity;
+                return Licensed() && context.Subject is Entity;
             }
 
             public override bool Apply(IActionContext context) {
@@ -54,7 +64,7 @@ namespace Elrevia.Together.Sdr {
             }
 
             public override bool CanApply(IActionContext context) {
-                return context.Diagram != null && context.SubjectCount > 0;
+                return Licensed() && context.Diagram != null && context.SubjectCount > 0;
             }
 
             public override bool Apply(IActionContext context) {
