@@ -148,8 +148,8 @@ class ExpertDialog : Form
     // match.
     if (totalWidth != availableWidth)
     {
-      // Starts as the pixel gap to fill and is reduced by each truncated column width.
-      int remainder = (int) (availableWidth - totalWidth);
+      // Starts as the width to fill and is reduced by each truncated column width.
+      int remainder = (int) availableWidth;
       double scale = availableWidth / totalWidth;
       int index = 0;
       foreach (DataGridColumnStyle column in tableStyle.GridColumnStyles)
