@@ -206,6 +206,9 @@ internal class MessageProcessor : ProcessingEventVisitor
 		if (message == null)
 			return null;
 		message.Operation = call.getOperation();
+		// A default constructor has no method: the message shows it by name.
+		if (call.getOperation() == null)
+			message.OperationName = call.getOperationNamePresentable();
 		message.Parameters = call.GetParameters();
 		message.Return = call.GetReturnValue();
 		message.Creation = call.isCreation();

@@ -256,7 +256,8 @@ internal class ProcessingEventBuilder
 		if (lValueName != null)
 			context.GetContext().putVariable(target);
 		MessageCall message;
-		if (created is SciMethod)
+		// A constructor the sources do not spell out has no method in the model: the default constructor.
+		if (created is SciMethod && created.Positions != null)
 			message = new MessageCall(expression, (SciMethod)created, MethodContext((SciMethod)created), target);
 		else
 			message = new DefaultConstructorEvent(expression, target);
