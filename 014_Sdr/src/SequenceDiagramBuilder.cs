@@ -370,7 +370,7 @@ class SequenceDiagramBuilder
   /// </summary>
   private int GetNextDiagramIndex(Entity container, string baseName)
   {
-    EntityEnumeration children = ((Container) container).childEntities();
+    EntityEnumeration children = ((Container) container).children();
     int maxIndex = -1;
     while (children.hasMoreElements())
     {
