@@ -71,13 +71,25 @@ namespace Elrevia.Together.InternalAPI.Diagram
       return diagram;
     }
 
-    /// <summary>A diagram whose kind and view type have a layout factory is laid out by it.</summary>
+    /// <summary>
+    /// A diagram whose kind and view type have a layout factory is laid out by it; the layout
+    /// places the ends of the links itself meanwhile.
+    /// </summary>
     private static void layoutAll(DiagramService diagram)
     {
       IDiagramLayoutFactory factory = DiagramRegistry.Find(Elrevia.Together.OpenAPI3.ModuleManager.Basics.DiagramExtensionProvider.LayoutFactories,
         diagram.DiagramMetaclass, diagram.DiagramReference.getPropertyValue("ViewType")) as IDiagramLayoutFactory;
-      if (factory != null)
+      if (factory == null)
+        return;
+      diagram.connecting = true;
+      try
+      {
         factory.createDiagramLayout(diagram).layoutAll();
+      }
+      finally
+      {
+        diagram.connecting = false;
+      }
     }
 
     private void applyOptionSetters(DiagramService diagram)

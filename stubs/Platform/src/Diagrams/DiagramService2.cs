@@ -270,7 +270,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
       connect(link.LinkShape, null);
     }
 
-    private bool connecting;
+    internal bool connecting;
 
     private void participantChanged(IShape shape, int category)
     {
