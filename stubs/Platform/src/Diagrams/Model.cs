@@ -236,12 +236,29 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
     public virtual Element Source
     {
-      get { Link l = getEntity() as Link; return l == null || l.Source == null ? null : (Element)m_collection.findReference(l.Source.getUniqueName().getID()); }
+      get { Entity source, destination; return Ends(out source, out destination) && source != null ? (Element)m_collection.findReference(source.getUniqueName().getID()) : null; }
     }
 
     public virtual Element Destination
     {
-      get { Link l = getEntity() as Link; return l == null || l.Destination == null ? null : (Element)m_collection.findReference(l.Destination.getUniqueName().getID()); }
+      get { Entity source, destination; return Ends(out source, out destination) && destination != null ? (Element)m_collection.findReference(destination.getUniqueName().getID()) : null; }
+    }
+
+    /// <summary>The entities a link's ends show as on this diagram, as the link's reference updater resolves them.</summary>
+    private bool Ends(out Entity source, out Entity destination)
+    {
+      Link l = getEntity() as Link;
+      source = l == null ? null : l.Source;
+      destination = l == null ? null : l.Destination;
+      if (source == null || destination == null)
+        return l != null;
+      Elrevia.Together.ModelBasics.BasicUpdaters.LinkReferenceUpdater updater = Elrevia.Together.InternalAPI.Diagram.DiagramRegistry.Find(
+        Elrevia.Together.OpenAPI3.ModuleManager.Basics.ModelExtensionProvider.m_referenceUpdaters, l.getUniqueName().getMetaclass(),
+        source.getUniqueName().getMetaclass(), destination.getUniqueName().getMetaclass(), m_collection.getUniqueName().getMetaclass())
+        as Elrevia.Together.ModelBasics.BasicUpdaters.LinkReferenceUpdater;
+      if (updater != null)
+        updater.resolveParticipantReferenceEntities(l, m_collection, ref source, ref destination);
+      return true;
     }
 
     public virtual ReferenceEnumeration references() { return new ReferenceList(m_childRefs); }
