@@ -27,7 +27,8 @@ namespace Elrevia.Together.Tests.Interaction
 				"namespace Demo\n{\n\tpublic class Calc\n\t{\n\t\tprivate Adder adder = new Adder();\n" +
 				"\t\tpublic int Run(int n)\n\t\t{\n\t\t\tint total = 0;\n\t\t\tfor (int i = 0; i < n; i++)\n\t\t\t{\n" +
 				"\t\t\t\tif (i % 2 == 0)\n\t\t\t\t\ttotal = adder.Add(total, i);\n\t\t\t\telse\n\t\t\t\t\tLog(total);\n\t\t\t}\n" +
-				"\t\t\treturn total;\n\t\t}\n\t\tprivate void Log(int v) { }\n\t}\n" +
+				"\t\t\treturn total;\n\t\t}\n\t\tprivate void Log(int v) { }\n" +
+				"\t\tpublic int Make()\n\t\t{\n\t\t\tAdder made = new Adder();\n\t\t\treturn made.Add(1, 2);\n\t\t}\n\t}\n" +
 				"\tpublic class Adder\n\t{\n\t\tpublic int Add(int a, int b) { return Check(a) + b; }\n" +
 				"\t\tprivate int Check(int v) { return v; }\n\t}\n}\n");
 			HostSession.Start();
@@ -40,8 +41,11 @@ namespace Elrevia.Together.Tests.Interaction
 			Directory.Delete(m_folder, true);
 		}
 
-		/// <summary>Runs the action, accepting the calls its dialog lists as the user does with OK.</summary>
-		private static bool Accepting(IAction action, IActionContext context)
+		/// <summary>The title and OK button of each dialog accepted.</summary>
+		private readonly System.Collections.ArrayList m_dialogs = new System.Collections.ArrayList();
+
+		/// <summary>Runs the action, accepting what its dialog shows as the user does with OK.</summary>
+		private bool Accepting(IAction action, IActionContext context)
 		{
 			using (Timer timer = new Timer())
 			{
@@ -50,20 +54,26 @@ namespace Elrevia.Together.Tests.Interaction
 				{
 					foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
 						if (form.Modal)
-							((Button)form.Controls.Find("anOkButton", true)[0]).PerformClick();
+						{
+							m_dialogs.Add(form.Text + "|" + ((Button)form.AcceptButton).Text);
+							((Button)form.AcceptButton).PerformClick();
+						}
 				};
 				timer.Start();
 				return action.Apply(context);
 			}
 		}
 
-		private ReferenceCollection Generate(string method)
+		/// <summary>The diagram generated from the method, past the licence check of the action's CanApply.</summary>
+		private ReferenceCollection Generate(string method, string name = null)
 		{
 			IActionContext context = HostSession.Context(Path.GetFileName(m_folder) + ".Demo." + method);
-			Assert.True(Accepting(ActionsAccess.ActionRegistry.GetAction("Sdr.GenerateSequenceDiagram"), context));
+			IAction action = ActionsAccess.ActionRegistry.GetAction("Sdr.GenerateSequenceDiagram");
+			Assert.False(action.CanApply(context));
+			Assert.True(Accepting(action, context));
 			ReferenceCollection diagram = null;
 			foreach (ReferenceCollection d in ModelAccess.getInstance().Diagrams)
-				if (d.getName() == method && d.Project == context.Subject.Project)
+				if (d.getName() == (name ?? method) && d.Project == context.Subject.Project)
 					diagram = d;
 			return diagram;
 		}
@@ -176,13 +186,172 @@ namespace Elrevia.Together.Tests.Interaction
 				Assert.Null(Child(add.Destination, "Message Link", 0));
 				ActionContext context = new ActionContext(ActionUseArea.CANVAS, add);
 				context.Diagram = diagram;
-				Assert.True(Accepting(ActionsAccess.ActionRegistry.GetAction("Sdr.AddCallsToSequenceDiagram"), context));
+				IAction extend = ActionsAccess.ActionRegistry.GetAction("Sdr.AddCallsToSequenceDiagram");
+				Assert.False(extend.CanApply(context));
+				Assert.True(Accepting(extend, context));
 				Assert.Equal("Check(int):int", Child(add.Destination, "Message Link", 0).getPropertyValue("Operation"));
 			}
 			finally
 			{
 				options.setOption("SDR.MaxCallNestingNum", null);
 			}
+		}
+
+		/// <summary>The dialog lists the calls under its own title and buttons.</summary>
+		[Fact]
+		public void CallListDialogShowsItsTitleAndButtons()
+		{
+			Generate("Calc.Run");
+			Assert.Equal("Generate Sequence Diagram|OK", m_dialogs[0]);
+		}
+
+		private static Entity Message(Entity activation, int index)
+		{
+			return Child(activation, "Message Link", index);
+		}
+
+		/// <summary>
+		/// Calc.Make, which makes an Adder with its default constructor and calls it, kept in the
+		/// model file: in a later run the diagram, its elements and their ids are there, a property
+		/// set to null is still null, Make links to its diagram and the diagram's first message is
+		/// bound to Make. Drawn then, the creation arrow runs level from Calc's bar to the head of
+		/// the made object, which stands lower than the others, and the call that follows runs from
+		/// Calc's bar to the next bar on Adder's lifeline; the messages are numbered.
+		/// </summary>
+		[Fact]
+		public void GeneratedDiagramIsKeptAndDrawnInALaterRun()
+		{
+			ReferenceCollection diagram = Generate("Calc.Make");
+			Entity calc = Child(diagram, "Object", 1), made = Child(diagram, "Object", 2);
+			Entity body = Child(calc, "Activation", 0);
+			int[] ids = { diagram.getUniqueName().getID(), calc.getUniqueName().getID(), made.getUniqueName().getID(),
+				Message(body, 0).getUniqueName().getID(), Message(body, 1).getUniqueName().getID() };
+			Entity first = Message(Child(Child(diagram, "Object", 0), "Activation", 0), 0);
+			first.setPropertyValue("Ref_Chain_Number", null);
+
+			HostSession.CloseProject();
+			HostSession.OpenProject(m_folder);
+
+			diagram = (ReferenceCollection)ModelAccess.getInstance().findElement(ids[0]);
+			Assert.Equal("Calc.Make", diagram.getName());
+			calc = (Entity)ModelAccess.getInstance().findElement(ids[1]);
+			made = (Entity)ModelAccess.getInstance().findElement(ids[2]);
+			Link create = (Link)ModelAccess.getInstance().findElement(ids[3]), add = (Link)ModelAccess.getInstance().findElement(ids[4]);
+			Assert.Same(made, create.Destination.getParent());
+			Assert.Same(made, add.Destination.getParent());
+			first = Message(Child(Child(diagram, "Object", 0), "Activation", 0), 0);
+			Assert.True(first.hasProperty("Ref_Chain_Number"));
+			Assert.Null(first.getPropertyValue("Ref_Chain_Number"));
+			Entity make = (Entity)ModelAccess.getInstance().FindByName(Path.GetFileName(m_folder) + ".Demo.Calc.Make");
+			Assert.Same(make, ((Link)Child(first, "Dependency Link", 0)).Destination);
+			Assert.Equal("element://" + diagram.getUniqueName().getUin(), make.getPropertyValue("@url"));
+			Assert.Equal("'<<create>>'", create.getPropertyValue("Operation"));
+
+			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(ids[0]);
+			Assert.Equal(new string[] { "1.1", "1.2" }, new string[] {
+				diagram.findReference(ids[3]).getPropertyValue("SequenceNumber"), diagram.findReference(ids[4]).getPropertyValue("SequenceNumber") });
+			Rectangle caller = Shape(view, diagram, calc).DisplayBox, head = Shape(view, diagram, made).DisplayBox;
+			Rectangle bar = Shape(view, diagram, create.Source).DisplayBox;
+			ILinkShape arrow = (ILinkShape)Shape(view, diagram, create), call = (ILinkShape)Shape(view, diagram, add);
+			Assert.True(head.Top > caller.Top);
+			Assert.Equal(new Point[] { new Point(bar.Left + ActivationShape.minWidth, arrow.SourcePoint.Y), new Point(head.Left, arrow.SourcePoint.Y) },
+				new Point[] { arrow.SourcePoint, arrow.DestinationPoint });
+			Assert.InRange(arrow.SourcePoint.Y, head.Top, head.Bottom);
+			Rectangle to = Shape(view, diagram, add.Destination).DisplayBox;
+			Assert.Equal(new Point[] { new Point(bar.Left + ActivationShape.minWidth, to.Top), new Point(to.Left, to.Top) },
+				new Point[] { call.SourcePoint, call.DestinationPoint });
+		}
+
+		/// <summary>
+		/// A method generated from twice: the second diagram, named after the first with "(1)",
+		/// comes from the method although the first diagram has the method's dotted path.
+		/// </summary>
+		[Fact]
+		public void GeneratingTwiceNumbersTheSecondDiagram()
+		{
+			ReferenceCollection first = Generate("Calc.Run");
+			Assert.Equal(ModelAccess.QualifiedName(first), Path.GetFileName(m_folder) + ".Demo.Calc.Run");
+			ReferenceCollection second = Generate("Calc.Run", "Calc.Run(1)");
+			Assert.NotNull(second);
+			Assert.Equal("Run", Target(Message(Child(Child(second, "Object", 0), "Activation", 0), 0)));
+		}
+
+		/// <summary>
+		/// Calc.Run shown as a collaboration diagram, then drawn in a later run and laid out: the objects stand apart, and each
+		/// message shows its sequence number beside the link between its objects.
+		/// </summary>
+		[Fact]
+		public void GeneratedDiagramShownAsCollaborationNumbersItsMessages()
+		{
+			ReferenceCollection diagram = Generate("Calc.Run");
+			DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+			Assert.True(ActionsUtil.ExecuteUndoableAction(ActionsAccess.ActionRegistry.GetAction("$diagram.interaction.show_as_collaboration"),
+				new ActionContext(ActionUseArea.MainMenu, diagram)));
+			HostSession.CloseProject();
+			HostSession.OpenProject(m_folder);
+			diagram = (ReferenceCollection)ModelAccess.getInstance().findElement(diagram.getUniqueName().getID());
+			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+			ActionContext context = new ActionContext(ActionUseArea.MainMenu, diagram);
+			context.Diagram = diagram;
+			ActionsUtil.ExecuteUndoableAction(ActionsAccess.ActionRegistry.GetAction("$do_full_layout"), context);
+
+			Rectangle[] objects = new Rectangle[3];
+			for (int i = 0; i < 3; i++)
+			{
+				objects[i] = Shape(view, diagram, Child(diagram, "Object", i)).DisplayBox;
+				for (int j = 0; j < i; j++)
+					Assert.False(objects[i].IntersectsWith(objects[j]), objects[i] + " " + objects[j]);
+			}
+			Entity loop = Child(Child(Child(diagram, "Object", 1), "Activation", 0), "Conditional Block", 0);
+			Entity[] messages = { Message(Child(Child(diagram, "Object", 0), "Activation", 0), 0),
+				Message(Child(loop, "Conditional Block", 0), 0), Message(Child(loop, "Conditional Block", 1), 0) };
+			string[] numbers = { "1:", "1.1:", "1.2:" };
+			for (int i = 0; i < 3; i++)
+			{
+				Elrevia.Together.DiagramBasics.Shapes.Node.ContainerNodeShape shape = (Elrevia.Together.DiagramBasics.Shapes.Node.ContainerNodeShape)Shape(view, diagram, messages[i]);
+				string label = null;
+				foreach (IShape part in shape.Shapes)
+					label = part is ITextShape ? ((ITextShape)part).Text : label;
+				Assert.StartsWith(numbers[i], label);
+				Rectangle between = Rectangle.Union(Shape(view, diagram, ((Link)messages[i]).Source.getParent()).DisplayBox,
+					Shape(view, diagram, ((Link)messages[i]).Destination.getParent()).DisplayBox);
+				between.Inflate(60, 60);
+				Rectangle box = shape.DisplayBox;
+				Assert.True(between.Contains(box.Left + box.Width / 2, box.Top + box.Height / 2), label + " " + box + " " + between);
+			}
+		}
+
+		/// <summary>
+		/// On the open diagram: a statement block of the kind chosen in its dialog is made in Calc's
+		/// activation; a class made for Calc's object is what the object instantiates; and the
+		/// condition of the for block opens for editing.
+		/// </summary>
+		[Fact]
+		public void StatementBlockClassForObjectAndConditionEditRunOnTheOpenDiagram()
+		{
+			ReferenceCollection diagram = Generate("Calc.Run");
+			DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+			Entity calc = Child(diagram, "Object", 1), body = Child(calc, "Activation", 0);
+			Entity loop = Child(body, "Conditional Block", 0);
+
+			ActionContext context = new ActionContext(ActionUseArea.Diagram, body);
+			context.Diagram = diagram;
+			context.Template = ModelAccess.getInstance().createReferenceCollectionTemplate();
+			context.SetParameter("$bounds", new Rectangle(300, 400, 80, 40));
+			Assert.True(Accepting(ActionsAccess.ActionRegistry.GetAction("$create_statement_block"), context));
+			Assert.Equal("Statement Block|OK", m_dialogs[1]);
+			Entity block = Child(body, "Conditional Block", 1);
+			Assert.Equal("if", block.getPropertyValue("StatementType"));
+
+			context = new ActionContext(ActionUseArea.MainMenu, calc);
+			context.Diagram = diagram;
+			Assert.True(ActionsUtil.ExecuteUndoableAction(ActionsAccess.ActionRegistry.GetAction("$create_class_for_object"), context));
+			Entity made = (Entity)ModelAccess.getInstance().FindByName(Path.GetFileName(m_folder) + "." + calc.getPropertyValue("Instantiates"));
+			Assert.Equal("Class", made.getUniqueName().getMetaclass());
+
+			context = new ActionContext(ActionUseArea.MainMenu, loop);
+			context.Diagram = diagram;
+			Assert.True(ActionsUtil.ExecuteUndoableAction(ActionsAccess.ActionRegistry.GetAction("$diagram.interaction.edit_contidion"), context));
 		}
 	}
 }
