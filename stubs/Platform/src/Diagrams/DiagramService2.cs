@@ -303,7 +303,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
         }
     }
 
-    private bool connecting;
+    internal bool connecting;
 
     private void participantChanged(IShape shape, int category)
     {
