@@ -104,8 +104,6 @@ namespace Elrevia.Together.OpenAPI3.Inspector.Basics
       this.editable = editable;
     }
 
-    public bool Editable { get { return editable; } }
-
     public override IPropertyValueConverter Converter { get { return converter; } }
 
     public ICollection Values { get { return converter.values; } }
@@ -264,11 +262,6 @@ namespace Elrevia.Together.OpenAPI3.Inspector.PropertyManagerAccess
     public static IPropertyDescriptor GetPropertyFactory(string id)
     {
       return id == null ? null : factories[id] as IPropertyDescriptor;
-    }
-
-    public static Category GetCategory(string id)
-    {
-      return id == null ? null : categories[id] as Category;
     }
 
     /// <summary>

@@ -670,7 +670,6 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 		/// <summary>The name of the module group the provider belongs to.</summary>
 		public string Group { get; private set; }
 		public void AddActionGroup(ActionGroup group) { m_groups.Add(group); }
-		public IList ActionGroups { get { return m_groups; } }
 	}
 }
 

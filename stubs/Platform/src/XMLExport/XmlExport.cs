@@ -45,7 +45,6 @@ namespace Elrevia.Together.XMLExport
 		public bool getExportProtectedMembers() { return m_protected; }
 		public bool getExportPrivateMembers() { return m_private; }
 		public bool getExportPackageLocalMembers() { return m_packageLocal; }
-		public bool getExportSubpackages() { return m_subpackages; }
 
 		/// <summary>Whether the entity's visibility is exported; an entity without a known visibility is.</summary>
 		public bool isSatisfyOptions(Entity entity)
