@@ -31,6 +31,12 @@ namespace Elrevia.Together.Tests.Interaction
 				"\t\tpublic int Make()\n\t\t{\n\t\t\tAdder made = new Adder();\n\t\t\treturn made.Add(1, 2);\n\t\t}\n\t}\n" +
 				"\tpublic class Adder\n\t{\n\t\tpublic int Add(int a, int b) { return Check(a) + b; }\n" +
 				"\t\tprivate int Check(int v) { return v; }\n\t}\n}\n");
+			File.WriteAllText(Path.Combine(m_folder, "Shop.cs"),
+				"namespace Demo\n{\n\tpublic class Order\n\t{\n\t\tpublic Order() { }\n\t\tpublic void Add(int n) { }\n\t}\n" +
+				"\tpublic class Inventory\n\t{\n\t\tpublic bool Has(int n) { return n > 0; }\n\t}\n" +
+				"\tpublic class OrderService\n\t{\n\t\tprivate Inventory inventory = new Inventory();\n\t\tpublic Order Place(int n)\n\t\t{\n" +
+				"\t\t\tOrder o = new Order();\n\t\t\tif (inventory.Has(n))\n\t\t\t\to.Add(n);\n" +
+				"\t\t\tfor (int i = 0; i < n; i++)\n\t\t\t\to.Add(i);\n\t\t\treturn o;\n\t\t}\n\t}\n}\n");
 			HostSession.Start();
 			HostSession.OpenProject(m_folder);
 		}
@@ -277,13 +283,15 @@ namespace Elrevia.Together.Tests.Interaction
 		}
 
 		/// <summary>
-		/// Calc.Run shown as a collaboration diagram, then drawn in a later run and laid out: the objects stand apart, and each
-		/// message shows its sequence number beside the link between its objects.
+		/// OrderService.Place, whose objects take more than a row, shown as a collaboration diagram,
+		/// then drawn in a later run as it is and laid out: the objects stand apart, and each message
+		/// shows its sequence number beside the link between its objects, inside the picture, which
+		/// holds the whole diagram where it lies.
 		/// </summary>
 		[Fact]
 		public void GeneratedDiagramShownAsCollaborationNumbersItsMessages()
 		{
-			ReferenceCollection diagram = Generate("Calc.Run");
+			ReferenceCollection diagram = Generate("OrderService.Place");
 			DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
 			Assert.True(ActionsUtil.ExecuteUndoableAction(ActionsAccess.ActionRegistry.GetAction("$diagram.interaction.show_as_collaboration"),
 				new ActionContext(ActionUseArea.MainMenu, diagram)));
@@ -291,33 +299,54 @@ namespace Elrevia.Together.Tests.Interaction
 			HostSession.OpenProject(m_folder);
 			diagram = (ReferenceCollection)ModelAccess.getInstance().findElement(diagram.getUniqueName().getID());
 			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+			AssertObjectsApartAndMessagesNumbered(view, diagram);
 			ActionContext context = new ActionContext(ActionUseArea.MainMenu, diagram);
 			context.Diagram = diagram;
 			ActionsUtil.ExecuteUndoableAction(ActionsAccess.ActionRegistry.GetAction("$do_full_layout"), context);
+			AssertObjectsApartAndMessagesNumbered(view, diagram);
+		}
 
-			Rectangle[] objects = new Rectangle[3];
-			for (int i = 0; i < 3; i++)
+		/// <summary>The object whose lifeline holds the activation or block.</summary>
+		private static Entity Owner(Element element)
+		{
+			while (element.getUniqueName().getMetaclass() != "Object")
+				element = element.getParent();
+			return (Entity)element;
+		}
+
+		private static void AssertObjectsApartAndMessagesNumbered(IDiagramView view, ReferenceCollection diagram)
+		{
+			Rectangle bounds = view.DiagramBounds;
+			using (Bitmap png = ((DiagramView)view).render())
 			{
-				objects[i] = Shape(view, diagram, Child(diagram, "Object", i)).DisplayBox;
-				for (int j = 0; j < i; j++)
-					Assert.False(objects[i].IntersectsWith(objects[j]), objects[i] + " " + objects[j]);
-			}
-			Entity loop = Child(Child(Child(diagram, "Object", 1), "Activation", 0), "Conditional Block", 0);
-			Entity[] messages = { Message(Child(Child(diagram, "Object", 0), "Activation", 0), 0),
-				Message(Child(loop, "Conditional Block", 0), 0), Message(Child(loop, "Conditional Block", 1), 0) };
-			string[] numbers = { "1:", "1.1:", "1.2:" };
-			for (int i = 0; i < 3; i++)
-			{
-				Elrevia.Together.DiagramBasics.Shapes.Node.ContainerNodeShape shape = (Elrevia.Together.DiagramBasics.Shapes.Node.ContainerNodeShape)Shape(view, diagram, messages[i]);
-				string label = null;
-				foreach (IShape part in shape.Shapes)
-					label = part is ITextShape ? ((ITextShape)part).Text : label;
-				Assert.StartsWith(numbers[i], label);
-				Rectangle between = Rectangle.Union(Shape(view, diagram, ((Link)messages[i]).Source.getParent()).DisplayBox,
-					Shape(view, diagram, ((Link)messages[i]).Destination.getParent()).DisplayBox);
-				between.Inflate(60, 60);
-				Rectangle box = shape.DisplayBox;
-				Assert.True(between.Contains(box.Left + box.Width / 2, box.Top + box.Height / 2), label + " " + box + " " + between);
+				Func<Rectangle, Rectangle> drawn = r => new Rectangle(r.X - bounds.X, r.Y - bounds.Y, r.Width, r.Height);
+				Func<int, int, bool> ink = (x, y) => png.GetPixel(x, y).ToArgb() != Color.White.ToArgb();
+				Rectangle[] objects = new Rectangle[4];
+				for (int i = 0; i < objects.Length; i++)
+				{
+					objects[i] = Shape(view, diagram, Child(diagram, "Object", i)).DisplayBox;
+					for (int j = 0; j < i; j++)
+						Assert.False(objects[i].IntersectsWith(objects[j]), objects[i] + " " + objects[j]);
+					Rectangle box = drawn(objects[i]);
+					for (int x = box.Left + 1; i > 0 && x < box.Right - 1; x++)
+						Assert.True(ink(x, box.Top), objects[i] + " " + bounds);
+				}
+				Entity body = Child(Child(diagram, "Object", 1), "Activation", 0);
+				Entity[] messages = { Message(Child(Child(diagram, "Object", 0), "Activation", 0), 0), Message(body, 0), Message(body, 1),
+					Message(Child(body, "Conditional Block", 0), 0), Message(Child(body, "Conditional Block", 1), 0) };
+				for (int i = 0; i < messages.Length; i++)
+				{
+					Elrevia.Together.DiagramBasics.Shapes.Node.ContainerNodeShape shape = (Elrevia.Together.DiagramBasics.Shapes.Node.ContainerNodeShape)Shape(view, diagram, messages[i]);
+					string label = null;
+					foreach (IShape part in shape.Shapes)
+						label = part is ITextShape ? ((ITextShape)part).Text : label;
+					Assert.StartsWith(new string[] { "1:", "1.1:", "1.2:", "1.3:", "1.4:" }[i], label);
+					Rectangle between = Rectangle.Union(Shape(view, diagram, Owner(((Link)messages[i]).Source)).DisplayBox,
+						Shape(view, diagram, Owner(((Link)messages[i]).Destination)).DisplayBox);
+					between.Inflate(60, 60);
+					Assert.True(between.IntersectsWith(shape.DisplayBox), label + " " + shape.DisplayBox + " " + between);
+					Assert.True(new Rectangle(Point.Empty, png.Size).Contains(drawn(shape.DisplayBox)), label + " " + shape.DisplayBox + " " + bounds);
+				}
 			}
 		}
 

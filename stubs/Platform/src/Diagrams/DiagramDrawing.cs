@@ -368,19 +368,21 @@ namespace Elrevia.Together.InternalAPI.Diagram
     public void removeHighlight(IShape shape) { highlights.Remove(shape); }
 
     /// <summary>
-    /// The whole diagram at the current zoom on a white background with a margin.
+    /// The whole diagram, also what lies past its top or left edge, at the current zoom on a white
+    /// background with a margin.
     /// </summary>
     public Bitmap render()
     {
       Rectangle r = DiagramBounds;
-      int width = Math.Max(1, (int)Math.Ceiling((Math.Max(r.Right, 0) + 20) * zoom));
-      int height = Math.Max(1, (int)Math.Ceiling((Math.Max(r.Bottom, 0) + 20) * zoom));
+      int width = Math.Max(1, (int)Math.Ceiling((Math.Max(r.Right, 0) - r.Left + 20) * zoom));
+      int height = Math.Max(1, (int)Math.Ceiling((Math.Max(r.Bottom, 0) - r.Top + 20) * zoom));
       Bitmap bitmap = new Bitmap(width, height);
       using (Graphics g = Graphics.FromImage(bitmap))
       {
         g.Clear(Color.White);
         g.SmoothingMode = SmoothingMode.AntiAlias;
         g.ScaleTransform(zoom, zoom);
+        g.TranslateTransform(-r.Left, -r.Top);
         diagram.RootShape.paint(new DiagramGraphics(g));
       }
       return bitmap;

@@ -73,12 +73,13 @@ namespace Elrevia.Together.InternalAPI.Diagram
 
     /// <summary>
     /// A diagram whose kind and view type have a layout factory is laid out by it; the layout
-    /// places the ends of the links itself meanwhile.
+    /// places the ends of the links itself meanwhile. On any other diagram the nodes the update
+    /// added without a place are put apart.
     /// </summary>
     private static void layoutAll(DiagramService diagram)
     {
-      IDiagramLayoutFactory factory = DiagramRegistry.Find(Elrevia.Together.OpenAPI3.ModuleManager.Basics.DiagramExtensionProvider.LayoutFactories,
-        diagram.DiagramMetaclass, diagram.DiagramReference.getPropertyValue("ViewType")) as IDiagramLayoutFactory;
+      IDiagramLayoutFactory factory = LayoutFactory(diagram);
+      diagram.placeUnplaced();
       if (factory == null)
         return;
       diagram.connecting = true;
@@ -90,6 +91,12 @@ namespace Elrevia.Together.InternalAPI.Diagram
       {
         diagram.connecting = false;
       }
+    }
+
+    internal static IDiagramLayoutFactory LayoutFactory(DiagramService diagram)
+    {
+      return DiagramRegistry.Find(Elrevia.Together.OpenAPI3.ModuleManager.Basics.DiagramExtensionProvider.LayoutFactories,
+        diagram.DiagramMetaclass, diagram.DiagramReference.getPropertyValue("ViewType")) as IDiagramLayoutFactory;
     }
 
     private void applyOptionSetters(DiagramService diagram)

@@ -27,6 +27,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
     private ReferenceCollection reference;
     private Hashtable elements = new Hashtable();
     private ArrayList order = new ArrayList();
+    private ArrayList unplaced = new ArrayList();
     private DiagramNode root;
     private RootShape rootShape;
     private DiagramSelection selection;
@@ -250,20 +251,21 @@ namespace Elrevia.Together.InternalAPI.Diagram
     }
 
     /// <summary>
-    /// A node on the diagram itself that comes without a place of its own (status 2) is put where
-    /// it overlaps no other node. The diagram keeps the ends of a link on the shapes it joins,
-    /// from the time the link is placed and whenever one of them changes: an end its shape has
-    /// left goes back to the border, while the points the link's owner sets stay; a link without
-    /// points of its own runs straight between them.
+    /// A node on the diagram itself that comes without a place of its own (status 2) waits for one
+    /// until its update has added it whole (see placeUnplaced). The diagram keeps the ends of a
+    /// link on the shapes it joins, from the time the link is placed and whenever one of them
+    /// changes: an end its shape has left goes back to the border, while the points the link's
+    /// owner sets stay; a link without points of its own runs straight between them.
     /// </summary>
     public void registerMovableElement(IDiagramElement element, int status)
     {
       ((DiagramElement)element).movableStatus = status;
-      if (status == 2 && element is IDiagramNode && ((DiagramElement)element).container == root)
-        placeApart((IDiagramNode)element);
+      if (status == 2 && element is IDiagramNode && ((DiagramElement)element).container == root && !unplaced.Contains(element))
+        unplaced.Add(element);
       IDiagramLink link = element as IDiagramLink;
       if (link == null || link.LinkShape == null)
         return;
+      placeUnplaced();
       foreach (IShape participant in new IShape[] { link.LinkShape.SourceShape, link.LinkShape.DestinationShape })
         if (participant != null)
         {
@@ -274,8 +276,26 @@ namespace Elrevia.Together.InternalAPI.Diagram
     }
 
     /// <summary>
+    /// A node the update has added with all its parts has laid itself out at its real size: each
+    /// one that came without a place is then put apart from the others, before the first link is
+    /// laid between nodes or when the update is done. A diagram that has a layout of its own is
+    /// laid out by it instead.
+    /// </summary>
+    internal void placeUnplaced()
+    {
+      bool laidOut = DiagramManager.LayoutFactory(this) != null;
+      while (unplaced.Count > 0)
+      {
+        IDiagramNode node = (IDiagramNode)unplaced[0];
+        unplaced.RemoveAt(0);
+        if (!laidOut && elements[node.EntityId] == node)
+          placeApart(node);
+      }
+    }
+
+    /// <summary>
     /// The first place, in rows from the top left, where the node keeps a gap to every other
-    /// visible node on the diagram itself; its bounds are stored there.
+    /// visible node on the diagram itself that has its place; its bounds are stored there.
     /// </summary>
     private void placeApart(IDiagramNode node)
     {
@@ -286,7 +306,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
       Size size = shape.Size.IsEmpty ? shape.getPreferredSize() : shape.Size;
       ArrayList taken = new ArrayList();
       foreach (IDiagramNode other in root.Nodes)
-        if (other != node && other.Shape != null && other.Shape.Visible)
+        if (other != node && !unplaced.Contains(other) && other.Shape != null && other.Shape.Visible)
           taken.Add(Rectangle.Inflate(other.Shape.DisplayBox, gap, gap));
       for (int y = gap; ; y += gap / 2)
         for (int x = gap; x == gap || x + size.Width <= width; x += gap / 2)
@@ -363,6 +383,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
     public void unregisterMovableElement(IDiagramElement element)
     {
       ((DiagramElement)element).movableStatus = -1;
+      unplaced.Remove(element);
     }
 
     /// <summary>
