@@ -376,6 +376,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				Load(project, file);
 			if (language == "csharp")
 				com.tormera.openapi.sci.SciModelAccess.openFolder(folder);
+			else if (language == "vbnet")
+				com.tormera.openapi.sci.SciModelAccess.openVisualBasicFolder(folder);
 			foreach (SourceReader reader in SourceReaders)
 				reader(project, folder);
 			m_changed = false;

@@ -1,5 +1,5 @@
-// Stands in for the platform's reading of a VB.NET project's sources into the model: the project's
-// .vb files opened in the source model (stubs/Sci), then namespaces as packages, modules, classes,
+// Stands in for the platform's reading of a VB.NET project's sources into the model: from the
+// project's .vb files in the source model (stubs/Sci), namespaces as packages, modules, classes,
 // structures, interfaces, enums and delegates, their fields, methods, constructors, properties and
 // events, each with its file and offset. Elements already in the model are kept and updated.
 namespace Elrevia.Together.OpenAPI3.Model.Elements
@@ -21,13 +21,11 @@ namespace Elrevia.Together.OpenAPI3.SCI
 
 	internal static class VBNetModelReader
 	{
-		/// <summary>The folder's .vb files are opened anew each time, so the model follows them once they are written.</summary>
 		internal static void Read(Entity project, string folder)
 		{
-			if (project.Language != "vbnet")
+			com.tormera.openapi.sci.SciProject source = project.Language == "vbnet" ? (com.tormera.openapi.sci.SciProject)SciHelperAccess.SciHelper.FindSciProject(project.getName()) : null;
+			if (source == null)
 				return;
-			com.tormera.openapi.sci.SciModelAccess.openVisualBasicFolder(folder);
-			com.tormera.openapi.sci.SciProject source = (com.tormera.openapi.sci.SciProject)SciHelperAccess.SciHelper.FindSciProject(project.getName());
 			for (java.util.Enumeration files = source.files(); files.hasMoreElements(); )
 				for (java.util.Enumeration classes = ((com.tormera.openapi.sci.SciFile)files.nextElement()).classes(); classes.hasMoreElements(); )
 				{
@@ -47,10 +45,11 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			for (java.util.Enumeration members = type.members(); members.hasMoreElements(); )
 			{
 				com.tormera.openapi.sci.SciElement member = (com.tormera.openapi.sci.SciElement)members.nextElement();
+				string metaclass = MemberKind(member.getKind(), kind);
 				if (member is com.tormera.openapi.sci.SciClass)
 					ReadType(entity, (com.tormera.openapi.sci.SciClass)member);
-				else if (MemberKind(member.getKind(), kind) != null)
-					SciModelReader.Element(entity, MemberKind(member.getKind(), kind), member);
+				else if (metaclass != null)
+					SciModelReader.Element(entity, metaclass, member);
 			}
 		}
 

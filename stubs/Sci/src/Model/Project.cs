@@ -25,9 +25,15 @@ namespace com.tormera.openapi.sci
 		/// <summary>Loads every .cs file under the folder (bin and obj left out) as one project and makes it the current model.</summary>
 		public static SciModel openFolder(string folder)
 		{
+			return openFolder(folder, "*.cs", openFiles);
+		}
+
+		/// <summary>Loads every file of the pattern under the folder (bin and obj left out), in name order, as one project opened by the opener.</summary>
+		internal static SciModel openFolder(string folder, string pattern, System.Func<string, string[], SciModel> open)
+		{
 			List<string> files = new List<string>();
 			folder = Path.GetFullPath(folder).TrimEnd('/', '\\');
-			foreach (string f in Directory.GetFiles(folder, "*.cs", SearchOption.AllDirectories))
+			foreach (string f in Directory.GetFiles(folder, pattern, SearchOption.AllDirectories))
 			{
 				string rel = f.Substring(folder.Length).Replace('\\', '/');
 				if (rel.Contains("/bin/") || rel.Contains("/obj/"))
@@ -37,7 +43,7 @@ namespace com.tormera.openapi.sci
 				files.Add(f);
 			}
 			files.Sort(System.StringComparer.Ordinal);
-			SciModel m = openFiles(Path.GetFileName(folder), files.ToArray());
+			SciModel m = open(Path.GetFileName(folder), files.ToArray());
 			((SciProjectImpl)m.projects().nextElement()).folder = folder;
 			return m;
 		}

@@ -308,19 +308,29 @@ namespace com.tormera.openapi.sci.model
 		}
 
 		/// <summary>
-		/// The declaration is found again in the file as it is now (by its place among its parent's
-		/// children, from the root down) and its body, expression body or ';' is replaced by the block.
+		/// The declaration found again in the text its file has now: by its place among its parent's
+		/// children, from the root down, in the text parsed as the declaration's language.
+		/// </summary>
+		internal static Microsoft.CodeAnalysis.SyntaxNode FindAgain(Microsoft.CodeAnalysis.SyntaxNode declaration, string text)
+		{
+			System.Collections.Generic.List<int> places = new System.Collections.Generic.List<int>();
+			for (Microsoft.CodeAnalysis.SyntaxNode node = declaration; node.Parent != null; node = node.Parent)
+				places.Insert(0, System.Linq.Enumerable.ToList(node.Parent.ChildNodes()).IndexOf(node));
+			Microsoft.CodeAnalysis.SyntaxNode current = declaration.SyntaxTree.WithChangedText(Microsoft.CodeAnalysis.Text.SourceText.From(text)).GetRoot();
+			foreach (int place in places)
+				current = System.Linq.Enumerable.ElementAt(current.ChildNodes(), place);
+			return current;
+		}
+
+		/// <summary>
+		/// The declaration is found again in the file as it is now (FindAgain) and its body,
+		/// expression body or ';' is replaced by the block.
 		/// </summary>
 		internal static void SetBody(SciProjectImpl project, Microsoft.CodeAnalysis.SyntaxNode declaration, string block)
 		{
 			string path = declaration.SyntaxTree.FilePath;
 			string text = System.IO.File.ReadAllText(path);
-			System.Collections.Generic.List<int> places = new System.Collections.Generic.List<int>();
-			for (Microsoft.CodeAnalysis.SyntaxNode node = declaration; node.Parent != null; node = node.Parent)
-				places.Insert(0, System.Linq.Enumerable.ToList(node.Parent.ChildNodes()).IndexOf(node));
-			Microsoft.CodeAnalysis.SyntaxNode current = Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(text).GetRoot();
-			foreach (int place in places)
-				current = System.Linq.Enumerable.ElementAt(current.ChildNodes(), place);
+			Microsoft.CodeAnalysis.SyntaxNode current = FindAgain(declaration, text);
 			Microsoft.CodeAnalysis.SyntaxNode body = null;
 			Microsoft.CodeAnalysis.SyntaxToken semicolon = default(Microsoft.CodeAnalysis.SyntaxToken);
 			Microsoft.CodeAnalysis.CSharp.Syntax.AccessorDeclarationSyntax accessor = current as Microsoft.CodeAnalysis.CSharp.Syntax.AccessorDeclarationSyntax;
@@ -352,7 +362,7 @@ namespace com.tormera.openapi.sci
 		/// <summary>Raised with the project's name once its sources have been read again.</summary>
 		public static event System.Action<string> SourcesChanged;
 
-		/// <summary>Reads the project's source files that are still there and the new ones again, as the current model, and tells whoever listens.</summary>
+		/// <summary>Reads the project's source files that are still there and the new ones again, in the project's language, as the current model, and tells whoever listens.</summary>
 		internal static Elrevia.SCI.SciModel reopen(com.tormera.openapi.sci.model.SciProjectImpl project, params string[] newFiles)
 		{
 			System.Collections.Generic.List<string> paths = new System.Collections.Generic.List<string>();
@@ -364,7 +374,7 @@ namespace com.tormera.openapi.sci
 					paths.Add(path);
 			}
 			paths.AddRange(newFiles);
-			Elrevia.SCI.SciModel reopened = (Elrevia.SCI.SciModel)openFiles(project.getName(), paths.ToArray());
+			Elrevia.SCI.SciModel reopened = (Elrevia.SCI.SciModel)(project.isVisualBasic() ? openVisualBasicFiles(project.getName(), paths.ToArray()) : openFiles(project.getName(), paths.ToArray()));
 			foreach (com.tormera.openapi.sci.model.SciProjectImpl p in SciExpression.list(((SciModel)reopened).projects()))
 				p.folder = project.folder;
 			if (SourcesChanged != null)

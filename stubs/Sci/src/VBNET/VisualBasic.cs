@@ -13,11 +13,7 @@ namespace com.tormera.openapi.sci
 		/// <summary>Loads every .vb file under the folder (bin and obj left out) as one VB.NET project and makes it the current model.</summary>
 		public static SciModel openVisualBasicFolder(string folder)
 		{
-			folder = Path.GetFullPath(folder).TrimEnd('/', '\\');
-			string[] paths = Directory.GetFiles(folder, "*.vb", SearchOption.AllDirectories)
-				.Where(f => { string rel = f.Substring(folder.Length).Replace('\\', '/'); return !rel.Contains("/bin/") && !rel.Contains("/obj/"); })
-				.OrderBy(f => f, System.StringComparer.Ordinal).ToArray();
-			return openVisualBasicFiles(Path.GetFileName(folder), paths);
+			return openFolder(folder, "*.vb", openVisualBasicFiles);
 		}
 
 		internal static SciModel openVisualBasicFiles(string projectName, string[] paths)
@@ -26,14 +22,6 @@ namespace com.tormera.openapi.sci
 			m.addProject(new SciProjectImpl(m, projectName, paths.Select(p => Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(File.ReadAllText(p), path: Path.GetFullPath(p))).ToList()));
 			model = m;
 			return m;
-		}
-
-		/// <summary>Reads the VB.NET project's source files again, as the current model, and tells whoever listens.</summary>
-		internal static void reopenVisualBasic(SciProjectImpl project)
-		{
-			openVisualBasicFiles(project.getName(), project.paths());
-			if (SourcesChanged != null)
-				SourcesChanged(project.getName());
 		}
 	}
 }
@@ -65,9 +53,10 @@ namespace com.tormera.openapi.sci.model
 			}
 		}
 
-		internal string[] paths()
+		/// <summary>Whether the project's sources are VB.NET.</summary>
+		internal bool isVisualBasic()
 		{
-			return fileList.Select(f => f.tree.FilePath).ToArray();
+			return compilation is VisualBasicCompilation;
 		}
 	}
 
@@ -152,16 +141,7 @@ namespace com.tormera.openapi.sci.model
 			SyntaxNode d = declaration(syntax());
 			string path = d.SyntaxTree.FilePath;
 			string text = File.ReadAllText(path);
-			List<int> places = new List<int>();
-			for (SyntaxNode node = d; node.Parent != null; node = node.Parent)
-			{
-				places.Insert(0, node.Parent.ChildNodes().ToList().IndexOf(node));
-			}
-			SyntaxNode current = VisualBasicSyntaxTree.ParseText(text).GetRoot();
-			foreach (int place in places)
-			{
-				current = current.ChildNodes().ElementAt(place);
-			}
+			SyntaxNode current = SciSourceEdit.FindAgain(d, text);
 			SyntaxTokenList tokens = modifiers(current);
 			SyntaxKind keyword = keywordOf(property);
 			if (value && tokens.Count > 0)
@@ -178,7 +158,7 @@ namespace com.tormera.openapi.sci.model
 				text = text.Remove(token.SpanStart, token.FullSpan.End - token.SpanStart);
 			}
 			File.WriteAllText(path, text);
-			SciModelAccess.reopenVisualBasic(project);
+			SciModelAccess.reopen(project);
 			return true;
 		}
 	}
