@@ -103,17 +103,15 @@ namespace Elrevia.Stubs.Host
 			if (subject == null)
 				throw new ArgumentException("No such element: " + element);
 			diagram = subject is Reference ? ((Reference)subject).getReferenceCollection() : DiagramOf(subject as Entity);
-			if (diagram == null)
+			if (diagram != null)
 			{
-				((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.SetSelection(subject.getUniqueName().getID());
-				return subject;
+				IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+				if (!(subject is Reference))
+					subject = diagram.findReference(subject.getUniqueName().getID()) ?? subject;
+				IDiagramElement shown = view.DiagramService.getDiagramElement(subject.getUniqueName().getID());
+				if (shown != null)
+					view.DiagramService.DiagramSelection.setSelection(shown);
 			}
-			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
-			if (!(subject is Reference))
-				subject = diagram.findReference(subject.getUniqueName().getID()) ?? subject;
-			IDiagramElement shown = view.DiagramService.getDiagramElement(subject.getUniqueName().getID());
-			if (shown != null)
-				view.DiagramService.DiagramSelection.setSelection(shown);
 			((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.SetSelection(subject.getUniqueName().getID());
 			return subject;
 		}

@@ -283,6 +283,8 @@ namespace Elrevia.Together.InternalAPI.Diagram
     /// </summary>
     internal void placeUnplaced()
     {
+      if (unplaced.Count == 0)
+        return;
       bool laidOut = DiagramManager.LayoutFactory(this) != null;
       while (unplaced.Count > 0)
       {
