@@ -125,6 +125,17 @@ namespace com.tormera.openapi.sci.model
 			{
 				trees.Add(CSharpSyntaxTree.ParseText(File.ReadAllText(p), path: Path.GetFullPath(p)));
 			}
+			compilation = CSharpCompilation.Create(name, trees, FrameworkReferences(),
+				new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary, allowUnsafe: true));
+			foreach (SyntaxTree t in trees)
+			{
+				addFile(new SciFileImpl(this, t));
+			}
+		}
+
+		/// <summary>The framework assemblies of the running runtime that a project compiles against.</summary>
+		private static List<MetadataReference> FrameworkReferences()
+		{
 			string dir = Path.GetDirectoryName(typeof(object).Assembly.Location);
 			List<MetadataReference> refs = new List<MetadataReference>();
 			foreach (string a in FrameworkAssemblies)
@@ -135,15 +146,15 @@ namespace com.tormera.openapi.sci.model
 					refs.Add(MetadataReference.CreateFromFile(path));
 				}
 			}
-			compilation = CSharpCompilation.Create(name, trees, refs,
-				new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary, allowUnsafe: true));
-			foreach (SyntaxTree t in trees)
-			{
-				SciFileImpl f = new SciFileImpl(this, t);
-				fileList.Add(f);
-				fileByTree[t] = f;
-				nodes[t.GetRoot()] = f;
-			}
+			return refs;
+		}
+
+		/// <summary>A file of the project, found by its tree and by its tree's root.</summary>
+		private void addFile(SciFileImpl f)
+		{
+			fileList.Add(f);
+			fileByTree[f.tree] = f;
+			nodes[f.tree.GetRoot()] = f;
 		}
 
 		internal SciModelImpl getModel()

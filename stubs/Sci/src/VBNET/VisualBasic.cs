@@ -41,15 +41,14 @@ namespace com.tormera.openapi.sci.model
 	public partial class SciProjectImpl
 	{
 		/// <summary>A VB.NET project of the parsed files, against the framework assemblies a C# project gets.</summary>
-		internal SciProjectImpl(SciModelImpl model, string name, List<SyntaxTree> visualBasicTrees) : this(model, name, new string[0])
+		internal SciProjectImpl(SciModelImpl model, string name, List<SyntaxTree> visualBasicTrees)
 		{
-			compilation = VisualBasicCompilation.Create(name, visualBasicTrees, compilation.References, new VisualBasicCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
+			this.model = model;
+			this.name = name;
+			compilation = VisualBasicCompilation.Create(name, visualBasicTrees, FrameworkReferences(), new VisualBasicCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
 			foreach (SyntaxTree t in visualBasicTrees)
 			{
-				SciFileImpl f = new SciVisualBasicFileImpl(this, t);
-				fileList.Add(f);
-				fileByTree[t] = f;
-				nodes[t.GetRoot()] = f;
+				addFile(new SciVisualBasicFileImpl(this, t));
 			}
 		}
 
