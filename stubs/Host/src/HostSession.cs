@@ -45,22 +45,26 @@ namespace Elrevia.Stubs.Host
 		}
 
 		/// <summary>
-		/// What the start says once started: the licence's answer, the product's official name and id
-		/// as the IDE asks the package (015) for its About box, and which plug-ins loaded or why not.
+		/// What the start says once started: the licence's answer, the product's official name as the
+		/// IDE asks the package (015) for its About box, and which plug-ins loaded or why not (a plug-in
+		/// that registered no module while the licence refuses was refused by the licence).
 		/// </summary>
 		public static unsafe void Started(TextWriter output)
 		{
 			output.WriteLine("licence: " + (LicenseValid ? "valid" : "refused"));
-			char* name, id;
+			char* name;
 			Module.InstProdOfficialName(null, &name);
-			Module.InstProdProductID(null, &id);
-			output.WriteLine("product: " + Marshal.PtrToStringBSTR((IntPtr)name) + ", " + Marshal.PtrToStringBSTR((IntPtr)id));
+			output.WriteLine("product: " + Marshal.PtrToStringBSTR((IntPtr)name));
 			Marshal.FreeBSTR((IntPtr)name);
-			Marshal.FreeBSTR((IntPtr)id);
 			foreach (Type plugin in Elrevia.Together.Core.Plugin.PluginManager.PluginTypes)
 			{
 				string failure = Elrevia.Together.Core.TogetherCore.Failures[plugin] as string;
-				output.WriteLine(failure == null ? "loaded " + plugin.FullName : "failed " + plugin.FullName + ": " + failure);
+				if (failure == null)
+					output.WriteLine("loaded " + plugin.FullName);
+				else if (!LicenseValid && failure == "registered no module")
+					output.WriteLine("not started " + plugin.FullName + ": the licence refused it");
+				else
+					output.WriteLine("failed " + plugin.FullName + ": " + failure);
 			}
 		}
 
