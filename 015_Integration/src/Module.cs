@@ -345,14 +345,6 @@ internal partial class Module {
     return S_OK;
   }
 
-  public static unsafe int InstProdProductID(CPackage.XVsInstProd* p, char** pbstrPID) {
-    // The caller owns the returned BSTR: the package's version and build number.
-    Version version = typeof(Module).Assembly.GetName().Version;
-    IntPtr id = Marshal.StringToBSTR(UnmanagedResources.GetProductID(version.Major.ToString(), version.Minor.ToString(), version.Build.ToString(), version.Revision.ToString()));
-    *pbstrPID = (char*)id.ToPointer();
-    return S_OK;
-  }
-
   public static unsafe int InstProdIdBmpSplash(CPackage.XVsInstProd* p, uint* pIdBmp) {
     *pIdBmp = 102;
     return S_OK;

@@ -1,7 +1,7 @@
 // The program's start (together.exe): plays the IDE's part for the folders of the build, with no IDE.
 // It starts the platform as the Visual Studio package does (HostSession.Start), says the licence's
-// answer, the product's name and id as the IDE's About box asks the package for them, and which
-// plug-ins loaded; then opens a project folder and lists or runs actions, dispatches a main menu id,
+// answer, the product's name as the IDE's About box asks the package for it, and which plug-ins
+// loaded; then opens a project folder and lists or runs actions, dispatches a main menu id,
 // or draws a diagram to a PNG. Run as a user starts it, it first does the installer's part.
 using System;
 using Microsoft.Win32;
@@ -26,10 +26,10 @@ namespace Elrevia.Stubs.Host
 			Install();
 			HostSession.Start();
 			HostSession.Started(Console.Out);
-			if (HostSession.OpenProject(args[0]) == null)
-				Console.WriteLine("no model support for " + args[0]);
 			try
 			{
+				if (HostSession.OpenProject(args[0]) == null)
+					Console.WriteLine("no model support for " + args[0]);
 				if (args.Length > 1 && args[1] == "--actions")
 					HostSession.ListActions(args.Length > 2 ? args[2] : null, Console.Out);
 				else if (args.Length > 2 && args[1] == "--run")
