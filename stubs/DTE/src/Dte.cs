@@ -184,9 +184,11 @@ namespace Elrevia.Stubs.DTE
 		private readonly Dte m_dte;
 		internal readonly DteProjectItems Items;
 
-		/// <summary>A folder with a .vbproj file is a VB.NET project; any other folder a C# one.</summary>
+		/// <summary>A folder with a .vbproj file is a VB.NET project; any other folder a C# one; no folder is refused.</summary>
 		internal DteProject(Dte dte, string folder)
 		{
+			if (!Directory.Exists(folder))
+				throw new ArgumentException("No such project folder: " + folder);
 			m_dte = dte;
 			Folder = folder;
 			Name = Path.GetFileName(folder.TrimEnd(Path.DirectorySeparatorChar));
