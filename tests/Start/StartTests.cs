@@ -60,9 +60,9 @@ namespace Elrevia.Together.Tests.Start
 			StringWriter said = new StringWriter();
 			HostSession.Started(said);
 			string[] lines = said.ToString().Replace("\r", "").Split('\n');
-			Assert.Equal("product: Elrevia Together, Version 0.0.0 Build 0", lines[1]);
+			Assert.Equal("product: Elrevia Together", lines[1]);
 			Assert.Contains("loaded Elrevia.Together.IDECoreImpl.IdeCoreModule", lines);
-			Assert.Contains("failed CaliberRmTgNet.CaliberModule: registered no module", lines);
+			Assert.Contains("not started CaliberRmTgNet.CaliberModule: the licence refused it", lines);
 		}
 
 		[Fact]
