@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using com.elrevia.sci.csharp.resolution;
 using com.elrevia.sci.jcparser;
 using com.tormera.openapi.sci;
@@ -32,6 +33,11 @@ namespace com.elrevia.sci.csharp.example
 			catch (ArgumentOutOfRangeException e) when (e.ParamName == "position")
 			{
 				Console.Error.WriteLine(e.Message.Split('\n')[0].TrimEnd('\r'));
+				return 2;
+			}
+			catch (IOException e)
+			{
+				Console.Error.WriteLine(e.Message);
 				return 2;
 			}
 			return 0;

@@ -150,6 +150,24 @@ namespace Shop.Tools
         }
 
         [Fact]
+        public void AFileThatDoesNotExistIsRefused()
+        {
+            string missing = Path.Combine(Path.GetTempPath(), "ResolverTests_Missing.cs");
+            TextWriter error = System.Console.Error;
+            StringWriter said = new StringWriter();
+            System.Console.SetError(said);
+            try
+            {
+                Assert.Equal(2, Resolve.Main(new[] { missing, "1:1" }));
+            }
+            finally
+            {
+                System.Console.SetError(error);
+            }
+            Assert.Contains(missing, said.ToString());
+        }
+
+        [Fact]
         public void UnresolvableNameRefersToNothing()
         {
             string report = at("Missing.Call", "Call");
