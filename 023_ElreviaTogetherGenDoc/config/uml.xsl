@@ -153,7 +153,7 @@
     </xsl:if>
   </xsl:template>
 
-  <!-- The children of a container: subpackages, classifiers and diagrams linked; members listed with anchors. -->
+  <!-- The children of a container: subpackages, classifiers and diagrams linked; members listed with anchors and their documentation. -->
   <xsl:template name="contents">
     <xsl:param name="e"/>
     <xsl:param name="up"/>
@@ -164,6 +164,7 @@
             <a><xsl:attribute name="name"><xsl:call-template name="anchor"><xsl:with-param name="e" select="."/></xsl:call-template></xsl:attribute></a>
             <xsl:value-of select="property[@name='Visibility']"/><xsl:text> </xsl:text>
             <xsl:value-of select="@metaclass"/><xsl:text> </xsl:text><b><xsl:value-of select="@name"/></b>
+            <xsl:for-each select="property[@name='$documentation' or @name='@documentation'][. != '']"><br/><xsl:value-of select="."/></xsl:for-each>
           </p>
         </xsl:when>
         <xsl:otherwise>

@@ -31,6 +31,7 @@ namespace Elrevia.Together.Tests.GenDoc
 			Entity shape = model.CreateEntity(m_shapes, "Class", "Shape");
 			Entity area = model.CreateEntity(shape, "Operation", "Area");
 			area.setPropertyValue("Visibility", "public");
+			area.setPropertyValue("$documentation", "Computes the area.");
 			model.CreateEntity(other, "Class", "Other");
 			ReferenceCollection diagram = m_shapes.createChildReferenceCollection("Class Diagram", null);
 			diagram.setPropertyValue("$file", "Shapes");
@@ -85,6 +86,14 @@ namespace Elrevia.Together.Tests.GenDoc
 			Assert.Contains("href=\"../shapes/Shape.html\"", File.ReadAllText(Path.Combine(output, "shapes/Shapes.html")));
 			Assert.Contains("<IMG SRC = \"ClassDiagram1.gif\" USEMAP = \"#Beauty\">", File.ReadAllText(Path.Combine(output, "shapes/doc-files/ClassDiagram1.html")));
 			AssertLinksResolve(output);
+		}
+
+		[Fact]
+		public void A_member_shows_its_doc_comment_on_its_class_page()
+		{
+			string output = Generate(m_shapes, GenDocOptioner.SCOPE_CURRENT);
+
+			Assert.Matches("<b>Area</b>\\s*<br\\s*/>Computes the area.", File.ReadAllText(Path.Combine(output, "shapes/Shape.html")));
 		}
 
 		[Fact]
