@@ -76,6 +76,14 @@ namespace Elrevia.Together.Tests.Integration
         }
 
         [Fact]
+        public void AProjectFolderThatDoesNotExistIsRefused()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "missing-" + Guid.NewGuid().ToString("N"));
+            HostSession.Start();
+            Assert.Equal("No such project folder: " + folder, Assert.Throws<ArgumentException>(() => HostSession.OpenProject(folder)).Message);
+        }
+
+        [Fact]
         public void MessagePanesShareOneToolWindowPerType()
         {
             string folder = Path.Combine(Path.GetTempPath(), "panes-" + Guid.NewGuid().ToString("N"));
