@@ -25,7 +25,7 @@ namespace Elrevia.Together.Tests.QAui
 		private const string Fixed = "namespace Demo\n{\n    public class Calc\n    {\n    }\n}\n";
 		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "qaui-" + Guid.NewGuid().ToString("N"));
 		private readonly string m_home = PluginConfigAccess.getInstance().GetValue("user.home");
-		private readonly Entity m_project;
+		private Entity m_project;
 
 		public QAuiTests()
 		{
@@ -102,6 +102,8 @@ namespace Elrevia.Together.Tests.QAui
 		[Fact]
 		public void SavedReportReloadsWithItsResources()
 		{
+			File.WriteAllText(Path.Combine(m_folder, "Share.cs"), "namespace Demo\n{\n    public class Share\n    {\n        public int Part(int a)\n        {\n            int zero = 0;\n            int part = a / zero;\n            return part;\n        }\n    }\n}\n");
+			m_project = HostSession.OpenProject(m_folder);
 			RunDivisionByZero();
 			AuditViewTable table = LastPane();
 			table.OnSave();
@@ -110,6 +112,7 @@ namespace Elrevia.Together.Tests.QAui
 			ActionsAccess.ActionRegistry.GetAction("$qa_load_audit").PostApply(HostSession.Context(m_project.getPropertyValue("$name")));
 
 			Assert.NotSame(table, LastPane());
+			Assert.Equal(new[] { "Calc", "Share" }, Rows(table).Select(r => r[3]).OrderBy(r => r));
 			Assert.Equal(Rows(table), Rows(LastPane()));
 		}
 

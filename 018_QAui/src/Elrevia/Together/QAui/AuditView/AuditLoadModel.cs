@@ -406,10 +406,11 @@ namespace Elrevia.Together.QAui.AuditView
               b = false;
           }
         }
-        // First tries the element at start; if there is none, it searches the file's object tree
+        // First tries the element at start; if there is none, or it is a local variable (whose
+        // scope a run gives only inside its method's body), it searches the file's object tree
         // for an element whose span covers start to end.
         SciElement el = file.ObjectAtPosition(SciObjectAtPositionLevel.MOST_SPECIFIC, this.start) as SciElement;
-        if (el == null)
+        if (el == null || el.Kind == com.tormera.openapi.sci.SciElement_Kind.LOCAL_VARIABLE)
           el = this.findObject();
         // The scope is the one a run gives a finding there: the nearest type or namespace around
         // the element, as the run's converter makes it, or the whole file as a compilation unit
