@@ -17,12 +17,12 @@ namespace Elrevia.Together.IDECoreImpl
 			IdeCoreAccess.IdeProgressIndicator = new ProgressIndicatorImpl();
 			ActionsAccess.ToolboxManager = new ToolboxManager();
 
-			NotificationDispatcher.Instance.SubscribeToCategory(EVENT_CATEGORY.EVCAT_SUPPORT, this);
+			NotificationDispatcher.Instance.SubscribeToCategory(EVENT_CATEGORY.SUPPORT, this);
 		}
 
 		public void Notify(NotificationEventArgs Args)
 		{
-			if (Args.Category == EVENT_CATEGORY.EVCAT_SUPPORT && SUPPORT_EVENTS.PROJECTS_CHANGED.Equals(Args.Message)
+			if (Args.Category == EVENT_CATEGORY.SUPPORT && SUPPORT_EVENTS.PROJECTS_CHANGED.Equals(Args.Message)
 				&& Elrevia.Together.InternalAPI.IDEInterop.IdeService.Instance != null)
 			{
 				ActionsAccess.ToolboxManager.Refresh();
