@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -114,6 +115,23 @@ namespace Elrevia.Together.Tests.QAui
 			Assert.NotSame(table, LastPane());
 			Assert.Equal(new[] { "Calc", "Share" }, Rows(table).Select(r => r[3]).OrderBy(r => r));
 			Assert.Equal(Rows(table), Rows(LastPane()));
+		}
+
+		[Fact]
+		public void PaneNamesItsProjectAndClosesOnlyWhenTheProjectLosesModelSupport()
+		{
+			RunDivisionByZero();
+			IMessagePaneType type = QAManagerAccess.Manager.AuditType;
+			IMessagePane pane = MessagePaneManager.Instance.GetPane(type, MessagePaneManager.Instance.GetSize(type) - 1);
+			string name = m_project.getPropertyValue("$name");
+
+			// the model support dialog closed with OK, as its action hands the projects on
+			Elrevia.Together.InternalAPI.IDEInterop.IdeClientService.Instance.UpdateProjectSupportState(new StringCollection { name });
+			Assert.Equal(name, pane.Title);
+			Assert.Same(pane, MessagePaneManager.Instance.GetPane(type, MessagePaneManager.Instance.GetSize(type) - 1));
+
+			Elrevia.Together.InternalAPI.IDEInterop.IdeClientService.Instance.UpdateProjectSupportState(new StringCollection());
+			Assert.Equal(0, MessagePaneManager.Instance.GetSize(type));
 		}
 
 		[Fact]

@@ -216,7 +216,8 @@ namespace Elrevia.Together.InternalAPI.IDEInterop
 
 	/// <summary>
 	/// The platform's receiver of the IDE's events: keeps the IDE's projects, opens the model of the
-	/// projects with model support and closes it with them.
+	/// projects with model support and closes it with them. Project changes and the supported group's
+	/// closing go out under SUPPORT, the connection's end under EVCAT_SUPPORT.
 	/// </summary>
 	public partial class IdeClientService : IIdeClientService
 	{
@@ -236,7 +237,7 @@ namespace Elrevia.Together.InternalAPI.IDEInterop
 				if (Array.IndexOf(s_languages, p.Language) >= 0)
 					SetSupport(p, true);
 			}
-			NotificationDispatcher.Instance.SendNotification(new NotificationEventArgs(EVENT_CATEGORY.EVCAT_SUPPORT, SUPPORT_EVENTS.PROJECTS_CHANGED, null));
+			NotificationDispatcher.Instance.SendNotification(new NotificationEventArgs(EVENT_CATEGORY.SUPPORT, SUPPORT_EVENTS.PROJECTS_CHANGED, null));
 		}
 
 		public void ProjectRemoved(string projectFileName)
@@ -251,7 +252,7 @@ namespace Elrevia.Together.InternalAPI.IDEInterop
 
 		public void BeforeSolutionClosing()
 		{
-			NotificationDispatcher.Instance.SendNotification(new NotificationEventArgs(EVENT_CATEGORY.EVCAT_SUPPORT, SUPPORT_EVENTS.SUPPORTED_GROUP_CLOSING, null));
+			NotificationDispatcher.Instance.SendNotification(new NotificationEventArgs(EVENT_CATEGORY.SUPPORT, SUPPORT_EVENTS.SUPPORTED_GROUP_CLOSING, null));
 		}
 
 		public void AfterSolutionClosing()
@@ -268,7 +269,7 @@ namespace Elrevia.Together.InternalAPI.IDEInterop
 			Elrevia.Together.OpenAPI3.IDECore.Project.IdeProjectGroup group = IdeCoreAccess.ProjectManager.IdeGroup;
 			for (int i = 0; i < group.ProjectCount; i++)
 				SetSupport(group[i], supportedProjects.Contains(group[i].Name));
-			NotificationDispatcher.Instance.SendNotification(new NotificationEventArgs(EVENT_CATEGORY.EVCAT_SUPPORT, SUPPORT_EVENTS.PROJECTS_CHANGED, null));
+			NotificationDispatcher.Instance.SendNotification(new NotificationEventArgs(EVENT_CATEGORY.SUPPORT, SUPPORT_EVENTS.PROJECTS_CHANGED, null));
 		}
 
 		private static void SetSupport(Elrevia.Together.OpenAPI3.IDECore.Project.IIdeProject p, bool supported)

@@ -74,7 +74,7 @@ namespace Elrevia.Together.QAui.AuditView
 						new com.elrevia.velbero.converter.SciToApt(
 							(com.tormera.openapi.sci.SciModel) Elrevia.SCI.SciModelAccess.Model);
  					m_Model = bridge.convertModel();
-					m_Project = new com.elrevia.velbero.core.misc.Project("name", m_Model, true, aptLanguage);
+					m_Project = new com.elrevia.velbero.core.misc.Project(sciproject.getName(), m_Model, true, aptLanguage);
 					PrepareContext(m_Project, bridge);
 					if (Tracer.Debug && Tracer.MIN_LEVEL >= Tracer.INFO) 
 						Tracer.Trace(Tracer.INFO, "End of " + Type + "'s init."); 
