@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.OpenAPI3.Actions;
@@ -132,6 +133,21 @@ namespace Elrevia.Together.Tests.QAui
 
 			Elrevia.Together.InternalAPI.IDEInterop.IdeClientService.Instance.UpdateProjectSupportState(new StringCollection());
 			Assert.Equal(0, MessagePaneManager.Instance.GetSize(type));
+		}
+
+		[Fact]
+		public void DoubleClickOnARowOpensItsFileAtItsLine()
+		{
+			RunDivisionByZero();
+			ListView list = (ListView)LastPane().Controls.Find("list", true)[0];
+			list.Items[0].Selected = true;
+
+			typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+
+			EnvDTE.Document document = HostSession.Dte.ActiveDocument;
+			Assert.Equal(Path.Combine(m_folder, "Calc.cs"), document.FullName);
+			int caret = ((EnvDTE.TextSelection)document.Selection).TopPoint.AbsoluteCharOffset;
+			Assert.Equal(8, File.ReadAllText(document.FullName).Substring(0, caret - 1).Split('\n').Length);
 		}
 
 		[Fact]

@@ -32,6 +32,7 @@ namespace Elrevia.Stubs.DTE
 		{
 			m_console = console;
 			SolutionObject = new DteSolution(this);
+			Elrevia.SCI.VS.ClsModel.Instance.Solution = Solution;
 			m_statusBar = new DteStatusBar(this);
 			OutputWindowObject = new DteWindow(this, OutputWindowKind, "Output", new DteOutputWindow(this), null);
 			m_windows.Add(OutputWindowObject);

@@ -1,6 +1,7 @@
 // Stand-in for the parts of the platform's source-code model (Elrevia.SCI) that the IDE core
 // (009_IDECoreImpl) and the QA user interface (018_QAui) call on a file: its qualified name, whether
-// it is deleted, deleting it, and the element or object at a text offset.
+// it is deleted, deleting it, the element or object at a text offset, and its item in the IDE's
+// solution.
 namespace Elrevia.SCI
 {
 	/// <summary>MOST_SPECIFIC is the innermost declared element, as SCI_POSITION_LEVEL_ELEMENT.</summary>
@@ -20,7 +21,7 @@ namespace com.tormera.openapi.sci.model
 {
 	using Microsoft.CodeAnalysis;
 
-	public partial class SciFileImpl
+	public partial class SciFileImpl : Elrevia.SCI.VS.ClsFile
 	{
 		private bool m_deleted;
 
@@ -32,6 +33,12 @@ namespace com.tormera.openapi.sci.model
 		{
 			System.IO.File.Delete(getQualifiedName());
 			m_deleted = true;
+		}
+
+		EnvDTE.ProjectItem Elrevia.SCI.VS.ClsFile.GetProjectItem()
+		{
+			EnvDTE.Solution solution = Elrevia.SCI.VS.ClsModel.Instance.Solution;
+			return solution == null ? null : solution.FindProjectItem(getQualifiedName());
 		}
 
 		Elrevia.SCI.SciObject Elrevia.SCI.SciFile.ObjectAtPosition(Elrevia.SCI.SciObjectAtPositionLevel level, int offset)

@@ -1,5 +1,6 @@
 // Stands in for the IDE side of the platform's source-code model (Elrevia.SCI.VS, Elrevia.SCI.Ext):
-// files written through the IDE, and the file-change events the IDE core's undo records.
+// files as items of the IDE's projects, files written through the IDE, and the file-change events
+// the IDE core's undo records.
 using System.IO;
 using Elrevia.SCI;
 using Elrevia.SCI.Ext;
@@ -23,6 +24,9 @@ namespace Elrevia.SCI.VS
 	public class ClsModel
 	{
 		public static ClsModel Instance = new ClsModel();
+
+		/// <summary>The IDE's solution, whose project items the source files are.</summary>
+		public EnvDTE.Solution Solution;
 
 		public event SciFileListener fileChangeListener;
 
