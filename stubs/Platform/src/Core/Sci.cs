@@ -66,9 +66,11 @@ namespace Elrevia.Together.OpenAPI3.SCI
 	/// <summary>
 	/// Fills a C# project's model from its sources (the source model the project's folder opened):
 	/// namespaces as nested packages with their qualified names, classes, interfaces, structs, enums
-	/// and delegates with their qualified names, their fields and methods, each with its file,
-	/// offset, visibility and doc comment; a class's base class and the interfaces it implements
-	/// as links to them. Elements already in the model are kept and updated.
+	/// and delegates with their qualified names, their fields, methods, properties, indexers and
+	/// events, each with its file, offset, visibility, doc comment and what the project's code reads
+	/// of a declaration (see Details); a class's base class and the interfaces it implements as links
+	/// to them. Elements already in the model are kept and updated (one renamed where it is declared
+	/// keeps its place in the model); what the sources no longer give goes.
 	/// </summary>
 	internal static class SciModelReader
 	{
@@ -79,6 +81,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 				return;
 			Hashtable classes = new Hashtable();
 			ArrayList read = new ArrayList();
+			Hashtable kept = new Hashtable();
 			java.util.Enumeration files = ((com.tormera.openapi.sci.SciProject)source).files();
 			while (files.hasMoreElements())
 			{
@@ -90,21 +93,22 @@ namespace Elrevia.Together.OpenAPI3.SCI
 					string qualified = "";
 					foreach (string name in c.getContainingNamespace().getQualifiedName().Split(new char[] { '.' }, System.StringSplitOptions.RemoveEmptyEntries))
 					{
-						package = Child(package, "Package", name);
+						package = Child(package, "Package", name, kept, null, null);
 						qualified += (qualified.Length == 0 ? "" : ".") + name;
 						package.m_properties["$qualified_name"] = qualified;
 					}
-					ReadClass(package, c, classes, read);
+					ReadClass(package, c, classes, read, kept);
 				}
 			}
 			foreach (com.tormera.openapi.sci.SciClass c in read)
 				ReadLinks((Entity)classes[c], c, classes);
+			Prune(project, kept);
 		}
 
-		private static void ReadClass(Entity parent, com.tormera.openapi.sci.SciClass c, Hashtable classes, ArrayList read)
+		private static void ReadClass(Entity parent, com.tormera.openapi.sci.SciClass c, Hashtable classes, ArrayList read, Hashtable kept)
 		{
 			string[] kinds = { "Class", "Struct", "Interface", "Enum", "Delegate" };
-			Entity entity = Element(parent, kinds[c.getKind() - com.tormera.openapi.sci.SciElement_Kind.CLASS], c);
+			Entity entity = Element(parent, kinds[c.getKind() - com.tormera.openapi.sci.SciElement_Kind.CLASS], c, kept);
 			entity.m_properties["$qualified_name"] = c.getQualifiedName();
 			classes[c] = entity;
 			read.Add(c);
@@ -112,32 +116,120 @@ namespace Elrevia.Together.OpenAPI3.SCI
 				return;
 			java.util.Enumeration e = c.classes();
 			while (e.hasMoreElements())
-				ReadClass(entity, (com.tormera.openapi.sci.SciClass)e.nextElement(), classes, read);
-			e = c.attributes();
-			while (e.hasMoreElements())
-				Element(entity, c.getKind() == com.tormera.openapi.sci.SciElement_Kind.ENUM ? "EnumValue" : "Attribute", (com.tormera.openapi.sci.SciElement)e.nextElement());
-			e = c.operations();
+				ReadClass(entity, (com.tormera.openapi.sci.SciClass)e.nextElement(), classes, read, kept);
+			e = c.members();
 			while (e.hasMoreElements())
 			{
-				com.tormera.openapi.sci.SciElement o = (com.tormera.openapi.sci.SciElement)e.nextElement();
-				Element(entity, o.getKind() == com.tormera.openapi.sci.SciElement_Kind.CONSTRUCTOR ? "Constructor" : o.getKind() == com.tormera.openapi.sci.SciElement_Kind.DESTRUCTOR ? "Destructor" : "Operation", o);
+				com.tormera.openapi.sci.SciElement member = (com.tormera.openapi.sci.SciElement)e.nextElement();
+				string metaclass = MemberKind(member.getKind(), c.getKind(), false);
+				if (metaclass != null)
+					Element(entity, metaclass, member, kept);
 			}
 		}
 
+		/// <summary>The model kind of a member of the source kind, in a type of the source kind; null for one the model leaves out (VB.NET: a finalizer, and an indexer is a property).</summary>
+		internal static string MemberKind(int kind, int typeKind, bool visualBasic)
+		{
+			switch (kind)
+			{
+				case com.tormera.openapi.sci.SciElement_Kind.ATTRIBUTE: return typeKind == com.tormera.openapi.sci.SciElement_Kind.ENUM ? "EnumValue" : "Attribute";
+				case com.tormera.openapi.sci.SciElement_Kind.OPERATION: return "Operation";
+				case com.tormera.openapi.sci.SciElement_Kind.CONSTRUCTOR: return "Constructor";
+				case com.tormera.openapi.sci.SciElement_Kind.DESTRUCTOR: return visualBasic ? null : "Destructor";
+				case com.tormera.openapi.sci.SciElement_Kind.COMPOUND_MEMBER: return "Property";
+				case com.tormera.openapi.sci.SciElement_Kind.INDEXER: return visualBasic ? "Property" : "Indexer";
+				case com.tormera.openapi.sci.SciElement_Kind.EVENT: return "Event";
+			}
+			return null;
+		}
+
 		/// <summary>The element for a declaration in the sources; one the sources do not spell out (a default constructor) is left out.</summary>
-		internal static Entity Element(Entity parent, string metaclass, com.tormera.openapi.sci.SciElement source)
+		internal static Entity Element(Entity parent, string metaclass, com.tormera.openapi.sci.SciElement source, Hashtable kept)
 		{
 			com.tormera.openapi.sci.SciTextPositions positions = source.getPositions();
 			if (positions == null)
 				return parent;
-			Entity entity = Child(parent, metaclass, source.getName());
+			string file = source.getContainingFile().getQualifiedName(), offset = positions.getStartOffset().ToString();
+			Entity entity = Child(parent, metaclass, source.getName(), kept, file, offset);
 			entity.m_properties["$isSourceCode"] = bool.TrueString;
-			entity.m_properties["$file"] = source.getContainingFile().getQualifiedName();
-			entity.m_properties["$offset"] = positions.getStartOffset().ToString();
+			entity.m_properties["$file"] = file;
+			entity.m_properties["$offset"] = offset;
 			entity.m_properties["$language"] = entity.Language;
 			Put(entity, "Visibility", Visibility(source));
 			Put(entity, "$documentation", Documentation(source));
+			Details(entity, metaclass, source);
 			return entity;
+		}
+
+		/// <summary>
+		/// What the project's code (002, 016) reads of a declaration: "True" for each modifier flag it
+		/// has (none where it has not); of a type, its namespace ("" for the global one) and the bases
+		/// it extends and the interfaces it implements as written ("A, B"; none where it names none); of
+		/// a member, its type (an operation's return type) as written, of a property or indexer whether
+		/// it has a getter and a setter ("True"/"False"), of a method, indexer or delegate its parameters
+		/// as written ("double factor, int n") and each one's name and type (Parameters[N].$name,
+		/// Parameters[N].TypeName), of a field its initial value.
+		/// </summary>
+		private static void Details(Entity entity, string metaclass, com.tormera.openapi.sci.SciElement source)
+		{
+			string[] flags = { "$abstract", "Static", "Sealed", "Override", "Extern", "Const", "ReadOnlyModifier", "$volatile" };
+			int[] modifiers = { com.tormera.openapi.sci.SciElement_Property.ABSTRACT, com.tormera.openapi.sci.SciElement_Property.STATIC, com.tormera.openapi.sci.SciElement_Property.SEALED,
+				com.tormera.openapi.sci.SciElement_Property.OVERRIDE, com.tormera.openapi.sci.SciElement_Property.EXTERN, com.tormera.openapi.sci.SciElement_Property.CONST,
+				com.tormera.openapi.sci.SciElement_Property.READONLY, com.tormera.openapi.sci.SciElement_Property.VOLATILE };
+			for (int i = 0; i < flags.Length; i++)
+				Put(entity, flags[i], source.hasProperty(modifiers[i]) ? bool.TrueString : null);
+			com.tormera.openapi.sci.SciClass type = source as com.tormera.openapi.sci.SciClass;
+			if (type != null)
+			{
+				Put(entity, "Namespace", type.getContainingNamespace().getQualifiedName());
+				Put(entity, "ExtendsText", Written(type.getExtendsList()));
+				Put(entity, "ImplementsText", Written(type.getImplementsList()));
+			}
+			com.tormera.openapi.sci.SciType typeName = source is com.tormera.openapi.sci.SciVariable ? ((com.tormera.openapi.sci.SciVariable)source).getType()
+				: source is com.tormera.openapi.sci.SciCompoundMember ? ((com.tormera.openapi.sci.SciCompoundMember)source).getType()
+				: metaclass == "Operation" ? ((com.tormera.openapi.sci.SciFunction)source).getReturnType() : null;
+			Put(entity, "TypeName", metaclass == "EnumValue" || typeName == null ? null : typeName.getText());
+			com.tormera.openapi.sci.SciExpression initial = source is com.tormera.openapi.sci.SciVariable ? ((com.tormera.openapi.sci.SciVariable)source).getInitialValue() : null;
+			Put(entity, "InitialValue", metaclass == "Attribute" && initial != null ? initial.getText() : null);
+			bool property = metaclass == "Property" || metaclass == "Indexer";
+			ArrayList accessors = new ArrayList();
+			for (java.util.Enumeration e = property ? ((com.tormera.openapi.sci.SciCompoundMember)source).accessors() : null; e != null && e.hasMoreElements(); )
+				accessors.Add(((com.tormera.openapi.sci.SciElement)e.nextElement()).getKind());
+			Put(entity, "Getter", property ? accessors.Contains(com.tormera.openapi.sci.SciElement_Kind.GETTER).ToString() : null);
+			Put(entity, "Setter", property ? accessors.Contains(com.tormera.openapi.sci.SciElement_Kind.SETTER).ToString() : null);
+			foreach (string key in new ArrayList(entity.m_properties.Keys))
+				if (key.StartsWith("Parameters["))
+					entity.m_properties.Remove(key);
+			com.tormera.openapi.sci.SciFunction function = source as com.tormera.openapi.sci.SciFunction;
+			ArrayList parameters = new ArrayList();
+			for (java.util.Enumeration e = function == null ? null : function.getParameterList().parameters(); e != null && e.hasMoreElements(); )
+			{
+				com.tormera.openapi.sci.SciParameter parameter = (com.tormera.openapi.sci.SciParameter)e.nextElement();
+				entity.m_properties["Parameters[" + parameters.Count + "].$name"] = parameter.getName();
+				entity.m_properties["Parameters[" + parameters.Count + "].TypeName"] = parameter.getType().getText();
+				parameters.Add(Written(parameter));
+			}
+			Put(entity, "Params", function == null ? null : string.Join(", ", (string[])parameters.ToArray(typeof(string))));
+		}
+
+		/// <summary>The bases of the list that the declaration names, as written, joined by ", "; null for none.</summary>
+		private static string Written(com.tormera.openapi.sci.SciInheritanceList list)
+		{
+			ArrayList written = new ArrayList();
+			for (java.util.Enumeration e = list.inheritances(); e.hasMoreElements(); )
+			{
+				com.tormera.openapi.sci.SciReference reference = (com.tormera.openapi.sci.SciReference)e.nextElement();
+				if (reference.getPositions() != null)
+					written.Add(reference.getReferenceText());
+			}
+			return written.Count == 0 ? null : string.Join(", ", (string[])written.ToArray(typeof(string)));
+		}
+
+		/// <summary>The declaration's text in its file.</summary>
+		private static string Written(com.tormera.openapi.sci.SciElement declaration)
+		{
+			com.tormera.openapi.sci.SciTextPositions positions = declaration.getPositions();
+			return declaration.getContainingFile().getText().Substring(positions.getStartOffset(), positions.getEndOffset() - positions.getStartOffset());
 		}
 
 		private static void Put(Entity entity, string key, string value)
@@ -217,12 +309,51 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			}
 		}
 
-		internal static Entity Child(Entity parent, string metaclass, string name)
+		/// <summary>
+		/// The child of that kind and name; else one of that kind this reading has not given yet that
+		/// stood at the same place of the same file (renamed there), under the new name; else a new one.
+		/// </summary>
+		internal static Entity Child(Entity parent, string metaclass, string name, Hashtable kept, string file, string offset)
 		{
+			Entity found = null;
 			foreach (Element child in parent.m_children)
-				if (child is Entity && child.getName() == name && child.getUniqueName().getMetaclass() == metaclass)
-					return (Entity)child;
-			return ModelAccess.getInstance().CreateEntity(parent, metaclass, name);
+				if (child is Entity && child.getUniqueName().getMetaclass() == metaclass)
+				{
+					if (child.getName() == name)
+					{
+						found = (Entity)child;
+						break;
+					}
+					if (found == null && file != null && !kept.ContainsKey(child) && file.Equals(child.m_properties["$file"]) && offset.Equals(child.m_properties["$offset"]))
+						found = (Entity)child;
+				}
+			found = found ?? ModelAccess.getInstance().CreateEntity(parent, metaclass, name);
+			found.m_properties["$name"] = name;
+			kept[found] = true;
+			return found;
+		}
+
+		/// <summary>
+		/// Drops what the sources gave and give no more: each element read from them that this reading
+		/// did not give (with what it holds, its links and its references), then each namespace's
+		/// package left empty.
+		/// </summary>
+		internal static void Prune(Entity parent, Hashtable kept)
+		{
+			foreach (Element child in parent.m_children.ToArray())
+			{
+				Entity entity = child as Entity;
+				if (entity == null || entity is Link || entity is Reference)
+					continue;
+				if (!kept.ContainsKey(entity) && bool.TrueString.Equals(entity.m_properties["$isSourceCode"]))
+				{
+					ModelAccess.getInstance().deleteEntity(entity);
+					continue;
+				}
+				Prune(entity, kept);
+				if (!kept.ContainsKey(entity) && entity.m_properties.ContainsKey("$qualified_name") && entity.m_children.Count == 0)
+					ModelAccess.getInstance().deleteEntity(entity);
+			}
 		}
 	}
 }

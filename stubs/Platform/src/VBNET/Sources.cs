@@ -1,7 +1,8 @@
 // Stands in for the platform's reading of a VB.NET project's sources into the model: from the
 // project's .vb files in the source model (stubs/Sci), namespaces as packages, modules, classes,
 // structures, interfaces, enums and delegates, their fields, methods, constructors, properties and
-// events, each with its file and offset. Elements already in the model are kept and updated.
+// events, each with its file and offset. Elements already in the model are kept and updated; what
+// the sources no longer give goes.
 namespace Elrevia.Together.OpenAPI3.Model.Elements
 {
 	public partial class ModelAccess
@@ -26,46 +27,33 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			com.tormera.openapi.sci.SciProject source = project.Language == "vbnet" ? (com.tormera.openapi.sci.SciProject)SciHelperAccess.SciHelper.FindSciProject(project.getName()) : null;
 			if (source == null)
 				return;
+			System.Collections.Hashtable kept = new System.Collections.Hashtable();
 			for (java.util.Enumeration files = source.files(); files.hasMoreElements(); )
 				for (java.util.Enumeration classes = ((com.tormera.openapi.sci.SciFile)files.nextElement()).classes(); classes.hasMoreElements(); )
 				{
 					com.tormera.openapi.sci.SciClass type = (com.tormera.openapi.sci.SciClass)classes.nextElement();
 					Entity parent = project;
 					foreach (string name in type.getContainingNamespace().getQualifiedName().Split(new char[] { '.' }, System.StringSplitOptions.RemoveEmptyEntries))
-						parent = SciModelReader.Child(parent, "Package", name);
-					ReadType(parent, type);
+						parent = SciModelReader.Child(parent, "Package", name, kept, null, null);
+					ReadType(parent, type, kept);
 				}
+			SciModelReader.Prune(project, kept);
 		}
 
-		private static void ReadType(Entity parent, com.tormera.openapi.sci.SciClass type)
+		private static void ReadType(Entity parent, com.tormera.openapi.sci.SciClass type, System.Collections.Hashtable kept)
 		{
 			string[] kinds = { "Class", "Struct", "Interface", "Enum", "Delegate" };
 			int kind = type.getKind();
-			Entity entity = SciModelReader.Element(parent, kind == Elrevia.SCI.SciElementKind.SOURCE_MODULE ? "Module" : kinds[kind - Kind.CLASS], type);
+			Entity entity = SciModelReader.Element(parent, kind == Elrevia.SCI.SciElementKind.SOURCE_MODULE ? "Module" : kinds[kind - Kind.CLASS], type, kept);
 			for (java.util.Enumeration members = type.members(); members.hasMoreElements(); )
 			{
 				com.tormera.openapi.sci.SciElement member = (com.tormera.openapi.sci.SciElement)members.nextElement();
-				string metaclass = MemberKind(member.getKind(), kind);
+				string metaclass = SciModelReader.MemberKind(member.getKind(), kind, true);
 				if (member is com.tormera.openapi.sci.SciClass)
-					ReadType(entity, (com.tormera.openapi.sci.SciClass)member);
+					ReadType(entity, (com.tormera.openapi.sci.SciClass)member, kept);
 				else if (metaclass != null)
-					SciModelReader.Element(entity, metaclass, member);
+					SciModelReader.Element(entity, metaclass, member, kept);
 			}
-		}
-
-		/// <summary>The model kind of a member of the source kind, in a type of the source kind; null for one the model leaves out.</summary>
-		private static string MemberKind(int kind, int typeKind)
-		{
-			switch (kind)
-			{
-				case Kind.ATTRIBUTE: return typeKind == Kind.ENUM ? "EnumValue" : "Attribute";
-				case Kind.OPERATION: return "Operation";
-				case Kind.CONSTRUCTOR: return "Constructor";
-				case Kind.COMPOUND_MEMBER:
-				case Kind.INDEXER: return "Property";
-				case Kind.EVENT: return "Event";
-			}
-			return null;
 		}
 	}
 }
