@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.InternalAPI.Diagram;
 using Elrevia.Together.OpenAPI3.Actions;
@@ -79,6 +80,29 @@ namespace Elrevia.Together.Tests.Diagrams
 			Assert.Equal("writeonly", label.getPropertyValue("$readwriteaccess"));
 			timer.setPropertyValue("$withevents", "False");
 			Assert.Contains("    Public Timer As", File.ReadAllText(file));
+		}
+
+		/// <summary>The errors of compiling the project's source as VB.NET.</summary>
+		private string[] Errors()
+		{
+			Microsoft.CodeAnalysis.SyntaxTree tree = Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(File.ReadAllText(Path.Combine(m_folder, "Module1.vb")));
+			return Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilation.Create("Shop", new[] { tree }, new[] { Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(typeof(object).Assembly.Location) },
+				new Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary)).GetDiagnostics()
+				.Where(d => d.Severity == Microsoft.CodeAnalysis.DiagnosticSeverity.Error).Select(d => d.ToString()).ToArray();
+		}
+
+		[Fact]
+		public void PropertyMadeReadOnlyOrWriteOnlyKeepsOnlyTheAccessorItMayHave()
+		{
+			Entity project = OpenVbProject("Public Class Basket\n    Private m_size As Integer\n    Public Property Size As Integer\n        Get\n            Return m_size\n        End Get\n"
+				+ "        Set(value As Integer)\n            m_size = value\n        End Set\n    End Property\nEnd Class\n");
+			foreach (string access in new[] { "readonly", "writeonly", "read and write" })
+			{
+				Find(project, "Basket.Size").setPropertyValue("$readwriteaccess", access);
+				Assert.Empty(Errors());
+				project = HostSession.OpenProject(m_folder);
+				Assert.Equal(access, Find(project, "Basket.Size").getPropertyValue("$readwriteaccess"));
+			}
 		}
 
 		[Fact]

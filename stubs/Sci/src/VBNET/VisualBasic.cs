@@ -128,7 +128,9 @@ namespace com.tormera.openapi.sci.model
 		/// <summary>
 		/// Adds the modifier's keyword after the declaration's modifiers, or takes it out, in the source
 		/// file as it is now (the declaration found again by its place), and reads the project again.
-		/// False where the modifier is no keyword of the declaration.
+		/// A property made ReadOnly loses its Set, one made WriteOnly its Get, and one that is no longer
+		/// either gets the one it lacks, empty, as VB.NET requires. False where the modifier is no
+		/// keyword of the declaration.
 		/// </summary>
 		internal bool writeKeyword(Elrevia.SCI.SciProperty property, bool value)
 		{
@@ -141,6 +143,16 @@ namespace com.tormera.openapi.sci.model
 			string path = d.SyntaxTree.FilePath;
 			string text = File.ReadAllText(path);
 			SyntaxNode current = SciSourceEdit.FindAgain(d, text);
+			PropertyBlockSyntax block = current.Parent as PropertyBlockSyntax;
+			if (block != null && (property == Elrevia.SCI.SciProperty.READ_ONLY || property == Elrevia.SCI.SciProperty.WRITE_ONLY))
+			{
+				string accessor = property == Elrevia.SCI.SciProperty.READ_ONLY ? "Set" : "Get", indent = block.EndPropertyStatement.GetLeadingTrivia().ToString() + "    ";
+				AccessorBlockSyntax spelled = block.Accessors.FirstOrDefault(a => a.IsKind(accessor == "Set" ? SyntaxKind.SetAccessorBlock : SyntaxKind.GetAccessorBlock));
+				if (value && spelled != null)
+					text = text.Remove(spelled.FullSpan.Start, spelled.FullSpan.Length);
+				else if (!value && spelled == null)
+					text = text.Insert(block.EndPropertyStatement.FullSpan.Start, indent + accessor + System.Environment.NewLine + indent + "End " + accessor + System.Environment.NewLine);
+			}
 			SyntaxTokenList tokens = modifiers(current);
 			SyntaxKind keyword = keywordOf(property);
 			if (value && tokens.Count > 0)
