@@ -162,13 +162,14 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		}
 
 		/// <summary>
-		/// What the project's code (002, 016) reads of a declaration: "True" for each modifier flag it
-		/// has (none where it has not); of a type, its namespace ("" for the global one) and the bases
-		/// it extends and the interfaces it implements as written ("A, B"; none where it names none); of
-		/// a member, its type (an operation's return type) as written, of a property or indexer whether
-		/// it has a getter and a setter ("True"/"False"), of a method, indexer or delegate its parameters
-		/// as written ("double factor, int n") and each one's name and type (Parameters[N].$name,
-		/// Parameters[N].TypeName), of a field its initial value.
+		/// What the project's code (002, 016, 019, 023) reads of a declaration: "True" for each modifier
+		/// flag it has (none where it has not); of a type, its namespace ("" for the global one) and the
+		/// bases it extends and the interfaces it implements as written ("A, B"; none where it names
+		/// none); of a member, its type (an operation's return type) as written, of a property or indexer
+		/// whether it has a getter and a setter ("True"/"False"), of a method, indexer or delegate its
+		/// parameters as written ("double factor, int n") and each one's name and type
+		/// (Parameters[N].$name, Parameters[N].TypeName, $Parameters[N].$shortType), of a VB.NET Sub
+		/// that it is one ($issubroutine), of a field its initial value.
 		/// </summary>
 		private static void Details(Entity entity, string metaclass, com.tormera.openapi.sci.SciElement source)
 		{
@@ -198,7 +199,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			Put(entity, "Getter", property ? accessors.Contains(com.tormera.openapi.sci.SciElement_Kind.GETTER).ToString() : null);
 			Put(entity, "Setter", property ? accessors.Contains(com.tormera.openapi.sci.SciElement_Kind.SETTER).ToString() : null);
 			foreach (string key in new ArrayList(entity.m_properties.Keys))
-				if (key.StartsWith("Parameters["))
+				if (key.StartsWith("Parameters[") || key.StartsWith("$Parameters["))
 					entity.m_properties.Remove(key);
 			com.tormera.openapi.sci.SciFunction function = source as com.tormera.openapi.sci.SciFunction;
 			ArrayList parameters = new ArrayList();
@@ -206,10 +207,11 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			{
 				com.tormera.openapi.sci.SciParameter parameter = (com.tormera.openapi.sci.SciParameter)e.nextElement();
 				entity.m_properties["Parameters[" + parameters.Count + "].$name"] = parameter.getName();
-				entity.m_properties["Parameters[" + parameters.Count + "].TypeName"] = parameter.getType().getText();
+				entity.m_properties["Parameters[" + parameters.Count + "].TypeName"] = entity.m_properties["$Parameters[" + parameters.Count + "].$shortType"] = parameter.getType().getText();
 				parameters.Add(Written(parameter));
 			}
 			Put(entity, "Params", function == null ? null : string.Join(", ", (string[])parameters.ToArray(typeof(string))));
+			Put(entity, "$issubroutine", metaclass == "Operation" && entity.Language == "vbnet" && ((com.tormera.openapi.sci.SciFunction)source).getReturnType().isVoid() ? bool.TrueString : null);
 		}
 
 		/// <summary>The bases of the list that the declaration names, as written, joined by ", "; null for none.</summary>
