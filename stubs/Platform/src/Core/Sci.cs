@@ -203,12 +203,14 @@ namespace Elrevia.Together.OpenAPI3.SCI
 					entity.m_properties.Remove(key);
 			com.tormera.openapi.sci.SciFunction function = source as com.tormera.openapi.sci.SciFunction;
 			ArrayList parameters = new ArrayList();
+			string text = function == null ? null : source.getContainingFile().getText();
 			for (java.util.Enumeration e = function == null ? null : function.getParameterList().parameters(); e != null && e.hasMoreElements(); )
 			{
 				com.tormera.openapi.sci.SciParameter parameter = (com.tormera.openapi.sci.SciParameter)e.nextElement();
 				entity.m_properties["Parameters[" + parameters.Count + "].$name"] = parameter.getName();
 				entity.m_properties["Parameters[" + parameters.Count + "].TypeName"] = entity.m_properties["$Parameters[" + parameters.Count + "].$shortType"] = parameter.getType().getText();
-				parameters.Add(Written(parameter));
+				com.tormera.openapi.sci.SciTextPositions at = parameter.getPositions();
+				parameters.Add(text.Substring(at.getStartOffset(), at.getEndOffset() - at.getStartOffset()));
 			}
 			Put(entity, "Params", function == null ? null : string.Join(", ", (string[])parameters.ToArray(typeof(string))));
 			Put(entity, "$issubroutine", metaclass == "Operation" && entity.Language == "vbnet" && ((com.tormera.openapi.sci.SciFunction)source).getReturnType().isVoid() ? bool.TrueString : null);
@@ -225,13 +227,6 @@ namespace Elrevia.Together.OpenAPI3.SCI
 					written.Add(reference.getReferenceText());
 			}
 			return written.Count == 0 ? null : string.Join(", ", (string[])written.ToArray(typeof(string)));
-		}
-
-		/// <summary>The declaration's text in its file.</summary>
-		private static string Written(com.tormera.openapi.sci.SciElement declaration)
-		{
-			com.tormera.openapi.sci.SciTextPositions positions = declaration.getPositions();
-			return declaration.getContainingFile().getText().Substring(positions.getStartOffset(), positions.getEndOffset() - positions.getStartOffset());
 		}
 
 		private static void Put(Entity entity, string key, string value)
