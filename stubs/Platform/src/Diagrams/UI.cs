@@ -209,7 +209,7 @@ namespace Elrevia.Together.InternalAPI.UI.Choosers
   using Elrevia.Together.OpenAPI3.Model.Elements;
 
   /// <summary>
-  /// A dialog choosing one model element.
+  /// A dialog choosing one model element, with OK and Cancel in a row at its foot.
   /// </summary>
   public partial class ElementChooser : Form
   {
@@ -217,10 +217,20 @@ namespace Elrevia.Together.InternalAPI.UI.Choosers
 
     public ElementChooser()
     {
+      Button cancel = new Button();
+      FlowLayoutPanel buttons = new FlowLayoutPanel();
       myButtonOK.Text = "OK";
       myButtonOK.DialogResult = DialogResult.OK;
-      Controls.Add(myButtonOK);
+      cancel.Text = "Cancel";
+      cancel.DialogResult = DialogResult.Cancel;
+      buttons.Dock = DockStyle.Bottom;
+      buttons.FlowDirection = FlowDirection.RightToLeft;
+      buttons.AutoSize = true;
+      buttons.Controls.Add(cancel);
+      buttons.Controls.Add(myButtonOK);
+      Controls.Add(buttons);
       AcceptButton = myButtonOK;
+      CancelButton = cancel;
     }
 
     public Element SelectedElement { get; set; }

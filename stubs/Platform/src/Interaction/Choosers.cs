@@ -143,12 +143,18 @@ namespace Elrevia.Together.InternalAPI.UI.Choosers
 
 	public partial class ElementChooser
 	{
-		/// <summary>A chooser over a tree; the element selected in it is taken when the chooser accepts it.</summary>
+		/// <summary>
+		/// A chooser over a tree, which has the focus and shows the element selected in it; OK is
+		/// enabled while that element may be chosen, and takes it.
+		/// </summary>
 		public ElementChooser(ElementTreeView tree) : this()
 		{
 			ModelTree = tree;
 			tree.Dock = System.Windows.Forms.DockStyle.Fill;
 			Controls.Add(tree);
+			tree.BringToFront();
+			ActiveControl = tree;
+			myButtonOK.Enabled = false;
 			Load += delegate { tree.RebuildContent(); };
 			tree.AfterSelect += delegate
 			{
