@@ -115,10 +115,12 @@ namespace Elrevia.Together.ModelBasics.DesignPerformers
 		}
 	}
 
-	public partial class DMCreateLinkPerformer
+	/// <summary>The last step before a new link is committed runs once the model has made the link.</summary>
+	public partial class DMCreateLinkPerformer : Elrevia.Together.OpenAPI3.Model.Extension.Performers.IPostCreateStep
 	{
 		/// <summary>Last step before a new link is committed to the model.</summary>
 		protected virtual void BeforeCommit(Entity newEntity, Entity template) { }
+		public void AfterCreate(Entity parent, Entity child) { BeforeCommit(child, null); }
 	}
 
 	/// <summary>Whether an element stands on a diagram only as a shortcut: its shortcut property.</summary>
