@@ -36,7 +36,7 @@ namespace Elrevia.Together.Tests.Interaction
 				"\tpublic class Inventory\n\t{\n\t\tpublic bool Has(int n) { return n > 0; }\n\t}\n" +
 				"\tpublic class OrderService\n\t{\n\t\tprivate Inventory inventory = new Inventory();\n\t\tpublic Order Place(int n)\n\t\t{\n" +
 				"\t\t\tOrder o = new Order();\n\t\t\tif (inventory.Has(n))\n\t\t\t\to.Add(n);\n" +
-				"\t\t\tfor (int i = 0; i < n; i++)\n\t\t\t\to.Add(i);\n\t\t\treturn o;\n\t\t}\n\t}\n}\n");
+				"\t\t\tfor (int i = 0; i < n; i++)\n\t\t\t\to.Add(i);\n\t\t\treturn o;\n\t\t}\n\t\tpublic void Idle() { }\n\t}\n}\n");
 			HostSession.Start();
 			HostSession.OpenProject(m_folder);
 		}
@@ -68,6 +68,34 @@ namespace Elrevia.Together.Tests.Interaction
 				timer.Start();
 				return action.Apply(context);
 			}
+		}
+
+		/// <summary>Runs the action from the start on the element, answering each dialog it opens with the button the user presses.</summary>
+		private static string Running(string actionId, Entity element, Func<Form, Button> answer)
+		{
+			using (Timer timer = new Timer())
+			{
+				timer.Interval = 50;
+				timer.Tick += delegate
+				{
+					foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+						if (form.Modal && form.Visible)
+							answer(form).PerformClick();
+				};
+				timer.Start();
+				return HostSession.Run(actionId, element.getUniqueName().getID().ToString());
+			}
+		}
+
+		private static T Find<T>(Control parent, string text = null) where T : Control
+		{
+			foreach (Control control in parent.Controls)
+			{
+				T found = control is T && (text == null || control.Text == text) ? (T)control : Find<T>(control, text);
+				if (found != null)
+					return found;
+			}
+			return null;
 		}
 
 		/// <summary>The diagram generated from the method, past the licence check of the action's CanApply.</summary>
@@ -381,6 +409,68 @@ namespace Elrevia.Together.Tests.Interaction
 			context = new ActionContext(ActionUseArea.MainMenu, loop);
 			context.Diagram = diagram;
 			Assert.True(ActionsUtil.ExecuteUndoableAction(ActionsAccess.ActionRegistry.GetAction("$diagram.interaction.edit_contidion"), context));
+		}
+	
+
+		/// <summary>
+		/// Unlinking OrderService's object from its class asks, for the Place message, whether to keep
+		/// its text; answered Unlink, the object has no class and the message no operation.
+		/// </summary>
+		[Fact]
+		public void UnlinkClassAsksAndUnlinksTheMessages()
+		{
+			ReferenceCollection diagram = Generate("OrderService.Place");
+			Entity service = Child(diagram, "Object", 1), place = Message(Child(Child(diagram, "Object", 0), "Activation", 0), 0);
+			string asked = null;
+			Assert.EndsWith("done", Running("$unlink_class", service, form =>
+			{
+				asked = form.Text + "|" + Find<Label>(form, "Message 1 calls Place(int):Order of Demo.OrderService: unlink it, or keep its text?").Text;
+				return Find<Button>(form, "Unlink");
+			}));
+			Assert.StartsWith("Unlink Class|", asked);
+			Assert.Null(Child(service, "Dependency Link", 0));
+			Assert.Null(Child(place, "Dependency Link", 0));
+			Assert.Equal("", place.getPropertyValue("Operation"));
+		}
+
+		/// <summary>
+		/// The operation chooser on the Place message opens with Place chosen, OK ready and a Cancel
+		/// button: cancelled, the message keeps Place; with Idle chosen, it calls Idle and only Idle.
+		/// </summary>
+		[Fact]
+		public void ChosenOperationReplacesTheMessagesOperation()
+		{
+			ReferenceCollection diagram = Generate("OrderService.Place");
+			Entity place = Message(Child(Child(diagram, "Object", 0), "Activation", 0), 0);
+			System.Collections.ArrayList opened = new System.Collections.ArrayList();
+			foreach (string chosen in new string[] { null, "Idle()" })
+				Running("$diagram.interaction.choose_operation", place, form =>
+				{
+					TreeView tree = Find<TreeView>(form);
+					opened.Add(tree.SelectedNode.Text + "|" + form.AcceptButton.DialogResult + "|" + ((Button)form.AcceptButton).Enabled + "|" + ((Button)form.CancelButton).Text + "|" + (form.ActiveControl == tree));
+					if (chosen == null)
+						return (Button)form.CancelButton;
+					foreach (TreeNode node in tree.Nodes[0].Nodes)
+						if (node.Text == chosen)
+							tree.SelectedNode = node;
+					return (Button)form.AcceptButton;
+				});
+			Assert.Equal(new object[] { "Place(int)|OK|True|Cancel|True", "Place(int)|OK|True|Cancel|True" }, opened.ToArray());
+			Assert.Equal("Idle", Target(place));
+			Assert.Null(Child(place, "Dependency Link", 1));
+			Assert.Equal("Idle():void", place.getPropertyValue("Operation"));
+		}
+
+		/// <summary>A new operation added for the Place message is the message's one operation.</summary>
+		[Fact]
+		public void AddedOperationReplacesTheMessagesOperation()
+		{
+			ReferenceCollection diagram = Generate("OrderService.Place");
+			Entity place = Message(Child(Child(diagram, "Object", 0), "Activation", 0), 0);
+			Assert.EndsWith("done", HostSession.Run("$diagram.interaction.add_operation", place.getUniqueName().getID().ToString()));
+			Assert.Equal("Operation1", Target(place));
+			Assert.Null(Child(place, "Dependency Link", 1));
+			Assert.Equal("Operation1():void", place.getPropertyValue("Operation"));
 		}
 	}
 }
