@@ -1,5 +1,6 @@
 // Stands in for the platform's performer bases the interaction diagrams (019) derive from: the
-// hooks the model calls after a delete, a reference creation, a change of link ends; the copy,
+// hooks the model calls after a delete, a reference creation, a change of link ends, and the last
+// step of a new link's create performer before the link is committed; the copy,
 // move and reference-creation rules; the registration class of an element. Each default does what
 // the model does without a module's rule (nothing more after a change; copy, move and reference
 // creation allowed and done plainly).
