@@ -1,8 +1,8 @@
 // Stands in for the class-diagram module (Elrevia.Together.DiagramClass), which is not in the
 // repository: its plug-in start, the viewmaps of classes and the other types (drawn plainly, a box
 // with the type's name; language modules specialise the interface viewmap), the Generalization Link
-// viewmap that other diagram kinds draw with, and the create performers language modules register
-// for class diagrams.
+// viewmap that other diagram kinds draw with, the links a class may start, and the create performers
+// language modules register for class diagrams.
 namespace Elrevia.Together.DiagramClass
 {
   using Elrevia.Together.DiagramClass.Viewmap;
@@ -35,6 +35,22 @@ namespace Elrevia.Together.DiagramClass
         diagramProvider.addViewmap(kind, new ClassViewmap());
       diagramProvider.addViewmap("Interface", new InterfaceViewmap());
       diagramProvider.addViewmap("Generalization Link", new GeneralizationLinkViewmap());
+      ModelExtensionProvider modelProvider = new ModelExtensionProvider();
+      registerExtensionProvider("Module.ExtType.Model", modelProvider);
+      modelProvider.addMetaData(new ClassMetaData());
+    }
+  }
+
+  /// <summary>The links a class may start and the kinds they may end at.</summary>
+  public class ClassMetaData : NodeMetaData
+  {
+    public ClassMetaData() : base("Class")
+    {
+      addOutgoing("Association Link", new string[] { "Class", "Interface", "Struct", "Enum", "Delegate" });
+      addOutgoing("Dependency Link", new string[] { "Class", "Interface", "Struct", "Enum", "Delegate", "Package", "Object" });
+      addOutgoing("Generalization Link", new string[] { "Class" });
+      addOutgoing("Implementation Link", new string[] { "Interface" });
+      addOutgoing("Note Link", new string[] { "Note" });
     }
   }
 }
