@@ -5,8 +5,8 @@ using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 
 /// <summary>
 /// A registry query: every criterion added must hold for an item to pass. Criteria: "diagram",
-/// "shapetype", "destinationshapetype" (the subject and the pointed-at shape types), "goal",
-/// "category", "enabled" and "language".
+/// "shapetype", "destinationshapetype" (the subject and the pointed-at shape types, both among
+/// those the item supports), "goal", "category", "enabled" and "language".
 /// </summary>
 internal class CriteriaSet : IRegistryItemFilter
 {
@@ -35,7 +35,7 @@ internal class CriteriaSet : IRegistryItemFilter
 					break;
 				case "destinationshapetype":
 					string[] arrTypes = (string[])objValue;
-					if (!objItem.IsSupportShapetype(arrTypes[0]) || !objItem.IsCreatedShapetype(arrTypes[1])) return false;
+					if (!objItem.IsSupportShapetype(arrTypes[0]) || !objItem.IsSupportShapetype(arrTypes[1])) return false;
 					break;
 				case "goal":
 					if (objItem.Goal != (PatternGoal)objValue) return false;

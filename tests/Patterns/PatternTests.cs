@@ -17,6 +17,7 @@ namespace Elrevia.Together.Tests.Patterns
 	public class PatternTests : IDisposable
 	{
 		private Entity m_sourceProject;
+		private string m_hostFolder;
 
 		public PatternTests()
 		{
@@ -31,6 +32,11 @@ namespace Elrevia.Together.Tests.Patterns
 
 		public void Dispose()
 		{
+			if (m_hostFolder != null)
+			{
+				Elrevia.Stubs.Host.HostSession.CloseProject();
+				System.IO.Directory.Delete(m_hostFolder, true);
+			}
 			if (m_sourceProject == null)
 				return;
 			string folder = m_sourceProject.getPropertyValue("$path");
@@ -73,6 +79,43 @@ namespace Elrevia.Together.Tests.Patterns
 			System.IO.File.WriteAllText(source, "namespace Shapes\n{\n    public class Square\n    {\n    }\n}\n");
 			m_sourceProject = ModelAccess.getInstance().OpenProject(folder, "csharp");
 			return (Entity)ModelAccess.getInstance().FindByName(m_sourceProject.getName() + ".Shapes.Square");
+		}
+
+		/// <summary>
+		/// A project folder holding the source given, opened by the start, with a class diagram
+		/// showing the types named (dotted paths below the project).
+		/// </summary>
+		private ReferenceCollection HostProject(string source, params string[] shown)
+		{
+			m_hostFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Patterns" + Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(m_hostFolder);
+			System.IO.File.WriteAllText(System.IO.Path.Combine(m_hostFolder, "Code.cs"), source);
+			Elrevia.Stubs.Host.HostSession.Start();
+			Entity project = Elrevia.Stubs.Host.HostSession.OpenProject(m_hostFolder);
+			ReferenceCollection diagram = project.createChildReferenceCollection("Class Diagram", null);
+			foreach (string name in shown)
+				diagram.addReference((Entity)ModelAccess.getInstance().FindByName(project.getName() + "." + name), null);
+			return diagram;
+		}
+
+		/// <summary>The element named below the diagram's project, as the start gives it (its reference on the diagram).</summary>
+		private static Element OnDiagram(ReferenceCollection diagram, string name)
+		{
+			ReferenceCollection shownOn;
+			Element element = Elrevia.Stubs.Host.HostSession.Subject(((Entity)diagram.getParent()).getName() + "." + name, out shownOn);
+			Assert.Same(diagram, shownOn);
+			return element;
+		}
+
+		/// <summary>Picks the pattern in the wizard's tree and presses OK.</summary>
+		private static void ChooseInWizard(Form wizard, string pattern)
+		{
+			wizard.Show();
+			TreeView patterns = (TreeView)wizard.GetType().GetField("trvPatterns", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(wizard);
+			patterns.SelectedNode = FindNode(patterns.Nodes, pattern);
+			Assert.NotNull(patterns.SelectedNode);
+			wizard.DialogResult = DialogResult.OK;
+			wizard.Close();
 		}
 
 		/// <summary>The class Square implementing an interface with one property and one operation, as Create stub and Create proxy expect.</summary>
@@ -256,6 +299,28 @@ namespace Elrevia.Together.Tests.Patterns
 			Assert.Same(engine, ((Link)link).Destination);
 			Assert.Equal("engine", link.getPropertyValue("@supplierRole"));
 			Assert.Equal("Engine", Find(car, "Attribute", "engine").getPropertyValue("TypeName"));
+		}
+
+		[Fact]
+		public void LinkByPatternLinksTwoClassesDrawnOnADiagram()
+		{
+			ReferenceCollection diagram = HostProject("namespace Shop\n{\n    public class Car\n    {\n    }\n\n    public class Engine\n    {\n    }\n}\n", "Shop.Car", "Shop.Engine");
+			Element engine = OnDiagram(diagram, "Shop.Engine");
+			Element car = OnDiagram(diagram, "Shop.Car");
+			LinkByPatternAction action = (LinkByPatternAction)ActionsAccess.ActionRegistry.GetAction("$link_by_pattern");
+			// The link tool's drag from Car to Engine on the diagram.
+			ActionContext context = new ActionContext(ActionUseArea.Diagram, car) { Diagram = diagram };
+			context.SetParameter("Source", car);
+			context.SetParameter("Destination", engine);
+
+			Assert.True(action.CanAcceptSource(context, car));
+			Assert.True(action.CanAcceptDestination(context, engine));
+			using (Form wizard = new Elrevia.Together.DesignPatterns.UI.PatternWizard(context, Elrevia.Together.DesignPatterns.InternalAPI.Registry.PatternCategory.Link))
+				ChooseInWizard(wizard, "Association");
+
+			Entity carClass = ((Reference)car).getEntity();
+			Assert.Equal("Engine", Find(carClass, "Attribute", "engine").getPropertyValue("TypeName"));
+			Assert.Same(((Reference)engine).getEntity(), ((Link)Find(carClass, "Association Link", null)).Destination);
 		}
 
 		[Fact]
