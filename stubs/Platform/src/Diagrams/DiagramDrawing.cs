@@ -162,7 +162,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
   }
 
   /// <summary>
-  /// The diagram's default style: black on white in the default font.
+  /// The diagram's default style: black on white in the default font, dashes of 10 where a line is dashed.
   /// </summary>
   public partial class PlainStyle : IShapeStyle
   {
@@ -181,7 +181,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
     public FontStyle FontStyle { get { return font.Style; } set { setFontPT(font.Name, font.SizeInPoints, value); } }
     public Color ForegroundColor { get; set; } = Color.Black;
     public Color ForegroundColorWOOpacity { get { return ForegroundColor; } }
-    public float[] LinePattern { get; set; }
+    public float[] LinePattern { get; set; } = { 10, 10 };
     public DashStyle LineStyle { get; set; } = DashStyle.Solid;
     public bool NeedDrawBorder { get; set; } = true;
     public bool NeedDropShadow { get; set; }
