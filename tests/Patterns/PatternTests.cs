@@ -81,6 +81,8 @@ namespace Elrevia.Together.Tests.Patterns
 			return (Entity)ModelAccess.getInstance().FindByName(m_sourceProject.getName() + ".Shapes.Square");
 		}
 
+		private const string CarAndEngine = "namespace Shop\n{\n    public class Car\n    {\n    }\n\n    public class Engine\n    {\n    }\n}\n";
+
 		/// <summary>
 		/// A project folder holding the source given, opened by the start, with a class diagram
 		/// showing the types named (dotted paths below the project).
@@ -304,7 +306,7 @@ namespace Elrevia.Together.Tests.Patterns
 		[Fact]
 		public void LinkByPatternLinksTwoClassesDrawnOnADiagram()
 		{
-			ReferenceCollection diagram = HostProject("namespace Shop\n{\n    public class Car\n    {\n    }\n\n    public class Engine\n    {\n    }\n}\n", "Shop.Car", "Shop.Engine");
+			ReferenceCollection diagram = HostProject(CarAndEngine, "Shop.Car", "Shop.Engine");
 			Element engine = OnDiagram(diagram, "Shop.Engine");
 			Element car = OnDiagram(diagram, "Shop.Car");
 			LinkByPatternAction action = (LinkByPatternAction)ActionsAccess.ActionRegistry.GetAction("$link_by_pattern");
@@ -344,6 +346,35 @@ namespace Elrevia.Together.Tests.Patterns
 				Assert.Null(Apply(editor.GeneralData.Upid, other));
 				Entity copy = Find(Find(other, "Package", "Engines"), "Class", "Engine");
 				Assert.Equal("void", Find(copy, "Operation", "Start").getPropertyValue("TypeName"));
+			}
+			finally
+			{
+				System.IO.File.Delete(editor.TemplatePath.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+			}
+		}
+
+		[Fact]
+		public void TempletSavedFromADiagramIsListedAndApplied()
+		{
+			ReferenceCollection diagram = HostProject(CarAndEngine, "Shop.Car", "Shop.Engine");
+			Element car = OnDiagram(diagram, "Shop.Car");
+			IActionContext context = Elrevia.Stubs.Host.HostSession.Context(ActionsAccess.ActionRegistry.GetAction("$save_as_template"), car, diagram, null);
+			TemplateEditor editor;
+			using (Form save = new Elrevia.Together.DesignPatterns.UI.Templet.CreateTempletWizard(context))
+			{
+				save.Show();
+				System.Reflection.BindingFlags field = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				editor = (TemplateEditor)save.GetType().GetField("editor", field).GetValue(save);
+				((Button)save.GetType().GetField("btnSave", field).GetValue(save)).PerformClick();
+				Assert.True(save.DialogResult == DialogResult.OK, ((TextBox)save.GetType().GetField("txtMessage", field).GetValue(save)).Text);
+			}
+			try
+			{
+				Entity other = NewProject();
+				ReferenceCollection otherDiagram = other.createChildReferenceCollection("Class Diagram", null);
+				using (Form wizard = new Elrevia.Together.DesignPatterns.UI.PatternWizard(new ActionContext(ActionUseArea.Diagram, otherDiagram) { Diagram = otherDiagram }, Elrevia.Together.DesignPatterns.InternalAPI.Registry.PatternCategory.Class))
+					ChooseInWizard(wizard, editor.GeneralData.Name);
+				Assert.NotNull(Find(other, "Class", "Car"));
 			}
 			finally
 			{

@@ -434,7 +434,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 			return null;
 		}
 
-		/// <summary>The diagram an entity holds for itself: the one marked "$defaultDiagram", else its first; null when it holds none.</summary>
+		/// <summary>
+		/// The diagram an entity holds for itself: the one marked "$defaultDiagram", else its first;
+		/// when it holds none, the first diagram that shows it; null when none does.
+		/// </summary>
 		public static Entity FindDiagramForEntity(Entity entity)
 		{
 			ReferenceCollection first = null;
@@ -446,6 +449,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 				if (first == null)
 					first = diagram;
 			}
+			if (first == null)
+				foreach (ReferenceCollection diagram in ModelAccess.getInstance().Diagrams)
+					if (diagram.FindReferenceForOrigin(entity) != null)
+						return diagram;
 			return first;
 		}
 	}

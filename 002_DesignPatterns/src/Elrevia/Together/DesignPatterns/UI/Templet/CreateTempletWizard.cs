@@ -8,7 +8,8 @@ namespace Elrevia.Together.DesignPatterns.UI.Templet
 	/// <summary>
 	/// Saves the selected elements as a templet: the general data of the new pattern on the left,
 	/// its design tree (inputs, outputs, locals, body) with the selected node's properties on the
-	/// right; Save writes the file to the user's templets and adds it to the registry.
+	/// right; Save writes the file to the user's templets, adds it to the registry and lists it at the
+	/// top of the pattern tree.
 	/// </summary>
 	internal class CreateTempletWizard : Form
 	{
@@ -115,6 +116,9 @@ namespace Elrevia.Together.DesignPatterns.UI.Templet
 				return;
 			}
 			PatternRegistry.GetRegistry().Synchronize();
+			IShortcutItem root = PatternRegistry.GetShortcutRepository().Root;
+			root.Paste(root.CreatePattern(editor.GeneralData.Name, editor.GeneralData.Upid), null);
+			PatternRegistry.GetShortcutRepository().Save();
 			DialogResult = DialogResult.OK;
 			Close();
 		}
