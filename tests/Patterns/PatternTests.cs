@@ -422,6 +422,17 @@ namespace Elrevia.Together.Tests.Patterns
 		}
 
 		[Fact]
+		public void DiagramShowingAPatternDraws()
+		{
+			ReferenceCollection diagram = HostProject(CarAndEngine, "Shop.Car");
+			diagram.addReference(ApplyObserver((Entity)diagram.getParent()), null);
+			string png = System.IO.Path.Combine(m_hostFolder, "diagram.png");
+
+			Elrevia.Stubs.Host.HostSession.Png(diagram.getUniqueName().getID().ToString(), png);
+			Assert.True(new System.IO.FileInfo(png).Length > 0);
+		}
+
+		[Fact]
 		public void OrganizerRegistryAndSaveDialogsOpen()
 		{
 			Entity project = NewProject();
