@@ -433,6 +433,24 @@ namespace Elrevia.Together.Tests.Patterns
 		}
 
 		[Fact]
+		public void RecognizeFindsTheObserverWrittenInAProject()
+		{
+			ReferenceCollection diagram = HostProject("namespace News\n{\n    public interface IReader\n    {\n        void Update(Paper paper);\n    }\n\n"
+				+ "    public class Paper\n    {\n        public void Attach(IReader reader)\n        {\n        }\n    }\n}\n", "News.IReader", "News.Paper");
+			ReferenceCollection shownOn;
+			Element subject = Elrevia.Stubs.Host.HostSession.Subject(diagram.getUniqueName().getID().ToString(), out shownOn);
+			IAction recognize = ActionsAccess.ActionRegistry.GetAction("$recognize_pattern");
+			IActionContext context = Elrevia.Stubs.Host.HostSession.Context(recognize, subject, shownOn, null);
+
+			Assert.Equal("disabled", Elrevia.Stubs.Host.HostSession.State(recognize, context));
+			recognize.Apply(context);
+
+			Entity pattern = Find(diagram, "Pattern", "Observer");
+			Assert.Equal("IReader", Participant(pattern, "_Observer").getPropertyValue("$name"));
+			Assert.Equal("Paper", Participant(pattern, "_Subject").getPropertyValue("$name"));
+		}
+
+		[Fact]
 		public void OrganizerRegistryAndSaveDialogsOpen()
 		{
 			Entity project = NewProject();
