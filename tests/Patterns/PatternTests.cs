@@ -451,6 +451,22 @@ namespace Elrevia.Together.Tests.Patterns
 		}
 
 		[Fact]
+		public void TransformMakesTheDiagramsClassesAgainInAPackage()
+		{
+			ReferenceCollection diagram = HostProject(CarAndEngine, "Shop.Car", "Shop.Engine");
+
+			using (Form transform = new TransformPimToPsmDialog(diagram, null))
+			{
+				transform.Show();
+				((Button)transform.GetType().GetField("btnOK", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(transform)).PerformClick();
+			}
+
+			Entity psm = Find((Entity)diagram.getParent(), "Package", "CSharp");
+			Assert.NotNull(Find(psm, "Class", "Car"));
+			Assert.NotNull(Find(psm, "Class", "Engine"));
+		}
+
+		[Fact]
 		public void OrganizerRegistryAndSaveDialogsOpen()
 		{
 			Entity project = NewProject();
