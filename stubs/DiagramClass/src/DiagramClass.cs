@@ -1,8 +1,8 @@
 // Stands in for the class-diagram module (Elrevia.Together.DiagramClass), which is not in the
 // repository: its plug-in start, the viewmaps of classes and the other types (drawn plainly, a box
 // with the type's name; language modules specialise the interface viewmap), the Generalization Link
-// viewmap that other diagram kinds draw with, the links a class may start, and the create performers
-// language modules register for class diagrams.
+// viewmap that other diagram kinds draw with, and the create performers language modules register
+// for class diagrams.
 namespace Elrevia.Together.DiagramClass
 {
   using Elrevia.Together.DiagramClass.Viewmap;
@@ -29,28 +29,15 @@ namespace Elrevia.Together.DiagramClass
 
     public override void Startup()
     {
+      ModelExtensionProvider modelProvider = new ModelExtensionProvider();
+      registerExtensionProvider("Module.ExtType.Model", modelProvider);
+      modelProvider.addMetaData(new Elrevia.Together.DiagramClass.ModelPerformers.ClassMetaData());
       DiagramExtensionProvider diagramProvider = new DiagramExtensionProvider();
       registerExtensionProvider("Module.ExtType.Diagram", diagramProvider);
       foreach (string kind in new string[] { "Class", "Struct", "Enum", "Delegate" })
         diagramProvider.addViewmap(kind, new ClassViewmap());
       diagramProvider.addViewmap("Interface", new InterfaceViewmap());
       diagramProvider.addViewmap("Generalization Link", new GeneralizationLinkViewmap());
-      ModelExtensionProvider modelProvider = new ModelExtensionProvider();
-      registerExtensionProvider("Module.ExtType.Model", modelProvider);
-      modelProvider.addMetaData(new ClassMetaData());
-    }
-  }
-
-  /// <summary>The links a class may start and the kinds they may end at.</summary>
-  public class ClassMetaData : NodeMetaData
-  {
-    public ClassMetaData() : base("Class")
-    {
-      addOutgoing("Association Link", new string[] { "Class", "Interface", "Struct", "Enum", "Delegate" });
-      addOutgoing("Dependency Link", new string[] { "Class", "Interface", "Struct", "Enum", "Delegate", "Package", "Object" });
-      addOutgoing("Generalization Link", new string[] { "Class" });
-      addOutgoing("Implementation Link", new string[] { "Interface" });
-      addOutgoing("Note Link", new string[] { "Note" });
     }
   }
 }
@@ -116,5 +103,18 @@ namespace Elrevia.Together.DiagramClass.ModelPerformers
   /// <summary>Puts an element on a class diagram, as the kind it is.</summary>
   public class DiagramClassReferenceCreatePerformer : Elrevia.Together.ModelBasics.DesignPerformers.ReferenceCreatePerformer
   {
+  }
+
+  /// <summary>The class-diagram module's metadata of a class: the links a class may start and the kinds they may end at.</summary>
+  public class ClassMetaData : Elrevia.Together.OpenAPI3.ModuleManager.Basics.NodeMetaData
+  {
+    public ClassMetaData() : base("Class")
+    {
+      addOutgoing("Association Link", new string[] { "Class", "Interface", "Struct", "Enum", "Delegate" });
+      addOutgoing("Dependency Link", new string[] { "Class", "Interface", "Struct", "Enum", "Delegate", "Package", "Object" });
+      addOutgoing("Generalization Link", new string[] { "Class" });
+      addOutgoing("Implementation Link", new string[] { "Interface" });
+      addOutgoing("Note Link", new string[] { "Note" });
+    }
   }
 }
