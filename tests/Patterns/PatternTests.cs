@@ -379,6 +379,8 @@ namespace Elrevia.Together.Tests.Patterns
 			finally
 			{
 				System.IO.File.Delete(editor.TemplatePath.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+				PatternRegistry.GetShortcutRepository().Find(editor.GeneralData.Upid).Delete();
+				PatternRegistry.GetShortcutRepository().Save();
 			}
 		}
 
