@@ -17,6 +17,7 @@ namespace Elrevia.Together.Tests.Patterns
 	public class PatternTests : IDisposable
 	{
 		private Entity m_sourceProject;
+		private string m_hostFolder;
 
 		public PatternTests()
 		{
@@ -31,6 +32,11 @@ namespace Elrevia.Together.Tests.Patterns
 
 		public void Dispose()
 		{
+			if (m_hostFolder != null)
+			{
+				Elrevia.Stubs.Host.HostSession.CloseProject();
+				System.IO.Directory.Delete(m_hostFolder, true);
+			}
 			if (m_sourceProject == null)
 				return;
 			string folder = m_sourceProject.getPropertyValue("$path");
@@ -73,6 +79,45 @@ namespace Elrevia.Together.Tests.Patterns
 			System.IO.File.WriteAllText(source, "namespace Shapes\n{\n    public class Square\n    {\n    }\n}\n");
 			m_sourceProject = ModelAccess.getInstance().OpenProject(folder, "csharp");
 			return (Entity)ModelAccess.getInstance().FindByName(m_sourceProject.getName() + ".Shapes.Square");
+		}
+
+		private const string CarAndEngine = "namespace Shop\n{\n    public class Car\n    {\n    }\n\n    public class Engine\n    {\n    }\n}\n";
+
+		/// <summary>
+		/// A project folder holding the source given, opened by the start, with a class diagram
+		/// showing the types named (dotted paths below the project).
+		/// </summary>
+		private ReferenceCollection HostProject(string source, params string[] shown)
+		{
+			m_hostFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Patterns" + Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(m_hostFolder);
+			System.IO.File.WriteAllText(System.IO.Path.Combine(m_hostFolder, "Code.cs"), source);
+			Elrevia.Stubs.Host.HostSession.Start();
+			Entity project = Elrevia.Stubs.Host.HostSession.OpenProject(m_hostFolder);
+			ReferenceCollection diagram = project.createChildReferenceCollection("Class Diagram", null);
+			foreach (string name in shown)
+				diagram.addReference((Entity)ModelAccess.getInstance().FindByName(project.getName() + "." + name), null);
+			return diagram;
+		}
+
+		/// <summary>The element named below the diagram's project, as the start gives it (its reference on the diagram).</summary>
+		private static Element OnDiagram(ReferenceCollection diagram, string name)
+		{
+			ReferenceCollection shownOn;
+			Element element = Elrevia.Stubs.Host.HostSession.Subject(((Entity)diagram.getParent()).getName() + "." + name, out shownOn);
+			Assert.Same(diagram, shownOn);
+			return element;
+		}
+
+		/// <summary>Picks the pattern in the wizard's tree and presses OK.</summary>
+		private static void ChooseInWizard(Form wizard, string pattern)
+		{
+			wizard.Show();
+			TreeView patterns = (TreeView)wizard.GetType().GetField("trvPatterns", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(wizard);
+			patterns.SelectedNode = FindNode(patterns.Nodes, pattern);
+			Assert.NotNull(patterns.SelectedNode);
+			wizard.DialogResult = DialogResult.OK;
+			wizard.Close();
 		}
 
 		/// <summary>The class Square implementing an interface with one property and one operation, as Create stub and Create proxy expect.</summary>
@@ -259,6 +304,28 @@ namespace Elrevia.Together.Tests.Patterns
 		}
 
 		[Fact]
+		public void LinkByPatternLinksTwoClassesDrawnOnADiagram()
+		{
+			ReferenceCollection diagram = HostProject(CarAndEngine, "Shop.Car", "Shop.Engine");
+			Element engine = OnDiagram(diagram, "Shop.Engine");
+			Element car = OnDiagram(diagram, "Shop.Car");
+			LinkByPatternAction action = (LinkByPatternAction)ActionsAccess.ActionRegistry.GetAction("$link_by_pattern");
+			// The link tool's drag from Car to Engine on the diagram.
+			ActionContext context = new ActionContext(ActionUseArea.Diagram, car) { Diagram = diagram };
+			context.SetParameter("Source", car);
+			context.SetParameter("Destination", engine);
+
+			Assert.True(action.CanAcceptSource(context, car));
+			Assert.True(action.CanAcceptDestination(context, engine));
+			using (Form wizard = new Elrevia.Together.DesignPatterns.UI.PatternWizard(context, Elrevia.Together.DesignPatterns.InternalAPI.Registry.PatternCategory.Link))
+				ChooseInWizard(wizard, "Association");
+
+			Entity carClass = ((Reference)car).getEntity();
+			Assert.Equal("Engine", Find(carClass, "Attribute", "engine").getPropertyValue("TypeName"));
+			Assert.Same(((Reference)engine).getEntity(), ((Link)Find(carClass, "Association Link", null)).Destination);
+		}
+
+		[Fact]
 		public void SavedTempletAppliesAgainElsewhere()
 		{
 			Entity engines = NewProject().createChildEntity("Package", null);
@@ -283,6 +350,37 @@ namespace Elrevia.Together.Tests.Patterns
 			finally
 			{
 				System.IO.File.Delete(editor.TemplatePath.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+			}
+		}
+
+		[Fact]
+		public void TempletSavedFromADiagramIsListedAndApplied()
+		{
+			ReferenceCollection diagram = HostProject(CarAndEngine, "Shop.Car", "Shop.Engine");
+			Element car = OnDiagram(diagram, "Shop.Car");
+			IActionContext context = Elrevia.Stubs.Host.HostSession.Context(ActionsAccess.ActionRegistry.GetAction("$save_as_template"), car, diagram, null);
+			TemplateEditor editor;
+			using (Form save = new Elrevia.Together.DesignPatterns.UI.Templet.CreateTempletWizard(context))
+			{
+				save.Show();
+				System.Reflection.BindingFlags field = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				editor = (TemplateEditor)save.GetType().GetField("editor", field).GetValue(save);
+				((Button)save.GetType().GetField("btnSave", field).GetValue(save)).PerformClick();
+				Assert.True(save.DialogResult == DialogResult.OK, ((TextBox)save.GetType().GetField("txtMessage", field).GetValue(save)).Text);
+			}
+			try
+			{
+				Entity other = NewProject();
+				ReferenceCollection otherDiagram = other.createChildReferenceCollection("Class Diagram", null);
+				using (Form wizard = new Elrevia.Together.DesignPatterns.UI.PatternWizard(new ActionContext(ActionUseArea.Diagram, otherDiagram) { Diagram = otherDiagram }, Elrevia.Together.DesignPatterns.InternalAPI.Registry.PatternCategory.Class))
+					ChooseInWizard(wizard, editor.GeneralData.Name);
+				Assert.NotNull(Find(other, "Class", "Car"));
+			}
+			finally
+			{
+				System.IO.File.Delete(editor.TemplatePath.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+				PatternRegistry.GetShortcutRepository().Find(editor.GeneralData.Upid).Delete();
+				PatternRegistry.GetShortcutRepository().Save();
 			}
 		}
 
@@ -323,6 +421,51 @@ namespace Elrevia.Together.Tests.Patterns
 			Assert.True(show.CanApply(context));
 			show.Apply(context);
 			Assert.Equal(bool.FalseString, subject.getPropertyValue("$hidden"));
+		}
+
+		[Fact]
+		public void DiagramShowingAPatternDraws()
+		{
+			ReferenceCollection diagram = HostProject(CarAndEngine, "Shop.Car");
+			diagram.addReference(ApplyObserver((Entity)diagram.getParent()), null);
+			string png = System.IO.Path.Combine(m_hostFolder, "diagram.png");
+
+			Elrevia.Stubs.Host.HostSession.Png(diagram.getUniqueName().getID().ToString(), png);
+			Assert.True(new System.IO.FileInfo(png).Length > 0);
+		}
+
+		[Fact]
+		public void RecognizeFindsTheObserverWrittenInAProject()
+		{
+			ReferenceCollection diagram = HostProject("namespace News\n{\n    public interface IReader\n    {\n        void Update(Paper paper);\n    }\n\n"
+				+ "    public class Paper\n    {\n        public void Attach(IReader reader)\n        {\n        }\n    }\n}\n", "News.IReader", "News.Paper");
+			ReferenceCollection shownOn;
+			Element subject = Elrevia.Stubs.Host.HostSession.Subject(diagram.getUniqueName().getID().ToString(), out shownOn);
+			IAction recognize = ActionsAccess.ActionRegistry.GetAction("$recognize_pattern");
+			IActionContext context = Elrevia.Stubs.Host.HostSession.Context(recognize, subject, shownOn, null);
+
+			Assert.Equal("disabled", Elrevia.Stubs.Host.HostSession.State(recognize, context));
+			recognize.Apply(context);
+
+			Entity pattern = Find(diagram, "Pattern", "Observer");
+			Assert.Equal("IReader", Participant(pattern, "_Observer").getPropertyValue("$name"));
+			Assert.Equal("Paper", Participant(pattern, "_Subject").getPropertyValue("$name"));
+		}
+
+		[Fact]
+		public void TransformMakesTheDiagramsClassesAgainInAPackage()
+		{
+			ReferenceCollection diagram = HostProject(CarAndEngine, "Shop.Car", "Shop.Engine");
+
+			using (Form transform = new TransformPimToPsmDialog(diagram, null))
+			{
+				transform.Show();
+				((Button)transform.GetType().GetField("btnOK", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(transform)).PerformClick();
+			}
+
+			Entity psm = Find((Entity)diagram.getParent(), "Package", "CSharp");
+			Assert.NotNull(Find(psm, "Class", "Car"));
+			Assert.NotNull(Find(psm, "Class", "Engine"));
 		}
 
 		[Fact]

@@ -29,6 +29,9 @@ namespace Elrevia.Together.DiagramClass
 
     public override void Startup()
     {
+      ModelExtensionProvider modelProvider = new ModelExtensionProvider();
+      registerExtensionProvider("Module.ExtType.Model", modelProvider);
+      modelProvider.addMetaData(new Elrevia.Together.DiagramClass.ModelPerformers.ClassMetaData());
       DiagramExtensionProvider diagramProvider = new DiagramExtensionProvider();
       registerExtensionProvider("Module.ExtType.Diagram", diagramProvider);
       foreach (string kind in new string[] { "Class", "Struct", "Enum", "Delegate" })
@@ -100,5 +103,18 @@ namespace Elrevia.Together.DiagramClass.ModelPerformers
   /// <summary>Puts an element on a class diagram, as the kind it is.</summary>
   public class DiagramClassReferenceCreatePerformer : Elrevia.Together.ModelBasics.DesignPerformers.ReferenceCreatePerformer
   {
+  }
+
+  /// <summary>The class-diagram module's metadata of a class: the links a class may start and the kinds they may end at.</summary>
+  public class ClassMetaData : Elrevia.Together.OpenAPI3.ModuleManager.Basics.NodeMetaData
+  {
+    public ClassMetaData() : base("Class")
+    {
+      addOutgoing("Association Link", new string[] { "Class", "Interface", "Struct", "Enum", "Delegate" });
+      addOutgoing("Dependency Link", new string[] { "Class", "Interface", "Struct", "Enum", "Delegate", "Package", "Object" });
+      addOutgoing("Generalization Link", new string[] { "Class" });
+      addOutgoing("Implementation Link", new string[] { "Interface" });
+      addOutgoing("Note Link", new string[] { "Note" });
+    }
   }
 }
