@@ -183,7 +183,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			get { Entity p = Project; return p == null ? null : p.m_properties["$language"] as string; }
 		}
 
-		public bool isDeleted() { return m_parent == null && getUniqueName_Metaclass() != "Project"; }
+		public virtual bool isDeleted() { return m_parent == null && getUniqueName_Metaclass() != "Project"; }
 
 		public override string ToString() { return getName(); }
 	}

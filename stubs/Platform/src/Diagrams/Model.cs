@@ -228,7 +228,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     public virtual Reference getParentReference() { return m_parentRef; }
     public virtual ReferenceCollection getReferenceCollection() { return m_collection; }
     public bool IsInitialized { get { return true; } }
-    public new virtual bool isDeleted() { return m_deleted || getEntity() == null || getEntity().isDeleted(); }
+    public override bool isDeleted() { return m_deleted || getEntity() == null || getEntity().isDeleted(); }
 
     public new void setPropertyValue(string key, string value)
     {
@@ -289,7 +289,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
     public override Reference getParentReference() { return null; }
     public override ReferenceCollection getReferenceCollection() { return this; }
-    public override bool isDeleted() { return ((Element)this).isDeleted(); }
+    public override bool isDeleted() { return m_parent == null; }
     public override Element Source { get { return null; } }
     public override Element Destination { get { return null; } }
 
