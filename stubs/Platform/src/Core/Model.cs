@@ -76,13 +76,13 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 		/// <summary>
 		/// A property as the PROPERTY performer registered for it reads it, else the stored value;
-		/// "$registrationClass" names the element's kind ("rc:" + metaclass), "$metaclass" the kind,
+		/// "$registrationClass" names the element's kind ("rc:" + metaclass; a package: "rc:Namespace"), "$metaclass" the kind,
 		/// "$language" (unless stored) the language of the element's project.
 		/// </summary>
 		public string getPropertyValue(string key)
 		{
 			if (key == "$registrationClass")
-				return "rc:" + getUniqueName_Metaclass();
+				return "rc:" + (getUniqueName_Metaclass() == "Package" ? "Namespace" : getUniqueName_Metaclass());
 			if (key == "$metaclass")
 				return getUniqueName_Metaclass();
 			if (key == "$language" && !m_properties.ContainsKey(key))
