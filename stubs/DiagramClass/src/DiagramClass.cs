@@ -1,15 +1,16 @@
 // Stands in for the class-diagram module (Elrevia.Together.DiagramClass), which is not in the
 // repository: its plug-in start, the viewmaps of classes and the other types (drawn plainly, a box
 // with the type's name; language modules specialise the interface viewmap), the Generalization Link
-// viewmap that other diagram kinds draw with, and the create performers language modules register
-// for class diagrams.
+// viewmap that other diagram kinds draw with, the Implementation Link viewmap, the diagram actions of
+// class and package diagrams, and the create performers language modules register for class diagrams.
 namespace Elrevia.Together.DiagramClass
 {
   using Elrevia.Together.DiagramClass.Viewmap;
+  using Elrevia.Together.OpenAPI3.Actions.Utils;
   using Elrevia.Together.OpenAPI3.ModuleManager;
   using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
 
-  /// <summary>The class-diagram module: registers the viewmaps of types and those it lends to every diagram kind.</summary>
+  /// <summary>The class-diagram module: registers the viewmaps of types and those it lends to every diagram kind, and its diagram actions.</summary>
   public class DiagramModule : BaseModule, Elrevia.Together.OpenAPI3.Extensibility.ITogetherPlugin
   {
     public DiagramModule() : base("Module.Diagram.Class") { }
@@ -35,6 +36,31 @@ namespace Elrevia.Together.DiagramClass
         diagramProvider.addViewmap(kind, new ClassViewmap());
       diagramProvider.addViewmap("Interface", new InterfaceViewmap());
       diagramProvider.addViewmap("Generalization Link", new GeneralizationLinkViewmap());
+      diagramProvider.addViewmap("Implementation Link", new ImplementationLinkViewmap());
+      registerExtensionProvider("Module.ExtType.Action", new ClassDiagramActionProvider());
+    }
+  }
+
+  /// <summary>The diagram actions of class and package diagrams and of the types they show, as the other diagram modules register theirs.</summary>
+  public class ClassDiagramActionProvider : Elrevia.Together.DiagramBasics.Actions.BaseActionExtensionProvider
+  {
+    private static readonly string[] s_diagrams = { "Class Diagram", "Package Diagram" };
+    private static readonly string[] s_types = { "Class", "Interface", "Struct", "Enum", "Delegate" };
+
+    public ClassDiagramActionProvider() : base(s_diagrams)
+    {
+      foreach (string diagram in s_diagrams)
+      {
+        AddActionInfo(new ActionInfo("$paste_shortcut", diagram));
+        AddActionInfo(new ActionInfo("$create_note", diagram, diagram));
+        AddActionInfo(new ActionInfo("$create_note_link", (string)null, diagram));
+        AddActionInfo(new ActionInfo("$create_object", diagram));
+        AddActionInfo(new ActionInfo("$update_diagram", diagram));
+        AddActionInfo(new ActionInfo("$select_all", diagram));
+      }
+      AddActionInfo(new ActionInfo("$select_element_in_model_view", s_types));
+      AddActionInfo(new ActionInfo("$hide", s_types));
+      AddActionInfo(new ActionInfo("$show_hide", s_types));
     }
   }
 }
@@ -86,6 +112,16 @@ namespace Elrevia.Together.DiagramClass.Viewmap
       ILinkShape link = shape as ILinkShape;
       link.attachLabel("@label", diagel.getEntityProperty("@label"), 3, new PropertyShapeInplace("@label"));
       AttachStereotypeLabel(diagel.getEntityProperty("@stereotype"), link, 2);
+    }
+  }
+
+  /// <summary>Draws an implementation as a generalization, with a dashed line.</summary>
+  public class ImplementationLinkViewmap : GeneralizationLinkViewmap
+  {
+    protected override void updateCustomProperties(IElementShape shape, IDiagramElement diagel)
+    {
+      base.updateCustomProperties(shape, diagel);
+      shape.setPropertyValue(LinkShapeStyle.LINESTYLE, LinkShapeStyle.LINESTYLE_DASHED);
     }
   }
 }
