@@ -31,7 +31,7 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		public static readonly ActionUseArea OVERVIEW_DIAGRAM = new ActionUseArea("OVERVIEW_DIAGRAM");
 
 		private static readonly string[] s_diagramWindow = { "CANVAS", "IN_DIAGRAM", "DiagramView", "DiagramElement", "OVERVIEW_DIAGRAM", "ACTION_ZONE",
-			"Toolbox", "PALETTE", "Toolbar", "DiagramLocalMenu", "Page", "Shortcut" };
+			"Toolbox", "PALETTE", "Toolbar", "DiagramLocalMenu", "Page" };
 		private static readonly string[] s_mainMenu = { "MENU", "MainMenu", "AREA_MAIN_MENU", "Menu", "Menubar", "DiagramMenus" };
 
 		/// <summary>
@@ -43,6 +43,29 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		{
 			get { return Array.IndexOf(s_diagramWindow, m_name) >= 0 ? "diagram" : Array.IndexOf(s_mainMenu, m_name) >= 0 ? "menu" : "model"; }
 		}
+
+		private readonly ActionUseArea m_selected;
+
+		/// <summary>
+		/// The area of a context: where the action was chosen (the menu, a toolbar, the context menu,
+		/// ...), which also answers to where its subject was selected (Diagram, DiagramElement,
+		/// ModelElement), as the platform's context does.
+		/// </summary>
+		public ActionUseArea(ActionUseArea chosen, ActionUseArea selected)
+		{
+			m_name = chosen.m_name;
+			m_selected = selected;
+		}
+
+		public override bool Equals(object other)
+		{
+			ActionUseArea area = other as ActionUseArea;
+			return area != null && (m_name == area.m_name || m_selected != null && m_selected.Equals(area) || area.m_selected != null && area.m_selected.Equals(this));
+		}
+
+		public override int GetHashCode() { return m_name.GetHashCode(); }
+		public static bool operator ==(ActionUseArea a, ActionUseArea b) { return ReferenceEquals(a, null) ? ReferenceEquals(b, null) : a.Equals(b); }
+		public static bool operator !=(ActionUseArea a, ActionUseArea b) { return !(a == b); }
 	}
 
 	public partial class ActionUIResource
@@ -216,9 +239,15 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 		public ICollection Diagrams { get; private set; }
 		public string Language { get; private set; }
 
+		/// <summary>
+		/// The subject is of a kind named, by metaclass or registration class ("rc:Class"); inside a
+		/// diagram, the diagram is of a kind named; outside any, the diagram kinds decide only where
+		/// no subject kinds are named.
+		/// </summary>
 		public bool Matches(IActionContext context)
 		{
-			return In(Subjects, context.SubjectMetaclass) && In(Diagrams, context.DiagramMetaclass)
+			return (In(Subjects, context.SubjectMetaclass) || context.Subject != null && In(Subjects, context.Subject.getPropertyValue("$registrationClass")))
+				&& (In(Diagrams, context.DiagramMetaclass) || Subjects != null && context.DiagramMetaclass == null)
 				&& (Language == null || Language == context.Language);
 		}
 
@@ -393,10 +422,11 @@ namespace Elrevia.Together.Actions
 		}
 	}
 
-	/// <summary>The platform's create action for one kind: the CREATE performer for the kind, container and language makes the element.</summary>
+	/// <summary>The platform's create action for one kind: the CREATE performer for the kind, container (the element a reference shows) and language makes the element.</summary>
 	public partial class CreateElementAction : AbstractAction
 	{
 		public const string PREFIX = "$create_";
+		private const string Subroutine = "$create_subroutine";
 
 		public CreateElementAction(string id) : base(new ActionInitializer(id, new ActionUIDescriptor("$create", 0)))
 		{
@@ -405,9 +435,11 @@ namespace Elrevia.Together.Actions
 
 		public string Metaclass { get; private set; }
 
-		/// <summary>"$create_class" gives "Class", "$create_note_link" gives "Note Link".</summary>
+		/// <summary>"$create_class" gives "Class", "$create_note_link" gives "Note Link", "$create_subroutine" an Operation (marked a subroutine).</summary>
 		public static string KindOf(string id)
 		{
+			if (id == Subroutine)
+				return "Operation";
 			string[] words = id.Substring(PREFIX.Length).Split('_');
 			for (int i = 0; i < words.Length; i++)
 				if (words[i].Length > 0)
@@ -417,7 +449,7 @@ namespace Elrevia.Together.Actions
 
 		private Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer Performer(IActionContext context)
 		{
-			Element parent = context.Subject;
+			Element parent = ModelSearchHelperAccess.EntityOf(context.Subject);
 			return parent == null ? null : Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerRegistry.Find<Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer>(
 				Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory.CREATE,
 				Metaclass, parent.getUniqueName().getMetaclass(), null, null, context.Language);
@@ -425,18 +457,25 @@ namespace Elrevia.Together.Actions
 
 		public override bool CanApply(IActionContext context)
 		{
-			Entity parent = context.Subject as Entity;
+			Entity parent = ModelSearchHelperAccess.EntityOf(context.Subject);
 			Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = Performer(context);
 			return parent != null && (performer == null ? !parent.isDeleted() : performer.IsCreatable(parent, Metaclass, context.Template));
 		}
 
 		public override bool Apply(IActionContext context)
 		{
-			Entity parent = (Entity)context.Subject;
+			Entity parent = ModelSearchHelperAccess.EntityOf(context.Subject);
 			Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = Performer(context);
 			if (performer == null)
 				performer = new Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer(Metaclass);
-			Entity created = performer.PerformCreate(parent, Metaclass, context.Template);
+			Entity template = context.Template;
+			if (Id == Subroutine)
+			{
+				template = ModelAccess.getInstance().createEntityTemplate();
+				template.setPropertyValue("$issubroutine", bool.TrueString);
+			}
+			Entity created = performer.PerformCreate(parent, Metaclass, template);
+			ModelAccess.getInstance().applyTemplate(template, created);
 			((ActionContext)context).SetParameter("$created", created);
 			return created != null;
 		}
