@@ -83,8 +83,9 @@ namespace Elrevia.Stubs.Host
 		/// <summary>
 		/// What the user acts on: a model element by id, name or dotted path, selected in the model
 		/// explorer; a diagram, or an element that a diagram holds or shows, on that diagram, opened
-		/// (the element's reference on it, selected there); or "file:offset", a document opened with
-		/// the caret at that (zero-based) offset. Null for nothing.
+		/// and selected there (an element the diagram holds itself, one it shows as its reference on
+		/// it); or "file:offset", a document opened with the caret at that (zero-based) offset, which
+		/// must lie in the file. Null for nothing.
 		/// </summary>
 		public static Element Subject(string element, out ReferenceCollection diagram)
 		{
@@ -92,10 +93,15 @@ namespace Elrevia.Stubs.Host
 			if (element == null)
 				return null;
 			Element subject = ModelAccess.getInstance().FindByName(element);
-			int colon = element.LastIndexOf(':');
+			int colon = element.LastIndexOf(':'), offset;
 			if (subject == null && colon > 0)
 			{
-				DteWindow window = Dte.OpenDocumentAt(Path.GetFullPath(element.Substring(0, colon)), int.Parse(element.Substring(colon + 1)));
+				string file = Path.GetFullPath(element.Substring(0, colon));
+				if (!int.TryParse(element.Substring(colon + 1), out offset))
+					throw new ArgumentException("No offset in " + element);
+				if (File.Exists(file) && (offset < 0 || offset > File.ReadAllText(file).Length))
+					throw new ArgumentException("Offset " + offset + " lies outside " + file);
+				DteWindow window = Dte.OpenDocumentAt(file, offset);
 				if (window == null)
 					throw new ArgumentException("No such element or file: " + element);
 				return null;
@@ -103,16 +109,18 @@ namespace Elrevia.Stubs.Host
 			if (subject == null)
 				throw new ArgumentException("No such element: " + element);
 			diagram = subject is Reference ? ((Reference)subject).getReferenceCollection() : DiagramOf(subject as Entity);
+			Element selected = subject;
 			if (diagram != null)
 			{
 				IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
-				if (!(subject is Reference))
-					subject = diagram.findReference(subject.getUniqueName().getID()) ?? subject;
-				IDiagramElement shown = view.DiagramService.getDiagramElement(subject.getUniqueName().getID());
+				selected = Shown(diagram, subject);
+				if (!Holds(diagram, subject))
+					subject = selected;
+				IDiagramElement shown = view.DiagramService.getDiagramElement(selected.getUniqueName().getID());
 				if (shown != null)
 					view.DiagramService.DiagramSelection.setSelection(shown);
 			}
-			((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.SetSelection(subject.getUniqueName().getID());
+			((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.SetSelection(selected.getUniqueName().getID());
 			return subject;
 		}
 
@@ -128,12 +136,29 @@ namespace Elrevia.Stubs.Host
 			return null;
 		}
 
+		/// <summary>The element's reference on the diagram, if it has one there.</summary>
+		private static Element Shown(ReferenceCollection diagram, Element element)
+		{
+			return element is Reference || diagram == null ? element : diagram.findReference(element.getUniqueName().getID()) ?? element;
+		}
+
+		/// <summary>Whether the element is the diagram or lies in it.</summary>
+		private static bool Holds(ReferenceCollection diagram, Element element)
+		{
+			for (Element e = element; e != null; e = e.getParent())
+				if (e == diagram)
+					return true;
+			return false;
+		}
+
 		/// <summary>
 		/// The context in which the IDE asks the action about the subject: in the first use area the
 		/// action names that the user reaches it from (the main menu always; the model explorer and
 		/// the context menus for an element; a diagram window's areas on a diagram), or, when it names
-		/// none, the main menu, the model explorer or the diagram. A destination makes it a link
-		/// drawn from the subject to there.
+		/// none, the main menu, the model explorer or the diagram; the area also tells where the
+		/// subject was selected (the diagram, an element on it, or the model). A destination makes it
+		/// a link drawn from the subject to there (the link tool hands the ends' references); else an
+		/// element on a diagram is where the action is dropped (the middle of its shape, as "$bounds").
 		/// </summary>
 		public static ActionContext Context(IAction action, Element subject, ReferenceCollection diagram, Element destination)
 		{
@@ -146,11 +171,19 @@ namespace Elrevia.Stubs.Host
 						area = named;
 						break;
 					}
-			ActionContext context = new ActionContext(area, subject) { Diagram = diagram };
+			ActionUseArea selected = subject == null ? null : subject == diagram ? ActionUseArea.Diagram : diagram != null ? ActionUseArea.DiagramElement : ActionUseArea.ModelElement;
+			ActionContext context = new ActionContext(selected == null ? area : new ActionUseArea(area, selected), subject) { Diagram = diagram };
+			IDiagramElement shown = diagram == null || subject == diagram ? null : DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID())
+				.DiagramService.getDiagramElement((subject is Reference ? ((Reference)subject).getEntity() : subject).getUniqueName().getID());
 			if (destination != null)
 			{
-				context.SetParameter("Source", subject);
-				context.SetParameter("Destination", destination);
+				context.SetParameter("Source", Shown(diagram, subject));
+				context.SetParameter("Destination", Shown(diagram, destination));
+			}
+			else if (shown != null && shown.Shape != null)
+			{
+				System.Drawing.Rectangle box = shown.Shape.DisplayBox;
+				context.SetParameter("$bounds", new System.Drawing.Rectangle(box.X + box.Width / 2, box.Y + box.Height / 2, 0, 0));
 			}
 			return context;
 		}
@@ -216,31 +249,45 @@ namespace Elrevia.Stubs.Host
 		}
 
 		/// <summary>
-		/// Runs an action as the IDE does when its command is chosen: only when it is enabled, on a
-		/// diagram as one undoable command. A link action takes the element it is drawn to (on the
-		/// same diagram) as destination. Says what the action's Apply answered.
+		/// Runs an action as the IDE does when its command is chosen: only when it is enabled, as one
+		/// undoable command. An action that a dynamic action offered on the element is run as its menu
+		/// entry is, in the dynamic action's context. A link action takes the element it is drawn to
+		/// (on the same diagram) as destination. Says what the action's Apply answered.
 		/// </summary>
 		public static string Run(string actionId, string element, string destination = null)
 		{
-			IAction action = ActionsAccess.ActionRegistry.GetAction(actionId);
-			if (action == null)
-				return "unknown action " + actionId;
 			ReferenceCollection diagram, destinationDiagram = null;
 			Element to = destination == null ? null : Subject(destination, out destinationDiagram);
 			Element subject = Subject(element, out diagram);
 			if (to != null && destinationDiagram != diagram)
 				throw new ArgumentException(destination + " is not on the diagram of " + element);
-			IActionContext context = Context(action, subject, diagram, to);
+			IActionContext context = null;
+			IAction action = ActionsAccess.ActionRegistry.GetAction(actionId) ?? Offered(actionId, subject, diagram, out context);
+			if (action == null)
+				return "unknown action " + actionId;
+			context = context ?? Context(action, subject, diagram, to);
 			string state = State(action, context);
 			if (state != "enabled")
 				return actionId + ": " + state;
-			bool applied;
-			if (diagram != null)
-				applied = ActionsUtil.ExecuteUndoableAction(action, context);
-			else if (applied = action.Apply(context))
-				action.PostApply(context);
+			bool applied = ActionsUtil.ExecuteUndoableAction(action, context);
 			Element created = context.GetParameter("$created") as Element;
 			return actionId + ": " + (applied ? "done" : "Apply answered false") + (created == null ? "" : " (" + ModelAccess.QualifiedName(created) + ")");
+		}
+
+		/// <summary>The action listed under the id by a dynamic action offered on the subject, with the context the dynamic action is offered in.</summary>
+		private static IAction Offered(string actionId, Element subject, ReferenceCollection diagram, out IActionContext context)
+		{
+			IActionSet actions = ActionsAccess.ActionRegistry.GetAllActions();
+			for (int i = 0; i < actions.Count; i++)
+			{
+				context = Context(actions[i], subject, diagram, null);
+				if (actions[i] is IDynamicAction && ((ActionManager)ActionsAccess.ActionRegistry).IsOffered(actions[i], context))
+					foreach (IAction offered in ((IDynamicAction)actions[i]).Actions(context))
+						if (offered.Id == actionId)
+							return offered;
+			}
+			context = null;
+			return null;
 		}
 	}
 }
