@@ -232,6 +232,118 @@ namespace Elrevia.Together.Tests.Start
 			Assert.True(toolbox.RemovePane(pane));
 		}
 
+		private string Listing(string element)
+		{
+			StringWriter listing = new StringWriter();
+			HostSession.ListActions(element, listing);
+			return listing.ToString().Replace("\r", "");
+		}
+
+		[Fact]
+		public void Guarded_and_diagram_creating_actions_are_offered_on_a_project_and_a_namespace_in_the_model_explorer()
+		{
+			Directory.CreateDirectory(Path.Combine(m_folder, "QA"));
+			File.WriteAllText(Path.Combine(m_folder, "QA", "report.xml"), "<audit />");
+			foreach (string element in new[] { Name, Name + ".Demo" })
+				foreach (string action in new[] { "$qa_audit", "$qa_metric", "$qa_load_audit" })
+					Assert.Contains(action + "\tdisabled\n", Listing(element));
+			foreach (string action in new[] { "$create_use_case_diagram", "$create_sequence_diagram", "$create_collaboration_diagram" })
+				Assert.Contains(action + "\tdisabled\n", Listing(Name));
+		}
+
+		[Fact]
+		public void Class_diagram_offers_the_diagram_actions_and_draws_an_implementation()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Shapes", "Shape.cs"), "namespace Demo\n{\n    public interface IShape { }\n    public class Shape : IShape { }\n}\n");
+			Entity project = HostSession.OpenProject(m_folder);
+			ReferenceCollection diagram = project.createChildReferenceCollection("Class Diagram", null);
+			Entity shape = (Entity)ModelAccess.getInstance().FindByName(Name + ".Demo.Shape");
+			diagram.addReference((Entity)ModelAccess.getInstance().FindByName(Name + ".Demo.IShape"), null);
+			diagram.addReference(shape, null);
+			string listing = Listing(diagram.getName());
+			foreach (string action in new[] { "$create_note", "$create_object", "$do_full_layout", "$do_route_all_links", "$select_all", "$update_diagram", "$fit_in_window", "$zoom_in" })
+				Assert.Contains(action + "\tenabled\n", listing);
+			Entity implementation = (Entity)shape.getChildEntities().Cast<Element>().Single(e => e.getUniqueName().getMetaclass() == "Implementation Link");
+			Elrevia.Together.OpenAPI3.Diagram.IDiagramView view = Elrevia.Together.OpenAPI3.Diagram.DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+			Assert.IsAssignableFrom<Elrevia.Together.OpenAPI3.Diagram.Shape.ILinkShape>(view.DiagramService.getDiagramElement(diagram.findReference(implementation.getUniqueName().getID()).getUniqueName().getID()).Shape);
+		}
+
+		[Fact]
+		public void Subroutine_is_made_in_a_module_shown_on_a_class_diagram()
+		{
+			string folder = Path.Combine(m_folder, "Vb");
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(Path.Combine(folder, "Vb.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(folder, "Module1.vb"), "Module Module1\n    Sub Main()\n    End Sub\nEnd Module\n");
+			Entity project = HostSession.OpenProject(folder);
+			Entity module = (Entity)ModelAccess.getInstance().FindByName(project.getName() + ".Module1");
+			project.createChildReferenceCollection("Class Diagram", null).addReference(module, null);
+			Assert.Equal("$create_subroutine: done (" + project.getName() + ".Module1.Operation1)", HostSession.Run("$create_subroutine", "Module1"));
+			Element subroutine = ModelAccess.getInstance().FindByName(project.getName() + ".Module1.Operation1");
+			Assert.Equal("Operation", subroutine.getUniqueName().getMetaclass());
+			Assert.Equal("True", subroutine.getPropertyValue("$issubroutine"));
+		}
+
+		[Fact]
+		public void Pattern_wizard_behind_the_check_shows_the_patterns_for_the_diagram_the_start_hands()
+		{
+			ReferenceCollection diagram = m_project.createChildReferenceCollection("Class Diagram", null);
+			IAction action = ActionsAccess.ActionRegistry.GetAction("$create_by_pattern");
+			ReferenceCollection shown;
+			Element subject = HostSession.Subject(diagram.getName(), out shown);
+			IActionContext context = HostSession.Context(action, subject, shown, null);
+			Assert.Equal("disabled", HostSession.State(action, context));
+			using (Form wizard = new Elrevia.Together.DesignPatterns.UI.PatternWizard(context, Elrevia.Together.DesignPatterns.InternalAPI.Registry.PatternCategory.Unused))
+				Assert.NotEqual(0, ((TreeView)wizard.GetType().GetField("trvPatterns", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(wizard)).Nodes.Count);
+		}
+
+		[Fact]
+		public void Action_offered_by_a_dynamic_action_on_a_pattern_runs_its_wizard()
+		{
+			Entity pattern = ModelAccess.getInstance().CreateEntity(m_project, "Pattern", "Observer");
+			pattern.setPropertyValue("PatternUPID", "Observer");
+			string opened = null;
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				Form form = Application.OpenForms.Count == 0 ? null : Application.OpenForms[Application.OpenForms.Count - 1];
+				if (form == null)
+					return;
+				timer.Stop();
+				opened = form.GetType().Name;
+				form.DialogResult = DialogResult.Cancel;
+			};
+			timer.Start();
+			Assert.Equal("$add_participant.Observer.ConcreteObserver: Apply answered false", HostSession.Run("$add_participant.Observer.ConcreteObserver", Name + ".Observer"));
+			Assert.Equal("PatternActionWizard", opened);
+		}
+
+		[Fact]
+		public void Action_on_an_element_of_a_diagram_is_dropped_on_it()
+		{
+			ReferenceCollection diagram = m_project.createChildReferenceCollection("State Diagram", null);
+			HostSession.Run("$create_state", diagram.getName());
+			int[] b = diagram.AllReferences.Cast<Reference>().Single().getPropertyValue("bounds").Split(',').Select(int.Parse).ToArray();
+			Assert.Equal(new System.Drawing.Rectangle(b[0] + b[2] / 2, b[1] + b[3] / 2, 0, 0), HostSession.Context("State1").GetParameter("$bounds"));
+		}
+
+		[Fact]
+		public void Start_runs_a_command_on_the_model_as_one_undoable_command()
+		{
+			Elrevia.Stubs.DTE.DteUndoContext context = (Elrevia.Stubs.DTE.DteUndoContext)Elrevia.Stubs.DTE.AutomationProxy.Target(HostSession.Dte.View.UndoContext);
+			int closed = context.Closed;
+			HostSession.Run("$create_class", Name);
+			Assert.Equal(closed + 1, context.Closed);
+		}
+
+		[Fact]
+		public void Caret_offset_that_is_no_number_or_lies_outside_the_file_is_refused()
+		{
+			string file = Path.Combine(m_folder, "Shapes", "Shape.cs");
+			Assert.Equal("No offset in " + file + ":abc", Assert.Throws<ArgumentException>(() => HostSession.Menu(807, file + ":abc")).Message);
+			Assert.Equal("Offset 99999 lies outside " + file, Assert.Throws<ArgumentException>(() => HostSession.Menu(807, file + ":99999")).Message);
+		}
+
 		private class Command : IUndoableCommand
 		{
 			public Action Body;

@@ -174,7 +174,7 @@ namespace Elrevia.Stubs.Host
 			ActionUseArea selected = subject == null ? null : subject == diagram ? ActionUseArea.Diagram : diagram != null ? ActionUseArea.DiagramElement : ActionUseArea.ModelElement;
 			ActionContext context = new ActionContext(selected == null ? area : new ActionUseArea(area, selected), subject) { Diagram = diagram };
 			IDiagramElement shown = diagram == null || subject == diagram ? null : DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID())
-				.DiagramService.getDiagramElement((subject is Reference ? ((Reference)subject).getEntity() : subject).getUniqueName().getID());
+				.DiagramService.getDiagramElement(Shown(diagram, subject).getUniqueName().getID());
 			if (destination != null)
 			{
 				context.SetParameter("Source", Shown(diagram, subject));
