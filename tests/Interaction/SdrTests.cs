@@ -190,8 +190,7 @@ namespace Elrevia.Together.Tests.Interaction
 
 				Link add = messages[1];
 				Assert.Null(Child(add.Destination, "Message Link", 0));
-				ActionContext context = new ActionContext(ActionUseArea.CANVAS, add);
-				context.Diagram = diagram;
+				IActionContext context = HostSession.Context(add.getUniqueName().getID().ToString());
 				IAction extend = ActionsAccess.ActionRegistry.GetAction("Sdr.AddCallsToSequenceDiagram");
 				Assert.False(extend.CanApply(context));
 				Assert.True(Accepting(extend, context));
