@@ -319,12 +319,28 @@ namespace Elrevia.Together.Tests.Start
 		}
 
 		[Fact]
-		public void Action_on_an_element_of_a_diagram_is_dropped_on_it()
+		public void Statement_block_is_made_where_the_start_drops_it_on_an_activation()
 		{
-			ReferenceCollection diagram = m_project.createChildReferenceCollection("State Diagram", null);
-			HostSession.Run("$create_state", diagram.getName());
-			int[] b = diagram.AllReferences.Cast<Reference>().Single().getPropertyValue("bounds").Split(',').Select(int.Parse).ToArray();
-			Assert.Equal(new System.Drawing.Rectangle(b[0] + b[2] / 2, b[1] + b[3] / 2, 0, 0), HostSession.Context("State1").GetParameter("$bounds"));
+			File.WriteAllText(Path.Combine(m_folder, Path.GetFileName(m_folder) + ".csproj"), "<Project />");
+			ActionContext create = new ActionContext(ActionUseArea.MainMenu, m_project) { Template = ModelAccess.getInstance().createReferenceCollectionTemplate() };
+			Assert.True(ActionsAccess.ActionRegistry.GetAction("$create_sequence_diagram").Apply(create));
+			ReferenceCollection diagram = m_project.getChildEntities().OfType<ReferenceCollection>().Last();
+			Elrevia.Together.OpenAPI3.SDA.SdaModel model = Elrevia.Together.OpenAPI3.SDA.SdaModelAccess.Instance.setupModel(diagram);
+			Elrevia.Together.OpenAPI3.SDA.SdaObject user = model.Factory.createObject(), cart = model.Factory.createObject();
+			Entity message = ((Elrevia.Together.DiagramInteraction.SDA.SdaPropertyMapImpl)model.Factory.createInitialMessage(user, cart)).CorrespondingElement;
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				Form form = Application.OpenForms.Count == 0 ? null : Application.OpenForms[Application.OpenForms.Count - 1];
+				if (form == null || form.GetType().Name != "StatementTypeChooser")
+					return;
+				timer.Stop();
+				form.DialogResult = DialogResult.OK;
+			};
+			timer.Start();
+			Assert.Equal("Activation", message.getParent().getUniqueName().getMetaclass());
+			Assert.Equal("$create_statement_block: done", HostSession.Run("$create_statement_block", message.getParent().getUniqueName().getID().ToString()));
+			Assert.NotNull(diagram.AllReferences.Cast<Reference>().SingleOrDefault(r => r.getUniqueName().getMetaclass() == "Conditional Block"));
 		}
 
 		[Fact]
