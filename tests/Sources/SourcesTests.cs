@@ -43,6 +43,28 @@ namespace Elrevia.Together.Tests.Sources
 			m_project = HostSession.OpenProject(m_folder);
 		}
 
+		/// <summary>The next run: the model file kept, or (as a new user's first run) only the sources.</summary>
+		private void Reopen(bool keepModel)
+		{
+			HostSession.CloseProject();
+			if (!keepModel)
+				File.Delete(Path.Combine(m_folder, ModelAccess.ModelFileName));
+			Open();
+		}
+
+		private Entity Find(string path)
+		{
+			return ModelAccess.getInstance().FindByName(Name + "." + path) as Entity;
+		}
+
+		private int Children(string path, string metaclass)
+		{
+			int n = 0;
+			foreach (Element child in Find(path).getChildEntities())
+				n += child.getUniqueName().getMetaclass() == metaclass ? 1 : 0;
+			return n;
+		}
+
 		private string Source(string file)
 		{
 			return File.ReadAllText(Path.Combine(m_folder, file)).Replace("\r", "");
@@ -123,6 +145,80 @@ namespace Elrevia.Together.Tests.Sources
 					squares += e.next().getName() == "Square" ? 1 : 0;
 				Assert.Equal(1, squares);
 				Assert.Null(ModelAccess.getInstance().FindByName(Name + ".Geometry.Circle"));
+			}
+		}
+
+		[Fact]
+		public void Members_made_in_the_model_are_written_into_their_class_and_read_back_once()
+		{
+			Assert.StartsWith("$create_destructor: done", HostSession.Run("$create_destructor", Name + ".Geometry.Circle"));
+			Assert.Equal("$create_destructor: disabled", HostSession.Run("$create_destructor", Name + ".Geometry.Circle"));
+			Find("Geometry.Square").createChildEntity("Constructor", null);
+			Entity template = ModelAccess.getInstance().createEntityTemplate();
+			template.setPropertyValue("TypeName", "double");
+			Find("Geometry.Square").createChildEntity("Attribute", template);
+			Assert.Contains("~Circle()", Source("Shapes/Shapes.cs"));
+			Assert.Contains("public double Attribute1;", Source("Shapes/Shapes.cs"));
+			foreach (bool keepModel in new bool[] { true, false })
+			{
+				Reopen(keepModel);
+				Assert.Equal(1, Children("Geometry.Circle", "Destructor"));
+				Assert.Equal("Square", Find("Geometry.Square.Square").getName());
+				Assert.Equal(1, Children("Geometry.Square", "Constructor"));
+				Assert.Equal(1, Children("Geometry.Square", "Attribute"));
+			}
+			Assert.Equal("$create_destructor: disabled", HostSession.Run("$create_destructor", Name + ".Geometry.Circle"));
+		}
+
+		[Fact]
+		public void A_namespace_made_in_the_model_holds_the_class_pasted_into_it_in_the_next_run()
+		{
+			Assert.StartsWith("$create_package: done", HostSession.Run("$create_package", Name));
+			HostSession.Run("$cut", Name + ".Geometry.Square");
+			Assert.Equal("$paste: done", HostSession.Run("$paste", Name + ".Package1"));
+			foreach (bool keepModel in new bool[] { true, false })
+			{
+				Reopen(keepModel);
+				Assert.Equal("Class", Find("Package1.Square").getUniqueName().getMetaclass());
+				Assert.Null(Find("Geometry.Square"));
+			}
+		}
+
+		[Fact]
+		public void An_inheritance_drawn_between_classes_is_written_into_the_sources_where_csharp_allows_it()
+		{
+			Entity package = Find("Geometry");
+			ReferenceCollection diagram = package.createChildReferenceCollection("Class Diagram", null);
+			foreach (string name in new string[] { "Shape", "Circle", "Square", "IDrawable" })
+				diagram.addReference(Find("Geometry." + name), null);
+			Assert.Equal("$create_generalization_link: disabled", HostSession.Run("$create_generalization_link", Name + ".Geometry.Shape", Name + ".Geometry.Circle"));
+			Assert.Equal("$create_generalization_link: disabled", HostSession.Run("$create_generalization_link", Name + ".Geometry.Square", Name + ".Geometry.IDrawable"));
+			Assert.Equal("$create_generalization_link: done", HostSession.Run("$create_generalization_link", Name + ".Geometry.Square", Name + ".Geometry.Shape"));
+			Assert.Contains("public class Square : Shape", Source("Shapes/Shapes.cs"));
+			foreach (bool keepModel in new bool[] { true, false })
+			{
+				Reopen(keepModel);
+				Assert.Equal(1, Children("Geometry.Square", "Generalization Link"));
+			}
+		}
+
+		[Fact]
+		public void A_rename_or_delete_in_the_model_reaches_the_sources()
+		{
+			Find("Geometry.Circle").setPropertyValue("$name", "Ring");
+			Find("Geometry.Square").delete();
+			foreach (Element child in Find("Geometry.Shape").getChildEntities())
+				if (child is Link)
+					child.delete();
+			Assert.Contains("public class Ring : Shape { }", Source("Shapes/Shapes.cs"));
+			Assert.Contains("public class Shape { }", Source("Shapes/Shapes.cs"));
+			foreach (bool keepModel in new bool[] { true, false })
+			{
+				Reopen(keepModel);
+				Assert.NotNull(Find("Geometry.Ring"));
+				Assert.Null(Find("Geometry.Circle"));
+				Assert.Null(Find("Geometry.Square"));
+				Assert.Equal(0, Children("Geometry.Shape", "Implementation Link"));
 			}
 		}
 

@@ -114,6 +114,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				return;
 			}
 			string old = getPropertyValue(key);
+			Elrevia.SCI.SciElement source = key == "$name" ? Source(this) : null;
 			if (performer == null)
 				m_properties[key] = value;
 			else
@@ -130,6 +131,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			}
 			ModelAccess.getInstance().MarkChanged();
 			string now = getPropertyValue(key);
+			if (source != null && now != old)
+				Rename((Entity)this, source, now);
 			if (now == old || (this is Reference && !(this is ReferenceCollection)) || !PerformerRegistry.Enter(this, "!" + key))
 				return;
 			try
@@ -186,6 +189,21 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		public bool isDeleted() { return m_parent == null && getUniqueName_Metaclass() != "Project"; }
 
 		public override string ToString() { return getName(); }
+
+		/// <summary>The source element a model element of a C# project stands for (not a diagram's, not a link).</summary>
+		internal static Elrevia.SCI.SciElement Source(Element e)
+		{
+			return e is Entity && !(e is Reference) && !(e is Link) && e.Language == "csharp" ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement((Entity)e) : null;
+		}
+
+		/// <summary>A renamed element of the sources is renamed in them; a class's constructors and destructor take its new name.</summary>
+		private static void Rename(Entity entity, Elrevia.SCI.SciElement source, string name)
+		{
+			foreach (Element child in entity.m_children)
+				if (child.getUniqueName_Metaclass() == "Constructor" || child.getUniqueName_Metaclass() == "Destructor")
+					child.m_properties["$name"] = (child.getUniqueName_Metaclass() == "Destructor" ? "~" : "") + name;
+			source.Rename(name);
+		}
 	}
 
 	public partial class Entity : Element
@@ -193,6 +211,22 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		internal readonly ArrayList m_children = new ArrayList();
 
 		internal Entity(string metaclass, int id, string name) : base(metaclass, id, name) { }
+
+		/// <summary>An element of the sources deleted in the model leaves them: its declaration, or, for an inheritance link of the sources, the base it names.</summary>
+		public override void delete()
+		{
+			Link link = this as Link;
+			bool inherits = link != null && bool.TrueString.Equals(m_properties["$isSourceCode"]);
+			Elrevia.SCI.SciElement source = inherits ? Source(link.Source) : Source(this);
+			Elrevia.SCI.SciClass target = inherits ? Source(link.Destination) as Elrevia.SCI.SciClass : null;
+			base.delete();
+			if (!isDeleted() || source == null)
+				return;
+			if (!inherits)
+				source.Remove();
+			else if (source is Elrevia.SCI.SciClass && target != null)
+				((Elrevia.SCI.SciClass)source).Inherit(target, false);
+		}
 
 		/// <summary>Children as the CHILD_ENTITIES performer of the kind lists them, else all of them.</summary>
 		public EntityEnumeration children()

@@ -41,10 +41,22 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager
 namespace Elrevia.Together.Core
 {
 	using Elrevia.Together.OpenAPI3.ModuleManager;
+	using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
 
 	public partial class ModuleManagerImpl : IModuleManager
 	{
 		private readonly ArrayList m_modules = new ArrayList();
+
+		/// <summary>The platform's own model performers come first: in C#, a type's constructor and destructor and the inheritance drawn between types.</summary>
+		public ModuleManagerImpl()
+		{
+			ModelExtensionProvider provider = new ModelExtensionProvider();
+			foreach (string metaclass in new string[] { "Constructor", "Destructor", "Generalization Link", "Implementation Link" })
+				provider.addPerformer(new object[] { PerformerCategory.CREATE, metaclass, null, null, null, "csharp", new Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer(metaclass) });
+			BaseModule module = new BaseModule("Module.ModelPerformers");
+			module.registerExtensionProvider("Module.ExtType.Model", provider);
+			Load(module);
+		}
 
 		public void Load(BaseModule module)
 		{
@@ -216,13 +228,17 @@ namespace Elrevia.Together.ModelPerformers.Create
 
 		protected bool CanCreate(Entity parent) { return parent != null && !parent.isDeleted(); }
 
+		/// <summary>Of the kind the performer makes, under the rules of the sources (SourceAllows).</summary>
 		protected virtual bool CanCreate(Entity parent, string childMetaclass, Entity template)
 		{
-			return CanCreate(parent) && (m_metaclass == null || childMetaclass == m_metaclass);
+			return CanCreate(parent) && (m_metaclass == null || childMetaclass == m_metaclass) && SourceAllows(parent, childMetaclass, template);
 		}
 
+		/// <summary>A constructor is named after its class, a destructor after its class with '~', anything else by its kind numbered.</summary>
 		protected virtual UniqueNameDescriptor Create(Entity parent, string childMetaclass, Entity template, Entity source, Entity destination)
 		{
+			if (childMetaclass == "Constructor" || childMetaclass == "Destructor")
+				return new UniqueNameDescriptor(childMetaclass, (childMetaclass == "Destructor" ? "~" : "") + parent.getName());
 			int n = 1;
 			string name;
 			do name = childMetaclass + n++; while (HasChild(parent, name));
@@ -235,30 +251,115 @@ namespace Elrevia.Together.ModelPerformers.Create
 		{
 			UniqueNameDescriptor d = Create(parent, childMetaclass, template, null, null);
 			Entity child = ModelAccess.getInstance().CreateEntity(parent, d.Metaclass, d.Name);
-			WriteSource(parent, child);
 			ModelAccess.getInstance().AfterCreate(parent, child);
 			return child;
 		}
 
+		private static readonly string[] s_types = { "Class", "Interface", "Struct", "Enum", "Delegate" };
+
 		/// <summary>
-		/// A class, interface, struct, enum or delegate made where the sources have a container for it
-		/// (a project's root namespace, a namespace or a class) is written into them: a declaration of
-		/// its kind, visibility (public unless set) and name, made by the code factory of the project's
-		/// language and pasted into that container.
+		/// As C# has it: one destructor in a class; a generalization from a class to a class (one
+		/// base class) or from an interface to an interface, an implementation from a class or struct
+		/// to an interface, and no inheritance that is there already or that closes a circle.
 		/// </summary>
-		private static void WriteSource(Entity parent, Entity child)
+		private static bool SourceAllows(Entity parent, string childMetaclass, Entity template)
 		{
-			int kind = Array.IndexOf(new string[] { "Class", "Interface", "Struct", "Enum", "Delegate" }, child.getUniqueName().getMetaclass());
-			Elrevia.SCI.SciContainer container = kind < 0 ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(parent);
-			Elrevia.SCI.SciGenericFactory factory = container == null ? null : Elrevia.SCI.SciModelAccess.Model.GetGenericFactory(child.Language);
-			if (factory == null)
+			if (childMetaclass == "Destructor")
+				return !HasKind(parent, "Destructor", null);
+			Entity source = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Source"));
+			Entity destination = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Destination"));
+			bool generalization = childMetaclass == "Generalization Link";
+			if ((!generalization && childMetaclass != "Implementation Link") || source == null || destination == null)
+				return true;
+			string from = source.getUniqueName().getMetaclass(), to = destination.getUniqueName().getMetaclass();
+			if (Array.IndexOf(s_types, from) < 0 || Array.IndexOf(s_types, to) < 0)
+				return true;
+			bool kinds = generalization ? from == to && (from == "Interface" || (from == "Class" && !HasKind(source, childMetaclass, "Class"))) : from != "Interface" && to == "Interface";
+			return kinds && !Inherits(destination, source, new ArrayList()) && !Inherits(source, destination, new ArrayList());
+		}
+
+		/// <summary>Whether a type reaches another through its generalization and implementation links.</summary>
+		private static bool Inherits(Entity type, Entity other, ArrayList seen)
+		{
+			if (type == other)
+				return true;
+			seen.Add(type);
+			foreach (Element child in type.m_children)
+			{
+				Elrevia.Together.OpenAPI3.Model.Elements.Link link = child as Elrevia.Together.OpenAPI3.Model.Elements.Link;
+				string metaclass = child.getUniqueName().getMetaclass();
+				if (link != null && !seen.Contains(link.Destination) && (metaclass == "Generalization Link" || metaclass == "Implementation Link") && Inherits(link.Destination, other, seen))
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>Whether the parent holds a child of the kind (a link: one leading to an element of the other kind).</summary>
+		private static bool HasKind(Entity parent, string metaclass, string destination)
+		{
+			foreach (Element child in parent.m_children)
+				if (child.getUniqueName().getMetaclass() == metaclass && (destination == null || ((Elrevia.Together.OpenAPI3.Model.Elements.Link)child).Destination.getUniqueName().getMetaclass() == destination))
+					return true;
+			return false;
+		}
+
+		/// <summary>
+		/// What is made in the model where the sources have a place for it and do not spell it out yet
+		/// (a default constructor they do not) is written into them:
+		/// a class, interface, struct, enum or delegate into a project's root namespace, a namespace or
+		/// a class, a member into its class (declarations made by the code factory of the project's
+		/// language), a namespace into its namespace (a file of its own), and a generalization or
+		/// implementation between types of the sources into the base list of its source (the link is
+		/// then one of the sources).
+		/// </summary>
+		internal static void WriteSource(Entity parent, Entity child)
+		{
+			Elrevia.Together.OpenAPI3.SCI.SciHelper helper = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper;
+			string metaclass = child.getUniqueName().getMetaclass();
+			Elrevia.Together.OpenAPI3.Model.Elements.Link link = child as Elrevia.Together.OpenAPI3.Model.Elements.Link;
+			if (link != null)
+			{
+				Elrevia.SCI.SciClass source = helper.FindSciElement(link.Source) as Elrevia.SCI.SciClass, target = helper.FindSciElement(link.Destination) as Elrevia.SCI.SciClass;
+				if (source == null || target == null || (metaclass != "Generalization Link" && metaclass != "Implementation Link"))
+					return;
+				link.m_properties["$isSourceCode"] = bool.TrueString;
+				source.Inherit(target, true);
 				return;
-			string nl = Environment.NewLine, metaclass = child.getUniqueName().getMetaclass();
-			string text = (child.getPropertyValue("Visibility") ?? "public") + " " + metaclass.ToLowerInvariant() + " "
-				+ (metaclass == "Delegate" ? "void " + child.getName() + "();" : child.getName() + nl + "{" + nl + "}");
-			Elrevia.SCI.SciClass declaration = factory.NewClass(text);
+			}
+			Elrevia.SCI.SciElement written = helper.FindSciElement(child);
+			Elrevia.SCI.SciContainer container = written == null || written.Positions == null ? helper.FindSciContainer(parent) : null;
+			if (container is Elrevia.SCI.SciNamespace && metaclass == "Package")
+			{
+				((Elrevia.SCI.SciNamespace)container).AddNamespace(child.getName());
+				return;
+			}
+			Elrevia.SCI.SciGenericFactory factory = container == null ? null : Elrevia.SCI.SciModelAccess.Model.GetGenericFactory(child.Language);
+			string text = factory == null ? null : Declaration(child, parent.getUniqueName().getMetaclass() == "Interface");
+			Elrevia.SCI.SciObject declaration = text == null ? null : Array.IndexOf(s_types, metaclass) >= 0 ? (Elrevia.SCI.SciObject)factory.NewClass(text) : factory.NewMember(text, container as Elrevia.SCI.SciClass);
 			if (declaration != null && container.CanPaste(declaration, null, false))
 				container.Paste(declaration, null, false);
+		}
+
+		/// <summary>
+		/// The declaration of a type or member: its visibility (public unless set; none in an interface
+		/// or for a destructor), its type ("TypeName": void for an operation, else int), its name and
+		/// its parameters ("Params"); bodies empty, a property with both accessors. Null for other kinds.
+		/// </summary>
+		private static string Declaration(Entity child, bool inInterface)
+		{
+			string nl = Environment.NewLine, metaclass = child.getUniqueName().getMetaclass(), name = child.getName();
+			string visibility = inInterface || metaclass == "Destructor" ? "" : (child.getPropertyValue("Visibility") ?? "public") + " ";
+			string type = child.getPropertyValue("TypeName") ?? (metaclass == "Operation" ? "void" : "int"), body = inInterface ? ";" : nl + "{" + nl + "}";
+			switch (metaclass)
+			{
+				case "Delegate": return visibility + "delegate void " + name + "();";
+				case "Attribute": return visibility + type + " " + name + ";";
+				case "Operation": return visibility + type + " " + name + "(" + child.getPropertyValue("Params") + ")" + body;
+				case "Constructor":
+				case "Destructor": return visibility + name + "(" + child.getPropertyValue("Params") + ")" + body;
+				case "Property": return visibility + type + " " + name + " { get; set; }";
+			}
+			return Array.IndexOf(s_types, metaclass) < 0 ? null : visibility + metaclass.ToLowerInvariant() + " " + name + nl + "{" + nl + "}";
 		}
 
 		private static bool HasChild(Entity parent, string name)

@@ -220,13 +220,16 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 	public partial class ModelAccess
 	{
-		/// <summary>The CREATE performers for the new element's kind, its parent's kind and language that act once it is made.</summary>
+		/// <summary>The CREATE performers for the new element's kind, its parent's kind and language that act once it is made; then it is written into the sources.</summary>
 		internal void AfterCreate(Entity parent, Entity child)
 		{
-			if (child != null)
-				foreach (object performer in PerformerRegistry.FindAll(PerformerCategory.CREATE, child.getUniqueName_Metaclass(), parent.getUniqueName_Metaclass(), null, null, child.Language))
-					if (performer is IPostCreateStep)
-						((IPostCreateStep)performer).AfterCreate(parent, child);
+			if (child == null)
+				return;
+			foreach (object performer in PerformerRegistry.FindAll(PerformerCategory.CREATE, child.getUniqueName_Metaclass(), parent.getUniqueName_Metaclass(), null, null, child.Language))
+				if (performer is IPostCreateStep)
+					((IPostCreateStep)performer).AfterCreate(parent, child);
+			if (!child.isDeleted())
+				Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer.WriteSource(parent, child);
 		}
 	}
 }

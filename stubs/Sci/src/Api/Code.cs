@@ -118,3 +118,26 @@ namespace com.tormera.openapi.sci
 	}
 
 }
+
+namespace Elrevia.SCI
+{
+	public partial interface SciElement
+	{
+		/// <summary>Names the declaration anew in its source files: each part of a class with its constructors and destructor, each declaration of a namespace.</summary>
+		void Rename(string name);
+		/// <summary>Takes each declaration of the element, with the comments before it, out of its source file; a file left blank goes.</summary>
+		void Remove();
+	}
+
+	public partial interface SciClass
+	{
+		/// <summary>Adds the type to the class's base list (a class first), or takes it out.</summary>
+		void Inherit(SciClass type, bool inherits);
+	}
+
+	public partial interface SciNamespace
+	{
+		/// <summary>Declares a namespace of that name inside this one, in a new file named after it in this namespace's folder.</summary>
+		SciNamespace AddNamespace(string name);
+	}
+}

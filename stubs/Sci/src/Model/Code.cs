@@ -663,3 +663,162 @@ namespace com.tormera.openapi.sci.model
 		}
 	}
 }
+
+namespace com.tormera.openapi.sci.model
+{
+	using System.Collections.Generic;
+	using System.Linq;
+	using Microsoft.CodeAnalysis;
+	using Microsoft.CodeAnalysis.CSharp.Syntax;
+	using Microsoft.CodeAnalysis.Text;
+
+	public partial class SciElementImpl
+	{
+		void Elrevia.SCI.SciElement.Rename(string name)
+		{
+			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
+			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences)
+				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
+					changes.Add(new SciSourceWriter.Change(token.SyntaxTree.FilePath, token.Span, name));
+			SciSourceWriter.Write(project, changes);
+		}
+
+		/// <summary>A field alone in its declaration takes the declaration with it; a namespace goes with each declaration naming it.</summary>
+		void Elrevia.SCI.SciElement.Remove()
+		{
+			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
+			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences)
+			{
+				SyntaxNode node = r.GetSyntax();
+				if (node is VariableDeclaratorSyntax && ((VariableDeclarationSyntax)node.Parent).Variables.Count == 1)
+					node = node.Parent.Parent;
+				node = node is NameSyntax ? node.FirstAncestorOrSelf<BaseNamespaceDeclarationSyntax>() : node;
+				changes.Add(new SciSourceWriter.Change(node.SyntaxTree.FilePath, node.FullSpan, ""));
+			}
+			SciSourceWriter.Write(project, changes);
+		}
+	}
+
+	/// <summary>The text of a field declared alone is its whole declaration (as pasted into a class).</summary>
+	public partial class SciFieldImpl : Elrevia.SCI.SciObject
+	{
+		string Elrevia.SCI.SciObject.GetText()
+		{
+			SyntaxNode declarator = syntax();
+			return declarator != null && ((VariableDeclarationSyntax)declarator.Parent).Variables.Count == 1 ? declarator.Parent.Parent.ToString() : getText();
+		}
+	}
+
+	public partial class SciClassImpl
+	{
+		/// <summary>The type is named as the class's namespace sees it: plainly where its namespace holds the class's, else by its qualified name.</summary>
+		void Elrevia.SCI.SciClass.Inherit(Elrevia.SCI.SciClass type, bool inherits)
+		{
+			TypeDeclarationSyntax d = syntax() as TypeDeclarationSyntax;
+			ISymbol baseSymbol = ((SciElementImpl)type).symbol;
+			if (d == null)
+				return;
+			string ns = symbol.ContainingNamespace.ToDisplayString() + ".", baseNs = baseSymbol.ContainingNamespace.ToDisplayString() + ".";
+			string name = baseSymbol.ContainingNamespace.IsGlobalNamespace || ns.StartsWith(baseNs) ? baseSymbol.Name : baseSymbol.ToDisplayString();
+			SeparatedSyntaxList<BaseTypeSyntax> types = d.BaseList == null ? default(SeparatedSyntaxList<BaseTypeSyntax>) : d.BaseList.Types;
+			int end = d.TypeParameterList != null ? d.TypeParameterList.Span.End : d.Identifier.Span.End;
+			TextSpan span;
+			if (inherits)
+				span = types.Count == 0 ? new TextSpan(end, 0) : ((INamedTypeSymbol)baseSymbol).TypeKind == TypeKind.Class ? new TextSpan(types[0].SpanStart, 0) : new TextSpan(types.Last().Span.End, 0);
+			else
+			{
+				int i = types.IndexOf(t => baseSymbol.Equals(project.semantic(d.SyntaxTree).GetTypeInfo(t.Type).Type));
+				if (i < 0)
+					return;
+				span = types.Count == 1 ? TextSpan.FromBounds(end, d.BaseList.Span.End) : i == 0 ? TextSpan.FromBounds(types[0].SpanStart, types[1].SpanStart) : TextSpan.FromBounds(types[i - 1].Span.End, types[i].Span.End);
+			}
+			string text = !inherits ? "" : types.Count == 0 ? " : " + name : span.Start == types[0].SpanStart ? name + ", " : ", " + name;
+			SciSourceWriter.Write(project, new[] { new SciSourceWriter.Change(d.SyntaxTree.FilePath, span, text) });
+		}
+	}
+
+	public partial class SciNamespaceImpl
+	{
+		Elrevia.SCI.SciNamespace Elrevia.SCI.SciNamespace.AddNamespace(string name)
+		{
+			string qualified = getQualifiedName().Length == 0 ? name : getQualifiedName() + "." + name, nl = System.Environment.NewLine;
+			string path = System.IO.Path.Combine(Folder(), name + ".cs");
+			for (int n = 2; System.IO.File.Exists(path); n++)
+				path = System.IO.Path.Combine(Folder(), name + n + ".cs");
+			SciSourceWriter.Write(project, new[] { new SciSourceWriter.Change(path, new TextSpan(0, 0), "namespace " + qualified + nl + "{" + nl + "}" + nl) });
+			foreach (SciProjectImpl reopened in SciExpression.list(SciModelAccess.getModel().projects()))
+				if (reopened.getName() == project.getName())
+					return (Elrevia.SCI.SciNamespace)reopened.findNamespace(qualified);
+			return null;
+		}
+	}
+
+	/// <summary>Writes changes of declarations into their source files and reads the project's sources again.</summary>
+	internal static class SciSourceWriter
+	{
+		internal class Change
+		{
+			internal readonly string Path;
+			internal readonly TextSpan Span;
+			internal readonly string Text;
+
+			internal Change(string path, TextSpan span, string text)
+			{
+				Path = path; Span = span; Text = text;
+			}
+		}
+
+		/// <summary>
+		/// The name of a declaration: a type's with its constructors' and destructor's; of a namespace
+		/// the part of the declaration's name that stands for it; none of a constructor or destructor.
+		/// </summary>
+		internal static IEnumerable<SyntaxToken> NameTokens(SyntaxNode node, ISymbol symbol)
+		{
+			BaseNamespaceDeclarationSyntax ns = node as BaseNamespaceDeclarationSyntax;
+			if (ns != null || node is NameSyntax)
+			{
+				ns = ns ?? node.FirstAncestorOrSelf<BaseNamespaceDeclarationSyntax>();
+				int outer = ns.Ancestors().OfType<BaseNamespaceDeclarationSyntax>().Sum(a => a.Name.DescendantNodesAndSelf().OfType<IdentifierNameSyntax>().Count());
+				return new[] { ns.Name.DescendantNodesAndSelf().OfType<IdentifierNameSyntax>().ElementAt(symbol.ToDisplayString().Split('.').Length - outer - 1).Identifier };
+			}
+			List<SyntaxToken> tokens = new List<SyntaxToken>();
+			if (node is BaseTypeDeclarationSyntax)
+			{
+				tokens.Add(((BaseTypeDeclarationSyntax)node).Identifier);
+				foreach (SyntaxNode member in node.ChildNodes())
+					if (member is ConstructorDeclarationSyntax || member is DestructorDeclarationSyntax)
+						tokens.Add(member is ConstructorDeclarationSyntax ? ((ConstructorDeclarationSyntax)member).Identifier : ((DestructorDeclarationSyntax)member).Identifier);
+			}
+			else if (node is DelegateDeclarationSyntax) tokens.Add(((DelegateDeclarationSyntax)node).Identifier);
+			else if (node is MethodDeclarationSyntax) tokens.Add(((MethodDeclarationSyntax)node).Identifier);
+			else if (node is PropertyDeclarationSyntax) tokens.Add(((PropertyDeclarationSyntax)node).Identifier);
+			else if (node is EventDeclarationSyntax) tokens.Add(((EventDeclarationSyntax)node).Identifier);
+			else if (node is VariableDeclaratorSyntax) tokens.Add(((VariableDeclaratorSyntax)node).Identifier);
+			else if (node is EnumMemberDeclarationSyntax) tokens.Add(((EnumMemberDeclarationSyntax)node).Identifier);
+			return tokens;
+		}
+
+		/// <summary>
+		/// Each file's changes are made from its end backwards; a file not there yet is made, one left
+		/// blank goes. The project's sources are then read again, with the new files.
+		/// </summary>
+		internal static void Write(SciProjectImpl project, IEnumerable<Change> changes)
+		{
+			List<string> created = new List<string>();
+			foreach (IGrouping<string, Change> file in changes.GroupBy(c => c.Path))
+			{
+				bool exists = System.IO.File.Exists(file.Key);
+				string text = exists ? System.IO.File.ReadAllText(file.Key) : "";
+				foreach (Change c in file.OrderByDescending(c => c.Span.Start))
+					text = text.Substring(0, c.Span.Start) + c.Text + text.Substring(c.Span.End);
+				if (!exists)
+					created.Add(file.Key);
+				if (text.Trim().Length == 0)
+					System.IO.File.Delete(file.Key);
+				else
+					System.IO.File.WriteAllText(file.Key, text);
+			}
+			SciModelAccess.reopen(project, created.ToArray());
+		}
+	}
+}
