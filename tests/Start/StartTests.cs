@@ -98,9 +98,9 @@ namespace Elrevia.Together.Tests.Start
 		{
 			Assert.Equal("$create_class: done (" + Name + ".Class1)", HostSession.Run("$create_class", Name));
 			Assert.Equal("$create_destructor: not applicable", HostSession.Run("$create_destructor", Name));
-			Assert.Equal("$create_destructor: done (" + Name + ".Class1.Destructor1)", HostSession.Run("$create_destructor", Name + ".Class1"));
+			Assert.Equal("$create_destructor: done (" + Name + ".Class1.~Class1)", HostSession.Run("$create_destructor", Name + ".Class1"));
 			HostSession.OpenProject(m_folder);
-			Assert.Equal("Destructor", ModelAccess.getInstance().FindByName(Name + ".Class1.Destructor1").getUniqueName().getMetaclass());
+			Assert.Equal("Destructor", ModelAccess.getInstance().FindByName(Name + ".Class1.~Class1").getUniqueName().getMetaclass());
 		}
 
 		[Fact]
