@@ -234,6 +234,17 @@ namespace Elrevia.Together.Tests.Sources
 		}
 
 		[Fact]
+		public void Undo_takes_back_the_source_edits_of_the_command()
+		{
+			Assert.True(ActionsUtil.ExecuteUndoableAction(ActionsAccess.ActionRegistry.GetAction("$create_class"), new ActionContext(ActionUseArea.MainMenu, m_project)));
+			Assert.True(File.Exists(Path.Combine(m_folder, "Class1.cs")));
+			Elrevia.Together.InternalAPI.Util.Undo.UndoContext.CreateContextForDiagram(null).Undo();
+			Assert.False(File.Exists(Path.Combine(m_folder, "Class1.cs")));
+			Reopen(false);
+			Assert.Null(Find("Class1"));
+		}
+
+		[Fact]
 		public void Documentation_shows_doc_comments_leaves_private_members_out_and_keeps_namespaces_apart()
 		{
 			File.WriteAllText(Path.Combine(m_folder, "Util.cs"),

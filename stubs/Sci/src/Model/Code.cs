@@ -822,3 +822,37 @@ namespace com.tormera.openapi.sci.model
 		}
 	}
 }
+
+namespace com.tormera.openapi.sci
+{
+	using System.Collections.Generic;
+
+	public static partial class SciModelAccess
+	{
+		/// <summary>
+		/// Raised, once a project's sources have been read again, for each of its files that changed:
+		/// with the file as the sources had it ("ContentChanged", "Removed") or as they have it now ("Added").
+		/// </summary>
+		public static event System.Action<Elrevia.SCI.SciFile, string> FileChanged;
+
+		internal static void TellChanges(com.tormera.openapi.sci.model.SciProjectImpl old, Elrevia.SCI.SciModel reopened)
+		{
+			if (FileChanged == null)
+				return;
+			HashSet<string> before = new HashSet<string>();
+			foreach (Elrevia.SCI.SciFile file in SciExpression.list(old.files()))
+			{
+				before.Add(file.FileName);
+				if (!System.IO.File.Exists(file.FileName))
+					FileChanged(file, "Removed");
+				else if (System.IO.File.ReadAllText(file.FileName) != file.GetText())
+					FileChanged(file, "ContentChanged");
+			}
+			foreach (com.tormera.openapi.sci.model.SciProjectImpl p in SciExpression.list(((SciModel)reopened).projects()))
+				if (p.getName() == old.getName())
+					foreach (Elrevia.SCI.SciFile file in SciExpression.list(p.files()))
+						if (!before.Contains(file.FileName))
+							FileChanged(file, "Added");
+		}
+	}
+}
