@@ -377,6 +377,7 @@ namespace com.tormera.openapi.sci
 			Elrevia.SCI.SciModel reopened = (Elrevia.SCI.SciModel)(project.isVisualBasic() ? openVisualBasicFiles(project.getName(), paths.ToArray()) : openFiles(project.getName(), paths.ToArray()));
 			foreach (com.tormera.openapi.sci.model.SciProjectImpl p in SciExpression.list(((SciModel)reopened).projects()))
 				p.folder = project.folder;
+			TellChanges(project, reopened);
 			if (SourcesChanged != null)
 				SourcesChanged(project.getName());
 			return reopened;
