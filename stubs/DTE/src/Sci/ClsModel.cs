@@ -1,5 +1,5 @@
 // Stands in for the IDE side of the platform's source-code model (Elrevia.SCI.VS, Elrevia.SCI.Ext):
-// files written through the IDE, and the file-change events the IDE core's undo records.
+// files written through the IDE or by the source model, and the file-change events the IDE core's undo records.
 using System.IO;
 using Elrevia.SCI;
 using Elrevia.SCI.Ext;
@@ -25,6 +25,16 @@ namespace Elrevia.SCI.VS
 		public static ClsModel Instance = new ClsModel();
 
 		public event SciFileListener fileChangeListener;
+
+		/// <summary>The IDE hears of every change the source model makes to its files.</summary>
+		public ClsModel()
+		{
+			com.tormera.openapi.sci.SciModelAccess.FileChanged += delegate(SciFile file, string change)
+			{
+				if (fileChangeListener != null)
+					fileChangeListener(file, (SciFileChangeKind)System.Enum.Parse(typeof(SciFileChangeKind), change));
+			};
+		}
 
 		public SciFile CreateFile(SciProject project, string fileName, string text)
 		{
