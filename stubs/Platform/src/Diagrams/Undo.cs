@@ -57,6 +57,7 @@ namespace Elrevia.Together.InternalAPI.Util.Undo
   public partial class ModelJournal
   {
     private object snapshot;
+    internal Elrevia.Together.InternalAPI.Undo.IUndoService files;
 
     public static ModelJournal Run(Action work)
     {
@@ -66,9 +67,12 @@ namespace Elrevia.Together.InternalAPI.Util.Undo
       return journal;
     }
 
+    /// <summary>The files the command changed go back as the IDE's undo service recorded them.</summary>
     public void Revert()
     {
       ModelAccess.getInstance().restoreSnapshot(snapshot);
+      if (files != null && files.CanUndo)
+        files.Undo();
     }
   }
 
@@ -88,6 +92,7 @@ namespace Elrevia.Together.InternalAPI.Util.Undo
         else
           command.Execute();
       });
+      journal.files = service;
       DiagramManager.Instance.update();
       IUndoContext[] contexts = command.GetUndoContexts();
       if (contexts != null)
