@@ -3,6 +3,7 @@ using System.IO;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.GenDoc;
 using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.DesignPatterns;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Xunit;
 
@@ -168,6 +169,23 @@ namespace Elrevia.Together.Tests.Sources
 				Assert.Equal(1, Children("Geometry.Square", "Attribute"));
 			}
 			Assert.Equal("$create_destructor: disabled", HostSession.Run("$create_destructor", Name + ".Geometry.Circle"));
+		}
+
+		[Fact]
+		public void Classes_members_and_fields_made_by_patterns_are_written_into_the_sources()
+		{
+			IPattern observer = PatternManagerAccess.Manager.GetPattern("Observer");
+			observer.GetProperties()["$container"] = Find("Geometry").getUniqueName().getID();
+			Assert.True(observer.Prepare());
+			object grid = ((System.Windows.Forms.PropertyGrid)observer.GetProperties()["$ui"]).SelectedObject;
+			System.ComponentModel.TypeDescriptor.GetProperties(grid)["Subject"].SetValue(grid, "Stock");
+			Assert.True(observer.CanApply() && observer.Apply());
+			PatternManagerAccess.Manager.CreateLinkByPattern(PatternManagerAccess.Manager.GetPattern("Association"), Find("Geometry.Square"), Find("Geometry.Circle"));
+			Assert.Contains("private Circle circle;", Source("Shapes/Shapes.cs"));
+			Reopen(false);
+			Assert.NotNull(Find("Geometry.Stock.Attach"));
+			Assert.Equal("Interface", Find("Geometry.IObserver").getUniqueName().getMetaclass());
+			Assert.NotNull(Find("Geometry.Square.circle"));
 		}
 
 		[Fact]
