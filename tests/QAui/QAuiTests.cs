@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.OpenAPI3.Actions;
@@ -25,7 +27,7 @@ namespace Elrevia.Together.Tests.QAui
 		private const string Fixed = "namespace Demo\n{\n    public class Calc\n    {\n    }\n}\n";
 		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "qaui-" + Guid.NewGuid().ToString("N"));
 		private readonly string m_home = PluginConfigAccess.getInstance().GetValue("user.home");
-		private readonly Entity m_project;
+		private Entity m_project;
 
 		public QAuiTests()
 		{
@@ -102,6 +104,8 @@ namespace Elrevia.Together.Tests.QAui
 		[Fact]
 		public void SavedReportReloadsWithItsResources()
 		{
+			File.WriteAllText(Path.Combine(m_folder, "Share.cs"), "namespace Demo\n{\n    public class Share\n    {\n        public int Part(int a)\n        {\n            int zero = 0;\n            int part = a / zero;\n            return part;\n        }\n    }\n}\n");
+			m_project = HostSession.OpenProject(m_folder);
 			RunDivisionByZero();
 			AuditViewTable table = LastPane();
 			table.OnSave();
@@ -110,7 +114,40 @@ namespace Elrevia.Together.Tests.QAui
 			ActionsAccess.ActionRegistry.GetAction("$qa_load_audit").PostApply(HostSession.Context(m_project.getPropertyValue("$name")));
 
 			Assert.NotSame(table, LastPane());
+			Assert.Equal(new[] { "Calc", "Share" }, Rows(table).Select(r => r[3]).OrderBy(r => r));
 			Assert.Equal(Rows(table), Rows(LastPane()));
+		}
+
+		[Fact]
+		public void PaneNamesItsProjectAndClosesOnlyWhenTheProjectLosesModelSupport()
+		{
+			RunDivisionByZero();
+			IMessagePaneType type = QAManagerAccess.Manager.AuditType;
+			IMessagePane pane = MessagePaneManager.Instance.GetPane(type, MessagePaneManager.Instance.GetSize(type) - 1);
+			string name = m_project.getPropertyValue("$name");
+
+			// the model support dialog closed with OK, as its action hands the projects on
+			Elrevia.Together.InternalAPI.IDEInterop.IdeClientService.Instance.UpdateProjectSupportState(new StringCollection { name });
+			Assert.Equal(name, pane.Title);
+			Assert.Same(pane, MessagePaneManager.Instance.GetPane(type, MessagePaneManager.Instance.GetSize(type) - 1));
+
+			Elrevia.Together.InternalAPI.IDEInterop.IdeClientService.Instance.UpdateProjectSupportState(new StringCollection());
+			Assert.Equal(0, MessagePaneManager.Instance.GetSize(type));
+		}
+
+		[Fact]
+		public void DoubleClickOnARowOpensItsFileAtItsLine()
+		{
+			RunDivisionByZero();
+			ListView list = (ListView)LastPane().Controls.Find("list", true)[0];
+			list.Items[0].Selected = true;
+
+			typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+
+			EnvDTE.Document document = HostSession.Dte.ActiveDocument;
+			Assert.Equal(Path.Combine(m_folder, "Calc.cs"), document.FullName);
+			int caret = ((EnvDTE.TextSelection)document.Selection).TopPoint.AbsoluteCharOffset;
+			Assert.Equal(8, File.ReadAllText(document.FullName).Substring(0, caret - 1).Split('\n').Length);
 		}
 
 		[Fact]

@@ -32,6 +32,7 @@ namespace Elrevia.Stubs.DTE
 		{
 			m_console = console;
 			SolutionObject = new DteSolution(this);
+			Elrevia.SCI.VS.ClsModel.Instance.Solution = Solution;
 			m_statusBar = new DteStatusBar(this);
 			OutputWindowObject = new DteWindow(this, OutputWindowKind, "Output", new DteOutputWindow(this), null);
 			m_windows.Add(OutputWindowObject);
@@ -184,9 +185,11 @@ namespace Elrevia.Stubs.DTE
 		private readonly Dte m_dte;
 		internal readonly DteProjectItems Items;
 
-		/// <summary>A folder with a .vbproj file is a VB.NET project; any other folder a C# one.</summary>
+		/// <summary>A folder with a .vbproj file is a VB.NET project; any other folder a C# one; no folder is refused.</summary>
 		internal DteProject(Dte dte, string folder)
 		{
+			if (!Directory.Exists(folder))
+				throw new ArgumentException("No such project folder: " + folder);
 			m_dte = dte;
 			Folder = folder;
 			Name = Path.GetFileName(folder.TrimEnd(Path.DirectorySeparatorChar));
