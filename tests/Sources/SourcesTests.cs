@@ -221,19 +221,23 @@ namespace Elrevia.Together.Tests.Sources
 		}
 
 		[Fact]
-		public void A_rename_or_delete_in_the_model_reaches_the_sources()
+		public void A_rename_a_type_or_a_delete_in_the_model_reaches_the_sources()
 		{
+			Entity radius = Find("Geometry.Circle").createChildEntity("Attribute", null);
+			radius.setPropertyValue("$name", "radius");
+			radius.setPropertyValue("TypeName", "double");
+			radius.setPropertyValue("Visibility", "private");
 			Find("Geometry.Circle").setPropertyValue("$name", "Ring");
 			Find("Geometry.Square").delete();
 			foreach (Element child in Find("Geometry.Shape").getChildEntities())
 				if (child is Link)
 					child.delete();
-			Assert.Contains("public class Ring : Shape { }", Source("Shapes/Shapes.cs"));
+			Assert.Contains("public class Ring : Shape { private double radius;", Source("Shapes/Shapes.cs"));
 			Assert.Contains("public class Shape { }", Source("Shapes/Shapes.cs"));
 			foreach (bool keepModel in new bool[] { true, false })
 			{
 				Reopen(keepModel);
-				Assert.NotNull(Find("Geometry.Ring"));
+				Assert.Equal("double", Find("Geometry.Ring.radius").getPropertyValue("TypeName"));
 				Assert.Null(Find("Geometry.Circle"));
 				Assert.Null(Find("Geometry.Square"));
 				Assert.Equal(0, Children("Geometry.Shape", "Implementation Link"));

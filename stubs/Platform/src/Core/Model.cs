@@ -114,7 +114,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				return;
 			}
 			string old = getPropertyValue(key);
-			Elrevia.SCI.SciElement source = key == "$name" ? Source(this) : null;
+			Elrevia.SCI.SciElement source = Array.IndexOf(new string[] { "$name", "TypeName", "Params", "Visibility" }, key) >= 0 ? Source(this) : null;
 			if (performer == null)
 				m_properties[key] = value;
 			else
@@ -131,8 +131,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			}
 			ModelAccess.getInstance().MarkChanged();
 			string now = getPropertyValue(key);
-			if (source != null && now != old)
+			if (source != null && now != old && key == "$name")
 				Rename((Entity)this, source, now);
+			else if (source != null && now != old)
+				source.Declare(key, now);
 			if (now == old || (this is Reference && !(this is ReferenceCollection)) || !PerformerRegistry.Enter(this, "!" + key))
 				return;
 			try

@@ -699,6 +699,42 @@ namespace com.tormera.openapi.sci.model
 		}
 	}
 
+	public partial class SciElementImpl
+	{
+		void Elrevia.SCI.SciElement.Declare(string property, string value)
+		{
+			SyntaxNode node = syntax();
+			node = node is VariableDeclaratorSyntax ? node.Parent.Parent : node;
+			MemberDeclarationSyntax member = node as MemberDeclarationSyntax;
+			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
+			string path = node == null ? null : node.SyntaxTree.FilePath;
+			if (property == "TypeName")
+			{
+				SyntaxNode type = node is MethodDeclarationSyntax ? ((MethodDeclarationSyntax)node).ReturnType : node is BasePropertyDeclarationSyntax ? ((BasePropertyDeclarationSyntax)node).Type
+					: node is BaseFieldDeclarationSyntax ? ((BaseFieldDeclarationSyntax)node).Declaration.Type : node is DelegateDeclarationSyntax ? ((DelegateDeclarationSyntax)node).ReturnType : null;
+				if (type != null)
+					changes.Add(new SciSourceWriter.Change(path, type.Span, value));
+			}
+			else if (property == "Params")
+			{
+				BaseParameterListSyntax list = node is BaseMethodDeclarationSyntax ? ((BaseMethodDeclarationSyntax)node).ParameterList : node is IndexerDeclarationSyntax ? ((IndexerDeclarationSyntax)node).ParameterList
+					: node is DelegateDeclarationSyntax ? ((DelegateDeclarationSyntax)node).ParameterList : null;
+				if (list != null)
+					changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(list.GetFirstToken().Span.End, list.GetLastToken().SpanStart), value));
+			}
+			else if (property == "Visibility" && member != null)
+			{
+				foreach (SyntaxToken modifier in member.Modifiers)
+					if (System.Array.IndexOf(new string[] { "public", "private", "protected", "internal" }, modifier.Text) >= 0)
+						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(modifier.SpanStart, modifier.GetNextToken().SpanStart), ""));
+				SyntaxToken first = member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
+				changes.Add(new SciSourceWriter.Change(path, new TextSpan(first.SpanStart, 0), value + " "));
+			}
+			if (value != null && changes.Count > 0)
+				SciSourceWriter.Write(project, changes);
+		}
+	}
+
 	/// <summary>The text of a field declared alone is its whole declaration (as pasted into a class).</summary>
 	public partial class SciFieldImpl : Elrevia.SCI.SciObject
 	{
@@ -799,7 +835,7 @@ namespace com.tormera.openapi.sci.model
 		}
 
 		/// <summary>
-		/// Each file's changes are made from its end backwards; a file not there yet is made, one left
+		/// Each file's changes are made from its end backwards (at one place in the order given); a file not there yet is made, one left
 		/// blank goes. The project's sources are then read again, with the new files.
 		/// </summary>
 		internal static void Write(SciProjectImpl project, IEnumerable<Change> changes)
