@@ -342,14 +342,17 @@ namespace Elrevia.Together.ModelPerformers.Create
 
 		/// <summary>
 		/// The declaration of a type or member: its visibility (public unless set; none in an interface
-		/// or for a destructor), its type ("TypeName": void for an operation, else int), its name and
-		/// its parameters ("Params"); bodies empty, a property with both accessors. Null for other kinds.
+		/// or for a destructor), "override" when it overrides, its type ("TypeName": void for an
+		/// operation, else int), its name and its parameters ("Params"); bodies empty, a property with
+		/// the accessors it asks for ("Getter", "Setter"; both unless one is "False"). Null for other kinds.
 		/// </summary>
 		private static string Declaration(Entity child, bool inInterface)
 		{
 			string nl = Environment.NewLine, metaclass = child.getUniqueName().getMetaclass(), name = child.getName();
 			string visibility = inInterface || metaclass == "Destructor" ? "" : (child.getPropertyValue("Visibility") ?? "public") + " ";
-			string type = child.getPropertyValue("TypeName") ?? (metaclass == "Operation" ? "void" : "int"), body = inInterface ? ";" : nl + "{" + nl + "}";
+			if (bool.TrueString.Equals(child.getPropertyValue("Override")))
+				visibility += "override ";
+			string type = string.IsNullOrEmpty(child.getPropertyValue("TypeName")) ? (metaclass == "Operation" ? "void" : "int") : child.getPropertyValue("TypeName"), body = inInterface ? ";" : nl + "{" + nl + "}";
 			switch (metaclass)
 			{
 				case "Delegate": return visibility + "delegate void " + name + "();";
@@ -357,7 +360,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 				case "Operation": return visibility + type + " " + name + "(" + child.getPropertyValue("Params") + ")" + body;
 				case "Constructor":
 				case "Destructor": return visibility + name + "(" + child.getPropertyValue("Params") + ")" + body;
-				case "Property": return visibility + type + " " + name + " { get; set; }";
+				case "Property": return visibility + type + " " + name + " { " + (bool.FalseString.Equals(child.getPropertyValue("Getter")) ? "" : "get; ") + (bool.FalseString.Equals(child.getPropertyValue("Setter")) ? "" : "set; ") + "}";
 			}
 			return Array.IndexOf(s_types, metaclass) < 0 ? null : visibility + metaclass.ToLowerInvariant() + " " + name + nl + "{" + nl + "}";
 		}

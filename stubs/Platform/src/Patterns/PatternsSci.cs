@@ -1,8 +1,7 @@
 // Stands in for the platform's helpers between the source model and the UML model that the design
 // patterns (002) call: the model element a source element stands for, its link properties kept as
 // doc-comment tags, dependency links the model draws by itself, bounds written as "x,y,w,h",
-// the UML model read again from the sources once code has been pasted into them, and an operation
-// or property made in the model of a class declared in a C# source file written into that file.
+// and the UML model read again from the sources once code has been pasted into them.
 namespace Elrevia.Together.ModelPerformers.Basics
 {
 	using System.Text;
@@ -58,63 +57,10 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			return true;
 		}
 
-		private static readonly bool s_writesMembers = WriteMembers();
-
-		/// <summary>Loads the model performers that write members made in a C# class into the class's source file.</summary>
-		private static bool WriteMembers()
-		{
-			Elrevia.Together.OpenAPI3.ModuleManager.Basics.ModelExtensionProvider provider = new Elrevia.Together.OpenAPI3.ModuleManager.Basics.ModelExtensionProvider();
-			foreach (string metaclass in new string[] { "Operation", "Property" })
-				provider.addPerformer(new object[] { Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory.CREATE, metaclass, "Class", null, null, "csharp", new SciMemberWriter() });
-			Elrevia.Together.OpenAPI3.ModuleManager.Basics.BaseModule module = new Elrevia.Together.OpenAPI3.ModuleManager.Basics.BaseModule("Module.SourceMembers");
-			module.registerExtensionProvider("Module.ExtType.Model", provider);
-			Elrevia.Together.OpenAPI3.ModuleManager.ModuleManagerAccess.Manager.Load(module);
-			return true;
-		}
-
 		/// <summary>The model element linked with a source element: the one standing for it.</summary>
 		public Element FindModelLink(Elrevia.SCI.SciElement element)
 		{
 			return FindModelNode(element);
-		}
-	}
-
-	/// <summary>
-	/// Writes an operation or property made in the model of a class declared in a C# source
-	/// file into that class, from the element's visibility, type, name and parameters; bodies are
-	/// left empty and the accessors the element asks for are given.
-	/// </summary>
-	internal class SciMemberWriter : Elrevia.Together.OpenAPI3.Model.Extension.Performers.IPostCreateStep
-	{
-		public void AfterCreate(Entity parent, Entity child)
-		{
-			Elrevia.SCI.SciClass owner = SciHelperAccess.SciHelper.FindSciElement(parent) as Elrevia.SCI.SciClass;
-			Elrevia.SCI.SciGenericFactory factory = owner == null ? null : Elrevia.SCI.SciModelAccess.Model.GetGenericFactory("csharp");
-			if (factory == null || SciHelperAccess.SciHelper.FindSciElement(child) != null)
-				return;
-			Elrevia.SCI.SciMember member = factory.NewMember(Declaration(child), owner);
-			if (member != null && owner.CanPaste(member, null, false))
-				owner.Paste(member, null, false);
-		}
-
-		private static string Declaration(Entity member)
-		{
-			string metaclass = member.getUniqueName().getMetaclass();
-			System.Text.StringBuilder text = new System.Text.StringBuilder();
-			if (member.getPropertyValue("Visibility") != null)
-				text.Append(member.getPropertyValue("Visibility")).Append(' ');
-			if (bool.TrueString.Equals(member.getPropertyValue("Override")))
-				text.Append("override ");
-			string type = member.getPropertyValue("TypeName");
-			text.Append(string.IsNullOrEmpty(type) ? "void" : type).Append(' ').Append(member.getPropertyValue("$name"));
-			if (metaclass == "Operation")
-				return text.Append('(').Append(member.getPropertyValue("Params")).Append(")\n{\n}").ToString();
-			text.Append("\n{\n");
-			if (!bool.FalseString.Equals(member.getPropertyValue("Getter")))
-				text.Append("get\n{\n}\n");
-			if (!bool.FalseString.Equals(member.getPropertyValue("Setter")))
-				text.Append("set\n{\n}\n");
-			return text.Append('}').ToString();
 		}
 	}
 }
