@@ -471,5 +471,33 @@ namespace Elrevia.Together.Tests.Interaction
 			Assert.Null(Child(place, "Dependency Link", 1));
 			Assert.Equal("Operation1():void", place.getPropertyValue("Operation"));
 		}
+
+		/// <summary>
+		/// A class made from the start for the object Place creates: a constructor added on the
+		/// creation message and a destructor on the last message to the object are written into
+		/// Class1.cs, each message calls its new member and only it (the first stays a creation), and a
+		/// later run reads the class and its constructor back, still called by the creation message.
+		/// </summary>
+		[Fact]
+		public void ConstructorAndDestructorAddedForTheObjectsNewClassAreWrittenAndKept()
+		{
+			ReferenceCollection diagram = Generate("OrderService.Place");
+			Entity body = Child(Child(diagram, "Object", 1), "Activation", 0);
+			Link create = (Link)Message(body, 0), last = (Link)Message(Child(body, "Conditional Block", 1), 0);
+			Assert.EndsWith("done", HostSession.Run("$create_class_for_object", Owner(create.Destination).getUniqueName().getID().ToString()));
+			Assert.EndsWith("done", HostSession.Run("$diagram.interaction.add_constructor", create.getUniqueName().getID().ToString()));
+			Assert.EndsWith("done", HostSession.Run("$diagram.interaction.add_destructor", last.getUniqueName().getID().ToString()));
+			string nl = Environment.NewLine;
+			Assert.Contains("public Class1()" + nl + "{" + nl + "}" + nl + "~Class1()" + nl, File.ReadAllText(Path.Combine(m_folder, "Class1.cs")));
+			Assert.Equal(new object[] { "Constructor", "True", null, "Destructor", null },
+				new object[] { ((Link)Child(create, "Dependency Link", 0)).Destination.getUniqueName().getMetaclass(), create.getPropertyValue("Creation"),
+					Child(create, "Dependency Link", 1), ((Link)Child(last, "Dependency Link", 0)).Destination.getUniqueName().getMetaclass(), Child(last, "Dependency Link", 1) });
+
+			HostSession.CloseProject();
+			HostSession.OpenProject(m_folder);
+			Entity made = (Entity)ModelAccess.getInstance().FindByName(Path.GetFileName(m_folder) + ".Demo.Class1");
+			create = (Link)ModelAccess.getInstance().findElement(create.getUniqueName().getID());
+			Assert.Same(Child(made, "Constructor", 0), ((Link)Child(create, "Dependency Link", 0)).Destination);
+		}
 	}
 }
