@@ -192,6 +192,8 @@ namespace Elrevia.Together.Tests.Sources
 		public void A_namespace_made_in_the_model_holds_the_class_pasted_into_it_in_the_next_run()
 		{
 			Assert.StartsWith("$create_package: done", HostSession.Run("$create_package", Name));
+			Reopen(false);
+			Assert.Equal("Package", Find("Package1").getUniqueName().getMetaclass());
 			HostSession.Run("$cut", Name + ".Geometry.Square");
 			Assert.Equal("$paste: done", HostSession.Run("$paste", Name + ".Package1"));
 			foreach (bool keepModel in new bool[] { true, false })

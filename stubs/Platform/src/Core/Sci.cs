@@ -85,24 +85,46 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			java.util.Enumeration files = ((com.tormera.openapi.sci.SciProject)source).files();
 			while (files.hasMoreElements())
 			{
-				java.util.Enumeration e = ((com.tormera.openapi.sci.SciFile)files.nextElement()).classes();
+				com.tormera.openapi.sci.SciFile file = (com.tormera.openapi.sci.SciFile)files.nextElement();
+				ReadPackages(project, file, kept);
+				java.util.Enumeration e = file.classes();
 				while (e.hasMoreElements())
 				{
 					com.tormera.openapi.sci.SciClass c = (com.tormera.openapi.sci.SciClass)e.nextElement();
-					Entity package = project;
-					string qualified = "";
-					foreach (string name in c.getContainingNamespace().getQualifiedName().Split(new char[] { '.' }, System.StringSplitOptions.RemoveEmptyEntries))
-					{
-						package = Child(package, "Package", name, kept, null, null);
-						qualified += (qualified.Length == 0 ? "" : ".") + name;
-						package.m_properties["$qualified_name"] = qualified;
-					}
-					ReadClass(package, c, classes, read, kept);
+					ReadClass(Package(project, c.getContainingNamespace(), kept), c, classes, read, kept);
 				}
 			}
 			foreach (com.tormera.openapi.sci.SciClass c in read)
 				ReadLinks((Entity)classes[c], c, classes);
 			Prune(project, kept);
+		}
+
+		/// <summary>A package for each namespace that the file or namespace declaration declares, an empty one too.</summary>
+		private static void ReadPackages(Entity project, com.tormera.openapi.sci.SciScope scope, Hashtable kept)
+		{
+			for (java.util.Enumeration e = scope.objects(); e.hasMoreElements(); )
+			{
+				com.tormera.openapi.sci.SciNamespaceDeclaration declaration = e.nextElement() as com.tormera.openapi.sci.SciNamespaceDeclaration;
+				if (declaration != null)
+				{
+					Package(project, declaration.getNamespace(), kept);
+					ReadPackages(project, declaration, kept);
+				}
+			}
+		}
+
+		/// <summary>The package of the namespace, in those of the namespaces around it.</summary>
+		private static Entity Package(Entity project, com.tormera.openapi.sci.SciNamespace ns, Hashtable kept)
+		{
+			Entity package = project;
+			string qualified = "";
+			foreach (string name in ns.getQualifiedName().Split(new char[] { '.' }, System.StringSplitOptions.RemoveEmptyEntries))
+			{
+				package = Child(package, "Package", name, kept, null, null);
+				qualified += (qualified.Length == 0 ? "" : ".") + name;
+				package.m_properties["$qualified_name"] = qualified;
+			}
+			return package;
 		}
 
 		private static void ReadClass(Entity parent, com.tormera.openapi.sci.SciClass c, Hashtable classes, ArrayList read, Hashtable kept)
