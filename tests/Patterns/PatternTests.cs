@@ -310,10 +310,8 @@ namespace Elrevia.Together.Tests.Patterns
 			Element engine = OnDiagram(diagram, "Shop.Engine");
 			Element car = OnDiagram(diagram, "Shop.Car");
 			LinkByPatternAction action = (LinkByPatternAction)ActionsAccess.ActionRegistry.GetAction("$link_by_pattern");
-			// The link tool's drag from Car to Engine on the diagram.
-			ActionContext context = new ActionContext(ActionUseArea.Diagram, car) { Diagram = diagram };
-			context.SetParameter("Source", car);
-			context.SetParameter("Destination", engine);
+			// The link tool's drag from Car to Engine on the diagram, as the start hands it (--run '$link_by_pattern' Car Engine).
+			ActionContext context = Elrevia.Stubs.Host.HostSession.Context(action, car, diagram, engine);
 
 			Assert.True(action.CanAcceptSource(context, car));
 			Assert.True(action.CanAcceptDestination(context, engine));
