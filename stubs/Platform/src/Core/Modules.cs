@@ -307,8 +307,8 @@ namespace Elrevia.Together.ModelPerformers.Create
 		/// What is made in the model where the sources have a place for it and do not spell it out yet
 		/// (a default constructor they do not) is written into them:
 		/// a class, interface, struct, enum or delegate into a project's root namespace, a namespace or
-		/// a class, a member into its class (declarations made by the code factory of the project's
-		/// language), a namespace into its namespace (a file of its own), and a generalization or
+		/// a class, a member into its class, a namespace into its namespace (a file of its own; these
+		/// three in a language with a code factory), and a generalization or
 		/// implementation between types of the sources into the base list of its source (the link is
 		/// then one of the sources).
 		/// </summary>
@@ -328,12 +328,12 @@ namespace Elrevia.Together.ModelPerformers.Create
 			}
 			Elrevia.SCI.SciElement written = helper.FindSciElement(child);
 			Elrevia.SCI.SciContainer container = written == null || written.Positions == null ? helper.FindSciContainer(parent) : null;
-			if (container is Elrevia.SCI.SciNamespace && metaclass == "Package")
+			Elrevia.SCI.SciGenericFactory factory = container == null ? null : Elrevia.SCI.SciModelAccess.Model.GetGenericFactory(child.Language);
+			if (factory != null && container is Elrevia.SCI.SciNamespace && metaclass == "Package")
 			{
 				((Elrevia.SCI.SciNamespace)container).AddNamespace(child.getName());
 				return;
 			}
-			Elrevia.SCI.SciGenericFactory factory = container == null ? null : Elrevia.SCI.SciModelAccess.Model.GetGenericFactory(child.Language);
 			string text = factory == null ? null : Declaration(child, parent.getUniqueName().getMetaclass() == "Interface");
 			Elrevia.SCI.SciObject declaration = text == null ? null : Array.IndexOf(s_types, metaclass) >= 0 ? (Elrevia.SCI.SciObject)factory.NewClass(text) : factory.NewMember(text, container as Elrevia.SCI.SciClass);
 			if (declaration != null && container.CanPaste(declaration, null, false))
