@@ -7,7 +7,7 @@ using Elrevia.Together.XMIExchange.util;
 namespace Elrevia.Together.XMIExchange.Wizards
 {
 	/// <summary>
-	/// Import of an XMI file into a project; a file in an encoding outside the list is offered
+	/// Import of an XMI file into a project; a file in an encoding that cannot be read is offered
 	/// the choice of another one.
 	/// </summary>
 	public class XMIImportDialog : Form
@@ -58,19 +58,20 @@ namespace Elrevia.Together.XMIExchange.Wizards
 		private void onOk(object sender, EventArgs e)
 		{
 			XMIImportData data = new XMIImportData(project, fileName.Text);
-			string encoding = readEncoding(fileName.Text);
-			if (encoding != null && !XMIExportData.isStandardEncoding(XMIExportData.findStandardEncoding(encoding)))
-			{
-				ChangeEncoding change = new ChangeEncoding(encoding, XMIExportData.getDefaultEncoding());
-				if (change.ShowDialog(this) != DialogResult.OK)
-				{
-					return;
-				}
-				encoding = change.getEncoding();
-			}
-			data.setEncoding(encoding == null ? null : XMIExportData.getEncodingForJava(XMIExportData.findStandardEncoding(encoding) ?? encoding));
 			try
 			{
+				string declared = readEncoding(fileName.Text);
+				string encoding = declared == null ? null : XMIExportData.getEncodingForJava(XMIExportData.findStandardEncoding(declared) ?? declared);
+				if (encoding != null && !InterchangeUtils.isSupportedEncoding(encoding))
+				{
+					ChangeEncoding change = new ChangeEncoding(declared, XMIExportData.getDefaultEncoding());
+					if (change.ShowDialog(this) != DialogResult.OK)
+					{
+						return;
+					}
+					encoding = XMIExportData.getEncodingForJava(change.getEncoding());
+				}
+				data.setEncoding(encoding);
 				XMI11Import.importXMI(data);
 				DialogResult = DialogResult.OK;
 			}
@@ -85,7 +86,7 @@ namespace Elrevia.Together.XMIExchange.Wizards
 		/// </summary>
 		public static string readEncoding(string file)
 		{
-			using (System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(file))
+			using (System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(new System.IO.StreamReader(file)))
 			{
 				reader.Namespaces = false;
 				reader.DtdProcessing = System.Xml.DtdProcessing.Ignore;

@@ -74,9 +74,9 @@ namespace Elrevia.Together.XMIExchange
 			settings.DtdProcessing = DtdProcessing.Ignore;
 			settings.XmlResolver = null;
 			settings.IgnoreComments = true;
-			System.IO.Stream stream = new System.IO.FileStream(source.getSystemId(), System.IO.FileMode.Open, System.IO.FileAccess.Read);
-			System.Text.Encoding encoding = source.getEncoding() == null ? null : System.Text.Encoding.GetEncoding(source.getEncoding());
-			System.IO.TextReader text = encoding == null ? new System.IO.StreamReader(stream, true) : new System.IO.StreamReader(stream, encoding);
+			// The encoding is a Java name (the export dialog's list), decoded as J# decodes it.
+			System.IO.TextReader text = source.getEncoding() == null ? new System.IO.StreamReader(source.getSystemId(), true)
+				: (System.IO.TextReader)new System.IO.StringReader(com.ms.vjsharp.lang.StringImpl.createString((sbyte[])(object)System.IO.File.ReadAllBytes(source.getSystemId()), source.getEncoding()));
 			XmlTextReader reader = new XmlTextReader(text);
 			reader.Namespaces = false;
 			reader.DtdProcessing = DtdProcessing.Ignore;
