@@ -26,8 +26,8 @@ namespace Elrevia.Together.XMIExchange
 			initialize(processor);
 			try
 			{
-				writeHeader(exportData.getEncoding());
-				_modelID = getModelID(project);
+				writeHeader(_xmlWriter.getEncoding());
+				_modelID = getElementID(project);
 				_xmlWriter.writeStartTag("UML", "Model");
 				_xmlWriter.writeAttribute("xmi.id", _modelID);
 				_xmlWriter.writeAttribute("name", exportData.getProjectName(), true);

@@ -98,7 +98,7 @@ namespace Elrevia.Together.XMIExchange.elements
                     //NamespaceDefined
                     myWriter.writeStartTag(UML, "ModelElement.namespace", true); //$NON-NLS-1$
                     myWriter.writeStartTag("Foundation.Core.Namespace"); //$NON-NLS-1$
-                    myWriter.writeAttribute("xmi.idref", XMI11Export.getModelID(myElement));
+                    myWriter.writeAttribute("xmi.idref", XMI11Export.getElementID(((Element)myElement).getParent()));
                     myWriter.writeCloseBrasket(true);
                     myWriter.writeEndTag(UML, "ModelElement.namespace"); //$NON-NLS-1$
                 }
