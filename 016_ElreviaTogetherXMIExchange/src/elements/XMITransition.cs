@@ -39,14 +39,16 @@ namespace Elrevia.Together.XMIExchange.elements
 				return;
 			}
 			XMI11Export.addExportedElement(myElement, myID);
-			Link link = (Link)myElement;
+			// An internal transition (or deferred event) is no link: it goes from its state to it.
+			Link link = myElement as Link;
+			Entity source = link == null ? ((Element)myElement).getParent() : link.Source;
 			myWriter.writeStartTag("UML", myName);
 			myWriter.writeAttribute("xmi.id", myID);
 			myWriter.writeAttribute("name", myElement.getPropertyValue("@label"), true);
 			myWriter.writeAttribute("visibility", visibilityValue());
 			myWriter.writeAttribute("isSpecification", isSpecificationValue());
-			myWriter.writeAttribute("source", XMI11Export.getModelID(link.Source));
-			myWriter.writeAttribute("target", XMI11Export.getModelID(link.Destination));
+			myWriter.writeAttribute("source", XMI11Export.getModelID(source));
+			myWriter.writeAttribute("target", XMI11Export.getModelID(link == null ? source : link.Destination));
 			writeStereotype();
 			myWriter.writeCloseBrasket(true);
 		}
