@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.OpenAPI3.Model.Elements;
@@ -45,7 +46,7 @@ namespace Elrevia.Together.Tests.XMI
 
 		// Shape (attribute name, operation area), Circle below Shape, Circle linked to many Points,
 		// Point depending on Shape; a use case diagram (actor User using Draw) and a statechart
-		// (start, Idle, a transition); the project's default class diagram.
+		// (start, Idle with an internal transition, a transition); the project's default class diagram.
 		Entity SampleModel()
 		{
 			Entity project = Project("Geometry");
@@ -61,6 +62,7 @@ namespace Elrevia.Together.Tests.XMI
 			Models.CreateLink("Dependency Link", point, shape);
 			Drawn(package, "Use Case Diagram", "Actor", "User", "Use Case", "Draw", "Communicates Link");
 			Drawn(package, "State Diagram", "Start State", null, "State", "Idle", "Transition");
+			Models.CreateEntity(Child(Child(package, "State Diagram", null), "State", "Idle"), "Internal Transition", "tick");
 			return project;
 		}
 
@@ -77,11 +79,12 @@ namespace Elrevia.Together.Tests.XMI
 			diagram.addReference(to, null);
 		}
 
-		static string Export(Entity project, int variant)
+		static string Export(Entity project, int variant, string encoding = null)
 		{
 			XMIExportProperties data = new XMIExportProperties();
 			data.setProject(project);
 			data.setFileName(Path.Combine(project.getPropertyValue("$path"), "out", "model" + variant + ".xml"));
+			data.setEncoding(encoding ?? data.getEncoding());
 			XMIExportDialog.export(data, variant, false);
 			return data.getFileName();
 		}
@@ -107,6 +110,40 @@ namespace Elrevia.Together.Tests.XMI
 			return names.ToArray();
 		}
 
+		// The import dialog as the user fills it and clicks OK; the text of a message it shows, which
+		// the user closes, and then the dialog too.
+		static string ImportThroughDialog(Entity project, string file)
+		{
+			string message = null;
+			bool clicked = false;
+			using (XMIImportDialog dialog = new XMIImportDialog(project))
+			using (Timer timer = new Timer())
+			{
+				timer.Interval = 50;
+				timer.Tick += delegate
+				{
+					foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+						if (form != dialog && form.Modal)
+						{
+							message = (string)(form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(form) ?? form.Text);
+							form.Close();
+						}
+					if (!dialog.Visible || clicked)
+					{
+						dialog.Close();
+						return;
+					}
+					clicked = true;
+					dialog.Controls.OfType<TextBox>().Single().Text = file;
+					// Clicked once this tick is over: the timer does not tick while its handler runs.
+					dialog.BeginInvoke((MethodInvoker)delegate { ((Button)dialog.AcceptButton).PerformClick(); });
+				};
+				timer.Start();
+				dialog.ShowDialog();
+			}
+			return message;
+		}
+
 		[Fact]
 		public void ExportWritesWellFormedXmi11WithTheModelInEveryVariant()
 		{
@@ -116,6 +153,8 @@ namespace Elrevia.Together.Tests.XMI
 				XmlDocument xmi = new XmlDocument();
 				xmi.Load(Export(project, variant));
 				Assert.Equal("1.1", xmi.DocumentElement.GetAttribute("xmi.version"));
+				string[] ids = xmi.SelectNodes("//@xmi.id").Cast<XmlAttribute>().Select(a => a.Value).ToArray();
+				Assert.Empty(xmi.SelectNodes("//@xmi.idref").Cast<XmlAttribute>().Select(a => a.Value).Except(ids));
 				string[] classes = xmi.GetElementsByTagName("UML:Class").Cast<XmlElement>().Select(c => c.GetAttribute("name")).ToArray();
 				Assert.Contains("Shape", classes);
 				Assert.Contains("Circle", classes);
@@ -128,6 +167,33 @@ namespace Elrevia.Together.Tests.XMI
 				Assert.NotEmpty(xmi.GetElementsByTagName("UML:SimpleState"));
 				Assert.NotEmpty(xmi.GetElementsByTagName("UML:Transition"));
 			}
+		}
+
+		// Each encoding the export dialog lists: the file names it in its declaration and comes
+		// back through the import dialog's OK, with no message.
+		[Fact]
+		public void ImportDialogReadsTheExportInEveryEncoding()
+		{
+			Entity project = SampleModel();
+			foreach (string encoding in XMIExportData.getEncodings())
+			{
+				string file = Export(project, 1, encoding);
+				new XmlDocument().Load(file);
+				Entity target = Project("Target");
+				Assert.Null(ImportThroughDialog(target, file));
+				Assert.Equal(new[] { "Circle", "Point", "Shape" }, Children(Child(target, "Package", "shapes"), "Class"));
+			}
+		}
+
+		[Fact]
+		public void ImportDialogTellsOfAMissingFileOrOneThatIsNoXml()
+		{
+			Entity target = Project("Target");
+			string text = Path.Combine(target.getPropertyValue("$path"), "notes.xml");
+			File.WriteAllText(text, "just some notes");
+			Assert.Contains("missing.xml", ImportThroughDialog(target, Path.Combine(target.getPropertyValue("$path"), "missing.xml")));
+			Assert.NotNull(ImportThroughDialog(target, text));
+			Assert.Empty(target.getChildEntities());
 		}
 
 		[Fact]
