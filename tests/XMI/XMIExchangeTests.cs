@@ -169,15 +169,16 @@ namespace Elrevia.Together.Tests.XMI
 			}
 		}
 
-		// Each encoding the export dialog lists: the file names it in its declaration and comes
-		// back through the import dialog's OK, with no message.
+		// Each encoding the export dialog lists, the formats in turn: the file names the encoding in
+		// its declaration and comes back through the import dialog's OK, with no message.
 		[Fact]
 		public void ImportDialogReadsTheExportInEveryEncoding()
 		{
 			Entity project = SampleModel();
-			foreach (string encoding in XMIExportData.getEncodings())
+			string[] encodings = XMIExportData.getEncodings();
+			for (int i = 0; i < encodings.Length; i++)
 			{
-				string file = Export(project, 1, encoding);
+				string file = Export(project, i % XMIExportDialog.VARIANTS.Length, encodings[i]);
 				new XmlDocument().Load(file);
 				Entity target = Project("Target");
 				Assert.Null(ImportThroughDialog(target, file));
