@@ -74,9 +74,10 @@ namespace Elrevia.Together.XMIExchange
 			settings.DtdProcessing = DtdProcessing.Ignore;
 			settings.XmlResolver = null;
 			settings.IgnoreComments = true;
-			// The encoding is a Java name (the export dialog's list), decoded as J# decodes it.
+			// The encoding is a Java name (the export dialog's list), decoded as J# decodes it; a byte
+			// order mark is no text.
 			System.IO.TextReader text = source.getEncoding() == null ? new System.IO.StreamReader(source.getSystemId(), true)
-				: (System.IO.TextReader)new System.IO.StringReader(com.ms.vjsharp.lang.StringImpl.createString((sbyte[])(object)System.IO.File.ReadAllBytes(source.getSystemId()), source.getEncoding()));
+				: (System.IO.TextReader)new System.IO.StringReader(com.ms.vjsharp.lang.StringImpl.createString((sbyte[])(object)System.IO.File.ReadAllBytes(source.getSystemId()), source.getEncoding()).TrimStart('\uFEFF'));
 			XmlTextReader reader = new XmlTextReader(text);
 			reader.Namespaces = false;
 			reader.DtdProcessing = DtdProcessing.Ignore;
