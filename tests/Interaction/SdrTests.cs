@@ -488,7 +488,7 @@ namespace Elrevia.Together.Tests.Interaction
 			Assert.EndsWith("done", HostSession.Run("$diagram.interaction.add_constructor", create.getUniqueName().getID().ToString()));
 			Assert.EndsWith("done", HostSession.Run("$diagram.interaction.add_destructor", last.getUniqueName().getID().ToString()));
 			string nl = Environment.NewLine;
-			Assert.Contains("public Class1()" + nl + "{" + nl + "}" + nl + "~Class1()" + nl, File.ReadAllText(Path.Combine(m_folder, "Class1.cs")));
+			Assert.Contains("\t\tpublic Class1()" + nl + "\t\t{" + nl + "\t\t}" + nl + "\t\t~Class1()" + nl, File.ReadAllText(Path.Combine(m_folder, "Class1.cs")));
 			Assert.Equal(new object[] { "Constructor", "True", null, "Destructor", null },
 				new object[] { ((Link)Child(create, "Dependency Link", 0)).Destination.getUniqueName().getMetaclass(), create.getPropertyValue("Creation"),
 					Child(create, "Dependency Link", 1), ((Link)Child(last, "Dependency Link", 0)).Destination.getUniqueName().getMetaclass(), Child(last, "Dependency Link", 1) });

@@ -125,6 +125,12 @@ namespace com.tormera.openapi.sci.model
 			int end = declaration.CloseBraceToken.SpanStart;
 			string pasting = SciSourceEdit.Cut(project, obj, path, ref end);
 			string text = System.IO.File.ReadAllText(path);
+			int line = text.LastIndexOf('\n', end - 1) + 1;
+			if (text.Substring(line, end - line).Trim().Length == 0)
+			{
+				pasting = SciSourceEdit.Indent(pasting, text.Substring(line, end - line) + "\t");
+				end = line;
+			}
 			System.IO.File.WriteAllText(path, text.Substring(0, end) + pasting + System.Environment.NewLine + text.Substring(end));
 			string name = ((Elrevia.SCI.SciElement)obj).Name;
 			Elrevia.SCI.SciClass pasted = null;
@@ -183,7 +189,7 @@ namespace com.tormera.openapi.sci.model
 			string path = System.IO.Path.Combine(folder, name + ".cs");
 			for (int n = 2; System.IO.File.Exists(path); n++)
 				path = System.IO.Path.Combine(folder, name + n + ".cs");
-			System.IO.File.WriteAllText(path, ns.Length == 0 ? text + nl : "namespace " + ns + nl + "{" + nl + text + nl + "}" + nl);
+			System.IO.File.WriteAllText(path, ns.Length == 0 ? text + nl : "namespace " + ns + nl + "{" + nl + SciSourceEdit.Indent(text, "\t") + nl + "}" + nl);
 			foreach (Elrevia.SCI.SciProject reopened in SciModelAccess.reopen(project, path).Projects)
 				return reopened.FindClass(ns.Length == 0 ? name : ns + "." + name);
 			return null;
@@ -305,6 +311,22 @@ namespace com.tormera.openapi.sci.model
 			else
 				System.IO.File.WriteAllText(file, rest);
 			return old.ToFullString().Trim();
+		}
+
+		/// <summary>
+		/// The text (its first line trimmed) with each line indented by the indentation given, in place
+		/// of the least indentation of its other lines.
+		/// </summary>
+		internal static string Indent(string text, string indentation)
+		{
+			string[] lines = text.Replace("\r\n", "\n").Split('\n');
+			int least = int.MaxValue;
+			for (int i = 1; i < lines.Length; i++)
+				if (lines[i].Trim().Length > 0)
+					least = System.Math.Min(least, lines[i].Length - lines[i].TrimStart().Length);
+			for (int i = 0; i < lines.Length; i++)
+				lines[i] = lines[i].Trim().Length == 0 ? "" : indentation + (i == 0 ? lines[i] : lines[i].Substring(least));
+			return string.Join(System.Environment.NewLine, lines);
 		}
 
 		/// <summary>
