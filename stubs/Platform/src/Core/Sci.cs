@@ -114,7 +114,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		}
 
 		/// <summary>The package of the namespace, in those of the namespaces around it.</summary>
-		private static Entity Package(Entity project, com.tormera.openapi.sci.SciNamespace ns, Hashtable kept)
+		internal static Entity Package(Entity project, com.tormera.openapi.sci.SciNamespace ns, Hashtable kept)
 		{
 			Entity package = project;
 			string qualified = "";

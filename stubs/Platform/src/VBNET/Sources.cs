@@ -32,10 +32,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 				for (java.util.Enumeration classes = ((com.tormera.openapi.sci.SciFile)files.nextElement()).classes(); classes.hasMoreElements(); )
 				{
 					com.tormera.openapi.sci.SciClass type = (com.tormera.openapi.sci.SciClass)classes.nextElement();
-					Entity parent = project;
-					foreach (string name in type.getContainingNamespace().getQualifiedName().Split(new char[] { '.' }, System.StringSplitOptions.RemoveEmptyEntries))
-						parent = SciModelReader.Child(parent, "Package", name, kept, null, null);
-					ReadType(parent, type, kept);
+					ReadType(SciModelReader.Package(project, type.getContainingNamespace(), kept), type, kept);
 				}
 			SciModelReader.Prune(project, kept);
 		}
