@@ -778,9 +778,7 @@ namespace com.tormera.openapi.sci.model
 		Elrevia.SCI.SciNamespace Elrevia.SCI.SciNamespace.AddNamespace(string name)
 		{
 			string qualified = getQualifiedName().Length == 0 ? name : getQualifiedName() + "." + name, nl = System.Environment.NewLine;
-			string path = System.IO.Path.Combine(Folder(), name + ".cs");
-			for (int n = 2; System.IO.File.Exists(path); n++)
-				path = System.IO.Path.Combine(Folder(), name + n + ".cs");
+			string path = NewFile(Folder(), name);
 			SciSourceWriter.Write(project, new[] { new SciSourceWriter.Change(path, new TextSpan(0, 0), "namespace " + qualified + nl + "{" + nl + "}" + nl) });
 			foreach (SciProjectImpl reopened in SciExpression.list(SciModelAccess.getModel().projects()))
 				if (reopened.getName() == project.getName())

@@ -173,6 +173,15 @@ namespace com.tormera.openapi.sci.model
 			return project.folder;
 		}
 
+		/// <summary>A file named after the name in the folder that is not there yet ("Name.cs", else "Name2.cs", ...).</summary>
+		private static string NewFile(string folder, string name)
+		{
+			string path = System.IO.Path.Combine(folder, name + ".cs");
+			for (int n = 2; System.IO.File.Exists(path); n++)
+				path = System.IO.Path.Combine(folder, name + n + ".cs");
+			return path;
+		}
+
 		/// <summary>
 		/// Writes the class into a new file named after it, inside a declaration of the namespace,
 		/// in the folder of the namespace's first source file (else the project's folder); a class
@@ -186,9 +195,7 @@ namespace com.tormera.openapi.sci.model
 			string name = ((Elrevia.SCI.SciElement)obj).Name, ns = getQualifiedName(), folder = Folder(), nl = System.Environment.NewLine;
 			int none = 0;
 			string text = SciSourceEdit.Cut(project, obj, null, ref none);
-			string path = System.IO.Path.Combine(folder, name + ".cs");
-			for (int n = 2; System.IO.File.Exists(path); n++)
-				path = System.IO.Path.Combine(folder, name + n + ".cs");
+			string path = NewFile(folder, name);
 			System.IO.File.WriteAllText(path, ns.Length == 0 ? text + nl : "namespace " + ns + nl + "{" + nl + SciSourceEdit.Indent(text, "\t") + nl + "}" + nl);
 			foreach (Elrevia.SCI.SciProject reopened in SciModelAccess.reopen(project, path).Projects)
 				return reopened.FindClass(ns.Length == 0 ? name : ns + "." + name);
