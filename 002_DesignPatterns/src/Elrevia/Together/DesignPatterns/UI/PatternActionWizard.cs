@@ -11,7 +11,8 @@ namespace Elrevia.Together.DesignPatterns.UI
 {
 	/// <summary>
 	/// Applies a participant handler of a pattern to the pattern element of the context: shows the
-	/// handler's parameters, and on OK applies it, listing the errors if it cannot.
+	/// handler's parameters, and on OK applies it, listing the errors if it cannot. A handler the
+	/// licence does not allow shows its parameters greyed, and OK stays disabled.
 	/// </summary>
 	internal class PatternActionWizard : Form
 	{
@@ -46,9 +47,15 @@ namespace Elrevia.Together.DesignPatterns.UI
 				{
 					ui.SetBounds(8, 8, 448, 244);
 					Controls.Add(ui);
+					if (ui is PropertyGrid && !PatternResources.IsPatternAllowed(item.UPID))
+					{
+						ui.Enabled = false;
+						((PropertyGrid)ui).ViewForeColor = SystemColors.GrayText;
+					}
 				}
 			}
 			ShowErrors();
+			btnOK.Enabled = btnOK.Enabled && PatternResources.IsPatternAllowed(item.UPID);
 		}
 
 		private void OnOK(object sender, EventArgs e)
