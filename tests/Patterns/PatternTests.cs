@@ -274,19 +274,29 @@ namespace Elrevia.Together.Tests.Patterns
 		}
 
 		[Fact]
-		public void AddParticipantAppliesTheHandlerToThePattern()
+		public void AddParticipantFromTheStartAppliesNothingWhileTheLicenceRefusesAndBehindTheCheckAddsIt()
 		{
-			Entity project = NewProject();
+			Entity project = (Entity)HostProject(CarAndEngine).getParent();
 			Entity pattern = ApplyObserver(project);
+			Entity refused = null;
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				Form wizard = Application.OpenForms.Count == 0 ? null : Application.OpenForms[Application.OpenForms.Count - 1];
+				if (wizard == null || wizard.GetType().Name != "PatternActionWizard")
+					return;
+				timer.Stop();
+				((Button)wizard.GetType().GetField("btnOK", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(wizard)).PerformClick();
+				refused = Find(project, "Class", "ConcreteObserver");
+				// Behind the check: what OK does once the licence allows the pattern.
+				wizard.GetType().GetMethod("OnOK", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(wizard, new object[] { null, EventArgs.Empty });
+				wizard.Close();
+			};
+			timer.Start();
+			Assert.Equal("$add_participant.Observer.ConcreteObserver: Apply answered false", Elrevia.Stubs.Host.HostSession.Run("$add_participant.Observer.ConcreteObserver", project.getName() + ".Observer"));
 
-			IAction[] actions = ((IDynamicAction)Activator.CreateInstance(typeof(Elrevia.Together.DesignPatterns.PatternModule).Assembly.GetType("ParticipantActionProvider")))
-				.Actions(new ActionContext(ActionUseArea.ContextMenu, pattern));
-			Assert.Contains(actions, a => a.Id == "$add_participant.Observer.ConcreteObserver");
-			Assert.Null(Apply("Observer.ConcreteObserver", pattern, "Name", "Display"));
-
-			Entity display = Participant(pattern, "_ConcreteObserver");
-			Assert.Same(display, Find(project, "Class", "Display"));
-			Assert.Equal("IObserver", display.getPropertyValue("ImplementsText"));
+			Assert.Null(refused);
+			Assert.Same(Participant(pattern, "_ConcreteObserver"), Find(project, "Class", "ConcreteObserver"));
 		}
 
 		[Fact]
@@ -352,7 +362,7 @@ namespace Elrevia.Together.Tests.Patterns
 		}
 
 		[Fact]
-		public void TempletSavedFromADiagramIsListedAndApplied()
+		public void TempletSavedFromADiagramUnderATypedNameIsListedAndAppliedAsAPatternOfThatName()
 		{
 			ReferenceCollection diagram = HostProject(CarAndEngine, "Shop.Car", "Shop.Engine");
 			Element car = OnDiagram(diagram, "Shop.Car");
@@ -363,6 +373,12 @@ namespace Elrevia.Together.Tests.Patterns
 				save.Show();
 				System.Reflection.BindingFlags field = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 				editor = (TemplateEditor)save.GetType().GetField("editor", field).GetValue(save);
+				GridItem name = ((PropertyGrid)save.GetType().GetField("pgGeneral", field).GetValue(save)).SelectedGridItem;
+				foreach (GridItem item in name.Parent.GridItems)
+					if (item.Label == "Name")
+						name = item;
+				// The name typed into the general data's grid.
+				name.GetType().GetMethod("SetValue", field | System.Reflection.BindingFlags.Public).Invoke(name, new object[] { "CarTemplet", null });
 				((Button)save.GetType().GetField("btnSave", field).GetValue(save)).PerformClick();
 				Assert.True(save.DialogResult == DialogResult.OK, ((TextBox)save.GetType().GetField("txtMessage", field).GetValue(save)).Text);
 			}
@@ -371,8 +387,9 @@ namespace Elrevia.Together.Tests.Patterns
 				Entity other = NewProject();
 				ReferenceCollection otherDiagram = other.createChildReferenceCollection("Class Diagram", null);
 				using (Form wizard = new Elrevia.Together.DesignPatterns.UI.PatternWizard(new ActionContext(ActionUseArea.Diagram, otherDiagram) { Diagram = otherDiagram }, Elrevia.Together.DesignPatterns.InternalAPI.Registry.PatternCategory.Class))
-					ChooseInWizard(wizard, editor.GeneralData.Name);
+					ChooseInWizard(wizard, "CarTemplet");
 				Assert.NotNull(Find(other, "Class", "Car"));
+				Assert.NotNull(Find(other, "Pattern", "CarTemplet"));
 			}
 			finally
 			{

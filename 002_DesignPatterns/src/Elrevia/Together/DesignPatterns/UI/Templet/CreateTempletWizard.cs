@@ -35,6 +35,8 @@ namespace Elrevia.Together.DesignPatterns.UI.Templet
 
 			pgGeneral.SetBounds(8, 8, 300, 430);
 			pgGeneral.ToolbarVisible = false;
+			// Mono's grid leaves out a category holding a property of its own name (Description).
+			pgGeneral.PropertySort = PropertySort.Alphabetical;
 			pgGeneral.SelectedObject = editor.GeneralData;
 			trvDesign.SetBounds(316, 8, 200, 400);
 			trvDesign.HideSelection = false;
@@ -60,6 +62,7 @@ namespace Elrevia.Together.DesignPatterns.UI.Templet
 			btnDelete.Enabled = false;
 			btnRename.Enabled = false;
 
+			pgGeneral.PropertyValueChanged += new PropertyValueChangedEventHandler(OnGeneralChanged);
 			trvDesign.AfterSelect += new TreeViewEventHandler(OnNodeSelected);
 			pgNode.PropertyValueChanged += new PropertyValueChangedEventHandler(OnNodeChanged);
 			btnAdd.Click += new EventHandler(OnAdd);
@@ -72,6 +75,31 @@ namespace Elrevia.Together.DesignPatterns.UI.Templet
 		{
 			button.Text = PatternResources.GetString(textKey);
 			button.SetBounds(left, top, 76, 24);
+		}
+
+		private void OnGeneralChanged(object sender, PropertyValueChangedEventArgs e)
+		{
+			if (e.ChangedItem.PropertyDescriptor.Name == "Name")
+				RenamePatternShape(trvDesign.Nodes);
+		}
+
+		/// <summary>
+		/// The tree was built with the templet's name then given as the name of its pattern shape (the
+		/// node before its patternUPID): a name typed later goes there too.
+		/// </summary>
+		private void RenamePatternShape(TreeNodeCollection nodes)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				TypedNodeData data = ((DesignTreeNode)node.Tag).Data as TypedNodeData;
+				TypedNodeData next = node.NextNode == null ? null : ((DesignTreeNode)node.NextNode.Tag).Data as TypedNodeData;
+				if (data != null && next != null && data.Name == "name" && next.Name == "patternUPID")
+				{
+					data.Description = editor.GeneralData.Name;
+					node.Text = data.GetCaption();
+				}
+				RenamePatternShape(node.Nodes);
+			}
 		}
 
 		private void OnNodeSelected(object sender, TreeViewEventArgs e)
