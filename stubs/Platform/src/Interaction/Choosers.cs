@@ -91,7 +91,7 @@ namespace Elrevia.Together.InternalAPI.UI.Trees
 
 		public ITreeSelection Selection { get { return this; } }
 
-		/// <summary>The roots as elements, each filled with the content its model gives.</summary>
+		/// <summary>The roots as elements, each filled, once in the tree, with the content its model gives (in the tree's order when it is sorted).</summary>
 		public void RebuildContent()
 		{
 			Nodes.Clear();
@@ -101,8 +101,8 @@ namespace Elrevia.Together.InternalAPI.UI.Trees
 				if (e == null)
 					continue;
 				ElementTreeNode node = new ElementTreeNode(model, e);
-				model.Expand(node);
 				Nodes.Add(node);
+				model.Expand(node);
 			}
 			if (pendingSelection != -1)
 				SetSelection(pendingSelection);
