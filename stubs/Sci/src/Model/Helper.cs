@@ -37,7 +37,8 @@ namespace com.tormera.openapi.sci.model
 				|| t.IsKind(SyntaxKind.SingleLineDocumentationCommentTrivia) || t.IsKind(SyntaxKind.MultiLineDocumentationCommentTrivia);
 		}
 
-		/// <summary>The comments just before the object's syntax (leading), or those of its file's comment list that
+		/// <summary>The comments just before the object's syntax (leading; for each variable of a field or field-like event,
+		/// those before its declaration), or those of its file's comment list that
 		/// start after it on the line where it ends (trailing, also past a closing ';'); null when there are none.</summary>
 		public virtual SciComment getComment(SciObject obj, bool before)
 		{
@@ -49,6 +50,10 @@ namespace com.tormera.openapi.sci.model
 			SyntaxTrivia[] comments;
 			if (before)
 			{
+				if (n is VariableDeclaratorSyntax && n.Parent.Parent is BaseFieldDeclarationSyntax)
+				{
+					n = n.Parent.Parent;
+				}
 				comments = n.GetLeadingTrivia().Where(isComment).ToArray();
 			}
 			else
