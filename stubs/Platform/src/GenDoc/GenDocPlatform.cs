@@ -81,7 +81,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 					return "Category_Diagram";
 				if (metaclass == "Project")
 					return "Category_Project";
-				return Array.IndexOf(s_links, metaclass) >= 0 ? "Category_Link" : "Category_Node";
+				return Array.IndexOf(s_links, metaclass) >= 0 || metaclass.EndsWith(" Link") ? "Category_Link" : "Category_Node";
 			}
 		}
 
