@@ -4,7 +4,8 @@
   the generator's writer saves under its href, relative to the output folder: index.html (frames),
   overview-frame.html, overview-summary.html, index-all.html, and per package
   <folder>/package-summary.html, per classifier <folder>/<Outer.Name>.html, per diagram
-  <folder>/<file>.html. Folders follow the package names with dots as slashes.
+  <folder>/<file>.html, and with the navigation tree and images the page of its image frame,
+  <folder>/doc-files/<file>.html. Folders follow the package names with dots as slashes.
 -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform"
     xmlns:gd="urn:elrevia:gendoc:redirect" exclude-result-prefixes="gd">
@@ -108,6 +109,9 @@
         </gd:document>
       </xsl:if>
       <xsl:apply-templates select="//element" mode="page"/>
+      <xsl:if test="$navigation and $images">
+        <xsl:apply-templates select="//element[contains(@metaclass, 'Diagram')]" mode="image-frame"/>
+      </xsl:if>
     </gendoc>
   </xsl:template>
 
@@ -133,6 +137,7 @@
                 </xsl:if>
                 <h2>Elements</h2>
                 <xsl:for-each select=".//reference">
+                  <a name="RefID={@entity}"/>
                   <xsl:call-template name="link">
                     <xsl:with-param name="e" select="key('by-id', @entity)"/>
                     <xsl:with-param name="up" select="$up"/>
@@ -147,6 +152,24 @@
                 </xsl:call-template>
               </xsl:otherwise>
             </xsl:choose>
+          </xsl:with-param>
+        </xsl:call-template>
+      </gd:document>
+    </xsl:if>
+  </xsl:template>
+
+  <!-- A diagram's page in the navigation tree's image frame, <folder>/doc-files/<file>.html: its picture, linked to its image map page <name>.html beside it (unless that is the same page). -->
+  <xsl:template match="element" mode="image-frame">
+    <xsl:variable name="file"><xsl:call-template name="last-segment"><xsl:with-param name="s" select="translate(property[@name='$file'], ' ', '_')"/></xsl:call-template>.html</xsl:variable>
+    <xsl:if test="$file != concat(@name, '.html')">
+      <xsl:variable name="folder"><xsl:call-template name="folder"><xsl:with-param name="e" select=".."/></xsl:call-template></xsl:variable>
+      <xsl:variable name="path"><xsl:call-template name="in-folder"><xsl:with-param name="folder" select="concat($folder, substring('/', 1, string-length($folder)), 'doc-files')"/><xsl:with-param name="file" select="$file"/></xsl:call-template></xsl:variable>
+      <gd:document href="{$path}">
+        <xsl:call-template name="page">
+          <xsl:with-param name="up"><xsl:call-template name="up"><xsl:with-param name="path" select="$path"/></xsl:call-template></xsl:with-param>
+          <xsl:with-param name="title" select="@name"/>
+          <xsl:with-param name="body">
+            <p><a href="{@name}.html" target="classFrame"><img src="{@name}.gif" alt="{@name}" border="0"/></a></p>
           </xsl:with-param>
         </xsl:call-template>
       </gd:document>

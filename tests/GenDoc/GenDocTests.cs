@@ -18,7 +18,7 @@ namespace Elrevia.Together.Tests.GenDoc
 	{
 		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "gendoc-" + Guid.NewGuid().ToString("N"));
 		private readonly string m_directory = Directory.GetCurrentDirectory();
-		private readonly Entity m_project, m_shapes, m_diagram;
+		private readonly Entity m_project, m_shapes, m_shape, m_diagram;
 
 		public GenDocTests()
 		{
@@ -28,7 +28,7 @@ namespace Elrevia.Together.Tests.GenDoc
 			ModelAccess model = ModelAccess.getInstance();
 			m_shapes = model.CreateEntity(m_project, "Package", "shapes");
 			Entity other = model.CreateEntity(m_project, "Package", "other");
-			Entity shape = model.CreateEntity(m_shapes, "Class", "Shape");
+			Entity shape = m_shape = model.CreateEntity(m_shapes, "Class", "Shape");
 			Entity area = model.CreateEntity(shape, "Operation", "Area");
 			area.setPropertyValue("Visibility", "public");
 			area.setPropertyValue("$documentation", "Computes the area.");
@@ -97,13 +97,44 @@ namespace Elrevia.Together.Tests.GenDoc
 		}
 
 		[Fact]
-		public void Navigation_tree_and_its_images_go_into_the_output_folder()
+		public void A_field_a_const_and_a_field_like_event_show_the_doc_comment_before_their_declaration()
 		{
+			File.WriteAllText(Path.Combine(m_folder, "Figure.cs"), "namespace Geometry { public class Figure {\n/// <summary>Coordinates.</summary>\npublic int First, Second;\n"
+				+ "/// <summary>No sides.</summary>\npublic const int Sides = 0;\n/// <summary>On change.</summary>\npublic event System.EventHandler Changed;\n} }");
+
+			string page = File.ReadAllText(Path.Combine(Generate(HostSession.OpenProject(m_folder), GenDocOptioner.SCOPE_ALL), "Geometry/Figure.html"));
+
+			foreach (string member in new string[] { "First</b>\\s*<br\\s*/>Coordinates.", "Second</b>\\s*<br\\s*/>Coordinates.", "Sides</b>\\s*<br\\s*/>No sides.", "Changed</b>\\s*<br\\s*/>On change." })
+				Assert.Matches(member, page);
+		}
+
+		[Fact]
+		public void A_diagram_page_holds_an_anchor_for_each_element_it_shows()
+		{
+			ReferenceCollection diagram = m_shapes.createChildReferenceCollection("Use Case Diagram", null);
+			Entity actor = diagram.createChildEntity("Actor", null);
+			diagram.addReference(actor, null);
+
+			string output = Generate(diagram, GenDocOptioner.SCOPE_DIAGRAM);
+
+			Assert.Contains("<a name=\"RefID=" + actor.getUniqueName().getID() + "\"", File.ReadAllText(Path.Combine(output, "shapes/UseCaseDiagram1.txv.html")));
+		}
+
+		[Fact]
+		public void Navigation_tree_and_its_images_go_into_the_output_folder_and_its_pages_are_written()
+		{
+			Entity circle = ModelAccess.getInstance().CreateEntity(m_shapes, "Class", "Circle");
+			((ReferenceCollection)m_diagram).addReference(circle, null);
+			((ReferenceCollection)m_diagram).addReference(ModelAccess.getInstance().CreateLink("Generalization Link", circle, m_shape), null);
+
 			string output = Generate(m_project, GenDocOptioner.SCOPE_ALL, true);
 
 			foreach (string file in new string[] { "navigation.jar", "model-tree/model.tree", "model-tree/true.gif", "model-tree/false.gif" })
 				Assert.True(File.Exists(Path.Combine(output, file)), file);
 			Assert.Equal(new string[] { output }, Directory.GetFileSystemEntries(Path.GetDirectoryName(output)));
+			foreach (Match m in Regex.Matches(File.ReadAllText(Path.Combine(output, "model-tree/model.tree")), "REF = ([^#]*?)(#[^-]*)?->"))
+				Assert.True(File.Exists(Path.Combine(output, m.Groups[1].Value)), "model.tree names missing " + m.Value);
+			AssertLinksResolve(output);
 		}
 
 		[Fact]
