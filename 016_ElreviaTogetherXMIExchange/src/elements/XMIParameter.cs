@@ -145,7 +145,6 @@ namespace Elrevia.Together.XMIExchange.elements
 				if (StringImpl.equals("in", value) || StringImpl.equals("out", value) || StringImpl.equals("inout", value) || StringImpl.equals("return", value))
 				{
 					kind = value;
-					addParameter();
 				}
 				else
 				{
@@ -179,6 +178,9 @@ namespace Elrevia.Together.XMIExchange.elements
 			{
 				throw new XMIException("xmi.import.error.unknown.in", "UML" + ":" + "Parameter");
 			}
+			// The type attribute, or the idref of Parameter.type, names a data type by its id.
+			typeID = typeID != null ? typeID : type;
+			type = XMI11Import.getDatatype(typeID);
 			if (type == null)
 			{
 				type = TYPE_EMPTY;

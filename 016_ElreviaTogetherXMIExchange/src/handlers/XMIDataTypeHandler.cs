@@ -8,8 +8,8 @@ using Elrevia.Together.OpenAPI3.Model.Utils;
 
 namespace Elrevia.Together.XMIExchange.handlers{	
 	/// <summary>
-	/// A fresh XMIDataType is made in every pass and is not added to the ordered list, so nothing
-	/// carries over from pass 1 to pass 2.
+	/// A fresh XMIDataType is made in every pass and is not added to the ordered list; its name is
+	/// read in pass 1 too, so a parameter read in pass 2 finds a type declared after it.
 	/// </summary>
 	public class XMIDataTypeHandler : XMIHandler {
 		/// <exception cref="XMIException" / >
@@ -20,6 +20,10 @@ namespace Elrevia.Together.XMIExchange.handlers{
 		/// <exception cref="XMIException" / >
 		public XMIDataTypeHandler(Entity parent):base(parent) {
 			myXMIElement = new XMIDataType();
+		}
+
+		public override bool storeElement(System.String localName, System.String value) {
+			return !"name".Equals(localName) && base.storeElement(localName, value);
 		}
 	}
 }

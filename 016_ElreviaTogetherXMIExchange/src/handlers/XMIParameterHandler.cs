@@ -45,6 +45,24 @@ namespace Elrevia.Together.XMIExchange.handlers
 			}
 		}
 
+		/// <summary>
+		/// The parameter goes to its operation when its tag ends: its type, given after its kind (an
+		/// attribute or the idref in Parameter.type), is read by then.
+		/// </summary>
+		public override void endElement(System.String uri, System.String localName, System.String qName)
+		{
+			try
+			{
+				if (StringImpl.equals("Parameter", localName) && ((XMIParameter)myXMIElement).getKind() != null)
+					((XMIParameter)myXMIElement).addParameter();
+			}
+			catch (XMIException e)
+			{
+				Diagnostic.printError(e, null);
+				error(e);
+			}
+		}
+
         [JavaThrownExceptions("1;Elrevia/Together/XMIExchange/util/XMIException;"), JavaFlags(0x4)]
 		public override bool storeElement(System.String localName, System.String value)
 		{
