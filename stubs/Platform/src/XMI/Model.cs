@@ -31,9 +31,18 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			return !isDeleted() && value != null;
 		}
 
-		/// <summary>Adds a value to a multi-valued property: the next "key[N]" (see properties(key)).</summary>
+		/// <summary>
+		/// Adds a value to a multi-valued property: the next "key[N]" (see properties(key)); a list the
+		/// kind holds as one string ("Params": "int a, string b", as the sources write it) gets it at its end.
+		/// </summary>
 		public void addProperty(string key, string value)
 		{
+			if (key == "Params")
+			{
+				string list = getPropertyValue(key);
+				setPropertyValue(key, string.IsNullOrEmpty(list) ? value : list + ", " + value);
+				return;
+			}
 			int n = 0;
 			while (getPropertyValue(key + "[" + n + "]") != null)
 				n++;
