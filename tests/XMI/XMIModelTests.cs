@@ -77,13 +77,13 @@ namespace Elrevia.Together.Tests.XMI
 		// The bases are named plainly, qualified, through a using alias; the links stay on the
 		// next opening, with the model file and without it.
 		[Fact]
-		public void A_type_renamed_in_the_model_is_renamed_where_the_types_deriving_from_it_name_it()
+		public void A_type_renamed_in_the_model_is_renamed_where_the_sources_name_it()
 		{
 			Entity project = Open("shapes", "Shapes.cs", "namespace Geometry\n{\n    public interface IDrawable { }\n\n    public class Shape : IDrawable { }\n}\n",
-				"Other/Circle.cs", "using Geometry;\nusing Base = Geometry.Shape;\n\nnamespace Other\n{\n    public class Circle : Shape { }\n\n    public class Ring : Geometry.Shape, IDrawable { }\n\n    public class Dot : Base { }\n}\n");
+				"Other/Circle.cs", "using Geometry;\nusing Base = Geometry.Shape;\n\nnamespace Other\n{\n    public class Circle : Shape { Shape next; }\n\n    public class Ring : Geometry.Shape, IDrawable { }\n\n    public class Dot : Base { }\n}\n");
 			Find(project, "Geometry.Shape").setPropertyValue("$name", "Figure");
 			Find(project, "Geometry.IDrawable").setPropertyValue("$name", "IPaintable");
-			Assert.Equal("using Geometry;\nusing Base = Geometry.Figure;\n\nnamespace Other\n{\n    public class Circle : Figure { }\n\n    public class Ring : Geometry.Figure, IPaintable { }\n\n    public class Dot : Base { }\n}\n", Text(project, "Other/Circle.cs"));
+			Assert.Equal("using Geometry;\nusing Base = Geometry.Figure;\n\nnamespace Other\n{\n    public class Circle : Figure { Figure next; }\n\n    public class Ring : Geometry.Figure, IPaintable { }\n\n    public class Dot : Base { }\n}\n", Text(project, "Other/Circle.cs"));
 			Assert.Contains("public class Figure : IPaintable { }", Text(project, "Shapes.cs"));
 			foreach (bool keepModel in new[] { true, false })
 			{

@@ -680,22 +680,21 @@ namespace com.tormera.openapi.sci.model
 			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences)
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
 					changes.Add(new SciSourceWriter.Change(token.SyntaxTree.FilePath, token.Span, name));
-			changes.AddRange(BaseNames(name));
+			changes.AddRange(TypeNames(name));
 			SciSourceWriter.Write(project, changes);
 		}
 
 		/// <summary>
-		/// A type's name where the project's base lists name it (as a base, in a base's qualified name
-		/// or type arguments) and where a using alias does, so the types deriving from it or
-		/// implementing it still do.
+		/// A type's name where the project's sources name it (base lists, using aliases, member and
+		/// local types, qualified names and type arguments), so the types deriving from it or
+		/// implementing it still do and the project still compiles.
 		/// </summary>
-		private IEnumerable<SciSourceWriter.Change> BaseNames(string name)
+		private IEnumerable<SciSourceWriter.Change> TypeNames(string name)
 		{
 			foreach (SyntaxTree tree in symbol is INamedTypeSymbol ? project.compilation.SyntaxTrees : Enumerable.Empty<SyntaxTree>())
-				foreach (SyntaxNode list in tree.GetRoot().DescendantNodes().Where(d => d is BaseListSyntax || (d as UsingDirectiveSyntax)?.Alias != null))
-					foreach (SimpleNameSyntax n in list.DescendantNodes().OfType<SimpleNameSyntax>())
-						if (n.Identifier.ValueText == symbol.Name && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition))
-							yield return new SciSourceWriter.Change(tree.FilePath, n.Identifier.Span, name);
+				foreach (SimpleNameSyntax n in tree.GetRoot().DescendantNodes().OfType<SimpleNameSyntax>())
+					if (n.Identifier.ValueText == symbol.Name && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition))
+						yield return new SciSourceWriter.Change(tree.FilePath, n.Identifier.Span, name);
 		}
 
 		/// <summary>A field alone in its declaration takes the declaration with it; a namespace goes with each declaration naming it.</summary>
