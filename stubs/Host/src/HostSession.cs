@@ -162,10 +162,13 @@ namespace Elrevia.Stubs.Host
 		/// none, the main menu, the model explorer or the diagram; the area also tells where the
 		/// subject was selected (the diagram, an element on it, or the model). A destination makes it
 		/// a link drawn from the subject to there (the link tool hands the ends' references); else an
-		/// element on a diagram is where the action is dropped (the middle of its shape, as "$bounds").
+		/// element on a diagram is where the action is dropped (the middle of its shape, as "$bounds"),
+		/// and a node's create tool hands the reference that shows it there as the new node's parent.
 		/// </summary>
 		public static ActionContext Context(IAction action, Element subject, ReferenceCollection diagram, Element destination)
 		{
+			if (action is Elrevia.Together.DiagramBasics.Actions.ICreateElementAction && action.Kind == ActionKind.CREATE)
+				subject = Shown(diagram, subject);
 			ActionUseArea area = diagram != null ? ActionUseArea.CANVAS : subject != null ? ActionUseArea.TREE_MODEL : ActionUseArea.MainMenu;
 			AbstractAction declared = action as AbstractAction;
 			if (declared != null)
