@@ -90,11 +90,11 @@ namespace com.tormera.openapi.sci.model
 	{
 		private readonly System.DateTime readTime = System.DateTime.UtcNow;
 
-		/// <summary>Whether a source file of the project was written after the project read it.</summary>
+		/// <summary>Whether a source file of the project was written, or is gone, since the project read it.</summary>
 		internal bool changedOnDisk()
 		{
 			foreach (Elrevia.SCI.SciFile f in SciExpression.list(files()))
-				if (System.IO.File.Exists(f.FileName) && System.IO.File.GetLastWriteTimeUtc(f.FileName) > readTime)
+				if (!System.IO.File.Exists(f.FileName) || System.IO.File.GetLastWriteTimeUtc(f.FileName) > readTime)
 					return true;
 			return false;
 		}
