@@ -33,6 +33,7 @@ namespace com.tormera.openapi.sci.model
 		{
 			System.IO.File.Delete(getQualifiedName());
 			m_deleted = true;
+			com.tormera.openapi.sci.SciModelAccess.followFiles();
 		}
 
 		EnvDTE.ProjectItem Elrevia.SCI.VS.ClsFile.GetProjectItem()
