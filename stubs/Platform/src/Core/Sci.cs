@@ -330,7 +330,8 @@ namespace Elrevia.Together.OpenAPI3.SCI
 
 		/// <summary>
 		/// The child of that kind and name; else one of that kind this reading has not given yet that
-		/// stood at the same place of the same file (renamed there), under the new name; else a new one.
+		/// stood at the same place of the same file and whose declaration the sources no longer hold
+		/// (renamed there), under the new name; else a new one.
 		/// </summary>
 		internal static Entity Child(Entity parent, string metaclass, string name, Hashtable kept, string file, string offset)
 		{
@@ -343,7 +344,8 @@ namespace Elrevia.Together.OpenAPI3.SCI
 						found = (Entity)child;
 						break;
 					}
-					if (found == null && file != null && !kept.ContainsKey(child) && file.Equals(child.m_properties["$file"]) && offset.Equals(child.m_properties["$offset"]))
+					if (found == null && file != null && !kept.ContainsKey(child) && file.Equals(child.m_properties["$file"]) && offset.Equals(child.m_properties["$offset"])
+						&& SciHelperAccess.SciHelper.FindSciElement((Entity)child) == null)
 						found = (Entity)child;
 				}
 			found = found ?? ModelAccess.getInstance().CreateEntity(parent, metaclass, name);
