@@ -54,6 +54,7 @@ namespace Elrevia.SCI.VS
 			if (fileChangeListener != null)
 				fileChangeListener(file, SciFileChangeKind.ContentChanged);
 			File.WriteAllText(file.QualifiedName, text);
+			com.tormera.openapi.sci.SciModelAccess.followFiles();
 		}
 	}
 }
