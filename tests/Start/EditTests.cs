@@ -55,11 +55,16 @@ namespace Elrevia.Together.Tests.Start
 		}
 
 		[Fact]
-		public void Class_made_and_undone_leaves_the_model_with_its_file()
+		public void Class_and_destructor_made_and_undone_leave_the_model_with_their_source()
 		{
-			Assert.Equal("$create_class: done (" + m_project.getName() + ".Class1)", HostSession.Run("$create_class", m_project.getName()));
-			((Elrevia.Together.InternalAPI.Undo.IUndoService)Elrevia.Together.OpenAPI3.ServiceProvider.ServiceProvider.Instance.GetService(typeof(Elrevia.Together.InternalAPI.Undo.IUndoService))).Undo();
-			Assert.Null(Find(m_project.getName() + ".Class1"));
+			string name = m_project.getName();
+			Elrevia.Together.InternalAPI.Undo.IUndoService undo = (Elrevia.Together.InternalAPI.Undo.IUndoService)Elrevia.Together.OpenAPI3.ServiceProvider.ServiceProvider.Instance.GetService(typeof(Elrevia.Together.InternalAPI.Undo.IUndoService));
+			HostSession.Run("$create_class", name);
+			Assert.Equal("$create_destructor: done (" + name + ".Class1.~Class1)", HostSession.Run("$create_destructor", name + ".Class1"));
+			undo.Undo();
+			Assert.Null(Find(name + ".Class1.~Class1"));
+			undo.Undo();
+			Assert.Null(Find(name + ".Class1"));
 			HostSession.CloseProject();
 			Assert.DoesNotContain("Class1", File.ReadAllText(Path.Combine(m_folder, ModelAccess.ModelFileName)));
 		}
