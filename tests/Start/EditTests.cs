@@ -2,8 +2,10 @@ using System;
 using System.Drawing;
 using System.IO;
 using Elrevia.Stubs.Host;
+using Elrevia.Together.InternalAPI.Undo;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.ServiceProvider;
 using Xunit;
 
 namespace Elrevia.Together.Tests.Start
@@ -58,7 +60,7 @@ namespace Elrevia.Together.Tests.Start
 		public void Class_and_destructor_made_and_undone_leave_the_model_with_their_source()
 		{
 			string name = m_project.getName();
-			Elrevia.Together.InternalAPI.Undo.IUndoService undo = (Elrevia.Together.InternalAPI.Undo.IUndoService)Elrevia.Together.OpenAPI3.ServiceProvider.ServiceProvider.Instance.GetService(typeof(Elrevia.Together.InternalAPI.Undo.IUndoService));
+			IUndoService undo = (IUndoService)ServiceProvider.Instance.GetService(typeof(IUndoService));
 			HostSession.Run("$create_class", name);
 			Assert.Equal("$create_destructor: done (" + name + ".Class1.~Class1)", HostSession.Run("$create_destructor", name + ".Class1"));
 			undo.Undo();
