@@ -166,6 +166,18 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       return child;
     }
 
+    /// <summary>Whether the entity holds nothing but the default diagram made with it (a package left empty).</summary>
+    internal bool HoldsOnlyDefaultDiagram
+    {
+      get
+      {
+        foreach (Element child in m_children)
+          if (!(child is ReferenceCollection) || !child.hasProperty("$defaultDiagram"))
+            return false;
+        return true;
+      }
+    }
+
     public bool canCreateChildReferenceCollection(string metaclass, Entity template)
     {
       return !isDeleted() && metaclass != null;
@@ -175,7 +187,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     {
       if (!canCreateChildReferenceCollection(metaclass, template))
         return null;
-      ReferenceCollection diagram = ModelAccess.getInstance().createDiagram(this, metaclass);
+      ReferenceCollection diagram = ModelAccess.getInstance().newDiagram(this, metaclass);
       ModelAccess.getInstance().applyTemplate(template, diagram);
       return diagram;
     }
@@ -286,6 +298,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
   public partial class ReferenceCollection
   {
     internal ArrayList m_allRefs = new ArrayList();
+    /// <summary>A default diagram made with its package that no diagram of the model file has been read into.</summary>
+    internal bool m_unread;
 
     public override Reference getParentReference() { return null; }
     public override ReferenceCollection getReferenceCollection() { return this; }
@@ -452,7 +466,36 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       m_byId.Remove(element.getUniqueName().getID());
     }
 
+    /// <summary>
+    /// A diagram read from the model file: the default diagram the model made with its package
+    /// (or project) takes the first Package Diagram saved in it; any other diagram is made anew.
+    /// </summary>
     internal ReferenceCollection createDiagram(Entity parent, string metaclass)
+    {
+      foreach (Element child in parent.m_children)
+      {
+        ReferenceCollection made = child as ReferenceCollection;
+        if (made != null && made.m_unread && made.getUniqueName().getMetaclass() == metaclass)
+        {
+          made.m_unread = false;
+          return made;
+        }
+      }
+      return newDiagram(parent, metaclass);
+    }
+
+    /// <summary>
+    /// The platform makes each package, and the project, with its default diagram: a Package
+    /// Diagram marked "$defaultDiagram", the first of the diagrams it holds.
+    /// </summary>
+    internal void createDefaultDiagram(Entity package)
+    {
+      ReferenceCollection diagram = newDiagram(package, "Package Diagram");
+      diagram.m_properties["$defaultDiagram"] = bool.TrueString;
+      diagram.m_unread = true;
+    }
+
+    internal ReferenceCollection newDiagram(Entity parent, string metaclass)
     {
       ReferenceCollection diagram = new ReferenceCollection(metaclass, NewId(), newName(parent, metaclass), null);
       diagram.m_collection = diagram;

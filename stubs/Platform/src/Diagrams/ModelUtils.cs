@@ -301,7 +301,7 @@ namespace Elrevia.Together.InternalAPI.Model
       foreach (DictionaryEntry p in source.m_properties)
         copy.m_properties[p.Key] = p.Value;
       foreach (Element child in source.getChildEntities())
-        if (child is Entity && !(child is Link))
+        if (child is Entity && !(child is Link) && !(child is Reference))
           copyEntity((Entity)child, copy);
       return copy;
     }

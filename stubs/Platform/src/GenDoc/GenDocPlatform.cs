@@ -436,7 +436,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 
 		/// <summary>
 		/// The diagram an entity holds for itself: the one marked "$defaultDiagram", else its first;
-		/// when it holds none, the first diagram that shows it; null when none does.
+		/// when it holds none, the default diagram of the package or project it lies in (a class, an
+		/// interface, a pattern); null for any other (an element a diagram holds, a member).
 		/// </summary>
 		public static Entity FindDiagramForEntity(Entity entity)
 		{
@@ -449,10 +450,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 				if (first == null)
 					first = diagram;
 			}
-			if (first == null)
-				foreach (ReferenceCollection diagram in ModelAccess.getInstance().Diagrams)
-					if (diagram.FindReferenceForOrigin(entity) != null)
-						return diagram;
+			Entity parent = entity.getParent();
+			if (first == null && parent != null && (parent.getUniqueName().getMetaclass() == "Package" || parent.getUniqueName().getMetaclass() == "Project"))
+				return FindDiagramForEntity(parent);
 			return first;
 		}
 	}
