@@ -374,6 +374,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			Entity e = new Entity(metaclass, NewId(), name);
 			Register(e);
 			parent.AddChild(e);
+			if (metaclass == "Package")
+				createDefaultDiagram(e);
 			MarkChanged();
 			return e;
 		}
@@ -407,6 +409,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		{
 			folder = Path.GetFullPath(folder);
 			Entity project = CreateProject(Path.GetFileName(folder.TrimEnd(Path.DirectorySeparatorChar)), language, folder);
+			createDefaultDiagram(project);
 			string file = Path.Combine(folder, ModelFileName);
 			if (File.Exists(file))
 				Load(project, file);
