@@ -370,7 +370,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 					continue;
 				}
 				Prune(entity, kept);
-				if (!kept.ContainsKey(entity) && entity.m_properties.ContainsKey("$qualified_name") && entity.m_children.Count == 0)
+				if (!kept.ContainsKey(entity) && entity.m_properties.ContainsKey("$qualified_name") && entity.HoldsOnlyDefaultDiagram)
 					ModelAccess.getInstance().deleteEntity(entity);
 			}
 		}
