@@ -49,13 +49,15 @@ namespace Elrevia.Together.ModelPerformers.Children
       return true;
     }
 
-    /// <summary>The children whose kind (by metaclass) the performer accepts; others than types stay.</summary>
+    /// <summary>The children whose kind (by metaclass) the performer accepts; others than types stay, but the default diagram, which the node itself opens.</summary>
     protected IList ValidChildren(Entity parent)
     {
       string[] kinds = { "Class", "Struct", "Interface", "Enum", "Delegate" };
       ArrayList list = new ArrayList();
       foreach (Element child in parent.m_children)
       {
+        if (child is ReferenceCollection && child.hasProperty("$defaultDiagram"))
+          continue;
         string metaclass = child.getUniqueName().getMetaclass();
         int i = System.Array.IndexOf(kinds, metaclass);
         int kind = metaclass == "Module" ? Elrevia.SCI.SciElementKind.SOURCE_MODULE : i >= 0 ? Elrevia.SCI.SciElementKind.CLASS + i : 0;
