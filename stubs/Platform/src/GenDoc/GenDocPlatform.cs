@@ -109,6 +109,22 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 					list.Add(child);
 			return new ReferenceList(list);
 		}
+
+		/// <summary>The children (see children()) with the default diagram, which the model tree leaves to the entity's own node.</summary>
+		internal EntityEnumeration childrenAndDefaultDiagram()
+		{
+			ArrayList list = new ArrayList();
+			foreach (Element child in m_children)
+				if (child is ReferenceCollection && child.hasProperty("$defaultDiagram"))
+					list.Add(child);
+			for (EntityEnumeration e = children(); e.hasMoreElements(); )
+			{
+				Entity child = e.next();
+				if (!list.Contains(child))
+					list.Add(child);
+			}
+			return new ListEntityEnumeration(list);
+		}
 	}
 
 	public partial interface Container
