@@ -123,7 +123,7 @@ namespace Elrevia.Together.XMLExport
 			if (!isSatisfy(entity))
 				return;
 			list.Add(entity);
-			for (EntityEnumeration e = entity.children(); e.hasMoreElements(); )
+			for (EntityEnumeration e = entity.childrenAndDefaultDiagram(); e.hasMoreElements(); )
 				Collect(e.next(), list);
 		}
 	}
@@ -183,7 +183,7 @@ namespace Elrevia.Together.XMLExport
 			}
 			writer.WriteStartElement("element");
 			WriteHead(writer, entity);
-			for (EntityEnumeration e = entity.children(); e.hasMoreElements(); )
+			for (EntityEnumeration e = entity.childrenAndDefaultDiagram(); e.hasMoreElements(); )
 				Write(writer, e.next(), options, listener);
 			if (entity is ReferenceCollection)
 				WriteReferences(writer, ((ReferenceCollection)entity).references());
