@@ -9,6 +9,7 @@ using Elrevia.Stubs.Host;
 using Elrevia.Together.GenDoc;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.XMIExchange.util;
 using Elrevia.Together.XMIExchange.Wizards;
 using Xunit;
@@ -46,6 +47,23 @@ namespace Elrevia.Together.Tests.GenDoc
 		private Entity Named(string path)
 		{
 			return (Entity)ModelAccess.getInstance().FindByName(m_project.getName() + "." + path);
+		}
+
+		[Fact]
+		public void Default_diagram_comes_back_once_from_the_model_file_and_goes_with_its_namespace()
+		{
+			ReferenceCollection diagram = (ReferenceCollection)Elrevia.Together.OpenAPI3.Model.Utils.ModelSearchHelper.FindDiagramForEntity(Named("Shop.Order"));
+			diagram.addReference(Named("Shop.Order"), null);
+			HostSession.OpenProject(m_folder);
+			ReferenceCollectionEnumeration diagrams = Named("Shop").childReferenceCollections();
+			ReferenceCollection read = diagrams.next();
+			Assert.False(diagrams.hasMoreElements());
+			Assert.Equal(diagram.getUniqueName().getID(), read.getUniqueName().getID());
+			Assert.NotNull(read.FindReferenceForOrigin(Named("Shop.Order")));
+
+			File.WriteAllText(Path.Combine(m_folder, "Shop.cs"), "public class Order\n{\n}\n");
+			HostSession.OpenProject(m_folder);
+			Assert.Null(Named("Shop"));
 		}
 
 		[Fact]
