@@ -101,7 +101,7 @@ namespace Elrevia.Together.Tests.GenDoc
 				wizard.Close();
 			}
 
-			Entity pattern = (Entity)ModelAccess.getInstance().FindByName("Observer");
+			Entity pattern = Named("Shop." + diagram.getName() + ".Observer");
 			Assert.NotNull(diagram.FindReferenceForOrigin(pattern));
 			string id = pattern.getUniqueName().getID().ToString();
 			Assert.Equal("$hide_participants: done", HostSession.Run("$hide_participants", id));

@@ -277,7 +277,9 @@ namespace Elrevia.Together.Tests.Patterns
 		public void AddParticipantFromTheStartAppliesNothingWhileTheLicenceRefusesAndBehindTheCheckAddsIt()
 		{
 			Entity project = (Entity)HostProject(CarAndEngine).getParent();
-			Entity pattern = ApplyObserver(project);
+			ApplyObserver(project);
+			// Applied outside a diagram, the pattern is made in the project's default diagram.
+			Entity pattern = (Entity)ModelAccess.getInstance().FindByName(project.getName() + ".PackageDiagram1.Observer");
 			Entity refused = null;
 			Timer timer = new Timer { Interval = 100 };
 			timer.Tick += delegate
@@ -293,7 +295,7 @@ namespace Elrevia.Together.Tests.Patterns
 				wizard.Close();
 			};
 			timer.Start();
-			Assert.Equal("$add_participant.Observer.ConcreteObserver: Apply answered false", Elrevia.Stubs.Host.HostSession.Run("$add_participant.Observer.ConcreteObserver", project.getName() + ".Observer"));
+			Assert.Equal("$add_participant.Observer.ConcreteObserver: Apply answered false", Elrevia.Stubs.Host.HostSession.Run("$add_participant.Observer.ConcreteObserver", project.getName() + ".PackageDiagram1.Observer"));
 
 			Assert.Null(refused);
 			Assert.Same(Participant(pattern, "_ConcreteObserver"), Find(project, "Class", "ConcreteObserver"));
