@@ -21,10 +21,10 @@ namespace com.tormera.openapi.sci.model
 {
 	public partial class SciModelImpl
 	{
-		/// <summary>C# code is made from text by parsing it on its own; other languages have no factory.</summary>
+		/// <summary>C# and VB.NET code is made from text by parsing it on its own; other languages have no factory.</summary>
 		public Elrevia.SCI.SciGenericFactory GetGenericFactory(string language)
 		{
-			return language == "csharp" ? new SciTextFactory() : null;
+			return language == "csharp" ? new SciTextFactory() : language == "vbnet" ? new SciVisualBasicTextFactory() : null;
 		}
 	}
 }
@@ -120,15 +120,16 @@ namespace com.tormera.openapi.sci.model
 		{
 			if (!CanPaste(obj, anchor, before))
 				return null;
-			Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax declaration = Declaration();
+			Microsoft.CodeAnalysis.SyntaxNode declaration = Declaration();
 			string path = declaration.SyntaxTree.FilePath;
-			int end = declaration.CloseBraceToken.SpanStart;
+			int end = declaration is Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax)declaration).EndBlockStatement.SpanStart
+				: ((Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax)declaration).CloseBraceToken.SpanStart;
 			string pasting = SciSourceEdit.Cut(project, obj, path, ref end);
 			string text = System.IO.File.ReadAllText(path);
 			int line = text.LastIndexOf('\n', end - 1) + 1;
 			if (text.Substring(line, end - line).Trim().Length == 0)
 			{
-				pasting = SciSourceEdit.Indent(pasting, text.Substring(line, end - line) + "\t");
+				pasting = SciSourceEdit.Indent(pasting, text.Substring(line, end - line) + (project.isVisualBasic() ? "    " : "\t"));
 				end = line;
 			}
 			System.IO.File.WriteAllText(path, text.Substring(0, end) + pasting + System.Environment.NewLine + text.Substring(end));
@@ -144,11 +145,12 @@ namespace com.tormera.openapi.sci.model
 			return null;
 		}
 
-		private Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax Declaration()
+		/// <summary>The class's declaration in a source file: a C# type declaration, a VB.NET class, structure, module or interface block.</summary>
+		private Microsoft.CodeAnalysis.SyntaxNode Declaration()
 		{
 			foreach (Microsoft.CodeAnalysis.SyntaxReference reference in symbol.DeclaringSyntaxReferences)
 			{
-				Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax declaration = reference.GetSyntax() as Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax;
+				Microsoft.CodeAnalysis.SyntaxNode declaration = reference.GetSyntax() as Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax ?? (Microsoft.CodeAnalysis.SyntaxNode)(reference.GetSyntax().Parent as Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax);
 				if (declaration != null && System.IO.File.Exists(declaration.SyntaxTree.FilePath))
 					return declaration;
 			}
@@ -173,13 +175,23 @@ namespace com.tormera.openapi.sci.model
 			return project.folder;
 		}
 
-		/// <summary>A file named after the name in the folder that is not there yet ("Name.cs", else "Name2.cs", ...).</summary>
-		private static string NewFile(string folder, string name)
+		/// <summary>A file of the project's language named after the name in the folder that is not there yet ("Name.cs", else "Name2.cs", ...; "Name.vb" in VB.NET).</summary>
+		private string NewFile(string folder, string name)
 		{
-			string path = System.IO.Path.Combine(folder, name + ".cs");
+			string extension = project.isVisualBasic() ? ".vb" : ".cs";
+			string path = System.IO.Path.Combine(folder, name + extension);
 			for (int n = 2; System.IO.File.Exists(path); n++)
-				path = System.IO.Path.Combine(folder, name + n + ".cs");
+				path = System.IO.Path.Combine(folder, name + n + extension);
 			return path;
+		}
+
+		/// <summary>A declaration of the namespace holding the code, in the project's language, with a line break at its end.</summary>
+		private string NamespaceDeclaration(string ns, string code)
+		{
+			string nl = System.Environment.NewLine;
+			if (project.isVisualBasic())
+				return "Namespace " + ns + nl + (code.Length == 0 ? "" : SciSourceEdit.Indent(code, "    ") + nl) + "End Namespace" + nl;
+			return "namespace " + ns + nl + "{" + nl + (code.Length == 0 ? "" : SciSourceEdit.Indent(code, "\t") + nl) + "}" + nl;
 		}
 
 		/// <summary>
@@ -196,7 +208,7 @@ namespace com.tormera.openapi.sci.model
 			int none = 0;
 			string text = SciSourceEdit.Cut(project, obj, null, ref none);
 			string path = NewFile(folder, name);
-			System.IO.File.WriteAllText(path, ns.Length == 0 ? text + nl : "namespace " + ns + nl + "{" + nl + SciSourceEdit.Indent(text, "\t") + nl + "}" + nl);
+			System.IO.File.WriteAllText(path, ns.Length == 0 ? text + nl : NamespaceDeclaration(ns, text));
 			foreach (Elrevia.SCI.SciProject reopened in SciModelAccess.reopen(project, path).Projects)
 				return reopened.FindClass(ns.Length == 0 ? name : ns + "." + name);
 			return null;
@@ -295,7 +307,7 @@ namespace com.tormera.openapi.sci.model
 		internal static bool Encloses(Elrevia.SCI.SciObject obj, Microsoft.CodeAnalysis.SyntaxNode node)
 		{
 			SciElementImpl element = obj as SciElementImpl;
-			Microsoft.CodeAnalysis.SyntaxNode declaration = element == null ? null : element.syntax();
+			Microsoft.CodeAnalysis.SyntaxNode declaration = element == null ? null : element.block();
 			return declaration != null && declaration.SyntaxTree.FilePath == node.SyntaxTree.FilePath && declaration.Span.Contains(node.Span);
 		}
 
@@ -307,9 +319,9 @@ namespace com.tormera.openapi.sci.model
 		internal static string Cut(SciProjectImpl project, Elrevia.SCI.SciObject obj, string path, ref int offset)
 		{
 			SciElementImpl element = obj as SciElementImpl;
-			Microsoft.CodeAnalysis.SyntaxNode old = element != null && element.project == project ? element.syntax() : null;
+			Microsoft.CodeAnalysis.SyntaxNode old = element != null && element.project == project ? element.block() : null;
 			if (old == null || !System.IO.File.Exists(old.SyntaxTree.FilePath))
-				return obj.GetText().Trim();
+				return (element != null && element.project.isVisualBasic() ? element.block().ToString() : obj.GetText()).Trim();
 			string file = old.SyntaxTree.FilePath, rest = System.IO.File.ReadAllText(file).Remove(old.FullSpan.Start, old.FullSpan.Length);
 			if (file == path && old.FullSpan.Start < offset)
 				offset -= old.FullSpan.Length;

@@ -174,3 +174,189 @@ namespace com.tormera.openapi.sci.model
 		}
 	}
 }
+
+namespace com.tormera.openapi.sci.model
+{
+	using System.Collections.Generic;
+	using System.Linq;
+	using Microsoft.CodeAnalysis;
+	using Microsoft.CodeAnalysis.Text;
+	using Microsoft.CodeAnalysis.VisualBasic;
+	using Microsoft.CodeAnalysis.VisualBasic.Syntax;
+
+	/// <summary>
+	/// Makes VB.NET code from text: the text is parsed on its own (a member inside a class, or an
+	/// interface for an interface's member, of its own), outside the open model.
+	/// </summary>
+	internal class SciVisualBasicTextFactory : Elrevia.SCI.SciGenericFactory
+	{
+		private static SciProjectImpl Parse(string text)
+		{
+			return new SciProjectImpl(new SciModelImpl(), "template", new List<SyntaxTree> { VisualBasicSyntaxTree.ParseText(text) });
+		}
+
+		public Elrevia.SCI.SciClass NewClass(string text)
+		{
+			java.util.Enumeration files = Parse(text).files();
+			while (files.hasMoreElements())
+				for (java.util.Enumeration classes = ((SciFile)files.nextElement()).classes(); classes.hasMoreElements(); )
+					return classes.nextElement() as Elrevia.SCI.SciClass;
+			return null;
+		}
+
+		public Elrevia.SCI.SciMember NewMember(string text, Elrevia.SCI.SciClass container)
+		{
+			string kind = container is SciClassImpl && ((INamedTypeSymbol)((SciClassImpl)container).symbol).TypeKind == TypeKind.Interface ? "Interface" : "Class", nl = System.Environment.NewLine;
+			Elrevia.SCI.SciClass holder = ((Elrevia.SCI.SciProject)Parse(kind + " SciTextMember" + nl + text + nl + "End " + kind)).FindClass("SciTextMember");
+			if (holder != null)
+				foreach (object member in holder.Members)
+					if (member is Elrevia.SCI.SciMember && ((Elrevia.SCI.SciElement)member).Positions != null)
+						return (Elrevia.SCI.SciMember)member;
+			return null;
+		}
+
+		/// <summary>The text as the body of a Sub of its own.</summary>
+		public Elrevia.SCI.SciCodeBlock NewCodeBlock(string text)
+		{
+			return null;
+		}
+
+		public Elrevia.SCI.SciAccessor NewAccessor(string text)
+		{
+			return null;
+		}
+	}
+
+	public partial class SciElementImpl
+	{
+		/// <summary>
+		/// The element's whole declaration: in VB.NET the block of a type, method, property, event or
+		/// namespace, and a field's declaration where it declares the field alone; else its syntax.
+		/// </summary>
+		internal SyntaxNode block()
+		{
+			return blockOf(syntax());
+		}
+
+		private static SyntaxNode blockOf(SyntaxNode n)
+		{
+			if (n is ModifiedIdentifierSyntax && n.Parent is VariableDeclaratorSyntax && ((VariableDeclaratorSyntax)n.Parent).Names.Count == 1 && ((FieldDeclarationSyntax)n.Parent.Parent).Declarators.Count == 1)
+				return n.Parent.Parent;
+			return n != null && n.Parent != null && n.Parent.ChildNodes().First() == n && (n.Parent is TypeBlockSyntax || n.Parent is EnumBlockSyntax || n.Parent is MethodBlockBaseSyntax || n.Parent is PropertyBlockSyntax || n.Parent is EventBlockSyntax || n.Parent is NamespaceBlockSyntax) ? n.Parent : n;
+		}
+
+		/// <summary>The VB.NET name of the declaration: a type's, member's or field's identifier, of a namespace the part of its name that stands for it; none of a constructor.</summary>
+		private SyntaxToken? nameToken(SyntaxNode n)
+		{
+			if (n is NamespaceStatementSyntax)
+			{
+				int outer = n.Parent.Ancestors().OfType<NamespaceBlockSyntax>().Sum(a => a.NamespaceStatement.Name.DescendantNodesAndSelf().OfType<IdentifierNameSyntax>().Count());
+				return ((NamespaceStatementSyntax)n).Name.DescendantNodesAndSelf().OfType<IdentifierNameSyntax>().ElementAt(symbol.ToDisplayString().Split('.').Length - outer - 1).Identifier;
+			}
+			if (n is TypeStatementSyntax) return ((TypeStatementSyntax)n).Identifier;
+			if (n is EnumStatementSyntax) return ((EnumStatementSyntax)n).Identifier;
+			if (n is DelegateStatementSyntax) return ((DelegateStatementSyntax)n).Identifier;
+			if (n is MethodStatementSyntax) return ((MethodStatementSyntax)n).Identifier;
+			if (n is PropertyStatementSyntax) return ((PropertyStatementSyntax)n).Identifier;
+			if (n is EventStatementSyntax) return ((EventStatementSyntax)n).Identifier;
+			if (n is ModifiedIdentifierSyntax) return ((ModifiedIdentifierSyntax)n).Identifier;
+			if (n is EnumMemberDeclarationSyntax) return ((EnumMemberDeclarationSyntax)n).Identifier;
+			return null;
+		}
+
+		/// <summary>A VB.NET declaration renamed where it is declared (each part of a Partial type).</summary>
+		internal void renameVisualBasic(string name)
+		{
+			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
+			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences)
+			{
+				SyntaxToken? token = nameToken(r.GetSyntax());
+				if (token != null)
+					changes.Add(new SciSourceWriter.Change(token.Value.SyntaxTree.FilePath, token.Value.Span, name));
+			}
+			SciSourceWriter.Write(project, changes);
+		}
+
+		/// <summary>A VB.NET declaration taken out of its file, with its block; a field alone in its declaration takes the declaration with it, one among others only its name.</summary>
+		internal void removeVisualBasic()
+		{
+			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
+			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences)
+			{
+				SyntaxNode node = blockOf(r.GetSyntax());
+				changes.Add(new SciSourceWriter.Change(node.SyntaxTree.FilePath, node is ModifiedIdentifierSyntax ? node.Span : node.FullSpan, ""));
+			}
+			SciSourceWriter.Write(project, changes);
+		}
+
+		private static readonly string[] s_visibilities = { "public", "Public", "private", "Private", "protected", "Protected", "internal", "Friend", "protected internal", "Protected Friend" };
+
+		/// <summary>
+		/// A VB.NET declaration takes what the model sets, as a C# one does: its type (the As clause;
+		/// of a method or delegate, "Void" makes it a Sub and any other type a Function, as "$issubroutine"
+		/// does), its parameters and its visibility (Public, Private, Protected, Friend, Protected Friend).
+		/// </summary>
+		internal void declareVisualBasic(string property, string value)
+		{
+			SyntaxNode node = syntax();
+			if (node == null || value == null)
+				return;
+			string path = node.SyntaxTree.FilePath;
+			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
+			MethodBaseSyntax method = node as MethodBaseSyntax;
+			if (property == "$issubroutine")
+			{
+				bool sub = method != null && method.DeclarationKeyword.IsKind(SyntaxKind.SubKeyword);
+				property = "TypeName";
+				value = bool.TrueString.Equals(value) ? "Void" : sub ? "Integer" : null;
+			}
+			if (property == "TypeName" && value != null)
+			{
+				bool makeSub = value.Equals("void", System.StringComparison.OrdinalIgnoreCase);
+				SimpleAsClauseSyntax asClause = node is ModifiedIdentifierSyntax ? ((VariableDeclaratorSyntax)node.Parent).AsClause as SimpleAsClauseSyntax
+					: node is MethodStatementSyntax ? ((MethodStatementSyntax)node).AsClause : node is DelegateStatementSyntax ? ((DelegateStatementSyntax)node).AsClause
+					: node is PropertyStatementSyntax ? ((PropertyStatementSyntax)node).AsClause as SimpleAsClauseSyntax : node is EventStatementSyntax ? ((EventStatementSyntax)node).AsClause : null;
+				bool callable = node is MethodStatementSyntax || node is DelegateStatementSyntax;
+				SyntaxToken keyword = callable ? method.DeclarationKeyword : default(SyntaxToken);
+				if (callable && makeSub != keyword.IsKind(SyntaxKind.SubKeyword))
+				{
+					changes.Add(new SciSourceWriter.Change(path, keyword.Span, makeSub ? "Sub" : "Function"));
+					MethodBlockSyntax methodBlock = node.Parent as MethodBlockSyntax;
+					if (methodBlock != null)
+						changes.Add(new SciSourceWriter.Change(path, methodBlock.EndBlockStatement.BlockKeyword.Span, makeSub ? "Sub" : "Function"));
+				}
+				if (asClause != null)
+					changes.Add(new SciSourceWriter.Change(path, callable && makeSub ? TextSpan.FromBounds(asClause.GetFirstToken().GetPreviousToken().Span.End, asClause.Span.End) : asClause.Type.Span, callable && makeSub ? "" : value));
+				else if (!makeSub && (node is ModifiedIdentifierSyntax || node is PropertyStatementSyntax || callable))
+				{
+					SyntaxNode list = node is ModifiedIdentifierSyntax ? null : method.ParameterList;
+					int end = list != null ? list.Span.End : node is ModifiedIdentifierSyntax ? node.Span.End : nameToken(node).Value.Span.End;
+					changes.Add(new SciSourceWriter.Change(path, new TextSpan(end, 0), " As " + value));
+				}
+			}
+			else if (property == "Params" && method != null)
+			{
+				if (method.ParameterList != null)
+					changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(method.ParameterList.OpenParenToken.Span.End, method.ParameterList.CloseParenToken.SpanStart), value));
+				else if (nameToken(node) != null)
+					changes.Add(new SciSourceWriter.Change(path, new TextSpan(nameToken(node).Value.Span.End, 0), "(" + value + ")"));
+			}
+			else if (property == "Visibility")
+			{
+				SyntaxNode statement = node is ModifiedIdentifierSyntax ? node.Parent.Parent : node;
+				SyntaxTokenList modifiers = statement is FieldDeclarationSyntax ? ((FieldDeclarationSyntax)statement).Modifiers : statement is MethodBaseSyntax ? ((MethodBaseSyntax)statement).Modifiers
+					: statement is TypeStatementSyntax ? ((TypeStatementSyntax)statement).Modifiers : statement is EnumStatementSyntax ? ((EnumStatementSyntax)statement).Modifiers : default(SyntaxTokenList);
+				if (!(statement is FieldDeclarationSyntax || statement is MethodBaseSyntax || statement is TypeStatementSyntax || statement is EnumStatementSyntax))
+					return;
+				foreach (SyntaxToken modifier in modifiers)
+					if (modifier.IsKind(SyntaxKind.PublicKeyword) || modifier.IsKind(SyntaxKind.PrivateKeyword) || modifier.IsKind(SyntaxKind.ProtectedKeyword) || modifier.IsKind(SyntaxKind.FriendKeyword))
+						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(modifier.SpanStart, modifier.GetNextToken().SpanStart), ""));
+				int i = System.Array.IndexOf(s_visibilities, value);
+				SyntaxToken first = modifiers.Count > 0 ? modifiers.First() : statement.ChildTokens().First();
+				changes.Add(new SciSourceWriter.Change(path, new TextSpan(first.SpanStart, 0), (i < 0 ? value : s_visibilities[i | 1]) + " "));
+			}
+			if (changes.Count > 0)
+				SciSourceWriter.Write(project, changes);
+		}
+	}
+}
