@@ -676,6 +676,7 @@ namespace com.tormera.openapi.sci.model
 	{
 		void Elrevia.SCI.SciElement.Rename(string name)
 		{
+			if (project.isVisualBasic()) { renameVisualBasic(name); return; }
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
 			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences)
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
@@ -686,6 +687,7 @@ namespace com.tormera.openapi.sci.model
 		/// <summary>A field alone in its declaration takes the declaration with it; a namespace goes with each declaration naming it.</summary>
 		void Elrevia.SCI.SciElement.Remove()
 		{
+			if (project.isVisualBasic()) { removeVisualBasic(); return; }
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
 			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences)
 			{
@@ -703,6 +705,7 @@ namespace com.tormera.openapi.sci.model
 	{
 		void Elrevia.SCI.SciElement.Declare(string property, string value)
 		{
+			if (project.isVisualBasic()) { declareVisualBasic(property, value); return; }
 			SyntaxNode node = syntax();
 			node = node is VariableDeclaratorSyntax ? node.Parent.Parent : node;
 			MemberDeclarationSyntax member = node as MemberDeclarationSyntax;
@@ -779,7 +782,7 @@ namespace com.tormera.openapi.sci.model
 		{
 			string qualified = getQualifiedName().Length == 0 ? name : getQualifiedName() + "." + name, nl = System.Environment.NewLine;
 			string path = NewFile(Folder(), name);
-			SciSourceWriter.Write(project, new[] { new SciSourceWriter.Change(path, new TextSpan(0, 0), "namespace " + qualified + nl + "{" + nl + "}" + nl) });
+			SciSourceWriter.Write(project, new[] { new SciSourceWriter.Change(path, new TextSpan(0, 0), NamespaceDeclaration(qualified, "")) });
 			foreach (SciProjectImpl reopened in SciExpression.list(SciModelAccess.getModel().projects()))
 				if (reopened.getName() == project.getName())
 					return (Elrevia.SCI.SciNamespace)reopened.findNamespace(qualified);
