@@ -195,7 +195,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>The source element a model element of a C# project stands for (not a diagram's, not a link).</summary>
 		internal static Elrevia.SCI.SciElement Source(Element e)
 		{
-			return e is Entity && !(e is Reference) && !(e is Link) && e.Language == "csharp" ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement((Entity)e) : null;
+			return e is Entity && !(e is Reference) && !(e is Link) && (e.Language == "csharp" || e.Language == "vbnet") ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement((Entity)e) : null;
 		}
 
 		/// <summary>A renamed element of the sources is renamed in them; a class's constructors and destructor take its new name.</summary>
