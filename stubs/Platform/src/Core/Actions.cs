@@ -435,11 +435,11 @@ namespace Elrevia.Together.Actions
 
 		public string Metaclass { get; private set; }
 
-		/// <summary>"$create_class" gives "Class", "$create_note_link" gives "Note Link", "$create_subroutine" an Operation (marked a subroutine).</summary>
+		/// <summary>"$create_class" gives "Class", "$create_note_link" gives "Note Link", "$create_subroutine" an Operation (marked a subroutine), "$create_static_constructor" a Constructor.</summary>
 		public static string KindOf(string id)
 		{
-			if (id == Subroutine)
-				return "Operation";
+			if (id == Subroutine || id == "$create_static_constructor")
+				return id == Subroutine ? "Operation" : "Constructor";
 			string[] words = id.Substring(PREFIX.Length).Split('_');
 			for (int i = 0; i < words.Length; i++)
 				if (words[i].Length > 0)
