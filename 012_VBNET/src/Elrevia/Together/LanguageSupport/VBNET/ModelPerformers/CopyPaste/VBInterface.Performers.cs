@@ -253,7 +253,7 @@ internal class ClassCreatePerformer : CreateClassPerformer
 	}
 }
 
-internal class EnumCreatePerformer : CreateEnumPerformer
+internal class EnumCreatePerformer : CreateDelegatePerformer
 {
 	protected override Boolean CanCreate(Entity parent, String childMetaclass, Entity template)
 	{
