@@ -82,12 +82,17 @@ namespace Elrevia.Together.Tests.Diagrams
 			Assert.Contains("    Public Timer As", File.ReadAllText(file));
 		}
 
-		/// <summary>The errors of compiling the project's source as VB.NET.</summary>
+		private string Source(string file)
+		{
+			return File.ReadAllText(Path.Combine(m_folder, file)).Replace("\r", "");
+		}
+
+		/// <summary>The errors of compiling the project's sources as VB.NET (its runtime embedded, as the VB.NET compiler does for a module).</summary>
 		private string[] Errors()
 		{
-			Microsoft.CodeAnalysis.SyntaxTree tree = Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(File.ReadAllText(Path.Combine(m_folder, "Module1.vb")));
-			return Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilation.Create("Shop", new[] { tree }, new[] { Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(typeof(object).Assembly.Location) },
-				new Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary)).GetDiagnostics()
+			Microsoft.CodeAnalysis.SyntaxTree[] trees = Directory.GetFiles(m_folder, "*.vb").Select(f => Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(File.ReadAllText(f))).ToArray();
+			return Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilation.Create("Shop", trees, new[] { typeof(object), typeof(System.ComponentModel.EditorBrowsableAttribute) }.Select(t => Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(t.Assembly.Location)),
+				new Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary).WithEmbedVbCoreRuntime(true)).GetDiagnostics()
 				.Where(d => d.Severity == Microsoft.CodeAnalysis.DiagnosticSeverity.Error).Select(d => d.ToString()).ToArray();
 		}
 
@@ -103,6 +108,56 @@ namespace Elrevia.Together.Tests.Diagrams
 				project = HostSession.OpenProject(m_folder);
 				Assert.Equal(access, Find(project, "Basket.Size").getPropertyValue("$readwriteaccess"));
 			}
+		}
+
+		/// <summary>The next run of a new user: only the sources, no model kept.</summary>
+		private Entity Reopen()
+		{
+			HostSession.CloseProject();
+			File.Delete(Path.Combine(m_folder, ModelAccess.ModelFileName));
+			return HostSession.OpenProject(m_folder);
+		}
+
+		[Fact]
+		public void WhatTheCreateActionsMakeIsWrittenIntoTheVbSourcesAndReadBack()
+		{
+			Entity project = OpenVbProject("Public Module Module1\n    Public Sub Main()\n    End Sub\nEnd Module\n");
+			string[] made = { "class", "Class1", "module", "Module2", "interface", "Interface1", "enum", "Enum1", "delegate", "Delegate1", "package", "Package1",
+				"attribute", "Module1.Attribute1", "subroutine", "Module1.Operation1", "operation", "Module1.Operation2", "property", "Module1.Property1",
+				"static_constructor", "Module1.Module1", "class", "Module1.Class1", "delegate_as_function", "Module1.Delegate1", "subroutine", "Interface1.Operation1" };
+			for (int i = 0; i < made.Length; i += 2)
+				Assert.Equal("$create_" + made[i] + ": done (" + project.getName() + "." + made[i + 1] + ")", HostSession.Run("$create_" + made[i], project.getName() + (made[i + 1].Contains(".") ? "." + made[i + 1].Split('.')[0] : "")));
+			Assert.Equal("Public Module Module2\nEnd Module\n", Source("Module2.vb"));
+			Assert.Equal("Public Enum Enum1\n    EnumValue1\nEnd Enum\n", Source("Enum1.vb"));
+			Assert.Equal("Namespace Package1\nEnd Namespace\n", Source("Package1.vb"));
+			Assert.Equal("Public Interface Interface1\n    Sub Operation1()\nEnd Interface\n", Source("Interface1.vb"));
+			Assert.Equal("Public Module Module1\n    Public Sub Main()\n    End Sub\n    Public Attribute1 As Integer\n    Public Sub Operation1()\n    End Sub\n    Public Function Operation2() As Integer\n    End Function\n"
+				+ "    Public Property Property1 As Integer\n    Sub New()\n    End Sub\n    Public Class Class1\n    End Class\n    Public Delegate Function Delegate1() As Integer\nEnd Module\n", Source("Module1.vb"));
+			Assert.Empty(Errors());
+			project = Reopen();
+			for (int i = 0; i < made.Length; i += 2)
+				if (made[i] != "package")
+					Assert.NotNull(Find(project, made[i + 1]));
+			Assert.Equal("True", Find(project, "Module1.Operation1").getPropertyValue("$issubroutine"));
+			Assert.Null(Find(project, "Module1.Operation2").getPropertyValue("$issubroutine"));
+		}
+
+		[Fact]
+		public void RenamePropertiesAndDeleteInTheModelReachTheVbSources()
+		{
+			Entity project = OpenVbProject("Public Class Basket\n    Public Count As Integer\n    Public Function Total(n As Integer) As Integer\n    End Function\nEnd Class\n\nPublic Class Crate\nEnd Class\n");
+			Find(project, "Basket.Count").setPropertyValue("TypeName", "Long");
+			Find(project, "Basket.Count").setPropertyValue("Visibility", "internal");
+			Find(project, "Basket.Total").setPropertyValue("Params", "n As Long");
+			Find(project, "Basket.Total").setPropertyValue("$issubroutine", "True");
+			Find(project, "Basket").setPropertyValue("$name", "Cart");
+			Find(project, "Crate").delete();
+			Assert.Equal("Public Class Cart\n    Friend Count As Long\n    Public Sub Total(n As Long)\n    End Sub\nEnd Class\n", Source("Module1.vb"));
+			Assert.Empty(Errors());
+			project = Reopen();
+			Assert.Equal("Long", Find(project, "Cart.Count").getPropertyValue("TypeName"));
+			Assert.Equal("True", Find(project, "Cart.Total").getPropertyValue("$issubroutine"));
+			Assert.Null(Find(project, "Crate"));
 		}
 
 		[Fact]

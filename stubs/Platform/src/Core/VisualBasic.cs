@@ -59,11 +59,24 @@ namespace Elrevia.Together.ModelPerformers.Properties
 		/// <summary>A VB.NET operation of the sources made a subroutine or not ("$issubroutine") becomes a Sub or a Function in its declaration.</summary>
 		protected override Property SetValue(Element element, string propName, string propValue)
 		{
-			Property set = base.SetValue(element, propName, propValue);
+			return DeclareSubroutine(element, propName, propValue, base.SetValue(element, propName, propValue));
+		}
+
+		internal static Property DeclareSubroutine(Element element, string propName, string propValue, Property set)
+		{
 			Elrevia.SCI.SciElement source = propName == "$issubroutine" && element.Language == "vbnet" ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(element) : null;
 			if (source != null)
 				source.Declare(propName, propValue);
 			return set;
+		}
+	}
+
+	public partial class DelegatePropertyPerformer
+	{
+		/// <summary>A VB.NET delegate of the sources, as an operation: a Delegate Sub or a Delegate Function.</summary>
+		protected override Property SetValue(Element element, string propName, string propValue)
+		{
+			return OperationPropertyPerformer.DeclareSubroutine(element, propName, propValue, base.SetValue(element, propName, propValue));
 		}
 	}
 }
