@@ -435,11 +435,11 @@ namespace Elrevia.Together.Actions
 
 		public string Metaclass { get; private set; }
 
-		/// <summary>"$create_class" gives "Class", "$create_note_link" gives "Note Link", "$create_subroutine" an Operation (marked a subroutine), "$create_static_constructor" a Constructor.</summary>
+		/// <summary>"$create_class" gives "Class", "$create_note_link" gives "Note Link", "$create_subroutine" an Operation (marked a subroutine), "$create_static_constructor" a Constructor, "$create_delegate_as_function" a Delegate (marked no subroutine).</summary>
 		public static string KindOf(string id)
 		{
-			if (id == Subroutine || id == "$create_static_constructor")
-				return id == Subroutine ? "Operation" : "Constructor";
+			if (id == Subroutine || id == "$create_static_constructor" || id == "$create_delegate_as_function")
+				return id == Subroutine ? "Operation" : id == "$create_delegate_as_function" ? "Delegate" : "Constructor";
 			string[] words = id.Substring(PREFIX.Length).Split('_');
 			for (int i = 0; i < words.Length; i++)
 				if (words[i].Length > 0)
@@ -469,10 +469,10 @@ namespace Elrevia.Together.Actions
 			if (performer == null)
 				performer = new Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer(Metaclass);
 			Entity template = context.Template;
-			if (Id == Subroutine)
+			if (Id == Subroutine || Id == "$create_delegate_as_function")
 			{
 				template = ModelAccess.getInstance().createEntityTemplate();
-				template.setPropertyValue("$issubroutine", bool.TrueString);
+				template.setPropertyValue("$issubroutine", (Id == Subroutine).ToString());
 			}
 			Entity created = performer.PerformCreate(parent, Metaclass, template);
 			ModelAccess.getInstance().applyTemplate(template, created);
