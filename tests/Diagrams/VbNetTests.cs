@@ -145,14 +145,16 @@ namespace Elrevia.Together.Tests.Diagrams
 		[Fact]
 		public void RenamePropertiesAndDeleteInTheModelReachTheVbSources()
 		{
-			Entity project = OpenVbProject("Public Class Basket\n    Public Count As Integer\n    Public Function Total(n As Integer) As Integer\n    End Function\nEnd Class\n\nPublic Class Crate\nEnd Class\n");
+			string size = "    WriteOnly Property Size As {0}\n        Set(value As {0})\n        End Set\n    End Property\n";
+			Entity project = OpenVbProject("Public Class Basket\n    Public Count As Integer\n    Public Function Total(n As Integer) As Integer\n    End Function\n" + string.Format(size, "Integer") + "End Class\n\nPublic Class Crate\nEnd Class\n");
+			Find(project, "Basket.Size").setPropertyValue("TypeName", "Long");
 			Find(project, "Basket.Count").setPropertyValue("TypeName", "Long");
 			Find(project, "Basket.Count").setPropertyValue("Visibility", "internal");
 			Find(project, "Basket.Total").setPropertyValue("Params", "n As Long");
 			Find(project, "Basket.Total").setPropertyValue("$issubroutine", "True");
 			Find(project, "Basket").setPropertyValue("$name", "Cart");
 			Find(project, "Crate").delete();
-			Assert.Equal("Public Class Cart\n    Friend Count As Long\n    Public Sub Total(n As Long)\n    End Sub\nEnd Class\n", Source("Module1.vb"));
+			Assert.Equal("Public Class Cart\n    Friend Count As Long\n    Public Sub Total(n As Long)\n    End Sub\n" + string.Format(size, "Long") + "End Class\n", Source("Module1.vb"));
 			Assert.Empty(Errors());
 			project = Reopen();
 			Assert.Equal("Long", Find(project, "Cart.Count").getPropertyValue("TypeName"));

@@ -292,9 +292,10 @@ namespace com.tormera.openapi.sci.model
 		private static readonly string[] s_visibilities = { "public", "Public", "private", "Private", "protected", "Protected", "internal", "Friend", "protected internal", "Protected Friend" };
 
 		/// <summary>
-		/// A VB.NET declaration takes what the model sets, as a C# one does: its type (the As clause;
-		/// of a method or delegate, "Void" makes it a Sub and any other type a Function, as "$issubroutine"
-		/// does), its parameters and its visibility (Public, Private, Protected, Friend, Protected Friend).
+		/// A VB.NET declaration takes what the model sets, as a C# one does: its type (the As clause, of a
+		/// property its Set's value too; of a method or delegate, "Void" makes it a Sub and any other type
+		/// a Function, as "$issubroutine" does), its parameters and its visibility (Public, Private,
+		/// Protected, Friend, Protected Friend).
 		/// </summary>
 		internal void declareVisualBasic(string property, string value)
 		{
@@ -333,6 +334,10 @@ namespace com.tormera.openapi.sci.model
 					int end = list != null ? list.Span.End : node is ModifiedIdentifierSyntax ? node.Span.End : nameToken(node).Value.Span.End;
 					changes.Add(new SciSourceWriter.Change(path, new TextSpan(end, 0), " As " + value));
 				}
+				PropertyBlockSyntax propertyBlock = node.Parent as PropertyBlockSyntax;
+				foreach (AccessorBlockSyntax accessor in propertyBlock == null ? Enumerable.Empty<AccessorBlockSyntax>() : propertyBlock.Accessors)
+					if (accessor.IsKind(SyntaxKind.SetAccessorBlock) && accessor.AccessorStatement.ParameterList != null && accessor.AccessorStatement.ParameterList.Parameters.Count == 1 && accessor.AccessorStatement.ParameterList.Parameters[0].AsClause != null)
+						changes.Add(new SciSourceWriter.Change(path, accessor.AccessorStatement.ParameterList.Parameters[0].AsClause.Type.Span, value));
 			}
 			else if (property == "Params" && method != null)
 			{
