@@ -136,8 +136,7 @@ namespace Elrevia.Together.Tests.Diagrams
 			Assert.Empty(Errors());
 			project = Reopen();
 			for (int i = 0; i < made.Length; i += 2)
-				if (made[i] != "package")
-					Assert.NotNull(Find(project, made[i + 1]));
+				Assert.NotNull(Find(project, made[i + 1]));
 			Assert.Equal("True", Find(project, "Module1.Operation1").getPropertyValue("$issubroutine"));
 			Assert.Null(Find(project, "Module1.Operation2").getPropertyValue("$issubroutine"));
 		}

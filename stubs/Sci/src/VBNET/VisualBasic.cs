@@ -79,6 +79,50 @@ namespace com.tormera.openapi.sci.model
 			}
 			return new SciList(list);
 		}
+
+		/// <summary>The namespace blocks and types the file declares at its top.</summary>
+		public override SciObjectEnumeration objects()
+		{
+			return new SciList(SciVisualBasicNamespaceDeclarationImpl.contents(project, tree.GetRoot()));
+		}
+	}
+
+	/// <summary>A VB.NET Namespace block: the namespace it declares, the namespace blocks and types it holds.</summary>
+	internal class SciVisualBasicNamespaceDeclarationImpl : SciNamespaceDeclaration
+	{
+		private readonly SciProjectImpl project;
+		private readonly NamespaceBlockSyntax block;
+
+		internal SciVisualBasicNamespaceDeclarationImpl(SciProjectImpl project, NamespaceBlockSyntax block)
+		{
+			this.project = project;
+			this.block = block;
+		}
+
+		internal static IList contents(SciProjectImpl project, SyntaxNode container)
+		{
+			ArrayList list = new ArrayList();
+			foreach (SyntaxNode n in container.ChildNodes())
+			{
+				object o = n is NamespaceBlockSyntax ? new SciVisualBasicNamespaceDeclarationImpl(project, (NamespaceBlockSyntax)n)
+					: n is TypeBlockSyntax || n is EnumBlockSyntax || n is DelegateStatementSyntax ? (object)project.declared(n) : null;
+				if (o != null)
+				{
+					list.Add(o);
+				}
+			}
+			return list;
+		}
+
+		public virtual SciNamespace getNamespace() { return (SciNamespace)project.declared(block.NamespaceStatement); }
+		public virtual SciObjectEnumeration objects() { return new SciList(contents(project, block)); }
+		public virtual SciElementEnumeration declaredElements() { return new SciList(contents(project, block).Cast<object>().Where(o => o is SciElement).ToList()); }
+		public virtual string getText() { return block.ToString(); }
+		public virtual string getLanguage() { return "vbnet"; }
+		public virtual SciProject getProject() { return project; }
+		public virtual SciTextPositions getPositions() { return new SciTextPositionsImpl(block.GetLocation()); }
+		public virtual SciFile getContainingFile() { return project.file(block.SyntaxTree); }
+		public virtual SciScope getContainingScope() { return null; }
 	}
 
 	public partial class SciElementImpl
