@@ -100,7 +100,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		}
 
 		/// <summary>A package for each namespace that the file or namespace declaration declares, an empty one too.</summary>
-		private static void ReadPackages(Entity project, com.tormera.openapi.sci.SciScope scope, Hashtable kept)
+		internal static void ReadPackages(Entity project, com.tormera.openapi.sci.SciScope scope, Hashtable kept)
 		{
 			for (java.util.Enumeration e = scope.objects(); e.hasMoreElements(); )
 			{

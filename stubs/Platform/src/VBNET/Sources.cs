@@ -29,6 +29,8 @@ namespace Elrevia.Together.OpenAPI3.SCI
 				return;
 			System.Collections.Hashtable kept = new System.Collections.Hashtable();
 			for (java.util.Enumeration files = source.files(); files.hasMoreElements(); )
+				SciModelReader.ReadPackages(project, (com.tormera.openapi.sci.SciFile)files.nextElement(), kept);
+			for (java.util.Enumeration files = source.files(); files.hasMoreElements(); )
 				for (java.util.Enumeration classes = ((com.tormera.openapi.sci.SciFile)files.nextElement()).classes(); classes.hasMoreElements(); )
 				{
 					com.tormera.openapi.sci.SciClass type = (com.tormera.openapi.sci.SciClass)classes.nextElement();
