@@ -1,7 +1,8 @@
 // Stands in for the platform's source-code model of VB.NET projects: a project's .vb files read by
 // Roslyn (Microsoft.CodeAnalysis.VisualBasic) into the same model as C# sources, and the modifiers of
 // a member's declaration (Overloads, ReadOnly, WriteOnly, Default, WithEvents) read from its source
-// and written into its source file.
+// and written into its source file; VB.NET code made from text (the code factory of "vbnet"), and a
+// declaration renamed, removed and given its type, parameters and visibility in its source file.
 namespace com.tormera.openapi.sci
 {
 	using System.IO;
@@ -259,7 +260,7 @@ namespace com.tormera.openapi.sci.model
 			return null;
 		}
 
-		/// <summary>The text as the body of a Sub of its own.</summary>
+		/// <summary>No code block or accessor is made from VB.NET text.</summary>
 		public Elrevia.SCI.SciCodeBlock NewCodeBlock(string text)
 		{
 			return null;
