@@ -73,6 +73,12 @@ namespace Elrevia.Together.Tests.Interaction
 		/// <summary>Runs the action from the start on the element, answering each dialog it opens with the button the user presses.</summary>
 		private static string Running(string actionId, Entity element, Func<Form, Button> answer)
 		{
+			return Answering(() => HostSession.Run(actionId, element.getUniqueName().getID().ToString()), answer);
+		}
+
+		/// <summary>Runs the job, answering each dialog it opens with the button the user presses.</summary>
+		internal static T Answering<T>(Func<T> job, Func<Form, Button> answer)
+		{
 			using (Timer timer = new Timer())
 			{
 				timer.Interval = 50;
@@ -83,7 +89,7 @@ namespace Elrevia.Together.Tests.Interaction
 							answer(form).PerformClick();
 				};
 				timer.Start();
-				return HostSession.Run(actionId, element.getUniqueName().getID().ToString());
+				return job();
 			}
 		}
 

@@ -35,7 +35,7 @@ namespace Elrevia.Together.Tests.Interaction
 			IActionContext context = HostSession.Context(Path.GetFileName(m_folder) + ".Demo.OrderService.Place");
 			IAction generate = ActionsAccess.ActionRegistry.GetAction("Sdr.GenerateSequenceDiagram");
 			Assert.False(generate.CanApply(context));
-			Assert.True(Answering(() => generate.Apply(context), form => (Button)form.AcceptButton));
+			Assert.True(SdrTests.Answering(() => generate.Apply(context), form => (Button)form.AcceptButton));
 			m_diagram = (ReferenceCollection)ModelAccess.getInstance().FindByName("OrderService.Place");
 		}
 
@@ -43,23 +43,6 @@ namespace Elrevia.Together.Tests.Interaction
 		{
 			HostSession.CloseProject();
 			Directory.Delete(m_folder, true);
-		}
-
-		/// <summary>Runs the job, answering each dialog it opens with the button the user presses.</summary>
-		private static T Answering<T>(Func<T> job, Func<Form, Button> answer)
-		{
-			using (Timer timer = new Timer())
-			{
-				timer.Interval = 50;
-				timer.Tick += delegate
-				{
-					foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
-						if (form.Modal && form.Visible)
-							answer(form).PerformClick();
-				};
-				timer.Start();
-				return job();
-			}
 		}
 
 		private static T Find<T>(Control parent, string text = null) where T : Control
@@ -96,7 +79,7 @@ namespace Elrevia.Together.Tests.Interaction
 		public void OperationChooserIsTitledAndSorted()
 		{
 			string seen = null;
-			Answering(() => HostSession.Run("$diagram.interaction.choose_operation", Id(Place)), form =>
+			SdrTests.Answering(() => HostSession.Run("$diagram.interaction.choose_operation", Id(Place)), form =>
 			{
 				seen = form.Text + "|" + Find<TreeView>(form).Nodes[0].Text;
 				foreach (TreeNode node in Find<TreeView>(form).Nodes[0].Nodes)
@@ -116,7 +99,7 @@ namespace Elrevia.Together.Tests.Interaction
 		{
 			Entity add = Child(Child(Child(m_diagram, "Object", 1), "Activation"), "Message Link", 1);
 			Size icon = Size.Empty;
-			Answering(() => HostSession.Run("$unlink_class", Id(Child(m_diagram, "Object", 2))), form =>
+			SdrTests.Answering(() => HostSession.Run("$unlink_class", Id(Child(m_diagram, "Object", 2))), form =>
 			{
 				icon = Find<PictureBox>(form).Image.Size;
 				return Find<Button>(form, "Unlink");
@@ -140,7 +123,7 @@ namespace Elrevia.Together.Tests.Interaction
 				{
 					string asked = null;
 					IPropertyValidator validator = ((PropertyEditor)((InspectorProperty)property).Editor).Validator;
-					Assert.False(Answering(() => validator.CanSetValue("Ship(int):Order"), form =>
+					Assert.False(SdrTests.Answering(() => validator.CanSetValue("Ship(int):Order"), form =>
 					{
 						asked = form.Text + "|" + Find<Label>(form).Text;
 						return Find<Button>(form, "Cancel");
