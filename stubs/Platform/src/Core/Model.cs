@@ -77,10 +77,12 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>
 		/// A property as the PROPERTY performer registered for it reads it, else the stored value;
 		/// "$registrationClass" names the element's kind ("rc:" + metaclass; a package: "rc:Namespace"), "$metaclass" the kind,
-		/// "$language" (unless stored) the language of the element's project.
+		/// "$language" (unless stored) the language of the element's project; an operation's
+		/// "ReturnTypeName" is its "TypeName".
 		/// </summary>
 		public string getPropertyValue(string key)
 		{
+			key = Key(key);
 			if (key == "$registrationClass")
 				return "rc:" + (getUniqueName_Metaclass() == "Package" ? "Namespace" : getUniqueName_Metaclass());
 			if (key == "$metaclass")
@@ -106,6 +108,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// </summary>
 		public void setPropertyValue(string key, string value)
 		{
+			key = Key(key);
 			PropertyPerformer performer = Performer<PropertyPerformer>(key);
 			if (performer != null && PerformerRegistry.Busy(this, key))
 			{
@@ -114,7 +117,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				return;
 			}
 			string old = getPropertyValue(key);
-			Elrevia.SCI.SciElement source = Array.IndexOf(new string[] { "$name", "TypeName", "Params", "Visibility" }, key) >= 0 ? Source(this) : null;
+			Elrevia.SCI.SciElement source = Array.IndexOf(new string[] { "$name", "TypeName", "Params", "Visibility", "$abstract", "ExtendsText", "ImplementsText" }, key) >= 0 ? Source(this) : null;
 			if (performer == null)
 				m_properties[key] = value;
 			else
@@ -147,6 +150,12 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			{
 				PerformerRegistry.Leave();
 			}
+		}
+
+		/// <summary>An operation's return type is its type: "ReturnTypeName" is kept as "TypeName".</summary>
+		private string Key(string key)
+		{
+			return key == "ReturnTypeName" && getUniqueName_Metaclass() == "Operation" ? "TypeName" : key;
 		}
 
 		/// <summary>
@@ -378,8 +387,11 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			return e;
 		}
 
+		/// <summary>In C#, a generalization from a class or struct to an interface is made as the implementation it is.</summary>
 		public Link CreateLink(string metaclass, Entity source, Entity destination)
 		{
+			if (metaclass == "Generalization Link" && source.Language == "csharp" && (source.getUniqueName_Metaclass() == "Class" || source.getUniqueName_Metaclass() == "Struct") && destination.getUniqueName_Metaclass() == "Interface")
+				metaclass = "Implementation Link";
 			Link link = new Link(metaclass, NewId(), metaclass, source, destination);
 			Register(link);
 			source.AddChild(link);

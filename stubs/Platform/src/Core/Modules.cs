@@ -3,6 +3,7 @@
 // .Model.Extension.Performers, Elrevia.Together.ModelPerformers.*).
 using System;
 using System.Collections;
+using System.Linq;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Model.Elements;
@@ -258,24 +259,47 @@ namespace Elrevia.Together.ModelPerformers.Create
 		private static readonly string[] s_types = { "Class", "Interface", "Struct", "Enum", "Delegate" };
 
 		/// <summary>
-		/// As C# has it: one destructor in a class; a generalization from a class to a class (one
-		/// base class) or from an interface to an interface, an implementation from a class or struct
-		/// to an interface, and no inheritance that is there already or that closes a circle.
+		/// As C# has it: one destructor and one parameterless constructor (of each, static or not) in
+		/// a class; between types of the sources a generalization from a class to a class (one base
+		/// class) or from an interface to an interface, an implementation (or a generalization, which
+		/// is made as one) from a class or struct to an interface, and no inheritance that is there
+		/// already or that closes a circle. A link with an end that is no type is left to the rules
+		/// of the kind's metadata.
 		/// </summary>
 		private static bool SourceAllows(Entity parent, string childMetaclass, Entity template)
 		{
 			if (childMetaclass == "Destructor")
 				return !HasKind(parent, "Destructor", null);
+			if (childMetaclass == "Constructor")
+				return !string.IsNullOrEmpty(TemplateValue(template, "Params")) || !HasParameterless(parent, TemplateValue(template, "Static"));
 			Entity source = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Source"));
 			Entity destination = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Destination"));
 			bool generalization = childMetaclass == "Generalization Link";
-			if ((!generalization && childMetaclass != "Implementation Link") || source == null || destination == null)
+			if (!generalization && childMetaclass != "Implementation Link")
 				return true;
-			string from = source.getUniqueName().getMetaclass(), to = destination.getUniqueName().getMetaclass();
+			string from = source == null ? null : source.getUniqueName().getMetaclass(), to = destination == null ? null : destination.getUniqueName().getMetaclass();
 			if (Array.IndexOf(s_types, from) < 0 || Array.IndexOf(s_types, to) < 0)
-				return true;
-			bool kinds = generalization ? from == to && (from == "Interface" || (from == "Class" && !HasKind(source, childMetaclass, "Class"))) : from != "Interface" && to == "Interface";
+				return Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaDataRegistry.Allows(parent, childMetaclass, template);
+			bool implements = (from == "Class" || from == "Struct") && to == "Interface";
+			bool kinds = implements || (generalization && from == to && (from == "Interface" || (from == "Class" && !HasKind(source, childMetaclass, "Class"))));
 			return kinds && !Inherits(destination, source, new ArrayList()) && !Inherits(source, destination, new ArrayList());
+		}
+
+		/// <summary>A property the template gives the new element (its "ElementProperties" first).</summary>
+		private static string TemplateValue(Entity template, string key)
+		{
+			Hashtable table = template == null ? null : template.getObjectPropertyValue("ElementProperties") as Hashtable;
+			object value = table == null ? null : table[key];
+			return value != null ? value.ToString() : template == null ? null : template.getPropertyValue(key);
+		}
+
+		/// <summary>Whether the class holds a constructor without parameters, static as asked ("True") or not.</summary>
+		private static bool HasParameterless(Entity parent, string isStatic)
+		{
+			foreach (Element child in parent.m_children)
+				if (child.getUniqueName().getMetaclass() == "Constructor" && string.IsNullOrEmpty(child.getPropertyValue("Params")) && bool.TrueString.Equals(child.getPropertyValue("Static")) == bool.TrueString.Equals(isStatic))
+					return true;
+			return false;
 		}
 
 		/// <summary>Whether a type reaches another through its generalization and implementation links.</summary>
@@ -336,23 +360,34 @@ namespace Elrevia.Together.ModelPerformers.Create
 			}
 			string text = factory == null ? null : Declaration(child, parent.getUniqueName().getMetaclass() == "Interface");
 			Elrevia.SCI.SciObject declaration = text == null ? null : Array.IndexOf(s_types, metaclass) >= 0 ? (Elrevia.SCI.SciObject)factory.NewClass(text) : factory.NewMember(text, container as Elrevia.SCI.SciClass);
+			if (declaration != null && metaclass == "Indexer")
+				child.m_properties["$name"] = "this";
 			if (declaration != null && container.CanPaste(declaration, null, false))
 				container.Paste(declaration, null, false);
 		}
 
 		/// <summary>
 		/// The declaration of a type or member: its visibility (public unless set; none in an interface
-		/// or for a destructor), "override" when it overrides, its type ("TypeName": void for an
-		/// operation, else int), its name and its parameters ("Params"); bodies empty, a property with
-		/// the accessors it asks for ("Getter", "Setter"; both unless one is "False"). Null for other kinds.
+		/// or for a destructor), "abstract" when it is ("$abstract"), "override" when it overrides, its
+		/// type ("TypeName": void for an operation, System.EventHandler for an event, else int), its
+		/// name and its parameters ("Params"; an indexer's "int index" unless set); a type with the
+		/// bases it extends and implements ("ExtendsText", "ImplementsText"); bodies empty, but one
+		/// that must return a value throws, and an abstract operation has none; a property or indexer
+		/// with the accessors it asks for ("Getter", "Setter"; both unless one is "False"). Null for other kinds.
 		/// </summary>
 		private static string Declaration(Entity child, bool inInterface)
 		{
 			string nl = Environment.NewLine, metaclass = child.getUniqueName().getMetaclass(), name = child.getName();
 			string visibility = inInterface || metaclass == "Destructor" ? "" : (child.getPropertyValue("Visibility") ?? "public") + " ";
+			if (!inInterface && metaclass != "Interface" && bool.TrueString.Equals(child.getPropertyValue("$abstract")))
+				visibility += "abstract ";
 			if (bool.TrueString.Equals(child.getPropertyValue("Override")))
 				visibility += "override ";
-			string type = string.IsNullOrEmpty(child.getPropertyValue("TypeName")) ? (metaclass == "Operation" ? "void" : "int") : child.getPropertyValue("TypeName"), body = inInterface ? ";" : nl + "{" + nl + "}";
+			string type = string.IsNullOrEmpty(child.getPropertyValue("TypeName")) ? (metaclass == "Operation" ? "void" : metaclass == "Event" ? "System.EventHandler" : "int") : child.getPropertyValue("TypeName");
+			string throws = "throw new System.NotImplementedException();", body = inInterface || visibility.Contains("abstract ") ? ";" : nl + "{" + nl + (type == "void" || metaclass != "Operation" ? "" : "\t" + throws + nl) + "}";
+			string accessors = " { " + (bool.FalseString.Equals(child.getPropertyValue("Getter")) ? "" : inInterface || metaclass == "Property" ? "get; " : "get { " + throws + " } ")
+				+ (bool.FalseString.Equals(child.getPropertyValue("Setter")) ? "" : inInterface || metaclass == "Property" ? "set; " : "set { } ") + "}";
+			string bases = string.Join(", ", new string[] { child.getPropertyValue("ExtendsText"), child.getPropertyValue("ImplementsText") }.Where(b => !string.IsNullOrEmpty(b)));
 			switch (metaclass)
 			{
 				case "Delegate": return visibility + "delegate void " + name + "();";
@@ -360,9 +395,11 @@ namespace Elrevia.Together.ModelPerformers.Create
 				case "Operation": return visibility + type + " " + name + "(" + child.getPropertyValue("Params") + ")" + body;
 				case "Constructor":
 				case "Destructor": return visibility + name + "(" + child.getPropertyValue("Params") + ")" + body;
-				case "Property": return visibility + type + " " + name + " { " + (bool.FalseString.Equals(child.getPropertyValue("Getter")) ? "" : "get; ") + (bool.FalseString.Equals(child.getPropertyValue("Setter")) ? "" : "set; ") + "}";
+				case "Property": return visibility + type + " " + name + accessors;
+				case "Indexer": return visibility + type + " this[" + (child.getPropertyValue("Params") ?? "int index") + "]" + accessors;
+				case "Event": return visibility + "event " + type + " " + name + ";";
 			}
-			return Array.IndexOf(s_types, metaclass) < 0 ? null : visibility + metaclass.ToLowerInvariant() + " " + name + nl + "{" + nl + "}";
+			return Array.IndexOf(s_types, metaclass) < 0 ? null : visibility + metaclass.ToLowerInvariant() + " " + name + (bases.Length == 0 ? "" : " : " + bases) + nl + "{" + nl + "}";
 		}
 
 		private static bool HasChild(Entity parent, string name)

@@ -708,12 +708,41 @@ namespace com.tormera.openapi.sci.model
 			MemberDeclarationSyntax member = node as MemberDeclarationSyntax;
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
 			string path = node == null ? null : node.SyntaxTree.FilePath;
+			MethodDeclarationSyntax method = node as MethodDeclarationSyntax;
 			if (property == "TypeName")
 			{
 				SyntaxNode type = node is MethodDeclarationSyntax ? ((MethodDeclarationSyntax)node).ReturnType : node is BasePropertyDeclarationSyntax ? ((BasePropertyDeclarationSyntax)node).Type
 					: node is BaseFieldDeclarationSyntax ? ((BaseFieldDeclarationSyntax)node).Declaration.Type : node is DelegateDeclarationSyntax ? ((DelegateDeclarationSyntax)node).ReturnType : null;
 				if (type != null)
 					changes.Add(new SciSourceWriter.Change(path, type.Span, value));
+				if (method != null && method.Body != null && method.Body.Statements.Count == 0 && value != "void")
+					changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(method.Body.OpenBraceToken.Span.End, method.Body.CloseBraceToken.SpanStart), SciSourceWriter.Throws(method.Body.OpenBraceToken)));
+			}
+			else if ((property == "ExtendsText" || property == "ImplementsText") && node is TypeDeclarationSyntax)
+			{
+				TypeDeclarationSyntax d = (TypeDeclarationSyntax)node;
+				SciClass type = (SciClass)this;
+				string bases = string.Join(", ", new string[] { property == "ExtendsText" ? value : SciSourceWriter.Written(type.getExtendsList()), property == "ImplementsText" ? value : SciSourceWriter.Written(type.getImplementsList()) }.Where(b => !string.IsNullOrEmpty(b)));
+				int end = d.TypeParameterList != null ? d.TypeParameterList.Span.End : d.Identifier.Span.End;
+				changes.Add(new SciSourceWriter.Change(path, d.BaseList == null ? new TextSpan(end, 0) : TextSpan.FromBounds(end, d.BaseList.Span.End), bases.Length == 0 ? "" : " : " + bases));
+			}
+			else if (property == "$abstract" && member != null && !(node is InterfaceDeclarationSyntax) && !(node.Parent is InterfaceDeclarationSyntax))
+			{
+				SyntaxToken modifier = member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.AbstractKeyword));
+				bool abstracts = bool.TrueString.Equals(value);
+				if (abstracts && modifier.RawKind == 0)
+				{
+					SyntaxToken next = member.Modifiers.Count > 0 ? member.Modifiers.Last().GetNextToken() : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
+					changes.Add(new SciSourceWriter.Change(path, new TextSpan(next.SpanStart, 0), "abstract "));
+					if (method != null && method.Body != null)
+						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(method.Body.GetFirstToken().GetPreviousToken().Span.End, method.Body.Span.End), ";"));
+				}
+				else if (!abstracts && modifier.RawKind != 0)
+				{
+					changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(modifier.SpanStart, modifier.GetNextToken().SpanStart), ""));
+					if (method != null && method.Body == null && method.ExpressionBody == null)
+						changes.Add(new SciSourceWriter.Change(path, method.SemicolonToken.Span, " {" + (method.ReturnType.ToString() == "void" ? "" : SciSourceWriter.Throws(method.SemicolonToken)) + "}"));
+				}
 			}
 			else if (property == "Params")
 			{
@@ -730,7 +759,7 @@ namespace com.tormera.openapi.sci.model
 				SyntaxToken first = member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
 				changes.Add(new SciSourceWriter.Change(path, new TextSpan(first.SpanStart, 0), value + " "));
 			}
-			if (value != null && changes.Count > 0)
+			if ((value != null || property == "ExtendsText" || property == "ImplementsText" || property == "$abstract") && changes.Count > 0)
 				SciSourceWriter.Write(project, changes);
 		}
 	}
@@ -830,6 +859,28 @@ namespace com.tormera.openapi.sci.model
 			else if (node is VariableDeclaratorSyntax) tokens.Add(((VariableDeclaratorSyntax)node).Identifier);
 			else if (node is EnumMemberDeclarationSyntax) tokens.Add(((EnumMemberDeclarationSyntax)node).Identifier);
 			return tokens;
+		}
+
+		/// <summary>The bases of the list as written, joined by ", ".</summary>
+		internal static string Written(SciInheritanceList list)
+		{
+			List<string> written = new List<string>();
+			for (java.util.Enumeration e = list.inheritances(); e.hasMoreElements(); )
+			{
+				SciReference reference = (SciReference)e.nextElement();
+				if (reference.getPositions() != null)
+					written.Add(reference.getReferenceText());
+			}
+			return string.Join(", ", written);
+		}
+
+		/// <summary>A body's statement for a value it must return: it throws, on a line of its own within the braces after the token.</summary>
+		internal static string Throws(SyntaxToken brace)
+		{
+			string text = brace.SyntaxTree.GetText().ToString(), nl = System.Environment.NewLine;
+			int line = text.LastIndexOf('\n', System.Math.Max(brace.SpanStart - 1, 0)) + 1;
+			string indentation = new string(text.Substring(line, brace.SpanStart - line).TakeWhile(char.IsWhiteSpace).ToArray());
+			return nl + indentation + "\tthrow new System.NotImplementedException();" + nl + indentation;
 		}
 
 		/// <summary>
