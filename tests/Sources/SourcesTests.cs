@@ -212,7 +212,7 @@ namespace Elrevia.Together.Tests.Sources
 			foreach (string name in new string[] { "Shape", "Circle", "Square", "IDrawable" })
 				diagram.addReference(Find("Geometry." + name), null);
 			Assert.Equal("$create_generalization_link: disabled", HostSession.Run("$create_generalization_link", Name + ".Geometry.Shape", Name + ".Geometry.Circle"));
-			Assert.Equal("$create_generalization_link: disabled", HostSession.Run("$create_generalization_link", Name + ".Geometry.Square", Name + ".Geometry.IDrawable"));
+			Assert.Equal("$create_generalization_link: disabled", HostSession.Run("$create_generalization_link", Name + ".Geometry.IDrawable", Name + ".Geometry.Square"));
 			Assert.Equal("$create_generalization_link: done", HostSession.Run("$create_generalization_link", Name + ".Geometry.Square", Name + ".Geometry.Shape"));
 			Assert.Contains("public class Square : Shape", Source("Shapes/Shapes.cs"));
 			foreach (bool keepModel in new bool[] { true, false })
