@@ -85,6 +85,8 @@ namespace Elrevia.Together.Tests.Sources
 			Reopen();
 			Assert.Equal("Shop.IObserver", Find("Shop.Display").getPropertyValue("ImplementsText"));
 			Assert.Equal(1, Links("Shop.Display", "Implementation Link"));
+			Find("Shop.Display").setPropertyValue("ExtendsText", "Order");
+			Assert.Contains("public class Display : Order, Shop.IObserver", Source("Display.cs"));
 			Assert.Empty(Errors());
 		}
 
@@ -111,13 +113,13 @@ namespace Elrevia.Together.Tests.Sources
 		[Fact]
 		public void A_stub_implementation_of_an_interface_with_an_event_and_an_indexer_compiles()
 		{
-			File.WriteAllText(Path.Combine(m_folder, "Item.cs"), "namespace Shop\n{\n    public class Item : INotify\n    {\n    }\n}\n");
+			File.WriteAllText(Path.Combine(m_folder, "Basket.cs"), "namespace Shop\n{\n    public class Basket : INotify\n    {\n    }\n}\n");
 			Reopen();
-			Apply("Create stub", Find("Shop.Item"), null, null);
-			Assert.Contains("public event System.EventHandler Changed;", Source("Item.cs"));
+			Apply("Create stub", Find("Shop.Basket"), null, null);
+			Assert.Contains("public event System.EventHandler Changed;", Source("Basket.cs"));
 			Assert.Empty(Errors());
 			Reopen();
-			Assert.Equal(new[] { "Changed", "Describe", "this" }, Find("Shop.Item").getChildEntities().Cast<Element>().Where(e => !(e is Link)).Select(e => e.getName()).OrderBy(n => n).ToArray());
+			Assert.Equal(new[] { "Changed", "Describe", "this" }, Find("Shop.Basket").getChildEntities().Cast<Element>().Where(e => !(e is Link)).Select(e => e.getName()).OrderBy(n => n).ToArray());
 		}
 
 		[Fact]

@@ -360,8 +360,6 @@ namespace Elrevia.Together.ModelPerformers.Create
 			}
 			string text = factory == null ? null : Declaration(child, parent.getUniqueName().getMetaclass() == "Interface");
 			Elrevia.SCI.SciObject declaration = text == null ? null : Array.IndexOf(s_types, metaclass) >= 0 ? (Elrevia.SCI.SciObject)factory.NewClass(text) : factory.NewMember(text, container as Elrevia.SCI.SciClass);
-			if (declaration != null && metaclass == "Indexer")
-				child.m_properties["$name"] = "this";
 			if (declaration != null && container.CanPaste(declaration, null, false))
 				container.Paste(declaration, null, false);
 		}
