@@ -33,6 +33,8 @@ namespace Elrevia.Together.DiagramClass
       ModelExtensionProvider modelProvider = new ModelExtensionProvider();
       registerExtensionProvider("Module.ExtType.Model", modelProvider);
       modelProvider.addMetaData(new Elrevia.Together.DiagramClass.ModelPerformers.ClassMetaData());
+      foreach (string link in new string[] { "Dependency Link", "Note Link" })
+        modelProvider.addPerformer(Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory.CREATE, link, "Class", new Elrevia.Together.DiagramClass.ModelPerformers.DependencyLinkCreatePerformer());
       DiagramExtensionProvider diagramProvider = new DiagramExtensionProvider();
       registerExtensionProvider("Module.ExtType.Diagram", diagramProvider);
       foreach (string kind in new string[] { "Class", "Struct", "Enum", "Delegate" })
@@ -131,9 +133,14 @@ namespace Elrevia.Together.DiagramClass.Viewmap
 
 namespace Elrevia.Together.DiagramClass.ModelPerformers
 {
-  /// <summary>Creates a Dependency Link where the metadata of its source allows it.</summary>
+  /// <summary>Creates a Dependency Link (or a Note Link) where the metadata of its source allows it: to a kind the source's metadata lists for the link.</summary>
   public class DependencyLinkCreatePerformer : Elrevia.Together.ModelBasics.DesignPerformers.DMCreateLinkPerformer
   {
+    protected override bool CanCreate(Elrevia.Together.OpenAPI3.Model.Elements.Entity parent, string childMetaclass, Elrevia.Together.OpenAPI3.Model.Elements.Entity template, Elrevia.Together.OpenAPI3.Model.Elements.Entity source, Elrevia.Together.OpenAPI3.Model.Elements.Entity destination)
+    {
+      string[] kinds = source == null || destination == null ? null : new Elrevia.Together.OpenAPI3.Model.Elements.MetaInfo("rc:" + source.getUniqueName().getMetaclass()).getLinkDestinations(childMetaclass);
+      return base.CanCreate(parent, childMetaclass, template, source, destination) && (kinds == null || System.Array.IndexOf(kinds, destination.getUniqueName().getMetaclass()) >= 0);
+    }
   }
 
   /// <summary>Puts an element on a class diagram, as the kind it is.</summary>
