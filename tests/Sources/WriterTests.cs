@@ -149,7 +149,7 @@ namespace Elrevia.Together.Tests.Sources
 		}
 
 		[Fact]
-		public void A_generalization_the_rules_of_its_ends_forbid_is_refused()
+		public void A_link_the_rules_of_its_ends_forbid_is_refused()
 		{
 			ReferenceCollection useCases = m_project.createChildReferenceCollection("Use Case Diagram", null);
 			HostSession.Run("$create_actor", ModelAccess.QualifiedName(useCases));
@@ -159,7 +159,11 @@ namespace Elrevia.Together.Tests.Sources
 			ReferenceCollection classes = Find("Shop").createChildReferenceCollection("Class Diagram", null);
 			classes.addReference(Find("Shop.Order"), null);
 			HostSession.Run("$create_note", ModelAccess.QualifiedName(classes));
+			HostSession.Run("$create_object", ModelAccess.QualifiedName(classes));
 			Assert.Equal("$create_generalization_link: disabled", HostSession.Run("$create_generalization_link", Name + ".Shop.Order", "Note1"));
+			Assert.Equal("$create_dependency_link: disabled", HostSession.Run("$create_dependency_link", Name + ".Shop.Order", "Note1"));
+			Assert.Equal("$create_note_link: disabled", HostSession.Run("$create_note_link", Name + ".Shop.Order", "Object1"));
+			Assert.Equal("$create_note_link: done", HostSession.Run("$create_note_link", Name + ".Shop.Order", "Note1"));
 		}
 
 		[Fact]
