@@ -382,9 +382,10 @@ namespace Elrevia.Together.ModelPerformers.Create
 			if (bool.TrueString.Equals(child.getPropertyValue("Override")))
 				visibility += "override ";
 			string type = string.IsNullOrEmpty(child.getPropertyValue("TypeName")) ? (metaclass == "Operation" ? "void" : metaclass == "Event" ? "System.EventHandler" : "int") : child.getPropertyValue("TypeName");
-			string throws = "throw new System.NotImplementedException();", body = inInterface || visibility.Contains("abstract ") ? ";" : nl + "{" + nl + (type == "void" || metaclass != "Operation" ? "" : "\t" + throws + nl) + "}";
-			string accessors = " { " + (bool.FalseString.Equals(child.getPropertyValue("Getter")) ? "" : inInterface || metaclass == "Property" ? "get; " : "get { " + throws + " } ")
-				+ (bool.FalseString.Equals(child.getPropertyValue("Setter")) ? "" : inInterface || metaclass == "Property" ? "set; " : "set { } ") + "}";
+			bool bare = inInterface || visibility.Contains("abstract ");
+			string throws = "throw new System.NotImplementedException();", body = bare ? ";" : nl + "{" + nl + (type == "void" || metaclass != "Operation" ? "" : "\t" + throws + nl) + "}";
+			string accessors = " { " + (bool.FalseString.Equals(child.getPropertyValue("Getter")) ? "" : bare || metaclass == "Property" ? "get; " : "get { " + throws + " } ")
+				+ (bool.FalseString.Equals(child.getPropertyValue("Setter")) ? "" : bare || metaclass == "Property" ? "set; " : "set { } ") + "}";
 			string bases = string.Join(", ", new string[] { child.getPropertyValue("ExtendsText"), child.getPropertyValue("ImplementsText") }.Where(b => !string.IsNullOrEmpty(b)));
 			switch (metaclass)
 			{
@@ -394,7 +395,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 				case "Constructor":
 				case "Destructor": return visibility + name + "(" + child.getPropertyValue("Params") + ")" + body;
 				case "Property": return visibility + type + " " + name + accessors;
-				case "Indexer": return visibility + type + " this[" + (child.getPropertyValue("Params") ?? "int index") + "]" + accessors;
+				case "Indexer": return visibility + type + " this[" + (string.IsNullOrEmpty(child.getPropertyValue("Params")) ? "int index" : child.getPropertyValue("Params")) + "]" + accessors;
 				case "Event": return visibility + "event " + type + " " + name + ";";
 			}
 			return Array.IndexOf(s_types, metaclass) < 0 ? null : visibility + metaclass.ToLowerInvariant() + " " + name + (bases.Length == 0 ? "" : " : " + bases) + nl + "{" + nl + "}";
