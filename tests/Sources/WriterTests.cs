@@ -80,7 +80,7 @@ namespace Elrevia.Together.Tests.Sources
 		public void A_participant_added_to_a_pattern_is_written_with_the_interface_it_implements()
 		{
 			Apply("Observer", Find("Shop"), "Subject", "Stock");
-			Apply("Observer.ConcreteObserver", Find("Shop.Observer"), "Name", "Display");
+			Apply("Observer.ConcreteObserver", Find("Shop.PackageDiagram1.Observer"), "Name", "Display");
 			Assert.Contains("public class Display : Shop.IObserver", Source("Display.cs"));
 			Reopen();
 			Assert.Equal("Shop.IObserver", Find("Shop.Display").getPropertyValue("ImplementsText"));
