@@ -50,7 +50,7 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 				&& Elrevia.Together.DesignPatterns.Core.Code.SourceMetaclasses.IsSourceAndNamespace(objElement.getUniqueName().getMetaclass())) {
 								String sRootNamespace = GetLog().GetRootElement().getPropertyValue("Namespace");
 								String sNamespace = objElement.getPropertyValue("Namespace");
-								if (sNamespace != null && !sNamespace.Equals(sRootNamespace)) {
+								if (sNamespace != null && sNamespace.Length > 0 && !sNamespace.Equals(sRootNamespace)) {
 									sValue = sNamespace + "." + sValue;
 								}
 							}

@@ -91,6 +91,17 @@ namespace Elrevia.Together.Tests.Sources
 		}
 
 		[Fact]
+		public void A_participant_in_the_global_namespace_names_its_types_plainly()
+		{
+			Apply("Observer", m_project, "Subject", "Stock");
+			Apply("Observer.ConcreteObserver", Find("PackageDiagram1.Observer"), "Name", "Display");
+			string display = Source(Find("Display").getPropertyValue("$file"));
+			Assert.Contains("public class Display : IObserver", display);
+			Assert.Contains("Update(Stock subject)", display);
+			Assert.Empty(Errors());
+		}
+
+		[Fact]
 		public void An_xmi_import_writes_abstract_classes_and_operations_with_their_return_types()
 		{
 			string file = Path.Combine(m_folder, "zoo.xmi");
