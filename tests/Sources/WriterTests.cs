@@ -95,7 +95,7 @@ namespace Elrevia.Together.Tests.Sources
 		{
 			Apply("Observer", m_project, "Subject", "Stock");
 			Apply("Observer.ConcreteObserver", Find("PackageDiagram1.Observer"), "Name", "Display");
-			string display = Source(Find("Display").getPropertyValue("$file"));
+			string display = Source("Display.cs");
 			Assert.Contains("public class Display : IObserver", display);
 			Assert.Contains("Update(Stock subject)", display);
 			Assert.Empty(Errors());

@@ -235,11 +235,14 @@ namespace Elrevia.Together.ModelPerformers.Create
 			return CanCreate(parent) && (m_metaclass == null || childMetaclass == m_metaclass) && SourceAllows(parent, childMetaclass, template);
 		}
 
-		/// <summary>A constructor is named after its class, a destructor after its class with '~', anything else by its kind numbered.</summary>
+		/// <summary>A constructor is named after its class, a destructor after its class with '~', anything else by the name its template gives, when free, else by its kind numbered.</summary>
 		protected virtual UniqueNameDescriptor Create(Entity parent, string childMetaclass, Entity template, Entity source, Entity destination)
 		{
 			if (childMetaclass == "Constructor" || childMetaclass == "Destructor")
 				return new UniqueNameDescriptor(childMetaclass, (childMetaclass == "Destructor" ? "~" : "") + parent.getName());
+			string given = TemplateValue(template, "$name");
+			if (!string.IsNullOrEmpty(given) && !HasChild(parent, given))
+				return new UniqueNameDescriptor(childMetaclass, given);
 			int n = 1;
 			string name;
 			do name = childMetaclass + n++; while (HasChild(parent, name));
