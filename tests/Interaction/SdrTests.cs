@@ -93,7 +93,7 @@ namespace Elrevia.Together.Tests.Interaction
 			}
 		}
 
-		private static T Find<T>(Control parent, string text = null) where T : Control
+		internal static T Find<T>(Control parent, string text = null) where T : Control
 		{
 			foreach (Control control in parent.Controls)
 			{

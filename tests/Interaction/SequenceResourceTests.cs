@@ -45,17 +45,6 @@ namespace Elrevia.Together.Tests.Interaction
 			Directory.Delete(m_folder, true);
 		}
 
-		private static T Find<T>(Control parent, string text = null) where T : Control
-		{
-			foreach (Control control in parent.Controls)
-			{
-				T found = control is T && (text == null || control.Text == text) ? (T)control : Find<T>(control, text);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
 		private static Entity Child(Entity parent, string metaclass, int index = 0)
 		{
 			foreach (Entity e in parent.getChildEntities())
@@ -81,8 +70,8 @@ namespace Elrevia.Together.Tests.Interaction
 			string seen = null;
 			SdrTests.Answering(() => HostSession.Run("$diagram.interaction.choose_operation", Id(Place)), form =>
 			{
-				seen = form.Text + "|" + Find<TreeView>(form).Nodes[0].Text;
-				foreach (TreeNode node in Find<TreeView>(form).Nodes[0].Nodes)
+				seen = form.Text + "|" + SdrTests.Find<TreeView>(form).Nodes[0].Text;
+				foreach (TreeNode node in SdrTests.Find<TreeView>(form).Nodes[0].Nodes)
 					seen += "|" + node.Text;
 				return (Button)form.CancelButton;
 			});
@@ -101,8 +90,8 @@ namespace Elrevia.Together.Tests.Interaction
 			Size icon = Size.Empty;
 			SdrTests.Answering(() => HostSession.Run("$unlink_class", Id(Child(m_diagram, "Object", 2))), form =>
 			{
-				icon = Find<PictureBox>(form).Image.Size;
-				return Find<Button>(form, "Unlink");
+				icon = SdrTests.Find<PictureBox>(form).Image.Size;
+				return SdrTests.Find<Button>(form, "Unlink");
 			});
 			Assert.Equal(new Size(32, 32), icon);
 			HostSession.CloseProject();
@@ -125,8 +114,8 @@ namespace Elrevia.Together.Tests.Interaction
 					IPropertyValidator validator = ((PropertyEditor)((InspectorProperty)property).Editor).Validator;
 					Assert.False(SdrTests.Answering(() => validator.CanSetValue("Ship(int):Order"), form =>
 					{
-						asked = form.Text + "|" + Find<Label>(form).Text;
-						return Find<Button>(form, "Cancel");
+						asked = form.Text + "|" + SdrTests.Find<Label>(form).Text;
+						return SdrTests.Find<Button>(form, "Cancel");
 					}));
 					Assert.Equal("Create Operation|Operation Ship(int):Order does not exist in Demo.OrderService.", asked);
 				}
