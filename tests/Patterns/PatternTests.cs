@@ -192,6 +192,19 @@ namespace Elrevia.Together.Tests.Patterns
 		}
 
 		[Fact]
+		public void CreateStubImplementsExplicitlyAnOperationTheClassHasWithAnotherType()
+		{
+			string source;
+			Entity square = Square(out source);
+			Child(square, "Operation", "Scale").setPropertyValue("TypeName", "int");
+			Assert.Null(Apply("Create stub", square));
+
+			string text = System.IO.File.ReadAllText(source);
+			Assert.Contains("public int Scale()", text);
+			Assert.Contains("\tvoid Shapes.IShape.Scale()", text);
+		}
+
+		[Fact]
 		public void CreateProxyWritesMembersDelegatingToTheAttribute()
 		{
 			string source;

@@ -368,8 +368,8 @@ namespace Elrevia.Together.ModelPerformers.Create
 		}
 
 		/// <summary>
-		/// The declaration of a type or member: its visibility (public unless set; none in an interface
-		/// or for a destructor), "abstract" when it is ("$abstract"), "override" when it overrides, its
+		/// The declaration of a type or member: its visibility (public unless set; none in an interface,
+		/// for a destructor or for an explicit implementation, named after its interface), "abstract" when it is ("$abstract"), "override" when it overrides, its
 		/// type ("TypeName": void for an operation, System.EventHandler for an event, else int), its
 		/// name and its parameters ("Params"; an indexer's "int index" unless set); a type with the
 		/// bases it extends and implements ("ExtendsText", "ImplementsText"); bodies empty, but one
@@ -379,7 +379,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 		private static string Declaration(Entity child, bool inInterface)
 		{
 			string nl = Environment.NewLine, metaclass = child.getUniqueName().getMetaclass(), name = child.getName();
-			string visibility = inInterface || metaclass == "Destructor" ? "" : (child.getPropertyValue("Visibility") ?? "public") + " ";
+			string visibility = inInterface || metaclass == "Destructor" || name.Contains(".") ? "" : (child.getPropertyValue("Visibility") ?? "public") + " ";
 			if (!inInterface && metaclass != "Interface" && bool.TrueString.Equals(child.getPropertyValue("$abstract")))
 				visibility += "abstract ";
 			if (bool.TrueString.Equals(child.getPropertyValue("Override")))

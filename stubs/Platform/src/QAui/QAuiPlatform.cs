@@ -403,7 +403,8 @@ namespace Elrevia.Together.OpenAPI3.SCI
 
 		/// <summary>
 		/// The source element a model element below a project stands for: the class, namespace or
-		/// class member with the same dotted name below the project; null for a project itself.
+		/// class member with the same dotted name below the project (a member's own name may hold dots,
+		/// as an explicit implementation's does); null for a project itself.
 		/// </summary>
 		public SciElement FindSciElement(Entity entity)
 		{
@@ -416,7 +417,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			object found = p.findClass(name);
 			if (found == null)
 				found = p.findNamespace(name);
-			int dot = name.LastIndexOf('.');
+			int dot = name.Length - entity.getName().Length - 1;
 			com.tormera.openapi.sci.SciClass owner = found == null && dot > 0 ? p.findClass(name.Substring(0, dot)) : null;
 			if (owner != null)
 				for (java.util.Enumeration e = owner.members(); e.hasMoreElements() && found == null; )
