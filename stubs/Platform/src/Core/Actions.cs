@@ -438,8 +438,12 @@ namespace Elrevia.Together.Actions
 		/// <summary>"$create_class" gives "Class", "$create_note_link" gives "Note Link", "$create_subroutine" an Operation (marked a subroutine), "$create_static_constructor" a Constructor, "$create_delegate_as_function" a Delegate (marked no subroutine).</summary>
 		public static string KindOf(string id)
 		{
-			if (id == Subroutine || id == "$create_static_constructor" || id == "$create_delegate_as_function")
-				return id == Subroutine ? "Operation" : id == "$create_delegate_as_function" ? "Delegate" : "Constructor";
+			if (id == Subroutine)
+				return "Operation";
+			if (id == "$create_static_constructor")
+				return "Constructor";
+			if (id == "$create_delegate_as_function")
+				return "Delegate";
 			string[] words = id.Substring(PREFIX.Length).Split('_');
 			for (int i = 0; i < words.Length; i++)
 				if (words[i].Length > 0)

@@ -201,7 +201,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 		public override string ToString() { return getName(); }
 
-		/// <summary>The source element a model element of a C# project stands for (not a diagram's, not a link).</summary>
+		/// <summary>The source element a model element of a C# or VB.NET project stands for (not a diagram's, not a link).</summary>
 		internal static Elrevia.SCI.SciElement Source(Element e)
 		{
 			return e is Entity && !(e is Reference) && !(e is Link) && (e.Language == "csharp" || e.Language == "vbnet") ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement((Entity)e) : null;

@@ -361,7 +361,8 @@ namespace Elrevia.Together.ModelPerformers.Create
 				((Elrevia.SCI.SciNamespace)container).AddNamespace(child.getName());
 				return;
 			}
-			string text = factory == null ? null : child.Language == "vbnet" ? VisualBasicDeclaration(child, parent.getUniqueName().getMetaclass() == "Interface") : Declaration(child, parent.getUniqueName().getMetaclass() == "Interface");
+			bool inInterface = parent.getUniqueName().getMetaclass() == "Interface";
+			string text = factory == null ? null : child.Language == "vbnet" ? VisualBasicDeclaration(child, inInterface) : Declaration(child, inInterface);
 			Elrevia.SCI.SciObject declaration = text == null ? null : Array.IndexOf(s_types, metaclass) >= 0 || metaclass == "Module" ? (Elrevia.SCI.SciObject)factory.NewClass(text) : factory.NewMember(text, container as Elrevia.SCI.SciClass);
 			if (declaration != null && container.CanPaste(declaration, null, false))
 				container.Paste(declaration, null, false);

@@ -172,7 +172,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       get
       {
         foreach (Element child in m_children)
-          if (!(child is ReferenceCollection) || !child.hasProperty("$defaultDiagram"))
+          if (!ReferenceCollection.IsDefault(child))
             return false;
         return true;
       }
@@ -300,6 +300,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     internal ArrayList m_allRefs = new ArrayList();
     /// <summary>A default diagram made with its package that no diagram of the model file has been read into.</summary>
     internal bool m_unread;
+
+    /// <summary>Whether the element is the default diagram made with its package (or project).</summary>
+    internal static bool IsDefault(Element e) { return e is ReferenceCollection && e.hasProperty("$defaultDiagram"); }
 
     public override Reference getParentReference() { return null; }
     public override ReferenceCollection getReferenceCollection() { return this; }

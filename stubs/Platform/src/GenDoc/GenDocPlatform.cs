@@ -115,7 +115,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		{
 			ArrayList list = new ArrayList();
 			foreach (Element child in m_children)
-				if (child is ReferenceCollection && child.hasProperty("$defaultDiagram"))
+				if (ReferenceCollection.IsDefault(child))
 					list.Add(child);
 			for (EntityEnumeration e = children(); e.hasMoreElements(); )
 			{

@@ -56,7 +56,7 @@ namespace Elrevia.Together.ModelPerformers.Children
       ArrayList list = new ArrayList();
       foreach (Element child in parent.m_children)
       {
-        if (child is ReferenceCollection && child.hasProperty("$defaultDiagram"))
+        if (ReferenceCollection.IsDefault(child))
           continue;
         string metaclass = child.getUniqueName().getMetaclass();
         int i = System.Array.IndexOf(kinds, metaclass);

@@ -38,6 +38,7 @@ namespace Elrevia.Together.DesignPatterns.UI
 			btnOK.Click += new EventHandler(OnOK);
 
 			Entity entity = ModelSearchHelper.GetEntity(context.Subject);
+			bool allowed = PatternResources.IsPatternAllowed(item.UPID);
 			pattern = PatternManagerAccess.Manager.GetPattern(item.UPID);
 			if (pattern != null && pattern.Prepare())
 			{
@@ -47,7 +48,7 @@ namespace Elrevia.Together.DesignPatterns.UI
 				{
 					ui.SetBounds(8, 8, 448, 244);
 					Controls.Add(ui);
-					if (ui is PropertyGrid && !PatternResources.IsPatternAllowed(item.UPID))
+					if (ui is PropertyGrid && !allowed)
 					{
 						ui.Enabled = false;
 						((PropertyGrid)ui).ViewForeColor = SystemColors.GrayText;
@@ -55,7 +56,7 @@ namespace Elrevia.Together.DesignPatterns.UI
 				}
 			}
 			ShowErrors();
-			btnOK.Enabled = btnOK.Enabled && PatternResources.IsPatternAllowed(item.UPID);
+			btnOK.Enabled = btnOK.Enabled && allowed;
 		}
 
 		private void OnOK(object sender, EventArgs e)
