@@ -5,7 +5,8 @@
   overview-frame.html, overview-summary.html, index-all.html, and per package
   <folder>/package-summary.html, per classifier <folder>/<Outer.Name>.html, per diagram
   <folder>/<file>.html, and with the navigation tree and images the page of its image frame,
-  <folder>/doc-files/<file>.html. Folders follow the package names with dots as slashes.
+  <folder>/doc-files/<file>.html; package-summary.html in the root for the elements of diagrams that
+  lie in no package. Folders follow the package names with dots as slashes.
 -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform"
     xmlns:gd="urn:elrevia:gendoc:redirect" exclude-result-prefixes="gd">
@@ -35,6 +36,9 @@
   <xsl:variable name="operations" select="'|Operation|Constructor|Destructor|Indexer|Operator|'"/>
 
   <xsl:key name="by-id" match="element" use="@id"/>
+  <xsl:key name="shown" match="reference" use="@entity"/>
+  <!-- Elements a diagram shows that have no page of their own (no package, classifier, diagram or link). -->
+  <xsl:variable name="unpaged" select="//element[not(@source) and key('shown', @id) and not(@metaclass='Package' or contains($classifiers, concat('|', @metaclass, '|')) or contains(@metaclass, 'Diagram'))]"/>
 
   <xsl:template match="/model">
     <gendoc>
@@ -109,6 +113,18 @@
         </gd:document>
       </xsl:if>
       <xsl:apply-templates select="//element" mode="page"/>
+      <xsl:if test="$unpaged[not(ancestor::element[@metaclass='Package'])]">
+        <gd:document href="package-summary.html">
+          <xsl:call-template name="page">
+            <xsl:with-param name="up" select="''"/>
+            <xsl:with-param name="title" select="//element[@metaclass='Project'][1]/@name"/>
+            <xsl:with-param name="body">
+              <h1><xsl:value-of select="//element[@metaclass='Project'][1]/@name"/></h1>
+              <xsl:call-template name="shown-here"><xsl:with-param name="package" select="''"/></xsl:call-template>
+            </xsl:with-param>
+          </xsl:call-template>
+        </gd:document>
+      </xsl:if>
       <xsl:if test="$navigation and $images">
         <xsl:apply-templates select="//element[contains(@metaclass, 'Diagram')]" mode="image-frame"/>
       </xsl:if>
@@ -150,6 +166,9 @@
                   <xsl:with-param name="e" select="."/>
                   <xsl:with-param name="up" select="$up"/>
                 </xsl:call-template>
+                <xsl:if test="@metaclass='Package'">
+                  <xsl:call-template name="shown-here"><xsl:with-param name="package" select="generate-id()"/></xsl:call-template>
+                </xsl:if>
               </xsl:otherwise>
             </xsl:choose>
           </xsl:with-param>
@@ -200,6 +219,19 @@
         </xsl:otherwise>
       </xsl:choose>
     </xsl:for-each>
+  </xsl:template>
+
+  <!-- The elements of $unpaged that lie in a package (the id of its node; '' for none): an anchor each, which the single navigation view links to. -->
+  <xsl:template name="shown-here">
+    <xsl:param name="package"/>
+    <xsl:variable name="shown" select="$unpaged[generate-id(ancestor::element[@metaclass='Package'][1]) = $package]"/>
+    <xsl:if test="$shown">
+      <h2>Elements of the diagrams</h2>
+      <xsl:for-each select="$shown">
+        <a name="RefID={@id}"/><xsl:value-of select="@name"/><xsl:text> (</xsl:text><xsl:value-of select="@metaclass"/><xsl:text>)</xsl:text>
+        <br/>
+      </xsl:for-each>
+    </xsl:if>
   </xsl:template>
 
   <xsl:template name="page">

@@ -52,6 +52,8 @@ namespace Elrevia.Together.XMIExchange.handlers{
 		#region endElement
 
 		public virtual void endElement(System.String uri,System.String localName,System.String qName) {
+			// A dependency's or message's role lasts until its tag closes.
+			if (localName.IndexOf('.') >= 0) referenceRole = 0;
 		}
 
 		#endregion
