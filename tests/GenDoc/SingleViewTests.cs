@@ -76,18 +76,19 @@ namespace Elrevia.Together.Tests.GenDoc
 				string output = Generate(view);
 				foreach (string page in Directory.GetFiles(output, "*.html", SearchOption.AllDirectories))
 					foreach (Match m in Regex.Matches(File.ReadAllText(page), "(?:href|src)\\s*=\\s*\"([^\"#]*)(?:#([^\"]*))?\"", RegexOptions.IgnoreCase))
-						AssertWritten(output, Path.GetDirectoryName(page), m, view + ": " + page);
+						AssertWritten(page, Path.GetDirectoryName(page), m, view + ": " + page);
 				foreach (Match m in Regex.Matches(File.ReadAllText(Path.Combine(output, "model-tree/model.tree")), "REF = ([^#]*?)(?:#([^-]*))?->"))
-					AssertWritten(output, output, m, view + ": model.tree");
+					AssertWritten(null, output, m, view + ": model.tree");
 			}
 		}
 
-		private static void AssertWritten(string output, string folder, Match link, string from)
+		// A link without a page is one to the page it is on (none for the tree).
+		private static void AssertWritten(string page, string folder, Match link, string from)
 		{
-			string file = link.Groups[1].Value == "" ? null : Path.Combine(folder, link.Groups[1].Value);
-			Assert.True(file == null || File.Exists(file), from + " links to missing " + link.Value);
+			string file = link.Groups[1].Value == "" ? page : Path.Combine(folder, link.Groups[1].Value);
+			Assert.True(file != null && File.Exists(file), from + " links to missing " + link.Value);
 			if (link.Groups[2].Success)
-				Assert.True(file != null && File.ReadAllText(file).Contains("name=\"" + link.Groups[2].Value + "\""), from + " links to missing anchor " + link.Value);
+				Assert.True(File.ReadAllText(file).Contains("name=\"" + link.Groups[2].Value + "\""), from + " links to missing anchor " + link.Value);
 		}
 	}
 }
