@@ -2,9 +2,11 @@
 // repository: its plug-in start, the viewmaps of classes and the other types (drawn plainly, a box
 // with the type's name; language modules specialise the interface viewmap), the Generalization Link
 // viewmap that other diagram kinds draw with, the Implementation Link viewmap, the diagram actions of
-// class and package diagrams, and the create performers language modules register for class diagrams.
+// class and package diagrams (with the member commands of C# types), and the create performers
+// language modules register for class diagrams.
 namespace Elrevia.Together.DiagramClass
 {
+  using Elrevia.Together.DiagramBasics.Actions;
   using Elrevia.Together.DiagramClass.Viewmap;
   using Elrevia.Together.OpenAPI3.Actions.Utils;
   using Elrevia.Together.OpenAPI3.ModuleManager;
@@ -46,7 +48,12 @@ namespace Elrevia.Together.DiagramClass
     }
   }
 
-  /// <summary>The diagram actions of class and package diagrams and of the types they show, as the other diagram modules register theirs.</summary>
+  /// <summary>
+  /// The diagram actions of class and package diagrams and of the types they show, as the other
+  /// diagram modules register theirs: the platform's copy, delete and open source on types (open
+  /// source on members too), and the platform's create actions of members, at their priorities, on
+  /// the C# types that may hold them.
+  /// </summary>
   public class ClassDiagramActionProvider : Elrevia.Together.DiagramBasics.Actions.BaseActionExtensionProvider
   {
     private static readonly string[] s_diagrams = { "Class Diagram", "Package Diagram" };
@@ -66,7 +73,27 @@ namespace Elrevia.Together.DiagramClass
       AddActionInfo(new ActionInfo("$select_element_in_model_view", s_types));
       AddActionInfo(new ActionInfo("$hide", s_types));
       AddActionInfo(new ActionInfo("$show_hide", s_types));
+      foreach (string edit in new string[] { "$copy", "$delete", DiagramAction.OPEN_SOURCE })
+        AddActionInfo(new ActionInfo(edit, s_types));
+      AddActionInfo(new ActionInfo(DiagramAction.OPEN_SOURCE, new string[] { "Attribute", "EnumValue", "Operation", "Constructor", "Destructor", "Property", "Indexer", "Event" }));
+      foreach (object[] member in s_members)
+      {
+        AddAction(new Elrevia.Together.Actions.CreateElementAction((string)member[0], (int)member[1]));
+        for (int i = 2; i < member.Length; i++)
+          AddActionInfo(new ActionInfo((string)member[0], (string)member[i], null, "csharp"));
+      }
     }
+
+    /// <summary>Each member command with its priority and the C# kinds that may hold such a member (a parameterless constructor only a class).</summary>
+    private static readonly object[][] s_members =
+    {
+      new object[] { DiagramAction.CREATE_ATTRIBUTE, DiagramCreateActionPriorities.CREATE_ATTRIBUTE, "Class", "Struct" },
+      new object[] { DiagramAction.CREATE_OPERATION, DiagramCreateActionPriorities.CREATE_OPERATION, "Class", "Struct", "Interface" },
+      new object[] { DiagramAction.CREATE_CONSTRUCTOR, DiagramCreateActionPriorities.CREATE_CONSTRUCTOR, "Class" },
+      new object[] { DiagramAction.CREATE_PROPERTY, DiagramCreateActionPriorities.CREATE_PROPERTY, "Class", "Struct", "Interface" },
+      new object[] { DiagramAction.CREATE_INDEXER, DiagramCreateActionPriorities.CREATE_INDEXER, "Class", "Struct", "Interface" },
+      new object[] { DiagramAction.CREATE_EVENT, DiagramCreateActionPriorities.CREATE_EVENT, "Class", "Struct", "Interface" },
+    };
   }
 }
 

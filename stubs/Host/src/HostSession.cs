@@ -259,7 +259,8 @@ namespace Elrevia.Stubs.Host
 		/// Runs an action as the IDE does when its command is chosen: only when it is enabled, as one
 		/// undoable command. An action that a dynamic action offered on the element is run as its menu
 		/// entry is, in the dynamic action's context. A link action takes the element it is drawn to
-		/// (on the same diagram) as destination. Says what the action's Apply answered.
+		/// (on the same diagram) as destination. Says what the action's Apply answered, after the document
+		/// the editor shows where the action opened or moved it (see Editor).
 		/// </summary>
 		public static string Run(string actionId, string element, string destination = null)
 		{
@@ -276,9 +277,25 @@ namespace Elrevia.Stubs.Host
 			string state = State(action, context);
 			if (state != "enabled")
 				return actionId + ": " + state;
+			string editor = Editor();
 			bool applied = ActionsUtil.ExecuteUndoableAction(action, context);
+			if (Editor() != editor)
+				Console.WriteLine(Editor());
 			Element created = context.GetParameter("$created") as Element;
 			return actionId + ": " + (applied ? "done" : "Apply answered false") + (created == null ? "" : " (" + ModelAccess.QualifiedName(created) + ")");
+		}
+
+		/// <summary>The document the IDE's editor shows, with the line its caret or selection starts on: "[editor] file:line: text".</summary>
+		private static string Editor()
+		{
+			EnvDTE.Document document = Dte.ActiveDocument;
+			if (document == null)
+				return null;
+			string text = File.ReadAllText(document.FullName);
+			int offset = Math.Min(((EnvDTE.TextSelection)document.Selection).TopPoint.AbsoluteCharOffset - 1, text.Length);
+			int start = offset == 0 ? 0 : text.LastIndexOf('\n', offset - 1) + 1, end = text.IndexOf('\n', offset);
+			int line = text.Substring(0, start).Split('\n').Length;
+			return "[editor] " + document.FullName + ":" + line + ": " + text.Substring(start, (end < 0 ? text.Length : end) - start).Trim();
 		}
 
 		/// <summary>The action listed under the id by a dynamic action offered on the subject, with the context the dynamic action is offered in.</summary>

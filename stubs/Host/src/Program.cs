@@ -1,7 +1,8 @@
 // The program's start (together.exe): plays the IDE's part for the folders of the build, with no IDE.
 // It starts the platform as the Visual Studio package does (HostSession.Start), says the licence's
 // answer, the product's name as the IDE's About box asks the package for it, and which plug-ins
-// loaded; then opens a project folder and lists or runs actions, dispatches a main menu id,
+// loaded; then opens a project folder and lists or runs actions (one after the other in the same
+// session, e.g. a copy and its paste), dispatches a main menu id,
 // or draws a diagram to a PNG. Run as a user starts it, it first does the installer's part.
 using System;
 using Microsoft.Win32;
@@ -10,7 +11,7 @@ namespace Elrevia.Stubs.Host
 {
 	public static class Program
 	{
-		private const string Usage = "usage: together <project folder> [--actions [element] | --run <action> [element [destination]] | --menu <id> [file:offset] | --png <diagram> <file.png>]";
+		private const string Usage = "usage: together <project folder> [--actions [element] | --run <action> [element [destination]] [--run ...] | --menu <id> [file:offset] | --png <diagram> <file.png>]";
 
 		/// <summary>Where the requirements plug-in (017) reads its options; the installer writes its InstallDir there.</summary>
 		private const string CaliberOptionsKey = "Software\\ExampleVendor\\CaliberRM for Together VS .NET\\2.0\\Options";
@@ -33,7 +34,12 @@ namespace Elrevia.Stubs.Host
 				if (args.Length > 1 && args[1] == "--actions")
 					HostSession.ListActions(args.Length > 2 ? args[2] : null, Console.Out);
 				else if (args.Length > 2 && args[1] == "--run")
-					Console.WriteLine(HostSession.Run(args[2], args.Length > 3 ? args[3] : null, args.Length > 4 ? args[4] : null));
+					for (int i = 1, next; i + 1 < args.Length; i = next)
+					{
+						next = Array.IndexOf(args, "--run", i + 1);
+						next = next < 0 ? args.Length : next;
+						Console.WriteLine(HostSession.Run(args[i + 1], next > i + 2 ? args[i + 2] : null, next > i + 3 ? args[i + 3] : null));
+					}
 				else if (args.Length > 2 && args[1] == "--menu")
 					Console.WriteLine(HostSession.Menu(uint.Parse(args[2]), args.Length > 3 ? args[3] : null));
 				else if (args.Length > 3 && args[1] == "--png")

@@ -334,6 +334,9 @@ namespace Elrevia.Together.Actions
 		{
 			Add(new CutAction());
 			Add(new PasteAction());
+			Add(new DeleteAction());
+			Add(new CopyAction());
+			Add(new OpenSourceAction());
 			ActionsAccess.ActionRegistry = this;
 			ActionsAccess.ContextCreator = new Elrevia.Together.Actions.ServiceProvider.ContextCreator();
 		}
@@ -403,8 +406,8 @@ namespace Elrevia.Together.Actions
 		/// <summary>
 		/// Offered in the use areas its initializer names (none named: any) where its initializer's
 		/// subjects and diagrams or one of its infos match (an action that names neither and has no
-		/// infos: everywhere), and the action finds itself applicable. The platform's cut and paste
-		/// apply to every element of the model tree; infos extend them to diagram elements.
+		/// infos: everywhere), and the action finds itself applicable. The platform's cut, copy, paste
+		/// and delete apply to every element of the model tree; infos extend them to diagram elements.
 		/// </summary>
 		public bool IsOffered(IAction action, IActionContext context)
 		{
@@ -413,7 +416,7 @@ namespace Elrevia.Together.Actions
 				return false;
 			IList infos = Infos(action.Id);
 			bool named = declared != null && (declared.Subjects.Count > 0 || declared.Diagrams.Count > 0);
-			bool matched = infos.Count == 0 && !named || context.Diagram == null && (action is CutAction || action is PasteAction);
+			bool matched = infos.Count == 0 && !named || context.Diagram == null && (action is CutAction || action is CopyAction || action is PasteAction || action is DeleteAction);
 			if (named)
 				matched |= new ActionInfo(action.Id, declared.Subjects.Count == 0 ? null : declared.Subjects, declared.Diagrams.Count == 0 ? null : declared.Diagrams).Matches(context);
 			foreach (ActionInfo info in infos)
@@ -428,7 +431,10 @@ namespace Elrevia.Together.Actions
 		public const string PREFIX = "$create_";
 		private const string Subroutine = "$create_subroutine";
 
-		public CreateElementAction(string id) : base(new ActionInitializer(id, new ActionUIDescriptor("$create", 0)))
+		public CreateElementAction(string id) : this(id, 0) { }
+
+		/// <summary>The create action for the kind, at that place (a module's priority) among the create actions.</summary>
+		public CreateElementAction(string id, int position) : base(new ActionInitializer(id, new ActionUIDescriptor("$create", position)))
 		{
 			Metaclass = KindOf(id);
 		}
@@ -497,17 +503,32 @@ namespace Elrevia.Together.Actions
 			return context.Subject is Entity && context.Subject.getUniqueName().getMetaclass() != "Project";
 		}
 
+		/// <summary>Whether the element marked was copied ("$copy"): a later "$paste" then copies it.</summary>
+		public static bool Copied;
+
 		public override bool Apply(IActionContext context)
 		{
 			Clipboard = (Entity)context.Subject;
+			Copied = false;
 			return true;
 		}
 	}
 
-	/// <summary>Moves the cut element into the subject, as the PASTE_ELEMENT performer for the two kinds and the language allows.</summary>
+	/// <summary>
+	/// Moves the cut element into the subject, as the PASTE_ELEMENT performer for the two kinds and the
+	/// language allows; a copied one is copied there, as that performer allows.
+	/// </summary>
 	public partial class PasteAction : AbstractAction
 	{
 		public PasteAction() : base(new ActionInitializer("$paste", new ActionUIDescriptor("$edit", 2))) { }
+
+		private static Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer Performer(Entity element, Entity container, string language)
+		{
+			Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer performer = Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerRegistry.Find<Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer>(
+				Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory.PASTE_ELEMENT,
+				element.getUniqueName().getMetaclass(), container.getUniqueName().getMetaclass(), language);
+			return performer ?? new Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer();
+		}
 
 		public override bool CanApply(IActionContext context)
 		{
@@ -515,18 +536,107 @@ namespace Elrevia.Together.Actions
 			Entity element = CutAction.Clipboard;
 			if (container == null || element == null || element.isDeleted())
 				return false;
-			Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer performer = Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerRegistry.Find<Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer>(
-				Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory.PASTE_ELEMENT,
-				element.getUniqueName().getMetaclass(), container.getUniqueName().getMetaclass(), context.Language);
-			if (performer == null)
-				performer = new Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer();
-			return performer.IsMovable(element, container, null);
+			Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer performer = Performer(element, container, context.Language);
+			return CutAction.Copied ? performer.IsCopyable(element, container, null) : performer.IsMovable(element, container, null);
 		}
 
 		public override bool Apply(IActionContext context)
 		{
-			ModelAccess.getInstance().Move(CutAction.Clipboard, (Entity)context.Subject);
+			Entity container = (Entity)context.Subject;
+			if (CutAction.Copied)
+			{
+				Entity copy = Performer(CutAction.Clipboard, container, context.Language).PerformCopy(CutAction.Clipboard, container);
+				((ActionContext)context).SetParameter("$created", copy);
+				return copy != null;
+			}
+			ModelAccess.getInstance().Move(CutAction.Clipboard, container);
 			CutAction.Clipboard = null;
+			return true;
+		}
+	}
+
+	/// <summary>Marks the subject (the entity a reference shows) to be copied by a later "$paste", where the PASTE_TO_CLIPBOARD performer for its kind and language lets it be copied.</summary>
+	public partial class CopyAction : AbstractAction
+	{
+		public CopyAction() : base(new ActionInitializer("$copy", new ActionUIDescriptor("$edit", 1))) { }
+
+		/// <summary>The PASTE_TO_CLIPBOARD performer for the kind and language (the modules register some for the kind, its parent's kind and language).</summary>
+		private static Elrevia.Together.ModelPerformers.CopyPaste.SciCopyCutPerformer Performer(Entity entity)
+		{
+			Entity parent = entity.getParent();
+			return Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerRegistry.Find<Elrevia.Together.ModelPerformers.CopyPaste.SciCopyCutPerformer>(
+				Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory.PASTE_TO_CLIPBOARD, entity.getUniqueName().getMetaclass(), entity.Language)
+				?? Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerRegistry.Find<Elrevia.Together.ModelPerformers.CopyPaste.SciCopyCutPerformer>(
+				Elrevia.Together.OpenAPI3.Model.Extension.Performers.PerformerCategory.PASTE_TO_CLIPBOARD, entity.getUniqueName().getMetaclass(), parent == null ? null : parent.getUniqueName().getMetaclass(), entity.Language);
+		}
+
+		public override bool CanApply(IActionContext context)
+		{
+			Entity entity = ModelSearchHelperAccess.EntityOf(context.Subject);
+			if (entity == null || entity.isDeleted() || entity.getUniqueName().getMetaclass() == "Project")
+				return false;
+			Elrevia.Together.ModelPerformers.CopyPaste.SciCopyCutPerformer performer = Performer(entity);
+			return performer == null || performer.IsCopyable(entity);
+		}
+
+		public override bool Apply(IActionContext context)
+		{
+			CutAction.Clipboard = ModelSearchHelperAccess.EntityOf(context.Subject);
+			CutAction.Copied = true;
+			return true;
+		}
+	}
+
+	/// <summary>
+	/// Deletes the subjects (the entities references show) from the model, each as the DELETE
+	/// performers for its kind, its parent's kind and language delete it (a declaration of the sources
+	/// leaves them); what they refuse stays.
+	/// </summary>
+	public partial class DeleteAction : AbstractAction
+	{
+		public DeleteAction() : base(new ActionInitializer("$delete", new ActionUIDescriptor("$edit", 3))) { }
+
+		public override bool CanApply(IActionContext context)
+		{
+			Entity entity = ModelSearchHelperAccess.EntityOf(context.Subject);
+			return entity != null && !entity.isDeleted() && ModelAccess.getInstance().canDelete(entity);
+		}
+
+		public override bool Apply(IActionContext context)
+		{
+			bool deleted = true;
+			for (IElementEnumerator e = context.GetSubjects(); e.MoveNext(); )
+			{
+				Entity entity = ModelSearchHelperAccess.EntityOf(e.CurrentElement);
+				if (entity != null && !entity.isDeleted())
+					entity.delete();
+				deleted &= entity != null && entity.isDeleted();
+			}
+			return deleted;
+		}
+	}
+
+	/// <summary>Opens the declaration of the subject (the entity a reference shows) in the IDE's editor, through the IDE service, as the QA views open a source element.</summary>
+	public partial class OpenSourceAction : AbstractAction
+	{
+		public OpenSourceAction() : base(new ActionInitializer("$open_source", new ActionUIDescriptor("$select", 2))) { }
+
+		private static Elrevia.SCI.SciElement Source(IActionContext context)
+		{
+			Entity entity = ModelSearchHelperAccess.EntityOf(context.Subject);
+			Elrevia.SCI.SciElement source = entity == null ? null : Element.Source(entity);
+			return source != null && source.Positions != null ? source : null;
+		}
+
+		public override bool CanApply(IActionContext context)
+		{
+			return Source(context) != null && Elrevia.Together.InternalAPI.IDEInterop.IdeService.Instance != null;
+		}
+
+		public override bool Apply(IActionContext context)
+		{
+			Elrevia.SCI.SciElement source = Source(context);
+			Elrevia.Together.InternalAPI.IDEInterop.IdeService.Instance.SelectElement(source, source.Positions.StartOffset, source.Positions.StartOffset);
 			return true;
 		}
 	}

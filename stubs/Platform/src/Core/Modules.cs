@@ -459,7 +459,7 @@ namespace Elrevia.Together.ModelPerformers.Children
 
 namespace Elrevia.Together.ModelPerformers.CopyPaste
 {
-	/// <summary>Decides whether an element may be moved (cut and pasted) into a container.</summary>
+	/// <summary>Decides whether an element may be moved (cut and pasted) or copied into a container, and copies it.</summary>
 	public partial class SciPasteNodePerformer
 	{
 		protected virtual bool CanMove(Element element, Entity container, Entity template)
@@ -468,6 +468,79 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		}
 
 		public bool IsMovable(Element element, Entity container, Entity template) { return CanMove(element, container, template); }
+
+		public bool IsCopyable(Element element, Entity container, Entity template) { return CanCopy(element, container, null, template); }
+
+		/// <summary>
+		/// Copies the element into the container under a name the container does not use yet (its own
+		/// where free, else numbered): an element of the C# or VB.NET sources as a new declaration of
+		/// its text (a type with its members), named anew wherever it names itself, which the model
+		/// then reads from the sources; any other as a new element of its kind with its properties and
+		/// the elements it holds. The copy; null where the sources cannot take it.
+		/// </summary>
+		public Entity PerformCopy(Entity element, Entity container)
+		{
+			string name = element.getName();
+			for (int n = 1; Child(container, name, null) != null; n++)
+				name = element.getName() + n;
+			Elrevia.SCI.SciElement source = Element.Source(element);
+			if (source == null)
+				return Copy(element, container, name);
+			Elrevia.SCI.SciContainer target = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
+			Elrevia.SCI.SciGenericFactory factory = Elrevia.SCI.SciModelAccess.Model.GetGenericFactory(element.Language);
+			string text = target == null || factory == null ? null : Declaration(element, source, name);
+			Elrevia.SCI.SciObject declaration = text == null ? null : source is Elrevia.SCI.SciClass ? (Elrevia.SCI.SciObject)factory.NewClass(text) : factory.NewMember(text, target as Elrevia.SCI.SciClass);
+			if (declaration == null || !target.CanPaste(declaration, null, false))
+				return null;
+			target.Paste(declaration, null, false);
+			return Child(container, name, element.getUniqueName().getMetaclass());
+		}
+
+		/// <summary>The container's child of that name (and kind, if given).</summary>
+		private static Entity Child(Entity container, string name, string metaclass)
+		{
+			foreach (Element child in container.m_children)
+				if (child is Entity && child.getName() == name && (metaclass == null || child.getUniqueName().getMetaclass() == metaclass))
+					return (Entity)child;
+			return null;
+		}
+
+		/// <summary>A new element of the element's kind in the container, with its properties and a copy of each element it holds (no diagram or link).</summary>
+		private static Entity Copy(Entity element, Entity container, string name)
+		{
+			Entity copy = ModelAccess.getInstance().CreateEntity(container, element.getUniqueName().getMetaclass(), name);
+			foreach (DictionaryEntry p in element.m_properties)
+				if ((string)p.Key != "$name")
+					copy.m_properties[p.Key] = p.Value;
+			foreach (Element child in element.m_children.ToArray())
+				if (child is Entity && !(child is Reference) && !(child is Elrevia.Together.OpenAPI3.Model.Elements.Link))
+					Copy((Entity)child, copy, child.getName());
+			return copy;
+		}
+
+		/// <summary>
+		/// The element's declaration as its file holds it, with the comments before it (a VB.NET type,
+		/// member or property with its block), each name of the element in it made the new name (in
+		/// VB.NET whatever its case); null where no file holds it.
+		/// </summary>
+		private static string Declaration(Entity element, Elrevia.SCI.SciElement source, string name)
+		{
+			string file = element.getPropertyValue("$file"), old = element.getName();
+			if (file == null || !System.IO.File.Exists(file) || source.Positions == null)
+				return null;
+			bool vb = element.Language == "vbnet";
+			string text = System.IO.File.ReadAllText(file);
+			Microsoft.CodeAnalysis.SyntaxNode root = vb ? Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(text).GetRoot() : Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(text).GetRoot();
+			Microsoft.CodeAnalysis.SyntaxNode node = root.FindToken(source.Positions.StartOffset).Parent.AncestorsAndSelf().FirstOrDefault(n => vb ? n is Microsoft.CodeAnalysis.VisualBasic.Syntax.DeclarationStatementSyntax : n is Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax);
+			if (node != null && vb && node.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.DeclarationStatementSyntax && node.Parent.SpanStart == node.SpanStart)
+				node = node.Parent;
+			if (node == null)
+				return null;
+			int identifier = vb ? (int)Microsoft.CodeAnalysis.VisualBasic.SyntaxKind.IdentifierToken : (int)Microsoft.CodeAnalysis.CSharp.SyntaxKind.IdentifierToken;
+			System.Collections.Generic.IEnumerable<Microsoft.CodeAnalysis.SyntaxToken> names = node.DescendantTokens().Where(t => t.RawKind == identifier && string.Equals(t.ValueText, old, vb ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
+			return Microsoft.CodeAnalysis.SyntaxNodeExtensions.ReplaceTokens(node, names, (t, r) => vb ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFactory.Identifier(t.LeadingTrivia, name, t.TrailingTrivia)
+				: Microsoft.CodeAnalysis.CSharp.SyntaxFactory.Identifier(t.LeadingTrivia, name, t.TrailingTrivia)).ToFullString().Trim();
+		}
 
 		/// <summary>Once the model has moved a class of the sources, its declaration moves into the source container of its new parent.</summary>
 		public void AfterMove(Entity entity, Entity container)
@@ -485,6 +558,11 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 					return true;
 			return false;
 		}
+	}
+
+	public partial class SciCopyCutPerformer
+	{
+		public bool IsCopyable(Element element) { return CanCopy(element); }
 	}
 }
 
