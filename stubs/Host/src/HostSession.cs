@@ -289,7 +289,7 @@ namespace Elrevia.Stubs.Host
 		private static string Editor()
 		{
 			EnvDTE.Document document = Dte.ActiveDocument;
-			if (document == null)
+			if (document == null || !File.Exists(document.FullName))
 				return null;
 			string text = File.ReadAllText(document.FullName);
 			int offset = Math.Min(((EnvDTE.TextSelection)document.Selection).TopPoint.AbsoluteCharOffset - 1, text.Length);
