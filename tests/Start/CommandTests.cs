@@ -1,7 +1,14 @@
 using System;
+using System.Drawing;
 using System.IO;
+using System.Windows.Forms;
+using Elrevia.Together.DiagramBasics.Shapes.Handle;
+using Elrevia.Together.DiagramBasics.Tool;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.InternalAPI.Undo;
+using Elrevia.Together.OpenAPI3.Diagram;
+using Elrevia.Together.OpenAPI3.Diagram.Element;
+using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.ServiceProvider;
 using Xunit;
@@ -88,13 +95,36 @@ namespace Elrevia.Together.Tests.Start
 		}
 
 		[Fact]
-		public void Open_source_shows_the_declaration_in_the_editor()
+		public void Open_source_shows_the_declaration_in_the_editor_from_the_start_and_on_a_double_click()
 		{
 			Assert.Equal("$open_source: done", HostSession.Run("$open_source", m_project.getName() + ".Zoo.Animal.Eat"));
+			Assert.StartsWith("public virtual void Eat()", Caret());
+
+			ReferenceCollection diagram = m_project.createChildReferenceCollection("Class Diagram", null);
+			Reference lion = diagram.addReference((Entity)Find(m_project.getName() + ".Zoo.Lion"), null);
+			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+			IDiagramElement node = view.DiagramService.getDiagramElement(lion.getUniqueName().getID());
+			Rectangle box = node.Shape.DisplayBox;
+			SEResizeHandle corner = new SEResizeHandle((INodeShape)node.Shape, RelativeLocator.SE);
+			corner.DiagramView = view;
+			corner.MouseDown(new MouseEventArgs(MouseButtons.Left, 1, box.Right, box.Bottom, 0));
+			corner.MouseDrag(new MouseEventArgs(MouseButtons.Left, 1, box.Right + 40, box.Bottom + 40, 0));
+			corner.MouseUp(new MouseEventArgs(MouseButtons.Left, 1, box.Right + 40, box.Bottom + 40, 0));
+			BaseEventHandler handler = new BaseEventHandler();
+			handler.DiagramView = view;
+			foreach (int clicks in new int[] { 1, 2 })
+			{
+				handler.MouseDown(new MouseEventArgs(MouseButtons.Left, clicks, box.X + 10, box.Bottom + 30, 0));
+				handler.MouseUp(new MouseEventArgs(MouseButtons.Left, clicks, box.X + 10, box.Bottom + 30, 0));
+			}
+			Assert.StartsWith("public class Lion", Caret());
+		}
+
+		private string Caret()
+		{
 			EnvDTE.Document document = HostSession.Dte.ActiveDocument;
 			Assert.Equal(m_csFile, document.FullName);
-			int caret = ((EnvDTE.TextSelection)document.Selection).TopPoint.AbsoluteCharOffset - 1;
-			Assert.StartsWith("public virtual void Eat()", File.ReadAllText(m_csFile).Substring(caret));
+			return File.ReadAllText(m_csFile).Substring(((EnvDTE.TextSelection)document.Selection).TopPoint.AbsoluteCharOffset - 1);
 		}
 
 		[Fact]

@@ -306,7 +306,21 @@ namespace Elrevia.Together.Actions.ServiceProvider
 	/// <summary>Creates action contexts.</summary>
 	public partial class ContextCreator : IContextCreator
 	{
-		public IActionContext CreateContext(ActionUseArea area) { return new ActionContext(area); }
+		/// <summary>
+		/// A context in the area; in a diagram its subjects are what the active diagram has selected
+		/// (the diagram itself when nothing is), as the diagram window's double click and keys expect.
+		/// </summary>
+		public IActionContext CreateContext(ActionUseArea area)
+		{
+			Elrevia.Together.OpenAPI3.Diagram.IDiagram diagram = area == ActionUseArea.IN_DIAGRAM ? Elrevia.Together.OpenAPI3.Diagram.DiagramManagerAccess.Manager.ActiveDiagram : null;
+			if (diagram == null)
+				return new ActionContext(area);
+			ArrayList subjects = new ArrayList();
+			foreach (Elrevia.Together.OpenAPI3.Diagram.Element.IDiagramElement e in diagram.DiagramSelection.SelectedDiagramElements)
+				subjects.Add(e.ElementEntity);
+			return new ActionContext(new ActionUseArea(area, subjects.Count == 0 ? ActionUseArea.Diagram : ActionUseArea.DiagramElement),
+				subjects.Count == 0 ? new Element[] { diagram.DiagramReference } : (Element[])subjects.ToArray(typeof(Element))) { Diagram = diagram.DiagramReference };
+		}
 
 		public void AddContextParameters(IActionContext context, IDictionary parameters)
 		{
