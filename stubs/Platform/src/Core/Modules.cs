@@ -235,9 +235,11 @@ namespace Elrevia.Together.ModelPerformers.Create
 			return CanCreate(parent) && (m_metaclass == null || childMetaclass == m_metaclass) && SourceAllows(parent, childMetaclass, template);
 		}
 
-		/// <summary>A constructor is named after its class, a destructor after its class with '~', anything else by the name its template gives, when free, else by its kind numbered.</summary>
+		/// <summary>A constructor is named after its class, a destructor after its class with '~', an indexer "this" (as the sources name it), anything else by the name its template gives, when free, else by its kind numbered.</summary>
 		protected virtual UniqueNameDescriptor Create(Entity parent, string childMetaclass, Entity template, Entity source, Entity destination)
 		{
+			if (childMetaclass == "Indexer")
+				return new UniqueNameDescriptor(childMetaclass, "this");
 			if (childMetaclass == "Constructor" || childMetaclass == "Destructor")
 				return new UniqueNameDescriptor(childMetaclass, (childMetaclass == "Destructor" ? "~" : "") + parent.getName());
 			string given = TemplateValue(template, "$name");
@@ -251,10 +253,14 @@ namespace Elrevia.Together.ModelPerformers.Create
 
 		public bool IsCreatable(Entity parent, string childMetaclass, Entity template) { return CanCreate(parent, childMetaclass, template); }
 
+		/// <summary>Makes the element; it has the parameters its template gives (an indexer "int index" unless given) before it is written, as they tell it from its overloads.</summary>
 		public Entity PerformCreate(Entity parent, string childMetaclass, Entity template)
 		{
 			UniqueNameDescriptor d = Create(parent, childMetaclass, template, null, null);
 			Entity child = ModelAccess.getInstance().CreateEntity(parent, d.Metaclass, d.Name);
+			string parameters = TemplateValue(template, "Params");
+			if (!string.IsNullOrEmpty(parameters) || d.Metaclass == "Indexer")
+				child.m_properties["Params"] = string.IsNullOrEmpty(parameters) ? "int index" : parameters;
 			ModelAccess.getInstance().AfterCreate(parent, child);
 			return child;
 		}

@@ -2,6 +2,7 @@
 // UML model (Elrevia.Together.OpenAPI3.SCI.SciHelperAccess), and for its reading of a project's C#
 // sources into the model.
 using System.Collections;
+using System.Linq;
 using Elrevia.SCI;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 
@@ -40,7 +41,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			return found != null && found.Name == entity.getName() ? found : null;
 		}
 
-		/// <summary>The model element standing for a source element: same project, same dotted name below the project.</summary>
+		/// <summary>The model element standing for a source element: same project, same dotted name below the project, and of overloads the one with its parameters.</summary>
 		public Element FindModelNode(SciObject sciObject)
 		{
 			SciElement element = sciObject as SciElement;
@@ -51,10 +52,57 @@ namespace Elrevia.Together.OpenAPI3.SCI
 				if (project.getName() != element.Project.Name)
 					continue;
 				Element found = ModelAccess.getInstance().FindByName(project.getName() + "." + element.QualifiedName);
+				if (found is Entity && !(found is Reference) && found.getParent() != null)
+					foreach (Element overload in found.getParent().m_children)
+						if (overload.getName() == found.getName() && overload.getUniqueName().getMetaclass() == found.getUniqueName().getMetaclass() && Declares((Entity)overload, (com.tormera.openapi.sci.SciElement)element))
+							return overload;
 				if (found != null)
 					return found;
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// Whether the declaration is the one the element stands for among the overloads of its name:
+		/// a member that takes no parameters (a field, property or event), a type, or a method,
+		/// constructor or indexer whose parameters have the element's ("Params") modifiers and types,
+		/// as 002, 014 and 019 tell overloads apart (names, default values and spacing aside).
+		/// </summary>
+		internal static bool Declares(Entity entity, com.tormera.openapi.sci.SciElement source)
+		{
+			string written = source is com.tormera.openapi.sci.SciClass ? null : Parameters(source);
+			bool visualBasic = entity.Language == "vbnet";
+			return written == null || ParameterTypes(entity.m_properties["Params"] as string, visualBasic) == ParameterTypes(written, visualBasic);
+		}
+
+		/// <summary>The parameters of a method, constructor, indexer or delegate as written ("double factor, int n"); null for another element.</summary>
+		internal static string Parameters(com.tormera.openapi.sci.SciElement source)
+		{
+			com.tormera.openapi.sci.SciFunction function = source as com.tormera.openapi.sci.SciFunction;
+			if (function == null)
+				return null;
+			ArrayList parameters = new ArrayList();
+			string text = source.getContainingFile().getText();
+			for (java.util.Enumeration e = function.getParameterList().parameters(); e.hasMoreElements(); )
+			{
+				com.tormera.openapi.sci.SciTextPositions at = ((com.tormera.openapi.sci.SciParameter)e.nextElement()).getPositions();
+				parameters.Add(text.Substring(at.getStartOffset(), at.getEndOffset() - at.getStartOffset()));
+			}
+			return string.Join(", ", (string[])parameters.ToArray(typeof(string)));
+		}
+
+		/// <summary>The modifiers and types of parameters as written, spacing aside: "ref int,string" (VB.NET, in lower case: "byref integer,string()").</summary>
+		private static string ParameterTypes(string parameters, bool visualBasic)
+		{
+			ArrayList types = new ArrayList();
+			if (visualBasic)
+				foreach (Microsoft.CodeAnalysis.VisualBasic.Syntax.ParameterSyntax p in Microsoft.CodeAnalysis.VisualBasic.SyntaxFactory.ParseParameterList("(" + parameters + ")").Parameters)
+					types.Add((string.Join(" ", p.Modifiers.Select(m => m.Text).Where(m => m.ToLowerInvariant() == "byref" || m.ToLowerInvariant() == "paramarray"))
+						+ " " + (p.AsClause == null ? "" : p.AsClause.Type.ToString()) + p.Identifier.ArrayRankSpecifiers + p.Identifier.ArrayBounds).ToLowerInvariant());
+			else
+				foreach (Microsoft.CodeAnalysis.CSharp.Syntax.ParameterSyntax p in Microsoft.CodeAnalysis.CSharp.SyntaxFactory.ParseParameterList("(" + parameters + ")").Parameters)
+					types.Add(p.Modifiers + " " + p.Type);
+			return string.Join(",", types.Cast<string>().Select(t => System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(t.Trim(), @"\s+", " "), @" ?([^\w ]) ?", "$1")));
 		}
 	}
 
@@ -120,7 +168,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			string qualified = "";
 			foreach (string name in ns.getQualifiedName().Split(new char[] { '.' }, System.StringSplitOptions.RemoveEmptyEntries))
 			{
-				package = Child(package, "Package", name, kept, null, null);
+				package = Child(package, "Package", name, kept, null, null, null);
 				qualified += (qualified.Length == 0 ? "" : ".") + name;
 				package.m_properties["$qualified_name"] = qualified;
 			}
@@ -172,7 +220,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			if (positions == null)
 				return parent;
 			string file = source.getContainingFile().getQualifiedName(), offset = positions.getStartOffset().ToString();
-			Entity entity = Child(parent, metaclass, source.getName(), kept, file, offset);
+			Entity entity = Child(parent, metaclass, source.getName(), kept, file, offset, source);
 			entity.m_properties["$isSourceCode"] = bool.TrueString;
 			entity.m_properties["$file"] = file;
 			entity.m_properties["$offset"] = offset;
@@ -329,22 +377,24 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		}
 
 		/// <summary>
-		/// The child of that kind and name; else one of that kind this reading has not given yet that
-		/// stood at the same place of the same file and whose declaration the sources no longer hold
-		/// (renamed there), under the new name; else a new one.
+		/// The child of that kind and name that stands for the declaration (of overloads, the one with
+		/// its parameters, see SciHelper.Declares); else one of that kind this reading has not given yet
+		/// that stood in the same file under the same name (its parameters changed there) or at the same
+		/// place (renamed there) and whose declaration the sources no longer hold, under the new name;
+		/// else a new one.
 		/// </summary>
-		internal static Entity Child(Entity parent, string metaclass, string name, Hashtable kept, string file, string offset)
+		internal static Entity Child(Entity parent, string metaclass, string name, Hashtable kept, string file, string offset, com.tormera.openapi.sci.SciElement source)
 		{
 			Entity found = null;
 			foreach (Element child in parent.m_children)
 				if (child is Entity && child.getUniqueName().getMetaclass() == metaclass)
 				{
-					if (child.getName() == name)
+					if (child.getName() == name && (source == null || SciHelper.Declares((Entity)child, source)))
 					{
 						found = (Entity)child;
 						break;
 					}
-					if (found == null && file != null && !kept.ContainsKey(child) && file.Equals(child.m_properties["$file"]) && offset.Equals(child.m_properties["$offset"])
+					if (found == null && file != null && !kept.ContainsKey(child) && file.Equals(child.m_properties["$file"]) && (child.getName() == name || offset.Equals(child.m_properties["$offset"]))
 						&& SciHelperAccess.SciHelper.FindSciElement((Entity)child) == null)
 						found = (Entity)child;
 				}

@@ -404,7 +404,8 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		/// <summary>
 		/// The source element a model element below a project stands for: the class, namespace or
 		/// class member with the same dotted name below the project (a member's own name may hold dots,
-		/// as an explicit implementation's does); null for a project itself.
+		/// as an explicit implementation's does; of overloads, the one with the element's parameters,
+		/// see Declares); null for a project itself.
 		/// </summary>
 		public SciElement FindSciElement(Entity entity)
 		{
@@ -423,7 +424,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 				for (java.util.Enumeration e = owner.members(); e.hasMoreElements() && found == null; )
 				{
 					com.tormera.openapi.sci.SciElement m = (com.tormera.openapi.sci.SciElement)e.nextElement();
-					if (m.getName() == name.Substring(dot + 1))
+					if (m.getName() == name.Substring(dot + 1) && Declares(entity, m))
 						found = m;
 				}
 			return found as SciElement;
