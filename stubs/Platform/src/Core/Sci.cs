@@ -82,11 +82,10 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			if (function == null)
 				return null;
 			ArrayList parameters = new ArrayList();
-			string text = source.getContainingFile().getText();
 			for (java.util.Enumeration e = function.getParameterList().parameters(); e.hasMoreElements(); )
 			{
 				com.tormera.openapi.sci.SciTextPositions at = ((com.tormera.openapi.sci.SciParameter)e.nextElement()).getPositions();
-				parameters.Add(text.Substring(at.getStartOffset(), at.getEndOffset() - at.getStartOffset()));
+				parameters.Add(source.getContainingFile().getText().Substring(at.getStartOffset(), at.getEndOffset() - at.getStartOffset()));
 			}
 			return string.Join(", ", (string[])parameters.ToArray(typeof(string)));
 		}
