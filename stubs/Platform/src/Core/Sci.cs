@@ -54,7 +54,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 				Element found = ModelAccess.getInstance().FindByName(project.getName() + "." + element.QualifiedName);
 				if (found is Entity && !(found is Reference) && found.getParent() != null)
 					foreach (Element overload in found.getParent().m_children)
-						if (overload.getName() == found.getName() && overload.getUniqueName().getMetaclass() == found.getUniqueName().getMetaclass() && Declares((Entity)overload, (com.tormera.openapi.sci.SciElement)element))
+						if (overload.getName() == found.getName() && overload.getUniqueName().getMetaclass() == found.getUniqueName().getMetaclass() && Declares((Entity)overload, element as com.tormera.openapi.sci.SciElement))
 							return overload;
 				if (found != null)
 					return found;
@@ -64,8 +64,8 @@ namespace Elrevia.Together.OpenAPI3.SCI
 
 		/// <summary>
 		/// Whether the declaration is the one the element stands for among the overloads of its name:
-		/// a member that takes no parameters (a field, property or event), a type, or a method,
-		/// constructor or indexer whose parameters have the element's ("Params") modifiers and types,
+		/// a type, a field, property or event, or a method, constructor or indexer whose parameters
+		/// have the element's ("Params") modifiers and types,
 		/// as 002, 014 and 019 tell overloads apart (names, default values and spacing aside).
 		/// </summary>
 		internal static bool Declares(Entity entity, com.tormera.openapi.sci.SciElement source)
