@@ -217,11 +217,14 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		}
 	}
 
-	public partial class Entity : Element
+	public partial class Entity : Element, IComparable
 	{
 		internal readonly ArrayList m_children = new ArrayList();
 
 		internal Entity(string metaclass, int id, string name) : base(metaclass, id, name) { }
+
+		/// <summary>Entities compare in their natural order: by name.</summary>
+		public int CompareTo(object other) { return string.CompareOrdinal(getName(), ((Entity)other).getName()); }
 
 		/// <summary>An element of the sources deleted in the model leaves them: its declaration, or, for an inheritance link of the sources, the base it names.</summary>
 		public override void delete()
