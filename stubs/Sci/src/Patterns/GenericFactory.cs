@@ -282,10 +282,12 @@ namespace com.tormera.openapi.sci.model
 			return null;
 		}
 
-		/// <summary>The text as the body of a method of its own.</summary>
+		/// <summary>The text as the body of a method of its own: a block (the text a code block gives) as it is, else statements put in braces.</summary>
 		public Elrevia.SCI.SciCodeBlock NewCodeBlock(string text)
 		{
-			SciOperationImpl holder = NewMember("void SciTextBlock()" + System.Environment.NewLine + "{" + System.Environment.NewLine + text + System.Environment.NewLine + "}", null) as SciOperationImpl;
+			Microsoft.CodeAnalysis.SyntaxNode statement = Microsoft.CodeAnalysis.CSharp.SyntaxFactory.ParseStatement(text);
+			bool block = statement is Microsoft.CodeAnalysis.CSharp.Syntax.BlockSyntax && !statement.ContainsDiagnostics;
+			SciOperationImpl holder = NewMember("void SciTextBlock()" + System.Environment.NewLine + (block ? text : "{" + System.Environment.NewLine + text + System.Environment.NewLine + "}"), null) as SciOperationImpl;
 			return holder == null ? null : holder.getCodeBlock() as Elrevia.SCI.SciCodeBlock;
 		}
 
