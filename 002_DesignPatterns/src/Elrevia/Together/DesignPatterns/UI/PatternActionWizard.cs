@@ -43,6 +43,10 @@ namespace Elrevia.Together.DesignPatterns.UI
 			if (pattern != null && pattern.Prepare())
 			{
 				pattern.GetProperties()["$container"] = entity.getUniqueName().getID();
+				// As the pattern wizard does: what is made is shown on the class diagram that holds the pattern.
+				Entity diagram = PatternHelper.FindDiagramForElement(context.Subject, true);
+				if (diagram != null && "Class Diagram".Equals(diagram.getUniqueName().getMetaclass()))
+					pattern.GetProperties()["$class_diagram"] = diagram.getUniqueName().getID();
 				Control ui = pattern.GetProperties()["$ui"] as Control;
 				if (ui != null)
 				{
