@@ -27,6 +27,7 @@ namespace Elrevia.Together.Tests.Patterns
 			+ "    public class Dial : IGauge\n    {\n        public void Show() { }\n    }\n}\n";
 
 		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "Templets" + Guid.NewGuid().ToString("N"));
+		private readonly Entity m_project;
 		private readonly ReferenceCollection m_board;
 		private string m_templet, m_upid;
 
@@ -35,7 +36,7 @@ namespace Elrevia.Together.Tests.Patterns
 			Directory.CreateDirectory(m_folder);
 			File.WriteAllText(Path.Combine(m_folder, "Weather.cs"), Weather);
 			HostSession.Start();
-			Entity project = HostSession.OpenProject(m_folder);
+			m_project = HostSession.OpenProject(m_folder);
 			m_board = Find("Weather").createChildReferenceCollection("Class Diagram", null);
 			m_board.setPropertyValue("$name", "Board");
 			foreach (string name in new[] { "Sensor", "Panel", "IGauge", "Dial" })
@@ -55,7 +56,7 @@ namespace Elrevia.Together.Tests.Patterns
 
 		private Entity Find(string path)
 		{
-			return (Entity)ModelAccess.getInstance().FindByName(((Entity)ModelAccess.getInstance().Projects[0]).getName() + "." + path);
+			return (Entity)ModelAccess.getInstance().FindByName(m_project.getName() + "." + path);
 		}
 
 		private string Source(string file)
@@ -75,7 +76,7 @@ namespace Elrevia.Together.Tests.Patterns
 		private ActionContext Refused(string actionId, string path)
 		{
 			ReferenceCollection diagram;
-			Element subject = HostSession.Subject(((Entity)ModelAccess.getInstance().Projects[0]).getName() + "." + path, out diagram);
+			Element subject = HostSession.Subject(m_project.getName() + "." + path, out diagram);
 			Assert.Same(m_board, diagram);
 			IAction action = ActionsAccess.ActionRegistry.GetAction(actionId);
 			ActionContext context = HostSession.Context(action, subject, diagram, null);
