@@ -796,6 +796,7 @@ namespace com.tormera.openapi.sci.model
 		/// <summary>The type is named as the class's namespace sees it: plainly where its namespace holds the class's, else by its qualified name.</summary>
 		void Elrevia.SCI.SciClass.Inherit(Elrevia.SCI.SciClass type, bool inherits)
 		{
+			if (project.isVisualBasic()) { inheritVisualBasic((SciElementImpl)type, inherits); return; }
 			TypeDeclarationSyntax d = syntax() as TypeDeclarationSyntax;
 			ISymbol baseSymbol = ((SciElementImpl)type).symbol;
 			if (d == null)
