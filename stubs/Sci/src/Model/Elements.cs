@@ -430,7 +430,8 @@ namespace com.tormera.openapi.sci.model
 		public virtual SciParameterList getParameterList()
 		{
 			IMethodSymbol invoke = type.DelegateInvokeMethod;
-			return new SciParameterListImpl(this, elementsOf(invoke == null ? Enumerable.Empty<ISymbol>() : invoke.Parameters.Cast<ISymbol>()));
+			// VB.NET declares a delegate's parameters as implicitly declared ones of its Invoke
+			return new SciParameterListImpl(this, invoke != null && project.isVisualBasic() ? invoke.Parameters.Select(p => project.element(p)).ToList() : elementsOf(invoke == null ? Enumerable.Empty<ISymbol>() : invoke.Parameters.Cast<ISymbol>()));
 		}
 
 		public virtual SciType getReturnType()
