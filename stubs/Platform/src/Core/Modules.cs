@@ -48,12 +48,14 @@ namespace Elrevia.Together.Core
 	{
 		private readonly ArrayList m_modules = new ArrayList();
 
-		/// <summary>The platform's own model performers come first: in C#, a type's constructor and destructor and the inheritance drawn between types.</summary>
+		/// <summary>The platform's own model performers come first: in C#, a type's constructor and destructor and the inheritance drawn between types; in VB.NET that inheritance.</summary>
 		public ModuleManagerImpl()
 		{
 			ModelExtensionProvider provider = new ModelExtensionProvider();
 			foreach (string metaclass in new string[] { "Constructor", "Destructor", "Generalization Link", "Implementation Link" })
 				provider.addPerformer(new object[] { PerformerCategory.CREATE, metaclass, null, null, null, "csharp", new Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer(metaclass) });
+			foreach (string metaclass in new string[] { "Generalization Link", "Implementation Link" })
+				provider.addPerformer(new object[] { PerformerCategory.CREATE, metaclass, null, null, null, "vbnet", new Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer(metaclass) });
 			BaseModule module = new BaseModule("Module.ModelPerformers");
 			module.registerExtensionProvider("Module.ExtType.Model", provider);
 			Load(module);
