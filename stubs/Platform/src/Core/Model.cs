@@ -389,10 +389,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			return e;
 		}
 
-		/// <summary>In C#, a generalization from a class or struct to an interface is made as the implementation it is.</summary>
+		/// <summary>In C# and VB.NET, a generalization from a class or struct to an interface is made as the implementation it is.</summary>
 		public Link CreateLink(string metaclass, Entity source, Entity destination)
 		{
-			if (metaclass == "Generalization Link" && source.Language == "csharp" && (source.getUniqueName_Metaclass() == "Class" || source.getUniqueName_Metaclass() == "Struct") && destination.getUniqueName_Metaclass() == "Interface")
+			if (metaclass == "Generalization Link" && (source.Language == "csharp" || source.Language == "vbnet") && (source.getUniqueName_Metaclass() == "Class" || source.getUniqueName_Metaclass() == "Struct") && destination.getUniqueName_Metaclass() == "Interface")
 				metaclass = "Implementation Link";
 			Link link = new Link(metaclass, NewId(), metaclass, source, destination);
 			Register(link);
