@@ -298,7 +298,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		/// links to the interfaces it implements, where those are in the model; links read from the
 		/// sources before that the sources no longer give go.
 		/// </summary>
-		private static void ReadLinks(Entity entity, com.tormera.openapi.sci.SciClass c, Hashtable classes)
+		internal static void ReadLinks(Entity entity, com.tormera.openapi.sci.SciClass c, Hashtable classes)
 		{
 			ArrayList wanted = new ArrayList();
 			com.tormera.openapi.sci.SciInheritanceList[] lists = { c.getExtendsList(), c.getImplementsList() };
