@@ -187,11 +187,11 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		/// What the project's code (002, 016, 019, 023) reads of a declaration: "True" for each modifier
 		/// flag it has (none where it has not); of a type, its namespace ("" for the global one) and the
 		/// bases it extends and the interfaces it implements as written ("A, B"; none where it names
-		/// none); of a member, its type (an operation's return type) as written, of a property or indexer
+		/// none); of a member, its type (an operation's return type, a VB.NET delegate's too) as written, of a property or indexer
 		/// whether it has a getter and a setter ("True"/"False"), of a method, indexer or delegate its
 		/// parameters as written ("double factor, int n") and each one's name and type
 		/// (Parameters[N].$name, Parameters[N].TypeName, $Parameters[N].$shortType), of a VB.NET Sub
-		/// that it is one ($issubroutine), of a field its initial value.
+		/// or Delegate Sub that it is one ($issubroutine), of a field its initial value.
 		/// </summary>
 		private static void Details(Entity entity, string metaclass, com.tormera.openapi.sci.SciElement source)
 		{
@@ -210,7 +210,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			}
 			com.tormera.openapi.sci.SciType typeName = source is com.tormera.openapi.sci.SciVariable ? ((com.tormera.openapi.sci.SciVariable)source).getType()
 				: source is com.tormera.openapi.sci.SciCompoundMember ? ((com.tormera.openapi.sci.SciCompoundMember)source).getType()
-				: metaclass == "Operation" ? ((com.tormera.openapi.sci.SciFunction)source).getReturnType() : null;
+				: metaclass == "Operation" || (metaclass == "Delegate" && entity.Language == "vbnet") ? ((com.tormera.openapi.sci.SciFunction)source).getReturnType() : null;
 			Put(entity, "TypeName", metaclass == "EnumValue" || typeName == null ? null : typeName.getText());
 			com.tormera.openapi.sci.SciExpression initial = source is com.tormera.openapi.sci.SciVariable ? ((com.tormera.openapi.sci.SciVariable)source).getInitialValue() : null;
 			Put(entity, "InitialValue", metaclass == "Attribute" && initial != null ? initial.getText() : null);
@@ -235,7 +235,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 				parameters.Add(text.Substring(at.getStartOffset(), at.getEndOffset() - at.getStartOffset()));
 			}
 			Put(entity, "Params", function == null ? null : string.Join(", ", (string[])parameters.ToArray(typeof(string))));
-			Put(entity, "$issubroutine", metaclass == "Operation" && entity.Language == "vbnet" && ((com.tormera.openapi.sci.SciFunction)source).getReturnType().isVoid() ? bool.TrueString : null);
+			Put(entity, "$issubroutine", (metaclass == "Operation" || metaclass == "Delegate") && entity.Language == "vbnet" && ((com.tormera.openapi.sci.SciFunction)source).getReturnType().isVoid() ? bool.TrueString : null);
 		}
 
 		/// <summary>The bases of the list that the declaration names, as written, joined by ", "; null for none.</summary>

@@ -1,8 +1,9 @@
 // Stands in for the platform's source-code model of VB.NET projects: a project's .vb files read by
 // Roslyn (Microsoft.CodeAnalysis.VisualBasic) into the same model as C# sources, and the modifiers of
 // a member's declaration (Overloads, ReadOnly, WriteOnly, Default, WithEvents) read from its source
-// and written into its source file; VB.NET code made from text (the code factory of "vbnet"), and a
-// declaration renamed, removed and given its type, parameters and visibility in its source file.
+// and written into its source file; VB.NET code made from text (the code factory of "vbnet"), a
+// declaration renamed (a type wherever the sources name it), removed and given its type, parameters
+// and visibility in its source file, and a type's bases written into its Inherits and Implements.
 namespace com.tormera.openapi.sci
 {
 	using System.IO;
@@ -309,7 +310,7 @@ namespace com.tormera.openapi.sci.model
 			return null;
 		}
 
-		/// <summary>A VB.NET declaration renamed where it is declared (each part of a Partial type).</summary>
+		/// <summary>A VB.NET declaration renamed where it is declared (each part of a Partial type), a type also wherever the project's sources name it.</summary>
 		internal void renameVisualBasic(string name)
 		{
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
@@ -319,7 +320,21 @@ namespace com.tormera.openapi.sci.model
 				if (token != null)
 					changes.Add(new SciSourceWriter.Change(token.Value.SyntaxTree.FilePath, token.Value.Span, name));
 			}
+			changes.AddRange(visualBasicTypeNames(name));
 			SciSourceWriter.Write(project, changes);
+		}
+
+		/// <summary>
+		/// A type's name where the project's VB.NET sources name it (As clauses, New, Inherits and
+		/// Implements, qualified names and type arguments; in any case, as VB.NET reads names), so the
+		/// project still compiles; an Imports alias keeps its own name.
+		/// </summary>
+		private IEnumerable<SciSourceWriter.Change> visualBasicTypeNames(string name)
+		{
+			foreach (SyntaxTree tree in symbol is INamedTypeSymbol ? project.compilation.SyntaxTrees : Enumerable.Empty<SyntaxTree>())
+				foreach (SimpleNameSyntax n in tree.GetRoot().DescendantNodes().OfType<SimpleNameSyntax>())
+					if (CaseInsensitiveComparison.Equals(n.Identifier.ValueText, symbol.Name) && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition))
+						yield return new SciSourceWriter.Change(tree.FilePath, n.Identifier.Span, name);
 		}
 
 		/// <summary>A VB.NET declaration taken out of its file, with its block; a field alone in its declaration takes the declaration with it, one among others only its name.</summary>
@@ -407,6 +422,60 @@ namespace com.tormera.openapi.sci.model
 			}
 			if (changes.Count > 0)
 				SciSourceWriter.Write(project, changes);
+		}
+	}
+
+	public partial class SciClassImpl
+	{
+		/// <summary>
+		/// The base taken into or out of a VB.NET type's declaration: a class's base class and an
+		/// interface's base interfaces stand in its Inherits statement, the interfaces a class or
+		/// structure implements in its Implements statement. A base is added to the statement there is,
+		/// else on a statement of its own after the type's statement (an Implements after the Inherits),
+		/// named as the type's namespace sees it; one taken out takes its statement with it when it is
+		/// the only type the statement names.
+		/// </summary>
+		internal void inheritVisualBasic(SciElementImpl type, bool inherits)
+		{
+			TypeBlockSyntax block = syntax() == null ? null : syntax().Parent as TypeBlockSyntax;
+			INamedTypeSymbol baseSymbol = type.symbol as INamedTypeSymbol;
+			if (block == null || baseSymbol == null)
+				return;
+			string path = block.SyntaxTree.FilePath;
+			bool implements = baseSymbol.TypeKind == TypeKind.Interface && ((INamedTypeSymbol)symbol).TypeKind != TypeKind.Interface;
+			List<SyntaxNode> statements = implements ? block.Implements.Cast<SyntaxNode>().ToList() : block.Inherits.Cast<SyntaxNode>().ToList();
+			if (inherits)
+			{
+				string ns = symbol.ContainingNamespace.ToDisplayString() + ".", baseNs = baseSymbol.ContainingNamespace.ToDisplayString() + ".";
+				string name = baseSymbol.ContainingNamespace.IsGlobalNamespace || ns.StartsWith(baseNs) ? baseSymbol.Name : baseSymbol.ToDisplayString();
+				SyntaxNode before = statements.Count > 0 ? statements.Last() : (SyntaxNode)block.Inherits.LastOrDefault() ?? block.BlockStatement;
+				string text = statements.Count > 0 ? ", " + name : System.Environment.NewLine + block.EndBlockStatement.GetLeadingTrivia().ToString() + "    " + (implements ? "Implements " : "Inherits ") + name;
+				SciSourceWriter.Write(project, new[] { new SciSourceWriter.Change(path, new TextSpan(before.Span.End, 0), text) });
+				return;
+			}
+			foreach (SyntaxNode statement in statements)
+			{
+				SeparatedSyntaxList<TypeSyntax> types = statement is InheritsStatementSyntax ? ((InheritsStatementSyntax)statement).Types : ((ImplementsStatementSyntax)statement).Types;
+				int i = types.IndexOf(t => baseSymbol.Equals(project.semantic(block.SyntaxTree).GetTypeInfo(t).Type));
+				if (i < 0)
+					continue;
+				TextSpan span = types.Count == 1 ? statement.FullSpan : i == 0 ? TextSpan.FromBounds(types[0].SpanStart, types[1].SpanStart) : TextSpan.FromBounds(types[i - 1].Span.End, types[i].Span.End);
+				SciSourceWriter.Write(project, new[] { new SciSourceWriter.Change(path, span, "") });
+				return;
+			}
+		}
+	}
+
+	public partial class SciParameterImpl
+	{
+		/// <summary>A VB.NET delegate's parameter, to which Roslyn gives no declaring syntax, stands where the delegate's statement declares it.</summary>
+		public override SciTextPositions getPositions()
+		{
+			Location at = symbol.Locations.FirstOrDefault();
+			if (syntax() != null || !project.isVisualBasic() || at == null || !at.IsInSource)
+				return base.getPositions();
+			SyntaxNode name = at.SourceTree.GetRoot().FindNode(at.SourceSpan);
+			return new SciTextPositionsImpl((name.FirstAncestorOrSelf<ParameterSyntax>() ?? name).GetLocation());
 		}
 	}
 }
