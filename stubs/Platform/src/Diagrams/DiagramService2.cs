@@ -262,6 +262,8 @@ namespace Elrevia.Together.InternalAPI.Diagram
       ((DiagramElement)element).movableStatus = status;
       if (status == 2 && element is IDiagramNode && ((DiagramElement)element).container == root && !unplaced.Contains(element))
         unplaced.Add(element);
+      else if (status == 0 && element is IDiagramNode && !unsized.Contains(element) && Unsized(element.getReferenceProperty("bounds")))
+        unsized.Add(element);
       IDiagramLink link = element as IDiagramLink;
       if (link == null || link.LinkShape == null)
         return;
@@ -279,10 +281,24 @@ namespace Elrevia.Together.InternalAPI.Diagram
     /// A node the update has added with all its parts has laid itself out at its real size: each
     /// one that came without a place is then put apart from the others, before the first link is
     /// laid between nodes or when the update is done. A diagram that has a layout of its own is
-    /// laid out by it instead.
+    /// laid out by it instead. One whose stored bounds give a place but no size (a node dropped
+    /// in a node) gets its real size stored the same way.
     /// </summary>
     internal void placeUnplaced()
     {
+      while (unsized.Count > 0)
+      {
+        IDiagramNode node = (IDiagramNode)unsized[0];
+        unsized.RemoveAt(0);
+        INodeShape shape = node.Shape as INodeShape;
+        string[] bounds = (node.getReferenceProperty("bounds") ?? "").Split(',');
+        if (elements[node.EntityId] == node && shape != null && bounds.Length == 4)
+        {
+          Size size = shape.Size.IsEmpty ? shape.getPreferredSize() : shape.Size;
+          shape.Size = size;
+          node.setReferenceProperty("bounds", bounds[0] + "," + bounds[1] + "," + size.Width + "," + size.Height);
+        }
+      }
       if (unplaced.Count == 0)
         return;
       bool laidOut = DiagramManager.LayoutFactory(this) != null;
@@ -323,6 +339,15 @@ namespace Elrevia.Together.InternalAPI.Diagram
           node.setReferenceProperty("bounds", x + "," + y + "," + size.Width + "," + size.Height);
           return;
         }
+    }
+
+    private ArrayList unsized = new ArrayList();
+
+    /// <summary>Stored bounds that give a place but an empty size.</summary>
+    private static bool Unsized(string bounds)
+    {
+      string[] parts = bounds == null ? new string[0] : bounds.Split(',');
+      return parts.Length == 4 && parts[2].Trim() == "0" && parts[3].Trim() == "0";
     }
 
     internal bool connecting;
@@ -386,6 +411,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
     {
       ((DiagramElement)element).movableStatus = -1;
       unplaced.Remove(element);
+      unsized.Remove(element);
     }
 
     /// <summary>

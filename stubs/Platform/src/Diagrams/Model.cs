@@ -510,18 +510,30 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       return diagram;
     }
 
-    /// <summary>The metaclass without spaces followed by the first number no sibling uses.</summary>
+    /// <summary>
+    /// The metaclass without spaces followed by the first number that no element uses among the
+    /// children of the parent and of the elements it lies in up to its package (or project), nor
+    /// among the elements the diagram it lies in shows.
+    /// </summary>
     internal string newName(Entity parent, string metaclass)
     {
-      string stem = metaclass.Replace(" ", "");
-      for (int n = 1; ; n++)
+      ArrayList used = new ArrayList();
+      for (Entity e = parent; e != null; e = e.getParent())
       {
-        bool used = false;
-        foreach (Element child in parent.m_children)
-          used |= child.getName() == stem + n;
-        if (!used)
-          return stem + n;
+        foreach (Element child in e.m_children)
+          used.Add(child.getName());
+        if (e is ReferenceCollection)
+          foreach (Reference r in ((ReferenceCollection)e).AllReferences)
+            if (!r.isDeleted())
+              used.Add(r.getEntity().getName());
+        if (e.getUniqueName().getMetaclass() == "Package" || e.getUniqueName().getMetaclass() == "Project")
+          break;
       }
+      string stem = metaclass.Replace(" ", "");
+      int n = 1;
+      while (used.Contains(stem + n))
+        n++;
+      return stem + n;
     }
 
     /// <summary>

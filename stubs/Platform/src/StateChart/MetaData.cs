@@ -52,14 +52,25 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
   public partial class ModelExtensionProvider
   {
     /// <summary>
-    /// Keeps the metadata; a link kind also gets a create performer, so that creating a link of
-    /// that kind asks the rules of its source where no module's performer for it does.
+    /// Keeps the metadata; a link kind, and a kind that node metadata names as an outgoing link,
+    /// also gets a create performer, so that creating a link of that kind asks the rules of its
+    /// source where no module's performer for it does.
     /// </summary>
     public void addMetaData(MetaData data)
     {
-      MetaDataRegistry.Add(data);
+      ArrayList links = new ArrayList();
       if (data is LinkMetaData)
-        addPerformer(new object[] { PerformerCategory.CREATE, data.Metaclass, null, null, null, null, new Elrevia.Together.ModelBasics.DesignPerformers.MetaDataLinkCreatePerformer() });
+        links.Add(data.Metaclass);
+      else if (data is NodeMetaData)
+        foreach (string link in data.m_outgoing.Keys)
+          if (!MetaDataRegistry.IsLink(link))
+            links.Add(link);
+      MetaDataRegistry.Add(data);
+      foreach (string link in links)
+      {
+        MetaDataRegistry.MarkLink(link);
+        addPerformer(new object[] { PerformerCategory.CREATE, link, null, null, null, null, new Elrevia.Together.ModelBasics.DesignPerformers.MetaDataLinkCreatePerformer() });
+      }
     }
 
     /// <summary>A performer for a kind and its parent's kind; a property performer for a property and the element's kind.</summary>
@@ -95,12 +106,13 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
         foreach (string link in data.m_selfLinks)
           if (!merged.m_selfLinks.Contains(link))
             merged.m_selfLinks.Add(link);
-        if (data is LinkMetaData)
-          s_links[data.Metaclass] = true;
       }
     }
 
     private static readonly Hashtable s_links = new Hashtable();
+
+    /// <summary>The kind is a link whose ends the metadata of its source rules.</summary>
+    public static void MarkLink(string metaclass) { lock (s_data) s_links[metaclass] = true; }
 
     public static MetaData Get(string metaclass) { lock (s_data) return (MetaData)s_data[metaclass]; }
 
