@@ -237,13 +237,65 @@ namespace Elrevia.Together.InternalAPI.UI.Choosers
     public string HelpKeyword { get; set; }
   }
 
+  /// <summary>
+  /// A chooser over the model's classes, listed under the project or package that holds them as
+  /// the operation chooser lists operations under their class; the element given is selected.
+  /// </summary>
   public partial class ClassChooser : ElementChooser
   {
-    public ClassChooser(Element element, string title, string helpKeyword)
+    private static readonly string[] s_kinds = { "Class", "Interface", "Struct" };
+
+    public ClassChooser(Element element, string title, string helpKeyword) : base(new ElementTreeView(new ClassTreeModel()))
     {
       Text = title;
       HelpKeyword = helpKeyword;
-      SelectedElement = element;
+      ModelTree.SortType = Elrevia.Together.OpenAPI3.ModelView.ModelViewSortType.MODEL_SORT_ON;
+      if (element != null)
+        ModelTree.Selection.SetSelection(element.getUniqueName().getID());
+    }
+
+    protected override bool CanSelectElement(Element element)
+    {
+      Entity entity = Elrevia.Together.OpenAPI3.Model.Utils.ModelSearchHelper.GetEntity(element);
+      return entity != null && Array.IndexOf(s_kinds, entity.getUniqueName().getMetaclass()) >= 0;
+    }
+
+    /// <summary>The projects and packages that hold classes, each holding its classes.</summary>
+    private class ClassTreeModel : ElementTreeModel
+    {
+      public ClassTreeModel()
+      {
+        foreach (Entity project in ModelAccess.getInstance().Projects)
+          AddHolders(project);
+      }
+
+      private void AddHolders(Entity holder)
+      {
+        bool holds = false;
+        foreach (Element child in holder.getChildEntities())
+        {
+          holds |= IsClass(child);
+          if (child.getUniqueName().getMetaclass() == "Package")
+            AddHolders((Entity)child);
+        }
+        if (holds)
+          AddRoot(holder.getUniqueName().getID());
+      }
+
+      private static bool IsClass(Element element)
+      {
+        return !element.isDeleted() && Array.IndexOf(s_kinds, element.getUniqueName().getMetaclass()) >= 0;
+      }
+
+      public override bool IsElementVisible(Element element)
+      {
+        return base.IsElementVisible(element) && IsClass(element);
+      }
+
+      public override string GetNodeText(IModelTreeNode node)
+      {
+        return node.ModelElement.getPropertyValue("$qualified_name") ?? base.GetNodeText(node);
+      }
     }
   }
 

@@ -121,7 +121,8 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
     /// <summary>
     /// A kind whose parent kind has metadata may be created only where that metadata lists it;
     /// a link kind with metadata only from a source whose metadata lists the destination's kind
-    /// for it, or to the source itself where a self link is allowed.
+    /// for it (or a module registers a create performer for it between those kinds of ends), or
+    /// to the source itself where a self link is allowed.
     /// </summary>
     public static bool Allows(Entity parent, string metaclass, Entity template)
     {
@@ -139,10 +140,21 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
           return targets != null || data.m_selfLinks.Contains(metaclass);
         if (destination == source)
           return data.m_selfLinks.Contains(metaclass);
-        return targets != null && targets.Contains(destination.getUniqueName().getMetaclass());
+        return (targets != null && targets.Contains(destination.getUniqueName().getMetaclass())) || RegisteredForEnds(parent, metaclass, source, destination);
       }
       MetaData parentData = parent == null ? null : Get(parent.getUniqueName().getMetaclass());
       return parentData == null || Get(metaclass) == null || parentData.m_children.Contains(metaclass);
+    }
+
+    /// <summary>Whether a module registers a create performer for the link kind between exactly these kinds of ends.</summary>
+    private static bool RegisteredForEnds(Entity parent, string metaclass, Entity source, Entity destination)
+    {
+      string parentKind = parent == null ? null : parent.getUniqueName().getMetaclass();
+      IList any = PerformerRegistry.FindAll(PerformerCategory.CREATE, metaclass, parentKind, null, null);
+      foreach (object performer in PerformerRegistry.FindAll(PerformerCategory.CREATE, metaclass, parentKind, source.getUniqueName().getMetaclass(), destination.getUniqueName().getMetaclass()))
+        if (!any.Contains(performer))
+          return true;
+      return false;
     }
   }
 }
