@@ -185,7 +185,10 @@ namespace Elrevia.Stubs.DTE
 		private readonly Dte m_dte;
 		internal readonly DteProjectItems Items;
 
-		/// <summary>A folder with a .vbproj file is a VB.NET project; any other folder a C# one; no folder is refused.</summary>
+		/// <summary>
+		/// A folder with a .vbproj file is a VB.NET project; any other folder a C# one, whose project
+		/// file is the folder's .csproj (by the folder's name where it has none); no folder is refused.
+		/// </summary>
 		internal DteProject(Dte dte, string folder)
 		{
 			if (!Directory.Exists(folder))
@@ -194,8 +197,10 @@ namespace Elrevia.Stubs.DTE
 			Folder = folder;
 			Name = Path.GetFileName(folder.TrimEnd(Path.DirectorySeparatorChar));
 			string[] vbProjects = Directory.GetFiles(folder, "*.vbproj");
+			string[] csProjects = Directory.GetFiles(folder, "*.csproj");
 			Array.Sort(vbProjects, StringComparer.Ordinal);
-			FullName = vbProjects.Length > 0 ? vbProjects[0] : Path.Combine(Folder, Name + ".csproj");
+			Array.Sort(csProjects, StringComparer.Ordinal);
+			FullName = vbProjects.Length > 0 ? vbProjects[0] : csProjects.Length > 0 ? csProjects[0] : Path.Combine(Folder, Name + ".csproj");
 			Items = new DteProjectItems(dte, this, null, folder);
 		}
 

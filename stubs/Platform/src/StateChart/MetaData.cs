@@ -52,9 +52,10 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
   public partial class ModelExtensionProvider
   {
     /// <summary>
-    /// Keeps the metadata; a link kind, and a kind that node metadata names as an outgoing link,
-    /// also gets a create performer, so that creating a link of that kind asks the rules of its
-    /// source where no module's performer for it does.
+    /// Keeps the metadata; a link kind, and a kind that node metadata names as an outgoing link
+    /// to notes only (a note link, which no link metadata declares), also gets a create performer,
+    /// so that creating a link of that kind asks the rules of its source where no module's
+    /// performer for it does.
     /// </summary>
     public void addMetaData(MetaData data)
     {
@@ -62,9 +63,9 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
       if (data is LinkMetaData)
         links.Add(data.Metaclass);
       else if (data is NodeMetaData)
-        foreach (string link in data.m_outgoing.Keys)
-          if (!MetaDataRegistry.IsLink(link))
-            links.Add(link);
+        foreach (DictionaryEntry link in data.m_outgoing)
+          if (!MetaDataRegistry.IsLink((string)link.Key) && ((ArrayList)link.Value).Count == 1 && (string)((ArrayList)link.Value)[0] == "Note")
+            links.Add(link.Key);
       MetaDataRegistry.Add(data);
       foreach (string link in links)
       {
@@ -121,8 +122,7 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
     /// <summary>
     /// A kind whose parent kind has metadata may be created only where that metadata lists it;
     /// a link kind with metadata only from a source whose metadata lists the destination's kind
-    /// for it (or a module registers a create performer for it between those kinds of ends), or
-    /// to the source itself where a self link is allowed.
+    /// for it, or to the source itself where a self link is allowed.
     /// </summary>
     public static bool Allows(Entity parent, string metaclass, Entity template)
     {
@@ -140,21 +140,10 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
           return targets != null || data.m_selfLinks.Contains(metaclass);
         if (destination == source)
           return data.m_selfLinks.Contains(metaclass);
-        return (targets != null && targets.Contains(destination.getUniqueName().getMetaclass())) || RegisteredForEnds(parent, metaclass, source, destination);
+        return targets != null && targets.Contains(destination.getUniqueName().getMetaclass());
       }
       MetaData parentData = parent == null ? null : Get(parent.getUniqueName().getMetaclass());
       return parentData == null || Get(metaclass) == null || parentData.m_children.Contains(metaclass);
-    }
-
-    /// <summary>Whether a module registers a create performer for the link kind between exactly these kinds of ends.</summary>
-    private static bool RegisteredForEnds(Entity parent, string metaclass, Entity source, Entity destination)
-    {
-      string parentKind = parent == null ? null : parent.getUniqueName().getMetaclass();
-      IList any = PerformerRegistry.FindAll(PerformerCategory.CREATE, metaclass, parentKind, null, null);
-      foreach (object performer in PerformerRegistry.FindAll(PerformerCategory.CREATE, metaclass, parentKind, source.getUniqueName().getMetaclass(), destination.getUniqueName().getMetaclass()))
-        if (!any.Contains(performer))
-          return true;
-      return false;
     }
   }
 }
