@@ -189,6 +189,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         return null;
       ReferenceCollection diagram = ModelAccess.getInstance().newDiagram(this, metaclass);
       ModelAccess.getInstance().applyTemplate(template, diagram);
+      ModelAccess.getInstance().showOnDiagram(diagram);
       return diagram;
     }
   }
@@ -537,7 +538,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     }
 
     /// <summary>
-    /// An entity made inside an open diagram shows on it (see show).
+    /// An entity made inside an open diagram shows on it (see show); a type, package or diagram
+    /// made in a package, on the package's default diagram when that is open (see showInPackage).
     /// </summary>
     internal void showOnDiagram(Entity child)
     {
@@ -546,16 +548,24 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         diagram = e as ReferenceCollection;
       if (diagram != null && Elrevia.Together.OpenAPI3.Diagram.DiagramManagerAccess.Manager.getDiagram(diagram.getUniqueName().getID()) != null)
         show(diagram, child);
+      if (diagram == null && child != null && child.getParent() != null)
+        foreach (Element sibling in child.getParent().m_children)
+          if (ReferenceCollection.IsDefault(sibling) && Elrevia.Together.OpenAPI3.Diagram.DiagramManagerAccess.Manager.getDiagram(sibling.getUniqueName().getID()) != null)
+            showInPackage((ReferenceCollection)sibling, child);
     }
 
     /// <summary>
-    /// On opening, a diagram shows what it holds: its entities, then the links between them and
-    /// the links of the entities it shows from elsewhere.
+    /// On opening, a diagram shows what it holds: its entities (a package's default diagram, the
+    /// types, packages and diagrams the package holds), then the links between them and the links
+    /// of the entities it shows from elsewhere.
     /// </summary>
     internal void showHeld(ReferenceCollection diagram)
     {
       ArrayList links = new ArrayList();
       showHeld(diagram, diagram, links);
+      if (ReferenceCollection.IsDefault(diagram) && diagram.getParent() != null)
+        foreach (Element child in new ArrayList(diagram.getParent().m_children))
+          showInPackage(diagram, child as Entity);
       foreach (Reference r in diagram.AllReferences)
         foreach (Element child in r.getEntity().m_children)
           if (child is Link && !links.Contains(child))
@@ -591,6 +601,18 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       if (parentRef == null || (link != null && (!shows(diagram, link.Source) || !shows(diagram, link.Destination) || !fits(diagram, link))))
         return;
       Reference r = diagram.add(parentRef == diagram ? null : parentRef, child, null);
+      if (r != null)
+        r.m_shownByModel = true;
+    }
+
+    private static readonly string[] s_packageContent = { "Package", "Class", "Interface", "Struct", "Enum", "Delegate", "Module" };
+
+    /// <summary>Shows a type, package or diagram of a package on the package's default diagram, which it is not.</summary>
+    private void showInPackage(ReferenceCollection diagram, Entity child)
+    {
+      if (child == null || child == diagram || shows(diagram, child) || (!(child is ReferenceCollection) && Array.IndexOf(s_packageContent, child.getUniqueName().getMetaclass()) < 0))
+        return;
+      Reference r = diagram.add(null, child, null);
       if (r != null)
         r.m_shownByModel = true;
     }
