@@ -1,6 +1,7 @@
 // Stands in for the class-diagram module (Elrevia.Together.DiagramClass), which is not in the
 // repository: its plug-in start, the viewmaps of classes and the other types (drawn plainly, a box
-// with the type's name; language modules specialise the interface viewmap), the Generalization Link
+// with the type's name, as are the packages and diagrams a package diagram shows; language modules
+// specialise the interface viewmap), the Generalization Link
 // viewmap that other diagram kinds draw with, the Implementation Link viewmap, the diagram actions of
 // class and package diagrams, and the create performers language modules register for class diagrams.
 namespace Elrevia.Together.DiagramClass
@@ -40,6 +41,8 @@ namespace Elrevia.Together.DiagramClass
       foreach (string kind in new string[] { "Class", "Struct", "Enum", "Delegate" })
         diagramProvider.addViewmap(kind, new ClassViewmap());
       diagramProvider.addViewmap("Interface", new InterfaceViewmap());
+      foreach (string kind in new string[] { "Package", "Package Diagram", "Class Diagram", "Use Case Diagram", "Activity Diagram", "State Diagram", "Component Diagram", "Deployment Diagram", "Interaction Diagram" })
+        diagramProvider.addViewmap(kind, new ClassViewmap());
       diagramProvider.addViewmap("Generalization Link", new GeneralizationLinkViewmap());
       diagramProvider.addViewmap("Implementation Link", new ImplementationLinkViewmap());
       registerExtensionProvider("Module.ExtType.Action", new ClassDiagramActionProvider());
