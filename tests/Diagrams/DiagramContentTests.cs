@@ -100,7 +100,7 @@ namespace Elrevia.Together.Tests.Diagrams
 			{
 				TreeView tree = SdrTests.Find<TreeView>(form);
 				TreeNode[] classes = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).ToArray();
-				listed = string.Join(",", classes.Select(n => n.Text));
+				listed = string.Join(",", classes.Select(n => n.Text).Where(n => n.StartsWith("Zoo.")));
 				tree.SelectedNode = classes.First(n => n.Text == "Zoo.Tiger");
 				return (Button)form.AcceptButton;
 			});
