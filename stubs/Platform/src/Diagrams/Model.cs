@@ -189,6 +189,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         return null;
       ReferenceCollection diagram = ModelAccess.getInstance().newDiagram(this, metaclass);
       ModelAccess.getInstance().applyTemplate(template, diagram);
+      ModelAccess.getInstance().showOnDiagram(diagram);
       return diagram;
     }
   }
@@ -510,22 +511,35 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       return diagram;
     }
 
-    /// <summary>The metaclass without spaces followed by the first number no sibling uses.</summary>
+    /// <summary>
+    /// The metaclass without spaces followed by the first number that no element uses among the
+    /// children of the parent and of the elements it lies in up to its package (or project), nor
+    /// among the elements the diagram it lies in shows.
+    /// </summary>
     internal string newName(Entity parent, string metaclass)
     {
-      string stem = metaclass.Replace(" ", "");
-      for (int n = 1; ; n++)
+      ArrayList used = new ArrayList();
+      for (Entity e = parent; e != null; e = e.getParent())
       {
-        bool used = false;
-        foreach (Element child in parent.m_children)
-          used |= child.getName() == stem + n;
-        if (!used)
-          return stem + n;
+        foreach (Element child in e.m_children)
+          used.Add(child.getName());
+        if (e is ReferenceCollection)
+          foreach (Reference r in ((ReferenceCollection)e).AllReferences)
+            if (!r.isDeleted())
+              used.Add(r.getEntity().getName());
+        if (e.getUniqueName().getMetaclass() == "Package" || e.getUniqueName().getMetaclass() == "Project")
+          break;
       }
+      string stem = metaclass.Replace(" ", "");
+      int n = 1;
+      while (used.Contains(stem + n))
+        n++;
+      return stem + n;
     }
 
     /// <summary>
-    /// An entity made inside an open diagram shows on it (see show).
+    /// An entity made inside an open diagram shows on it (see show); a type, package or diagram
+    /// made in a package, on the package's default diagram when that is open (see showInPackage).
     /// </summary>
     internal void showOnDiagram(Entity child)
     {
@@ -534,16 +548,24 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         diagram = e as ReferenceCollection;
       if (diagram != null && Elrevia.Together.OpenAPI3.Diagram.DiagramManagerAccess.Manager.getDiagram(diagram.getUniqueName().getID()) != null)
         show(diagram, child);
+      if (diagram == null && child != null && child.getParent() != null)
+        foreach (Element sibling in child.getParent().m_children)
+          if (ReferenceCollection.IsDefault(sibling) && Elrevia.Together.OpenAPI3.Diagram.DiagramManagerAccess.Manager.getDiagram(sibling.getUniqueName().getID()) != null)
+            showInPackage((ReferenceCollection)sibling, child);
     }
 
     /// <summary>
-    /// On opening, a diagram shows what it holds: its entities, then the links between them and
-    /// the links of the entities it shows from elsewhere.
+    /// On opening, a diagram shows what it holds: its entities (a package's default diagram, the
+    /// types, packages and diagrams the package holds), then the links between them and the links
+    /// of the entities it shows from elsewhere.
     /// </summary>
     internal void showHeld(ReferenceCollection diagram)
     {
       ArrayList links = new ArrayList();
       showHeld(diagram, diagram, links);
+      if (ReferenceCollection.IsDefault(diagram) && diagram.getParent() != null)
+        foreach (Element child in new ArrayList(diagram.getParent().m_children))
+          showInPackage(diagram, child as Entity);
       foreach (Reference r in diagram.AllReferences)
         foreach (Element child in r.getEntity().m_children)
           if (child is Link && !links.Contains(child))
@@ -579,6 +601,18 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       if (parentRef == null || (link != null && (!shows(diagram, link.Source) || !shows(diagram, link.Destination) || !fits(diagram, link))))
         return;
       Reference r = diagram.add(parentRef == diagram ? null : parentRef, child, null);
+      if (r != null)
+        r.m_shownByModel = true;
+    }
+
+    private static readonly string[] s_packageContent = { "Package", "Class", "Interface", "Struct", "Enum", "Delegate", "Module" };
+
+    /// <summary>Shows a type, package or diagram of a package on the package's default diagram, which it is not.</summary>
+    private void showInPackage(ReferenceCollection diagram, Entity child)
+    {
+      if (child == null || child == diagram || shows(diagram, child) || (!(child is ReferenceCollection) && Array.IndexOf(s_packageContent, child.getUniqueName().getMetaclass()) < 0))
+        return;
+      Reference r = diagram.add(null, child, null);
       if (r != null)
         r.m_shownByModel = true;
     }
