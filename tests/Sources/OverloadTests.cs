@@ -80,12 +80,14 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.Equal("Foo(string s)", Members("Order", "Operation")[fooString]);
 			Assert.Equal(3, Members("Order", "Operation").Count);
 			((Entity)ModelAccess.getInstance().findElement(fooString)).setPropertyValue("Params", "string s, int n");
+			((Entity)ModelAccess.getInstance().findElement(Members("Order", "Operation").Single(o => o.Value == "Bar()").Key)).setPropertyValue("$name", "Baz");
 			ModelAccess.getInstance().findElement(fooInt).delete();
-			Assert.DoesNotContain("Baz", Source());
+			Assert.DoesNotContain("Baz(int a)", Source());
+			Assert.Contains("public void Baz()", Source());
 			Assert.Contains("public void Foo(string s, int n)", Source());
 			Assert.Empty(Errors());
 			Reopen();
-			Assert.Equal(new[] { "Bar()", "Foo(string s, int n)" }, Members("Order", "Operation").Values.OrderBy(v => v).ToArray());
+			Assert.Equal(new[] { "Baz()", "Foo(string s, int n)" }, Members("Order", "Operation").Values.OrderBy(v => v).ToArray());
 			Assert.Equal("Foo(string s, int n)", Members("Order", "Operation")[fooString]);
 		}
 

@@ -31,7 +31,7 @@ namespace Elrevia.Together.Tests.Start
 			Directory.CreateDirectory(m_cs);
 			Directory.CreateDirectory(m_vb);
 			File.WriteAllText(m_csFile, "namespace Zoo\n{\n\tpublic class Animal\n\t{\n\t\tpublic Animal()\n\t\t{\n\t\t}\n\n\t\tpublic virtual void Eat()\n\t\t{\n\t\t}\n\t}\n\n"
-				+ "\tpublic class Lion : Animal\n\t{\n\t}\n\n\tpublic interface IKeeper\n\t{\n\t}\n\n\tpublic struct Cage\n\t{\n\t}\n}\n");
+				+ "\tpublic class Lion : Animal\n\t{\n\t}\n\n\tpublic interface IKeeper\n\t{\n\t}\n\n\tpublic struct Cage\n\t{\n\t}\n\n\tpublic enum Food\n\t{\n\t\tMeat\n\t}\n}\n");
 			File.WriteAllText(Path.Combine(m_vb, "Shop.vbproj"), "<Project />");
 			File.WriteAllText(m_vbFile, "Namespace Shop\n    Public Module Program\n        Declare Function GetTickCount Lib \"kernel32\" () As Integer\n\n        Public Sub Main()\n        End Sub\n    End Module\n\n"
 				+ "    Public Class Basket\n        Private count As Integer\n\n        Public Function Total() As Integer\n            Return count\n        End Function\n    End Class\nEnd Namespace\n");
@@ -140,6 +140,9 @@ namespace Elrevia.Together.Tests.Start
 			Assert.Equal("$create_attribute: not applicable", HostSession.Run("$create_attribute", cs + ".Zoo.IKeeper"));
 			Assert.Equal("$create_constructor: not applicable", HostSession.Run("$create_constructor", cs + ".Zoo.Cage"));
 			Assert.Equal("$create_operation: done (" + cs + ".Zoo.IKeeper.Operation1)", HostSession.Run("$create_operation", cs + ".Zoo.IKeeper"));
+			Assert.Equal("$create_enumvalue: done (" + cs + ".Zoo.Food.EnumValue1)", HostSession.Run("$create_enumvalue", cs + ".Zoo.Food"));
+			Assert.Equal("$delete: done", HostSession.Run("$delete", cs + ".Zoo.Food.Meat"));
+			Assert.Matches(@"enum Food\s*\{\s*EnumValue1\s*\}", File.ReadAllText(m_csFile));
 		}
 	}
 }

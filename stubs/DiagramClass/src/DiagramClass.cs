@@ -87,7 +87,7 @@ namespace Elrevia.Together.DiagramClass
       }
     }
 
-    /// <summary>Each member command with its priority and the C# kinds that may hold such a member (a parameterless constructor only a class).</summary>
+    /// <summary>Each member command with its priority and the C# kinds that may hold such a member (a parameterless constructor only a class, a value only an enum).</summary>
     private static readonly object[][] s_members =
     {
       new object[] { DiagramAction.CREATE_ATTRIBUTE, DiagramCreateActionPriorities.CREATE_ATTRIBUTE, "Class", "Struct" },
@@ -96,6 +96,7 @@ namespace Elrevia.Together.DiagramClass
       new object[] { DiagramAction.CREATE_PROPERTY, DiagramCreateActionPriorities.CREATE_PROPERTY, "Class", "Struct", "Interface" },
       new object[] { DiagramAction.CREATE_INDEXER, DiagramCreateActionPriorities.CREATE_INDEXER, "Class", "Struct", "Interface" },
       new object[] { DiagramAction.CREATE_EVENT, DiagramCreateActionPriorities.CREATE_EVENT, "Class", "Struct", "Interface" },
+      new object[] { DiagramAction.CREATE_ENUMVALUE, DiagramCreateActionPriorities.CREATE_ENUM_VALUE, "Enum" },
     };
   }
 }

@@ -455,7 +455,7 @@ namespace Elrevia.Together.Actions
 
 		public string Metaclass { get; private set; }
 
-		/// <summary>"$create_class" gives "Class", "$create_note_link" gives "Note Link", "$create_subroutine" an Operation (marked a subroutine), "$create_static_constructor" a Constructor, "$create_delegate_as_function" a Delegate (marked no subroutine).</summary>
+		/// <summary>"$create_class" gives "Class", "$create_note_link" gives "Note Link", "$create_subroutine" an Operation (marked a subroutine), "$create_static_constructor" a Constructor, "$create_delegate_as_function" a Delegate (marked no subroutine), "$create_enumvalue" an EnumValue.</summary>
 		public static string KindOf(string id)
 		{
 			if (id == Subroutine)
@@ -464,6 +464,8 @@ namespace Elrevia.Together.Actions
 				return "Constructor";
 			if (id == "$create_delegate_as_function")
 				return "Delegate";
+			if (id == "$create_enumvalue")
+				return "EnumValue";
 			string[] words = id.Substring(PREFIX.Length).Split('_');
 			for (int i = 0; i < words.Length; i++)
 				if (words[i].Length > 0)

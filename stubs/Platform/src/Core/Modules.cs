@@ -409,6 +409,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 				case "Property": return visibility + type + " " + name + accessors;
 				case "Indexer": return visibility + type + " this[" + (string.IsNullOrEmpty(child.getPropertyValue("Params")) ? "int index" : child.getPropertyValue("Params")) + "]" + accessors;
 				case "Event": return visibility + "event " + type + " " + name + ";";
+				case "EnumValue": return name;
 			}
 			return Array.IndexOf(s_types, metaclass) < 0 ? null : visibility + metaclass.ToLowerInvariant() + " " + name + (bases.Length == 0 ? "" : " : " + bases) + nl + "{" + nl + "}";
 		}

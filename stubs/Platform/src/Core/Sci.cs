@@ -75,6 +75,13 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			return written == null || ParameterTypes(entity.m_properties["Params"] as string, visualBasic) == ParameterTypes(written, visualBasic);
 		}
 
+		/// <summary>Whether two elements' parameters ("Params") have the same modifiers and types.</summary>
+		internal static bool SameParameters(Entity entity, Entity other)
+		{
+			bool visualBasic = entity.Language == "vbnet";
+			return ParameterTypes(entity.m_properties["Params"] as string, visualBasic) == ParameterTypes(other.m_properties["Params"] as string, visualBasic);
+		}
+
 		/// <summary>The parameters of a method, constructor, indexer or delegate as written ("double factor, int n"); null for another element.</summary>
 		internal static string Parameters(com.tormera.openapi.sci.SciElement source)
 		{

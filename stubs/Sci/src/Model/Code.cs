@@ -698,7 +698,7 @@ namespace com.tormera.openapi.sci.model
 						yield return new SciSourceWriter.Change(tree.FilePath, n.Identifier.Span, name);
 		}
 
-		/// <summary>A field alone in its declaration takes the declaration with it; a namespace goes with each declaration naming it.</summary>
+		/// <summary>A field alone in its declaration takes the declaration with it, an enum's value the comma beside it; a namespace goes with each declaration naming it.</summary>
 		void Elrevia.SCI.SciElement.Remove()
 		{
 			if (project.isVisualBasic()) { removeVisualBasic(); return; }
@@ -709,7 +709,17 @@ namespace com.tormera.openapi.sci.model
 				if (node is VariableDeclaratorSyntax && ((VariableDeclarationSyntax)node.Parent).Variables.Count == 1)
 					node = node.Parent.Parent;
 				node = node is NameSyntax ? node.FirstAncestorOrSelf<BaseNamespaceDeclarationSyntax>() : node;
-				changes.Add(new SciSourceWriter.Change(node.SyntaxTree.FilePath, node.FullSpan, ""));
+				TextSpan span = node.FullSpan;
+				if (node is EnumMemberDeclarationSyntax)
+				{
+					SeparatedSyntaxList<EnumMemberDeclarationSyntax> values = ((EnumDeclarationSyntax)node.Parent).Members;
+					int i = values.IndexOf((EnumMemberDeclarationSyntax)node);
+					if (i < values.SeparatorCount)
+						span = TextSpan.FromBounds(span.Start, values.GetSeparator(i).FullSpan.End);
+					else if (i > 0)
+						span = TextSpan.FromBounds(values.GetSeparator(i - 1).SpanStart, node.Span.End);
+				}
+				changes.Add(new SciSourceWriter.Change(node.SyntaxTree.FilePath, span, ""));
 			}
 			SciSourceWriter.Write(project, changes);
 		}
@@ -787,7 +797,7 @@ namespace com.tormera.openapi.sci.model
 		string Elrevia.SCI.SciObject.GetText()
 		{
 			SyntaxNode declarator = syntax();
-			return declarator != null && ((VariableDeclarationSyntax)declarator.Parent).Variables.Count == 1 ? declarator.Parent.Parent.ToString() : getText();
+			return declarator != null && declarator.Parent is VariableDeclarationSyntax && ((VariableDeclarationSyntax)declarator.Parent).Variables.Count == 1 ? declarator.Parent.Parent.ToString() : getText();
 		}
 	}
 

@@ -123,9 +123,15 @@ namespace com.tormera.openapi.sci.model
 			Microsoft.CodeAnalysis.SyntaxNode declaration = Declaration();
 			string path = declaration.SyntaxTree.FilePath;
 			int end = declaration is Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax)declaration).EndBlockStatement.SpanStart
-				: ((Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax)declaration).CloseBraceToken.SpanStart;
+				: ((Microsoft.CodeAnalysis.CSharp.Syntax.BaseTypeDeclarationSyntax)declaration).CloseBraceToken.SpanStart;
 			string pasting = SciSourceEdit.Cut(project, obj, path, ref end);
 			string text = System.IO.File.ReadAllText(path);
+			Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax values = declaration as Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax;
+			if (values != null && values.Members.Count > values.Members.SeparatorCount)
+			{
+				text = text.Insert(values.Members.Last().Span.End, ",");
+				end++;
+			}
 			int line = text.LastIndexOf('\n', end - 1) + 1;
 			if (text.Substring(line, end - line).Trim().Length == 0)
 			{
@@ -145,12 +151,12 @@ namespace com.tormera.openapi.sci.model
 			return null;
 		}
 
-		/// <summary>The class's declaration in a source file: a C# type declaration, a VB.NET class, structure, module or interface block.</summary>
+		/// <summary>The class's declaration in a source file: a C# type or enum declaration, a VB.NET class, structure, module or interface block.</summary>
 		private Microsoft.CodeAnalysis.SyntaxNode Declaration()
 		{
 			foreach (Microsoft.CodeAnalysis.SyntaxReference reference in symbol.DeclaringSyntaxReferences)
 			{
-				Microsoft.CodeAnalysis.SyntaxNode declaration = reference.GetSyntax() as Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax ?? (Microsoft.CodeAnalysis.SyntaxNode)(reference.GetSyntax().Parent as Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax);
+				Microsoft.CodeAnalysis.SyntaxNode declaration = reference.GetSyntax() as Microsoft.CodeAnalysis.CSharp.Syntax.BaseTypeDeclarationSyntax ?? (Microsoft.CodeAnalysis.SyntaxNode)(reference.GetSyntax().Parent as Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax);
 				if (declaration != null && System.IO.File.Exists(declaration.SyntaxTree.FilePath))
 					return declaration;
 			}
@@ -243,7 +249,7 @@ namespace com.tormera.openapi.sci.model
 namespace com.tormera.openapi.sci.model
 {
 	/// <summary>
-	/// Makes C# code from text: the text is parsed on its own (a member inside a class of its own),
+	/// Makes C# code from text: the text is parsed on its own (a member inside a class of its own, an enum's value inside an enum),
 	/// outside the open model.
 	/// </summary>
 	internal class SciTextFactory : Elrevia.SCI.SciGenericFactory
@@ -274,7 +280,8 @@ namespace com.tormera.openapi.sci.model
 
 		public Elrevia.SCI.SciMember NewMember(string text, Elrevia.SCI.SciClass container)
 		{
-			Elrevia.SCI.SciClass holder = ((Elrevia.SCI.SciProject)Parse("class SciTextMember {" + System.Environment.NewLine + text + System.Environment.NewLine + "}")).FindClass("SciTextMember");
+			bool value = container is com.tormera.openapi.sci.SciElement && ((com.tormera.openapi.sci.SciElement)container).getKind() == com.tormera.openapi.sci.SciElement_Kind.ENUM;
+			Elrevia.SCI.SciClass holder = ((Elrevia.SCI.SciProject)Parse((value ? "enum" : "class") + " SciTextMember {" + System.Environment.NewLine + text + System.Environment.NewLine + "}")).FindClass("SciTextMember");
 			if (holder != null)
 				foreach (object member in holder.Members)
 					if (member is Elrevia.SCI.SciMember)
