@@ -128,14 +128,14 @@ namespace Elrevia.Stubs.Host
 			return subject;
 		}
 
-		/// <summary>The diagram itself, the diagram the entity lies in, or else the first diagram that shows it.</summary>
+		/// <summary>The diagram itself, the diagram the entity lies in, or else the first diagram that shows it other than the default diagram that shows what its package holds.</summary>
 		private static ReferenceCollection DiagramOf(Entity entity)
 		{
 			for (Element e = entity; e != null; e = e.getParent())
 				if (e is ReferenceCollection)
 					return (ReferenceCollection)e;
 			foreach (ReferenceCollection d in ModelAccess.getInstance().Diagrams)
-				if (entity != null && d.findReference(entity.getUniqueName().getID()) != null)
+				if (entity != null && d.findReference(entity.getUniqueName().getID()) != null && !d.hasProperty("$defaultDiagram"))
 					return d;
 			return null;
 		}
