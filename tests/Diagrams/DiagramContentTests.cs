@@ -134,6 +134,9 @@ namespace Elrevia.Together.Tests.Diagrams
 			m_project = HostSession.OpenProject(m_folder);
 			zoo = (ReferenceCollection)Find("Zoo.PackageDiagram1");
 			Assert.Equal(new[] { "Lion", "UseCaseDiagram1" }, zoo.AllReferences.Cast<Reference>().Select(r => r.getEntity().getName()).OrderBy(n => n).ToArray());
+			ReferenceCollection actedIn;
+			HostSession.Subject(m_project.getName() + ".Zoo.Lion", out actedIn);
+			Assert.Null(actedIn);
 		}
 	}
 }
