@@ -12,7 +12,8 @@ namespace Elrevia.Together.Tests.GenDoc
 	/// <summary>
 	/// Documentation with images and the navigation tree in each navigation view the project's
 	/// settings offer, generated from behind the licence check (the command the menu action runs
-	/// once the dialog is closed), of a project with use case diagrams in a package and in the project.
+	/// once the dialog is closed), of a project with use case diagrams in a package and in the project
+	/// and a note on the package's diagram.
 	/// </summary>
 	[Collection("Start")]
 	public class SingleViewTests : IDisposable
@@ -30,6 +31,7 @@ namespace Elrevia.Together.Tests.GenDoc
 			Entity zoo = model.CreateEntity(m_project, "Package", "Zoo");
 			Drawn(zoo, "Actor", "Use Case");
 			Drawn(m_project, "Actor", "Use Case");
+			HostSession.Run("$create_note", m_project.getName() + ".Zoo.PackageDiagram1");
 		}
 
 		public void Dispose()

@@ -160,7 +160,7 @@ namespace Elrevia.Together.GenDoc.Util
 	                if(modelcentric) {
 						prefix =  StringUtility.processPackageName(getPackageFolder(ModelSearchHelper.FindParentByMetaclass((Entity)myElement, new String[] {"Package"})));
 						prefix =StringUtility.processBackSlashes(prefix + "/package-summary.html")+"#Ref"+getID(myElement); //$NON-NLS-1$ //$NON-NLS-2$
-					}else if(ownerDiagram == null){
+					}else{
 						if(myDiagram != null){
 						    myDiagram.getPropertyValue("$name");
 						}
