@@ -118,6 +118,10 @@ namespace Elrevia.Together.Tests.Start
 				handler.MouseUp(new MouseEventArgs(MouseButtons.Left, clicks, box.X + 10, box.Bottom + 30, 0));
 			}
 			Assert.StartsWith("public class Lion", Caret());
+
+			Assert.StartsWith("$create_class: done", HostSession.Run("$create_class", m_project.getName()));
+			Assert.Equal("$open_source: done", HostSession.Run("$open_source", m_project.getName() + ".Class1"));
+			Assert.Equal(Path.Combine(m_cs, "Class1.cs"), HostSession.Dte.ActiveDocument.FullName);
 		}
 
 		private string Caret()

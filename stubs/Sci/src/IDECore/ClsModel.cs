@@ -30,11 +30,18 @@ namespace Elrevia.SCI.VS
 
 		public event SciFileListener fileChangeListener;
 
-		/// <summary>The IDE hears of every change the source model makes to its files.</summary>
+		/// <summary>The IDE hears of every change the source model makes to its files; a file the source model adds becomes an item of the project whose folder holds it.</summary>
 		public ClsModel()
 		{
 			com.tormera.openapi.sci.SciModelAccess.FileChanged += delegate(SciFile file, string change)
 			{
+				if (change == "Added" && Solution != null && Solution.FindProjectItem(file.QualifiedName) == null)
+					foreach (EnvDTE.Project project in Solution.Projects)
+						if (file.QualifiedName.StartsWith(Path.GetDirectoryName(project.FullName) + Path.DirectorySeparatorChar))
+						{
+							project.ProjectItems.AddFromFile(file.QualifiedName);
+							break;
+						}
 				if (fileChangeListener != null)
 					fileChangeListener(file, (SciFileChangeKind)System.Enum.Parse(typeof(SciFileChangeKind), change));
 			};
