@@ -686,16 +686,22 @@ namespace com.tormera.openapi.sci.model
 		}
 
 		/// <summary>
-		/// A type's name where the project's sources name it (base lists, using aliases, member and
-		/// local types, qualified names and type arguments), so the types deriving from it or
-		/// implementing it still do and the project still compiles.
+		/// A type's name where the project's sources name it (base lists, Inherits and Implements,
+		/// using and Imports aliases' targets, member and local types, As clauses, New, qualified names
+		/// and type arguments; in VB.NET in any case, as VB.NET reads names; an alias keeps its own
+		/// name), so the types deriving from it or implementing it still do and the project still compiles.
 		/// </summary>
-		private IEnumerable<SciSourceWriter.Change> TypeNames(string name)
+		internal IEnumerable<SciSourceWriter.Change> TypeNames(string name)
 		{
 			foreach (SyntaxTree tree in symbol is INamedTypeSymbol ? project.compilation.SyntaxTrees : Enumerable.Empty<SyntaxTree>())
-				foreach (SimpleNameSyntax n in tree.GetRoot().DescendantNodes().OfType<SimpleNameSyntax>())
-					if (n.Identifier.ValueText == symbol.Name && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition))
-						yield return new SciSourceWriter.Change(tree.FilePath, n.Identifier.Span, name);
+				foreach (SyntaxNode n in tree.GetRoot().DescendantNodes())
+				{
+					SyntaxToken identifier = n is SimpleNameSyntax ? ((SimpleNameSyntax)n).Identifier
+						: n is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)n).Identifier : default(SyntaxToken);
+					bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) : identifier.ValueText == symbol.Name;
+					if (identifier.RawKind != 0 && named && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition))
+						yield return new SciSourceWriter.Change(tree.FilePath, identifier.Span, name);
+				}
 		}
 
 		/// <summary>A field alone in its declaration takes the declaration with it, an enum's value the comma beside it; a namespace goes with each declaration naming it.</summary>

@@ -320,21 +320,8 @@ namespace com.tormera.openapi.sci.model
 				if (token != null)
 					changes.Add(new SciSourceWriter.Change(token.Value.SyntaxTree.FilePath, token.Value.Span, name));
 			}
-			changes.AddRange(visualBasicTypeNames(name));
+			changes.AddRange(TypeNames(name));
 			SciSourceWriter.Write(project, changes);
-		}
-
-		/// <summary>
-		/// A type's name where the project's VB.NET sources name it (As clauses, New, Inherits and
-		/// Implements, qualified names and type arguments; in any case, as VB.NET reads names), so the
-		/// project still compiles; an Imports alias keeps its own name.
-		/// </summary>
-		private IEnumerable<SciSourceWriter.Change> visualBasicTypeNames(string name)
-		{
-			foreach (SyntaxTree tree in symbol is INamedTypeSymbol ? project.compilation.SyntaxTrees : Enumerable.Empty<SyntaxTree>())
-				foreach (SimpleNameSyntax n in tree.GetRoot().DescendantNodes().OfType<SimpleNameSyntax>())
-					if (CaseInsensitiveComparison.Equals(n.Identifier.ValueText, symbol.Name) && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition))
-						yield return new SciSourceWriter.Change(tree.FilePath, n.Identifier.Span, name);
 		}
 
 		/// <summary>A VB.NET declaration taken out of its file, with its block; a field alone in its declaration takes the declaration with it, one among others only its name.</summary>
