@@ -278,17 +278,14 @@ namespace Elrevia.Together.OpenAPI3.SCI
 				if (key.StartsWith("Parameters[") || key.StartsWith("$Parameters["))
 					entity.m_properties.Remove(key);
 			com.tormera.openapi.sci.SciFunction function = source as com.tormera.openapi.sci.SciFunction;
-			ArrayList parameters = new ArrayList();
-			string text = function == null ? null : source.getContainingFile().getText();
-			for (java.util.Enumeration e = function == null ? null : function.getParameterList().parameters(); e != null && e.hasMoreElements(); )
+			int n = 0;
+			for (java.util.Enumeration e = function == null ? null : function.getParameterList().parameters(); e != null && e.hasMoreElements(); n++)
 			{
 				com.tormera.openapi.sci.SciParameter parameter = (com.tormera.openapi.sci.SciParameter)e.nextElement();
-				entity.m_properties["Parameters[" + parameters.Count + "].$name"] = parameter.getName();
-				entity.m_properties["Parameters[" + parameters.Count + "].TypeName"] = entity.m_properties["$Parameters[" + parameters.Count + "].$shortType"] = parameter.getType().getText();
-				com.tormera.openapi.sci.SciTextPositions at = parameter.getPositions();
-				parameters.Add(text.Substring(at.getStartOffset(), at.getEndOffset() - at.getStartOffset()));
+				entity.m_properties["Parameters[" + n + "].$name"] = parameter.getName();
+				entity.m_properties["Parameters[" + n + "].TypeName"] = entity.m_properties["$Parameters[" + n + "].$shortType"] = parameter.getType().getText();
 			}
-			Put(entity, "Params", function == null ? null : string.Join(", ", (string[])parameters.ToArray(typeof(string))));
+			Put(entity, "Params", SciHelper.Parameters(source));
 			Put(entity, "$issubroutine", (metaclass == "Operation" || metaclass == "Delegate") && entity.Language == "vbnet" && ((com.tormera.openapi.sci.SciFunction)source).getReturnType().isVoid() ? bool.TrueString : null);
 		}
 
