@@ -319,6 +319,14 @@ namespace Elrevia.Together.Tests.Start
 		}
 
 		[Fact]
+		public void Diagram_is_made_behind_the_check_in_a_project_folder_without_a_project_file()
+		{
+			foreach (string action in new[] { "$create_use_case_diagram", "$create_sequence_diagram" })
+				Assert.True(ActionsAccess.ActionRegistry.GetAction(action).Apply(new ActionContext(ActionUseArea.MainMenu, m_project) { Template = ModelAccess.getInstance().createReferenceCollectionTemplate() }));
+			Assert.Equal(2, m_project.getChildEntities().OfType<ReferenceCollection>().Count(d => d.getUniqueName().getMetaclass() != "Package Diagram"));
+		}
+
+		[Fact]
 		public void Statement_block_is_made_where_the_start_drops_it_on_an_activation()
 		{
 			File.WriteAllText(Path.Combine(m_folder, Path.GetFileName(m_folder) + ".csproj"), "<Project />");

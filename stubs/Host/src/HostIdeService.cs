@@ -41,7 +41,7 @@ namespace Elrevia.Stubs.Host
 
 		public override bool CheckOutFile(String FullFileName)
 		{
-			return File.Exists(FullFileName) && (File.GetAttributes(FullFileName) & FileAttributes.ReadOnly) == 0;
+			return !File.Exists(FullFileName) || (File.GetAttributes(FullFileName) & FileAttributes.ReadOnly) == 0;
 		}
 
 		public override bool FileMonitoringEnable { set { } }
