@@ -98,7 +98,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		}
 
 		/// <summary>The modifiers and types of parameters as written, spacing aside: "ref int,string" (VB.NET, in lower case: "byref integer,string()").</summary>
-		private static string ParameterTypes(string parameters, bool visualBasic)
+		internal static string ParameterTypes(string parameters, bool visualBasic)
 		{
 			ArrayList types = new ArrayList();
 			if (visualBasic)
