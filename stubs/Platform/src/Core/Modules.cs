@@ -271,7 +271,8 @@ namespace Elrevia.Together.ModelPerformers.Create
 
 		/// <summary>
 		/// As C# has it: one destructor and one parameterless constructor (of each, static or not) in
-		/// a class; between types of the sources a generalization from a class to a class (one base
+		/// a class, no constructor, operation or indexer with the name and parameter types of one
+		/// there; between types of the sources a generalization from a class to a class that is not sealed (one base
 		/// class) or from an interface to an interface, an implementation (or a generalization, which
 		/// is made as one) from a class or struct to an interface, and no inheritance that is there
 		/// already or that closes a circle. A link with an end that is no type is left to the rules
@@ -281,8 +282,11 @@ namespace Elrevia.Together.ModelPerformers.Create
 		{
 			if (childMetaclass == "Destructor")
 				return !HasKind(parent, "Destructor", null);
+			string parameters = TemplateValue(template, "Params");
 			if (childMetaclass == "Constructor")
-				return !string.IsNullOrEmpty(TemplateValue(template, "Params")) || !HasParameterless(parent, TemplateValue(template, "Static"));
+				return string.IsNullOrEmpty(parameters) ? !HasParameterless(parent, TemplateValue(template, "Static")) : !Entity.Taken(parent, null, childMetaclass, parent.getName(), parameters);
+			if (childMetaclass == "Operation" || childMetaclass == "Indexer")
+				return !Entity.Taken(parent, null, childMetaclass, childMetaclass == "Indexer" ? "this" : TemplateValue(template, "$name"), childMetaclass == "Indexer" && string.IsNullOrEmpty(parameters) ? "int index" : parameters);
 			Entity source = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Source"));
 			Entity destination = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Destination"));
 			bool generalization = childMetaclass == "Generalization Link";
@@ -293,7 +297,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 				return Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaDataRegistry.Allows(parent, childMetaclass, template);
 			bool implements = (from == "Class" || from == "Struct") && to == "Interface";
 			bool kinds = implements || (generalization && from == to && (from == "Interface" || (from == "Class" && !HasKind(source, childMetaclass, "Class"))));
-			return kinds && !Inherits(destination, source, new ArrayList()) && !Inherits(source, destination, new ArrayList());
+			return kinds && !bool.TrueString.Equals(destination.getPropertyValue("Sealed")) && !Inherits(destination, source, new ArrayList()) && !Inherits(source, destination, new ArrayList());
 		}
 
 		/// <summary>A property the template gives the new element (its "ElementProperties" first).</summary>

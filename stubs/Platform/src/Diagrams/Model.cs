@@ -31,7 +31,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     /// <summary>As the PROPERTY performer for the property rules, if any; an entity's name not as a sibling's.</summary>
     public bool canSetPropertyValue(string key, string value)
     {
-      if (key == "$name" && this is Entity && ((Entity)this).NameTaken(value))
+      if (this is Entity && ((key == "$name" && ((Entity)this).NameTaken(value)) || (key == "Params" && ((Entity)this).NameTaken(getName(), value))))
         return false;
       IPropertyRules performer = Performer<IPropertyRules>(key);
       if (isDeleted() || performer == null || !PerformerRegistry.Enter(this, "?" + key))

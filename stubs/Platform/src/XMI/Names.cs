@@ -1,17 +1,39 @@
 // Stands in for the platform's namespace rule on names, as the XMI import (016) meets it when it
 // names the elements it creates: an entity cannot take the name another entity of its kind under
-// the same parent already bears (links, named after their kind, are exempt).
+// the same parent already bears (links and patterns, named after their kind, are exempt).
 namespace Elrevia.Together.OpenAPI3.Model.Elements
 {
 	public partial class Entity
 	{
-		/// <summary>Whether a sibling of the same kind bears the name (and, where they have parameters, the same parameter types: an overload does not take it); never for a link.</summary>
+		private static readonly string[] s_typeKinds = { "Class", "Interface", "Struct", "Enum", "Delegate", "Module" };
+
+		/// <summary>Whether a sibling bears the name with the element's parameters (Taken); never for a link or a pattern.</summary>
 		internal bool NameTaken(string name)
 		{
-			if (m_parent != null && !(this is Link))
-				foreach (Element sibling in m_parent.m_children)
-					if (sibling != this && !(sibling is Link) && sibling.getUniqueName_Metaclass() == getUniqueName_Metaclass() && sibling.getName() == name && Elrevia.Together.OpenAPI3.SCI.SciHelper.SameParameters(this, (Entity)sibling))
-						return true;
+			return NameTaken(name, m_properties["Params"] as string);
+		}
+
+		/// <summary>Whether a sibling bears the name with these parameters (Taken); never for a link or a pattern.</summary>
+		internal bool NameTaken(string name, string parameters)
+		{
+			return m_parent != null && !(this is Link) && getUniqueName_Metaclass() != "Pattern" && Taken(m_parent, this, getUniqueName_Metaclass(), name, parameters);
+		}
+
+		/// <summary>
+		/// Whether a child of the parent other than the element is of the kind (a type: of any type
+		/// kind), bears the name (in VB.NET in any case) and, a member, has the same parameter types
+		/// (an overload does not take it); never a link.
+		/// </summary>
+		internal static bool Taken(Entity parent, Element self, string metaclass, string name, string parameters)
+		{
+			bool visualBasic = parent.Language == "vbnet", type = System.Array.IndexOf(s_typeKinds, metaclass) >= 0;
+			foreach (Element sibling in parent.m_children)
+			{
+				string kind = sibling.getUniqueName_Metaclass();
+				if (sibling != self && !(sibling is Link) && (kind == metaclass || (type && System.Array.IndexOf(s_typeKinds, kind) >= 0)) && string.Equals(sibling.getName(), name, visualBasic ? System.StringComparison.OrdinalIgnoreCase : System.StringComparison.Ordinal)
+					&& (type || Elrevia.Together.OpenAPI3.SCI.SciHelper.ParameterTypes(parameters, visualBasic) == Elrevia.Together.OpenAPI3.SCI.SciHelper.ParameterTypes(sibling.m_properties["Params"] as string, visualBasic)))
+					return true;
+			}
 			return false;
 		}
 	}

@@ -766,7 +766,8 @@ namespace com.tormera.openapi.sci.model
 				if (abstracts && modifier.RawKind == 0)
 				{
 					SyntaxToken next = member.Modifiers.Count > 0 ? member.Modifiers.Last().GetNextToken() : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
-					changes.Add(new SciSourceWriter.Change(path, new TextSpan(next.SpanStart, 0), "abstract "));
+					SyntaxToken virtualModifier = member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword));
+					changes.Add(new SciSourceWriter.Change(path, virtualModifier.RawKind == 0 ? new TextSpan(next.SpanStart, 0) : virtualModifier.Span, virtualModifier.RawKind == 0 ? "abstract " : "abstract"));
 					if (method != null && method.Body != null)
 						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(method.Body.GetFirstToken().GetPreviousToken().Span.End, method.Body.Span.End), ";"));
 				}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using Elrevia.Together.DesignPatterns.Model.Utils;
 using Elrevia.Together.OpenAPI3.DesignPatterns;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Utils;
@@ -42,9 +43,37 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet
 			return true;
 		}
 
+		/// <summary>
+		/// The templet compiled, there is a container, and each input parameter a statement takes as
+		/// its name ("@Name") holds a name of the templet's language, as TemplateImpl checks its own.
+		/// </summary>
 		public bool CanApply()
 		{
-			return context != null && context.IsCompiled && FindEntity("$container") != null;
+			if (context == null || !context.IsCompiled || FindEntity("$container") == null)
+				return false;
+			bool result = true;
+			ArrayList checkedNames = new ArrayList();
+			string language = context.Templet.RegistryItem == null ? null : context.Templet.RegistryItem.Language;
+			for (int i = 0; i < context.Templet.StatementCount; i++)
+			{
+				IPatternProperty named = context.Templet.getStatement(i).getInProperty("name");
+				IInputParameter parameter = named == null || named.Value == null || !named.Value.StartsWith("@") ? null : context.Templet.getInputParameter(named.Value.Substring(1));
+				if (parameter == null || checkedNames.Contains(parameter.Name))
+					continue;
+				checkedNames.Add(parameter.Name);
+				string sName = (properties.ContainsKey(parameter.Name) ? properties[parameter.Name] : parameter.Value) as string;
+				if (null == sName || sName.Length == 0)
+				{
+					AddError(PatternResources.GetString("$error_pattern_name_is_null"), parameter.Name);
+					result = false;
+				}
+				else if (!NameUtil.checkName(sName, language))
+				{
+					AddError(PatternResources.GetFormattedString("$error_pattern_name_bad_id", sName), parameter.Name);
+					result = false;
+				}
+			}
+			return result;
 		}
 
 		public bool Apply()
@@ -78,6 +107,11 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet
 		{
 			object id = properties[key];
 			return id is int ? ModelAccess.getInstance().findElement((int)id) as Entity : null;
+		}
+
+		private void AddError(string message, string parameter)
+		{
+			errors.Add(new PatternErrorAdapter(new PatternError(ErrorSeverity.Error, PatternErrorStage.Check, upid, message, GetType().FullName, parameter)));
 		}
 
 		private void CollectErrors()
