@@ -48,11 +48,11 @@ namespace Elrevia.Together.Core
 	{
 		private readonly ArrayList m_modules = new ArrayList();
 
-		/// <summary>The platform's own model performers come first: in C#, a type's constructor, destructor and indexer and the inheritance drawn between types; in VB.NET that inheritance.</summary>
+		/// <summary>The platform's own model performers come first: in C#, a type's constructor, destructor, indexer and operation and the inheritance drawn between types; in VB.NET that inheritance.</summary>
 		public ModuleManagerImpl()
 		{
 			ModelExtensionProvider provider = new ModelExtensionProvider();
-			foreach (string metaclass in new string[] { "Constructor", "Destructor", "Indexer", "Generalization Link", "Implementation Link" })
+			foreach (string metaclass in new string[] { "Constructor", "Destructor", "Indexer", "Operation", "Generalization Link", "Implementation Link" })
 				provider.addPerformer(new object[] { PerformerCategory.CREATE, metaclass, null, null, null, "csharp", new Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer(metaclass) });
 			foreach (string metaclass in new string[] { "Generalization Link", "Implementation Link" })
 				provider.addPerformer(new object[] { PerformerCategory.CREATE, metaclass, null, null, null, "vbnet", new Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer(metaclass) });
