@@ -111,12 +111,16 @@ namespace Elrevia.Together.Tests.Sources
 			{
 				Entity project = m_project = HostSession.OpenProject(folder);
 				ReferenceCollection diagram = Find("Garden").createChildReferenceCollection("Class Diagram", null);
-				foreach (string type in new[] { "Stone", "Tree", "Plant" })
+				foreach (string type in new[] { "Stone", "Tree" })
 					diagram.addReference(Find("Garden." + type), null);
 				Assert.Equal("$create_generalization_link: disabled", HostSession.Run("$create_generalization_link", project.getName() + ".Garden.Tree", project.getName() + ".Garden.Stone"));
-				Assert.Equal("$create_generalization_link: done", HostSession.Run("$create_generalization_link", project.getName() + ".Garden.Tree", project.getName() + ".Garden.Plant"));
+				Assert.Equal("$create_generalization_link: done", HostSession.Run("$create_generalization_link", project.getName() + ".Garden.Stone", project.getName() + ".Garden.Tree"));
 			}
-			Assert.Contains("Public Class Tree\n        Inherits Plant", File.ReadAllText(Path.Combine(m_vb, "Garden.vb")).Replace("\r", ""));
+			Assert.Contains("Public NotInheritable Class Stone\n        Inherits Tree", File.ReadAllText(Path.Combine(m_vb, "Garden.vb")).Replace("\r", ""));
+			Assert.Empty(Errors());
+			Assert.Empty(Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilation.Create("Garden", new[] { Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(File.ReadAllText(Path.Combine(m_vb, "Garden.vb"))) },
+				new[] { Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(typeof(object).Assembly.Location) }, new Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary))
+				.GetDiagnostics().Where(d => d.Severity == Microsoft.CodeAnalysis.DiagnosticSeverity.Error));
 		}
 
 		[Fact]
