@@ -53,8 +53,8 @@ namespace Elrevia.Together.DiagramClass
 
   /// <summary>
   /// The diagram actions of class and package diagrams and of the types they show, as the other
-  /// diagram modules register theirs: the platform's copy, delete and open source on types (open
-  /// source on members too), and the platform's create actions of members, at their priorities, on
+  /// diagram modules register theirs: the platform's copy, paste, delete and open source on types
+  /// (open source on members too, delete on the links drawn), and the platform's create actions of members, at their priorities, on
   /// the C# types that may hold them.
   /// </summary>
   public class ClassDiagramActionProvider : Elrevia.Together.DiagramBasics.Actions.BaseActionExtensionProvider
@@ -76,8 +76,9 @@ namespace Elrevia.Together.DiagramClass
       AddActionInfo(new ActionInfo("$select_element_in_model_view", s_types));
       AddActionInfo(new ActionInfo("$hide", s_types));
       AddActionInfo(new ActionInfo("$show_hide", s_types));
-      foreach (string edit in new string[] { "$copy", "$delete", DiagramAction.OPEN_SOURCE })
+      foreach (string edit in new string[] { "$copy", "$paste", "$delete", DiagramAction.OPEN_SOURCE })
         AddActionInfo(new ActionInfo(edit, s_types));
+      AddActionInfo(new ActionInfo("$delete", new string[] { "Generalization Link", "Implementation Link", "Association Link" }));
       AddActionInfo(new ActionInfo(DiagramAction.OPEN_SOURCE, new string[] { "Attribute", "EnumValue", "Operation", "Constructor", "Destructor", "Property", "Indexer", "Event" }));
       foreach (object[] member in s_members)
       {

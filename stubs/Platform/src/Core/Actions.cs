@@ -531,7 +531,7 @@ namespace Elrevia.Together.Actions
 	}
 
 	/// <summary>
-	/// Moves the cut element into the subject, as the PASTE_ELEMENT performer for the two kinds and the
+	/// Moves the cut element into the subject (the entity a reference shows), as the PASTE_ELEMENT performer for the two kinds and the
 	/// language allows; a copied one is copied there, as that performer allows.
 	/// </summary>
 	public partial class PasteAction : AbstractAction
@@ -548,7 +548,7 @@ namespace Elrevia.Together.Actions
 
 		public override bool CanApply(IActionContext context)
 		{
-			Entity container = context.Subject as Entity;
+			Entity container = ModelSearchHelperAccess.EntityOf(context.Subject);
 			Entity element = CutAction.Clipboard;
 			if (container == null || element == null || element.isDeleted())
 				return false;
@@ -558,7 +558,7 @@ namespace Elrevia.Together.Actions
 
 		public override bool Apply(IActionContext context)
 		{
-			Entity container = (Entity)context.Subject;
+			Entity container = ModelSearchHelperAccess.EntityOf(context.Subject);
 			if (CutAction.Copied)
 			{
 				Entity copy = Performer(CutAction.Clipboard, container, context.Language).PerformCopy(CutAction.Clipboard, container);

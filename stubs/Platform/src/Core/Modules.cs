@@ -471,45 +471,92 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 	/// <summary>Decides whether an element may be moved (cut and pasted) or copied into a container, and copies it.</summary>
 	public partial class SciPasteNodePerformer
 	{
+		/// <summary>Into another container than its own or one it holds; an element of the sources only where the sources of the container may hold it (a constructor or destructor in its own type alone).</summary>
 		protected virtual bool CanMove(Element element, Entity container, Entity template)
 		{
-			return element != null && container != null && element != container && !IsAncestor(element, container);
+			if (element == null || container == null || element == container || IsAncestor(element, container))
+				return false;
+			Elrevia.SCI.SciElement source = Element.Source(element);
+			Elrevia.SCI.SciContainer target = source == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
+			string metaclass = element.getUniqueName().getMetaclass();
+			return target == null || target.CanPaste(source, null, false) && (element.getParent() == container || metaclass != "Constructor" && metaclass != "Destructor");
 		}
 
 		public bool IsMovable(Element element, Entity container, Entity template) { return CanMove(element, container, template); }
 
 		public bool IsCopyable(Element element, Entity container, Entity template) { return CanCopy(element, container, null, template); }
 
+		/// <summary>Whether the copy PerformCopy writes of an element of the sources may stand in the container's sources (Pasted); any other element may be copied.</summary>
+		internal static bool Copies(Element element, Entity container)
+		{
+			string name;
+			Elrevia.SCI.SciElement source = element is Entity ? Element.Source(element) : null;
+			Elrevia.SCI.SciContainer target = source == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
+			return target == null || Pasted((Entity)element, source, target, container, out name) != null;
+		}
+
 		/// <summary>
 		/// Copies the element into the container under a name the container does not use yet (its own
-		/// where free, else numbered): an element of the C# or VB.NET sources as a new declaration of
-		/// its text (a type with its members), named anew wherever it names itself, which the model
-		/// then reads from the sources; any other as a new element of its kind with its properties and
-		/// the elements it holds. The copy; null where the sources cannot take it.
+		/// where free, else numbered; a constructor takes the container's name, an indexer stays
+		/// "this"): an element of the C# or VB.NET sources as a new declaration of its text (a type with
+		/// its members), named anew wherever it names itself, which the model then reads from the
+		/// sources; any other as a new element of its kind with its properties and the elements it
+		/// holds. The copy; null where the sources cannot take it.
 		/// </summary>
 		public Entity PerformCopy(Entity element, Entity container)
 		{
-			string name = element.getName();
-			for (int n = 1; Child(container, name, null) != null; n++)
-				name = element.getName() + n;
+			string name;
 			Elrevia.SCI.SciElement source = Element.Source(element);
+			Elrevia.SCI.SciContainer target = source == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
+			Elrevia.SCI.SciObject declaration = Pasted(element, source, target, container, out name);
 			if (source == null)
 				return Copy(element, container, name);
-			Elrevia.SCI.SciContainer target = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
+			if (declaration == null)
+				return null;
+			target.Paste(declaration, null, false);
+			foreach (Element child in container.m_children)
+				if (child is Entity && child.getName() == name && child.getUniqueName().getMetaclass() == element.getUniqueName().getMetaclass() && Signature(child) == Signature(element))
+					return (Entity)child;
+			return null;
+		}
+
+		/// <summary>
+		/// The name of the copy and the declaration of the copy of an element of the sources, made from its
+		/// text (Declaration) in the target's language; null where the target does not take it, where
+		/// a constructor or indexer has the parameter types of one the container holds, or a value is
+		/// pasted elsewhere than into an enum.
+		/// </summary>
+		private static Elrevia.SCI.SciObject Pasted(Entity element, Elrevia.SCI.SciElement source, Elrevia.SCI.SciContainer target, Entity container, out string name)
+		{
+			string metaclass = element.getUniqueName().getMetaclass();
+			name = metaclass == "Constructor" ? container.getName() : element.getName();
+			for (int n = 1; metaclass != "Constructor" && metaclass != "Indexer" && Child(container, name) != null; n++)
+				name = element.getName() + n;
+			foreach (Element child in container.m_children)
+				if ((metaclass == "Constructor" || metaclass == "Indexer") && child.getUniqueName().getMetaclass() == metaclass && Signature(child) == Signature(element))
+					return null;
+			if (metaclass == "EnumValue" && container.getUniqueName().getMetaclass() != "Enum")
+				return null;
 			Elrevia.SCI.SciGenericFactory factory = Elrevia.SCI.SciModelAccess.Model.GetGenericFactory(element.Language);
 			string text = target == null || factory == null ? null : Declaration(element, source, name);
 			Elrevia.SCI.SciObject declaration = text == null ? null : source is Elrevia.SCI.SciClass ? (Elrevia.SCI.SciObject)factory.NewClass(text) : factory.NewMember(text, target as Elrevia.SCI.SciClass);
-			if (declaration == null || !target.CanPaste(declaration, null, false))
-				return null;
-			target.Paste(declaration, null, false);
-			return Child(container, name, element.getUniqueName().getMetaclass());
+			return declaration != null && target.CanPaste(declaration, null, false) ? declaration : null;
 		}
 
-		/// <summary>The container's child of that name (and kind, if given).</summary>
-		private static Entity Child(Entity container, string name, string metaclass)
+		/// <summary>The static modifier and parameter types of a member, as the model reads them.</summary>
+		private static string Signature(Element member)
+		{
+			string signature = member.getPropertyValue("Static");
+			for (int i = 0; member.getPropertyValue("Parameters[" + i + "].TypeName") != null; i++)
+				signature += "," + member.getPropertyValue("Parameters[" + i + "].TypeName");
+			return signature;
+		}
+
+		/// <summary>The container's child of that name.</summary>
+		private static Entity Child(Entity container, string name)
 		{
 			foreach (Element child in container.m_children)
-				if (child is Entity && child.getName() == name && (metaclass == null || child.getUniqueName().getMetaclass() == metaclass))
+				if (child is Entity && child.getName() == name)
 					return (Entity)child;
 			return null;
 		}
@@ -530,7 +577,8 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// <summary>
 		/// The element's declaration as its file holds it, with the comments before it (a VB.NET type,
 		/// member or property with its block), each name of the element in it made the new name (in
-		/// VB.NET whatever its case); null where no file holds it.
+		/// VB.NET whatever its case), a type in the namespace it stands in, after the usings (Imports)
+		/// of its file; null where no file holds it.
 		/// </summary>
 		private static string Declaration(Entity element, Elrevia.SCI.SciElement source, string name)
 		{
@@ -547,14 +595,20 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 				return null;
 			int identifier = vb ? (int)Microsoft.CodeAnalysis.VisualBasic.SyntaxKind.IdentifierToken : (int)Microsoft.CodeAnalysis.CSharp.SyntaxKind.IdentifierToken;
 			System.Collections.Generic.IEnumerable<Microsoft.CodeAnalysis.SyntaxToken> names = node.DescendantTokens().Where(t => t.RawKind == identifier && string.Equals(t.ValueText, old, vb ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
-			return Microsoft.CodeAnalysis.SyntaxNodeExtensions.ReplaceTokens(node, names, (t, r) => vb ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFactory.Identifier(t.LeadingTrivia, name, t.TrailingTrivia)
-				: Microsoft.CodeAnalysis.CSharp.SyntaxFactory.Identifier(t.LeadingTrivia, name, t.TrailingTrivia)).ToFullString().Trim();
+			string copy = Microsoft.CodeAnalysis.SyntaxNodeExtensions.ReplaceTokens(node, names, (t, r) => vb ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFactory.Identifier(t.LeadingTrivia, name, t.TrailingTrivia)
+				: Microsoft.CodeAnalysis.CSharp.SyntaxFactory.Identifier(t.LeadingTrivia, name, t.TrailingTrivia)).ToFullString().Trim(), nl = Environment.NewLine;
+			if (!(source is Elrevia.SCI.SciClass))
+				return copy;
+			string usings = string.Concat(node.Ancestors().Reverse().SelectMany(a => a.ChildNodes()).Where(u => u is Microsoft.CodeAnalysis.CSharp.Syntax.UsingDirectiveSyntax || u is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImportsStatementSyntax).Select(u => u.ToString() + nl));
+			string ns = string.Join(".", node.Ancestors().Reverse().Select(a => a is Microsoft.CodeAnalysis.CSharp.Syntax.BaseNamespaceDeclarationSyntax ? ((Microsoft.CodeAnalysis.CSharp.Syntax.BaseNamespaceDeclarationSyntax)a).Name.ToString()
+				: a is Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceBlockSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceBlockSyntax)a).NamespaceStatement.Name.ToString() : null).Where(n => n != null));
+			return usings + (ns.Length == 0 ? copy : vb ? "Namespace " + ns + nl + copy + nl + "End Namespace" : "namespace " + ns + nl + "{" + nl + copy + nl + "}");
 		}
 
-		/// <summary>Once the model has moved a class of the sources, its declaration moves into the source container of its new parent.</summary>
+		/// <summary>Once the model has moved an element of the sources, its declaration moves into the source container of its new parent.</summary>
 		public void AfterMove(Entity entity, Entity container)
 		{
-			Elrevia.SCI.SciClass source = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElementAt(entity) as Elrevia.SCI.SciClass;
+			Elrevia.SCI.SciElement source = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElementAt(entity);
 			Elrevia.SCI.SciContainer target = source == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
 			if (target != null && target.CanPaste(source, null, false))
 				target.Paste(source, null, false);

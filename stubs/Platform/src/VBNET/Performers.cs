@@ -150,10 +150,10 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 
   public partial class SciPasteNodePerformer
   {
-    /// <summary>Whether anything may be pasted into the container: a live element into a live container.</summary>
+    /// <summary>Whether anything may be pasted into the container: a live element into a live container, one of the sources where their container may hold its copy (Copies).</summary>
     protected virtual bool CanPaste(Element element, Entity container, Entity template)
     {
-      return element != null && container != null && !container.isDeleted();
+      return element != null && container != null && !container.isDeleted() && Copies(element, container);
     }
 
     protected virtual bool CanCopy(Element element, Entity container, IClipboardBuffer buffer, Entity template)

@@ -99,21 +99,48 @@ namespace Elrevia.SCI
 namespace com.tormera.openapi.sci.model
 {
 	using System.Collections;
+	using System.Linq;
+	using CS = Microsoft.CodeAnalysis.CSharp.Syntax;
+	using VB = Microsoft.CodeAnalysis.VisualBasic.Syntax;
 
 	public partial class SciClassImpl
 	{
 		/// <summary>
 		/// A member made from text, or a class made from text or declared elsewhere in the sources, can
-		/// be pasted into a class declared in a source file (not into the class pasted itself).
+		/// be pasted into a class declared in a source file (not into the class pasted itself) that may
+		/// hold it (Holds).
 		/// </summary>
 		public bool CanPaste(Elrevia.SCI.SciObject obj, Elrevia.SCI.SciObject anchor, bool before)
 		{
-			return (obj is Elrevia.SCI.SciMember || obj is Elrevia.SCI.SciClass) && Declaration() != null && !SciSourceEdit.Encloses(obj, Declaration());
+			return (obj is Elrevia.SCI.SciMember || obj is Elrevia.SCI.SciClass) && Declaration() != null && !SciSourceEdit.Encloses(obj, Declaration())
+				&& Holds(Declaration(), obj is SciElementImpl ? ((SciElementImpl)obj).block() : null);
 		}
 
 		/// <summary>
-		/// Writes the member's or class's text at the end of the class in its source file (a class of
-		/// these sources leaves its old place), reads the project's sources again and gives the
+		/// Whether the type may hold the declaration, as the member commands have it: an enum only a
+		/// value, and a value only an enum; an interface no field, constructor, destructor or body (in
+		/// C# no type); a C# struct no destructor or parameterless constructor; a VB.NET type no module.
+		/// </summary>
+		private static bool Holds(Microsoft.CodeAnalysis.SyntaxNode type, Microsoft.CodeAnalysis.SyntaxNode member)
+		{
+			if (member is CS.VariableDeclaratorSyntax || member is VB.ModifiedIdentifierSyntax)
+				member = member.Parent.Parent;
+			bool value = member is CS.EnumMemberDeclarationSyntax, csType = member is CS.BaseTypeDeclarationSyntax || member is CS.DelegateDeclarationSyntax;
+			bool vbType = member is VB.TypeBlockSyntax || member is VB.EnumBlockSyntax || member is VB.DelegateStatementSyntax;
+			if (type is CS.EnumDeclarationSyntax || value || member is VB.ModuleBlockSyntax)
+				return type is CS.EnumDeclarationSyntax && value;
+			CS.ConstructorDeclarationSyntax constructor = member as CS.ConstructorDeclarationSyntax;
+			if (type is CS.StructDeclarationSyntax)
+				return !(member is CS.DestructorDeclarationSyntax) && (constructor == null || constructor.ParameterList.Parameters.Count > 0 || constructor.Modifiers.Any(m => m.Text == "static"));
+			if (!(type is CS.InterfaceDeclarationSyntax || type is VB.InterfaceBlockSyntax) || vbType)
+				return true;
+			bool body = member != null && member.DescendantNodesAndSelf().Any(n => n is CS.BlockSyntax || n is CS.ArrowExpressionClauseSyntax || n is VB.MethodBlockBaseSyntax || n is VB.PropertyBlockSyntax || n is VB.EventBlockSyntax);
+			return !(csType || body || member is CS.FieldDeclarationSyntax || member is VB.FieldDeclarationSyntax || constructor != null || member is CS.DestructorDeclarationSyntax);
+		}
+
+		/// <summary>
+		/// Writes the member's or class's text at the end of the class in its source file as the file is
+		/// once an element of these sources has left its old place, reads the project's sources again and gives the
 		/// pasted element as the new model has it (null when it cannot).
 		/// </summary>
 		public Elrevia.SCI.SciObject Paste(Elrevia.SCI.SciObject obj, Elrevia.SCI.SciObject anchor, bool before)
@@ -122,11 +149,12 @@ namespace com.tormera.openapi.sci.model
 				return null;
 			Microsoft.CodeAnalysis.SyntaxNode declaration = Declaration();
 			string path = declaration.SyntaxTree.FilePath;
-			int end = declaration is Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax)declaration).EndBlockStatement.SpanStart
-				: ((Microsoft.CodeAnalysis.CSharp.Syntax.BaseTypeDeclarationSyntax)declaration).CloseBraceToken.SpanStart;
-			string pasting = SciSourceEdit.Cut(project, obj, path, ref end);
+			int start = declaration.SpanStart;
+			string pasting = SciSourceEdit.Cut(project, obj, path, ref start);
 			string text = System.IO.File.ReadAllText(path);
-			Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax values = declaration as Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax;
+			declaration = declaration.SyntaxTree.WithChangedText(Microsoft.CodeAnalysis.Text.SourceText.From(text)).GetRoot().FindToken(start).Parent.AncestorsAndSelf().First(n => n is CS.BaseTypeDeclarationSyntax || n is VB.TypeBlockSyntax);
+			int end = declaration is VB.TypeBlockSyntax ? ((VB.TypeBlockSyntax)declaration).EndBlockStatement.SpanStart : ((CS.BaseTypeDeclarationSyntax)declaration).CloseBraceToken.SpanStart;
+			CS.EnumDeclarationSyntax values = declaration as CS.EnumDeclarationSyntax;
 			if (values != null && values.Members.Count > values.Members.SeparatorCount)
 			{
 				text = text.Insert(values.Members.Last().Span.End, ",");
@@ -202,9 +230,11 @@ namespace com.tormera.openapi.sci.model
 
 		/// <summary>
 		/// Writes the class into a new file named after it, inside a declaration of the namespace,
-		/// in the folder of the namespace's first source file (else the project's folder); a class
-		/// of these sources leaves its old place. The project's sources are read again, with the new
-		/// file, and the class is given as the new model has it.
+		/// in the folder of the namespace's first source file (else the project's folder), the file
+		/// starting with the usings (Imports) of the class's file and, where the class stood in another
+		/// namespace, one of that namespace; a class of these sources leaves its old place. The
+		/// project's sources are read again, with the new file, and the class is given as the new
+		/// model has it.
 		/// </summary>
 		public Elrevia.SCI.SciObject Paste(Elrevia.SCI.SciObject obj, Elrevia.SCI.SciObject anchor, bool before)
 		{
@@ -212,9 +242,15 @@ namespace com.tormera.openapi.sci.model
 				return null;
 			string name = ((Elrevia.SCI.SciElement)obj).Name, ns = getQualifiedName(), folder = Folder(), nl = System.Environment.NewLine;
 			int none = 0;
+			SciElementImpl element = obj as SciElementImpl;
+			Microsoft.CodeAnalysis.SyntaxNode node = element == null ? null : element.block();
+			string usings = node == null ? "" : string.Concat(node.Ancestors().Reverse().SelectMany(a => a.ChildNodes()).Where(u => u is CS.UsingDirectiveSyntax || u is VB.ImportsStatementSyntax).Select(u => u.ToString() + nl));
+			string home = node == null || element.symbol.ContainingNamespace.IsGlobalNamespace ? ns : element.symbol.ContainingNamespace.ToDisplayString();
+			if (home != ns)
+				usings += (project.isVisualBasic() ? "Imports " : "using ") + home + (project.isVisualBasic() ? "" : ";") + nl;
 			string text = SciSourceEdit.Cut(project, obj, null, ref none);
 			string path = NewFile(folder, name);
-			System.IO.File.WriteAllText(path, ns.Length == 0 ? text + nl : NamespaceDeclaration(ns, text));
+			System.IO.File.WriteAllText(path, (usings.Length == 0 ? "" : usings + nl) + (ns.Length == 0 ? text + nl : NamespaceDeclaration(ns, text)));
 			foreach (Elrevia.SCI.SciProject reopened in SciModelAccess.reopen(project, path).Projects)
 				return reopened.FindClass(ns.Length == 0 ? name : ns + "." + name);
 			return null;
@@ -249,7 +285,7 @@ namespace com.tormera.openapi.sci.model
 namespace com.tormera.openapi.sci.model
 {
 	/// <summary>
-	/// Makes C# code from text: the text is parsed on its own (a member inside a class of its own, an enum's value inside an enum),
+	/// Makes C# code from text: the text is parsed on its own (a class in its namespace, a member inside a class of its own, an enum's value inside an enum),
 	/// outside the open model.
 	/// </summary>
 	internal class SciTextFactory : Elrevia.SCI.SciGenericFactory
@@ -272,9 +308,8 @@ namespace com.tormera.openapi.sci.model
 		{
 			java.util.Enumeration files = Parse(text).files();
 			while (files.hasMoreElements())
-				foreach (object o in ((Elrevia.SCI.SciFile)files.nextElement()).Objects)
-					if (o is Elrevia.SCI.SciClass)
-						return (Elrevia.SCI.SciClass)o;
+				for (java.util.Enumeration classes = ((com.tormera.openapi.sci.SciFile)files.nextElement()).classes(); classes.hasMoreElements(); )
+					return classes.nextElement() as Elrevia.SCI.SciClass;
 			return null;
 		}
 
@@ -322,7 +357,7 @@ namespace com.tormera.openapi.sci.model
 
 		/// <summary>
 		/// The object's text to paste. An element declared in the project's sources is moved: its
-		/// declaration, with the comments before it, leaves its file (a file left blank goes); where
+		/// declaration, with the comments before it (an enum's value with the comma beside it), leaves its file (a file left blank goes); where
 		/// that file is the one pasted into (path), the offset to paste at follows.
 		/// </summary>
 		internal static string Cut(SciProjectImpl project, Elrevia.SCI.SciObject obj, string path, ref int offset)
@@ -331,9 +366,16 @@ namespace com.tormera.openapi.sci.model
 			Microsoft.CodeAnalysis.SyntaxNode old = element != null && element.project == project ? element.block() : null;
 			if (old == null || !System.IO.File.Exists(old.SyntaxTree.FilePath))
 				return (element != null && element.project.isVisualBasic() ? element.block().ToString() : obj.GetText()).Trim();
-			string file = old.SyntaxTree.FilePath, rest = System.IO.File.ReadAllText(file).Remove(old.FullSpan.Start, old.FullSpan.Length);
-			if (file == path && old.FullSpan.Start < offset)
-				offset -= old.FullSpan.Length;
+			Microsoft.CodeAnalysis.Text.TextSpan span = old.FullSpan;
+			Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax values = old.Parent as Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax;
+			int i = values == null ? -1 : values.Members.IndexOf((Microsoft.CodeAnalysis.CSharp.Syntax.EnumMemberDeclarationSyntax)old);
+			if (i >= 0 && i < values.Members.SeparatorCount)
+				span = Microsoft.CodeAnalysis.Text.TextSpan.FromBounds(span.Start, values.Members.GetSeparator(i).FullSpan.End);
+			else if (i > 0)
+				span = Microsoft.CodeAnalysis.Text.TextSpan.FromBounds(values.Members.GetSeparator(i - 1).SpanStart, old.Span.End);
+			string file = old.SyntaxTree.FilePath, rest = System.IO.File.ReadAllText(file).Remove(span.Start, span.Length);
+			if (file == path && span.Start < offset)
+				offset -= span.Length;
 			if (rest.Trim().Length == 0 && file != path)
 				System.IO.File.Delete(file);
 			else
