@@ -522,7 +522,8 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 
 		/// <summary>
 		/// The name of the copy and the declaration of the copy of an element of the sources, made from its
-		/// text (Declaration) in the target's language; null where the target does not take it, where
+		/// text (Declaration) in the target's language; null where the target does not take it (nor, for
+		/// a member, its original, which the text of the target's kind may not show: a body), where
 		/// a constructor or indexer has the parameter types of one the container holds, or a value is
 		/// pasted elsewhere than into an enum.
 		/// </summary>
@@ -540,7 +541,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Elrevia.SCI.SciGenericFactory factory = Elrevia.SCI.SciModelAccess.Model.GetGenericFactory(element.Language);
 			string text = target == null || factory == null ? null : Declaration(element, source, name);
 			Elrevia.SCI.SciObject declaration = text == null ? null : source is Elrevia.SCI.SciClass ? (Elrevia.SCI.SciObject)factory.NewClass(text) : factory.NewMember(text, target as Elrevia.SCI.SciClass);
-			return declaration != null && target.CanPaste(declaration, null, false) ? declaration : null;
+			return declaration != null && target.CanPaste(declaration, null, false) && (source is Elrevia.SCI.SciClass || target.CanPaste(source, null, false)) ? declaration : null;
 		}
 
 		/// <summary>The static modifier and parameter types of a member, as the model reads them.</summary>
