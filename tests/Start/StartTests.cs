@@ -285,6 +285,19 @@ namespace Elrevia.Together.Tests.Start
 		}
 
 		[Fact]
+		public void Field_function_and_property_are_made_in_a_VB_class()
+		{
+			string folder = Path.Combine(m_folder, "Vb");
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(Path.Combine(folder, "Vb.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(folder, "Plant.vb"), "Public Class Plant\nEnd Class\n");
+			HostSession.OpenProject(folder);
+			foreach (string action in new[] { "$create_attribute", "$create_operation", "$create_property" })
+				Assert.StartsWith(action + ": done", HostSession.Run(action, "Plant"));
+			Assert.Equal("Public Class Plant\n    Public Attribute1 As Integer\n    Public Function Operation1() As Integer\n    End Function\n    Public Property Property1 As Integer\nEnd Class\n", File.ReadAllText(Path.Combine(folder, "Plant.vb")).Replace("\r", ""));
+		}
+
+		[Fact]
 		public void Pattern_wizard_behind_the_check_shows_the_patterns_for_the_diagram_the_start_hands()
 		{
 			ReferenceCollection diagram = m_project.createChildReferenceCollection("Class Diagram", null);

@@ -55,7 +55,7 @@ namespace Elrevia.Together.DiagramClass
   /// The diagram actions of class and package diagrams and of the types they show, as the other
   /// diagram modules register theirs: the platform's copy, paste, delete and open source on types
   /// (open source on members too, delete on the links drawn), and the platform's create actions of members, at their priorities, on
-  /// the C# types that may hold them.
+  /// the C# types that may hold them (a VB.NET class's field, function and property, an interface's function and property).
   /// </summary>
   public class ClassDiagramActionProvider : Elrevia.Together.DiagramBasics.Actions.BaseActionExtensionProvider
   {
@@ -86,6 +86,10 @@ namespace Elrevia.Together.DiagramClass
         for (int i = 2; i < member.Length; i++)
           AddActionInfo(new ActionInfo((string)member[0], (string)member[i], null, "csharp"));
       }
+      foreach (string kind in new string[] { "Class", "Interface" })
+        foreach (string member in new string[] { DiagramAction.CREATE_OPERATION, DiagramAction.CREATE_PROPERTY })
+          AddActionInfo(new ActionInfo(member, kind, null, "vbnet"));
+      AddActionInfo(new ActionInfo(DiagramAction.CREATE_ATTRIBUTE, "Class", null, "vbnet"));
     }
 
     /// <summary>Each member command with its priority and the C# kinds that may hold such a member (a parameterless constructor only a class, a value only an enum).</summary>
