@@ -467,11 +467,11 @@ namespace Elrevia.Together.XMIExchange.elements
 		private bool setFlaggedValue(Element el, String tagValue)
 		{
 			bool return_;
-			if (tagValue.Equals("$abstract"))
+			if (tagValue.Equals("$abstract") || tagValue.Equals("Override"))
 			{
-				if (((PropertyMap)el).canSetPropertyValue("$abstract", BooleanUtil.toPropertyValue(true)))
+				if (((PropertyMap)el).canSetPropertyValue(tagValue, BooleanUtil.toPropertyValue(true)))
 				{
-					((PropertyMap)el).setPropertyValue("$abstract", BooleanUtil.toPropertyValue(true));
+					((PropertyMap)el).setPropertyValue(tagValue, BooleanUtil.toPropertyValue(true));
 				}
 				return_ = true;
 			}

@@ -134,7 +134,8 @@ namespace Elrevia.Together.XMIExchange.handlers
 
 		/// <summary>
 		/// Roles of the nested reference tags: the idrefs inside them name the generalization's
-		/// ends, the association end's participant, the dependency's and the message's ends.
+		/// ends, the association end's participant, the dependency's and the message's ends, the
+		/// tagged value's element.
 		/// </summary>
 		private void enterRole(string localName)
 		{
@@ -172,6 +173,10 @@ namespace Elrevia.Together.XMIExchange.handlers
 			else if (myXMIElement is XMIMessage && (XMIMessage.MESSAGE_SENDER.Equals(localName) || XMIMessage.MESSAGE_RECEIVER.Equals(localName)))
 			{
 				referenceRole = XMIMessage.MESSAGE_SENDER.Equals(localName) ? XMIMessage.ROLE_SENDER : XMIMessage.ROLE_RECEIVER;
+			}
+			else if (myXMIElement is XMITaggedValue && XMITaggedValue.TAGGEDVALUE_MODELELEMENT.Equals(localName))
+			{
+				((XMITaggedValue)myXMIElement).allowReference(true);
 			}
 			else if (myXMIElement is XMIAssociationEnd)
 			{
