@@ -56,11 +56,8 @@ namespace Elrevia.Together.XMIExchange.elements
                 throw new XMIException("xmi.import.error.cannot.create.in", type,
                     parent.getUniqueName().ToString(), parent.getPropertyValue("$name"));
             myElement = ((Container)parent).createChildEntity(type, null);
-            if (myElement is Reference)
-            {
-                parentRef = (Reference)myElement;
-                myElement = parentRef.getEntity();
-            }
+            if (parent is ReferenceCollection && myElement != null)
+                parentRef = ((ReferenceCollection)parent).findReference(myElement.getUniqueName().getID());
             if (myID != null)
                 XMI11Import.addElement(myID, myElement);
             Diagnostic.print(type + " created for " + name);

@@ -128,14 +128,21 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
     /// <summary>
     /// A diagram holds the kinds that only its own metadata names as children (HoldsOwn); anything
-    /// else drawn on it is created in the element the diagram lies in. A link is made when the template names both ends ("Source",
+    /// else drawn on it is created in the element the diagram lies in and shown on the diagram (a
+    /// reference the model gave, handed out once more). A link is made when the template names both ends ("Source",
     /// "Destination"); the template's properties and "ElementProperties" are copied onto the new
     /// element.
     /// </summary>
     public Entity createChildEntity(string metaclass, Entity template)
     {
       if (this is ReferenceCollection && getParent() != null && !HoldsOwn(metaclass))
-        return getParent().createChildEntity(metaclass, template);
+      {
+        Entity made = getParent().createChildEntity(metaclass, template);
+        Reference shown = made == null || made is Link ? null : ((ReferenceCollection)this).add(null, made, null);
+        if (shown != null)
+          shown.m_shownByModel = true;
+        return made;
+      }
       if (!canCreateChildEntity(metaclass, template))
         return null;
       Entity source = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Source"));
