@@ -777,6 +777,14 @@ namespace com.tormera.openapi.sci.model
 						changes.Add(new SciSourceWriter.Change(path, method.SemicolonToken.Span, " {" + (method.ReturnType.ToString() == "void" ? "" : SciSourceWriter.Throws(method.SemicolonToken)) + "}"));
 				}
 			}
+			else if (property == "Override" && member != null)
+			{
+				SyntaxToken modifier = member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.OverrideKeyword));
+				if (bool.TrueString.Equals(value) && modifier.RawKind == 0)
+					changes.Add(new SciSourceWriter.Change(path, new TextSpan(member.Modifiers.Count > 0 ? member.Modifiers.Last().GetNextToken().SpanStart : member.GetFirstToken().SpanStart, 0), "override "));
+				else if (!bool.TrueString.Equals(value) && modifier.RawKind != 0)
+					changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(modifier.SpanStart, modifier.GetNextToken().SpanStart), ""));
+			}
 			else if (property == "Params")
 			{
 				BaseParameterListSyntax list = node is BaseMethodDeclarationSyntax ? ((BaseMethodDeclarationSyntax)node).ParameterList : node is IndexerDeclarationSyntax ? ((IndexerDeclarationSyntax)node).ParameterList
@@ -792,7 +800,7 @@ namespace com.tormera.openapi.sci.model
 				SyntaxToken first = member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
 				changes.Add(new SciSourceWriter.Change(path, new TextSpan(first.SpanStart, 0), value + " "));
 			}
-			if ((value != null || property == "ExtendsText" || property == "ImplementsText" || property == "$abstract") && changes.Count > 0)
+			if ((value != null || property == "ExtendsText" || property == "ImplementsText" || property == "$abstract" || property == "Override") && changes.Count > 0)
 				SciSourceWriter.Write(project, changes);
 		}
 	}
