@@ -255,6 +255,16 @@ namespace Elrevia.Together.XMIExchange.elements
             return myElement;
         }
 
+        /// <summary>
+        /// An operation's ownerScope "classifier" makes it Static, as it does an attribute.
+        /// </summary>
+        public override Entity setProperty(string name, string value) {
+            Entity result = base.setProperty(name, value);
+            if ("ownerScope".Equals(name))
+                setOwnerScope(value);
+            return result;
+        }
+
         /**
         * Adds a parameter
         * @roseuid 3B0448D00055
