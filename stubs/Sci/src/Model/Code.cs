@@ -777,11 +777,12 @@ namespace com.tormera.openapi.sci.model
 						changes.Add(new SciSourceWriter.Change(path, method.SemicolonToken.Span, " {" + (method.ReturnType.ToString() == "void" ? "" : SciSourceWriter.Throws(method.SemicolonToken)) + "}"));
 				}
 			}
-			else if (property == "Override" && member != null)
+			else if ((property == "Override" || property == "Static" || property == "Sealed") && member != null)
 			{
-				SyntaxToken modifier = member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.OverrideKeyword));
+				SyntaxToken modifier = member.Modifiers.FirstOrDefault(m => m.Text == property.ToLowerInvariant());
+				SyntaxToken next = member.Modifiers.Count > 0 ? member.Modifiers.Last().GetNextToken() : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
 				if (bool.TrueString.Equals(value) && modifier.RawKind == 0)
-					changes.Add(new SciSourceWriter.Change(path, new TextSpan(member.Modifiers.Count > 0 ? member.Modifiers.Last().GetNextToken().SpanStart : member.GetFirstToken().SpanStart, 0), "override "));
+					changes.Add(new SciSourceWriter.Change(path, new TextSpan(next.SpanStart, 0), property.ToLowerInvariant() + " "));
 				else if (!bool.TrueString.Equals(value) && modifier.RawKind != 0)
 					changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(modifier.SpanStart, modifier.GetNextToken().SpanStart), ""));
 			}
@@ -800,7 +801,7 @@ namespace com.tormera.openapi.sci.model
 				SyntaxToken first = member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
 				changes.Add(new SciSourceWriter.Change(path, new TextSpan(first.SpanStart, 0), value + " "));
 			}
-			if ((value != null || property == "ExtendsText" || property == "ImplementsText" || property == "$abstract" || property == "Override") && changes.Count > 0)
+			if ((value != null || property == "ExtendsText" || property == "ImplementsText" || property == "$abstract" || property == "Override" || property == "Static" || property == "Sealed") && changes.Count > 0)
 				SciSourceWriter.Write(project, changes);
 		}
 	}
