@@ -12,8 +12,32 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
   public partial class ReferenceCollection
   {
-    /// <summary>The references of this model are held live, so there is nothing to read in again.</summary>
-    public void initializeReferences(bool recursive) { }
+    private bool m_reading;
+
+    /// <summary>
+    /// A diagram that is not open reads in what it holds (a default diagram, what its package
+    /// holds) whenever its references are read, as an opened one shows it; an open one is kept so.
+    /// </summary>
+    public void initializeReferences(bool recursive)
+    {
+      if (m_reading || m_collection != this || Elrevia.Together.OpenAPI3.Diagram.DiagramManagerAccess.Manager.getDiagram(getUniqueName().getID()) != null)
+        return;
+      m_reading = true;
+      try
+      {
+        ModelAccess.getInstance().showHeld(this);
+      }
+      finally
+      {
+        m_reading = false;
+      }
+    }
+
+    public override Elrevia.Together.OpenAPI3.Model.Enums.ReferenceEnumeration references()
+    {
+      initializeReferences(false);
+      return base.references();
+    }
   }
 }
 
@@ -40,9 +64,12 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
   public partial class Entity
   {
+    private static System.Collections.ArrayList s_making = new System.Collections.ArrayList();
+
     /// <summary>
     /// A link between two ends is made by its create performer where that performer decides how
-    /// (it overrides Create): it may make the link between other ends, or none. The template's
+    /// (it overrides Create): it may make the link between other ends, or none. A link that
+    /// performer asks for while it makes one is made by the platform itself. The template's
     /// properties go onto the link made, and the template is told its name.
     /// </summary>
     internal bool CreateLinkByPerformer(string metaclass, Entity template, Entity source, Entity destination, out Entity child)
@@ -55,7 +82,21 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
           performer = (SciCreateNodePerformer)p;
       if (performer == null)
         return false;
-      UniqueNameDescriptor d = performer.CreateLink(this, metaclass, template, source, destination);
+      UniqueNameDescriptor d;
+      if (s_making.Contains(performer))
+        d = Elrevia.Together.ModelBasics.DesignPerformers.DMCreateLinkPerformer.MakeLink(this, metaclass, template, source, destination);
+      else
+      {
+        s_making.Add(performer);
+        try
+        {
+          d = performer.CreateLink(this, metaclass, template, source, destination);
+        }
+        finally
+        {
+          s_making.Remove(performer);
+        }
+      }
       child = d == null || d.getUin() == null ? null : ModelAccess.getInstance().findElement(d.getUin().Substring(d.getUin().LastIndexOf(':') + 1)) as Entity;
       if (child != null)
       {
@@ -105,6 +146,11 @@ namespace Elrevia.Together.ModelBasics.DesignPerformers
     {
       if (source == null || destination == null)
         return base.Create(parent, childMetaclass, template, source, destination);
+      return MakeLink(parent, childMetaclass, template, source, destination);
+    }
+
+    internal static UniqueNameDescriptor MakeLink(Entity parent, string childMetaclass, Entity template, Entity source, Entity destination)
+    {
       Link link = ModelAccess.getInstance().CreateLink(childMetaclass, source, destination);
       if (link.getParent() != parent)
         parent.AddChild(link);
