@@ -88,7 +88,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     private Hashtable diagrams = new Hashtable();
     private Hashtable deltas = new Hashtable();
     private ArrayList details = new ArrayList();
-    private bool total = true;
+    private bool total = true, computed;
 
     public bool isTotalUpdateRequired() { return total; }
 
@@ -115,6 +115,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       keys.Sort();
       foreach (string k in keys)
         b.Append(k).Append('=').Append(e.m_properties[k]).Append('\n');
+      Entity entity = e as Entity;
+      if (entity != null && !(e is Reference))
+        foreach (Element child in entity.m_children)
+          b.Append('#').Append(child.getUniqueName().getID()).Append('\n');
       Link l = e as Link;
       if (l != null)
         b.Append("->").Append(l.Source == null ? 0 : l.Source.getUniqueName().getID()).Append(',')
@@ -124,7 +128,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
     /// <summary>
     /// Compares the model with the state of the previous call and keeps the differences until
-    /// the next call; the first call asks for a total update.
+    /// the next call; the first call asks for a total update. An element whose children changed
+    /// (a link made or removed under it) is changed too.
     /// </summary>
     public void compute(ModelAccess model)
     {
@@ -176,7 +181,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         if (delta.newIds.Count + delta.movedIds.Count + delta.changedIds.Count + delta.deletedIds.Count > 0)
           deltas[d.Key] = delta;
       }
-      total = false;
+      total = !computed;
+      computed = true;
       entities = nowEntities;
       diagrams = nowDiagrams;
     }
