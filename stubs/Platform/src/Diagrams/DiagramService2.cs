@@ -282,7 +282,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
     /// one that came without a place is then put apart from the others, before the first link is
     /// laid between nodes or when the update is done. A diagram that has a layout of its own is
     /// laid out by it instead. One whose stored bounds give a place but no size (a node dropped
-    /// in a node) gets its real size stored the same way.
+    /// in a node) gets its real size stored the same way, placed apart from the other nodes there.
     /// </summary>
     internal void placeUnplaced()
     {
@@ -296,7 +296,8 @@ namespace Elrevia.Together.InternalAPI.Diagram
         {
           Size size = shape.Size.IsEmpty ? shape.getPreferredSize() : shape.Size;
           shape.Size = size;
-          node.setReferenceProperty("bounds", bounds[0] + "," + bounds[1] + "," + size.Width + "," + size.Height);
+          Point at = apartInContainer((DiagramElement)node, new Point(int.Parse(bounds[0]), int.Parse(bounds[1])));
+          node.setReferenceProperty("bounds", at.X + "," + at.Y + "," + size.Width + "," + size.Height);
         }
       }
       if (unplaced.Count == 0)
@@ -342,6 +343,38 @@ namespace Elrevia.Together.InternalAPI.Diagram
     }
 
     private ArrayList unsized = new ArrayList();
+
+    /// <summary>
+    /// The place in its container (given where it was dropped) where a node made in a node keeps a
+    /// gap to the container's other children: there, or moved down below those it would cover.
+    /// </summary>
+    private Point apartInContainer(DiagramElement node, Point at)
+    {
+      const int gap = 10;
+      if (node.container == root)
+        return at;
+      Rectangle place = node.Shape.DisplayBox;
+      Point origin = new Point(place.X - Math.Max(at.X, 0), place.Y - Math.Max(at.Y, 0));
+      ArrayList taken = new ArrayList();
+      foreach (DiagramElement other in node.container.children)
+        if (other != node && other is IDiagramNode && !unsized.Contains(other) && other.Shape != null && other.Shape.Visible)
+          taken.Add(Rectangle.Inflate(other.Shape.DisplayBox, gap, gap));
+      int y = place.Y;
+      for (bool moved = true; moved; )
+      {
+        moved = false;
+        foreach (Rectangle r in taken)
+          if (r.IntersectsWith(place))
+          {
+            place.Y = r.Bottom;
+            moved = true;
+          }
+      }
+      if (place.Y == y)
+        return at;
+      ((INodeShape)node.Shape).Location = place.Location;
+      return new Point(place.X - origin.X, place.Y - origin.Y);
+    }
 
     /// <summary>Stored bounds that give a place but an empty size.</summary>
     private static bool Unsized(string bounds)
