@@ -42,7 +42,7 @@ namespace Elrevia.Together.InternalAPI.UI.Trees
 			return entity == null ? null : entity.childEntities();
 		}
 
-		/// <summary>Fills a tree node with the visible content the model gives for its element.</summary>
+		/// <summary>Fills a tree node with the visible content the model gives for its element, each with its own.</summary>
 		internal void Expand(ElementTreeNode node)
 		{
 			node.Nodes.Clear();
@@ -50,8 +50,11 @@ namespace Elrevia.Together.InternalAPI.UI.Trees
 			while (content != null && content.hasMoreElements())
 			{
 				Entity child = content.next();
-				if (IsElementVisible(child))
-					node.Nodes.Add(new ElementTreeNode(this, child));
+				if (!IsElementVisible(child))
+					continue;
+				ElementTreeNode childNode = new ElementTreeNode(this, child);
+				node.Nodes.Add(childNode);
+				Expand(childNode);
 			}
 			node.Text = GetNodeText(node);
 		}
