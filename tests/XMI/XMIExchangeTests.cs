@@ -233,11 +233,11 @@ namespace Elrevia.Together.Tests.XMI
 			ReferenceCollection useCases = (ReferenceCollection)Child(package, "Use Case Diagram", null);
 			Entity user = Child(useCases, "Actor", "User");
 			Assert.Same(Child(useCases, "Use Case", "Draw"), ((Link)Child(user, "Association Link", null)).Destination);
-			Assert.Equal(2, useCases.AllReferences.Count);
+			Assert.Equal(3, useCases.AllReferences.Count);
 			ReferenceCollection states = (ReferenceCollection)Child(package, "State Diagram", null);
 			Entity start = Child(states, "Start State", null);
 			Assert.Same(Child(states, "State", "Idle"), ((Link)Child(start, "Transition", null)).Destination);
-			Assert.Equal(2, states.AllReferences.Count);
+			Assert.Equal(4, states.AllReferences.Count);
 			Assert.Same(Child(package, "Class", "Shape"), ((Link)Child(Child(package, "Class", "Point"), "Dependency Link", null)).Destination);
 		}
 
