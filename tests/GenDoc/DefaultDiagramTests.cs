@@ -144,8 +144,9 @@ namespace Elrevia.Together.Tests.GenDoc
 			string tree = File.ReadAllText(Path.Combine(output, "model-tree", "model.tree"));
 			foreach (Match page in Regex.Matches(tree, "REF = ([^#;,>]*)[^;,]*->classFrame"))
 				Assert.True(File.Exists(Path.Combine(output, page.Groups[1].Value)), page.Value);
-			foreach (string node in new string[] { "Actor1,", "UseCase1,", "Order,", "PackageDiagram1, REF = Shop/" })
+			foreach (string node in new string[] { "Actor1,", "UseCase1,", "PackageDiagram1, REF = Shop/" })
 				Assert.Single(Regex.Matches(tree, "NAME = " + node));
+			Assert.Equal(2, Regex.Matches(tree, "NAME = Order,").Count);
 		}
 	}
 }
