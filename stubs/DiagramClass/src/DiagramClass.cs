@@ -53,7 +53,7 @@ namespace Elrevia.Together.DiagramClass
 
   /// <summary>
   /// The diagram actions of class and package diagrams and of the types they show, as the other
-  /// diagram modules register theirs: the platform's copy, paste, delete and open source on types
+  /// diagram modules register theirs: the platform's paste on the diagram, its copy, paste, delete and open source on types
   /// (open source on members too, delete on the links drawn), and the platform's create actions of members, at their priorities, on
   /// the C# types that may hold them (a VB.NET class's field, function and property, an interface's function and property).
   /// </summary>
@@ -67,6 +67,7 @@ namespace Elrevia.Together.DiagramClass
       foreach (string diagram in s_diagrams)
       {
         AddActionInfo(new ActionInfo("$paste_shortcut", diagram));
+        AddActionInfo(new ActionInfo("$paste", diagram));
         AddActionInfo(new ActionInfo("$create_note", diagram, diagram));
         AddActionInfo(new ActionInfo("$create_note_link", (string)null, diagram));
         AddActionInfo(new ActionInfo("$create_object", diagram));

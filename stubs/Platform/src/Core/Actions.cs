@@ -531,7 +531,8 @@ namespace Elrevia.Together.Actions
 	}
 
 	/// <summary>
-	/// Moves the cut element into the subject (the entity a reference shows), as the PASTE_ELEMENT performer for the two kinds and the
+	/// Moves the cut element into the subject (the entity a reference shows; for a diagram, the element it lies in, and the
+	/// element is then shown on the diagram, as one made there), as the PASTE_ELEMENT performer for the two kinds and the
 	/// language allows; a copied one is copied there, as that performer allows.
 	/// </summary>
 	public partial class PasteAction : AbstractAction
@@ -546,28 +547,41 @@ namespace Elrevia.Together.Actions
 			return performer ?? new Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer();
 		}
 
-		public override bool CanApply(IActionContext context)
+		/// <summary>The entity the subject shows, or the element a diagram lies in.</summary>
+		private static Entity Container(IActionContext context)
 		{
 			Entity container = ModelSearchHelperAccess.EntityOf(context.Subject);
+			return container is ReferenceCollection && container.getParent() != null ? container.getParent() : container;
+		}
+
+		public override bool CanApply(IActionContext context)
+		{
+			Entity container = Container(context);
 			Entity element = CutAction.Clipboard;
 			if (container == null || element == null || element.isDeleted())
 				return false;
-			Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer performer = Performer(element, container, context.Language);
+			Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer performer = Performer(element, ModelSearchHelperAccess.EntityOf(context.Subject), context.Language);
 			return CutAction.Copied ? performer.IsCopyable(element, container, null) : performer.IsMovable(element, container, null);
 		}
 
 		public override bool Apply(IActionContext context)
 		{
-			Entity container = ModelSearchHelperAccess.EntityOf(context.Subject);
+			Entity container = Container(context), pasted = CutAction.Clipboard;
+			ReferenceCollection diagram = ModelSearchHelperAccess.EntityOf(context.Subject) as ReferenceCollection;
 			if (CutAction.Copied)
 			{
-				Entity copy = Performer(CutAction.Clipboard, container, context.Language).PerformCopy(CutAction.Clipboard, container);
-				((ActionContext)context).SetParameter("$created", copy);
-				return copy != null;
+				pasted = Performer(CutAction.Clipboard, ModelSearchHelperAccess.EntityOf(context.Subject), context.Language).PerformCopy(CutAction.Clipboard, container);
+				((ActionContext)context).SetParameter("$created", pasted);
 			}
-			ModelAccess.getInstance().Move(CutAction.Clipboard, container);
-			CutAction.Clipboard = null;
-			return true;
+			else
+			{
+				ModelAccess.getInstance().Move(CutAction.Clipboard, container);
+				CutAction.Clipboard = null;
+			}
+			Reference shown = diagram == null || pasted == null ? null : diagram.add(null, pasted, null);
+			if (shown != null)
+				shown.m_shownByModel = true;
+			return pasted != null;
 		}
 	}
 

@@ -543,7 +543,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			if (metaclass == "EnumValue" && container.getUniqueName().getMetaclass() != "Enum")
 				return null;
 			Elrevia.SCI.SciGenericFactory factory = Elrevia.SCI.SciModelAccess.Model.GetGenericFactory(element.Language);
-			string text = target == null || factory == null ? null : Declaration(element, source, name);
+			string text = target == null || factory == null ? null : Declaration(element, source, name, container);
 			Elrevia.SCI.SciObject declaration = text == null ? null : source is Elrevia.SCI.SciClass ? (Elrevia.SCI.SciObject)factory.NewClass(text) : factory.NewMember(text, target as Elrevia.SCI.SciClass);
 			return declaration != null && target.CanPaste(declaration, null, false) && (source is Elrevia.SCI.SciClass || target.CanPaste(source, null, false)) ? declaration : null;
 		}
@@ -583,9 +583,15 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// The element's declaration as its file holds it, with the comments before it (a VB.NET type,
 		/// member or property with its block), each name of the element in it made the new name (in
 		/// VB.NET whatever its case), a type in the namespace it stands in, after the usings (Imports)
-		/// of its file; null where no file holds it.
+		/// of its file; written as the container's kind takes it: into an interface without the
+		/// modifiers its members take none of (access, abstract, virtual, override, sealed), into a struct
+		/// a member without abstract, virtual or sealed, and a member of an interface or an abstract one
+		/// into a class (one not abstract where the member is) or struct with a body, as the member
+		/// commands write one (empty, but one that must return a value throws; an indexer's accessors
+		/// too). Null where no file holds it, or the container cannot hold it: a static member in an
+		/// interface, a protected one in a struct.
 		/// </summary>
-		private static string Declaration(Entity element, Elrevia.SCI.SciElement source, string name)
+		private static string Declaration(Entity element, Elrevia.SCI.SciElement source, string name, Entity container)
 		{
 			string file = element.getPropertyValue("$file"), old = element.getName();
 			if (file == null || !System.IO.File.Exists(file) || source.Positions == null)
@@ -600,8 +606,33 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 				return null;
 			int identifier = vb ? (int)Microsoft.CodeAnalysis.VisualBasic.SyntaxKind.IdentifierToken : (int)Microsoft.CodeAnalysis.CSharp.SyntaxKind.IdentifierToken;
 			System.Collections.Generic.IEnumerable<Microsoft.CodeAnalysis.SyntaxToken> names = node.DescendantTokens().Where(t => t.RawKind == identifier && string.Equals(t.ValueText, old, vb ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
-			string copy = Microsoft.CodeAnalysis.SyntaxNodeExtensions.ReplaceTokens(node, names, (t, r) => vb ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFactory.Identifier(t.LeadingTrivia, name, t.TrailingTrivia)
-				: Microsoft.CodeAnalysis.CSharp.SyntaxFactory.Identifier(t.LeadingTrivia, name, t.TrailingTrivia)).ToFullString().Trim(), nl = Environment.NewLine;
+			System.Collections.Generic.Dictionary<Microsoft.CodeAnalysis.SyntaxToken, string> edits = names.ToDictionary(t => t, t => name);
+			string into = container.getUniqueName().getMetaclass(), nl = Environment.NewLine, throws = "throw new System.NotImplementedException();";
+			Microsoft.CodeAnalysis.SyntaxNode head = vb && node.ChildNodes().FirstOrDefault() is Microsoft.CodeAnalysis.VisualBasic.Syntax.DeclarationStatementSyntax ? node.ChildNodes().First() : node;
+			string[] modifiers = head.ChildTokens().Select(t => t.Text.ToLowerInvariant()).ToArray();
+			if (into == "Interface" && modifiers.Intersect(new[] { "static", "shared", "extern" }).Any() || into == "Struct" && modifiers.Contains("protected"))
+				return null;
+			bool member = !(source is Elrevia.SCI.SciClass), abstracts = modifiers.Contains("abstract") || modifiers.Contains("mustoverride");
+			bool bare = member && into != "Interface" && (abstracts || node.Parent is Microsoft.CodeAnalysis.CSharp.Syntax.InterfaceDeclarationSyntax || node.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.InterfaceBlockSyntax)
+				&& !(abstracts && bool.TrueString.Equals(container.getPropertyValue("$abstract")));
+			string dropped = into == "Interface" ? " public private protected internal friend abstract virtual override sealed mustoverride overridable overrides notoverridable " : into == "Struct" && member ? " abstract virtual sealed mustoverride overridable notoverridable " : bare ? " abstract mustoverride " : "";
+			foreach (Microsoft.CodeAnalysis.SyntaxToken modifier in head.ChildTokens().Where(t => dropped.Contains(" " + t.Text.ToLowerInvariant() + " ")))
+				edits[modifier] = "";
+			int line = text.LastIndexOf('\n', Math.Max(node.SpanStart - 1, 0)) + 1;
+			string indentation = text.Substring(line, node.SpanStart - line);
+			Microsoft.CodeAnalysis.CSharp.Syntax.MethodDeclarationSyntax method = node as Microsoft.CodeAnalysis.CSharp.Syntax.MethodDeclarationSyntax;
+			Microsoft.CodeAnalysis.VisualBasic.Syntax.MethodStatementSyntax statement = node as Microsoft.CodeAnalysis.VisualBasic.Syntax.MethodStatementSyntax;
+			if (bare && method != null && method.Body == null && method.ExpressionBody == null)
+				edits[method.SemicolonToken] = nl + indentation + "{" + nl + (method.ReturnType.ToString() == "void" ? "" : indentation + "\t" + throws + nl) + indentation + "}";
+			if (bare && statement != null)
+				edits[node.GetLastToken()] = (edits.ContainsKey(node.GetLastToken()) ? edits[node.GetLastToken()] : node.GetLastToken().Text) + nl + indentation + "End " + statement.SubOrFunctionKeyword.Text;
+			if (bare && node is Microsoft.CodeAnalysis.CSharp.Syntax.IndexerDeclarationSyntax)
+				foreach (Microsoft.CodeAnalysis.CSharp.Syntax.AccessorDeclarationSyntax accessor in ((Microsoft.CodeAnalysis.CSharp.Syntax.IndexerDeclarationSyntax)node).AccessorList.Accessors.Where(a => a.Body == null && a.ExpressionBody == null))
+					edits[accessor.SemicolonToken] = " { " + (accessor.Keyword.Text == "get" ? throws + " " : "") + "}";
+			string copy = node.ToFullString();
+			foreach (System.Collections.Generic.KeyValuePair<Microsoft.CodeAnalysis.SyntaxToken, string> edit in edits.OrderByDescending(e => e.Key.SpanStart))
+				copy = copy.Remove(edit.Key.SpanStart - node.FullSpan.Start, (edit.Value.Length == 0 ? edit.Key.FullSpan.End : edit.Key.Span.End) - edit.Key.SpanStart).Insert(edit.Key.SpanStart - node.FullSpan.Start, edit.Value);
+			copy = copy.Trim();
 			if (!(source is Elrevia.SCI.SciClass))
 				return copy;
 			string usings = string.Concat(node.Ancestors().Reverse().SelectMany(a => a.ChildNodes()).Where(u => u is Microsoft.CodeAnalysis.CSharp.Syntax.UsingDirectiveSyntax || u is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImportsStatementSyntax).Select(u => u.ToString() + nl));
