@@ -250,7 +250,7 @@ namespace com.tormera.openapi.sci.model
 				usings += (project.isVisualBasic() ? "Imports " : "using ") + home + (project.isVisualBasic() ? "" : ";") + nl;
 			string text = SciSourceEdit.Cut(project, obj, null, ref none);
 			string path = NewFile(folder, name);
-			System.IO.File.WriteAllText(path, (usings.Length == 0 ? "" : usings + nl) + (ns.Length == 0 ? text + nl : NamespaceDeclaration(ns, text)));
+			System.IO.File.WriteAllText(path, (usings.Length == 0 ? "" : usings + nl) + (ns.Length == 0 ? SciSourceEdit.Indent(text, "") + nl : NamespaceDeclaration(ns, text)));
 			foreach (Elrevia.SCI.SciProject reopened in SciModelAccess.reopen(project, path).Projects)
 				return reopened.FindClass(ns.Length == 0 ? name : ns + "." + name);
 			return null;
