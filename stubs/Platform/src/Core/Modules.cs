@@ -609,14 +609,15 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			System.Collections.Generic.Dictionary<Microsoft.CodeAnalysis.SyntaxToken, string> edits = names.ToDictionary(t => t, t => name);
 			string into = container.getUniqueName().getMetaclass(), nl = Environment.NewLine, throws = "throw new System.NotImplementedException();";
 			Microsoft.CodeAnalysis.SyntaxNode head = vb && node.ChildNodes().FirstOrDefault() is Microsoft.CodeAnalysis.VisualBasic.Syntax.DeclarationStatementSyntax ? node.ChildNodes().First() : node;
-			string[] modifiers = head.ChildTokens().Select(t => t.Text.ToLowerInvariant()).ToArray();
+			Microsoft.CodeAnalysis.SyntaxToken[] keywords = head.ChildTokens().Where(t => t.RawKind != identifier).ToArray();
+			string[] modifiers = keywords.Select(t => t.Text.ToLowerInvariant()).ToArray();
 			if (into == "Interface" && modifiers.Intersect(new[] { "static", "shared", "extern" }).Any() || into == "Struct" && modifiers.Contains("protected"))
 				return null;
 			bool member = !(source is Elrevia.SCI.SciClass), abstracts = modifiers.Contains("abstract") || modifiers.Contains("mustoverride");
 			bool bare = member && into != "Interface" && (abstracts || node.Parent is Microsoft.CodeAnalysis.CSharp.Syntax.InterfaceDeclarationSyntax || node.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.InterfaceBlockSyntax)
 				&& !(abstracts && bool.TrueString.Equals(container.getPropertyValue("$abstract")));
 			string dropped = into == "Interface" ? " public private protected internal friend abstract virtual override sealed mustoverride overridable overrides notoverridable " : into == "Struct" && member ? " abstract virtual sealed mustoverride overridable notoverridable " : bare ? " abstract mustoverride " : "";
-			foreach (Microsoft.CodeAnalysis.SyntaxToken modifier in head.ChildTokens().Where(t => dropped.Contains(" " + t.Text.ToLowerInvariant() + " ")))
+			foreach (Microsoft.CodeAnalysis.SyntaxToken modifier in keywords.Where(t => dropped.Contains(" " + t.Text.ToLowerInvariant() + " ")))
 				edits[modifier] = "";
 			int line = text.LastIndexOf('\n', Math.Max(node.SpanStart - 1, 0)) + 1;
 			string indentation = text.Substring(line, node.SpanStart - line);
