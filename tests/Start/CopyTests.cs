@@ -26,7 +26,7 @@ namespace Elrevia.Together.Tests.Start
 				+ "\t/// <summary>A cow.</summary>\n\tpublic abstract class Cow\n\t{\n\t\t/// <summary>Moos.</summary>\n\t\tpublic abstract int Moo();\n\n\t\tpublic int Level { get; set; }\n\n\t\tpublic static int Total { get; set; }\n\t}\n\n"
 				+ "\tpublic class Calf\n\t{\n\t}\n\n\tpublic struct Pen\n\t{\n\t}\n}\n");
 			File.WriteAllText(Path.Combine(m_vb, "Garden.vbproj"), "<Project />");
-			File.WriteAllText(m_vbFile, "Namespace Garden\n    Public Interface IWater\n        Sub Pour()\n        Function Count(x As Integer) As Integer\n    End Interface\n\n"
+			File.WriteAllText(m_vbFile, "Namespace Garden\n    Public Interface IWater\n        Sub Pour()\n        Function Count(x As Integer) As Integer\n        Default Property Item(i As Integer) As String\n    End Interface\n\n"
 				+ "    Public Class Plant\n        Public Sub Grow()\n        End Sub\n\n        Public Shared Property Total As Integer\n    End Class\n\n    Public Structure Pot\n        Public Size As Integer\n    End Structure\nEnd Namespace\n");
 			HostSession.Start();
 			m_project = HostSession.OpenProject(m_cs);
@@ -74,6 +74,8 @@ namespace Elrevia.Together.Tests.Start
 			Assert.Equal("$paste: done (" + vb + ".Garden.Plant.Pour)", HostSession.Run("$paste", vb + ".Garden.Plant"));
 			HostSession.Run("$copy", vb + ".Garden.IWater.Count");
 			Assert.Equal("$paste: done (" + vb + ".Garden.Pot.Count)", HostSession.Run("$paste", vb + ".Garden.Pot"));
+			HostSession.Run("$copy", vb + ".Garden.IWater.Item");
+			Assert.Equal("$paste: done (" + vb + ".Garden.Plant.Item)", HostSession.Run("$paste", vb + ".Garden.Plant"));
 			Assert.Empty(Errors(true));
 		}
 

@@ -588,7 +588,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// a member without abstract, virtual or sealed, and a member of an interface or an abstract one
 		/// into a class (one not abstract where the member is) or struct with a body, as the member
 		/// commands write one (empty, but one that must return a value throws; an indexer's accessors
-		/// too). Null where no file holds it, or the container cannot hold it: a static member in an
+		/// too, and a VB.NET property's with parameters). Null where no file holds it, or the container cannot hold it: a static member in an
 		/// interface, a protected one in a struct.
 		/// </summary>
 		private static string Declaration(Entity element, Elrevia.SCI.SciElement source, string name, Entity container)
@@ -625,8 +625,12 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Microsoft.CodeAnalysis.VisualBasic.Syntax.MethodStatementSyntax statement = node as Microsoft.CodeAnalysis.VisualBasic.Syntax.MethodStatementSyntax;
 			if (bare && method != null && method.Body == null && method.ExpressionBody == null)
 				edits[method.SemicolonToken] = nl + indentation + "{" + nl + (method.ReturnType.ToString() == "void" ? "" : indentation + "\t" + throws + nl) + indentation + "}";
+			Microsoft.CodeAnalysis.VisualBasic.Syntax.PropertyStatementSyntax property = node as Microsoft.CodeAnalysis.VisualBasic.Syntax.PropertyStatementSyntax;
+			string last = edits.ContainsKey(node.GetLastToken()) ? edits[node.GetLastToken()] : node.GetLastToken().Text, inner = nl + indentation + "    ";
 			if (bare && statement != null)
-				edits[node.GetLastToken()] = (edits.ContainsKey(node.GetLastToken()) ? edits[node.GetLastToken()] : node.GetLastToken().Text) + nl + indentation + "End " + statement.SubOrFunctionKeyword.Text;
+				edits[node.GetLastToken()] = last + nl + indentation + "End " + statement.SubOrFunctionKeyword.Text;
+			if (bare && property != null && property.ParameterList != null && property.ParameterList.Parameters.Count > 0)
+				edits[node.GetLastToken()] = last + (modifiers.Contains("writeonly") ? "" : inner + "Get" + inner + "End Get") + (modifiers.Contains("readonly") ? "" : inner + "Set(value" + (property.AsClause == null ? "" : " " + property.AsClause) + ")" + inner + "End Set") + nl + indentation + "End Property";
 			if (bare && node is Microsoft.CodeAnalysis.CSharp.Syntax.IndexerDeclarationSyntax)
 				foreach (Microsoft.CodeAnalysis.CSharp.Syntax.AccessorDeclarationSyntax accessor in ((Microsoft.CodeAnalysis.CSharp.Syntax.IndexerDeclarationSyntax)node).AccessorList.Accessors.Where(a => a.Body == null && a.ExpressionBody == null))
 					edits[accessor.SemicolonToken] = " { " + (accessor.Keyword.Text == "get" ? throws + " " : "") + "}";
