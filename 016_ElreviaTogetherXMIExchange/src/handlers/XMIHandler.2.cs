@@ -12,7 +12,8 @@ namespace Elrevia.Together.XMIExchange.handlers
 		/// <summary>
 		/// Picks the handler for a nested XMI tag; property tags (with a dot) and tags without a
 		/// handler of their own stay with this handler, which records them as the current element;
-		/// so do the reference tags inside a dependency's or a message's role, whatever their type.
+		/// so do the reference tags inside a dependency's or a message's role, a diagram's owner and a
+		/// diagram element's subject, whatever their type.
 		/// The top state of a state machine stands for the machine and makes no state.
 		/// </summary>
 		public virtual XMLParserHandler createHandler(string localName)
@@ -135,7 +136,7 @@ namespace Elrevia.Together.XMIExchange.handlers
 		/// <summary>
 		/// Roles of the nested reference tags: the idrefs inside them name the generalization's
 		/// ends, the association end's participant, the dependency's and the message's ends, the
-		/// tagged value's element.
+		/// diagram's owner and the diagram element's subject, the tagged value's element.
 		/// </summary>
 		private void enterRole(string localName)
 		{
@@ -174,6 +175,10 @@ namespace Elrevia.Together.XMIExchange.handlers
 			{
 				referenceRole = XMIMessage.MESSAGE_SENDER.Equals(localName) ? XMIMessage.ROLE_SENDER : XMIMessage.ROLE_RECEIVER;
 			}
+			else if (myXMIElement is XMIDiagram && XMIDiagram.DIAGRAM_OWNER.Equals(localName) || myXMIElement is XMIDiagramElement && XMIDiagramElement.PRESENTATIONELEMENT_SUBJECT.Equals(localName))
+			{
+				referenceRole = -1;
+			}
 			else if (myXMIElement is XMITaggedValue && XMITaggedValue.TAGGEDVALUE_MODELELEMENT.Equals(localName))
 			{
 				((XMITaggedValue)myXMIElement).allowReference(true);
@@ -202,7 +207,7 @@ namespace Elrevia.Together.XMIExchange.handlers
 			{
 				if (XMINames.XMI_IDREF.Equals(localName) && myXMIElement is XMIAbstractElement)
 				{
-					if (referenceRole != 0)
+					if (referenceRole > 0)
 						((XMIAbstractElement)myXMIElement).setReference(referenceRole, value);
 					else
 						((XMIAbstractElement)myXMIElement).setReference(value);

@@ -52,7 +52,7 @@ namespace Elrevia.Together.XMIExchange.handlers{
 		#region endElement
 
 		public virtual void endElement(System.String uri,System.String localName,System.String qName) {
-			// A dependency's or message's role lasts until its tag closes.
+			// A dependency's, message's, diagram owner's or subject's role lasts until its tag closes.
 			if (localName.IndexOf('.') >= 0) referenceRole = 0;
 		}
 
