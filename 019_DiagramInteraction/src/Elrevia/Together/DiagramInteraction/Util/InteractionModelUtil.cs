@@ -356,11 +356,13 @@ namespace Elrevia.Together.DiagramInteraction.Util
 
 		/// <summary>
 		/// Chain messages are the messages that leave root activations, meaning those without a
-		/// predecessor, on each Object of the diagram.
+		/// predecessor, on each Object of the diagram; objects that lie on no diagram have none.
 		/// </summary>
 		public static IList GetChainMessages(ReferenceCollection refColl)
 		{
 			IList msgs = new ArrayList();
+			if (refColl == null)
+				return msgs;
 			EntityEnumeration children = refColl.childEntities();
 			while(children.hasMoreElements())
 			{
