@@ -778,12 +778,13 @@ namespace com.tormera.openapi.sci.model
 						changes.Add(new SciSourceWriter.Change(path, method.SemicolonToken.Span, " {" + (method.ReturnType.ToString() == "void" ? "" : SciSourceWriter.Throws(method.SemicolonToken)) + "}"));
 				}
 			}
-			else if ((property == "Override" || property == "Static" || property == "Sealed") && member != null)
+			else if ((property == "Override" || property == "Static" || property == "Sealed" || property == "New") && member != null)
 			{
 				SyntaxToken modifier = member.Modifiers.FirstOrDefault(m => m.Text == property.ToLowerInvariant());
 				SyntaxToken next = member.Modifiers.Count > 0 ? member.Modifiers.Last().GetNextToken() : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
+				SyntaxToken virtualModifier = property == "Override" ? member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword)) : default(SyntaxToken);
 				if (bool.TrueString.Equals(value) && modifier.RawKind == 0)
-					changes.Add(new SciSourceWriter.Change(path, new TextSpan(next.SpanStart, 0), property.ToLowerInvariant() + " "));
+					changes.Add(new SciSourceWriter.Change(path, virtualModifier.RawKind == 0 ? new TextSpan(next.SpanStart, 0) : virtualModifier.Span, property.ToLowerInvariant() + (virtualModifier.RawKind == 0 ? " " : "")));
 				else if (!bool.TrueString.Equals(value) && modifier.RawKind != 0)
 					changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(modifier.SpanStart, modifier.GetNextToken().SpanStart), ""));
 			}
@@ -802,7 +803,7 @@ namespace com.tormera.openapi.sci.model
 				SyntaxToken first = member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
 				changes.Add(new SciSourceWriter.Change(path, new TextSpan(first.SpanStart, 0), value + " "));
 			}
-			if ((value != null || property == "ExtendsText" || property == "ImplementsText" || property == "$abstract" || property == "Override" || property == "Static" || property == "Sealed") && changes.Count > 0)
+			if ((value != null || property == "ExtendsText" || property == "ImplementsText" || property == "$abstract" || property == "Override" || property == "Static" || property == "Sealed" || property == "New") && changes.Count > 0)
 				SciSourceWriter.Write(project, changes);
 		}
 	}
