@@ -117,7 +117,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				return;
 			}
 			string old = getPropertyValue(key);
-			Elrevia.SCI.SciElement source = Array.IndexOf(new string[] { "$name", "TypeName", "Params", "Visibility", "$abstract", "Override", "Static", "Sealed", "ExtendsText", "ImplementsText" }, key) >= 0 ? Source(this) : null;
+			Elrevia.SCI.SciElement source = Array.IndexOf(new string[] { "$name", "TypeName", "Params", "Visibility", "$abstract", "Override", "Static", "Sealed", "New", "ExtendsText", "ImplementsText" }, key) >= 0 ? Source(this) : null;
 			if (performer == null)
 				m_properties[key] = value;
 			else
