@@ -2,7 +2,7 @@
 // repository: its plug-in start, the viewmaps of classes and the other types (drawn plainly, a box
 // with the type's name, as are the packages and diagrams a package diagram shows; language modules
 // specialise the interface viewmap), the Generalization Link
-// viewmap that other diagram kinds draw with, the Implementation Link viewmap, the diagram actions of
+// viewmap that other diagram kinds draw with, the Implementation Link and Association Link viewmaps, the diagram actions of
 // class and package diagrams (with the member commands of C# types), and the create performers
 // language modules register for class diagrams.
 namespace Elrevia.Together.DiagramClass
@@ -47,6 +47,7 @@ namespace Elrevia.Together.DiagramClass
         diagramProvider.addViewmap(kind, new ClassViewmap());
       diagramProvider.addViewmap("Generalization Link", new GeneralizationLinkViewmap());
       diagramProvider.addViewmap("Implementation Link", new ImplementationLinkViewmap());
+      diagramProvider.addViewmap("Association Link", new AssociationLinkViewmap());
       registerExtensionProvider("Module.ExtType.Action", new ClassDiagramActionProvider());
     }
   }
@@ -153,6 +154,19 @@ namespace Elrevia.Together.DiagramClass.Viewmap
       ILinkShape link = shape as ILinkShape;
       link.attachLabel("@label", diagel.getEntityProperty("@label"), 3, new PropertyShapeInplace("@label"));
       AttachStereotypeLabel(diagel.getEntityProperty("@stereotype"), link, 2);
+    }
+  }
+
+  /// <summary>Draws an association as a solid line with its label and the cardinalities of its ends.</summary>
+  public class AssociationLinkViewmap : LinkViewmap
+  {
+    protected override void updateCustomProperties(IElementShape shape, IDiagramElement diagel)
+    {
+      ILinkShape link = shape as ILinkShape;
+      shape.setPropertyValue(LinkShapeStyle.LINESTYLE, LinkShapeStyle.LINESTYLE_SOLID);
+      link.attachLabel("@label", diagel.getEntityProperty("@label"), 2, new PropertyShapeInplace("@label"));
+      link.attachLabel("@clientCardinality", diagel.getEntityProperty("@clientCardinality"), 4, new PropertyShapeInplace("@clientCardinality"));
+      link.attachLabel("@supplierCardinality", diagel.getEntityProperty("@supplierCardinality"), 0, new PropertyShapeInplace("@supplierCardinality"));
     }
   }
 
