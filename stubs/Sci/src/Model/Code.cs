@@ -682,7 +682,11 @@ namespace com.tormera.openapi.sci.model
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
 					changes.Add(new SciSourceWriter.Change(token.SyntaxTree.FilePath, token.Span, name));
 			changes.AddRange(TypeNames(name));
+			string file = symbol is INamedTypeSymbol && symbol.DeclaringSyntaxReferences.Length == 1 ? symbol.DeclaringSyntaxReferences[0].SyntaxTree.FilePath : null;
+			string carried = file == null ? null : System.IO.Path.Combine(System.IO.Path.GetDirectoryName(file), name + System.IO.Path.GetExtension(file));
 			SciSourceWriter.Write(project, changes);
+			if (file != null && SciModelAccess.Made.Contains(file) && System.Text.RegularExpressions.Regex.IsMatch(System.IO.Path.GetFileNameWithoutExtension(file), "^" + symbol.Name + "[0-9]*$") && !System.IO.File.Exists(carried))
+				SciSourceWriter.Write(project, new[] { new SciSourceWriter.Change(file, new TextSpan(0, System.IO.File.ReadAllText(file).Length), ""), new SciSourceWriter.Change(carried, new TextSpan(0, 0), System.IO.File.ReadAllText(file)) });
 		}
 
 		/// <summary>
@@ -965,24 +969,29 @@ namespace com.tormera.openapi.sci
 		/// </summary>
 		public static event System.Action<Elrevia.SCI.SciFile, string> FileChanged;
 
+		/// <summary>The files the sources gained after they were first read: made for a new declaration (a type's is named after it).</summary>
+		internal static readonly HashSet<string> Made = new HashSet<string>();
+
 		internal static void TellChanges(com.tormera.openapi.sci.model.SciProjectImpl old, Elrevia.SCI.SciModel reopened)
 		{
-			if (FileChanged == null)
-				return;
 			HashSet<string> before = new HashSet<string>();
 			foreach (Elrevia.SCI.SciFile file in SciExpression.list(old.files()))
 			{
 				before.Add(file.FileName);
-				if (!System.IO.File.Exists(file.FileName))
+				if (FileChanged != null && !System.IO.File.Exists(file.FileName))
 					FileChanged(file, "Removed");
-				else if (System.IO.File.ReadAllText(file.FileName) != file.GetText())
+				else if (FileChanged != null && System.IO.File.ReadAllText(file.FileName) != file.GetText())
 					FileChanged(file, "ContentChanged");
 			}
 			foreach (com.tormera.openapi.sci.model.SciProjectImpl p in SciExpression.list(((SciModel)reopened).projects()))
 				if (p.getName() == old.getName())
 					foreach (Elrevia.SCI.SciFile file in SciExpression.list(p.files()))
 						if (!before.Contains(file.FileName))
-							FileChanged(file, "Added");
+						{
+							Made.Add(file.FileName);
+							if (FileChanged != null)
+								FileChanged(file, "Added");
+						}
 		}
 	}
 }
