@@ -282,7 +282,8 @@ namespace Elrevia.Together.InternalAPI.Diagram
     /// one that came without a place is then put apart from the others, before the first link is
     /// laid between nodes or when the update is done. A diagram that has a layout of its own is
     /// laid out by it instead. One whose stored bounds give a place but no size (a node dropped
-    /// in a node) gets its real size stored the same way, placed apart from the other nodes there.
+    /// in a node) gets its real size stored the same way, placed apart from the other nodes there,
+    /// and its container lays out its children again, growing to hold it.
     /// </summary>
     internal void placeUnplaced()
     {
@@ -298,6 +299,10 @@ namespace Elrevia.Together.InternalAPI.Diagram
           shape.Size = size;
           Point at = apartInContainer((DiagramElement)node, new Point(int.Parse(bounds[0]), int.Parse(bounds[1])));
           node.setReferenceProperty("bounds", at.X + "," + at.Y + "," + size.Width + "," + size.Height);
+          IElementShape holder = ((DiagramElement)node).container.shape;
+          System.Reflection.MethodInfo layout = holder == null || ((DiagramElement)node).container == root ? null : holder.GetType().GetMethod("layout", Type.EmptyTypes);
+          if (layout != null)
+            layout.Invoke(holder, null);
         }
       }
       if (unplaced.Count == 0)
