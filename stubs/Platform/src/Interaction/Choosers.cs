@@ -86,6 +86,15 @@ namespace Elrevia.Together.InternalAPI.UI.Trees
 			this.model = model;
 		}
 
+		/// <summary>A tree of the whole model: the projects, each holding what it holds.</summary>
+		internal static ElementTreeView OfModel()
+		{
+			ElementTreeModel model = new ElementTreeModel();
+			foreach (Entity project in ModelAccess.getInstance().Projects)
+				model.AddRoot(project.getUniqueName().getID());
+			return new ElementTreeView(model);
+		}
+
 		public ModelViewSortType SortType
 		{
 			get { return Sorted ? ModelViewSortType.MODEL_SORT_ON : ModelViewSortType.MODEL_SORT_OFF; }
