@@ -25,7 +25,7 @@ namespace Elrevia.Together.InternalAPI.UI.Choosers
 
 	public partial class ElementChooser
 	{
-		public ElementChooser(string title, string helpKeyword) : this()
+		public ElementChooser(string title, string helpKeyword) : this(Elrevia.Together.InternalAPI.UI.Trees.ElementTreeView.OfModel())
 		{
 			Text = title;
 			HelpKeyword = helpKeyword;
