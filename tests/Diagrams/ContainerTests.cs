@@ -71,7 +71,8 @@ namespace Elrevia.Together.Tests.Diagrams
 			Assert.Equal(DialogResult.OK, SdrTests.Answering(() => chooser.ShowDialog(), form =>
 			{
 				TreeView tree = SdrTests.Find<TreeView>(form);
-				tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Shop");
+				TreeNode project = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == m_project.getName());
+				tree.SelectedNode = project.Nodes.Cast<TreeNode>().Single(n => n.Text == "Shop");
 				return (Button)form.AcceptButton;
 			}));
 			Assert.Equal("Shop", chooser.SelectedElement.getName());
