@@ -334,15 +334,12 @@ namespace com.tormera.openapi.sci.model
 			INamedTypeSymbol t = compilation.GetTypeByMetadataName(qualifiedName);
 			if (t == null)
 			{
-				// Nested classes are named with dots in the model.
+				// Nested classes are named with dots in the model, generic ones without their arity.
 				int dot = qualifiedName.LastIndexOf('.');
-				if (dot > 0)
+				SciElementImpl outer = (SciElementImpl)(dot > 0 ? findClass(qualifiedName.Substring(0, dot)) : null) ?? (SciElementImpl)findNamespace(dot > 0 ? qualifiedName.Substring(0, dot) : "");
+				if (outer != null)
 				{
-					SciClass outer = findClass(qualifiedName.Substring(0, dot));
-					if (outer != null)
-					{
-						t = ((INamedTypeSymbol)((SciElementImpl)outer).symbol).GetTypeMembers(qualifiedName.Substring(dot + 1)).FirstOrDefault();
-					}
+					t = ((INamespaceOrTypeSymbol)outer.symbol).GetTypeMembers(qualifiedName.Substring(dot + 1)).FirstOrDefault();
 				}
 			}
 			return (SciClass)element(t);
