@@ -4,7 +4,7 @@ namespace com.elrevia.velbero.core
 {
 	public partial class Loader
 	{
-		private ITemplateFormatter formatter = new com.elrevia.velbero.core.misc.template.SimpleTemplateFormatter();
+		private ITemplateFormatter formatter = new com.elrevia.velbero.core.misc.template.TemplateFormatter(com.elrevia.velbero.apt.AptObject.CSHARP_LANGUAGE);
 		
 		/// <summary>
 		/// Opens the file named with "--f"; without it messages go to standard output.
