@@ -7,7 +7,7 @@ namespace com.elrevia.velbero.audit.plugin
         }
 
         public override void visitClass(AptClass type) {
-            if (type.isInterface())
+            if (type.isInterface() || type is AptEnum)
                 return;
             // countConstants is -1 for any non-static member, so the sum is positive only when no
             // member is instance-level and at least one list is not empty.
