@@ -46,6 +46,17 @@ namespace Elrevia.Together.Tests.Start
 			Assert.NotNull(ModelAccess.getInstance().FindByName(lib + "Shelf"));
 		}
 
+		[Fact]
+		public void A_project_is_named_by_its_folder_also_where_a_namespace_has_that_name()
+		{
+			string folder = Path.Combine(m_folder, "Lib");
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(Path.Combine(folder, "Shelf.cs"), "namespace Lib\n{\n\tpublic class Shelf\n\t{\n\t}\n}\n");
+			HostSession.OpenProject(folder);
+			Assert.Equal("$create_class: done (Lib.Class1)", HostSession.Run("$create_class", "Lib"));
+			Assert.True(File.Exists(Path.Combine(folder, "Class1.cs")));
+		}
+
 		/// <summary>The messages the audit's command line prints for the rule on the source, "line: message" each.</summary>
 		private string[] Audit(string id, string source)
 		{
