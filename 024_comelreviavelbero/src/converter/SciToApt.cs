@@ -1361,10 +1361,10 @@ public partial class SciToApt
 			typeName = typeText;
 		}
 		int numDims = 0;
-		int fromPos = 0;
+		int fromPos = typeName.LastIndexOf('>') + 1;
 		int pos;
 		int start = -1;
-		// Every '[' or ',' in the type name is counted as one dimension, and the name is cut at
+		// Every '[' or ',' in the type name after its type arguments is counted as one dimension, and the name is cut at
 		// the first one. For example, "int[,]" gives numDims 2 and the base name "int". Once no
 		// '[' remains, the scan continues over commas only.
 		while ((pos = typeName.IndexOf('[', fromPos)) >= 0 || (pos = typeName.IndexOf(',', fromPos)) >= 0) 
