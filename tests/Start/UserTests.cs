@@ -72,6 +72,13 @@ namespace Elrevia.Together.Tests.Start
 		}
 
 		[Fact]
+		public void A_generic_type_with_two_arguments_is_no_array()
+		{
+			Assert.Equal(new[] { "5: One-character variable name: f (type System.Func, allowed: null)" },
+				Audit("UCVN", "namespace Demo\n{\n    public class T\n    {\n        public System.Func<int, int> f;\n    }\n}\n"));
+		}
+
+		[Fact]
 		public void An_enum_is_no_class_with_an_unnecessary_constructor()
 		{
 			Assert.Empty(Audit("UCD", "namespace Demo\n{\n    public enum T\n    {\n        A,\n        B\n    }\n}\n"));
