@@ -57,11 +57,11 @@ namespace Elrevia.Together.Tests.Start
 			Assert.True(File.Exists(Path.Combine(folder, "Class1.cs")));
 		}
 
-		/// <summary>The messages the audit's command line prints for the rule on the source, "line: message" each.</summary>
+		/// <summary>The messages the audit's command line prints for the rule on the source, "line: message" each (a message's details too).</summary>
 		private string[] Audit(string id, string source)
 		{
-			string prefix = id + " [severity 1] " + Path.Combine(m_velbero.Dir, "T.cs") + ":";
-			return m_velbero.Run(source, "+" + id).Split('\n').Where(l => l.Length > 0).Select(l => l.StartsWith(prefix) ? l.Substring(prefix.Length) : l).ToArray();
+			string file = Path.Combine(m_velbero.Dir, "T.cs") + ":";
+			return m_velbero.Run(source, "+" + id).Split('\n').Where(l => l.Length > 0).Select(l => l.Substring(l.IndexOf(file) + file.Length)).ToArray();
 		}
 
 		[Fact]
@@ -69,6 +69,14 @@ namespace Elrevia.Together.Tests.Start
 		{
 			Assert.Equal(new[] { "6: Class members out of order: Size" },
 				Audit("ODCM", "namespace Demo\n{\n    public class T\n    {\n        public void Run() { }\n        public int Size { get { return 1; } }\n    }\n}\n"));
+		}
+
+		[Fact]
+		public void An_incompatible_cast_names_the_types()
+		{
+			Assert.Equal(new[] { "16: Cast to an incompatible class: type Demo.B", "15: Cast to an incompatible class: type Demo.A" },
+				Audit("CTCOC", "namespace Demo\n{\n    public class A\n    {\n    }\n\n    public class B\n    {\n    }\n\n    public class T\n    {\n        public object F()\n        {\n"
+					+ "            object o = new A();\n            return (B)o;\n        }\n    }\n}\n"));
 		}
 
 		[Fact]
