@@ -80,6 +80,14 @@ namespace Elrevia.Together.Tests.Start
 		}
 
 		[Fact]
+		public void Overloads_hidden_by_an_override_are_named()
+		{
+			Assert.Equal(new[] { "16: Overloaded methods hide inherited ones: F(System.String)" },
+				Audit("OWS", "namespace Demo\n{\n    public class A\n    {\n        public virtual void F(int x)\n        {\n        }\n\n        public virtual void F(string s)\n        {\n        }\n    }\n\n"
+					+ "    public class T : A\n    {\n        public override void F(int x)\n        {\n        }\n    }\n}\n"));
+		}
+
+		[Fact]
 		public void A_generic_type_with_two_arguments_is_no_array()
 		{
 			Assert.Equal(new[] { "5: One-character variable name: f (type System.Func, allowed: null)" },
