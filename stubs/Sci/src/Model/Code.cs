@@ -767,25 +767,33 @@ namespace com.tormera.openapi.sci.model
 			{
 				SyntaxToken modifier = member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.AbstractKeyword));
 				bool abstracts = bool.TrueString.Equals(value);
+				IEnumerable<AccessorDeclarationSyntax> accessors = node is BasePropertyDeclarationSyntax && ((BasePropertyDeclarationSyntax)node).AccessorList != null ? ((BasePropertyDeclarationSyntax)node).AccessorList.Accessors : Enumerable.Empty<AccessorDeclarationSyntax>();
+				ArrowExpressionClauseSyntax arrow = node is PropertyDeclarationSyntax ? ((PropertyDeclarationSyntax)node).ExpressionBody : node is IndexerDeclarationSyntax ? ((IndexerDeclarationSyntax)node).ExpressionBody : null;
 				if (abstracts && modifier.RawKind == 0)
 				{
-					SyntaxToken next = member.Modifiers.Count > 0 ? member.Modifiers.Last().GetNextToken() : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
+					SyntaxToken next = member.Modifiers.Count > 0 ? (member.Modifiers.Last().IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.PartialKeyword) ? member.Modifiers.Last() : member.Modifiers.Last().GetNextToken()) : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
 					SyntaxToken virtualModifier = member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword));
 					changes.Add(new SciSourceWriter.Change(path, virtualModifier.RawKind == 0 ? new TextSpan(next.SpanStart, 0) : virtualModifier.Span, virtualModifier.RawKind == 0 ? "abstract " : "abstract"));
 					if (method != null && method.Body != null)
 						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(method.Body.GetFirstToken().GetPreviousToken().Span.End, method.Body.Span.End), ";"));
+					foreach (AccessorDeclarationSyntax accessor in accessors.Where(a => a.Body != null || a.ExpressionBody != null))
+						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(accessor.Keyword.Span.End, accessor.Span.End), ";"));
+					if (arrow != null)
+						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(arrow.GetFirstToken().GetPreviousToken().Span.End, node.Span.End), " { get; }"));
 				}
 				else if (!abstracts && modifier.RawKind != 0)
 				{
 					changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(modifier.SpanStart, modifier.GetNextToken().SpanStart), ""));
 					if (method != null && method.Body == null && method.ExpressionBody == null)
 						changes.Add(new SciSourceWriter.Change(path, method.SemicolonToken.Span, " {" + (method.ReturnType.ToString() == "void" ? "" : SciSourceWriter.Throws(method.SemicolonToken)) + "}"));
+					foreach (AccessorDeclarationSyntax accessor in node is PropertyDeclarationSyntax && accessors.Any(a => a.Keyword.Text == "get") ? Enumerable.Empty<AccessorDeclarationSyntax>() : accessors.Where(a => a.Body == null && a.ExpressionBody == null))
+						changes.Add(new SciSourceWriter.Change(path, accessor.SemicolonToken.Span, accessor.Keyword.Text == "get" ? " { throw new System.NotImplementedException(); }" : " { }"));
 				}
 			}
 			else if ((property == "Override" || property == "Static" || property == "Sealed" || property == "New") && member != null)
 			{
 				SyntaxToken modifier = member.Modifiers.FirstOrDefault(m => m.Text == property.ToLowerInvariant());
-				SyntaxToken next = member.Modifiers.Count > 0 ? member.Modifiers.Last().GetNextToken() : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
+				SyntaxToken next = member.Modifiers.Count > 0 ? (member.Modifiers.Last().IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.PartialKeyword) ? member.Modifiers.Last() : member.Modifiers.Last().GetNextToken()) : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
 				SyntaxToken virtualModifier = property == "Override" ? member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword)) : default(SyntaxToken);
 				if (bool.TrueString.Equals(value) && modifier.RawKind == 0)
 					changes.Add(new SciSourceWriter.Change(path, virtualModifier.RawKind == 0 ? new TextSpan(next.SpanStart, 0) : virtualModifier.Span, property.ToLowerInvariant() + (virtualModifier.RawKind == 0 ? " " : "")));
