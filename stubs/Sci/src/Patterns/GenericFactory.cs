@@ -356,7 +356,7 @@ namespace com.tormera.openapi.sci.model
 		}
 
 		/// <summary>
-		/// The object's text to paste (a C# one with the comments before it). An element declared in the project's sources is moved: its
+		/// The object's text to paste, with the comments before it. An element declared in the project's sources is moved: its
 		/// declaration, with the comments before it (an enum's value with the comma beside it), leaves its file (a file left blank goes); where
 		/// that file is the one pasted into (path), the offset to paste at follows.
 		/// </summary>
@@ -366,7 +366,7 @@ namespace com.tormera.openapi.sci.model
 			Microsoft.CodeAnalysis.SyntaxNode old = element != null && element.project == project ? element.block() : null;
 			Microsoft.CodeAnalysis.SyntaxNode made = element == null ? null : element.block() is Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclaratorSyntax ? element.block().Parent.Parent : element.block();
 			if (old == null || !System.IO.File.Exists(old.SyntaxTree.FilePath))
-				return (element != null && element.project.isVisualBasic() ? element.block().ToString() : (made == null ? "" : made.GetLeadingTrivia().ToFullString()) + obj.GetText()).Trim();
+				return (element != null && element.project.isVisualBasic() ? element.block().ToFullString() : (made == null ? "" : made.GetLeadingTrivia().ToFullString()) + obj.GetText()).Trim();
 			Microsoft.CodeAnalysis.Text.TextSpan span = old.FullSpan;
 			Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax values = old.Parent as Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax;
 			int i = values == null ? -1 : values.Members.IndexOf((Microsoft.CodeAnalysis.CSharp.Syntax.EnumMemberDeclarationSyntax)old);
