@@ -519,7 +519,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 				return null;
 			target.Paste(declaration, null, false);
 			foreach (Element child in container.m_children)
-				if (child is Entity && child.getName() == name && child.getUniqueName().getMetaclass() == element.getUniqueName().getMetaclass() && Signature(child) == Signature(element))
+				if (child is Entity && child.getName() == name && child.getUniqueName().getMetaclass() == element.getUniqueName().getMetaclass() && Signature(child, false) == Signature(element, false))
 					return (Entity)child;
 			return null;
 		}
@@ -538,7 +538,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			for (int n = 1; metaclass != "Constructor" && metaclass != "Indexer" && Child(container, name) != null; n++)
 				name = element.getName() + n;
 			foreach (Element child in container.m_children)
-				if ((metaclass == "Constructor" || metaclass == "Indexer") && child.getUniqueName().getMetaclass() == metaclass && Signature(child) == Signature(element))
+				if ((metaclass == "Constructor" || metaclass == "Indexer") && child.getUniqueName().getMetaclass() == metaclass && Signature(child, true) == Signature(element, true))
 					return null;
 			if (metaclass == "EnumValue" && container.getUniqueName().getMetaclass() != "Enum")
 				return null;
@@ -548,10 +548,10 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			return declaration != null && target.CanPaste(declaration, null, false) && (source is Elrevia.SCI.SciClass || target.CanPaste(source, null, false)) ? declaration : null;
 		}
 
-		/// <summary>The static modifier and parameter types of a member, as the model reads them.</summary>
-		private static string Signature(Element member)
+		/// <summary>The static modifier (where asked: a module's member has it, its copy in a class not) and parameter types of a member, as the model reads them.</summary>
+		private static string Signature(Element member, bool statics)
 		{
-			string signature = member.getPropertyValue("Static");
+			string signature = statics ? member.getPropertyValue("Static") : "";
 			for (int i = 0; member.getPropertyValue("Parameters[" + i + "].TypeName") != null; i++)
 				signature += "," + member.getPropertyValue("Parameters[" + i + "].TypeName");
 			return signature;
@@ -588,7 +588,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// a member without abstract, virtual or sealed, and a member of an interface or an abstract one
 		/// into a class (one not abstract where the member is) or struct with a body, as the member
 		/// commands write one (empty, but one that must return a value throws; an indexer's accessors
-		/// too, and a VB.NET property's with parameters). Null where no file holds it, or the container cannot hold it: a static member in an
+		/// too, and a VB.NET property's with parameters), a C# interface's member there public as an interface's member is. Null where no file holds it, or the container cannot hold it: a static member in an
 		/// interface, a protected one in a struct.
 		/// </summary>
 		private static string Declaration(Entity element, Elrevia.SCI.SciElement source, string name, Entity container)
@@ -619,6 +619,10 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			string dropped = into == "Interface" ? " public private protected internal friend abstract virtual override sealed mustoverride overridable overrides notoverridable " : into == "Struct" && member ? " abstract virtual sealed mustoverride overridable notoverridable " : bare ? " abstract mustoverride " : "";
 			foreach (Microsoft.CodeAnalysis.SyntaxToken modifier in keywords.Where(t => dropped.Contains(" " + t.Text.ToLowerInvariant() + " ")))
 				edits[modifier] = "";
+			Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax declared = into != "Interface" && node.Parent is Microsoft.CodeAnalysis.CSharp.Syntax.InterfaceDeclarationSyntax ? (Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax)node : null;
+			Microsoft.CodeAnalysis.SyntaxToken first = declared == null ? default(Microsoft.CodeAnalysis.SyntaxToken) : declared.AttributeLists.Count > 0 ? declared.AttributeLists.Last().GetLastToken().GetNextToken() : declared.GetFirstToken();
+			if (declared != null && !modifiers.Intersect(new[] { "public", "private", "protected", "internal" }).Any())
+				edits[first] = "public " + (edits.ContainsKey(first) ? edits[first] : first.Text);
 			int line = text.LastIndexOf('\n', Math.Max(node.SpanStart - 1, 0)) + 1;
 			string indentation = text.Substring(line, node.SpanStart - line);
 			Microsoft.CodeAnalysis.CSharp.Syntax.MethodDeclarationSyntax method = node as Microsoft.CodeAnalysis.CSharp.Syntax.MethodDeclarationSyntax;
