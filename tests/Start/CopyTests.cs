@@ -65,7 +65,7 @@ namespace Elrevia.Together.Tests.Start
 				HostSession.Run("$copy", cs + ".Barn." + paste[0]);
 				Assert.StartsWith("$paste: done", HostSession.Run("$paste", cs + ".Barn." + paste[1]));
 			}
-			Assert.Matches(@"struct Pen\s*\{\s*int Count\(int x\)\s*\{\s*throw new System.NotImplementedException\(\);\s*\}\s*\}", File.ReadAllText(m_csFile));
+			Assert.Matches(@"struct Pen\s*\{\s*public int Count\(int x\)\s*\{\s*throw new System.NotImplementedException\(\);\s*\}\s*\}", File.ReadAllText(m_csFile));
 			Assert.Matches(@"void Pour\(\)\s*\{\s*\}", File.ReadAllText(m_csFile));
 			Assert.Empty(Errors(false));
 
