@@ -516,7 +516,11 @@ public partial class SciToApt
     private com.elrevia.velbero.apt.AptModifier[] getAptModifiers(com.tormera.openapi.sci.SciElement decl) 
     {
         System.Collections.ArrayList localList = new System.Collections.ArrayList();
-        if (decl.hasProperty(0)) 
+        // The modifiers as written: an interface is abstract, and its members public and abstract,
+        // without saying so (AptDeclarationImpl.getModifiers adds those).
+        com.tormera.openapi.sci.SciClass owner = decl.getContainingClass();
+        bool inInterface = owner != null && owner.getKind() == 3;
+        if (decl.hasProperty(0) && !inInterface) 
         {
             localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 1, null));
         }
@@ -536,7 +540,7 @@ public partial class SciToApt
         {
             localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 128, null));
         }
-        if (decl.hasProperty(10))
+        if (decl.hasProperty(10) && !inInterface && decl.getKind() != 3)
         {
             localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 1024, null));
         }

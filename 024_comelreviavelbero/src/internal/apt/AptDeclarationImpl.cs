@@ -178,6 +178,11 @@ namespace com.elrevia.velbero.@internal.apt
 					modifiersMask &= ~ 8;
 					modifiersMask |= 1;
 				}
+				// An interface (kind 302) is abstract without saying so.
+				if (getKind() == 302)
+				{
+					modifiersMask |= 1024;
+				}
 				
 				switch (getLanguage())
 				{
