@@ -2150,6 +2150,10 @@ public partial class SciToApt
                     	com.tormera.openapi.sci.SciDelegate o = (com.tormera.openapi.sci.SciDelegate)referenced;
                     	parms = o.getParameterList();
                         op = new SciDelegateReference(this, o);
+                    } else if(referenced is com.tormera.openapi.sci.SciVariable) 
+                    {
+                    	// A call through a delegate variable (or event) reads the variable.
+                    	expr2 = convertExpression(expr1);
                     } else if(referenced != null) 
                     {
                     	error("Referenced element for expression '" + (sciExpr.getText()) + "' has type " + (referenced.GetType()) + ", while SciOperator or SciDelegate was expected");
