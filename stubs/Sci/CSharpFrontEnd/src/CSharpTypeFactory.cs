@@ -22,9 +22,17 @@ namespace com.elrevia.sci.jcparser
 			return classType(expression, referencedElement);
 		}
 
+		/// <summary>t; where t is a type parameter of the delegate or member called (a generic delegate's TResult), the type the
+		/// expression has, or at the name called, the call has.</summary>
 		public virtual SciType newExpressionType(SciExpression expression, SciScope scope, SciType t)
 		{
-			return t;
+			if (t == null || t.isNull() || t.getReferencedElement() != null)
+			{
+				return t;
+			}
+			SciFunctionCallExpression call = expression.getParent() as SciFunctionCallExpression;
+			SciType own = (call != null && call.getFunction() == expression ? call : expression).getType();
+			return own ?? t;
 		}
 
 		public virtual SciType newExpressionTypeArray(SciExpression expression, SciScope scope, SciType baseElementType, string nonArrayTypeReferenceText, string dimensions)
