@@ -453,8 +453,8 @@ namespace Elrevia.Together.InternalAPI.Diagram
     }
 
     /// <summary>
-    /// Lays the diagram out through the installed layout engine and stores the new bounds and
-    /// link points in the references. Without an engine it places the top-level nodes left to
+    /// Lays the diagram out through the installed layout engine and stores the new bounds of the
+    /// top-level nodes (a node in a node keeps its place there) and link points in the references. Without an engine it places the top-level nodes left to
     /// right in rows, keeps their sizes, stores the new bounds and routes every link straight.
     /// </summary>
     public void layout()
@@ -464,9 +464,9 @@ namespace Elrevia.Together.InternalAPI.Diagram
         Layouter.layout(this);
         foreach (IDiagramElement e in AllElements)
         {
-          if (e == root || e.Shape == null)
-            continue;
           IDiagramLink link = e as IDiagramLink;
+          if (e == root || e.Shape == null || link == null && ((DiagramElement)e).container != root)
+            continue;
           if (link == null)
           {
             Rectangle r = e.Shape.DisplayBox;
