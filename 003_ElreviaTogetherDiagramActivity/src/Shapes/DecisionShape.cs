@@ -14,6 +14,7 @@ namespace Elrevia.Together.DiagramActivity.Shapes
     public DecisionShape() : base()
     {
       this.GeomFigure = new DecisionFigure();
+      this.setMinimumSize(new Size(30, 30));
     }
   }
 
