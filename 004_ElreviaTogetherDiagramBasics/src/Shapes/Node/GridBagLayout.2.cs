@@ -74,7 +74,8 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node {
         }
 
         /// <summary>
-        /// Lays the children out in the parent's area: space beyond the columns' and rows' needs is
+        /// Lays the children out in the parent's area (at their minimum sizes where it is smaller than
+        /// their preferred ones): space beyond the columns' and rows' needs is
         /// shared out by weight, then each child is fitted into its cells by fill and anchor.
         /// </summary>
         protected void arrangeGrid(IContainerNodeShape parent) {
@@ -82,6 +83,9 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node {
             Insets insets = parent.getInsets(size, true);
             int width = size.Width - insets.left - insets.right;
             GridBagLayoutInfo info = getLayoutInfo(parent, PREFERREDSIZE, width);
+            Size needs = getMinSize(parent, info);
+            if (size.Width < needs.Width || size.Height < needs.Height)
+                info = getLayoutInfo(parent, MINSIZE, width);
             if (info.width == 0 || info.height == 0) {
                 layoutInfo = info;
                 return;
