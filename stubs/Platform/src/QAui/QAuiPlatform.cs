@@ -691,9 +691,9 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 	/// <summary>The kinds of action; the folders spell the node-creating and link-creating kinds in several ways, each one value.</summary>
 	public enum ActionKind
 	{
-		Default, State, CLICK, ActionApplication, ActionDialog, Command, DYNAMIC, DesignTime, Flat, Idle, InvisibleAction, ModelMenu, Modifying, Normal,
+		Default, State, CLICK, ActionDialog, Command, DYNAMIC, DesignTime, Flat, Idle, InvisibleAction, ModelMenu, Modifying, Normal,
 		TOGGLE_ACTION, ToggleAction, Tool, UI,
-		CREATE, CREATE_ELEMENT = CREATE, Create = CREATE, Creative = CREATE, PUSH_ACTION = CREATE,
+		CREATE, CREATE_ELEMENT = CREATE, ActionApplication = CREATE, Create = CREATE, Creative = CREATE, PUSH_ACTION = CREATE,
 		SHADOW_PATH, CREATE_LINK = SHADOW_PATH, CreateLink = SHADOW_PATH, LINK = SHADOW_PATH, Extended = SHADOW_PATH, ActionConstructiveCreateLink = SHADOW_PATH
 	}
 
