@@ -110,5 +110,18 @@ namespace Elrevia.Together.Tests.Diagrams
 			IShape label = (IShape)shape.GetType().GetProperty("NameLabelShape", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(shape, null);
 			Assert.True(label.DisplayBox.Height > 0 && label.DisplayBox.Bottom <= shape.DisplayBox.Top + 70, shape.DisplayBox + " " + label.DisplayBox);
 		}
+
+		[Fact]
+		public void Messages_sent_from_the_first_activation_of_an_actor_follow_in_chains()
+		{
+			string d = Created("$create_sequence_diagram", m_project.getName() + ".Shop");
+			HostSession.Run("$create_object_actor", d);
+			HostSession.Run("$create_object", d);
+			HostSession.Run("$diagram.interaction.tbx.create_message_link", d + ".Object1", d + ".Object2");
+			Assert.StartsWith("$diagram.interaction.tbx.create_self_message_link: done",
+				HostSession.Run("$diagram.interaction.tbx.create_self_message_link", d + ".Object1.Activation1", d + ".Object1.Activation1"));
+			Entity first = (Entity)ModelAccess.getInstance().FindByName(d + ".Object1.Activation1");
+			Assert.Equal(new[] { "1", "2" }, first.getChildEntities().OfType<Link>().Select(m => m.getPropertyValue("ChainNumber")).ToArray());
+		}
 	}
 }

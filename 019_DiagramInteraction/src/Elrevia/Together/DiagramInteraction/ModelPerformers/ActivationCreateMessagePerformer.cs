@@ -9,7 +9,8 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 	/// <summary>
 	/// Creates a message sent from an activation: the receiver gets an activation of its own for it,
 	/// whose predecessor the message is, and the message takes the activation's next free message
-	/// order unless it already has a number.
+	/// order unless it already has a number (from an activation no message started, the diagram's
+	/// next free chain number).
 	/// </summary>
 	public class ActivationCreateMessagePerformer : DMCreateLinkPerformer
 	{
@@ -34,7 +35,11 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 			destination = InteractionModelUtil.CreateDestinationActivation(destination, parent, dstOrder);
 			Entity link = CreateLinkTemplate(parent, destination);
 			link.setObjectPropertyValue("ElementProperties", props);
-			if (props["ChainNumber"] == null && props["OrderNumber"] == null)
+			if (props["ChainNumber"] == null && props["OrderNumber"] == null && parent.getPropertyValue("PredecessorUin") == null)
+			{
+				props["ChainNumber"] = InteractionModelUtil.GetAvailableChainNumber(ModelSearchHelper.FindParentDiagram(parent)).ToString();
+			}
+			else if (props["ChainNumber"] == null && props["OrderNumber"] == null)
 			{
 				props["OrderNumber"] = InteractionModelUtil.GetAvailableMessageOrder(parent).ToString();
 			}
