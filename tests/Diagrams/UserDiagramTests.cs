@@ -123,5 +123,16 @@ namespace Elrevia.Together.Tests.Diagrams
 			Entity first = (Entity)ModelAccess.getInstance().FindByName(d + ".Object1.Activation1");
 			Assert.Equal(new[] { "1", "2" }, first.getChildEntities().OfType<Link>().Select(m => m.getPropertyValue("ChainNumber")).ToArray());
 		}
+
+		[Fact]
+		public void Choose_class_entry_of_an_object_binds_it_to_the_class()
+		{
+			string d = Created("$create_collaboration_diagram", m_project.getName() + ".Shop");
+			HostSession.Run("$create_object", d);
+			IAction list = ActionsAccess.ActionRegistry.GetAction("$diagram.interaction.choose_class_dynamic");
+			string entry = "$diagram.interaction.choose_class_dynamic" + ((int)list.GetType().GetField("_actionCounter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list) + 1);
+			Assert.Equal(entry + ": done", HostSession.Run(entry, d + ".Object1"));
+			Assert.Equal("Shop.Order", ModelAccess.getInstance().FindByName(d + ".Object1").getPropertyValue("Instantiates"));
+		}
 	}
 }

@@ -258,7 +258,7 @@ namespace Elrevia.Stubs.Host
 		/// <summary>
 		/// Runs an action as the IDE does when its command is chosen: only when it is enabled, as one
 		/// undoable command. An action that a dynamic action offered on the element is run as its menu
-		/// entry is, in the dynamic action's context. A link action takes the element it is drawn to
+		/// entry is, in the dynamic action's context, when it can apply there. A link action takes the element it is drawn to
 		/// (on the same diagram) as destination. Says what the action's Apply answered, after the document
 		/// the editor shows where the action opened or moved it (see Editor).
 		/// </summary>
@@ -273,8 +273,7 @@ namespace Elrevia.Stubs.Host
 			IAction action = ActionsAccess.ActionRegistry.GetAction(actionId) ?? Offered(actionId, subject, diagram, out context);
 			if (action == null)
 				return "unknown action " + actionId;
-			context = context ?? Context(action, subject, diagram, to);
-			string state = State(action, context);
+			string state = context != null ? (action.CanApply(context) ? "enabled" : "disabled") : State(action, context = Context(action, subject, diagram, to));
 			if (state != "enabled")
 				return actionId + ": " + state;
 			string editor = Editor();
