@@ -62,6 +62,18 @@ namespace Elrevia.Together.Tests.Diagrams
 				.getDiagramElement(d.FindReferenceForOrigin(entity).getUniqueName().getID());
 		}
 
+		private static IDiagramElement Shown(string diagram, Element element)
+		{
+			ReferenceCollection d = (ReferenceCollection)ModelAccess.getInstance().FindByName(diagram);
+			return DiagramManagerAccess.Manager.openDiagram(d.getUniqueName().getID()).DiagramService
+				.getDiagramElement(d.FindReferenceForOrigin((Entity)element).getUniqueName().getID());
+		}
+
+		private static object Field(object o, string name)
+		{
+			return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+		}
+
 		[Fact]
 		public void Components_made_in_a_subsystem_or_node_lie_apart_inside_it()
 		{
@@ -133,6 +145,23 @@ namespace Elrevia.Together.Tests.Diagrams
 			string entry = "$diagram.interaction.choose_class_dynamic" + ((int)list.GetType().GetField("_actionCounter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list) + 1);
 			Assert.Equal(entry + ": done", HostSession.Run(entry, d + ".Object1"));
 			Assert.Equal("Shop.Order", ModelAccess.getInstance().FindByName(d + ".Object1").getPropertyValue("Instantiates"));
+		}
+
+		[Fact]
+		public void Message_arrow_on_a_collaboration_points_to_its_receiver()
+		{
+			string d = Created("$create_sequence_diagram", m_project.getName() + ".Shop");
+			HostSession.Run("$create_object", d);
+			HostSession.Run("$create_object", d);
+			HostSession.Run("$diagram.interaction.tbx.create_message_link", d + ".Object1", d + ".Object2");
+			Assert.Equal("$diagram.interaction.show_as_collaboration: done", HostSession.Run("$diagram.interaction.show_as_collaboration", d));
+			HostSession.CloseProject();
+			HostSession.OpenProject(m_folder);
+			HostSession.Png(d, Path.Combine(m_folder, "collaboration.png"));
+			Link message = ((Entity)ModelAccess.getInstance().FindByName(d + ".Object1.Activation1")).getChildEntities().OfType<Link>().Single();
+			object arrow = Field(Shown(d, message).Shape, "messageShape");
+			Assert.True(Shown(d, message.Source.getParent()).Shape.DisplayBox.X < Shown(d, message.Destination.getParent()).Shape.DisplayBox.X);
+			Assert.True(((Point)Field(arrow, "start")).X > ((Point)Field(arrow, "end")).X);
 		}
 	}
 }
