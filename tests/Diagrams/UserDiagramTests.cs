@@ -16,7 +16,8 @@ namespace Elrevia.Together.Tests.Diagrams
 	/// <summary>
 	/// The diagram kinds of a user's C# project from the start, each diagram made behind the licence
 	/// check: nodes made in a subsystem and a node, a decision, a composite state laid out, an actor
-	/// object on a sequence diagram. Namespace Shop holds Order.
+	/// object on a sequence diagram, messages from an actor's first activation, Choose Class's class
+	/// entries and a message's arrow on a collaboration diagram. Namespace Shop holds Order.
 	/// </summary>
 	[Collection("Start")]
 	public class UserDiagramTests : IDisposable
