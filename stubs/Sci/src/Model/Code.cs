@@ -774,8 +774,8 @@ namespace com.tormera.openapi.sci.model
 					SyntaxToken next = member.Modifiers.Count > 0 ? (member.Modifiers.Last().IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.PartialKeyword) ? member.Modifiers.Last() : member.Modifiers.Last().GetNextToken()) : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
 					SyntaxToken virtualModifier = member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword));
 					changes.Add(new SciSourceWriter.Change(path, virtualModifier.RawKind == 0 ? new TextSpan(next.SpanStart, 0) : virtualModifier.Span, virtualModifier.RawKind == 0 ? "abstract " : "abstract"));
-					if (method != null && method.Body != null)
-						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(method.Body.GetFirstToken().GetPreviousToken().Span.End, method.Body.Span.End), ";"));
+					if (method != null && (method.Body != null || method.ExpressionBody != null))
+						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(((SyntaxNode)method.Body ?? method.ExpressionBody).GetFirstToken().GetPreviousToken().Span.End, method.Span.End), ";"));
 					foreach (AccessorDeclarationSyntax accessor in accessors.Where(a => a.Body != null || a.ExpressionBody != null))
 						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(accessor.Keyword.Span.End, accessor.Span.End), ";"));
 					if (arrow != null)
