@@ -342,16 +342,22 @@ namespace com.tormera.openapi.sci.model
 		/// A VB.NET declaration takes what the model sets, as a C# one does: its type (the As clause, of a
 		/// property its Set's value too; of a method or delegate, "Void" makes it a Sub and any other type
 		/// a Function, as "$issubroutine" does), its parameters and its visibility (Public, Private,
-		/// Protected, Friend, Protected Friend).
+		/// Protected, Friend, Protected Friend) and its modifiers as VB.NET spells them (of a type MustInherit
+		/// and NotInheritable; of a member MustOverride, which takes the body and its End with it, Overrides,
+		/// both in the place of Overridable, NotOverridable and Shared).
 		/// </summary>
 		internal void declareVisualBasic(string property, string value)
 		{
 			SyntaxNode node = syntax();
-			if (node == null || value == null)
+			string[] words = property == "$abstract" ? new[] { "MustInherit", "MustOverride" } : property == "Sealed" ? new[] { "NotInheritable", "NotOverridable" } : property == "Static" ? new[] { null, "Shared" } : property == "Override" ? new[] { null, "Overrides" } : null;
+			if (node == null || (value == null && words == null))
 				return;
 			string path = node.SyntaxTree.FilePath;
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
 			MethodBaseSyntax method = node as MethodBaseSyntax;
+			SyntaxNode statement = node is ModifiedIdentifierSyntax ? node.Parent.Parent : node;
+			SyntaxTokenList modifiers = statement is FieldDeclarationSyntax ? ((FieldDeclarationSyntax)statement).Modifiers : statement is MethodBaseSyntax ? ((MethodBaseSyntax)statement).Modifiers
+				: statement is TypeStatementSyntax ? ((TypeStatementSyntax)statement).Modifiers : statement is EnumStatementSyntax ? ((EnumStatementSyntax)statement).Modifiers : default(SyntaxTokenList);
 			if (property == "$issubroutine")
 			{
 				bool sub = method != null && method.DeclarationKeyword.IsKind(SyntaxKind.SubKeyword);
@@ -393,11 +399,29 @@ namespace com.tormera.openapi.sci.model
 				else if (nameToken(node) != null)
 					changes.Add(new SciSourceWriter.Change(path, new TextSpan(nameToken(node).Value.Span.End, 0), "(" + value + ")"));
 			}
+			else if (words != null && words[statement is TypeStatementSyntax ? 0 : 1] != null && (statement is FieldDeclarationSyntax || statement is MethodBaseSyntax || statement is TypeStatementSyntax)
+				&& !(property == "$abstract" && (statement is InterfaceStatementSyntax || statement.Parent is InterfaceBlockSyntax)))
+			{
+				string word = words[statement is TypeStatementSyntax ? 0 : 1];
+				SyntaxToken modifier = modifiers.FirstOrDefault(m => m.IsKind(SyntaxFacts.GetKeywordKind(word)));
+				SyntaxToken overridable = property == "$abstract" || property == "Override" ? modifiers.FirstOrDefault(m => m.IsKind(SyntaxKind.OverridableKeyword)) : default(SyntaxToken);
+				SyntaxNode body = node.Parent is MethodBlockBaseSyntax || node.Parent is PropertyBlockSyntax ? node.Parent : null;
+				if (bool.TrueString.Equals(value) && modifier.RawKind == 0)
+				{
+					changes.Add(overridable.RawKind != 0 ? new SciSourceWriter.Change(path, overridable.Span, word) : modifiers.Count > 0 ? new SciSourceWriter.Change(path, new TextSpan(modifiers.Last().Span.End, 0), " " + word)
+						: new SciSourceWriter.Change(path, new TextSpan(statement.ChildTokens().First().SpanStart, 0), word + " "));
+					if (property == "$abstract" && body != null)
+						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(node.Span.End, body.Span.End), ""));
+				}
+				else if (!bool.TrueString.Equals(value) && modifier.RawKind != 0)
+				{
+					changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(modifier.SpanStart, modifier.GetNextToken().SpanStart), ""));
+					if (property == "$abstract" && body == null && node is MethodStatementSyntax)
+						changes.Add(new SciSourceWriter.Change(path, new TextSpan(node.Span.End, 0), System.Environment.NewLine + node.GetLeadingTrivia().LastOrDefault(t => t.IsKind(SyntaxKind.WhitespaceTrivia)).ToString() + "End " + method.DeclarationKeyword.Text));
+				}
+			}
 			else if (property == "Visibility")
 			{
-				SyntaxNode statement = node is ModifiedIdentifierSyntax ? node.Parent.Parent : node;
-				SyntaxTokenList modifiers = statement is FieldDeclarationSyntax ? ((FieldDeclarationSyntax)statement).Modifiers : statement is MethodBaseSyntax ? ((MethodBaseSyntax)statement).Modifiers
-					: statement is TypeStatementSyntax ? ((TypeStatementSyntax)statement).Modifiers : statement is EnumStatementSyntax ? ((EnumStatementSyntax)statement).Modifiers : default(SyntaxTokenList);
 				if (!(statement is FieldDeclarationSyntax || statement is MethodBaseSyntax || statement is TypeStatementSyntax || statement is EnumStatementSyntax))
 					return;
 				foreach (SyntaxToken modifier in modifiers)
