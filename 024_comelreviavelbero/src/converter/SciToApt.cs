@@ -1415,8 +1415,9 @@ public partial class SciToApt
 			} 
 			else 
 			{
+				// A type parameter refers to no declaration: a bad type that keeps its written name.
 				error("Failed to convert type '" + (typeName) + "'");
-				aptType = com.elrevia.velbero.@internal.apt.AptTypeImpl.Bad;
+				aptType = new com.elrevia.velbero.@internal.apt.AptTypeImpl(scia, 400, aktype, null, null, 0);
 			}
 		}
 		// An array type wraps the element type. It keeps the element's declaration reference and

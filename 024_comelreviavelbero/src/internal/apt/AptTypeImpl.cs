@@ -358,7 +358,7 @@ namespace com.elrevia.velbero.@internal.apt {
 
             switch (kind) {
                 case Primitives.BAD:
-                    return "?";
+                    return getUnderlyingObject() == null ? "?" : sourceAccessor.getTypeName(this);
 
                 // VOID and BAD ignore the target language and the modifier flags.
                 case Primitives.VOID:
