@@ -70,10 +70,10 @@ namespace com.elrevia.velbero.audit.plugin
 	            if (h == null && var.getType().isPointer())
 	                h = (System.Collections.Hashtable) allowed["pointer"];
 	            // Example: with "int" mapped to {i, j}, an int named k is reported with the
-	            // allowed names i and j, while a type with no entry is reported with an empty list.
+	            // allowed names i and j, while a type with no entry is reported with a null list.
 	            if (h == null || !h.ContainsKey(var.getName()))
 	            {
-	                System.Object[] ss = new System.Object[0];
+	                System.Object[] ss = null;
 	                if (h != null)
 	                {
                         ss = new System.Object[h.Values.Count];
