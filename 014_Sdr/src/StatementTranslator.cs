@@ -661,6 +661,11 @@ class StatementTranslator
 	 * */
 	internal object TranslateFunctionCall( SciFunctionCallExpression g)
 	{
+		// The calls made by its object and arguments come first.
+		foreach( SciExpression operand in g.Operands)
+		{
+			this.TranslateExpression( operand);
+		}
 		object dw =
 			new ProcessingEventBuilder( context)._1( (SciExpression) g);
 		if( dw != null)
