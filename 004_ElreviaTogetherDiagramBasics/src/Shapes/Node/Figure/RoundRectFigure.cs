@@ -66,6 +66,11 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure
 			thePath.AddLine(bounds.Left, bounds.Top+10, bounds.Left, bounds.Bottom-10);
 				
 		}
+		/// <summary>Each side grows by the corner radius, which keeps text out of the rounded corners.</summary>
+		public override Insets correctInsets(Insets oldInsets, Size size, bool forContent)
+		{
+			return new Insets(oldInsets.top, oldInsets.left + 10, oldInsets.bottom, oldInsets.right + 10);
+		}
 		#region data members
 		private GraphicsPath thePath;
 		#endregion
