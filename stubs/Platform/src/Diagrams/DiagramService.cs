@@ -232,6 +232,11 @@ namespace Elrevia.Together.InternalAPI.Diagram
       {
         if (d.DiagramReference.isDeleted())
           continue;
+        if (d.viewType != d.DiagramReference.getPropertyValue("ViewType"))
+        {
+          rebuildDiagram(d.DiagramReference.getUniqueName().getID());
+          continue;
+        }
         foreach (object performer in PerformerRegistry.FindAll(PerformerCategory.REF_COLLECTION, d.DiagramMetaclass))
           if (performer is IRefCollectionStep)
             ((IRefCollectionStep)performer).AfterChange(d.DiagramReference, delta.getReferenceCollectionDelta(d.DiagramReference.getUniqueName().getID()));

@@ -38,9 +38,13 @@ namespace Elrevia.Together.InternalAPI.Diagram
     private Size gridSize = new Size(10, 10);
     private bool showGrid, snapToGrid, showPageBorders, compartmentAsLine;
 
+    /// <summary>The view type the diagram was built for; a diagram switched to another is built again.</summary>
+    internal readonly string viewType;
+
     public DiagramService(ReferenceCollection reference)
     {
       this.reference = reference;
+      viewType = reference.getPropertyValue("ViewType");
       selection = new DiagramSelection(this);
       visibility = new DiagramVisibility(this);
       root = new DiagramNode(this, reference);
@@ -255,7 +259,8 @@ namespace Elrevia.Together.InternalAPI.Diagram
     /// until its update has added it whole (see placeUnplaced). The diagram keeps the ends of a
     /// link on the shapes it joins, from the time the link is placed and whenever one of them
     /// changes: an end its shape has left goes back to the border, while the points the link's
-    /// owner sets stay; a link without points of its own runs straight between them.
+    /// owner sets stay; a link without points of its own runs straight between them, or loops out of its
+    /// shape's top right when it joins a shape to itself.
     /// </summary>
     public void registerMovableElement(IDiagramElement element, int status)
     {
@@ -409,7 +414,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
       try
       {
         int n = link.pointCount();
-        if (n < 2)
+        if (n < 2 || source == destination && n == 2 && link.getPointAt(0) == link.getPointAt(1))
         {
           Rectangle s = source.DisplayBox, d = destination.DisplayBox;
           Point[] points = source == destination
