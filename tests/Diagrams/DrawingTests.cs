@@ -13,6 +13,10 @@ using Xunit;
 
 namespace Elrevia.Together.Tests.Diagrams
 {
+	/// <summary>
+	/// How diagrams of a user's C# project are drawn from the start, each diagram made behind the
+	/// licence check: a state made without a size, and the collaboration view of a self message.
+	/// </summary>
 	[Collection("Start")]
 	public class DrawingTests : IDisposable
 	{
