@@ -581,7 +581,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 
 		/// <summary>
 		/// The element's declaration as its file holds it, with the comments before it (a VB.NET type,
-		/// member or property with its block), each name of the element in it made the new name (in
+		/// member or property with its block; a partial type with the members of its other parts at its end), each name of the element in it made the new name (in
 		/// VB.NET whatever its case), a type in the namespace it stands in, after the usings (Imports)
 		/// of its file; written as the container's kind takes it: into an interface without the
 		/// modifiers its members take none of (access, abstract, virtual, override, sealed), into a struct
