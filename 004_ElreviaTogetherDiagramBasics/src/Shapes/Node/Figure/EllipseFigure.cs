@@ -34,11 +34,11 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure
 			if(forContent)
 			{
 				// The factor is the square root of 2: an ellipse through the corners of a w by h
-				// box is sqrt2 times wider and taller. Content 100x40 with no old insets gives
-				// 141x56, so dW 20 and dH 8.
-				Size delta = new Size((int)((size.Width+oldInsets.width )*tanPI_8), (int)((size.Height+oldInsets.height)*tanPI_8));
-				dW = (int)( (delta.Width - size.Width)/2.0 );
-				dH = (int)( (delta.Height - size.Height)/2.0 );
+				// box is sqrt2 times wider and taller, rounded up so the content fits again. Content
+				// 100x40 with no old insets gives 142x57, so dW 21 and dH 9.
+				Size delta = new Size((int)System.Math.Ceiling((size.Width+oldInsets.width )*tanPI_8), (int)System.Math.Ceiling((size.Height+oldInsets.height)*tanPI_8));
+				dW = (int)System.Math.Ceiling( (delta.Width - size.Width)/2.0 );
+				dH = (int)System.Math.Ceiling( (delta.Height - size.Height)/2.0 );
 			} 
 			else 
 			{			
