@@ -605,7 +605,8 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			if (node == null)
 				return null;
 			int identifier = vb ? (int)Microsoft.CodeAnalysis.VisualBasic.SyntaxKind.IdentifierToken : (int)Microsoft.CodeAnalysis.CSharp.SyntaxKind.IdentifierToken;
-			System.Collections.Generic.IEnumerable<Microsoft.CodeAnalysis.SyntaxToken> names = node.DescendantTokens().Where(t => t.RawKind == identifier && string.Equals(t.ValueText, old, vb ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
+			Func<Microsoft.CodeAnalysis.SyntaxToken, bool> named = t => t.RawKind == identifier && string.Equals(t.ValueText, old, vb ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
+			System.Collections.Generic.IEnumerable<Microsoft.CodeAnalysis.SyntaxToken> names = node.DescendantTokens().Where(named);
 			System.Collections.Generic.Dictionary<Microsoft.CodeAnalysis.SyntaxToken, string> edits = names.ToDictionary(t => t, t => name);
 			string into = container.getUniqueName().getMetaclass(), nl = Environment.NewLine, throws = "throw new System.NotImplementedException();";
 			Microsoft.CodeAnalysis.SyntaxNode head = vb && node.ChildNodes().FirstOrDefault() is Microsoft.CodeAnalysis.VisualBasic.Syntax.DeclarationStatementSyntax ? node.ChildNodes().First() : node;
@@ -642,7 +643,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			foreach (Elrevia.SCI.SciClassPart part in source is Elrevia.SCI.SciClass && end.RawKind != 0 ? ((Elrevia.SCI.SciClass)source).Parts : new object[0])
 				if (part.Positions.StartOffset != node.SpanStart || part.ContainingFile.GetText() != text)
 					foreach (Microsoft.CodeAnalysis.SyntaxNode other in (vb ? Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(part.ContainingFile.GetText()) : Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(part.ContainingFile.GetText())).GetRoot().FindToken(part.Positions.StartOffset).Parent.AncestorsAndSelf().Select(n => n is Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax)n).Members.Cast<Microsoft.CodeAnalysis.SyntaxNode>() : n is Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax ? ((Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax)n).Members : null).First(m => m != null))
-						edits[end] = (edits.ContainsKey(end) ? edits[end] : end.Text) + nl + Microsoft.CodeAnalysis.SyntaxNodeExtensions.ReplaceTokens(other, other.DescendantTokens().Where(t => t.RawKind == identifier && string.Equals(t.ValueText, old, vb ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal)), (t, u) => vb ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFactory.Identifier(name).WithTriviaFrom(t) : Microsoft.CodeAnalysis.CSharp.SyntaxFactory.Identifier(name).WithTriviaFrom(t)).ToFullString().TrimEnd();
+						edits[end] = (edits.ContainsKey(end) ? edits[end] : end.Text) + nl + Microsoft.CodeAnalysis.SyntaxNodeExtensions.ReplaceTokens(other, other.DescendantTokens().Where(named), (t, u) => vb ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFactory.Identifier(name).WithTriviaFrom(t) : Microsoft.CodeAnalysis.CSharp.SyntaxFactory.Identifier(name).WithTriviaFrom(t)).ToFullString().TrimEnd();
 			string copy = node.ToFullString();
 			foreach (System.Collections.Generic.KeyValuePair<Microsoft.CodeAnalysis.SyntaxToken, string> edit in edits.OrderByDescending(e => e.Key.SpanStart))
 				copy = copy.Remove(edit.Key.SpanStart - node.FullSpan.Start, (edit.Value.Length == 0 ? edit.Key.FullSpan.End : edit.Key.Span.End) - edit.Key.SpanStart).Insert(edit.Key.SpanStart - node.FullSpan.Start, edit.Value);

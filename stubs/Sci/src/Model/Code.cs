@@ -746,6 +746,9 @@ namespace com.tormera.openapi.sci.model
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
 			string path = node == null ? null : node.SyntaxTree.FilePath;
 			MethodDeclarationSyntax method = node as MethodDeclarationSyntax;
+			// Where a modifier goes: after the others, but before "partial", which must stand last.
+			SyntaxToken next = member == null ? default(SyntaxToken) : member.Modifiers.Count > 0 ? (member.Modifiers.Last().IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.PartialKeyword) ? member.Modifiers.Last() : member.Modifiers.Last().GetNextToken()) : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
+			bool flag = property == "Override" || property == "Static" || property == "Sealed" || property == "New";
 			if (property == "TypeName")
 			{
 				SyntaxNode type = node is MethodDeclarationSyntax ? ((MethodDeclarationSyntax)node).ReturnType : node is BasePropertyDeclarationSyntax ? ((BasePropertyDeclarationSyntax)node).Type
@@ -771,7 +774,6 @@ namespace com.tormera.openapi.sci.model
 				ArrowExpressionClauseSyntax arrow = node is PropertyDeclarationSyntax ? ((PropertyDeclarationSyntax)node).ExpressionBody : node is IndexerDeclarationSyntax ? ((IndexerDeclarationSyntax)node).ExpressionBody : null;
 				if (abstracts && modifier.RawKind == 0)
 				{
-					SyntaxToken next = member.Modifiers.Count > 0 ? (member.Modifiers.Last().IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.PartialKeyword) ? member.Modifiers.Last() : member.Modifiers.Last().GetNextToken()) : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
 					SyntaxToken virtualModifier = member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword));
 					changes.Add(new SciSourceWriter.Change(path, virtualModifier.RawKind == 0 ? new TextSpan(next.SpanStart, 0) : virtualModifier.Span, virtualModifier.RawKind == 0 ? "abstract " : "abstract"));
 					if (method != null && (method.Body != null || method.ExpressionBody != null))
@@ -790,10 +792,9 @@ namespace com.tormera.openapi.sci.model
 						changes.Add(new SciSourceWriter.Change(path, accessor.SemicolonToken.Span, accessor.Keyword.Text == "get" ? " { throw new System.NotImplementedException(); }" : " { }"));
 				}
 			}
-			else if ((property == "Override" || property == "Static" || property == "Sealed" || property == "New") && member != null)
+			else if (flag && member != null)
 			{
 				SyntaxToken modifier = member.Modifiers.FirstOrDefault(m => m.Text == property.ToLowerInvariant());
-				SyntaxToken next = member.Modifiers.Count > 0 ? (member.Modifiers.Last().IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.PartialKeyword) ? member.Modifiers.Last() : member.Modifiers.Last().GetNextToken()) : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
 				SyntaxToken virtualModifier = property == "Override" ? member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword)) : default(SyntaxToken);
 				if (bool.TrueString.Equals(value) && modifier.RawKind == 0)
 					changes.Add(new SciSourceWriter.Change(path, virtualModifier.RawKind == 0 ? new TextSpan(next.SpanStart, 0) : virtualModifier.Span, property.ToLowerInvariant() + (virtualModifier.RawKind == 0 ? " " : "")));
@@ -815,7 +816,7 @@ namespace com.tormera.openapi.sci.model
 				SyntaxToken first = member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
 				changes.Add(new SciSourceWriter.Change(path, new TextSpan(first.SpanStart, 0), value + " "));
 			}
-			if ((value != null || property == "ExtendsText" || property == "ImplementsText" || property == "$abstract" || property == "Override" || property == "Static" || property == "Sealed" || property == "New") && changes.Count > 0)
+			if ((value != null || property == "ExtendsText" || property == "ImplementsText" || property == "$abstract" || flag) && changes.Count > 0)
 				SciSourceWriter.Write(project, changes);
 		}
 	}
