@@ -36,12 +36,20 @@ namespace com.elrevia.sci.csharp
 		/// </summary>
 		public virtual bool isApplicableInNormalForm(SciParameter parameter, SciSymTable symTable)
 		{
+			return isApplicableInNormalForm(parameter, ((SciVariable) parameter).getType(), symTable);
+		}
+
+		/// <summary>
+		/// As above, with the parameter taken to have parameterType (a generic delegate's type
+		/// parameter with the type argument given for it).
+		/// </summary>
+		public virtual bool isApplicableInNormalForm(SciParameter parameter, SciType parameterType, SciSymTable symTable)
+		{
 			int parameterMode = OverloadResolver.getParameterPassingMode(parameter);
 			if (OverloadResolver.getArgumentPassingMode(argument) != parameterMode)
 			{
 				return false;
 			}
-			SciType parameterType = ((SciVariable) parameter).getType();
 			if (parameterType == null)
 			{
 				return false;

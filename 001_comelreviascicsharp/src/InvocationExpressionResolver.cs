@@ -215,7 +215,46 @@ namespace com.elrevia.sci.csharp
             // types by the same applicability test used for methods.
             java.util.ArrayList delegateParameter = enumerationToList((java.util.Enumeration) delegat.getParameterList().parameters());
             java.util.ArrayList methodInvocationparameterList = getMethodInvocationparameterList(symTable);
-            return OverloadResolver.isApplicableFunctionMember(delegateParameter, methodInvocationparameterList, symTable);
+            // A generic delegate's parameter typed with one of its type parameters takes the type
+            // argument the variable's type gives for it (Func<int, string>: T is System.Int32).
+            com.tormera.openapi.sci.SciProject project = delegat.getProject();
+            java.util.ArrayList typeParameters = typeArguments(project.newTypeReference(delegat).getCanonicalText());
+            java.util.ArrayList typeArgumentList = typeArguments(delegateDeterminingElement.getType().getCanonicalText());
+            if (typeParameters.size() == 0 || typeParameters.size() != typeArgumentList.size() || methodInvocationparameterList == null || methodInvocationparameterList.size() != delegateParameter.size())
+                return OverloadResolver.isApplicableFunctionMember(delegateParameter, methodInvocationparameterList, symTable);
+            for (int i = 0; i < delegateParameter.size(); i++)
+            {
+                com.tormera.openapi.sci.SciParameter parameter = (com.tormera.openapi.sci.SciParameter) delegateParameter.get(i);
+                int index = typeParameters.indexOf(parameter.getType().getCanonicalText());
+                com.tormera.openapi.sci.SciClass typeArgument = index < 0 ? null : project.findKnownClass((System.String) typeArgumentList.get(index));
+                if (!((ArgumentType) methodInvocationparameterList.get(i)).isApplicableInNormalForm(parameter, typeArgument == null ? parameter.getType() : project.newTypeReference(typeArgument), symTable))
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The type arguments of a canonical type text, in order: "System.Func<System.Int32,
+        /// System.String>" gives "System.Int32" and "System.String"; a text without any gives none.
+        /// </summary>
+        private static java.util.ArrayList typeArguments(System.String text)
+        {
+            java.util.ArrayList list = new java.util.ArrayList();
+            int depth = 0, start = 0;
+            for (int i = 0; text != null && i < text.Length; i++)
+            {
+                char c = text[i];
+                if ((c == ',' || c == '>') && depth == 1)
+                {
+                    list.add(text.Substring(start, i - start).Trim());
+                    start = i + 1;
+                }
+                if (c == '<' && ++depth == 1)
+                    start = i + 1;
+                else if (c == '>')
+                    depth--;
+            }
+            return list;
         }
 
         public virtual com.tormera.openapi.sci.SciElement getDeterminingElement()
