@@ -1139,10 +1139,10 @@ public partial class SciToApt
 		if (operandType.isBuitlinType())
 		{
 			int operandKind = operandType.getKind();
-			// Unary operands of any built-in kind other than 115, 116, 119, 120 and 121 are
+			// Unary operands of any built-in kind other than 407, 408, 411, 412 and 413 are
 			// wrapped in a cast to Int, so narrow operands are promoted before the operator is
-			// applied.
-			if (operandKind != 115 && operandKind != 116 && operandKind != 120 && operandKind != 121 && operandKind != 119)
+			// applied; an increment or decrement (150 to 153) keeps its variable.
+			if (kind < 150 && operandKind != 407 && operandKind != 408 && operandKind != 412 && operandKind != 413 && operandKind != 411)
 				operand = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Int, operand);
 		}
 		return new com.elrevia.velbero.@internal.apt.AptUnaryExpressionImpl(scia, kind, expr, type, operand, m_generateImplicitCastExpression);
