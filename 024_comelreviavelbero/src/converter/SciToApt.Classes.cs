@@ -58,10 +58,7 @@ public partial class SciToApt
 			{
 				superclass = new SciClassReference(this, super);
 			}
-			else
-			{
-				bases.Add(new SciClassReference(this, super));
-			}
+			bases.Add(new SciClassReference(this, super));
 		}
 		com.elrevia.velbero.@internal.apt.AptClassImpl result = new com.elrevia.velbero.@internal.apt.AptClassImpl(scia, kind, sciClass, getAptAttributes(sciClass), getAptModifiers(sciClass), superclass, (com.elrevia.velbero.@internal.apt.AptClassReference[])bases.ToArray(typeof(com.elrevia.velbero.@internal.apt.AptClassReference)));
 		this.objMap[sciClass] = result;
