@@ -563,6 +563,10 @@ public partial class SciToApt
 			{
 				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 512, null));
 			}
+			if (decl.hasProperty(16))
+			{
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 32, null));
+			}
 			if (decl.hasProperty(11)) 
 			{
 				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 32768, null));
