@@ -552,12 +552,13 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                          // keeps the derived class in ft.
                          AptType ft = (!sourceType.isDerivedFrom(targetType))?targetType:sourceType;
 							
-                         // A constant keeps its payload, is relabelled with targetType and keeps
-                         // ft as its front-end type.
+                         // A constant keeps its payload and is relabelled with targetType; one
+                         // that is not null keeps ft as its front-end type.
                          if (op0 is AptObjectConstant)
                          {
                              result = new ObjectConstant(targetType, ((AptObjectConstant) op0).getValue());
-                             ((BelviRo) result).runtimeType = ft;
+                             if (((AptObjectConstant) op0).getValue() != null)
+                                 ((BelviRo) result).runtimeType = ft;
                          }
                          else
                          {
