@@ -116,8 +116,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				ModelAccess.getInstance().MarkChanged();
 				return;
 			}
-			string old = getPropertyValue(key);
-			Elrevia.SCI.SciElement source = Array.IndexOf(new string[] { "$name", "TypeName", "Params", "Visibility", "$abstract", "Override", "Static", "Sealed", "New", "ExtendsText", "ImplementsText" }, key) >= 0 ? Source(this) : null;
+			string old = getPropertyValue(key), virtualAgain = key == "$abstract" ? m_properties["Virtual"] as string : null;
+			Elrevia.SCI.SciElement source = Array.IndexOf(new string[] { "$name", "TypeName", "Params", "Visibility", "$abstract", "Override", "Static", "Sealed", "New", "Virtual", "ExtendsText", "ImplementsText" }, key) >= 0 ? Source(this) : null;
 			if (performer == null)
 				m_properties[key] = value;
 			else
@@ -137,7 +137,12 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			if (source != null && now != old && key == "$name")
 				Rename((Entity)this, source, now);
 			else if (source != null && now != old)
+			{
 				source.Declare(key, now);
+				// A member that was virtual before it was made abstract is virtual again.
+				if (bool.TrueString.Equals(virtualAgain) && !bool.TrueString.Equals(now) && (source = Source(this)) != null)
+					source.Declare("Virtual", virtualAgain);
+			}
 			if (now == old || (this is Reference && !(this is ReferenceCollection)) || !PerformerRegistry.Enter(this, "!" + key))
 				return;
 			try
