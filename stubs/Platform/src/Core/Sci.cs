@@ -239,7 +239,8 @@ namespace Elrevia.Together.OpenAPI3.SCI
 
 		/// <summary>
 		/// What the project's code (002, 016, 019, 023) reads of a declaration: "True" for each modifier
-		/// flag it has (none where it has not); of a type, its namespace ("" for the global one) and the
+		/// flag it has (none where it has not; an abstract member keeps the Virtual it had, to be virtual
+		/// again once it is no longer abstract); of a type, its namespace ("" for the global one) and the
 		/// bases it extends and the interfaces it implements as written ("A, B"; none where it names
 		/// none); of a member, its type (an operation's return type, a VB.NET delegate's too) as written, of a property or indexer
 		/// whether it has a getter and a setter ("True"/"False"), of a method, indexer or delegate its
@@ -249,12 +250,14 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		/// </summary>
 		private static void Details(Entity entity, string metaclass, com.tormera.openapi.sci.SciElement source)
 		{
-			string[] flags = { "$abstract", "Static", "Sealed", "Override", "Extern", "Const", "ReadOnlyModifier", "$volatile" };
+			string[] flags = { "$abstract", "Static", "Sealed", "Override", "Extern", "Const", "ReadOnlyModifier", "$volatile", "Virtual", "New" };
 			int[] modifiers = { com.tormera.openapi.sci.SciElement_Property.ABSTRACT, com.tormera.openapi.sci.SciElement_Property.STATIC, com.tormera.openapi.sci.SciElement_Property.SEALED,
 				com.tormera.openapi.sci.SciElement_Property.OVERRIDE, com.tormera.openapi.sci.SciElement_Property.EXTERN, com.tormera.openapi.sci.SciElement_Property.CONST,
-				com.tormera.openapi.sci.SciElement_Property.READONLY, com.tormera.openapi.sci.SciElement_Property.VOLATILE };
+				com.tormera.openapi.sci.SciElement_Property.READONLY, com.tormera.openapi.sci.SciElement_Property.VOLATILE, com.tormera.openapi.sci.SciElement_Property.VIRTUAL,
+				com.tormera.openapi.sci.SciElement_Property.NEW };
 			for (int i = 0; i < flags.Length; i++)
-				Put(entity, flags[i], source.hasProperty(modifiers[i]) ? bool.TrueString : null);
+				if (flags[i] != "Virtual" || !source.hasProperty(com.tormera.openapi.sci.SciElement_Property.ABSTRACT))
+					Put(entity, flags[i], source.hasProperty(modifiers[i]) ? bool.TrueString : null);
 			com.tormera.openapi.sci.SciClass type = source as com.tormera.openapi.sci.SciClass;
 			if (type != null)
 			{

@@ -49,6 +49,8 @@ namespace com.tormera.openapi.sci
 		public const int VIRTUAL = 11;
 		public const int CONST = 12;
 		public const int OVERRIDE = 13;
+		/// <summary>Declared new (VB.NET: Shadows), hiding an inherited member.</summary>
+		public const int NEW = 14;
 		public const int READONLY = 15;
 		public const int SEALED = 16;
 		public const int VOLATILE = 24;

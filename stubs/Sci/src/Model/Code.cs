@@ -676,9 +676,8 @@ namespace com.tormera.openapi.sci.model
 	{
 		void Elrevia.SCI.SciElement.Rename(string name)
 		{
-			if (project.isVisualBasic()) { renameVisualBasic(name); return; }
-			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
-			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences)
+			List<SciSourceWriter.Change> changes = project.isVisualBasic() ? renameVisualBasic(name) : new List<SciSourceWriter.Change>();
+			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : symbol.DeclaringSyntaxReferences)
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
 					changes.Add(new SciSourceWriter.Change(token.SyntaxTree.FilePath, token.Span, name));
 			changes.AddRange(TypeNames(name));
@@ -748,7 +747,7 @@ namespace com.tormera.openapi.sci.model
 			MethodDeclarationSyntax method = node as MethodDeclarationSyntax;
 			// Where a modifier goes: after the others, but before "partial", which must stand last.
 			SyntaxToken next = member == null ? default(SyntaxToken) : member.Modifiers.Count > 0 ? (member.Modifiers.Last().IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.PartialKeyword) ? member.Modifiers.Last() : member.Modifiers.Last().GetNextToken()) : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
-			bool flag = property == "Override" || property == "Static" || property == "Sealed" || property == "New";
+			bool flag = property == "Override" || property == "Static" || property == "Sealed" || property == "New" || property == "Virtual";
 			if (property == "TypeName")
 			{
 				SyntaxNode type = node is MethodDeclarationSyntax ? ((MethodDeclarationSyntax)node).ReturnType : node is BasePropertyDeclarationSyntax ? ((BasePropertyDeclarationSyntax)node).Type
@@ -792,10 +791,10 @@ namespace com.tormera.openapi.sci.model
 						changes.Add(new SciSourceWriter.Change(path, accessor.SemicolonToken.Span, accessor.Keyword.Text == "get" ? " { throw new System.NotImplementedException(); }" : " { }"));
 				}
 			}
-			else if (flag && member != null)
+			else if (flag && member != null && !(property == "Virtual" && member.Modifiers.Any(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.AbstractKeyword))))
 			{
 				SyntaxToken modifier = member.Modifiers.FirstOrDefault(m => m.Text == property.ToLowerInvariant());
-				SyntaxToken virtualModifier = property == "Override" ? member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword)) : default(SyntaxToken);
+				SyntaxToken virtualModifier = property == "Override" ? member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword) || m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.NewKeyword)) : default(SyntaxToken);
 				if (bool.TrueString.Equals(value) && modifier.RawKind == 0)
 					changes.Add(new SciSourceWriter.Change(path, virtualModifier.RawKind == 0 ? new TextSpan(next.SpanStart, 0) : virtualModifier.Span, property.ToLowerInvariant() + (virtualModifier.RawKind == 0 ? " " : "")));
 				else if (!bool.TrueString.Equals(value) && modifier.RawKind != 0)

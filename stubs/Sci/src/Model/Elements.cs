@@ -127,13 +127,15 @@ namespace com.tormera.openapi.sci.model
 				case SciElement_Property.EXPLICIT: return symbol is IMethodSymbol && symbol.Name == "op_Explicit";
 				case SciElement_Property.IMPLICIT: return symbol is IMethodSymbol && symbol.Name == "op_Implicit";
 				case SciElement_Property.EXTERN: return symbol.IsExtern;
+				case SciElement_Property.NEW: return hasModifier(SyntaxKind.NewKeyword) || (declaration(syntax()) != null && modifiers(declaration(syntax())).Any(t => t.RawKind == (int)Microsoft.CodeAnalysis.VisualBasic.SyntaxKind.ShadowsKeyword));
 			}
 			return false;
 		}
 
 		private bool hasModifier(SyntaxKind modifier)
 		{
-			MemberDeclarationSyntax m = syntax() as MemberDeclarationSyntax;
+			SyntaxNode n = syntax();
+			MemberDeclarationSyntax m = (n is VariableDeclaratorSyntax ? n.Parent.Parent : n) as MemberDeclarationSyntax;
 			return m != null && m.Modifiers.Any(modifier);
 		}
 

@@ -310,8 +310,8 @@ namespace com.tormera.openapi.sci.model
 			return null;
 		}
 
-		/// <summary>A VB.NET declaration renamed where it is declared (each part of a Partial type), a type also wherever the project's sources name it.</summary>
-		internal void renameVisualBasic(string name)
+		/// <summary>A VB.NET declaration's name where it is declared (each part of a Partial type), to be renamed as a C# one is.</summary>
+		internal List<SciSourceWriter.Change> renameVisualBasic(string name)
 		{
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
 			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences)
@@ -320,8 +320,7 @@ namespace com.tormera.openapi.sci.model
 				if (token != null)
 					changes.Add(new SciSourceWriter.Change(token.Value.SyntaxTree.FilePath, token.Value.Span, name));
 			}
-			changes.AddRange(TypeNames(name));
-			SciSourceWriter.Write(project, changes);
+			return changes;
 		}
 
 		/// <summary>A VB.NET declaration taken out of its file, with its block; a field alone in its declaration takes the declaration with it, one among others only its name.</summary>
@@ -344,12 +343,13 @@ namespace com.tormera.openapi.sci.model
 		/// a Function, as "$issubroutine" does), its parameters and its visibility (Public, Private,
 		/// Protected, Friend, Protected Friend) and its modifiers as VB.NET spells them (of a type MustInherit
 		/// and NotInheritable; of a member MustOverride, which takes the body and its End with it, Overrides,
-		/// both in the place of Overridable, NotOverridable and Shared).
+		/// both in the place of Overridable, NotOverridable, Shared and Overridable, which a MustOverride
+		/// member takes once it is no longer one).
 		/// </summary>
 		internal void declareVisualBasic(string property, string value)
 		{
 			SyntaxNode node = syntax();
-			string[] words = property == "$abstract" ? new[] { "MustInherit", "MustOverride" } : property == "Sealed" ? new[] { "NotInheritable", "NotOverridable" } : property == "Static" ? new[] { null, "Shared" } : property == "Override" ? new[] { null, "Overrides" } : null;
+			string[] words = property == "$abstract" ? new[] { "MustInherit", "MustOverride" } : property == "Sealed" ? new[] { "NotInheritable", "NotOverridable" } : property == "Static" ? new[] { null, "Shared" } : property == "Override" ? new[] { null, "Overrides" } : property == "Virtual" ? new[] { null, "Overridable" } : null;
 			if (node == null || (value == null && words == null))
 				return;
 			string path = node.SyntaxTree.FilePath;
@@ -400,7 +400,7 @@ namespace com.tormera.openapi.sci.model
 					changes.Add(new SciSourceWriter.Change(path, new TextSpan(nameToken(node).Value.Span.End, 0), "(" + value + ")"));
 			}
 			else if (words != null && words[statement is TypeStatementSyntax ? 0 : 1] != null && (statement is FieldDeclarationSyntax || statement is MethodBaseSyntax || statement is TypeStatementSyntax)
-				&& !(property == "$abstract" && (statement is InterfaceStatementSyntax || statement.Parent is InterfaceBlockSyntax)))
+				&& !(property == "$abstract" && (statement is InterfaceStatementSyntax || statement.Parent is InterfaceBlockSyntax)) && !(property == "Virtual" && modifiers.Any(SyntaxKind.MustOverrideKeyword)))
 			{
 				string word = words[statement is TypeStatementSyntax ? 0 : 1];
 				SyntaxToken modifier = modifiers.FirstOrDefault(m => m.IsKind(SyntaxFacts.GetKeywordKind(word)));
@@ -438,13 +438,21 @@ namespace com.tormera.openapi.sci.model
 
 	public partial class SciClassImpl
 	{
+		/// <summary>The modifiers and types of a method's or property's parameters.</summary>
+		private static string parameterTypes(ISymbol member)
+		{
+			IEnumerable<IParameterSymbol> parameters = member is IMethodSymbol ? ((IMethodSymbol)member).Parameters : member is IPropertySymbol ? ((IPropertySymbol)member).Parameters : Enumerable.Empty<IParameterSymbol>();
+			return string.Join(",", parameters.Select(p => p.RefKind + " " + p.Type.ToDisplayString()));
+		}
+
 		/// <summary>
 		/// The base taken into or out of a VB.NET type's declaration: a class's base class and an
 		/// interface's base interfaces stand in its Inherits statement, the interfaces a class or
 		/// structure implements in its Implements statement. A base is added to the statement there is,
 		/// else on a statement of its own after the type's statement (an Implements after the Inherits),
-		/// named as the type's namespace sees it; one taken out takes its statement with it when it is
-		/// the only type the statement names.
+		/// named as the type's namespace sees it, and each member of the class with the name and parameters
+		/// of one the interface declares and no Implements clause gets one naming it; a base taken out takes
+		/// its statement with it when it is the only type the statement names.
 		/// </summary>
 		internal void inheritVisualBasic(SciElementImpl type, bool inherits)
 		{
@@ -461,7 +469,13 @@ namespace com.tormera.openapi.sci.model
 				string name = baseSymbol.ContainingNamespace.IsGlobalNamespace || ns.StartsWith(baseNs) ? baseSymbol.Name : baseSymbol.ToDisplayString();
 				SyntaxNode before = statements.Count > 0 ? statements.Last() : (SyntaxNode)block.Inherits.LastOrDefault() ?? block.BlockStatement;
 				string text = statements.Count > 0 ? ", " + name : System.Environment.NewLine + block.EndBlockStatement.GetLeadingTrivia().ToString() + "    " + (implements ? "Implements " : "Inherits ") + name;
-				SciSourceWriter.Write(project, new[] { new SciSourceWriter.Change(path, new TextSpan(before.Span.End, 0), text) });
+				List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change> { new SciSourceWriter.Change(path, new TextSpan(before.Span.End, 0), text) };
+				foreach (ISymbol member in implements ? baseSymbol.GetMembers() : Enumerable.Empty<ISymbol>())
+					foreach (ISymbol own in ((INamedTypeSymbol)symbol).GetMembers().Where(m => CaseInsensitiveComparison.Equals(m.Name, member.Name) && m.Kind == member.Kind && parameterTypes(m) == parameterTypes(member)))
+						foreach (SyntaxNode d in own.DeclaringSyntaxReferences.Select(r => r.GetSyntax()).Select(n => n is MethodBlockBaseSyntax ? ((MethodBlockBaseSyntax)n).BlockStatement : n is PropertyBlockSyntax ? ((PropertyBlockSyntax)n).PropertyStatement : n is EventBlockSyntax ? ((EventBlockSyntax)n).EventStatement : n))
+							if ((d is MethodStatementSyntax || d is PropertyStatementSyntax || d is EventStatementSyntax) && !d.ChildNodes().OfType<ImplementsClauseSyntax>().Any())
+								changes.Add(new SciSourceWriter.Change(d.SyntaxTree.FilePath, new TextSpan(d.Span.End, 0), " Implements " + name + "." + member.Name));
+				SciSourceWriter.Write(project, changes);
 				return;
 			}
 			foreach (SyntaxNode statement in statements)
