@@ -82,8 +82,8 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.Empty(Errors(false));
 			Find("Shapes.Shape.Name").setPropertyValue("$abstract", bool.FalseString);
 			Find("Shapes.Shape.this").setPropertyValue("$abstract", bool.FalseString);
-			Assert.Contains("public string Name { get; }", Source());
-			Assert.Contains("public int this[int i] { get { throw new System.NotImplementedException(); } set { } }", Source());
+			Assert.Contains("public virtual string Name { get; }", Source());
+			Assert.Contains("public virtual int this[int i] { get { throw new System.NotImplementedException(); } set { } }", Source());
 			Assert.Empty(Errors(false));
 		}
 
