@@ -344,7 +344,7 @@ namespace com.tormera.openapi.sci.model
 		/// Protected, Friend, Protected Friend) and its modifiers as VB.NET spells them (of a type MustInherit
 		/// and NotInheritable; of a member MustOverride, which takes the body and its End with it, Overrides,
 		/// both in the place of Overridable, NotOverridable, Shared and Overridable, which a MustOverride
-		/// member takes once it is no longer one).
+		/// member does not take).
 		/// </summary>
 		internal void declareVisualBasic(string property, string value)
 		{
