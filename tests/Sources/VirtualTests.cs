@@ -76,6 +76,7 @@ namespace Elrevia.Together.Tests.Sources
 		{
 			Assert.Equal(new[] { "True", null }, new[] { "Legs", "Weight" }.Select(m => Find("Zoo.Animal." + m).getPropertyValue("Virtual")));
 			Find("Zoo.Animal.Weight").setPropertyValue("Virtual", bool.TrueString);
+			Find("Zoo.Dog.Run").setPropertyValue("Virtual", bool.TrueString);
 			Assert.Contains("public virtual int Weight()", Source(m_cs));
 			Assert.Empty(Errors(m_cs));
 			m_project = HostSession.OpenProject(m_vb);

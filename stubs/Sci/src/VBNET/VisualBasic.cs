@@ -344,7 +344,7 @@ namespace com.tormera.openapi.sci.model
 		/// Protected, Friend, Protected Friend) and its modifiers as VB.NET spells them (of a type MustInherit
 		/// and NotInheritable; of a member MustOverride, which takes the body and its End with it, Overrides,
 		/// both in the place of Overridable, NotOverridable, Shared and Overridable, which a MustOverride
-		/// member does not take).
+		/// or Overrides member does not take).
 		/// </summary>
 		internal void declareVisualBasic(string property, string value)
 		{
@@ -400,7 +400,7 @@ namespace com.tormera.openapi.sci.model
 					changes.Add(new SciSourceWriter.Change(path, new TextSpan(nameToken(node).Value.Span.End, 0), "(" + value + ")"));
 			}
 			else if (words != null && words[statement is TypeStatementSyntax ? 0 : 1] != null && (statement is FieldDeclarationSyntax || statement is MethodBaseSyntax || statement is TypeStatementSyntax)
-				&& !(property == "$abstract" && (statement is InterfaceStatementSyntax || statement.Parent is InterfaceBlockSyntax)) && !(property == "Virtual" && modifiers.Any(SyntaxKind.MustOverrideKeyword)))
+				&& !(property == "$abstract" && (statement is InterfaceStatementSyntax || statement.Parent is InterfaceBlockSyntax)) && !(property == "Virtual" && (modifiers.Any(SyntaxKind.MustOverrideKeyword) || modifiers.Any(SyntaxKind.OverridesKeyword))))
 			{
 				string word = words[statement is TypeStatementSyntax ? 0 : 1];
 				SyntaxToken modifier = modifiers.FirstOrDefault(m => m.IsKind(SyntaxFacts.GetKeywordKind(word)));
