@@ -372,4 +372,41 @@ namespace com.tormera.openapi.sci.model
 			return project.scopeOf(syntax);
 		}
 	}
+
+	public partial class SciElementImpl
+	{
+		/// <summary>
+		/// Adds the using directives (VB.NET Imports), one a line, that a file lacks, after its last one,
+		/// else at its top: each file that declares the element as the sources it was read from had it and
+		/// has not changed since, and for a type each file that named it there; the project's sources
+		/// are then read again.
+		/// </summary>
+		void Elrevia.SCI.SciElement.Import(string usings)
+		{
+			System.Collections.Generic.List<SciSourceWriter.Change> changes = new System.Collections.Generic.List<SciSourceWriter.Change>();
+			System.Collections.Generic.IEnumerable<SyntaxTree> declaring = symbol.DeclaringSyntaxReferences.Select(r => r.SyntaxTree).Where(t => System.IO.File.Exists(t.FilePath) && System.IO.File.ReadAllText(t.FilePath) == t.GetText().ToString());
+			foreach (string path in declaring.Select(t => t.FilePath).Concat(TypeNames(symbol.Name).Select(c => c.Path)).Distinct().Where(System.IO.File.Exists))
+			{
+				string text = System.IO.File.ReadAllText(path), nl = System.Environment.NewLine;
+				SyntaxNode root = project.isVisualBasic() ? Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(text).GetRoot() : Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(text).GetRoot();
+				SyntaxNode[] directives = root.DescendantNodes(n => !(n is MemberDeclarationSyntax) || n is BaseNamespaceDeclarationSyntax).Where(n => n is UsingDirectiveSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImportsStatementSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.OptionStatementSyntax).ToArray();
+				string lacking = string.Concat(usings.Split('\n').Select(u => u.Trim()).Where(u => u.Length > 0 && !directives.Any(d => d.ToString() == u)).Select(u => u + nl));
+				SyntaxNode last = root.ChildNodes().LastOrDefault(directives.Contains);
+				if (lacking.Length > 0)
+					changes.Add(new SciSourceWriter.Change(path, new Microsoft.CodeAnalysis.Text.TextSpan(last == null ? 0 : last.FullSpan.End, 0), last == null ? lacking + nl : lacking));
+			}
+			foreach (SciProjectImpl current in SciExpression.list(SciModelAccess.getModel().projects()))
+				if (current.getName() == project.getName() && changes.Count > 0)
+					SciSourceWriter.Write(current, changes);
+		}
+	}
+}
+
+namespace Elrevia.SCI
+{
+	public partial interface SciElement
+	{
+		/// <summary>Adds the using directives (Imports) given, one a line, to the files that declare the element, or name it where it is a type, and lack them.</summary>
+		void Import(string usings);
+	}
 }
