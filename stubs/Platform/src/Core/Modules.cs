@@ -493,31 +493,34 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// <summary>Whether the copy PerformCopy writes of an element of the sources may stand in the container's sources (Pasted); any other element may be copied.</summary>
 		internal static bool Copies(Element element, Entity container)
 		{
-			string name;
+			string name, usings;
 			Elrevia.SCI.SciElement source = element is Entity ? Element.Source(element) : null;
 			Elrevia.SCI.SciContainer target = source == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
-			return target == null || Pasted((Entity)element, source, target, container, out name) != null;
+			return target == null || Pasted((Entity)element, source, target, container, out name, out usings) != null;
 		}
 
 		/// <summary>
 		/// Copies the element into the container under a name the container does not use yet (its own
-		/// where free, else numbered; a constructor takes the container's name, an indexer stays
+		/// where free, else numbered; a constructor or destructor takes the container's name, an indexer stays
 		/// "this"): an element of the C# or VB.NET sources as a new declaration of its text (a type with
 		/// its members), named anew wherever it names itself, which the model then reads from the
-		/// sources; any other as a new element of its kind with its properties and the elements it
+		/// sources (one pasted into a class: its file gains the usings or Imports of the original's
+		/// it lacks); any other as a new element of its kind with its properties and the elements it
 		/// holds. The copy; null where the sources cannot take it.
 		/// </summary>
 		public Entity PerformCopy(Entity element, Entity container)
 		{
-			string name;
+			string name, usings;
 			Elrevia.SCI.SciElement source = Element.Source(element);
 			Elrevia.SCI.SciContainer target = source == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
-			Elrevia.SCI.SciObject declaration = Pasted(element, source, target, container, out name);
+			Elrevia.SCI.SciObject declaration = Pasted(element, source, target, container, out name, out usings);
 			if (source == null)
 				return Copy(element, container, name);
 			if (declaration == null)
 				return null;
-			target.Paste(declaration, null, false);
+			Elrevia.SCI.SciElement pasted = target.Paste(declaration, null, false) as Elrevia.SCI.SciElement;
+			if (pasted != null && target is Elrevia.SCI.SciClass)
+				pasted.Import(usings);
 			foreach (Element child in container.m_children)
 				if (child is Entity && child.getName() == name && child.getUniqueName().getMetaclass() == element.getUniqueName().getMetaclass() && Signature(child, false) == Signature(element, false))
 					return (Entity)child;
@@ -528,22 +531,24 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// The name of the copy and the declaration of the copy of an element of the sources, made from its
 		/// text (Declaration) in the target's language; null where the target does not take it (nor, for
 		/// a member, its original, which the text of the target's kind may not show: a body), where
-		/// a constructor or indexer has the parameter types of one the container holds, or a value is
-		/// pasted elsewhere than into an enum.
+		/// a constructor, destructor or indexer has the parameter types of one the container holds, or a value is
+		/// pasted elsewhere than into an enum; and the usings (Imports) its text needs (Declaration).
 		/// </summary>
-		private static Elrevia.SCI.SciObject Pasted(Entity element, Elrevia.SCI.SciElement source, Elrevia.SCI.SciContainer target, Entity container, out string name)
+		private static Elrevia.SCI.SciObject Pasted(Entity element, Elrevia.SCI.SciElement source, Elrevia.SCI.SciContainer target, Entity container, out string name, out string usings)
 		{
 			string metaclass = element.getUniqueName().getMetaclass();
-			name = metaclass == "Constructor" ? container.getName() : element.getName();
-			for (int n = 1; metaclass != "Constructor" && metaclass != "Indexer" && Child(container, name) != null; n++)
+			bool named = metaclass == "Constructor" || metaclass == "Destructor" || metaclass == "Indexer";
+			name = metaclass == "Constructor" ? container.getName() : metaclass == "Destructor" ? "~" + container.getName() : element.getName();
+			for (int n = 1; !named && Child(container, name) != null; n++)
 				name = element.getName() + n;
+			usings = null;
 			foreach (Element child in container.m_children)
-				if ((metaclass == "Constructor" || metaclass == "Indexer") && child.getUniqueName().getMetaclass() == metaclass && Signature(child, true) == Signature(element, true))
+				if (named && child.getUniqueName().getMetaclass() == metaclass && Signature(child, true) == Signature(element, true))
 					return null;
 			if (metaclass == "EnumValue" && container.getUniqueName().getMetaclass() != "Enum")
 				return null;
 			Elrevia.SCI.SciGenericFactory factory = Elrevia.SCI.SciModelAccess.Model.GetGenericFactory(element.Language);
-			string text = target == null || factory == null ? null : Declaration(element, source, name, container);
+			string text = target == null || factory == null ? null : Declaration(element, source, name, container, out usings);
 			Elrevia.SCI.SciObject declaration = text == null ? null : source is Elrevia.SCI.SciClass ? (Elrevia.SCI.SciObject)factory.NewClass(text) : factory.NewMember(text, target as Elrevia.SCI.SciClass);
 			return declaration != null && target.CanPaste(declaration, null, false) && (source is Elrevia.SCI.SciClass || target.CanPaste(source, null, false)) ? declaration : null;
 		}
@@ -582,18 +587,21 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// <summary>
 		/// The element's declaration as its file holds it, with the comments before it (a VB.NET type,
 		/// member or property with its block; a partial type with the members of its other parts at its end), each name of the element in it made the new name (in
-		/// VB.NET whatever its case), a type in the namespace it stands in, after the usings (Imports)
-		/// of its file; written as the container's kind takes it: into an interface without the
+		/// VB.NET whatever its case; a destructor's after its '~'), a type in the namespace it stands in, after the usings (Imports)
+		/// of its parts' files (usings: those, and one of its namespace where the container stands in another); written as the container's kind takes it: into an interface without the
 		/// modifiers its members take none of (access, abstract, virtual, override, sealed), into a struct
 		/// a member without abstract, virtual or sealed, and a member of an interface or an abstract one
 		/// into a class (one not abstract where the member is) or struct with a body, as the member
 		/// commands write one (empty, but one that must return a value throws; an indexer's accessors
-		/// too, and a VB.NET property's with parameters), a C# interface's member there public as an interface's member is. Null where no file holds it, or the container cannot hold it: a static member in an
+		/// too, and a VB.NET property's with parameters), a C# interface's member there public as an interface's member is, a C# member
+		/// into a static class static, a C# constructor into a struct calling this(). Null where no file holds it, or the container cannot hold it: a static member in an
 		/// interface, a protected one in a struct.
 		/// </summary>
-		private static string Declaration(Entity element, Elrevia.SCI.SciElement source, string name, Entity container)
+		private static string Declaration(Entity element, Elrevia.SCI.SciElement source, string name, Entity container, out string usings)
 		{
-			string file = element.getPropertyValue("$file"), old = element.getName();
+			string file = element.getPropertyValue("$file"), old = element.getName().TrimStart('~');
+			name = name.TrimStart('~');
+			usings = null;
 			if (file == null || !System.IO.File.Exists(file) || source.Positions == null)
 				return null;
 			bool vb = element.Language == "vbnet";
@@ -624,6 +632,13 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Microsoft.CodeAnalysis.SyntaxToken first = declared == null ? default(Microsoft.CodeAnalysis.SyntaxToken) : declared.AttributeLists.Count > 0 ? declared.AttributeLists.Last().GetLastToken().GetNextToken() : declared.GetFirstToken();
 			if (declared != null && !modifiers.Intersect(new[] { "public", "private", "protected", "internal" }).Any())
 				edits[first] = "public " + (edits.ContainsKey(first) ? edits[first] : first.Text);
+			Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax modified = member && bool.TrueString.Equals(container.getPropertyValue("Static")) && !modifiers.Intersect(new[] { "static", "const" }).Any() ? node as Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax : null;
+			Microsoft.CodeAnalysis.SyntaxToken after = modified == null ? default(Microsoft.CodeAnalysis.SyntaxToken) : modified.Modifiers.Count > 0 ? modified.Modifiers.Last().GetNextToken() : modified.AttributeLists.Count > 0 ? modified.AttributeLists.Last().GetLastToken().GetNextToken() : modified.GetFirstToken();
+			if (modified != null)
+				edits[after] = "static " + (edits.ContainsKey(after) ? edits[after] : after.Text);
+			Microsoft.CodeAnalysis.CSharp.Syntax.ConstructorDeclarationSyntax constructor = into == "Struct" && !modifiers.Contains("static") ? node as Microsoft.CodeAnalysis.CSharp.Syntax.ConstructorDeclarationSyntax : null;
+			if (constructor != null && constructor.Initializer == null)
+				edits[constructor.ParameterList.CloseParenToken] = ") : this()";
 			int line = text.LastIndexOf('\n', Math.Max(node.SpanStart - 1, 0)) + 1;
 			string indentation = text.Substring(line, node.SpanStart - line);
 			Microsoft.CodeAnalysis.CSharp.Syntax.MethodDeclarationSyntax method = node as Microsoft.CodeAnalysis.CSharp.Syntax.MethodDeclarationSyntax;
@@ -640,29 +655,42 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 				foreach (Microsoft.CodeAnalysis.CSharp.Syntax.AccessorDeclarationSyntax accessor in ((Microsoft.CodeAnalysis.CSharp.Syntax.IndexerDeclarationSyntax)node).AccessorList.Accessors.Where(a => a.Body == null && a.ExpressionBody == null))
 					edits[accessor.SemicolonToken] = " { " + (accessor.Keyword.Text == "get" ? throws + " " : "") + "}";
 			Microsoft.CodeAnalysis.SyntaxToken end = node is Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax ? ((Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax)node).CloseBraceToken.GetPreviousToken() : node is Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax)node).EndBlockStatement.GetFirstToken().GetPreviousToken() : default(Microsoft.CodeAnalysis.SyntaxToken);
+			System.Collections.Generic.List<Microsoft.CodeAnalysis.SyntaxNode> declarations = new System.Collections.Generic.List<Microsoft.CodeAnalysis.SyntaxNode> { node };
 			foreach (Elrevia.SCI.SciClassPart part in source is Elrevia.SCI.SciClass && end.RawKind != 0 ? ((Elrevia.SCI.SciClass)source).Parts : new object[0])
 				if (part.Positions.StartOffset != node.SpanStart || part.ContainingFile.GetText() != text)
 					foreach (Microsoft.CodeAnalysis.SyntaxNode other in (vb ? Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(part.ContainingFile.GetText()) : Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(part.ContainingFile.GetText())).GetRoot().FindToken(part.Positions.StartOffset).Parent.AncestorsAndSelf().Select(n => n is Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax)n).Members.Cast<Microsoft.CodeAnalysis.SyntaxNode>() : n is Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax ? ((Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax)n).Members : null).First(m => m != null))
+					{
+						declarations.Add(other);
 						edits[end] = (edits.ContainsKey(end) ? edits[end] : end.Text) + nl + Microsoft.CodeAnalysis.SyntaxNodeExtensions.ReplaceTokens(other, other.DescendantTokens().Where(named), (t, u) => vb ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFactory.Identifier(name).WithTriviaFrom(t) : Microsoft.CodeAnalysis.CSharp.SyntaxFactory.Identifier(name).WithTriviaFrom(t)).ToFullString().TrimEnd();
+					}
 			string copy = node.ToFullString();
 			foreach (System.Collections.Generic.KeyValuePair<Microsoft.CodeAnalysis.SyntaxToken, string> edit in edits.OrderByDescending(e => e.Key.SpanStart))
 				copy = copy.Remove(edit.Key.SpanStart - node.FullSpan.Start, (edit.Value.Length == 0 ? edit.Key.FullSpan.End : edit.Key.Span.End) - edit.Key.SpanStart).Insert(edit.Key.SpanStart - node.FullSpan.Start, edit.Value);
 			copy = copy.Trim();
-			if (!(source is Elrevia.SCI.SciClass))
-				return copy;
-			string usings = string.Concat(node.Ancestors().Reverse().SelectMany(a => a.ChildNodes()).Where(u => u is Microsoft.CodeAnalysis.CSharp.Syntax.UsingDirectiveSyntax || u is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImportsStatementSyntax).Select(u => u.ToString() + nl));
+			string imports = string.Concat(declarations.SelectMany(d => d.Ancestors().Reverse().SelectMany(a => a.ChildNodes())).Where(u => u is Microsoft.CodeAnalysis.CSharp.Syntax.UsingDirectiveSyntax || u is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImportsStatementSyntax).Select(u => u.ToString()).Distinct().Select(u => u + nl));
 			string ns = string.Join(".", node.Ancestors().Reverse().Select(a => a is Microsoft.CodeAnalysis.CSharp.Syntax.BaseNamespaceDeclarationSyntax ? ((Microsoft.CodeAnalysis.CSharp.Syntax.BaseNamespaceDeclarationSyntax)a).Name.ToString()
 				: a is Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceBlockSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceBlockSyntax)a).NamespaceStatement.Name.ToString() : null).Where(n => n != null));
-			return usings + (ns.Length == 0 ? copy : vb ? "Namespace " + ns + nl + copy + nl + "End Namespace" : "namespace " + ns + nl + "{" + nl + copy + nl + "}");
+			usings = imports + (ns.Length == 0 || ns == container.getPropertyValue("Namespace") ? "" : (vb ? "Imports " + ns : "using " + ns + ";") + nl);
+			if (!(source is Elrevia.SCI.SciClass))
+				return copy;
+			return imports + (ns.Length == 0 ? copy : vb ? "Namespace " + ns + nl + copy + nl + "End Namespace" : "namespace " + ns + nl + "{" + nl + copy + nl + "}");
 		}
 
-		/// <summary>Once the model has moved an element of the sources, its declaration moves into the source container of its new parent.</summary>
+		/// <summary>
+		/// Once the model has moved an element of the sources, its declaration moves into the source
+		/// container of its new parent, a partial class's every part; the files that name a type moved
+		/// into another namespace get a using (Imports) of that namespace.
+		/// </summary>
 		public void AfterMove(Entity entity, Entity container)
 		{
 			Elrevia.SCI.SciElement source = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElementAt(entity);
 			Elrevia.SCI.SciContainer target = source == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
-			if (target != null && target.CanPaste(source, null, false))
-				target.Paste(source, null, false);
+			string moved = source == null ? null : source.QualifiedName, into = target == null ? "" : target.QualifiedName;
+			bool elsewhere = source != null && moved != (into.Length == 0 ? "" : into + ".") + source.Name;
+			for (Elrevia.SCI.SciElement part = source; part != null && target != null && target.CanPaste(part, null, false) && target.Paste(part, null, false) != null; target = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container))
+				part = elsewhere ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciProject(container).FindClass(moved) : null;
+			if (source is Elrevia.SCI.SciClass && target is Elrevia.SCI.SciNamespace && into.Length > 0 && elsewhere)
+				source.Import(entity.Language == "vbnet" ? "Imports " + into : "using " + into + ";");
 		}
 
 		private static bool IsAncestor(Element element, Entity container)
