@@ -93,6 +93,8 @@ namespace Elrevia.Together.Tests.Start
 			Assert.Equal("$paste: done (" + cs + ".Farm.Market.Tools.Bleat)", HostSession.Run("$paste", cs + ".Farm.Market.Tools"));
 			Assert.Contains("public static void Bleat()", File.ReadAllText(Path.Combine(m_cs, "Market.cs")));
 			Assert.Empty(Errors(false));
+			HostSession.Run("$copy", cs + ".Farm.Barn.Goat.~Goat");
+			Assert.Equal("$paste: disabled", HostSession.Run("$paste", cs + ".Farm.Market.Tools"));
 		}
 
 		[Fact]

@@ -119,7 +119,8 @@ namespace com.tormera.openapi.sci.model
 		/// <summary>
 		/// Whether the type may hold the declaration, as the member commands have it: an enum only a
 		/// value, and a value only an enum; an interface no field, constructor, destructor or body (in
-		/// C# no type); a C# struct no destructor or parameterless constructor; a VB.NET type no module.
+		/// C# no type); a C# struct no destructor or parameterless constructor; a C# static class no
+		/// destructor, indexer, operator or constructor with parameters; a VB.NET type no module.
 		/// </summary>
 		private static bool Holds(Microsoft.CodeAnalysis.SyntaxNode type, Microsoft.CodeAnalysis.SyntaxNode member)
 		{
@@ -132,6 +133,8 @@ namespace com.tormera.openapi.sci.model
 			CS.ConstructorDeclarationSyntax constructor = member as CS.ConstructorDeclarationSyntax;
 			if (type is CS.StructDeclarationSyntax)
 				return !(member is CS.DestructorDeclarationSyntax) && (constructor == null || constructor.ParameterList.Parameters.Count > 0 || constructor.Modifiers.Any(m => m.Text == "static"));
+			if (type is CS.ClassDeclarationSyntax && ((CS.ClassDeclarationSyntax)type).Modifiers.Any(m => m.Text == "static"))
+				return !(member is CS.DestructorDeclarationSyntax || member is CS.IndexerDeclarationSyntax || member is CS.OperatorDeclarationSyntax || member is CS.ConversionOperatorDeclarationSyntax) && (constructor == null || constructor.ParameterList.Parameters.Count == 0);
 			if (!(type is CS.InterfaceDeclarationSyntax || type is VB.InterfaceBlockSyntax) || vbType)
 				return true;
 			bool body = member != null && member.DescendantNodesAndSelf().Any(n => n is CS.BlockSyntax || n is CS.ArrowExpressionClauseSyntax || n is VB.MethodBlockBaseSyntax || n is VB.PropertyBlockSyntax || n is VB.EventBlockSyntax);
