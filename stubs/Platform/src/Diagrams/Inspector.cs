@@ -235,7 +235,35 @@ namespace Elrevia.Together.OpenAPI3.Inspector.Basics
       {
         if (IsReadOnly() || !element.canSetPropertyValue(propertyName, value))
           throw new InvalidOperationException("Property " + propertyName + " cannot be set to \"" + value + "\".");
-        element.setPropertyValue(propertyName, value);
+        Elrevia.Together.OpenAPI3.Commands.CommandProcessorAccess.CommandProcessor.ExecuteUndoableCommand(new SetCommand(this, value));
+      }
+    }
+
+    /// <summary>A value set in the inspector, as the IDE's inspector sets it: one undoable command of the diagram the element lies in or is shown on.</summary>
+    private class SetCommand : Elrevia.Together.OpenAPI3.Commands.IUndoableCommand
+    {
+      private InspectorProperty property;
+      private string value;
+
+      public SetCommand(InspectorProperty property, string value)
+      {
+        this.property = property;
+        this.value = value;
+      }
+
+      public string Description { get { return property.propertyName; } }
+
+      public Elrevia.Together.OpenAPI3.Undo.IUndoContext[] GetUndoContexts()
+      {
+        Element e = property.element is Reference ? ((Reference)property.element).getReferenceCollection() : property.element;
+        while (e != null && !(e is ReferenceCollection))
+          e = e.getParent();
+        return new Elrevia.Together.OpenAPI3.Undo.IUndoContext[] { Elrevia.Together.InternalAPI.Util.Undo.UndoContext.CreateContextForDiagram((ReferenceCollection)e) };
+      }
+
+      public void Execute()
+      {
+        property.element.setPropertyValue(property.propertyName, value);
       }
     }
   }
