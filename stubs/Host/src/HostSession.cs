@@ -85,7 +85,7 @@ namespace Elrevia.Stubs.Host
 		}
 
 		/// <summary>
-		/// What the user acts on: a model element by id, name or dotted path, selected in the model
+		/// What the user acts on: a model element by id, name or dotted path (a node a diagram shows: the diagram's and its name), selected in the model
 		/// explorer; a diagram, or an element that a diagram holds or shows, on that diagram, opened
 		/// and selected there (an element the diagram holds itself, one it shows as its reference on
 		/// it); or "file:offset", a document opened with the caret at that (zero-based) offset, which
@@ -96,7 +96,7 @@ namespace Elrevia.Stubs.Host
 			diagram = null;
 			if (element == null)
 				return null;
-			Element subject = ModelAccess.getInstance().FindByName(element);
+			Element subject = ModelAccess.getInstance().FindByName(element) ?? OnDiagram(element);
 			int colon = element.LastIndexOf(':'), offset;
 			if (subject == null && colon > 0)
 			{
@@ -126,6 +126,18 @@ namespace Elrevia.Stubs.Host
 			}
 			((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.SetSelection(selected.getUniqueName().getID());
 			return subject;
+		}
+
+		/// <summary>A node named by the dotted path of a diagram (as --png takes it) and the node's name: the reference that shows it there.</summary>
+		private static Element OnDiagram(string path)
+		{
+			int dot = path.LastIndexOf('.');
+			ReferenceCollection diagram = dot < 0 ? null : ModelAccess.getInstance().FindByName(path.Substring(0, dot)) as ReferenceCollection;
+			if (diagram != null)
+				foreach (Reference r in diagram.AllReferences)
+					if (!r.isDeleted() && r.getEntity().getName() == path.Substring(dot + 1))
+						return r;
+			return null;
 		}
 
 		/// <summary>The diagram itself, the diagram the entity lies in, or else the first diagram that shows it other than the default diagram that shows what its package holds.</summary>
