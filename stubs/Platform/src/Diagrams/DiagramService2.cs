@@ -286,11 +286,13 @@ namespace Elrevia.Together.InternalAPI.Diagram
     /// A node the update has added with all its parts has laid itself out at its real size: each
     /// one that came without a place is then put apart from the others, before the first link is
     /// laid between nodes or when the update is done. A diagram that has a layout of its own is
-    /// laid out by it instead. One whose stored bounds give a place but no size (a node dropped
-    /// in a node) gets its real size stored the same way, placed apart from the other nodes there,
-    /// and its container lays out its children again, growing to hold it.
+    /// laid out by it instead, and a default diagram first filled (none of its nodes placed) by the
+    /// layout engine, as a full layout does, once its update is done. One whose stored bounds give
+    /// a place but no size (a node dropped in a node) gets its real size stored the same way, placed
+    /// apart from the other nodes there, and its container lays out its children again, growing to
+    /// hold it.
     /// </summary>
-    internal void placeUnplaced()
+    internal void placeUnplaced(bool updated = false)
     {
       while (unsized.Count > 0)
       {
@@ -313,6 +315,15 @@ namespace Elrevia.Together.InternalAPI.Diagram
       if (unplaced.Count == 0)
         return;
       bool laidOut = DiagramManager.LayoutFactory(this) != null;
+      if (!laidOut && Layouter != null && ReferenceCollection.IsDefault(reference) && unplaced.Count == root.Nodes.Count)
+      {
+        if (updated)
+        {
+          unplaced.Clear();
+          layout();
+        }
+        return;
+      }
       while (unplaced.Count > 0)
       {
         IDiagramNode node = (IDiagramNode)unplaced[0];
