@@ -73,15 +73,20 @@ namespace Elrevia.Together.InternalAPI.Diagram
 
     /// <summary>
     /// A diagram whose kind and view type have a layout factory is laid out by it; the layout
-    /// places the ends of the links itself meanwhile. On any other diagram the nodes the update
+    /// places the ends of the links itself meanwhile, and a node on the diagram itself without a
+    /// place of its own keeps the place it gives it. On any other diagram the nodes the update
     /// added without a place are put apart.
     /// </summary>
     private static void layoutAll(DiagramService diagram)
     {
       IDiagramLayoutFactory factory = LayoutFactory(diagram);
-      diagram.placeUnplaced();
+      diagram.placeUnplaced(true);
       if (factory == null)
         return;
+      ArrayList unplaced = new ArrayList();
+      foreach (IDiagramNode node in diagram.RootDiagramNode.Nodes)
+        if (node.getReferenceProperty("bounds") == null && node.Shape != null)
+          unplaced.Add(node);
       diagram.connecting = true;
       try
       {
@@ -90,6 +95,11 @@ namespace Elrevia.Together.InternalAPI.Diagram
       finally
       {
         diagram.connecting = false;
+      }
+      foreach (IDiagramNode node in unplaced)
+      {
+        Rectangle r = node.Shape.DisplayBox;
+        node.setReferenceProperty("bounds", r.X + "," + r.Y + "," + r.Width + "," + r.Height);
       }
     }
 

@@ -100,14 +100,22 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       return new ArrayList(m_children);
     }
 
+    /// <summary>Whether the kind can be made here: never a type with the name another type here bears.</summary>
     public bool canCreateChildEntity(string metaclass, Entity template)
     {
       if (this is ReferenceCollection && getParent() != null && !HoldsOwn(metaclass))
         return getParent().canCreateChildEntity(metaclass, template);
-      if (isDeleted() || metaclass == null)
+      if (isDeleted() || metaclass == null || (Array.IndexOf(s_typeKinds, metaclass) >= 0 && Taken(this, null, metaclass, TemplateName(template), null)))
         return false;
       Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = CreatePerformer(metaclass);
       return performer == null || performer.IsCreatable(this, metaclass, template);
+    }
+
+    /// <summary>The name a template gives the element made from it (its "ElementProperties" first).</summary>
+    private static string TemplateName(Entity template)
+    {
+      Hashtable table = template == null ? null : template.getObjectPropertyValue("ElementProperties") as Hashtable;
+      return table != null && table["$name"] != null ? table["$name"].ToString() : template == null ? null : template.getName();
     }
 
     /// <summary>
@@ -564,10 +572,17 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     /// <summary>
     /// On opening, a diagram shows what it holds: its entities (a package's default diagram, the
     /// types, packages and diagrams the package holds), then the links between them and the links
-    /// of the entities it shows from elsewhere.
+    /// of the entities it shows from elsewhere. A link's reference that the link's updater no longer
+    /// lets the diagram show (its view switched) is removed first.
     /// </summary>
     internal void showHeld(ReferenceCollection diagram)
     {
+      foreach (Reference r in diagram.AllReferences)
+      {
+        Link link = r.isDeleted() ? null : r.getEntity() as Link;
+        if (link != null && updater(diagram, link) != null && updater(diagram, link).refuses(r))
+          r.delete();
+      }
       ArrayList links = new ArrayList();
       showHeld(diagram, diagram, links);
       if (ReferenceCollection.IsDefault(diagram) && diagram.getParent() != null)
@@ -627,13 +642,18 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     /// <summary>Whether the reference updater registered for the link lets the diagram show it.</summary>
     private static bool fits(ReferenceCollection diagram, Link link)
     {
-      Elrevia.Together.ModelBasics.BasicUpdaters.LinkReferenceUpdater updater = Elrevia.Together.InternalAPI.Diagram.DiagramRegistry.Find(
+      Reference parentRef = null;
+      return updater(diagram, link) == null || updater(diagram, link).isValidParticipantAndParentReferences(link, diagram,
+        diagram.findReference(link.Source.getUniqueName().getID()), diagram.findReference(link.Destination.getUniqueName().getID()), ref parentRef);
+    }
+
+    /// <summary>The reference updater registered for the link on the diagram.</summary>
+    private static Elrevia.Together.ModelBasics.BasicUpdaters.LinkReferenceUpdater updater(ReferenceCollection diagram, Link link)
+    {
+      return link.Source == null || link.Destination == null ? null : Elrevia.Together.InternalAPI.Diagram.DiagramRegistry.Find(
         Elrevia.Together.OpenAPI3.ModuleManager.Basics.ModelExtensionProvider.m_referenceUpdaters, link.getUniqueName().getMetaclass(),
         link.Source.getUniqueName().getMetaclass(), link.Destination.getUniqueName().getMetaclass(), diagram.getUniqueName().getMetaclass())
         as Elrevia.Together.ModelBasics.BasicUpdaters.LinkReferenceUpdater;
-      Reference parentRef = null;
-      return updater == null || updater.isValidParticipantAndParentReferences(link, diagram,
-        diagram.findReference(link.Source.getUniqueName().getID()), diagram.findReference(link.Destination.getUniqueName().getID()), ref parentRef);
     }
 
     private static bool shows(ReferenceCollection diagram, Entity e)

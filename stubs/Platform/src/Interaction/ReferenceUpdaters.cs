@@ -45,5 +45,13 @@ namespace Elrevia.Together.ModelBasics.BasicUpdaters
 		{
 			return false;
 		}
+
+		/// <summary>Whether the diagram may no longer show the link by the reference: validating it leaves it without an end.</summary>
+		internal bool refuses(Reference reference)
+		{
+			Reference parentRef = reference.getParentReference(), sourceRef = reference.Source as Reference, destRef = reference.Destination as Reference;
+			return sourceRef != null && destRef != null && validateLinkReference(reference.getEntity(), reference.getReferenceCollection(), ref parentRef, ref sourceRef, ref destRef)
+				&& (sourceRef == null || destRef == null);
+		}
 	}
 }
