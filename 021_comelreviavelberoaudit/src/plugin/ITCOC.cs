@@ -38,7 +38,7 @@ namespace com.elrevia.velbero.audit.plugin
 		/// </summary>
 		private bool isConvertableTo(AptType exprType, AptType targetType)
 		{
-			if (targetType.isDerivedFrom(exprType))
+			if (targetType.isDerivedFrom(exprType) || exprType.isDerivedFrom(targetType))
 			{
 				return true;
 			}
