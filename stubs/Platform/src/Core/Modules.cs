@@ -475,7 +475,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 	/// <summary>Decides whether an element may be moved (cut and pasted) or copied into a container, and copies it.</summary>
 	public partial class SciPasteNodePerformer
 	{
-		/// <summary>Into another container than its own or one it holds; an element of the sources only where the sources of the container may hold it (a constructor or destructor in its own type alone).</summary>
+		/// <summary>Into another container than its own or one it holds; an element of the sources only where the sources of the container may hold it (a constructor or destructor in its own type alone) and the container has no other element that takes its name (Entity.Taken).</summary>
 		protected virtual bool CanMove(Element element, Entity container, Entity template)
 		{
 			if (element == null || container == null || element == container || IsAncestor(element, container))
@@ -483,7 +483,8 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Elrevia.SCI.SciElement source = Element.Source(element);
 			Elrevia.SCI.SciContainer target = source == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
 			string metaclass = element.getUniqueName().getMetaclass();
-			return target == null || target.CanPaste(source, null, false) && (element.getParent() == container || metaclass != "Constructor" && metaclass != "Destructor");
+			return target == null || target.CanPaste(source, null, false) && (element.getParent() == container || metaclass != "Constructor" && metaclass != "Destructor")
+				&& !Entity.Taken(container, element, metaclass, element.getName(), element.getPropertyValue("Params"));
 		}
 
 		public bool IsMovable(Element element, Entity container, Entity template) { return CanMove(element, container, template); }
