@@ -343,13 +343,13 @@ namespace com.tormera.openapi.sci.model
 		/// a Function, as "$issubroutine" does), its parameters and its visibility (Public, Private,
 		/// Protected, Friend, Protected Friend) and its modifiers as VB.NET spells them (of a type MustInherit
 		/// and NotInheritable; of a member MustOverride, which takes the body and its End with it, Overrides,
-		/// both in the place of Overridable, NotOverridable, Shared and Overridable, which a MustOverride
-		/// or Overrides member does not take).
+		/// both in the place of Overridable, Overrides in the place of Shadows too, NotOverridable, Shared,
+		/// Shadows and Overridable, which a MustOverride or Overrides member does not take).
 		/// </summary>
 		internal void declareVisualBasic(string property, string value)
 		{
 			SyntaxNode node = syntax();
-			string[] words = property == "$abstract" ? new[] { "MustInherit", "MustOverride" } : property == "Sealed" ? new[] { "NotInheritable", "NotOverridable" } : property == "Static" ? new[] { null, "Shared" } : property == "Override" ? new[] { null, "Overrides" } : property == "Virtual" ? new[] { null, "Overridable" } : null;
+			string[] words = property == "$abstract" ? new[] { "MustInherit", "MustOverride" } : property == "Sealed" ? new[] { "NotInheritable", "NotOverridable" } : property == "Static" ? new[] { null, "Shared" } : property == "Override" ? new[] { null, "Overrides" } : property == "Virtual" ? new[] { null, "Overridable" } : property == "New" ? new[] { null, "Shadows" } : null;
 			if (node == null || (value == null && words == null))
 				return;
 			string path = node.SyntaxTree.FilePath;
@@ -404,12 +404,14 @@ namespace com.tormera.openapi.sci.model
 			{
 				string word = words[statement is TypeStatementSyntax ? 0 : 1];
 				SyntaxToken modifier = modifiers.FirstOrDefault(m => m.IsKind(SyntaxFacts.GetKeywordKind(word)));
-				SyntaxToken overridable = property == "$abstract" || property == "Override" ? modifiers.FirstOrDefault(m => m.IsKind(SyntaxKind.OverridableKeyword)) : default(SyntaxToken);
+				SyntaxToken overridable = property == "$abstract" || property == "Override" ? modifiers.FirstOrDefault(m => m.IsKind(SyntaxKind.OverridableKeyword) || (property == "Override" && m.IsKind(SyntaxKind.ShadowsKeyword))) : default(SyntaxToken);
 				SyntaxNode body = node.Parent is MethodBlockBaseSyntax || node.Parent is PropertyBlockSyntax ? node.Parent : null;
 				if (bool.TrueString.Equals(value) && modifier.RawKind == 0)
 				{
 					changes.Add(overridable.RawKind != 0 ? new SciSourceWriter.Change(path, overridable.Span, word) : modifiers.Count > 0 ? new SciSourceWriter.Change(path, new TextSpan(modifiers.Last().Span.End, 0), " " + word)
 						: new SciSourceWriter.Change(path, new TextSpan(statement.ChildTokens().First().SpanStart, 0), word + " "));
+					foreach (SyntaxToken other in property == "Override" ? modifiers.Where(m => m != overridable && (m.IsKind(SyntaxKind.OverridableKeyword) || m.IsKind(SyntaxKind.ShadowsKeyword))) : Enumerable.Empty<SyntaxToken>())
+						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(other.SpanStart, other.GetNextToken().SpanStart), ""));
 					if (property == "$abstract" && body != null)
 						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(node.Span.End, body.Span.End), ""));
 				}
@@ -452,7 +454,8 @@ namespace com.tormera.openapi.sci.model
 		/// else on a statement of its own after the type's statement (an Implements after the Inherits),
 		/// named as the type's namespace sees it, and each member of the class with the name and parameters
 		/// of one the interface declares and no Implements clause gets one naming it; a base taken out takes
-		/// its statement with it when it is the only type the statement names.
+		/// its statement with it when it is the only type the statement names, and an interface taken out
+		/// the names of its members from the class's members' Implements clauses (a clause naming no other with it).
 		/// </summary>
 		internal void inheritVisualBasic(SciElementImpl type, bool inherits)
 		{
@@ -485,7 +488,14 @@ namespace com.tormera.openapi.sci.model
 				if (i < 0)
 					continue;
 				TextSpan span = types.Count == 1 ? statement.FullSpan : i == 0 ? TextSpan.FromBounds(types[0].SpanStart, types[1].SpanStart) : TextSpan.FromBounds(types[i - 1].Span.End, types[i].Span.End);
-				SciSourceWriter.Write(project, new[] { new SciSourceWriter.Change(path, span, "") });
+				List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change> { new SciSourceWriter.Change(path, span, "") };
+				foreach (ImplementsClauseSyntax clause in implements ? ((INamedTypeSymbol)symbol).GetMembers().SelectMany(m => m.DeclaringSyntaxReferences).SelectMany(r => r.GetSyntax().ChildNodes().OfType<ImplementsClauseSyntax>()) : Enumerable.Empty<ImplementsClauseSyntax>())
+				{
+					List<QualifiedNameSyntax> kept = clause.InterfaceMembers.Where(n => !baseSymbol.Equals(project.semantic(n.SyntaxTree).GetTypeInfo(n.Left).Type)).ToList();
+					if (kept.Count < clause.InterfaceMembers.Count)
+						changes.Add(new SciSourceWriter.Change(clause.SyntaxTree.FilePath, TextSpan.FromBounds(clause.GetFirstToken().GetPreviousToken().Span.End, clause.Span.End), kept.Count == 0 ? "" : " Implements " + string.Join(", ", kept)));
+				}
+				SciSourceWriter.Write(project, changes);
 				return;
 			}
 		}
