@@ -163,6 +163,10 @@ namespace Elrevia.Together.XMIExchange.elements
 			else if (name.Equals("modelElement"))
 			{
 				this.reference = value;
+				if ((XMI11Import.getPass() == 1) && ("AttributeIsProperty".Equals(tag)))
+				{
+					XMI11Import.addProperty(value);
+				}
 			}
 
 			// Always returns null, because a tagged value creates no model entity of its own.

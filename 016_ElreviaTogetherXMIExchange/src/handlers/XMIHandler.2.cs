@@ -51,10 +51,18 @@ namespace Elrevia.Together.XMIExchange.handlers
 					if (!(myXMIElement is XMIAssociationEnd))
 					{
 						handler = new XMIHandler(parent);
-						handler.myXMIElement = new XMIAttribute();
-						if (XMI11Import.getPass() == 2 && parent != null)
+						if (XMI11Import.getPass() == 1)
 						{
-							handler.myRwiElement = handler.myXMIElement.createRwiElement(parent);
+							handler.myXMIElement = new XMIAttribute();
+							XMI11Import.addXMIElementInOrder(handler.myXMIElement);
+						}
+						else
+						{
+							handler.myXMIElement = (XMIElement)XMI11Import.getXMIElementInOrder();
+							if (parent != null)
+							{
+								handler.myRwiElement = handler.myXMIElement.createRwiElement(parent);
+							}
 						}
 					}
 					break;
