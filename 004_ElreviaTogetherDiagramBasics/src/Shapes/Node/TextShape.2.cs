@@ -11,6 +11,10 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node {
             if (shapeText != null && shapeText.Length > 0 && Style != null && Style.Font != null) {
                 lock (cGraphics) {
                     size = Size.Ceiling(cGraphics.MeasureString(shapeText, Style.Font));
+                    // Mono's GDI+ draws text after GDI+'s leading padding but measures it without the
+                    // trailing one, so that padding is added for the text to fit its shape.
+                    if (System.Type.GetType("Mono.Runtime") != null)
+                        size.Width += (int)System.Math.Ceiling(Style.Font.Height / 6f);
                 }
             }
             if (size == textSize) {
