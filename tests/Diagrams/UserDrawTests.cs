@@ -1,0 +1,60 @@
+using System;
+using System.Drawing;
+using System.IO;
+using Elrevia.Stubs.Host;
+using Elrevia.Together.OpenAPI3.Diagram;
+using Elrevia.Together.OpenAPI3.Diagram.Shape;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Diagrams
+{
+	/// <summary>
+	/// What a user sees of a C# project's default diagrams drawn from the start.
+	/// </summary>
+	[Collection("Start")]
+	public class UserDrawTests : IDisposable
+	{
+		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "userdraw-" + Guid.NewGuid().ToString("N"));
+		private readonly string m_directory = Directory.GetCurrentDirectory();
+		private readonly string m_project;
+
+		public UserDrawTests()
+		{
+			Directory.CreateDirectory(m_folder);
+			File.WriteAllText(Path.Combine(m_folder, "Proj.csproj"), "<Project />");
+			File.WriteAllText(Path.Combine(m_folder, "Zoo.cs"), "namespace Zoo\n{\n    public interface IFeedable { }\n    public class Dog : IFeedable { }\n    public delegate void FedHandler();\n}\n");
+			HostSession.Start();
+			m_project = HostSession.OpenProject(m_folder).getName();
+		}
+
+		public void Dispose()
+		{
+			HostSession.CloseProject();
+			Directory.SetCurrentDirectory(m_directory);
+			Directory.Delete(m_folder, true);
+		}
+
+		private static Rectangle Box(string diagram, string element)
+		{
+			ReferenceCollection d = (ReferenceCollection)ModelAccess.getInstance().FindByName(diagram);
+			Entity entity = (Entity)ModelAccess.getInstance().FindByName(element);
+			return ((IShape)DiagramManagerAccess.Manager.openDiagram(d.getUniqueName().getID()).DiagramService
+				.getDiagramElement(d.FindReferenceForOrigin(entity).getUniqueName().getID()).Shape).DisplayBox;
+		}
+
+		[Fact]
+		public void Type_names_stay_inside_their_boxes()
+		{
+			string png = Path.Combine(m_folder, "zoo.png"), diagram = m_project + ".Zoo.PackageDiagram1";
+			HostSession.Png(diagram, png);
+			using (Bitmap picture = new Bitmap(png))
+				foreach (string type in new[] { "IFeedable", "Dog", "FedHandler" })
+				{
+					Rectangle box = Box(diagram, m_project + ".Zoo." + type);
+					for (int y = box.Top + 1; y < box.Bottom; y++)
+						Assert.True(picture.GetPixel(box.Right - 1, y).R > 200, type + " " + box + " at " + y);
+				}
+		}
+	}
+}
