@@ -56,5 +56,15 @@ namespace Elrevia.Together.Tests.Diagrams
 						Assert.True(picture.GetPixel(box.Right - 1, y).R > 200, type + " " + box + " at " + y);
 				}
 		}
+
+		[Fact]
+		public void Empty_note_made_on_a_default_diagram_holds_a_line_below_its_folded_corner()
+		{
+			string diagram = m_project + ".Zoo.PackageDiagram1";
+			HostSession.Png(diagram, Path.Combine(m_folder, "zoo.png"));
+			Assert.Equal("$create_note: done", HostSession.Run("$create_note", diagram));
+			Rectangle note = Box(diagram, m_project + ".Zoo.Note1");
+			Assert.True(note.Height >= 16 + 10, note.ToString());
+		}
 	}
 }

@@ -52,6 +52,9 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Uml
 				text.Style.FontSizePX = Style.FontSizePX;
 				text.Text = "1234";
 				Size defaultSize = text.getPreferredSize(width);
+				// The default text takes the note's insets too, so it stays below the folded corner.
+				Insets insets = getInsets(defaultSize, true);
+				defaultSize = new Size(defaultSize.Width + insets.width, defaultSize.Height + insets.height);
 
 				if (defaultSize.Width < size.Width) defaultSize.Width = size.Width;
 
