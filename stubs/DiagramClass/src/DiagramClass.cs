@@ -136,12 +136,18 @@ namespace Elrevia.Together.DiagramClass.Viewmap
     }
   }
 
-  /// <summary>Draws an interface as a box with its stereotype and name, with in-place editing.</summary>
+  /// <summary>Draws an interface as a box with its stereotype and name, with in-place editing; a shape of a language module is told whether its reference shows it as a circle.</summary>
   public class InterfaceViewmap : InplaceViewmap
   {
     protected override IElementShape createTopShape(IDiagramElement diagel)
     {
       return new ClassShape();
+    }
+
+    protected override void updateTopProperties(IElementShape shape, IDiagramElement diagel)
+    {
+      base.updateTopProperties(shape, diagel);
+      shape.setPropertyValue("$circleView", diagel.getReferenceProperty("$circleView"));
     }
   }
 
