@@ -66,5 +66,21 @@ namespace Elrevia.Together.Tests.Diagrams
 			Rectangle note = Box(diagram, m_project + ".Zoo.Note1");
 			Assert.True(note.Height >= 16 + 10, note.ToString());
 		}
+
+		[Fact]
+		public void VbNet_interface_on_a_default_diagram_is_a_box_without_a_circle()
+		{
+			string folder = Path.Combine(m_folder, "Farm");
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(Path.Combine(folder, "Farm.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(folder, "Farm.vb"), "Namespace Crops\n    Public Interface IGrowable\n        Sub Grow()\n    End Interface\nEnd Namespace\n");
+			string project = HostSession.OpenProject(folder).getName(), diagram = project + ".Crops.PackageDiagram1";
+			HostSession.Png(diagram, Path.Combine(m_folder, "farm.png"));
+			ReferenceCollection d = (ReferenceCollection)ModelAccess.getInstance().FindByName(diagram);
+			IShape shape = DiagramManagerAccess.Manager.openDiagram(d.getUniqueName().getID()).DiagramService
+				.getDiagramElement(d.FindReferenceForOrigin((Entity)ModelAccess.getInstance().FindByName(project + ".Crops.IGrowable")).getUniqueName().getID()).Shape;
+			IShape circle = (IShape)shape.GetType().GetField("circleShape", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(shape);
+			Assert.False(circle.Visible);
+		}
 	}
 }
