@@ -552,6 +552,18 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       return stem + n;
     }
 
+    /// <summary>An entity moved out of a package leaves the package's default diagram, where it showed at the top.</summary>
+    internal void leavePackage(Entity entity, Entity former)
+    {
+      if (former != null && former != entity.getParent())
+        foreach (Element sibling in new ArrayList(former.m_children))
+        {
+          Reference r = ReferenceCollection.IsDefault(sibling) ? ((ReferenceCollection)sibling).findReference(entity.getUniqueName().getID()) : null;
+          if (r != null && r.getParentReference() == sibling)
+            r.delete();
+        }
+    }
+
     /// <summary>
     /// An entity made inside an open diagram shows on it (see show); a type, package or diagram
     /// made in a package, on the package's default diagram when that is open (see showInPackage).
