@@ -412,7 +412,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 		public void Move(Entity element, Entity container)
 		{
+			Entity former = element.getParent();
 			container.AddChild(element);
+			leavePackage(element, former);
 			MarkChanged();
 			AfterMove(element, container);
 		}
