@@ -23,7 +23,7 @@ namespace Elrevia.Together.Tests.Diagrams
 		{
 			Directory.CreateDirectory(m_folder);
 			File.WriteAllText(Path.Combine(m_folder, "Proj.csproj"), "<Project />");
-			File.WriteAllText(Path.Combine(m_folder, "Zoo.cs"), "namespace Zoo\n{\n    public interface IFeedable { }\n    public class Dog : IFeedable { }\n    public delegate void FedHandler();\n}\n");
+			File.WriteAllText(Path.Combine(m_folder, "Zoo.cs"), "namespace Zoo\n{\n    public interface IFeedable { }\n    public class Dog : IFeedable { }\n    public delegate void FedHandler();\n}\nnamespace Zoo.Shop\n{\n    public class Till { }\n}\n");
 			HostSession.Start();
 			m_project = HostSession.OpenProject(m_folder).getName();
 		}
@@ -81,6 +81,19 @@ namespace Elrevia.Together.Tests.Diagrams
 				.getDiagramElement(d.FindReferenceForOrigin((Entity)ModelAccess.getInstance().FindByName(project + ".Crops.IGrowable")).getUniqueName().getID()).Shape;
 			IShape circle = (IShape)shape.GetType().GetField("circleShape", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(shape);
 			Assert.False(circle.Visible);
+		}
+
+		[Fact]
+		public void Type_cut_and_pasted_into_another_namespace_leaves_its_old_namespace_diagram()
+		{
+			string diagram = m_project + ".Zoo.PackageDiagram1";
+			HostSession.Png(diagram, Path.Combine(m_folder, "zoo.png"));
+			Entity dog = (Entity)ModelAccess.getInstance().FindByName(m_project + ".Zoo.Dog");
+			Assert.Equal("$cut: done", HostSession.Run("$cut", m_project + ".Zoo.Dog"));
+			Assert.Equal("$paste: done", HostSession.Run("$paste", m_project + ".Zoo.Shop"));
+			Assert.Null(((ReferenceCollection)ModelAccess.getInstance().FindByName(diagram)).findReference(dog.getUniqueName().getID()));
+			HostSession.Png(m_project + ".Zoo.Shop.PackageDiagram1", Path.Combine(m_folder, "shop.png"));
+			Assert.NotNull(((ReferenceCollection)ModelAccess.getInstance().FindByName(m_project + ".Zoo.Shop.PackageDiagram1")).findReference(dog.getUniqueName().getID()));
 		}
 	}
 }
