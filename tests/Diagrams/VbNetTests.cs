@@ -190,6 +190,7 @@ namespace Elrevia.Together.Tests.Diagrams
 			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
 			IDiagramElement element = view.DiagramService.getDiagramElement(shown.getUniqueName().getID());
 			Assert.Equal("ModuleTopShape", element.Shape.GetType().Name);
+			Assert.Equal("<<module>>|Fields", string.Join("|", new[] { "ModuleShape.ModuleMark", "ModuleShape.Fields" }.Select(Elrevia.Together.OpenAPI3.Resources.ResourcesAccess.ResManager.AssemblyResourceProvider(element.Shape.GetType().Assembly).GetString)));
 			Rectangle box = element.Shape.DisplayBox;
 			using (Bitmap png = ((DiagramView)view).render())
 				Assert.NotEqual(Color.White.ToArgb(), png.GetPixel(box.X, box.Y + box.Height / 2).ToArgb());
