@@ -993,18 +993,19 @@ public partial class SciToApt
 	}
     private com.elrevia.velbero.apt.AptStatement convertGotoStatement(com.tormera.openapi.sci.SciFlowChangeStatement sciSt) 
     {
-        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 25, sciSt, this.getTargetLabel(sciSt),null);
+        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 13, sciSt, this.getTargetLabel(sciSt),null);
        
     }
 
+    // A C# continue or break names no label: it leaves the innermost loop (or switch).
     private com.elrevia.velbero.apt.AptStatement convertContinueStatement(com.tormera.openapi.sci.SciFlowChangeStatement sciSt) 
     {
-        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 12, sciSt, this.getTargetLabel(sciSt),null);
+        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 25, sciSt, null, null);
        
     }
     private com.elrevia.velbero.apt.AptStatement convertBreakStatement(com.tormera.openapi.sci.SciFlowChangeStatement sciSt) 
     {
-        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 13, sciSt, this.getTargetLabel(sciSt),null);
+        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 12, sciSt, null, null);
        
     }
 

@@ -1,0 +1,42 @@
+using System.IO;
+using System.Linq;
+using Elrevia.Together.Tests.Engine;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Audits
+{
+	/// <summary>
+	/// What the command-line audit prints for plain, correct C#: switches and loops left by break
+	/// and continue.
+	/// </summary>
+	public class PlainCodeTests : System.IDisposable
+	{
+		readonly VelberoFolder m_velbero = new VelberoFolder();
+
+		public void Dispose()
+		{
+			m_velbero.Dispose();
+		}
+
+		/// <summary> "ID line: message" of each violation printed for the source. </summary>
+		string[] Messages(string source, params string[] ids)
+		{
+			string text = m_velbero.Run(source, ids.Select(id => "+" + id).ToArray());
+			string file = Path.Combine(m_velbero.Dir, "T.cs") + ":";
+			return text.Split('\n').Where(l => l.Contains(" [severity ")).Select(l => l.Substring(0, l.IndexOf(' ')) + " " + l.Substring(l.IndexOf(file) + file.Length)).ToArray();
+		}
+
+		[Fact]
+		public void BreakAndContinueLeaveTheirSwitchOrLoop()
+		{
+			Assert.Equal(new[] { "SBC 8: Break or continue used badly" },
+				Messages("namespace Demo\n{\n    public class T\n    {\n"
+					+ "        public string Name(int n) { string s; switch (n) { case 0: s = \"none\"; break; default: s = \"many\"; break; } return s; }\n"
+					+ "        public int Loop(int n) { int s = 0; while (true) { s = s + n; if (s > 9) { break; } } return s; }\n"
+					+ "        public int Skip(int[] a) { int s = 0; for (int i = 0; i < a.Length; i++) { switch (a[i]) { case 0: continue; default: s = s + a[i]; break; } } return s; }\n"
+					+ "        public int Bad(int[] a) { int s = 0; foreach (int v in a) { switch (v) { case 0: if (s > 0) { continue; } s = s + 1; break; } } return s; }\n"
+					+ "    }\n}\n",
+					"EVNU", "SU", "IL", "SBC"));
+		}
+	}
+}
