@@ -6,8 +6,8 @@ using Xunit;
 namespace Elrevia.Together.Tests.Audits
 {
 	/// <summary>
-	/// What the command-line audit prints for plain, correct C#: switches and loops left by break
-	/// and continue.
+	/// What the command-line audit prints for plain, correct C#: switches and loops left by break and
+	/// continue, constants, static classes.
 	/// </summary>
 	public class PlainCodeTests : System.IDisposable
 	{
@@ -37,6 +37,19 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public int Bad(int[] a) { int s = 0; foreach (int v in a) { switch (v) { case 0: if (s > 0) { continue; } s = s + 1; break; } } return s; }\n"
 					+ "    }\n}\n",
 					"EVNU", "SU", "IL", "SBC"));
+		}
+
+		[Fact]
+		public void ConstIsFinalAndStaticClassHasNoConstructor()
+		{
+			Assert.Equal(new[] { "PPA 5: Field not private, protected or final: Open", "CVSBF 6: Constant variable should be final",
+					"UCD 8: Unnecessary constructor declaration: class Util", "USP 8: Utility class with public constructor or mutable state: class Util" },
+				Messages("namespace Demo\n{\n    public class T\n    {\n"
+					+ "        public const int Max = 9; public int Open;\n"
+					+ "        public int Twice() { const int two = 2; int three = 3; return Open * two * three; }\n    }\n"
+					+ "    public class Util { public static int Twice(int n) { return n * 2; } public Util() { } }\n"
+					+ "    public static class Helper { public static int Twice(int n) { return n * 2; } }\n}\n",
+					"PPA", "CVSBF", "UCD", "USP"));
 		}
 	}
 }

@@ -7,7 +7,8 @@ namespace com.elrevia.velbero.audit.plugin
         }
 
         public override void visitClass(AptClass type) {
-            if (type.isInterface() || type is AptEnum)
+            // A class declared static has no constructor and cannot be instantiated.
+            if (type.isInterface() || type is AptEnum || (type.getDeclaredModifiers() & 16) != 0)
                 return;
             // countConstants is -1 for any non-static member, so the sum is positive only when no
             // member is instance-level and at least one list is not empty.

@@ -563,7 +563,8 @@ public partial class SciToApt
 			{
 				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 512, null));
 			}
-			if (decl.hasProperty(16))
+			// Sealed, const and a static class (sealed as compiled) are final.
+			if (decl.hasProperty(16) || decl.hasProperty(12) || (decl.hasProperty(8) && decl is com.tormera.openapi.sci.SciClass))
 			{
 				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 32, null));
 			}
