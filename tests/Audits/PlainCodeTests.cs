@@ -7,7 +7,7 @@ namespace Elrevia.Together.Tests.Audits
 {
 	/// <summary>
 	/// What the command-line audit prints for plain, correct C#: switches and loops left by break and
-	/// continue, constants, static classes.
+	/// continue, constants, static classes, a finally reached when the try throws.
 	/// </summary>
 	public class PlainCodeTests : System.IDisposable
 	{
@@ -50,6 +50,19 @@ namespace Elrevia.Together.Tests.Audits
 					+ "    public class Util { public static int Twice(int n) { return n * 2; } public Util() { } }\n"
 					+ "    public static class Helper { public static int Twice(int n) { return n * 2; } }\n}\n",
 					"PPA", "CVSBF", "UCD", "USP"));
+		}
+
+		[Fact]
+		public void FinallyIsReachedFromConstructorOrCallThatThrows()
+		{
+			Assert.Equal(new[] { "CSR 9: Comparison always gives the same result" },
+				Messages("namespace Demo\n{\n    public class R { public R(string p) { } public void Close() { } public string Read() { return null; } }\n    public class T\n    {\n"
+					+ "        public void A(string p) { R r = null; try { r = new R(p); } finally { if (r != null) { r.Close(); } } }\n"
+					+ "        public void B(string p) { R r = null; try { r = new R(p); } catch (System.IO.IOException) { p = null; } finally { if (r != null) { r.Close(); } } }\n"
+					+ "        public string C(R q) { string s = null; R r = null; try { s = q.Read(); r = q; } finally { if (r != null) { r.Close(); } } return s; }\n"
+					+ "        public void D(string p) { R r = new R(p); try { r.Close(); } finally { if (r != null) { r.Close(); } } }\n"
+					+ "    }\n}\n",
+					"CSR"));
 		}
 	}
 }

@@ -1328,8 +1328,9 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 
         /// <summary>
         /// Object creation, built like translateMethodCall. An optional target takes slot 0 and the
-        /// arguments follow, all feeding a NewTuple whose temp is returned. Only declared
-        /// exceptions add a PGotoTuple, with one handler each.
+        /// arguments follow, all feeding a NewTuple whose temp is returned. Declared exceptions add a
+        /// PGotoTuple with one handler each, and a known constructor declaring none one to the error
+        /// handler labels.
         /// </summary>
         private
             com.elrevia.velbero.dataflow.flowgraph.IVal translateNew(
@@ -1380,6 +1381,18 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                     linkAfter =
                         new com.elrevia.velbero.@internal.dataflow.tuples.PGotoTuple(handlers,
                             linkAfter, expr);
+                }
+                else
+                {
+                    // As for a method call, a constructor that declares none may still throw to
+                    // the error handler labels (a catch, or a finally).
+                    com.elrevia.velbero.@internal.dataflow.tuples.LabelTuple[]
+                        errorHandlers = stmtTrans.exceptions.findErrorHandler();
+                    if (errorHandlers != null && errorHandlers.Length != 0)
+                    {
+                        linkAfter =
+                            new com.elrevia.velbero.@internal.dataflow.tuples.PGotoTuple(errorHandlers, linkAfter, expr);
+                    }
                 }
             }
             return

@@ -120,8 +120,9 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             {
             }
             // Returns this try's own handler array itself, not a copy; when there are no catch
-            // handlers, the finally alone is wrapped in a new one-element array.
-            if (handlers != null)
+            // handlers (none or an empty array), the finally alone is wrapped in a new one-element
+            // array.
+            if (handlers != null && handlers.Length != 0)
             {
                 return handlers;
             }
