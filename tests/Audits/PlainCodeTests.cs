@@ -7,7 +7,7 @@ namespace Elrevia.Together.Tests.Audits
 {
 	/// <summary>
 	/// What the command-line audit prints for plain, correct C#: switches and loops left by break and
-	/// continue, constants, static classes, a finally reached when the try throws.
+	/// continue, constants, static classes, a finally reached when the try throws, a ?? in parentheses.
 	/// </summary>
 	public class PlainCodeTests : System.IDisposable
 	{
@@ -63,6 +63,16 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public void D(string p) { R r = new R(p); try { r.Close(); } finally { if (r != null) { r.Close(); } } }\n"
 					+ "    }\n}\n",
 					"CSR"));
+		}
+
+		[Fact]
+		public void ParenthesizedCoalesceDoesNotStopTheAudit()
+		{
+			Assert.Equal(new[] { "DBZ 6: Division by zero" },
+				Messages("namespace Demo\n{\n    public class T\n    {\n"
+					+ "        public string Greet(string name) { return \"Hello, \" + (name ?? \"stranger\"); }\n"
+					+ "        public int Share(int n) { int none = 0; return n / none; }\n    }\n}\n",
+					"DBZ"));
 		}
 	}
 }

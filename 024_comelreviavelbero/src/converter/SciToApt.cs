@@ -2236,7 +2236,10 @@ public partial class SciToApt
 				}
 				case 0: 
 				{
-					return null;
+					// A kind the model does not name (a ?? b, a lambda) is a bad expression of its
+					// type: its value is unknown.
+					res = new com.elrevia.velbero.@internal.apt.AptExpressionImpl(scia, 179, sciExpr, aptType);
+					break;
 				}
                 default: 
     			{
