@@ -7,7 +7,8 @@ namespace Elrevia.Together.Tests.Audits
 {
 	/// <summary>
 	/// What the command-line audit prints for plain, correct C#: switches and loops left by break and
-	/// continue, constants, static classes, a finally reached when the try throws, a ?? in parentheses.
+	/// continue, constants, static classes, a finally reached when the try throws, a ?? in parentheses,
+	/// Substring's length.
 	/// </summary>
 	public class PlainCodeTests : System.IDisposable
 	{
@@ -73,6 +74,15 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public string Greet(string name) { return \"Hello, \" + (name ?? \"stranger\"); }\n"
 					+ "        public int Share(int n) { int none = 0; return n / none; }\n    }\n}\n",
 					"DBZ"));
+		}
+
+		[Fact]
+		public void SubstringTakesStartAndLength()
+		{
+			Assert.Empty(Messages("namespace Demo\n{\n    public class T\n    {\n"
+					+ "        public string Word(string s, int start) { int end = start; while (end < s.Length && s[end] != ' ') { end++; } return s.Substring(start, end - start); }\n"
+					+ "    }\n}\n",
+					"AVI"));
 		}
 	}
 }

@@ -1,7 +1,7 @@
 /*
  * Checks the arguments of reachable, resolved calls against value ranges known for the called
- * method, using integral and object domains from the dataflow analysis. Substring and
- * indexOf-style string calls get extra checks first, with Java or .NET names chosen by the
+ * method, using integral and object domains from the dataflow analysis. Java's substring, and
+ * indexOf-style string calls, get extra checks first, with Java or .NET names chosen by the
  * method's language. Every call then goes on to the generic per-argument check. That check looks
  * up known parameter info on the method itself or, failing that, on the methods it overrides.
  */
@@ -109,9 +109,9 @@ namespace com.elrevia.velbero.audit.plugin
 						 "java.lang.String.lastIndexOf".Equals(name))
 					checkIndexOfMethod(expr);
 			} else {
-				if ("System.String.Substring".Equals(name))
-					checkSubstringMethod(expr);
-				else if ("System.String.IndexOf".Equals(name) ||
+				// .NET's Substring takes a length, not an end index, so Substring(start, end -
+				// start) is right and is not checked as Java's substring is.
+				if ("System.String.IndexOf".Equals(name) ||
 						 "System.String.LastIndexOf".Equals(name))
 					checkIndexOfMethod(expr);
 			}
