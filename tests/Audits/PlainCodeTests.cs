@@ -8,7 +8,7 @@ namespace Elrevia.Together.Tests.Audits
 	/// <summary>
 	/// What the command-line audit prints for plain, correct C#: switches and loops left by break and
 	/// continue, constants, static classes, a finally reached when the try throws, a ?? in parentheses,
-	/// Substring's length.
+	/// Substring's length, operators.
 	/// </summary>
 	public class PlainCodeTests : System.IDisposable
 	{
@@ -83,6 +83,17 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public string Word(string s, int start) { int end = start; while (end < s.Length && s[end] != ' ') { end++; } return s.Substring(start, end - start); }\n"
 					+ "    }\n}\n",
 					"AVI"));
+		}
+
+		[Fact]
+		public void OperatorIsNotNamedAsAMethod()
+		{
+			Assert.Equal(new[] { "NC 6: Naming conventions" },
+				Messages("namespace Demo\n{\n    public class Money\n    {\n        public int Cents;\n"
+					+ "        public int add(int n) { return n + Cents; }\n"
+					+ "        public static Money operator +(Money a, Money b) { Money m = new Money(); m.Cents = a.Cents + b.Cents; return m; }\n"
+					+ "        public static implicit operator int(Money m) { return m.Cents; }\n    }\n}\n",
+					"NC"));
 		}
 	}
 }

@@ -596,6 +596,11 @@ public partial class SciToApt
 			{
 				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 131072, null));
 			}
+			// An operator is the method its compiled name op_X names (op_Addition for +).
+			if (decl is com.tormera.openapi.sci.SciOperation && decl.getName().StartsWith("op_"))
+			{
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 4194304, null));
+			}
 			if (decl.hasProperty(56)) 
 			{
 				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 524288, null));
