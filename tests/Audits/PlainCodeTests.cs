@@ -8,7 +8,7 @@ namespace Elrevia.Together.Tests.Audits
 	/// <summary>
 	/// What the command-line audit prints for plain, correct C#: switches and loops left by break and
 	/// continue, constants, static classes, a finally reached when the try throws, a ?? in parentheses,
-	/// Substring's length, operators.
+	/// Substring's length, operators, an Equals override.
 	/// </summary>
 	public class PlainCodeTests : System.IDisposable
 	{
@@ -94,6 +94,18 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public static Money operator +(Money a, Money b) { Money m = new Money(); m.Cents = a.Cents + b.Cents; return m; }\n"
 					+ "        public static implicit operator int(Money m) { return m.Cents; }\n    }\n}\n",
 					"NC"));
+		}
+
+		[Fact]
+		public void EqualsOverrideHidesNoStaticEquals()
+		{
+			Assert.Equal(new[] { "OWS 6: Overloaded methods hide inherited ones: Area(int)" },
+				Messages("namespace Demo\n{\n    public class Shape { public virtual int Area() { return 0; } public virtual int Area(int s) { return s; } }\n"
+					+ "    public class Square : Shape\n    {\n"
+					+ "        public override int Area() { return 4; }\n"
+					+ "        public override bool Equals(object obj) { return obj is Square; }\n"
+					+ "        public override int GetHashCode() { return 4; }\n    }\n}\n",
+					"OWS"));
 		}
 	}
 }

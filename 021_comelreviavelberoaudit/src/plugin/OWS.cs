@@ -105,8 +105,9 @@ namespace com.elrevia.velbero.audit.plugin
         }
 
         /// <summary>
-        /// Collects the type's methods that share the checked method's name and are public,
-        /// protected, or internal in the same package; returns null when none qualify.
+        /// Collects the type's instance methods that share the checked method's name and are
+        /// public, protected, or internal in the same package; returns null when none qualify. A
+        /// static method (object's Equals(object, object)) is no overload an override hides.
         /// </summary>
         private SafeArrayList getOverloadedMethods(AptClass type, AptMethod method)
         {
@@ -114,7 +115,7 @@ namespace com.elrevia.velbero.audit.plugin
             string name = method.getName();
             AptMethod[] methods = type.getMethods();
             for (int i = 0; i < methods.Length; i++)
-                if (name.Equals(methods[i].getName()))
+                if (name.Equals(methods[i].getName()) && !methods[i].isStatic())
                     if (methods[i].isPublic() || methods[i].isProtected() ||
                         (methods[i].isInternal() && methods[i].getPackage() == method.getPackage()))
                     {
