@@ -8,7 +8,7 @@ namespace Elrevia.Together.Tests.Audits
 	/// <summary>
 	/// What the command-line audit prints for plain, correct C#: switches and loops left by break and
 	/// continue, constants, static classes, a finally reached when the try throws, a ?? in parentheses,
-	/// Substring's length, operators, an Equals override.
+	/// Substring's length, operators, an Equals override, out and ref parameters.
 	/// </summary>
 	public class PlainCodeTests : System.IDisposable
 	{
@@ -106,6 +106,18 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public override bool Equals(object obj) { return obj is Square; }\n"
 					+ "        public override int GetHashCode() { return 4; }\n    }\n}\n",
 					"OWS"));
+		}
+
+		[Fact]
+		public void ValueGivenToOutOrRefParameterIsUsed()
+		{
+			Assert.Equal(new[] { "EVNU 7: Expression value not used", "EVNU 7: Expression value not used" },
+				Messages("namespace Demo\n{\n    public class T\n    {\n"
+					+ "        public static bool TryHalf(int v, out int half) { if (v % 2 != 0) { half = 0; return false; } half = v / 2; return true; }\n"
+					+ "        public static void Swap(ref int a, ref int b) { int t = a; a = b; b = t; }\n"
+					+ "        public static int Half(int v) { int half = v; half = v / 2; return v; }\n"
+					+ "    }\n}\n",
+					"EVNU"));
 		}
 	}
 }

@@ -577,6 +577,16 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph{
 				}
 			}
 			while (changed);
+			// An out or ref parameter is read by the caller after the method ends.
+			java.util.BitSet passedOut = new java.util.BitSet(numberOfVars);
+			Var[] vars = valueTable.getVariables();
+			for (int i = 0; i < vars.Length; i++)
+			{
+				if (vars[i] is ParameterVariable && (((UserVariable) vars[i]).var.isOutParameter() || ((UserVariable) vars[i]).var.isRefParameter()))
+				{
+					passedOut.set(vars[i].getVarIndex());
+				}
+			}
 			// All tuples generating an unused variable are marked as unused,
 			// unless the tuple is an assignment marked as "result".
 			for (BasicBlock blk = basicBlocks; blk != null; blk = blk.getNextBlock())
@@ -585,7 +595,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph{
 				{
 					if (blk.varGen.get(i))
 					{
-						if (blk.varOut == null || !blk.varOut.get(i))
+						if ((blk.varOut == null || !blk.varOut.get(i)) && !passedOut.get(i))
 						{
 							if (!blk.usedHere.get(i))
 							{
