@@ -7,7 +7,7 @@ namespace Elrevia.Together.Tests.Audits
 {
 	/// <summary>
 	/// What the command-line audit prints for plain, correct C#: switches and loops left by break and
-	/// continue, constants, static classes, a finally reached when the try throws, a ?? in parentheses,
+	/// continue, constants, static classes, a finally reached when the try throws, ??,
 	/// Substring's length, operators, an Equals override, out and ref parameters.
 	/// </summary>
 	public class PlainCodeTests : System.IDisposable
@@ -118,6 +118,18 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public static int Half(int v) { int half = v; half = v / 2; return v; }\n"
 					+ "    }\n}\n",
 					"EVNU"));
+		}
+
+		[Fact]
+		public void CoalesceReadsBothSidesAndIsNoConditionalOperator()
+		{
+			Assert.Equal(new[] { "OSNBU 8: Conditional operator used" },
+				Messages("namespace Demo\n{\n    public class T\n    {\n        private readonly string name;\n"
+					+ "        public T(string name) { this.name = name ?? \"none\"; }\n"
+					+ "        public static string Pick(string a, string b) { string c = a ?? b; return c ?? \"x\"; }\n"
+					+ "        public static int Abs(int v) { return (v < 0) ? -v : v; }\n"
+					+ "        public string Name() { return name; }\n    }\n}\n",
+					"ULVFP", "EVNU", "OSNBU"));
 		}
 	}
 }

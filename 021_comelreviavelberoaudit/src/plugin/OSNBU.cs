@@ -1,6 +1,7 @@
 /*
- * Reports every conditional (?:) expression it receives without looking at its operands; the
- * constructor's CONDITIONAL_EXPRESSION registration routes them here.
+ * Reports every conditional (?:) expression it receives without looking at its operands, but a
+ * C# ??, which has no written condition; the constructor's CONDITIONAL_EXPRESSION registration
+ * routes them here.
  */
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.audit.impl;
@@ -18,6 +19,9 @@ namespace com.elrevia.velbero.audit.plugin
 
         public override void visitConditionalExpression(AptConditionalExpression expr)
         {
+            // A C# a ?? b comes with no written condition (a bad expression): it is no ?:.
+            if (((AptObject) expr.getTestExpression()).getKind() == AptObject.BAD_EXPRESSION)
+                return;
             message(expr, "AuditOSNBU.1", null);
         }
     }

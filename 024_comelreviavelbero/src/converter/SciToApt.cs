@@ -2241,9 +2241,14 @@ public partial class SciToApt
 				}
 				case 0: 
 				{
-					// A kind the model does not name (a ?? b, a lambda) is a bad expression of its
-					// type: its value is unknown.
+					// A kind the model does not name (a lambda) is a bad expression of its type: its
+					// value is unknown. a ?? b is a or b, chosen on an unknown condition.
 					res = new com.elrevia.velbero.@internal.apt.AptExpressionImpl(scia, 179, sciExpr, aptType);
+					if (ops != null && ops.hasMoreElements())
+					{
+						com.elrevia.velbero.apt.AptExpression _a = convertExpression(ops);
+						res = ops.hasMoreElements() ? new com.elrevia.velbero.@internal.apt.AptConditionalExpressionImpl(scia, sciExpr, aptType, new com.elrevia.velbero.@internal.apt.AptExpressionImpl(scia, 179, sciExpr, com.elrevia.velbero.@internal.apt.AptTypeImpl.Boolean), _a, convertExpression(ops)) : res;
+					}
 					break;
 				}
                 default: 
