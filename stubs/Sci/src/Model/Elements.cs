@@ -756,7 +756,7 @@ namespace com.tormera.openapi.sci.model
 			{
 				case SciElement_Property.OUT: return parameter.RefKind == RefKind.Out;
 				case SciElement_Property.REF: return parameter.RefKind == RefKind.Ref;
-				case SciElement_Property.THIS: return parameter.IsThis;
+				case SciElement_Property.THIS: return parameter.Ordinal == 0 && parameter.ContainingSymbol is IMethodSymbol && ((IMethodSymbol)parameter.ContainingSymbol).IsExtensionMethod;
 				case SciElement_Property.PARAMS: return parameter.IsParams;
 			}
 			return base.hasProperty(property);
