@@ -8,7 +8,8 @@ namespace Elrevia.Together.Tests.Audits
 	/// <summary>
 	/// What the command-line audit prints for plain, correct C#: switches and loops left by break and
 	/// continue, constants, static classes, a finally reached when the try throws, ??,
-	/// Substring's length, operators, an Equals override, out and ref parameters.
+	/// Substring's length, operators, an Equals override, out and ref parameters,
+	/// extension methods.
 	/// </summary>
 	public class PlainCodeTests : System.IDisposable
 	{
@@ -130,6 +131,15 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public static int Abs(int v) { return (v < 0) ? -v : v; }\n"
 					+ "        public string Name() { return name; }\n    }\n}\n",
 					"ULVFP", "EVNU", "OSNBU"));
+		}
+
+		[Fact]
+		public void ExtensionMethodIsCalledOnItsThisArgument()
+		{
+			Assert.Empty(Messages("using System.Collections.Generic;\nusing System.Linq;\nnamespace Demo\n{\n"
+					+ "    public static class Ext { public static int Twice(this int v) { return v + v; } }\n    public class T\n    {\n"
+					+ "        public int A(List<int> values, int n) { return values.Count(v => v > 0) + n.Twice(); }\n    }\n}\n",
+					"ASMO"));
 		}
 	}
 }

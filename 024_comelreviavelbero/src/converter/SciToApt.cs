@@ -2157,6 +2157,17 @@ public partial class SciToApt
                     	com.tormera.openapi.sci.SciOperation o = (com.tormera.openapi.sci.SciOperation)referenced;
                     	parms = ((com.tormera.openapi.sci.SciFunction)o).getParameterList();
                         op = new SciMethodReference(this, o);
+                        // An extension method called on a value (values.Count(f)) is a static call
+                        // taking the value as its first (this) argument.
+                        com.tormera.openapi.sci.@enum.SciParameterEnumeration ps = parms.parameters();
+                        if (expr2 != null && ps.hasMoreElements() && ps.nextSciParameter().hasProperty(57))
+                        {
+                            com.elrevia.velbero.apt.AptExpression[] withThis = new com.elrevia.velbero.apt.AptExpression[args.Length + 1];
+                            withThis[0] = expr2;
+                            System.Array.Copy(args, 0, withThis, 1, args.Length);
+                            args = withThis;
+                            expr2 = null;
+                        }
                     } else if(referenced is com.tormera.openapi.sci.SciDelegate) 
                     {
                     	com.tormera.openapi.sci.SciDelegate o = (com.tormera.openapi.sci.SciDelegate)referenced;
