@@ -563,7 +563,8 @@ public partial class SciToApt
 			{
 				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 512, null));
 			}
-			if (decl.hasProperty(16))
+			// Sealed, const and a static class (sealed as compiled) are final.
+			if (decl.hasProperty(16) || decl.hasProperty(12) || (decl.hasProperty(8) && decl is com.tormera.openapi.sci.SciClass))
 			{
 				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 32, null));
 			}
@@ -594,6 +595,11 @@ public partial class SciToApt
 			if (decl.hasProperty(26)) 
 			{
 				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 131072, null));
+			}
+			// An operator is the method its compiled name op_X names (op_Addition for +).
+			if (decl is com.tormera.openapi.sci.SciOperation && decl.getName().StartsWith("op_"))
+			{
+				localList.Add(new com.elrevia.velbero.@internal.apt.AptModifierImpl(scia, 4194304, null));
 			}
 			if (decl.hasProperty(56)) 
 			{
@@ -993,18 +999,19 @@ public partial class SciToApt
 	}
     private com.elrevia.velbero.apt.AptStatement convertGotoStatement(com.tormera.openapi.sci.SciFlowChangeStatement sciSt) 
     {
-        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 25, sciSt, this.getTargetLabel(sciSt),null);
+        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 13, sciSt, this.getTargetLabel(sciSt),null);
        
     }
 
+    // A C# continue or break names no label: it leaves the innermost loop (or switch).
     private com.elrevia.velbero.apt.AptStatement convertContinueStatement(com.tormera.openapi.sci.SciFlowChangeStatement sciSt) 
     {
-        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 12, sciSt, this.getTargetLabel(sciSt),null);
+        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 25, sciSt, null, null);
        
     }
     private com.elrevia.velbero.apt.AptStatement convertBreakStatement(com.tormera.openapi.sci.SciFlowChangeStatement sciSt) 
     {
-        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 13, sciSt, this.getTargetLabel(sciSt),null);
+        return new com.elrevia.velbero.@internal.apt.AptBranchStatementImpl(scia, 12, sciSt, null, null);
        
     }
 
@@ -2150,6 +2157,17 @@ public partial class SciToApt
                     	com.tormera.openapi.sci.SciOperation o = (com.tormera.openapi.sci.SciOperation)referenced;
                     	parms = ((com.tormera.openapi.sci.SciFunction)o).getParameterList();
                         op = new SciMethodReference(this, o);
+                        // An extension method called on a value (values.Count(f)) is a static call
+                        // taking the value as its first (this) argument.
+                        com.tormera.openapi.sci.@enum.SciParameterEnumeration ps = parms.parameters();
+                        if (expr2 != null && ps.hasMoreElements() && ps.nextSciParameter().hasProperty(57))
+                        {
+                            com.elrevia.velbero.apt.AptExpression[] withThis = new com.elrevia.velbero.apt.AptExpression[args.Length + 1];
+                            withThis[0] = expr2;
+                            System.Array.Copy(args, 0, withThis, 1, args.Length);
+                            args = withThis;
+                            expr2 = null;
+                        }
                     } else if(referenced is com.tormera.openapi.sci.SciDelegate) 
                     {
                     	com.tormera.openapi.sci.SciDelegate o = (com.tormera.openapi.sci.SciDelegate)referenced;
@@ -2234,7 +2252,15 @@ public partial class SciToApt
 				}
 				case 0: 
 				{
-					return null;
+					// A kind the model does not name (a lambda) is a bad expression of its type: its
+					// value is unknown. a ?? b is a or b, chosen on an unknown condition.
+					res = new com.elrevia.velbero.@internal.apt.AptExpressionImpl(scia, 179, sciExpr, aptType);
+					if (ops != null && ops.hasMoreElements())
+					{
+						com.elrevia.velbero.apt.AptExpression _a = convertExpression(ops);
+						res = ops.hasMoreElements() ? new com.elrevia.velbero.@internal.apt.AptConditionalExpressionImpl(scia, sciExpr, aptType, new com.elrevia.velbero.@internal.apt.AptExpressionImpl(scia, 179, sciExpr, com.elrevia.velbero.@internal.apt.AptTypeImpl.Boolean), _a, convertExpression(ops)) : res;
+					}
+					break;
 				}
                 default: 
     			{
