@@ -54,6 +54,11 @@ namespace com.elrevia.sci.csharp
 			{
 				return false;
 			}
+			// A type parameter (List<T>.Add(T), Id<T>(T)) takes the type argument given or inferred for it: any argument fits.
+			if (!parameterType.isArray() && parameterType.getReferencedElement() == null)
+			{
+				return true;
+			}
 			if (parameterMode != 1)
 			{
 				return type.isTheSame(parameterType);

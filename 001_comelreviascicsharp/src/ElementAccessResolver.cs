@@ -56,7 +56,7 @@ namespace com.elrevia.sci.csharp
 			return InvocationExpressionResolver.getArgumentTypeList(expressionList, containingScope, additionalSymbols);
 		}
 
-		private Resolution resolveIndexer(ArrayList memberAccessors, ArrayList argumentTypeList, SciSymTable additionalSymbols)
+		private Resolution resolveIndexer(ArrayList memberAccessors, ArrayList argumentTypeList, SciSymTable additionalSymbols, IResolvedType indexedType)
 		{
 			// The code 3 selects indexer handling in OverloadResolver.
 			OverloadResolver overResolver = new OverloadResolver(memberAccessors, INDEXER_RESOLUTION, argumentTypeList, additionalSymbols);
@@ -65,7 +65,7 @@ namespace com.elrevia.sci.csharp
 			// A null result from overload resolution, such as no applicable indexer, becomes a
 			// ResolutionError instead of a null return.
 			if (matchingIndexer != null)
-				return new ResolutionIndexerAccess((SciCompoundMember)matchingIndexer);
+				return new ResolutionIndexerAccess((SciCompoundMember)matchingIndexer, indexedType);
 			else
 				return new ResolutionError();
 		}
@@ -91,7 +91,7 @@ namespace com.elrevia.sci.csharp
 			ArrayList argumentTypes = getIndexArgumentTypes(elementAccessExpression, symTable);
 			if (indexers == null || indexers.isEmpty() || argumentTypes == null)
 				return new ResolutionError();
-			return resolveIndexer(indexers, argumentTypes, symTable);
+			return resolveIndexer(indexers, argumentTypes, symTable, indexedType);
 		}
 	}
 }

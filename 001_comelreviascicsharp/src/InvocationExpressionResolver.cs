@@ -17,6 +17,8 @@ namespace com.elrevia.sci.csharp
         private com.tormera.openapi.sci.SciScope containingScope;
         private com.tormera.openapi.sci.SciVariable delegateDeterminingElement = null;
         private com.tormera.openapi.sci.SciOperation operationRefersTo = null;
+        // The type of the object a member access called is made on (list in list.ToArray()).
+        private IResolvedType objectType = null;
         private SciSymTable symTable;
 
         public InvocationExpressionResolver(com.tormera.openapi.sci.SciFunctionCallExpression invocationExpression, com.tormera.openapi.sci.SciScope containingScope, SciSymTable symTable)
@@ -44,7 +46,10 @@ namespace com.elrevia.sci.csharp
             if (4 != resolution.getClassification())
                 return new ResolutionError();
             ResolutionType rtype = (ResolutionType) resolution;
-            return resolveConstructor(rtype);
+            Resolution created = resolveConstructor(rtype);
+            // A generic class created with type arguments (new List<int>()) has the type the new expression gives.
+            com.tormera.openapi.sci.SciType type = invocationExpression.getParent().getType();
+            return created is ResolutionValue && type != null ? new ResolutionValue(FactoryResolvedType.newResolvedType(type), ((ResolutionValue) created).getDeterminingElement()) : created;
         }
 
         private bool isPartOfExpressionStatement()
@@ -167,11 +172,11 @@ namespace com.elrevia.sci.csharp
             if (isDelegateInvocation())
             {
                 com.tormera.openapi.sci.SciDelegate rightEx1 = getInvocationDelegateType(delegateDeterminingElement);
-                returnType = rightEx1.getReturnType();
+                returnType = ResolvedTypeRefElement.typeArgumentFor(FactoryResolvedType.newResolvedType(delegateDeterminingElement.getType()), rightEx1.getReturnType(), rightEx1);
             }
             else if (operationRefersTo != null)
             {
-                returnType = ((com.tormera.openapi.sci.SciFunction) operationRefersTo).getReturnType();
+                returnType = ResolvedTypeRefElement.typeArgumentFor(objectType, ((com.tormera.openapi.sci.SciFunction) operationRefersTo).getReturnType(), operationRefersTo.getContainingClass());
             }
             if (returnType != null)
             {
@@ -237,7 +242,7 @@ namespace com.elrevia.sci.csharp
         /// The type arguments of a canonical type text, in order: "System.Func<System.Int32,
         /// System.String>" gives "System.Int32" and "System.String"; a text without any gives none.
         /// </summary>
-        private static java.util.ArrayList typeArguments(System.String text)
+        public static java.util.ArrayList typeArguments(System.String text)
         {
             java.util.ArrayList list = new java.util.ArrayList();
             int depth = 0, start = 0;
@@ -284,6 +289,7 @@ namespace com.elrevia.sci.csharp
         {
             MemberAccessResolver accessResolver = new MemberAccessResolver(member, containingScope);
             Resolution resolution = accessResolver.resolve(symTable);
+            objectType = accessResolver.objectType;
             return resolveWithInExpression(resolution, symTable);
         }
 

@@ -31,6 +31,9 @@ namespace com.elrevia.sci.csharp
 		[com.ms.vjsharp.cor.JavaFlags(0)]
 		public com.tormera.openapi.sci.SciElement result;
 		
+		/// <summary>The type of the object expression, once resolve has evaluated it.</summary>
+		public com.elrevia.sci.csharp.resolution.IResolvedType objectType;
+		
 		public MemberAccessResolver(com.tormera.openapi.sci.SciMemberAccessExpression memberAccessExpression, com.tormera.openapi.sci.SciScope containingScope)
 		{
 			this.memberAccessExpression = memberAccessExpression;
@@ -65,6 +68,7 @@ namespace com.elrevia.sci.csharp
 			// legal after the dot.
 			ExpressionResolver.ExpressionEvaluationResult eResult = ExpressionResolver.evaluateExpression(objectExpression, containingScope, symTable);
 			com.elrevia.sci.csharp.resolution.Resolution eResolutionResult = ExpressionResolver.ExpressionEvaluationResult.getResolutionResult(eResult);
+			objectType = com.elrevia.sci.csharp.resolution.Resolution.getTypeOf(eResolutionResult);
 			return resolve(eResolutionResult, memberName, containingScope, symTable);
 		}
 		
@@ -202,7 +206,7 @@ namespace com.elrevia.sci.csharp
 						// access.
 						if (isPropertyAccessible(member))
 						{
-							return new com.elrevia.sci.csharp.resolution.ResolutionPropertyAccess((com.tormera.openapi.sci.SciCompoundMember) member);
+							return new com.elrevia.sci.csharp.resolution.ResolutionPropertyAccess((com.tormera.openapi.sci.SciCompoundMember) member, resolvedType);
 						}
 						else
 						{
@@ -212,11 +216,11 @@ namespace com.elrevia.sci.csharp
 							com.tormera.openapi.sci.SciClass containingClass = getContainingClassOf(member);
 							if (isClassInstance(containingClass) && isAttributeAccessible(member))
 							{
-								return new com.elrevia.sci.csharp.resolution.ResolutionVariable((com.tormera.openapi.sci.SciAttribute) member);
+								return new com.elrevia.sci.csharp.resolution.ResolutionVariable((com.tormera.openapi.sci.SciAttribute) member, resolvedType);
 							}
 							else if (isStructInstance(containingClass) && isAttributeAccessible(member))
 							{
-								return new com.elrevia.sci.csharp.resolution.ResolutionVariable((com.tormera.openapi.sci.SciAttribute) member);
+								return new com.elrevia.sci.csharp.resolution.ResolutionVariable((com.tormera.openapi.sci.SciAttribute) member, resolvedType);
 							}
 							else if (isEventAccessible(member))
 							{

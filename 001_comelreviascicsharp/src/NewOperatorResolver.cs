@@ -77,6 +77,10 @@ namespace com.elrevia.sci.csharp
                     SciExpressionEnumeration argumentExpressionsEnum = newExpressionToSolve.getParameterList().expressions();
 
                     IResolvedType createddExpressionType = (((ResolutionType)resolution).getType());
+                    // A generic class or struct created with type arguments (new List<int>()) has the
+                    // type the expression gives, with them.
+                    if (createddExpressionType.isClassOrStruct() && creationExpression.getType() != null)
+                        createddExpressionType = FactoryResolvedType.newResolvedType(creationExpression.getType());
                     // A delegate is created only with exactly one argument; none or two or more
                     // end in an error.
                     if (createddExpressionType.isDelegateType())

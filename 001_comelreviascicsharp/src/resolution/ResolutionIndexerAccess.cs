@@ -20,6 +20,19 @@ namespace com.elrevia.sci.csharp.resolution
 		}
 		
 		
+		/// <summary>
+		/// The indexer reached through objectType: a type parameter of its generic class is the type argument objectType
+		/// gives for it (the indexer of a Dictionary<string, int>: System.Int32).
+		/// </summary>
+		public ResolutionIndexerAccess(SciCompoundMember indexer, IResolvedType objectType) : this(indexer)
+		{
+			SciType type = ResolvedTypeRefElement.typeArgumentFor(objectType, indexer.getType(), indexer.getContainingClass());
+			if (type != null)
+			{
+				typeOfTheIndexer = FactoryResolvedType.newResolvedType(type);
+			}
+		}
+		
 		public virtual IResolvedType getType()
 		{
 			return this.typeOfTheIndexer;

@@ -19,6 +19,19 @@ namespace com.elrevia.sci.csharp.resolution
 			this.property = property;
 		}
 		
+		/// <summary>
+		/// The property reached through objectType: a type parameter of its generic class is the type argument objectType
+		/// gives for it (Value of a KeyValuePair<string, int>: System.Int32).
+		/// </summary>
+		public ResolutionPropertyAccess(SciCompoundMember property, IResolvedType objectType) : this(property)
+		{
+			SciType type = ResolvedTypeRefElement.typeArgumentFor(objectType, property.getType(), property.getContainingClass());
+			if (type != null)
+			{
+				typeOfTheProperty = FactoryResolvedType.newResolvedType(type);
+			}
+		}
+		
 		public virtual IResolvedType getType()
 		{
 			return typeOfTheProperty;

@@ -32,6 +32,14 @@ namespace com.elrevia.sci.csharp.resolution
 		{
 		}
 		
+		/// <summary>
+		/// The field reached through objectType: a type parameter of its generic class is the type argument objectType
+		/// gives for it (Value of a Box<string>: System.String).
+		/// </summary>
+		public ResolutionVariable(SciAttribute field, IResolvedType objectType):this(ResolvedTypeRefElement.typeArgumentFor(objectType, field.getType(), field.getContainingClass()), field)
+		{
+		}
+		
 		private ResolutionVariable(SciType typeOfField, SciElement field):base(ResolutionClassification_Fields.VARIABLE)
 		{
 			this.typeOfTheVariable = typeOfField;

@@ -34,6 +34,31 @@ namespace com.elrevia.sci.csharp.resolution
 			return ((SciObject) clazz).getProject().newTypeReference(clazz);
 		}
 
+		/// <summary>
+		/// t, the type of a member of generic (or of the generic delegate itself) reached through constructed, where t is
+		/// one of generic's type parameters or an array of one, as the type argument constructed gives for it: T of List<T>
+		/// through List<int> is System.Int32, T[] System.Int32[], TResult of Func<T, TResult> through Func<int, string>
+		/// System.String. Any other t, or an argument that names no class of the project, comes back as it is.
+		/// </summary>
+		public static SciType typeArgumentFor(IResolvedType constructed, SciType t, SciClass generic)
+		{
+			if (!(constructed is ResolvedTypeRefElement) || ((ResolvedTypeRefElement) constructed).m_type == null || t == null || generic == null || generic != constructed.getReferencedElement() || t.getReferencedElement() != null)
+			{
+				return t;
+			}
+			SciProject project = ((SciObject) generic).getProject();
+			String text = t.getCanonicalText();
+			int rank = text.IndexOf('[');
+			int index = InvocationExpressionResolver.typeArguments(project.newTypeReference(generic).getCanonicalText()).indexOf(rank < 0 ? text : text.Substring(0, rank));
+			java.util.ArrayList arguments = InvocationExpressionResolver.typeArguments(((ResolvedTypeRefElement) constructed).m_type.getCanonicalText());
+			SciClass argument = index < 0 || index >= arguments.size() ? null : project.findKnownClass((String) arguments.get(index));
+			if (argument == null)
+			{
+				return t;
+			}
+			return rank < 0 ? project.newTypeReference(argument) : project.newArrayTypeReference(project.newTypeReference(argument), text.Substring(rank));
+		}
+
 		public override SciClass getReferencedClass()
 		{
 			if (m_class != null)

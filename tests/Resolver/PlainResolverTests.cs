@@ -1,0 +1,82 @@
+using System.IO;
+using com.elrevia.sci.csharp.example;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Resolver
+{
+    public class PlainResolverTests : System.IDisposable
+    {
+        private const string Source = @"using System;
+using System.Collections.Generic;
+namespace Pets
+{
+    public class Animal { public string Name { get; set; } public static T Id<T>(T x) { return x; } }
+    public class Box<T> { public T Value; }
+    public class Owner
+    {
+        public void Run(Box<string> box)
+        {
+            List<int> numbers = new List<int>();
+            List<Animal> pets = new List<Animal>();
+            Dictionary<string, int> ages = new Dictionary<string, int>();
+            Func<int, string> g = null;
+            int age;
+            numbers.Add(1);
+            var has = ages.TryGetValue(""a"", out age);
+            var same = Animal.Id(3);
+            var a = g(3).Length;
+            var b = pets[0].Name;
+            var c = ages[""a""].ToString();
+            var d = box.Value.Length;
+            var e = numbers.ToArray();
+        }
+    }
+}";
+
+        private readonly string path = Path.Combine(Path.GetTempPath(), "PlainResolverTests_Pets.cs");
+
+        public void Dispose()
+        {
+            File.Delete(path);
+        }
+
+        /// <summary>The example's report for the expression at the start of text (after the line's start) in the line holding line.</summary>
+        private string at(string line, string text)
+        {
+            File.WriteAllText(path, Source);
+            int offset = Source.IndexOf(text, Source.IndexOf(line));
+            string before = Source.Substring(0, offset);
+            return Resolve.describe(new[] { path }, before.Split('\n').Length, offset - before.LastIndexOf('\n'));
+        }
+
+        [Theory]
+        [InlineData("numbers.Add(1)", "Add", "method System.Collections.Generic.List.Add(T)", "System.Void")]
+        [InlineData("ages.TryGetValue", "TryGetValue", "method System.Collections.Generic.Dictionary.TryGetValue(TKey,TValue)", "System.Boolean")]
+        [InlineData("Animal.Id(3)", "(3)", "method Pets.Animal.Id(T)", "System.Int32")]
+        public void AnArgumentFitsAParameterTypedWithATypeParameter(string line, string text, string element, string type)
+        {
+            string report = at(line, text);
+            Assert.Contains("refers to: " + element + "\n", report);
+            Assert.Contains("type: " + type + "\n", report);
+        }
+
+        [Theory]
+        [InlineData("var a = g(3).Length", "Length", "property System.String.Length", "System.Int32")]
+        [InlineData("var b = pets[0].Name", "Name", "property Pets.Animal.Name", "System.String")]
+        [InlineData("var c = ages", "ToString", "method System.Int32.ToString()", "System.String")]
+        [InlineData("var d = box.Value.Length", "Length", "property System.String.Length", "System.Int32")]
+        [InlineData("var e = numbers.ToArray()", "ToArray", "method System.Collections.Generic.List.ToArray()", "System.Int32[]")]
+        public void AMemberTypedWithATypeParameterHasTheTypeArgumentOfItsObject(string line, string text, string element, string type)
+        {
+            string report = at(line, text);
+            Assert.Contains("refers to: " + element + "\n", report);
+            Assert.Contains("type: " + type + "\n", report);
+        }
+
+        [Fact]
+        public void AGenericClassCreatedHasItsTypeArguments()
+        {
+            Assert.Contains("type: System.Collections.Generic.List<System.Int32>\n", at("numbers = new", "new"));
+        }
+    }
+}
