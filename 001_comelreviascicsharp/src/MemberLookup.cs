@@ -235,7 +235,7 @@ namespace com.elrevia.sci.csharp
 						{
 							com.tormera.openapi.sci.SciMember member = (com.tormera.openapi.sci.SciMember) @object;
 							// Check identifier matching and declared in type only.
-							if (enclosingInstance.isIdentifierMatching(member) && !enclosingInstance.isDeclaredAbstract(member) && enclosingInstance.isAccessAccessible(member))
+							if (enclosingInstance.isIdentifierMatching(member) && enclosingInstance.isAccessAccessible(member))
 							{
 								members.add(member);
 							}

@@ -12,9 +12,11 @@ namespace Pets
 {
     public class Animal { public string Name { get; set; } public static T Id<T>(T x) { return x; } }
     public class Box<T> { public T Value; }
+    public interface IPet { string Sound(); }
+    public abstract class Pet : IPet { public abstract string Sound(); public abstract int Legs { get; } }
     public class Owner
     {
-        public void Run(Box<string> box)
+        public void Run(Box<string> box, IPet ip, Pet p)
         {
             List<int> numbers = new List<int>();
             List<Animal> pets = new List<Animal>();
@@ -29,6 +31,9 @@ namespace Pets
             var c = ages[""a""].ToString();
             var d = box.Value.Length;
             var e = numbers.ToArray();
+            var f = ip.Sound();
+            var h = p.Sound();
+            var i = p.Legs;
         }
     }
 }";
@@ -67,6 +72,17 @@ namespace Pets
         [InlineData("var d = box.Value.Length", "Length", "property System.String.Length", "System.Int32")]
         [InlineData("var e = numbers.ToArray()", "ToArray", "method System.Collections.Generic.List.ToArray()", "System.Int32[]")]
         public void AMemberTypedWithATypeParameterHasTheTypeArgumentOfItsObject(string line, string text, string element, string type)
+        {
+            string report = at(line, text);
+            Assert.Contains("refers to: " + element + "\n", report);
+            Assert.Contains("type: " + type + "\n", report);
+        }
+
+        [Theory]
+        [InlineData("var f = ip.Sound()", "Sound", "method Pets.IPet.Sound()", "System.String")]
+        [InlineData("var h = p.Sound()", "Sound", "method Pets.Pet.Sound()", "System.String")]
+        [InlineData("var i = p.Legs", "Legs", "property Pets.Pet.Legs", "System.Int32")]
+        public void AnInterfacesOrAbstractMemberIsFound(string line, string text, string element, string type)
         {
             string report = at(line, text);
             Assert.Contains("refers to: " + element + "\n", report);
