@@ -137,6 +137,12 @@ namespace com.elrevia.sci.csharp
 					else
 					{
 						num = this.compareFunctionMembers(this.argumentTypeList, bestTypes, candidateTypes);
+						// Else the one with an argument for each parameter is better: M(int a) over
+						// M(int a, int b = 2) for M(1).
+						if (num == - 1 && bestTypes.size() != candidateTypes.size())
+						{
+							num = bestTypes.size() == this.argumentTypeList.size() ? 0 : (candidateTypes.size() == this.argumentTypeList.size() ? 1 : - 1);
+						}
 					}
 				}
 				int num2 = num;
@@ -196,17 +202,17 @@ namespace com.elrevia.sci.csharp
 			return null;
 		}
 		/// <summary>
-		/// A count of -1 means every parameter must match and the argument count must equal the
-		/// parameter count; any other count checks only the first count positions, as used for the
+		/// A count of -1 means every argument must match its parameter and the parameters left
+		/// without one must have default values; any other count checks only the first count positions, as used for the
 		/// fixed part of an expanded form.
 		/// </summary>
 		private static bool isApplicableInNormalForm(ArrayList parameterList, ArrayList argumentTypeList, SciSymTable symTable, int count)
 		{
-			if (- 1 == count && parameterList.size() != argumentTypeList.size())
+			if (- 1 == count && parameterList.size() != argumentTypeList.size() && !hasDefaultValuesFrom(parameterList, argumentTypeList.size()))
 			{
 				return false;
 			}
-			int num = (- 1 == count) ? parameterList.size() : count;
+			int num = (- 1 == count) ? argumentTypeList.size() : count;
 			bool result = true;
 			for (int i = 0; i < num; i++)
 			{
@@ -219,6 +225,25 @@ namespace com.elrevia.sci.csharp
 				}
 			}
 			return result;
+		}
+		/// <summary>
+		/// Whether each parameter from index on has a default value, so that a call may leave it out
+		/// (Add(int a, int b = 2) called as Add(1)); false where there are fewer than index.
+		/// </summary>
+		private static bool hasDefaultValuesFrom(ArrayList parameterList, int index)
+		{
+			if (index > parameterList.size())
+			{
+				return false;
+			}
+			for (int i = index; i < parameterList.size(); i++)
+			{
+				if (((SciVariable)parameterList.get(i)).getInitialValue() == null)
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 		private static bool isApplicableInExpandedForm(ArrayList parameterList, ArrayList argumentTypeList, SciSymTable symTable)
 		{

@@ -16,6 +16,7 @@ namespace Pets
     public abstract class Pet : IPet { public abstract string Sound(); public abstract int Legs { get; } }
     public class Owner
     {
+        int Add(int a, int b = 2) { return a + b; }
         public void Run(Box<string> box, IPet ip, Pet p)
         {
             List<int> numbers = new List<int>();
@@ -34,6 +35,8 @@ namespace Pets
             var f = ip.Sound();
             var h = p.Sound();
             var i = p.Legs;
+            var j = Add(1);
+            var k = age + "" years"";
         }
     }
 }";
@@ -87,6 +90,18 @@ namespace Pets
             string report = at(line, text);
             Assert.Contains("refers to: " + element + "\n", report);
             Assert.Contains("type: " + type + "\n", report);
+        }
+
+        [Fact]
+        public void AParameterWithADefaultValueMayBeLeftOut()
+        {
+            Assert.Contains("refers to: method Pets.Owner.Add(System.Int32,System.Int32)\n", at("var j = Add(1)", "Add"));
+        }
+
+        [Fact]
+        public void ANumberPlusAStringIsAString()
+        {
+            Assert.Contains("type: System.String\n", at("var k = age", "+"));
         }
 
         [Fact]

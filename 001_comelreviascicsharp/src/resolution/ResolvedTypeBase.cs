@@ -213,6 +213,11 @@ namespace com.elrevia.sci.csharp.resolution
 			{
 				return this;
 			}
+			// A number with an operand that is no number is not promoted: 1 + "a" is a string.
+			if (secondType != null && !secondType.isNumericType())
+			{
+				return secondType;
+			}
 			IResolvedType[] types = new IResolvedType[2] {this, secondType};
 			IResolvedType result;
 			if (isAnyType(types, "System.Decimal"))
