@@ -70,7 +70,8 @@ namespace com.elrevia.sci.csharp
         /// </returns>
         public static bool canIdentityConversion(com.tormera.openapi.sci.SciType fromType, com.tormera.openapi.sci.SciType toType)
         {
-            return isEquals(fromType, toType);
+            // An array refers to its element type's class, so int[] is no int only by isArray.
+            return isEquals(fromType, toType) && fromType.isArray() == toType.isArray();
         }
         /// <summary> Checks whether the type typeL is equals to the type typeR.
         /// </summary>
@@ -204,9 +205,16 @@ namespace com.elrevia.sci.csharp
             if (fromType.isArray() && toType.isArray())
                 return true;
             //A reference conversion exists from any array-type to System.Array and the 
-            //interfaces it implements.
+            //interfaces it implements, and from a one-dimensional one to IList<T> and its bases.
             if (fromType.isArray() && CSharpLanguage.isSystemArray(toType))
                 return true;
+            if (fromType.isArray() && CSharpLanguage.isInterfaceType(toType))
+            {
+                com.tormera.openapi.sci.SciClass to = (com.tormera.openapi.sci.SciClass) ((com.tormera.openapi.sci.SciReference) toType).getReferencedElement();
+                if (CSharpLanguage.isImplements(fromType.getProject().findKnownClass(CSharpLanguage.TYPE_ARRAY), to)
+                    || System.Array.IndexOf(new string[] { "System.Collections.Generic.IList", "System.Collections.Generic.ICollection", "System.Collections.Generic.IEnumerable", "System.Collections.Generic.IReadOnlyList", "System.Collections.Generic.IReadOnlyCollection" }, to.getQualifiedName()) >= 0)
+                    return true;
+            }
             //A reference conversion exists from any delegate-type to System.Delegate and 
             //the interfaces it implements
             if (CSharpLanguage.isDelegateType(fromType) && CSharpLanguage.isSystemDelegate(toType))

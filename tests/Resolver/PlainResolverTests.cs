@@ -17,7 +17,7 @@ namespace Pets
     public class Owner
     {
         int Add(int a, int b = 2) { return a + b; }
-        public void Run(Box<string> box, IPet ip, Pet p)
+        public void Run(Box<string> box, IPet ip, Pet p, int[] arr)
         {
             List<int> numbers = new List<int>();
             List<Animal> pets = new List<Animal>();
@@ -37,6 +37,7 @@ namespace Pets
             var i = p.Legs;
             var j = Add(1);
             var k = age + "" years"";
+            var m = new List<int>(arr);
         }
     }
 }";
@@ -102,6 +103,12 @@ namespace Pets
         public void ANumberPlusAStringIsAString()
         {
             Assert.Contains("type: System.String\n", at("var k = age", "+"));
+        }
+
+        [Fact]
+        public void AnArrayConvertsToTheInterfacesItImplementsAndNotToItsElementType()
+        {
+            Assert.Contains("refers to: constructor System.Collections.Generic.List.List(System.Collections.Generic.IEnumerable<T>)\n", at("var m = new", "List"));
         }
 
         [Fact]
