@@ -23,15 +23,17 @@ namespace com.elrevia.sci.jcparser
 		}
 
 		/// <summary>t; where t is a type parameter of the delegate or member called (a generic delegate's TResult), the type the
-		/// expression has, or at the name called, the call has.</summary>
+		/// expression has, or at the name called (also after a dot: Id in Animal.Id(3)), the call has.</summary>
 		public virtual SciType newExpressionType(SciExpression expression, SciScope scope, SciType t)
 		{
 			if (t == null || t.isNull() || t.getReferencedElement() != null)
 			{
 				return t;
 			}
-			SciFunctionCallExpression call = expression.getParent() as SciFunctionCallExpression;
-			SciType own = (call != null && call.getFunction() == expression ? call : expression).getType();
+			SciMemberAccessExpression access = expression.getParent() as SciMemberAccessExpression;
+			SciExpression called = access != null && access.getMemberExpression() == expression ? access : expression;
+			SciFunctionCallExpression call = called.getParent() as SciFunctionCallExpression;
+			SciType own = (call != null && call.getFunction() == called ? call : expression).getType();
 			return own ?? t;
 		}
 
