@@ -94,6 +94,12 @@ namespace Pets
         }
 
         [Fact]
+        public void AGenericMethodsNameAfterADotHasTheCallsType()
+        {
+            Assert.Contains("type: System.Int32\n", at("var same = Animal.Id(3)", "Id"));
+        }
+
+        [Fact]
         public void AParameterWithADefaultValueMayBeLeftOut()
         {
             Assert.Contains("refers to: method Pets.Owner.Add(System.Int32,System.Int32)\n", at("var j = Add(1)", "Add"));
