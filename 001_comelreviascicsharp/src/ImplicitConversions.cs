@@ -57,6 +57,9 @@ namespace com.elrevia.sci.csharp
             // interface check is only reached for other targets.
             if ("System.ValueType".Equals(to.getQualifiedName()) || "System.Object".Equals(to.getQualifiedName()))
                 return true;
+            // An enum value boxes to System.Enum too.
+            if (CSharpLanguage.isEnumType(fromType) && "System.Enum".Equals(to.getQualifiedName()))
+                return true;
             return CSharpLanguage.isImplements(fromType, toType);
         }
         /// <summary> Determines whether a conversion from type ftom to type to

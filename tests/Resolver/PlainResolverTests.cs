@@ -12,6 +12,7 @@ namespace Pets
 {
     public class Animal { public string Name { get; set; } public static T Id<T>(T x) { return x; } }
     public class Box<T> { public T Value; }
+    public enum Kind { Cat, Dog }
     public interface IPet { string Sound(); }
     public abstract class Pet : IPet { public abstract string Sound(); public abstract int Legs { get; } }
     public class Owner
@@ -38,6 +39,7 @@ namespace Pets
             var j = Add(1);
             var k = age + "" years"";
             var m = new List<int>(arr);
+            var n = Kind.Cat.HasFlag(Kind.Dog);
         }
     }
 }";
@@ -115,6 +117,12 @@ namespace Pets
         public void AnArrayConvertsToTheInterfacesItImplementsAndNotToItsElementType()
         {
             Assert.Contains("refers to: constructor System.Collections.Generic.List.List(System.Collections.Generic.IEnumerable<T>)\n", at("var m = new", "List"));
+        }
+
+        [Fact]
+        public void AnEnumValuesMembersIncludeSystemEnums()
+        {
+            Assert.Contains("refers to: method System.Enum.HasFlag(System.Enum)\n", at("var n = Kind", "HasFlag"));
         }
 
         [Fact]

@@ -135,7 +135,9 @@ namespace com.elrevia.sci.csharp.resolution
 			}
 			if (isValueType())
 			{
-				// Value types look up only their own class and then System.Object.
+				// Value types look up their own class, its bases (System.Enum, System.ValueType)
+				// and then System.Object.
+				ResolvedTypeBase.addBaseTypes(list, getReferencedClass());
 				__addClass(list, this_.getObjectClass(sciProject));
 				return list;
 			}
