@@ -135,7 +135,9 @@ namespace com.elrevia.sci.csharp.resolution
 			}
 			if (isValueType())
 			{
-				// Value types look up only their own class and then System.Object.
+				// Value types look up their own class, its bases (System.Enum, System.ValueType)
+				// and then System.Object.
+				ResolvedTypeBase.addBaseTypes(list, getReferencedClass());
 				__addClass(list, this_.getObjectClass(sciProject));
 				return list;
 			}
@@ -212,6 +214,11 @@ namespace com.elrevia.sci.csharp.resolution
 			if (!isNumericType())
 			{
 				return this;
+			}
+			// A number with an operand that is no number is not promoted: 1 + "a" is a string.
+			if (secondType != null && !secondType.isNumericType())
+			{
+				return secondType;
 			}
 			IResolvedType[] types = new IResolvedType[2] {this, secondType};
 			IResolvedType result;
