@@ -272,7 +272,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 		/// <summary>
 		/// As C# has it: one destructor and one parameterless constructor (of each, static or not) in
 		/// a class, no constructor, operation or indexer with the name and parameter types of one
-		/// there; between types of the sources a generalization from a class to a class that is not sealed (one base
+		/// there, and in a static class no destructor, indexer or constructor with parameters (its one constructor is static); between types of the sources a generalization from a class to a class that is not sealed (one base
 		/// class) or from an interface to an interface, an implementation (or a generalization, which
 		/// is made as one) from a class or struct to an interface, and no inheritance that is there
 		/// already or that closes a circle. A link with an end that is no type is left to the rules
@@ -280,13 +280,14 @@ namespace Elrevia.Together.ModelPerformers.Create
 		/// </summary>
 		private static bool SourceAllows(Entity parent, string childMetaclass, Entity template)
 		{
+			bool statics = parent.getUniqueName().getMetaclass() == "Class" && bool.TrueString.Equals(parent.getPropertyValue("Static"));
 			if (childMetaclass == "Destructor")
-				return !HasKind(parent, "Destructor", null);
+				return !statics && !HasKind(parent, "Destructor", null);
 			string parameters = TemplateValue(template, "Params");
 			if (childMetaclass == "Constructor")
-				return string.IsNullOrEmpty(parameters) ? !HasParameterless(parent, TemplateValue(template, "Static")) : !Entity.Taken(parent, null, childMetaclass, parent.getName(), parameters);
+				return string.IsNullOrEmpty(parameters) ? !HasParameterless(parent, statics ? bool.TrueString : TemplateValue(template, "Static")) : !statics && !Entity.Taken(parent, null, childMetaclass, parent.getName(), parameters);
 			if (childMetaclass == "Operation" || childMetaclass == "Indexer")
-				return !Entity.Taken(parent, null, childMetaclass, childMetaclass == "Indexer" ? "this" : TemplateValue(template, "$name"), childMetaclass == "Indexer" && string.IsNullOrEmpty(parameters) ? "int index" : parameters);
+				return !(statics && childMetaclass == "Indexer") && !Entity.Taken(parent, null, childMetaclass, childMetaclass == "Indexer" ? "this" : TemplateValue(template, "$name"), childMetaclass == "Indexer" && string.IsNullOrEmpty(parameters) ? "int index" : parameters);
 			Entity source = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Source"));
 			Entity destination = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Destination"));
 			bool generalization = childMetaclass == "Generalization Link";
@@ -382,7 +383,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 
 		/// <summary>
 		/// The declaration of a type or member: its visibility (public unless set; none in an interface,
-		/// for a destructor or for an explicit implementation, named after its interface), "abstract" when it is ("$abstract"), "override" when it overrides, its
+		/// for a destructor or for an explicit implementation, named after its interface), "static" in a static class (a constructor without visibility), "abstract" when it is ("$abstract"), "override" when it overrides, its
 		/// type ("TypeName": void for an operation, System.EventHandler for an event, else int), its
 		/// name and its parameters ("Params"; an indexer's "int index" unless set); a type with the
 		/// bases it extends and implements ("ExtendsText", "ImplementsText"); bodies empty, but one
@@ -392,7 +393,10 @@ namespace Elrevia.Together.ModelPerformers.Create
 		private static string Declaration(Entity child, bool inInterface)
 		{
 			string nl = Environment.NewLine, metaclass = child.getUniqueName().getMetaclass(), name = child.getName();
-			string visibility = inInterface || metaclass == "Destructor" || name.Contains(".") ? "" : (child.getPropertyValue("Visibility") ?? "public") + " ";
+			bool statics = Array.IndexOf(s_types, metaclass) < 0 && child.getParent().getUniqueName().getMetaclass() == "Class" && bool.TrueString.Equals(child.getParent().getPropertyValue("Static"));
+			string visibility = inInterface || metaclass == "Destructor" || name.Contains(".") || statics && metaclass == "Constructor" ? "" : (child.getPropertyValue("Visibility") ?? "public") + " ";
+			if (statics)
+				visibility += "static ";
 			if (!inInterface && metaclass != "Interface" && bool.TrueString.Equals(child.getPropertyValue("$abstract")))
 				visibility += "abstract ";
 			if (bool.TrueString.Equals(child.getPropertyValue("Override")))
@@ -475,7 +479,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 	/// <summary>Decides whether an element may be moved (cut and pasted) or copied into a container, and copies it.</summary>
 	public partial class SciPasteNodePerformer
 	{
-		/// <summary>Into another container than its own or one it holds; an element of the sources only where the sources of the container may hold it (a constructor or destructor in its own type alone) and the container has no other element that takes its name (Entity.Taken).</summary>
+		/// <summary>Into another container than its own or one it holds; an element of the sources only where the sources of the container may hold it (a constructor or destructor in its own type alone, into a static class a type or a static or const member alone) and the container has no other element that takes its name (Entity.Taken).</summary>
 		protected virtual bool CanMove(Element element, Entity container, Entity template)
 		{
 			if (element == null || container == null || element == container || IsAncestor(element, container))
@@ -483,7 +487,9 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Elrevia.SCI.SciElement source = Element.Source(element);
 			Elrevia.SCI.SciContainer target = source == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
 			string metaclass = element.getUniqueName().getMetaclass();
+			bool instance = !(source is Elrevia.SCI.SciClass) && !bool.TrueString.Equals(element.getPropertyValue("Static")) && !bool.TrueString.Equals(element.getPropertyValue("Const"));
 			return target == null || target.CanPaste(source, null, false) && (element.getParent() == container || metaclass != "Constructor" && metaclass != "Destructor")
+				&& !(instance && container.getUniqueName().getMetaclass() == "Class" && bool.TrueString.Equals(container.getPropertyValue("Static")))
 				&& !Entity.Taken(container, element, metaclass, element.getName(), element.getPropertyValue("Params"));
 		}
 
@@ -595,12 +601,12 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// into a class (one not abstract where the member is) or struct with a body, as the member
 		/// commands write one (empty, but one that must return a value throws; an indexer's accessors
 		/// too, and a VB.NET property's with parameters), a C# interface's member there public as an interface's member is, a C# member
-		/// into a static class static, a C# constructor into a struct calling this(). Null where no file holds it, or the container cannot hold it: a static member in an
-		/// interface, a protected one in a struct.
+		/// into a static class static (without abstract, virtual, override or sealed), a C# constructor into a struct calling this(). Null where no file holds it, or the container cannot hold it: a static member in an
+		/// interface, a protected one in a struct or static class.
 		/// </summary>
 		private static string Declaration(Entity element, Elrevia.SCI.SciElement source, string name, Entity container, out string usings)
 		{
-			string file = element.getPropertyValue("$file"), old = element.getName().TrimStart('~');
+			string file = element.m_properties["$file"] as string, old = element.getName().TrimStart('~');
 			name = name.TrimStart('~');
 			usings = null;
 			if (file == null || !System.IO.File.Exists(file) || source.Positions == null)
@@ -621,12 +627,13 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Microsoft.CodeAnalysis.SyntaxNode head = vb && node.ChildNodes().FirstOrDefault() is Microsoft.CodeAnalysis.VisualBasic.Syntax.DeclarationStatementSyntax ? node.ChildNodes().First() : node;
 			Microsoft.CodeAnalysis.SyntaxToken[] keywords = head.ChildTokens().Where(t => t.RawKind != identifier).ToArray();
 			string[] modifiers = keywords.Select(t => t.Text.ToLowerInvariant()).ToArray();
-			if (into == "Interface" && modifiers.Intersect(new[] { "static", "shared", "extern" }).Any() || into == "Struct" && modifiers.Contains("protected"))
+			bool statics = into == "Class" && bool.TrueString.Equals(container.getPropertyValue("Static"));
+			if (into == "Interface" && modifiers.Intersect(new[] { "static", "shared", "extern" }).Any() || (into == "Struct" || statics) && modifiers.Contains("protected"))
 				return null;
 			bool member = !(source is Elrevia.SCI.SciClass), abstracts = modifiers.Contains("abstract") || modifiers.Contains("mustoverride");
 			bool bare = member && into != "Interface" && (abstracts || node.Parent is Microsoft.CodeAnalysis.CSharp.Syntax.InterfaceDeclarationSyntax || node.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.InterfaceBlockSyntax)
 				&& !(abstracts && bool.TrueString.Equals(container.getPropertyValue("$abstract")));
-			string dropped = into == "Interface" ? " public private protected internal friend abstract virtual override sealed mustoverride overridable overrides notoverridable " : into == "Struct" && member ? " abstract virtual sealed mustoverride overridable notoverridable " : bare ? " abstract mustoverride " : "";
+			string dropped = into == "Interface" ? " public private protected internal friend abstract virtual override sealed mustoverride overridable overrides notoverridable " : into == "Struct" && member ? " abstract virtual sealed mustoverride overridable notoverridable " : statics && member ? " abstract virtual override sealed " : bare ? " abstract mustoverride " : "";
 			foreach (Microsoft.CodeAnalysis.SyntaxToken modifier in keywords.Where(t => dropped.Contains(" " + t.Text.ToLowerInvariant() + " ")))
 				edits[modifier] = "";
 			Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax declared = into != "Interface" && node.Parent is Microsoft.CodeAnalysis.CSharp.Syntax.InterfaceDeclarationSyntax ? (Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax)node : null;

@@ -31,13 +31,13 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			return FindSciElement(entity) as SciContainer;
 		}
 
-		/// <summary>The source element of the element's name declared at its offset in its file, where the sources last put it.</summary>
+		/// <summary>The source element of the element's name declared at its offset in its file, where the sources last put it (as the reader kept them, whatever the element's property performer answers).</summary>
 		public SciElement FindSciElementAt(Entity entity)
 		{
 			SciProject project = FindSciProject(entity);
-			SciFile file = project == null || entity.getPropertyValue("$file") == null ? null : project.FindFile(entity.getPropertyValue("$file"));
+			SciFile file = project == null || entity.m_properties["$file"] == null ? null : project.FindFile((string)entity.m_properties["$file"]);
 			int offset;
-			SciElement found = file == null || !int.TryParse(entity.getPropertyValue("$offset"), out offset) ? null : file.ObjectAtPosition(SciObjectAtPositionLevel.SCI_POSITION_LEVEL_ELEMENT, offset) as SciElement;
+			SciElement found = file == null || !int.TryParse(entity.m_properties["$offset"] as string, out offset) ? null : file.ObjectAtPosition(SciObjectAtPositionLevel.SCI_POSITION_LEVEL_ELEMENT, offset) as SciElement;
 			return found != null && found.Name == entity.getName() ? found : null;
 		}
 

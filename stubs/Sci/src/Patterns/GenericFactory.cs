@@ -360,13 +360,15 @@ namespace com.tormera.openapi.sci.model
 
 		/// <summary>
 		/// The object's text to paste, with the comments before it. An element declared in the project's sources is moved: its
-		/// declaration, with the comments before it (an enum's value with the comma beside it), leaves its file (a file left blank goes); where
+		/// declaration (a C# field's where it declares the field alone), with the comments before it (an enum's value with the comma beside it), leaves its file (a file left blank goes); where
 		/// that file is the one pasted into (path), the offset to paste at follows.
 		/// </summary>
 		internal static string Cut(SciProjectImpl project, Elrevia.SCI.SciObject obj, string path, ref int offset)
 		{
 			SciElementImpl element = obj as SciElementImpl;
 			Microsoft.CodeAnalysis.SyntaxNode old = element != null && element.project == project ? element.block() : null;
+			if (old is Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclaratorSyntax && ((Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclarationSyntax)old.Parent).Variables.Count == 1)
+				old = old.Parent.Parent;
 			Microsoft.CodeAnalysis.SyntaxNode made = element == null ? null : element.block() is Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclaratorSyntax ? element.block().Parent.Parent : element.block();
 			if (old == null || !System.IO.File.Exists(old.SyntaxTree.FilePath))
 				return (element != null && element.project.isVisualBasic() ? element.block().ToFullString() : (made == null ? "" : made.GetLeadingTrivia().ToFullString()) + obj.GetText()).Trim();
