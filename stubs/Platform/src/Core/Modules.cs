@@ -600,9 +600,9 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// a member without abstract, virtual or sealed, and a member of an interface or an abstract one
 		/// into a class (one not abstract where the member is) or struct with a body, as the member
 		/// commands write one (empty, but one that must return a value throws; an indexer's accessors
-		/// too, and a VB.NET property's with parameters), a C# interface's member there public as an interface's member is, a C# member
-		/// into a static class static (without abstract, virtual, override or sealed), a C# constructor into a struct calling this(). Null where no file holds it, or the container cannot hold it: a static member in an
-		/// interface, a protected one in a struct or static class.
+		/// too, and a VB.NET property's with parameters), a C# interface's member there public as an interface's member is, a VB.NET member without its Implements clause (into a module
+		/// without the modifiers a module's members take none of), a C# member into a static class static (without abstract, virtual, override or sealed), a C# constructor into a struct calling this(). Null where no file holds it, or the container cannot hold it: a static member in an
+		/// interface, a protected one in a struct, static class or module.
 		/// </summary>
 		private static string Declaration(Entity element, Elrevia.SCI.SciElement source, string name, Entity container, out string usings)
 		{
@@ -628,14 +628,16 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Microsoft.CodeAnalysis.SyntaxToken[] keywords = head.ChildTokens().Where(t => t.RawKind != identifier).ToArray();
 			string[] modifiers = keywords.Select(t => t.Text.ToLowerInvariant()).ToArray();
 			bool statics = into == "Class" && bool.TrueString.Equals(container.getPropertyValue("Static"));
-			if (into == "Interface" && modifiers.Intersect(new[] { "static", "shared", "extern" }).Any() || (into == "Struct" || statics) && modifiers.Contains("protected"))
+			if (into == "Interface" && modifiers.Intersect(new[] { "static", "shared", "extern" }).Any() || (into == "Struct" || into == "Module" || statics) && modifiers.Contains("protected"))
 				return null;
 			bool member = !(source is Elrevia.SCI.SciClass), abstracts = modifiers.Contains("abstract") || modifiers.Contains("mustoverride");
 			bool bare = member && into != "Interface" && (abstracts || node.Parent is Microsoft.CodeAnalysis.CSharp.Syntax.InterfaceDeclarationSyntax || node.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.InterfaceBlockSyntax)
 				&& !(abstracts && bool.TrueString.Equals(container.getPropertyValue("$abstract")));
-			string dropped = into == "Interface" ? " public private protected internal friend abstract virtual override sealed mustoverride overridable overrides notoverridable " : into == "Struct" && member ? " abstract virtual sealed mustoverride overridable notoverridable " : statics && member ? " abstract virtual override sealed " : bare ? " abstract mustoverride " : "";
+			string dropped = into == "Interface" ? " public private protected internal friend abstract virtual override sealed mustoverride overridable overrides notoverridable " : into == "Struct" && member ? " abstract virtual sealed mustoverride overridable notoverridable " : statics && member ? " abstract virtual override sealed " : into == "Module" && member ? " mustoverride overridable overrides notoverridable shadows overloads shared " : bare ? " abstract mustoverride " : "";
 			foreach (Microsoft.CodeAnalysis.SyntaxToken modifier in keywords.Where(t => dropped.Contains(" " + t.Text.ToLowerInvariant() + " ")))
 				edits[modifier] = "";
+			foreach (Microsoft.CodeAnalysis.SyntaxToken implemented in member ? head.DescendantNodes().OfType<Microsoft.CodeAnalysis.VisualBasic.Syntax.ImplementsClauseSyntax>().SelectMany(c => c.DescendantTokens()) : new Microsoft.CodeAnalysis.SyntaxToken[0])
+				edits[implemented] = "";
 			Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax declared = into != "Interface" && node.Parent is Microsoft.CodeAnalysis.CSharp.Syntax.InterfaceDeclarationSyntax ? (Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax)node : null;
 			Microsoft.CodeAnalysis.SyntaxToken first = declared == null ? default(Microsoft.CodeAnalysis.SyntaxToken) : declared.AttributeLists.Count > 0 ? declared.AttributeLists.Last().GetLastToken().GetNextToken() : declared.GetFirstToken();
 			if (declared != null && !modifiers.Intersect(new[] { "public", "private", "protected", "internal" }).Any())
@@ -673,7 +675,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 					}
 			string copy = node.ToFullString();
 			foreach (System.Collections.Generic.KeyValuePair<Microsoft.CodeAnalysis.SyntaxToken, string> edit in edits.OrderByDescending(e => e.Key.SpanStart))
-				copy = copy.Remove(edit.Key.SpanStart - node.FullSpan.Start, (edit.Value.Length == 0 ? edit.Key.FullSpan.End : edit.Key.Span.End) - edit.Key.SpanStart).Insert(edit.Key.SpanStart - node.FullSpan.Start, edit.Value);
+				copy = copy.Remove(edit.Key.SpanStart - node.FullSpan.Start, (edit.Value.Length == 0 && !edit.Key.TrailingTrivia.ToFullString().Contains("\n") ? edit.Key.FullSpan.End : edit.Key.Span.End) - edit.Key.SpanStart).Insert(edit.Key.SpanStart - node.FullSpan.Start, edit.Value);
 			copy = copy.Trim();
 			string imports = string.Concat(declarations.SelectMany(d => d.Ancestors().Reverse().SelectMany(a => a.ChildNodes())).Where(u => u is Microsoft.CodeAnalysis.CSharp.Syntax.UsingDirectiveSyntax || u is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImportsStatementSyntax).Select(u => u.ToString()).Distinct().Select(u => u + nl));
 			string ns = string.Join(".", node.Ancestors().Reverse().Select(a => a is Microsoft.CodeAnalysis.CSharp.Syntax.BaseNamespaceDeclarationSyntax ? ((Microsoft.CodeAnalysis.CSharp.Syntax.BaseNamespaceDeclarationSyntax)a).Name.ToString()
