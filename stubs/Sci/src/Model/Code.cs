@@ -680,7 +680,7 @@ namespace com.tormera.openapi.sci.model
 			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : symbol.DeclaringSyntaxReferences)
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
 					changes.Add(new SciSourceWriter.Change(token.SyntaxTree.FilePath, token.Span, name));
-			changes.AddRange(TypeNames(name));
+			changes.AddRange(TypeNames(name).Where(c => !changes.Any(d => d.Path == c.Path && d.Span == c.Span)).ToList());
 			string file = symbol is INamedTypeSymbol && symbol.DeclaringSyntaxReferences.Length == 1 ? symbol.DeclaringSyntaxReferences[0].SyntaxTree.FilePath : null;
 			string carried = file == null ? null : System.IO.Path.Combine(System.IO.Path.GetDirectoryName(file), name + System.IO.Path.GetExtension(file));
 			SciSourceWriter.Write(project, changes);
@@ -689,14 +689,14 @@ namespace com.tormera.openapi.sci.model
 		}
 
 		/// <summary>
-		/// A type's name where the project's sources name it (base lists, Inherits and Implements,
-		/// using and Imports aliases' targets, member and local types, As clauses, New, qualified names
+		/// A type's or namespace's name where the project's sources name it (base lists, Inherits and Implements,
+		/// using and Imports directives and aliases' targets, member and local types, As clauses, New, qualified names
 		/// and type arguments; in VB.NET in any case, as VB.NET reads names; an alias keeps its own
 		/// name), so the types deriving from it or implementing it still do and the project still compiles.
 		/// </summary>
 		internal IEnumerable<SciSourceWriter.Change> TypeNames(string name)
 		{
-			foreach (SyntaxTree tree in symbol is INamedTypeSymbol ? project.compilation.SyntaxTrees : Enumerable.Empty<SyntaxTree>())
+			foreach (SyntaxTree tree in symbol is INamedTypeSymbol || symbol is INamespaceSymbol ? project.compilation.SyntaxTrees : Enumerable.Empty<SyntaxTree>())
 				foreach (SyntaxNode n in tree.GetRoot().DescendantNodes())
 				{
 					SyntaxToken identifier = n is SimpleNameSyntax ? ((SimpleNameSyntax)n).Identifier
