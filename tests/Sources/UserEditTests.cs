@@ -118,5 +118,21 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.Matches(@"Module Util\s*Public Sub Feed\(amount As Integer\)\s*End Sub\s*End Module", source);
 			Assert.Empty(Errors(true));
 		}
+
+		[Fact]
+		public void A_namespace_renamed_is_renamed_where_the_sources_use_it()
+		{
+			File.WriteAllText(Path.Combine(m_cs, "App.cs"), "using Zoo;\n\nnamespace App\n{\n    public class Program\n    {\n        public Zoo.Cage Cage = new Cage();\n    }\n}\n");
+			File.WriteAllText(Path.Combine(m_vb, "App.vb"), "Imports Zoo\n\nNamespace App\n    Public Class Program\n        Public Pen As Zoo.Cage = New Cage()\n    End Class\nEnd Namespace\n");
+			foreach (string folder in new[] { m_cs, m_vb })
+			{
+				m_project = HostSession.OpenProject(folder);
+				Find(m_project.getName() + ".Zoo").setPropertyValue("$name", "Park");
+				Assert.Empty(Errors(folder == m_vb));
+				Assert.DoesNotContain("Zoo", string.Concat(Directory.GetFiles(folder, folder == m_vb ? "*.vb" : "*.cs").Select(File.ReadAllText)));
+				m_project = HostSession.OpenProject(folder);
+				Assert.NotNull(Find(m_project.getName() + ".Park.Cage"));
+			}
+		}
 	}
 }
