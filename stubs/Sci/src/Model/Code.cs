@@ -707,7 +707,7 @@ namespace com.tormera.openapi.sci.model
 				}
 		}
 
-		/// <summary>A field alone in its declaration takes the declaration with it, an enum's value the comma beside it; a namespace goes with each declaration naming it.</summary>
+		/// <summary>A field alone in its declaration takes the declaration with it, an enum's value or a field beside others the comma beside it; a namespace goes with each declaration naming it.</summary>
 		void Elrevia.SCI.SciElement.Remove()
 		{
 			if (project.isVisualBasic()) { removeVisualBasic(); return; }
@@ -719,15 +719,12 @@ namespace com.tormera.openapi.sci.model
 					node = node.Parent.Parent;
 				node = node is NameSyntax ? node.FirstAncestorOrSelf<BaseNamespaceDeclarationSyntax>() : node;
 				TextSpan span = node.FullSpan;
-				if (node is EnumMemberDeclarationSyntax)
-				{
-					SeparatedSyntaxList<EnumMemberDeclarationSyntax> values = ((EnumDeclarationSyntax)node.Parent).Members;
-					int i = values.IndexOf((EnumMemberDeclarationSyntax)node);
-					if (i < values.SeparatorCount)
-						span = TextSpan.FromBounds(span.Start, values.GetSeparator(i).FullSpan.End);
-					else if (i > 0)
-						span = TextSpan.FromBounds(values.GetSeparator(i - 1).SpanStart, node.Span.End);
-				}
+				SyntaxNodeOrTokenList values = node is EnumMemberDeclarationSyntax ? ((EnumDeclarationSyntax)node.Parent).Members.GetWithSeparators() : node is VariableDeclaratorSyntax ? ((VariableDeclarationSyntax)node.Parent).Variables.GetWithSeparators() : default(SyntaxNodeOrTokenList);
+				int i = values.IndexOf(node);
+				if (i >= 0 && i + 1 < values.Count)
+					span = TextSpan.FromBounds(span.Start, values[i + 1].FullSpan.End);
+				else if (i > 0)
+					span = TextSpan.FromBounds(values[i - 1].SpanStart, node.Span.End);
 				changes.Add(new SciSourceWriter.Change(node.SyntaxTree.FilePath, span, ""));
 			}
 			SciSourceWriter.Write(project, changes);

@@ -360,7 +360,7 @@ namespace com.tormera.openapi.sci.model
 
 		/// <summary>
 		/// The object's text to paste, with the comments before it. An element declared in the project's sources is moved: its
-		/// declaration (a C# field's where it declares the field alone), with the comments before it (an enum's value with the comma beside it), leaves its file (a file left blank goes); where
+		/// declaration (a C# field's where it declares the field alone), with the comments before it (an enum's value, or a C# field beside others, with the comma beside it, the field pasted in a declaration of its own), leaves its file (a file left blank goes); where
 		/// that file is the one pasted into (path), the offset to paste at follows.
 		/// </summary>
 		internal static string Cut(SciProjectImpl project, Elrevia.SCI.SciObject obj, string path, ref int offset)
@@ -373,12 +373,14 @@ namespace com.tormera.openapi.sci.model
 			if (old == null || !System.IO.File.Exists(old.SyntaxTree.FilePath))
 				return (element != null && element.project.isVisualBasic() ? element.block().ToFullString() : (made == null ? "" : made.GetLeadingTrivia().ToFullString()) + obj.GetText()).Trim();
 			Microsoft.CodeAnalysis.Text.TextSpan span = old.FullSpan;
-			Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax values = old.Parent as Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax;
-			int i = values == null ? -1 : values.Members.IndexOf((Microsoft.CodeAnalysis.CSharp.Syntax.EnumMemberDeclarationSyntax)old);
-			if (i >= 0 && i < values.Members.SeparatorCount)
-				span = Microsoft.CodeAnalysis.Text.TextSpan.FromBounds(span.Start, values.Members.GetSeparator(i).FullSpan.End);
+			Microsoft.CodeAnalysis.CSharp.Syntax.BaseFieldDeclarationSyntax field = old.Parent == null ? null : old.Parent.Parent as Microsoft.CodeAnalysis.CSharp.Syntax.BaseFieldDeclarationSyntax;
+			Microsoft.CodeAnalysis.SyntaxNodeOrTokenList values = old.Parent is Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax ? ((Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax)old.Parent).Members.GetWithSeparators()
+				: field != null ? field.Declaration.Variables.GetWithSeparators() : default(Microsoft.CodeAnalysis.SyntaxNodeOrTokenList);
+			int i = values.IndexOf(old);
+			if (i >= 0 && i + 1 < values.Count)
+				span = Microsoft.CodeAnalysis.Text.TextSpan.FromBounds(span.Start, values[i + 1].FullSpan.End);
 			else if (i > 0)
-				span = Microsoft.CodeAnalysis.Text.TextSpan.FromBounds(values.Members.GetSeparator(i - 1).SpanStart, old.Span.End);
+				span = Microsoft.CodeAnalysis.Text.TextSpan.FromBounds(values[i - 1].SpanStart, old.Span.End);
 			string file = old.SyntaxTree.FilePath, rest = System.IO.File.ReadAllText(file).Remove(span.Start, span.Length);
 			if (file == path && span.Start < offset)
 				offset -= span.Length;
@@ -386,6 +388,8 @@ namespace com.tormera.openapi.sci.model
 				System.IO.File.Delete(file);
 			else
 				System.IO.File.WriteAllText(file, rest);
+			if (field != null)
+				return field.WithDeclaration(field.Declaration.WithVariables(Microsoft.CodeAnalysis.CSharp.SyntaxFactory.SingletonSeparatedList((Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclaratorSyntax)old))).ToFullString().Trim();
 			return old.ToFullString().Trim();
 		}
 
