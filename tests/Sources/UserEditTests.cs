@@ -134,5 +134,21 @@ namespace Elrevia.Together.Tests.Sources
 				Assert.NotNull(Find(m_project.getName() + ".Park.Cage"));
 			}
 		}
+
+		[Fact]
+		public void A_field_declared_beside_others_is_deleted_copied_and_moved_alone()
+		{
+			File.WriteAllText(m_csFile, File.ReadAllText(m_csFile).Replace("public int Age;", "public int Age, Legs, Tail = 1;"));
+			string zoo = HostSession.OpenProject(m_cs).getName() + ".Zoo.";
+			Assert.Equal("$delete: done", HostSession.Run("$delete", zoo + "Animal.Legs"));
+			HostSession.Run("$copy", zoo + "Animal.Tail");
+			Assert.Equal("$paste: done (" + zoo + "Cage.Tail)", HostSession.Run("$paste", zoo + "Cage"));
+			HostSession.Run("$cut", zoo + "Animal.Age");
+			Assert.Equal("$paste: done", HostSession.Run("$paste", zoo + "Point"));
+			Assert.Contains("public int Tail = 1;\n    }\n\n    public struct", File.ReadAllText(m_csFile));
+			Assert.Matches(@"class Cage\s*\{\s*public int Tail = 1;\s*\}", File.ReadAllText(m_csFile));
+			Assert.Matches(@"public int Y;\s*public int Age;\s*\}", File.ReadAllText(m_csFile));
+			Assert.Empty(Errors(false));
+		}
 	}
 }
