@@ -692,17 +692,19 @@ namespace com.tormera.openapi.sci.model
 		/// A type's or namespace's name where the project's sources name it (base lists, Inherits and Implements,
 		/// using and Imports directives and aliases' targets, member and local types, As clauses, New, qualified names
 		/// and type arguments; in VB.NET in any case, as VB.NET reads names; an alias keeps its own
-		/// name), so the types deriving from it or implementing it still do and the project still compiles.
+		/// name), so the types deriving from it or implementing it still do and the project still compiles;
+		/// a VB.NET interface's member's name where an Implements clause names it.
 		/// </summary>
 		internal IEnumerable<SciSourceWriter.Change> TypeNames(string name)
 		{
-			foreach (SyntaxTree tree in symbol is INamedTypeSymbol || symbol is INamespaceSymbol ? project.compilation.SyntaxTrees : Enumerable.Empty<SyntaxTree>())
+			bool member = !(symbol is INamedTypeSymbol || symbol is INamespaceSymbol);
+			foreach (SyntaxTree tree in !member || project.isVisualBasic() && symbol.ContainingType != null && symbol.ContainingType.TypeKind == TypeKind.Interface ? project.compilation.SyntaxTrees : Enumerable.Empty<SyntaxTree>())
 				foreach (SyntaxNode n in tree.GetRoot().DescendantNodes())
 				{
 					SyntaxToken identifier = n is SimpleNameSyntax ? ((SimpleNameSyntax)n).Identifier
 						: n is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)n).Identifier : default(SyntaxToken);
 					bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) : identifier.ValueText == symbol.Name;
-					if (identifier.RawKind != 0 && named && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition))
+					if (identifier.RawKind != 0 && named && (!member || n.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.QualifiedNameSyntax && n.Parent.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImplementsClauseSyntax) && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition))
 						yield return new SciSourceWriter.Change(tree.FilePath, identifier.Span, name);
 				}
 		}
