@@ -150,5 +150,14 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.Matches(@"public int Y;\s*public int Age;\s*\}", File.ReadAllText(m_csFile));
 			Assert.Empty(Errors(false));
 		}
+
+		[Fact]
+		public void A_VB_interface_member_renamed_is_renamed_in_the_Implements_clauses_naming_it()
+		{
+			string zoo = HostSession.OpenProject(m_vb).getName() + ".Zoo.";
+			Find(zoo + "IAnimal.Feed").setPropertyValue("$name", "Eat");
+			Assert.Contains("Public Overridable Sub Feed(amount As Integer) Implements IAnimal.Eat", File.ReadAllText(m_vbFile));
+			Assert.Empty(Errors(true));
+		}
 	}
 }
