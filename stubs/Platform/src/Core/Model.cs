@@ -231,10 +231,13 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>Entities compare in their natural order: by name.</summary>
 		public int CompareTo(object other) { return string.CompareOrdinal(getName(), ((Entity)other).getName()); }
 
-		/// <summary>An element of the sources deleted in the model leaves them: its declaration, or, for an inheritance link of the sources, the base it names.</summary>
+		/// <summary>An element of the sources deleted in the model leaves them: its declaration (a type first the base lists of the sources' types inheriting it), or, for an inheritance link of the sources, the base it names.</summary>
 		public override void delete()
 		{
 			Link link = this as Link;
+			foreach (Link into in link == null && Source(this) is Elrevia.SCI.SciClass ? ModelAccess.getInstance().LinksTo(this) : new ArrayList())
+				if (bool.TrueString.Equals(into.m_properties["$isSourceCode"]) && Source(into.Source) is Elrevia.SCI.SciClass && Source(this) is Elrevia.SCI.SciClass)
+					((Elrevia.SCI.SciClass)Source(into.Source)).Inherit((Elrevia.SCI.SciClass)Source(this), false);
 			bool inherits = link != null && bool.TrueString.Equals(m_properties["$isSourceCode"]);
 			Elrevia.SCI.SciElement source = inherits ? Source(link.Source) : Source(this);
 			Elrevia.SCI.SciClass target = inherits ? Source(link.Destination) as Elrevia.SCI.SciClass : null;
@@ -365,6 +368,16 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				if ((found == null || (found is Reference && !(e is Reference)) || (nameOrPath == QualifiedName(e) && nameOrPath != QualifiedName(found))) && (nameOrPath == e.getName() || nameOrPath == QualifiedName(e)))
 					found = e;
 			return found;
+		}
+
+		/// <summary>The links that lead to the element.</summary>
+		internal ArrayList LinksTo(Entity destination)
+		{
+			ArrayList links = new ArrayList();
+			foreach (Element e in m_byId.Values)
+				if (e is Link && ((Link)e).Destination == destination && !e.isDeleted())
+					links.Add(e);
+			return links;
 		}
 
 		public static string QualifiedName(Element e)
