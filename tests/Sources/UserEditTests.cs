@@ -159,5 +159,19 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.Contains("Public Overridable Sub Feed(amount As Integer) Implements IAnimal.Eat", File.ReadAllText(m_vbFile));
 			Assert.Empty(Errors(true));
 		}
+
+		[Fact]
+		public void An_interface_deleted_leaves_the_base_lists_and_Implements_clauses_that_named_it()
+		{
+			File.WriteAllText(m_csFile, File.ReadAllText(m_csFile).Replace("public class Cage\n", "public interface IPen\n    {\n    }\n\n    public class Cage : IPen\n"));
+			m_project = HostSession.OpenProject(m_cs);
+			Assert.Equal("$delete: done", HostSession.Run("$delete", m_project.getName() + ".Zoo.IPen"));
+			Assert.Contains("public class Cage\n", File.ReadAllText(m_csFile));
+			Assert.Empty(Errors(false));
+			string zoo = HostSession.OpenProject(m_vb).getName() + ".Zoo.";
+			Assert.Equal("$delete: done", HostSession.Run("$delete", zoo + "IAnimal"));
+			Assert.DoesNotContain("IAnimal", File.ReadAllText(m_vbFile));
+			Assert.Empty(Errors(true));
+		}
 	}
 }
