@@ -693,7 +693,8 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// <summary>
 		/// Once the model has moved an element of the sources, its declaration moves into the source
 		/// container of its new parent, a partial class's every part; the files that name a type moved
-		/// into another namespace get a using (Imports) of that namespace.
+		/// into another namespace get a using (Imports) of that namespace, and the file of a class an element
+		/// moves into the usings (Imports) of its old file it lacks, as a copy's does.
 		/// </summary>
 		public void AfterMove(Entity entity, Entity container)
 		{
@@ -701,10 +702,16 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Elrevia.SCI.SciContainer target = source == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
 			string moved = source == null ? null : source.QualifiedName, into = target == null ? "" : target.QualifiedName;
 			bool elsewhere = source != null && moved != (into.Length == 0 ? "" : into + ".") + source.Name;
+			string usings = null;
+			if (target is Elrevia.SCI.SciClass)
+				Declaration(entity, source, entity.getName(), container, out usings);
 			for (Elrevia.SCI.SciElement part = source; part != null && target != null && target.CanPaste(part, null, false) && target.Paste(part, null, false) != null; target = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container))
 				part = elsewhere ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciProject(container).FindClass(moved) : null;
 			if (source is Elrevia.SCI.SciClass && target is Elrevia.SCI.SciNamespace && into.Length > 0 && elsewhere)
 				source.Import(entity.Language == "vbnet" ? "Imports " + into : "using " + into + ";");
+			Elrevia.SCI.SciElement pasted = usings == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(entity);
+			if (pasted != null)
+				pasted.Import(usings);
 		}
 
 		private static bool IsAncestor(Element element, Entity container)
