@@ -173,5 +173,16 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.DoesNotContain("IAnimal", File.ReadAllText(m_vbFile));
 			Assert.Empty(Errors(true));
 		}
+
+		[Fact]
+		public void A_member_moved_into_a_class_of_another_file_brings_the_usings_it_needs()
+		{
+			File.WriteAllText(Path.Combine(m_cs, "Shop.cs"), "using System.Collections.Generic;\n\nnamespace Zoo\n{\n    public class Store\n    {\n        public List<int> Items = new List<int>();\n    }\n}\n");
+			string zoo = HostSession.OpenProject(m_cs).getName() + ".Zoo.";
+			HostSession.Run("$cut", zoo + "Store.Items");
+			Assert.Equal("$paste: done", HostSession.Run("$paste", zoo + "Cage"));
+			Assert.StartsWith("using System.Collections.Generic;", File.ReadAllText(m_csFile));
+			Assert.Empty(Errors(false));
+		}
 	}
 }
