@@ -323,14 +323,19 @@ namespace com.tormera.openapi.sci.model
 			return changes;
 		}
 
-		/// <summary>A VB.NET declaration taken out of its file, with its block; a field alone in its declaration takes the declaration with it, one among others only its name.</summary>
+		/// <summary>A VB.NET declaration taken out of its file, with its block; a field alone in its declaration takes the declaration with it, one among others only its name (its declarator where that names it alone) with the comma beside it.</summary>
 		internal void removeVisualBasic()
 		{
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
 			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences)
 			{
 				SyntaxNode node = blockOf(r.GetSyntax());
-				changes.Add(new SciSourceWriter.Change(node.SyntaxTree.FilePath, node is ModifiedIdentifierSyntax ? node.Span : node.FullSpan, ""));
+				bool alone = node is ModifiedIdentifierSyntax && ((VariableDeclaratorSyntax)node.Parent).Names.Count == 1;
+				SyntaxNodeOrTokenList values = !(node is ModifiedIdentifierSyntax) ? default(SyntaxNodeOrTokenList) : alone ? ((FieldDeclarationSyntax)node.Parent.Parent).Declarators.GetWithSeparators() : ((VariableDeclaratorSyntax)node.Parent).Names.GetWithSeparators();
+				node = alone ? node.Parent : node;
+				int i = values.IndexOf(node);
+				Microsoft.CodeAnalysis.Text.TextSpan span = i >= 0 && i + 1 < values.Count ? Microsoft.CodeAnalysis.Text.TextSpan.FromBounds(node.SpanStart, values[i + 1].FullSpan.End) : i > 0 ? Microsoft.CodeAnalysis.Text.TextSpan.FromBounds(values[i - 1].SpanStart, node.Span.End) : node.FullSpan;
+				changes.Add(new SciSourceWriter.Change(node.SyntaxTree.FilePath, span, ""));
 			}
 			SciSourceWriter.Write(project, changes);
 		}
