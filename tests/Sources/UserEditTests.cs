@@ -136,7 +136,7 @@ namespace Elrevia.Together.Tests.Sources
 		}
 
 		[Fact]
-		public void A_field_declared_beside_others_is_deleted_copied_and_moved_alone()
+		public void A_field_declared_beside_others_is_deleted_copied_and_moved_alone_and_a_VB_one_deleted()
 		{
 			File.WriteAllText(m_csFile, File.ReadAllText(m_csFile).Replace("public int Age;", "public int Age, Legs, Tail = 1;"));
 			string zoo = HostSession.OpenProject(m_cs).getName() + ".Zoo.";
@@ -149,6 +149,13 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.Matches(@"class Cage\s*\{\s*public int Tail = 1;\s*\}", File.ReadAllText(m_csFile));
 			Assert.Matches(@"public int Y;\s*public int Age;\s*\}", File.ReadAllText(m_csFile));
 			Assert.Empty(Errors(false));
+
+			File.WriteAllText(m_vbFile, File.ReadAllText(m_vbFile).Replace("Public Size As Integer", "Public Size, Depth As Integer, Name As String"));
+			zoo = HostSession.OpenProject(m_vb).getName() + ".Zoo.";
+			Assert.Equal("$delete: done", HostSession.Run("$delete", zoo + "Cage.Depth"));
+			Assert.Equal("$delete: done", HostSession.Run("$delete", zoo + "Cage.Name"));
+			Assert.Contains("Public Size As Integer\n    End Class", File.ReadAllText(m_vbFile));
+			Assert.Empty(Errors(true));
 		}
 
 		[Fact]
