@@ -680,7 +680,7 @@ namespace com.tormera.openapi.sci.model
 			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : symbol.DeclaringSyntaxReferences)
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
 					changes.Add(new SciSourceWriter.Change(token.SyntaxTree.FilePath, token.Span, name));
-			changes.AddRange(TypeNames(name));
+			changes.AddRange(TypeNames(name).Where(c => !changes.Any(d => d.Path == c.Path && d.Span == c.Span)).ToList());
 			string file = symbol is INamedTypeSymbol && symbol.DeclaringSyntaxReferences.Length == 1 ? symbol.DeclaringSyntaxReferences[0].SyntaxTree.FilePath : null;
 			string carried = file == null ? null : System.IO.Path.Combine(System.IO.Path.GetDirectoryName(file), name + System.IO.Path.GetExtension(file));
 			SciSourceWriter.Write(project, changes);
@@ -689,25 +689,27 @@ namespace com.tormera.openapi.sci.model
 		}
 
 		/// <summary>
-		/// A type's name where the project's sources name it (base lists, Inherits and Implements,
-		/// using and Imports aliases' targets, member and local types, As clauses, New, qualified names
+		/// A type's or namespace's name where the project's sources name it (base lists, Inherits and Implements,
+		/// using and Imports directives and aliases' targets, member and local types, As clauses, New, qualified names
 		/// and type arguments; in VB.NET in any case, as VB.NET reads names; an alias keeps its own
-		/// name), so the types deriving from it or implementing it still do and the project still compiles.
+		/// name), so the types deriving from it or implementing it still do and the project still compiles;
+		/// a VB.NET interface's member's name where an Implements clause names it.
 		/// </summary>
 		internal IEnumerable<SciSourceWriter.Change> TypeNames(string name)
 		{
-			foreach (SyntaxTree tree in symbol is INamedTypeSymbol ? project.compilation.SyntaxTrees : Enumerable.Empty<SyntaxTree>())
+			bool member = !(symbol is INamedTypeSymbol || symbol is INamespaceSymbol);
+			foreach (SyntaxTree tree in !member || project.isVisualBasic() && symbol.ContainingType != null && symbol.ContainingType.TypeKind == TypeKind.Interface ? project.compilation.SyntaxTrees : Enumerable.Empty<SyntaxTree>())
 				foreach (SyntaxNode n in tree.GetRoot().DescendantNodes())
 				{
 					SyntaxToken identifier = n is SimpleNameSyntax ? ((SimpleNameSyntax)n).Identifier
 						: n is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)n).Identifier : default(SyntaxToken);
 					bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) : identifier.ValueText == symbol.Name;
-					if (identifier.RawKind != 0 && named && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition))
+					if (identifier.RawKind != 0 && named && (!member || n.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.QualifiedNameSyntax && n.Parent.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImplementsClauseSyntax) && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition))
 						yield return new SciSourceWriter.Change(tree.FilePath, identifier.Span, name);
 				}
 		}
 
-		/// <summary>A field alone in its declaration takes the declaration with it, an enum's value the comma beside it; a namespace goes with each declaration naming it.</summary>
+		/// <summary>A field alone in its declaration takes the declaration with it, an enum's value or a field beside others the comma beside it; a namespace goes with each declaration naming it.</summary>
 		void Elrevia.SCI.SciElement.Remove()
 		{
 			if (project.isVisualBasic()) { removeVisualBasic(); return; }
@@ -719,15 +721,12 @@ namespace com.tormera.openapi.sci.model
 					node = node.Parent.Parent;
 				node = node is NameSyntax ? node.FirstAncestorOrSelf<BaseNamespaceDeclarationSyntax>() : node;
 				TextSpan span = node.FullSpan;
-				if (node is EnumMemberDeclarationSyntax)
-				{
-					SeparatedSyntaxList<EnumMemberDeclarationSyntax> values = ((EnumDeclarationSyntax)node.Parent).Members;
-					int i = values.IndexOf((EnumMemberDeclarationSyntax)node);
-					if (i < values.SeparatorCount)
-						span = TextSpan.FromBounds(span.Start, values.GetSeparator(i).FullSpan.End);
-					else if (i > 0)
-						span = TextSpan.FromBounds(values.GetSeparator(i - 1).SpanStart, node.Span.End);
-				}
+				SyntaxNodeOrTokenList values = node is EnumMemberDeclarationSyntax ? ((EnumDeclarationSyntax)node.Parent).Members.GetWithSeparators() : node is VariableDeclaratorSyntax ? ((VariableDeclarationSyntax)node.Parent).Variables.GetWithSeparators() : default(SyntaxNodeOrTokenList);
+				int i = values.IndexOf(node);
+				if (i >= 0 && i + 1 < values.Count)
+					span = TextSpan.FromBounds(span.Start, values[i + 1].FullSpan.End);
+				else if (i > 0)
+					span = TextSpan.FromBounds(values[i - 1].SpanStart, node.Span.End);
 				changes.Add(new SciSourceWriter.Change(node.SyntaxTree.FilePath, span, ""));
 			}
 			SciSourceWriter.Write(project, changes);
