@@ -601,7 +601,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// into a class (one not abstract where the member is) or struct with a body, as the member
 		/// commands write one (empty, but one that must return a value throws; an indexer's accessors
 		/// too, and a VB.NET property's with parameters), a C# interface's member there public as an interface's member is, a VB.NET member without its Implements clause (into a module
-		/// without the modifiers a module's members take none of), a C# member into a static class static (without abstract, virtual, override or sealed), a C# constructor into a struct calling this(), a C# field declared beside others alone. Null where no file holds it, or the container cannot hold it: a static member in an
+		/// without the modifiers a module's members take none of), a C# member into a static class static (without abstract, virtual, override or sealed), a C# constructor into a struct calling this(), a field declared beside others alone. Null where no file holds it, or the container cannot hold it: a static member in an
 		/// interface, a protected one in a struct, static class or module.
 		/// </summary>
 		private static string Declaration(Entity element, Elrevia.SCI.SciElement source, string name, Entity container, out string usings)
@@ -637,9 +637,15 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			foreach (Microsoft.CodeAnalysis.SyntaxToken modifier in keywords.Where(t => dropped.Contains(" " + t.Text.ToLowerInvariant() + " ")))
 				edits[modifier] = "";
 			Microsoft.CodeAnalysis.CSharp.Syntax.BaseFieldDeclarationSyntax field = node as Microsoft.CodeAnalysis.CSharp.Syntax.BaseFieldDeclarationSyntax;
-			foreach (Microsoft.CodeAnalysis.SyntaxNodeOrToken other in field == null ? new Microsoft.CodeAnalysis.SyntaxNodeOrToken[0] : field.Declaration.Variables.GetWithSeparators().Where(v => v.IsToken || !named(((Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclaratorSyntax)v.AsNode()).Identifier)))
+			Microsoft.CodeAnalysis.VisualBasic.Syntax.FieldDeclarationSyntax fields = node as Microsoft.CodeAnalysis.VisualBasic.Syntax.FieldDeclarationSyntax;
+			Microsoft.CodeAnalysis.VisualBasic.Syntax.VariableDeclaratorSyntax declarator = fields == null ? null : fields.Declarators.FirstOrDefault(d => d.Names.Any(n => named(n.Identifier)));
+			foreach (Microsoft.CodeAnalysis.SyntaxNodeOrToken other in field != null ? field.Declaration.Variables.GetWithSeparators().Where(v => v.IsToken || !named(((Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclaratorSyntax)v.AsNode()).Identifier))
+				: declarator == null ? new Microsoft.CodeAnalysis.SyntaxNodeOrToken[0] : fields.Declarators.GetWithSeparators().Where(v => v.IsToken || v.AsNode() != declarator).Concat(declarator.Names.GetWithSeparators().Where(v => v.IsToken || !named(((Microsoft.CodeAnalysis.VisualBasic.Syntax.ModifiedIdentifierSyntax)v.AsNode()).Identifier))))
 				foreach (Microsoft.CodeAnalysis.SyntaxToken token in other.IsToken ? new[] { other.AsToken() } : other.AsNode().DescendantTokens())
 					edits[token] = "";
+			Microsoft.CodeAnalysis.SyntaxToken kept = declarator == null || named(declarator.Names.Last().Identifier) ? default(Microsoft.CodeAnalysis.SyntaxToken) : declarator.Names.First(n => named(n.Identifier)).GetLastToken();
+			if (kept.RawKind != 0)
+				edits[kept] = (edits.ContainsKey(kept) ? edits[kept] : kept.Text) + declarator.Names.Last().GetTrailingTrivia().ToFullString();
 			foreach (Microsoft.CodeAnalysis.SyntaxToken implemented in member ? head.DescendantNodes().OfType<Microsoft.CodeAnalysis.VisualBasic.Syntax.ImplementsClauseSyntax>().SelectMany(c => c.DescendantTokens()) : new Microsoft.CodeAnalysis.SyntaxToken[0])
 				edits[implemented] = "";
 			Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax declared = into != "Interface" && node.Parent is Microsoft.CodeAnalysis.CSharp.Syntax.InterfaceDeclarationSyntax ? (Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax)node : null;

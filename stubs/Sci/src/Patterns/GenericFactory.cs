@@ -360,7 +360,7 @@ namespace com.tormera.openapi.sci.model
 
 		/// <summary>
 		/// The object's text to paste, with the comments before it. An element declared in the project's sources is moved: its
-		/// declaration (a C# field's where it declares the field alone), with the comments before it (an enum's value, or a C# field beside others, with the comma beside it, the field pasted in a declaration of its own), leaves its file (a file left blank goes); where
+		/// declaration (a field's where it declares the field alone), with the comments before it (an enum's value, or a field beside others, with the comma beside it, the field pasted in a declaration of its own; a VB.NET member without its Implements clause), leaves its file (a file left blank goes); where
 		/// that file is the one pasted into (path), the offset to paste at follows.
 		/// </summary>
 		internal static string Cut(SciProjectImpl project, Elrevia.SCI.SciObject obj, string path, ref int offset)
@@ -372,7 +372,7 @@ namespace com.tormera.openapi.sci.model
 			Microsoft.CodeAnalysis.SyntaxNode made = element == null ? null : element.block() is Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclaratorSyntax ? element.block().Parent.Parent : element.block();
 			if (old == null || !System.IO.File.Exists(old.SyntaxTree.FilePath))
 				return (element != null && element.project.isVisualBasic() ? element.block().ToFullString() : (made == null ? "" : made.GetLeadingTrivia().ToFullString()) + obj.GetText()).Trim();
-			Microsoft.CodeAnalysis.Text.TextSpan span = old.FullSpan;
+			Microsoft.CodeAnalysis.Text.TextSpan span = project.isVisualBasic() ? SciElementImpl.spanOf(old) : old.FullSpan;
 			Microsoft.CodeAnalysis.CSharp.Syntax.BaseFieldDeclarationSyntax field = old.Parent == null ? null : old.Parent.Parent as Microsoft.CodeAnalysis.CSharp.Syntax.BaseFieldDeclarationSyntax;
 			Microsoft.CodeAnalysis.SyntaxNodeOrTokenList values = old.Parent is Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax ? ((Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax)old.Parent).Members.GetWithSeparators()
 				: field != null ? field.Declaration.Variables.GetWithSeparators() : default(Microsoft.CodeAnalysis.SyntaxNodeOrTokenList);
@@ -390,7 +390,7 @@ namespace com.tormera.openapi.sci.model
 				System.IO.File.WriteAllText(file, rest);
 			if (field != null)
 				return field.WithDeclaration(field.Declaration.WithVariables(Microsoft.CodeAnalysis.CSharp.SyntaxFactory.SingletonSeparatedList((Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclaratorSyntax)old))).ToFullString().Trim();
-			return old.ToFullString().Trim();
+			return (project.isVisualBasic() ? SciElementImpl.movedText(old) : old.ToFullString()).Trim();
 		}
 
 		/// <summary>
