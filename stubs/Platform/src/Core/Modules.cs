@@ -280,7 +280,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 		/// </summary>
 		private static bool SourceAllows(Entity parent, string childMetaclass, Entity template)
 		{
-			bool statics = parent.getUniqueName().getMetaclass() == "Class" && bool.TrueString.Equals(parent.getPropertyValue("Static"));
+			bool statics = StaticClass(parent);
 			if (childMetaclass == "Destructor")
 				return !statics && !HasKind(parent, "Destructor", null);
 			string parameters = TemplateValue(template, "Params");
@@ -307,6 +307,12 @@ namespace Elrevia.Together.ModelPerformers.Create
 			Hashtable table = template == null ? null : template.getObjectPropertyValue("ElementProperties") as Hashtable;
 			object value = table == null ? null : table[key];
 			return value != null ? value.ToString() : template == null ? null : template.getPropertyValue(key);
+		}
+
+		/// <summary>Whether the element is a static class.</summary>
+		internal static bool StaticClass(Element element)
+		{
+			return element.getUniqueName().getMetaclass() == "Class" && bool.TrueString.Equals(element.getPropertyValue("Static"));
 		}
 
 		/// <summary>Whether the class holds a constructor without parameters, static as asked ("True") or not.</summary>
@@ -393,7 +399,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 		private static string Declaration(Entity child, bool inInterface)
 		{
 			string nl = Environment.NewLine, metaclass = child.getUniqueName().getMetaclass(), name = child.getName();
-			bool statics = Array.IndexOf(s_types, metaclass) < 0 && child.getParent().getUniqueName().getMetaclass() == "Class" && bool.TrueString.Equals(child.getParent().getPropertyValue("Static"));
+			bool statics = Array.IndexOf(s_types, metaclass) < 0 && StaticClass(child.getParent());
 			string visibility = inInterface || metaclass == "Destructor" || name.Contains(".") || statics && metaclass == "Constructor" ? "" : (child.getPropertyValue("Visibility") ?? "public") + " ";
 			if (statics)
 				visibility += "static ";
@@ -489,7 +495,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			string metaclass = element.getUniqueName().getMetaclass();
 			bool instance = !(source is Elrevia.SCI.SciClass) && !bool.TrueString.Equals(element.getPropertyValue("Static")) && !bool.TrueString.Equals(element.getPropertyValue("Const"));
 			return target == null || target.CanPaste(source, null, false) && (element.getParent() == container || metaclass != "Constructor" && metaclass != "Destructor")
-				&& !(instance && container.getUniqueName().getMetaclass() == "Class" && bool.TrueString.Equals(container.getPropertyValue("Static")))
+				&& !(instance && Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer.StaticClass(container))
 				&& !Entity.Taken(container, element, metaclass, element.getName(), element.getPropertyValue("Params"));
 		}
 
@@ -627,7 +633,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Microsoft.CodeAnalysis.SyntaxNode head = vb && node.ChildNodes().FirstOrDefault() is Microsoft.CodeAnalysis.VisualBasic.Syntax.DeclarationStatementSyntax ? node.ChildNodes().First() : node;
 			Microsoft.CodeAnalysis.SyntaxToken[] keywords = head.ChildTokens().Where(t => t.RawKind != identifier).ToArray();
 			string[] modifiers = keywords.Select(t => t.Text.ToLowerInvariant()).ToArray();
-			bool statics = into == "Class" && bool.TrueString.Equals(container.getPropertyValue("Static"));
+			bool statics = Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer.StaticClass(container);
 			if (into == "Interface" && modifiers.Intersect(new[] { "static", "shared", "extern" }).Any() || (into == "Struct" || into == "Module" || statics) && modifiers.Contains("protected"))
 				return null;
 			bool member = !(source is Elrevia.SCI.SciClass), abstracts = modifiers.Contains("abstract") || modifiers.Contains("mustoverride");
@@ -652,7 +658,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Microsoft.CodeAnalysis.SyntaxToken first = declared == null ? default(Microsoft.CodeAnalysis.SyntaxToken) : declared.AttributeLists.Count > 0 ? declared.AttributeLists.Last().GetLastToken().GetNextToken() : declared.GetFirstToken();
 			if (declared != null && !modifiers.Intersect(new[] { "public", "private", "protected", "internal" }).Any())
 				edits[first] = "public " + (edits.ContainsKey(first) ? edits[first] : first.Text);
-			Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax modified = member && bool.TrueString.Equals(container.getPropertyValue("Static")) && !modifiers.Intersect(new[] { "static", "const" }).Any() ? node as Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax : null;
+			Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax modified = member && statics && !modifiers.Intersect(new[] { "static", "const" }).Any() ? node as Microsoft.CodeAnalysis.CSharp.Syntax.MemberDeclarationSyntax : null;
 			Microsoft.CodeAnalysis.SyntaxToken after = modified == null ? default(Microsoft.CodeAnalysis.SyntaxToken) : modified.Modifiers.Count > 0 ? modified.Modifiers.Last().GetNextToken() : modified.AttributeLists.Count > 0 ? modified.AttributeLists.Last().GetLastToken().GetNextToken() : modified.GetFirstToken();
 			if (modified != null)
 				edits[after] = "static " + (edits.ContainsKey(after) ? edits[after] : after.Text);
