@@ -720,16 +720,25 @@ namespace com.tormera.openapi.sci.model
 				if (node is VariableDeclaratorSyntax && ((VariableDeclarationSyntax)node.Parent).Variables.Count == 1)
 					node = node.Parent.Parent;
 				node = node is NameSyntax ? node.FirstAncestorOrSelf<BaseNamespaceDeclarationSyntax>() : node;
-				TextSpan span = node.FullSpan;
-				SyntaxNodeOrTokenList values = node is EnumMemberDeclarationSyntax ? ((EnumDeclarationSyntax)node.Parent).Members.GetWithSeparators() : node is VariableDeclaratorSyntax ? ((VariableDeclarationSyntax)node.Parent).Variables.GetWithSeparators() : default(SyntaxNodeOrTokenList);
-				int i = values.IndexOf(node);
-				if (i >= 0 && i + 1 < values.Count)
-					span = TextSpan.FromBounds(span.Start, values[i + 1].FullSpan.End);
-				else if (i > 0)
-					span = TextSpan.FromBounds(values[i - 1].SpanStart, node.Span.End);
-				changes.Add(new SciSourceWriter.Change(node.SyntaxTree.FilePath, span, ""));
+				changes.Add(new SciSourceWriter.Change(node.SyntaxTree.FilePath, spanOf(node), ""));
 			}
 			SciSourceWriter.Write(project, changes);
+		}
+
+		/// <summary>
+		/// What a declaration (a VB.NET one's block) takes out of its file: its own; an enum's value, a C# field
+		/// beside others, or a VB.NET field's name among others (its declarator where that names it alone) with
+		/// the comma beside it.
+		/// </summary>
+		internal static TextSpan spanOf(SyntaxNode node)
+		{
+			Microsoft.CodeAnalysis.VisualBasic.Syntax.ModifiedIdentifierSyntax name = node as Microsoft.CodeAnalysis.VisualBasic.Syntax.ModifiedIdentifierSyntax;
+			bool alone = name != null && ((Microsoft.CodeAnalysis.VisualBasic.Syntax.VariableDeclaratorSyntax)node.Parent).Names.Count == 1;
+			SyntaxNodeOrTokenList values = node is EnumMemberDeclarationSyntax ? ((EnumDeclarationSyntax)node.Parent).Members.GetWithSeparators() : node is VariableDeclaratorSyntax ? ((VariableDeclarationSyntax)node.Parent).Variables.GetWithSeparators()
+				: name == null ? default(SyntaxNodeOrTokenList) : alone ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.FieldDeclarationSyntax)node.Parent.Parent).Declarators.GetWithSeparators() : ((Microsoft.CodeAnalysis.VisualBasic.Syntax.VariableDeclaratorSyntax)node.Parent).Names.GetWithSeparators();
+			node = alone ? node.Parent : node;
+			int i = values.IndexOf(node);
+			return i >= 0 && i + 1 < values.Count ? TextSpan.FromBounds(name == null ? node.FullSpan.Start : node.SpanStart, values[i + 1].FullSpan.End) : i > 0 ? TextSpan.FromBounds(values[i - 1].SpanStart, node.Span.End) : node.FullSpan;
 		}
 	}
 

@@ -372,15 +372,8 @@ namespace com.tormera.openapi.sci.model
 			Microsoft.CodeAnalysis.SyntaxNode made = element == null ? null : element.block() is Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclaratorSyntax ? element.block().Parent.Parent : element.block();
 			if (old == null || !System.IO.File.Exists(old.SyntaxTree.FilePath))
 				return (element != null && element.project.isVisualBasic() ? element.block().ToFullString() : (made == null ? "" : made.GetLeadingTrivia().ToFullString()) + obj.GetText()).Trim();
-			Microsoft.CodeAnalysis.Text.TextSpan span = project.isVisualBasic() ? SciElementImpl.spanOf(old) : old.FullSpan;
+			Microsoft.CodeAnalysis.Text.TextSpan span = SciElementImpl.spanOf(old);
 			Microsoft.CodeAnalysis.CSharp.Syntax.BaseFieldDeclarationSyntax field = old.Parent == null ? null : old.Parent.Parent as Microsoft.CodeAnalysis.CSharp.Syntax.BaseFieldDeclarationSyntax;
-			Microsoft.CodeAnalysis.SyntaxNodeOrTokenList values = old.Parent is Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax ? ((Microsoft.CodeAnalysis.CSharp.Syntax.EnumDeclarationSyntax)old.Parent).Members.GetWithSeparators()
-				: field != null ? field.Declaration.Variables.GetWithSeparators() : default(Microsoft.CodeAnalysis.SyntaxNodeOrTokenList);
-			int i = values.IndexOf(old);
-			if (i >= 0 && i + 1 < values.Count)
-				span = Microsoft.CodeAnalysis.Text.TextSpan.FromBounds(span.Start, values[i + 1].FullSpan.End);
-			else if (i > 0)
-				span = Microsoft.CodeAnalysis.Text.TextSpan.FromBounds(values[i - 1].SpanStart, old.Span.End);
 			string file = old.SyntaxTree.FilePath, rest = System.IO.File.ReadAllText(file).Remove(span.Start, span.Length);
 			if (file == path && span.Start < offset)
 				offset -= span.Length;

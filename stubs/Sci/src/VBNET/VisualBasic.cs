@@ -335,16 +335,6 @@ namespace com.tormera.openapi.sci.model
 			SciSourceWriter.Write(project, changes);
 		}
 
-		/// <summary>What a VB.NET declaration (its block) takes out of its file: a field alone in its declaration the declaration, one among others only its name (its declarator where that names it alone) with the comma beside it.</summary>
-		internal static Microsoft.CodeAnalysis.Text.TextSpan spanOf(SyntaxNode node)
-		{
-			bool alone = node is ModifiedIdentifierSyntax && ((VariableDeclaratorSyntax)node.Parent).Names.Count == 1;
-			SyntaxNodeOrTokenList values = !(node is ModifiedIdentifierSyntax) ? default(SyntaxNodeOrTokenList) : alone ? ((FieldDeclarationSyntax)node.Parent.Parent).Declarators.GetWithSeparators() : ((VariableDeclaratorSyntax)node.Parent).Names.GetWithSeparators();
-			node = alone ? node.Parent : node;
-			int i = values.IndexOf(node);
-			return i >= 0 && i + 1 < values.Count ? Microsoft.CodeAnalysis.Text.TextSpan.FromBounds(node.SpanStart, values[i + 1].FullSpan.End) : i > 0 ? Microsoft.CodeAnalysis.Text.TextSpan.FromBounds(values[i - 1].SpanStart, node.Span.End) : node.FullSpan;
-		}
-
 		/// <summary>The text a VB.NET declaration (its block) is moved as: a field among others in a declaration of its own, a member without its Implements clause.</summary>
 		internal static string movedText(SyntaxNode node)
 		{
