@@ -302,7 +302,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 		}
 
 		/// <summary>A property the template gives the new element (its "ElementProperties" first).</summary>
-		private static string TemplateValue(Entity template, string key)
+		internal static string TemplateValue(Entity template, string key)
 		{
 			Hashtable table = template == null ? null : template.getObjectPropertyValue("ElementProperties") as Hashtable;
 			object value = table == null ? null : table[key];

@@ -105,17 +105,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     {
       if (this is ReferenceCollection && getParent() != null && !HoldsOwn(metaclass))
         return getParent().canCreateChildEntity(metaclass, template);
-      if (isDeleted() || metaclass == null || (Array.IndexOf(s_typeKinds, metaclass) >= 0 && Taken(this, null, metaclass, TemplateName(template), null)))
+      if (isDeleted() || metaclass == null || (Array.IndexOf(s_typeKinds, metaclass) >= 0 && Taken(this, null, metaclass, Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer.TemplateValue(template, "$name"), null)))
         return false;
       Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = CreatePerformer(metaclass);
       return performer == null || performer.IsCreatable(this, metaclass, template);
-    }
-
-    /// <summary>The name a template gives the element made from it (its "ElementProperties" first).</summary>
-    private static string TemplateName(Entity template)
-    {
-      Hashtable table = template == null ? null : template.getObjectPropertyValue("ElementProperties") as Hashtable;
-      return table != null && table["$name"] != null ? table["$name"].ToString() : template == null ? null : template.getName();
     }
 
     /// <summary>
