@@ -205,9 +205,10 @@ internal class MessageProcessor : ProcessingEventVisitor
 		SdaMessage message = factory.createMessage(parent, destination);
 		if (message == null)
 			return null;
-		message.Operation = call.getOperation();
-		// A default constructor has no method: the message shows it by name.
-		if (call.getOperation() == null)
+		// A default constructor has no method, and a library's method no element in the model: the message shows it by name.
+		bool modelled = call.getOperation() != null && call.getOperation().Positions != null;
+		message.Operation = modelled ? call.getOperation() : null;
+		if (!modelled)
 			message.OperationName = call.getOperationNamePresentable();
 		message.Parameters = call.GetParameters();
 		message.Return = call.GetReturnValue();
