@@ -292,7 +292,7 @@ internal class ProcessingEventBuilder
 			if (target == null)
 			{
 				SciElement referenced = objectExpression is SciReference ? ((SciReference)objectExpression).ReferencedElement : null;
-				if (referenced is SciClass)
+				if (referenced is SciClass && referenced.Positions != null)
 				{
 					target = new ObjectDescriptor(null, (SciClass)referenced);
 					target.SetStatic(true);

@@ -99,7 +99,7 @@ namespace Elrevia.Together.Tests.Interaction
 		{
 			Assert.Equal(new string[] { "'Add(T)'@Zoo.Keeper.animals", "Report(int):void@initial" }, Calls("Keeper.Run7"));
 			Assert.Equal(new string[] { "'WriteLine(string)'@System.Console", "Report(int):void@initial" }, Calls("Keeper.Run5"));
-			Assert.Equal(new string[] { "Eat():void@Zoo.Keeper.l", "'WriteLine(string)'@static", "Eat():void@Zoo.Keeper.l", "'WriteLine(string)'@static",
+			Assert.Equal(new string[] { "Eat():void@Zoo.Keeper.l", "'WriteLine(string)'@Console", "Eat():void@Zoo.Keeper.l", "'WriteLine(string)'@Console",
 				"Report(int):void@initial" }, Calls("Keeper.Run6"));
 		}
 	}
