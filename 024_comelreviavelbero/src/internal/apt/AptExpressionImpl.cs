@@ -164,7 +164,7 @@ namespace com.elrevia.velbero.@internal.apt
 						return true;
 					
 					
-					// For calls, only methods in the interceptor languages are checked: the
+					// For calls, only methods in C# and the interceptor languages are checked: the
 					// argument at the same position as an out or ref parameter counts as written.
 					case AptObject_Fields.USE: 
 					case AptObject_Fields.METHOD_CALL: 
@@ -172,7 +172,7 @@ namespace com.elrevia.velbero.@internal.apt
 						AptMethod method = callExpr.getMethod();
 						if (method != null)
 						{
-							if (method.getLanguage() == AptObject_Fields.INTERCEPTOR_C || method.getLanguage() == AptObject_Fields.INTERCEPTOR_PAS || method.getLanguage() == AptObject_Fields.INTERCEPTOR_RC || method.getLanguage() == AptObject_Fields.INTERCEPTOR_RIDL || method.getLanguage() == AptObject_Fields.INTERCEPTOR_SERIALIZER)
+							if (method.getLanguage() == AptObject.CSHARP_LANGUAGE || method.getLanguage() == AptObject_Fields.INTERCEPTOR_C || method.getLanguage() == AptObject_Fields.INTERCEPTOR_PAS || method.getLanguage() == AptObject_Fields.INTERCEPTOR_RC || method.getLanguage() == AptObject_Fields.INTERCEPTOR_RIDL || method.getLanguage() == AptObject_Fields.INTERCEPTOR_SERIALIZER)
 							{
 								AptVariable[] parameters = method.getParameters();
 								AptExpression[] args = callExpr.getArguments();
