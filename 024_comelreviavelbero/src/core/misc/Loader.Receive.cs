@@ -6,10 +6,15 @@ namespace com.elrevia.velbero.core.misc
     {
         /// <summary>
         /// With --report, audit messages are collected for the reporters; every other message is
-        /// printed (to the log file when one is open), and in quiet mode only errors are.
+        /// printed (to the log file when one is open), and in quiet mode only errors are. Violations
+        /// suppressed in the source ($SUP-ID$) are left out.
         /// </summary>
         public virtual void receive(IMessage message)
         {
+            if (message is IAuditMessage && ((IAuditMessage) message).getProperty(IAuditMessage_Fields.PROP_SUPPRESSED) != null)
+            {
+                return;
+            }
             if (messageList != null && message is IAuditMessage)
             {
                 messageList.add(new ReportMessage(templateFormatter, project == null ? null : project.getProjectName(), (IAuditMessage) message));
