@@ -128,15 +128,17 @@ namespace Elrevia.Stubs.Host
 			return subject;
 		}
 
-		/// <summary>A node named by the dotted path of a diagram (as --png takes it) and the node's name: the reference that shows it there.</summary>
+		/// <summary>A node named by the dotted path of a diagram (as --png takes it) and the node's name: the reference that shows it there, the diagram opened (a default diagram filled) first.</summary>
 		private static Element OnDiagram(string path)
 		{
 			int dot = path.LastIndexOf('.');
 			ReferenceCollection diagram = dot < 0 ? null : ModelAccess.getInstance().FindByName(path.Substring(0, dot)) as ReferenceCollection;
-			if (diagram != null)
-				foreach (Reference r in diagram.AllReferences)
-					if (!r.isDeleted() && r.getEntity().getName() == path.Substring(dot + 1))
-						return r;
+			if (diagram == null)
+				return null;
+			DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+			foreach (Reference r in diagram.AllReferences)
+				if (!r.isDeleted() && r.getEntity().getName() == path.Substring(dot + 1))
+					return r;
 			return null;
 		}
 
