@@ -677,7 +677,7 @@ namespace com.tormera.openapi.sci.model
 		void Elrevia.SCI.SciElement.Rename(string name)
 		{
 			List<SciSourceWriter.Change> changes = project.isVisualBasic() ? renameVisualBasic(name) : new List<SciSourceWriter.Change>();
-			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : symbol.DeclaringSyntaxReferences)
+			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : implementers().Prepend(symbol).SelectMany(s => s.DeclaringSyntaxReferences))
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
 					changes.Add(new SciSourceWriter.Change(token.SyntaxTree.FilePath, token.Span, name));
 			changes.AddRange(TypeNames(name).Where(c => !changes.Any(d => d.Path == c.Path && d.Span == c.Span)).ToList());
@@ -686,6 +686,35 @@ namespace com.tormera.openapi.sci.model
 			SciSourceWriter.Write(project, changes);
 			if (file != null && SciModelAccess.Made.Contains(file) && System.Text.RegularExpressions.Regex.IsMatch(System.IO.Path.GetFileNameWithoutExtension(file), "^" + symbol.Name + "[0-9]*$") && !System.IO.File.Exists(carried))
 				SciSourceWriter.Write(project, new[] { new SciSourceWriter.Change(file, new TextSpan(0, System.IO.File.ReadAllText(file).Length), ""), new SciSourceWriter.Change(carried, new TextSpan(0, 0), System.IO.File.ReadAllText(file)) });
+		}
+
+		/// <summary>
+		/// What implements a C# interface's member: the members of its name, kind and signature of the classes and
+		/// structs of the sources implementing the interface (directly or through a base), and its explicit implementations.
+		/// </summary>
+		private IEnumerable<ISymbol> implementers()
+		{
+			INamedTypeSymbol face = symbol is INamedTypeSymbol ? null : symbol.ContainingType;
+			if (face == null || face.TypeKind != TypeKind.Interface)
+				yield break;
+			foreach (INamedTypeSymbol type in project.compilation.GetSymbolsWithName(n => true, SymbolFilter.Type).OfType<INamedTypeSymbol>().Where(t => t.TypeKind == TypeKind.Class || t.TypeKind == TypeKind.Struct))
+				foreach (ISymbol implemented in type.AllInterfaces.Where(i => face.Equals(i.OriginalDefinition)).SelectMany(i => i.GetMembers(symbol.Name)).Where(m => symbol.Equals(m.OriginalDefinition)))
+					foreach (ISymbol member in type.GetMembers().Where(m => m.Kind == symbol.Kind && (m.Name == symbol.Name && parameters(m) == parameters(implemented) || explicitly(m).Contains(implemented))))
+						yield return member;
+		}
+
+		/// <summary>The member's parameter types, as written.</summary>
+		private static string parameters(ISymbol member)
+		{
+			IEnumerable<IParameterSymbol> list = member is IMethodSymbol ? ((IMethodSymbol)member).Parameters : member is IPropertySymbol ? ((IPropertySymbol)member).Parameters : Enumerable.Empty<IParameterSymbol>();
+			return string.Join(",", list.Select(p => p.RefKind + " " + p.Type.ToDisplayString()));
+		}
+
+		/// <summary>The interface members the member implements explicitly.</summary>
+		private static IEnumerable<ISymbol> explicitly(ISymbol member)
+		{
+			return member is IMethodSymbol ? ((IMethodSymbol)member).ExplicitInterfaceImplementations.Cast<ISymbol>() : member is IPropertySymbol ? ((IPropertySymbol)member).ExplicitInterfaceImplementations.Cast<ISymbol>()
+				: member is IEventSymbol ? ((IEventSymbol)member).ExplicitInterfaceImplementations.Cast<ISymbol>() : Enumerable.Empty<ISymbol>();
 		}
 
 		/// <summary>
