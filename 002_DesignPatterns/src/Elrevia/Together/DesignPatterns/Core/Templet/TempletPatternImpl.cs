@@ -94,13 +94,43 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet
 			{
 				context.InvocationRectangle = (Rectangle)properties["$invocation_rectangle"];
 			}
-			bool result = CompilerService.GetInstance().Execute(context);
+			ExecuteCommand command = new ExecuteCommand(context);
+			Elrevia.Together.OpenAPI3.Commands.CommandProcessorAccess.CommandProcessor.ExecuteUndoableCommand(command);
+			bool result = command.Result;
+			if (!result)
+			{
+				command.GetUndoContexts()[0].Undo();
+			}
 			CollectErrors();
 			if (context.CreatedElement != null)
 			{
 				properties["$out_element"] = context.CreatedElement.getUniqueName().getID();
 			}
 			return result;
+		}
+
+		/// <summary>The templet's steps run as one undoable command, so that a refused run is taken back whole.</summary>
+		private class ExecuteCommand : Elrevia.Together.OpenAPI3.Commands.IUndoableCommand
+		{
+			private IPatternContext context;
+			internal bool Result;
+
+			public ExecuteCommand(IPatternContext context)
+			{
+				this.context = context;
+			}
+
+			public string Description { get { return context.Templet.RegistryItem == null ? "" : context.Templet.RegistryItem.UPID; } }
+
+			public Elrevia.Together.OpenAPI3.Undo.IUndoContext[] GetUndoContexts()
+			{
+				return new Elrevia.Together.OpenAPI3.Undo.IUndoContext[] { Elrevia.Together.InternalAPI.Util.Undo.UndoContext.CreateContextForDiagram(context.ClassDiagram as ReferenceCollection) };
+			}
+
+			public void Execute()
+			{
+				Result = CompilerService.GetInstance().Execute(context);
+			}
 		}
 
 		private Entity FindEntity(string key)
