@@ -11,11 +11,11 @@ using Elrevia.Together.OpenAPI3.ServiceProvider;
 internal class DteUndoService : Elrevia.Together.Core.Undo.UndoService
 {
 	/// <summary>
-	/// If true, means that an undo transaction has been started for this command.
-	/// This flag is used to avoid opening some other undo transaction upon
+	/// The command an undo transaction has been started for; null when none.
+	/// It is used to avoid closing some other undo transaction upon
 	/// after Command#execute, in case an undo transaction has been started outside of command scope.
 	/// </summary>
-	private bool m_transactionStarted = false;
+	private IUndoableCommand m_transactionStarted = null;
 	
 	public DteUndoService():base()
 	{
@@ -34,13 +34,12 @@ internal class DteUndoService : Elrevia.Together.Core.Undo.UndoService
 		// it.
 		if(DTE.UndoContext.IsOpen == true)
 		{
-			m_transactionStarted = false;
 			return;
 		}
 
 		// The second argument makes the undo context strict.
 		DTE.UndoContext.Open(description, true);
-		m_transactionStarted = true;
+		m_transactionStarted = command;
 	}
 
 	/// <summary>
@@ -50,7 +49,7 @@ internal class DteUndoService : Elrevia.Together.Core.Undo.UndoService
 	protected override void AfterExecute(IUndoableCommand command)
 	{
 		// Closes only the transaction opened in BeforeExecute, and leaves an outer one open.
-		if(m_transactionStarted == true)
+		if(m_transactionStarted == command)
 			DTE.UndoContext.Close();
 	}
 
