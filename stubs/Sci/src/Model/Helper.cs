@@ -1,4 +1,4 @@
-// Stand-in for the platform's C# language helper: comments around an object, attribute sections,
+// Stand-in for the platform's C# language helper: comments around an object (in VB.NET sources too), attribute sections,
 // argument passing modes and constructor initializers, read from Roslyn syntax.
 namespace com.tormera.openapi.sci.model
 {
@@ -34,7 +34,8 @@ namespace com.tormera.openapi.sci.model
 		internal static bool isComment(SyntaxTrivia t)
 		{
 			return t.IsKind(SyntaxKind.SingleLineCommentTrivia) || t.IsKind(SyntaxKind.MultiLineCommentTrivia)
-				|| t.IsKind(SyntaxKind.SingleLineDocumentationCommentTrivia) || t.IsKind(SyntaxKind.MultiLineDocumentationCommentTrivia);
+				|| t.IsKind(SyntaxKind.SingleLineDocumentationCommentTrivia) || t.IsKind(SyntaxKind.MultiLineDocumentationCommentTrivia)
+				|| t.Language == LanguageNames.VisualBasic && (t.RawKind == (int)Microsoft.CodeAnalysis.VisualBasic.SyntaxKind.CommentTrivia || t.RawKind == (int)Microsoft.CodeAnalysis.VisualBasic.SyntaxKind.DocumentationCommentTrivia);
 		}
 
 		/// <summary>The comments just before the object's syntax (leading; for each variable of a field or field-like event,
@@ -50,7 +51,7 @@ namespace com.tormera.openapi.sci.model
 			SyntaxTrivia[] comments;
 			if (before)
 			{
-				if (n is VariableDeclaratorSyntax && n.Parent.Parent is BaseFieldDeclarationSyntax)
+				if (n is VariableDeclaratorSyntax && n.Parent.Parent is BaseFieldDeclarationSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.ModifiedIdentifierSyntax && n.Parent.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.FieldDeclarationSyntax)
 				{
 					n = n.Parent.Parent;
 				}
@@ -144,14 +145,15 @@ namespace com.tormera.openapi.sci.model
 			return string.Join("\n", comments.Select(c => c.ToFullString().TrimEnd()));
 		}
 
-		/// <summary>The comment text without its markers (//, ///, /* */) and leading blanks or stars of each line.</summary>
+		/// <summary>The comment text without its markers (//, ///, /* */; VB.NET's ', ''') and leading blanks or stars of each line.</summary>
 		public virtual string getContent()
 		{
 			StringBuilder sb = new StringBuilder();
 			foreach (string raw in getText().Split('\n'))
 			{
 				string line = raw.Trim();
-				if (line.StartsWith("///")) line = line.Substring(3);
+				if (line.StartsWith("///") || line.StartsWith("'''")) line = line.Substring(3);
+				else if (line.StartsWith("'")) line = line.Substring(1);
 				else if (line.StartsWith("//")) line = line.Substring(2);
 				if (line.StartsWith("/*")) line = line.Substring(2);
 				if (line.EndsWith("*/")) line = line.Substring(0, line.Length - 2);
