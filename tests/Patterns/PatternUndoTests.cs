@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Elrevia.Stubs.Host;
+using Elrevia.Together.GenDoc;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Xunit;
 
@@ -82,6 +83,39 @@ namespace Elrevia.Together.Tests.Patterns
 			Assert.Contains("public void Attach(Zoo.IBird observer)", File.ReadAllText(Path.Combine(m_folder, "Zebra.cs")));
 			Assert.Contains("public interface IBird", File.ReadAllText(Path.Combine(m_folder, "IBird.cs")));
 			Assert.Empty(CompileErrors());
+		}
+
+		/// <summary>
+		/// HTML documentation of a VB.NET project, generated from behind the licence check (the command
+		/// the menu action runs once the dialog is closed): each member's \'\'\' summary is kept in the
+		/// model and shown on its class page, as a C# member's /// one is.
+		/// </summary>
+		[Fact]
+		public void VbNet_doc_comments_reach_the_model_and_the_documentation_pages()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Zoo.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(m_folder, "Animal.vb"), "Namespace Zoo\n    \'\'\' <summary>An animal of the zoo.</summary>\n    Public Class Animal\n"
+				+ "        \'\'\' <summary>Its names.</summary>\n        Public Name, Nickname As String\n"
+				+ "        \'\'\' <summary>Makes it\n        \'\'\' speak.</summary>\n        \'\'\' <returns>What it says.</returns>\n        Public Function Speak() As String\n            Return Name\n        End Function\n\n"
+				+ "        \' Not documentation.\n        Public Sub Walk()\n        End Sub\n    End Class\nEnd Namespace\n");
+			Entity project = HostSession.OpenProject(m_folder);
+			Assert.Equal("$generate_documentation: disabled", HostSession.Run("$generate_documentation", project.getName()));
+
+			string output = Path.Combine(m_folder, "doc");
+			GenDocOptioner optioner = new GenDocOptioner(project);
+			GenDocOptioner.SetOutputFolder(output);
+			optioner.GenerationScope = GenDocOptioner.SCOPE_ALL;
+			optioner.XSLTransformation = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config", "uml.xsl");
+			optioner.CSSPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config", "stylesheet.css");
+			optioner.LaunchViewer = false;
+			new GenDocDialog.DocCommand(optioner, new GenDocTracer()).execute();
+			HostSession.CloseProject();
+
+			string page = File.ReadAllText(Path.Combine(output, "Zoo", "Animal.html")), model = File.ReadAllText(Path.Combine(m_folder, ModelAccess.ModelFileName));
+			foreach (string documented in new[] { "An animal of the zoo.", "Name</b>\\s*<br\\s*/>Its names.", "Nickname</b>\\s*<br\\s*/>Its names.", "Speak</b>\\s*<br\\s*/>Makes it\\s+speak." })
+				Assert.Matches(documented, page);
+			Assert.Contains("An animal of the zoo.", model);
+			Assert.DoesNotContain("Not documentation.", page + model);
 		}
 
 		private static TreeNode Find(TreeNodeCollection nodes, string text)

@@ -327,12 +327,12 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			return source.hasProperty(com.tormera.openapi.sci.SciElement_Property.INTERNAL) ? "internal" : null;
 		}
 
-		/// <summary>The doc comment (/// or /**) before the declaration: the text of its summary, else all its text; null without one.</summary>
+		/// <summary>The doc comment (/// or /**, in VB.NET ''') before the declaration: the text of its summary, else all its text; null without one.</summary>
 		private static string Documentation(com.tormera.openapi.sci.SciElement source)
 		{
 			com.tormera.openapi.sci.SciComment comment = source.getProject().getLanguageHelper().getComment(source, true);
 			string text = comment == null ? "" : comment.getText().TrimStart();
-			if (!text.StartsWith("///") && !text.StartsWith("/**"))
+			if (!text.StartsWith("///") && !text.StartsWith("/**") && !text.StartsWith("'''"))
 				return null;
 			string content = comment.getContent();
 			try
