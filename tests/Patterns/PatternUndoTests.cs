@@ -18,6 +18,7 @@ namespace Elrevia.Together.Tests.Patterns
 	public class PatternUndoTests : IDisposable
 	{
 		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "Zoo" + Guid.NewGuid().ToString("N"));
+		private readonly string m_directory = Directory.GetCurrentDirectory();
 
 		public PatternUndoTests()
 		{
@@ -28,6 +29,7 @@ namespace Elrevia.Together.Tests.Patterns
 		public void Dispose()
 		{
 			HostSession.CloseProject();
+			Directory.SetCurrentDirectory(m_directory);
 			Directory.Delete(m_folder, true);
 		}
 
@@ -41,7 +43,8 @@ namespace Elrevia.Together.Tests.Patterns
 			using (Form wizard = new Elrevia.Together.DesignPatterns.UI.PatternWizard(HostSession.Context(element), Elrevia.Together.DesignPatterns.InternalAPI.Registry.PatternCategory.Unused))
 			{
 				wizard.Show();
-				((TreeView)wizard.GetType().GetField("trvPatterns", field).GetValue(wizard)).SelectedNode = Find(((TreeView)wizard.GetType().GetField("trvPatterns", field).GetValue(wizard)).Nodes, "Observer");
+				TreeView patterns = (TreeView)wizard.GetType().GetField("trvPatterns", field).GetValue(wizard);
+				patterns.SelectedNode = Find(patterns.Nodes, "Observer");
 				object grid = ((PropertyGrid)((Panel)wizard.GetType().GetField("pnlPatternProperties", field).GetValue(wizard)).Controls[0]).SelectedObject;
 				TypeDescriptor.GetProperties(grid)["Subject"].SetValue(grid, subject);
 				TypeDescriptor.GetProperties(grid)["Observer"].SetValue(grid, observer);
@@ -87,17 +90,17 @@ namespace Elrevia.Together.Tests.Patterns
 
 		/// <summary>
 		/// HTML documentation of a VB.NET project, generated from behind the licence check (the command
-		/// the menu action runs once the dialog is closed): each member's \'\'\' summary is kept in the
+		/// the menu action runs once the dialog is closed): each member's ''' summary is kept in the
 		/// model and shown on its class page, as a C# member's /// one is.
 		/// </summary>
 		[Fact]
 		public void VbNet_doc_comments_reach_the_model_and_the_documentation_pages()
 		{
 			File.WriteAllText(Path.Combine(m_folder, "Zoo.vbproj"), "<Project />");
-			File.WriteAllText(Path.Combine(m_folder, "Animal.vb"), "Namespace Zoo\n    \'\'\' <summary>An animal of the zoo.</summary>\n    Public Class Animal\n"
-				+ "        \'\'\' <summary>Its names.</summary>\n        Public Name, Nickname As String\n"
-				+ "        \'\'\' <summary>Makes it\n        \'\'\' speak.</summary>\n        \'\'\' <returns>What it says.</returns>\n        Public Function Speak() As String\n            Return Name\n        End Function\n\n"
-				+ "        \' Not documentation.\n        Public Sub Walk()\n        End Sub\n    End Class\nEnd Namespace\n");
+			File.WriteAllText(Path.Combine(m_folder, "Animal.vb"), "Namespace Zoo\n    ''' <summary>An animal of the zoo.</summary>\n    Public Class Animal\n"
+				+ "        ''' <summary>Its names.</summary>\n        Public Name, Nickname As String\n"
+				+ "        ''' <summary>Makes it\n        ''' speak.</summary>\n        ''' <returns>What it says.</returns>\n        Public Function Speak() As String\n            Return Name\n        End Function\n\n"
+				+ "        ' Not documentation.\n        Public Sub Walk()\n        End Sub\n    End Class\nEnd Namespace\n");
 			Entity project = HostSession.OpenProject(m_folder);
 			Assert.Equal("$generate_documentation: disabled", HostSession.Run("$generate_documentation", project.getName()));
 
