@@ -11,7 +11,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet
 	/// <summary>
 	/// A design template (templet) seen as a pattern: Prepare loads and compiles it and offers its
 	/// input parameters in "$ui"; Apply runs it where the wizard's properties say, taking as input
-	/// values the properties named after the inputs.
+	/// values the properties named after the inputs, as one undoable command undone when a step is refused.
 	/// </summary>
 	internal class TempletPatternImpl : IPattern
 	{
