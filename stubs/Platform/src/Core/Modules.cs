@@ -485,7 +485,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 	/// <summary>Decides whether an element may be moved (cut and pasted) or copied into a container, and copies it.</summary>
 	public partial class SciPasteNodePerformer
 	{
-		/// <summary>Into another container than its own or one it holds; an element of the sources only where the sources of the container may hold it (a constructor or destructor in its own type alone, into a static class a type or a static or const member alone) and the container has no other element that takes its name (Entity.Taken).</summary>
+		/// <summary>Into another container than its own or one it holds; an element of the sources only where the sources of the container may hold it (a constructor or destructor in its own type alone, into a static class a type or a static or const member alone, into a struct what may be copied there) and the container has no other element that takes its name (Entity.Taken).</summary>
 		protected virtual bool CanMove(Element element, Entity container, Entity template)
 		{
 			if (element == null || container == null || element == container || IsAncestor(element, container))
@@ -494,8 +494,10 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Elrevia.SCI.SciContainer target = source == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
 			string metaclass = element.getUniqueName().getMetaclass();
 			bool instance = !(source is Elrevia.SCI.SciClass) && !bool.TrueString.Equals(element.getPropertyValue("Static")) && !bool.TrueString.Equals(element.getPropertyValue("Const"));
+			string usings;
 			return target == null || target.CanPaste(source, null, false) && (element.getParent() == container || metaclass != "Constructor" && metaclass != "Destructor")
 				&& !(instance && Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer.StaticClass(container))
+				&& (container.getUniqueName().getMetaclass() != "Struct" || Declaration((Entity)element, source, element.getName(), container, out usings) != null)
 				&& !Entity.Taken(container, element, metaclass, element.getName(), element.getPropertyValue("Params"));
 		}
 
@@ -607,7 +609,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// into a class (one not abstract where the member is) or struct with a body, as the member
 		/// commands write one (empty, but one that must return a value throws; an indexer's accessors
 		/// too, and a VB.NET property's with parameters), a C# interface's member there public as an interface's member is, a VB.NET member without its Implements clause (into a module
-		/// without the modifiers a module's members take none of), a C# member into a static class static (without abstract, virtual, override or sealed), a C# constructor into a struct calling this(), a field declared beside others alone. Null where no file holds it, or the container cannot hold it: a static member in an
+		/// without the modifiers a module's members take none of), a C# member into a static class static (without abstract, virtual, override or sealed), a C# constructor into a struct calling this() (in the place of its base call), a field declared beside others alone. Null where no file holds it, or the container cannot hold it: a static member in an
 		/// interface, a protected one in a struct, static class or module.
 		/// </summary>
 		private static string Declaration(Entity element, Elrevia.SCI.SciElement source, string name, Entity container, out string usings)
@@ -665,6 +667,9 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Microsoft.CodeAnalysis.CSharp.Syntax.ConstructorDeclarationSyntax constructor = into == "Struct" && !modifiers.Contains("static") ? node as Microsoft.CodeAnalysis.CSharp.Syntax.ConstructorDeclarationSyntax : null;
 			if (constructor != null && constructor.Initializer == null)
 				edits[constructor.ParameterList.CloseParenToken] = ") : this()";
+			else if (constructor != null && constructor.Initializer.ThisOrBaseKeyword.Text == "base")
+				foreach (Microsoft.CodeAnalysis.SyntaxToken token in constructor.Initializer.DescendantTokens().Where(t => t.Parent != constructor.Initializer.ArgumentList || t.Text == ",").Skip(1))
+					edits[token] = token == constructor.Initializer.ThisOrBaseKeyword ? "this" : "";
 			int line = text.LastIndexOf('\n', Math.Max(node.SpanStart - 1, 0)) + 1;
 			string indentation = text.Substring(line, node.SpanStart - line);
 			Microsoft.CodeAnalysis.CSharp.Syntax.MethodDeclarationSyntax method = node as Microsoft.CodeAnalysis.CSharp.Syntax.MethodDeclarationSyntax;
@@ -706,7 +711,8 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// Once the model has moved an element of the sources, its declaration moves into the source
 		/// container of its new parent, a partial class's every part; the files that name a type moved
 		/// into another namespace get a using (Imports) of that namespace, and the file of a class an element
-		/// moves into the usings (Imports) of its old file it lacks, as a copy's does.
+		/// moves into the usings (Imports) of its old file it lacks, as a copy's does; a member moved into a struct
+		/// loses abstract, virtual and sealed (MustOverride, Overridable, NotOverridable), as a copy does.
 		/// </summary>
 		public void AfterMove(Entity entity, Entity container)
 		{
@@ -724,6 +730,9 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Elrevia.SCI.SciElement pasted = usings == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(entity);
 			if (pasted != null)
 				pasted.Import(usings);
+			foreach (string flag in source != null && !(source is Elrevia.SCI.SciClass) && container.getUniqueName().getMetaclass() == "Struct" ? new[] { "$abstract", "Virtual", "Sealed" } : new string[0])
+				if (bool.TrueString.Equals(entity.getPropertyValue(flag)))
+					Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(entity).Declare(flag, bool.FalseString);
 		}
 
 		private static bool IsAncestor(Element element, Entity container)
