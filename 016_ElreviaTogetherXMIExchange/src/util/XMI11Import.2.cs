@@ -229,6 +229,48 @@ namespace Elrevia.Together.XMIExchange.util
 			}
 		}
 
+		/// <summary>
+		/// The file of each element imported whose type or parameter's type a namespace of the project's
+		/// referenced assemblies declares gets that namespace's using (VB.NET Imports), as a member
+		/// pasted gets the usings of its original's file.
+		/// </summary>
+		private static void importTypeNamespaces()
+		{
+			Enumeration created = elementsById.elements();
+			while (created.hasMoreElements())
+			{
+				Entity element = (Entity)created.nextElement();
+				Elrevia.SCI.SciElement source = element == null || element.isDeleted() ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(element);
+				String usings = "";
+				for (int i = -1; source != null && (i < 0 || element.getPropertyValue("Parameters[" + i + "].TypeName") != null); i++)
+				{
+					String ns = declaringNamespace(source.Project, element.getPropertyValue(i < 0 ? "TypeName" : "Parameters[" + i + "].TypeName"));
+					if (ns != null)
+						usings += (element.Language == "vbnet" ? "Imports " + ns : "using " + ns + ";") + "\n";
+				}
+				if (usings.Length > 0)
+					source.Import(usings);
+			}
+		}
+
+		/// <summary>The namespace nearest the root of a referenced assembly of the project that declares a type of the name (before its type arguments or array brackets), when it is not qualified; else null.</summary>
+		private static String declaringNamespace(Elrevia.SCI.SciProject project, String type)
+		{
+			String name = type == null ? "" : type.Split('<', '[', '(')[0].Trim();
+			System.Collections.Generic.Queue<com.tormera.openapi.sci.SciNamespace> namespaces = new System.Collections.Generic.Queue<com.tormera.openapi.sci.SciNamespace>();
+			namespaces.Enqueue((com.tormera.openapi.sci.SciNamespace)project.RootNamespace);
+			while (name.Length > 0 && name.IndexOf('.') < 0 && namespaces.Count > 0)
+			{
+				com.tormera.openapi.sci.SciNamespace ns = namespaces.Dequeue();
+				Elrevia.SCI.SciClass found = ns.getQualifiedName().Length == 0 ? null : project.FindClass(ns.getQualifiedName() + "." + name);
+				if (found != null && found.Positions == null)
+					return ns.getQualifiedName();
+				for (com.tormera.openapi.sci.@enum.SciNamespaceEnumeration inner = ns.namespaces(); inner.hasMoreElements(); )
+					namespaces.Enqueue(inner.nextSciNamespace());
+			}
+			return null;
+		}
+
 		private static void setOperationNames()
 		{
 			setNames(operationNames);
