@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using System.Linq;
+using Elrevia.Stubs.Host;
+using Elrevia.Together.XMIExchange.Wizards;
+using Elrevia.Together.XMIExchange.util;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Sources
+{
+	/// <summary>
+	/// A user's C# members moved and copied into a struct from the program's start, and a C# class whose
+	/// event has a library's type exported to XMI and imported into new C# and VB.NET projects (export and
+	/// import are behind the licence: the code they guard is called), the sources compiling after each step.
+	/// </summary>
+	[Collection("Start")]
+	public class StructMoveTests : IDisposable
+	{
+		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "structmove-" + Guid.NewGuid().ToString("N"));
+		private readonly string m_farm;
+
+		public StructMoveTests()
+		{
+			m_farm = Path.Combine(m_folder, "Farm");
+			Directory.CreateDirectory(m_farm);
+			File.WriteAllText(Path.Combine(m_farm, "Goat.cs"), "using System;\n\nnamespace Barn\n{\n\tpublic class Beast\n\t{\n\t\tpublic Beast(int legs)\n\t\t{\n\t\t}\n\t}\n\n"
+				+ "\tpublic class Goat : Beast\n\t{\n\t\tpublic Goat(int age) : base(age)\n\t\t{\n\t\t}\n\n"
+				+ "\t\tpublic virtual void Bleat()\n\t\t{\n\t\t\tConsole.WriteLine(\"meh\");\n\t\t}\n\n\t\tprotected void Hide()\n\t\t{\n\t\t}\n\t}\n\n"
+				+ "\tpublic struct Stall\n\t{\n\t\tpublic int Size;\n\t}\n}\n");
+			Directory.CreateDirectory(Path.Combine(m_folder, "Clocks"));
+			File.WriteAllText(Path.Combine(m_folder, "Clocks", "Clock.cs"), "using System;\n\nnamespace Time\n{\n\tpublic class Clock\n\t{\n\t\tpublic event EventHandler Ticked;\n\t}\n}\n");
+			HostSession.Start();
+		}
+
+		public void Dispose()
+		{
+			HostSession.CloseProject();
+			Directory.Delete(m_folder, true);
+		}
+
+		/// <summary>The errors of compiling a folder's C# sources as C# 7.3, or its VB.NET ones (the runtime embedded).</summary>
+		private static string[] Errors(string folder, bool vb)
+		{
+			Microsoft.CodeAnalysis.Compilation compilation = vb
+				? (Microsoft.CodeAnalysis.Compilation)Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilation.Create("Farm", Directory.GetFiles(folder, "*.vb").Select(f => Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(File.ReadAllText(f))),
+					new[] { typeof(object), typeof(System.ComponentModel.EditorBrowsableAttribute) }.Select(t => Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(t.Assembly.Location)),
+					new Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary).WithEmbedVbCoreRuntime(true))
+				: Microsoft.CodeAnalysis.CSharp.CSharpCompilation.Create("Farm", Directory.GetFiles(folder, "*.cs").Select(f => Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(File.ReadAllText(f), new Microsoft.CodeAnalysis.CSharp.CSharpParseOptions(Microsoft.CodeAnalysis.CSharp.LanguageVersion.CSharp7_3))),
+					new[] { Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(typeof(object).Assembly.Location) }, new Microsoft.CodeAnalysis.CSharp.CSharpCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary));
+			return compilation.GetDiagnostics().Where(d => d.Severity == Microsoft.CodeAnalysis.DiagnosticSeverity.Error).Select(d => d.ToString()).ToArray();
+		}
+
+		[Fact]
+		public void A_virtual_member_moved_into_a_struct_loses_virtual_and_a_protected_one_is_not_moved()
+		{
+			string barn = HostSession.OpenProject(m_farm).getName() + ".Barn.";
+			HostSession.Run("$cut", barn + "Goat.Bleat");
+			Assert.Equal("$paste: done", HostSession.Run("$paste", barn + "Stall"));
+			Assert.Matches(@"struct Stall\s*\{\s*public int Size;\s*public void Bleat\(\)", File.ReadAllText(Path.Combine(m_farm, "Goat.cs")));
+			Assert.Empty(Errors(m_farm, false));
+			HostSession.Run("$cut", barn + "Goat.Hide");
+			Assert.Equal("$paste: disabled", HostSession.Run("$paste", barn + "Stall"));
+		}
+
+		[Fact]
+		public void A_constructor_copied_into_a_struct_calls_this_in_the_place_of_its_base_call()
+		{
+			string barn = HostSession.OpenProject(m_farm).getName() + ".Barn.";
+			HostSession.Run("$copy", barn + "Goat.Goat");
+			Assert.Equal("$paste: done (" + barn + "Stall.Stall)", HostSession.Run("$paste", barn + "Stall"));
+			Assert.Contains("public Stall(int age) : this()\n", File.ReadAllText(Path.Combine(m_farm, "Goat.cs")).Replace("\r", ""));
+			Assert.Empty(Errors(m_farm, false));
+		}
+
+		[Fact]
+		public void An_event_of_a_library_type_imported_from_XMI_keeps_its_type_with_the_using_of_its_namespace()
+		{
+			XMIExportProperties data = new XMIExportProperties();
+			data.setProject(HostSession.OpenProject(Path.Combine(m_folder, "Clocks")));
+			data.setFileName(Path.Combine(m_folder, "clocks.xml"));
+			XMIExportDialog.export(data, 0, false);
+			foreach (string project in new[] { "Pasture", "Yard" })
+			{
+				string folder = Path.Combine(m_folder, project);
+				Directory.CreateDirectory(folder);
+				if (project == "Pasture")
+					File.WriteAllText(Path.Combine(folder, "Pasture.vbproj"), "<Project />");
+				XMI11Import.importXMI(new XMIImportData(HostSession.OpenProject(folder), Path.Combine(m_folder, "clocks.xml")));
+				string source = string.Concat(Directory.GetFiles(folder, "*.*").Where(f => f.EndsWith(".cs") || f.EndsWith(".vb")).Select(File.ReadAllText));
+				Assert.Contains(project == "Yard" ? "EventHandler Ticked" : "Ticked As EventHandler", source);
+				Assert.Empty(Errors(folder, project == "Pasture"));
+			}
+		}
+	}
+}
