@@ -178,21 +178,26 @@ namespace Elrevia.Together.Core.Undo
 		protected virtual void BeforeExecute(IUndoableCommand command) { }
 		protected virtual void AfterExecute(IUndoableCommand command) { }
 
+		/// <summary>Runs the command recording the files it changes; a command run inside another keeps what that one recorded, and its record gives way to that one's once that one is done.</summary>
 		public void Execute(IUndoableCommand command)
 		{
+			int below = m_done.Count;
 			ArrayList changes = new ArrayList();
 			foreach (IUndoProvider provider in m_providers)
 			{
-				provider.ClearChanges();
+				if (m_depth == 0)
+					provider.ClearChanges();
 				changes.Add(provider.StartSavingChanges());
 			}
 			BeforeExecute(command);
+			m_depth++;
 			try
 			{
 				command.Execute();
 			}
 			finally
 			{
+				m_depth--;
 				AfterExecute(command);
 				ArrayList undo = new ArrayList();
 				for (int i = 0; i < m_providers.Count; i++)
@@ -207,9 +212,13 @@ namespace Elrevia.Together.Core.Undo
 					foreach (IFileProxy f in c.GetDeletedFiles())
 						undo.Add(new object[] { f, provider.GetOriginalContentForFile(f.FilePath) });
 				}
+				while (m_done.Count > below)
+					m_done.Pop();
 				m_done.Push(undo);
 			}
 		}
+
+		private int m_depth;
 
 		public bool CanUndo { get { return m_done.Count > 0; } }
 

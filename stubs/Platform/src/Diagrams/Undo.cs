@@ -80,29 +80,51 @@ namespace Elrevia.Together.InternalAPI.Util.Undo
   {
     /// <summary>
     /// Runs the command through the undo service the IDE core registered (which wraps it in an undo
-    /// context of the IDE), or plainly without one, with the model journaling its changes.
+    /// context of the IDE), or plainly without one, with the model journaling its changes. A command run
+    /// inside another may be undone while that one runs; once that one is done, it is undone with it.
     /// </summary>
     public void ExecuteUndoableCommand(IUndoableCommand command)
     {
       Elrevia.Together.InternalAPI.Undo.IUndoService service = Elrevia.Together.OpenAPI3.ServiceProvider.ServiceProvider.Instance.GetService(typeof(Elrevia.Together.InternalAPI.Undo.IUndoService)) as Elrevia.Together.InternalAPI.Undo.IUndoService;
-      ModelJournal journal = ModelJournal.Run(delegate
+      depth++;
+      ModelJournal journal;
+      try
       {
-        if (service != null)
-          service.Execute(command);
-        else
-          command.Execute();
-      });
+        journal = ModelJournal.Run(delegate
+        {
+          if (service != null)
+            service.Execute(command);
+          else
+            command.Execute();
+        });
+      }
+      finally
+      {
+        depth--;
+      }
       journal.files = service;
       DiagramManager.Instance.update();
+      if (depth == 0)
+      {
+        foreach (object[] entry in inner)
+          ((UndoContext)entry[0]).drop(entry[1]);
+        inner.Clear();
+      }
       IUndoContext[] contexts = command.GetUndoContexts();
       if (contexts != null)
         foreach (IUndoContext c in contexts)
         {
           UndoContext context = c as UndoContext;
           if (context != null)
-            context.push(command, journal);
+            inner.Add(new object[] { context, context.push(command, journal) });
         }
+      if (depth == 0)
+        inner.Clear();
     }
+
+    private static int depth;
+    /// <summary>The contexts and entries of the commands run inside the one running.</summary>
+    private static ArrayList inner = new ArrayList();
   }
 
   /// <summary>
@@ -136,10 +158,17 @@ namespace Elrevia.Together.InternalAPI.Util.Undo
     public bool CanUndo { get { return done.Count > 0; } }
     public bool CanRedo { get { return undone.Count > 0; } }
 
-    internal void push(IUndoableCommand command, ModelJournal journal)
+    internal object push(IUndoableCommand command, ModelJournal journal)
     {
-      done.Add(new object[] { command, journal });
+      object[] entry = new object[] { command, journal };
+      done.Add(entry);
       undone.Clear();
+      return entry;
+    }
+
+    internal void drop(object entry)
+    {
+      done.Remove(entry);
     }
 
     public void Undo()
