@@ -184,7 +184,8 @@ namespace Elrevia.Together.ModelPerformers.Properties
 
 	public partial class SciPropertyPerformer : IPropertyRules
 	{
-		public string ReadValue(Element element, string key) { return GetValue(element, key); }
+		/// <summary>The model's documentation ("$documentation") is what the performer reads as the doc comment ("docComment").</summary>
+		public string ReadValue(Element element, string key) { return GetValue(element, key == "$documentation" ? "docComment" : key); }
 		public bool CanChange(Element element, string key, string value) { return CanSetValue(element, key, value); }
 	}
 }
