@@ -36,9 +36,10 @@ namespace Elrevia.Together.ModelPerformers.Properties
       return CanSetValue(element, key, value) ? SetValue(element, key, value) : null;
     }
 
+    /// <summary>The element's property; its doc comment ("docComment") the documentation the model keeps of it ("$documentation").</summary>
     protected virtual string GetValue(Element element, string propName)
     {
-      return element.getPropertyValue(propName);
+      return element.getPropertyValue(propName == "docComment" ? "$documentation" : propName);
     }
 
     protected virtual bool CanSetValue(Element element, string propName, string propValue)
