@@ -4,6 +4,8 @@
 // (links and patterns, named after their kind, are exempt; methods overload).
 namespace Elrevia.Together.OpenAPI3.Model.Elements
 {
+	using System.Linq;
+
 	public partial class Entity
 	{
 		private static readonly string[] s_typeKinds = { "Class", "Interface", "Struct", "Enum", "Delegate", "Module" };
@@ -11,10 +13,11 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>The kinds of member that share their type's one space of names with each other and with its nested types.</summary>
 		private static readonly string[] s_memberKinds = { "Attribute", "Property", "Event", "Operation" };
 
-		/// <summary>Whether a sibling bears the name with the element's parameters (Taken); never for a link or a pattern.</summary>
+		/// <summary>Whether a sibling bears the name with the element's parameters (Taken), or one of a member the rename renames with it (a C# interface's member's implementers); never for a link or a pattern.</summary>
 		internal bool NameTaken(string name)
 		{
-			return NameTaken(name, m_properties["Params"] as string);
+			Elrevia.SCI.SciElement source = Source(this);
+			return NameTaken(name, m_properties["Params"] as string) || (source != null && source.Implementers().Select(m => Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindModelNode(m) as Entity).Any(m => m != null && m.NameTaken(name, m.m_properties["Params"] as string)));
 		}
 
 		/// <summary>Whether a sibling bears the name with these parameters (Taken); never for a link or a pattern.</summary>

@@ -703,6 +703,11 @@ namespace com.tormera.openapi.sci.model
 						yield return member;
 		}
 
+		Elrevia.SCI.SciElement[] Elrevia.SCI.SciElement.Implementers()
+		{
+			return project.isVisualBasic() ? new Elrevia.SCI.SciElement[0] : implementers().Where(m => !explicitly(m).Any()).Select(m => (Elrevia.SCI.SciElement)project.element(m)).ToArray();
+		}
+
 		/// <summary>The member's parameter types, as written.</summary>
 		private static string parameters(ISymbol member)
 		{
@@ -1003,6 +1008,15 @@ namespace com.tormera.openapi.sci.model
 			}
 			SciModelAccess.reopen(project, created.ToArray());
 		}
+	}
+}
+
+namespace Elrevia.SCI
+{
+	public partial interface SciElement
+	{
+		/// <summary>The members a rename of a C# interface's member renames with it and that take its name: those implementing it, its explicit implementations aside.</summary>
+		SciElement[] Implementers();
 	}
 }
 
