@@ -108,6 +108,7 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.False(Rename(zoo + "Dog.Tail", "Ran"));
 			Assert.False(Rename(zoo + "Dog.Ran", "Pup"));
 			Assert.False(Rename(zoo + "Dog.Pup", "Name"));
+			Assert.False(Rename(zoo + "Dog.Legs", "Dog"));
 			HostSession.Run("$cut", zoo + "Keeper.Name");
 			Assert.Equal("$paste: disabled", HostSession.Run("$paste", zoo + "Dog"));
 			Assert.Equal(before, File.ReadAllText(m_csFile));

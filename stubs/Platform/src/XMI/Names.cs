@@ -30,11 +30,13 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// Whether a child of the parent other than the element is of the kind (a type: of any type
 		/// kind; a field, property, event, method or nested type: of any of these kinds), bears the name
 		/// (in VB.NET in any case) and, a member of the same kind, has the same parameter types (an
-		/// overload does not take it); never a link.
+		/// overload does not take it); never a link. In C# a member or nested type may not bear its type's name.
 		/// </summary>
 		internal static bool Taken(Entity parent, Element self, string metaclass, string name, string parameters)
 		{
 			bool visualBasic = parent.Language == "vbnet", type = System.Array.IndexOf(s_typeKinds, metaclass) >= 0, named = type || System.Array.IndexOf(s_memberKinds, metaclass) >= 0;
+			if (named && !visualBasic && name == parent.getName() && System.Array.IndexOf(s_typeKinds, parent.getUniqueName_Metaclass()) >= 0)
+				return true;
 			foreach (Element sibling in parent.m_children)
 			{
 				string kind = sibling.getUniqueName_Metaclass();
