@@ -485,7 +485,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 	/// <summary>Decides whether an element may be moved (cut and pasted) or copied into a container, and copies it.</summary>
 	public partial class SciPasteNodePerformer
 	{
-		/// <summary>Into another container than its own or one it holds; an element of the sources only where the sources of the container may hold it (a constructor or destructor in its own type alone, into a static class a type or a static or const member alone, into a struct what may be copied there) and the container has no other element that takes its name (Entity.Taken).</summary>
+		/// <summary>Into another container than its own or one it holds; an element of the sources only where the sources of the container may hold it (a constructor or destructor in its own type alone, into a static class a type or a static or const member alone, into a type what may be copied there) and the container has no other element that takes its name (Entity.Taken).</summary>
 		protected virtual bool CanMove(Element element, Entity container, Entity template)
 		{
 			if (element == null || container == null || element == container || IsAncestor(element, container))
@@ -497,7 +497,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			string usings;
 			return target == null || target.CanPaste(source, null, false) && (element.getParent() == container || metaclass != "Constructor" && metaclass != "Destructor")
 				&& !(instance && Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer.StaticClass(container))
-				&& (container.getUniqueName().getMetaclass() != "Struct" || Declaration((Entity)element, source, element.getName(), container, out usings) != null)
+				&& (!(target is Elrevia.SCI.SciClass) || Declaration((Entity)element, source, element.getName(), container, out usings) != null)
 				&& !Entity.Taken(container, element, metaclass, element.getName(), element.getPropertyValue("Params"));
 		}
 
@@ -711,8 +711,8 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// Once the model has moved an element of the sources, its declaration moves into the source
 		/// container of its new parent, a partial class's every part; the files that name a type moved
 		/// into another namespace get a using (Imports) of that namespace, and the file of a class an element
-		/// moves into the usings (Imports) of its old file it lacks, as a copy's does; a member moved into a struct
-		/// loses abstract, virtual and sealed (MustOverride, Overridable, NotOverridable), as a copy does.
+		/// moves into the usings (Imports) of its old file it lacks, as a copy's does; a member moved into a type
+		/// is written there as its copy is (Declaration) and leaves its old place.
 		/// </summary>
 		public void AfterMove(Entity entity, Entity container)
 		{
@@ -720,19 +720,18 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Elrevia.SCI.SciContainer target = source == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container);
 			string moved = source == null ? null : source.QualifiedName, into = target == null ? "" : target.QualifiedName;
 			bool elsewhere = source != null && moved != (into.Length == 0 ? "" : into + ".") + source.Name;
-			string usings = null;
-			if (target is Elrevia.SCI.SciClass)
-				Declaration(entity, source, entity.getName(), container, out usings);
-			for (Elrevia.SCI.SciElement part = source; part != null && target != null && target.CanPaste(part, null, false) && target.Paste(part, null, false) != null; target = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container))
+			string usings = null, text = target is Elrevia.SCI.SciClass ? Declaration(entity, source, entity.getName(), container, out usings) : null;
+			Elrevia.SCI.SciElement written = text == null || source is Elrevia.SCI.SciClass ? null : Elrevia.SCI.SciModelAccess.Model.GetGenericFactory(entity.Language).NewMember(text, (Elrevia.SCI.SciClass)target);
+			for (Elrevia.SCI.SciElement part = written ?? source; part != null && target != null && target.CanPaste(part, null, false) && target.Paste(part, null, false) != null; target = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container))
 				part = elsewhere ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciProject(container).FindClass(moved) : null;
 			if (source is Elrevia.SCI.SciClass && target is Elrevia.SCI.SciNamespace && into.Length > 0 && elsewhere)
 				source.Import(entity.Language == "vbnet" ? "Imports " + into : "using " + into + ";");
+			Entity left = written == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindModelNode(source) as Entity;
+			if (left != null && left != entity)
+				Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElementAt(left).Remove();
 			Elrevia.SCI.SciElement pasted = usings == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(entity);
 			if (pasted != null)
 				pasted.Import(usings);
-			foreach (string flag in source != null && !(source is Elrevia.SCI.SciClass) && container.getUniqueName().getMetaclass() == "Struct" ? new[] { "$abstract", "Virtual", "Sealed" } : new string[0])
-				if (bool.TrueString.Equals(entity.getPropertyValue(flag)))
-					Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(entity).Declare(flag, bool.FalseString);
 		}
 
 		private static bool IsAncestor(Element element, Entity container)
