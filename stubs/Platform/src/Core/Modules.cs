@@ -711,7 +711,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// Once the model has moved an element of the sources, its declaration moves into the source
 		/// container of its new parent, a partial class's every part; the files that name a type moved
 		/// into another namespace get a using (Imports) of that namespace, and the file of a class an element
-		/// moves into the usings (Imports) of its old file it lacks, as a copy's does; a member moved into a type
+		/// moves into the usings (Imports) of its old file it lacks, as a copy's does; a member moved into another type
 		/// is written there as its copy is (Declaration) and leaves its old place.
 		/// </summary>
 		public void AfterMove(Entity entity, Entity container)
@@ -721,13 +721,13 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			string moved = source == null ? null : source.QualifiedName, into = target == null ? "" : target.QualifiedName;
 			bool elsewhere = source != null && moved != (into.Length == 0 ? "" : into + ".") + source.Name;
 			string usings = null, text = target is Elrevia.SCI.SciClass ? Declaration(entity, source, entity.getName(), container, out usings) : null;
-			Elrevia.SCI.SciElement written = text == null || source is Elrevia.SCI.SciClass ? null : Elrevia.SCI.SciModelAccess.Model.GetGenericFactory(entity.Language).NewMember(text, (Elrevia.SCI.SciClass)target);
+			Elrevia.SCI.SciElement written = text == null || !elsewhere || source is Elrevia.SCI.SciClass ? null : Elrevia.SCI.SciModelAccess.Model.GetGenericFactory(entity.Language).NewMember(text, (Elrevia.SCI.SciClass)target);
 			for (Elrevia.SCI.SciElement part = written ?? source; part != null && target != null && target.CanPaste(part, null, false) && target.Paste(part, null, false) != null; target = Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciContainer(container))
 				part = elsewhere ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciProject(container).FindClass(moved) : null;
 			if (source is Elrevia.SCI.SciClass && target is Elrevia.SCI.SciNamespace && into.Length > 0 && elsewhere)
 				source.Import(entity.Language == "vbnet" ? "Imports " + into : "using " + into + ";");
 			Entity left = written == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindModelNode(source) as Entity;
-			if (left != null && left != entity)
+			if (left != null)
 				Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElementAt(left).Remove();
 			Elrevia.SCI.SciElement pasted = usings == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(entity);
 			if (pasted != null)
