@@ -712,7 +712,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// container of its new parent, a partial class's every part; the files that name a type moved
 		/// into another namespace get a using (Imports) of that namespace, and the file of a class an element
 		/// moves into the usings (Imports) of its old file it lacks, as a copy's does; a member moved into another type
-		/// is written there as its copy is (Declaration) and leaves its old place.
+		/// is written there as its copy is (Declaration) and, once there, leaves its old place.
 		/// </summary>
 		public void AfterMove(Entity entity, Entity container)
 		{
@@ -726,7 +726,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 				part = elsewhere ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciProject(container).FindClass(moved) : null;
 			if (source is Elrevia.SCI.SciClass && target is Elrevia.SCI.SciNamespace && into.Length > 0 && elsewhere)
 				source.Import(entity.Language == "vbnet" ? "Imports " + into : "using " + into + ";");
-			Entity left = written == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindModelNode(source) as Entity;
+			Entity left = written == null || Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(entity) == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindModelNode(source) as Entity;
 			if (left != null)
 				Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElementAt(left).Remove();
 			Elrevia.SCI.SciElement pasted = usings == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(entity);
