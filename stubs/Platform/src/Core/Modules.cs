@@ -54,7 +54,7 @@ namespace Elrevia.Together.Core
 			ModelExtensionProvider provider = new ModelExtensionProvider();
 			foreach (string metaclass in new string[] { "Constructor", "Destructor", "Indexer", "Operation", "Generalization Link", "Implementation Link" })
 				provider.addPerformer(new object[] { PerformerCategory.CREATE, metaclass, null, null, null, "csharp", new Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer(metaclass) });
-			foreach (string metaclass in new string[] { "Generalization Link", "Implementation Link" })
+			foreach (string metaclass in new string[] { "Constructor", "Generalization Link", "Implementation Link" })
 				provider.addPerformer(new object[] { PerformerCategory.CREATE, metaclass, null, null, null, "vbnet", new Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer(metaclass) });
 			BaseModule module = new BaseModule("Module.ModelPerformers");
 			module.registerExtensionProvider("Module.ExtType.Model", provider);
