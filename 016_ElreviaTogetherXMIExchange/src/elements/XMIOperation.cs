@@ -193,9 +193,9 @@ namespace Elrevia.Together.XMIExchange.elements
         * @roseuid 3B0441580123
         */
         public override Entity createRwiElement(Entity parent) {
-            // With no pattern given, "defaultOperation" is used; it only leads to a constructor
-            // when the parent's name or original name is also "defaultOperation".
-            Entity packageEntity = createRwiElement(parent, "defaultOperation");
+            // The name read in pass 1 is the pattern: an operation named as its class (or "New")
+            // is created a constructor.
+            Entity packageEntity = createRwiElement(parent, myName);
             return packageEntity;
         }
 
