@@ -603,9 +603,10 @@ namespace Elrevia.Together.XMIExchange.elements
 				{
 					// A handler may return true without setting anything when the element refuses
 					// the value. Only tags that no handler claims reach this point.
-					if (((PropertyMap)rwiElement).canSetPropertyValue(tagValue, value))
+					String typed = XMIPropertySet.TYPE.Equals(tagValue) ? XMIDataType.convertTypeName(value) : value;
+					if (((PropertyMap)rwiElement).canSetPropertyValue(tagValue, typed))
 					{
-						((PropertyMap)rwiElement).setPropertyValue(tagValue, value);
+						((PropertyMap)rwiElement).setPropertyValue(tagValue, typed);
 					}
 					else
 					{

@@ -17,6 +17,21 @@ namespace Elrevia.Together.XMIExchange.elements
         private static Hashtable cs_conversionTable = new Hashtable();
         private static Hashtable vb_conversionTable = new Hashtable();
 
+        /// <summary>
+        /// A C# built-in type's name becomes its VB.NET one in a VB.NET project ("int": Integer), and
+        /// the VB.NET one the C# one in a C# project.
+        /// </summary>
+        static XMIDataType()
+        {
+            string[] cs = { "bool", "byte", "sbyte", "char", "short", "ushort", "int", "uint", "long", "ulong", "float", "double", "decimal", "string", "object", "System.DateTime", "void" };
+            string[] vb = { "Boolean", "Byte", "SByte", "Char", "Short", "UShort", "Integer", "UInteger", "Long", "ULong", "Single", "Double", "Decimal", "String", "Object", "Date", "Void" };
+            for (int i = 0; i < cs.Length; i++)
+            {
+                vb_conversionTable[cs[i]] = vb[i];
+                cs_conversionTable[vb[i]] = cs[i];
+            }
+        }
+
         public XMIDataType()
         {
         }
@@ -137,6 +152,14 @@ namespace Elrevia.Together.XMIExchange.elements
 
             string rslt = result == null ? type : result;
             return rslt;
+        }
+
+        /// <summary>A type name of an element ("TypeName"), converted for the project language as a data type's is.</summary>
+        public static string convertTypeName(string type)
+        {
+            XMIDataType dataType = new XMIDataType();
+            dataType.dtName = type;
+            return dataType.convertToSystemType(type);
         }
     }
 }

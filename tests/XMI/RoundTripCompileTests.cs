@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Linq;
+using Elrevia.Stubs.Host;
+using Elrevia.Together.XMIExchange.Wizards;
+using Elrevia.Together.XMIExchange.util;
+using Xunit;
+
+namespace Elrevia.Together.Tests.XMI
+{
+	/// <summary>
+	/// A user's C# class with a constructor, fields and a method with parameters, and a VB.NET one, opened by the
+	/// start, exported to XMI and imported into new C# and VB.NET projects (export and import are behind the
+	/// licence: the code they guard is called), the imported sources compiling each time.
+	/// </summary>
+	[Collection("Start")]
+	public class RoundTripCompileTests : IDisposable
+	{
+		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "xmitrip-" + Guid.NewGuid().ToString("N"));
+
+		public RoundTripCompileTests()
+		{
+			Directory.CreateDirectory(Path.Combine(m_folder, "Farm"));
+			File.WriteAllText(Path.Combine(m_folder, "Farm", "Goat.cs"), "namespace Barn\n{\n\tpublic class Goat\n\t{\n\t\tpublic int Age;\n\t\tpublic string Name;\n\t\tpublic bool Horned;\n\n"
+				+ "\t\tpublic Goat(int age)\n\t\t{\n\t\t\tAge = age;\n\t\t}\n\n\t\tpublic string Bleat(int times, bool loud)\n\t\t{\n\t\t\treturn Name;\n\t\t}\n\n\t\tpublic void Graze()\n\t\t{\n\t\t}\n\t}\n}\n");
+			Directory.CreateDirectory(Path.Combine(m_folder, "Meadow"));
+			File.WriteAllText(Path.Combine(m_folder, "Meadow", "Meadow.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(m_folder, "Meadow", "Cow.vb"), "Namespace Barn\n    Public Class Cow\n        Public Legs As Integer\n        Public Name As String\n        Public Horned As Boolean\n\n"
+				+ "        Public Sub New(legs As Integer)\n            Me.Legs = legs\n        End Sub\n\n        Public Function Milk(days As Integer, morning As Boolean) As String\n            Return Name\n        End Function\n\n        Public Sub Moo()\n        End Sub\n    End Class\nEnd Namespace\n");
+			HostSession.Start();
+		}
+
+		public void Dispose()
+		{
+			HostSession.CloseProject();
+			Directory.Delete(m_folder, true);
+		}
+
+		/// <summary>The errors of compiling a folder's C# sources as C# 7.3, or its VB.NET ones (the runtime embedded), with the sources.</summary>
+		private static string[] Errors(string folder, bool vb)
+		{
+			Microsoft.CodeAnalysis.Compilation compilation = vb
+				? (Microsoft.CodeAnalysis.Compilation)Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilation.Create("Farm", Directory.GetFiles(folder, "*.vb").Select(f => Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(File.ReadAllText(f))),
+					new[] { typeof(object), typeof(System.ComponentModel.EditorBrowsableAttribute) }.Select(t => Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(t.Assembly.Location)),
+					new Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary).WithEmbedVbCoreRuntime(true))
+				: Microsoft.CodeAnalysis.CSharp.CSharpCompilation.Create("Farm", Directory.GetFiles(folder, "*.cs").Select(f => Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(File.ReadAllText(f), new Microsoft.CodeAnalysis.CSharp.CSharpParseOptions(Microsoft.CodeAnalysis.CSharp.LanguageVersion.CSharp7_3))),
+					new[] { Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(typeof(object).Assembly.Location) }, new Microsoft.CodeAnalysis.CSharp.CSharpCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary));
+			return compilation.GetDiagnostics().Where(d => d.Severity == Microsoft.CodeAnalysis.DiagnosticSeverity.Error).Select(d => d.ToString()).ToArray();
+		}
+
+		/// <summary>Exports a project to XMI and imports it into a new project of the language asked; gives the new project's sources.</summary>
+		private string RoundTrip(string from, string into, bool vb)
+		{
+			XMIExportProperties data = new XMIExportProperties();
+			data.setProject(HostSession.OpenProject(Path.Combine(m_folder, from)));
+			data.setFileName(Path.Combine(m_folder, from + ".xml"));
+			XMIExportDialog.export(data, 0, false);
+			string folder = Path.Combine(m_folder, into);
+			Directory.CreateDirectory(folder);
+			if (vb)
+				File.WriteAllText(Path.Combine(folder, into + ".vbproj"), "<Project />");
+			XMI11Import.importXMI(new XMIImportData(HostSession.OpenProject(folder), Path.Combine(m_folder, from + ".xml")));
+			Assert.Empty(Errors(folder, vb));
+			return string.Concat(Directory.GetFiles(folder, vb ? "*.vb" : "*.cs").Select(File.ReadAllText)).Replace("\r", "");
+		}
+
+		[Fact]
+		public void A_constructor_exported_to_XMI_is_imported_as_a_constructor_into_CSharp_and_VB_NET()
+		{
+			Assert.Contains("public Goat(int age)\n", RoundTrip("Farm", "Yard", false));
+			Assert.Contains("Public Sub New(age As Integer)\n", RoundTrip("Farm", "Pasture", true));
+			Assert.Contains("public Cow(int legs)\n", RoundTrip("Meadow", "Paddock", false));
+		}
+
+		[Fact]
+		public void Built_in_types_imported_from_XMI_take_the_names_of_the_project_language()
+		{
+			string vb = RoundTrip("Farm", "Pasture", true), cs = RoundTrip("Meadow", "Yard", false);
+			foreach (string member in new[] { "Public Age As Integer\n", "Public Name As String\n", "Public Horned As Boolean\n", "Public Function Bleat(times As Integer, loud As Boolean) As String\n", "Public Sub Graze()\n" })
+				Assert.Contains(member, vb);
+			foreach (string member in new[] { "public int Legs;", "public string Name;", "public bool Horned;", "public string Milk(int days, bool morning)\n", "public void Moo()\n" })
+				Assert.Contains(member, cs);
+		}
+	}
+}
