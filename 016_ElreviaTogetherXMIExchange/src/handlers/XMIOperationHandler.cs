@@ -36,8 +36,8 @@ public class XMIOperationHandler : XMIHandler
         [JavaThrownExceptions("1;Elrevia/Together/XMIExchange/util/XMIException;"), JavaFlags(0x4)]
 		public override bool storeElement(System.String localName, System.String value)
 		{
-			// In pass 1 the operation name is not stored, because no model element exists yet to
-			// receive it.
+			// In pass 1 the operation name is kept on the XMI element (no model element exists yet),
+			// so that pass 2 makes an operation named as its class a constructor.
 			if (StringImpl.equals("name", localName) && XMI11Import.getPass() == 1)
 			{
 				return false;
