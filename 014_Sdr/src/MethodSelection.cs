@@ -205,11 +205,12 @@ internal class MessageProcessor : ProcessingEventVisitor
 		SdaMessage message = factory.createMessage(parent, destination);
 		if (message == null)
 			return null;
-		// A default constructor has no method, and a library's method no element in the model: the message shows it by name.
+		// A default constructor has no method, and a library's method no element in the model: the message shows it by
+		// name, quoted as a name the receiving class need not hold (the default constructor's name comes quoted).
 		bool modelled = call.getOperation() != null && call.getOperation().Positions != null;
 		message.Operation = modelled ? call.getOperation() : null;
 		if (!modelled)
-			message.OperationName = call.getOperationNamePresentable();
+			message.OperationName = call.getOperation() == null ? call.getOperationNamePresentable() : "'" + call.getOperationNamePresentable() + "'";
 		message.Parameters = call.GetParameters();
 		message.Return = call.GetReturnValue();
 		message.Creation = call.isCreation();
