@@ -255,6 +255,7 @@ internal class ProcessingEventBuilder
 		ObjectDescriptor target = new ObjectDescriptor(lValueName, createdClass);
 		if (lValueName != null)
 			context.GetContext().putVariable(target);
+		expression.UserData["sdr_created_object"] = target;
 		MessageCall message;
 		// A constructor the sources do not spell out has no method in the model: the default constructor.
 		if (created is SciMethod && created.Positions != null)
@@ -288,7 +289,8 @@ internal class ProcessingEventBuilder
 		}
 		else
 		{
-			target = context.GetContext().getVariable(objectText);
+			// A call on an object just created goes to the object its creation made.
+			target = (ObjectDescriptor)objectExpression.UserData["sdr_created_object"] ?? context.GetContext().getVariable(objectText);
 			if (target == null)
 			{
 				SciElement referenced = objectExpression is SciReference ? ((SciReference)objectExpression).ReferencedElement : null;

@@ -29,6 +29,8 @@ namespace Elrevia.Together.Tests.Interaction
 				"\t\tpublic void Run5() { System.Console.WriteLine(\"x\"); Report(3); }\n" +
 				"\t\tpublic void Run6() { l.Eat(); l.Eat(); Report(4); }\n" +
 				"\t\tpublic void Run7() { animals.Add(null); Report(5); }\n" +
+				"\t\tpublic void Run8() { ToString(); this.GetType(); base.ToString(); base.Equals(null); Report(6); base.GetHashCode(); }\n" +
+				"\t\tpublic void Run9() { new Lion().Eat(); }\n" +
 				"\t\tprivate void Report(int n) { }\n\t}\n}\n");
 			HostSession.Start();
 			HostSession.OpenProject(m_folder);
@@ -101,6 +103,19 @@ namespace Elrevia.Together.Tests.Interaction
 			Assert.Equal(new string[] { "'WriteLine(string)'@System.Console", "Report(int):void@initial" }, Calls("Keeper.Run5"));
 			Assert.Equal(new string[] { "Eat():void@Zoo.Keeper.l", "'WriteLine(string)'@Console", "Eat():void@Zoo.Keeper.l", "'WriteLine(string)'@Console",
 				"Report(int):void@initial" }, Calls("Keeper.Run6"));
+		}
+
+		/// <summary>
+		/// A call to a method the class inherits from a library base, made with this, base or no
+		/// object, is a message named after the method to the object's own lifeline; a call on an
+		/// object just created goes to the lifeline it was created as.
+		/// </summary>
+		[Fact]
+		public void InheritedLibraryCallIsAMessageNamedAfterItsMethod()
+		{
+			Assert.Equal(new string[] { "'ToString()'@initial", "'GetType()'@initial", "'ToString()'@initial", "'Equals(object)'@initial",
+				"Report(int):void@initial", "'GetHashCode()'@initial" }, Calls("Keeper.Run8"));
+			Assert.Equal(new string[] { "'<<create>>'@lion", "Eat():void@lion", "'WriteLine(string)'@Console" }, Calls("Keeper.Run9"));
 		}
 	}
 }
