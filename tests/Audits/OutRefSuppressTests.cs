@@ -29,6 +29,19 @@ namespace Elrevia.Together.Tests.Audits
 		}
 
 		[Fact]
+		public void LocalPassedAsOutOrRefToGenericMethodOrDelegateIsWritten()
+		{
+			Assert.Equal(new[] { "CVSBF@T.cs:11" },
+				m_velbero.Violations("public delegate void Getter(out int v);\n"
+					+ "        public static class H { public static void Swap<U>(ref U a, ref U b) { U t = a; a = b; b = t; } public static void G<U>(out U v) { v = default(U); } }\n"
+					+ "        public static int Generic() { int p = 1, q = 2; H.Swap(ref p, ref q); int r = 0; H.G(out r); int s = 0; H.G<int>(out s); return p + q + r + s; }\n"
+					+ "        public static int Library(System.Collections.Generic.Dictionary<string, int> d, System.Collections.Generic.IDictionary<string, int> e) { int f = 0; d.TryGetValue(\"k\", out f); int g = 0; e.TryGetValue(\"k\", out g); return f + g; }\n"
+					+ "        public static int Call(Getter g) { int r = 0; g(out r); return r; }\n"
+					+ "        public static int Invoke(Getter g) { int r = 0; g.Invoke(out r); return r; }\n"
+					+ "        public static int Fixed() { int n = 3; return n; }", "+CVSBF"));
+		}
+
+		[Fact]
 		public void ReportLeavesOutSuppressedViolation()
 		{
 			string file = Path.Combine(m_velbero.Dir, "report.xml");

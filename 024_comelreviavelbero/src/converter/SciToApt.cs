@@ -1578,11 +1578,12 @@ public partial class SciToApt
 				}
 
 				// Each argument, including the packed array, is cast to its declared parameter
-				// type. Arguments beyond the declared parameters are left unconverted.
+				// type. Arguments beyond the declared parameters are left unconverted, and so is an
+				// out or ref argument (properties 54 and 56), whose type C# takes as it is (int for a T).
 				for (int j = 0; j < i && j < resExps.Length; j++) 
 				{
-					
-					resExps[j] = castType(convertType(((com.tormera.openapi.sci.SciVariable)sciParams[j]).getType()), resExps[j]);
+					if (!sciParams[j].hasProperty(54) && !sciParams[j].hasProperty(56))
+						resExps[j] = castType(convertType(((com.tormera.openapi.sci.SciVariable)sciParams[j]).getType()), resExps[j]);
 				}
 				
 			}
@@ -2175,8 +2176,15 @@ public partial class SciToApt
                         op = new SciDelegateReference(this, o);
                     } else if(referenced is com.tormera.openapi.sci.SciVariable) 
                     {
-                    	// A call through a delegate variable (or event) reads the variable.
+                    	// A call through a delegate variable (or event) reads the variable, and takes
+                    	// the parameters of the variable's delegate type.
                     	expr2 = convertExpression(expr1);
+                    	com.tormera.openapi.sci.SciDelegate o = ((com.tormera.openapi.sci.SciVariable)referenced).getType().getReferencedElement() as com.tormera.openapi.sci.SciDelegate;
+                    	if (o != null) 
+                    	{
+                    		parms = o.getParameterList();
+                    		op = new SciDelegateReference(this, o);
+                    	}
                     } else if(referenced != null) 
                     {
                     	error("Referenced element for expression '" + (sciExpr.getText()) + "' has type " + (referenced.GetType()) + ", while SciOperator or SciDelegate was expected");
