@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Elrevia.Stubs.Host;
+using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.XMIExchange.Wizards;
 using Elrevia.Together.XMIExchange.util;
 using Xunit;
@@ -9,7 +10,8 @@ using Xunit;
 namespace Elrevia.Together.Tests.Sources
 {
 	/// <summary>
-	/// A user's C# members moved and copied into a struct from the program's start, and a C# class whose
+	/// A user's C# members moved and copied into a struct from the program's start (VB.NET ones into a Structure
+	/// and a class too), and a C# class whose
 	/// event has a library's type exported to XMI and imported into new C# and VB.NET projects (export and
 	/// import are behind the licence: the code they guard is called), the sources compiling after each step.
 	/// </summary>
@@ -70,6 +72,39 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.Equal("$paste: done (" + barn + "Stall.Stall)", HostSession.Run("$paste", barn + "Stall"));
 			Assert.Contains("public Stall(int age) : this()\n", File.ReadAllText(Path.Combine(m_farm, "Goat.cs")).Replace("\r", ""));
 			Assert.Empty(Errors(m_farm, false));
+		}
+
+		[Fact]
+		public void A_constructor_copied_into_a_struct_leaves_its_MyBase_New_and_this_calls_and_an_interface_Sub_moved_gets_its_End_Sub()
+		{
+			string kennel = Path.Combine(m_folder, "Kennel"), shed = Path.Combine(m_folder, "Shed");
+			Directory.CreateDirectory(kennel);
+			File.WriteAllText(Path.Combine(kennel, "Kennel.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(kennel, "Dog.vb"), "Namespace Barn\n    Public Class Beast\n        Public Sub New(legs As Integer)\n        End Sub\n    End Class\n\n"
+				+ "    Public Class Dog\n        Inherits Beast\n\n        Public Sub New(legs As Integer)\n            MyBase.New(legs)\n        End Sub\n    End Class\n\n"
+				+ "    Public Interface IBark\n        Sub Bark(loud As Integer)\n        Sub Wag()\n    End Interface\n\n"
+				+ "    Public Structure Point\n        Public X As Integer\n    End Structure\n\n    Public Class Yard\n        Public Size As Integer\n    End Class\nEnd Namespace\n");
+			string barn = HostSession.OpenProject(kennel).getName() + ".Barn.";
+			HostSession.Run("$copy", barn + "Dog.Dog");
+			Assert.Equal("$paste: done (" + barn + "Point.Point)", HostSession.Run("$paste", barn + "Point"));
+			Assert.Matches(@"Structure Point\s*Public X As Integer\s*Public Sub New\(legs As Integer\)\s*End Sub\s*End Structure", File.ReadAllText(Path.Combine(kennel, "Dog.vb")));
+			Assert.Empty(Errors(kennel, true));
+			HostSession.Run("$cut", barn + "IBark.Bark");
+			Assert.Equal("$paste: done", HostSession.Run("$paste", barn + "Point"));
+			HostSession.Run("$cut", barn + "IBark.Wag");
+			Assert.Equal("$paste: done", HostSession.Run("$paste", barn + "Yard"));
+			Assert.Matches(@"Sub New\(legs As Integer\)\s*End Sub\s*Sub Bark\(loud As Integer\)\s*End Sub\s*End Structure", File.ReadAllText(Path.Combine(kennel, "Dog.vb")));
+			Assert.Matches(@"Public Size As Integer\s*Sub Wag\(\)\s*End Sub\s*End Class", File.ReadAllText(Path.Combine(kennel, "Dog.vb")));
+			Assert.Empty(Errors(kennel, true));
+			Directory.CreateDirectory(shed);
+			File.WriteAllText(Path.Combine(shed, "Calf.cs"), "namespace Barn\n{\n\tpublic class Calf\n\t{\n\t\tpublic Calf(int c, int d)\n\t\t{\n\t\t}\n\n"
+				+ "\t\tpublic Calf(int c) : this(c, 1)\n\t\t{\n\t\t}\n\t}\n\n\tpublic struct Pen\n\t{\n\t\tpublic int Size;\n\t}\n}\n");
+			barn = HostSession.OpenProject(shed).getName() + ".Barn.";
+			Entity calf = ((Entity)ModelAccess.getInstance().FindByName(barn + "Calf")).getChildEntities().Cast<Entity>().Single(e => "int c".Equals(e.getPropertyValue("Params")));
+			HostSession.Run("$copy", calf.getUniqueName().getID().ToString());
+			Assert.Equal("$paste: done (" + barn + "Pen.Pen)", HostSession.Run("$paste", barn + "Pen"));
+			Assert.Contains("public Pen(int c) : this()\n", File.ReadAllText(Path.Combine(shed, "Calf.cs")).Replace("\r", ""));
+			Assert.Empty(Errors(shed, false));
 		}
 
 		[Fact]

@@ -609,7 +609,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// into a class (one not abstract where the member is) or struct with a body, as the member
 		/// commands write one (empty, but one that must return a value throws; an indexer's accessors
 		/// too, and a VB.NET property's with parameters), a C# interface's member there public as an interface's member is, a VB.NET member without its Implements clause (into a module
-		/// without the modifiers a module's members take none of), a C# member into a static class static (without abstract, virtual, override or sealed), a C# constructor into a struct calling this() (in the place of its base call), a field declared beside others alone. Null where no file holds it, or the container cannot hold it: a static member in an
+		/// without the modifiers a module's members take none of), a C# member into a static class static (without abstract, virtual, override or sealed), a C# constructor into a struct calling this() (in the place of its base call or another this(...) call), a VB.NET one without its MyBase.New (Me.New, MyClass.New) call, a field declared beside others alone. Null where no file holds it, or the container cannot hold it: a static member in an
 		/// interface, a protected one in a struct, static class or module.
 		/// </summary>
 		private static string Declaration(Entity element, Elrevia.SCI.SciElement source, string name, Entity container, out string usings)
@@ -667,9 +667,15 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Microsoft.CodeAnalysis.CSharp.Syntax.ConstructorDeclarationSyntax constructor = into == "Struct" && !modifiers.Contains("static") ? node as Microsoft.CodeAnalysis.CSharp.Syntax.ConstructorDeclarationSyntax : null;
 			if (constructor != null && constructor.Initializer == null)
 				edits[constructor.ParameterList.CloseParenToken] = ") : this()";
-			else if (constructor != null && constructor.Initializer.ThisOrBaseKeyword.Text == "base")
+			else if (constructor != null)
 				foreach (Microsoft.CodeAnalysis.SyntaxToken token in constructor.Initializer.DescendantTokens().Where(t => t.Parent != constructor.Initializer.ArgumentList || t.Text == ",").Skip(1))
 					edits[token] = token == constructor.Initializer.ThisOrBaseKeyword ? "this" : "";
+			Microsoft.CodeAnalysis.VisualBasic.Syntax.ConstructorBlockSyntax structure = into == "Struct" && !modifiers.Contains("shared") ? node as Microsoft.CodeAnalysis.VisualBasic.Syntax.ConstructorBlockSyntax : null;
+			Microsoft.CodeAnalysis.VisualBasic.Syntax.ExpressionStatementSyntax call = structure == null ? null : structure.Statements.FirstOrDefault() as Microsoft.CodeAnalysis.VisualBasic.Syntax.ExpressionStatementSyntax;
+			Microsoft.CodeAnalysis.VisualBasic.Syntax.MemberAccessExpressionSyntax called = call != null && call.Expression is Microsoft.CodeAnalysis.VisualBasic.Syntax.InvocationExpressionSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.InvocationExpressionSyntax)call.Expression).Expression as Microsoft.CodeAnalysis.VisualBasic.Syntax.MemberAccessExpressionSyntax : null;
+			if (called != null && called.Expression is Microsoft.CodeAnalysis.VisualBasic.Syntax.InstanceExpressionSyntax && called.Name.Identifier.ValueText.ToLowerInvariant() == "new")
+				foreach (Microsoft.CodeAnalysis.SyntaxToken token in call.DescendantTokens())
+					edits[token] = "";
 			int line = text.LastIndexOf('\n', Math.Max(node.SpanStart - 1, 0)) + 1;
 			string indentation = text.Substring(line, node.SpanStart - line);
 			Microsoft.CodeAnalysis.CSharp.Syntax.MethodDeclarationSyntax method = node as Microsoft.CodeAnalysis.CSharp.Syntax.MethodDeclarationSyntax;
