@@ -167,6 +167,10 @@ namespace Elrevia.Together.XMIExchange.elements
 				{
 					XMI11Import.addProperty(value);
 				}
+				else if ((XMI11Import.getPass() == 1) && (XMIAttribute.EVENT.Equals(tag)))
+				{
+					XMI11Import.addEvent(value);
+				}
 			}
 
 			// Always returns null, because a tagged value creates no model entity of its own.
@@ -425,7 +429,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		{
 			bool return_;
 
-			if (tagValue.Equals("AttributeIsProperty"))
+			if (tagValue.Equals("AttributeIsProperty") || tagValue.Equals(XMIAttribute.EVENT))
 			{
 				return_ = true;
 			}
@@ -644,6 +648,10 @@ namespace Elrevia.Together.XMIExchange.elements
 				if ((XMI11Import.getPass() == 1) && ("AttributeIsProperty".Equals(tag)))
 				{
 					XMI11Import.addProperty(idref);
+				}
+				else if ((XMI11Import.getPass() == 1) && (XMIAttribute.EVENT.Equals(tag)))
+				{
+					XMI11Import.addEvent(idref);
 				}
 			}
 		}

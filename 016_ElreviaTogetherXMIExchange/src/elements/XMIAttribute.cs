@@ -21,6 +21,11 @@ namespace Elrevia.Together.XMIExchange.elements
 		 */
 		public const System.String PROPERTY = "AttributeIsProperty";
 
+		/**
+		 *	The string constant representing an attribute item which is actually an event.
+		 */
+		public const System.String EVENT = "AttributeIsEvent";
+
 		private bool allowType;
 		private bool allowValue;
 
@@ -184,6 +189,9 @@ namespace Elrevia.Together.XMIExchange.elements
 				Diagnostic.print("Attribute is PROPERTY");
 				createType = "Property";
 			}
+			// An event cannot stand as a field in an interface: there it is made an event.
+			if (XMI11Import.isEvent(myID) && "Interface".Equals(pUin))
+				createType = "Event";
 			// The parent is cast to Container without a type check, so a parent that is not a
 			// Container throws an invalid cast and not XMIException.
 			if (((Container) parentElement).canCreateChildEntity(createType, null))

@@ -148,16 +148,15 @@ namespace Elrevia.Together.XMIExchange.util
             		        || elementType == "Constructor") {
             		    elem = new XMIOperation(writer, element);
             		} else
-            		    if (elementType == "Attribute"
-            		    ||  elementType == "Event") {
+            		    if (elementType == "Attribute") {
             		    elem = new XMIAttribute(writer, element);
-            		} else if (elementType == "Property") {
+            		} else if (elementType == "Property" || elementType == "Event") {
             		  elem = new XMIAttribute(writer, element);
 
-                            // A property is written as an ordinary attribute, and the tagged value
+                            // A property or an event is written as an ordinary attribute, and the tagged value
                             // marks it so that it can be told apart from other attributes.
                             XMITaggedValue propValue = new XMITaggedValue(writer, ((XMIAbstractElement)elem).getId(),
-                                                                            "AttributeIsProperty", "");
+                                                                            elementType == "Event" ? XMIAttribute.EVENT : "AttributeIsProperty", "");
                             XMI11Export.addTaggedValue(propValue);
 
             		}else if (elementType == "Generalization Link"

@@ -125,6 +125,7 @@ namespace Elrevia.Together.XMIExchange.util
 			createdEntities = null;
 			additionalElements = new Hashtable();
 			propertyIds = new Vector();
+			eventIds = new Vector();
 			flows = new Hashtable();
 			auxiliaryFlag = false;
 			nodeDepth = 0;

@@ -123,6 +123,7 @@ namespace Elrevia.Together.XMIExchange.util
 		private static ArrayList xmiElementsInOrder;
 		private static Hashtable referenceCollectionsById;
 		private static Vector propertyIds;
+		private static Vector eventIds;
 		private static Hashtable flows;
 		private static bool auxiliaryFlag;
 		private static int nodeDepth;
@@ -1135,6 +1136,16 @@ namespace Elrevia.Together.XMIExchange.util
         {
             bool result = propertyIds.contains(id);
             return result;
+        }
+
+        public static void addEvent(String idref)
+        {
+            eventIds.addElement(idref);
+        }
+
+        public static bool isEvent(String id)
+        {
+            return eventIds.contains(id);
         }
 
         public static void addPartition(String id, XMIPartition xmiPartition)

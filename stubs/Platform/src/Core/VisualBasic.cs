@@ -10,7 +10,8 @@ namespace Elrevia.Together.ModelPerformers.Create
 		/// <summary>
 		/// The VB.NET declaration of a type or member, of what Declaration reads for C#: its visibility
 		/// (Public unless set, in VB.NET's words; none in an interface, nor for a module's constructor,
-		/// which is Shared), "Overrides" when it overrides, its type ("TypeName": Integer unless set),
+		/// which is Shared), "Overrides" when it overrides, its type ("TypeName": Integer unless set, an
+		/// event's System.EventHandler),
 		/// its name and its parameters ("Params"); an operation is a Sub when it is a subroutine
 		/// ("$issubroutine") or its type is void, else a Function; blocks empty (an enum holds one
 		/// value, as VB.NET asks), a property with the accessors it asks for ("Getter", "Setter"; both
@@ -33,6 +34,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 			{
 				case "Delegate": return visibility + "Delegate Sub " + name + "()";
 				case "Attribute": return visibility + name + asType;
+				case "Event": return visibility + "Event " + name + " As " + (string.IsNullOrEmpty(type) ? "System.EventHandler" : type);
 				case "Operation": return visibility + (sub ? "Sub " : "Function ") + name + parameters + (sub ? "" : asType) + (inInterface ? "" : nl + "End " + (sub ? "Sub" : "Function"));
 				case "Constructor": return visibility + "Sub New" + parameters + nl + "End Sub";
 				case "Property":
