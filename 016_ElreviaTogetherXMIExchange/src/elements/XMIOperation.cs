@@ -290,13 +290,14 @@ namespace Elrevia.Together.XMIExchange.elements
         private string paramNameType(string name, string type)
         {
             string ret = "";
+            // A name that is a keyword of the language is escaped: "[when] As Date", "int @event".
             if ("vbnet".Equals(getLanguage()))
             {
-                ret = name + " As " + type;
+                ret = (Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.IsReservedKeyword(Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.GetKeywordKind(name)) ? "[" + name + "]" : name) + " As " + type;
             }
             else
             {
-                ret = type + " " + name;
+                ret = type + " " + (Microsoft.CodeAnalysis.CSharp.SyntaxFacts.GetKeywordKind(name) != Microsoft.CodeAnalysis.CSharp.SyntaxKind.None ? "@" + name : name);
             }
             return ret;
         }
