@@ -676,11 +676,14 @@ namespace com.tormera.openapi.sci.model
 	{
 		void Elrevia.SCI.SciElement.Rename(string name)
 		{
-			List<SciSourceWriter.Change> changes = project.isVisualBasic() ? renameVisualBasic(name) : new List<SciSourceWriter.Change>();
+			// A keyword is written as a name escaped: [Set] in VB.NET, @event in C#.
+			string written = project.isVisualBasic() ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.IsReservedKeyword(Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.GetKeywordKind(name)) ? "[" + name + "]" : name
+				: Microsoft.CodeAnalysis.CSharp.SyntaxFacts.GetKeywordKind(name) != Microsoft.CodeAnalysis.CSharp.SyntaxKind.None ? "@" + name : name;
+			List<SciSourceWriter.Change> changes = project.isVisualBasic() ? renameVisualBasic(written) : new List<SciSourceWriter.Change>();
 			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : implementers().Prepend(symbol).SelectMany(s => s.DeclaringSyntaxReferences))
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
-					changes.Add(new SciSourceWriter.Change(token.SyntaxTree.FilePath, token.Span, name));
-			changes.AddRange(TypeNames(name).Where(c => !changes.Any(d => d.Path == c.Path && d.Span == c.Span)).ToList());
+					changes.Add(new SciSourceWriter.Change(token.SyntaxTree.FilePath, token.Span, written));
+			changes.AddRange(TypeNames(written).Where(c => !changes.Any(d => d.Path == c.Path && d.Span == c.Span)).ToList());
 			string file = symbol is INamedTypeSymbol && symbol.DeclaringSyntaxReferences.Length == 1 ? symbol.DeclaringSyntaxReferences[0].SyntaxTree.FilePath : null;
 			string carried = file == null ? null : System.IO.Path.Combine(System.IO.Path.GetDirectoryName(file), name + System.IO.Path.GetExtension(file));
 			SciSourceWriter.Write(project, changes);
