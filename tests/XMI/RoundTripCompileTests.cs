@@ -11,7 +11,8 @@ namespace Elrevia.Together.Tests.XMI
 	/// <summary>
 	/// A user's C# class with a constructor, fields and a method with parameters, and a VB.NET one, opened by the
 	/// start, exported to XMI and imported into new C# and VB.NET projects (export and import are behind the
-	/// licence: the code they guard is called), the imported sources compiling each time.
+	/// licence: the code they guard is called), the imported sources compiling each time; an interface with an event, and
+	/// members and parameters named with keywords of the other language, too.
 	/// </summary>
 	[Collection("Start")]
 	public class RoundTripCompileTests : IDisposable
@@ -27,6 +28,12 @@ namespace Elrevia.Together.Tests.XMI
 			File.WriteAllText(Path.Combine(m_folder, "Meadow", "Meadow.vbproj"), "<Project />");
 			File.WriteAllText(Path.Combine(m_folder, "Meadow", "Cow.vb"), "Namespace Barn\n    Public Class Cow\n        Public Legs As Integer\n        Public Name As String\n        Public Horned As Boolean\n\n"
 				+ "        Public Sub New(legs As Integer)\n            Me.Legs = legs\n        End Sub\n\n        Public Function Milk(days As Integer, morning As Boolean) As String\n            Return Name\n        End Function\n\n        Public Sub Moo()\n        End Sub\n    End Class\nEnd Namespace\n");
+			Directory.CreateDirectory(Path.Combine(m_folder, "Clocks"));
+			File.WriteAllText(Path.Combine(m_folder, "Clocks", "Clock.cs"), "using System;\nusing System.IO;\n\nnamespace Time\n{\n\tpublic interface IAlarm\n\t{\n\t\tevent EventHandler Rang;\n\t}\n\n"
+				+ "\tpublic class Clock\n\t{\n\t\tpublic int Next;\n\n\t\tpublic void Set(DateTime when, Stream s)\n\t\t{\n\t\t}\n\t}\n}\n");
+			Directory.CreateDirectory(Path.Combine(m_folder, "Bells"));
+			File.WriteAllText(Path.Combine(m_folder, "Bells", "Bells.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(m_folder, "Bells", "Bell.vb"), "Namespace Time\n    Public Class Bell\n        Public lock As Integer\n\n        Public Sub fixed(int As Integer, base As Integer)\n        End Sub\n    End Class\nEnd Namespace\n");
 			HostSession.Start();
 		}
 
@@ -80,6 +87,18 @@ namespace Elrevia.Together.Tests.XMI
 				Assert.Contains(member, vb);
 			foreach (string member in new[] { "public int Legs;", "public string Name;", "public bool Horned;", "public string Milk(int days, bool morning)\n", "public void Moo()\n" })
 				Assert.Contains(member, cs);
+		}
+
+		[Fact]
+		public void An_interface_event_and_names_that_are_keywords_are_imported_from_XMI_as_members_that_compile()
+		{
+			string cs = RoundTrip("Clocks", "Watch", false), vb = RoundTrip("Clocks", "Dial", true), fromVb = RoundTrip("Bells", "Chime", false);
+			Assert.Contains("\t\tevent EventHandler Rang;\n", cs);
+			Assert.Contains("        Event Rang As System.EventHandler\n", vb);
+			foreach (string member in new[] { "Public [Next] As Integer\n", "Public Sub [Set]([when] As DateTime, s As Stream)\n" })
+				Assert.Contains(member, vb);
+			foreach (string member in new[] { "public int @lock;", "public void @fixed(int @int, int @base)\n" })
+				Assert.Contains(member, fromVb);
 		}
 	}
 }
