@@ -34,18 +34,6 @@ namespace Elrevia.Together.Tests.Sources
 			Directory.Delete(m_vb, true);
 		}
 
-		/// <summary>The errors of compiling the C# project's sources as C# 7.3, or the VB.NET one's (its runtime embedded).</summary>
-		private string[] Errors(bool vb)
-		{
-			Microsoft.CodeAnalysis.Compilation compilation = vb
-				? (Microsoft.CodeAnalysis.Compilation)Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilation.Create("Farm", Directory.GetFiles(m_vb, "*.vb").Select(f => Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(File.ReadAllText(f))),
-					new[] { typeof(object), typeof(System.ComponentModel.EditorBrowsableAttribute) }.Select(t => Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(t.Assembly.Location)),
-					new Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary).WithEmbedVbCoreRuntime(true))
-				: Microsoft.CodeAnalysis.CSharp.CSharpCompilation.Create("Farm", Directory.GetFiles(m_cs, "*.cs").Select(f => Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(File.ReadAllText(f), new Microsoft.CodeAnalysis.CSharp.CSharpParseOptions(Microsoft.CodeAnalysis.CSharp.LanguageVersion.CSharp7_3))),
-					new[] { Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(typeof(object).Assembly.Location) }, new Microsoft.CodeAnalysis.CSharp.CSharpCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary));
-			return compilation.GetDiagnostics().Where(d => d.Severity == Microsoft.CodeAnalysis.DiagnosticSeverity.Error).Select(d => d.ToString()).ToArray();
-		}
-
 		/// <summary>Cuts the element and pastes it into the container; what the paste answers.</summary>
 		private static string Move(string element, string container)
 		{
@@ -66,7 +54,7 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.Matches(@"class Pen\s*\{\s*public void Feed\(int n\)\s*\{\s*\}", cs);
 			Assert.Matches(@"struct Stall\s*\{\s*public int Size;\s*public int Count\(string s\)\s*\{\s*throw new System.NotImplementedException\(\);", cs);
 			Assert.Matches(@"interface IGate\s*\{\s*void Run\(\);\s*\}", cs);
-			Assert.Empty(Errors(false));
+			Assert.Empty(StructMoveTests.Errors(m_cs, false));
 
 			string grove = HostSession.OpenProject(m_vb).getName() + ".Grove.";
 			Assert.Equal("$paste: done", Move(grove + "IPicker.Count", grove + "Bin"));
@@ -75,7 +63,7 @@ namespace Elrevia.Together.Tests.Sources
 			string vb = File.ReadAllText(Path.Combine(m_vb, "Grove.vb")).Replace("\r", "");
 			Assert.Matches(@"Class Bin\s*Function Count\(s As String\) As Integer\s*End Function\s*End Class", vb);
 			Assert.Matches(@"Module Tools\s*Public Sub Sway\(\)\s*End Sub\s*End Module", vb);
-			Assert.Empty(Errors(true));
+			Assert.Empty(StructMoveTests.Errors(m_vb, true));
 		}
 	}
 }

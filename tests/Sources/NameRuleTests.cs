@@ -47,7 +47,7 @@ namespace Elrevia.Together.Tests.Sources
 		}
 
 		/// <summary>The element named selected as the start selects it and its name set in the inspector (one undoable command); false where the inspector refuses the name.</summary>
-		private static bool Rename(string element, string name)
+		internal static bool Rename(string element, string name)
 		{
 			ReferenceCollection diagram;
 			IProperty property = PropertyManager.GetProperties(HostSession.Subject(element, out diagram)).Cast<IProperty>().Single(p => p.Descriptor.PropertyName == "$name");
@@ -62,18 +62,6 @@ namespace Elrevia.Together.Tests.Sources
 			}
 		}
 
-		/// <summary>The errors of compiling the C# project's sources as C# 7.3, or the VB.NET one's (its runtime embedded).</summary>
-		private string[] Errors(bool vb)
-		{
-			Microsoft.CodeAnalysis.Compilation compilation = vb
-				? (Microsoft.CodeAnalysis.Compilation)Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilation.Create("Zoo", Directory.GetFiles(m_vb, "*.vb").Select(f => Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(File.ReadAllText(f))),
-					new[] { typeof(object), typeof(System.ComponentModel.EditorBrowsableAttribute) }.Select(t => Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(t.Assembly.Location)),
-					new Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary).WithEmbedVbCoreRuntime(true))
-				: Microsoft.CodeAnalysis.CSharp.CSharpCompilation.Create("Zoo", Directory.GetFiles(m_cs, "*.cs").Select(f => Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(File.ReadAllText(f), new Microsoft.CodeAnalysis.CSharp.CSharpParseOptions(Microsoft.CodeAnalysis.CSharp.LanguageVersion.CSharp7_3))),
-					new[] { Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(typeof(object).Assembly.Location) }, new Microsoft.CodeAnalysis.CSharp.CSharpCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary));
-			return compilation.GetDiagnostics().Where(d => d.Severity == Microsoft.CodeAnalysis.DiagnosticSeverity.Error).Select(d => d.ToString()).ToArray();
-		}
-
 		[Fact]
 		public void A_node_of_a_default_diagram_not_drawn_yet_is_named_by_the_diagram_path()
 		{
@@ -81,7 +69,7 @@ namespace Elrevia.Together.Tests.Sources
 			HostSession.ListActions(diagram + "Cat", new StringWriter());
 			Assert.Equal("$create_generalization_link: done", HostSession.Run("$create_generalization_link", diagram + "Cat", diagram + "IFeed"));
 			Assert.Contains("public class Cat : Animal, IFeed\n", File.ReadAllText(m_csFile));
-			Assert.Empty(Errors(false));
+			Assert.Empty(StructMoveTests.Errors(m_cs, false));
 		}
 
 		[Fact]
@@ -93,7 +81,7 @@ namespace Elrevia.Together.Tests.Sources
 			string source = File.ReadAllText(m_csFile);
 			foreach (string renamed in new[] { "void Eat(int amount);", "public virtual void Eat(int amount) { }", "public void Feed(string what) { }", "public override void Eat(int amount) { }", "void IFeed.Eat(int amount) { }" })
 				Assert.Contains(renamed, source);
-			Assert.Empty(Errors(false));
+			Assert.Empty(StructMoveTests.Errors(m_cs, false));
 			HostSession.OpenProject(m_cs);
 			Assert.NotNull(ModelAccess.getInstance().FindByName(zoo + "Cat.Eat"));
 		}
@@ -114,7 +102,7 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.Equal(before, File.ReadAllText(m_csFile));
 			Assert.True(Rename(zoo + "Keeper.Walk", "Name"));
 			Assert.Contains("public void Name() { }", File.ReadAllText(m_csFile));
-			Assert.Empty(Errors(false));
+			Assert.Empty(StructMoveTests.Errors(m_cs, false));
 
 			zoo = HostSession.OpenProject(m_vb).getName() + ".Zoo.";
 			before = File.ReadAllText(m_vbFile);
@@ -122,7 +110,7 @@ namespace Elrevia.Together.Tests.Sources
 			HostSession.Run("$cut", zoo + "Keeper.name");
 			Assert.Equal("$paste: disabled", HostSession.Run("$paste", zoo + "Dog"));
 			Assert.Equal(before, File.ReadAllText(m_vbFile));
-			Assert.Empty(Errors(true));
+			Assert.Empty(StructMoveTests.Errors(m_vb, true));
 		}
 	}
 }

@@ -41,7 +41,7 @@ namespace Elrevia.Together.Tests.Sources
 		}
 
 		/// <summary>The errors of compiling a folder's C# sources as C# 7.3, or its VB.NET ones (the runtime embedded).</summary>
-		private static string[] Errors(string folder, bool vb)
+		internal static string[] Errors(string folder, bool vb)
 		{
 			Microsoft.CodeAnalysis.Compilation compilation = vb
 				? (Microsoft.CodeAnalysis.Compilation)Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilation.Create("Farm", Directory.GetFiles(folder, "*.vb").Select(f => Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(File.ReadAllText(f))),

@@ -43,18 +43,6 @@ namespace Elrevia.Together.Tests.XMI
 			Directory.Delete(m_folder, true);
 		}
 
-		/// <summary>The errors of compiling a folder's C# sources as C# 7.3, or its VB.NET ones (the runtime embedded), with the sources.</summary>
-		private static string[] Errors(string folder, bool vb)
-		{
-			Microsoft.CodeAnalysis.Compilation compilation = vb
-				? (Microsoft.CodeAnalysis.Compilation)Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilation.Create("Farm", Directory.GetFiles(folder, "*.vb").Select(f => Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(File.ReadAllText(f))),
-					new[] { typeof(object), typeof(System.ComponentModel.EditorBrowsableAttribute) }.Select(t => Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(t.Assembly.Location)),
-					new Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary).WithEmbedVbCoreRuntime(true))
-				: Microsoft.CodeAnalysis.CSharp.CSharpCompilation.Create("Farm", Directory.GetFiles(folder, "*.cs").Select(f => Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(File.ReadAllText(f), new Microsoft.CodeAnalysis.CSharp.CSharpParseOptions(Microsoft.CodeAnalysis.CSharp.LanguageVersion.CSharp7_3))),
-					new[] { Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(typeof(object).Assembly.Location) }, new Microsoft.CodeAnalysis.CSharp.CSharpCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary));
-			return compilation.GetDiagnostics().Where(d => d.Severity == Microsoft.CodeAnalysis.DiagnosticSeverity.Error).Select(d => d.ToString()).ToArray();
-		}
-
 		/// <summary>Exports a project to XMI and imports it into a new project of the language asked; gives the new project's sources.</summary>
 		private string RoundTrip(string from, string into, bool vb)
 		{
@@ -67,7 +55,7 @@ namespace Elrevia.Together.Tests.XMI
 			if (vb)
 				File.WriteAllText(Path.Combine(folder, into + ".vbproj"), "<Project />");
 			XMI11Import.importXMI(new XMIImportData(HostSession.OpenProject(folder), Path.Combine(m_folder, from + ".xml")));
-			Assert.Empty(Errors(folder, vb));
+			Assert.Empty(Sources.StructMoveTests.Errors(folder, vb));
 			return string.Concat(Directory.GetFiles(folder, vb ? "*.vb" : "*.cs").Select(File.ReadAllText)).Replace("\r", "");
 		}
 
