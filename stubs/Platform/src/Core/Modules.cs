@@ -608,7 +608,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// a member without abstract, virtual or sealed, and a member of an interface or an abstract one
 		/// into a class (one not abstract where the member is) or struct with a body, as the member
 		/// commands write one (empty, but one that must return a value throws; an indexer's accessors
-		/// too, and a VB.NET property's with parameters), a C# interface's member there public as an interface's member is, a VB.NET member without its Implements clause (into a module
+		/// too, a property's with set alone, and a VB.NET property's with parameters or WriteOnly), a C# interface's member there public as an interface's member is, a VB.NET member without its Implements clause (into a module
 		/// without the modifiers a module's members take none of), a C# member into a static class static (without abstract, virtual, override or sealed), a C# constructor into a struct calling this() (in the place of its base call or another this(...) call), a VB.NET one without its MyBase.New (Me.New, MyClass.New) call, a field declared beside others alone. Null where no file holds it, or the container cannot hold it: a static member in an
 		/// interface, a protected one in a struct, static class or module.
 		/// </summary>
@@ -686,10 +686,11 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			string last = edits.ContainsKey(node.GetLastToken()) ? edits[node.GetLastToken()] : node.GetLastToken().Text, inner = nl + indentation + "    ";
 			if (bare && statement != null)
 				edits[node.GetLastToken()] = last + nl + indentation + "End " + statement.SubOrFunctionKeyword.Text;
-			if (bare && property != null && property.ParameterList != null && property.ParameterList.Parameters.Count > 0)
+			if (bare && property != null && (property.ParameterList != null && property.ParameterList.Parameters.Count > 0 || modifiers.Contains("writeonly")))
 				edits[node.GetLastToken()] = last + (modifiers.Contains("writeonly") ? "" : inner + "Get" + inner + "End Get") + (modifiers.Contains("readonly") ? "" : inner + "Set(value" + (property.AsClause == null ? "" : " " + property.AsClause) + ")" + inner + "End Set") + nl + indentation + "End Property";
-			if (bare && node is Microsoft.CodeAnalysis.CSharp.Syntax.IndexerDeclarationSyntax)
-				foreach (Microsoft.CodeAnalysis.CSharp.Syntax.AccessorDeclarationSyntax accessor in ((Microsoft.CodeAnalysis.CSharp.Syntax.IndexerDeclarationSyntax)node).AccessorList.Accessors.Where(a => a.Body == null && a.ExpressionBody == null))
+			Microsoft.CodeAnalysis.CSharp.Syntax.BasePropertyDeclarationSyntax accessed = node as Microsoft.CodeAnalysis.CSharp.Syntax.BasePropertyDeclarationSyntax;
+			if (bare && (node is Microsoft.CodeAnalysis.CSharp.Syntax.IndexerDeclarationSyntax || node is Microsoft.CodeAnalysis.CSharp.Syntax.PropertyDeclarationSyntax && accessed.AccessorList != null && !accessed.AccessorList.Accessors.Any(a => a.Keyword.Text == "get")))
+				foreach (Microsoft.CodeAnalysis.CSharp.Syntax.AccessorDeclarationSyntax accessor in accessed.AccessorList.Accessors.Where(a => a.Body == null && a.ExpressionBody == null))
 					edits[accessor.SemicolonToken] = " { " + (accessor.Keyword.Text == "get" ? throws + " " : "") + "}";
 			Microsoft.CodeAnalysis.SyntaxToken end = node is Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax ? ((Microsoft.CodeAnalysis.CSharp.Syntax.TypeDeclarationSyntax)node).CloseBraceToken.GetPreviousToken() : node is Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax)node).EndBlockStatement.GetFirstToken().GetPreviousToken() : default(Microsoft.CodeAnalysis.SyntaxToken);
 			System.Collections.Generic.List<Microsoft.CodeAnalysis.SyntaxNode> declarations = new System.Collections.Generic.List<Microsoft.CodeAnalysis.SyntaxNode> { node };
