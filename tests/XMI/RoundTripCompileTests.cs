@@ -34,6 +34,11 @@ namespace Elrevia.Together.Tests.XMI
 			Directory.CreateDirectory(Path.Combine(m_folder, "Bells"));
 			File.WriteAllText(Path.Combine(m_folder, "Bells", "Bells.vbproj"), "<Project />");
 			File.WriteAllText(Path.Combine(m_folder, "Bells", "Bell.vb"), "Namespace Time\n    Public Class Bell\n        Public lock As Integer\n\n        Public Sub fixed(int As Integer, base As Integer)\n        End Sub\n    End Class\nEnd Namespace\n");
+			Directory.CreateDirectory(Path.Combine(m_folder, "Kids"));
+			File.WriteAllText(Path.Combine(m_folder, "Kids", "Kid.cs"), "namespace Barn\n{\n\tpublic class Kid\n\t{\n\t\tpublic Kid()\n\t\t{\n\t\t}\n\n\t\tpublic Kid(int age)\n\t\t{\n\t\t}\n\n\t\tpublic Kid(string name, int age)\n\t\t{\n\t\t}\n\t}\n}\n");
+			Directory.CreateDirectory(Path.Combine(m_folder, "Calves"));
+			File.WriteAllText(Path.Combine(m_folder, "Calves", "Calves.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(m_folder, "Calves", "Calf.vb"), "Namespace Barn\n    Public Class Calf\n        Public Sub New()\n        End Sub\n\n        Public Sub New(age As Integer)\n        End Sub\n    End Class\nEnd Namespace\n");
 			HostSession.Start();
 		}
 
@@ -87,6 +92,18 @@ namespace Elrevia.Together.Tests.XMI
 				Assert.Contains(member, vb);
 			foreach (string member in new[] { "public int @lock;", "public void @fixed(int @int, int @base)\n" })
 				Assert.Contains(member, fromVb);
+		}
+
+		[Fact]
+		public void Overloaded_constructors_with_a_parameterless_one_first_are_all_imported_from_XMI_with_their_parameters()
+		{
+			string cs = RoundTrip("Kids", "Nursery", false), vb = RoundTrip("Kids", "Creche", true), fromVb = RoundTrip("Calves", "Pen", false);
+			foreach (string constructor in new[] { "public Kid()\n", "public Kid(int age)\n", "public Kid(string name, int age)\n" })
+				Assert.Contains(constructor, cs);
+			foreach (string constructor in new[] { "Public Sub New()\n", "Public Sub New(age As Integer)\n", "Public Sub New(name As String, age As Integer)\n" })
+				Assert.Contains(constructor, vb);
+			foreach (string constructor in new[] { "public Calf()\n", "public Calf(int age)\n" })
+				Assert.Contains(constructor, fromVb);
 		}
 	}
 }

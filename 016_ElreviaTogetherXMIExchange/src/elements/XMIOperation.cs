@@ -19,6 +19,11 @@ namespace Elrevia.Together.XMIExchange.elements
 
         Entity constructorParent = null;
 
+        // The parameters read in pass 1: a constructor is created with them, as a class takes
+        // one parameterless constructor only, and is given none after.
+        internal System.Collections.Generic.List<XMIParameter> firstPassParameters = new System.Collections.Generic.List<XMIParameter>();
+        bool parametersGiven = false;
+
         public XMIOperation() {
             myName = OPERATION;
         }
@@ -217,9 +222,23 @@ namespace Elrevia.Together.XMIExchange.elements
             if (pattern.Equals(name) || pattern.Equals(originalName) || pattern.Equals("New"))
             {
                 Diagnostic.print("Creating constructor");
-                if (((Container)scope).canCreateChildEntity(Constructor.UNIQUENAME, null))
+                Entity entityTemplate = null;
+                string parameters = null;
+                foreach (XMIParameter parameter in firstPassParameters)
                 {
-                    myElement = ((Container)scope).createChildEntity(Constructor.UNIQUENAME, null);
+                    string text = parameter.getParameterText();
+                    if (text != null)
+                        parameters = parameters == null ? text : parameters + ", " + text;
+                }
+                if (parameters != null)
+                {
+                    entityTemplate = ((Element)parent).getModel().createEntityTemplate();
+                    ((PropertyMap)entityTemplate).setPropertyValue("Params", parameters);
+                }
+                if (((Container)scope).canCreateChildEntity(Constructor.UNIQUENAME, entityTemplate))
+                {
+                    myElement = ((Container)scope).createChildEntity(Constructor.UNIQUENAME, entityTemplate);
+                    parametersGiven = entityTemplate != null;
                 } else {
                     throw new XMIException("xmi.import.error.cannot.create.constructor.for", name);
                 }
@@ -271,6 +290,8 @@ namespace Elrevia.Together.XMIExchange.elements
         */
         public virtual void addParameter(string name, string type) {
             Diagnostic.print("Adding operation parameter " + name + " " + type);
+            if (parametersGiven)
+                return;
             // With the project language "vbnet", name "x" and type "Integer" give "x As Integer";
             // any other language, including a null one, gives "Integer x".
             string paramVal = paramNameType(name, type);
@@ -287,7 +308,7 @@ namespace Elrevia.Together.XMIExchange.elements
         * Returns parameter transformed from old style to new style
         * @roseuid 3F107B960355
         */
-        private string paramNameType(string name, string type)
+        internal string paramNameType(string name, string type)
         {
             string ret = "";
             // A name that is a keyword of the language is escaped: "[when] As Date", "int @event".

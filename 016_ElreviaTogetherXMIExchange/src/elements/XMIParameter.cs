@@ -42,6 +42,8 @@ namespace Elrevia.Together.XMIExchange.elements
 			type = TYPE_EMPTY;
 			parent = xmiOperation;
 			parameter = ((XMIAbstractElement)xmiOperation).getRwiElement();
+			if (XMI11Import.getPass() == 1)
+				xmiOperation.firstPassParameters.Add(this);
 		}
 
 		public XMIParameter(Entity rwiElement) : base()
@@ -362,6 +364,18 @@ namespace Elrevia.Together.XMIExchange.elements
 			}
 			defaultValue = value;
 			myID = XMI11Export.getDiagramElementID(this);
+		}
+
+		/// <summary>
+		/// The parameter as addParameter gives it to its operation ("int age", "age As Integer"), its type
+		/// named by its type id; null for the return or one without a kind.
+		/// </summary>
+		public virtual string getParameterText()
+		{
+			if (kind == null || StringImpl.length(kind) == 0 || StringImpl.equals("return", kind))
+				return null;
+			string dataType = XMI11Import.getDatatype(typeID != null ? typeID : type);
+			return parent.paramNameType(parameterName, dataType != null ? dataType : TYPE_EMPTY);
 		}
 
 		public virtual XMIOperation getParentOperation()

@@ -53,7 +53,7 @@ namespace Elrevia.Together.XMIExchange.handlers
 		{
 			try
 			{
-				if (StringImpl.equals("Parameter", localName) && ((XMIParameter)myXMIElement).getKind() != null)
+				if (StringImpl.equals("Parameter", localName) && ((XMIParameter)myXMIElement).getKind() != null && XMI11Import.getPass() == 2)
 					((XMIParameter)myXMIElement).addParameter();
 			}
 			catch (XMIException e)
@@ -74,8 +74,9 @@ namespace Elrevia.Together.XMIExchange.handlers
 				{
 					((XMIParameter)myXMIElement).getParentOperation().setSubroutine(true);
 				}
-				// Storing always happens; the subroutine check only adds a side effect.
-				bool res = base.storeElement(localName, value);
+				// Storing always happens; the subroutine check only adds a side effect. The name, kind
+				// and type are kept in pass 1 too, for a constructor is created with its parameters.
+				bool res = base.storeElement(localName, value) && !(XMI11Import.getPass() == 1 && (StringImpl.equals("name", localName) || StringImpl.equals("kind", localName) || StringImpl.equals("type", localName)));
 			return res;
 		}
 	}
