@@ -46,8 +46,8 @@ namespace Elrevia.Together.XMIExchange.handlers
 		}
 
 		/// <summary>
-		/// The parameter goes to its operation when its tag ends: its type, given after its kind (an
-		/// attribute or the idref in Parameter.type), is read by then.
+		/// The parameter goes to its operation when its tag ends in pass 2, which has made the operation:
+		/// its type, given after its kind (an attribute or the idref in Parameter.type), is read by then.
 		/// </summary>
 		public override void endElement(System.String uri, System.String localName, System.String qName)
 		{
