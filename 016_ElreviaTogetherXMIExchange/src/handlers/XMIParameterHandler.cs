@@ -46,14 +46,14 @@ namespace Elrevia.Together.XMIExchange.handlers
 		}
 
 		/// <summary>
-		/// The parameter goes to its operation when its tag ends: its type, given after its kind (an
-		/// attribute or the idref in Parameter.type), is read by then.
+		/// The parameter goes to its operation when its tag ends in pass 2, which has made the operation:
+		/// its type, given after its kind (an attribute or the idref in Parameter.type), is read by then.
 		/// </summary>
 		public override void endElement(System.String uri, System.String localName, System.String qName)
 		{
 			try
 			{
-				if (StringImpl.equals("Parameter", localName) && ((XMIParameter)myXMIElement).getKind() != null)
+				if (StringImpl.equals("Parameter", localName) && ((XMIParameter)myXMIElement).getKind() != null && XMI11Import.getPass() == 2)
 					((XMIParameter)myXMIElement).addParameter();
 			}
 			catch (XMIException e)
@@ -74,8 +74,9 @@ namespace Elrevia.Together.XMIExchange.handlers
 				{
 					((XMIParameter)myXMIElement).getParentOperation().setSubroutine(true);
 				}
-				// Storing always happens; the subroutine check only adds a side effect.
-				bool res = base.storeElement(localName, value);
+				// Storing always happens; the subroutine check only adds a side effect. The name, kind
+				// and type are kept in pass 1 too, for a constructor is created with its parameters.
+				bool res = base.storeElement(localName, value) && !(XMI11Import.getPass() == 1 && (StringImpl.equals("name", localName) || StringImpl.equals("kind", localName) || StringImpl.equals("type", localName)));
 			return res;
 		}
 	}
