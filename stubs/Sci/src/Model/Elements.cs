@@ -58,7 +58,7 @@ namespace com.tormera.openapi.sci.model
 				{
 					return new SciFieldImpl(project, symbol);
 				}
-				return new SciCompoundMemberImpl(project, symbol);
+				return symbol.Language == LanguageNames.VisualBasic ? new SciVBEventImpl(project, symbol) : new SciCompoundMemberImpl(project, symbol);
 			}
 			if (symbol is IFieldSymbol)
 			{
@@ -625,6 +625,40 @@ namespace com.tormera.openapi.sci.model
 			}
 			return new SciList(list);
 		}
+	}
+
+	/// <summary>A VB.NET event: a method-like member whose return type is the event's type and whose parameters are those it declares.</summary>
+	public partial class SciVBEventImpl : SciCompoundMemberImpl, Elrevia.SCI.SciMethod
+	{
+		internal SciVBEventImpl(SciProjectImpl project, ISymbol symbol) : base(project, symbol)
+		{
+		}
+
+		Elrevia.SCI.SciType Elrevia.SCI.SciMethod.ReturnType { get { return new SciVBEventTypeImpl(this); } }
+		Elrevia.SCI.SciCodeBlock Elrevia.SCI.SciMethod.Body { get { return null; } set { throw new System.NotSupportedException(); } }
+
+		Elrevia.SCI.SciParameterList Elrevia.SCI.SciMethod.ParameterList
+		{
+			get
+			{
+				INamedTypeSymbol type = ((IEventSymbol)symbol).Type as INamedTypeSymbol;
+				return new SciParameterListImpl(this, elementsOf(type != null && type.IsImplicitlyDeclared && type.DelegateInvokeMethod != null ? type.DelegateInvokeMethod.Parameters.Cast<ISymbol>() : Enumerable.Empty<ISymbol>()));
+			}
+		}
+	}
+
+	/// <summary>The type of a VB.NET event: its text set is written into the event's declaration.</summary>
+	internal class SciVBEventTypeImpl : SciTypeImpl, Elrevia.SCI.SciType
+	{
+		private readonly SciVBEventImpl owner;
+
+		internal SciVBEventTypeImpl(SciVBEventImpl owner) : base(owner.project, ((IEventSymbol)owner.symbol).Type, null, false)
+		{
+			this.owner = owner;
+		}
+
+		bool Elrevia.SCI.SciType.CanSetText(string text) { return true; }
+		void Elrevia.SCI.SciType.SetText(string text) { ((Elrevia.SCI.SciElement)owner).Declare("TypeName", text); }
 	}
 
 	public partial class SciIndexerImpl : SciCompoundMemberImpl, SciOperation
