@@ -138,7 +138,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				Rename((Entity)this, source, now);
 			else if (source != null && now != old)
 			{
-				source.Declare(key, now);
+				// A type the performer wrote into the sources itself (a VB.NET event's) is declared again where it now stands.
+				(key == "TypeName" ? Source(this) ?? source : source).Declare(key, now);
 				// A member that was virtual before it was made abstract is virtual again.
 				if (bool.TrueString.Equals(virtualAgain) && !bool.TrueString.Equals(now) && (source = Source(this)) != null)
 					source.Declare("Virtual", virtualAgain);
