@@ -82,7 +82,7 @@ namespace Elrevia.Together.Tests.XMI
 		{
 			string cs = RoundTrip("Clocks", "Watch", false), vb = RoundTrip("Clocks", "Dial", true), fromVb = RoundTrip("Bells", "Chime", false);
 			Assert.Contains("\t\tevent EventHandler Rang;\n", cs);
-			Assert.Contains("        Event Rang As System.EventHandler\n", vb);
+			Assert.Contains("        Event Rang As EventHandler\n", vb);
 			foreach (string member in new[] { "Public [Next] As Integer\n", "Public Sub [Set]([when] As DateTime, s As Stream)\n" })
 				Assert.Contains(member, vb);
 			foreach (string member in new[] { "public int @lock;", "public void @fixed(int @int, int @base)\n" })
