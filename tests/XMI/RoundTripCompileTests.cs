@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Elrevia.Stubs.Host;
+using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.XMIExchange.Wizards;
 using Elrevia.Together.XMIExchange.util;
 using Xunit;
@@ -12,7 +13,8 @@ namespace Elrevia.Together.Tests.XMI
 	/// A user's C# class with a constructor, fields and a method with parameters, and a VB.NET one, opened by the
 	/// start, exported to XMI and imported into new C# and VB.NET projects (export and import are behind the
 	/// licence: the code they guard is called), the imported sources compiling each time; an interface with an event, and
-	/// members and parameters named with keywords of the other language, too.
+	/// members and parameters named with keywords of the other language, and a VB.NET project's events (each one's
+	/// TypeName read from its As clause), which keep their types, too.
 	/// </summary>
 	[Collection("Start")]
 	public class RoundTripCompileTests : IDisposable
@@ -39,6 +41,13 @@ namespace Elrevia.Together.Tests.XMI
 			Directory.CreateDirectory(Path.Combine(m_folder, "Calves"));
 			File.WriteAllText(Path.Combine(m_folder, "Calves", "Calves.vbproj"), "<Project />");
 			File.WriteAllText(Path.Combine(m_folder, "Calves", "Calf.vb"), "Namespace Barn\n    Public Class Calf\n        Public Sub New()\n        End Sub\n\n        Public Sub New(age As Integer)\n        End Sub\n    End Class\nEnd Namespace\n");
+			Directory.CreateDirectory(Path.Combine(m_folder, "Barn"));
+			File.WriteAllText(Path.Combine(m_folder, "Barn", "Barn.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(m_folder, "Barn", "Cow.vb"), "Namespace Q\n    Public Delegate Sub RingHandler(n As Integer)\n\n"
+				+ "    Public Interface IBell\n        Event Tolled As System.UnhandledExceptionEventHandler\n    End Interface\n\n"
+				+ "    Public Class Cow\n        Public Event Mooed As RingHandler\n        Public Event Ran As System.EventHandler\n        Public Event Grazed As System.UnhandledExceptionEventHandler\n    End Class\nEnd Namespace\n");
+			Directory.CreateDirectory(Path.Combine(m_folder, "Alarms"));
+			File.WriteAllText(Path.Combine(m_folder, "Alarms", "Clock.cs"), "namespace Time\n{\n\tpublic interface IAlarm\n\t{\n\t\tevent System.UnhandledExceptionEventHandler Rang;\n\t}\n}\n");
 			HostSession.Start();
 		}
 
@@ -104,6 +113,20 @@ namespace Elrevia.Together.Tests.XMI
 				Assert.Contains(constructor, vb);
 			foreach (string constructor in new[] { "public Calf()\n", "public Calf(int age)\n" })
 				Assert.Contains(constructor, fromVb);
+		}
+
+		[Fact]
+		public void A_VB_NET_event_reads_its_type_and_keeps_it_exported_to_XMI_and_imported_into_CSharp_and_VB_NET()
+		{
+			HostSession.OpenProject(Path.Combine(m_folder, "Barn"));
+			Assert.Equal("Q.RingHandler", ModelAccess.getInstance().FindByName("Barn.Q.Cow.Mooed").getPropertyValue("TypeName"));
+			Assert.Equal("System.UnhandledExceptionEventHandler", ModelAccess.getInstance().FindByName("Barn.Q.IBell.Tolled").getPropertyValue("TypeName"));
+			string cs = RoundTrip("Barn", "Byre", false), vb = RoundTrip("Barn", "Shippon", true), fromCs = RoundTrip("Alarms", "Gong", true);
+			foreach (string member in new[] { "\t\tevent System.UnhandledExceptionEventHandler Tolled;\n", "public Q.RingHandler Mooed;", "public System.EventHandler Ran;", "public System.UnhandledExceptionEventHandler Grazed;" })
+				Assert.Contains(member, cs);
+			foreach (string member in new[] { "        Event Tolled As System.UnhandledExceptionEventHandler\n", "Public Mooed As Q.RingHandler\n", "Public Ran As System.EventHandler\n", "Public Grazed As System.UnhandledExceptionEventHandler\n" })
+				Assert.Contains(member, vb);
+			Assert.Contains("        Event Rang As System.UnhandledExceptionEventHandler\n", fromCs);
 		}
 	}
 }
