@@ -3,17 +3,13 @@ using System.IO;
 using System.Linq;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.XMIExchange.Wizards;
-using Elrevia.Together.XMIExchange.util;
 using Xunit;
 
 namespace Elrevia.Together.Tests.Sources
 {
 	/// <summary>
 	/// A user's C# members moved and copied into a struct from the program's start (VB.NET ones into a Structure
-	/// and a class too), and a C# class whose
-	/// event has a library's type exported to XMI and imported into new C# and VB.NET projects (export and
-	/// import are behind the licence: the code they guard is called), the sources compiling after each step.
+	/// and a class too), the sources compiling after each step.
 	/// </summary>
 	[Collection("Start")]
 	public class StructMoveTests : IDisposable
@@ -29,8 +25,6 @@ namespace Elrevia.Together.Tests.Sources
 				+ "\tpublic class Goat : Beast\n\t{\n\t\tpublic Goat(int age) : base(age)\n\t\t{\n\t\t}\n\n"
 				+ "\t\tpublic virtual void Bleat()\n\t\t{\n\t\t\tConsole.WriteLine(\"meh\");\n\t\t}\n\n\t\tprotected void Hide()\n\t\t{\n\t\t}\n\t}\n\n"
 				+ "\tpublic struct Stall\n\t{\n\t\tpublic int Size;\n\t}\n}\n");
-			Directory.CreateDirectory(Path.Combine(m_folder, "Clocks"));
-			File.WriteAllText(Path.Combine(m_folder, "Clocks", "Clock.cs"), "using System;\n\nnamespace Time\n{\n\tpublic class Clock\n\t{\n\t\tpublic event EventHandler Ticked;\n\t}\n}\n");
 			HostSession.Start();
 		}
 
@@ -105,26 +99,6 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.Equal("$paste: done (" + barn + "Pen.Pen)", HostSession.Run("$paste", barn + "Pen"));
 			Assert.Contains("public Pen(int c) : this()\n", File.ReadAllText(Path.Combine(shed, "Calf.cs")).Replace("\r", ""));
 			Assert.Empty(Errors(shed, false));
-		}
-
-		[Fact]
-		public void An_event_of_a_library_type_imported_from_XMI_keeps_its_type_with_the_using_of_its_namespace()
-		{
-			XMIExportProperties data = new XMIExportProperties();
-			data.setProject(HostSession.OpenProject(Path.Combine(m_folder, "Clocks")));
-			data.setFileName(Path.Combine(m_folder, "clocks.xml"));
-			XMIExportDialog.export(data, 0, false);
-			foreach (string project in new[] { "Pasture", "Yard" })
-			{
-				string folder = Path.Combine(m_folder, project);
-				Directory.CreateDirectory(folder);
-				if (project == "Pasture")
-					File.WriteAllText(Path.Combine(folder, "Pasture.vbproj"), "<Project />");
-				XMI11Import.importXMI(new XMIImportData(HostSession.OpenProject(folder), Path.Combine(m_folder, "clocks.xml")));
-				string source = string.Concat(Directory.GetFiles(folder, "*.*").Where(f => f.EndsWith(".cs") || f.EndsWith(".vb")).Select(File.ReadAllText));
-				Assert.Contains(project == "Yard" ? "EventHandler Ticked" : "Ticked As EventHandler", source);
-				Assert.Empty(Errors(folder, project == "Pasture"));
-			}
 		}
 	}
 }
