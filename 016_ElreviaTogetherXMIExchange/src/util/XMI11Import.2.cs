@@ -246,9 +246,8 @@ namespace Elrevia.Together.XMIExchange.util
 				for (int i = -1; source != null && (i < 0 || element.getPropertyValue("Parameters[" + i + "].TypeName") != null); i++)
 				{
 					String ns = declaringNamespace(source.Project, element.getPropertyValue(i < 0 ? "TypeName" : "Parameters[" + i + "].TypeName"));
-					String line = (element.Language == "vbnet" ? "Imports " + ns : "using " + ns + ";") + "\n";
-					if (ns != null && ("\n" + usings).IndexOf("\n" + line) < 0)
-						usings += line;
+					if (ns != null)
+						usings += (element.Language == "vbnet" ? "Imports " + ns : "using " + ns + ";") + "\n";
 				}
 				if (usings.Length > 0)
 					source.Import(usings);

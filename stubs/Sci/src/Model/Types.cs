@@ -376,7 +376,7 @@ namespace com.tormera.openapi.sci.model
 	public partial class SciElementImpl
 	{
 		/// <summary>
-		/// Adds the using directives (VB.NET Imports), one a line, that a file lacks, after its last one,
+		/// Adds the using directives (VB.NET Imports), one a line, that a file lacks, each once, after its last one,
 		/// else at its top: each file that declares the element as the sources it was read from had it and
 		/// has not changed since, and for a type each file that named it there; the project's sources
 		/// are then read again.
@@ -390,7 +390,7 @@ namespace com.tormera.openapi.sci.model
 				string text = System.IO.File.ReadAllText(path), nl = System.Environment.NewLine;
 				SyntaxNode root = project.isVisualBasic() ? Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(text).GetRoot() : Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(text).GetRoot();
 				SyntaxNode[] directives = root.DescendantNodes(n => !(n is MemberDeclarationSyntax) || n is BaseNamespaceDeclarationSyntax).Where(n => n is UsingDirectiveSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImportsStatementSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.OptionStatementSyntax).ToArray();
-				string lacking = string.Concat(usings.Split('\n').Select(u => u.Trim()).Where(u => u.Length > 0 && !directives.Any(d => d.ToString() == u)).Select(u => u + nl));
+				string lacking = string.Concat(usings.Split('\n').Select(u => u.Trim()).Distinct().Where(u => u.Length > 0 && !directives.Any(d => d.ToString() == u)).Select(u => u + nl));
 				SyntaxNode last = root.ChildNodes().LastOrDefault(directives.Contains);
 				if (lacking.Length > 0)
 					changes.Add(new SciSourceWriter.Change(path, new Microsoft.CodeAnalysis.Text.TextSpan(last == null ? 0 : last.FullSpan.End, 0), last == null ? lacking + nl : lacking));
