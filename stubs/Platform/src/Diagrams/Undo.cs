@@ -116,10 +116,12 @@ namespace Elrevia.Together.InternalAPI.Util.Undo
         {
           UndoContext context = c as UndoContext;
           if (context != null)
-            inner.Add(new object[] { context, context.push(command, journal) });
+          {
+            object entry = context.push(command, journal);
+            if (depth > 0)
+              inner.Add(new object[] { context, entry });
+          }
         }
-      if (depth == 0)
-        inner.Clear();
     }
 
     private static int depth;
