@@ -57,13 +57,18 @@ namespace Elrevia.Together.Tests.XMI
 			Directory.Delete(m_folder, true);
 		}
 
-		/// <summary>Exports a project to XMI and imports it into a new project of the language asked; gives the new project's sources.</summary>
 		private string RoundTrip(string from, string into, bool vb)
+		{
+			return RoundTrip(m_folder, from, into, vb, 0);
+		}
+
+		/// <summary>Exports a project of the folder to XMI in the dialog's variant given and imports it into a new project of the language asked; gives the new project's sources.</summary>
+		internal static string RoundTrip(string m_folder, string from, string into, bool vb, int variant)
 		{
 			XMIExportProperties data = new XMIExportProperties();
 			data.setProject(HostSession.OpenProject(Path.Combine(m_folder, from)));
 			data.setFileName(Path.Combine(m_folder, from + ".xml"));
-			XMIExportDialog.export(data, 0, false);
+			XMIExportDialog.export(data, variant, false);
 			string folder = Path.Combine(m_folder, into);
 			Directory.CreateDirectory(folder);
 			if (vb)
