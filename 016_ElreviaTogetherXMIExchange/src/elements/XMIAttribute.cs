@@ -189,8 +189,8 @@ namespace Elrevia.Together.XMIExchange.elements
 				Diagnostic.print("Attribute is PROPERTY");
 				createType = "Property";
 			}
-			// An event cannot stand as a field in an interface: there it is made an event.
-			if (XMI11Import.isEvent(myID) && "Interface".Equals(pUin))
+			// An attribute marked as an event is made an event, in a class as in an interface.
+			if (XMI11Import.isEvent(myID))
 				createType = "Event";
 			// The parent is cast to Container without a type check, so a parent that is not a
 			// Container throws an invalid cast and not XMIException.
