@@ -75,8 +75,8 @@ namespace Elrevia.Together.XMIExchange.handlers
 					((XMIParameter)myXMIElement).getParentOperation().setSubroutine(true);
 				}
 				// Storing always happens; the subroutine check only adds a side effect. The name, kind
-				// and type are kept in pass 1 too, for a constructor is created with its parameters.
-				bool res = base.storeElement(localName, value) && !(XMI11Import.getPass() == 1 && (StringImpl.equals("name", localName) || StringImpl.equals("kind", localName) || StringImpl.equals("type", localName)));
+				// and type (an attribute or the idref in Parameter.type) are kept in pass 1 too, for a constructor is created with its parameters.
+				bool res = base.storeElement(localName, value) && !(XMI11Import.getPass() == 1 && (StringImpl.equals("name", localName) || StringImpl.equals("kind", localName) || StringImpl.equals("type", localName) || StringImpl.equals("xmi.idref", localName)));
 			return res;
 		}
 	}
