@@ -47,7 +47,8 @@ public class Renamer
         if (!StringImpl.equals(name, oldName))
         {
             // If the model refuses the name, the element that already bears it is renamed or
-            // replaced (renameOrReplace may show the dialog).
+            // replaced (renameOrReplace may show the dialog); where none of its kind bears it
+            // (another kind, or a name that differs in case alone), the element takes a free one.
             if (element.canSetPropertyValue("$name", name))
             {
                 element.setPropertyValue("$name", name);
@@ -56,7 +57,9 @@ public class Renamer
             else
             {
                 Entity existing = _findNamedSibling(element, name);
-                if (existing != null && renameOrReplace(existing, name) != null && element.canSetPropertyValue("$name", name))
+                if (existing == null)
+                    result = _renameMR(element, name);
+                else if (renameOrReplace(existing, name) != null && element.canSetPropertyValue("$name", name))
                 {
                     element.setPropertyValue("$name", name);
                     result = element;
