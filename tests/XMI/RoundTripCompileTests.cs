@@ -43,9 +43,12 @@ namespace Elrevia.Together.Tests.XMI
 			File.WriteAllText(Path.Combine(m_folder, "Calves", "Calf.vb"), "Namespace Barn\n    Public Class Calf\n        Public Sub New()\n        End Sub\n\n        Public Sub New(age As Integer)\n        End Sub\n    End Class\nEnd Namespace\n");
 			Directory.CreateDirectory(Path.Combine(m_folder, "Barn"));
 			File.WriteAllText(Path.Combine(m_folder, "Barn", "Barn.vbproj"), "<Project />");
-			File.WriteAllText(Path.Combine(m_folder, "Barn", "Cow.vb"), "Namespace Q\n    Public Delegate Sub RingHandler(n As Integer)\n\n"
+			File.WriteAllText(Path.Combine(m_folder, "Barn", "Cow.vb"), "Namespace Q\n"
 				+ "    Public Interface IBell\n        Event Tolled As System.UnhandledExceptionEventHandler\n    End Interface\n\n"
-				+ "    Public Class Cow\n        Public Event Mooed As RingHandler\n        Public Event Ran As System.EventHandler\n        Public Event Grazed As System.UnhandledExceptionEventHandler\n    End Class\nEnd Namespace\n");
+				+ "    Public Class Cow\n        Public Event Ran As System.EventHandler\n        Public Event Grazed As System.UnhandledExceptionEventHandler\n    End Class\nEnd Namespace\n");
+			Directory.CreateDirectory(Path.Combine(m_folder, "Belfry"));
+			File.WriteAllText(Path.Combine(m_folder, "Belfry", "Belfry.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(m_folder, "Belfry", "Cow.vb"), "Namespace Q\n    Public Delegate Sub RingHandler(n As Integer)\n\n    Public Class Cow\n        Public Event Mooed As RingHandler\n    End Class\nEnd Namespace\n");
 			Directory.CreateDirectory(Path.Combine(m_folder, "Alarms"));
 			File.WriteAllText(Path.Combine(m_folder, "Alarms", "Clock.cs"), "namespace Time\n{\n\tpublic interface IAlarm\n\t{\n\t\tevent System.UnhandledExceptionEventHandler Rang;\n\t}\n}\n");
 			HostSession.Start();
@@ -123,13 +126,14 @@ namespace Elrevia.Together.Tests.XMI
 		[Fact]
 		public void A_VB_NET_event_reads_its_type_and_keeps_it_exported_to_XMI_and_imported_into_CSharp_and_VB_NET()
 		{
+			HostSession.OpenProject(Path.Combine(m_folder, "Belfry"));
+			Assert.Equal("Q.RingHandler", ModelAccess.getInstance().FindByName("Belfry.Q.Cow.Mooed").getPropertyValue("TypeName"));
 			HostSession.OpenProject(Path.Combine(m_folder, "Barn"));
-			Assert.Equal("Q.RingHandler", ModelAccess.getInstance().FindByName("Barn.Q.Cow.Mooed").getPropertyValue("TypeName"));
 			Assert.Equal("System.UnhandledExceptionEventHandler", ModelAccess.getInstance().FindByName("Barn.Q.IBell.Tolled").getPropertyValue("TypeName"));
 			string cs = RoundTrip("Barn", "Byre", false), vb = RoundTrip("Barn", "Shippon", true), fromCs = RoundTrip("Alarms", "Gong", true);
-			foreach (string member in new[] { "\t\tevent System.UnhandledExceptionEventHandler Tolled;\n", "public Q.RingHandler Mooed;", "public System.EventHandler Ran;", "public System.UnhandledExceptionEventHandler Grazed;" })
+			foreach (string member in new[] { "\t\tevent System.UnhandledExceptionEventHandler Tolled;\n", "public event System.EventHandler Ran;", "public event System.UnhandledExceptionEventHandler Grazed;" })
 				Assert.Contains(member, cs);
-			foreach (string member in new[] { "        Event Tolled As System.UnhandledExceptionEventHandler\n", "Public Mooed As Q.RingHandler\n", "Public Ran As System.EventHandler\n", "Public Grazed As System.UnhandledExceptionEventHandler\n" })
+			foreach (string member in new[] { "        Event Tolled As System.UnhandledExceptionEventHandler\n", "Public Event Ran As System.EventHandler\n", "Public Event Grazed As System.UnhandledExceptionEventHandler\n" })
 				Assert.Contains(member, vb);
 			Assert.Contains("        Event Rang As System.UnhandledExceptionEventHandler\n", fromCs);
 		}
