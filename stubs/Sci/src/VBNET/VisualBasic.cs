@@ -323,7 +323,7 @@ namespace com.tormera.openapi.sci.model
 			return changes;
 		}
 
-		/// <summary>A VB.NET declaration taken out of its file, with its block (spanOf).</summary>
+		/// <summary>A VB.NET declaration taken out of its file, with its block (spanOf); an interface's member also out of the Implements clauses naming it (a clause naming no other with it).</summary>
 		internal void removeVisualBasic()
 		{
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
@@ -331,6 +331,12 @@ namespace com.tormera.openapi.sci.model
 			{
 				SyntaxNode node = blockOf(r.GetSyntax());
 				changes.Add(new SciSourceWriter.Change(node.SyntaxTree.FilePath, spanOf(node), ""));
+			}
+			foreach (ImplementsClauseSyntax clause in symbol.ContainingType != null && symbol.ContainingType.TypeKind == TypeKind.Interface ? project.compilation.SyntaxTrees.SelectMany(t => t.GetRoot().DescendantNodes().OfType<ImplementsClauseSyntax>()) : Enumerable.Empty<ImplementsClauseSyntax>())
+			{
+				List<QualifiedNameSyntax> kept = clause.InterfaceMembers.Where(n => !symbol.Equals(project.semantic(n.SyntaxTree).GetSymbolInfo(n).Symbol?.OriginalDefinition)).ToList();
+				if (kept.Count < clause.InterfaceMembers.Count)
+					changes.Add(new SciSourceWriter.Change(clause.SyntaxTree.FilePath, TextSpan.FromBounds(clause.GetFirstToken().GetPreviousToken().Span.End, clause.Span.End), kept.Count == 0 ? "" : " Implements " + string.Join(", ", kept)));
 			}
 			SciSourceWriter.Write(project, changes);
 		}
