@@ -7,7 +7,7 @@ namespace Elrevia.Together.Tests.Sources
 {
 	/// <summary>
 	/// A user's interface members that classes implement, deleted and cut and pasted from the program's start: the
-	/// VB.NET Implements clauses (and the C# explicit implementations) naming them go with them, the sources compiling.
+	/// VB.NET Implements clauses naming them go with them, the sources compiling.
 	/// </summary>
 	[Collection("Start")]
 	public class ImplementsClauseTests : IDisposable
@@ -36,21 +36,13 @@ namespace Elrevia.Together.Tests.Sources
 		}
 
 		[Fact]
-		public void An_interface_member_deleted_leaves_the_Implements_clauses_and_takes_its_CSharp_explicit_implementations()
+		public void An_interface_member_deleted_leaves_the_Implements_clauses()
 		{
 			string zoo = HostSession.OpenProject(m_vb).getName() + ".Zoo.";
 			Assert.Equal("$delete: done", HostSession.Run("$delete", zoo + "IFeed.Weigh"));
 			Assert.Contains("Public Sub Weigh() Implements IClean.Wash\n", File.ReadAllText(Path.Combine(m_vb, "Feed.vb")));
 			Assert.Contains("Public Sub Scale()\n", File.ReadAllText(Path.Combine(m_vb, "Pig.vb")));
 			Assert.Empty(StructMoveTests.Errors(m_vb, true));
-			string cs = Path.Combine(m_folder, "Farm");
-			Directory.CreateDirectory(cs);
-			File.WriteAllText(Path.Combine(cs, "Feed.cs"), "namespace Zoo\n{\n\tpublic interface IFeed\n\t{\n\t\tvoid Weigh();\n\t}\n\n"
-				+ "\tpublic class Cow : IFeed\n\t{\n\t\tvoid IFeed.Weigh() { }\n\t}\n\n\tpublic class Pig : IFeed\n\t{\n\t\tpublic void Weigh() { }\n\t}\n}\n");
-			zoo = HostSession.OpenProject(cs).getName() + ".Zoo.";
-			Assert.Equal("$delete: done", HostSession.Run("$delete", zoo + "IFeed.Weigh"));
-			Assert.Matches(@"class Cow : IFeed\s*\{\s*\}\s*public class Pig : IFeed\s*\{\s*public void Weigh\(\) \{ \}", File.ReadAllText(Path.Combine(cs, "Feed.cs")));
-			Assert.Empty(StructMoveTests.Errors(cs, false));
 		}
 
 		[Fact]

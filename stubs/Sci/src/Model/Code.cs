@@ -746,12 +746,12 @@ namespace com.tormera.openapi.sci.model
 				}
 		}
 
-		/// <summary>A field alone in its declaration takes the declaration with it, an enum's value or a field beside others the comma beside it; a namespace goes with each declaration naming it; an interface's member with its explicit implementations.</summary>
+		/// <summary>A field alone in its declaration takes the declaration with it, an enum's value or a field beside others the comma beside it; a namespace goes with each declaration naming it.</summary>
 		void Elrevia.SCI.SciElement.Remove()
 		{
 			if (project.isVisualBasic()) { removeVisualBasic(); return; }
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
-			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences.Concat(implementers().Where(m => explicitly(m).Any()).SelectMany(m => m.DeclaringSyntaxReferences)))
+			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences)
 			{
 				SyntaxNode node = r.GetSyntax();
 				if (node is VariableDeclaratorSyntax && ((VariableDeclarationSyntax)node.Parent).Variables.Count == 1)
