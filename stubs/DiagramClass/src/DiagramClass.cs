@@ -54,7 +54,7 @@ namespace Elrevia.Together.DiagramClass
 
   /// <summary>
   /// The diagram actions of class and package diagrams and of the types they show, as the other
-  /// diagram modules register theirs: the platform's paste on the diagram, its copy, paste, delete and open source on types
+  /// diagram modules register theirs: the platform's paste on the diagram, its cut, copy, paste, delete and open source on types, delete from view on their shortcuts
   /// (open source on members too, delete on the links drawn), and the platform's create actions of members, at their priorities, on
   /// the C# types that may hold them (a VB.NET class's field, function and property, an interface's function and property).
   /// </summary>
@@ -78,7 +78,8 @@ namespace Elrevia.Together.DiagramClass
       AddActionInfo(new ActionInfo("$select_element_in_model_view", s_types));
       AddActionInfo(new ActionInfo("$hide", s_types));
       AddActionInfo(new ActionInfo("$show_hide", s_types));
-      foreach (string edit in new string[] { "$copy", "$paste", "$delete", DiagramAction.OPEN_SOURCE })
+      AddActionInfo(new ActionInfo("$delete_from_view", new string[] { "Class", "Interface", "Struct", "Enum", "Delegate", "Package" }));
+      foreach (string edit in new string[] { "$cut", "$copy", "$paste", "$delete", DiagramAction.OPEN_SOURCE })
         AddActionInfo(new ActionInfo(edit, s_types));
       AddActionInfo(new ActionInfo("$delete", new string[] { "Generalization Link", "Implementation Link", "Association Link" }));
       AddActionInfo(new ActionInfo(DiagramAction.OPEN_SOURCE, new string[] { "Attribute", "EnumValue", "Operation", "Constructor", "Destructor", "Property", "Indexer", "Event" }));
@@ -164,13 +165,15 @@ namespace Elrevia.Together.DiagramClass.Viewmap
     }
   }
 
-  /// <summary>Draws an association as a solid line with its label and the cardinalities of its ends.</summary>
+  /// <summary>Draws an association as a solid line with its label and the cardinalities of its ends, an aggregation with a hollow and a composition with a filled diamond at its source, as a deployment diagram's aggregates link.</summary>
   public class AssociationLinkViewmap : LinkViewmap
   {
     protected override void updateCustomProperties(IElementShape shape, IDiagramElement diagel)
     {
       ILinkShape link = shape as ILinkShape;
       shape.setPropertyValue(LinkShapeStyle.LINESTYLE, LinkShapeStyle.LINESTYLE_SOLID);
+      string type = diagel.getEntityProperty("@link");
+      shape.setPropertyValue(LinkShapeStyle.STARTARROW, type == "aggregation" ? LinkShapeStyle.POINTER_RHOMB : type == "aggregationByValue" ? LinkShapeStyle.POINTER_FILLEDRHOMB : LinkShapeStyle.POINTER_NONE);
       link.attachLabel("@label", diagel.getEntityProperty("@label"), 2, new PropertyShapeInplace("@label"));
       link.attachLabel("@clientCardinality", diagel.getEntityProperty("@clientCardinality"), 4, new PropertyShapeInplace("@clientCardinality"));
       link.attachLabel("@supplierCardinality", diagel.getEntityProperty("@supplierCardinality"), 0, new PropertyShapeInplace("@supplierCardinality"));

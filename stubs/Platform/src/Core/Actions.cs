@@ -507,7 +507,7 @@ namespace Elrevia.Together.Actions
 		}
 	}
 
-	/// <summary>Marks the subject to be moved by a later "$paste".</summary>
+	/// <summary>Marks the subject (the entity a reference shows) to be moved by a later "$paste"; the model clipboard holds it cut, for a later "$paste_shortcut".</summary>
 	public partial class CutAction : AbstractAction
 	{
 		public static Entity Clipboard;
@@ -516,7 +516,8 @@ namespace Elrevia.Together.Actions
 
 		public override bool CanApply(IActionContext context)
 		{
-			return context.Subject is Entity && context.Subject.getUniqueName().getMetaclass() != "Project";
+			Entity entity = ModelSearchHelperAccess.EntityOf(context.Subject);
+			return entity != null && entity.getUniqueName().getMetaclass() != "Project";
 		}
 
 		/// <summary>Whether the element marked was copied ("$copy"): a later "$paste" then copies it.</summary>
@@ -524,8 +525,9 @@ namespace Elrevia.Together.Actions
 
 		public override bool Apply(IActionContext context)
 		{
-			Clipboard = (Entity)context.Subject;
+			Clipboard = ModelSearchHelperAccess.EntityOf(context.Subject);
 			Copied = false;
+			ModelAccess.getInstance().getModelClipboard().Cut(new Element[] { context.Subject });
 			return true;
 		}
 	}
@@ -577,6 +579,7 @@ namespace Elrevia.Together.Actions
 			{
 				ModelAccess.getInstance().Move(CutAction.Clipboard, container);
 				CutAction.Clipboard = null;
+				ModelAccess.getInstance().getModelClipboard().Clear();
 			}
 			Reference shown = diagram == null || pasted == null ? null : diagram.add(null, pasted, null);
 			if (shown != null)
@@ -585,7 +588,7 @@ namespace Elrevia.Together.Actions
 		}
 	}
 
-	/// <summary>Marks the subject (the entity a reference shows) to be copied by a later "$paste", where the PASTE_TO_CLIPBOARD performer for its kind and language lets it be copied.</summary>
+	/// <summary>Marks the subject (the entity a reference shows) to be copied by a later "$paste" (the model clipboard holds it, for a later "$paste_shortcut"), where the PASTE_TO_CLIPBOARD performer for its kind and language lets it be copied.</summary>
 	public partial class CopyAction : AbstractAction
 	{
 		public CopyAction() : base(new ActionInitializer("$copy", new ActionUIDescriptor("$edit", 1))) { }
@@ -613,6 +616,7 @@ namespace Elrevia.Together.Actions
 		{
 			CutAction.Clipboard = ModelSearchHelperAccess.EntityOf(context.Subject);
 			CutAction.Copied = true;
+			ModelAccess.getInstance().getModelClipboard().Copy(new Element[] { context.Subject });
 			return true;
 		}
 	}
