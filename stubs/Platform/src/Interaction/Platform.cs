@@ -152,7 +152,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>Opens the source file that holds the element, at the element.</summary>
 		public static void OpenSourceFileFor(this IIdeService ide, Entity element)
 		{
-			ide.SelectElement(element, 0);
+			Elrevia.SCI.SciElement source = Element.Source(element);
+			if (source != null && source.Positions != null)
+				ide.SelectElement(source, source.Positions.StartOffset);
 		}
 	}
 }
