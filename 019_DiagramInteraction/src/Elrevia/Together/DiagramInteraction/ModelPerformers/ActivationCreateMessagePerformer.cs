@@ -10,7 +10,8 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 	/// Creates a message sent from an activation: the receiver gets an activation of its own for it,
 	/// whose predecessor the message is, and the message takes the activation's next free message
 	/// order unless it already has a number (from an activation no message started, the diagram's
-	/// next free chain number).
+	/// next free chain number, sent from a new activation of the sender below the ones it has where
+	/// that activation already starts a chain).
 	/// </summary>
 	public class ActivationCreateMessagePerformer : DMCreateLinkPerformer
 	{
@@ -26,6 +27,12 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 			if (props == null)
 			{
 				props = new System.Collections.Hashtable();
+			}
+			string srcOrder = template.getPropertyValue("Source_Order");
+			if (props["ChainNumber"] == null && props["OrderNumber"] == null && parent.getPropertyValue("PredecessorUin") == null && InteractionModelUtil.IsChainStarts(parent))
+			{
+				srcOrder = InteractionModelUtil.GetAvailableActivationOrder(sender).ToString();
+				parent = InteractionModelUtil.CreateActivation(sender, Convert.ToInt32(srcOrder));
 			}
 			int dstOrder = Convert.ToInt32(template.getPropertyValue("Destination_Order"));
 			if (dstOrder == 0)
@@ -43,7 +50,6 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 			{
 				props["OrderNumber"] = InteractionModelUtil.GetAvailableMessageOrder(parent).ToString();
 			}
-			string srcOrder = template.getPropertyValue("Source_Order");
 			link.setPropertyValue("Source_Order", srcOrder != null ? srcOrder : InteractionModelUtil.GetAvailableActivationOrder(parent).ToString());
 			link.setPropertyValue("Destination_Order", dstOrder.ToString());
 			UniqueNameDescriptor created = base.Create(parent, childMetaclass, link, parent, destination);
