@@ -133,8 +133,8 @@ namespace Elrevia.Together.Tests.Diagrams
 			HostSession.Run("$diagram.interaction.tbx.create_message_link", d + ".Object1", d + ".Object2");
 			Assert.StartsWith("$diagram.interaction.tbx.create_self_message_link: done",
 				HostSession.Run("$diagram.interaction.tbx.create_self_message_link", d + ".Object1.Activation1", d + ".Object1.Activation1"));
-			Entity first = (Entity)ModelAccess.getInstance().FindByName(d + ".Object1.Activation1");
-			Assert.Equal(new[] { "1", "2" }, first.getChildEntities().OfType<Link>().Select(m => m.getPropertyValue("ChainNumber")).ToArray());
+			Entity actor = (Entity)ModelAccess.getInstance().FindByName(d + ".Object1");
+			Assert.Equal(new[] { "1", "2" }, actor.getChildEntities().OfType<Entity>().SelectMany(a => a.getChildEntities().OfType<Link>()).Select(m => m.getPropertyValue("ChainNumber")).ToArray());
 		}
 
 		[Fact]
