@@ -177,7 +177,7 @@ namespace Elrevia.Together.InternalAPI.UI.Trees
   }
 
   /// <summary>
-  /// A tree of model elements by id.
+  /// A tree of model elements by id; a diagram's reference is named as the element it shows.
   /// </summary>
   public partial class ElementTreeView : TreeView
   {
@@ -192,7 +192,8 @@ namespace Elrevia.Together.InternalAPI.UI.Trees
       foreach (int id in model.Roots)
       {
         Elrevia.Together.OpenAPI3.Model.Elements.Element e = Elrevia.Together.OpenAPI3.Model.Elements.ModelAccess.getInstance().findElement(id);
-        TreeNode node = new TreeNode(e == null ? id.ToString() : e.getPropertyValue("$name"));
+        Elrevia.Together.OpenAPI3.Model.Elements.Reference r = e as Elrevia.Together.OpenAPI3.Model.Elements.Reference;
+        TreeNode node = new TreeNode(e == null ? id.ToString() : (r != null ? r.getEntity() : e).getPropertyValue("$name"));
         node.Tag = id;
         Nodes.Add(node);
       }
@@ -300,8 +301,10 @@ namespace Elrevia.Together.InternalAPI.UI.Choosers
   }
 
   /// <summary>
-  /// A dialog with the model tree on one tab and a list of chosen elements on the other; it
-  /// reports which elements were added to and removed from the list.
+  /// A dialog with the model tree on one tab and a list of chosen elements on the other: Add puts
+  /// the element selected in the tree on the list, Remove takes the one selected in the list off it,
+  /// and the buttons' states are set again after each; it reports which elements were added to and
+  /// removed from the list.
   /// </summary>
   public partial class AdvancedElementChooser : ElementChooser
   {
@@ -311,6 +314,8 @@ namespace Elrevia.Together.InternalAPI.UI.Choosers
     protected ListBox myList = new ListBox();
     private ElementTreeView tree;
     private ArrayList initial = new ArrayList();
+    private Button add = new Button();
+    private Button remove = new Button();
 
     public class ElementListItem
     {
@@ -331,11 +336,43 @@ namespace Elrevia.Together.InternalAPI.UI.Choosers
     public AdvancedElementChooser(ElementTreeView tree)
     {
       this.tree = tree;
+      tree.Dock = DockStyle.Fill;
+      myList.Dock = DockStyle.Fill;
+      add.Text = "Add";
+      add.Dock = DockStyle.Bottom;
+      add.Click += delegate { Add(ModelAccess.getInstance().findElement(tree.Selected)); };
+      remove.Text = "Remove";
+      remove.Dock = DockStyle.Bottom;
+      remove.Click += delegate { Remove(myList.SelectedItem as ElementListItem); };
       myModelElementsTabPage.Controls.Add(tree);
+      myModelElementsTabPage.Controls.Add(add);
       mySelectedTabPage.Controls.Add(myList);
+      mySelectedTabPage.Controls.Add(remove);
       myTabs.TabPages.Add(myModelElementsTabPage);
       myTabs.TabPages.Add(mySelectedTabPage);
+      myTabs.Dock = DockStyle.Fill;
       Controls.Add(myTabs);
+      myTabs.BringToFront();
+    }
+
+    /// <summary>Lists an element the chooser accepts that is not listed yet.</summary>
+    private void Add(Element element)
+    {
+      foreach (ElementListItem item in myList.Items)
+        if (item.ModelElement == element)
+          return;
+      if (!CanSelectElement(element))
+        return;
+      AddToListBox(element, false);
+      SetButtonStates();
+    }
+
+    private void Remove(ElementListItem item)
+    {
+      if (item == null)
+        return;
+      myList.Items.Remove(item);
+      SetButtonStates();
     }
 
     public ElementTreeView ModelTree { get { return tree; } }
