@@ -87,7 +87,7 @@ namespace Elrevia.Stubs.Host
 		/// <summary>
 		/// What the user acts on: a model element by id, name or dotted path (a node a diagram shows: the diagram's and its name), selected in the model
 		/// explorer; a diagram, or an element that a diagram holds or shows, on that diagram, opened
-		/// and selected there (an element the diagram holds itself, one it shows as its reference on
+		/// and selected there (as the diagram's selection hands it: the reference that shows it on
 		/// it); or "file:offset", a document opened with the caret at that (zero-based) offset, which
 		/// must lie in the file. Null for nothing.
 		/// </summary>
@@ -117,9 +117,7 @@ namespace Elrevia.Stubs.Host
 			if (diagram != null)
 			{
 				IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
-				selected = Shown(diagram, subject);
-				if (!Holds(diagram, subject))
-					subject = selected;
+				subject = selected = Shown(diagram, subject);
 				IDiagramElement shown = view.DiagramService.getDiagramElement(selected.getUniqueName().getID());
 				if (shown != null)
 					view.DiagramService.DiagramSelection.setSelection(shown);
@@ -158,15 +156,6 @@ namespace Elrevia.Stubs.Host
 		private static Element Shown(ReferenceCollection diagram, Element element)
 		{
 			return element is Reference || diagram == null ? element : diagram.findReference(element.getUniqueName().getID()) ?? element;
-		}
-
-		/// <summary>Whether the element is the diagram or lies in it.</summary>
-		private static bool Holds(ReferenceCollection diagram, Element element)
-		{
-			for (Element e = element; e != null; e = e.getParent())
-				if (e == diagram)
-					return true;
-			return false;
 		}
 
 		/// <summary>
