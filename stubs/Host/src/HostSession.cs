@@ -16,6 +16,7 @@ using Elrevia.Together.Integration;
 using Elrevia.Together.InternalAPI.Diagram;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.Actions.ToolBox;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Model.Elements;
@@ -206,7 +207,7 @@ namespace Elrevia.Stubs.Host
 			return Context(null, subject, diagram, null);
 		}
 
-		/// <summary>"enabled" (offered and CanApply), "disabled" (offered, cannot apply) or "not applicable".</summary>
+		/// <summary>"enabled" (offered and CanApply, and a toolbox action's tool enabled there), "disabled" (offered, cannot apply) or "not applicable".</summary>
 		public static string State(IAction action, IActionContext context)
 		{
 			if (!((ActionManager)ActionsAccess.ActionRegistry).IsOffered(action, context))
@@ -214,7 +215,7 @@ namespace Elrevia.Stubs.Host
 			bool canApply;
 			try
 			{
-				canApply = action.CanApply(context);
+				canApply = action.CanApply(context) && (!(action is IToolboxActionState) || ((IToolboxActionState)action).IsEnabled(context));
 			}
 			catch (Exception)
 			{
