@@ -37,11 +37,12 @@ namespace Elrevia.Together.Sdr {
                 && LicenseManagerAccess.LicenseManager.IsDiagramAllowed("Interaction Diagram");
         }
 
+        /// <summary>The selected elements, those selected on a diagram as the entities their references show.</summary>
         internal static IList Subjects(IActionContext context) {
             ArrayList subjects = new ArrayList();
             IElementEnumerator elements = context.GetSubjects();
             while (elements.MoveNext()) {
-                subjects.Add(elements.CurrentElement);
+                subjects.Add(elements.CurrentElement is Reference ? ((Reference)elements.CurrentElement).getEntity() : elements.CurrentElement);
             }
             return subjects;
         }
