@@ -100,8 +100,8 @@ namespace Elrevia.Together.Tests.Diagrams
 			});
 			instantiates.Value = chosen;
 
-			Assert.Equal("Net.Core.Builder", selected.getPropertyValue("Instantiates"));
-			IShape shape = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID()).DiagramService.getDiagramElement(diagram.FindReferenceForOrigin((Entity)selected).getUniqueName().getID()).Shape;
+			Assert.Equal("Net.Core.Builder", ((Reference)selected).getEntity().getPropertyValue("Instantiates"));
+			IShape shape = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID()).DiagramService.getDiagramElement(selected.getUniqueName().getID()).Shape;
 			object label = shape.GetType().GetProperty("NameLabelShape", Field).GetValue(shape, null);
 			Assert.Equal("Object2:Net.Core.Builder", ((ITextShape)label).Text);
 		}
