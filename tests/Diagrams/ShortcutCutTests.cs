@@ -22,7 +22,7 @@ namespace Elrevia.Together.Tests.Diagrams
 		{
 			Directory.CreateDirectory(m_folder);
 			File.WriteAllText(Path.Combine(m_folder, "Proj.csproj"), "<Project />");
-			File.WriteAllText(Path.Combine(m_folder, "Zoo.cs"), "namespace Zoo\n{\n    public class Animal\n    {\n    }\n\n    public class Cow\n    {\n    }\n}\n\nnamespace Farm\n{\n    public class Barn\n    {\n    }\n}\n");
+			File.WriteAllText(Path.Combine(m_folder, "Zoo.cs"), "namespace Zoo\n{\n    public class Animal\n    {\n        public int Legs;\n    }\n\n    public class Cow\n    {\n    }\n}\n\nnamespace Farm\n{\n    public class Barn\n    {\n    }\n}\n");
 			HostSession.Start();
 			string project = HostSession.OpenProject(m_folder).getName();
 			m_zoo = project + ".Zoo.";
@@ -50,16 +50,21 @@ namespace Elrevia.Together.Tests.Diagrams
 			Assert.Equal("$copy: done", HostSession.Run("$copy", m_zoo + "PackageDiagram1.Cow"));
 			Assert.Equal("$paste_shortcut: done", HostSession.Run("$paste_shortcut", m_farm + "PackageDiagram1"));
 			Assert.Equal("True", Shown(m_farm + "PackageDiagram1", m_zoo + "Cow").getPropertyValue("Shortcut"));
+			Assert.Equal("$copy: done", HostSession.Run("$copy", m_zoo + "Animal.Legs"));
+			Assert.Equal("$paste_shortcut: disabled", HostSession.Run("$paste_shortcut", m_farm + "PackageDiagram1"));
 		}
 
 		[Fact]
-		public void A_shortcut_is_taken_off_a_package_diagram_and_its_element_stays()
+		public void A_shortcut_is_taken_off_a_package_diagram_with_its_links_and_its_element_stays()
 		{
 			HostSession.Run("$copy", m_zoo + "Animal");
 			HostSession.Run("$paste_shortcut", m_farm + "PackageDiagram1");
+			Assert.Equal("$create_association_link: done", HostSession.Run("$create_association_link", m_farm + "PackageDiagram1.Barn", m_farm + "PackageDiagram1.Animal"));
+			Assert.NotNull(Shown(m_farm + "PackageDiagram1", m_farm + "Barn.Association Link"));
 			Assert.Equal("$delete_from_view: not applicable", HostSession.Run("$delete_from_view", m_zoo + "PackageDiagram1.Animal"));
 			Assert.Equal("$delete_from_view: done", HostSession.Run("$delete_from_view", m_farm + "PackageDiagram1.Animal"));
 			Assert.Null(Shown(m_farm + "PackageDiagram1", m_zoo + "Animal"));
+			Assert.Null(Shown(m_farm + "PackageDiagram1", m_farm + "Barn.Association Link"));
 			Assert.NotNull(Shown(m_zoo + "PackageDiagram1", m_zoo + "Animal"));
 		}
 

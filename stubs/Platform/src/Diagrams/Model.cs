@@ -403,10 +403,14 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       return r;
     }
 
+    /// <summary>Takes the reference off the diagram, with the references it holds and the links drawn to or from it.</summary>
     internal void remove(Reference r)
     {
       foreach (Reference child in new ArrayList(r.m_childRefs))
         remove(child);
+      foreach (Reference link in new ArrayList(m_allRefs))
+        if (!link.m_deleted && link.getEntity() is Link && (link.Source == r || link.Destination == r))
+          remove(link);
       r.m_deleted = true;
       ModelAccess.getInstance().unregister(r);
       m_allRefs.Remove(r);

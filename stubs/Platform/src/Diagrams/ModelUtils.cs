@@ -306,6 +306,7 @@ namespace Elrevia.Together.InternalAPI.Model
       return copy;
     }
 
+    /// <summary>Whether each element may go onto the diagram as a shortcut: one it does not show yet, of a kind it draws as a node or link.</summary>
     public bool CanPasteShortcut(IList elements, Entity parent, Entity template)
     {
       Reference parentRef = targetReference(parent, template);
@@ -317,7 +318,9 @@ namespace Elrevia.Together.InternalAPI.Model
       foreach (Element e in elements)
       {
         Entity entity = ModelSearchHelper.GetEntity(e);
-        if (entity == null || rc.findReference(entity.getUniqueName().getID()) != null)
+        if (entity == null || rc.findReference(entity.getUniqueName().getID()) != null
+            || Elrevia.Together.InternalAPI.Diagram.DiagramRegistry.Find(Elrevia.Together.InternalAPI.Diagram.DiagramRegistry.Viewmaps,
+              entity.getUniqueName().getMetaclass(), rc.getUniqueName().getMetaclass(), entity.getPropertyValue("$language")) == null)
           return false;
       }
       return elements.Count > 0;
