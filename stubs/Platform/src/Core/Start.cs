@@ -166,7 +166,8 @@ namespace Elrevia.Together.Core.Undo
 {
 	/// <summary>
 	/// Runs commands between BeforeExecute and AfterExecute while the undo providers record the files
-	/// they change; Undo puts the files of the last command back as they were.
+	/// they change; Undo puts the files of the last command back as they were, and the model with them
+	/// (what the platform keeps in diagram files too: a pattern's element and its node).
 	/// </summary>
 	public partial class UndoService : IUndoService
 	{
@@ -189,6 +190,7 @@ namespace Elrevia.Together.Core.Undo
 					provider.ClearChanges();
 				changes.Add(provider.StartSavingChanges());
 			}
+			object model = Elrevia.Together.OpenAPI3.Model.Elements.ModelAccess.getInstance().takeSnapshot();
 			BeforeExecute(command);
 			m_depth++;
 			try
@@ -200,6 +202,7 @@ namespace Elrevia.Together.Core.Undo
 				m_depth--;
 				AfterExecute(command);
 				ArrayList undo = new ArrayList();
+				undo.Add(model);
 				for (int i = 0; i < m_providers.Count; i++)
 				{
 					IUndoProvider provider = (IUndoProvider)m_providers[i];
@@ -224,7 +227,9 @@ namespace Elrevia.Together.Core.Undo
 
 		public void Undo()
 		{
-			foreach (object[] change in (ArrayList)m_done.Pop())
+			ArrayList undo = (ArrayList)m_done.Pop();
+			Elrevia.Together.OpenAPI3.Model.Elements.ModelAccess.getInstance().restoreSnapshot(undo[0]);
+			foreach (object[] change in undo.GetRange(1, undo.Count - 1))
 			{
 				IFileProxy file = (IFileProxy)change[0];
 				file.PrepareForUndo();
@@ -233,6 +238,7 @@ namespace Elrevia.Together.Core.Undo
 				else
 					file.SetContent((string)change[1]);
 			}
+			Elrevia.Together.InternalAPI.Diagram.DiagramManager.Instance.update();
 		}
 	}
 }
