@@ -123,13 +123,14 @@ namespace Elrevia.Together.OpenAPI3.DesignPatterns.Templet
 		public StringProperty(string name, string displayName, string persistentId, bool flag) : base(name, displayName, persistentId, flag) { }
 	}
 
+	/// <summary>A flag, at its default unset or as a new element has it: false, but a property's or indexer's accessors, which it has both of.</summary>
 	public partial class BooleanProperty : PatternMetaProperty
 	{
 		public BooleanProperty(string name, string displayName, string persistentId, bool flag) : base(name, displayName, persistentId, flag) { }
 
 		public override bool IsDefaultValue(string value)
 		{
-			return base.IsDefaultValue(value) || "false".Equals(value, StringComparison.OrdinalIgnoreCase);
+			return base.IsDefaultValue(value) || "false".Equals(value, StringComparison.OrdinalIgnoreCase) && Name != "Getter" && Name != "Setter";
 		}
 
 		public override string GetPersistentValue(string value)
