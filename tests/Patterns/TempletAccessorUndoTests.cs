@@ -75,19 +75,19 @@ namespace Elrevia.Together.Tests.Patterns
 			return context;
 		}
 
-		/// <summary>The names of what the diagrams of the package show and hold: nodes and pattern elements.</summary>
+		/// <summary>The names of what the diagrams of the package show or hold: nodes and pattern elements.</summary>
 		private static string[] Shown(string package)
 		{
-			System.Collections.Generic.List<string> shown = new System.Collections.Generic.List<string>();
+			System.Collections.Generic.List<Entity> shown = new System.Collections.Generic.List<Entity>();
 			foreach (ReferenceCollection diagram in ModelAccess.getInstance().Diagrams)
 			{
 				if (!ModelAccess.QualifiedName(diagram).StartsWith(package + "."))
 					continue;
-				shown.AddRange(diagram.AllReferences.Cast<Reference>().Where(r => !r.isDeleted()).Select(r => r.getEntity().getName()));
+				shown.AddRange(diagram.AllReferences.Cast<Reference>().Where(r => !r.isDeleted()).Select(r => r.getEntity()));
 				for (EntityEnumeration held = diagram.childEntities(); held.hasMoreElements(); )
-					shown.Add(held.next().getName());
+					shown.Add(held.next());
 			}
-			return shown.ToArray();
+			return shown.Distinct().Select(e => e.getName()).ToArray();
 		}
 
 		/// <summary>
