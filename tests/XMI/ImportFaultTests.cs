@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Elrevia.Stubs.Host;
+using Elrevia.Together.OpenAPI3.Model.Elements;
 using Xunit;
 
 namespace Elrevia.Together.Tests.XMI
@@ -8,7 +9,8 @@ namespace Elrevia.Together.Tests.XMI
 	/// <summary>
 	/// A user's C# projects exported to XMI and imported into new C# and VB.NET projects (behind the licence: the code
 	/// it guards is called), the imported sources compiling each time: a class's event implementing an interface's,
-	/// a constructor's parameters in the Unisys variant, and a field and property whose names differ in case alone.
+	/// a constructor's parameters in the Unisys variant, a field and property whose names differ in case alone, and an
+	/// association drawn as an aggregation or composition, which comes back as one in each variant.
 	/// </summary>
 	[Collection("Start")]
 	public class ImportFaultTests : IDisposable
@@ -58,6 +60,26 @@ namespace Elrevia.Together.Tests.XMI
 			string vb = RoundTripCompileTests.RoundTrip(m_folder, "Farm", "Ranch", true, 0);
 			foreach (string member in new[] { "Private name As String\n", "Property Name1 As String\n", "Public Class Stable\n", "Public Stalls As Integer\n" })
 				Assert.Contains(member, vb);
+		}
+
+		[Fact]
+		public void An_aggregation_and_a_composition_are_imported_from_XMI_as_the_association_kinds_they_were_in_each_variant()
+		{
+			Write("Pen", "namespace Wild\n{\n\tpublic class Herd\n\t{\n\t}\n\n\tpublic class Cow\n\t{\n\t}\n}\n");
+			string diagram = HostSession.OpenProject(Path.Combine(m_folder, "Pen")).getName() + ".Wild.PackageDiagram1.";
+			Assert.Equal("$create_association_link: done", HostSession.Run("$create_association_link", diagram + "Herd", diagram + "Cow"));
+			string[] kinds = { "aggregation", "composition" }, links = { "aggregation", "aggregationByValue" };
+			for (int k = 0; k < 2; k++)
+			{
+				HostSession.OpenProject(Path.Combine(m_folder, "Pen"));
+				Assert.Equal("$link_type." + kinds[k] + ": done", HostSession.Run("$link_type." + kinds[k], diagram + "Association Link"));
+				for (int variant = 0; variant < 4; variant++)
+				{
+					RoundTripCompileTests.RoundTrip(m_folder, "Pen", kinds[k] + variant, (variant + k) % 2 == 1, variant);
+					string into = HostSession.OpenProject(Path.Combine(m_folder, kinds[k] + variant)).getName();
+					Assert.Equal(links[k], ModelAccess.getInstance().FindByName(into + ".Wild.Herd.Association Link").getPropertyValue("@link"));
+				}
+			}
 		}
 	}
 }

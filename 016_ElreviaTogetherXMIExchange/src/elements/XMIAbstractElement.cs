@@ -310,12 +310,14 @@ namespace Elrevia.Together.XMIExchange.elements {
 
     /// <summary>
     /// Creates a link of the given metaclass from source to destination, as a child of the
-    /// source.
+    /// source, of the link kind ("@link") given.
     /// </summary>
-    public static Entity createLink(Entity source, Entity destination, String metaclass){
+    public static Entity createLink(Entity source, Entity destination, String metaclass, String link = null){
       Entity template = source.getModel().createEntityTemplate();
       template.setObjectPropertyValue("Source", source);
       template.setObjectPropertyValue("Destination", destination);
+      if (link != null)
+        template.setPropertyValue(XMIPropertySet.LINK_TYPE, link);
       if (!((Container)source).canCreateChildEntity(metaclass, template)) {
         throw new XMIException("xmi.import.error.cannot.create.link2", metaclass,
           source.getPropertyValue("$name"), destination.getPropertyValue("$name"));

@@ -317,7 +317,7 @@ namespace Elrevia.Together.XMIExchange.elements
     
         /// <summary>
         /// Creates the link between the participants of the two ends, the first end being the
-        /// client (source); an aggregate end makes it an aggregation.
+        /// client (source); an aggregate or composite end makes it an aggregation or composition.
         /// </summary>
         public override Entity createRwiElement()
         {
@@ -331,9 +331,9 @@ namespace Elrevia.Together.XMIExchange.elements
             {
                 throw new XMIException("xmi.import.error.cannot.create.null", ASSOCIATION + " " + myID);
             }
-            string kind = myAssociationEnd1.isAggregate() || myAssociationEnd2.isAggregate()
-                ? "Aggregates Link" : "Association Link";
-            myElement = createLink(client, supplier, kind);
+            string link = myAssociationEnd1.isComposite() || myAssociationEnd2.isComposite() ? XMIPropertySet.LINK_TYPE_COMPOSITION
+                : myAssociationEnd1.isAggregate() || myAssociationEnd2.isAggregate() ? XMIPropertySet.LINK_TYPE_AGGREGATION : null;
+            myElement = createLink(client, supplier, "Association Link", link);
             if (myName1 != null && myName1.Length > 0 && myElement.canSetPropertyValue("@label", myName1))
             {
                 myElement.setPropertyValue("@label", myName1);
