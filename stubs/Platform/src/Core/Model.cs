@@ -328,6 +328,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		private static ModelAccess s_instance = new ModelAccess();
 		private readonly ArrayList m_projects = new ArrayList();
 		private readonly Hashtable m_byId = new Hashtable();
+		/// <summary>The elements deleted since the project opened: the model keeps them (for undo), so an id still finds one, marked deleted.</summary>
+		private readonly Hashtable m_deleted = new Hashtable();
 		private int m_nextId = 1;
 
 		/// <summary>Fill a freshly opened project from its folder (C# sources come in through stubs/Sci).</summary>
@@ -339,7 +341,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 		public IList Projects { get { return ArrayList.ReadOnly(m_projects); } }
 
-		public Element findElement(int id) { return m_byId[id] as Element; }
+		public Element findElement(int id) { return (m_byId[id] ?? m_deleted[id]) as Element; }
 
 		public Element findElement(string id)
 		{
@@ -362,7 +364,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		public Element FindByName(string nameOrPath)
 		{
 			Element byId = findElement(nameOrPath);
-			if (byId != null)
+			if (byId != null && !byId.isDeleted())
 				return byId;
 			Element found = null;
 			foreach (Element e in m_byId.Values)
@@ -438,6 +440,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			if (element.getParent() != null)
 				element.getParent().RemoveChild(element);
 			m_byId.Remove(element.getUniqueName().getID());
+			m_deleted[element.getUniqueName().getID()] = element;
 			MarkChanged();
 		}
 
@@ -466,6 +469,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			Elrevia.Together.InternalAPI.Diagram.DiagramManager.Instance.closeAll();
 			m_projects.Remove(project);
 			Unregister(project);
+			m_deleted.Clear();
 		}
 
 		private bool m_changed;
