@@ -69,8 +69,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     /// <summary>
     /// A link between two ends is made by its create performer where that performer decides how
     /// (it overrides Create): it may make the link between other ends, or none. A link that
-    /// performer asks for while it makes one is made by the platform itself. The template's
-    /// properties go onto the link made, and the template is told its name.
+    /// performer asks for while it makes one is made by the platform itself. The performer decides
+    /// what of the template goes onto the link made (what it hands the platform's own link creation),
+    /// and the template is told its name.
     /// </summary>
     internal bool CreateLinkByPerformer(string metaclass, Entity template, Entity source, Entity destination, out Entity child)
     {
@@ -99,10 +100,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       }
       child = d == null || d.getUin() == null ? null : ModelAccess.getInstance().findElement(d.getUin().Substring(d.getUin().LastIndexOf(':') + 1)) as Entity;
       if (child != null)
-      {
-        ModelAccess.getInstance().applyTemplate(template, child);
         template.setObjectPropertyValue("UNDescriptor", d);
-      }
       return true;
     }
   }
