@@ -59,6 +59,7 @@ namespace Elrevia.Together.Tests.Interaction
 			return o.getChildEntities().OfType<Entity>().SelectMany(a => a.getChildEntities().OfType<Link>()).Where(l => l.getUniqueName().getMetaclass() == "Message Link").ToArray();
 		}
 
+		/// <summary>The chains keep their numbers, and the activations of Object2 their order, its first activation staying.</summary>
 		[Fact]
 		public void Deleting_a_message_with_a_nested_one_keeps_the_chain_numbers()
 		{
@@ -66,6 +67,7 @@ namespace Elrevia.Together.Tests.Interaction
 			Assert.Equal("$delete: done", HostSession.Run("$delete", Id(m_nesting)));
 			Assert.True(m_nesting.isDeleted());
 			Assert.Equal(new[] { "1", "2", "3" }, Messages(m_object1).Select(m => m.getPropertyValue("ChainNumber")).ToArray());
+			Assert.Equal(new[] { "1", "2" }, ((Entity)m_called.getParent()).getChildEntities().OfType<Entity>().Select(a => a.getPropertyValue("OrderNumber")).Where(n => n != null).ToArray());
 		}
 
 		[Fact]

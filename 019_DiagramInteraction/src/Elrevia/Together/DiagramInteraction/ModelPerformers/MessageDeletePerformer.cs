@@ -187,14 +187,14 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers {
         // numbering.
         int orderNumber = Convert.ToInt32(object1.getPropertyValue("OrderNumber"));
 
-        //remvove model deletion
-        InteractionModelUtil.ValidateActivationOrderNumbers(object1, orderNumber, false);        
-
         // if source activation contains now messages, delete it!
         IList coherentMessages = InteractionModelUtil.CollectMessagesFromActivation(object1);
 
         // If no predecessor message exists or the remaining one is the activation' anchor message, delete activations
         if (predeccesorMessage == null || ((object1.getObjectPropertyValue("Anchor_Activation") != null) && (coherentMessages.Count == 1))) {
+          //remvove model deletion
+          InteractionModelUtil.ValidateActivationOrderNumbers(object1, orderNumber, false);        
+
           //modify deletion category
           object1.setObjectPropertyValue("DeleteCategory", 1);
           
