@@ -555,10 +555,20 @@ namespace Elrevia.Together.InternalAPI.Diagram
       bool visible = !hidden.Contains(element) && !IsElementFiltered(element);
       IDiagramLink link = element as IDiagramLink;
       if (visible && link != null)
-        visible = link.Source != null && link.Destination != null && link.Source.Shape != null && link.Destination.Shape != null
-                  && link.Source.Shape.Visible && link.Destination.Shape.Visible;
+        visible = Shown(link.Source) && Shown(link.Destination);
       if (element.Shape.Visible != visible)
         element.Shape.Visible = visible;
+    }
+
+    /// <summary>Whether the element and every node it lies in are shown.</summary>
+    private bool Shown(IDiagramElement node)
+    {
+      if (node == null)
+        return false;
+      for (; node != null && node != diagram.RootDiagramNode; node = node.ContainerHolder)
+        if (node.Shape == null || !node.Shape.Visible)
+          return false;
+      return true;
     }
 
     public IDiagramElement[] hiddenElements()
