@@ -174,12 +174,63 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 
   public partial class ActionInfo
   {
-    public ActionInfo(string actionId, IUIDescriptorInfo info) : this(actionId, (string)null, info.Name)
+    /// <summary>
+    /// The action's entry in a place of the diagram kind the info names (its toolbar, palette, action
+    /// zone, node part): a node's entry is offered on the diagram and on the nodes there that may
+    /// hold the node; a link's entry ("..._link") on any element there, the link drawn from it.
+    /// </summary>
+    public ActionInfo(string actionId, IUIDescriptorInfo info)
+      : this(actionId, actionId.EndsWith("_link") ? null : new NodeHolders(info.Name, Elrevia.Together.Actions.CreateElementAction.KindOf(actionId)), new string[] { info.Name })
     {
       DescriptorInfo = info;
     }
 
     public IUIDescriptorInfo DescriptorInfo { get; private set; }
+  }
+
+  /// <summary>
+  /// The kinds a node of a kind is made in on a diagram of a kind: the diagram, and each kind it
+  /// (or a kind it holds, at any depth) holds whose metadata lists the node's kind among its children.
+  /// Read from the metadata when asked, as every module has given it by then.
+  /// </summary>
+  internal class NodeHolders : ICollection
+  {
+    private readonly string m_diagram;
+    private readonly string m_kind;
+
+    public NodeHolders(string diagram, string kind)
+    {
+      m_diagram = diagram;
+      m_kind = kind;
+    }
+
+    private ArrayList Kinds()
+    {
+      ArrayList seen = new ArrayList();
+      ArrayList holders = new ArrayList();
+      holders.Add(m_diagram);
+      ArrayList next = new ArrayList();
+      next.Add(m_diagram);
+      while (next.Count > 0)
+      {
+        string kind = (string)next[0];
+        next.RemoveAt(0);
+        Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaData data = Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaDataRegistry.Get(kind);
+        if (data == null || seen.Contains(kind))
+          continue;
+        seen.Add(kind);
+        if (data.m_children.Contains(m_kind) && !holders.Contains(kind))
+          holders.Add(kind);
+        next.AddRange(data.m_children);
+      }
+      return holders;
+    }
+
+    public int Count { get { return Kinds().Count; } }
+    public bool IsSynchronized { get { return false; } }
+    public object SyncRoot { get { return this; } }
+    public void CopyTo(Array array, int index) { Kinds().CopyTo(array, index); }
+    public IEnumerator GetEnumerator() { return Kinds().GetEnumerator(); }
   }
 
   public partial class ActionGroup
