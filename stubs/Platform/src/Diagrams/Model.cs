@@ -115,7 +115,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     /// A diagram whose metadata names the kind as its child, where the metadata of the element the
     /// diagram lies in does not, holds elements of that kind itself.
     /// </summary>
-    private bool HoldsOwn(string metaclass)
+    internal bool HoldsOwn(string metaclass)
     {
       Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaData data = Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaDataRegistry.Get(getUniqueName().getMetaclass());
       Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaData parentData = Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaDataRegistry.Get(getParent().getUniqueName().getMetaclass());
