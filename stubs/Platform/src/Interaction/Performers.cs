@@ -87,9 +87,36 @@ namespace Elrevia.Together.ModelBasics.DesignPerformers
 	/// <summary>Copies and moves design nodes with their child nodes and links.</summary>
 	public partial class DMPasteNodePerformer : Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer
 	{
+		/// <summary>A new element of the element's kind in the container under a name no other of its kind there has (its own where free, else numbered), with its properties, a copy of each child node ProcessChildNodes takes and of each link from it ProcessChildLinks takes (from the copy to the same end).</summary>
 		protected virtual Element Copy(Element element, Entity container, IClipboardBuffer buffer, Entity template)
 		{
-			return null;
+			Entity original = (Entity)element;
+			string metaclass = original.getUniqueName().getMetaclass(), name = original.getName();
+			for (int n = 1; Entity.Taken(container, null, metaclass, name, null); n++)
+				name = original.getName() + n;
+			Entity copy = ModelAccess.getInstance().CreateEntity(container, metaclass, name);
+			foreach (System.Collections.DictionaryEntry p in original.m_properties)
+				if ((string)p.Key != "$name")
+					copy.m_properties[p.Key] = p.Value;
+			foreach (Element child in original.m_children.ToArray())
+			{
+				Link link = child as Link;
+				if (link != null && link.Source == original && ProcessChildLinks(original, link))
+				{
+					Link made = ModelAccess.getInstance().CreateLink(link.getUniqueName().getMetaclass(), copy, link.Destination);
+					foreach (System.Collections.DictionaryEntry p in link.m_properties)
+						made.m_properties[p.Key] = p.Value;
+				}
+				else if (link == null && child is Entity && !(child is Reference) && ProcessChildNodes(original, (Entity)child))
+					Copy(child, copy, buffer, template);
+			}
+			return copy;
+		}
+
+		/// <summary>The copy Copy makes of the element in the container.</summary>
+		internal Entity PerformNodeCopy(Entity element, Entity container)
+		{
+			return Copy(element, container, null, null) as Entity;
 		}
 
 		protected virtual UniqueNameDescriptor Move(Element element, ref Entity container, Entity template)
