@@ -533,9 +533,10 @@ namespace Elrevia.Together.Actions
 	}
 
 	/// <summary>
-	/// Moves the cut element into the subject (the entity a reference shows; for a diagram, the element it lies in, and the
-	/// element is then shown on the diagram, as one made there), as the PASTE_ELEMENT performer for the two kinds and the
-	/// language allows; a copied one is copied there, as that performer allows.
+	/// Moves the cut element into the subject (the entity a reference shows; for a diagram, the element it lies in unless
+	/// the diagram holds elements of its kind itself, and the element is then shown on the diagram, as one made there), as the
+	/// PASTE_ELEMENT performer for the two kinds and the language allows; a copied one is copied there, as that performer
+	/// allows (a design node's performer copies it with the child nodes and links it takes).
 	/// </summary>
 	public partial class PasteAction : AbstractAction
 	{
@@ -549,11 +550,11 @@ namespace Elrevia.Together.Actions
 			return performer ?? new Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer();
 		}
 
-		/// <summary>The entity the subject shows, or the element a diagram lies in.</summary>
+		/// <summary>The entity the subject shows, or the element a diagram lies in where the diagram does not hold the element's kind itself (as an interaction diagram holds its objects).</summary>
 		private static Entity Container(IActionContext context)
 		{
 			Entity container = ModelSearchHelperAccess.EntityOf(context.Subject);
-			return container is ReferenceCollection && container.getParent() != null ? container.getParent() : container;
+			return container is ReferenceCollection && container.getParent() != null && (CutAction.Clipboard == null || !container.HoldsOwn(CutAction.Clipboard.getUniqueName().getMetaclass())) ? container.getParent() : container;
 		}
 
 		public override bool CanApply(IActionContext context)
@@ -572,7 +573,8 @@ namespace Elrevia.Together.Actions
 			ReferenceCollection diagram = ModelSearchHelperAccess.EntityOf(context.Subject) as ReferenceCollection;
 			if (CutAction.Copied)
 			{
-				pasted = Performer(CutAction.Clipboard, ModelSearchHelperAccess.EntityOf(context.Subject), context.Language).PerformCopy(CutAction.Clipboard, container);
+				Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer performer = Performer(CutAction.Clipboard, ModelSearchHelperAccess.EntityOf(context.Subject), context.Language);
+				pasted = performer is Elrevia.Together.ModelBasics.DesignPerformers.DMPasteNodePerformer ? ((Elrevia.Together.ModelBasics.DesignPerformers.DMPasteNodePerformer)performer).PerformNodeCopy(CutAction.Clipboard, container) : performer.PerformCopy(CutAction.Clipboard, container);
 				((ActionContext)context).SetParameter("$created", pasted);
 			}
 			else
