@@ -235,7 +235,7 @@ namespace com.tormera.openapi.sci.model
 		/// Writes the class into a new file named after it, inside a declaration of the namespace,
 		/// in the folder of the namespace's first source file (else the project's folder), the file
 		/// starting with the usings (Imports) of the class's file and, where the class stood in another
-		/// namespace, one of that namespace; a class of these sources leaves its old place. The
+		/// namespace, one of that namespace where they lack it; a class of these sources leaves its old place. The
 		/// project's sources are read again, with the new file, and the class is given as the new
 		/// model has it.
 		/// </summary>
@@ -249,8 +249,9 @@ namespace com.tormera.openapi.sci.model
 			Microsoft.CodeAnalysis.SyntaxNode node = element == null ? null : element.block();
 			string usings = node == null ? "" : string.Concat(node.Ancestors().Reverse().SelectMany(a => a.ChildNodes()).Where(u => u is CS.UsingDirectiveSyntax || u is VB.ImportsStatementSyntax).Select(u => u.ToString() + nl));
 			string home = node == null || element.symbol.ContainingNamespace.IsGlobalNamespace ? ns : element.symbol.ContainingNamespace.ToDisplayString();
-			if (home != ns)
-				usings += (project.isVisualBasic() ? "Imports " : "using ") + home + (project.isVisualBasic() ? "" : ";") + nl;
+			string own = (project.isVisualBasic() ? "Imports " : "using ") + home + (project.isVisualBasic() ? "" : ";") + nl;
+			if (home != ns && !(nl + usings).Contains(nl + own))
+				usings += own;
 			string text = SciSourceEdit.Cut(project, obj, null, ref none);
 			string path = NewFile(folder, name);
 			System.IO.File.WriteAllText(path, (usings.Length == 0 ? "" : usings + nl) + (ns.Length == 0 ? SciSourceEdit.Indent(text, "") + nl : NamespaceDeclaration(ns, text)));
