@@ -269,11 +269,36 @@ namespace com.tormera.openapi.sci.model
 
 	public partial class SciAccessorImpl
 	{
-		/// <summary>The accessor's code block; a new one is written into the source file in its place.</summary>
+		/// <summary>
+		/// The accessor's code block (a VB.NET accessor's statements); a new one is written into the source file in its place
+		/// (a VB.NET auto-property is first written out with the Get and Set blocks it has, empty, as a C# one has its accessors).
+		/// </summary>
 		public Elrevia.SCI.SciCodeBlock Body
 		{
-			get { return getCodeBlock() as Elrevia.SCI.SciCodeBlock; }
-			set { SciSourceEdit.SetBody(project, syntax(), value.GetText()); }
+			get { return syntax() != null && syntax().Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.AccessorBlockSyntax ? new SciVisualBasicBlockImpl(project, (Microsoft.CodeAnalysis.VisualBasic.Syntax.AccessorBlockSyntax)syntax().Parent) : getCodeBlock() as Elrevia.SCI.SciCodeBlock; }
+			set
+			{
+				Microsoft.CodeAnalysis.VisualBasic.Syntax.PropertyStatementSyntax auto = (syntax() ?? ((SciElementImpl)getContainingMember()).syntax()) as Microsoft.CodeAnalysis.VisualBasic.Syntax.PropertyStatementSyntax;
+				if (auto == null || auto.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.PropertyBlockSyntax)
+				{
+					SciSourceEdit.SetBody(project, syntax(), value.GetText());
+					return;
+				}
+				string path = auto.SyntaxTree.FilePath, text = System.IO.File.ReadAllText(path), nl = System.Environment.NewLine;
+				Microsoft.CodeAnalysis.VisualBasic.Syntax.PropertyStatementSyntax property = SciSourceEdit.FindAgain(auto, text) as Microsoft.CodeAnalysis.VisualBasic.Syntax.PropertyStatementSyntax;
+				if (property != null)
+				{
+					int line = text.LastIndexOf('\n', System.Math.Max(property.SpanStart - 1, 0)) + 1;
+					string indentation = text.Substring(line, property.SpanStart - line), inner = nl + indentation + "    ";
+					bool readOnly = property.Modifiers.Any(m => m.Text.ToLowerInvariant() == "readonly"), writeOnly = property.Modifiers.Any(m => m.Text.ToLowerInvariant() == "writeonly");
+					text = text.Insert(property.Span.End, (writeOnly ? "" : inner + "Get" + inner + "End Get") + (readOnly ? "" : inner + "Set(value" + (property.AsClause == null ? "" : " " + property.AsClause) + ")" + inner + "End Set") + nl + indentation + "End Property");
+					System.IO.File.WriteAllText(path, text);
+				}
+				Microsoft.CodeAnalysis.VisualBasic.Syntax.PropertyBlockSyntax block = SciSourceEdit.FindAgain(auto, text) as Microsoft.CodeAnalysis.VisualBasic.Syntax.PropertyBlockSyntax;
+				Microsoft.CodeAnalysis.VisualBasic.Syntax.AccessorBlockSyntax accessor = block == null ? null : block.Accessors.FirstOrDefault(a => (a.BlockStatement.DeclarationKeyword.Text.ToLowerInvariant() == "get") == (getKind() == com.tormera.openapi.sci.SciElement_Kind.GETTER));
+				if (accessor != null)
+					SciSourceEdit.SetBody(project, accessor.BlockStatement, value.GetText());
+			}
 		}
 	}
 
@@ -420,7 +445,7 @@ namespace com.tormera.openapi.sci.model
 
 		/// <summary>
 		/// The declaration is found again in the file as it is now (FindAgain) and its body,
-		/// expression body or ';' is replaced by the block.
+		/// expression body or ';' is replaced by the block (a VB.NET one's statements, between its first and its End line, by the block's lines).
 		/// </summary>
 		internal static void SetBody(SciProjectImpl project, Microsoft.CodeAnalysis.SyntaxNode declaration, string block)
 		{
@@ -440,6 +465,14 @@ namespace com.tormera.openapi.sci.model
 			{
 				body = (Microsoft.CodeAnalysis.SyntaxNode)method.Body ?? method.ExpressionBody;
 				semicolon = method.SemicolonToken;
+			}
+			else if (current.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.MethodBlockBaseSyntax)
+			{
+				Microsoft.CodeAnalysis.VisualBasic.Syntax.MethodBlockBaseSyntax statements = (Microsoft.CodeAnalysis.VisualBasic.Syntax.MethodBlockBaseSyntax)current.Parent;
+				block = (block.Trim().Length == 0 ? "" : block.TrimEnd() + System.Environment.NewLine) + statements.EndBlockStatement.GetLeadingTrivia().ToFullString();
+				System.IO.File.WriteAllText(path, text.Substring(0, statements.BlockStatement.FullSpan.End) + block + text.Substring(statements.EndBlockStatement.SpanStart));
+				com.tormera.openapi.sci.SciModelAccess.reopen(project);
+				return;
 			}
 			else
 				throw new System.NotSupportedException(current + " has no body.");

@@ -87,7 +87,8 @@ namespace com.tormera.openapi.sci.model
 
 	public partial class SciElementImpl
 	{
-		public string Language { get { return getLanguage(); } }
+		/// <summary>The language of the element's project: "vbnet" in a VB.NET one.</summary>
+		public string Language { get { return project.isVisualBasic() ? "vbnet" : getLanguage(); } }
 		public string Signature { get { return getSignature(); } }
 		IEnumerable Elrevia.SCI.SciScope.DeclaredElements { get { return SciExpression.list(declaredElements()); } }
 	}

@@ -261,15 +261,48 @@ namespace com.tormera.openapi.sci.model
 			return null;
 		}
 
-		/// <summary>No code block or accessor is made from VB.NET text.</summary>
+		/// <summary>The text as the statements of a Sub of its own; no accessor is made from VB.NET text.</summary>
 		public Elrevia.SCI.SciCodeBlock NewCodeBlock(string text)
 		{
-			return null;
+			string nl = System.Environment.NewLine;
+			SciProjectImpl holder = Parse("Class SciTextBlock" + nl + "Sub SciTextBlock()" + nl + text.TrimEnd() + nl + "End Sub" + nl + "End Class");
+			MethodBlockBaseSyntax block = holder.compilation.SyntaxTrees.Single().GetRoot().DescendantNodes().OfType<MethodBlockBaseSyntax>().FirstOrDefault();
+			return block == null || block.ContainsDiagnostics ? null : new SciVisualBasicBlockImpl(holder, block);
 		}
 
 		public Elrevia.SCI.SciAccessor NewAccessor(string text)
 		{
 			return null;
+		}
+	}
+
+	/// <summary>The statements of a VB.NET Sub, Function or accessor block, as its text gives them (the lines between its first and its End line).</summary>
+	internal class SciVisualBasicBlockImpl : Elrevia.SCI.SciCodeBlock
+	{
+		private readonly SciProjectImpl project;
+		private readonly MethodBlockBaseSyntax block;
+
+		internal SciVisualBasicBlockImpl(SciProjectImpl project, MethodBlockBaseSyntax block)
+		{
+			this.project = project;
+			this.block = block;
+		}
+
+		public string GetText() { return string.Concat(block.Statements.Select(s => s.ToFullString())); }
+		/// <summary>The stand-in reads no VB.NET statements into the model.</summary>
+		public System.Collections.IEnumerable Statements { get { return new object[0]; } }
+		public Elrevia.SCI.SciProject Project { get { return project; } }
+		public Elrevia.SCI.SciFile ContainingFile { get { return project.file(block.SyntaxTree); } }
+		public Elrevia.SCI.SciTextPositions Positions { get { return new SciTextPositionsImpl(block.GetLocation()); } }
+	}
+
+	public partial class SciAccessorImpl
+	{
+		/// <summary>A VB.NET accessor's text is its block, from Get (Set, AddHandler, ...) to its End line, as a C# accessor's is its declaration with its body.</summary>
+		public override string getText()
+		{
+			SyntaxNode s = syntax();
+			return s != null && s.Parent is AccessorBlockSyntax ? s.Parent.ToString() : base.getText();
 		}
 	}
 
