@@ -94,7 +94,7 @@ namespace com.tormera.openapi.sci.model
 
 		public virtual SciLanguageHelper getLanguageHelper(string language)
 		{
-			return language == "csharp" ? helper : null;
+			return language == "csharp" || language == "vbnet" ? helper : null;
 		}
 
 		internal SciCSharpHelperImpl getHelper()
