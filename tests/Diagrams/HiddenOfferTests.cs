@@ -40,21 +40,10 @@ namespace Elrevia.Together.Tests.Diagrams
 			Directory.Delete(m_folder, true);
 		}
 
-		/// <summary>The diagram its create action makes on the project, past the licence check of the action's CanApply, with the nodes made there from the start.</summary>
-		private string Diagram(string actionId, params string[] nodes)
-		{
-			ActionContext context = new ActionContext(ActionUseArea.MainMenu, m_project) { Template = ModelAccess.getInstance().createReferenceCollectionTemplate() };
-			Assert.True(ActionsAccess.ActionRegistry.GetAction(actionId).Apply(context));
-			string diagram = ModelAccess.QualifiedName(m_project.getChildEntities().OfType<ReferenceCollection>().Last());
-			foreach (string node in nodes)
-				HostSession.Run(node, diagram);
-			return diagram;
-		}
-
 		[Fact]
 		public void Messages_to_a_hidden_lifeline_are_hidden_with_it()
 		{
-			string d = Diagram("$create_sequence_diagram", "$create_object", "$create_object", "$create_object");
+			string d = Host.ToolStateChooserTests.Diagram(m_project, "$create_sequence_diagram", "$create_object", "$create_object", "$create_object");
 			HostSession.Run("$diagram.interaction.tbx.create_message_link", d + ".Object1", d + ".Object2");
 			HostSession.Run("$diagram.interaction.tbx.create_message_link", d + ".Object2", d + ".Object3");
 			HostSession.Run("$hide", d + ".Object3");
@@ -68,7 +57,7 @@ namespace Elrevia.Together.Tests.Diagrams
 		[Fact]
 		public void Object_palette_entry_is_offered_on_the_state_diagram_not_on_a_transition()
 		{
-			string d = Diagram("$create_statechart_diagram", "$create_state", "$create_state");
+			string d = Host.ToolStateChooserTests.Diagram(m_project, "$create_statechart_diagram", "$create_state", "$create_state");
 			HostSession.Run("$create_transition_link", d + ".State1", d + ".State2");
 			Entity transition = ((Entity)ModelAccess.getInstance().FindByName(d + ".State1")).getChildEntities().OfType<Link>().Single();
 			Assert.Equal("$create_object: not applicable", HostSession.Run("$create_object", transition.getUniqueName().getID().ToString()));

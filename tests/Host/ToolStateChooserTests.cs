@@ -35,12 +35,17 @@ namespace Elrevia.Together.Tests.Host
 			Directory.Delete(m_folder, true);
 		}
 
-		/// <summary>The diagram its create action makes, past the licence check of the action's CanApply, with the nodes made there from the start.</summary>
 		private string Diagram(string actionId, params string[] nodes)
 		{
-			ActionContext context = new ActionContext(ActionUseArea.MainMenu, m_project) { Template = ModelAccess.getInstance().createReferenceCollectionTemplate() };
+			return Diagram(m_project, actionId, nodes);
+		}
+
+		/// <summary>The diagram its create action makes on the project, past the licence check of the action's CanApply, with the nodes made there from the start.</summary>
+		internal static string Diagram(Entity project, string actionId, params string[] nodes)
+		{
+			ActionContext context = new ActionContext(ActionUseArea.MainMenu, project) { Template = ModelAccess.getInstance().createReferenceCollectionTemplate() };
 			Assert.True(ActionsAccess.ActionRegistry.GetAction(actionId).Apply(context));
-			string diagram = ModelAccess.QualifiedName(m_project.getChildEntities().OfType<ReferenceCollection>().Last());
+			string diagram = ModelAccess.QualifiedName(project.getChildEntities().OfType<ReferenceCollection>().Last());
 			foreach (string node in nodes)
 				HostSession.Run(node, diagram);
 			return diagram;

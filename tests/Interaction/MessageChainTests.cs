@@ -27,11 +27,7 @@ namespace Elrevia.Together.Tests.Interaction
 			File.WriteAllText(Path.Combine(m_folder, Path.GetFileName(m_folder) + ".csproj"), "<Project />");
 			HostSession.Start();
 			Entity project = HostSession.OpenProject(m_folder);
-			ActionContext context = new ActionContext(ActionUseArea.MainMenu, project) { Template = ModelAccess.getInstance().createReferenceCollectionTemplate() };
-			Assert.True(ActionsAccess.ActionRegistry.GetAction("$create_sequence_diagram").Apply(context));
-			m_diagram = ModelAccess.QualifiedName(project.getChildEntities().OfType<ReferenceCollection>().Last());
-			foreach (int i in new[] { 1, 2, 3 })
-				HostSession.Run("$create_object", m_diagram);
+			m_diagram = Host.ToolStateChooserTests.Diagram(project, "$create_sequence_diagram", "$create_object", "$create_object", "$create_object");
 			foreach (string to in new[] { "Object2", "Object3", "Object2" })
 				HostSession.Run("$diagram.interaction.tbx.create_message_link", m_diagram + ".Object1", m_diagram + "." + to);
 			m_object1 = (Entity)ModelAccess.getInstance().FindByName(m_diagram + ".Object1");
