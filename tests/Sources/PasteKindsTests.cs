@@ -71,6 +71,10 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.DoesNotContain(shop.getChildEntities().OfType<Entity>(), e => e.getUniqueName().getMetaclass() == "Object");
 			Entity copy = objects.Single(o => o.getName() != "Object1" && o.getName() != "Object2");
 			Assert.Equal(project.getName() + ".Shop.Order", ModelAccess.QualifiedName(copy.getChildEntities().OfType<Link>().Single().Destination));
+			string other = Host.ToolStateChooserTests.Diagram(project, "$create_sequence_diagram");
+			HostSession.Run("$cut", d + ".Object1");
+			Assert.Equal("$paste: done", HostSession.Run("$paste", other));
+			Assert.Null(diagram.findReference(objects.Single(o => o.getName() == "Object1").getUniqueName().getID()));
 		}
 
 		[Fact]

@@ -549,9 +549,12 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       return stem + n;
     }
 
-    /// <summary>An entity moved out of a package leaves the package's default diagram, where it showed at the top.</summary>
+    /// <summary>An entity moved out of a package leaves the package's default diagram, where it showed at the top; one moved out of a diagram that held it leaves that diagram.</summary>
     internal void leavePackage(Entity entity, Entity former)
     {
+      Reference held = former is ReferenceCollection && former != entity.getParent() ? ((ReferenceCollection)former).findReference(entity.getUniqueName().getID()) : null;
+      if (held != null)
+        held.delete();
       if (former != null && former != entity.getParent())
         foreach (Element sibling in new ArrayList(former.m_children))
         {
