@@ -37,7 +37,7 @@ namespace Elrevia.Together.Tests.Patterns
 		/// Applies Observer on the element named as the pattern wizard does behind the licence check:
 		/// the pattern picked, its parameters typed, OK pressed; gives what the Errors tab shows.
 		/// </summary>
-		private static string ApplyObserver(string element, string subject, string observer)
+		internal static string ApplyObserver(string element, string subject, string observer)
 		{
 			System.Reflection.BindingFlags field = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 			using (Form wizard = new Elrevia.Together.DesignPatterns.UI.PatternWizard(HostSession.Context(element), Elrevia.Together.DesignPatterns.InternalAPI.Registry.PatternCategory.Unused))
@@ -121,7 +121,7 @@ namespace Elrevia.Together.Tests.Patterns
 			Assert.DoesNotContain("Not documentation.", page + model);
 		}
 
-		private static TreeNode Find(TreeNodeCollection nodes, string text)
+		internal static TreeNode Find(TreeNodeCollection nodes, string text)
 		{
 			foreach (TreeNode node in nodes)
 			{

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -35,35 +34,6 @@ namespace Elrevia.Together.Tests.Patterns
 			Directory.Delete(m_folder, true);
 		}
 
-		private static TreeNode Find(TreeNodeCollection nodes, string text)
-		{
-			foreach (TreeNode node in nodes)
-			{
-				if (node.Text == text)
-					return node;
-				TreeNode found = Find(node.Nodes, text);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
-		/// <summary>Applies Observer on the element as the pattern wizard does behind the licence check: the pattern picked, its parameters typed, OK.</summary>
-		private static void ApplyObserver(string element, string subject, string observer)
-		{
-			using (Form wizard = new Elrevia.Together.DesignPatterns.UI.PatternWizard(HostSession.Context(element), Elrevia.Together.DesignPatterns.InternalAPI.Registry.PatternCategory.Unused))
-			{
-				wizard.Show();
-				TreeView patterns = (TreeView)wizard.GetType().GetField("trvPatterns", Field).GetValue(wizard);
-				patterns.SelectedNode = Find(patterns.Nodes, "Observer");
-				object grid = ((PropertyGrid)((Panel)wizard.GetType().GetField("pnlPatternProperties", Field).GetValue(wizard)).Controls[0]).SelectedObject;
-				TypeDescriptor.GetProperties(grid)["Subject"].SetValue(grid, subject);
-				TypeDescriptor.GetProperties(grid)["Observer"].SetValue(grid, observer);
-				wizard.DialogResult = DialogResult.OK;
-				wizard.Close();
-			}
-		}
-
 		/// <summary>The context the start gives the action on the element, which the licence leaves disabled.</summary>
 		private static ActionContext Refused(string actionId, string element)
 		{
@@ -73,6 +43,48 @@ namespace Elrevia.Together.Tests.Patterns
 			ActionContext context = HostSession.Context(action, subject, diagram, null);
 			Assert.Equal("disabled", HostSession.State(action, context));
 			return context;
+		}
+
+		/// <summary>
+		/// Behind the licence check: the type, shown on a new class diagram Board of its package, saved as a
+		/// templet under the name typed, and the templet applied on Board; the templet then leaves the user's
+		/// pattern registry.
+		/// </summary>
+		internal static void SaveAndApplyTemplet(string package, string type, string name)
+		{
+			ReferenceCollection board = ((Entity)ModelAccess.getInstance().FindByName(package)).createChildReferenceCollection("Class Diagram", null);
+			board.setPropertyValue("$name", "Board");
+			board.addReference((Entity)ModelAccess.getInstance().FindByName(package + "." + type), null);
+			ActionContext saving = Refused("$save_as_template", package + ".Board." + type), applying = Refused("$create_by_pattern", package + ".Board");
+
+			TemplateEditor editor;
+			using (Form save = new Elrevia.Together.DesignPatterns.UI.Templet.CreateTempletWizard(saving))
+			{
+				save.Show();
+				GridItem typed = ((PropertyGrid)save.GetType().GetField("pgGeneral", Field).GetValue(save)).SelectedGridItem;
+				typed = typed.Parent.GridItems.Cast<GridItem>().Single(item => item.Label == "Name");
+				typed.GetType().GetMethod("SetValue", Field).Invoke(typed, new object[] { name, null });
+				((Button)save.GetType().GetField("btnSave", Field).GetValue(save)).PerformClick();
+				Assert.Equal(DialogResult.OK, save.DialogResult);
+				editor = (TemplateEditor)save.GetType().GetField("editor", Field).GetValue(save);
+			}
+			try
+			{
+				using (Form wizard = new Elrevia.Together.DesignPatterns.UI.PatternWizard(applying, Elrevia.Together.DesignPatterns.InternalAPI.Registry.PatternCategory.Class))
+				{
+					wizard.Show();
+					TreeView patterns = (TreeView)wizard.GetType().GetField("trvPatterns", Field).GetValue(wizard);
+					patterns.SelectedNode = PatternUndoTests.Find(patterns.Nodes, name);
+					wizard.DialogResult = DialogResult.OK;
+					wizard.Close();
+				}
+			}
+			finally
+			{
+				File.Delete(editor.TemplatePath.Replace('\\', Path.DirectorySeparatorChar));
+				PatternRegistry.GetShortcutRepository().Find(editor.GeneralData.Upid).Delete();
+				PatternRegistry.GetShortcutRepository().Save();
+			}
 		}
 
 		/// <summary>The names of what the diagrams of the package show or hold: nodes and pattern elements.</summary>
@@ -100,7 +112,7 @@ namespace Elrevia.Together.Tests.Patterns
 			File.WriteAllText(Path.Combine(m_folder, "Animal.cs"), "namespace Zoo\n{\n    public class Animal\n    {\n    }\n}\n");
 			string zoo = HostSession.OpenProject(m_folder).getName() + ".Zoo";
 			Assert.Equal("$create_by_pattern: disabled", HostSession.Run("$create_by_pattern", zoo));
-			ApplyObserver(zoo, "Zebra", "IBird");
+			PatternUndoTests.ApplyObserver(zoo, "Zebra", "IBird");
 			Assert.Equal(new[] { "Observer" }, Shown(zoo).Where(n => n == "Observer"));
 
 			((Elrevia.Together.InternalAPI.Undo.IUndoService)Elrevia.Together.OpenAPI3.ServiceProvider.ServiceProvider.Instance.GetService(typeof(Elrevia.Together.InternalAPI.Undo.IUndoService))).Undo();
@@ -109,7 +121,7 @@ namespace Elrevia.Together.Tests.Patterns
 			Assert.Null(ModelAccess.getInstance().FindByName(zoo + ".Zebra"));
 			Assert.Null(ModelAccess.getInstance().FindByName(zoo + ".IBird"));
 			Assert.DoesNotContain(Shown(zoo), n => n != "Animal");
-			ApplyObserver(zoo, "Zebra", "IBird");
+			PatternUndoTests.ApplyObserver(zoo, "Zebra", "IBird");
 			Assert.Equal(new[] { "Observer" }, Shown(zoo).Where(n => n == "Observer"));
 		}
 
@@ -129,38 +141,7 @@ namespace Elrevia.Together.Tests.Patterns
 				? "Namespace Zoo\n    Public Class Cow\n        Private mass As Double\n\n        Public ReadOnly Property Weight As Double\n            Get\n                Return mass\n            End Get\n        End Property\n    End Class\nEnd Namespace\n"
 				: "namespace Zoo\n{\n    public class Cow\n    {\n        private double weight;\n\n        public double Weight { get { return weight; } }\n    }\n}\n");
 			string zoo = HostSession.OpenProject(m_folder).getName() + ".Zoo";
-			ReferenceCollection board = ((Entity)ModelAccess.getInstance().FindByName(zoo)).createChildReferenceCollection("Class Diagram", null);
-			board.setPropertyValue("$name", "Board");
-			board.addReference((Entity)ModelAccess.getInstance().FindByName(zoo + ".Cow"), null);
-			ActionContext saving = Refused("$save_as_template", zoo + ".Board.Cow"), applying = Refused("$create_by_pattern", zoo + ".Board");
-
-			TemplateEditor editor;
-			using (Form save = new Elrevia.Together.DesignPatterns.UI.Templet.CreateTempletWizard(saving))
-			{
-				save.Show();
-				GridItem typed = ((PropertyGrid)save.GetType().GetField("pgGeneral", Field).GetValue(save)).SelectedGridItem;
-				typed = typed.Parent.GridItems.Cast<GridItem>().Single(item => item.Label == "Name");
-				typed.GetType().GetMethod("SetValue", Field).Invoke(typed, new object[] { "CowTemplet" + (vb ? "Vb" : ""), null });
-				((Button)save.GetType().GetField("btnSave", Field).GetValue(save)).PerformClick();
-				editor = (TemplateEditor)save.GetType().GetField("editor", Field).GetValue(save);
-			}
-			try
-			{
-				using (Form wizard = new Elrevia.Together.DesignPatterns.UI.PatternWizard(applying, Elrevia.Together.DesignPatterns.InternalAPI.Registry.PatternCategory.Class))
-				{
-					wizard.Show();
-					TreeView patterns = (TreeView)wizard.GetType().GetField("trvPatterns", Field).GetValue(wizard);
-					patterns.SelectedNode = Find(patterns.Nodes, "CowTemplet" + (vb ? "Vb" : ""));
-					wizard.DialogResult = DialogResult.OK;
-					wizard.Close();
-				}
-			}
-			finally
-			{
-				File.Delete(editor.TemplatePath.Replace('\\', Path.DirectorySeparatorChar));
-				PatternRegistry.GetShortcutRepository().Find(editor.GeneralData.Upid).Delete();
-				PatternRegistry.GetShortcutRepository().Save();
-			}
+			SaveAndApplyTemplet(zoo, "Cow", "CowTemplet" + (vb ? "Vb" : ""));
 
 			string cow1 = File.ReadAllText(Path.Combine(m_folder, vb ? "Cow1.vb" : "Cow1.cs"));
 			Assert.Matches(vb ? @"ReadOnly Property Weight As Double\s+Get\s+(.*\s+)?End Get\s+End Property" : @"public double Weight\s*\{\s*get\s*\{\s*return weight;\s*\}\s*\}", cow1);

@@ -1,12 +1,9 @@
 using System;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Windows.Forms;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.OpenAPI3.Actions;
-using Elrevia.Together.OpenAPI3.DesignPatterns;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Xunit;
 
@@ -20,9 +17,7 @@ namespace Elrevia.Together.Tests.Sources
 	[Collection("Start")]
 	public class PasteKindsTests : IDisposable
 	{
-		private const BindingFlags Field = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "pastekinds-" + Guid.NewGuid().ToString("N"));
-		private string m_templet, m_upid;
 
 		public PasteKindsTests()
 		{
@@ -34,11 +29,6 @@ namespace Elrevia.Together.Tests.Sources
 		{
 			HostSession.CloseProject();
 			Directory.Delete(m_folder, true);
-			if (m_templet == null)
-				return;
-			File.Delete(m_templet);
-			PatternRegistry.GetShortcutRepository().Find(m_upid).Delete();
-			PatternRegistry.GetShortcutRepository().Save();
 		}
 
 		[Fact]
@@ -100,46 +90,11 @@ namespace Elrevia.Together.Tests.Sources
 			File.WriteAllText(Path.Combine(m_folder, "Weather.vb"), "Namespace Weather\n    Public Class Sensor\n        Private reading As Double\n\n"
 				+ "        Public Property Level() As Double\n            Get\n                Dim twice As Double = reading * 2\n                Return twice\n            End Get\n            Set(ByVal value As Double)\n                reading = value / 2\n            End Set\n        End Property\n    End Class\nEnd Namespace\n");
 			Entity project = HostSession.OpenProject(m_folder);
-			ReferenceCollection board = ((Entity)ModelAccess.getInstance().FindByName(project.getName() + ".Weather")).createChildReferenceCollection("Class Diagram", null);
-			board.setPropertyValue("$name", "Board");
-			board.addReference((Entity)ModelAccess.getInstance().FindByName(project.getName() + ".Weather.Sensor"), null);
-
-			// Behind the check: Save as templet on the class, then the pattern wizard on Board with the templet picked.
-			using (Form save = new Elrevia.Together.DesignPatterns.UI.Templet.CreateTempletWizard(Refused(project, "$save_as_template", "Weather.Sensor")))
-			{
-				save.Show();
-				GridItem typed = ((PropertyGrid)save.GetType().GetField("pgGeneral", Field).GetValue(save)).SelectedGridItem;
-				typed = typed.Parent.GridItems.Cast<GridItem>().First(i => i.Label == "Name");
-				typed.GetType().GetMethod("SetValue", Field).Invoke(typed, new object[] { "VbSensorTemplet", null });
-				((Button)save.GetType().GetField("btnSave", Field).GetValue(save)).PerformClick();
-				Assert.Equal(DialogResult.OK, save.DialogResult);
-				TemplateEditor editor = (TemplateEditor)save.GetType().GetField("editor", Field).GetValue(save);
-				m_templet = editor.TemplatePath.Replace('\\', Path.DirectorySeparatorChar);
-				m_upid = editor.GeneralData.Upid;
-			}
-			using (Form wizard = new Elrevia.Together.DesignPatterns.UI.PatternWizard(Refused(project, "$create_by_pattern", "Weather.Board"), Elrevia.Together.DesignPatterns.InternalAPI.Registry.PatternCategory.Class))
-			{
-				wizard.Show();
-				TreeView patterns = (TreeView)wizard.GetType().GetField("trvPatterns", Field).GetValue(wizard);
-				patterns.SelectedNode = patterns.Nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(n.Nodes.Cast<TreeNode>())).First(n => n.Text == "VbSensorTemplet");
-				wizard.DialogResult = DialogResult.OK;
-				wizard.Close();
-			}
+			Patterns.TempletAccessorUndoTests.SaveAndApplyTemplet(project.getName() + ".Weather", "Sensor", "VbSensorTemplet");
 
 			string applied = string.Join("\n", File.ReadAllLines(Directory.GetFiles(m_folder, "Sensor1.vb").Single()).Select(l => l.Trim()));
 			Assert.Contains("Get\nDim twice As Double = reading * 2\nReturn twice\nEnd Get\nSet(value As Double)\nreading = value / 2\nEnd Set\nEnd Property", applied);
 			Assert.Empty(StructMoveTests.Errors(m_folder, true));
-		}
-
-		/// <summary>The context the start gives the action on the element as its diagram shows it, which the licence leaves disabled.</summary>
-		private static ActionContext Refused(Entity project, string actionId, string path)
-		{
-			ReferenceCollection diagram;
-			Element subject = HostSession.Subject(project.getName() + "." + path, out diagram);
-			IAction action = ActionsAccess.ActionRegistry.GetAction(actionId);
-			ActionContext context = HostSession.Context(action, subject, diagram, null);
-			Assert.Equal("disabled", HostSession.State(action, context));
-			return context;
 		}
 	}
 }
