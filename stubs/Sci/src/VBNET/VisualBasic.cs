@@ -365,13 +365,20 @@ namespace com.tormera.openapi.sci.model
 				SyntaxNode node = blockOf(r.GetSyntax());
 				changes.Add(new SciSourceWriter.Change(node.SyntaxTree.FilePath, spanOf(node), ""));
 			}
-			foreach (ImplementsClauseSyntax clause in symbol.ContainingType != null && symbol.ContainingType.TypeKind == TypeKind.Interface ? project.compilation.SyntaxTrees.SelectMany(t => t.GetRoot().DescendantNodes().OfType<ImplementsClauseSyntax>()) : Enumerable.Empty<ImplementsClauseSyntax>())
+			if (symbol.ContainingType != null && symbol.ContainingType.TypeKind == TypeKind.Interface)
+				dropImplemented(project.compilation.SyntaxTrees.SelectMany(t => t.GetRoot().DescendantNodes().OfType<ImplementsClauseSyntax>()), n => symbol.Equals(project.semantic(n.SyntaxTree).GetSymbolInfo(n).Symbol?.OriginalDefinition), changes);
+			SciSourceWriter.Write(project, changes);
+		}
+
+		/// <summary>The names the clauses implement that are dropped, out of them: a clause naming none else with them goes with its Implements.</summary>
+		internal static void dropImplemented(IEnumerable<ImplementsClauseSyntax> clauses, System.Func<QualifiedNameSyntax, bool> dropped, List<SciSourceWriter.Change> changes)
+		{
+			foreach (ImplementsClauseSyntax clause in clauses)
 			{
-				List<QualifiedNameSyntax> kept = clause.InterfaceMembers.Where(n => !symbol.Equals(project.semantic(n.SyntaxTree).GetSymbolInfo(n).Symbol?.OriginalDefinition)).ToList();
+				List<QualifiedNameSyntax> kept = clause.InterfaceMembers.Where(n => !dropped(n)).ToList();
 				if (kept.Count < clause.InterfaceMembers.Count)
 					changes.Add(new SciSourceWriter.Change(clause.SyntaxTree.FilePath, TextSpan.FromBounds(clause.GetFirstToken().GetPreviousToken().Span.End, clause.Span.End), kept.Count == 0 ? "" : " Implements " + string.Join(", ", kept)));
 			}
-			SciSourceWriter.Write(project, changes);
 		}
 
 		/// <summary>The text a VB.NET declaration (its block) is moved as: a field among others in a declaration of its own, a member without its Implements clause.</summary>
@@ -537,12 +544,8 @@ namespace com.tormera.openapi.sci.model
 					continue;
 				TextSpan span = types.Count == 1 ? statement.FullSpan : i == 0 ? TextSpan.FromBounds(types[0].SpanStart, types[1].SpanStart) : TextSpan.FromBounds(types[i - 1].Span.End, types[i].Span.End);
 				List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change> { new SciSourceWriter.Change(path, span, "") };
-				foreach (ImplementsClauseSyntax clause in implements ? ((INamedTypeSymbol)symbol).GetMembers().SelectMany(m => m.DeclaringSyntaxReferences).SelectMany(r => r.GetSyntax().ChildNodes().OfType<ImplementsClauseSyntax>()) : Enumerable.Empty<ImplementsClauseSyntax>())
-				{
-					List<QualifiedNameSyntax> kept = clause.InterfaceMembers.Where(n => !baseSymbol.Equals(project.semantic(n.SyntaxTree).GetTypeInfo(n.Left).Type)).ToList();
-					if (kept.Count < clause.InterfaceMembers.Count)
-						changes.Add(new SciSourceWriter.Change(clause.SyntaxTree.FilePath, TextSpan.FromBounds(clause.GetFirstToken().GetPreviousToken().Span.End, clause.Span.End), kept.Count == 0 ? "" : " Implements " + string.Join(", ", kept)));
-				}
+				if (implements)
+					dropImplemented(((INamedTypeSymbol)symbol).GetMembers().SelectMany(m => m.DeclaringSyntaxReferences).SelectMany(r => r.GetSyntax().ChildNodes().OfType<ImplementsClauseSyntax>()), n => baseSymbol.Equals(project.semantic(n.SyntaxTree).GetTypeInfo(n.Left).Type), changes);
 				SciSourceWriter.Write(project, changes);
 				return;
 			}
