@@ -573,8 +573,7 @@ namespace Elrevia.Together.Actions
 			ReferenceCollection diagram = ModelSearchHelperAccess.EntityOf(context.Subject) as ReferenceCollection;
 			if (CutAction.Copied)
 			{
-				Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer performer = Performer(CutAction.Clipboard, ModelSearchHelperAccess.EntityOf(context.Subject), context.Language);
-				pasted = performer is Elrevia.Together.ModelBasics.DesignPerformers.DMPasteNodePerformer ? ((Elrevia.Together.ModelBasics.DesignPerformers.DMPasteNodePerformer)performer).PerformNodeCopy(CutAction.Clipboard, container) : performer.PerformCopy(CutAction.Clipboard, container);
+				pasted = Performer(CutAction.Clipboard, ModelSearchHelperAccess.EntityOf(context.Subject), context.Language).PerformCopy(CutAction.Clipboard, container);
 				((ActionContext)context).SetParameter("$created", pasted);
 			}
 			else

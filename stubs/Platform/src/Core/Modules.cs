@@ -523,7 +523,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// it lacks); any other as a new element of its kind with its properties and the elements it
 		/// holds. The copy; null where the sources cannot take it.
 		/// </summary>
-		public Entity PerformCopy(Entity element, Entity container)
+		public virtual Entity PerformCopy(Entity element, Entity container)
 		{
 			string name, usings;
 			Elrevia.SCI.SciElement source = Element.Source(element);

@@ -114,7 +114,7 @@ namespace Elrevia.Together.ModelBasics.DesignPerformers
 		}
 
 		/// <summary>The copy Copy makes of the element in the container.</summary>
-		internal Entity PerformNodeCopy(Entity element, Entity container)
+		public override Entity PerformCopy(Entity element, Entity container)
 		{
 			return Copy(element, container, null, null) as Entity;
 		}
