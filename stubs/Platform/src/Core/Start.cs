@@ -166,20 +166,33 @@ namespace Elrevia.Together.Core.Undo
 {
 	/// <summary>
 	/// Runs commands between BeforeExecute and AfterExecute while the undo providers record the files
-	/// they change; Undo puts the files of the last command back as they were, and the model with them
+	/// they change; Undo puts the files of the last command back as they stood before it, and the model with them
 	/// (what the platform keeps in diagram files too: a pattern's element and its node).
 	/// </summary>
 	public partial class UndoService : IUndoService
 	{
 		private readonly ArrayList m_providers = new ArrayList();
 		private readonly Stack m_done = new Stack();
+		/// <summary>For each command running (the innermost last), the text each file had before the command first changed it, null for a file it added.</summary>
+		private readonly ArrayList m_before = new ArrayList();
+
+		/// <summary>Hears of the files changed as the IDE's undo context does, so each command's undo puts back the files as they stood before it.</summary>
+		public UndoService()
+		{
+			Elrevia.SCI.VS.ClsModel.Instance.fileChangeListener += delegate(Elrevia.SCI.SciFile file, Elrevia.SCI.Ext.SciFileChangeKind change)
+			{
+				foreach (Hashtable before in m_before)
+					if (!before.ContainsKey(file.QualifiedName))
+						before[file.QualifiedName] = change == Elrevia.SCI.Ext.SciFileChangeKind.Added || change == Elrevia.SCI.Ext.SciFileChangeKind.RenamedFile ? null : file.GetText();
+			};
+		}
 
 		public void AddUndoProvider(IUndoProvider provider) { m_providers.Add(provider); }
 
 		protected virtual void BeforeExecute(IUndoableCommand command) { }
 		protected virtual void AfterExecute(IUndoableCommand command) { }
 
-		/// <summary>Runs the command recording the files it changes; a command run inside another keeps what that one recorded, and its record gives way to that one's once that one is done.</summary>
+		/// <summary>Runs the command recording the files it changes, each with its text before the command; a command run inside another is recorded with the files it changes itself, and its record gives way to that one's once that one is done.</summary>
 		public void Execute(IUndoableCommand command)
 		{
 			int below = m_done.Count;
@@ -191,6 +204,8 @@ namespace Elrevia.Together.Core.Undo
 				changes.Add(provider.StartSavingChanges());
 			}
 			object model = Elrevia.Together.OpenAPI3.Model.Elements.ModelAccess.getInstance().takeSnapshot();
+			Hashtable texts = new Hashtable();
+			m_before.Add(texts);
 			BeforeExecute(command);
 			m_depth++;
 			try
@@ -200,6 +215,7 @@ namespace Elrevia.Together.Core.Undo
 			finally
 			{
 				m_depth--;
+				m_before.Remove(texts);
 				AfterExecute(command);
 				ArrayList undo = new ArrayList();
 				undo.Add(model);
@@ -208,12 +224,12 @@ namespace Elrevia.Together.Core.Undo
 					IUndoProvider provider = (IUndoProvider)m_providers[i];
 					IFileChanges c = (IFileChanges)changes[i];
 					provider.FinishSavingChanges(c);
-					foreach (IFileProxy f in c.GetNewFiles())
-						undo.Add(new object[] { f, null });
-					foreach (IFileProxy f in c.GetModifiedFiles())
-						undo.Add(new object[] { f, provider.GetOriginalContentForFile(f.FilePath) });
-					foreach (IFileProxy f in c.GetDeletedFiles())
-						undo.Add(new object[] { f, provider.GetOriginalContentForFile(f.FilePath) });
+					ArrayList files = new ArrayList(c.GetNewFiles());
+					files.AddRange(c.GetModifiedFiles());
+					files.AddRange(c.GetDeletedFiles());
+					foreach (IFileProxy f in files)
+						if (texts.ContainsKey(f.FilePath))
+							undo.Add(new object[] { f, texts[f.FilePath] });
 				}
 				while (m_done.Count > below)
 					m_done.Pop();
