@@ -43,7 +43,7 @@ namespace Elrevia.Together.Tests.Start
 
 		/// <summary>
 		/// A type cut and pasted into another namespace, then a member of the file it left deleted: one undo
-		/// takes back the delete alone (the type stays where it was pasted), the next the paste; two deletes
+		/// takes back the delete alone (the type stays where it was pasted), a rename that renamed its file its file and name, the next the paste; two deletes
 		/// in one file are taken back one undo each.
 		/// </summary>
 		[Theory]
@@ -69,6 +69,13 @@ namespace Elrevia.Together.Tests.Start
 			Assert.NotNull(Find(p + ".Market.Goat"));
 			Assert.Null(Find(p + ".Barnyard.Goat"));
 			Assert.Empty(Sources.StructMoveTests.Errors(folder, vb));
+
+			Assert.True(Sources.NameRuleTests.Rename(p + ".Market.Goat", "Kid"));
+			Assert.False(File.Exists(goat));
+			undo.Undo();
+			Assert.Equal(pasted, File.ReadAllText(goat));
+			Assert.NotNull(Find(p + ".Market.Goat"));
+			Assert.Null(Find(p + ".Market.Kid"));
 
 			undo.Undo();
 			Assert.Contains("Goat", File.ReadAllText(animals));

@@ -20,7 +20,7 @@ namespace Elrevia.SCI.VS
 		EnvDTE.ProjectItem GetProjectItem();
 	}
 
-	/// <summary>Writes source files and tells the listeners what changed.</summary>
+	/// <summary>Writes source files and tells the listeners what changed; a file made is read into its project.</summary>
 	public class ClsModel
 	{
 		public static ClsModel Instance = new ClsModel();
@@ -50,18 +50,37 @@ namespace Elrevia.SCI.VS
 		public SciFile CreateFile(SciProject project, string fileName, string text)
 		{
 			File.WriteAllText(fileName, text);
+			project = current(project);
 			SciFile file = project.FindFile(fileName);
-			if (file != null && fileChangeListener != null)
+			if (file == null)
+				foreach (SciProject reopened in com.tormera.openapi.sci.SciModelAccess.reopen((com.tormera.openapi.sci.model.SciProjectImpl)project, fileName).Projects)
+					file = reopened.Name == project.Name ? reopened.FindFile(fileName) : file;
+			else if (fileChangeListener != null)
 				fileChangeListener(file, SciFileChangeKind.Added);
 			return file;
 		}
 
+		/// <summary>Writes the file; one its project no longer holds (a file renamed or deleted since it was found) is made again.</summary>
 		public void SetFileText(SciFile file, string text)
 		{
+			if (current(file.Project).FindFile(file.QualifiedName) == null)
+			{
+				CreateFile(file.Project, file.QualifiedName, text);
+				return;
+			}
 			if (fileChangeListener != null)
 				fileChangeListener(file, SciFileChangeKind.ContentChanged);
 			File.WriteAllText(file.QualifiedName, text);
 			com.tormera.openapi.sci.SciModelAccess.followFiles();
+		}
+
+		/// <summary>The project of the source model now read that stands for the project (the source model reads a project anew when its files change).</summary>
+		private static SciProject current(SciProject project)
+		{
+			foreach (SciProject p in ((SciModel)com.tormera.openapi.sci.SciModelAccess.getModel()).Projects)
+				if (p.Name == project.Name)
+					return p;
+			return project;
 		}
 	}
 }
