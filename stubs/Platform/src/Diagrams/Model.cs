@@ -55,7 +55,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     /// Removes the element from the model with everything that shows or links it, a project stays.
     /// The DELETE performers for its kind, its parent's kind and language come first: those that act
     /// before the deletion, then the first that deletes (its answer stands); the POST_DELETE
-    /// performers after.
+    /// performers after. An entity its DELETE performer deletes stays listed among its parent's
+    /// children, marked deleted, until that performer returns.
     /// </summary>
     public virtual void delete()
     {
@@ -64,7 +65,11 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         return;
       if (entity == null || !PerformerRegistry.Enter(this, "$delete"))
       {
+        Entity parent = m_parent;
+        int at = parent == null ? -1 : parent.m_children.IndexOf(this);
         ModelAccess.getInstance().deleteEntity(this);
+        if (entity != null && at >= 0 && isDeleted())
+          parent.m_children.Insert(at, this);
         return;
       }
       object[] keys = { getUniqueName_Metaclass(), m_parent == null ? null : m_parent.getUniqueName_Metaclass(), Language };
@@ -86,6 +91,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       finally
       {
         PerformerRegistry.Leave();
+        if (isDeleted() && m_formerParent != null)
+          m_formerParent.m_children.Remove(this);
       }
       foreach (object performer in PerformerRegistry.FindAll(PerformerCategory.POST_DELETE, keys))
         if (performer is IPostDeleteStep)
