@@ -1620,6 +1620,8 @@ public partial class SciToApt
     			value = new java.lang.Integer((int)value);
     		else if(value is long)
     			value = new java.lang.Long((long)value);
+    		else if(value is uint)
+    			value = new java.lang.Long((long)(uint)value);
     		else if(value is ulong)
     			value = new java.lang.Long((long)(ulong)value);
     		else if(value is double)
@@ -1687,6 +1689,9 @@ public partial class SciToApt
     		break;
     		case 413: 
     		kind = 208; 
+    		break;
+    		case 415: 
+    		kind = 202; 
     		break;
  		}
 		

@@ -990,6 +990,9 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                         new com.elrevia.velbero.@internal.dataflow.values.DoubleConstant(
                             expr.getDoubleValue());
                     break;
+                case 202:
+                    constant = new com.elrevia.velbero.@internal.dataflow.values.DecimalConstant();
+                    break;
                 default:
                     throw
                         new Exception("AST_Expr_Translator.Bad_kind_of_literal_expression__5: " +
