@@ -49,8 +49,9 @@ namespace com.elrevia.velbero.audit.plugin
                 case AptObject.ASSIGNMENT_ADD_EXPRESSION:
                     {
                         // The second argument names the zero operand: 2 when the left domain is
-                        // not zero, else 1, so for a+b with only b known to be zero it is 2.
-                        if (Util.isZero(leftDomain) || Util.isZero(rightDomain))
+                        // not zero, else 1, so for a+b with only b known to be zero it is 2. A
+                        // string concatenation is no addition.
+                        if (!expr.getType().isString() && (Util.isZero(leftDomain) || Util.isZero(rightDomain)))
                             message(expr, "AuditONE.1",
                                     new Object[]{new java.lang.Integer(AptObject.ADD_EXPRESSION),
                                     new java.lang.Integer(!Util.isZero(leftDomain) ? 2 : 1)});
