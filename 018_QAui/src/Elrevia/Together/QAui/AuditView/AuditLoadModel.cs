@@ -413,12 +413,13 @@ namespace Elrevia.Together.QAui.AuditView
         if (el == null || el.Kind == com.tormera.openapi.sci.SciElement_Kind.LOCAL_VARIABLE)
           el = this.findObject();
         // The scope is the one a run gives a finding there: the nearest type or namespace around
-        // the element, as the run's converter makes it, or the whole file as a compilation unit
-        // when nothing matched.
-        if (el != null)
-          this.declaration = converter.convertDeclaration((com.tormera.openapi.sci.SciObject)el).getPosition().getScope();
-        else
-          this.declaration = converter.convertCompilationUnit((com.tormera.openapi.sci.SciFile)this.file);
+        // the element, as the run's converter makes it, or that of the whole file as a compilation
+        // unit when nothing matched or the element has no place of its own (a namespace).
+        AptDeclaration converted = el == null ? null : converter.convertDeclaration((com.tormera.openapi.sci.SciObject)el);
+        AptPosition at = converted == null ? null : converted.getPosition();
+        if (at == null)
+          at = converter.convertCompilationUnit((com.tormera.openapi.sci.SciFile)this.file).getPosition();
+        this.declaration = at.getScope();
       }
     }
 
