@@ -90,7 +90,7 @@ namespace com.tormera.openapi.sci.model
 	}
 
 	/// <summary>A VB.NET Namespace block: the namespace it declares, the namespace blocks and types it holds.</summary>
-	internal class SciVisualBasicNamespaceDeclarationImpl : SciNamespaceDeclaration
+	internal partial class SciVisualBasicNamespaceDeclarationImpl : SciNamespaceDeclaration
 	{
 		private readonly SciProjectImpl project;
 		private readonly NamespaceBlockSyntax block;
