@@ -116,6 +116,25 @@ namespace com.tormera.openapi.sci.model
 		IEnumerable Elrevia.SCI.SciScope.Objects { get { return SciExpression.list(objects()); } }
 	}
 
+	/// <summary>A using directive is one of the objects of its file or namespace declaration.</summary>
+	public partial class SciDirectiveImpl : Elrevia.SCI.SciObject
+	{
+		string Elrevia.SCI.SciObject.GetText() { return getText(); }
+		Elrevia.SCI.SciProject Elrevia.SCI.SciObject.Project { get { return project; } }
+		Elrevia.SCI.SciFile Elrevia.SCI.SciObject.ContainingFile { get { return (Elrevia.SCI.SciFile)getContainingFile(); } }
+		Elrevia.SCI.SciTextPositions Elrevia.SCI.SciObject.Positions { get { return (Elrevia.SCI.SciTextPositions)getPositions(); } }
+	}
+
+	internal partial class SciVisualBasicNamespaceDeclarationImpl : Elrevia.SCI.SciNamespaceDeclaration
+	{
+		string Elrevia.SCI.SciObject.GetText() { return getText(); }
+		Elrevia.SCI.SciProject Elrevia.SCI.SciObject.Project { get { return (Elrevia.SCI.SciProject)getProject(); } }
+		Elrevia.SCI.SciFile Elrevia.SCI.SciObject.ContainingFile { get { return (Elrevia.SCI.SciFile)getContainingFile(); } }
+		Elrevia.SCI.SciTextPositions Elrevia.SCI.SciObject.Positions { get { return (Elrevia.SCI.SciTextPositions)getPositions(); } }
+		IEnumerable Elrevia.SCI.SciScope.Objects { get { return SciExpression.list(objects()); } }
+		IEnumerable Elrevia.SCI.SciScope.DeclaredElements { get { return SciExpression.list(declaredElements()); } }
+	}
+
 	public partial class SciElementImpl : Elrevia.SCI.SciScope
 	{
 		IEnumerable Elrevia.SCI.SciScope.Objects { get { return SciExpression.list(objects()); } }
