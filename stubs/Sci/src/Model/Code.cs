@@ -719,7 +719,7 @@ namespace com.tormera.openapi.sci.model
 		}
 
 		/// <summary>The interface members the member implements explicitly.</summary>
-		private static IEnumerable<ISymbol> explicitly(ISymbol member)
+		internal static IEnumerable<ISymbol> explicitly(ISymbol member)
 		{
 			return member is IMethodSymbol ? ((IMethodSymbol)member).ExplicitInterfaceImplementations.Cast<ISymbol>() : member is IPropertySymbol ? ((IPropertySymbol)member).ExplicitInterfaceImplementations.Cast<ISymbol>()
 				: member is IEventSymbol ? ((IEventSymbol)member).ExplicitInterfaceImplementations.Cast<ISymbol>() : Enumerable.Empty<ISymbol>();
@@ -746,12 +746,15 @@ namespace com.tormera.openapi.sci.model
 				}
 		}
 
-		/// <summary>A field alone in its declaration takes the declaration with it, an enum's value or a field beside others the comma beside it; a namespace goes with each declaration naming it.</summary>
+		/// <summary>
+		/// A field alone in its declaration takes the declaration with it, an enum's value or a field beside others the comma beside it; a namespace goes with each
+		/// declaration naming it; a C# interface's member with its explicit implementations.
+		/// </summary>
 		void Elrevia.SCI.SciElement.Remove()
 		{
 			if (project.isVisualBasic()) { removeVisualBasic(); return; }
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
-			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences)
+			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences.Concat(implementers().Where(m => explicitly(m).Any()).SelectMany(m => m.DeclaringSyntaxReferences)))
 			{
 				SyntaxNode node = r.GetSyntax();
 				if (node is VariableDeclaratorSyntax && ((VariableDeclarationSyntax)node.Parent).Variables.Count == 1)
@@ -881,7 +884,10 @@ namespace com.tormera.openapi.sci.model
 
 	public partial class SciClassImpl
 	{
-		/// <summary>The type is named as the class's namespace sees it: plainly where its namespace holds the class's, else by its qualified name.</summary>
+		/// <summary>
+		/// The type is named as the class's namespace sees it: plainly where its namespace holds the class's, else by its qualified name;
+		/// an interface taken out takes the class's explicit implementations of its members with it.
+		/// </summary>
 		void Elrevia.SCI.SciClass.Inherit(Elrevia.SCI.SciClass type, bool inherits)
 		{
 			if (project.isVisualBasic()) { inheritVisualBasic((SciElementImpl)type, inherits); return; }
@@ -904,7 +910,9 @@ namespace com.tormera.openapi.sci.model
 				span = types.Count == 1 ? TextSpan.FromBounds(end, d.BaseList.Span.End) : i == 0 ? TextSpan.FromBounds(types[0].SpanStart, types[1].SpanStart) : TextSpan.FromBounds(types[i - 1].Span.End, types[i].Span.End);
 			}
 			string text = !inherits ? "" : types.Count == 0 ? " : " + name : span.Start == types[0].SpanStart ? name + ", " : ", " + name;
-			SciSourceWriter.Write(project, new[] { new SciSourceWriter.Change(d.SyntaxTree.FilePath, span, text) });
+			IEnumerable<SyntaxNode> explicitImplementations = inherits ? Enumerable.Empty<SyntaxNode>() : ((INamedTypeSymbol)symbol).GetMembers().Where(m => !(m is IMethodSymbol && ((IMethodSymbol)m).AssociatedSymbol != null) && explicitly(m).Any(i => baseSymbol.Equals(i.ContainingType.OriginalDefinition)))
+				.SelectMany(m => m.DeclaringSyntaxReferences).Select(r => r.GetSyntax());
+			SciSourceWriter.Write(project, explicitImplementations.Select(n => new SciSourceWriter.Change(n.SyntaxTree.FilePath, spanOf(n), "")).Prepend(new SciSourceWriter.Change(d.SyntaxTree.FilePath, span, text)));
 		}
 	}
 
