@@ -679,8 +679,8 @@ namespace com.tormera.openapi.sci.model
 			// A keyword is written as a name escaped: [Set] in VB.NET, @event in C#.
 			string written = project.isVisualBasic() ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.IsReservedKeyword(Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.GetKeywordKind(name)) ? "[" + name + "]" : name
 				: Microsoft.CodeAnalysis.CSharp.SyntaxFacts.GetKeywordKind(name) != Microsoft.CodeAnalysis.CSharp.SyntaxKind.None ? "@" + name : name;
-			List<SciSourceWriter.Change> changes = project.isVisualBasic() ? renameVisualBasic(written) : new List<SciSourceWriter.Change>();
-			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : implementers().Prepend(symbol).SelectMany(s => s.DeclaringSyntaxReferences))
+			List<SciSourceWriter.Change> changes = project.isVisualBasic() ? overriders().Prepend(symbol).SelectMany(s => ((SciElementImpl)project.element(s)).renameVisualBasic(written)).ToList() : new List<SciSourceWriter.Change>();
+			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : implementers().Concat(overriders()).Distinct().Prepend(symbol).SelectMany(s => s.DeclaringSyntaxReferences))
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
 					changes.Add(new SciSourceWriter.Change(token.SyntaxTree.FilePath, token.Span, written));
 			changes.AddRange(TypeNames(written).Where(c => !changes.Any(d => d.Path == c.Path && d.Span == c.Span)).ToList());
@@ -706,9 +706,22 @@ namespace com.tormera.openapi.sci.model
 						yield return member;
 		}
 
+		/// <summary>The members of the sources' classes and structs overriding the member, directly or through another override.</summary>
+		private IEnumerable<ISymbol> overriders()
+		{
+			foreach (INamedTypeSymbol type in symbol is INamedTypeSymbol || symbol.ContainingType == null ? Enumerable.Empty<INamedTypeSymbol>() : project.compilation.GetSymbolsWithName(n => true, SymbolFilter.Type).OfType<INamedTypeSymbol>())
+				foreach (ISymbol member in type.GetMembers().Where(m => m.Kind == symbol.Kind && m.IsOverride))
+					for (ISymbol overridden = member; overridden != null; overridden = overridden is IMethodSymbol ? ((IMethodSymbol)overridden).OverriddenMethod : overridden is IPropertySymbol ? ((IPropertySymbol)overridden).OverriddenProperty : overridden is IEventSymbol ? (ISymbol)((IEventSymbol)overridden).OverriddenEvent : null)
+						if (overridden != member && symbol.Equals(overridden.OriginalDefinition))
+						{
+							yield return member;
+							break;
+						}
+		}
+
 		Elrevia.SCI.SciElement[] Elrevia.SCI.SciElement.Implementers()
 		{
-			return project.isVisualBasic() ? new Elrevia.SCI.SciElement[0] : implementers().Where(m => !explicitly(m).Any()).Select(m => (Elrevia.SCI.SciElement)project.element(m)).ToArray();
+			return (project.isVisualBasic() ? overriders() : implementers().Where(m => !explicitly(m).Any()).Concat(overriders()).Distinct()).Select(m => (Elrevia.SCI.SciElement)project.element(m)).ToArray();
 		}
 
 		/// <summary>The member's parameter types, as written.</summary>
@@ -1026,7 +1039,7 @@ namespace Elrevia.SCI
 {
 	public partial interface SciElement
 	{
-		/// <summary>The members a rename of a C# interface's member renames with it and that take its name: those implementing it, its explicit implementations aside.</summary>
+		/// <summary>The members a rename renames with the member and that take its name: those overriding it, and those implementing a C# interface's member, its explicit implementations aside.</summary>
 		SciElement[] Implementers();
 	}
 }
