@@ -779,6 +779,30 @@ namespace com.tormera.openapi.sci.model
 		}
 
 		/// <summary>
+		/// A type moved out of the namespace of the name given into another: where the sources still name it qualified by the namespace
+		/// it left (the namespace's names found as its rename finds them, TypeNames), they name it qualified by its own, and the project is read again.
+		/// </summary>
+		void Elrevia.SCI.SciElement.Requalify(string left)
+		{
+			SciElementImpl old = project.findNamespace(left) as SciElementImpl;
+			string qualifier = symbol.ContainingNamespace.IsGlobalNamespace ? "" : symbol.ContainingNamespace.ToDisplayString() + ".";
+			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
+			foreach (SciSourceWriter.Change c in old == null || old.symbol is INamespaceSymbol && ((INamespaceSymbol)old.symbol).IsGlobalNamespace ? Enumerable.Empty<SciSourceWriter.Change>() : old.TypeNames(old.symbol.Name))
+			{
+				SyntaxTree tree = project.compilation.SyntaxTrees.First(t => t.FilePath == c.Path);
+				SyntaxNode name = tree.GetRoot().FindToken(c.Span.Start).Parent;
+				name = (name.Parent is NameSyntax || name.Parent is MemberAccessExpressionSyntax || name.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.NameSyntax || name.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.MemberAccessExpressionSyntax) && name.Parent.ChildNodes().Last() == name ? name.Parent : name;
+				SyntaxNode qualified = name.Parent, right = qualified == null ? null : qualified.ChildNodes().Last();
+				SyntaxToken identifier = right is SimpleNameSyntax ? ((SimpleNameSyntax)right).Identifier : right is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)right).Identifier : default(SyntaxToken);
+				bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) : identifier.ValueText == symbol.Name;
+				if (named && qualified.ChildNodes().First() == name && project.semantic(tree).GetSymbolInfo(qualified).Symbol == null)
+					changes.Add(new SciSourceWriter.Change(c.Path, TextSpan.FromBounds(name.SpanStart, right.SpanStart), qualifier));
+			}
+			if (changes.Count > 0)
+				SciSourceWriter.Write(project, changes);
+		}
+
+		/// <summary>
 		/// What a declaration (a VB.NET one's block) takes out of its file: its own; an enum's value, a C# field
 		/// beside others, or a VB.NET field's name among others (its declarator where that names it alone) with
 		/// the comma beside it.
@@ -1041,6 +1065,9 @@ namespace Elrevia.SCI
 	{
 		/// <summary>The members a rename renames with the member and that take its name: those overriding it, and those implementing a C# interface's member, its explicit implementations aside.</summary>
 		SciElement[] Implementers();
+
+		/// <summary>A type moved out of the namespace of the name given into another: the sources naming it qualified by that namespace name it qualified by its own.</summary>
+		void Requalify(string left);
 	}
 }
 
