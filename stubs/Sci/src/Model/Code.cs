@@ -795,7 +795,7 @@ namespace com.tormera.openapi.sci.model
 				SyntaxNode qualified = name.Parent, right = qualified == null ? null : qualified.ChildNodes().Last();
 				SyntaxToken identifier = right is SimpleNameSyntax ? ((SimpleNameSyntax)right).Identifier : right is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)right).Identifier : default(SyntaxToken);
 				bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) : identifier.ValueText == symbol.Name;
-				if (named && qualified.ChildNodes().First() == name && project.semantic(tree).GetSymbolInfo(qualified).Symbol == null)
+				if (named && right != name && qualified.ChildNodes().First() == name && project.semantic(tree).GetSymbolInfo(qualified).Symbol == null)
 					changes.Add(new SciSourceWriter.Change(c.Path, TextSpan.FromBounds(name.SpanStart, right.SpanStart), qualifier));
 			}
 			if (changes.Count > 0)
