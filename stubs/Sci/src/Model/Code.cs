@@ -679,8 +679,8 @@ namespace com.tormera.openapi.sci.model
 			// A keyword is written as a name escaped: [Set] in VB.NET, @event in C#.
 			string written = project.isVisualBasic() ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.IsReservedKeyword(Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.GetKeywordKind(name)) ? "[" + name + "]" : name
 				: Microsoft.CodeAnalysis.CSharp.SyntaxFacts.GetKeywordKind(name) != Microsoft.CodeAnalysis.CSharp.SyntaxKind.None ? "@" + name : name;
-			List<SciSourceWriter.Change> changes = project.isVisualBasic() ? renameVisualBasic(written) : new List<SciSourceWriter.Change>();
-			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : implementers().Prepend(symbol).SelectMany(s => s.DeclaringSyntaxReferences))
+			List<SciSourceWriter.Change> changes = project.isVisualBasic() ? overriders().Prepend(symbol).SelectMany(s => ((SciElementImpl)project.element(s)).renameVisualBasic(written)).ToList() : new List<SciSourceWriter.Change>();
+			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : implementers().Concat(overriders()).Distinct().Prepend(symbol).SelectMany(s => s.DeclaringSyntaxReferences))
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
 					changes.Add(new SciSourceWriter.Change(token.SyntaxTree.FilePath, token.Span, written));
 			changes.AddRange(TypeNames(written).Where(c => !changes.Any(d => d.Path == c.Path && d.Span == c.Span)).ToList());
@@ -706,9 +706,22 @@ namespace com.tormera.openapi.sci.model
 						yield return member;
 		}
 
+		/// <summary>The members of the sources' classes and structs overriding the member, directly or through another override.</summary>
+		private IEnumerable<ISymbol> overriders()
+		{
+			foreach (INamedTypeSymbol type in symbol is INamedTypeSymbol || symbol.ContainingType == null ? Enumerable.Empty<INamedTypeSymbol>() : project.compilation.GetSymbolsWithName(n => true, SymbolFilter.Type).OfType<INamedTypeSymbol>())
+				foreach (ISymbol member in type.GetMembers().Where(m => m.Kind == symbol.Kind && m.IsOverride))
+					for (ISymbol overridden = member; overridden != null; overridden = overridden is IMethodSymbol ? ((IMethodSymbol)overridden).OverriddenMethod : overridden is IPropertySymbol ? ((IPropertySymbol)overridden).OverriddenProperty : overridden is IEventSymbol ? (ISymbol)((IEventSymbol)overridden).OverriddenEvent : null)
+						if (overridden != member && symbol.Equals(overridden.OriginalDefinition))
+						{
+							yield return member;
+							break;
+						}
+		}
+
 		Elrevia.SCI.SciElement[] Elrevia.SCI.SciElement.Implementers()
 		{
-			return project.isVisualBasic() ? new Elrevia.SCI.SciElement[0] : implementers().Where(m => !explicitly(m).Any()).Select(m => (Elrevia.SCI.SciElement)project.element(m)).ToArray();
+			return (project.isVisualBasic() ? overriders() : implementers().Where(m => !explicitly(m).Any()).Concat(overriders()).Distinct()).Select(m => (Elrevia.SCI.SciElement)project.element(m)).ToArray();
 		}
 
 		/// <summary>The member's parameter types, as written.</summary>
@@ -719,7 +732,7 @@ namespace com.tormera.openapi.sci.model
 		}
 
 		/// <summary>The interface members the member implements explicitly.</summary>
-		private static IEnumerable<ISymbol> explicitly(ISymbol member)
+		internal static IEnumerable<ISymbol> explicitly(ISymbol member)
 		{
 			return member is IMethodSymbol ? ((IMethodSymbol)member).ExplicitInterfaceImplementations.Cast<ISymbol>() : member is IPropertySymbol ? ((IPropertySymbol)member).ExplicitInterfaceImplementations.Cast<ISymbol>()
 				: member is IEventSymbol ? ((IEventSymbol)member).ExplicitInterfaceImplementations.Cast<ISymbol>() : Enumerable.Empty<ISymbol>();
@@ -746,12 +759,15 @@ namespace com.tormera.openapi.sci.model
 				}
 		}
 
-		/// <summary>A field alone in its declaration takes the declaration with it, an enum's value or a field beside others the comma beside it; a namespace goes with each declaration naming it.</summary>
+		/// <summary>
+		/// A field alone in its declaration takes the declaration with it, an enum's value or a field beside others the comma beside it; a namespace goes with each
+		/// declaration naming it; a C# interface's member with its explicit implementations.
+		/// </summary>
 		void Elrevia.SCI.SciElement.Remove()
 		{
 			if (project.isVisualBasic()) { removeVisualBasic(); return; }
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
-			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences)
+			foreach (SyntaxReference r in symbol.DeclaringSyntaxReferences.Concat(implementers().Where(m => explicitly(m).Any()).SelectMany(m => m.DeclaringSyntaxReferences)))
 			{
 				SyntaxNode node = r.GetSyntax();
 				if (node is VariableDeclaratorSyntax && ((VariableDeclarationSyntax)node.Parent).Variables.Count == 1)
@@ -760,6 +776,30 @@ namespace com.tormera.openapi.sci.model
 				changes.Add(new SciSourceWriter.Change(node.SyntaxTree.FilePath, spanOf(node), ""));
 			}
 			SciSourceWriter.Write(project, changes);
+		}
+
+		/// <summary>
+		/// A type moved out of the namespace of the name given into another: where the sources still name it qualified by the namespace
+		/// it left (the namespace's names found as its rename finds them, TypeNames), they name it qualified by its own, and the project is read again.
+		/// </summary>
+		void Elrevia.SCI.SciElement.Requalify(string left)
+		{
+			SciElementImpl old = project.findNamespace(left) as SciElementImpl;
+			string qualifier = symbol.ContainingNamespace.IsGlobalNamespace ? "" : symbol.ContainingNamespace.ToDisplayString() + ".";
+			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
+			foreach (SciSourceWriter.Change c in old == null || old.symbol is INamespaceSymbol && ((INamespaceSymbol)old.symbol).IsGlobalNamespace ? Enumerable.Empty<SciSourceWriter.Change>() : old.TypeNames(old.symbol.Name))
+			{
+				SyntaxTree tree = project.compilation.SyntaxTrees.First(t => t.FilePath == c.Path);
+				SyntaxNode name = tree.GetRoot().FindToken(c.Span.Start).Parent;
+				name = (name.Parent is NameSyntax || name.Parent is MemberAccessExpressionSyntax || name.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.NameSyntax || name.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.MemberAccessExpressionSyntax) && name.Parent.ChildNodes().Last() == name ? name.Parent : name;
+				SyntaxNode qualified = name.Parent, right = qualified == null ? null : qualified.ChildNodes().Last();
+				SyntaxToken identifier = right is SimpleNameSyntax ? ((SimpleNameSyntax)right).Identifier : right is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)right).Identifier : default(SyntaxToken);
+				bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) : identifier.ValueText == symbol.Name;
+				if (named && right != name && qualified.ChildNodes().First() == name && project.semantic(tree).GetSymbolInfo(qualified).Symbol == null)
+					changes.Add(new SciSourceWriter.Change(c.Path, TextSpan.FromBounds(name.SpanStart, right.SpanStart), qualifier));
+			}
+			if (changes.Count > 0)
+				SciSourceWriter.Write(project, changes);
 		}
 
 		/// <summary>
@@ -881,7 +921,10 @@ namespace com.tormera.openapi.sci.model
 
 	public partial class SciClassImpl
 	{
-		/// <summary>The type is named as the class's namespace sees it: plainly where its namespace holds the class's, else by its qualified name.</summary>
+		/// <summary>
+		/// The type is named as the class's namespace sees it: plainly where its namespace holds the class's, else by its qualified name;
+		/// an interface taken out takes the class's explicit implementations of its members with it.
+		/// </summary>
 		void Elrevia.SCI.SciClass.Inherit(Elrevia.SCI.SciClass type, bool inherits)
 		{
 			if (project.isVisualBasic()) { inheritVisualBasic((SciElementImpl)type, inherits); return; }
@@ -904,7 +947,9 @@ namespace com.tormera.openapi.sci.model
 				span = types.Count == 1 ? TextSpan.FromBounds(end, d.BaseList.Span.End) : i == 0 ? TextSpan.FromBounds(types[0].SpanStart, types[1].SpanStart) : TextSpan.FromBounds(types[i - 1].Span.End, types[i].Span.End);
 			}
 			string text = !inherits ? "" : types.Count == 0 ? " : " + name : span.Start == types[0].SpanStart ? name + ", " : ", " + name;
-			SciSourceWriter.Write(project, new[] { new SciSourceWriter.Change(d.SyntaxTree.FilePath, span, text) });
+			IEnumerable<SyntaxNode> explicitImplementations = inherits ? Enumerable.Empty<SyntaxNode>() : ((INamedTypeSymbol)symbol).GetMembers().Where(m => !(m is IMethodSymbol && ((IMethodSymbol)m).AssociatedSymbol != null) && explicitly(m).Any(i => baseSymbol.Equals(i.ContainingType.OriginalDefinition)))
+				.SelectMany(m => m.DeclaringSyntaxReferences).Select(r => r.GetSyntax());
+			SciSourceWriter.Write(project, explicitImplementations.Select(n => new SciSourceWriter.Change(n.SyntaxTree.FilePath, spanOf(n), "")).Prepend(new SciSourceWriter.Change(d.SyntaxTree.FilePath, span, text)));
 		}
 	}
 
@@ -1018,8 +1063,11 @@ namespace Elrevia.SCI
 {
 	public partial interface SciElement
 	{
-		/// <summary>The members a rename of a C# interface's member renames with it and that take its name: those implementing it, its explicit implementations aside.</summary>
+		/// <summary>The members a rename renames with the member and that take its name: those overriding it, and those implementing a C# interface's member, its explicit implementations aside.</summary>
 		SciElement[] Implementers();
+
+		/// <summary>A type moved out of the namespace of the name given into another: the sources naming it qualified by that namespace name it qualified by its own.</summary>
+		void Requalify(string left);
 	}
 }
 
