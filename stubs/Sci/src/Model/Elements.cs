@@ -506,7 +506,7 @@ namespace com.tormera.openapi.sci.model
 			BaseMethodDeclarationSyntax m = syntax() as BaseMethodDeclarationSyntax;
 			if (m == null)
 			{
-				return null;
+				return project.isVisualBasic() ? SciVisualBasicCode.body(project, syntax()) : null;
 			}
 			return (SciCodeBlock)project.node((SyntaxNode)m.Body ?? m.ExpressionBody);
 		}
@@ -736,6 +736,7 @@ namespace com.tormera.openapi.sci.model
 			if (s is VariableDeclaratorSyntax) init = ((VariableDeclaratorSyntax)s).Initializer;
 			else if (s is ParameterSyntax) init = ((ParameterSyntax)s).Default;
 			else if (s is EnumMemberDeclarationSyntax) init = ((EnumMemberDeclarationSyntax)s).EqualsValue;
+			else if (project.isVisualBasic()) return SciVisualBasicCode.initialValue(project, s);
 			return init == null ? null : (SciExpression)project.node(init.Value);
 		}
 

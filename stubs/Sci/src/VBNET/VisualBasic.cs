@@ -276,26 +276,6 @@ namespace com.tormera.openapi.sci.model
 		}
 	}
 
-	/// <summary>The statements of a VB.NET Sub, Function or accessor block, as its text gives them (the lines between its first and its End line).</summary>
-	internal class SciVisualBasicBlockImpl : Elrevia.SCI.SciCodeBlock
-	{
-		private readonly SciProjectImpl project;
-		private readonly MethodBlockBaseSyntax block;
-
-		internal SciVisualBasicBlockImpl(SciProjectImpl project, MethodBlockBaseSyntax block)
-		{
-			this.project = project;
-			this.block = block;
-		}
-
-		public string GetText() { return string.Concat(block.Statements.Select(s => s.ToFullString())); }
-		/// <summary>The stand-in reads no VB.NET statements into the model.</summary>
-		public System.Collections.IEnumerable Statements { get { return new object[0]; } }
-		public Elrevia.SCI.SciProject Project { get { return project; } }
-		public Elrevia.SCI.SciFile ContainingFile { get { return project.file(block.SyntaxTree); } }
-		public Elrevia.SCI.SciTextPositions Positions { get { return new SciTextPositionsImpl(block.GetLocation()); } }
-	}
-
 	public partial class SciAccessorImpl
 	{
 		/// <summary>A VB.NET accessor's text is its block, from Get (Set, AddHandler, ...) to its End line, as a C# accessor's is its declaration with its body.</summary>
@@ -563,5 +543,921 @@ namespace com.tormera.openapi.sci.model
 			SyntaxNode name = at.SourceTree.GetRoot().FindNode(at.SourceSpan);
 			return new SciTextPositionsImpl((name.FirstAncestorOrSelf<ParameterSyntax>() ?? name).GetLocation());
 		}
+	}
+}
+
+namespace com.tormera.openapi.sci.model
+{
+	using System.Collections;
+	using System.Collections.Generic;
+	using System.Linq;
+	using Microsoft.CodeAnalysis;
+	using Microsoft.CodeAnalysis.VisualBasic;
+	using Microsoft.CodeAnalysis.VisualBasic.Syntax;
+	using com.tormera.openapi.sci;
+	using com.tormera.openapi.sci.@enum;
+
+	public partial class SciProjectImpl
+	{
+		private readonly Dictionary<SyntaxNode, object> visualBasicNodes = new Dictionary<SyntaxNode, object>();
+
+		/// <summary>The one model object standing for a VB.NET syntax node: a method's block, a statement or an expression.</summary>
+		internal object visualBasicNode(SyntaxNode n)
+		{
+			object o;
+			if (n == null)
+				return null;
+			if (!visualBasicNodes.TryGetValue(n, out o))
+			{
+				o = SciVisualBasicCode.create(this, n);
+				visualBasicNodes[n] = o;
+			}
+			return o;
+		}
+	}
+
+	/// <summary>
+	/// The code of VB.NET method bodies as the model's statements and expressions, of the kinds the C#
+	/// ones have: a Sub's or Function's statements, calls (a method named without parentheses too) with
+	/// their function and arguments, New with the call of its constructor, assignments, declarations
+	/// with their initial values, If (ElseIf as an if in the else part), For (its header read as
+	/// "i As Integer = 0;i &lt;= n;i += 1"), For Each, While and Do loops, Select Case, Try and Using blocks.
+	/// </summary>
+	internal static class SciVisualBasicCode
+	{
+		/// <summary>The code block of a method's or accessor's declaration; null for one without a body.</summary>
+		internal static SciCodeBlock body(SciProjectImpl project, SyntaxNode declaration)
+		{
+			MethodBlockBaseSyntax block = declaration as MethodBlockBaseSyntax ?? (declaration == null ? null : declaration.Parent as MethodBlockBaseSyntax);
+			return block == null || (declaration != block && block.BlockStatement != declaration) ? null : (SciCodeBlock)project.visualBasicNode(block);
+		}
+
+		/// <summary>The value a local, field or parameter is declared with (As New too).</summary>
+		internal static SciExpression initialValue(SciProjectImpl project, SyntaxNode declaration)
+		{
+			VariableDeclaratorSyntax declarator = declaration is ModifiedIdentifierSyntax ? declaration.Parent as VariableDeclaratorSyntax : null;
+			ParameterSyntax parameter = declaration as ParameterSyntax;
+			SyntaxNode value = declarator != null && declarator.AsClause is AsNewClauseSyntax ? ((AsNewClauseSyntax)declarator.AsClause).NewExpression
+				: declarator != null && declarator.Initializer != null ? declarator.Initializer.Value
+				: parameter != null && parameter.Default != null ? parameter.Default.Value : null;
+			return (SciExpression)project.visualBasicNode(value);
+		}
+
+		internal static object create(SciProjectImpl project, SyntaxNode n)
+		{
+			if (n is MethodBlockBaseSyntax)
+				return new SciVisualBasicBlockImpl(project, (MethodBlockBaseSyntax)n);
+			if (n is ElseIfBlockSyntax)
+				return new SciVisualBasicIfImpl(project, n);
+			if (n is CatchBlockSyntax)
+				return new SciVisualBasicCatchImpl(project, (CatchBlockSyntax)n);
+			if (n is StatementSyntax)
+				return statement(project, (StatementSyntax)n);
+			if (n is ExpressionSyntax)
+				return expression(project, (ExpressionSyntax)n);
+			return null;
+		}
+
+		private static object statement(SciProjectImpl project, StatementSyntax s)
+		{
+			switch (s.Kind())
+			{
+				case SyntaxKind.MultiLineIfBlock:
+				case SyntaxKind.SingleLineIfStatement: return new SciVisualBasicIfImpl(project, s);
+				case SyntaxKind.ForBlock: return new SciVisualBasicLoopImpl(project, s, SciStatement_Kind.FOR);
+				case SyntaxKind.WhileBlock:
+				case SyntaxKind.SimpleDoLoopBlock:
+				case SyntaxKind.DoWhileLoopBlock:
+				case SyntaxKind.DoUntilLoopBlock: return new SciVisualBasicLoopImpl(project, s, SciStatement_Kind.WHILE);
+				case SyntaxKind.DoLoopWhileBlock:
+				case SyntaxKind.DoLoopUntilBlock: return new SciVisualBasicLoopImpl(project, s, SciStatement_Kind.DO);
+				case SyntaxKind.ForEachBlock: return new SciVisualBasicForeachImpl(project, (ForEachBlockSyntax)s);
+				case SyntaxKind.SelectBlock: return new SciVisualBasicSelectImpl(project, (SelectBlockSyntax)s);
+				case SyntaxKind.TryBlock: return new SciVisualBasicTryImpl(project, (TryBlockSyntax)s);
+				case SyntaxKind.UsingBlock: return new SciVisualBasicParametrizedImpl(project, s, SciStatement_Kind.USING);
+				case SyntaxKind.SyncLockBlock: return new SciVisualBasicParametrizedImpl(project, s, SciStatement_Kind.LOCK);
+				case SyntaxKind.WithBlock: return new SciVisualBasicBlockImpl(project, s, ((WithBlockSyntax)s).Statements, null);
+				case SyntaxKind.ReturnStatement: return new SciVisualBasicReturnImpl(project, s, ((ReturnStatementSyntax)s).Expression);
+				case SyntaxKind.ExitSubStatement:
+				case SyntaxKind.ExitFunctionStatement:
+				case SyntaxKind.ExitPropertyStatement: return new SciVisualBasicReturnImpl(project, s, null);
+				case SyntaxKind.ExitForStatement:
+				case SyntaxKind.ExitDoStatement:
+				case SyntaxKind.ExitWhileStatement:
+				case SyntaxKind.ExitSelectStatement: return new SciVisualBasicStatementImpl(project, s, SciStatement_Kind.BREAK);
+				case SyntaxKind.ContinueForStatement:
+				case SyntaxKind.ContinueDoStatement:
+				case SyntaxKind.ContinueWhileStatement: return new SciVisualBasicStatementImpl(project, s, SciStatement_Kind.CONTINUE);
+				case SyntaxKind.GoToStatement: return new SciVisualBasicStatementImpl(project, s, SciStatement_Kind.GOTO);
+				case SyntaxKind.ThrowStatement: return new SciVisualBasicExpressionStatementImpl(project, s, SciStatement_Kind.THROW, node(project, ((ThrowStatementSyntax)s).Expression));
+				case SyntaxKind.LocalDeclarationStatement: return new SciVisualBasicDeclarationImpl(project, s, ((LocalDeclarationStatementSyntax)s).Declarators.SelectMany(d => d.Names), null);
+				case SyntaxKind.ExpressionStatement: return new SciVisualBasicExpressionStatementImpl(project, s, SciStatement_Kind.EXPRESSION, node(project, ((ExpressionStatementSyntax)s).Expression));
+				case SyntaxKind.CallStatement: return new SciVisualBasicExpressionStatementImpl(project, s, SciStatement_Kind.EXPRESSION, node(project, ((CallStatementSyntax)s).Invocation));
+			}
+			if (s is AssignmentStatementSyntax)
+				return new SciVisualBasicExpressionStatementImpl(project, s, SciStatement_Kind.EXPRESSION, new SciVisualBasicAssignImpl(project, (AssignmentStatementSyntax)s));
+			return new SciVisualBasicStatementImpl(project, s, SciStatement_Kind.EMPTY);
+		}
+
+		internal static SciExpression node(SciProjectImpl project, SyntaxNode n)
+		{
+			return (SciExpression)project.visualBasicNode(n);
+		}
+
+		internal static IList nodes(SciProjectImpl project, params SyntaxNode[] list)
+		{
+			return new ArrayList(list.Where(n => n != null).Select(n => node(project, n)).ToList());
+		}
+
+		/// <summary>The expressions of a call's or creation's arguments (an omitted one left out).</summary>
+		internal static IList arguments(SciProjectImpl project, ArgumentListSyntax list)
+		{
+			return list == null ? new ArrayList() : new ArrayList(list.Arguments.OfType<SimpleArgumentSyntax>().Select(a => node(project, a.Expression)).ToList());
+		}
+
+		/// <summary>A name or member access that calls the method it names: one named without parentheses, neither invoked, nor named after a dot, nor given to AddressOf.</summary>
+		private static bool calls(SciProjectImpl project, ExpressionSyntax e)
+		{
+			SyntaxNode p = e.Parent;
+			if ((p is InvocationExpressionSyntax && ((InvocationExpressionSyntax)p).Expression == e) || (p is MemberAccessExpressionSyntax && ((MemberAccessExpressionSyntax)p).Name == e)
+				|| p.IsKind(SyntaxKind.AddressOfExpression) || p is NameOfExpressionSyntax)
+				return false;
+			IMethodSymbol m = project.semantic(e.SyntaxTree).GetSymbolInfo(e).Symbol as IMethodSymbol;
+			return m != null && m.MethodKind == MethodKind.Ordinary;
+		}
+
+		private static object expression(SciProjectImpl project, ExpressionSyntax e)
+		{
+			switch (e.Kind())
+			{
+				case SyntaxKind.ParenthesizedExpression:
+					return new SciVisualBasicExprImpl(project, e, SciExpression.EXPRESSION_PARENTHESIZED, nodes(project, ((ParenthesizedExpressionSyntax)e).Expression), null);
+				case SyntaxKind.NumericLiteralExpression:
+				case SyntaxKind.StringLiteralExpression:
+				case SyntaxKind.CharacterLiteralExpression:
+				case SyntaxKind.TrueLiteralExpression:
+				case SyntaxKind.FalseLiteralExpression:
+				case SyntaxKind.NothingLiteralExpression:
+				case SyntaxKind.DateLiteralExpression:
+				case SyntaxKind.InterpolatedStringExpression:
+					return new SciVisualBasicConstantImpl(project, e);
+				case SyntaxKind.IdentifierName:
+				case SyntaxKind.GenericName:
+				case SyntaxKind.MeExpression:
+				case SyntaxKind.MyBaseExpression:
+				case SyntaxKind.MyClassExpression:
+					return calls(project, e) ? new SciVisualBasicCallImpl(project, e, new SciVisualBasicRefImpl(project, e, null, null), null) : (object)new SciVisualBasicRefImpl(project, e, null, null);
+				case SyntaxKind.SimpleMemberAccessExpression:
+					return calls(project, e) ? new SciVisualBasicCallImpl(project, e, new SciVisualBasicMemberAccessImpl(project, (MemberAccessExpressionSyntax)e), null) : (object)new SciVisualBasicMemberAccessImpl(project, (MemberAccessExpressionSyntax)e);
+				case SyntaxKind.InvocationExpression:
+				{
+					InvocationExpressionSyntax i = (InvocationExpressionSyntax)e;
+					ISymbol target = project.semantic(e.SyntaxTree).GetSymbolInfo(e).Symbol;
+					if (target is IMethodSymbol || target == null && i.Expression != null && !(project.semantic(e.SyntaxTree).GetTypeInfo(i.Expression).Type is IArrayTypeSymbol))
+						return new SciVisualBasicCallImpl(project, e, i.Expression == null ? null : node(project, i.Expression), i.ArgumentList);
+					IList ops = nodes(project, i.Expression);
+					foreach (object a in arguments(project, i.ArgumentList))
+						ops.Add(a);
+					return new SciVisualBasicExprImpl(project, e, SciExpression.EXPRESSION_ELEMENT_ACCESS, ops, null);
+				}
+				case SyntaxKind.ObjectCreationExpression:
+					return new SciVisualBasicNewImpl(project, (ObjectCreationExpressionSyntax)e);
+				case SyntaxKind.ArrayCreationExpression:
+					return new SciVisualBasicExprImpl(project, e, SciExpression.EXPRESSION_ARRAY_CREATION, nodes(project, ((ArrayCreationExpressionSyntax)e).Initializer), null);
+				case SyntaxKind.CollectionInitializer:
+					return new SciVisualBasicExprImpl(project, e, SciExpression.EXPRESSION_ARRAY_INITIALIZER, nodes(project, ((CollectionInitializerSyntax)e).Initializers.ToArray()), null);
+				case SyntaxKind.TernaryConditionalExpression:
+				{
+					TernaryConditionalExpressionSyntax c = (TernaryConditionalExpressionSyntax)e;
+					return new SciVisualBasicExprImpl(project, e, SciExpression.EXPRESSION_CONDITIONAL, nodes(project, c.Condition, c.WhenTrue, c.WhenFalse), null);
+				}
+				case SyntaxKind.BinaryConditionalExpression:
+				{
+					BinaryConditionalExpressionSyntax c = (BinaryConditionalExpressionSyntax)e;
+					return new SciVisualBasicExprImpl(project, e, SciExpression.EXPRESSION_CONDITIONAL, nodes(project, c.FirstExpression, c.SecondExpression), null);
+				}
+				case SyntaxKind.CTypeExpression:
+				case SyntaxKind.DirectCastExpression:
+					return new SciVisualBasicCastImpl(project, e, SciExpression.EXPRESSION_CAST, ((CastExpressionSyntax)e).Expression);
+				case SyntaxKind.TryCastExpression:
+					return new SciVisualBasicCastImpl(project, e, SciExpression.EXPRESSION_AS, ((CastExpressionSyntax)e).Expression);
+				case SyntaxKind.PredefinedCastExpression:
+					return new SciVisualBasicCastImpl(project, e, SciExpression.EXPRESSION_CAST, ((PredefinedCastExpressionSyntax)e).Expression);
+				case SyntaxKind.GetTypeExpression:
+					return new SciVisualBasicExprImpl(project, e, SciExpression.EXPRESSION_TYPEOF, null, null);
+				case SyntaxKind.TypeOfIsExpression:
+				case SyntaxKind.TypeOfIsNotExpression:
+					return new SciVisualBasicExprImpl(project, e, SciExpression.EXPRESSION_TYPECOMPATIBLE, nodes(project, ((TypeOfExpressionSyntax)e).Expression), null);
+			}
+			if (e is BinaryExpressionSyntax)
+				return new SciVisualBasicExprImpl(project, e, binaryKind(e.Kind()), nodes(project, ((BinaryExpressionSyntax)e).Left, ((BinaryExpressionSyntax)e).Right), null);
+			if (e is UnaryExpressionSyntax)
+			{
+				SyntaxKind k = e.Kind();
+				int kind = k == SyntaxKind.NotExpression ? SciExpression.EXPRESSION_LOGICAL_NOT : k == SyntaxKind.UnaryMinusExpression ? SciExpression.EXPRESSION_NEGATE
+					: k == SyntaxKind.UnaryPlusExpression ? SciExpression.EXPRESSION_UNARY_PLUS : k == SyntaxKind.AddressOfExpression ? SciExpression.EXPRESSION_ADDRESS_OF : 0;
+				return new SciVisualBasicExprImpl(project, e, kind, k == SyntaxKind.AddressOfExpression ? null : nodes(project, ((UnaryExpressionSyntax)e).Operand), null);
+			}
+			return new SciVisualBasicExprImpl(project, e, 0, null, null);
+		}
+
+		private static int binaryKind(SyntaxKind k)
+		{
+			switch (k)
+			{
+				case SyntaxKind.OrElseExpression: return SciExpression.EXPRESSION_CONDITIONAL_OR;
+				case SyntaxKind.AndAlsoExpression: return SciExpression.EXPRESSION_CONDITIONAL_AND;
+				case SyntaxKind.OrExpression: return SciExpression.EXPRESSION_OR;
+				case SyntaxKind.AndExpression: return SciExpression.EXPRESSION_AND;
+				case SyntaxKind.ExclusiveOrExpression: return SciExpression.EXPRESSION_EXCLUSIVE_OR;
+				case SyntaxKind.EqualsExpression:
+				case SyntaxKind.IsExpression: return SciExpression.EXPRESSION_EQUAL;
+				case SyntaxKind.NotEqualsExpression:
+				case SyntaxKind.IsNotExpression: return SciExpression.EXPRESSION_NOTEQUAL;
+				case SyntaxKind.GreaterThanExpression: return SciExpression.EXPRESSION_RELATIONALGREATER;
+				case SyntaxKind.LessThanExpression: return SciExpression.EXPRESSION_RELATIONALLESS;
+				case SyntaxKind.GreaterThanOrEqualExpression: return SciExpression.EXPRESSION_RELATIONALGREATEROREQUAL;
+				case SyntaxKind.LessThanOrEqualExpression: return SciExpression.EXPRESSION_RELATIONALLESSOREQUAL;
+				case SyntaxKind.LeftShiftExpression: return SciExpression.EXPRESSION_LEFT_SHIFT;
+				case SyntaxKind.RightShiftExpression: return SciExpression.EXPRESSION_RIGHT_SHIFT;
+				case SyntaxKind.AddExpression:
+				case SyntaxKind.ConcatenateExpression: return SciExpression.EXPRESSION_PLUS;
+				case SyntaxKind.SubtractExpression: return SciExpression.EXPRESSION_MINUS;
+				case SyntaxKind.DivideExpression:
+				case SyntaxKind.IntegerDivideExpression: return SciExpression.EXPRESSION_DIVIDE;
+				case SyntaxKind.MultiplyExpression: return SciExpression.EXPRESSION_MULTIPLY;
+				case SyntaxKind.ModuloExpression: return SciExpression.EXPRESSION_REMAINDER;
+			}
+			return 0;
+		}
+
+		/// <summary>The assignment kind of a VB.NET assignment statement (=, +=, -=, ...).</summary>
+		internal static int assignKind(SyntaxKind k)
+		{
+			switch (k)
+			{
+				case SyntaxKind.AddAssignmentStatement:
+				case SyntaxKind.ConcatenateAssignmentStatement: return SciExpression.EXPRESSION_PLUS_ASSIGN;
+				case SyntaxKind.SubtractAssignmentStatement: return SciExpression.EXPRESSION_MINUS_ASSIGN;
+				case SyntaxKind.MultiplyAssignmentStatement: return SciExpression.EXPRESSION_MULTIPLY_ASSIGN;
+				case SyntaxKind.DivideAssignmentStatement:
+				case SyntaxKind.IntegerDivideAssignmentStatement: return SciExpression.EXPRESSION_DIVIDE_ASSIGN;
+				case SyntaxKind.LeftShiftAssignmentStatement: return SciExpression.EXPRESSION_LEFT_SHIFT_ASSIGN;
+				case SyntaxKind.RightShiftAssignmentStatement: return SciExpression.EXPRESSION_RIGHT_SHIFT_ASSIGN;
+			}
+			return SciExpression.EXPRESSION_ASSIGNMENT;
+		}
+	}
+
+	/// <summary>A VB.NET statement of a kind the model reads no parts of (its kind, its text).</summary>
+	internal class SciVisualBasicStatementImpl : SciStatementImpl
+	{
+		private readonly string text;
+
+		internal SciVisualBasicStatementImpl(SciProjectImpl project, SyntaxNode syntax, int kind) : this(project, syntax, kind, null)
+		{
+		}
+
+		internal SciVisualBasicStatementImpl(SciProjectImpl project, SyntaxNode syntax, int kind, string text) : base(project, syntax, kind)
+		{
+			this.text = text;
+		}
+
+		protected SciVisualBasicBlockImpl block(SyntaxNode owner, SyntaxList<StatementSyntax> statements)
+		{
+			return new SciVisualBasicBlockImpl(project, owner, statements, this);
+		}
+
+		public override string getText() { return text ?? base.getText(); }
+		public override string getLanguage() { return "vbnet"; }
+		public override SciScope getContainingScope() { return null; }
+	}
+
+	/// <summary>
+	/// The statements of a VB.NET Sub, Function or accessor block (its text the lines between its first and
+	/// its End line), or those a statement holds (an If's Then or Else part, a loop's body, a Catch's ...).
+	/// </summary>
+	internal class SciVisualBasicBlockImpl : SciVisualBasicStatementImpl, SciCodeBlock, SciCompoundStatement, Elrevia.SCI.SciCodeBlock, Elrevia.SCI.SciCompoundStatement
+	{
+		private readonly SyntaxList<StatementSyntax> statementSyntax;
+		private readonly SciObject owner;
+		private IList statementList;
+
+		internal SciVisualBasicBlockImpl(SciProjectImpl project, MethodBlockBaseSyntax block) : this(project, block, block.Statements, null)
+		{
+		}
+
+		internal SciVisualBasicBlockImpl(SciProjectImpl project, SyntaxNode syntax, SyntaxList<StatementSyntax> statements, SciObject owner) : base(project, syntax, SciStatement_Kind.BLOCK)
+		{
+			this.statementSyntax = statements;
+			this.owner = owner;
+		}
+
+		internal virtual IList items()
+		{
+			return new ArrayList(statementSyntax.Select(s => project.visualBasicNode(s)).ToList());
+		}
+
+		public virtual SciObject getOwner()
+		{
+			return owner ?? (syntax is MethodBlockBaseSyntax ? project.declared(((MethodBlockBaseSyntax)syntax).BlockStatement) : null);
+		}
+
+		public virtual SciStatementEnumeration statements()
+		{
+			return new SciList(statementList ?? (statementList = items()));
+		}
+
+		public virtual SciCodeBlock getCodeBlock() { return this; }
+		public override string getText() { return string.Concat(statementSyntax.Select(s => s.ToFullString())); }
+		System.Collections.IEnumerable Elrevia.SCI.SciCodeBlock.Statements { get { return SciExpression.list(statements()); } }
+		Elrevia.SCI.SciCodeBlock Elrevia.SCI.SciCompoundStatement.CodeBlock { get { return this; } }
+	}
+
+	/// <summary>If ... Then ... (ElseIf ...) (Else ...) End If, a one-line If, and an ElseIf with the parts after it as its else part.</summary>
+	internal class SciVisualBasicIfImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciIfStatement
+	{
+		private SciStatement thenPart, elsePart;
+
+		internal SciVisualBasicIfImpl(SciProjectImpl project, SyntaxNode syntax) : base(project, syntax, SciStatement_Kind.IF)
+		{
+			if (syntax is SingleLineIfStatementSyntax)
+			{
+				SingleLineIfStatementSyntax s = (SingleLineIfStatementSyntax)syntax;
+				thenPart = block(s, s.Statements);
+				elsePart = s.ElseClause == null ? null : block(s.ElseClause, s.ElseClause.Statements);
+				return;
+			}
+			MultiLineIfBlockSyntax whole = (MultiLineIfBlockSyntax)(syntax is MultiLineIfBlockSyntax ? syntax : syntax.Parent);
+			int next = syntax is ElseIfBlockSyntax ? whole.ElseIfBlocks.IndexOf((ElseIfBlockSyntax)syntax) + 1 : 0;
+			thenPart = syntax is ElseIfBlockSyntax ? block(syntax, ((ElseIfBlockSyntax)syntax).Statements) : block(whole.IfStatement, whole.Statements);
+			elsePart = next < whole.ElseIfBlocks.Count ? (SciStatement)project.visualBasicNode(whole.ElseIfBlocks[next])
+				: whole.ElseBlock == null ? null : block(whole.ElseBlock, whole.ElseBlock.Statements);
+		}
+
+		private ExpressionSyntax condition
+		{
+			get
+			{
+				return syntax is SingleLineIfStatementSyntax ? ((SingleLineIfStatementSyntax)syntax).Condition
+					: syntax is ElseIfBlockSyntax ? ((ElseIfBlockSyntax)syntax).ElseIfStatement.Condition : ((MultiLineIfBlockSyntax)syntax).IfStatement.Condition;
+			}
+		}
+
+		Elrevia.SCI.SciExpression Elrevia.SCI.SciIfStatement.Condition { get { return SciVisualBasicCode.node(project, condition); } }
+		Elrevia.SCI.SciStatement Elrevia.SCI.SciIfStatement.ThenStatement { get { return (Elrevia.SCI.SciStatement)thenPart; } }
+		Elrevia.SCI.SciStatement Elrevia.SCI.SciIfStatement.ElseStatement { get { return (Elrevia.SCI.SciStatement)elsePart; } }
+	}
+
+	/// <summary>
+	/// For (kind FOR: the control variable and its start as the initialization, "i &lt;= end" (">=" for a negative
+	/// step) as the condition, "i += step" as the iteration), While and Do loops (kind WHILE, DO where the condition
+	/// follows Loop; an Until condition reads as Not (...)).
+	/// </summary>
+	internal class SciVisualBasicLoopImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciLoopStatement
+	{
+		private SciStatement initialization, iteration, body;
+		private SciExpression condition;
+
+		internal SciVisualBasicLoopImpl(SciProjectImpl project, StatementSyntax syntax, int kind) : base(project, syntax, kind)
+		{
+			ForBlockSyntax f = syntax as ForBlockSyntax;
+			if (f != null)
+			{
+				ForStatementSyntax header = f.ForStatement;
+				VariableDeclaratorSyntax declared = header.ControlVariable as VariableDeclaratorSyntax;
+				string variable = declared != null ? declared.Names[0].Identifier.ValueText : header.ControlVariable.ToString();
+				string start = syntax.SyntaxTree.GetText().ToString(Microsoft.CodeAnalysis.Text.TextSpan.FromBounds(header.ControlVariable.SpanStart, header.FromValue.Span.End));
+				bool down = header.StepClause != null && header.StepClause.StepValue.IsKind(SyntaxKind.UnaryMinusExpression);
+				initialization = new SciVisualBasicExpressionListImpl(project, header, SciVisualBasicCode.nodes(project, header.FromValue), start);
+				condition = new SciVisualBasicExprImpl(project, header.ToValue, down ? SciExpression.EXPRESSION_RELATIONALGREATEROREQUAL : SciExpression.EXPRESSION_RELATIONALLESSOREQUAL,
+					SciVisualBasicCode.nodes(project, header.ToValue), variable + (down ? " >= " : " <= ") + header.ToValue);
+				iteration = new SciVisualBasicExpressionListImpl(project, header, SciVisualBasicCode.nodes(project, header.StepClause == null ? null : header.StepClause.StepValue),
+					variable + " += " + (header.StepClause == null ? "1" : header.StepClause.StepValue.ToString()));
+				body = block(header, f.Statements);
+				return;
+			}
+			WhileOrUntilClauseSyntax clause = null;
+			if (syntax is WhileBlockSyntax)
+			{
+				condition = SciVisualBasicCode.node(project, ((WhileBlockSyntax)syntax).WhileStatement.Condition);
+				body = block(((WhileBlockSyntax)syntax).WhileStatement, ((WhileBlockSyntax)syntax).Statements);
+				return;
+			}
+			DoLoopBlockSyntax d = (DoLoopBlockSyntax)syntax;
+			clause = d.DoStatement.WhileOrUntilClause ?? d.LoopStatement.WhileOrUntilClause;
+			if (clause != null)
+				condition = clause.IsKind(SyntaxKind.WhileClause) ? SciVisualBasicCode.node(project, clause.Condition)
+					: new SciVisualBasicExprImpl(project, clause.Condition, SciExpression.EXPRESSION_LOGICAL_NOT, SciVisualBasicCode.nodes(project, clause.Condition), "Not (" + clause.Condition + ")");
+			body = block(d.DoStatement, d.Statements);
+		}
+
+		Elrevia.SCI.SciStatement Elrevia.SCI.SciLoopStatement.Initialization { get { return (Elrevia.SCI.SciStatement)initialization; } }
+		Elrevia.SCI.SciExpression Elrevia.SCI.SciLoopStatement.RepeatCondition { get { return condition; } }
+		Elrevia.SCI.SciStatement Elrevia.SCI.SciLoopStatement.Iteration { get { return (Elrevia.SCI.SciStatement)iteration; } }
+		Elrevia.SCI.SciStatement Elrevia.SCI.SciLoopStatement.BodyStatement { get { return (Elrevia.SCI.SciStatement)body; } }
+	}
+
+	/// <summary>For Each: its control variable (the local it declares or names), the collection and the body.</summary>
+	internal class SciVisualBasicForeachImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciForeachStatement
+	{
+		private readonly ForEachBlockSyntax loop;
+		private readonly SciStatement body;
+
+		internal SciVisualBasicForeachImpl(SciProjectImpl project, ForEachBlockSyntax loop) : base(project, loop, SciStatement_Kind.FOREACH)
+		{
+			this.loop = loop;
+			body = block(loop.ForEachStatement, loop.Statements);
+		}
+
+		Elrevia.SCI.SciVariable Elrevia.SCI.SciForeachStatement.Parameter
+		{
+			get
+			{
+				SyntaxNode variable = loop.ForEachStatement.ControlVariable;
+				SemanticModel semantic = project.semantic(loop.SyntaxTree);
+				ISymbol local = variable is VariableDeclaratorSyntax ? semantic.GetDeclaredSymbol(((VariableDeclaratorSyntax)variable).Names[0]) : semantic.GetSymbolInfo(variable).Symbol;
+				return project.element(local) as Elrevia.SCI.SciVariable;
+			}
+		}
+
+		Elrevia.SCI.SciExpression Elrevia.SCI.SciForeachStatement.Expression { get { return SciVisualBasicCode.node(project, loop.ForEachStatement.Expression); } }
+		Elrevia.SCI.SciStatement Elrevia.SCI.SciForeachStatement.BodyStatement { get { return (Elrevia.SCI.SciStatement)body; } }
+	}
+
+	/// <summary>Select Case: its expression, and as its block each Case's clauses (Case Else the default) followed by its statements.</summary>
+	internal class SciVisualBasicSelectImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciSwitchStatement
+	{
+		private readonly SelectBlockSyntax select;
+		private readonly SciVisualBasicBlockImpl cases;
+
+		private class Cases : SciVisualBasicBlockImpl
+		{
+			private readonly SelectBlockSyntax select;
+
+			internal Cases(SciProjectImpl project, SelectBlockSyntax select, SciObject owner) : base(project, select, default(SyntaxList<StatementSyntax>), owner)
+			{
+				this.select = select;
+			}
+
+			internal override IList items()
+			{
+				ArrayList list = new ArrayList();
+				foreach (CaseBlockSyntax c in select.CaseBlocks)
+				{
+					foreach (CaseClauseSyntax clause in c.CaseStatement.Cases)
+						list.Add(new SciVisualBasicCaseImpl(project, clause));
+					list.AddRange(c.Statements.Select(s => project.visualBasicNode(s)).ToList());
+				}
+				return list;
+			}
+
+			public override string getText() { return string.Concat(select.CaseBlocks.Select(c => c.ToFullString())); }
+		}
+
+		internal SciVisualBasicSelectImpl(SciProjectImpl project, SelectBlockSyntax select) : base(project, select, SciStatement_Kind.SWITCH)
+		{
+			this.select = select;
+			cases = new Cases(project, select, this);
+		}
+
+		Elrevia.SCI.SciExpression Elrevia.SCI.SciSwitchStatement.Expression { get { return SciVisualBasicCode.node(project, select.SelectStatement.Expression); } }
+		Elrevia.SCI.SciCodeBlock Elrevia.SCI.SciCompoundStatement.CodeBlock { get { return cases; } }
+	}
+
+	/// <summary>A clause of a Case (kind CASE: its value, "Is &gt; 5" or "1 To 5"), or Case Else (kind DEFAULT).</summary>
+	internal class SciVisualBasicCaseImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciCaseStatement
+	{
+		internal SciVisualBasicCaseImpl(SciProjectImpl project, CaseClauseSyntax clause) : base(project, clause, clause is ElseCaseClauseSyntax ? SciStatement_Kind.DEFAULT : SciStatement_Kind.CASE)
+		{
+		}
+
+		Elrevia.SCI.SciExpression Elrevia.SCI.SciCaseStatement.Expression
+		{
+			get
+			{
+				if (syntax is SimpleCaseClauseSyntax)
+					return SciVisualBasicCode.node(project, ((SimpleCaseClauseSyntax)syntax).Value);
+				if (syntax is RelationalCaseClauseSyntax)
+					return new SciVisualBasicExprImpl(project, syntax, 0, SciVisualBasicCode.nodes(project, ((RelationalCaseClauseSyntax)syntax).Value), syntax.ToString());
+				if (syntax is RangeCaseClauseSyntax)
+					return new SciVisualBasicExprImpl(project, syntax, 0, SciVisualBasicCode.nodes(project, ((RangeCaseClauseSyntax)syntax).LowerBound, ((RangeCaseClauseSyntax)syntax).UpperBound), syntax.ToString());
+				return null;
+			}
+		}
+	}
+
+	/// <summary>Try: its block, its Catch blocks and its Finally block.</summary>
+	internal class SciVisualBasicTryImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciTryStatement
+	{
+		private readonly TryBlockSyntax tryBlock;
+		private readonly SciStatement guarded, finallyPart;
+
+		internal SciVisualBasicTryImpl(SciProjectImpl project, TryBlockSyntax tryBlock) : base(project, tryBlock, SciStatement_Kind.TRY)
+		{
+			this.tryBlock = tryBlock;
+			guarded = block(tryBlock.TryStatement, tryBlock.Statements);
+			finallyPart = tryBlock.FinallyBlock == null ? null : block(tryBlock.FinallyBlock, tryBlock.FinallyBlock.Statements);
+		}
+
+		Elrevia.SCI.SciStatement Elrevia.SCI.SciTryStatement.TryBlock { get { return (Elrevia.SCI.SciStatement)guarded; } }
+		System.Collections.IEnumerable Elrevia.SCI.SciTryStatement.CatchBlocks { get { return tryBlock.CatchBlocks.Select(c => project.visualBasicNode(c)).ToList(); } }
+		Elrevia.SCI.SciStatement Elrevia.SCI.SciTryStatement.FinallyBlock { get { return (Elrevia.SCI.SciStatement)finallyPart; } }
+	}
+
+	/// <summary>Catch: the variable it names and its statements.</summary>
+	internal class SciVisualBasicCatchImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciCatchBlockStatement
+	{
+		private readonly CatchBlockSyntax catchBlock;
+		private readonly SciVisualBasicBlockImpl statements;
+
+		internal SciVisualBasicCatchImpl(SciProjectImpl project, CatchBlockSyntax catchBlock) : base(project, catchBlock, SciStatement_Kind.CATCH)
+		{
+			this.catchBlock = catchBlock;
+			statements = block(catchBlock.CatchStatement, catchBlock.Statements);
+		}
+
+		Elrevia.SCI.SciCodeBlock Elrevia.SCI.SciCompoundStatement.CodeBlock { get { return statements; } }
+
+		Elrevia.SCI.SciVariable Elrevia.SCI.SciCatchBlockStatement.Parameter
+		{
+			get
+			{
+				IdentifierNameSyntax name = catchBlock.CatchStatement.IdentifierName;
+				return name == null ? null : project.element(project.semantic(name.SyntaxTree).GetSymbolInfo(name).Symbol) as Elrevia.SCI.SciVariable;
+			}
+		}
+	}
+
+	/// <summary>Using (its variables or its expression) and SyncLock (its expression), each with its statements.</summary>
+	internal class SciVisualBasicParametrizedImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciParametrizedStatement
+	{
+		private readonly SciObject parameter;
+		private readonly SciStatement body;
+
+		internal SciVisualBasicParametrizedImpl(SciProjectImpl project, StatementSyntax syntax, int kind) : base(project, syntax, kind)
+		{
+			UsingBlockSyntax u = syntax as UsingBlockSyntax;
+			if (u != null)
+			{
+				parameter = u.UsingStatement.Expression != null ? (SciObject)SciVisualBasicCode.node(project, u.UsingStatement.Expression)
+					: new SciVisualBasicDeclarationImpl(project, u.UsingStatement, u.UsingStatement.Variables.SelectMany(d => d.Names), u.UsingStatement.Variables.ToString());
+				body = block(u.UsingStatement, u.Statements);
+				return;
+			}
+			SyncLockBlockSyntax l = (SyncLockBlockSyntax)syntax;
+			parameter = SciVisualBasicCode.node(project, l.SyncLockStatement.Expression);
+			body = block(l.SyncLockStatement, l.Statements);
+		}
+
+		Elrevia.SCI.SciObject Elrevia.SCI.SciParametrizedStatement.ParameterObject { get { return (Elrevia.SCI.SciObject)parameter; } }
+		Elrevia.SCI.SciStatement Elrevia.SCI.SciParametrizedStatement.BodyStatement { get { return (Elrevia.SCI.SciStatement)body; } }
+	}
+
+	/// <summary>Return (its value), and Exit Sub, Function or Property (none).</summary>
+	internal class SciVisualBasicReturnImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciReturnStatement
+	{
+		private readonly ExpressionSyntax value;
+
+		internal SciVisualBasicReturnImpl(SciProjectImpl project, StatementSyntax syntax, ExpressionSyntax value) : base(project, syntax, SciStatement_Kind.RETURN)
+		{
+			this.value = value;
+		}
+
+		Elrevia.SCI.SciExpression Elrevia.SCI.SciReturnStatement.ReturnExpression { get { return SciVisualBasicCode.node(project, value); } }
+	}
+
+	/// <summary>A statement of one expression: a call (Call too), an assignment, or Throw (its value the thrown one).</summary>
+	internal class SciVisualBasicExpressionStatementImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciExpressionStatement, Elrevia.SCI.SciThrowStatement
+	{
+		private readonly SciExpression value;
+
+		internal SciVisualBasicExpressionStatementImpl(SciProjectImpl project, StatementSyntax syntax, int kind, SciExpression value) : base(project, syntax, kind)
+		{
+			this.value = value;
+		}
+
+		Elrevia.SCI.SciExpression Elrevia.SCI.SciExpressionStatement.Expression { get { return value; } }
+		Elrevia.SCI.SciExpression Elrevia.SCI.SciThrowStatement.Expression { get { return value; } }
+	}
+
+	/// <summary>Expressions one after another, read as the text given (a For loop's start and step).</summary>
+	internal class SciVisualBasicExpressionListImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciExpressionListStatement
+	{
+		private readonly IList list;
+
+		internal SciVisualBasicExpressionListImpl(SciProjectImpl project, SyntaxNode syntax, IList list, string text) : base(project, syntax, SciStatement_Kind.EXPRESSION_LIST, text)
+		{
+			this.list = list;
+		}
+
+		System.Collections.IEnumerable Elrevia.SCI.SciExpressionListStatement.Expressions { get { return list; } }
+	}
+
+	/// <summary>Dim (Const, Static) and the variables of a Using: the locals declared, each with its initial value.</summary>
+	internal class SciVisualBasicDeclarationImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciDeclarationStatement
+	{
+		private readonly List<ModifiedIdentifierSyntax> names;
+
+		internal SciVisualBasicDeclarationImpl(SciProjectImpl project, SyntaxNode syntax, IEnumerable<ModifiedIdentifierSyntax> names, string text) : base(project, syntax, SciStatement_Kind.DECLARATION, text)
+		{
+			this.names = names.ToList();
+		}
+
+		System.Collections.IEnumerable Elrevia.SCI.SciDeclarationStatement.Elements { get { return names.Select(n => project.declared(n)).Where(e => e != null).ToList(); } }
+	}
+
+	/// <summary>Shared behaviour of the VB.NET expression objects.</summary>
+	internal class SciVisualBasicExprCore
+	{
+		internal readonly SciProjectImpl project;
+		internal readonly SyntaxNode syntax;
+		internal readonly int kind;
+
+		internal SciVisualBasicExprCore(SciProjectImpl project, SyntaxNode syntax, int kind)
+		{
+			this.project = project;
+			this.syntax = syntax;
+			this.kind = kind;
+		}
+
+		internal SemanticModel semantic { get { return project.semantic(syntax.SyntaxTree); } }
+
+		internal SciType type()
+		{
+			ITypeSymbol t = syntax is ExpressionSyntax ? semantic.GetTypeInfo(syntax).Type : null;
+			return t == null ? null : project.type(t, null);
+		}
+
+		internal ISymbol symbol()
+		{
+			SymbolInfo info = semantic.GetSymbolInfo(syntax);
+			return info.Symbol ?? info.CandidateSymbols.FirstOrDefault();
+		}
+
+		internal SciTextPositions positions() { return new SciTextPositionsImpl(syntax.GetLocation()); }
+		internal SciFile file() { return project.file(syntax.SyntaxTree); }
+	}
+
+	/// <summary>A VB.NET expression with a kind and its operands (its text as written, or as given).</summary>
+	internal class SciVisualBasicExprImpl : SciExpression
+	{
+		private readonly SciVisualBasicExprCore core;
+		private readonly IList operandList;
+		private readonly string text;
+
+		internal SciVisualBasicExprImpl(SciProjectImpl project, SyntaxNode syntax, int kind, IList operandList, string text)
+		{
+			core = new SciVisualBasicExprCore(project, syntax, kind);
+			this.operandList = operandList ?? new ArrayList();
+			this.text = text;
+		}
+
+		public override int getKind() { return core.kind; }
+		public override SciType getType() { return text == null ? core.type() : null; }
+		public override SciExpressionEnumeration operands() { return new SciList(operandList); }
+		public override SciExpression getParent() { return null; }
+		public override string getText() { return text ?? core.syntax.ToString(); }
+		public override string getLanguage() { return "vbnet"; }
+		public override SciProject getProject() { return core.project; }
+		public override SciTextPositions getPositions() { return core.positions(); }
+		public override SciFile getContainingFile() { return core.file(); }
+		public override SciScope getContainingScope() { return null; }
+		public override string ToString() { return getText(); }
+	}
+
+	/// <summary>A name, Me, MyBase or MyClass (kind EXPRESSION_REFERENCE), or the constructor a New calls, read as the type.</summary>
+	internal class SciVisualBasicRefImpl : SciReferenceExpression, Elrevia.SCI.SciReferenceExpression
+	{
+		private readonly SciVisualBasicExprCore core;
+		private readonly string text;
+		private readonly ISymbol target;
+
+		internal SciVisualBasicRefImpl(SciProjectImpl project, SyntaxNode syntax, string text, ISymbol target)
+		{
+			core = new SciVisualBasicExprCore(project, syntax, EXPRESSION_REFERENCE);
+			this.text = text;
+			this.target = target;
+		}
+
+		public override SciElement getReferencedElement()
+		{
+			if (target != null)
+				return core.project.element(target);
+			if (core.syntax is MeExpressionSyntax || core.syntax is MyBaseExpressionSyntax || core.syntax is MyClassExpressionSyntax)
+				return core.project.element(core.semantic.GetTypeInfo(core.syntax).Type);
+			return core.project.element(core.symbol());
+		}
+
+		public override string getReferenceText() { return text ?? (core.syntax is GenericNameSyntax ? ((GenericNameSyntax)core.syntax).Identifier.ValueText : core.syntax.ToString()); }
+		public override int getKind() { return core.kind; }
+		public override SciType getType() { return target is IMethodSymbol || core.symbol() is IMethodSymbol ? null : core.type(); }
+		public override SciExpressionEnumeration operands() { return new SciList(null); }
+		public override SciExpression getParent() { return null; }
+		public override string getText() { return text ?? core.syntax.ToString(); }
+		public override string getLanguage() { return "vbnet"; }
+		public override SciProject getProject() { return core.project; }
+		public override SciTextPositions getPositions() { return core.positions(); }
+		public override SciFile getContainingFile() { return core.file(); }
+		public override SciScope getContainingScope() { return null; }
+		public override string ToString() { return getText(); }
+		Elrevia.SCI.SciElement Elrevia.SCI.SciReference.ReferencedElement { get { return (Elrevia.SCI.SciElement)getReferencedElement(); } set { throw new System.NotSupportedException(); } }
+		bool Elrevia.SCI.SciReference.CanSetReferencedElement(Elrevia.SCI.SciElement element) { return false; }
+	}
+
+	/// <summary>a.b (kind EXPRESSION_MEMBER_ACCESS); a member of a With block's object (.b) is one of that object.</summary>
+	internal class SciVisualBasicMemberAccessImpl : SciMemberAccessExpression, Elrevia.SCI.SciMemberAccessExpression
+	{
+		private readonly SciVisualBasicExprCore core;
+		private readonly MemberAccessExpressionSyntax access;
+
+		internal SciVisualBasicMemberAccessImpl(SciProjectImpl project, MemberAccessExpressionSyntax access)
+		{
+			core = new SciVisualBasicExprCore(project, access, EXPRESSION_MEMBER_ACCESS);
+			this.access = access;
+		}
+
+		public override SciExpression getObjectExpression()
+		{
+			WithBlockSyntax with = access.Expression == null ? access.FirstAncestorOrSelf<WithBlockSyntax>() : null;
+			return SciVisualBasicCode.node(core.project, access.Expression ?? (with == null ? null : with.WithStatement.Expression));
+		}
+
+		public override SciExpression getMemberExpression() { return SciVisualBasicCode.node(core.project, access.Name); }
+		public override SciElement getReferencedElement() { return core.project.element(core.symbol()); }
+		public override string getReferenceText() { return access.ToString(); }
+		public override int getKind() { return core.kind; }
+		public override SciType getType() { return core.symbol() is IMethodSymbol ? null : core.type(); }
+		public override SciExpressionEnumeration operands() { return new SciList(new ArrayList { getObjectExpression(), getMemberExpression() }); }
+		public override SciExpression getParent() { return null; }
+		public override string getText() { return access.ToString(); }
+		public override string getLanguage() { return "vbnet"; }
+		public override SciProject getProject() { return core.project; }
+		public override SciTextPositions getPositions() { return core.positions(); }
+		public override SciFile getContainingFile() { return core.file(); }
+		public override SciScope getContainingScope() { return null; }
+		public override string ToString() { return getText(); }
+		Elrevia.SCI.SciExpression Elrevia.SCI.SciMemberAccessExpression.ObjectExpression { get { return getObjectExpression(); } }
+		Elrevia.SCI.SciExpression Elrevia.SCI.SciMemberAccessExpression.MemberExpression { get { return getMemberExpression(); } }
+	}
+
+	/// <summary>A call (kind EXPRESSION_INVOKE): operands are the function, then the arguments.</summary>
+	internal class SciVisualBasicCallImpl : SciFunctionCallExpression, Elrevia.SCI.SciFunctionCallExpression
+	{
+		private readonly SciVisualBasicExprCore core;
+		private readonly SciExpression function;
+		private readonly ArgumentListSyntax arguments;
+
+		internal SciVisualBasicCallImpl(SciProjectImpl project, SyntaxNode syntax, SciExpression function, ArgumentListSyntax arguments)
+		{
+			core = new SciVisualBasicExprCore(project, syntax, EXPRESSION_INVOKE);
+			this.function = function;
+			this.arguments = arguments;
+		}
+
+		public override SciExpression getFunction() { return function; }
+		public override SciExpressionList getParameterList() { return new SciExpressionListImpl(core.project, core.syntax, SciVisualBasicCode.arguments(core.project, arguments)); }
+		public override SciObject getOwner() { return null; }
+		public override int getKind() { return core.kind; }
+		public override SciType getType() { return core.syntax is ObjectCreationExpressionSyntax ? null : core.type(); }
+
+		public override SciExpressionEnumeration operands()
+		{
+			ArrayList list = new ArrayList { function };
+			list.AddRange(SciVisualBasicCode.arguments(core.project, arguments));
+			return new SciList(list);
+		}
+
+		public override SciExpression getParent() { return null; }
+		public override string getText() { return core.syntax.ToString(); }
+		public override string getLanguage() { return "vbnet"; }
+		public override SciProject getProject() { return core.project; }
+		public override SciTextPositions getPositions() { return core.positions(); }
+		public override SciFile getContainingFile() { return core.file(); }
+		public override SciScope getContainingScope() { return null; }
+		public override string ToString() { return getText(); }
+	}
+
+	/// <summary>New T(...) (kind EXPRESSION_NEW_OBJECT): one operand, the call of T's constructor, whose function refers to the constructor and reads as T.</summary>
+	internal class SciVisualBasicNewImpl : SciNewExpression, Elrevia.SCI.SciNewExpression
+	{
+		private readonly SciVisualBasicExprCore core;
+		private readonly ObjectCreationExpressionSyntax creation;
+		private SciExpression call;
+
+		internal SciVisualBasicNewImpl(SciProjectImpl project, ObjectCreationExpressionSyntax creation)
+		{
+			core = new SciVisualBasicExprCore(project, creation, EXPRESSION_NEW_OBJECT);
+			this.creation = creation;
+		}
+
+		private SciExpression constructorCall()
+		{
+			if (call == null)
+			{
+				ISymbol created = core.semantic.GetTypeInfo(creation).Type;
+				string name = creation.Type is GenericNameSyntax ? ((GenericNameSyntax)creation.Type).Identifier.ValueText : creation.Type.ToString();
+				call = new SciVisualBasicCallImpl(core.project, creation, new SciVisualBasicRefImpl(core.project, creation.Type, name, core.symbol() ?? created), creation.ArgumentList);
+			}
+			return call;
+		}
+
+		public override int getKind() { return core.kind; }
+		public override SciType getType() { return core.type(); }
+		public override SciExpressionEnumeration operands() { return new SciList(new ArrayList { constructorCall() }); }
+		public override SciExpression getParent() { return null; }
+		public override string getText() { return creation.ToString(); }
+		public override string getLanguage() { return "vbnet"; }
+		public override SciProject getProject() { return core.project; }
+		public override SciTextPositions getPositions() { return core.positions(); }
+		public override SciFile getContainingFile() { return core.file(); }
+		public override SciScope getContainingScope() { return null; }
+		public override string ToString() { return getText(); }
+		Elrevia.SCI.SciType Elrevia.SCI.SciNewExpression.Type { get { return getType() as Elrevia.SCI.SciType; } }
+	}
+
+	/// <summary>A literal (kind EXPRESSION_LITERAL); its value is the constant's .NET value.</summary>
+	internal class SciVisualBasicConstantImpl : SciConstantExpression, Elrevia.SCI.SciConstantExpression
+	{
+		private readonly SciVisualBasicExprCore core;
+
+		internal SciVisualBasicConstantImpl(SciProjectImpl project, SyntaxNode syntax)
+		{
+			core = new SciVisualBasicExprCore(project, syntax, EXPRESSION_LITERAL);
+		}
+
+		public override object getValue()
+		{
+			Optional<object> v = core.semantic.GetConstantValue(core.syntax);
+			return v.HasValue ? v.Value : null;
+		}
+
+		public override int getKind() { return core.kind; }
+		public override SciType getType() { return core.type(); }
+		public override SciExpressionEnumeration operands() { return new SciList(null); }
+		public override SciExpression getParent() { return null; }
+		public override string getText() { return core.syntax.ToString(); }
+		public override string getLanguage() { return "vbnet"; }
+		public override SciProject getProject() { return core.project; }
+		public override SciTextPositions getPositions() { return core.positions(); }
+		public override SciFile getContainingFile() { return core.file(); }
+		public override SciScope getContainingScope() { return null; }
+		public override string ToString() { return getText(); }
+	}
+
+	/// <summary>An assignment statement's =, +=, -= ... (kinds EXPRESSION_*ASSIGN*): operands are the target, then the value.</summary>
+	internal class SciVisualBasicAssignImpl : SciAssignmentExpression, Elrevia.SCI.SciAssignmentExpression
+	{
+		private readonly SciVisualBasicExprCore core;
+		private readonly AssignmentStatementSyntax assignment;
+
+		internal SciVisualBasicAssignImpl(SciProjectImpl project, AssignmentStatementSyntax assignment)
+		{
+			core = new SciVisualBasicExprCore(project, assignment, SciVisualBasicCode.assignKind(assignment.Kind()));
+			this.assignment = assignment;
+		}
+
+		public override SciExpression getLValue() { return SciVisualBasicCode.node(core.project, assignment.Left); }
+		public override SciExpression getRValue() { return SciVisualBasicCode.node(core.project, assignment.Right); }
+		public override int getKind() { return core.kind; }
+		public override SciType getType() { return getLValue().getType(); }
+		public override SciExpressionEnumeration operands() { return new SciList(new ArrayList { getLValue(), getRValue() }); }
+		public override SciExpression getParent() { return null; }
+		public override string getText() { return assignment.ToString(); }
+		public override string getLanguage() { return "vbnet"; }
+		public override SciProject getProject() { return core.project; }
+		public override SciTextPositions getPositions() { return core.positions(); }
+		public override SciFile getContainingFile() { return core.file(); }
+		public override SciScope getContainingScope() { return null; }
+		public override string ToString() { return getText(); }
+		Elrevia.SCI.SciExpression Elrevia.SCI.SciAssignmentExpression.LValue { get { return getLValue(); } }
+		Elrevia.SCI.SciExpression Elrevia.SCI.SciAssignmentExpression.RValue { get { return getRValue(); } }
+	}
+
+	/// <summary>CType, DirectCast, CInt ... (kind EXPRESSION_CAST) and TryCast (kind EXPRESSION_AS): the operand is the value cast.</summary>
+	internal class SciVisualBasicCastImpl : SciTypeCastExpression, Elrevia.SCI.SciTypeCastExpression
+	{
+		private readonly SciVisualBasicExprCore core;
+		private readonly ExpressionSyntax operand;
+
+		internal SciVisualBasicCastImpl(SciProjectImpl project, SyntaxNode syntax, int kind, ExpressionSyntax operand)
+		{
+			core = new SciVisualBasicExprCore(project, syntax, kind);
+			this.operand = operand;
+		}
+
+		public override SciExpression getCastTo() { return null; }
+		public override int getKind() { return core.kind; }
+		public override SciType getType() { return core.type(); }
+		public override SciExpressionEnumeration operands() { return new SciList(SciVisualBasicCode.nodes(core.project, operand)); }
+		public override SciExpression getParent() { return null; }
+		public override string getText() { return core.syntax.ToString(); }
+		public override string getLanguage() { return "vbnet"; }
+		public override SciProject getProject() { return core.project; }
+		public override SciTextPositions getPositions() { return core.positions(); }
+		public override SciFile getContainingFile() { return core.file(); }
+		public override SciScope getContainingScope() { return null; }
+		public override string ToString() { return getText(); }
+		Elrevia.SCI.SciExpression Elrevia.SCI.SciTypeCastExpression.CastWhat { get { return SciVisualBasicCode.node(core.project, operand); } }
 	}
 }
