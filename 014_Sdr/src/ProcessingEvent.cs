@@ -282,6 +282,9 @@ internal class ProcessingEventBuilder
 		ObjectDescriptor target = null;
 		ClassContext classContext = context.GetContext().GetClassContext();
 		String objectText = objectExpression == null ? null : objectExpression.GetText().Trim();
+		// VB.NET's Me and MyClass are this, its MyBase is base.
+		if ("vbnet".Equals(method.Language) && objectText != null)
+			objectText = String.Compare(objectText, "MyBase", true) == 0 ? "base" : String.Compare(objectText, "Me", true) == 0 || String.Compare(objectText, "MyClass", true) == 0 ? "this" : objectText;
 		if (objectExpression == null || "this".Equals(objectText) || "base".Equals(objectText))
 		{
 			inherited = "base".Equals(objectText) || (classContext != null && !method.ContainingClass.Equals(classContext.GetClass()));
