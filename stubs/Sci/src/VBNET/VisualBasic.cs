@@ -3,7 +3,8 @@
 // a member's declaration (Overloads, ReadOnly, WriteOnly, Default, WithEvents) read from its source
 // and written into its source file; VB.NET code made from text (the code factory of "vbnet"), a
 // declaration renamed (a type wherever the sources name it), removed and given its type, parameters
-// and visibility in its source file, and a type's bases written into its Inherits and Implements.
+// and visibility in its source file, a type's bases written into its Inherits and Implements, and the
+// statements and expressions of a method's body.
 namespace com.tormera.openapi.sci
 {
 	using System.IO;
@@ -809,7 +810,7 @@ namespace com.tormera.openapi.sci.model
 		}
 	}
 
-	/// <summary>A VB.NET statement of a kind the model reads no parts of (its kind, its text).</summary>
+	/// <summary>A VB.NET statement: its kind and its text, as written or as given (a statement of a kind the model reads no parts of is this alone).</summary>
 	internal class SciVisualBasicStatementImpl : SciStatementImpl
 	{
 		private readonly string text;
@@ -877,7 +878,7 @@ namespace com.tormera.openapi.sci.model
 	/// <summary>If ... Then ... (ElseIf ...) (Else ...) End If, a one-line If, and an ElseIf with the parts after it as its else part.</summary>
 	internal class SciVisualBasicIfImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciIfStatement
 	{
-		private SciStatement thenPart, elsePart;
+		private readonly SciStatement thenPart, elsePart;
 
 		internal SciVisualBasicIfImpl(SciProjectImpl project, SyntaxNode syntax) : base(project, syntax, SciStatement_Kind.IF)
 		{
@@ -916,8 +917,8 @@ namespace com.tormera.openapi.sci.model
 	/// </summary>
 	internal class SciVisualBasicLoopImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciLoopStatement
 	{
-		private SciStatement initialization, iteration, body;
-		private SciExpression condition;
+		private readonly SciStatement initialization, iteration, body;
+		private readonly SciExpression condition;
 
 		internal SciVisualBasicLoopImpl(SciProjectImpl project, StatementSyntax syntax, int kind) : base(project, syntax, kind)
 		{
@@ -937,7 +938,6 @@ namespace com.tormera.openapi.sci.model
 				body = block(header, f.Statements);
 				return;
 			}
-			WhileOrUntilClauseSyntax clause = null;
 			if (syntax is WhileBlockSyntax)
 			{
 				condition = SciVisualBasicCode.node(project, ((WhileBlockSyntax)syntax).WhileStatement.Condition);
@@ -945,7 +945,7 @@ namespace com.tormera.openapi.sci.model
 				return;
 			}
 			DoLoopBlockSyntax d = (DoLoopBlockSyntax)syntax;
-			clause = d.DoStatement.WhileOrUntilClause ?? d.LoopStatement.WhileOrUntilClause;
+			WhileOrUntilClauseSyntax clause = d.DoStatement.WhileOrUntilClause ?? d.LoopStatement.WhileOrUntilClause;
 			if (clause != null)
 				condition = clause.IsKind(SyntaxKind.WhileClause) ? SciVisualBasicCode.node(project, clause.Condition)
 					: new SciVisualBasicExprImpl(project, clause.Condition, SciExpression.EXPRESSION_LOGICAL_NOT, SciVisualBasicCode.nodes(project, clause.Condition), "Not (" + clause.Condition + ")");
