@@ -110,8 +110,9 @@ namespace Elrevia.Together.Tests.Interaction
 
 		/// <summary>
 		/// Barn.Check's diagram: an ElseIf is an if in the else part, a Select Case gives a case for each
-		/// value (Case Else one without) and holds a call named without parentheses, Try its try, catch and finally, Do ... Loop Until a do-while
-		/// block read as Not (...), a With block's .Eat a call on its object, and Return its call.
+		/// value (Case Else one without) and holds a call named without parentheses, Try its try, catch
+		/// and finally, Do ... Loop Until a do-while block read as Not (...), a With block's .Eat a call on
+		/// its object, and Return its call.
 		/// </summary>
 		[Fact]
 		public void A_VB_methods_ElseIf_Select_Try_Do_and_With_blocks_hold_their_calls()
