@@ -541,12 +541,38 @@ namespace Elrevia.Together.XMIExchange.elements
             }
         }
         
+        /**
+         * Keeps the stereotype writeClassType chose for the kind of the class; any other class
+         * writes the one it bears.
+         */
+        public override void addStereotype()
+        {
+            if (!stereotypeProcessed)
+                base.addStereotype();
+        }
+
         // throws XMIException
         public virtual Entity createSpecificClass(Entity parent, String classType)
         {   
-            // This always returns null here. The caller then keeps the current element and logs an
-            // XMIException if one is thrown.
-            return null;
+            // The kinds writeClassType marks with a stereotype; for any other stereotype the
+            // caller keeps the current element.
+            String metaclass = null;
+            if (XMIStereotype.STEREOTYPE_ENUM.Equals(classType))
+                metaclass = "Enum";
+            else if (XMIStereotype.STEREOTYPE_STRUCT.Equals(classType))
+                metaclass = "Struct";
+            else if (XMIStereotype.STEREOTYPE_DELEGATE.Equals(classType))
+                metaclass = "Delegate";
+            if (metaclass == null || parent == null)
+                return null;
+            if (!((Container)parent).canCreateChildEntity(metaclass, null))
+                throw new XMIException("xmi.import.error.cannot.create.in", metaclass,
+                    parent.getUniqueName().ToString(), parent.getPropertyValue("$name"));
+            Entity element = ((Container)parent).createChildEntity(metaclass, null);
+            if (parent is ReferenceCollection && element != null)
+                parentRef = ((ReferenceCollection)parent).findReference(element.getUniqueName().getID());
+            Diagnostic.print(metaclass + " created for " + myName);
+            return element;
         }
     }
 }

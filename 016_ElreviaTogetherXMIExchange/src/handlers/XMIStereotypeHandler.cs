@@ -10,7 +10,8 @@ namespace Elrevia.Together.XMIExchange.handlers
 
 	/// <summary>
 	/// Each stereotype handler starts with a fresh stereotype element, whether or not it has a
-	/// parent.
+	/// parent; its name is read in pass 1 too, so a class or link read in pass 2 finds the name of
+	/// a stereotype written after it.
 	/// </summary>
 	public class XMIStereotypeHandler : XMIHandler
 	{
@@ -24,6 +25,11 @@ namespace Elrevia.Together.XMIExchange.handlers
 		public XMIStereotypeHandler(Entity parent):base(parent)
 		{
 			myXMIElement = new XMIStereotype();
+		}
+
+		public override bool storeElement(System.String localName, System.String value)
+		{
+			return !"name".Equals(localName) && base.storeElement(localName, value);
 		}
 	}
 }
