@@ -317,7 +317,8 @@ namespace Elrevia.Together.XMIExchange.elements
     
         /// <summary>
         /// Creates the link between the participants of the two ends, the first end being the
-        /// client (source); an aggregate or composite end makes it an aggregation or composition.
+        /// client (source); an aggregate or composite end makes it an aggregation or composition,
+        /// and the include or extend stereotype addStereotype writes an includes or extends link.
         /// </summary>
         public override Entity createRwiElement()
         {
@@ -333,7 +334,11 @@ namespace Elrevia.Together.XMIExchange.elements
             }
             string link = myAssociationEnd1.isComposite() || myAssociationEnd2.isComposite() ? XMIPropertySet.LINK_TYPE_COMPOSITION
                 : myAssociationEnd1.isAggregate() || myAssociationEnd2.isAggregate() ? XMIPropertySet.LINK_TYPE_AGGREGATION : null;
-            myElement = createLink(client, supplier, "Association Link", link);
+            XMIStereotype stereotype = myStereotypeName != null ? XMI11Import.getStereotypeById(myStereotypeName) : XMI11Import.getStereotype(myID);
+            string metaclass = stereotype == null ? null
+                : XMIStereotype.STEREOTYPE_INCLUDE.Equals(stereotype.getName()) ? "Includes Link"
+                : XMIStereotype.STEREOTYPE_EXTEND.Equals(stereotype.getName()) ? "Extends Link" : null;
+            myElement = createLink(client, supplier, metaclass ?? "Association Link", metaclass != null ? null : link);
             if (myName1 != null && myName1.Length > 0 && myElement.canSetPropertyValue("@label", myName1))
             {
                 myElement.setPropertyValue("@label", myName1);
