@@ -14,8 +14,8 @@ namespace Elrevia.Together.ModelPerformers.Create
 		/// event's System.EventHandler),
 		/// its name and its parameters ("Params"); an operation is a Sub when it is a subroutine
 		/// ("$issubroutine") or its type is void, else a Function; blocks empty (an enum holds one
-		/// value, as VB.NET asks), a property with the accessors it asks for ("Getter", "Setter"; both
-		/// unless one is "False"). Null for other kinds.
+		/// value, as VB.NET asks), a property with the Get and Set blocks it asks for ("Getter", "Setter";
+		/// both unless one is "False"; none in an interface). Null for other kinds.
 		/// </summary>
 		private static string VisualBasicDeclaration(Entity child, bool inInterface)
 		{
@@ -39,9 +39,10 @@ namespace Elrevia.Together.ModelPerformers.Create
 				case "Constructor": return visibility + "Sub New" + parameters + nl + "End Sub";
 				case "Property":
 					string declaration = visibility + (getter ? setter ? "" : "ReadOnly " : "WriteOnly ") + "Property " + name + asType;
-					if (inInterface || (getter && setter))
+					if (inInterface)
 						return declaration;
-					return declaration + nl + (getter ? "    Get" + nl + "    End Get" : "    Set(value" + asType + ")" + nl + "    End Set") + nl + "End Property";
+					string get = "    Get" + nl + "    End Get", set = "    Set(value" + asType + ")" + nl + "    End Set";
+					return declaration + nl + (getter ? setter ? get + nl + set : get : set) + nl + "End Property";
 			}
 			string keyword = metaclass == "Struct" ? "Structure" : metaclass;
 			if (metaclass != "Class" && metaclass != "Interface" && metaclass != "Struct" && metaclass != "Enum" && metaclass != "Module")
