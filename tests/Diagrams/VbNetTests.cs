@@ -132,7 +132,7 @@ namespace Elrevia.Together.Tests.Diagrams
 			Assert.Equal("Namespace Package1\nEnd Namespace\n", Source("Package1.vb"));
 			Assert.Equal("Public Interface Interface1\n    Sub Operation1()\nEnd Interface\n", Source("Interface1.vb"));
 			Assert.Equal("Public Module Module1\n    Public Sub Main()\n    End Sub\n    Public Attribute1 As Integer\n    Public Sub Operation1()\n    End Sub\n    Public Function Operation2() As Integer\n    End Function\n"
-				+ "    Public Property Property1 As Integer\n    Sub New()\n    End Sub\n    Public Class Class1\n    End Class\n    Public Delegate Function Delegate1() As Integer\nEnd Module\n", Source("Module1.vb"));
+				+ "    Public Property Property1 As Integer\n        Get\n        End Get\n        Set(value As Integer)\n        End Set\n    End Property\n    Sub New()\n    End Sub\n    Public Class Class1\n    End Class\n    Public Delegate Function Delegate1() As Integer\nEnd Module\n", Source("Module1.vb"));
 			Assert.Empty(Errors());
 			project = Reopen();
 			for (int i = 0; i < made.Length; i += 2)

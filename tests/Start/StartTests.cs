@@ -294,7 +294,7 @@ namespace Elrevia.Together.Tests.Start
 			HostSession.OpenProject(folder);
 			foreach (string action in new[] { "$create_attribute", "$create_operation", "$create_property" })
 				Assert.StartsWith(action + ": done", HostSession.Run(action, "Plant"));
-			Assert.Equal("Public Class Plant\n    Public Attribute1 As Integer\n    Public Function Operation1() As Integer\n    End Function\n    Public Property Property1 As Integer\nEnd Class\n", File.ReadAllText(Path.Combine(folder, "Plant.vb")).Replace("\r", ""));
+			Assert.Equal("Public Class Plant\n    Public Attribute1 As Integer\n    Public Function Operation1() As Integer\n    End Function\n    Public Property Property1 As Integer\n        Get\n        End Get\n        Set(value As Integer)\n        End Set\n    End Property\nEnd Class\n", File.ReadAllText(Path.Combine(folder, "Plant.vb")).Replace("\r", ""));
 		}
 
 		[Fact]
