@@ -506,7 +506,7 @@ namespace com.tormera.openapi.sci.model
 			BaseMethodDeclarationSyntax m = syntax() as BaseMethodDeclarationSyntax;
 			if (m == null)
 			{
-				return project.isVisualBasic() ? SciVisualBasicCode.body(project, syntax()) : null;
+				return null;
 			}
 			return (SciCodeBlock)project.node((SyntaxNode)m.Body ?? m.ExpressionBody);
 		}

@@ -105,7 +105,7 @@ namespace com.tormera.openapi.sci.model
 
 	public partial class SciOperationImpl
 	{
-		Elrevia.SCI.SciCodeBlock Elrevia.SCI.SciMethod.Body { get { return getCodeBlock() as Elrevia.SCI.SciCodeBlock; } set { SciSourceEdit.SetBody(project, syntax(), value.GetText()); } }
+		Elrevia.SCI.SciCodeBlock Elrevia.SCI.SciMethod.Body { get { return (project.isVisualBasic() ? SciVisualBasicCode.body(project, syntax()) : getCodeBlock()) as Elrevia.SCI.SciCodeBlock; } set { SciSourceEdit.SetBody(project, syntax(), value.GetText()); } }
 		Elrevia.SCI.SciParameterList Elrevia.SCI.SciMethod.ParameterList { get { return getParameterList() as Elrevia.SCI.SciParameterList; } }
 	}
 
