@@ -30,13 +30,15 @@ namespace Elrevia.Together.Tests.Audits
 		public void MethodWithDecimalOrUintLiteralsKeepsItsDataflowFindings()
 		{
 			Assert.Equal(new[] { "DBZ 6: Division by zero", "CVSBF 7: Constant variable should be final", "DBZ 7: Division by zero",
-					"DBZ 8: Division by zero", "DBZ 9: Division by zero", "CVSBF 10: Constant variable should be final", "DBZ 10: Division by zero" },
+					"DBZ 8: Division by zero", "DBZ 9: Division by zero", "CVSBF 10: Constant variable should be final", "DBZ 10: Division by zero",
+					"DBZ 11: Division by zero" },
 				Messages("namespace Demo\n{\n    public class T\n    {\n        const decimal Rate = 1.5m;\n"
 					+ "        public decimal Price(decimal price, int spare) { spare = 0; return price * 2.5m + 10 / spare; }\n"
 					+ "        public decimal Rest(int spare) { decimal r = 0m; spare = 0; int each = 10 / spare; return r + each; }\n"
 					+ "        public decimal Fee(int spare) { spare = 0; int y = 10 / spare; return Rate * y; }\n"
 					+ "        public decimal Fixed(int spare) { spare = 0; int y = 10 / spare; if (y > 0) { return y; } return 2.5m; }\n"
 					+ "        public uint Count(int spare) { uint u = 5u; spare = 0; int y = 10 / spare; return u + (uint)y; }\n"
+					+ "        public int Sum(decimal[] prices, int spare) { decimal total = 0m; foreach (decimal p in prices) { total += p; } spare = 0; return 10 / spare; }\n"
 					+ "    }\n}\n",
 					"DBZ", "CVSBF"));
 		}

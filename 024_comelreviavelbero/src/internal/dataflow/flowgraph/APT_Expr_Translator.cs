@@ -991,7 +991,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                             expr.getDoubleValue());
                     break;
                 case 202:
-                    constant = new com.elrevia.velbero.@internal.dataflow.values.DecimalConstant();
+                    constant = com.elrevia.velbero.@internal.dataflow.values.ValueDomain.getDefault(ValueTable.translateType(expr.getType()), expr.getType());
                     break;
                 default:
                     throw
