@@ -18,7 +18,7 @@ namespace Elrevia.Together.Tests.QAui
 	/// <summary>
 	/// A saved audit report loaded back into the results pane, started behind the licence check (the
 	/// actions' CanApply refuses here): the rows at a file's first line, of C# and VB.NET files with
-	/// and without usings or Imports. The user's QA folder is the project folder.
+	/// and without usings or Imports, a C# class in no namespace too. The user's QA folder is the project folder.
 	/// </summary>
 	public class ReportLoadTests : IDisposable
 	{
@@ -86,10 +86,11 @@ namespace Elrevia.Together.Tests.QAui
 		{
 			File.WriteAllText(Path.Combine(m_folder, "Kennel.cs"), "using System;\nusing System.IO;\n\nnamespace Demo\n{\n    public class Kennel\n    {\n        public int Share(int dogs)\n        {\n            int none = 0;\n            return dogs / none;\n        }\n    }\n}\n");
 			File.WriteAllText(Path.Combine(m_folder, "Calc.cs"), "namespace Demo\n{\n    public class Calc\n    {\n    }\n}\n");
+			File.WriteAllText(Path.Combine(m_folder, "Global.cs"), "using System;\n\npublic class Global\n{\n}\n");
 
 			string[][][] rows = SaveAndLoad("PFC", "DBZ");
 
-			Assert.Equal(new[] { "Calc.cs PFC 1", "Kennel.cs DBZ 11", "Kennel.cs PFC 1" }, rows[0].Select(r => Path.GetFileName(r[4]) + " " + r[0] + " " + r[5]).OrderBy(r => r));
+			Assert.Equal(new[] { "Calc.cs PFC 1", "Global.cs PFC 1", "Kennel.cs DBZ 11", "Kennel.cs PFC 1" }, rows[0].Select(r => Path.GetFileName(r[4]) + " " + r[0] + " " + r[5]).OrderBy(r => r));
 			Assert.Equal(rows[0], rows[1]);
 		}
 

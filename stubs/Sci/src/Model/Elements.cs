@@ -262,7 +262,8 @@ namespace com.tormera.openapi.sci.model
 
 		public virtual SciClassEnumeration classes()
 		{
-			return new SciList(elementsOf(ns.GetTypeMembers()));
+			// a namespace the sources declare holds their types, not those of the assemblies they reference
+			return new SciList(elementsOf(ns.GetTypeMembers().Where(t => t.Locations.Any(l => l.IsInSource) || !ns.Locations.Any(l => l.IsInSource))));
 		}
 
 		public virtual SciNamespaceEnumeration namespaces()
