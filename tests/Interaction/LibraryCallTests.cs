@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Windows.Forms;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.InternalAPI.Diagram;
-using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.Model.Elements;
@@ -49,14 +47,7 @@ namespace Elrevia.Together.Tests.Interaction
 		/// </summary>
 		private List<string> Calls(string method)
 		{
-			IActionContext context = HostSession.Context(Path.GetFileName(m_folder) + ".Zoo." + method);
-			IAction action = ActionsAccess.ActionRegistry.GetAction("Sdr.GenerateSequenceDiagram");
-			Assert.False(action.CanApply(context));
-			Assert.True(SdrTests.Answering(() => action.Apply(context), form => (Button)form.AcceptButton));
-			ReferenceCollection diagram = null;
-			foreach (ReferenceCollection d in ModelAccess.getInstance().Diagrams)
-				if (d.getName() == method && d.Project == context.Subject.Project)
-					diagram = d;
+			ReferenceCollection diagram = SdrTests.Generated(Path.GetFileName(m_folder) + ".Zoo." + method, method);
 			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
 			List<string> calls = new List<string>();
 			using (Bitmap png = ((DiagramView)view).render())

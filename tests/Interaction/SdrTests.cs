@@ -111,9 +111,24 @@ namespace Elrevia.Together.Tests.Interaction
 			IAction action = ActionsAccess.ActionRegistry.GetAction("Sdr.GenerateSequenceDiagram");
 			Assert.False(action.CanApply(context));
 			Assert.True(Accepting(action, context));
+			return Diagram(context, name ?? method);
+		}
+
+		/// <summary>The diagram generated from the element named, past the licence check of the action's CanApply, its dialog accepted.</summary>
+		internal static ReferenceCollection Generated(string element, string name)
+		{
+			IActionContext context = HostSession.Context(element);
+			IAction action = ActionsAccess.ActionRegistry.GetAction("Sdr.GenerateSequenceDiagram");
+			Assert.False(action.CanApply(context));
+			Assert.True(Answering(() => action.Apply(context), form => (Button)form.AcceptButton));
+			return Diagram(context, name);
+		}
+
+		private static ReferenceCollection Diagram(IActionContext context, string name)
+		{
 			ReferenceCollection diagram = null;
 			foreach (ReferenceCollection d in ModelAccess.getInstance().Diagrams)
-				if (d.getName() == (name ?? method) && d.Project == context.Subject.Project)
+				if (d.getName() == name && d.Project == context.Subject.Project)
 					diagram = d;
 			return diagram;
 		}

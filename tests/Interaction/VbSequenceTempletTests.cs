@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Windows.Forms;
 using Elrevia.Stubs.Host;
-using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Xunit;
 
@@ -62,17 +60,11 @@ namespace Elrevia.Together.Tests.Interaction
 		/// </summary>
 		private static string Outline(string project, string method)
 		{
-			IActionContext context = HostSession.Context(project + ".Farm." + method);
-			IAction action = ActionsAccess.ActionRegistry.GetAction("Sdr.GenerateSequenceDiagram");
-			Assert.False(action.CanApply(context));
-			Assert.True(SdrTests.Answering(() => action.Apply(context), form => (Button)form.AcceptButton));
-			foreach (ReferenceCollection diagram in ModelAccess.getInstance().Diagrams)
-				if (diagram.getName() == method && diagram.Project == context.Subject.Project)
-					foreach (Entity e in diagram.getChildEntities())
-						if (e.getName() == "initial")
-							foreach (Entity activation in e.getChildEntities())
-								if (activation.getUniqueName().getMetaclass() == "Activation")
-									return Of(activation);
+			foreach (Entity e in SdrTests.Generated(project + ".Farm." + method, method).getChildEntities())
+				if (e.getName() == "initial")
+					foreach (Entity activation in e.getChildEntities())
+						if (activation.getUniqueName().getMetaclass() == "Activation")
+							return Of(activation);
 			return null;
 		}
 
