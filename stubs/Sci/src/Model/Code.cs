@@ -923,7 +923,7 @@ namespace com.tormera.openapi.sci.model
 	{
 		/// <summary>
 		/// The type is named as the class's namespace sees it: plainly where its namespace holds the class's, else by its qualified name;
-		/// an interface taken out takes the class's explicit implementations of its members with it.
+		/// an interface taken out takes with it the explicit implementations of its members of the class and of the types that implemented it only through the class.
 		/// </summary>
 		void Elrevia.SCI.SciClass.Inherit(Elrevia.SCI.SciClass type, bool inherits)
 		{
@@ -947,7 +947,7 @@ namespace com.tormera.openapi.sci.model
 				span = types.Count == 1 ? TextSpan.FromBounds(end, d.BaseList.Span.End) : i == 0 ? TextSpan.FromBounds(types[0].SpanStart, types[1].SpanStart) : TextSpan.FromBounds(types[i - 1].Span.End, types[i].Span.End);
 			}
 			string text = !inherits ? "" : types.Count == 0 ? " : " + name : span.Start == types[0].SpanStart ? name + ", " : ", " + name;
-			IEnumerable<SyntaxNode> explicitImplementations = inherits ? Enumerable.Empty<SyntaxNode>() : ((INamedTypeSymbol)symbol).GetMembers().Where(m => !(m is IMethodSymbol && ((IMethodSymbol)m).AssociatedSymbol != null) && explicitly(m).Any(i => baseSymbol.Equals(i.ContainingType.OriginalDefinition)))
+			IEnumerable<SyntaxNode> explicitImplementations = inherits ? Enumerable.Empty<SyntaxNode>() : leaving(baseSymbol).SelectMany(t => t.GetMembers()).Where(m => !(m is IMethodSymbol && ((IMethodSymbol)m).AssociatedSymbol != null) && explicitly(m).Any(i => baseSymbol.Equals(i.ContainingType.OriginalDefinition)))
 				.SelectMany(m => m.DeclaringSyntaxReferences).Select(r => r.GetSyntax());
 			SciSourceWriter.Write(project, explicitImplementations.Select(n => new SciSourceWriter.Change(n.SyntaxTree.FilePath, spanOf(n), "")).Prepend(new SciSourceWriter.Change(d.SyntaxTree.FilePath, span, text)));
 		}
@@ -964,6 +964,14 @@ namespace com.tormera.openapi.sci.model
 				if (reopened.getName() == project.getName())
 					return (Elrevia.SCI.SciNamespace)reopened.findNamespace(qualified);
 			return null;
+		}
+
+		/// <summary>The sources' types that neither derive from nor implement the type given once the class's link to it goes (the class, and those that reached it only through it, among them).</summary>
+		internal IEnumerable<INamedTypeSymbol> leaving(ISymbol baseSymbol)
+		{
+			System.Func<ITypeSymbol, bool> reaches = null;
+			reaches = t => t != null && (baseSymbol.Equals(t.OriginalDefinition) || t.Interfaces.Prepend(t.BaseType).Any(b => !(symbol.Equals(t.OriginalDefinition) && b != null && baseSymbol.Equals(b.OriginalDefinition)) && reaches(b)));
+			return project.compilation.GetSymbolsWithName(n => true, SymbolFilter.Type).OfType<INamedTypeSymbol>().Where(t => !reaches(t));
 		}
 	}
 
