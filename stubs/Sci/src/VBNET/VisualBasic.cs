@@ -491,7 +491,8 @@ namespace com.tormera.openapi.sci.model
 		/// named as the type's namespace sees it, and each member of the class with the name and parameters
 		/// of one the interface declares and no Implements clause gets one naming it; a base taken out takes
 		/// its statement with it when it is the only type the statement names, and an interface taken out
-		/// the names of its members from the class's members' Implements clauses (a clause naming no other with it).
+		/// the names of its members from the Implements clauses of the members of the class and of the types that implemented it
+		/// only through the type (a clause naming no other with it).
 		/// </summary>
 		internal void inheritVisualBasic(SciElementImpl type, bool inherits)
 		{
@@ -525,8 +526,8 @@ namespace com.tormera.openapi.sci.model
 					continue;
 				TextSpan span = types.Count == 1 ? statement.FullSpan : i == 0 ? TextSpan.FromBounds(types[0].SpanStart, types[1].SpanStart) : TextSpan.FromBounds(types[i - 1].Span.End, types[i].Span.End);
 				List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change> { new SciSourceWriter.Change(path, span, "") };
-				if (implements)
-					dropImplemented(((INamedTypeSymbol)symbol).GetMembers().SelectMany(m => m.DeclaringSyntaxReferences).SelectMany(r => r.GetSyntax().ChildNodes().OfType<ImplementsClauseSyntax>()), n => baseSymbol.Equals(project.semantic(n.SyntaxTree).GetTypeInfo(n.Left).Type), changes);
+				if (baseSymbol.TypeKind == TypeKind.Interface)
+					dropImplemented(leaving(baseSymbol).SelectMany(t => t.GetMembers()).SelectMany(m => m.DeclaringSyntaxReferences).SelectMany(r => r.GetSyntax().ChildNodes().OfType<ImplementsClauseSyntax>()), n => baseSymbol.Equals(project.semantic(n.SyntaxTree).GetTypeInfo(n.Left).Type), changes);
 				SciSourceWriter.Write(project, changes);
 				return;
 			}
