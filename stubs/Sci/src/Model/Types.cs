@@ -379,13 +379,13 @@ namespace com.tormera.openapi.sci.model
 		/// Adds the using directives (VB.NET Imports), one a line, that a file lacks, each once, after its last one,
 		/// else at its top: each file that declares the element as the sources it was read from had it and
 		/// has not changed since, and for a type each file that named it there; the project's sources
-		/// are then read again.
+		/// are then read again; a type's name qualified (Town.Goat) asks for none.
 		/// </summary>
 		void Elrevia.SCI.SciElement.Import(string usings)
 		{
 			System.Collections.Generic.List<SciSourceWriter.Change> changes = new System.Collections.Generic.List<SciSourceWriter.Change>();
 			System.Collections.Generic.IEnumerable<SyntaxTree> declaring = symbol.DeclaringSyntaxReferences.Select(r => r.SyntaxTree).Where(t => System.IO.File.Exists(t.FilePath) && System.IO.File.ReadAllText(t.FilePath) == t.GetText().ToString());
-			foreach (string path in declaring.Select(t => t.FilePath).Concat(TypeNames(symbol.Name).Select(c => c.Path)).Distinct().Where(System.IO.File.Exists))
+			foreach (string path in declaring.Select(t => t.FilePath).Concat(TypeNames(symbol.Name).Where(c => !(symbol is INamedTypeSymbol) || !qualified(c)).Select(c => c.Path)).Distinct().Where(System.IO.File.Exists))
 			{
 				string text = System.IO.File.ReadAllText(path), nl = System.Environment.NewLine;
 				SyntaxNode root = project.isVisualBasic() ? Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(text).GetRoot() : Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(text).GetRoot();
@@ -398,6 +398,13 @@ namespace com.tormera.openapi.sci.model
 			foreach (SciProjectImpl current in SciExpression.list(SciModelAccess.getModel().projects()))
 				if (current.getName() == project.getName() && changes.Count > 0)
 					SciSourceWriter.Write(current, changes);
+		}
+
+		/// <summary>Whether the name found is qualified (a namespace's, a type's or an alias's name before it).</summary>
+		private bool qualified(SciSourceWriter.Change name)
+		{
+			SyntaxNode node = project.compilation.SyntaxTrees.First(t => t.FilePath == name.Path).GetRoot().FindToken(name.Span.Start).Parent;
+			return (node.Parent is NameSyntax || node.Parent is MemberAccessExpressionSyntax || node.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.NameSyntax || node.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.MemberAccessExpressionSyntax) && node.Parent.ChildNodes().Last() == node;
 		}
 	}
 }
