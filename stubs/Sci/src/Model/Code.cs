@@ -679,6 +679,7 @@ namespace com.tormera.openapi.sci.model
 			// A keyword is written as a name escaped: [Set] in VB.NET, @event in C#.
 			string written = project.isVisualBasic() ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.IsReservedKeyword(Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.GetKeywordKind(name)) ? "[" + name + "]" : name
 				: Microsoft.CodeAnalysis.CSharp.SyntaxFacts.GetKeywordKind(name) != Microsoft.CodeAnalysis.CSharp.SyntaxKind.None ? "@" + name : name;
+			if (!named().Equals(symbol)) { ((Elrevia.SCI.SciElement)project.element(named())).Rename(name); return; }
 			List<SciSourceWriter.Change> changes = project.isVisualBasic() ? overriders().Prepend(symbol).SelectMany(s => ((SciElementImpl)project.element(s)).renameVisualBasic(written)).ToList() : new List<SciSourceWriter.Change>();
 			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : implementers().Concat(overriders()).Distinct().Prepend(symbol).SelectMany(s => s.DeclaringSyntaxReferences))
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
@@ -711,7 +712,7 @@ namespace com.tormera.openapi.sci.model
 		{
 			foreach (INamedTypeSymbol type in symbol is INamedTypeSymbol || symbol.ContainingType == null ? Enumerable.Empty<INamedTypeSymbol>() : project.compilation.GetSymbolsWithName(n => true, SymbolFilter.Type).OfType<INamedTypeSymbol>())
 				foreach (ISymbol member in type.GetMembers().Where(m => m.Kind == symbol.Kind && m.IsOverride))
-					for (ISymbol overridden = member; overridden != null; overridden = overridden is IMethodSymbol ? ((IMethodSymbol)overridden).OverriddenMethod : overridden is IPropertySymbol ? ((IPropertySymbol)overridden).OverriddenProperty : overridden is IEventSymbol ? (ISymbol)((IEventSymbol)overridden).OverriddenEvent : null)
+					for (ISymbol overridden = member; overridden != null; overridden = overriddenBy(overridden))
 						if (overridden != member && symbol.Equals(overridden.OriginalDefinition))
 						{
 							yield return member;
@@ -719,8 +720,25 @@ namespace com.tormera.openapi.sci.model
 						}
 		}
 
+		/// <summary>The member an override overrides; null for any other.</summary>
+		private static ISymbol overriddenBy(ISymbol member)
+		{
+			return member is IMethodSymbol ? ((IMethodSymbol)member).OverriddenMethod : member is IPropertySymbol ? ((IPropertySymbol)member).OverriddenProperty : member is IEventSymbol ? (ISymbol)((IEventSymbol)member).OverriddenEvent : null;
+		}
+
+		/// <summary>Whose name the member bears: an override its base member's, the member it overrides (through other overrides) furthest up that the sources declare; any other its own.</summary>
+		private ISymbol named()
+		{
+			ISymbol root = symbol;
+			for (ISymbol overridden = overriddenBy(root); overridden != null && overridden.DeclaringSyntaxReferences.Length > 0; overridden = overriddenBy(root))
+				root = overridden.OriginalDefinition;
+			return root;
+		}
+
 		Elrevia.SCI.SciElement[] Elrevia.SCI.SciElement.Implementers()
 		{
+			if (!named().Equals(symbol))
+				return ((Elrevia.SCI.SciElement)project.element(named())).Implementers().Where(m => !symbol.Equals(((SciElementImpl)m).symbol)).Prepend((Elrevia.SCI.SciElement)project.element(named())).ToArray();
 			return (project.isVisualBasic() ? overriders() : implementers().Where(m => !explicitly(m).Any()).Concat(overriders()).Distinct()).Select(m => (Elrevia.SCI.SciElement)project.element(m)).ToArray();
 		}
 
@@ -951,6 +969,14 @@ namespace com.tormera.openapi.sci.model
 				.SelectMany(m => m.DeclaringSyntaxReferences).Select(r => r.GetSyntax());
 			SciSourceWriter.Write(project, explicitImplementations.Select(n => new SciSourceWriter.Change(n.SyntaxTree.FilePath, spanOf(n), "")).Prepend(new SciSourceWriter.Change(d.SyntaxTree.FilePath, span, text)));
 		}
+
+		/// <summary>The sources' types that neither derive from nor implement the type given once the class's link to it goes (the class, and those that reached it only through it, among them).</summary>
+		internal IEnumerable<INamedTypeSymbol> leaving(ISymbol baseSymbol)
+		{
+			System.Func<ITypeSymbol, bool> reaches = null;
+			reaches = t => t != null && (baseSymbol.Equals(t.OriginalDefinition) || t.Interfaces.Prepend(t.BaseType).Any(b => !(symbol.Equals(t.OriginalDefinition) && b != null && baseSymbol.Equals(b.OriginalDefinition)) && reaches(b)));
+			return project.compilation.GetSymbolsWithName(n => true, SymbolFilter.Type).OfType<INamedTypeSymbol>().Where(t => !reaches(t));
+		}
 	}
 
 	public partial class SciNamespaceImpl
@@ -964,14 +990,6 @@ namespace com.tormera.openapi.sci.model
 				if (reopened.getName() == project.getName())
 					return (Elrevia.SCI.SciNamespace)reopened.findNamespace(qualified);
 			return null;
-		}
-
-		/// <summary>The sources' types that neither derive from nor implement the type given once the class's link to it goes (the class, and those that reached it only through it, among them).</summary>
-		internal IEnumerable<INamedTypeSymbol> leaving(ISymbol baseSymbol)
-		{
-			System.Func<ITypeSymbol, bool> reaches = null;
-			reaches = t => t != null && (baseSymbol.Equals(t.OriginalDefinition) || t.Interfaces.Prepend(t.BaseType).Any(b => !(symbol.Equals(t.OriginalDefinition) && b != null && baseSymbol.Equals(b.OriginalDefinition)) && reaches(b)));
-			return project.compilation.GetSymbolsWithName(n => true, SymbolFilter.Type).OfType<INamedTypeSymbol>().Where(t => !reaches(t));
 		}
 	}
 
@@ -1071,7 +1089,7 @@ namespace Elrevia.SCI
 {
 	public partial interface SciElement
 	{
-		/// <summary>The members a rename renames with the member and that take its name: those overriding it, and those implementing a C# interface's member, its explicit implementations aside.</summary>
+		/// <summary>The members a rename renames with the member and that take its name: those overriding it, and those implementing a C# interface's member, its explicit implementations aside; an override's, those of the member whose name it bears and that member.</summary>
 		SciElement[] Implementers();
 
 		/// <summary>A type moved out of the namespace of the name given into another: the sources naming it qualified by that namespace name it qualified by its own.</summary>
