@@ -105,6 +105,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>
 		/// Through the PROPERTY performer registered for the property, the element's kind, its
 		/// parent's kind and language, if any; then the POST_PROPERTY performers when the value changed.
+		/// An element of the sources takes the change there: a field's initial value into its declaration,
+		/// a type's usings (Imports, "$usinglist") into its file.
 		/// </summary>
 		public void setPropertyValue(string key, string value)
 		{
@@ -117,7 +119,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				return;
 			}
 			string old = getPropertyValue(key), virtualAgain = key == "$abstract" ? m_properties["Virtual"] as string : null;
-			Elrevia.SCI.SciElement source = Array.IndexOf(new string[] { "$name", "TypeName", "Params", "Visibility", "$abstract", "Override", "Static", "Sealed", "New", "Virtual", "ExtendsText", "ImplementsText" }, key) >= 0 ? Source(this) : null;
+			Elrevia.SCI.SciElement source = Array.IndexOf(new string[] { "$name", "TypeName", "Params", "Visibility", "$abstract", "Override", "Static", "Sealed", "New", "Virtual", "ExtendsText", "ImplementsText", "InitialValue", "$usinglist" }, key) >= 0 ? Source(this) : null;
 			if (performer == null)
 				m_properties[key] = value;
 			else
@@ -136,6 +138,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			string now = getPropertyValue(key);
 			if (source != null && now != old && key == "$name")
 				Rename((Entity)this, source, now);
+			else if (source != null && now != old && key == "InitialValue")
+				source.Initialize(now);
+			else if (source != null && now != old && key == "$usinglist")
+				source.Import(now ?? "");
 			else if (source != null && now != old)
 			{
 				// A type the performer wrote into the sources itself (a VB.NET event's) is declared again where it now stands.
