@@ -94,6 +94,16 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers {
         InteractionModelUtil.UnbranchMessagesBranchedWith(message);
       }
 
+      // the next message sent from a branched message's activation takes over its branch
+      if (InteractionModelUtil.IsBranchedMessage(message)) {
+        foreach (Entity next in InteractionModelUtil.CollectSortedMessagesFromActivation(object1, false)) {
+          if (next != message && next.getParent() == object1 && !next.isDeleted()) {
+            next.setPropertyValue("branchingAnchorUid", message.getPropertyValue("branchingAnchorUid"));
+            break;
+          }
+        }
+      }
+
       //check if only message deletion
       bool messageOnly = !InteractionModelUtil.CheckDeleteCategory(message, 4);
 
