@@ -2130,6 +2130,8 @@ namespace Elrevia.Together.DiagramInteraction.Util
 
 				newMsg.setPropertyValue("branchingAnchorUid", null);
 				message.delete();
+				if (!source.isDeleted())
+					AddBranchedActivation(anchorSource, source);
 			}
 			return true;
 		}
