@@ -120,10 +120,10 @@ namespace Elrevia.Together.DiagramInteraction.Util
                             delayedProcessingList.Add(child);
                         }
                     }
-                    else if (linkedParent != null)
+                    else if (linkedParent != null && !hasBranchedMessage(act))
                     {
-                        // A message with no branching anchor uid leaves no reason for the
-                        // activation to stay anchored, so the stale anchor is cleared.
+                        // An activation none of whose messages has a branching anchor uid has no
+                        // reason to stay anchored, so the stale anchor is cleared.
                         act.setObjectPropertyValue("Anchor_Activation", null);
                     }
 
@@ -133,6 +133,21 @@ namespace Elrevia.Together.DiagramInteraction.Util
                     updateBranchActivationsRecursively(child, delayedProcessingList);
                 }
             }
+        }
+
+        /// <summary>
+        /// Tells whether a message the activation sends is branched.
+        /// </summary>
+        private static bool hasBranchedMessage(Entity act)
+        {
+            EntityEnumeration childEntities = act.childEntities();
+            while (childEntities.hasMoreElements())
+            {
+                Entity child = (Entity)childEntities.next();
+                if ("Message Link".Equals(child.getUniqueName().getMetaclass()) && child.getPropertyValue("branchingAnchorUid") != null)
+                    return true;
+            }
+            return false;
         }
 
         /// <summary>
