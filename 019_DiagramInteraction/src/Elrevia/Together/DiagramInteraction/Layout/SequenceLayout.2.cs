@@ -183,6 +183,9 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
 			// the target's contents end.
 			if (isChainMessage) {
 			  sourceShape.Size = new Size(sourceShape.Size.Width, start_y - sourceShape.Location.Y);
+			} else if (source.getEntity().getObjectPropertyValue("Anchor_Activation") != null) {
+			  // a branched activation reaches down to every message it sends
+			  sourceShape.Size = new Size(sourceShape.Size.Width, start_y - sourceShape.Location.Y);
 			}
 
 			if (InteractionModelUtil.HasReturnLink(reference)) {
