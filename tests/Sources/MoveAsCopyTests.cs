@@ -70,7 +70,7 @@ namespace Elrevia.Together.Tests.Sources
 		public void A_set_only_property_moved_into_a_class_or_struct_gets_a_set_block()
 		{
 			File.WriteAllText(Path.Combine(m_cs, "Tap.cs"), "namespace Barn\n{\n\tpublic interface ITap\n\t{\n\t\tint Flow { set; }\n\t}\n\n\tpublic abstract class Valve\n\t{\n\t\tpublic abstract int Open { set; }\n\t}\n}\n");
-			File.WriteAllText(Path.Combine(m_vb, "Tap.vb"), "Namespace Grove\n    Public Interface ISprinkler\n        WriteOnly Property Rate As Integer\n    End Interface\nEnd Namespace\n");
+			File.WriteAllText(Path.Combine(m_vb, "Tap.vb"), "Namespace Grove\n    Public Interface ISprinkler\n        WriteOnly Property Rate As Integer\n        Property Level As Integer\n    End Interface\nEnd Namespace\n");
 			string barn = HostSession.OpenProject(m_cs).getName() + ".Barn.";
 			Assert.Equal("$paste: done", Move(barn + "ITap.Flow", barn + "Pen"));
 			Assert.Equal("$paste: done", Move(barn + "Valve.Open", barn + "Stall"));
@@ -81,7 +81,9 @@ namespace Elrevia.Together.Tests.Sources
 
 			string grove = HostSession.OpenProject(m_vb).getName() + ".Grove.";
 			Assert.Equal("$paste: done", Move(grove + "ISprinkler.Rate", grove + "Bin"));
-			Assert.Matches(@"Class Bin\s*WriteOnly Property Rate As Integer\s*Set\(value As Integer\)\s*End Set\s*End Property\s*End Class", File.ReadAllText(Path.Combine(m_vb, "Grove.vb")).Replace("\r", ""));
+			Assert.Equal("$paste: done", Move(grove + "ISprinkler.Level", grove + "Bin"));
+			Assert.Matches(@"Class Bin\s*WriteOnly Property Rate As Integer\s*Set\(value As Integer\)\s*End Set\s*End Property\s*"
+				+ @"Property Level As Integer\s*Get\s*End Get\s*Set\(value As Integer\)\s*End Set\s*End Property\s*End Class", File.ReadAllText(Path.Combine(m_vb, "Grove.vb")).Replace("\r", ""));
 			Assert.Empty(StructMoveTests.Errors(m_vb, true));
 		}
 	}

@@ -686,7 +686,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			string last = edits.ContainsKey(node.GetLastToken()) ? edits[node.GetLastToken()] : node.GetLastToken().Text, inner = nl + indentation + "    ";
 			if (bare && statement != null)
 				edits[node.GetLastToken()] = last + nl + indentation + "End " + statement.SubOrFunctionKeyword.Text;
-			if (bare && property != null && (property.ParameterList != null && property.ParameterList.Parameters.Count > 0 || modifiers.Contains("writeonly")))
+			if (bare && property != null)
 				edits[node.GetLastToken()] = last + (modifiers.Contains("writeonly") ? "" : inner + "Get" + inner + "End Get") + (modifiers.Contains("readonly") ? "" : inner + "Set(value" + (property.AsClause == null ? "" : " " + property.AsClause) + ")" + inner + "End Set") + nl + indentation + "End Property";
 			Microsoft.CodeAnalysis.CSharp.Syntax.BasePropertyDeclarationSyntax accessed = node as Microsoft.CodeAnalysis.CSharp.Syntax.BasePropertyDeclarationSyntax;
 			if (bare && (node is Microsoft.CodeAnalysis.CSharp.Syntax.IndexerDeclarationSyntax || node is Microsoft.CodeAnalysis.CSharp.Syntax.PropertyDeclarationSyntax && accessed.AccessorList != null && !accessed.AccessorList.Accessors.Any(a => a.Keyword.Text == "get")))
