@@ -28,6 +28,8 @@ namespace Elrevia.Together.Tests.Sources
 				+ "    public class Circle : Shape\n    {\n        public override int Weight() { return 2; }\n    }\n\n"
 				+ "    public class Ring : Circle\n    {\n        public override int Weight() { return 3; }\n    }\n\n"
 				+ "    public class Square : Shape\n    {\n        public override int Weight() { return 4; }\n        public int Area() { return 16; }\n    }\n}\n");
+			File.WriteAllText(Path.Combine(m_cs, "Pets.cs"), "namespace Zoo\n{\n    public class Base : IAnimal\n    {\n        public void Feed() { }\n    }\n\n    public class Hamster : Base, IPet\n    {\n        void IAnimal.Feed() { }\n    }\n\n"
+				+ "    public interface IRepo<T>\n    {\n        void Save(T item);\n    }\n\n    public interface IUserRepo : IRepo<int>\n    {\n    }\n\n    public class UserRepo : IUserRepo\n    {\n        void IRepo<int>.Save(int item) { }\n    }\n}\n");
 			File.WriteAllText(Path.Combine(m_cs, "Barn.cs"), "namespace Farm.Barn\n{\n    public class Goat\n    {\n    }\n}\n");
 			File.WriteAllText(Path.Combine(m_cs, "Other.cs"), "namespace Farm.Other\n{\n    public class Goat\n    {\n    }\n}\n");
 			File.WriteAllText(Path.Combine(m_cs, "Ranch.cs"), "using Farm.Other;\n\nnamespace Farm\n{\n    public class Ranch\n    {\n        Goat mine;\n        Farm.Barn.Goat theirs;\n    }\n}\n");
@@ -76,6 +78,12 @@ namespace Elrevia.Together.Tests.Sources
 			string source = File.ReadAllText(Path.Combine(m_cs, "Zoo.cs"));
 			Assert.Matches(@"class Cat : IPet\s*\{\s*\}", source);
 			Assert.Matches(@"class Dog : IPet, IAnimal\s*\{\s*void IAnimal.Feed\(\) \{ \}", source);
+			Assert.Matches(@"class Hamster : Base, IPet\s*\{\s*\}", File.ReadAllText(Path.Combine(m_cs, "Pets.cs")));
+			foreach (Link link in ((Entity)ModelAccess.getInstance().FindByName(zoo + "IUserRepo")).getChildEntities().Cast<Element>().OfType<Link>().ToArray())
+				link.delete();
+			source = File.ReadAllText(Path.Combine(m_cs, "Pets.cs"));
+			Assert.Matches(@"interface IUserRepo\s*\{\s*\}", source);
+			Assert.Matches(@"class UserRepo : IUserRepo\s*\{\s*\}", source);
 			Assert.Empty(StructMoveTests.Errors(m_cs, false));
 		}
 

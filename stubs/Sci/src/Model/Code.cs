@@ -959,7 +959,7 @@ namespace com.tormera.openapi.sci.model
 				span = types.Count == 0 ? new TextSpan(end, 0) : ((INamedTypeSymbol)baseSymbol).TypeKind == TypeKind.Class ? new TextSpan(types[0].SpanStart, 0) : new TextSpan(types.Last().Span.End, 0);
 			else
 			{
-				int i = types.IndexOf(t => baseSymbol.Equals(project.semantic(d.SyntaxTree).GetTypeInfo(t.Type).Type));
+				int i = types.IndexOf(t => baseSymbol.Equals(project.semantic(d.SyntaxTree).GetTypeInfo(t.Type).Type?.OriginalDefinition));
 				if (i < 0)
 					return;
 				span = types.Count == 1 ? TextSpan.FromBounds(end, d.BaseList.Span.End) : i == 0 ? TextSpan.FromBounds(types[0].SpanStart, types[1].SpanStart) : TextSpan.FromBounds(types[i - 1].Span.End, types[i].Span.End);
@@ -970,11 +970,11 @@ namespace com.tormera.openapi.sci.model
 			SciSourceWriter.Write(project, explicitImplementations.Select(n => new SciSourceWriter.Change(n.SyntaxTree.FilePath, spanOf(n), "")).Prepend(new SciSourceWriter.Change(d.SyntaxTree.FilePath, span, text)));
 		}
 
-		/// <summary>The sources' types that neither derive from nor implement the type given once the class's link to it goes (the class, and those that reached it only through it, among them).</summary>
+		/// <summary>The sources' types whose own interfaces no longer reach the interface given once the class's link to it goes (the class, and those that reached it only through it, among them; a base class implementing it does not count, as for an explicit implementation).</summary>
 		internal IEnumerable<INamedTypeSymbol> leaving(ISymbol baseSymbol)
 		{
 			System.Func<ITypeSymbol, bool> reaches = null;
-			reaches = t => t != null && (baseSymbol.Equals(t.OriginalDefinition) || t.Interfaces.Prepend(t.BaseType).Any(b => !(symbol.Equals(t.OriginalDefinition) && b != null && baseSymbol.Equals(b.OriginalDefinition)) && reaches(b)));
+			reaches = t => t != null && (baseSymbol.Equals(t.OriginalDefinition) || t.Interfaces.Any(b => !(symbol.Equals(t.OriginalDefinition) && b != null && baseSymbol.Equals(b.OriginalDefinition)) && reaches(b)));
 			return project.compilation.GetSymbolsWithName(n => true, SymbolFilter.Type).OfType<INamedTypeSymbol>().Where(t => !reaches(t));
 		}
 	}

@@ -521,13 +521,13 @@ namespace com.tormera.openapi.sci.model
 			foreach (SyntaxNode statement in statements)
 			{
 				SeparatedSyntaxList<TypeSyntax> types = statement is InheritsStatementSyntax ? ((InheritsStatementSyntax)statement).Types : ((ImplementsStatementSyntax)statement).Types;
-				int i = types.IndexOf(t => baseSymbol.Equals(project.semantic(block.SyntaxTree).GetTypeInfo(t).Type));
+				int i = types.IndexOf(t => baseSymbol.Equals(project.semantic(block.SyntaxTree).GetTypeInfo(t).Type?.OriginalDefinition));
 				if (i < 0)
 					continue;
 				TextSpan span = types.Count == 1 ? statement.FullSpan : i == 0 ? TextSpan.FromBounds(types[0].SpanStart, types[1].SpanStart) : TextSpan.FromBounds(types[i - 1].Span.End, types[i].Span.End);
 				List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change> { new SciSourceWriter.Change(path, span, "") };
 				if (baseSymbol.TypeKind == TypeKind.Interface)
-					dropImplemented(leaving(baseSymbol).SelectMany(t => t.GetMembers()).SelectMany(m => m.DeclaringSyntaxReferences).SelectMany(r => r.GetSyntax().ChildNodes().OfType<ImplementsClauseSyntax>()), n => baseSymbol.Equals(project.semantic(n.SyntaxTree).GetTypeInfo(n.Left).Type), changes);
+					dropImplemented(leaving(baseSymbol).SelectMany(t => t.GetMembers()).SelectMany(m => m.DeclaringSyntaxReferences).SelectMany(r => r.GetSyntax().ChildNodes().OfType<ImplementsClauseSyntax>()), n => baseSymbol.Equals(project.semantic(n.SyntaxTree).GetTypeInfo(n.Left).Type?.OriginalDefinition), changes);
 				SciSourceWriter.Write(project, changes);
 				return;
 			}
