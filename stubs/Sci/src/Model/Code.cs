@@ -676,10 +676,11 @@ namespace com.tormera.openapi.sci.model
 	{
 		void Elrevia.SCI.SciElement.Rename(string name)
 		{
+			ISymbol root = named();
+			if (!root.Equals(symbol)) { ((Elrevia.SCI.SciElement)project.element(root)).Rename(name); return; }
 			// A keyword is written as a name escaped: [Set] in VB.NET, @event in C#.
 			string written = project.isVisualBasic() ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.IsReservedKeyword(Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.GetKeywordKind(name)) ? "[" + name + "]" : name
 				: Microsoft.CodeAnalysis.CSharp.SyntaxFacts.GetKeywordKind(name) != Microsoft.CodeAnalysis.CSharp.SyntaxKind.None ? "@" + name : name;
-			if (!named().Equals(symbol)) { ((Elrevia.SCI.SciElement)project.element(named())).Rename(name); return; }
 			List<SciSourceWriter.Change> changes = project.isVisualBasic() ? overriders().Prepend(symbol).SelectMany(s => ((SciElementImpl)project.element(s)).renameVisualBasic(written)).ToList() : new List<SciSourceWriter.Change>();
 			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : implementers().Concat(overriders()).Distinct().Prepend(symbol).SelectMany(s => s.DeclaringSyntaxReferences))
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
@@ -737,8 +738,12 @@ namespace com.tormera.openapi.sci.model
 
 		Elrevia.SCI.SciElement[] Elrevia.SCI.SciElement.Implementers()
 		{
-			if (!named().Equals(symbol))
-				return ((Elrevia.SCI.SciElement)project.element(named())).Implementers().Where(m => !symbol.Equals(((SciElementImpl)m).symbol)).Prepend((Elrevia.SCI.SciElement)project.element(named())).ToArray();
+			ISymbol root = named();
+			if (!root.Equals(symbol))
+			{
+				Elrevia.SCI.SciElement top = (Elrevia.SCI.SciElement)project.element(root);
+				return top.Implementers().Where(m => !symbol.Equals(((SciElementImpl)m).symbol)).Prepend(top).ToArray();
+			}
 			return (project.isVisualBasic() ? overriders() : implementers().Where(m => !explicitly(m).Any()).Concat(overriders()).Distinct()).Select(m => (Elrevia.SCI.SciElement)project.element(m)).ToArray();
 		}
 
@@ -807,13 +812,12 @@ namespace com.tormera.openapi.sci.model
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
 			foreach (SciSourceWriter.Change c in old == null || old.symbol is INamespaceSymbol && ((INamespaceSymbol)old.symbol).IsGlobalNamespace ? Enumerable.Empty<SciSourceWriter.Change>() : old.TypeNames(old.symbol.Name))
 			{
-				SyntaxTree tree = project.compilation.SyntaxTrees.First(t => t.FilePath == c.Path);
-				SyntaxNode name = tree.GetRoot().FindToken(c.Span.Start).Parent;
-				name = (name.Parent is NameSyntax || name.Parent is MemberAccessExpressionSyntax || name.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.NameSyntax || name.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.MemberAccessExpressionSyntax) && name.Parent.ChildNodes().Last() == name ? name.Parent : name;
+				SyntaxNode name = nameAt(c);
+				name = SciElementImpl.qualified(name) ? name.Parent : name;
 				SyntaxNode qualified = name.Parent, right = qualified == null ? null : qualified.ChildNodes().Last();
 				SyntaxToken identifier = right is SimpleNameSyntax ? ((SimpleNameSyntax)right).Identifier : right is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)right).Identifier : default(SyntaxToken);
 				bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) : identifier.ValueText == symbol.Name;
-				if (named && right != name && qualified.ChildNodes().First() == name && project.semantic(tree).GetSymbolInfo(qualified).Symbol == null)
+				if (named && right != name && qualified.ChildNodes().First() == name && project.semantic(name.SyntaxTree).GetSymbolInfo(qualified).Symbol == null)
 					changes.Add(new SciSourceWriter.Change(c.Path, TextSpan.FromBounds(name.SpanStart, right.SpanStart), qualifier));
 			}
 			if (changes.Count > 0)
@@ -974,7 +978,7 @@ namespace com.tormera.openapi.sci.model
 		internal IEnumerable<INamedTypeSymbol> leaving(ISymbol baseSymbol)
 		{
 			System.Func<ITypeSymbol, bool> reaches = null;
-			reaches = t => t != null && (baseSymbol.Equals(t.OriginalDefinition) || t.Interfaces.Any(b => !(symbol.Equals(t.OriginalDefinition) && b != null && baseSymbol.Equals(b.OriginalDefinition)) && reaches(b)));
+			reaches = t => baseSymbol.Equals(t.OriginalDefinition) || t.Interfaces.Any(b => !(symbol.Equals(t.OriginalDefinition) && baseSymbol.Equals(b.OriginalDefinition)) && reaches(b));
 			return project.compilation.GetSymbolsWithName(n => true, SymbolFilter.Type).OfType<INamedTypeSymbol>().Where(t => !reaches(t));
 		}
 	}

@@ -385,7 +385,7 @@ namespace com.tormera.openapi.sci.model
 		{
 			System.Collections.Generic.List<SciSourceWriter.Change> changes = new System.Collections.Generic.List<SciSourceWriter.Change>();
 			System.Collections.Generic.IEnumerable<SyntaxTree> declaring = symbol.DeclaringSyntaxReferences.Select(r => r.SyntaxTree).Where(t => System.IO.File.Exists(t.FilePath) && System.IO.File.ReadAllText(t.FilePath) == t.GetText().ToString());
-			foreach (string path in declaring.Select(t => t.FilePath).Concat(TypeNames(symbol.Name).Where(c => !(symbol is INamedTypeSymbol) || !qualified(c)).Select(c => c.Path)).Distinct().Where(System.IO.File.Exists))
+			foreach (string path in declaring.Select(t => t.FilePath).Concat(TypeNames(symbol.Name).Where(c => !(symbol is INamedTypeSymbol) || !qualified(nameAt(c))).Select(c => c.Path)).Distinct().Where(System.IO.File.Exists))
 			{
 				string text = System.IO.File.ReadAllText(path), nl = System.Environment.NewLine;
 				SyntaxNode root = project.isVisualBasic() ? Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(text).GetRoot() : Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(text).GetRoot();
@@ -400,11 +400,16 @@ namespace com.tormera.openapi.sci.model
 					SciSourceWriter.Write(current, changes);
 		}
 
-		/// <summary>Whether the name found is qualified (a namespace's, a type's or an alias's name before it).</summary>
-		private bool qualified(SciSourceWriter.Change name)
+		/// <summary>The name a search of the sources as read found (TypeNames).</summary>
+		private SyntaxNode nameAt(SciSourceWriter.Change found)
 		{
-			SyntaxNode node = project.compilation.SyntaxTrees.First(t => t.FilePath == name.Path).GetRoot().FindToken(name.Span.Start).Parent;
-			return (node.Parent is NameSyntax || node.Parent is MemberAccessExpressionSyntax || node.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.NameSyntax || node.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.MemberAccessExpressionSyntax) && node.Parent.ChildNodes().Last() == node;
+			return project.compilation.SyntaxTrees.First(t => t.FilePath == found.Path).GetRoot().FindToken(found.Span.Start).Parent;
+		}
+
+		/// <summary>Whether the name is qualified (a namespace's, a type's or an alias's name before it).</summary>
+		private static bool qualified(SyntaxNode name)
+		{
+			return (name.Parent is NameSyntax || name.Parent is MemberAccessExpressionSyntax || name.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.NameSyntax || name.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.MemberAccessExpressionSyntax) && name.Parent.ChildNodes().Last() == name;
 		}
 	}
 }

@@ -247,7 +247,7 @@ namespace com.tormera.openapi.sci.model
 			int none = 0;
 			SciElementImpl element = obj as SciElementImpl;
 			Microsoft.CodeAnalysis.SyntaxNode node = element == null ? null : element.block();
-			string usings = node == null ? "" : string.Concat(node.Ancestors().Reverse().SelectMany(a => a.ChildNodes()).Where(u => u is CS.UsingDirectiveSyntax || u is VB.ImportsStatementSyntax).Select(u => u.ToString() + nl));
+			string written = node == null ? null : ((Elrevia.SCI.SciElement)element).Usings, usings = written == null ? "" : written + nl;
 			string home = node == null || element.symbol.ContainingNamespace.IsGlobalNamespace ? ns : element.symbol.ContainingNamespace.ToDisplayString();
 			string own = (project.isVisualBasic() ? "Imports " : "using ") + home + (project.isVisualBasic() ? "" : ";") + nl;
 			if (home != ns && !(nl + usings).Contains(nl + own))
