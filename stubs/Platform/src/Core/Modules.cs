@@ -577,6 +577,16 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			return signature;
 		}
 
+		/// <summary>A new element of the element's kind in the container under the name, with its properties.</summary>
+		protected static Entity Like(Entity element, Entity container, string name)
+		{
+			Entity copy = ModelAccess.getInstance().CreateEntity(container, element.getUniqueName().getMetaclass(), name);
+			foreach (DictionaryEntry p in element.m_properties)
+				if ((string)p.Key != "$name")
+					copy.m_properties[p.Key] = p.Value;
+			return copy;
+		}
+
 		/// <summary>The container's child of that name.</summary>
 		private static Entity Child(Entity container, string name)
 		{
@@ -589,10 +599,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// <summary>A new element of the element's kind in the container, with its properties and a copy of each element it holds (no diagram or link).</summary>
 		private static Entity Copy(Entity element, Entity container, string name)
 		{
-			Entity copy = ModelAccess.getInstance().CreateEntity(container, element.getUniqueName().getMetaclass(), name);
-			foreach (DictionaryEntry p in element.m_properties)
-				if ((string)p.Key != "$name")
-					copy.m_properties[p.Key] = p.Value;
+			Entity copy = Like(element, container, name);
 			foreach (Element child in element.m_children.ToArray())
 				if (child is Entity && !(child is Reference) && !(child is Elrevia.Together.OpenAPI3.Model.Elements.Link))
 					Copy((Entity)child, copy, child.getName());

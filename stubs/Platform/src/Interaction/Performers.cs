@@ -94,10 +94,7 @@ namespace Elrevia.Together.ModelBasics.DesignPerformers
 			string metaclass = original.getUniqueName().getMetaclass(), name = original.getName();
 			for (int n = 1; Entity.Taken(container, null, metaclass, name, null); n++)
 				name = original.getName() + n;
-			Entity copy = ModelAccess.getInstance().CreateEntity(container, metaclass, name);
-			foreach (System.Collections.DictionaryEntry p in original.m_properties)
-				if ((string)p.Key != "$name")
-					copy.m_properties[p.Key] = p.Value;
+			Entity copy = Like(original, container, name);
 			foreach (Element child in original.m_children.ToArray())
 			{
 				Link link = child as Link;

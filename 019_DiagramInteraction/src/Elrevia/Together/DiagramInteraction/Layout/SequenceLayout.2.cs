@@ -180,11 +180,8 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
 			}
 
 			// A chain or branching message also stretches its source activation down to wherever
-			// the target's contents end.
-			if (isChainMessage) {
-			  sourceShape.Size = new Size(sourceShape.Size.Width, start_y - sourceShape.Location.Y);
-			} else if (source.getEntity().getObjectPropertyValue("Anchor_Activation") != null) {
-			  // a branched activation reaches down to every message it sends
+			// the target's contents end, and so does every message a branched activation sends.
+			if (isChainMessage || source.getEntity().getObjectPropertyValue("Anchor_Activation") != null) {
 			  sourceShape.Size = new Size(sourceShape.Size.Width, start_y - sourceShape.Location.Y);
 			}
 

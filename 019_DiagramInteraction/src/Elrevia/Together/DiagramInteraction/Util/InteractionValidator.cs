@@ -144,7 +144,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
             while (childEntities.hasMoreElements())
             {
                 Entity child = (Entity)childEntities.next();
-                if ("Message Link".Equals(child.getUniqueName().getMetaclass()) && child.getPropertyValue("branchingAnchorUid") != null)
+                if ("Message Link".Equals(child.getUniqueName().getMetaclass()) && InteractionModelUtil.IsBranchedMessage(child))
                     return true;
             }
             return false;
