@@ -157,11 +157,6 @@ namespace Elrevia.Together.XMIExchange.elements
 		{
 			this._reference = @ref;
 
-			// In pass 1 only the raw reference is kept; the ids are registered with the importer
-			// on later passes.
-			if(XMI11Import.getPass() == 1)
-				return;
-
 			// stereotype reference string is a list of ids of XmiElements the
 			// stereotype applies to, delimited with blank, e.g.:
 			// <Stereotype xmi.id = 'sif' name = 'iterator' baseClass = 'Class Class::Attribute' isSpecification = 'false'>

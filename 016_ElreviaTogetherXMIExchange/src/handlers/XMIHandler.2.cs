@@ -13,14 +13,15 @@ namespace Elrevia.Together.XMIExchange.handlers
 		/// Picks the handler for a nested XMI tag; property tags (with a dot) and tags without a
 		/// handler of their own stay with this handler, which records them as the current element;
 		/// so do the reference tags inside a dependency's or a message's role, a diagram's owner and a
-		/// diagram element's subject, whatever their type.
+		/// diagram element's subject, whatever their type; an extension block inside any of them is
+		/// skipped as every other element's is.
 		/// The top state of a state machine stands for the machine and makes no state.
 		/// </summary>
 		public virtual XMLParserHandler createHandler(string localName)
 		{
 			Entity parent = myRwiElement;
 			XMIHandler handler = null;
-			if (myXMIElement is XMIGeneralization || myXMIElement is XMIAttribute || myXMIElement is XMIAssociationEnd || myXMIElement is XMIParameter || referenceRole != 0)
+			if ((myXMIElement is XMIGeneralization || myXMIElement is XMIAttribute || myXMIElement is XMIAssociationEnd || myXMIElement is XMIParameter || referenceRole != 0) && !"XMI.extension".Equals(localName))
 			{
 				return this;
 			}

@@ -633,12 +633,16 @@ namespace Elrevia.Together.XMIExchange.util
         /// <summary>
         /// Two things are recorded here. The keyed table holds one stereotype per idref, and a
         /// later call replaces the earlier one. The parallel vectors keep every pair, which lets
-        /// getStereotypes return all stereotypes for one idref.
+        /// getStereotypes return all stereotypes for one idref. In pass 1 only the keyed table is
+        /// filled, so that an element read in pass 2 before its stereotype finds it; the pairs are
+        /// kept once, in pass 2.
         /// </summary>
         public static void addStereotype(String idref, XMIStereotype xmiStereotype)
         {
             Diagnostic.print("Adding stereotype " + idref + " : " + xmiStereotype.getName());
             stereotypes.put(idref, xmiStereotype);
+            if (getPass() == 1)
+                return;
             stereotypeIdrefs.addElement(idref);
             stereotypeValues.addElement(xmiStereotype);
             return;
