@@ -127,7 +127,7 @@ namespace Elrevia.SCI
 		void Rename(string name);
 		/// <summary>Takes each declaration of the element, with the comments before it, out of its source file; a file left blank goes.</summary>
 		void Remove();
-		/// <summary>Writes its type ("TypeName", an operation's return type), parameters ("Params", as written), visibility ("Visibility"), abstract, override, static and sealed modifiers ("$abstract", "Override", "Static", "Sealed") or a type's bases ("ExtendsText", "ImplementsText", as written) into the declaration.</summary>
+		/// <summary>Writes its type ("TypeName", an operation's return type), parameters ("Params", as written), visibility ("Visibility"), abstract, override, static and sealed modifiers ("$abstract", "Override", "Static", "Sealed"), a field's const and readonly ("Const", "ReadOnlyModifier"; a const in the place of static) or a type's bases ("ExtendsText", "ImplementsText", as written) into the declaration.</summary>
 		void Declare(string property, string value);
 	}
 

@@ -854,7 +854,8 @@ namespace com.tormera.openapi.sci.model
 			MethodDeclarationSyntax method = node as MethodDeclarationSyntax;
 			// Where a modifier goes: after the others, but before "partial", which must stand last.
 			SyntaxToken next = member == null ? default(SyntaxToken) : member.Modifiers.Count > 0 ? (member.Modifiers.Last().IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.PartialKeyword) ? member.Modifiers.Last() : member.Modifiers.Last().GetNextToken()) : member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
-			bool flag = property == "Override" || property == "Static" || property == "Sealed" || property == "New" || property == "Virtual";
+			bool flag = property == "Override" || property == "Static" || property == "Sealed" || property == "New" || property == "Virtual" || property == "Const" || property == "ReadOnlyModifier";
+			string word = property == "Const" ? "const" : property == "ReadOnlyModifier" ? "readonly" : property.ToLowerInvariant();
 			if (property == "TypeName")
 			{
 				SyntaxNode type = node is MethodDeclarationSyntax ? ((MethodDeclarationSyntax)node).ReturnType : node is BasePropertyDeclarationSyntax ? ((BasePropertyDeclarationSyntax)node).Type
@@ -898,13 +899,16 @@ namespace com.tormera.openapi.sci.model
 						changes.Add(new SciSourceWriter.Change(path, accessor.SemicolonToken.Span, accessor.Keyword.Text == "get" ? " { throw new System.NotImplementedException(); }" : " { }"));
 				}
 			}
-			else if (flag && member != null && !(property == "Virtual" && member.Modifiers.Any(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.AbstractKeyword) || m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.OverrideKeyword))))
+			else if (flag && member != null && !(property == "Virtual" && member.Modifiers.Any(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.AbstractKeyword) || m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.OverrideKeyword)))
+				&& !(property == "Static" && member.Modifiers.Any(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.ConstKeyword))))
 			{
-				SyntaxToken modifier = member.Modifiers.FirstOrDefault(m => m.Text == property.ToLowerInvariant());
-				SyntaxToken virtualModifier = property == "Override" ? member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword) || m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.NewKeyword)) : default(SyntaxToken);
+				SyntaxToken modifier = member.Modifiers.FirstOrDefault(m => m.Text == word);
+				// A const, which is static already, takes the place of static.
+				SyntaxToken virtualModifier = property == "Override" ? member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword) || m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.NewKeyword))
+					: property == "Const" ? member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.StaticKeyword)) : default(SyntaxToken);
 				if (bool.TrueString.Equals(value) && modifier.RawKind == 0)
 				{
-					changes.Add(new SciSourceWriter.Change(path, virtualModifier.RawKind == 0 ? new TextSpan(next.SpanStart, 0) : virtualModifier.Span, property.ToLowerInvariant() + (virtualModifier.RawKind == 0 ? " " : "")));
+					changes.Add(new SciSourceWriter.Change(path, virtualModifier.RawKind == 0 ? new TextSpan(next.SpanStart, 0) : virtualModifier.Span, word + (virtualModifier.RawKind == 0 ? " " : "")));
 					foreach (SyntaxToken other in property == "Override" ? member.Modifiers.Where(m => m != virtualModifier && (m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword) || m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.NewKeyword))) : Enumerable.Empty<SyntaxToken>())
 						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(other.SpanStart, other.GetNextToken().SpanStart), ""));
 				}

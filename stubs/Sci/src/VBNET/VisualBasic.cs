@@ -380,12 +380,14 @@ namespace com.tormera.openapi.sci.model
 		/// Protected, Friend, Protected Friend) and its modifiers as VB.NET spells them (of a type MustInherit
 		/// and NotInheritable; of a member MustOverride, which takes the body and its End with it, Overrides,
 		/// both in the place of Overridable, Overrides in the place of Shadows too, NotOverridable, Shared,
-		/// Shadows and Overridable, which a MustOverride or Overrides member does not take).
+		/// Shadows and Overridable, which a MustOverride or Overrides member does not take; of a field Const,
+		/// in the place of Shared, which a Const does not take, and ReadOnly).
 		/// </summary>
 		internal void declareVisualBasic(string property, string value)
 		{
 			SyntaxNode node = syntax();
-			string[] words = property == "$abstract" ? new[] { "MustInherit", "MustOverride" } : property == "Sealed" ? new[] { "NotInheritable", "NotOverridable" } : property == "Static" ? new[] { null, "Shared" } : property == "Override" ? new[] { null, "Overrides" } : property == "Virtual" ? new[] { null, "Overridable" } : property == "New" ? new[] { null, "Shadows" } : null;
+			string[] words = property == "$abstract" ? new[] { "MustInherit", "MustOverride" } : property == "Sealed" ? new[] { "NotInheritable", "NotOverridable" } : property == "Static" ? new[] { null, "Shared" } : property == "Override" ? new[] { null, "Overrides" } : property == "Virtual" ? new[] { null, "Overridable" } : property == "New" ? new[] { null, "Shadows" }
+				: property == "Const" ? new[] { null, "Const" } : property == "ReadOnlyModifier" ? new[] { null, "ReadOnly" } : null;
 			if (node == null || (value == null && words == null))
 				return;
 			string path = node.SyntaxTree.FilePath;
@@ -436,11 +438,13 @@ namespace com.tormera.openapi.sci.model
 					changes.Add(new SciSourceWriter.Change(path, new TextSpan(nameToken(node).Value.Span.End, 0), "(" + value + ")"));
 			}
 			else if (words != null && words[statement is TypeStatementSyntax ? 0 : 1] != null && (statement is FieldDeclarationSyntax || statement is MethodBaseSyntax || statement is TypeStatementSyntax)
-				&& !(property == "$abstract" && (statement is InterfaceStatementSyntax || statement.Parent is InterfaceBlockSyntax)) && !(property == "Virtual" && (modifiers.Any(SyntaxKind.MustOverrideKeyword) || modifiers.Any(SyntaxKind.OverridesKeyword))))
+				&& !(property == "$abstract" && (statement is InterfaceStatementSyntax || statement.Parent is InterfaceBlockSyntax)) && !(property == "Virtual" && (modifiers.Any(SyntaxKind.MustOverrideKeyword) || modifiers.Any(SyntaxKind.OverridesKeyword))) && !(property == "Static" && modifiers.Any(SyntaxKind.ConstKeyword)))
 			{
 				string word = words[statement is TypeStatementSyntax ? 0 : 1];
 				SyntaxToken modifier = modifiers.FirstOrDefault(m => m.IsKind(SyntaxFacts.GetKeywordKind(word)));
-				SyntaxToken overridable = property == "$abstract" || property == "Override" ? modifiers.FirstOrDefault(m => m.IsKind(SyntaxKind.OverridableKeyword) || (property == "Override" && m.IsKind(SyntaxKind.ShadowsKeyword))) : default(SyntaxToken);
+				// A Const, which is Shared already, takes the place of Shared.
+				SyntaxToken overridable = property == "$abstract" || property == "Override" ? modifiers.FirstOrDefault(m => m.IsKind(SyntaxKind.OverridableKeyword) || (property == "Override" && m.IsKind(SyntaxKind.ShadowsKeyword)))
+					: property == "Const" ? modifiers.FirstOrDefault(m => m.IsKind(SyntaxKind.SharedKeyword)) : default(SyntaxToken);
 				SyntaxNode body = node.Parent is MethodBlockBaseSyntax || node.Parent is PropertyBlockSyntax ? node.Parent : null;
 				if (bool.TrueString.Equals(value) && modifier.RawKind == 0)
 				{
