@@ -9,9 +9,10 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 	/// <summary>
 	/// Creates a message sent from an activation: the receiver gets an activation of its own for it,
 	/// whose predecessor the message is, and the message takes the activation's next free message
-	/// order unless it already has a number (from an activation no message started, the diagram's
-	/// next free chain number, sent from a new activation of the sender below the ones it has where
-	/// that activation already starts a chain).
+	/// order (from a branched activation, whose messages are numbered in its anchor's chain, the
+	/// later messages of that chain each move one number on) unless it already has a number (from
+	/// an activation no message started, the diagram's next free chain number, sent from a new
+	/// activation of the sender below the ones it has where that activation already starts a chain).
 	/// </summary>
 	public class ActivationCreateMessagePerformer : DMCreateLinkPerformer
 	{
@@ -49,6 +50,10 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 			else if (props["ChainNumber"] == null && props["OrderNumber"] == null)
 			{
 				props["OrderNumber"] = InteractionModelUtil.GetAvailableMessageOrder(parent).ToString();
+				if (parent.getObjectPropertyValue("Anchor_Activation") != null)
+				{
+					InteractionModelUtil.ValidateMessageOrderNumbers(parent, Convert.ToInt32(props["OrderNumber"]), true);
+				}
 			}
 			link.setPropertyValue("Source_Order", srcOrder != null ? srcOrder : InteractionModelUtil.GetAvailableActivationOrder(parent).ToString());
 			link.setPropertyValue("Destination_Order", dstOrder.ToString());

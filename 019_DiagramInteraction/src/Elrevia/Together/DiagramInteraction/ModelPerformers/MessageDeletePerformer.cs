@@ -145,14 +145,14 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers {
         }
       }
 
-      //RECALCULATE ORDER NUMBERS
-      if (predeccesorMessage != null) {                
+      //RECALCULATE ORDER NUMBERS (a message moved to a copy leaves its number to the copy)
+      if (completeDeletion && predeccesorMessage != null) {                
         // validate orderNumbers
         InteractionModelUtil.ValidateMessageOrderNumbers(object1, orderNo + 1, false);        
         // Later messages in the same activation shift down by one, starting after the deleted
         // order number.
         InteractionModelUtil.ValidateStatementOrderNumbers(object1, orderNo);
-      } else {
+      } else if (completeDeletion) {
         //recalculate chain numbers
         ReferenceCollection diagram = ModelSearchHelper.FindParentDiagram(object1);
         // A message without a predecessor starts a chain, so the chain numbers of the whole

@@ -2129,6 +2129,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
 					return false;
 
 				newMsg.setPropertyValue("branchingAnchorUid", null);
+				message.setObjectPropertyValue("DeleteCategory", 16);
 				message.delete();
 				if (!source.isDeleted())
 					AddBranchedActivation(anchorSource, source);
