@@ -1,9 +1,10 @@
 /*
  * The command-line start of the audit: velbero FOLDER [options]. The C# files under FOLDER are read
  * into the source model, converted to the program tree and handed with the options to
- * core.Loader.startAudit. Without "--inspector" the audit inspector runs; without "--plugins" the
- * audit manifest beside the program is read. With "--report" core.misc.Loader runs the audit and
- * hands the violations to the reporters, which write the file named with "--f".
+ * core.Loader.startAudit; each namespace that holds source code is a root of the audit, as in the QA
+ * run, so the package analyzers (DC) see it. Without "--inspector" the audit inspector runs; without
+ * "--plugins" the audit manifest beside the program is read. With "--report" core.misc.Loader runs
+ * the audit and hands the violations to the reporters, which write the file named with "--f".
  */
 using System.Collections.Generic;
 using com.elrevia.velbero.apt;
@@ -22,9 +23,8 @@ namespace com.elrevia.velbero.cli
 			AptModel model = new com.elrevia.velbero.converter.SciToApt(com.tormera.openapi.sci.SciModelAccess.openFolder(args[0])).convertModel();
 			var project = new com.elrevia.velbero.core.misc.Project(System.IO.Path.GetFileName(System.IO.Path.GetFullPath(args[0])), model, true, AptObject.CSHARP_LANGUAGE);
 			foreach (AptPackage p in model.getPackages())
-				foreach (AptDeclaration d in p.getMembers())
-					if (d.hasSources())
-						project.addDeclaration(d);
+				if (p.hasSources())
+					project.addDeclaration(p);
 			var options = new List<string>(args).GetRange(1, args.Length - 1);
 			if (!options.Contains("--inspector"))
 				options.AddRange(new[] { "--inspector", "Audit" });

@@ -1,0 +1,38 @@
+using System.IO;
+using System.Linq;
+using Elrevia.Together.Tests.Engine;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Audits
+{
+	/// <summary>
+	/// DC through the command-line start: the method bodies of a namespace's classes compared when the
+	/// namespace is analyzed.
+	/// </summary>
+	public class DuplicatedCodeTests : System.IDisposable
+	{
+		readonly VelberoFolder m_velbero = new VelberoFolder();
+
+		public void Dispose()
+		{
+			m_velbero.Dispose();
+		}
+
+		static string Class(string name, string method)
+		{
+			string body = string.Concat(Enumerable.Range(1, 16).Select(i => "            total = total " + "+-*"[i % 3] + " " + i + ";\n"));
+			return "    public class " + name + "\n    {\n        private int total;\n\n        public void " + method + "(int v)\n        {\n"
+				+ body + "            if (v > 0) total = 0;\n        }\n    }\n";
+		}
+
+		[Fact]
+		public void SameBodyInTwoClassesOfANamespaceIsReportedOnce()
+		{
+			string text = m_velbero.Run("namespace Demo\n{\n" + Class("Orders", "Add") + Class("Invoices", "Book") + "}\n", "+DC", "--p", "depth=3");
+
+			string file = Path.Combine(m_velbero.Dir, "T.cs");
+			Assert.Equal(new[] { "DC [severity 1] " + file + ":8: Duplicated code", file + ":8: Duplicated code: 1", file + ":33: Duplicated code: 2" },
+				text.Split('\n').Where(l => l.Length > 0).ToArray());
+		}
+	}
+}
