@@ -638,7 +638,7 @@ namespace com.elrevia.velbero.core.misc
             private string methodName;
             private string className;
             private string fileName;
-            private string packageName;
+            private string packageName = "";
             private string projectName;
             private IReportMessage[] subMessages;
             private readonly ITemplateFormatter templateFormatter;
@@ -666,7 +666,8 @@ namespace com.elrevia.velbero.core.misc
                 }
                 // Walks from the innermost scope outwards, and later matches overwrite earlier
                 // ones, so for a method in class Inner nested in class Outer, className ends as
-                // Outer. A name with no enclosing scope of its kind stays null.
+                // Outer. A name with no enclosing scope of its kind stays null, but the package's: a
+                // compilation unit lies in no namespace, so a finding on a file is in the global one, "".
                 for (AptObject scope = message.getPosition().getScope(); scope != null; scope = scope.getParent())
                 {
                     if (scope is AptMethod)
@@ -690,11 +691,9 @@ namespace com.elrevia.velbero.core.misc
                     }
 
                 }
-                // A class's parent is its package, so the file is the path of the message's position.
-                if (fileName == null)
-                {
-                    fileName = message.getPosition().getFilePath();
-                }
+                // A class's parent is its package and a compilation unit's name is its file's name
+                // alone, so the file is the path of the message's position.
+                fileName = message.getPosition().getFilePath();
             }
 
             public virtual string getMessage()
