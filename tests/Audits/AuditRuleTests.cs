@@ -46,5 +46,18 @@ namespace Elrevia.Together.Tests.Audits
 					"public int F(int a) { int z = 0; return z - a; }",
 					"public int G(int a) { int o = 1; return o / a; }"));
 		}
+
+		[Fact]
+		public void FileCommentIsTheCommentTheFileStartsWith()
+		{
+			string[] Header(string header)
+			{
+				string text = m_velbero.Run(header + "namespace Demo\n{\n    public class T { }\n}\n", "+PFC");
+				return text.Split('\n').Where(l => l.Length > 0).Select(l => l.Substring(l.IndexOf(": ", l.IndexOf(".cs:")) + 2)).ToArray();
+			}
+			Assert.Empty(Header("// The T of Demo.\n"));
+			Assert.Equal(new[] { "File comment missing" }, Header("/* Demo */\n"));
+			Assert.Equal(new[] { "File comment missing: T.cs" }, Header(""));
+		}
 	}
 }

@@ -40,16 +40,16 @@ namespace com.tormera.openapi.sci.model
 
 		/// <summary>The comments just before the object's syntax (leading; for each variable of a field or field-like event,
 		/// those before its declaration), or those of its file's comment list that
-		/// start after it on the line where it ends (trailing, also past a closing ';'); null when there are none.</summary>
+		/// start after it on the line where it ends (trailing, also past a closing ';'); of a file, those it starts with; null when there are none.</summary>
 		public virtual SciComment getComment(SciObject obj, bool before)
 		{
-			SyntaxNode n = syntaxOf(obj);
+			SyntaxNode n = obj is SciFileImpl ? ((SciFileImpl)obj).tree.GetRoot() : syntaxOf(obj);
 			if (n == null)
 			{
 				return null;
 			}
 			SyntaxTrivia[] comments;
-			if (before)
+			if (before || n.Parent == null)
 			{
 				if (n is VariableDeclaratorSyntax && n.Parent.Parent is BaseFieldDeclarationSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.ModifiedIdentifierSyntax && n.Parent.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.FieldDeclarationSyntax)
 				{
