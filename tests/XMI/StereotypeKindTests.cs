@@ -22,8 +22,8 @@ namespace Elrevia.Together.Tests.XMI
 		{
 			Directory.CreateDirectory(Path.Combine(m_folder, "Zoo"));
 			File.WriteAllText(Path.Combine(m_folder, "Zoo", "Lion.cs"), "namespace Zoo\n{\n\tpublic delegate void Alarm(string why);\n\n\tpublic interface IBox\n\t{\n\t\tint Size();\n\t}\n\n"
-				+ "\tpublic struct Cage : IBox\n\t{\n\t\tpublic int Size()\n\t\t{\n\t\t\treturn 1;\n\t\t}\n\t}\n\n\tpublic enum Mood\n\t{\n\t\tCalm,\n\t\tAngry\n\t}\n\n"
-				+ "\tpublic class Lion\n\t{\n\t\tpublic delegate void Yawn(int times);\n\n\t\tpublic event Alarm Roared;\n\t\tpublic event Yawn Yawned;\n\t\tpublic Mood Now;\n\t}\n}\n");
+				+ "\tpublic struct Pen : IBox\n\t{\n\t\tpublic int Size()\n\t\t{\n\t\t\treturn 1;\n\t\t}\n\t}\n\n\tpublic enum Mood\n\t{\n\t\tCalm,\n\t\tAngry\n\t}\n\n"
+				+ "\tpublic class Lion\n\t{\n\t\tpublic delegate void Yawn(int times);\n\n\t\tpublic event Alarm Roared;\n\t\tpublic event Yawn Yawned;\n\t\tpublic Mood Now;\n\t\tpublic Pen Home;\n\t}\n}\n");
 			Directory.CreateDirectory(Path.Combine(m_folder, "Den"));
 			File.WriteAllText(Path.Combine(m_folder, "Den", "Den.vbproj"), "<Project />");
 			File.WriteAllText(Path.Combine(m_folder, "Den", "Lion.vb"), "Namespace Zoo\n    Public Delegate Sub Alarm(why As String)\n\n    Public Class Lion\n        Protected _name As String\n\n"
@@ -43,11 +43,12 @@ namespace Elrevia.Together.Tests.XMI
 		public void A_delegate_struct_and_enum_come_back_from_XMI_as_their_kinds_so_an_event_typed_by_the_delegate_compiles()
 		{
 			string cs = RoundTripCompileTests.RoundTrip(m_folder, "Zoo", "Yard", false, 0), vb = RoundTripCompileTests.RoundTrip(m_folder, "Zoo", "Pen", true, 0);
-			foreach (string type in new[] { "\tpublic delegate void Alarm();\n", "\tpublic struct Cage : IBox\n", "\tpublic enum Mood\n", "\t\tpublic delegate void Yawn();\n", "public event Alarm Roared;", "public event Yawn Yawned;" })
+			foreach (string type in new[] { "\tpublic delegate void Alarm();\n", "\tpublic struct Pen : IBox\n", "\tpublic enum Mood\n", "\t\tpublic delegate void Yawn();\n", "public event Alarm Roared;", "public event Yawn Yawned;" })
 				Assert.Contains(type, cs);
-			foreach (string type in new[] { "    Public Delegate Sub Alarm()\n", "    Public Structure Cage\n        Implements IBox\n", "    Public Enum Mood\n", "        Public Delegate Sub Yawn()\n", "Public Event Roared As Alarm\n" })
+			foreach (string type in new[] { "    Public Delegate Sub Alarm()\n", "    Public Structure Pen\n        Implements IBox\n", "    Public Enum Mood\n", "        Public Delegate Sub Yawn()\n", "Public Event Roared As Alarm\n" })
 				Assert.Contains(type, vb);
 			Assert.DoesNotContain("class Alarm", cs);
+			Assert.DoesNotContain("using System.Drawing;", cs);
 		}
 
 		[Fact]

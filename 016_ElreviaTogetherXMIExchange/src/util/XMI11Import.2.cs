@@ -254,22 +254,24 @@ namespace Elrevia.Together.XMIExchange.util
 			}
 		}
 
-		/// <summary>The namespace nearest the root of a referenced assembly of the project that declares a type of the name (before its type arguments or array brackets), when it is not qualified; else null.</summary>
+		/// <summary>The namespace nearest the root of a referenced assembly of the project that declares a type of the name (before its type arguments or array brackets), when it is not qualified and the project's sources declare none of the name; else null.</summary>
 		private static String declaringNamespace(Elrevia.SCI.SciProject project, String type)
 		{
-			String name = type == null ? "" : type.Split('<', '[', '(')[0].Trim();
+			String name = type == null ? "" : type.Split('<', '[', '(')[0].Trim(), library = null;
 			System.Collections.Generic.Queue<com.tormera.openapi.sci.SciNamespace> namespaces = new System.Collections.Generic.Queue<com.tormera.openapi.sci.SciNamespace>();
 			namespaces.Enqueue((com.tormera.openapi.sci.SciNamespace)project.RootNamespace);
 			while (name.Length > 0 && name.IndexOf('.') < 0 && namespaces.Count > 0)
 			{
 				com.tormera.openapi.sci.SciNamespace ns = namespaces.Dequeue();
 				Elrevia.SCI.SciClass found = ns.getQualifiedName().Length == 0 ? null : project.FindClass(ns.getQualifiedName() + "." + name);
-				if (found != null && found.Positions == null)
-					return ns.getQualifiedName();
+				if (found != null && found.Positions != null)
+					return null;
+				if (found != null && library == null)
+					library = ns.getQualifiedName();
 				for (com.tormera.openapi.sci.@enum.SciNamespaceEnumeration inner = ns.namespaces(); inner.hasMoreElements(); )
 					namespaces.Enqueue(inner.nextSciNamespace());
 			}
-			return null;
+			return library;
 		}
 
 		private static void setOperationNames()
