@@ -242,7 +242,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		/// flag it has (none where it has not; an abstract member keeps the Virtual it had, to be virtual
 		/// again once it is no longer abstract); of a type, its namespace ("" for the global one) and the
 		/// bases it extends and the interfaces it implements as written ("A, B"; none where it names
-		/// none) and the usings (Imports) of its file, one a line ($usinglist); of a member, its type (an operation's return type, a VB.NET delegate's too) as written, of a property or indexer
+		/// none) and the usings (Imports) of its file, one a line ($usinglist); of a member, its type (an operation's return type, a delegate's too) as written, of a property or indexer
 		/// whether it has a getter and a setter ("True"/"False"), of a method, indexer or delegate its
 		/// parameters as written ("double factor, int n") and each one's name and type
 		/// (Parameters[N].$name, Parameters[N].TypeName, $Parameters[N].$shortType), of a VB.NET Sub
@@ -268,7 +268,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			}
 			com.tormera.openapi.sci.SciType typeName = source is com.tormera.openapi.sci.SciVariable ? ((com.tormera.openapi.sci.SciVariable)source).getType()
 				: source is com.tormera.openapi.sci.SciCompoundMember ? ((com.tormera.openapi.sci.SciCompoundMember)source).getType()
-				: metaclass == "Operation" || (metaclass == "Delegate" && entity.Language == "vbnet") ? ((com.tormera.openapi.sci.SciFunction)source).getReturnType() : null;
+				: metaclass == "Operation" || metaclass == "Delegate" ? ((com.tormera.openapi.sci.SciFunction)source).getReturnType() : null;
 			Put(entity, "TypeName", metaclass == "EnumValue" || typeName == null ? null : typeName.getText());
 			com.tormera.openapi.sci.SciExpression initial = source is com.tormera.openapi.sci.SciVariable ? ((com.tormera.openapi.sci.SciVariable)source).getInitialValue() : null;
 			Put(entity, "InitialValue", metaclass == "Attribute" && initial != null ? initial.getText() : null);
