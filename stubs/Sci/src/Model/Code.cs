@@ -763,8 +763,8 @@ namespace com.tormera.openapi.sci.model
 
 		/// <summary>
 		/// A type's or namespace's name where the project's sources name it (base lists, Inherits and Implements,
-		/// using and Imports directives and aliases' targets, member and local types, As clauses, New, qualified names
-		/// and type arguments; in VB.NET in any case, as VB.NET reads names; an alias keeps its own
+		/// using and Imports directives and aliases' targets, member and local types, As clauses, New, qualified names,
+		/// type arguments and attributes; in VB.NET in any case, as VB.NET reads names; an alias keeps its own
 		/// name), so the types deriving from it or implementing it still do and the project still compiles;
 		/// a VB.NET interface's member's name where an Implements clause names it.
 		/// </summary>
@@ -777,8 +777,12 @@ namespace com.tormera.openapi.sci.model
 					SyntaxToken identifier = n is SimpleNameSyntax ? ((SimpleNameSyntax)n).Identifier
 						: n is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)n).Identifier : default(SyntaxToken);
 					bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) : identifier.ValueText == symbol.Name;
-					if (identifier.RawKind != 0 && named && (!member || n.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.QualifiedNameSyntax && n.Parent.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImplementsClauseSyntax) && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition))
-						yield return new SciSourceWriter.Change(tree.FilePath, identifier.Span, name);
+					// An attribute's name names its type's constructor, and may leave out the type's Attribute suffix ([Tag] for TagAttribute), as its new name then does.
+					bool shortened = !named && !member && (project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText + "Attribute", symbol.Name) : identifier.ValueText + "Attribute" == symbol.Name);
+					ISymbol found = identifier.RawKind != 0 && (named || shortened) ? project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition : null;
+					found = !member && found is IMethodSymbol && ((IMethodSymbol)found).MethodKind == MethodKind.Constructor ? found.ContainingType : found;
+					if (found != null && (!member || n.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.QualifiedNameSyntax && n.Parent.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImplementsClauseSyntax) && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(found))
+						yield return new SciSourceWriter.Change(tree.FilePath, identifier.Span, shortened && name.Length > 9 && name.EndsWith("Attribute", project.isVisualBasic() ? System.StringComparison.OrdinalIgnoreCase : System.StringComparison.Ordinal) ? name.Substring(0, name.Length - 9) : name);
 				}
 		}
 
@@ -816,9 +820,13 @@ namespace com.tormera.openapi.sci.model
 				name = SciElementImpl.qualified(name) ? name.Parent : name;
 				SyntaxNode qualified = name.Parent, right = qualified == null ? null : qualified.ChildNodes().Last();
 				SyntaxToken identifier = right is SimpleNameSyntax ? ((SimpleNameSyntax)right).Identifier : right is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)right).Identifier : default(SyntaxToken);
-				bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) : identifier.ValueText == symbol.Name;
+				// An attribute's name may leave out its type's Attribute suffix ([Farm.Tag] for Farm.TagAttribute).
+				bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) || CaseInsensitiveComparison.Equals(identifier.ValueText + "Attribute", symbol.Name) : identifier.ValueText == symbol.Name || identifier.ValueText + "Attribute" == symbol.Name;
+				// A global:: (VB.NET Global.) before the namespace's name stays.
+				SyntaxToken global = name.GetFirstToken();
+				int start = global.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.GlobalKeyword) || global.IsKind(Microsoft.CodeAnalysis.VisualBasic.SyntaxKind.GlobalKeyword) ? global.GetNextToken().Span.End : name.SpanStart;
 				if (named && right != name && qualified.ChildNodes().First() == name && project.semantic(name.SyntaxTree).GetSymbolInfo(qualified).Symbol == null)
-					changes.Add(new SciSourceWriter.Change(c.Path, TextSpan.FromBounds(name.SpanStart, right.SpanStart), qualifier));
+					changes.Add(new SciSourceWriter.Change(c.Path, TextSpan.FromBounds(start, right.SpanStart), qualifier));
 			}
 			if (changes.Count > 0)
 				SciSourceWriter.Write(project, changes);
