@@ -1078,25 +1078,51 @@ namespace com.tormera.openapi.sci.model
 
 		/// <summary>
 		/// Each file's changes are made from its end backwards (at one place in the order given); a file not there yet is made, one left
-		/// blank goes. The project's sources are then read again, with the new files.
+		/// blank goes, as does one they left holding no more than usings (Imports) and namespaces that another file of the project
+		/// declares (a namespace no other file declares keeps its file, and its package). The project's sources are then read again, with the new files.
 		/// </summary>
 		internal static void Write(SciProjectImpl project, IEnumerable<Change> changes)
 		{
-			List<string> created = new List<string>();
+			List<string> created = new List<string>(), emptied = new List<string>();
 			foreach (IGrouping<string, Change> file in changes.GroupBy(c => c.Path))
 			{
 				bool exists = System.IO.File.Exists(file.Key);
 				string text = exists ? System.IO.File.ReadAllText(file.Key) : "";
+				bool bare = Namespaces(text, project.isVisualBasic()) != null;
 				foreach (Change c in file.OrderByDescending(c => c.Span.Start))
 					text = text.Substring(0, c.Span.Start) + c.Text + text.Substring(c.Span.End);
 				if (!exists)
 					created.Add(file.Key);
+				if (!bare && Namespaces(text, project.isVisualBasic()) != null)
+					emptied.Add(file.Key);
 				if (text.Trim().Length == 0)
 					System.IO.File.Delete(file.Key);
 				else
 					System.IO.File.WriteAllText(file.Key, text);
 			}
+			foreach (string path in emptied.Where(System.IO.File.Exists))
+			{
+				IEnumerable<string> others = SciExpression.list(project.files()).Cast<Elrevia.SCI.SciFile>().Select(f => f.FileName).Concat(created).Where(f => f != path && System.IO.File.Exists(f))
+					.SelectMany(f => Namespaces(System.IO.File.ReadAllText(f), project.isVisualBasic(), true)).ToList();
+				if (Namespaces(System.IO.File.ReadAllText(path), project.isVisualBasic()).All(n => others.Any(o => o == n || o.StartsWith(n + "."))))
+					System.IO.File.Delete(path);
+			}
 			SciModelAccess.reopen(project, created.ToArray());
+		}
+
+		/// <summary>
+		/// The qualified names of the namespaces a file's text declares (VB.NET's in lower case); null where it holds more than
+		/// usings (Imports, options) and namespaces, unless any is asked for.
+		/// </summary>
+		private static IEnumerable<string> Namespaces(string text, bool vb, bool any = false)
+		{
+			SyntaxNode root = vb ? Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(text).GetRoot() : Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(text).GetRoot();
+			List<SyntaxNode> nodes = root.DescendantNodes(n => !(n is UsingDirectiveSyntax || n is NameSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImportsStatementSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.OptionStatementSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.NameSyntax)).ToList();
+			if (!any && (root.ContainsDiagnostics || nodes.Any(n => !(n is UsingDirectiveSyntax || n is NameSyntax || n is BaseNamespaceDeclarationSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImportsStatementSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.OptionStatementSyntax
+				|| n is Microsoft.CodeAnalysis.VisualBasic.Syntax.NameSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceBlockSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceStatementSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.EndBlockStatementSyntax))))
+				return null;
+			return nodes.Where(n => n is BaseNamespaceDeclarationSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceBlockSyntax).Select(n => string.Join(".", n.AncestorsAndSelf().Reverse().Select(a => a is BaseNamespaceDeclarationSyntax ? ((BaseNamespaceDeclarationSyntax)a).Name.ToString()
+				: a is Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceBlockSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceBlockSyntax)a).NamespaceStatement.Name.ToString().ToLowerInvariant() : null).Where(a => a != null))).ToList();
 		}
 	}
 }
