@@ -1078,36 +1078,46 @@ namespace com.tormera.openapi.sci.model
 
 		/// <summary>
 		/// Each file's changes are made from its end backwards (at one place in the order given); a file not there yet is made, one left
-		/// blank goes, as does one they left holding no more than usings (Imports) and namespaces that another file of the project
-		/// declares (a namespace no other file declares keeps its file, and its package). The project's sources are then read again, with the new files.
+		/// blank goes, as does one a type left (Left). The project's sources are then read again, with the new files.
 		/// </summary>
 		internal static void Write(SciProjectImpl project, IEnumerable<Change> changes)
 		{
-			List<string> created = new List<string>(), emptied = new List<string>();
+			List<string> created = new List<string>();
+			List<string[]> changed = new List<string[]>();
 			foreach (IGrouping<string, Change> file in changes.GroupBy(c => c.Path))
 			{
 				bool exists = System.IO.File.Exists(file.Key);
-				string text = exists ? System.IO.File.ReadAllText(file.Key) : "";
-				bool bare = Namespaces(text, project.isVisualBasic()) != null;
+				string text = exists ? System.IO.File.ReadAllText(file.Key) : "", before = text;
 				foreach (Change c in file.OrderByDescending(c => c.Span.Start))
 					text = text.Substring(0, c.Span.Start) + c.Text + text.Substring(c.Span.End);
 				if (!exists)
 					created.Add(file.Key);
-				if (!bare && Namespaces(text, project.isVisualBasic()) != null)
-					emptied.Add(file.Key);
 				if (text.Trim().Length == 0)
 					System.IO.File.Delete(file.Key);
 				else
 					System.IO.File.WriteAllText(file.Key, text);
+				if (exists && text.Trim().Length > 0)
+					changed.Add(new[] { file.Key, before, text });
 			}
-			foreach (string path in emptied.Where(System.IO.File.Exists))
-			{
-				IEnumerable<string> others = SciExpression.list(project.files()).Cast<Elrevia.SCI.SciFile>().Select(f => f.FileName).Concat(created).Where(f => f != path && System.IO.File.Exists(f))
-					.SelectMany(f => Namespaces(System.IO.File.ReadAllText(f), project.isVisualBasic(), true)).ToList();
-				if (Namespaces(System.IO.File.ReadAllText(path), project.isVisualBasic()).All(n => others.Any(o => o == n || o.StartsWith(n + "."))))
-					System.IO.File.Delete(path);
-			}
+			foreach (string[] file in changed)
+				if (Left(project, file[0], file[1], file[2], created))
+					System.IO.File.Delete(file[0]);
 			SciModelAccess.reopen(project, created.ToArray());
+		}
+
+		/// <summary>
+		/// Whether a file that held more than usings (Imports) and namespaces before a change holds no more after it, and only
+		/// namespaces that another file of the project (or one made) declares: it then goes, as a file left blank does; a
+		/// namespace no other file declares keeps its file, and its package.
+		/// </summary>
+		internal static bool Left(SciProjectImpl project, string path, string before, string after, IEnumerable<string> made)
+		{
+			IEnumerable<string> left = Namespaces(after, project.isVisualBasic());
+			if (left == null || Namespaces(before, project.isVisualBasic()) != null)
+				return false;
+			List<string> others = SciExpression.list(project.files()).Cast<Elrevia.SCI.SciFile>().Select(f => f.FileName).Concat(made).Where(f => f != path && System.IO.File.Exists(f))
+				.SelectMany(f => Namespaces(System.IO.File.ReadAllText(f), project.isVisualBasic(), true)).ToList();
+			return left.All(n => others.Any(o => o == n || o.StartsWith(n + ".")));
 		}
 
 		/// <summary>

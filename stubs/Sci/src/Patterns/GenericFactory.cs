@@ -386,7 +386,7 @@ namespace com.tormera.openapi.sci.model
 
 		/// <summary>
 		/// The object's text to paste, with the comments before it. An element declared in the project's sources is moved: its
-		/// declaration (a field's where it declares the field alone), with the comments before it (an enum's value, or a field beside others, with the comma beside it, the field pasted in a declaration of its own; a VB.NET member without its Implements clause), leaves its file (a file left blank goes); where
+		/// declaration (a field's where it declares the field alone), with the comments before it (an enum's value, or a field beside others, with the comma beside it, the field pasted in a declaration of its own; a VB.NET member without its Implements clause), leaves its file (a file left blank goes, as does one a type left, SciSourceWriter.Left); where
 		/// that file is the one pasted into (path), the offset to paste at follows.
 		/// </summary>
 		internal static string Cut(SciProjectImpl project, Elrevia.SCI.SciObject obj, string path, ref int offset)
@@ -400,10 +400,10 @@ namespace com.tormera.openapi.sci.model
 				return (element != null && element.project.isVisualBasic() ? element.block().ToFullString() : (made == null ? "" : made.GetLeadingTrivia().ToFullString()) + obj.GetText()).Trim();
 			Microsoft.CodeAnalysis.Text.TextSpan span = SciElementImpl.spanOf(old);
 			Microsoft.CodeAnalysis.CSharp.Syntax.BaseFieldDeclarationSyntax field = old.Parent == null ? null : old.Parent.Parent as Microsoft.CodeAnalysis.CSharp.Syntax.BaseFieldDeclarationSyntax;
-			string file = old.SyntaxTree.FilePath, rest = System.IO.File.ReadAllText(file).Remove(span.Start, span.Length);
+			string file = old.SyntaxTree.FilePath, before = System.IO.File.ReadAllText(file), rest = before.Remove(span.Start, span.Length);
 			if (file == path && span.Start < offset)
 				offset -= span.Length;
-			if (rest.Trim().Length == 0 && file != path)
+			if ((rest.Trim().Length == 0 || SciSourceWriter.Left(project, file, before, rest, new string[0])) && file != path)
 				System.IO.File.Delete(file);
 			else
 				System.IO.File.WriteAllText(file, rest);
@@ -502,7 +502,7 @@ namespace com.tormera.openapi.sci
 				if (System.IO.File.Exists(path))
 					paths.Add(path);
 			}
-			paths.AddRange(newFiles);
+			paths.AddRange(System.Linq.Enumerable.Except(newFiles, paths));
 			Elrevia.SCI.SciModel reopened = (Elrevia.SCI.SciModel)(project.isVisualBasic() ? openVisualBasicFiles(project.getName(), paths.ToArray()) : openFiles(project.getName(), paths.ToArray()));
 			foreach (com.tormera.openapi.sci.model.SciProjectImpl p in SciExpression.list(((SciModel)reopened).projects()))
 				p.folder = project.folder;
