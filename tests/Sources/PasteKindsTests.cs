@@ -79,7 +79,7 @@ namespace Elrevia.Together.Tests.Sources
 				Assert.Equal("$paste: done", HostSession.Run("$paste", p + move[1]));
 				Assert.Empty(StructMoveTests.Errors(m_folder, false));
 			}
-			string moved = File.ReadAllText(Path.Combine(m_folder, "Cow2.cs")).Replace("\r", "");
+			string moved = File.ReadAllText(Path.Combine(m_folder, "Cow.cs")).Replace("\r", "");
 			Assert.StartsWith("using Zoo;\nusing Farm;\n\nnamespace Zoo", moved);
 		}
 
