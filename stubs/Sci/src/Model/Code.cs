@@ -763,8 +763,8 @@ namespace com.tormera.openapi.sci.model
 
 		/// <summary>
 		/// A type's or namespace's name where the project's sources name it (base lists, Inherits and Implements,
-		/// using and Imports directives and aliases' targets, member and local types, As clauses, New, qualified names
-		/// and type arguments; in VB.NET in any case, as VB.NET reads names; an alias keeps its own
+		/// using and Imports directives and aliases' targets, member and local types, As clauses, New, qualified names,
+		/// type arguments and attributes; in VB.NET in any case, as VB.NET reads names; an alias keeps its own
 		/// name), so the types deriving from it or implementing it still do and the project still compiles;
 		/// a VB.NET interface's member's name where an Implements clause names it.
 		/// </summary>
@@ -777,8 +777,12 @@ namespace com.tormera.openapi.sci.model
 					SyntaxToken identifier = n is SimpleNameSyntax ? ((SimpleNameSyntax)n).Identifier
 						: n is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)n).Identifier : default(SyntaxToken);
 					bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) : identifier.ValueText == symbol.Name;
-					if (identifier.RawKind != 0 && named && (!member || n.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.QualifiedNameSyntax && n.Parent.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImplementsClauseSyntax) && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition))
-						yield return new SciSourceWriter.Change(tree.FilePath, identifier.Span, name);
+					// An attribute's name names its type's constructor, and may leave out the type's Attribute suffix ([Tag] for TagAttribute), as its new name then does.
+					bool shortened = !named && !member && (project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText + "Attribute", symbol.Name) : identifier.ValueText + "Attribute" == symbol.Name);
+					ISymbol found = identifier.RawKind != 0 && (named || shortened) ? project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition : null;
+					found = !member && found is IMethodSymbol && ((IMethodSymbol)found).MethodKind == MethodKind.Constructor ? found.ContainingType : found;
+					if (found != null && (!member || n.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.QualifiedNameSyntax && n.Parent.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImplementsClauseSyntax) && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(found))
+						yield return new SciSourceWriter.Change(tree.FilePath, identifier.Span, shortened && name.Length > 9 && name.EndsWith("Attribute", project.isVisualBasic() ? System.StringComparison.OrdinalIgnoreCase : System.StringComparison.Ordinal) ? name.Substring(0, name.Length - 9) : name);
 				}
 		}
 
@@ -816,9 +820,13 @@ namespace com.tormera.openapi.sci.model
 				name = SciElementImpl.qualified(name) ? name.Parent : name;
 				SyntaxNode qualified = name.Parent, right = qualified == null ? null : qualified.ChildNodes().Last();
 				SyntaxToken identifier = right is SimpleNameSyntax ? ((SimpleNameSyntax)right).Identifier : right is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)right).Identifier : default(SyntaxToken);
-				bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) : identifier.ValueText == symbol.Name;
+				// An attribute's name may leave out its type's Attribute suffix ([Farm.Tag] for Farm.TagAttribute).
+				bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) || CaseInsensitiveComparison.Equals(identifier.ValueText + "Attribute", symbol.Name) : identifier.ValueText == symbol.Name || identifier.ValueText + "Attribute" == symbol.Name;
+				// A global:: (VB.NET Global.) before the namespace's name stays.
+				SyntaxToken global = name.GetFirstToken();
+				int start = global.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.GlobalKeyword) || global.IsKind(Microsoft.CodeAnalysis.VisualBasic.SyntaxKind.GlobalKeyword) ? global.GetNextToken().Span.End : name.SpanStart;
 				if (named && right != name && qualified.ChildNodes().First() == name && project.semantic(name.SyntaxTree).GetSymbolInfo(qualified).Symbol == null)
-					changes.Add(new SciSourceWriter.Change(c.Path, TextSpan.FromBounds(name.SpanStart, right.SpanStart), qualifier));
+					changes.Add(new SciSourceWriter.Change(c.Path, TextSpan.FromBounds(start, right.SpanStart), qualifier));
 			}
 			if (changes.Count > 0)
 				SciSourceWriter.Write(project, changes);
@@ -1070,15 +1078,16 @@ namespace com.tormera.openapi.sci.model
 
 		/// <summary>
 		/// Each file's changes are made from its end backwards (at one place in the order given); a file not there yet is made, one left
-		/// blank goes. The project's sources are then read again, with the new files.
+		/// blank goes, as does one a type left (Left). The project's sources are then read again, with the new files.
 		/// </summary>
 		internal static void Write(SciProjectImpl project, IEnumerable<Change> changes)
 		{
 			List<string> created = new List<string>();
+			List<string[]> changed = new List<string[]>();
 			foreach (IGrouping<string, Change> file in changes.GroupBy(c => c.Path))
 			{
 				bool exists = System.IO.File.Exists(file.Key);
-				string text = exists ? System.IO.File.ReadAllText(file.Key) : "";
+				string text = exists ? System.IO.File.ReadAllText(file.Key) : "", before = text;
 				foreach (Change c in file.OrderByDescending(c => c.Span.Start))
 					text = text.Substring(0, c.Span.Start) + c.Text + text.Substring(c.Span.End);
 				if (!exists)
@@ -1087,8 +1096,43 @@ namespace com.tormera.openapi.sci.model
 					System.IO.File.Delete(file.Key);
 				else
 					System.IO.File.WriteAllText(file.Key, text);
+				if (exists && text.Trim().Length > 0)
+					changed.Add(new[] { file.Key, before, text });
 			}
+			foreach (string[] file in changed)
+				if (Left(project, file[0], file[1], file[2], created))
+					System.IO.File.Delete(file[0]);
 			SciModelAccess.reopen(project, created.ToArray());
+		}
+
+		/// <summary>
+		/// Whether a file that held more than usings (Imports) and namespaces before a change holds no more after it, and only
+		/// namespaces that another file of the project (or one made) declares: it then goes, as a file left blank does; a
+		/// namespace no other file declares keeps its file, and its package.
+		/// </summary>
+		internal static bool Left(SciProjectImpl project, string path, string before, string after, IEnumerable<string> made)
+		{
+			IEnumerable<string> left = Namespaces(after, project.isVisualBasic());
+			if (left == null || Namespaces(before, project.isVisualBasic()) != null)
+				return false;
+			List<string> others = SciExpression.list(project.files()).Cast<Elrevia.SCI.SciFile>().Select(f => f.FileName).Concat(made).Where(f => f != path && System.IO.File.Exists(f))
+				.SelectMany(f => Namespaces(System.IO.File.ReadAllText(f), project.isVisualBasic(), true)).ToList();
+			return left.All(n => others.Any(o => o == n || o.StartsWith(n + ".")));
+		}
+
+		/// <summary>
+		/// The qualified names of the namespaces a file's text declares (VB.NET's in lower case); null where it holds more than
+		/// usings (Imports, options) and namespaces, unless any is asked for.
+		/// </summary>
+		private static IEnumerable<string> Namespaces(string text, bool vb, bool any = false)
+		{
+			SyntaxNode root = vb ? Microsoft.CodeAnalysis.VisualBasic.VisualBasicSyntaxTree.ParseText(text).GetRoot() : Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(text).GetRoot();
+			List<SyntaxNode> nodes = root.DescendantNodes(n => !(n is UsingDirectiveSyntax || n is NameSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImportsStatementSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.OptionStatementSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.NameSyntax)).ToList();
+			if (!any && (root.ContainsDiagnostics || nodes.Any(n => !(n is UsingDirectiveSyntax || n is NameSyntax || n is BaseNamespaceDeclarationSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImportsStatementSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.OptionStatementSyntax
+				|| n is Microsoft.CodeAnalysis.VisualBasic.Syntax.NameSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceBlockSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceStatementSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.EndBlockStatementSyntax))))
+				return null;
+			return nodes.Where(n => n is BaseNamespaceDeclarationSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceBlockSyntax).Select(n => string.Join(".", n.AncestorsAndSelf().Reverse().Select(a => a is BaseNamespaceDeclarationSyntax ? ((BaseNamespaceDeclarationSyntax)a).Name.ToString()
+				: a is Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceBlockSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.NamespaceBlockSyntax)a).NamespaceStatement.Name.ToString().ToLowerInvariant() : null).Where(a => a != null))).ToList();
 		}
 	}
 }
