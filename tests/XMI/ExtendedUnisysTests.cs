@@ -1,9 +1,6 @@
 using System;
 using System.IO;
-using System.Linq;
 using Elrevia.Stubs.Host;
-using Elrevia.Together.XMIExchange.Wizards;
-using Elrevia.Together.XMIExchange.util;
 using Xunit;
 
 namespace Elrevia.Together.Tests.XMI
@@ -47,22 +44,6 @@ namespace Elrevia.Together.Tests.XMI
 			Directory.Delete(m_folder, true);
 		}
 
-		/// <summary>Exports a project of the folder with the dialog's extended XMI properties ticked, in the variant given, and imports it into a new project; gives the new project's sources.</summary>
-		private string ExtendedRoundTrip(string from, string into, bool vb, int variant)
-		{
-			XMIExportProperties data = new XMIExportProperties();
-			data.setProject(HostSession.OpenProject(Path.Combine(m_folder, from)));
-			data.setFileName(Path.Combine(m_folder, from + ".xml"));
-			XMIExportDialog.export(data, variant, true);
-			string folder = Path.Combine(m_folder, into);
-			Directory.CreateDirectory(folder);
-			if (vb)
-				File.WriteAllText(Path.Combine(folder, into + ".vbproj"), "<Project />");
-			XMI11Import.importXMI(new XMIImportData(HostSession.OpenProject(folder), Path.Combine(m_folder, from + ".xml")));
-			Assert.Empty(Sources.StructMoveTests.Errors(folder, vb));
-			return string.Concat(Directory.GetFiles(folder, vb ? "*.vb" : "*.cs").Select(File.ReadAllText)).Replace("\r", "");
-		}
-
 		[Fact]
 		public void A_delegate_struct_and_enum_come_back_from_Unisys_XMI_as_their_kinds_so_an_event_typed_by_the_delegate_compiles()
 		{
@@ -78,7 +59,7 @@ namespace Elrevia.Together.Tests.XMI
 		{
 			foreach (int variant in new[] { 0, 1 })
 			{
-				string cs = ExtendedRoundTrip("Farm", "Yard" + variant, false, variant), vb = ExtendedRoundTrip("Meadow", "Pasture" + variant, true, variant);
+				string cs = RoundTripCompileTests.RoundTrip(m_folder, "Farm", "Yard" + variant, false, variant, true), vb = RoundTripCompileTests.RoundTrip(m_folder, "Meadow", "Pasture" + variant, true, variant, true);
 				foreach (string member in new[] { "public class Goat : Beast, IGrazer\n", "public void Run(int miles, string way)\n", "public void Graze(int hours)\n" })
 					Assert.Contains(member, cs);
 				foreach (string member in new[] { "Public Class Cow\n        Inherits Beast\n        Implements IGrazer\n", "Public Sub Run(miles As Integer, way As String)\n", "Sub Graze(hours As Integer)" })

@@ -65,13 +65,13 @@ namespace Elrevia.Together.Tests.XMI
 			return RoundTrip(m_folder, from, into, vb, 0);
 		}
 
-		/// <summary>Exports a project of the folder to XMI in the dialog's variant given and imports it into a new project of the language asked; gives the new project's sources.</summary>
-		internal static string RoundTrip(string m_folder, string from, string into, bool vb, int variant)
+		/// <summary>Exports a project of the folder to XMI in the dialog's variant given (with its extended XMI properties ticked where asked) and imports it into a new project of the language asked; gives the new project's sources.</summary>
+		internal static string RoundTrip(string m_folder, string from, string into, bool vb, int variant, bool extended = false)
 		{
 			XMIExportProperties data = new XMIExportProperties();
 			data.setProject(HostSession.OpenProject(Path.Combine(m_folder, from)));
 			data.setFileName(Path.Combine(m_folder, from + ".xml"));
-			XMIExportDialog.export(data, variant, false);
+			XMIExportDialog.export(data, variant, extended);
 			string folder = Path.Combine(m_folder, into);
 			Directory.CreateDirectory(folder);
 			if (vb)
