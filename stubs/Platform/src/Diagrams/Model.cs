@@ -705,7 +705,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         Link link = e as Link;
         items.Add(new object[] { e, new Hashtable(e.m_properties), e.m_parent,
                                  entity == null ? null : new ArrayList(entity.m_children),
-                                 link == null ? null : link.Source, link == null ? null : link.Destination });
+                                 link == null ? null : link.Source, link == null ? null : link.Destination,
+                                 copyObjectProperties(e.m_objectProperties) });
       }
       state.Add(items);
       ArrayList refs = new ArrayList();
@@ -713,7 +714,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       {
         refs.Add(new object[] { d, new ArrayList(d.m_childRefs), new ArrayList(d.m_allRefs) });
         foreach (Reference r in d.m_allRefs)
-          refs.Add(new object[] { r, new Hashtable(r.m_properties), r.m_parentRef, new ArrayList(r.m_childRefs), r.m_deleted });
+          refs.Add(new object[] { r, new Hashtable(r.m_properties), r.m_parentRef, new ArrayList(r.m_childRefs), r.m_deleted,
+                                  copyObjectProperties(r.m_objectProperties) });
       }
       state.Add(refs);
       return state;
@@ -742,6 +744,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         e.m_properties.Clear();
         foreach (DictionaryEntry p in (Hashtable)item[1])
           e.m_properties[p.Key] = p.Value;
+        e.m_objectProperties = copyObjectProperties((Hashtable)item[6]);
         e.m_parent = (Entity)item[2];
         if (item[3] != null)
         {
@@ -773,8 +776,18 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         r.m_childRefs.Clear();
         r.m_childRefs.AddRange((ArrayList)item[3]);
         r.m_deleted = (bool)item[4];
+        r.m_objectProperties = copyObjectProperties((Hashtable)item[5]);
       }
       MarkChanged();
+    }
+
+    /// <summary>The object properties with each list or table in them copied, so that a later change in place leaves the copy as it was.</summary>
+    private static Hashtable copyObjectProperties(Hashtable properties)
+    {
+      Hashtable copy = new Hashtable();
+      foreach (DictionaryEntry p in properties)
+        copy[p.Key] = p.Value != null && (p.Value.GetType() == typeof(ArrayList) || p.Value.GetType() == typeof(Hashtable)) ? ((ICloneable)p.Value).Clone() : p.Value;
+      return copy;
     }
 
     internal bool canDelete(Entity entity)

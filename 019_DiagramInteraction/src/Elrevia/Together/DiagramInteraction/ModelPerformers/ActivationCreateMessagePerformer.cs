@@ -10,7 +10,8 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 	/// Creates a message sent from an activation: the receiver gets an activation of its own for it,
 	/// whose predecessor the message is, and the message takes the activation's next free message
 	/// order (from a branched activation, whose messages are numbered in its anchor's chain, the
-	/// later messages of that chain each move one number on) unless it already has a number (from
+	/// later messages of that chain, and the blocks of the anchor that start after the message before it,
+	/// each move one number on) unless it already has a number (from
 	/// an activation no message started, the diagram's next free chain number, sent from a new
 	/// activation of the sender below the ones it has where that activation already starts a chain).
 	/// </summary>
@@ -53,6 +54,15 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 				if (parent.getObjectPropertyValue("Anchor_Activation") != null)
 				{
 					InteractionModelUtil.ValidateMessageOrderNumbers(parent, Convert.ToInt32(props["OrderNumber"]), true);
+					Entity anchor = ModelAccess.getInstance().findElement((int)parent.getObjectPropertyValue("Anchor_Activation")) as Entity;
+					foreach (Entity block in InteractionModelUtil.GetActivationStatementBlocks(anchor, true))
+					{
+						if (Convert.ToInt32(block.getPropertyValue("OrderNumber")) >= Convert.ToInt32(props["OrderNumber"]) - 1)
+						{
+							block.setObjectPropertyValue("Affected_By_Inserted_Message", true);
+						}
+					}
+					InteractionModelUtil.ValidateStatementOrderNumbers(anchor, true);
 				}
 			}
 			link.setPropertyValue("Source_Order", srcOrder != null ? srcOrder : InteractionModelUtil.GetAvailableActivationOrder(parent).ToString());
