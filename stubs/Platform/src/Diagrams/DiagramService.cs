@@ -230,7 +230,8 @@ namespace Elrevia.Together.InternalAPI.Diagram
     }
 
     /// <summary>
-    /// Brings every diagram up to date with the model changes made since the last update.
+    /// Brings every diagram up to date with the model changes made since the last update; a total
+    /// update, which goes by the references the diagram holds, takes off those removed meanwhile first.
     /// </summary>
     public void update()
     {
@@ -246,6 +247,13 @@ namespace Elrevia.Together.InternalAPI.Diagram
         {
           rebuildDiagram(d.DiagramReference.getUniqueName().getID());
           continue;
+        }
+        if (delta.isTotalUpdateRequired())
+        {
+          IIdEnumerator removed = delta.getReferenceCollectionDelta(d.DiagramReference.getUniqueName().getID()).getDeletedElements();
+          while (removed.MoveNext())
+            if (d.getDiagramElement(removed.CurrentId) != null)
+              d.removeDiagramElement(d.getDiagramElement(removed.CurrentId));
         }
         foreach (object performer in PerformerRegistry.FindAll(PerformerCategory.REF_COLLECTION, d.DiagramMetaclass))
           if (performer is IRefCollectionStep)

@@ -421,6 +421,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       r.m_deleted = true;
       ModelAccess.getInstance().unregister(r);
       m_allRefs.Remove(r);
+      ModelAccess.getInstance().getModelDelta().referenceRemoved(this, r);
       r.m_parentRef.m_childRefs.Remove(r);
       ModelAccess.getInstance().MarkChanged();
     }

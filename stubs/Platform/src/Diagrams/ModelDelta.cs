@@ -1,6 +1,7 @@
 // Stands in for the platform's model delta (Elrevia.Together.OpenAPI3.Model.Elements.ModelDelta):
 // what changed in the model since the diagrams were last brought up to date, found by comparing
-// the model with the state recorded at the last update.
+// the model with the state recorded at the last update, and the references taken off each diagram
+// since then.
 namespace Elrevia.Together.OpenAPI3.Model.Elements
 {
   using System;
@@ -88,7 +89,17 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     private Hashtable diagrams = new Hashtable();
     private Hashtable deltas = new Hashtable();
     private ArrayList details = new ArrayList();
+    private Hashtable removed = new Hashtable();
     private bool total = true, computed;
+
+    /// <summary>The reference taken off the diagram is among its removed ones at the next update, also one shown since the last.</summary>
+    internal void referenceRemoved(ReferenceCollection diagram, Reference r)
+    {
+      ArrayList ids = removed[diagram.getUniqueName().getID()] as ArrayList;
+      if (ids == null)
+        removed[diagram.getUniqueName().getID()] = ids = new ArrayList();
+      ids.Add(r.getUniqueName().getID());
+    }
 
     public bool isTotalUpdateRequired() { return total; }
 
@@ -178,9 +189,14 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
         foreach (DictionaryEntry r in before)
           if (!now.ContainsKey(r.Key))
             delta.deletedIds.Add(r.Key);
+        if (removed[d.Key] != null)
+          foreach (object id in (ArrayList)removed[d.Key])
+            if (!now.ContainsKey(id) && !delta.deletedIds.Contains(id))
+              delta.deletedIds.Add(id);
         if (delta.newIds.Count + delta.movedIds.Count + delta.changedIds.Count + delta.deletedIds.Count > 0)
           deltas[d.Key] = delta;
       }
+      removed.Clear();
       total = !computed;
       computed = true;
       entities = nowEntities;
