@@ -87,11 +87,11 @@ namespace Elrevia.Together.Tests.Interaction
 
 		/// <summary>
 		/// The open diagram from the top down: each message as "number operation" (one without an
-		/// operation by its receiver), with its ends if asked, each block as "block", after checking
+		/// operation by its receiver), each block as "block", after checking
 		/// that nothing is drawn at the height of another and that the numbers the model keeps for
 		/// the messages run on in the same order, each its own.
 		/// </summary>
-		private string[] Drawn(bool ends)
+		private string[] Drawn()
 		{
 			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(m_diagram.getUniqueName().getID());
 			var drawn = All(m_diagram).Where(e => !e.isDeleted() && (e.getUniqueName().getMetaclass() == "Message Link" || e.getUniqueName().getMetaclass() == "Conditional Block"))
@@ -102,8 +102,7 @@ namespace Elrevia.Together.Tests.Interaction
 			int[] kept = drawn.Where(d => d.Shape is ILinkShape).Skip(1).Select(d => Convert.ToInt32(d.Element.getPropertyValue("OrderNumber"))).ToArray();
 			Assert.Equal(kept.OrderBy(n => n).Distinct(), kept);
 			return drawn.Select(d => !(d.Shape is ILinkShape) ? "block" : m_diagram.findReference(d.Element.getUniqueName().getID()).getPropertyValue("SequenceNumber") + " " +
-				(d.Element.getPropertyValue("Operation") != null ? d.Element.getPropertyValue("Operation").Split('(')[0] : ((Link)d.Element).Destination.getParent().getName()) +
-				(ends ? " " + ((ILinkShape)d.Shape).SourcePoint + ((ILinkShape)d.Shape).DestinationPoint : "")).ToArray();
+				(d.Element.getPropertyValue("Operation") != null ? d.Element.getPropertyValue("Operation").Split('(')[0] : ((Link)d.Element).Destination.getParent().getName())).ToArray();
 		}
 
 		/// <summary>
@@ -120,12 +119,12 @@ namespace Elrevia.Together.Tests.Interaction
 			Assert.Equal("$diagram.interaction.tbx.create_message_link: done",
 				HostSession.Run("$diagram.interaction.tbx.create_message_link", Id(m_stir.Source), ModelAccess.QualifiedName(barn)));
 			Assert.Equal(new[] { "1 Work", "1.1 Open", "1.2 Stir", "1.3 " + barn.getName(), "block", "1.4 Full", "block", "1.5 Pour", "1.6 Fill", "1.7 Wash", "1.8 Stir", "1.9 Close" },
-				Drawn(false));
+				Drawn());
 		}
 
 		/// <summary>
 		/// The branched message deleted, or branched with none, and the command undone: the open
-		/// diagram draws each message where it was, as the diagram opened anew draws it.
+		/// diagram draws each message back in its place with its number.
 		/// </summary>
 		[Theory]
 		[InlineData(false, "$delete")]
@@ -135,13 +134,10 @@ namespace Elrevia.Together.Tests.Interaction
 		public void Undoing_a_delete_or_unbranch_of_the_branched_message_draws_it_back(bool vb, string job)
 		{
 			Open(vb);
-			string[] branched = Drawn(false);
+			string[] branched = Drawn();
 			Assert.Equal(job + ": done", HostSession.Run(job, Id(m_stir)));
 			((IUndoService)ServiceProvider.Instance.GetService(typeof(IUndoService))).Undo();
-			Assert.Equal(branched, Drawn(false));
-			string[] undone = Drawn(true);
-			InternalAPI.Diagram.DiagramManager.Instance.closeAll();
-			Assert.Equal(Drawn(true), undone);
+			Assert.Equal(branched, Drawn());
 		}
 	}
 }

@@ -182,8 +182,12 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers {
           // siblings are renumbered from the right position.
           int childCount = Convert.ToInt32(object2.getPropertyValue("OrderNumber"));
 
-          //remove model deletion
-          InteractionModelUtil.ValidateActivationOrderNumbers(object2, childCount, false);
+          //remove model deletion (a message moved to a copy on the same lifeline leaves its activation's place to the copy's)
+          bool placeTaken = false;
+          foreach (Entity sibling in object2.getParent().getChildEntities())
+            placeTaken |= sibling != object2 && "Activation".Equals(sibling.getUniqueName().getMetaclass()) && InteractionModelUtil.GetOrderNumber(sibling) == childCount;
+          if (!placeTaken)
+            InteractionModelUtil.ValidateActivationOrderNumbers(object2, childCount, false);
           //modify deletion category
           object2.setObjectPropertyValue("DeleteCategory", 2);
           
