@@ -10,9 +10,9 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 	/// Creates a message sent from an activation: the receiver gets an activation of its own for it,
 	/// whose predecessor the message is, and the message takes the activation's next free message
 	/// order (from a branched activation, whose messages are numbered in its anchor's chain, the
-	/// later messages of that chain, and the blocks of the anchor that start after the message before it,
-	/// each move one number on) unless it already has a number (from
-	/// an activation no message started, the diagram's next free chain number, sent from a new
+	/// later messages of that chain, and the anchor's blocks that start after the message before
+	/// it, each move one number on) unless it already has a number (from an activation no message
+	/// started, the diagram's next free chain number, sent from a new
 	/// activation of the sender below the ones it has where that activation already starts a chain).
 	/// </summary>
 	public class ActivationCreateMessagePerformer : DMCreateLinkPerformer
