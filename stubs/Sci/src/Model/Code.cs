@@ -776,14 +776,20 @@ namespace com.tormera.openapi.sci.model
 				{
 					SyntaxToken identifier = n is SimpleNameSyntax ? ((SimpleNameSyntax)n).Identifier
 						: n is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)n).Identifier : default(SyntaxToken);
-					bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) : identifier.ValueText == symbol.Name;
+					bool named = writes(identifier.ValueText, symbol.Name);
 					// An attribute's name names its type's constructor, and may leave out the type's Attribute suffix ([Tag] for TagAttribute), as its new name then does.
-					bool shortened = !named && !member && (project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText + "Attribute", symbol.Name) : identifier.ValueText + "Attribute" == symbol.Name);
+					bool shortened = !named && !member && writes(identifier.ValueText + "Attribute", symbol.Name);
 					ISymbol found = identifier.RawKind != 0 && (named || shortened) ? project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition : null;
 					found = !member && found is IMethodSymbol && ((IMethodSymbol)found).MethodKind == MethodKind.Constructor ? found.ContainingType : found;
 					if (found != null && (!member || n.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.QualifiedNameSyntax && n.Parent.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImplementsClauseSyntax) && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(found))
-						yield return new SciSourceWriter.Change(tree.FilePath, identifier.Span, shortened && name.Length > 9 && name.EndsWith("Attribute", project.isVisualBasic() ? System.StringComparison.OrdinalIgnoreCase : System.StringComparison.Ordinal) ? name.Substring(0, name.Length - 9) : name);
+						yield return new SciSourceWriter.Change(tree.FilePath, identifier.Span, shortened && name.Length > 9 && writes(name.Substring(name.Length - 9), "Attribute") ? name.Substring(0, name.Length - 9) : name);
 				}
+		}
+
+		/// <summary>Whether a name as written is the name given: in VB.NET in any case, as VB.NET reads names.</summary>
+		private bool writes(string written, string name)
+		{
+			return project.isVisualBasic() ? CaseInsensitiveComparison.Equals(written, name) : written == name;
 		}
 
 		/// <summary>
@@ -821,7 +827,7 @@ namespace com.tormera.openapi.sci.model
 				SyntaxNode qualified = name.Parent, right = qualified == null ? null : qualified.ChildNodes().Last();
 				SyntaxToken identifier = right is SimpleNameSyntax ? ((SimpleNameSyntax)right).Identifier : right is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)right).Identifier : default(SyntaxToken);
 				// An attribute's name may leave out its type's Attribute suffix ([Farm.Tag] for Farm.TagAttribute).
-				bool named = project.isVisualBasic() ? CaseInsensitiveComparison.Equals(identifier.ValueText, symbol.Name) || CaseInsensitiveComparison.Equals(identifier.ValueText + "Attribute", symbol.Name) : identifier.ValueText == symbol.Name || identifier.ValueText + "Attribute" == symbol.Name;
+				bool named = writes(identifier.ValueText, symbol.Name) || writes(identifier.ValueText + "Attribute", symbol.Name);
 				// A global:: (VB.NET Global.) before the namespace's name stays.
 				SyntaxToken global = name.GetFirstToken();
 				int start = global.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.GlobalKeyword) || global.IsKind(Microsoft.CodeAnalysis.VisualBasic.SyntaxKind.GlobalKeyword) ? global.GetNextToken().Span.End : name.SpanStart;

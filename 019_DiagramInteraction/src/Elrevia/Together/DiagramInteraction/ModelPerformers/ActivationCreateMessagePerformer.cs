@@ -50,14 +50,15 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 			}
 			else if (props["ChainNumber"] == null && props["OrderNumber"] == null)
 			{
-				props["OrderNumber"] = InteractionModelUtil.GetAvailableMessageOrder(parent).ToString();
+				int order = InteractionModelUtil.GetAvailableMessageOrder(parent);
+				props["OrderNumber"] = order.ToString();
 				if (parent.getObjectPropertyValue("Anchor_Activation") != null)
 				{
-					InteractionModelUtil.ValidateMessageOrderNumbers(parent, Convert.ToInt32(props["OrderNumber"]), true);
+					InteractionModelUtil.ValidateMessageOrderNumbers(parent, order, true);
 					Entity anchor = ModelAccess.getInstance().findElement((int)parent.getObjectPropertyValue("Anchor_Activation")) as Entity;
 					foreach (Entity block in InteractionModelUtil.GetActivationStatementBlocks(anchor, true))
 					{
-						if (Convert.ToInt32(block.getPropertyValue("OrderNumber")) >= Convert.ToInt32(props["OrderNumber"]) - 1)
+						if (Convert.ToInt32(block.getPropertyValue("OrderNumber")) >= order - 1)
 						{
 							block.setObjectPropertyValue("Affected_By_Inserted_Message", true);
 						}
