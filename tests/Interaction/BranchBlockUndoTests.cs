@@ -87,22 +87,22 @@ namespace Elrevia.Together.Tests.Interaction
 
 		/// <summary>
 		/// The open diagram from the top down: each message as "number operation" (one without an
-		/// operation by its receiver), each block as "block", after checking
+		/// operation by its receiver), each block as "block" where asked, after checking
 		/// that nothing is drawn at the height of another and that the numbers the model keeps for
 		/// the messages run on in the same order, each its own.
 		/// </summary>
-		private string[] Drawn()
+		internal static string[] Drawn(ReferenceCollection diagram, bool blocks)
 		{
-			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(m_diagram.getUniqueName().getID());
-			var drawn = All(m_diagram).Where(e => !e.isDeleted() && (e.getUniqueName().getMetaclass() == "Message Link" || e.getUniqueName().getMetaclass() == "Conditional Block"))
-				.Select(e => new { Element = e, Shape = view.DiagramService.getDiagramElement(m_diagram.findReference(e.getUniqueName().getID()).getUniqueName().getID()).Shape })
+			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+			var drawn = All(diagram).Where(e => !e.isDeleted() && (e.getUniqueName().getMetaclass() == "Message Link" || blocks && e.getUniqueName().getMetaclass() == "Conditional Block"))
+				.Select(e => new { Element = e, Shape = view.DiagramService.getDiagramElement(diagram.findReference(e.getUniqueName().getID()).getUniqueName().getID()).Shape })
 				.Select(d => new { d.Element, d.Shape, Y = d.Shape is ILinkShape ? ((ILinkShape)d.Shape).SourcePoint.Y : d.Shape.DisplayBox.Top })
 				.OrderBy(d => d.Y).ToArray();
 			Assert.Equal(drawn.Select(d => d.Y).Distinct(), drawn.Select(d => d.Y));
 			int[] kept = drawn.Where(d => d.Shape is ILinkShape).Skip(1).Select(d => Convert.ToInt32(d.Element.getPropertyValue("OrderNumber"))).ToArray();
 			Assert.Equal(kept.OrderBy(n => n).Distinct(), kept);
-			return drawn.Select(d => !(d.Shape is ILinkShape) ? "block" : m_diagram.findReference(d.Element.getUniqueName().getID()).getPropertyValue("SequenceNumber") + " " +
-				(d.Element.getPropertyValue("Operation") != null ? d.Element.getPropertyValue("Operation").Split('(')[0] : ((Link)d.Element).Destination.getParent().getName())).ToArray();
+			return drawn.Select(d => !(d.Shape is ILinkShape) ? "block" : diagram.findReference(d.Element.getUniqueName().getID()).getPropertyValue("SequenceNumber") + " " +
+				(d.Element.getPropertyValue("Operation") != null ? d.Element.getPropertyValue("Operation").Split('(')[0].Trim('\'') : ((Link)d.Element).Destination.getParent().getName())).ToArray();
 		}
 
 		/// <summary>
@@ -119,7 +119,7 @@ namespace Elrevia.Together.Tests.Interaction
 			Assert.Equal("$diagram.interaction.tbx.create_message_link: done",
 				HostSession.Run("$diagram.interaction.tbx.create_message_link", Id(m_stir.Source), ModelAccess.QualifiedName(barn)));
 			Assert.Equal(new[] { "1 Work", "1.1 Open", "1.2 Stir", "1.3 " + barn.getName(), "block", "1.4 Full", "block", "1.5 Pour", "1.6 Fill", "1.7 Wash", "1.8 Stir", "1.9 Close" },
-				Drawn());
+				Drawn(m_diagram, true));
 		}
 
 		/// <summary>
@@ -134,10 +134,10 @@ namespace Elrevia.Together.Tests.Interaction
 		public void Undoing_a_delete_or_unbranch_of_the_branched_message_draws_it_back(bool vb, string job)
 		{
 			Open(vb);
-			string[] branched = Drawn();
+			string[] branched = Drawn(m_diagram, true);
 			Assert.Equal(job + ": done", HostSession.Run(job, Id(m_stir)));
 			((IUndoService)ServiceProvider.Instance.GetService(typeof(IUndoService))).Undo();
-			Assert.Equal(branched, Drawn());
+			Assert.Equal(branched, Drawn(m_diagram, true));
 		}
 	}
 }

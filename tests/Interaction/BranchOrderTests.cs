@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Elrevia.Stubs.Host;
-using Elrevia.Together.InternalAPI.Diagram;
-using Elrevia.Together.OpenAPI3.Diagram;
-using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Xunit;
 
@@ -68,20 +65,10 @@ namespace Elrevia.Together.Tests.Interaction
 			return Messages(m_diagram).Single(m => (m.getPropertyValue("Operation") ?? "").StartsWith(operation + "("));
 		}
 
-		/// <summary>
-		/// Each message from the top of the drawing down, as "number operation" (one without an
-		/// operation by its receiver), after checking that the numbers the model keeps for them
-		/// run on in the same order, each its own.
-		/// </summary>
+		/// <summary>Each message from the top of the drawing down, as BranchBlockUndoTests.Drawn gives them.</summary>
 		private string[] Drawn()
 		{
-			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(m_diagram.getUniqueName().getID());
-			Link[] messages = Messages(m_diagram).Where(m => !m.isDeleted())
-				.OrderBy(m => ((ILinkShape)view.DiagramService.getDiagramElement(m_diagram.findReference(m.getUniqueName().getID()).getUniqueName().getID()).Shape).SourcePoint.Y).ToArray();
-			int[] kept = messages.Skip(1).Select(m => Convert.ToInt32(m.getPropertyValue("OrderNumber"))).ToArray();
-			Assert.Equal(kept.OrderBy(n => n).Distinct(), kept);
-			return messages.Select(m => m_diagram.findReference(m.getUniqueName().getID()).getPropertyValue("SequenceNumber") + " " +
-				(m.getPropertyValue("Operation") != null ? m.getPropertyValue("Operation").Split('(')[0].Trim('\'') : m.Destination.getParent().getName())).ToArray();
+			return BranchBlockUndoTests.Drawn(m_diagram, false);
 		}
 
 		private static string[] Of(params string[] messages)
