@@ -181,6 +181,15 @@ namespace com.elrevia.velbero.audit.dc
 				if (mode == IDENTICAL && (!t1.Equals(t2)))
 					return false;
 			}
+			else if (t1 is AptVariable && ((AptVariable) t1).isLocalVariable())
+			{
+				// Declared locals, as accessed variables, need only equal types; their initializers
+				// are their children, and the renaming is checked by equals.
+				AptType type1 = ((AptVariable) t1).getType();
+				AptType type2 = ((AptVariable) t2).getType();
+				if (type1 == null || type2 == null || !(type1.Equals(type2)))
+					return false;
+			}
 			else if (t1 is AptDeclaration)
 			{
 				if (t1 != t2)
