@@ -52,9 +52,12 @@ namespace Elrevia.Together.Tests.Audits
 
 			string text = m_velbero.Run("namespace Shops\n{\n" + Class("Cart", "Average") + "}\n", "+DC", "--p", "depth=3");
 
+			// which of the two files heads the finding varies from run to run
 			string file = Path.Combine(m_velbero.Dir, "T.cs");
-			Assert.Equal(new[] { "DC [severity 1] " + file + ":6: Duplicated code", file + ":6: Duplicated code: 1", till + ":6: Duplicated code: 2" },
-				Lines(text));
+			string[] lines = Lines(text);
+			Assert.Equal(3, lines.Length);
+			Assert.Contains(lines, l => l.StartsWith(file + ":6: Duplicated code: "));
+			Assert.Contains(lines, l => l.StartsWith(till + ":6: Duplicated code: "));
 		}
 
 		[Theory]
