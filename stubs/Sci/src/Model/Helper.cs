@@ -38,9 +38,24 @@ namespace com.tormera.openapi.sci.model
 				|| t.Language == LanguageNames.VisualBasic && (t.RawKind == (int)Microsoft.CodeAnalysis.VisualBasic.SyntaxKind.CommentTrivia || t.RawKind == (int)Microsoft.CodeAnalysis.VisualBasic.SyntaxKind.DocumentationCommentTrivia);
 		}
 
+		private static bool isDocComment(SyntaxTrivia t)
+		{
+			return t.IsKind(SyntaxKind.SingleLineDocumentationCommentTrivia) || t.IsKind(SyntaxKind.MultiLineDocumentationCommentTrivia)
+				|| t.Language == LanguageNames.VisualBasic && t.RawKind == (int)Microsoft.CodeAnalysis.VisualBasic.SyntaxKind.DocumentationCommentTrivia;
+		}
+
+		/// <summary>Whether the file's first token begins a type (a class, struct, interface, enum, delegate; in VB.NET a module too).</summary>
+		private static bool opensWithType(SyntaxNode root)
+		{
+			SyntaxNode first = root.GetFirstToken().Parent;
+			return first != null && first.AncestorsAndSelf().Any(a => a is BaseTypeDeclarationSyntax || a is DelegateDeclarationSyntax
+				|| a is Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax || a is Microsoft.CodeAnalysis.VisualBasic.Syntax.EnumBlockSyntax || a is Microsoft.CodeAnalysis.VisualBasic.Syntax.DelegateStatementSyntax);
+		}
+
 		/// <summary>The comments just before the object's syntax (leading; for each variable of a field or field-like event,
-		/// those before its declaration), or those of its file's comment list that
-		/// start after it on the line where it ends (trailing, also past a closing ';'); of a file, those it starts with; null when there are none.</summary>
+		/// those before its declaration; where a doc comment stands last, that doc comment alone), or those of its file's comment list that
+		/// start after it on the line where it ends (trailing, also past a closing ';'); of a file, those it starts with (but the doc comment
+		/// of a type it opens with); null when there are none.</summary>
 		public virtual SciComment getComment(SciObject obj, bool before)
 		{
 			SyntaxNode n = obj is SciFileImpl ? ((SciFileImpl)obj).tree.GetRoot() : syntaxOf(obj);
@@ -56,6 +71,19 @@ namespace com.tormera.openapi.sci.model
 					n = n.Parent.Parent;
 				}
 				comments = n.GetLeadingTrivia().Where(isComment).ToArray();
+				int doc = comments.Length;
+				while (doc > 0 && isDocComment(comments[doc - 1]))
+				{
+					doc--;
+				}
+				if (n.Parent != null && doc < comments.Length)
+				{
+					comments = comments.Skip(doc).ToArray();
+				}
+				else if (n.Parent == null && opensWithType(n))
+				{
+					comments = comments.Take(doc).ToArray();
+				}
 			}
 			else
 			{
