@@ -166,8 +166,9 @@ namespace Elrevia.Together.Core.Undo
 {
 	/// <summary>
 	/// Runs commands between BeforeExecute and AfterExecute while the undo providers record the files
-	/// they change; Undo puts the files of the last command back as they stood before it, and the model with them
-	/// (what the platform keeps in diagram files too: a pattern's element and its node).
+	/// they change; Undo puts the files of the last command back as they stood before it, then the model with them
+	/// (what the platform keeps in diagram files too: a pattern's element and its node), so a type the sources read
+	/// again bring back is the element it was, with its id, links and nodes.
 	/// </summary>
 	public partial class UndoService : IUndoService
 	{
@@ -244,7 +245,6 @@ namespace Elrevia.Together.Core.Undo
 		public void Undo()
 		{
 			ArrayList undo = (ArrayList)m_done.Pop();
-			Elrevia.Together.OpenAPI3.Model.Elements.ModelAccess.getInstance().restoreSnapshot(undo[0]);
 			foreach (object[] change in undo.GetRange(1, undo.Count - 1))
 			{
 				IFileProxy file = (IFileProxy)change[0];
@@ -254,6 +254,7 @@ namespace Elrevia.Together.Core.Undo
 				else
 					file.SetContent((string)change[1]);
 			}
+			Elrevia.Together.OpenAPI3.Model.Elements.ModelAccess.getInstance().restoreSnapshot(undo[0]);
 			Elrevia.Together.InternalAPI.Diagram.DiagramManager.Instance.update();
 		}
 	}
