@@ -180,9 +180,10 @@ namespace Elrevia.Together.OpenAPI3.Inspector.Basics
     public string Description { get { return description; } }
     public PropertyAttributes Attributes { get { return attributes; } }
 
+    /// <summary>The property of the element; for a node of a diagram, of the element it shows.</summary>
     public virtual IProperty CreateProperty(Element element)
     {
-      return new InspectorProperty(this, element, propertyName);
+      return new InspectorProperty(this, Elrevia.Together.OpenAPI3.Model.Utils.ModelSearchHelper.GetEntity(element), propertyName);
     }
 
     /// <summary>
