@@ -232,7 +232,7 @@ namespace Elrevia.Together.XMIExchange.util
 
 		/// <summary>
 		/// The file of each element imported whose type or parameter's type a namespace of the project's
-		/// referenced assemblies declares gets that namespace's using (VB.NET Imports), as a member
+		/// referenced assemblies, or another namespace of its sources, declares gets that namespace's using (VB.NET Imports), as a member
 		/// pasted gets the usings of its original's file.
 		/// </summary>
 		private static void importTypeNamespaces()
@@ -245,7 +245,7 @@ namespace Elrevia.Together.XMIExchange.util
 				String usings = "";
 				for (int i = -1; source != null && (i < 0 || element.getPropertyValue("Parameters[" + i + "].TypeName") != null); i++)
 				{
-					String ns = declaringNamespace(source.Project, element.getPropertyValue(i < 0 ? "TypeName" : "Parameters[" + i + "].TypeName"));
+					String ns = declaringNamespace(source.Project, element.getPropertyValue(i < 0 ? "TypeName" : "Parameters[" + i + "].TypeName"), ((com.tormera.openapi.sci.SciElement)source).getContainingNamespace().getQualifiedName());
 					if (ns != null)
 						usings += (element.Language == "vbnet" ? "Imports " + ns : "using " + ns + ";") + "\n";
 				}
@@ -254,8 +254,8 @@ namespace Elrevia.Together.XMIExchange.util
 			}
 		}
 
-		/// <summary>The namespace nearest the root of a referenced assembly of the project that declares a type of the name (before its type arguments or array brackets), when it is not qualified and the project's sources declare none of the name; else null.</summary>
-		private static String declaringNamespace(Elrevia.SCI.SciProject project, String type)
+		/// <summary>The namespace of the project's sources that declares a type of the name (before its type arguments or array brackets), when it is not qualified and is not the element's own; else the namespace nearest the root of a referenced assembly of the project that declares one, when the project's sources declare none of the name; else null.</summary>
+		private static String declaringNamespace(Elrevia.SCI.SciProject project, String type, String own)
 		{
 			String name = type == null ? "" : type.Split('<', '[', '(')[0].Trim(), library = null;
 			System.Collections.Generic.Queue<com.tormera.openapi.sci.SciNamespace> namespaces = new System.Collections.Generic.Queue<com.tormera.openapi.sci.SciNamespace>();
@@ -265,7 +265,7 @@ namespace Elrevia.Together.XMIExchange.util
 				com.tormera.openapi.sci.SciNamespace ns = namespaces.Dequeue();
 				Elrevia.SCI.SciClass found = ns.getQualifiedName().Length == 0 ? null : project.FindClass(ns.getQualifiedName() + "." + name);
 				if (found != null && found.Positions != null)
-					return null;
+					return ns.getQualifiedName() == own ? null : ns.getQualifiedName();
 				if (found != null && library == null)
 					library = ns.getQualifiedName();
 				for (com.tormera.openapi.sci.@enum.SciNamespaceEnumeration inner = ns.namespaces(); inner.hasMoreElements(); )
