@@ -2102,8 +2102,7 @@ public partial class SciToApt
 				case 22: 
 				{
 					com.elrevia.velbero.apt.AptExpression sciarr = convertExpression(ops);
-					com.elrevia.velbero.apt.AptExpression sciInd =  convertExpression(ops);
-					res = new com.elrevia.velbero.@internal.apt.AptArrayAccessExpressionImpl(scia, sciExpr, aptType, sciarr, new com.elrevia.velbero.apt.AptExpression[] { sciInd });
+					res = new com.elrevia.velbero.@internal.apt.AptArrayAccessExpressionImpl(scia, sciExpr, aptType, sciarr, convertExpressions(ops));
 					break;
                 }
 				case 19: 

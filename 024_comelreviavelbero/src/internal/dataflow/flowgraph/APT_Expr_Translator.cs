@@ -1010,9 +1010,10 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
         }
 
         /// <summary>
-        /// Translates the base and then only the first index expression, and returns the
-        /// IndexingTuple's temp. An empty index array throws IndexOutOfRangeException, and any
-        /// indices after the first are not translated.
+        /// Translates the base and then each index expression in order, one IndexingTuple per
+        /// index, each later one indexing the temp of the one before (a[i, j] as a[i][j]), and
+        /// returns the last IndexingTuple's temp. An empty index array throws
+        /// IndexOutOfRangeException.
         /// </summary>
         private
             com.elrevia.velbero.dataflow.flowgraph.IVal translateArrayReference(
@@ -1025,6 +1026,12 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             com.elrevia.velbero.@internal.dataflow.tuples.ExprTuple
                 tuple = new com.elrevia.velbero.@internal.dataflow.tuples.IndexingTuple(arrayBase, index, linkAfter, expr);
             linkAfter = tuple;
+            for (int i = 1; i < expr.getIndex().Length; i++)
+            {
+                arrayBase = setupResultTemp(tuple);
+                tuple = new com.elrevia.velbero.@internal.dataflow.tuples.IndexingTuple(arrayBase, translate(expr.getIndex()[i], true, null, null), linkAfter, expr);
+                linkAfter = tuple;
+            }
             return
                 applyCasts(setupResultTemp(tuple), expr,
                     valueUsed, yesBranch, noBranch);
