@@ -351,18 +351,22 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		/// <summary>
 		/// Generalization links to the classes (or interfaces) the class extends and implementation
 		/// links to the interfaces it implements, where those are in the model; links read from the
-		/// sources before that the sources no longer give go.
+		/// sources before that the sources no longer give go (one to a type named as a base the
+		/// sources name but do not declare, as while that type moves into another namespace, stays).
 		/// </summary>
 		internal static void ReadLinks(Entity entity, com.tormera.openapi.sci.SciClass c, Hashtable classes)
 		{
-			ArrayList wanted = new ArrayList();
+			ArrayList wanted = new ArrayList(), unresolved = new ArrayList();
 			com.tormera.openapi.sci.SciInheritanceList[] lists = { c.getExtendsList(), c.getImplementsList() };
 			for (int i = 0; i < lists.Length; i++)
 				for (java.util.Enumeration e = lists[i].inheritances(); e.hasMoreElements(); )
 				{
-					Entity target = classes[((com.tormera.openapi.sci.SciReference)e.nextElement()).getReferencedElement()] as Entity;
+					com.tormera.openapi.sci.SciReference reference = (com.tormera.openapi.sci.SciReference)e.nextElement();
+					Entity target = classes[reference.getReferencedElement()] as Entity;
 					if (target != null)
 						wanted.Add((i == 0 ? "Generalization Link" : "Implementation Link") + "|" + target.getUniqueName().getID());
+					else
+						unresolved.Add(System.Text.RegularExpressions.Regex.Match(reference.getReferenceText(), @"(\w+)\s*(<.*|\(\s*Of\b.*)?$").Groups[1].Value);
 				}
 			foreach (Element child in entity.m_children.ToArray())
 			{
@@ -372,7 +376,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 				string key = link.getUniqueName().getMetaclass() + "|" + link.Destination.getUniqueName().getID();
 				if (wanted.Contains(key))
 					wanted.Remove(key);
-				else
+				else if (!unresolved.Contains(link.Destination.getName()))
 					ModelAccess.getInstance().deleteEntity(link);
 			}
 			foreach (string key in wanted)
