@@ -65,6 +65,13 @@ namespace Elrevia.Together.ModelPerformers.Properties
 			return DeclareSubroutine(element, propName, propValue, base.SetValue(element, propName, propValue));
 		}
 
+		/// <summary>A VB.NET operation's Implements clause ("MethodImplementsText") is read from its declaration.</summary>
+		protected override string GetValue(Element element, string propName)
+		{
+			Elrevia.SCI.SciMember source = propName == "MethodImplementsText" && element.Language == "vbnet" ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(element) as Elrevia.SCI.SciMember : null;
+			return source == null ? base.GetValue(element, propName) : ((Elrevia.SCI.SciVBNetHelper)Elrevia.SCI.SciModelAccess.Model.GetLanguageHelper("vbnet")).GetInterfaceMemberList(source).GetText();
+		}
+
 		internal static Property DeclareSubroutine(Element element, string propName, string propValue, Property set)
 		{
 			Elrevia.SCI.SciElement source = propName == "$issubroutine" && element.Language == "vbnet" ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(element) : null;
