@@ -407,16 +407,16 @@ namespace com.tormera.openapi.sci.model
 			foreach (SyntaxReference r in type.DeclaringSyntaxReferences)
 			{
 				BaseTypeDeclarationSyntax d = r.GetSyntax() as BaseTypeDeclarationSyntax;
-				if (d == null || d.BaseList == null)
+				// A VB.NET type's bases stand in its block's Inherits and Implements statements.
+				Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax block = r.GetSyntax().Parent as Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax;
+				System.Collections.Generic.IEnumerable<SyntaxNode> bases = d != null && d.BaseList != null ? d.BaseList.Types.Select(b => (SyntaxNode)b.Type)
+					: block != null ? block.Inherits.SelectMany(s => s.Types).Concat(block.Implements.SelectMany(s => s.Types)) : Enumerable.Empty<SyntaxNode>();
+				SemanticModel sm = project.semantic(r.SyntaxTree);
+				foreach (SyntaxNode b in bases)
 				{
-					continue;
-				}
-				SemanticModel sm = project.semantic(d.SyntaxTree);
-				foreach (BaseTypeSyntax b in d.BaseList.Types)
-				{
-					if (SymbolEqualityComparer.Default.Equals(sm.GetTypeInfo(b.Type).Type, baseType))
+					if (SymbolEqualityComparer.Default.Equals(sm.GetTypeInfo(b).Type, baseType))
 					{
-						return b.Type;
+						return b;
 					}
 				}
 			}

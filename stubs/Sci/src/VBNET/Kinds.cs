@@ -18,7 +18,7 @@ namespace Elrevia.SCI
 		void SetText(string text);
 	}
 
-	/// <summary>The VB.NET language helper (the model answers none).</summary>
+	/// <summary>The VB.NET language helper (the model's helper, which answers for VB.NET too).</summary>
 	public partial interface SciVBNetHelper : SciLanguageHelper
 	{
 		SciInterfaceMemeberList GetInterfaceMemberList(SciMember member);

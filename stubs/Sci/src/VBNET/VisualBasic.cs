@@ -3,7 +3,7 @@
 // a member's declaration (Overloads, ReadOnly, WriteOnly, Default, WithEvents) read from its source
 // and written into its source file; VB.NET code made from text (the code factory of "vbnet"), a
 // declaration renamed (a type wherever the sources name it), removed and given its type, parameters
-// and visibility in its source file, a type's bases written into its Inherits and Implements, and the
+// and visibility in its source file, a type's bases written into its Inherits and Implements, a member's Implements clause read and written (the VB.NET language helper), and the
 // statements and expressions of a method's body.
 namespace com.tormera.openapi.sci
 {
@@ -381,14 +381,15 @@ namespace com.tormera.openapi.sci.model
 		/// and NotInheritable; of a member MustOverride, which takes the body and its End with it, Overrides,
 		/// both in the place of Overridable, Overrides in the place of Shadows too, NotOverridable, Shared,
 		/// Shadows and Overridable, which a MustOverride or Overrides member does not take; of a field Const,
-		/// in the place of Shared, which a Const does not take, and ReadOnly).
+		/// in the place of Shared, which a Const does not take, and ReadOnly), and of a type its bases as written
+		/// (ExtendsText its Inherits statement, ImplementsText its Implements statement; none where empty).
 		/// </summary>
 		internal void declareVisualBasic(string property, string value)
 		{
 			SyntaxNode node = syntax();
 			string[] words = property == "$abstract" ? new[] { "MustInherit", "MustOverride" } : property == "Sealed" ? new[] { "NotInheritable", "NotOverridable" } : property == "Static" ? new[] { null, "Shared" } : property == "Override" ? new[] { null, "Overrides" } : property == "Virtual" ? new[] { null, "Overridable" } : property == "New" ? new[] { null, "Shadows" }
 				: property == "Const" ? new[] { null, "Const" } : property == "ReadOnlyModifier" ? new[] { null, "ReadOnly" } : null;
-			if (node == null || (value == null && words == null))
+			if (node == null || (value == null && words == null && property != "ExtendsText" && property != "ImplementsText"))
 				return;
 			string path = node.SyntaxTree.FilePath;
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
@@ -417,8 +418,10 @@ namespace com.tormera.openapi.sci.model
 					if (methodBlock != null)
 						changes.Add(new SciSourceWriter.Change(path, methodBlock.EndBlockStatement.BlockKeyword.Span, makeSub ? "Sub" : "Function"));
 				}
+				// What of a type VB.NET does not read (C#'s List<int>, int[]) stands skipped after it, and goes with it.
+				int typeEnd = asClause == null ? 0 : asClause.GetTrailingTrivia().Where(t => t.IsKind(SyntaxKind.SkippedTokensTrivia)).Select(t => t.Span.End).DefaultIfEmpty(asClause.Span.End).Max();
 				if (asClause != null)
-					changes.Add(new SciSourceWriter.Change(path, callable && makeSub ? TextSpan.FromBounds(asClause.GetFirstToken().GetPreviousToken().Span.End, asClause.Span.End) : asClause.Type.Span, callable && makeSub ? "" : value));
+					changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(callable && makeSub ? asClause.GetFirstToken().GetPreviousToken().Span.End : asClause.Type.SpanStart, typeEnd), callable && makeSub ? "" : value));
 				else if (!makeSub && (node is ModifiedIdentifierSyntax || node is PropertyStatementSyntax || callable))
 				{
 					SyntaxNode list = node is ModifiedIdentifierSyntax ? null : method.ParameterList;
@@ -461,6 +464,16 @@ namespace com.tormera.openapi.sci.model
 					if (property == "$abstract" && body == null && node is MethodStatementSyntax)
 						changes.Add(new SciSourceWriter.Change(path, new TextSpan(node.Span.End, 0), System.Environment.NewLine + node.GetLeadingTrivia().LastOrDefault(t => t.IsKind(SyntaxKind.WhitespaceTrivia)).ToString() + "End " + method.DeclarationKeyword.Text));
 				}
+			}
+			else if ((property == "ExtendsText" || property == "ImplementsText") && node.Parent is TypeBlockSyntax)
+			{
+				TypeBlockSyntax block = (TypeBlockSyntax)node.Parent;
+				List<SyntaxNode> statements = property == "ExtendsText" ? block.Inherits.Cast<SyntaxNode>().ToList() : block.Implements.Cast<SyntaxNode>().ToList();
+				string text = string.IsNullOrEmpty(value) ? "" : (property == "ExtendsText" ? "Inherits " : "Implements ") + value;
+				for (int i = 0; i < statements.Count; i++)
+					changes.Add(new SciSourceWriter.Change(path, i == 0 && text.Length > 0 ? statements[i].Span : statements[i].FullSpan, i == 0 ? text : ""));
+				if (statements.Count == 0 && text.Length > 0)
+					changes.Add(new SciSourceWriter.Change(path, new TextSpan(((SyntaxNode)block.Inherits.LastOrDefault() ?? block.BlockStatement).Span.End, 0), System.Environment.NewLine + block.EndBlockStatement.GetLeadingTrivia().ToString() + "    " + text));
 			}
 			else if (property == "Visibility")
 			{
@@ -548,6 +561,43 @@ namespace com.tormera.openapi.sci.model
 				return base.getPositions();
 			SyntaxNode name = at.SourceTree.GetRoot().FindNode(at.SourceSpan);
 			return new SciTextPositionsImpl((name.FirstAncestorOrSelf<ParameterSyntax>() ?? name).GetLocation());
+		}
+	}
+
+	/// <summary>The helper is the VB.NET one too: it reads and writes a member's Implements clause, and answers no Handles clause.</summary>
+	public partial class SciCSharpHelperImpl : Elrevia.SCI.SciVBNetHelper
+	{
+		Elrevia.SCI.SciInterfaceMemeberList Elrevia.SCI.SciVBNetHelper.GetInterfaceMemberList(Elrevia.SCI.SciMember member)
+		{
+			SciElementImpl e = member as SciElementImpl;
+			return e == null || !e.project.isVisualBasic() ? null : new SciVisualBasicImplementsImpl(e);
+		}
+
+		Elrevia.SCI.SciEventList Elrevia.SCI.SciVBNetHelper.GetEventList(Elrevia.SCI.SciMethod method) { return null; }
+	}
+
+	/// <summary>The Implements clause of a VB.NET method, property or event: the interface members it names, as written ("IFeed.Eat, IClean.Wash"), written in its place.</summary>
+	internal class SciVisualBasicImplementsImpl : Elrevia.SCI.SciInterfaceMemeberList
+	{
+		private readonly SciElementImpl member;
+
+		internal SciVisualBasicImplementsImpl(SciElementImpl member)
+		{
+			this.member = member;
+		}
+
+		private ImplementsClauseSyntax clause { get { return member.syntax() == null ? null : member.syntax().ChildNodes().OfType<ImplementsClauseSyntax>().FirstOrDefault(); } }
+
+		public string GetText() { return clause == null ? null : string.Join(", ", clause.InterfaceMembers.Select(m => m.ToString())); }
+
+		public bool CanSetText(string text) { return member.syntax() is MethodStatementSyntax || member.syntax() is PropertyStatementSyntax || member.syntax() is EventStatementSyntax; }
+
+		public void SetText(string text)
+		{
+			SyntaxNode statement = member.syntax();
+			string written = string.IsNullOrEmpty(text) ? "" : " Implements " + text;
+			if (clause != null || written.Length > 0)
+				SciSourceWriter.Write(member.project, new List<SciSourceWriter.Change> { new SciSourceWriter.Change(statement.SyntaxTree.FilePath, clause == null ? new TextSpan(statement.Span.End, 0) : TextSpan.FromBounds(clause.GetFirstToken().GetPreviousToken().Span.End, clause.Span.End), written) });
 		}
 	}
 }
