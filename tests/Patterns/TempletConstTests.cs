@@ -51,5 +51,20 @@ namespace Elrevia.Together.Tests.Patterns
 			Assert.Contains(vb ? "Private ReadOnly label As String" : "private readonly string label = \"stone\";", stone1);
 			Assert.Empty(Sources.StructMoveTests.Errors(m_folder, vb));
 		}
+
+		/// <summary>
+		/// Dog, whose constructor calls Animal's (`: base(1)`; Animal has no other), saved as a templet and applied:
+		/// Dog1's constructor calls Animal's, and the sources compile.
+		/// </summary>
+		[Fact]
+		public void A_templet_applies_a_constructors_base_call()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Dog.cs"), "namespace Zoo\n{\n    public abstract class Animal\n    {\n        public Animal(int age)\n        {\n        }\n    }\n\n"
+				+ "    public class Dog : Animal\n    {\n        public Dog() : base(1)\n        {\n        }\n    }\n}\n");
+			TempletAccessorUndoTests.SaveAndApplyTemplet(HostSession.OpenProject(m_folder).getName() + ".Zoo", "Dog", "DogTemplet");
+
+			Assert.Contains("public Dog1() : base(1)\n", File.ReadAllText(Path.Combine(m_folder, "Dog1.cs")).Replace("\r", ""));
+			Assert.Empty(Sources.StructMoveTests.Errors(m_folder, false));
+		}
 	}
 }

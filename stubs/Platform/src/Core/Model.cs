@@ -119,7 +119,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				return;
 			}
 			string old = getPropertyValue(key), virtualAgain = key == "$abstract" ? m_properties["Virtual"] as string : null;
-			Elrevia.SCI.SciElement source = Array.IndexOf(new string[] { "$name", "TypeName", "Params", "Visibility", "$abstract", "Override", "Static", "Sealed", "New", "Virtual", "Const", "ReadOnlyModifier", "ExtendsText", "ImplementsText", "InitialValue", "$usinglist" }, key) >= 0 ? Source(this) : null;
+			Elrevia.SCI.SciElement source = Array.IndexOf(new string[] { "$name", "TypeName", "Params", "Visibility", "$abstract", "Override", "Static", "Sealed", "New", "Virtual", "Const", "ReadOnlyModifier", "ExtendsText", "ImplementsText", "InitialValue", "$usinglist", "$constructorInitializer" }, key) >= 0 ? Source(this) : null;
 			if (performer == null)
 				m_properties[key] = value;
 			else

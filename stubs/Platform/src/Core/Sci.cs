@@ -290,6 +290,9 @@ namespace Elrevia.Together.OpenAPI3.SCI
 				entity.m_properties["Parameters[" + n + "].TypeName"] = entity.m_properties["$Parameters[" + n + "].$shortType"] = parameter.getType().getText();
 			}
 			Put(entity, "Params", SciHelper.Parameters(source));
+			com.tormera.openapi.sci.SciCSharpHelper csharp = metaclass == "Constructor" ? source.getProject().getLanguageHelper() as com.tormera.openapi.sci.SciCSharpHelper : null;
+			com.tormera.openapi.sci.SciExpression initializer = csharp == null ? null : csharp.getConstructorInitializer((com.tormera.openapi.sci.SciOperation)source);
+			Put(entity, "$constructorInitializer", initializer == null ? null : initializer.getText().TrimStart(':').Trim());
 			Put(entity, "$issubroutine", (metaclass == "Operation" || metaclass == "Delegate") && entity.Language == "vbnet" && ((com.tormera.openapi.sci.SciFunction)source).getReturnType().isVoid() ? bool.TrueString : null);
 		}
 

@@ -929,6 +929,11 @@ namespace com.tormera.openapi.sci.model
 				else if (!bool.TrueString.Equals(value) && modifier.RawKind != 0)
 					changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(modifier.SpanStart, modifier.GetNextToken().SpanStart), ""));
 			}
+			else if (property == "$constructorInitializer" && node is ConstructorDeclarationSyntax)
+			{
+				ConstructorDeclarationSyntax constructor = (ConstructorDeclarationSyntax)node;
+				changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(constructor.ParameterList.Span.End, constructor.Initializer == null ? constructor.ParameterList.Span.End : constructor.Initializer.Span.End), string.IsNullOrEmpty(value) ? "" : " : " + value));
+			}
 			else if (property == "Params")
 			{
 				BaseParameterListSyntax list = node is BaseMethodDeclarationSyntax ? ((BaseMethodDeclarationSyntax)node).ParameterList : node is IndexerDeclarationSyntax ? ((IndexerDeclarationSyntax)node).ParameterList
@@ -944,7 +949,7 @@ namespace com.tormera.openapi.sci.model
 				SyntaxToken first = member.AttributeLists.Count > 0 ? member.AttributeLists.Last().GetLastToken().GetNextToken() : member.GetFirstToken();
 				changes.Add(new SciSourceWriter.Change(path, new TextSpan(first.SpanStart, 0), value + " "));
 			}
-			if ((value != null || property == "ExtendsText" || property == "ImplementsText" || property == "$abstract" || flag) && changes.Count > 0)
+			if ((value != null || property == "ExtendsText" || property == "ImplementsText" || property == "$abstract" || property == "$constructorInitializer" || flag) && changes.Count > 0)
 				SciSourceWriter.Write(project, changes);
 		}
 	}
