@@ -55,9 +55,9 @@ namespace Elrevia.Together.Tests.QAui
 
 		// the rules named run on the project as the audit dialog starts them, the pane saved and the
 		// report loaded back; answers the rows saved and the rows loaded
-		private string[][][] SaveAndLoad(params string[] ruleIds)
+		internal static string[][][] SaveAndLoad(string projectFolder, params string[] ruleIds)
 		{
-			Entity project = HostSession.OpenProject(m_folder);
+			Entity project = HostSession.OpenProject(projectFolder);
 			using (AuditsDialog dialog = new AuditsDialog(null, new ArrayList { project }, true))
 			{
 				dialog.Show();
@@ -88,7 +88,7 @@ namespace Elrevia.Together.Tests.QAui
 			File.WriteAllText(Path.Combine(m_folder, "Calc.cs"), "namespace Demo\n{\n    public class Calc\n    {\n    }\n}\n");
 			File.WriteAllText(Path.Combine(m_folder, "Global.cs"), "using System;\n\npublic class Global\n{\n}\n");
 
-			string[][][] rows = SaveAndLoad("PFC", "DBZ");
+			string[][][] rows = SaveAndLoad(m_folder, "PFC", "DBZ");
 
 			Assert.Equal(new[] { "Calc.cs PFC 1", "Global.cs PFC 1", "Kennel.cs DBZ 11", "Kennel.cs PFC 1" }, rows[0].Select(r => Path.GetFileName(r[4]) + " " + r[0] + " " + r[5]).OrderBy(r => r));
 			Assert.Equal(rows[0], rows[1]);
@@ -101,7 +101,7 @@ namespace Elrevia.Together.Tests.QAui
 			File.WriteAllText(Path.Combine(m_folder, "Kennel.vb"), "Namespace Demo\n    Public Class Kennel\n        Public Function Dogs() As Integer\n            Return 1\n        End Function\n    End Class\nEnd Namespace\n");
 			File.WriteAllText(Path.Combine(m_folder, "Dog.vb"), "Imports System\n\nNamespace Demo\n    Public Class Dog\n    End Class\nEnd Namespace\n");
 
-			string[][][] rows = SaveAndLoad("PFC");
+			string[][][] rows = SaveAndLoad(m_folder, "PFC");
 
 			Assert.Equal(new[] { "Dog.vb 1", "Kennel.vb 1" }, rows[0].Select(r => Path.GetFileName(r[4]) + " " + r[5]).OrderBy(r => r));
 			Assert.Equal(rows[0], rows[1]);
