@@ -98,16 +98,8 @@
             <xsl:with-param name="title" select="'Index'"/>
             <xsl:with-param name="body">
               <h1>Index</h1>
-              <p><xsl:value-of select="$literals"/></p>
-              <xsl:for-each select="//element[@metaclass='Package' or contains($classifiers, concat('|', @metaclass, '|')) or contains(@metaclass, 'Diagram')]">
-                <xsl:sort select="@name"/>
-                <xsl:call-template name="link">
-                  <xsl:with-param name="e" select="."/>
-                  <xsl:with-param name="up" select="''"/>
-                </xsl:call-template>
-                <xsl:text> (</xsl:text><xsl:value-of select="@metaclass"/><xsl:text>)</xsl:text>
-                <br/>
-              </xsl:for-each>
+              <p><xsl:call-template name="letters"><xsl:with-param name="s" select="$literals"/><xsl:with-param name="bar" select="true()"/></xsl:call-template></p>
+              <xsl:call-template name="letters"><xsl:with-param name="s" select="$literals"/><xsl:with-param name="bar" select="false()"/></xsl:call-template>
             </xsl:with-param>
           </xsl:call-template>
         </gd:document>
@@ -219,6 +211,34 @@
         </xsl:otherwise>
       </xsl:choose>
     </xsl:for-each>
+  </xsl:template>
+
+  <!-- The index by letter: $literals holds a pair for each first character of a name, a letter in lower and upper case, another character twice. A pair whose characters start the names of index entries gives, in the bar, a link to its section, else the section: its anchor and heading, the second character, and those entries. -->
+  <xsl:template name="letters">
+    <xsl:param name="s"/>
+    <xsl:param name="bar"/>
+    <xsl:if test="string-length($s) &gt; 1">
+      <xsl:variable name="letter" select="substring($s, 2, 1)"/>
+      <xsl:variable name="entries" select="//element[(@metaclass='Package' or contains($classifiers, concat('|', @metaclass, '|')) or contains(@metaclass, 'Diagram')) and (starts-with(@name, substring($s, 1, 1)) or starts-with(@name, $letter))]"/>
+      <xsl:if test="$entries">
+        <xsl:choose>
+          <xsl:when test="$bar"><a href="#{$letter}"><xsl:value-of select="$letter"/></a><xsl:text> </xsl:text></xsl:when>
+          <xsl:otherwise>
+            <h2><a name="{$letter}"/><xsl:value-of select="$letter"/></h2>
+            <xsl:for-each select="$entries">
+              <xsl:sort select="@name"/>
+              <xsl:call-template name="link">
+                <xsl:with-param name="e" select="."/>
+                <xsl:with-param name="up" select="''"/>
+              </xsl:call-template>
+              <xsl:text> (</xsl:text><xsl:value-of select="@metaclass"/><xsl:text>)</xsl:text>
+              <br/>
+            </xsl:for-each>
+          </xsl:otherwise>
+        </xsl:choose>
+      </xsl:if>
+      <xsl:call-template name="letters"><xsl:with-param name="s" select="substring($s, 3)"/><xsl:with-param name="bar" select="$bar"/></xsl:call-template>
+    </xsl:if>
   </xsl:template>
 
   <!-- The elements of $unpaged that lie in a package (the id of its node; '' for none): an anchor each, which the single navigation view links to. -->
