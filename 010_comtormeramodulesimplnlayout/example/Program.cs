@@ -40,12 +40,17 @@ namespace LayoutExample
 			sbyte type = DiagramType.getTypeForName(typeName);
 			if (!DiagramType.typeIsValid(type))
 			{
-				Console.Error.WriteLine("unknown diagram type " + typeName + "; known: ACTIVITY CLASS COLLABORATION COMPONENT DEPLOYMENT SEQUENCE STATE USECASE");
+				Console.Error.WriteLine("unknown diagram type " + typeName + "; known: ACTIVITY CLASS COLLABORATION COMPONENT DEPLOYMENT STATE USECASE");
 				return 2;
 			}
 			LayoutManager manager = factories.getLayoutFactory().createLayoutManager(DiagramType.getDiagramType(type), null);
 			string algorithm = args.Length > 1 ? args[1] : null;
 			java.util.List algorithms = manager.getAlgorithmsNames();
+			if (algorithms.isEmpty())
+			{
+				Console.Error.WriteLine("no layout algorithm for diagram type " + typeName + "; known: ACTIVITY CLASS COLLABORATION COMPONENT DEPLOYMENT STATE USECASE");
+				return 2;
+			}
 			if (algorithm != null && !algorithms.contains(algorithm))
 			{
 				Console.Error.WriteLine("unknown algorithm " + algorithm + "; known: " + algorithms);
