@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Linq;
+using Elrevia.Stubs.Host;
+using Elrevia.Together.GenDoc;
+using Elrevia.Together.OpenAPI3.Config;
+using Elrevia.Together.OpenAPI3.IDECore.MessagePane;
+using Xunit;
+
+namespace Elrevia.Together.Tests.QAui
+{
+	/// <summary>
+	/// A whole-file finding on a line inside a type, saved and loaded back, started behind the licence
+	/// check as ReportLoadTests does; and the index of the documentation of the same project.
+	/// </summary>
+	public class LoadScopeTests : IDisposable
+	{
+		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "qascope-" + Guid.NewGuid().ToString("N"));
+		private readonly string m_home = PluginConfigAccess.getInstance().GetValue("user.home");
+		private readonly string m_directory = Directory.GetCurrentDirectory();
+
+		public LoadScopeTests()
+		{
+			Directory.CreateDirectory(m_folder);
+			File.WriteAllText(Path.Combine(m_folder, "Dog.cs"), "// Dog.cs\nnamespace Farm\n{\n    public class Dog\n    {\n        public int Bark(int times) { return times + times + times + times + times + times + times + times; }\n    }\n}\n");
+			HostSession.Start();
+			if (MessagePaneManager.Instance == null)
+				new Elrevia.Together.IDECoreImpl.MessagePane.MessagePaneManagerImpl(new global::MessagePaneProvider());
+			PluginConfigAccess.getInstance().SetValue("user.home", m_folder);
+		}
+
+		public void Dispose()
+		{
+			HostSession.CloseProject();
+			PluginConfigAccess.getInstance().SetValue("user.home", m_home);
+			Directory.SetCurrentDirectory(m_directory);
+			Directory.Delete(m_folder, true);
+		}
+
+		[Fact]
+		public void A_loaded_line_too_long_row_keeps_the_file_as_its_resource_beside_a_row_of_the_type_on_the_same_line()
+		{
+			string[][][] rows = ReportLoadTests.SaveAndLoad(m_folder, "LL", "PJDC");
+
+			Assert.Contains(rows[0], r => r[0] == "LL" && r[3] == "Dog.cs" && r[5] == "6");
+			Assert.Contains(rows[0], r => r[0] == "PJDC" && r[3] == "Dog" && r[5] == "6");
+			Assert.Equal(rows[0], rows[1]);
+		}
+
+		[Fact]
+		public void The_documentation_index_links_each_letter_that_starts_an_entry_to_its_section()
+		{
+			string output = Path.Combine(m_folder, "out", "doc");
+			string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config");
+			GenDocOptioner optioner = new GenDocOptioner(HostSession.OpenProject(m_folder));
+			GenDocOptioner.SetOutputFolder(output);
+			optioner.GenerationScope = GenDocOptioner.SCOPE_ALL;
+			optioner.XSLTransformation = Path.Combine(config, "uml.xsl");
+			optioner.CSSPath = Path.Combine(config, "stylesheet.css");
+			optioner.LaunchViewer = false;
+			new GenDocDialog.DocCommand(optioner, new GenDocTracer()).execute();
+
+			string index = File.ReadAllText(Path.Combine(output, "index-all.html"));
+			Assert.Matches("<p>\\s*<a href=\"#D\">D</a>\\s*<a href=\"#F\">F</a>\\s*<a href=\"#P\">P</a>\\s*</p>", index);
+			Assert.Matches("<a name=\"D\"\\s*/>D</h2>\\s*<a href=\"Farm/Dog.html\">Dog</a>", index);
+		}
+	}
+}
