@@ -2322,17 +2322,11 @@ namespace Elrevia.Together.DiagramInteraction.Util
 		{
 			parent = FindParentByMetaclass(parent, "Activation", true);
 			int maxOrder = 1;
-			EntityEnumeration eee = parent.childEntities();
-			while(eee.hasMoreElements())
+			foreach (Entity child in CollectMessagesFromActivation(parent))
 			{
-				Entity child = eee.next();
-				string metaclass = child.getUniqueName().getMetaclass();
-				if ("Message Link".Equals(metaclass))
-				{
-					int order = GetOrderNumber(child);
-					if (maxOrder <= order)
-						maxOrder = order + 1;
-				}
+				int order = GetOrderNumber(child);
+				if (maxOrder <= order)
+					maxOrder = order + 1;
 			}
 			return maxOrder;			
 		}
