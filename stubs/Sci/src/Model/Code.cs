@@ -453,7 +453,7 @@ namespace com.tormera.openapi.sci.model
 				{
 					foreach (SwitchLabelSyntax label in section.Labels)
 					{
-						list.Add(new SciCaseStatementImpl(project, label));
+						list.Add(label is DefaultSwitchLabelSyntax ? new SciStatementImpl(project, label, SciStatement_Kind.DEFAULT) : new SciCaseStatementImpl(project, label));
 					}
 					list.AddRange(SciCodeFactory.statements(project, section.Statements));
 				}
@@ -471,7 +471,7 @@ namespace com.tormera.openapi.sci.model
 	public partial class SciCaseStatementImpl : SciStatementImpl, SciCaseStatement
 	{
 		internal SciCaseStatementImpl(SciProjectImpl project, SwitchLabelSyntax syntax)
-			: base(project, syntax, syntax is DefaultSwitchLabelSyntax ? SciStatement_Kind.DEFAULT : SciStatement_Kind.CASE)
+			: base(project, syntax, SciStatement_Kind.CASE)
 		{
 		}
 

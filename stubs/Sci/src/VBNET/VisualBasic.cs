@@ -1061,7 +1061,7 @@ namespace com.tormera.openapi.sci.model
 				foreach (CaseBlockSyntax c in select.CaseBlocks)
 				{
 					foreach (CaseClauseSyntax clause in c.CaseStatement.Cases)
-						list.Add(new SciVisualBasicCaseImpl(project, clause));
+						list.Add(clause is ElseCaseClauseSyntax ? new SciVisualBasicStatementImpl(project, clause, SciStatement_Kind.DEFAULT) : new SciVisualBasicCaseImpl(project, clause));
 					list.AddRange(c.Statements.Select(s => project.visualBasicNode(s)).ToList());
 				}
 				return list;
@@ -1080,10 +1080,10 @@ namespace com.tormera.openapi.sci.model
 		Elrevia.SCI.SciCodeBlock Elrevia.SCI.SciCompoundStatement.CodeBlock { get { return cases; } }
 	}
 
-	/// <summary>A clause of a Case (kind CASE: its value, "Is &gt; 5" or "1 To 5"), or Case Else (kind DEFAULT).</summary>
+	/// <summary>A clause of a Case (kind CASE: its value, "Is &gt; 5" or "1 To 5").</summary>
 	internal class SciVisualBasicCaseImpl : SciVisualBasicStatementImpl, Elrevia.SCI.SciCaseStatement
 	{
-		internal SciVisualBasicCaseImpl(SciProjectImpl project, CaseClauseSyntax clause) : base(project, clause, clause is ElseCaseClauseSyntax ? SciStatement_Kind.DEFAULT : SciStatement_Kind.CASE)
+		internal SciVisualBasicCaseImpl(SciProjectImpl project, CaseClauseSyntax clause) : base(project, clause, SciStatement_Kind.CASE)
 		{
 		}
 
