@@ -102,14 +102,14 @@ namespace Elrevia.Together.Tests.Interaction
 
 		/// <summary>
 		/// Barn.Check's diagram: an ElseIf is an if in the else part, a Select Case gives a case for each
-		/// value (Case Else one without) and holds a call named without parentheses, Try its try, catch
+		/// value (Case Else a default) and holds a call named without parentheses, Try its try, catch
 		/// and finally, Do ... Loop Until a do-while block read as Not (...), a With block's .Eat a call on
 		/// its object, and Return its call.
 		/// </summary>
 		[Fact]
 		public void A_VB_methods_ElseIf_Select_Try_Do_and_With_blocks_hold_their_calls()
 		{
-			Assert.Equal("'<<create>>'@cow if(n = 0)[Eat(Integer)@cow] else()[if(n = 1)[Eat(Integer)@cow] else()[Eat(Integer)@cow]] switch(n)[case(1)[] case(2)[] Eat(Integer)@cow case()[] Count()@initial] "
+			Assert.Equal("'<<create>>'@cow if(n = 0)[Eat(Integer)@cow] else()[if(n = 1)[Eat(Integer)@cow] else()[Eat(Integer)@cow]] switch(n)[case(1)[] case(2)[] Eat(Integer)@cow default()[] Count()@initial] "
 				+ "try()[Take(Integer):Integer@Farm.Barn.store] catch(ex)[Count()@initial] finally()[Count()@initial] do_while(Not (n <= 0))[Take(Integer):Integer@Farm.Barn.store] "
 				+ "Eat(Integer)@cow Take(Integer):Integer@Farm.Barn.store", Outline(Open(), "Barn.Check"));
 		}
