@@ -469,13 +469,21 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			return project;
 		}
 
-		/// <summary>Closes the project with the diagrams open on it.</summary>
+		/// <summary>Closes the project with the diagrams open on it; the model keeps none of its diagrams, deleted elements or elements on the clipboard, and the IDE's undo context of the solution is closed with it.</summary>
 		public void CloseProject(Entity project)
 		{
 			Elrevia.Together.InternalAPI.Diagram.DiagramManager.Instance.closeAll();
 			m_projects.Remove(project);
 			Unregister(project);
 			m_deleted.Clear();
+			foreach (ReferenceCollection d in new ArrayList(m_diagrams))
+				if (m_byId[d.getUniqueName().getID()] != d)
+					m_diagrams.Remove(d);
+			m_clipboard.Clear();
+			Elrevia.Together.Actions.CutAction.Clipboard = null;
+			Elrevia.Together.Core.Undo.UndoService undo = Elrevia.Together.OpenAPI3.ServiceProvider.ServiceProvider.Instance.GetService(typeof(Elrevia.Together.InternalAPI.Undo.IUndoService)) as Elrevia.Together.Core.Undo.UndoService;
+			if (undo != null)
+				undo.Clear();
 		}
 
 		private bool m_changed;

@@ -242,6 +242,9 @@ namespace Elrevia.Together.Core.Undo
 
 		public bool CanUndo { get { return m_done.Count > 0; } }
 
+		/// <summary>Forgets the commands done, as the IDE's undo context of a solution closed.</summary>
+		internal void Clear() { m_done.Clear(); }
+
 		public void Undo()
 		{
 			ArrayList undo = (ArrayList)m_done.Pop();
