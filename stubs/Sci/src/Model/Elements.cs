@@ -440,7 +440,7 @@ namespace com.tormera.openapi.sci.model
 		public virtual SciType getReturnType()
 		{
 			DelegateDeclarationSyntax d = syntax() as DelegateDeclarationSyntax;
-			return project.type(type.DelegateInvokeMethod.ReturnType, d == null ? null : d.ReturnType);
+			return project.type(type.DelegateInvokeMethod.ReturnType, d == null ? SciVisualBasicCode.typeSyntax(syntax()) : d.ReturnType);
 		}
 
 		public virtual SciCodeBlock getCodeBlock()
@@ -499,7 +499,7 @@ namespace com.tormera.openapi.sci.model
 				return project.type(method.ContainingType, null);
 			}
 			MethodDeclarationSyntax m = syntax() as MethodDeclarationSyntax;
-			return project.type(method.ReturnType, m == null ? null : m.ReturnType);
+			return project.type(method.ReturnType, m == null ? SciVisualBasicCode.typeSyntax(syntax()) : m.ReturnType);
 		}
 
 		public virtual SciCodeBlock getCodeBlock()
@@ -608,7 +608,7 @@ namespace com.tormera.openapi.sci.model
 		{
 			BasePropertyDeclarationSyntax d = syntax() as BasePropertyDeclarationSyntax;
 			ITypeSymbol t = symbol is IEventSymbol ? ((IEventSymbol)symbol).Type : ((IPropertySymbol)symbol).Type;
-			return project.type(t, d == null ? null : d.Type);
+			return project.type(t, d == null ? SciVisualBasicCode.typeSyntax(syntax()) : d.Type);
 		}
 
 		public virtual SciAccessorEnumeration accessors()
@@ -722,7 +722,7 @@ namespace com.tormera.openapi.sci.model
 			if (s is SingleVariableDesignationSyntax && s.Parent is DeclarationExpressionSyntax) return ((DeclarationExpressionSyntax)s.Parent).Type;
 			if (s is ForEachStatementSyntax) return ((ForEachStatementSyntax)s).Type;
 			if (s is CatchDeclarationSyntax) return ((CatchDeclarationSyntax)s).Type;
-			return null;
+			return SciVisualBasicCode.typeSyntax(s);
 		}
 
 		public virtual SciType getType()

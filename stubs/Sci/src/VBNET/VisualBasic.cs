@@ -659,6 +659,22 @@ namespace com.tormera.openapi.sci.model
 			return (SciExpression)project.visualBasicNode(value);
 		}
 
+		/// <summary>
+		/// The type a field, local, parameter, method, delegate or property is declared with, as written in its As
+		/// clause (As New too); null for one with none, or with the array or nullable on its name.
+		/// </summary>
+		internal static SyntaxNode typeSyntax(SyntaxNode declaration)
+		{
+			ModifiedIdentifierSyntax name = declaration as ModifiedIdentifierSyntax ?? (declaration is ParameterSyntax ? ((ParameterSyntax)declaration).Identifier : null);
+			AsClauseSyntax asClause = declaration is ModifiedIdentifierSyntax && declaration.Parent is VariableDeclaratorSyntax ? ((VariableDeclaratorSyntax)declaration.Parent).AsClause
+				: declaration is ParameterSyntax ? ((ParameterSyntax)declaration).AsClause
+				: declaration is MethodStatementSyntax ? ((MethodStatementSyntax)declaration).AsClause : declaration is DelegateStatementSyntax ? ((DelegateStatementSyntax)declaration).AsClause
+				: declaration is DeclareStatementSyntax ? ((DeclareStatementSyntax)declaration).AsClause : declaration is PropertyStatementSyntax ? ((PropertyStatementSyntax)declaration).AsClause : null;
+			if (name != null && (name.ArrayBounds != null || name.ArrayRankSpecifiers.Count > 0 || name.Nullable.RawKind != 0))
+				return null;
+			return asClause is SimpleAsClauseSyntax ? ((SimpleAsClauseSyntax)asClause).Type : asClause is AsNewClauseSyntax && ((AsNewClauseSyntax)asClause).NewExpression is ObjectCreationExpressionSyntax ? ((ObjectCreationExpressionSyntax)((AsNewClauseSyntax)asClause).NewExpression).Type : null;
+		}
+
 		internal static object create(SciProjectImpl project, SyntaxNode n)
 		{
 			if (n is MethodBlockBaseSyntax)
