@@ -62,7 +62,7 @@ namespace Elrevia.Together.Tests.Patterns
 		[InlineData(true)]
 		public void A_class_applied_from_a_templet_keeps_its_fields_initial_values(bool vb)
 		{
-			Assert.Contains(vb ? "Private ledger As Store.Ledger = New Ledger()\n" : "private Ledger ledger = new Ledger();\n", Applied(vb));
+			Assert.Contains(vb ? "Private ledger As Ledger = New Ledger()\n" : "private Ledger ledger = new Ledger();\n", Applied(vb));
 		}
 	}
 }
