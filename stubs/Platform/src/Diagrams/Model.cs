@@ -110,8 +110,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     /// <summary>Whether the kind can be made here: never a type with the name another type here bears.</summary>
     public bool canCreateChildEntity(string metaclass, Entity template)
     {
-      if (this is ReferenceCollection && getParent() != null && !HoldsOwn(metaclass))
-        return getParent().canCreateChildEntity(metaclass, template);
+      if (this is ReferenceCollection && getParent() != null && Holder(metaclass) != this)
+        return Holder(metaclass) != null && getParent().canCreateChildEntity(metaclass, template);
       if (isDeleted() || metaclass == null || (Array.IndexOf(s_typeKinds, metaclass) >= 0 && Taken(this, null, metaclass, Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer.TemplateValue(template, "$name"), null)))
         return false;
       Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = CreatePerformer(metaclass);
@@ -129,23 +129,36 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       return data != null && data.m_children.Contains(metaclass) && (parentData == null || !parentData.m_children.Contains(metaclass));
     }
 
+    /// <summary>
+    /// Where a kind drawn on the diagram is made: the diagram where it holds the kind itself; else
+    /// the element it lies in, where the diagram is a class or package diagram (which shows what
+    /// its package holds) or the kind is a link; else nowhere.
+    /// </summary>
+    internal Entity Holder(string metaclass)
+    {
+      string kind = getUniqueName().getMetaclass();
+      if (HoldsOwn(metaclass))
+        return this;
+      return kind == "Class Diagram" || kind == "Package Diagram" || Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaDataRegistry.IsLink(metaclass) ? getParent() : null;
+    }
+
     private Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer CreatePerformer(string metaclass)
     {
       return PerformerRegistry.Find<Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer>(PerformerCategory.CREATE, metaclass, getUniqueName().getMetaclass(), null, null, Language);
     }
 
     /// <summary>
-    /// A diagram holds the kinds that only its own metadata names as children (HoldsOwn); anything
-    /// else drawn on it is created in the element the diagram lies in and shown on the diagram (a
+    /// A diagram holds the kinds that only its own metadata names as children (HoldsOwn); any other
+    /// it passes on (Holder) is created in the element the diagram lies in and shown on the diagram (a
     /// reference the model gave, handed out once more). A link is made when the template names both ends ("Source",
     /// "Destination"); the template's properties and "ElementProperties" are copied onto the new
     /// element.
     /// </summary>
     public Entity createChildEntity(string metaclass, Entity template)
     {
-      if (this is ReferenceCollection && getParent() != null && !HoldsOwn(metaclass))
+      if (this is ReferenceCollection && getParent() != null && Holder(metaclass) != this)
       {
-        Entity made = getParent().createChildEntity(metaclass, template);
+        Entity made = Holder(metaclass) == null ? null : getParent().createChildEntity(metaclass, template);
         Reference shown = made == null || made is Link ? null : ((ReferenceCollection)this).add(null, made, null);
         if (shown != null)
           shown.m_shownByModel = true;
