@@ -139,7 +139,7 @@ namespace Elrevia.Together.Tests.Kinds
 			IDiagramElement state = Run("$create_state", 20, 20, 160, 100);
 			IDiagramElement start = Run("$create_start", 240, 20, 20, 20);
 			IDiagramElement end = Run("$create_end", 320, 20, 20, 20);
-			IDiagramElement history = Run("$create_history", 400, 20, 30, 30);
+			IDiagramElement history = Run("$create_history", 40, 60, 30, 30, state);
 			IDiagramElement hbar = Run("$create_hfork", 20, 160, 120, 10);
 			IDiagramElement vbar = Run("$create_vfork", 240, 140, 10, 80);
 			IDiagramElement inner = Run("$create_internal_transition", 0, 0, 0, 0, state);
@@ -165,7 +165,7 @@ namespace Elrevia.Together.Tests.Kinds
 			IDiagramElement state = Run("$create_state", 220, 220, 120, 60);
 			IDiagramElement start = Run("$create_start", 400, 20, 20, 20);
 			IDiagramElement end = Run("$create_end", 400, 80, 20, 20);
-			IDiagramElement history = Run("$create_history", 400, 140, 30, 30);
+			IDiagramElement history = Run("$create_history", 240, 240, 30, 30, state);
 			IDiagramElement hbar = Run("$create_hfork", 20, 320, 120, 10);
 			IDiagramElement vbar = Run("$create_vfork", 400, 220, 10, 80);
 			IDiagramElement lane = Run("$create_swimline", 480, 20, 160, 300);
