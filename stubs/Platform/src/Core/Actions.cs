@@ -550,11 +550,11 @@ namespace Elrevia.Together.Actions
 			return performer ?? new Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer();
 		}
 
-		/// <summary>The entity the subject shows, or the element a diagram lies in where the diagram does not hold the element's kind itself (as an interaction diagram holds its objects).</summary>
+		/// <summary>The entity the subject shows, or for a diagram where it makes the element's kind (Holder): itself (as an interaction diagram holds its objects), the element it lies in, or none.</summary>
 		private static Entity Container(IActionContext context)
 		{
 			Entity container = ModelSearchHelperAccess.EntityOf(context.Subject);
-			return container is ReferenceCollection && container.getParent() != null && (CutAction.Clipboard == null || !container.HoldsOwn(CutAction.Clipboard.getUniqueName().getMetaclass())) ? container.getParent() : container;
+			return container is ReferenceCollection && container.getParent() != null ? (CutAction.Clipboard == null ? container.getParent() : container.Holder(CutAction.Clipboard.getUniqueName().getMetaclass())) : container;
 		}
 
 		public override bool CanApply(IActionContext context)
