@@ -78,7 +78,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// A property as the PROPERTY performer registered for it reads it, else the stored value;
 		/// "$registrationClass" names the element's kind ("rc:" + metaclass; a package: "rc:Namespace"), "$metaclass" the kind,
 		/// "$language" (unless stored) the language of the element's project; an operation's
-		/// "ReturnTypeName" is its "TypeName".
+		/// "ReturnTypeName" is its "TypeName"; a reference on a diagram answers a property it does not hold itself
+		/// as the entity it shows.
 		/// </summary>
 		public string getPropertyValue(string key)
 		{
@@ -90,6 +91,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			if (key == "$language" && !m_properties.ContainsKey(key))
 				return Language;
 			IPropertyRules performer = Performer<IPropertyRules>(key);
+			Reference r = this as Reference;
+			if (performer == null && r != null && r.getEntity() != this && !m_properties.ContainsKey(key))
+				return r.getEntity().getPropertyValue(key);
 			if (performer == null || !PerformerRegistry.Enter(this, key))
 				return m_properties[key] as string;
 			try
