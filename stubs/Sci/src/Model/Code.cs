@@ -812,14 +812,24 @@ namespace com.tormera.openapi.sci.model
 		}
 
 		/// <summary>
-		/// A type moved out of the namespace of the name given into another: where the sources still name it qualified by the namespace
-		/// it left (the namespace's names found as its rename finds them, TypeNames), they name it qualified by its own, and the project is read again.
+		/// A type moved out of the namespace of the name given into another, or into a type: where the sources still name it qualified by the namespace
+		/// it left (the namespace's names found as its rename finds them, TypeNames), they name it qualified by its own (by its new containing type's,
+		/// Zoo.Dog.IFeed); a type moved into a type is named by its containing type's name where the sources name it alone and no longer find it
+		/// (Dog.IFeed), and the project is read again.
 		/// </summary>
 		void Elrevia.SCI.SciElement.Requalify(string left)
 		{
 			SciElementImpl old = project.findNamespace(left) as SciElementImpl;
-			string qualifier = symbol.ContainingNamespace.IsGlobalNamespace ? "" : symbol.ContainingNamespace.ToDisplayString() + ".";
+			string space = symbol.ContainingNamespace.IsGlobalNamespace ? "" : symbol.ContainingNamespace.ToDisplayString() + ".";
+			string qualifier = symbol.ContainingType == null ? space : symbol.ContainingType.ToDisplayString() + ".";
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
+			foreach (SyntaxTree tree in symbol.ContainingType == null ? Enumerable.Empty<SyntaxTree>() : project.compilation.SyntaxTrees)
+				foreach (SyntaxNode n in tree.GetRoot().DescendantNodes().Where(n => (n is SimpleNameSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax) && !qualified(n)))
+				{
+					string written = n is SimpleNameSyntax ? ((SimpleNameSyntax)n).Identifier.ValueText : ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)n).Identifier.ValueText;
+					if ((writes(written, symbol.Name) || writes(written + "Attribute", symbol.Name)) && project.semantic(tree).GetSymbolInfo(n).Symbol == null)
+						changes.Add(new SciSourceWriter.Change(tree.FilePath, new TextSpan(n.SpanStart, 0), qualifier.Substring(space.Length)));
+				}
 			foreach (SciSourceWriter.Change c in old == null || old.symbol is INamespaceSymbol && ((INamespaceSymbol)old.symbol).IsGlobalNamespace ? Enumerable.Empty<SciSourceWriter.Change>() : old.TypeNames(old.symbol.Name))
 			{
 				SyntaxNode name = nameAt(c);
@@ -1155,7 +1165,7 @@ namespace Elrevia.SCI
 		/// <summary>The members a rename renames with the member and that take its name: those overriding it, and those implementing a C# interface's member, its explicit implementations aside; an override's, those of the member whose name it bears and that member.</summary>
 		SciElement[] Implementers();
 
-		/// <summary>A type moved out of the namespace of the name given into another: the sources naming it qualified by that namespace name it qualified by its own.</summary>
+		/// <summary>A type moved out of the namespace of the name given into another, or into a type: the sources naming it qualified by that namespace name it qualified by its own (by its containing type's), and alone by its containing type's name.</summary>
 		void Requalify(string left);
 	}
 }
