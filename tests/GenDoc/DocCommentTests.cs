@@ -38,7 +38,12 @@ namespace Elrevia.Together.Tests.GenDoc
 			if (file.EndsWith(".vb"))
 				File.WriteAllText(Path.Combine(folder, project + ".vbproj"), "<Project Sdk=\"Microsoft.NET.Sdk\" />\n");
 			HostSession.Start();
-			string output = Path.Combine(m_folder, "out", project);
+			return File.ReadAllText(Path.Combine(Generate(folder, Path.Combine(m_folder, "out", project)), type + ".html"));
+		}
+
+		/// <summary>The documentation of the whole project in the folder generated into the output folder, which it gives back.</summary>
+		internal static string Generate(string folder, string output)
+		{
 			string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config");
 			GenDocOptioner optioner = new GenDocOptioner(HostSession.OpenProject(folder));
 			GenDocOptioner.SetOutputFolder(output);
@@ -47,7 +52,7 @@ namespace Elrevia.Together.Tests.GenDoc
 			optioner.CSSPath = Path.Combine(config, "stylesheet.css");
 			optioner.LaunchViewer = false;
 			new GenDocDialog.DocCommand(optioner, new GenDocTracer()).execute();
-			return File.ReadAllText(Path.Combine(output, type + ".html"));
+			return output;
 		}
 
 		[Fact]

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Elrevia.Stubs.Host;
-using Elrevia.Together.GenDoc;
 using Elrevia.Together.OpenAPI3.Config;
 using Elrevia.Together.OpenAPI3.IDECore.MessagePane;
 using Xunit;
@@ -50,17 +49,7 @@ namespace Elrevia.Together.Tests.QAui
 		[Fact]
 		public void The_documentation_index_links_each_letter_that_starts_an_entry_to_its_section()
 		{
-			string output = Path.Combine(m_folder, "out", "doc");
-			string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config");
-			GenDocOptioner optioner = new GenDocOptioner(HostSession.OpenProject(m_folder));
-			GenDocOptioner.SetOutputFolder(output);
-			optioner.GenerationScope = GenDocOptioner.SCOPE_ALL;
-			optioner.XSLTransformation = Path.Combine(config, "uml.xsl");
-			optioner.CSSPath = Path.Combine(config, "stylesheet.css");
-			optioner.LaunchViewer = false;
-			new GenDocDialog.DocCommand(optioner, new GenDocTracer()).execute();
-
-			string index = File.ReadAllText(Path.Combine(output, "index-all.html"));
+			string index = File.ReadAllText(Path.Combine(GenDoc.DocCommentTests.Generate(m_folder, Path.Combine(m_folder, "out", "doc")), "index-all.html"));
 			Assert.Matches("<p>\\s*<a href=\"#D\">D</a>\\s*<a href=\"#F\">F</a>\\s*<a href=\"#P\">P</a>\\s*</p>", index);
 			Assert.Matches("<a name=\"D\"\\s*/>D</h2>\\s*<a href=\"Farm/Dog.html\">Dog</a>", index);
 		}
