@@ -52,5 +52,18 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.Contains(link, ((Entity)ModelAccess.getInstance().FindByName(project + ".Zoo.Animal")).getChildEntities().Cast<Element>());
 			Assert.Same(feed, ModelAccess.getInstance().FindByName(project + ".Zoo.Dog.IFeed"));
 		}
+
+		/// <summary>Where the new containing type's name names no such type (Keeper of Staff, in Zoo's file), the moved type is named by its qualified name, and no using is added.</summary>
+		[Fact]
+		public void A_type_moved_into_a_type_of_another_namespace_is_named_by_its_qualified_name_where_its_name_alone_does_not_find_it()
+		{
+			string folder = Path.Combine(m_folder, "Cs"), project = HostSession.OpenProject(folder).getName();
+			HostSession.Run("$cut", project + ".Zoo.IFeed");
+			Assert.Equal("$paste: done", HostSession.Run("$paste", project + ".Staff.Keeper"));
+			string animal = File.ReadAllText(Path.Combine(folder, "Animal.cs"));
+			Assert.Contains("class Animal : Staff.Keeper.IFeed", animal);
+			Assert.DoesNotContain("using Staff;", animal);
+			Assert.Empty(StructMoveTests.Errors(folder, false));
+		}
 	}
 }

@@ -724,7 +724,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// <summary>
 		/// Once the model has moved an element of the sources, its declaration moves into the source
 		/// container of its new parent, a partial class's every part; the files that name a type moved
-		/// into another namespace (or into a type of another) get a using (Imports) of that namespace, its names qualified by its old namespace are qualified by its new one (a type moved into a type by that type, whose name also goes before its own where they name it alone, Requalify), and the file of a class an element
+		/// into another namespace get a using (Imports) of that namespace, its names qualified by its old namespace are qualified by its new one (a type moved into a type by that type, whose name also goes before its own where they name it alone, Requalify), and the file of a class an element
 		/// moves into the usings (Imports) of its old file it lacks, as a copy's does; a member moved into another type
 		/// is written there as its copy is (Declaration) and, once there, leaves its old place.
 		/// </summary>
@@ -741,9 +741,8 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 			Elrevia.SCI.SciElement requalified = source is Elrevia.SCI.SciClass && (target is Elrevia.SCI.SciNamespace || target is Elrevia.SCI.SciClass) && elsewhere ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciProject(container).FindClass((into.Length == 0 ? "" : into + ".") + source.Name) : null;
 			if (requalified != null)
 				requalified.Requalify(moved.Substring(0, Math.Max(moved.Length - source.Name.Length - 1, 0)));
-			string space = target is Elrevia.SCI.SciClass ? container.getPropertyValue("Namespace") ?? "" : into;
-			if (source is Elrevia.SCI.SciClass && (target is Elrevia.SCI.SciNamespace || target is Elrevia.SCI.SciClass) && space.Length > 0 && elsewhere && moved != space + "." + source.Name)
-				source.Import(entity.Language == "vbnet" ? "Imports " + space : "using " + space + ";");
+			if (source is Elrevia.SCI.SciClass && target is Elrevia.SCI.SciNamespace && into.Length > 0 && elsewhere)
+				source.Import(entity.Language == "vbnet" ? "Imports " + into : "using " + into + ";");
 			Entity left = written == null || Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(entity) == null ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindModelNode(source) as Entity;
 			if (left != null)
 				Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElementAt(left).Remove();

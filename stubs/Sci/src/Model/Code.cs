@@ -815,7 +815,7 @@ namespace com.tormera.openapi.sci.model
 		/// A type moved out of the namespace of the name given into another, or into a type: where the sources still name it qualified by the namespace
 		/// it left (the namespace's names found as its rename finds them, TypeNames), they name it qualified by its own (by its new containing type's,
 		/// Zoo.Dog.IFeed); a type moved into a type is named by its containing type's name where the sources name it alone and no longer find it
-		/// (Dog.IFeed), and the project is read again.
+		/// (Dog.IFeed, or Zoo.Dog.IFeed where Dog names no such type), and the project is read again.
 		/// </summary>
 		void Elrevia.SCI.SciElement.Requalify(string left)
 		{
@@ -827,8 +827,10 @@ namespace com.tormera.openapi.sci.model
 				foreach (SyntaxNode n in tree.GetRoot().DescendantNodes().Where(n => (n is SimpleNameSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax) && !qualified(n)))
 				{
 					string written = n is SimpleNameSyntax ? ((SimpleNameSyntax)n).Identifier.ValueText : ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)n).Identifier.ValueText;
-					if ((writes(written, symbol.Name) || writes(written + "Attribute", symbol.Name)) && project.semantic(tree).GetSymbolInfo(n).Symbol == null)
-						changes.Add(new SciSourceWriter.Change(tree.FilePath, new TextSpan(n.SpanStart, 0), qualifier.Substring(space.Length)));
+					SemanticModel sm = project.semantic(tree);
+					// The containing type's name alone where it names that type there, else its qualified name.
+					if ((writes(written, symbol.Name) || writes(written + "Attribute", symbol.Name)) && sm.GetSymbolInfo(n).Symbol == null)
+						changes.Add(new SciSourceWriter.Change(tree.FilePath, new TextSpan(n.SpanStart, 0), sm.LookupNamespacesAndTypes(n.SpanStart, null, symbol.ContainingType.Name).Contains(symbol.ContainingType, SymbolEqualityComparer.Default) ? qualifier.Substring(space.Length) : qualifier));
 				}
 			foreach (SciSourceWriter.Change c in old == null || old.symbol is INamespaceSymbol && ((INamespaceSymbol)old.symbol).IsGlobalNamespace ? Enumerable.Empty<SciSourceWriter.Change>() : old.TypeNames(old.symbol.Name))
 			{
