@@ -20,6 +20,9 @@ namespace LayoutExample
 	/// </summary>
 	public static class Program
 	{
+		/// <summary>The diagram types an algorithm of the engine lays out.</summary>
+		private const string Known = "ACTIVITY CLASS COLLABORATION COMPONENT DEPLOYMENT STATE USECASE";
+
 		public static int Main(string[] args)
 		{
 			if (args.Length < 1)
@@ -40,7 +43,7 @@ namespace LayoutExample
 			sbyte type = DiagramType.getTypeForName(typeName);
 			if (!DiagramType.typeIsValid(type))
 			{
-				Console.Error.WriteLine("unknown diagram type " + typeName + "; known: ACTIVITY CLASS COLLABORATION COMPONENT DEPLOYMENT STATE USECASE");
+				Console.Error.WriteLine("unknown diagram type " + typeName + "; known: " + Known);
 				return 2;
 			}
 			LayoutManager manager = factories.getLayoutFactory().createLayoutManager(DiagramType.getDiagramType(type), null);
@@ -48,7 +51,7 @@ namespace LayoutExample
 			java.util.List algorithms = manager.getAlgorithmsNames();
 			if (algorithms.isEmpty())
 			{
-				Console.Error.WriteLine("no layout algorithm for diagram type " + typeName + "; known: ACTIVITY CLASS COLLABORATION COMPONENT DEPLOYMENT STATE USECASE");
+				Console.Error.WriteLine("no layout algorithm for diagram type " + typeName + "; known: " + Known);
 				return 2;
 			}
 			if (algorithm != null && !algorithms.contains(algorithm))

@@ -242,10 +242,10 @@ namespace Elrevia.Together.XMIExchange.util
 			{
 				Entity element = (Entity)created.nextElement();
 				Elrevia.SCI.SciElement source = element == null || element.isDeleted() ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(element);
-				String usings = "";
+				String usings = "", own = source == null ? null : ((com.tormera.openapi.sci.SciElement)source).getContainingNamespace().getQualifiedName();
 				for (int i = -1; source != null && (i < 0 || element.getPropertyValue("Parameters[" + i + "].TypeName") != null); i++)
 				{
-					String ns = declaringNamespace(source.Project, element.getPropertyValue(i < 0 ? "TypeName" : "Parameters[" + i + "].TypeName"), ((com.tormera.openapi.sci.SciElement)source).getContainingNamespace().getQualifiedName());
+					String ns = declaringNamespace(source.Project, element.getPropertyValue(i < 0 ? "TypeName" : "Parameters[" + i + "].TypeName"), own);
 					if (ns != null)
 						usings += (element.Language == "vbnet" ? "Imports " + ns : "using " + ns + ";") + "\n";
 				}

@@ -110,8 +110,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     /// <summary>Whether the kind can be made here: never a type with the name another type here bears.</summary>
     public bool canCreateChildEntity(string metaclass, Entity template)
     {
-      if (this is ReferenceCollection && getParent() != null && Holder(metaclass) != this)
-        return Holder(metaclass) != null && getParent().canCreateChildEntity(metaclass, template);
+      Entity holder = this is ReferenceCollection && getParent() != null ? Holder(metaclass) : this;
+      if (holder != this)
+        return holder != null && holder.canCreateChildEntity(metaclass, template);
       if (isDeleted() || metaclass == null || (Array.IndexOf(s_typeKinds, metaclass) >= 0 && Taken(this, null, metaclass, Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer.TemplateValue(template, "$name"), null)))
         return false;
       Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer performer = CreatePerformer(metaclass);
@@ -156,9 +157,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     /// </summary>
     public Entity createChildEntity(string metaclass, Entity template)
     {
-      if (this is ReferenceCollection && getParent() != null && Holder(metaclass) != this)
+      Entity holder = this is ReferenceCollection && getParent() != null ? Holder(metaclass) : this;
+      if (holder != this)
       {
-        Entity made = Holder(metaclass) == null ? null : getParent().createChildEntity(metaclass, template);
+        Entity made = holder == null ? null : holder.createChildEntity(metaclass, template);
         Reference shown = made == null || made is Link ? null : ((ReferenceCollection)this).add(null, made, null);
         if (shown != null)
           shown.m_shownByModel = true;

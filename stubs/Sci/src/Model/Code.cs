@@ -824,14 +824,16 @@ namespace com.tormera.openapi.sci.model
 			string qualifier = symbol.ContainingType == null ? space : symbol.ContainingType.ToDisplayString() + ".";
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
 			foreach (SyntaxTree tree in symbol.ContainingType == null ? Enumerable.Empty<SyntaxTree>() : project.compilation.SyntaxTrees)
+			{
+				SemanticModel sm = project.semantic(tree);
 				foreach (SyntaxNode n in tree.GetRoot().DescendantNodes().Where(n => (n is SimpleNameSyntax || n is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax) && !qualified(n)))
 				{
 					string written = n is SimpleNameSyntax ? ((SimpleNameSyntax)n).Identifier.ValueText : ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)n).Identifier.ValueText;
-					SemanticModel sm = project.semantic(tree);
 					// The containing type's name alone where it names that type there, else its qualified name.
 					if ((writes(written, symbol.Name) || writes(written + "Attribute", symbol.Name)) && sm.GetSymbolInfo(n).Symbol == null)
 						changes.Add(new SciSourceWriter.Change(tree.FilePath, new TextSpan(n.SpanStart, 0), sm.LookupNamespacesAndTypes(n.SpanStart, null, symbol.ContainingType.Name).Contains(symbol.ContainingType, SymbolEqualityComparer.Default) ? qualifier.Substring(space.Length) : qualifier));
 				}
+			}
 			foreach (SciSourceWriter.Change c in old == null || old.symbol is INamespaceSymbol && ((INamespaceSymbol)old.symbol).IsGlobalNamespace ? Enumerable.Empty<SciSourceWriter.Change>() : old.TypeNames(old.symbol.Name))
 			{
 				SyntaxNode name = nameAt(c);

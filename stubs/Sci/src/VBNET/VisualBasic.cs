@@ -473,7 +473,7 @@ namespace com.tormera.openapi.sci.model
 				for (int i = 0; i < statements.Count; i++)
 					changes.Add(new SciSourceWriter.Change(path, i == 0 && text.Length > 0 ? statements[i].Span : statements[i].FullSpan, i == 0 ? text : ""));
 				if (statements.Count == 0 && text.Length > 0)
-					changes.Add(new SciSourceWriter.Change(path, new TextSpan(((SyntaxNode)block.Inherits.LastOrDefault() ?? block.BlockStatement).Span.End, 0), System.Environment.NewLine + block.EndBlockStatement.GetLeadingTrivia().ToString() + "    " + text));
+					changes.Add(SciClassImpl.newBaseStatement(block, text));
 			}
 			else if (property == "Visibility")
 			{
@@ -500,6 +500,12 @@ namespace com.tormera.openapi.sci.model
 			return string.Join(",", parameters.Select(p => p.RefKind + " " + p.Type.ToDisplayString()));
 		}
 
+		/// <summary>An Inherits or Implements statement written as a line of its own after the type's Inherits statements, or its opening line.</summary>
+		internal static SciSourceWriter.Change newBaseStatement(TypeBlockSyntax block, string statement)
+		{
+			return new SciSourceWriter.Change(block.SyntaxTree.FilePath, new TextSpan(((SyntaxNode)block.Inherits.LastOrDefault() ?? block.BlockStatement).Span.End, 0), System.Environment.NewLine + block.EndBlockStatement.GetLeadingTrivia().ToString() + "    " + statement);
+		}
+
 		/// <summary>
 		/// The base taken into or out of a VB.NET type's declaration: a class's base class and an
 		/// interface's base interfaces stand in its Inherits statement, the interfaces a class or
@@ -524,9 +530,7 @@ namespace com.tormera.openapi.sci.model
 			{
 				string ns = symbol.ContainingNamespace.ToDisplayString() + ".", baseNs = baseSymbol.ContainingNamespace.ToDisplayString() + ".";
 				string name = baseSymbol.ContainingNamespace.IsGlobalNamespace || ns.StartsWith(baseNs) ? baseSymbol.Name : baseSymbol.ToDisplayString();
-				SyntaxNode before = statements.Count > 0 ? statements.Last() : (SyntaxNode)block.Inherits.LastOrDefault() ?? block.BlockStatement;
-				string text = statements.Count > 0 ? ", " + name : System.Environment.NewLine + block.EndBlockStatement.GetLeadingTrivia().ToString() + "    " + (implements ? "Implements " : "Inherits ") + name;
-				List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change> { new SciSourceWriter.Change(path, new TextSpan(before.Span.End, 0), text) };
+				List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change> { statements.Count > 0 ? new SciSourceWriter.Change(path, new TextSpan(statements.Last().Span.End, 0), ", " + name) : newBaseStatement(block, (implements ? "Implements " : "Inherits ") + name) };
 				foreach (ISymbol member in implements ? baseSymbol.GetMembers() : Enumerable.Empty<ISymbol>())
 					foreach (ISymbol own in ((INamedTypeSymbol)symbol).GetMembers().Where(m => CaseInsensitiveComparison.Equals(m.Name, member.Name) && m.Kind == member.Kind && parameterTypes(m) == parameterTypes(member)))
 						foreach (SyntaxNode d in own.DeclaringSyntaxReferences.Select(r => r.GetSyntax()).Select(n => n is MethodBlockBaseSyntax ? ((MethodBlockBaseSyntax)n).BlockStatement : n is PropertyBlockSyntax ? ((PropertyBlockSyntax)n).PropertyStatement : n is EventBlockSyntax ? ((EventBlockSyntax)n).EventStatement : n))
