@@ -724,7 +724,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 		/// <summary>
 		/// Once the model has moved an element of the sources, its declaration moves into the source
 		/// container of its new parent, a partial class's every part; the files that name a type moved
-		/// into another namespace get a using (Imports) of that namespace, its names qualified by its old namespace are qualified by its new one (a type moved into a type by that type, whose name also goes before its own where they name it alone, Requalify), and the file of a class an element
+		/// into another namespace get a using (Imports) of that namespace, its names qualified by its old namespace or containing type are qualified by its new one (a type moved into a type by that type, whose name also goes before its own where they name it alone, Requalify), and the file of a class an element
 		/// moves into the usings (Imports) of its old file it lacks, as a copy's does; a member moved into another type
 		/// is written there as its copy is (Declaration) and, once there, leaves its old place.
 		/// </summary>

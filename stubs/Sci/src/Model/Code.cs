@@ -812,14 +812,14 @@ namespace com.tormera.openapi.sci.model
 		}
 
 		/// <summary>
-		/// A type moved out of the namespace of the name given into another, or into a type: where the sources still name it qualified by the namespace
-		/// it left (the namespace's names found as its rename finds them, TypeNames), they name it qualified by its own (by its new containing type's,
+		/// A type moved out of the namespace or type of the name given into another, or into a type: where the sources still name it qualified by the namespace
+		/// or type it left (its names found as its rename finds them, TypeNames; Goat.IFeed), they name it qualified by its own (by its new containing type's,
 		/// Zoo.Dog.IFeed); a type moved into a type is named by its containing type's name where the sources name it alone and no longer find it
 		/// (Dog.IFeed, or Zoo.Dog.IFeed where Dog names no such type), and the project is read again.
 		/// </summary>
 		void Elrevia.SCI.SciElement.Requalify(string left)
 		{
-			SciElementImpl old = project.findNamespace(left) as SciElementImpl;
+			SciElementImpl old = (project.findNamespace(left) ?? (object)project.findClass(left)) as SciElementImpl;
 			string space = symbol.ContainingNamespace.IsGlobalNamespace ? "" : symbol.ContainingNamespace.ToDisplayString() + ".";
 			string qualifier = symbol.ContainingType == null ? space : symbol.ContainingType.ToDisplayString() + ".";
 			List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change>();
@@ -1169,7 +1169,7 @@ namespace Elrevia.SCI
 		/// <summary>The members a rename renames with the member and that take its name: those overriding it, and those implementing a C# interface's member, its explicit implementations aside; an override's, those of the member whose name it bears and that member.</summary>
 		SciElement[] Implementers();
 
-		/// <summary>A type moved out of the namespace of the name given into another, or into a type: the sources naming it qualified by that namespace name it qualified by its own (by its containing type's), and alone by its containing type's name.</summary>
+		/// <summary>A type moved out of the namespace or type of the name given into another, or into a type: the sources naming it qualified by that namespace or type name it qualified by its own (by its containing type's), and alone by its containing type's name.</summary>
 		void Requalify(string left);
 	}
 }
