@@ -231,7 +231,7 @@ namespace Elrevia.Together.XMIExchange.util
 		}
 
 		/// <summary>
-		/// The file of each element imported whose type or parameter's type a namespace of the project's
+		/// The file of each element imported whose type or parameter's type, or a type argument of one, a namespace of the project's
 		/// referenced assemblies, or another namespace of its sources, declares gets that namespace's using (VB.NET Imports), as a member
 		/// pasted gets the usings of its original's file.
 		/// </summary>
@@ -244,11 +244,12 @@ namespace Elrevia.Together.XMIExchange.util
 				Elrevia.SCI.SciElement source = element == null || element.isDeleted() ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(element);
 				String usings = "", own = source == null ? null : ((com.tormera.openapi.sci.SciElement)source).getContainingNamespace().getQualifiedName();
 				for (int i = -1; source != null && (i < 0 || element.getPropertyValue("Parameters[" + i + "].TypeName") != null); i++)
-				{
-					String ns = declaringNamespace(source.Project, element.getPropertyValue(i < 0 ? "TypeName" : "Parameters[" + i + "].TypeName"), own);
-					if (ns != null)
-						usings += (element.Language == "vbnet" ? "Imports " + ns : "using " + ns + ";") + "\n";
-				}
+					foreach (String name in (element.getPropertyValue(i < 0 ? "TypeName" : "Parameters[" + i + "].TypeName") ?? "").Split('<', '>', '[', ']', '(', ')', ',', '?', ' '))
+					{
+						String ns = declaringNamespace(source.Project, name, own);
+						if (ns != null)
+							usings += (element.Language == "vbnet" ? "Imports " + ns : "using " + ns + ";") + "\n";
+					}
 				if (usings.Length > 0)
 					source.Import(usings);
 			}
