@@ -871,9 +871,10 @@ public partial class SciToApt
     ///convert Foreach statements
     private com.elrevia.velbero.apt.AptStatement convertStatement(com.tormera.openapi.sci.SciForeachStatement sciSt) 
     {
-        com.elrevia.velbero.apt.AptStatement aptBody = convertStatement(sciSt.getBodyStatement());
         com.elrevia.velbero.apt.AptForeachStatement aptSt = 
-		new com.elrevia.velbero.@internal.apt.AptForeachStatementImpl(scia, sciSt, convertDeclaration(304, (com.tormera.openapi.sci.SciVariable)sciSt.getParameter()), null, convertExpression(sciSt.getExpression()), aptBody);
+		new com.elrevia.velbero.@internal.apt.AptForeachStatementImpl(scia, sciSt, convertDeclaration(304, (com.tormera.openapi.sci.SciVariable)sciSt.getParameter()), null, convertExpression(sciSt.getExpression()), convertStatement(sciSt.getBodyStatement()));
+        if (aptSt.getIteratorVariable() != null)
+            ((com.elrevia.velbero.@internal.apt.AptObjectImpl)aptSt.getIteratorVariable()).setParent(aptSt);
         return aptSt;
     }
 
