@@ -31,7 +31,10 @@ namespace com.elrevia.velbero.cli
 			if (!options.Contains("--plugins"))
 				options.AddRange(new[] { "--plugins", System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "audit", "velbero.xml") });
 			if (options.Contains("--report"))
-				com.elrevia.velbero.core.misc.Loader.startAudit(project, options.ToArray());
+				try { com.elrevia.velbero.core.misc.Loader.startAudit(project, options.ToArray()); }
+				// misc.Loader's usage throws a bare java.lang.Exception after the usage text; the run
+				// then ends as core.Loader's usage ends it, with exit code 1.
+				catch (java.lang.Exception e) when (e.GetType() == typeof(java.lang.Exception)) { System.Environment.Exit(1); }
 			else
 				com.elrevia.velbero.core.Loader.startAudit(model, project, options.ToArray());
 		}
