@@ -56,7 +56,7 @@ namespace Elrevia.Together.Tests.Audits
 				return text.Split('\n').Where(l => l.Length > 0).Select(l => l.Substring(l.IndexOf(": ", l.IndexOf(".cs:")) + 2)).ToArray();
 			}
 			Assert.Empty(Header("// The T of Demo.\n"));
-			Assert.Equal(new[] { "File comment missing" }, Header("/* Demo */\n"));
+			Assert.Equal(new[] { "File comment does not name the first class" }, Header("/* Demo */\n"));
 			Assert.Equal(new[] { "File comment missing: T.cs" }, Header(""));
 		}
 	}
