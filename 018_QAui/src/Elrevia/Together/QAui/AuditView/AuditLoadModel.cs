@@ -412,6 +412,9 @@ namespace Elrevia.Together.QAui.AuditView
         SciElement el = file.ObjectAtPosition(SciObjectAtPositionLevel.MOST_SPECIFIC, this.start) as SciElement;
         if (el == null || el.Kind == com.tormera.openapi.sci.SciElement_Kind.LOCAL_VARIABLE)
           el = this.findObject();
+        // An accessor is converted with its property, indexer or event, whose place it shares.
+        if (el is com.tormera.openapi.sci.SciAccessor)
+          el = (SciElement)((com.tormera.openapi.sci.SciAccessor)el).getContainingMember();
         // The scope is the one a run gives a finding there: the nearest type or namespace around
         // the element, as the run's converter makes it, or that of the whole file as a compilation
         // unit when nothing matched or the element has no place of its own (a namespace); the file
