@@ -101,7 +101,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			
 			// C# uses only the low six bits of a long shift count, and bits shifted out are not
 			// flagged.
-			return self.buildSelf(self.getLongValue() << ((System.Int32) domain.getLowValue()), 0);
+			return self.buildSelf(self.getLongValue() << ((System.Int32) domain.getLowValue() % self.bitSize()), 0);
 		}
 		
 		public override AptIntegralDomain doShiftRight(AptIntegralDomain domain)
@@ -111,7 +111,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			if (!domain.isConstant())
 				return self.buildSelfDomain().doShiftRight(domain);
 			
-			return self.buildSelf((self.getLongValue() >> ((System.Int32) domain.getLowValue())), 0);
+			return self.buildSelf((self.getLongValue() >> ((System.Int32) domain.getLowValue() % self.bitSize())), 0);
 		}
 		
 		public override AptIntegralDomain doUnsignedShiftRight(AptIntegralDomain domain)

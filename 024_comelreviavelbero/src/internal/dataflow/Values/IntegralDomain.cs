@@ -1248,7 +1248,9 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             // domain.
             if (domain.isConstant())
             {
-                long constantValue = domain.getLowValue();
+                // The count is taken modulo bitSize, as in doShiftRight, so an I4 count of 40
+                // shifts by 8.
+                long constantValue = unchecked((int)domain.getLowValue() % bitSize());
                 // A shift by 0 returns this unchanged.
                 if (constantValue == 0)
                     return this;
