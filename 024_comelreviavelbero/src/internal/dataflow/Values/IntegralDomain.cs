@@ -230,6 +230,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             if (newHigh < domain.getHighValue())
                 newHigh = System.Math.Min(this.maxTypeValue(), findHigh(values, domain.getHighValue()));
 
+            // A bound that moved lies outside both domains, so their known bits do not hold for
+            // it; build would otherwise cut the new high by the old zero mask (10 & 7 = 2).
+            if (newLow != getLowValue() || newHigh != getHighValue())
+                newZeros = newOnes = 0L;
+
             // The result always gets code 0, whatever codes the two inputs carried.
             return build(getValueType(), newLow, newHigh, newZeros, newOnes, 0);
         }

@@ -1,0 +1,38 @@
+using Elrevia.Together.Tests.Engine;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Audits
+{
+	/// <summary>
+	/// What the command-line audit's dataflow makes of a shift by a count of the type's width or more,
+	/// and of a counted loop whose bound the widening jumps to.
+	/// </summary>
+	public class ShiftCountTests : System.IDisposable
+	{
+		readonly VelberoFolder m_velbero = new VelberoFolder();
+
+		public void Dispose()
+		{
+			m_velbero.Dispose();
+		}
+
+		[Fact]
+		public void ShiftByThirtyTwoOrMoreShiftsByTheCountModuloThirtyTwo()
+		{
+			Assert.Equal(new[] { "SCOR@T.cs:6", "SCOR@T.cs:7", "SCOR@T.cs:8" },
+				m_velbero.Violations("private int state;\n"
+					+ "        public int Shift(int v) { int r = v << 40; return r + state; }\n"
+					+ "        public int One() { int v = 1; int r = v << 40; return r + state; }\n"
+					+ "        public int Max() { int v = 0x7FFFFFFF; int r = v >> 40; return r + state; }",
+					"+EVAZ", "+ONE", "+SCOR"));
+		}
+
+		[Fact]
+		public void LoopToABoundBetweenWideningStepsEnds()
+		{
+			Assert.Equal(new[] { "DBZ@T.cs:5" },
+				m_velbero.Violations("public int Sum(int step) { int s = 0; for (int i = 0; i < 126; i++) { s += step; } int z = 0; return s / z; }",
+					"+IL", "+EVC", "+DBZ"));
+		}
+	}
+}
