@@ -110,10 +110,10 @@ namespace com.elrevia.velbero.audit.impl
 		}
 		public override System.String getMessage(ITemplateFormatter m)
 		{
-			// The first formatted text is cached, and later calls return it whatever formatter
-			// they pass.
+			// Formatted once with the audit formatter given at construction, which knows the
+			// audit keys; the text is cached whatever formatter the caller passes.
 			if (this.myMessage == null)
-				this.myMessage = m.format(audit.getMessagesBundle().getString(this.message), values);
+				this.myMessage = templateFormatter.format(audit.getMessagesBundle().getString(this.message), values);
             return myMessage;
 		}
 		

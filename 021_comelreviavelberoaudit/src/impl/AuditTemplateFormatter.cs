@@ -37,8 +37,8 @@ namespace com.elrevia.velbero.audit.impl
         public override String format(Boolean isQualified, char key, Object printObject)
         {
             // Keys C and T expect printObject to be a java.lang.Integer, and codes they don't list
-            // give null.
-            switch (key)
+            // give null. A template's upper-case key arrives lower-cased with isQualified set.
+            switch (isQualified ? char.ToUpperInvariant(key) : key)
             {
                 case 'C':
                     switch (((java.lang.Integer)printObject).intValue())

@@ -47,7 +47,7 @@ namespace com.elrevia.velbero.audit.impl
 
          // XML mode is read once from the log and kept for the life of this manager.
          XMLOutput = log.isXML();
-         templateFormatter = new TemplateFormatter( language );
+         templateFormatter = new AuditTemplateFormatter( language );
       }
 
       public virtual IAuditMessage message( AuditRule audit, IAuditMessage parentMsg,

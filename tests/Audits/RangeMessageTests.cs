@@ -1,0 +1,36 @@
+using System.IO;
+using System.Linq;
+using Elrevia.Together.Tests.Engine;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Audits
+{
+	/// <summary>
+	/// The range the command-line audit prints in a shift count or array length finding.
+	/// </summary>
+	public class RangeMessageTests : System.IDisposable
+	{
+		readonly VelberoFolder m_velbero = new VelberoFolder();
+
+		public void Dispose()
+		{
+			m_velbero.Dispose();
+		}
+
+		[Fact]
+		public void ShiftCountAndArrayLengthFindingsPrintTheirRangeAsLowToHigh()
+		{
+			string text = m_velbero.Run("namespace Demo\n{\n    public class T\n    {\n        int state;\n"
+				+ "        public int Shift(int v) { int r = v << 40; return r + state; }\n"
+				+ "        public int Maybe(int v, bool b) { int n = b ? 3 : 40; return (v << n) + state; }\n"
+				+ "        public int[] Make(bool b) { int n = b ? 0x40000000 : 0x50000000; return new int[n]; }\n"
+				+ "    }\n}\n", "+SCOR", "+MSCOR", "+ALTL");
+			string file = Path.Combine(m_velbero.Dir, "T.cs") + ":";
+			Assert.Equal(new[] { "SCOR 6: Shift count out of range: type int, 32, range [40:40]",
+					"MSCOR 7: Shift count may be out of range: type int, 32, range [3:40]",
+					"ALTL 8: Array length too large: range [1073741824:1342177280]" },
+				text.Split('\n').Where(l => l.Contains(" [severity ")).Select(l => l.Substring(0, l.IndexOf(' ')) + " "
+					+ l.Substring(l.IndexOf(file) + file.Length).TrimEnd('\r')).ToArray());
+		}
+	}
+}
