@@ -331,7 +331,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			return source.hasProperty(com.tormera.openapi.sci.SciElement_Property.INTERNAL) ? "internal" : null;
 		}
 
-		/// <summary>The doc comment (/// or /**, in VB.NET ''') before the declaration: the text of its summary, else all its text; null without one.</summary>
+		/// <summary>The doc comment (/// or /**, in VB.NET ''') before the declaration: the text of its summary, else all its text, a cref or paramref read as the name it gives; null without one.</summary>
 		private static string Documentation(com.tormera.openapi.sci.SciElement source)
 		{
 			com.tormera.openapi.sci.SciComment comment = source.getProject().getLanguageHelper().getComment(source, true);
@@ -343,6 +343,8 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			{
 				System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
 				doc.LoadXml("<doc>" + content + "</doc>");
+				foreach (System.Xml.XmlAttribute name in doc.SelectNodes("//*[not(node())]/@cref | //paramref/@name | //typeparamref/@name"))
+					name.OwnerElement.InnerText = name.Value;
 				content = (doc.DocumentElement.SelectSingleNode("summary") ?? doc.DocumentElement).InnerText;
 			}
 			catch (System.Xml.XmlException)
