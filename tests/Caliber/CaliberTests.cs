@@ -219,9 +219,13 @@ namespace Elrevia.Together.Tests.Caliber
 		[Fact]
 		public void ReportOfAnElementListsItsRequirements()
 		{
+			// A name with '#', '/' and '?', which the element's link escapes, reads as named.
+			Select(Element(m_project, "Use Case", "Refund? now #1 / all"));
+			Run(new CreateReqOnServerCommand("", Pane), Pane.CreateTraceCommand(), Find(Pane.CreateTraceCommand(), "Use Case Requirements"));
 			Entity invoice = Element(m_project, "Class", "Invoice");
 			Select(invoice);
 			Run(new LinkElementsToRequirementCommand("", Pane), Pane.CreateTraceCommand(), Find(Pane.CreateTraceCommand(), "Pay"));
+			Run(new LinkElementsToRequirementCommand("", Pane), Pane.CreateTraceCommand(), Find(Pane.CreateTraceCommand(), "Refund? now #1 / all - UC"));
 			string output = Path.Combine(m_folder, "report");
 			Directory.CreateDirectory(output);
 			Config.GetInstance().SetProperty("InstallDir", AppDomain.CurrentDomain.BaseDirectory);
@@ -240,7 +244,9 @@ namespace Elrevia.Together.Tests.Caliber
 			};
 			ok.Start();
 			Run(new GenerateReportCommand("", Pane), Pane.GetSelectedElemsTree(), Find(Pane.GetSelectedElemsTree(), "Invoice"));
-			Assert.Contains("Requirements: Pay (Shop #101)", File.ReadAllText(Path.Combine(output, "Invoice.html")));
+			string page = File.ReadAllText(Path.Combine(output, "Invoice.html"));
+			Assert.Contains("Pay (Shop #101)", page);
+			Assert.Contains("Refund? now #1 / all (Shop #", page);
 		}
 
 		[Fact]
