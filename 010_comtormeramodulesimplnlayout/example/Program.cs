@@ -25,7 +25,7 @@ namespace LayoutExample
 
 		public static int Main(string[] args)
 		{
-			if (args.Length < 1)
+			if (args.Length < 1 || !File.Exists(args[0]))
 			{
 				Console.Error.WriteLine("usage: LayoutExample FILE [ALGORITHM]");
 				return 2;

@@ -15,7 +15,7 @@ namespace com.elrevia.velbero.cli
 	{
 		public static void Main(string[] args)
 		{
-			if (args.Length == 0 || args[0].StartsWith("-") || args[0].StartsWith("+"))
+			if (args.Length == 0 || args[0].StartsWith("-") || args[0].StartsWith("+") || !System.IO.Directory.Exists(args[0]))
 			{
 				com.elrevia.velbero.core.Loader.startAudit(null, null, new[] { "--help" });
 				return;
