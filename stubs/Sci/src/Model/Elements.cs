@@ -743,7 +743,7 @@ namespace com.tormera.openapi.sci.model
 
 		public override string getText()
 		{
-			return symbol.Name;
+			return syntax() is EnumMemberDeclarationSyntax ? syntax().ToString() : symbol.Name;
 		}
 	}
 
