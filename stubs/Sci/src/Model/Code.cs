@@ -685,7 +685,7 @@ namespace com.tormera.openapi.sci.model
 			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : implementers().Concat(overriders()).Distinct().Prepend(symbol).SelectMany(s => s.DeclaringSyntaxReferences))
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
 					changes.Add(new SciSourceWriter.Change(token.SyntaxTree.FilePath, token.Span, written));
-			changes.AddRange(TypeNames(written).Where(c => !changes.Any(d => d.Path == c.Path && d.Span == c.Span)).ToList());
+			changes.AddRange((project.isVisualBasic() ? overriders() : implementers().Concat(overriders()).Distinct()).Prepend(symbol).SelectMany(s => ((SciElementImpl)project.element(s)).TypeNames(written)).Where(c => !changes.Any(d => d.Path == c.Path && d.Span == c.Span)).ToList());
 			string file = symbol is INamedTypeSymbol && symbol.DeclaringSyntaxReferences.Length == 1 ? symbol.DeclaringSyntaxReferences[0].SyntaxTree.FilePath : null;
 			string carried = file == null ? null : System.IO.Path.Combine(System.IO.Path.GetDirectoryName(file), name + System.IO.Path.GetExtension(file));
 			SciSourceWriter.Write(project, changes);
@@ -764,15 +764,15 @@ namespace com.tormera.openapi.sci.model
 		/// <summary>
 		/// A type's or namespace's name where the project's sources name it (base lists, Inherits and Implements,
 		/// using and Imports directives and aliases' targets, member and local types, As clauses, New, qualified names,
-		/// type arguments and attributes; in VB.NET in any case, as VB.NET reads names; an alias keeps its own
+		/// type arguments, attributes and doc comments' crefs; in VB.NET in any case, as VB.NET reads names; an alias keeps its own
 		/// name), so the types deriving from it or implementing it still do and the project still compiles;
-		/// a VB.NET interface's member's name where an Implements clause names it.
+		/// a VB.NET interface's member's name where an Implements clause names it, a member's where a doc comment names it.
 		/// </summary>
 		internal IEnumerable<SciSourceWriter.Change> TypeNames(string name)
 		{
 			bool member = !(symbol is INamedTypeSymbol || symbol is INamespaceSymbol);
-			foreach (SyntaxTree tree in !member || project.isVisualBasic() && symbol.ContainingType != null && symbol.ContainingType.TypeKind == TypeKind.Interface ? project.compilation.SyntaxTrees : Enumerable.Empty<SyntaxTree>())
-				foreach (SyntaxNode n in tree.GetRoot().DescendantNodes())
+			foreach (SyntaxTree tree in project.compilation.SyntaxTrees)
+				foreach (SyntaxNode n in tree.GetRoot().DescendantNodes(descendIntoTrivia: true))
 				{
 					SyntaxToken identifier = n is SimpleNameSyntax ? ((SimpleNameSyntax)n).Identifier
 						: n is Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax ? ((Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleNameSyntax)n).Identifier : default(SyntaxToken);
@@ -781,7 +781,7 @@ namespace com.tormera.openapi.sci.model
 					bool shortened = !named && !member && writes(identifier.ValueText + "Attribute", symbol.Name);
 					ISymbol found = identifier.RawKind != 0 && (named || shortened) ? project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition : null;
 					found = !member && found is IMethodSymbol && ((IMethodSymbol)found).MethodKind == MethodKind.Constructor ? found.ContainingType : found;
-					if (found != null && (!member || n.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.QualifiedNameSyntax && n.Parent.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImplementsClauseSyntax) && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(found))
+					if (found != null && (!member || n.IsPartOfStructuredTrivia() || n.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.QualifiedNameSyntax && n.Parent.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImplementsClauseSyntax) && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(found))
 						yield return new SciSourceWriter.Change(tree.FilePath, identifier.Span, shortened && name.Length > 9 && writes(name.Substring(name.Length - 9), "Attribute") ? name.Substring(0, name.Length - 9) : name);
 				}
 		}
