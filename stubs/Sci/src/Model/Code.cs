@@ -1120,7 +1120,7 @@ namespace com.tormera.openapi.sci.model
 				if (text.Trim().Length == 0)
 					System.IO.File.Delete(file.Key);
 				else
-					System.IO.File.WriteAllText(file.Key, text);
+					WriteText(file.Key, text);
 				if (exists && text.Trim().Length > 0)
 					changed.Add(new[] { file.Key, before, text });
 			}
@@ -1128,6 +1128,14 @@ namespace com.tormera.openapi.sci.model
 				if (Left(project, file[0], file[1], file[2], created))
 					System.IO.File.Delete(file[0]);
 			SciModelAccess.reopen(project, created.ToArray());
+		}
+
+		/// <summary>Writes the text into the file, its lines ending as the file's first line ends (CRLF or LF), a new file's or one of one line as written.</summary>
+		internal static void WriteText(string path, string text)
+		{
+			string before = System.IO.File.Exists(path) ? System.IO.File.ReadAllText(path) : "";
+			int end = before.IndexOf('\n');
+			System.IO.File.WriteAllText(path, end < 0 ? text : System.Text.RegularExpressions.Regex.Replace(text, "\r?\n", end > 0 && before[end - 1] == '\r' ? "\r\n" : "\n"));
 		}
 
 		/// <summary>

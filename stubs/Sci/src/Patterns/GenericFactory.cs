@@ -169,7 +169,7 @@ namespace com.tormera.openapi.sci.model
 				pasting = SciSourceEdit.Indent(pasting, text.Substring(line, end - line) + (project.isVisualBasic() ? "    " : "\t"));
 				end = line;
 			}
-			System.IO.File.WriteAllText(path, text.Substring(0, end) + pasting + System.Environment.NewLine + text.Substring(end));
+			SciSourceWriter.WriteText(path, text.Substring(0, end) + pasting + System.Environment.NewLine + text.Substring(end));
 			string name = ((Elrevia.SCI.SciElement)obj).Name;
 			Elrevia.SCI.SciClass pasted = null;
 			foreach (Elrevia.SCI.SciProject reopened in SciModelAccess.reopen(project).Projects)
@@ -292,7 +292,7 @@ namespace com.tormera.openapi.sci.model
 					string indentation = text.Substring(line, property.SpanStart - line), inner = nl + indentation + "    ";
 					bool readOnly = property.Modifiers.Any(m => m.Text.ToLowerInvariant() == "readonly"), writeOnly = property.Modifiers.Any(m => m.Text.ToLowerInvariant() == "writeonly");
 					text = text.Insert(property.Span.End, (writeOnly ? "" : inner + "Get" + inner + "End Get") + (readOnly ? "" : inner + "Set(value" + (property.AsClause == null ? "" : " " + property.AsClause) + ")" + inner + "End Set") + nl + indentation + "End Property");
-					System.IO.File.WriteAllText(path, text);
+					SciSourceWriter.WriteText(path, text);
 				}
 				Microsoft.CodeAnalysis.VisualBasic.Syntax.PropertyBlockSyntax block = SciSourceEdit.FindAgain(auto, text) as Microsoft.CodeAnalysis.VisualBasic.Syntax.PropertyBlockSyntax;
 				Microsoft.CodeAnalysis.VisualBasic.Syntax.AccessorBlockSyntax accessor = block == null ? null : block.Accessors.FirstOrDefault(a => (a.BlockStatement.DeclarationKeyword.Text.ToLowerInvariant() == "get") == (getKind() == com.tormera.openapi.sci.SciElement_Kind.GETTER));
@@ -470,7 +470,7 @@ namespace com.tormera.openapi.sci.model
 			{
 				Microsoft.CodeAnalysis.VisualBasic.Syntax.MethodBlockBaseSyntax statements = (Microsoft.CodeAnalysis.VisualBasic.Syntax.MethodBlockBaseSyntax)current.Parent;
 				block = (block.Trim().Length == 0 ? "" : block.TrimEnd() + System.Environment.NewLine) + statements.EndBlockStatement.GetLeadingTrivia().ToFullString();
-				System.IO.File.WriteAllText(path, text.Substring(0, statements.BlockStatement.FullSpan.End) + block + text.Substring(statements.EndBlockStatement.SpanStart));
+				SciSourceWriter.WriteText(path, text.Substring(0, statements.BlockStatement.FullSpan.End) + block + text.Substring(statements.EndBlockStatement.SpanStart));
 				com.tormera.openapi.sci.SciModelAccess.reopen(project);
 				return;
 			}
@@ -478,7 +478,7 @@ namespace com.tormera.openapi.sci.model
 				throw new System.NotSupportedException(current + " has no body.");
 			int start = body != null ? body.SpanStart : semicolon.SpanStart;
 			int end = semicolon.Span.Length > 0 ? semicolon.Span.End : body.Span.End;
-			System.IO.File.WriteAllText(path, text.Substring(0, start) + block + text.Substring(end));
+			SciSourceWriter.WriteText(path, text.Substring(0, start) + block + text.Substring(end));
 			com.tormera.openapi.sci.SciModelAccess.reopen(project);
 		}
 	}

@@ -215,7 +215,7 @@ namespace com.tormera.openapi.sci.model
 				SyntaxToken token = tokens.First(t => t.IsKind(keyword));
 				text = text.Remove(token.SpanStart, token.FullSpan.End - token.SpanStart);
 			}
-			File.WriteAllText(path, text);
+			SciSourceWriter.WriteText(path, text);
 			SciModelAccess.reopen(project);
 			return true;
 		}
