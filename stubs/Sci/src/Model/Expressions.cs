@@ -35,7 +35,8 @@ namespace com.tormera.openapi.sci.model
 			{
 				return new SciTypeImpl(project, null, null, true);
 			}
-			ITypeSymbol t = semantic.GetTypeInfo(syntax).Type;
+			// A switch expression's arm (its value and the later arms') has the switch expression's type.
+			ITypeSymbol t = semantic.GetTypeInfo(syntax is SwitchExpressionArmSyntax ? syntax.Parent : syntax).Type;
 			// A numeric literal's type reads as the literal ("0"), as the conversion of 0 to an enum needs.
 			return t == null ? null : project.type(t, syntax.IsKind(SyntaxKind.NumericLiteralExpression) ? syntax : null);
 		}
@@ -183,6 +184,37 @@ namespace com.tormera.openapi.sci.model
 					return new SciExprImpl(project, e, EXPRESSION_UNCHECKED, nodes(project, ((CheckedExpressionSyntax)e).Expression));
 				case SyntaxKind.ArrayInitializerExpression:
 					return new SciExprImpl(project, e, EXPRESSION_ARRAY_INITIALIZER, new ArrayList(((InitializerExpressionSyntax)e).Expressions.Select(x => project.node(x)).ToList()));
+				case SyntaxKind.AwaitExpression:
+				{
+					// await x reads x and has the value of a call on x whose method is not known (its result type).
+					SciExpression function = new SciMemberAccessImpl(project, e, (SciExpression)project.node(((AwaitExpressionSyntax)e).Expression), new SciRefImpl(project, e, "await", null));
+					return new SciCallImpl(project, e, EXPRESSION_INVOKE, null, null, function, null);
+				}
+				case SyntaxKind.IsPatternExpression:
+					return test(project, (IsPatternExpressionSyntax)e);
+				case SyntaxKind.SwitchExpression:
+					// x switch { P => a, _ => b } reads x, and is x, a or b, as a ?? b is a or b (kind 0, two operands).
+					if (((SwitchExpressionSyntax)e).Arms.Count > 0)
+					{
+						return new SciExprImpl(project, e, 0, new ArrayList { project.node(((SwitchExpressionSyntax)e).GoverningExpression), arms(project, (SwitchExpressionSyntax)e, 0) });
+					}
+					break;
+				case SyntaxKind.ConditionalAccessExpression:
+				{
+					// a?.b is a or b, as a ?? b is (kind 0, two operands).
+					ConditionalAccessExpressionSyntax c = (ConditionalAccessExpressionSyntax)e;
+					return new SciExprImpl(project, e, 0, nodes(project, c.Expression, c.WhenNotNull));
+				}
+				case SyntaxKind.MemberBindingExpression:
+				{
+					// .b in a?.b is a.b, a's value unknown there (a is read before it, see ConditionalAccessExpression).
+					SyntaxNode p = e.Parent;
+					while (!(p is ConditionalAccessExpressionSyntax) || !((ConditionalAccessExpressionSyntax)p).WhenNotNull.Span.Contains(e.Span))
+					{
+						p = p.Parent;
+					}
+					return new SciMemberAccessImpl(project, e, new SciExprImpl(project, ((ConditionalAccessExpressionSyntax)p).Expression, 0, null), (SciExpression)project.node(((MemberBindingExpressionSyntax)e).Name));
+				}
 			}
 			if (e is AssignmentExpressionSyntax)
 			{
@@ -203,6 +235,33 @@ namespace com.tormera.openapi.sci.model
 				return new SciExprImpl(project, e, k, nodes(project, ((PostfixUnaryExpressionSyntax)e).Operand));
 			}
 			return new SciExprImpl(project, e, 0, null);
+		}
+
+		/// <summary>
+		/// x is P as a test of x: x instanceof T for a pattern naming a type T, x == c for a constant pattern,
+		/// of unknown value (kind 0) for any other pattern.
+		/// </summary>
+		private static SciExpression test(SciProjectImpl project, IsPatternExpressionSyntax e)
+		{
+			PatternSyntax p = e.Pattern;
+			TypeSyntax t = p is DeclarationPatternSyntax ? ((DeclarationPatternSyntax)p).Type : p is TypePatternSyntax ? ((TypePatternSyntax)p).Type
+				: p is RecursivePatternSyntax ? ((RecursivePatternSyntax)p).Type : null;
+			if (t != null)
+			{
+				return new SciExprImpl(project, e, EXPRESSION_TYPECOMPATIBLE, new ArrayList { project.node(e.Expression), new SciTypeExprImpl(project, t, null) });
+			}
+			if (p is ConstantPatternSyntax)
+			{
+				return new SciExprImpl(project, e, EXPRESSION_EQUAL, nodes(project, e.Expression, ((ConstantPatternSyntax)p).Expression));
+			}
+			return new SciExprImpl(project, e, 0, null);
+		}
+
+		/// <summary>The arms' values from the i-th on: a or b ... (kind 0, two operands), each arm a value.</summary>
+		private static object arms(SciProjectImpl project, SwitchExpressionSyntax s, int i)
+		{
+			SwitchExpressionArmSyntax arm = s.Arms[i];
+			return i == s.Arms.Count - 1 ? project.node(arm.Expression) : new SciExprImpl(project, arm, 0, new ArrayList { project.node(arm.Expression), arms(project, s, i + 1) });
 		}
 
 		internal static IList nodes(SciProjectImpl project, params SyntaxNode[] list)
@@ -370,16 +429,28 @@ namespace com.tormera.openapi.sci.model
 	public partial class SciMemberAccessImpl : SciMemberAccessExpression
 	{
 		internal readonly SciExprCore core;
-		private readonly MemberAccessExpressionSyntax access;
+		private readonly ExpressionSyntax access;
+		private readonly SciExpression target;
+		private readonly SciExpression member;
 
-		internal SciMemberAccessImpl(SciProjectImpl project, MemberAccessExpressionSyntax access)
+		internal SciMemberAccessImpl(SciProjectImpl project, MemberAccessExpressionSyntax access) : this(project, access, null, null)
+		{
+		}
+
+		/// <summary>
+		/// Also .b in a?.b (a MemberBindingExpressionSyntax), target standing for a, not null there, of unknown value
+		/// (kind 0), and the function of await x, its target x.
+		/// </summary>
+		internal SciMemberAccessImpl(SciProjectImpl project, ExpressionSyntax access, SciExpression target, SciExpression member)
 		{
 			this.core = new SciExprCore(project, access, EXPRESSION_MEMBER_ACCESS);
 			this.access = access;
+			this.target = target;
+			this.member = member;
 		}
 
-		public override SciExpression getObjectExpression() { return (SciExpression)core.project.node(access.Expression); }
-		public override SciExpression getMemberExpression() { return (SciExpression)core.project.node(access.Name); }
+		public override SciExpression getObjectExpression() { return target ?? (SciExpression)core.project.node(((MemberAccessExpressionSyntax)access).Expression); }
+		public override SciExpression getMemberExpression() { return member ?? (SciExpression)core.project.node(((MemberAccessExpressionSyntax)access).Name); }
 		public override SciElement getReferencedElement() { return core.project.element(core.symbol()); }
 		public override string getReferenceText() { return access.ToString(); }
 		public override int getKind() { return core.kind; }
