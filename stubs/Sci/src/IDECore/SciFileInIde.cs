@@ -12,7 +12,7 @@ namespace Elrevia.SCI
 		string QualifiedName { get; }
 		bool IsDeleted { get; }
 		void Delete();
-		/// <summary>The innermost element (or object) that covers the offset, or null.</summary>
+		/// <summary>The innermost element (or object) that covers the (zero-based) offset, or null.</summary>
 		SciObject ObjectAtPosition(SciObjectAtPositionLevel level, int offset);
 	}
 }
@@ -20,6 +20,8 @@ namespace Elrevia.SCI
 namespace com.tormera.openapi.sci.model
 {
 	using Microsoft.CodeAnalysis;
+	using CS = Microsoft.CodeAnalysis.CSharp.Syntax;
+	using VB = Microsoft.CodeAnalysis.VisualBasic.Syntax;
 
 	public partial class SciFileImpl : Elrevia.SCI.VS.ClsFile
 	{
@@ -46,7 +48,9 @@ namespace com.tormera.openapi.sci.model
 		{
 			for (SyntaxNode n = tree.GetRoot().FindToken(offset).Parent; n != null; n = n.Parent)
 			{
-				object o = level == Elrevia.SCI.SciObjectAtPositionLevel.SCI_POSITION_LEVEL_ELEMENT ? project.declared(n) : project.node(n) ?? project.declared(n);
+				// A field's (or event field's) modifiers and type belong to its declaration, which answers its first variable.
+				SyntaxNode d = n is CS.BaseFieldDeclarationSyntax ? ((CS.BaseFieldDeclarationSyntax)n).Declaration.Variables[0] : n is VB.FieldDeclarationSyntax ? ((VB.FieldDeclarationSyntax)n).Declarators[0].Names[0] : n;
+				object o = level == Elrevia.SCI.SciObjectAtPositionLevel.SCI_POSITION_LEVEL_ELEMENT ? project.declared(d) : project.node(n) ?? project.declared(d);
 				if (o is Elrevia.SCI.SciObject)
 					return (Elrevia.SCI.SciObject)o;
 			}
