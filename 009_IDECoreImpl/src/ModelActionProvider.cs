@@ -121,7 +121,7 @@ class SynchronizeModelViewAction : AbstractAction
                 SciFile sciFile = sciProject.FindFile(dte.ActiveDocument.FullName);
                 // The most specific code object at the start of the selection is chosen as the one
                 // to find in the model tree.
-                SciObject sciObject = sciFile.ObjectAtPosition(SciObjectAtPositionLevel.MOST_SPECIFIC, selection.TopPoint.AbsoluteCharOffset);
+                SciObject sciObject = sciFile.ObjectAtPosition(SciObjectAtPositionLevel.MOST_SPECIFIC, selection.TopPoint.AbsoluteCharOffset - 1);
 
                 Element node = SciHelperAccess.SciHelper.FindModelNode(sciObject);
                 ((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.SetSelection(node.getUniqueName().getID());
