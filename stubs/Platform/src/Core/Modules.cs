@@ -272,9 +272,9 @@ namespace Elrevia.Together.ModelPerformers.Create
 		/// <summary>
 		/// As C# has it: one destructor and one parameterless constructor (of each, static or not) in
 		/// a class, no constructor, operation or indexer with the name and parameter types of one
-		/// there, and in a static class no destructor, indexer or constructor with parameters (its one constructor is static); between types of the sources a generalization from a class to a class that is not sealed (one base
+		/// there, no indexer beside a member or nested type named Item (its name), and in a static class no destructor, indexer or constructor with parameters (its one constructor is static); between types of the sources a generalization from a class to a class that is not sealed (one base
 		/// class) or from an interface to an interface, an implementation (or a generalization, which
-		/// is made as one) from a class or struct to an interface, and no inheritance that is there
+		/// is made as one) from a class or struct to an interface, none to a generic type (or one nested in one: its type arguments are not the drawing type's to give), and no inheritance that is there
 		/// already or that closes a circle. A link with an end that is no type is left to the rules
 		/// of the kind's metadata.
 		/// </summary>
@@ -287,7 +287,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 			if (childMetaclass == "Constructor")
 				return string.IsNullOrEmpty(parameters) ? !HasParameterless(parent, statics ? bool.TrueString : TemplateValue(template, "Static")) : !statics && !Entity.Taken(parent, null, childMetaclass, parent.getName(), parameters);
 			if (childMetaclass == "Operation" || childMetaclass == "Indexer")
-				return !(statics && childMetaclass == "Indexer") && !Entity.Taken(parent, null, childMetaclass, childMetaclass == "Indexer" ? "this" : TemplateValue(template, "$name"), childMetaclass == "Indexer" && string.IsNullOrEmpty(parameters) ? "int index" : parameters);
+				return !(statics && childMetaclass == "Indexer") && !Entity.Taken(parent, null, childMetaclass, childMetaclass == "Indexer" ? "this" : TemplateValue(template, "$name"), childMetaclass == "Indexer" && string.IsNullOrEmpty(parameters) ? "int index" : parameters) && !(childMetaclass == "Indexer" && Entity.Taken(parent, null, "Property", "Item", null));
 			Entity source = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Source"));
 			Entity destination = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Destination"));
 			bool generalization = childMetaclass == "Generalization Link";
@@ -298,7 +298,8 @@ namespace Elrevia.Together.ModelPerformers.Create
 				return Elrevia.Together.OpenAPI3.ModuleManager.Basics.MetaDataRegistry.Allows(parent, childMetaclass, template);
 			bool implements = (from == "Class" || from == "Struct") && to == "Interface";
 			bool kinds = implements || (generalization && from == to && (from == "Interface" || (from == "Class" && !HasKind(source, childMetaclass, "Class"))));
-			return kinds && !bool.TrueString.Equals(destination.getPropertyValue("Sealed")) && !Inherits(destination, source, new ArrayList()) && !Inherits(source, destination, new ArrayList());
+			com.tormera.openapi.sci.SciClass type = Element.Source(destination) as com.tormera.openapi.sci.SciClass;
+			return kinds && !bool.TrueString.Equals(destination.getPropertyValue("Sealed")) && (type == null || type.getProject().newTypeReference(type).getCanonicalText() == type.getQualifiedName()) && !Inherits(destination, source, new ArrayList()) && !Inherits(source, destination, new ArrayList());
 		}
 
 		/// <summary>A property the template gives the new element (its "ElementProperties" first).</summary>

@@ -981,7 +981,7 @@ namespace com.tormera.openapi.sci.model
 	public partial class SciClassImpl
 	{
 		/// <summary>
-		/// The type is named as the class's namespace sees it: plainly where its namespace holds the class's, else by its qualified name;
+		/// The type is named as the class's namespace sees it: plainly (a nested one after its containing type's name) where its namespace holds the class's, else by its qualified name;
 		/// an interface taken out takes with it the explicit implementations of its members of the class and of the types that implemented it only through the class.
 		/// </summary>
 		void Elrevia.SCI.SciClass.Inherit(Elrevia.SCI.SciClass type, bool inherits)
@@ -992,7 +992,7 @@ namespace com.tormera.openapi.sci.model
 			if (d == null)
 				return;
 			string ns = symbol.ContainingNamespace.ToDisplayString() + ".", baseNs = baseSymbol.ContainingNamespace.ToDisplayString() + ".";
-			string name = baseSymbol.ContainingNamespace.IsGlobalNamespace || ns.StartsWith(baseNs) ? baseSymbol.Name : baseSymbol.ToDisplayString();
+			string name = baseSymbol.ContainingNamespace.IsGlobalNamespace || ns.StartsWith(baseNs) ? baseSymbol.ToDisplayString(new SymbolDisplayFormat(typeQualificationStyle: SymbolDisplayTypeQualificationStyle.NameAndContainingTypes)) : baseSymbol.ToDisplayString();
 			SeparatedSyntaxList<BaseTypeSyntax> types = d.BaseList == null ? default(SeparatedSyntaxList<BaseTypeSyntax>) : d.BaseList.Types;
 			int end = d.TypeParameterList != null ? d.TypeParameterList.Span.End : d.Identifier.Span.End;
 			TextSpan span;
