@@ -134,8 +134,8 @@ namespace com.elrevia.velbero.audit.plugin {
 			MCS rule = this;
 			// Static, abstract and constructor methods are excluded, as are methods matched by
 			// Util.isPolymorpic, methods of inner classes and inner methods, bodiless methods (kind
-			// 309) and property or indexer accessors, which cannot be static on their own.
-			if (((AptDeclaration)method).isStatic() || ((AptDeclaration)method).isAbstract() || method.isConstructor() || (((AptObject)method).getKind() == 309 && method.getBody() == null) || ((AptObject)method).getParent() is AptProperty || Util.isPolymorpic(method) || Util.isInnerClass(((AptObject)method).getDeclaringClass()) || Util.isInnerMethod(method)) 
+			// 309) and property, indexer or event accessors, which cannot be static on their own.
+			if (((AptDeclaration)method).isStatic() || ((AptDeclaration)method).isAbstract() || method.isConstructor() || (((AptObject)method).getKind() == 309 && method.getBody() == null) || ((AptObject)method).getParent() is AptProperty || ((AptObject)method).getParent() is AptEvent || Util.isPolymorpic(method) || Util.isInnerClass(((AptObject)method).getDeclaringClass()) || Util.isInnerMethod(method)) 
 				return ;
 			// Reported only when no visit marked the method as reaching instance state.
 			if (((AptDeclaration)method).getAuditData(java.lang.Class.FromType(typeof(NonStaticAccess))) == null) 

@@ -81,9 +81,9 @@ namespace com.elrevia.velbero.audit.plugin
 		public override void  analyzeMethod(AptMethod method)
 		{
 			// A method that never sets q uses no instance state and may become static; overrides,
-			// accessors and default constructors must stay instance methods. A property or indexer
-			// accessor cannot be static on its own; bodiless methods (kind 309) are left out too.
-			if (method.isStatic() || method.isDelegate() || (((AptObject) method).getKind() == 309 && method.getBody() == null) || ((AptObject) method).getParent() is AptProperty || Util.isPolymorpic(method) || Util.isDefaultConstructor(method) || Util.isReadWriteMethod(method))
+			// accessors and default constructors must stay instance methods. A property, indexer or
+			// event accessor cannot be static on its own; bodiless methods (kind 309) are left out too.
+			if (method.isStatic() || method.isDelegate() || (((AptObject) method).getKind() == 309 && method.getBody() == null) || ((AptObject) method).getParent() is AptProperty || ((AptObject) method).getParent() is AptEvent || Util.isPolymorpic(method) || Util.isDefaultConstructor(method) || Util.isReadWriteMethod(method))
 				return ;
 			if (method.getAuditData(java.lang.Class.FromType(typeof(q))) == null)
 			{

@@ -76,10 +76,11 @@ public class NC : AuditRuleImpl{
                 decl.getLanguage() == 8 ||
                 decl.getLanguage() == 16)
             {
-               // For the listed languages, getters, setters and operators are exempt from Pascal
-               // casing; other languages require camel casing for every method of this kind.
+               // For the listed languages, getters, setters, event accessors and operators are exempt
+               // from Pascal casing; other languages require camel casing for every method of this kind.
                if (! ((AptMethod) decl).isGetter() && 
                    ! ((AptMethod) decl).isSetter() &&
+                   ! (((AptObject) decl).getParent() is AptEvent) &&
                    ! ((AptMethod) decl).isOperator())               
                checkPascalCasing(decl);
             }
