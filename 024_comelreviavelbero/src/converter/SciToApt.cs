@@ -285,11 +285,11 @@ public partial class SciToApt
      			switch (prop.getKind()) 
 				{
 					case 17:
-						get = new com.elrevia.velbero.@internal.apt.AptMethodImpl(scia, 309, prop, getAptAttributes(prop), getAptModifiers(prop), m_noAnnotations, type, m_noVariables, this.exceptionType, null);
+						get = new com.elrevia.velbero.@internal.apt.AptMethodImpl(scia, 309, prop, getAptAttributes(prop), getAptModifiers(prop), m_noAnnotations, type, new com.elrevia.velbero.apt.AptVariable[]{convertDeclaration(305, (com.tormera.openapi.sci.SciVariable)prop.getParameter())}, this.exceptionType, null);
 						objMap[prop] = get;
 						break;
 					case 18:
-						set = new com.elrevia.velbero.@internal.apt.AptMethodImpl(scia, 309, prop, getAptAttributes(prop), getAptModifiers(prop), m_noAnnotations, com.elrevia.velbero.@internal.apt.AptTypeImpl.Void, m_noVariables, this.exceptionType, null);
+						set = new com.elrevia.velbero.@internal.apt.AptMethodImpl(scia, 309, prop, getAptAttributes(prop), getAptModifiers(prop), m_noAnnotations, com.elrevia.velbero.@internal.apt.AptTypeImpl.Void, new com.elrevia.velbero.apt.AptVariable[]{convertDeclaration(305, (com.tormera.openapi.sci.SciVariable)prop.getParameter())}, this.exceptionType, null);
 						objMap[prop] = set;
 				break;
 				}

@@ -24,5 +24,11 @@ namespace com.elrevia.velbero.@internal.apt
 		{
 			return removeMethod;
 		}
+		public override void visitChildren(AptVisitor visitor)
+		{
+			base.visitChildren(visitor);
+			visitor.visitDeclaration(addMethod);
+			visitor.visitDeclaration(removeMethod);
+		}
 	}
 }
