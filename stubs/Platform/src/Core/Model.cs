@@ -369,7 +369,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// Finds an element by id, or by its name or dotted path ("Project.Package.Class"); where a
 		/// diagram shares the name or path of another element (a diagram generated from a method),
 		/// the other element; a diagram before a node that shows it; one whose dotted path it is before one
-		/// that only has the name (a project before the namespace of its name).
+		/// that only has the name (a project before the namespace of its name), a node's name being no path.
 		/// </summary>
 		public Element FindByName(string nameOrPath)
 		{
@@ -378,7 +378,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				return byId;
 			Element found = null;
 			foreach (Element e in m_byId.Values)
-				if ((found == null || (found is Reference && (!(e is Reference) || e is ReferenceCollection && !(found is ReferenceCollection))) || (nameOrPath == QualifiedName(e) && nameOrPath != QualifiedName(found))) && (nameOrPath == e.getName() || nameOrPath == QualifiedName(e)))
+				if ((found == null || (found is Reference && (!(e is Reference) || e is ReferenceCollection && !(found is ReferenceCollection))) || (nameOrPath == QualifiedName(e) && nameOrPath != QualifiedName(found) && (!(e is Reference) || e is ReferenceCollection))) && (nameOrPath == e.getName() || nameOrPath == QualifiedName(e)))
 					found = e;
 			return found;
 		}
