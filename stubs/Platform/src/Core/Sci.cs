@@ -72,7 +72,8 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		{
 			string written = source is com.tormera.openapi.sci.SciClass ? null : Parameters(source);
 			bool visualBasic = entity.Language == "vbnet";
-			return written == null || ParameterTypes(entity.m_properties["Params"] as string, visualBasic) == ParameterTypes(written, visualBasic);
+			return (written == null || ParameterTypes(entity.m_properties["Params"] as string, visualBasic) == ParameterTypes(written, visualBasic))
+				&& (source.getKind() != com.tormera.openapi.sci.SciElement_Kind.CONSTRUCTOR || !bool.TrueString.Equals(entity.m_properties["$isSourceCode"]) || bool.TrueString.Equals(entity.m_properties["Static"]) == source.hasProperty(com.tormera.openapi.sci.SciElement_Property.STATIC));
 		}
 
 		/// <summary>Whether two elements' parameters ("Params") have the same modifiers and types.</summary>
@@ -405,7 +406,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			foreach (Element child in parent.m_children)
 				if (child is Entity && child.getUniqueName().getMetaclass() == metaclass)
 				{
-					if (child.getName() == name && (source == null || SciHelper.Declares((Entity)child, source)))
+					if (child.getName() == name && (source == null || SciHelper.Declares((Entity)child, source) && (!kept.ContainsKey(child) || source.Equals(kept[child]))))
 					{
 						found = (Entity)child;
 						break;
@@ -416,7 +417,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 				}
 			found = found ?? ModelAccess.getInstance().CreateEntity(parent, metaclass, name);
 			found.m_properties["$name"] = name;
-			kept[found] = true;
+			kept[found] = (object)source ?? true;
 			return found;
 		}
 
