@@ -37,7 +37,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			SciProject project = FindSciProject(entity);
 			SciFile file = project == null || entity.m_properties["$file"] == null ? null : project.FindFile((string)entity.m_properties["$file"]);
 			int offset;
-			SciElement found = file == null || !int.TryParse(entity.m_properties["$offset"] as string, out offset) ? null : file.ObjectAtPosition(SciObjectAtPositionLevel.SCI_POSITION_LEVEL_ELEMENT, offset) as SciElement;
+			SciElement found = file == null || !int.TryParse(entity.m_properties["$offset"] as string, out offset) || offset > ((com.tormera.openapi.sci.SciFile)file).getText().Length ? null : file.ObjectAtPosition(SciObjectAtPositionLevel.SCI_POSITION_LEVEL_ELEMENT, offset) as SciElement;
 			return found != null && found.Name == entity.getName() ? found : null;
 		}
 
