@@ -405,7 +405,8 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		/// The source element a model element below a project stands for: the class, namespace or
 		/// class member with the same dotted name below the project (a member's own name may hold dots,
 		/// as an explicit implementation's does; of overloads, the one with the element's parameters,
-		/// see Declares); null for a project itself.
+		/// see Declares; of types of one name, Box and Box&lt;T&gt;, the one declared where the sources
+		/// last put it); null for a project itself.
 		/// </summary>
 		public SciElement FindSciElement(Entity entity)
 		{
@@ -416,6 +417,8 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			name = name.Substring(name.IndexOf('.') + 1);
 			com.tormera.openapi.sci.SciProject p = (com.tormera.openapi.sci.SciProject)project;
 			object found = p.findClass(name);
+			if (found != null && Entity.Taken(entity.getParent(), entity, entity.getUniqueName().getMetaclass(), entity.getName(), null))
+				found = (object)(FindSciElementAt(entity) as com.tormera.openapi.sci.SciClass) ?? found;
 			if (found == null)
 				found = p.findNamespace(name);
 			int dot = name.Length - entity.getName().Length - 1;
