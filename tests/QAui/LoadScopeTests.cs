@@ -9,8 +9,9 @@ using Xunit;
 namespace Elrevia.Together.Tests.QAui
 {
 	/// <summary>
-	/// A whole-file finding on a line inside a type, saved and loaded back, started behind the licence
-	/// check as ReportLoadTests does; and the index of the documentation of the same project.
+	/// A whole-file finding on a line inside a type, and findings inside property and indexer accessors,
+	/// saved and loaded back, started behind the licence check as ReportLoadTests does; and the index of
+	/// the documentation of the same project.
 	/// </summary>
 	public class LoadScopeTests : IDisposable
 	{
@@ -52,6 +53,17 @@ namespace Elrevia.Together.Tests.QAui
 			string index = File.ReadAllText(Path.Combine(GenDoc.DocCommentTests.Generate(m_folder, Path.Combine(m_folder, "out", "doc")), "index-all.html"));
 			Assert.Matches("<p>\\s*<a href=\"#D\">D</a>\\s*<a href=\"#F\">F</a>\\s*<a href=\"#P\">P</a>\\s*</p>", index);
 			Assert.Matches("<a name=\"D\"\\s*/>D</h2>\\s*<a href=\"Farm/Dog.html\">Dog</a>", index);
+		}
+
+		[Fact]
+		public void Loaded_rows_inside_accessors_keep_their_class()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Holder.cs"), "public class Holder\n{\n    int[] data = new int[3];\n    public int Prop { get { return 10 / 1 + data[0]; } }\n    public int Prop2 { get { return data[1] * 17; } set { data[2] = value * 19; } }\n    public int this[int i] { get { return data[i] * 23; } }\n    public Holder() { data[2] = 41; }\n    public int M() { return data[0] * 29; }\n}\n");
+
+			string[][][] rows = ReportLoadTests.SaveAndLoad(m_folder, "NLC");
+
+			Assert.Equal(new[] { "Holder 3", "Holder 4", "Holder 5", "Holder 6", "Holder 7", "Holder 8" }, rows[0].Select(r => r[3] + " " + r[5]).Distinct().OrderBy(r => r));
+			Assert.Equal(rows[0], rows[1]);
 		}
 	}
 }
