@@ -30,8 +30,10 @@ namespace Elrevia.Together.Tests.Audits
 		[Fact]
 		public void LoopToABoundBetweenWideningStepsEnds()
 		{
-			Assert.Equal(new[] { "DBZ@T.cs:5" },
-				m_velbero.Violations("public int Sum(int step) { int s = 0; for (int i = 0; i < 126; i++) { s += step; } int z = 0; return s / z; }",
+			// The low bits a loop keeps zero stay known through the widening: x & 0x0F is zero after it.
+			Assert.Equal(new[] { "DBZ@T.cs:5", "DBZ@T.cs:6" },
+				m_velbero.Violations("public int Sum(int step) { int s = 0; for (int i = 0; i < 126; i++) { s += step; } int z = 0; return s / z; }\n"
+					+ "        public int Low(int p) { int x = p & 0xF0; for (int i = 0; i < 10; i++) x = x + 16; return 10 / (x & 0x0F); }",
 					"+IL", "+EVC", "+DBZ"));
 		}
 	}

@@ -32,16 +32,19 @@ namespace Elrevia.Together.Tests.Sources
 		public void An_enum_value_cut_or_copied_into_another_enum_keeps_its_value()
 		{
 			string file = Path.Combine(m_folder, "Colors.cs");
-			File.WriteAllText(file, "using System;\n\nnamespace N\n{\n    public enum Color { Red = 1, Green = 2, Blue }\n    enum Size { Small, Large }\n    [Flags] enum F : byte { A = 1, B = 4 }\n}\n");
+			File.WriteAllText(file, "using System;\n\nnamespace N\n{\n    public enum Color { Red = 1, Green = 2, Blue }\n    enum Size { Small, Large }\n    [Flags] enum F : byte { A = 1, B = 4, AB = A | B }\n}\n");
 			string n = HostSession.OpenProject(m_folder).getName() + ".N.";
 			HostSession.Run("$cut", n + "Color.Green");
 			Assert.Equal("$paste: done", HostSession.Run("$paste", n + "F"));
 			HostSession.Run("$copy", n + "Color.Red");
 			Assert.Equal("$paste: done (" + n + "Size.Red)", HostSession.Run("$paste", n + "Size"));
+			// A value naming other values goes by its name alone, as they are not there.
+			HostSession.Run("$copy", n + "F.AB");
+			HostSession.Run("$paste", n + "Size");
 			string source = File.ReadAllText(file);
 			Assert.Matches(@"enum Color \{ Red = 1, Blue \}", source);
-			Assert.Matches(@"enum Size \{ Small, Large, Red = 1\s*\}", source);
-			Assert.Matches(@"enum F : byte \{ A = 1, B = 4, Green = 2\s*\}", source);
+			Assert.Matches(@"enum Size \{ Small, Large, Red = 1,\s*AB\s*\}", source);
+			Assert.Matches(@"enum F : byte \{ A = 1, B = 4, AB = A \| B, Green = 2\s*\}", source);
 			Assert.Empty(StructMoveTests.Errors(m_folder, false));
 		}
 

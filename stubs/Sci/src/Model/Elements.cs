@@ -743,7 +743,9 @@ namespace com.tormera.openapi.sci.model
 
 		public override string getText()
 		{
-			return syntax() is EnumMemberDeclarationSyntax ? syntax().ToString() : symbol.Name;
+			// An enum value's text is its declaration, its value as written, where that names no other value.
+			EnumMemberDeclarationSyntax e = syntax() as EnumMemberDeclarationSyntax;
+			return e == null || e.EqualsValue != null && e.EqualsValue.Value.DescendantNodesAndSelf().OfType<IdentifierNameSyntax>().Any() ? symbol.Name : e.ToString();
 		}
 	}
 

@@ -230,10 +230,19 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             if (newHigh < domain.getHighValue())
                 newHigh = System.Math.Min(this.maxTypeValue(), findHigh(values, domain.getHighValue()));
 
-            // A bound that moved lies outside both domains, so their known bits do not hold for
-            // it; build would otherwise cut the new high by the old zero mask (10 & 7 = 2).
+            // A bound that moved lies outside both domains: the bits known above their bounds' width,
+            // which only the narrow range gave, do not hold for it, or build would cut the new high by
+            // the old zero mask (10 & 7 = 2); the bits known below it (x & 0xF0 plus 16s) stay known.
             if (newLow != getLowValue() || newHigh != getHighValue())
-                newZeros = newOnes = 0L;
+            {
+                long span = 0L, keep = 0L;
+                foreach (long bound in new long[] { getLowValue(), getHighValue(), domain.getLowValue(), domain.getHighValue() })
+                    span |= bound ^ (bound >> 63);
+                while (keep < span)
+                    keep = keep << 1 | 1;
+                newZeros &= keep;
+                newOnes &= keep;
+            }
 
             // The result always gets code 0, whatever codes the two inputs carried.
             return build(getValueType(), newLow, newHigh, newZeros, newOnes, 0);
