@@ -41,10 +41,10 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			return found != null && found.Name == entity.getName() ? found : null;
 		}
 
-		/// <summary>The model element standing for a source element: same project, same dotted name below the project, and of overloads the one with its parameters.</summary>
+		/// <summary>The model element standing for a source element: same project, same dotted name below the project, and of overloads the one with its parameters; an accessor's, its property's, indexer's or event's.</summary>
 		public Element FindModelNode(SciObject sciObject)
 		{
-			SciElement element = sciObject as SciElement;
+			SciElement element = sciObject is com.tormera.openapi.sci.SciAccessor ? (SciElement)((com.tormera.openapi.sci.SciAccessor)sciObject).getContainingMember() : sciObject as SciElement;
 			if (element == null || element.Project == null)
 				return null;
 			foreach (Entity project in ModelAccess.getInstance().Projects)
