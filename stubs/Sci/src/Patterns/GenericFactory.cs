@@ -108,12 +108,14 @@ namespace com.tormera.openapi.sci.model
 		/// <summary>
 		/// A member made from text, or a class made from text or declared elsewhere in the sources, can
 		/// be pasted into a class declared in a source file (not into the class pasted itself) that may
-		/// hold it (Holds).
+		/// hold it (Holds); a class of the sources not into a generic type, whose type arguments the
+		/// sources naming it would lack.
 		/// </summary>
 		public bool CanPaste(Elrevia.SCI.SciObject obj, Elrevia.SCI.SciObject anchor, bool before)
 		{
 			return (obj is Elrevia.SCI.SciMember || obj is Elrevia.SCI.SciClass) && Declaration() != null && !SciSourceEdit.Encloses(obj, Declaration())
-				&& Holds(Declaration(), obj is SciElementImpl ? ((SciElementImpl)obj).block() : null);
+				&& Holds(Declaration(), obj is SciElementImpl ? ((SciElementImpl)obj).block() : null)
+				&& !(obj is SciClassImpl && ((SciClassImpl)obj).Declaration() != null && ((Microsoft.CodeAnalysis.INamedTypeSymbol)symbol).IsGenericType);
 		}
 
 		/// <summary>
