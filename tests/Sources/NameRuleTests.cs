@@ -12,7 +12,7 @@ namespace Elrevia.Together.Tests.Sources
 	/// <summary>
 	/// Names as a new user meets them from the program's start on a C# and a VB.NET project of their own: a node
 	/// of a default diagram not drawn yet, an interface member renamed in the inspector and a member renamed or
-	/// moved to a name another member of its type bears, the sources compiling after each step.
+	/// moved to a name another member of its type bears (Item beside an indexer), the sources compiling after each step.
 	/// </summary>
 	[Collection("Start")]
 	public class NameRuleTests : IDisposable
@@ -30,7 +30,7 @@ namespace Elrevia.Together.Tests.Sources
 			File.WriteAllText(m_csFile, "namespace Zoo\n{\n    public interface IFeed\n    {\n        void Feed(int amount);\n    }\n\n"
 				+ "    public class Animal\n    {\n        public virtual void Feed(int amount) { }\n        public void Feed(string what) { }\n    }\n\n"
 				+ "    public class Cat : Animal\n    {\n        public override void Feed(int amount) { }\n    }\n\n"
-				+ "    public class Dog : IFeed\n    {\n        public string Name { get; set; }\n        public void Legs() { }\n        public int Tail;\n"
+				+ "    public class Dog : IFeed\n    {\n        public string Name { get; set; }\n        public void Legs() { }\n        public int Tail;\n        public int this[int i] { get { return i; } }\n"
 				+ "        public event System.EventHandler Ran;\n        public class Pup { }\n        void IFeed.Feed(int amount) { }\n    }\n\n"
 				+ "    public class Keeper\n    {\n        public void Name(int x) { }\n        public void Walk() { }\n    }\n}\n");
 			File.WriteAllText(Path.Combine(m_vb, "Zoo.vbproj"), "<Project />");
@@ -97,6 +97,7 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.False(Rename(zoo + "Dog.Ran", "Pup"));
 			Assert.False(Rename(zoo + "Dog.Pup", "Name"));
 			Assert.False(Rename(zoo + "Dog.Legs", "Dog"));
+			Assert.False(Rename(zoo + "Dog.Tail", "Item"));
 			HostSession.Run("$cut", zoo + "Keeper.Name");
 			Assert.Equal("$paste: disabled", HostSession.Run("$paste", zoo + "Dog"));
 			Assert.Equal(before, File.ReadAllText(m_csFile));

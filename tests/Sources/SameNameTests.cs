@@ -10,7 +10,8 @@ namespace Elrevia.Together.Tests.Sources
 	/// <summary>
 	/// Two declarations of one name and parameters (a static and an instance constructor, a type and
 	/// a generic type of its name) are two elements, in C# as in VB.NET: each keeps its id at the next
-	/// start and a delete of one, named by its id, takes that declaration alone.
+	/// start and a delete of one, named by its id, takes that declaration alone; an instance constructor made
+	/// beside a static one is written and kept as one.
 	/// </summary>
 	[Collection("Start")]
 	public class SameNameTests : IDisposable
@@ -64,6 +65,16 @@ namespace Elrevia.Together.Tests.Sources
 			Assert.Matches(vb ? @"Shared Sub New\(\)\s*End Sub\s*Public Sub Run" : @"static Cfg\(\) \{ \}\s*public void Run", File.ReadAllText(m_file));
 			Assert.Empty(StructMoveTests.Errors(m_folder, vb));
 			Assert.Equal(new[] { shared }, Children(Reopen() + ".N.Cfg", "Constructor").Keys.ToArray());
+		}
+
+		[Fact]
+		public void An_instance_constructor_made_beside_a_static_one_is_written_as_an_element_of_its_own()
+		{
+			string project = Open(false, "namespace N\n{\n    public class Cfg\n    {\n        static Cfg() { }\n    }\n}\n", null);
+			Assert.StartsWith("$create_constructor: done", HostSession.Run("$create_constructor", project + ".N.Cfg"));
+			Assert.Matches(@"static Cfg\(\) \{ \}\s*public Cfg\(\)", File.ReadAllText(m_file));
+			Assert.Empty(StructMoveTests.Errors(m_folder, false));
+			Assert.Equal(new[] { "Cfg::", "Cfg:True:" }, Children(Reopen() + ".N.Cfg", "Constructor").Values.OrderBy(v => v).ToArray());
 		}
 
 		[Theory]

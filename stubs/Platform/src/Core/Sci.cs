@@ -65,7 +65,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		/// <summary>
 		/// Whether the declaration is the one the element stands for among the overloads of its name:
 		/// a type, a field, property or event, or a method, constructor or indexer whose parameters
-		/// have the element's ("Params") modifiers and types,
+		/// have the element's ("Params") modifiers and types (a constructor static as the element is: a new one in a static class or module is),
 		/// as 002, 014 and 019 tell overloads apart (names, default values and spacing aside).
 		/// </summary>
 		internal static bool Declares(Entity entity, com.tormera.openapi.sci.SciElement source)
@@ -73,7 +73,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			string written = source is com.tormera.openapi.sci.SciClass ? null : Parameters(source);
 			bool visualBasic = entity.Language == "vbnet";
 			return (written == null || ParameterTypes(entity.m_properties["Params"] as string, visualBasic) == ParameterTypes(written, visualBasic))
-				&& (source.getKind() != com.tormera.openapi.sci.SciElement_Kind.CONSTRUCTOR || !bool.TrueString.Equals(entity.m_properties["$isSourceCode"]) || bool.TrueString.Equals(entity.m_properties["Static"]) == source.hasProperty(com.tormera.openapi.sci.SciElement_Property.STATIC));
+				&& (source.getKind() != com.tormera.openapi.sci.SciElement_Kind.CONSTRUCTOR || (bool.TrueString.Equals(entity.m_properties["Static"]) || !bool.TrueString.Equals(entity.m_properties["$isSourceCode"]) && entity.getParent() != null && (entity.getParent().getUniqueName().getMetaclass() == "Module" || Elrevia.Together.ModelPerformers.Create.SciCreateNodePerformer.StaticClass(entity.getParent()))) == source.hasProperty(com.tormera.openapi.sci.SciElement_Property.STATIC));
 		}
 
 		/// <summary>Whether two elements' parameters ("Params") have the same modifiers and types.</summary>

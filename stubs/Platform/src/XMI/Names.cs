@@ -20,10 +20,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			return NameTaken(name, m_properties["Params"] as string) || (source != null && source.Implementers().Select(m => Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindModelNode(m) as Entity).Any(m => m != null && m.NameTaken(name, m.m_properties["Params"] as string)));
 		}
 
-		/// <summary>Whether a sibling bears the name with these parameters (Taken); never for a link or a pattern.</summary>
+		/// <summary>Whether a sibling bears the name with these parameters (Taken), or the name is Item beside an indexer (its name); never for a link or a pattern.</summary>
 		internal bool NameTaken(string name, string parameters)
 		{
-			return m_parent != null && !(this is Link) && getUniqueName_Metaclass() != "Pattern" && Taken(m_parent, this, getUniqueName_Metaclass(), name, parameters);
+			return m_parent != null && !(this is Link) && getUniqueName_Metaclass() != "Pattern" && (Taken(m_parent, this, getUniqueName_Metaclass(), name, parameters) || name == "Item" && m_parent.m_children.Cast<Element>().Any(c => c.getUniqueName_Metaclass() == "Indexer"));
 		}
 
 		/// <summary>
