@@ -270,7 +270,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 		private static readonly string[] s_types = { "Class", "Interface", "Struct", "Enum", "Delegate" };
 
 		/// <summary>
-		/// As C# has it: one destructor and one parameterless constructor (of each, static or not) in
+		/// As C# has it: one destructor and one parameterless constructor (of each, static or not; a module's is static) in
 		/// a class, no constructor, operation or indexer with the name and parameter types of one
 		/// there, no indexer beside a member or nested type named Item (its name), and in a static class no destructor, indexer or constructor with parameters (its one constructor is static); between types of the sources a generalization from a class to a class that is not sealed (one base
 		/// class) or from an interface to an interface, an implementation (or a generalization, which
@@ -285,7 +285,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 				return !statics && !HasKind(parent, "Destructor", null);
 			string parameters = TemplateValue(template, "Params");
 			if (childMetaclass == "Constructor")
-				return string.IsNullOrEmpty(parameters) ? !HasParameterless(parent, statics ? bool.TrueString : TemplateValue(template, "Static")) : !statics && !Entity.Taken(parent, null, childMetaclass, parent.getName(), parameters);
+				return string.IsNullOrEmpty(parameters) ? !HasParameterless(parent, statics || parent.getUniqueName().getMetaclass() == "Module" ? bool.TrueString : TemplateValue(template, "Static")) : !statics && !Entity.Taken(parent, null, childMetaclass, parent.getName(), parameters);
 			if (childMetaclass == "Operation" || childMetaclass == "Indexer")
 				return !(statics && childMetaclass == "Indexer") && !Entity.Taken(parent, null, childMetaclass, childMetaclass == "Indexer" ? "this" : TemplateValue(template, "$name"), childMetaclass == "Indexer" && string.IsNullOrEmpty(parameters) ? "int index" : parameters) && !(childMetaclass == "Indexer" && Entity.Taken(parent, null, "Property", "Item", null));
 			Entity source = template == null ? null : ModelSearchHelperAccess.EntityOf(template.getObjectPropertyValue("Source"));
