@@ -19,7 +19,7 @@ namespace Elrevia.Together.Tests.Sources
 			Directory.CreateDirectory(m_folder);
 			File.WriteAllText(Path.Combine(m_folder, "Goat.cs"), "namespace Barn\n{\n\tpublic class Goat\n\t{\n\t\tpublic interface IFeed\n\t\t{\n\t\t\tvoid Eat();\n\t\t}\n\n\t\tpublic int Age;\n\t}\n}\n");
 			File.WriteAllText(Path.Combine(m_folder, "Cow.cs"), "namespace Barn\n{\n\tpublic class Cow : Goat.IFeed\n\t{\n\t\tpublic void Eat() { }\n\t\tpublic Barn.Goat.IFeed Next;\n\t}\n}\n");
-			File.WriteAllText(Path.Combine(m_folder, "Sheep.cs"), "namespace Town\n{\n\tpublic class Sheep\n\t{\n\t}\n}\n");
+			File.WriteAllText(Path.Combine(m_folder, "Sheep.cs"), "namespace Town\n{\n\tpublic class Sheep\n\t{\n\t}\n\n\tpublic class Crate<T>\n\t{\n\t}\n}\n");
 			HostSession.Start();
 		}
 
@@ -44,6 +44,15 @@ namespace Elrevia.Together.Tests.Sources
 			((IUndoService)ServiceProvider.Instance.GetService(typeof(IUndoService))).Undo();
 			Assert.Equal(files, Directory.GetFiles(m_folder, "*.cs").OrderBy(f => f).ToArray());
 			Assert.Equal(before, files.Select(File.ReadAllText).ToArray());
+		}
+
+		/// <summary>Into a generic type, whose type arguments the sources naming it would lack, the paste is disabled.</summary>
+		[Fact]
+		public void A_type_is_not_pasted_into_a_generic_type()
+		{
+			string project = HostSession.OpenProject(m_folder).getName();
+			HostSession.Run("$cut", project + ".Barn.Goat.IFeed");
+			Assert.Equal("$paste: disabled", HostSession.Run("$paste", project + ".Town.Crate"));
 		}
 	}
 }
