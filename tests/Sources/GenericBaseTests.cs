@@ -36,7 +36,7 @@ namespace Elrevia.Together.Tests.Sources
 		}
 
 		[Fact]
-		public void A_generalization_to_a_generic_type_is_disabled_and_one_to_a_nested_type_names_its_containing_type()
+		public void A_generalization_to_a_generic_type_or_from_a_class_to_its_own_nested_class_is_disabled_and_one_to_a_nested_type_names_its_containing_type()
 		{
 			foreach (string folder in new[] { m_cs, m_vb })
 			{
@@ -45,6 +45,7 @@ namespace Elrevia.Together.Tests.Sources
 				Assert.Equal("$paste_shortcut: done", HostSession.Run("$paste_shortcut", farm + "PackageDiagram1"));
 				Assert.Equal("$create_generalization_link: disabled", HostSession.Run("$create_generalization_link", diagram + "Cat", diagram + "Box"));
 				Assert.Equal("$create_generalization_link: disabled", HostSession.Run("$create_generalization_link", diagram + "Cat", diagram + "IRepo"));
+				Assert.Equal("$create_generalization_link: disabled", HostSession.Run("$create_generalization_link", diagram + "Animal", diagram + "Tag"));
 				Assert.Equal("$create_generalization_link: done", HostSession.Run("$create_generalization_link", diagram + "Cat", diagram + "Tag"));
 				Assert.Empty(StructMoveTests.Errors(folder, folder == m_vb));
 			}

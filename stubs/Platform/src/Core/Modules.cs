@@ -275,7 +275,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 		/// there, no indexer beside a member or nested type named Item (its name), and in a static class no destructor, indexer or constructor with parameters (its one constructor is static); between types of the sources a generalization from a class to a class that is not sealed (one base
 		/// class) or from an interface to an interface, an implementation (or a generalization, which
 		/// is made as one) from a class or struct to an interface, none to a generic type (or one nested in one: its type arguments are not the drawing type's to give), and no inheritance that is there
-		/// already or that closes a circle. A link with an end that is no type is left to the rules
+		/// already or that closes a circle (a base class nested in the class too). A link with an end that is no type is left to the rules
 		/// of the kind's metadata.
 		/// </summary>
 		private static bool SourceAllows(Entity parent, string childMetaclass, Entity template)
@@ -299,7 +299,16 @@ namespace Elrevia.Together.ModelPerformers.Create
 			bool implements = (from == "Class" || from == "Struct") && to == "Interface";
 			bool kinds = implements || (generalization && from == to && (from == "Interface" || (from == "Class" && !HasKind(source, childMetaclass, "Class"))));
 			com.tormera.openapi.sci.SciClass type = Element.Source(destination) as com.tormera.openapi.sci.SciClass;
-			return kinds && !bool.TrueString.Equals(destination.getPropertyValue("Sealed")) && (type == null || type.getProject().newTypeReference(type).getCanonicalText() == type.getQualifiedName()) && !Inherits(destination, source, new ArrayList()) && !Inherits(source, destination, new ArrayList());
+			return kinds && !bool.TrueString.Equals(destination.getPropertyValue("Sealed")) && (type == null || type.getProject().newTypeReference(type).getCanonicalText() == type.getQualifiedName()) && !Inherits(destination, source, new ArrayList()) && !Inherits(source, destination, new ArrayList()) && (implements || !Holds(source, destination));
+		}
+
+		/// <summary>Whether the type holds the other, nested in it at any depth.</summary>
+		private static bool Holds(Entity type, Element other)
+		{
+			for (Element parent = other.getParent(); parent != null; parent = parent.getParent())
+				if (parent == type)
+					return true;
+			return false;
 		}
 
 		/// <summary>A property the template gives the new element (its "ElementProperties" first).</summary>
