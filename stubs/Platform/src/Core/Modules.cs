@@ -299,16 +299,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 			bool implements = (from == "Class" || from == "Struct") && to == "Interface";
 			bool kinds = implements || (generalization && from == to && (from == "Interface" || (from == "Class" && !HasKind(source, childMetaclass, "Class"))));
 			com.tormera.openapi.sci.SciClass type = Element.Source(destination) as com.tormera.openapi.sci.SciClass;
-			return kinds && !bool.TrueString.Equals(destination.getPropertyValue("Sealed")) && (type == null || type.getProject().newTypeReference(type).getCanonicalText() == type.getQualifiedName()) && !Inherits(destination, source, new ArrayList()) && !Inherits(source, destination, new ArrayList()) && (implements || !Holds(source, destination));
-		}
-
-		/// <summary>Whether the type holds the other, nested in it at any depth.</summary>
-		private static bool Holds(Entity type, Element other)
-		{
-			for (Element parent = other.getParent(); parent != null; parent = parent.getParent())
-				if (parent == type)
-					return true;
-			return false;
+			return kinds && !bool.TrueString.Equals(destination.getPropertyValue("Sealed")) && (type == null || type.getProject().newTypeReference(type).getCanonicalText() == type.getQualifiedName()) && !Inherits(destination, source, new ArrayList()) && !Inherits(source, destination, new ArrayList()) && (implements || !Elrevia.Together.ModelPerformers.CopyPaste.SciPasteNodePerformer.IsAncestor(source, destination));
 		}
 
 		/// <summary>A property the template gives the new element (its "ElementProperties" first).</summary>
@@ -761,7 +752,7 @@ namespace Elrevia.Together.ModelPerformers.CopyPaste
 				pasted.Import(usings);
 		}
 
-		private static bool IsAncestor(Element element, Entity container)
+		internal static bool IsAncestor(Element element, Entity container)
 		{
 			for (Entity e = container; e != null; e = e.getParent())
 				if (e == element)

@@ -681,11 +681,12 @@ namespace com.tormera.openapi.sci.model
 			// A keyword is written as a name escaped: [Set] in VB.NET, @event in C#.
 			string written = project.isVisualBasic() ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.IsReservedKeyword(Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.GetKeywordKind(name)) ? "[" + name + "]" : name
 				: Microsoft.CodeAnalysis.CSharp.SyntaxFacts.GetKeywordKind(name) != Microsoft.CodeAnalysis.CSharp.SyntaxKind.None ? "@" + name : name;
-			List<SciSourceWriter.Change> changes = project.isVisualBasic() ? overriders().Prepend(symbol).SelectMany(s => ((SciElementImpl)project.element(s)).renameVisualBasic(written)).ToList() : new List<SciSourceWriter.Change>();
-			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : implementers().Concat(overriders()).Distinct().Prepend(symbol).SelectMany(s => s.DeclaringSyntaxReferences))
+			List<ISymbol> chain = (project.isVisualBasic() ? overriders() : implementers().Concat(overriders()).Distinct()).Prepend(symbol).ToList();
+			List<SciSourceWriter.Change> changes = project.isVisualBasic() ? chain.SelectMany(s => ((SciElementImpl)project.element(s)).renameVisualBasic(written)).ToList() : new List<SciSourceWriter.Change>();
+			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : chain.SelectMany(s => s.DeclaringSyntaxReferences))
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
 					changes.Add(new SciSourceWriter.Change(token.SyntaxTree.FilePath, token.Span, written));
-			changes.AddRange((project.isVisualBasic() ? overriders() : implementers().Concat(overriders()).Distinct()).Prepend(symbol).SelectMany(s => ((SciElementImpl)project.element(s)).TypeNames(written)).Where(c => !changes.Any(d => d.Path == c.Path && d.Span == c.Span)).ToList());
+			changes.AddRange(chain.SelectMany(s => ((SciElementImpl)project.element(s)).TypeNames(written)).Where(c => !changes.Any(d => d.Path == c.Path && d.Span == c.Span)).ToList());
 			string file = symbol is INamedTypeSymbol && symbol.DeclaringSyntaxReferences.Length == 1 ? symbol.DeclaringSyntaxReferences[0].SyntaxTree.FilePath : null;
 			string carried = file == null ? null : System.IO.Path.Combine(System.IO.Path.GetDirectoryName(file), name + System.IO.Path.GetExtension(file));
 			SciSourceWriter.Write(project, changes);
@@ -779,9 +780,11 @@ namespace com.tormera.openapi.sci.model
 					bool named = writes(identifier.ValueText, symbol.Name);
 					// An attribute's name names its type's constructor, and may leave out the type's Attribute suffix ([Tag] for TagAttribute), as its new name then does.
 					bool shortened = !named && !member && writes(identifier.ValueText + "Attribute", symbol.Name);
-					ISymbol found = identifier.RawKind != 0 && (named || shortened) ? project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition : null;
+					// A member's name only in a doc comment or a VB.NET Implements clause.
+					bool place = !member || n.IsPartOfStructuredTrivia() || n.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.QualifiedNameSyntax && n.Parent.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImplementsClauseSyntax;
+					ISymbol found = identifier.RawKind != 0 && (named || shortened) && place ? project.semantic(tree).GetSymbolInfo(n).Symbol?.OriginalDefinition : null;
 					found = !member && found is IMethodSymbol && ((IMethodSymbol)found).MethodKind == MethodKind.Constructor ? found.ContainingType : found;
-					if (found != null && (!member || n.IsPartOfStructuredTrivia() || n.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.QualifiedNameSyntax && n.Parent.Parent is Microsoft.CodeAnalysis.VisualBasic.Syntax.ImplementsClauseSyntax) && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(found))
+					if (found != null && project.semantic(tree).GetAliasInfo(n) == null && symbol.Equals(found))
 						yield return new SciSourceWriter.Change(tree.FilePath, identifier.Span, shortened && name.Length > 9 && writes(name.Substring(name.Length - 9), "Attribute") ? name.Substring(0, name.Length - 9) : name);
 				}
 		}
@@ -980,8 +983,15 @@ namespace com.tormera.openapi.sci.model
 
 	public partial class SciClassImpl
 	{
+		/// <summary>A base as the class's namespace sees it: plainly (a nested one after its containing type's name) where its namespace holds the class's, else by its qualified name.</summary>
+		internal string baseName(ISymbol baseSymbol)
+		{
+			string ns = symbol.ContainingNamespace.ToDisplayString() + ".", baseNs = baseSymbol.ContainingNamespace.ToDisplayString() + ".";
+			return baseSymbol.ContainingNamespace.IsGlobalNamespace || ns.StartsWith(baseNs) ? baseSymbol.ToDisplayString(new SymbolDisplayFormat(typeQualificationStyle: SymbolDisplayTypeQualificationStyle.NameAndContainingTypes)) : baseSymbol.ToDisplayString();
+		}
+
 		/// <summary>
-		/// The type is named as the class's namespace sees it: plainly (a nested one after its containing type's name) where its namespace holds the class's, else by its qualified name;
+		/// The type is named as the class's namespace sees it (baseName);
 		/// an interface taken out takes with it the explicit implementations of its members of the class and of the types that implemented it only through the class.
 		/// </summary>
 		void Elrevia.SCI.SciClass.Inherit(Elrevia.SCI.SciClass type, bool inherits)
@@ -991,8 +1001,7 @@ namespace com.tormera.openapi.sci.model
 			ISymbol baseSymbol = ((SciElementImpl)type).symbol;
 			if (d == null)
 				return;
-			string ns = symbol.ContainingNamespace.ToDisplayString() + ".", baseNs = baseSymbol.ContainingNamespace.ToDisplayString() + ".";
-			string name = baseSymbol.ContainingNamespace.IsGlobalNamespace || ns.StartsWith(baseNs) ? baseSymbol.ToDisplayString(new SymbolDisplayFormat(typeQualificationStyle: SymbolDisplayTypeQualificationStyle.NameAndContainingTypes)) : baseSymbol.ToDisplayString();
+			string name = baseName(baseSymbol);
 			SeparatedSyntaxList<BaseTypeSyntax> types = d.BaseList == null ? default(SeparatedSyntaxList<BaseTypeSyntax>) : d.BaseList.Types;
 			int end = d.TypeParameterList != null ? d.TypeParameterList.Span.End : d.Identifier.Span.End;
 			TextSpan span;

@@ -528,8 +528,7 @@ namespace com.tormera.openapi.sci.model
 			List<SyntaxNode> statements = implements ? block.Implements.Cast<SyntaxNode>().ToList() : block.Inherits.Cast<SyntaxNode>().ToList();
 			if (inherits)
 			{
-				string ns = symbol.ContainingNamespace.ToDisplayString() + ".", baseNs = baseSymbol.ContainingNamespace.ToDisplayString() + ".";
-				string name = baseSymbol.ContainingNamespace.IsGlobalNamespace || ns.StartsWith(baseNs) ? baseSymbol.ToDisplayString(new SymbolDisplayFormat(typeQualificationStyle: SymbolDisplayTypeQualificationStyle.NameAndContainingTypes)) : baseSymbol.ToDisplayString();
+				string name = baseName(baseSymbol);
 				List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change> { statements.Count > 0 ? new SciSourceWriter.Change(path, new TextSpan(statements.Last().Span.End, 0), ", " + name) : newBaseStatement(block, (implements ? "Implements " : "Inherits ") + name) };
 				foreach (ISymbol member in implements ? baseSymbol.GetMembers() : Enumerable.Empty<ISymbol>())
 					foreach (ISymbol own in ((INamedTypeSymbol)symbol).GetMembers().Where(m => CaseInsensitiveComparison.Equals(m.Name, member.Name) && m.Kind == member.Kind && parameterTypes(m) == parameterTypes(member)))
