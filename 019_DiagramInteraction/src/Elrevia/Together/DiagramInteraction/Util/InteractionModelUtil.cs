@@ -478,6 +478,9 @@ namespace Elrevia.Together.DiagramInteraction.Util
 		/// </summary>
 		public static void ValidateStatementOrderNumbers(Entity activ, int fromNum)
 		{
+			object prop = activ.getObjectPropertyValue("Anchor_Activation");
+			if (prop != null)
+				activ = Elrevia.Together.OpenAPI3.Model.Elements.ModelAccess.getInstance().findElement((int) prop) as Entity;
 			while (!"Activation".Equals(activ.getUniqueName().getMetaclass()))
 			{
 				activ = activ.getParent();
