@@ -745,7 +745,7 @@ namespace com.tormera.openapi.sci.model
 				Elrevia.SCI.SciElement top = (Elrevia.SCI.SciElement)project.element(root);
 				return top.Implementers().Where(m => !symbol.Equals(((SciElementImpl)m).symbol)).Prepend(top).ToArray();
 			}
-			return (project.isVisualBasic() ? overriders() : implementers().Where(m => !explicitly(m).Any()).Concat(overriders()).Distinct()).Select(m => (Elrevia.SCI.SciElement)project.element(m)).ToArray();
+			return (project.isVisualBasic() ? overriders() : implementers().Concat(overriders()).Distinct()).Select(m => (Elrevia.SCI.SciElement)project.element(m)).ToArray();
 		}
 
 		/// <summary>The member's parameter types, as written.</summary>
@@ -1183,7 +1183,7 @@ namespace Elrevia.SCI
 {
 	public partial interface SciElement
 	{
-		/// <summary>The members a rename renames with the member and that take its name: those overriding it, and those implementing a C# interface's member, its explicit implementations aside; an override's, those of the member whose name it bears and that member.</summary>
+		/// <summary>The members a rename renames with the member and that take its name: those overriding it, and those implementing a C# interface's member, its explicit implementations (named by the interface, "Pets.IFeed.Eat") too; an override's, those of the member whose name it bears and that member.</summary>
 		SciElement[] Implementers();
 
 		/// <summary>A type moved out of the namespace or type of the name given into another, or into a type: the sources naming it qualified by that namespace or type name it qualified by its own (by its containing type's), and alone by its containing type's name.</summary>
