@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
 using Elrevia.Together.OpenAPI3.Model.Enums;
@@ -223,12 +224,15 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 			return e is Entity && !(e is Reference) && !(e is Link) && (e.Language == "csharp" || e.Language == "vbnet") ? Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement((Entity)e) : null;
 		}
 
-		/// <summary>A renamed element of the sources is renamed in them; a class's constructors and destructor take its new name.</summary>
+		/// <summary>A renamed element of the sources is renamed in them; a class's constructors and destructor take its new name, as do the members renamed with it (its overrides and implementations, an explicit one after its interface's name).</summary>
 		private static void Rename(Entity entity, Elrevia.SCI.SciElement source, string name)
 		{
 			foreach (Element child in entity.m_children)
 				if (child.getUniqueName_Metaclass() == "Constructor" || child.getUniqueName_Metaclass() == "Destructor")
 					child.m_properties["$name"] = (child.getUniqueName_Metaclass() == "Destructor" ? "~" : "") + name;
+			foreach (Element member in source.Implementers().Select(m => Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindModelNode(m)))
+				if (member != null)
+					member.m_properties["$name"] = member.getName().Substring(0, member.getName().LastIndexOf('.') + 1) + name;
 			source.Rename(name);
 		}
 	}
@@ -369,7 +373,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// Finds an element by id, or by its name or dotted path ("Project.Package.Class"); where a
 		/// diagram shares the name or path of another element (a diagram generated from a method),
 		/// the other element; a diagram before a node that shows it; one whose dotted path it is before one
-		/// that only has the name (a project before the namespace of its name), a node's name being no path.
+		/// that only has the name (a project before the namespace of its name), a node's name being no path;
+		/// a class before its constructor.
 		/// </summary>
 		public Element FindByName(string nameOrPath)
 		{
@@ -378,7 +383,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				return byId;
 			Element found = null;
 			foreach (Element e in m_byId.Values)
-				if ((found == null || (found is Reference && (!(e is Reference) || e is ReferenceCollection && !(found is ReferenceCollection))) || (nameOrPath == QualifiedName(e) && nameOrPath != QualifiedName(found) && (!(e is Reference) || e is ReferenceCollection))) && (nameOrPath == e.getName() || nameOrPath == QualifiedName(e)))
+				if ((found == null || (found is Reference && (!(e is Reference) || e is ReferenceCollection && !(found is ReferenceCollection))) || (nameOrPath == QualifiedName(e) && nameOrPath != QualifiedName(found) && (!(e is Reference) || e is ReferenceCollection))
+					|| (found.getUniqueName_Metaclass() == "Constructor" && !(e is Reference) && e.getUniqueName_Metaclass() != "Constructor" && (nameOrPath == QualifiedName(e) || nameOrPath != QualifiedName(found)))) && (nameOrPath == e.getName() || nameOrPath == QualifiedName(e)))
 					found = e;
 			return found;
 		}

@@ -13,11 +13,11 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>The kinds of member that share their type's one space of names with each other and with its nested types.</summary>
 		private static readonly string[] s_memberKinds = { "Attribute", "Property", "Event", "Operation" };
 
-		/// <summary>Whether a sibling bears the name with the element's parameters (Taken), or one of a member the rename renames with it (a C# interface's member's implementers); never for a link or a pattern.</summary>
+		/// <summary>Whether a sibling bears the name with the element's parameters (Taken), or one of a member the rename renames with it (a C# interface's member's implementers, its explicit implementations aside); never for a link or a pattern.</summary>
 		internal bool NameTaken(string name)
 		{
 			Elrevia.SCI.SciElement source = Source(this);
-			return NameTaken(name, m_properties["Params"] as string) || (source != null && source.Implementers().Select(m => Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindModelNode(m) as Entity).Any(m => m != null && m.NameTaken(name, m.m_properties["Params"] as string)));
+			return NameTaken(name, m_properties["Params"] as string) || (source != null && source.Implementers().Select(m => Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindModelNode(m) as Entity).Any(m => m != null && !m.getName().Contains(".") && m.NameTaken(name, m.m_properties["Params"] as string)));
 		}
 
 		/// <summary>Whether a sibling bears the name with these parameters (Taken), or the name is Item beside an indexer (its name); never for a link or a pattern.</summary>
