@@ -128,10 +128,10 @@ namespace com.tormera.openapi.sci.model
 		{
 			if (member is CS.VariableDeclaratorSyntax || member is VB.ModifiedIdentifierSyntax)
 				member = member.Parent.Parent;
-			bool value = member is CS.EnumMemberDeclarationSyntax, csType = member is CS.BaseTypeDeclarationSyntax || member is CS.DelegateDeclarationSyntax;
+			bool value = member is CS.EnumMemberDeclarationSyntax || member is VB.EnumMemberDeclarationSyntax, enumType = type is CS.EnumDeclarationSyntax || type is VB.EnumBlockSyntax, csType = member is CS.BaseTypeDeclarationSyntax || member is CS.DelegateDeclarationSyntax;
 			bool vbType = member is VB.TypeBlockSyntax || member is VB.EnumBlockSyntax || member is VB.DelegateStatementSyntax;
-			if (type is CS.EnumDeclarationSyntax || value || member is VB.ModuleBlockSyntax)
-				return type is CS.EnumDeclarationSyntax && value;
+			if (enumType || value || member is VB.ModuleBlockSyntax)
+				return enumType && value;
 			CS.ConstructorDeclarationSyntax constructor = member as CS.ConstructorDeclarationSyntax;
 			if (type is CS.StructDeclarationSyntax)
 				return !(member is CS.DestructorDeclarationSyntax) && (constructor == null || constructor.ParameterList.Parameters.Count > 0 || constructor.Modifiers.Any(m => m.Text == "static"));
@@ -157,8 +157,8 @@ namespace com.tormera.openapi.sci.model
 			int start = declaration.SpanStart;
 			string pasting = SciSourceEdit.Cut(project, obj, path, ref start);
 			string text = System.IO.File.ReadAllText(path);
-			declaration = declaration.SyntaxTree.WithChangedText(Microsoft.CodeAnalysis.Text.SourceText.From(text)).GetRoot().FindToken(start).Parent.AncestorsAndSelf().First(n => n is CS.BaseTypeDeclarationSyntax || n is VB.TypeBlockSyntax);
-			int end = declaration is VB.TypeBlockSyntax ? ((VB.TypeBlockSyntax)declaration).EndBlockStatement.SpanStart : ((CS.BaseTypeDeclarationSyntax)declaration).CloseBraceToken.SpanStart;
+			declaration = declaration.SyntaxTree.WithChangedText(Microsoft.CodeAnalysis.Text.SourceText.From(text)).GetRoot().FindToken(start).Parent.AncestorsAndSelf().First(n => n is CS.BaseTypeDeclarationSyntax || n is VB.TypeBlockSyntax || n is VB.EnumBlockSyntax);
+			int end = declaration is VB.TypeBlockSyntax ? ((VB.TypeBlockSyntax)declaration).EndBlockStatement.SpanStart : declaration is VB.EnumBlockSyntax ? ((VB.EnumBlockSyntax)declaration).EndEnumStatement.SpanStart : ((CS.BaseTypeDeclarationSyntax)declaration).CloseBraceToken.SpanStart;
 			CS.EnumDeclarationSyntax values = declaration as CS.EnumDeclarationSyntax;
 			if (values != null && values.Members.Count > values.Members.SeparatorCount)
 			{
@@ -184,12 +184,12 @@ namespace com.tormera.openapi.sci.model
 			return null;
 		}
 
-		/// <summary>The class's declaration in a source file: a C# type or enum declaration, a VB.NET class, structure, module or interface block.</summary>
+		/// <summary>The class's declaration in a source file: a C# type or enum declaration, a VB.NET class, structure, module, interface or enum block.</summary>
 		private Microsoft.CodeAnalysis.SyntaxNode Declaration()
 		{
 			foreach (Microsoft.CodeAnalysis.SyntaxReference reference in symbol.DeclaringSyntaxReferences)
 			{
-				Microsoft.CodeAnalysis.SyntaxNode declaration = reference.GetSyntax() as Microsoft.CodeAnalysis.CSharp.Syntax.BaseTypeDeclarationSyntax ?? (Microsoft.CodeAnalysis.SyntaxNode)(reference.GetSyntax().Parent as Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax);
+				Microsoft.CodeAnalysis.SyntaxNode declaration = reference.GetSyntax() as Microsoft.CodeAnalysis.CSharp.Syntax.BaseTypeDeclarationSyntax ?? (Microsoft.CodeAnalysis.SyntaxNode)(reference.GetSyntax().Parent as Microsoft.CodeAnalysis.VisualBasic.Syntax.TypeBlockSyntax) ?? reference.GetSyntax().Parent as Microsoft.CodeAnalysis.VisualBasic.Syntax.EnumBlockSyntax;
 				if (declaration != null && System.IO.File.Exists(declaration.SyntaxTree.FilePath))
 					return declaration;
 			}
@@ -387,7 +387,7 @@ namespace com.tormera.openapi.sci.model
 		}
 
 		/// <summary>
-		/// The object's text to paste, with the comments before it. An element declared in the project's sources is moved: its
+		/// The object's text to paste, with the comments before it (a VB.NET enum's value naming other values by its name alone, as a C# one's text is). An element declared in the project's sources is moved: its
 		/// declaration (a field's where it declares the field alone), with the comments before it (an enum's value, or a field beside others, with the comma beside it, the field pasted in a declaration of its own; a VB.NET member without its Implements clause), leaves its file (a file left blank goes, as does one a type left, SciSourceWriter.Left); where
 		/// that file is the one pasted into (path), the offset to paste at follows.
 		/// </summary>
@@ -398,8 +398,11 @@ namespace com.tormera.openapi.sci.model
 			if (old is Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclaratorSyntax && ((Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclarationSyntax)old.Parent).Variables.Count == 1)
 				old = old.Parent.Parent;
 			Microsoft.CodeAnalysis.SyntaxNode made = element == null ? null : element.block() is Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclaratorSyntax ? element.block().Parent.Parent : element.block();
+			Microsoft.CodeAnalysis.VisualBasic.Syntax.EnumMemberDeclarationSyntax value = made as Microsoft.CodeAnalysis.VisualBasic.Syntax.EnumMemberDeclarationSyntax;
+			if (value != null && value.Initializer != null && System.Linq.Enumerable.Any(System.Linq.Enumerable.OfType<Microsoft.CodeAnalysis.VisualBasic.Syntax.IdentifierNameSyntax>(value.Initializer.Value.DescendantNodesAndSelf())))
+				made = value.WithInitializer(null);
 			if (old == null || !System.IO.File.Exists(old.SyntaxTree.FilePath))
-				return (element != null && element.project.isVisualBasic() ? element.block().ToFullString() : (made == null ? "" : made.GetLeadingTrivia().ToFullString()) + obj.GetText()).Trim();
+				return (element != null && element.project.isVisualBasic() ? made.ToFullString() : (made == null ? "" : made.GetLeadingTrivia().ToFullString()) + obj.GetText()).Trim();
 			Microsoft.CodeAnalysis.Text.TextSpan span = SciElementImpl.spanOf(old);
 			Microsoft.CodeAnalysis.CSharp.Syntax.BaseFieldDeclarationSyntax field = old.Parent == null ? null : old.Parent.Parent as Microsoft.CodeAnalysis.CSharp.Syntax.BaseFieldDeclarationSyntax;
 			string file = old.SyntaxTree.FilePath, before = System.IO.File.ReadAllText(file), rest = before.Remove(span.Start, span.Length);
