@@ -844,7 +844,11 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
         /// tryEnd, tryEnd, finally body. tryEnd is linked first after linkAfter, and handler code
         /// is inserted between linkAfter and tryEnd. Only then is the try body inserted right after
         /// linkAfter, ahead of the handlers. The protected area runs from the first body tuple to
-        /// the last, leaving the handlers outside it.
+        /// the last, leaving the handlers outside it. With a finally, tryEnd is followed by a
+        /// possible goto to a second copy of the finally body, placed after the first: an exception
+        /// or a return that runs the finally takes that copy and goes on from it to the enclosing
+        /// handlers, the return target or End, while the statement after the try is reached only
+        /// through the first copy.
         /// </summary>
         private com.elrevia.velbero.dataflow.flowgraph.ITuple translateTry(com.elrevia.velbero.apt.AptTryStatement stmt, LabelTuple onBreak, LabelTuple onContinue, com.elrevia.velbero.dataflow.flowgraph.ITuple linkAfter) {
             APT_Stmt_Translator self = this;
@@ -854,10 +858,11 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
             LabelTuple[] handUpds = null;
             com.elrevia.velbero.apt.AptClass[] catchTypes = null;
             JavaTry curr = new JavaTry(exceptions);
-            // With a finally clause the new area is given tryEnd, where the finally body will
-            // begin.
+            LabelTuple onAbrupt = new LabelTuple(null, stmt);
+            // With a finally clause the new area is given onAbrupt, where the copy of the finally
+            // body for exceptions and returns will begin.
             if ((finallyC != null)) {
-                curr.setupFinallyHandler(tryEnd);
+                curr.setupFinallyHandler(onAbrupt);
             }
             // The new area is current while the catch bodies and the try body are translated, so
             // throws and returns inside them look through it first.
@@ -891,20 +896,47 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
             exceptions = exceptions.getUp();
             GotoTuple toFinally = new GotoTuple(tryEnd, linkAfter, stmt);
             if ((finallyC != null)) {
-                com.elrevia.velbero.dataflow.flowgraph.ITuple result = self.translate(finallyC.getBody(), onBreak, onContinue, tryEnd);
-                // If a return inside the try went through this finally, a PGotoTuple after the
-                // finally body leads on to the enclosing return target.
-                if (curr.isFinallyUsedByReturn()) {
-                    LabelTuple target = exceptions.findReturnTarget(tEpilogue);
-                    com.elrevia.velbero.dataflow.flowgraph.ITuple[] targets = new com.elrevia.velbero.dataflow.flowgraph.ITuple[1];
-                    targets[0] = target;
-                    PGotoTuple returnAfterFinally = new PGotoTuple(targets, result, finallyC);
-                    return returnAfterFinally;
+                onAbrupt.insertAfter(tryEnd);
+                LabelTuple afterFinally = new LabelTuple(onAbrupt, stmt);
+                com.elrevia.velbero.dataflow.flowgraph.ITuple abrupt = self.translate(finallyC.getBody(), onBreak, onContinue, onAbrupt);
+                // After the second copy, an exception goes on to the enclosing error handlers or out of
+                // the method, and a return inside the try to the enclosing return target.
+                LabelTuple[] outerHandlers = exceptions.findErrorHandler();
+                if ((outerHandlers.Length != 0)) {
+                    abrupt = new PGotoTuple(outerHandlers, abrupt, finallyC);
                 }
-                return result;
+                new GotoTuple((curr.isFinallyUsedByReturn() ? exceptions.findReturnTarget(tEpilogue) : tEnd), abrupt, finallyC);
+                // The normal completion may take the second copy too, so that copy sees every
+                // value, and its values are the ones the finally body's expressions keep. The first
+                // copy, for the normal completion alone, is translated with its labels made anew
+                // and without recording its loops, which the second copy records.
+                com.elrevia.velbero.dataflow.flowgraph.ITuple[] toAbrupt = new com.elrevia.velbero.dataflow.flowgraph.ITuple[1];
+                toAbrupt[0] = onAbrupt;
+                IJavaLoop[] savedLoops = loops;
+                JavaLoop savedLoop = currentLoop;
+                currentLoop = null;
+                clearLabels(finallyC.getBody());
+                com.elrevia.velbero.dataflow.flowgraph.ITuple result = self.translate(finallyC.getBody(), onBreak, onContinue, new PGotoTuple(toAbrupt, tryEnd, finallyC));
+                loops = savedLoops;
+                currentLoop = savedLoop;
+                new GotoTuple(afterFinally, result, finallyC);
+                return afterFinally;
             }
             else {
                 return tryEnd;
+            }
+        }
+        
+        /// <summary>
+        /// Drops the labels left on o and the statements under it, so o can be translated again.
+        /// </summary>
+        private static void clearLabels(com.elrevia.velbero.apt.AptObject o) {
+            if ((o is com.elrevia.velbero.@internal.apt.AptStatementImpl)) {
+                ((com.elrevia.velbero.@internal.apt.AptStatementImpl)o).label = null;
+            }
+            com.elrevia.velbero.apt.AptObject[] children = o.getChildren();
+            for (int i = 0; i < children.Length; i++) {
+                clearLabels(children[i]);
             }
         }
         
