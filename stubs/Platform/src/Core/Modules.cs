@@ -392,7 +392,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 		/// The declaration of a type or member: its visibility (public unless set; none in an interface,
 		/// for a destructor or for an explicit implementation, named after its interface), "static" in a static class (a constructor without visibility), "abstract" when it is ("$abstract"), "override" when it overrides, its
 		/// type ("TypeName": void for an operation, System.EventHandler for an event, else int), its
-		/// name and its parameters ("Params"; an indexer's "int index" unless set); a type with the
+		/// name and its parameters ("Params"; an indexer's "int index" unless set; a struct's constructor with them calls this()); a type with the
 		/// bases it extends and implements ("ExtendsText", "ImplementsText"); bodies empty, but one
 		/// that must return a value throws, and an abstract operation has none; a property or indexer
 		/// with the accessors it asks for ("Getter", "Setter"; both unless one is "False"). Null for other kinds.
@@ -420,7 +420,7 @@ namespace Elrevia.Together.ModelPerformers.Create
 				case "Attribute": return visibility + type + " " + name + ";";
 				case "Operation": return visibility + type + " " + name + "(" + child.getPropertyValue("Params") + ")" + body;
 				case "Constructor":
-				case "Destructor": return visibility + name + "(" + child.getPropertyValue("Params") + ")" + body;
+				case "Destructor": return visibility + name + "(" + child.getPropertyValue("Params") + ")" + (child.getParent().getUniqueName().getMetaclass() == "Struct" && !string.IsNullOrEmpty(child.getPropertyValue("Params")) ? " : this()" : "") + body;
 				case "Property": return visibility + type + " " + name + accessors;
 				case "Indexer": return visibility + type + " this[" + (string.IsNullOrEmpty(child.getPropertyValue("Params")) ? "int index" : child.getPropertyValue("Params")) + "]" + accessors;
 				case "Event": return visibility + "event " + type + " " + name + ";";

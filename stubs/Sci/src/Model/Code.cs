@@ -934,13 +934,15 @@ namespace com.tormera.openapi.sci.model
 				&& !(property == "Static" && member.Modifiers.Any(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.ConstKeyword))))
 			{
 				SyntaxToken modifier = member.Modifiers.FirstOrDefault(m => m.Text == word);
-				// A const, which is static already, takes the place of static.
+				// A const, which is static already, takes the place of static; static, the place of a constructor's access modifiers.
+				bool constructor = property == "Static" && node is ConstructorDeclarationSyntax;
 				SyntaxToken virtualModifier = property == "Override" ? member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword) || m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.NewKeyword))
-					: property == "Const" ? member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.StaticKeyword)) : default(SyntaxToken);
+					: property == "Const" ? member.Modifiers.FirstOrDefault(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.StaticKeyword)) : constructor ? member.Modifiers.FirstOrDefault(m => Microsoft.CodeAnalysis.CSharp.SyntaxFacts.IsAccessibilityModifier((Microsoft.CodeAnalysis.CSharp.SyntaxKind)m.RawKind)) : default(SyntaxToken);
 				if (bool.TrueString.Equals(value) && modifier.RawKind == 0)
 				{
 					changes.Add(new SciSourceWriter.Change(path, virtualModifier.RawKind == 0 ? new TextSpan(next.SpanStart, 0) : virtualModifier.Span, word + (virtualModifier.RawKind == 0 ? " " : "")));
-					foreach (SyntaxToken other in property == "Override" ? member.Modifiers.Where(m => m != virtualModifier && (m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword) || m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.NewKeyword))) : Enumerable.Empty<SyntaxToken>())
+					foreach (SyntaxToken other in property == "Override" ? member.Modifiers.Where(m => m != virtualModifier && (m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.VirtualKeyword) || m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.NewKeyword)))
+						: constructor ? member.Modifiers.Where(m => m != virtualModifier && Microsoft.CodeAnalysis.CSharp.SyntaxFacts.IsAccessibilityModifier((Microsoft.CodeAnalysis.CSharp.SyntaxKind)m.RawKind)) : Enumerable.Empty<SyntaxToken>())
 						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(other.SpanStart, other.GetNextToken().SpanStart), ""));
 				}
 				else if (!bool.TrueString.Equals(value) && modifier.RawKind != 0)
@@ -958,7 +960,7 @@ namespace com.tormera.openapi.sci.model
 				if (list != null)
 					changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(list.GetFirstToken().Span.End, list.GetLastToken().SpanStart), value));
 			}
-			else if (property == "Visibility" && member != null)
+			else if (property == "Visibility" && member != null && !(node is ConstructorDeclarationSyntax && member.Modifiers.Any(m => m.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.StaticKeyword))))
 			{
 				foreach (SyntaxToken modifier in member.Modifiers)
 					if (System.Array.IndexOf(new string[] { "public", "private", "protected", "internal" }, modifier.Text) >= 0)

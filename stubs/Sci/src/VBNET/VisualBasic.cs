@@ -379,7 +379,8 @@ namespace com.tormera.openapi.sci.model
 		/// a Function, as "$issubroutine" does), its parameters and its visibility (Public, Private,
 		/// Protected, Friend, Protected Friend) and its modifiers as VB.NET spells them (of a type MustInherit
 		/// and NotInheritable; of a member MustOverride, which takes the body and its End with it, Overrides,
-		/// both in the place of Overridable, Overrides in the place of Shadows too, NotOverridable, Shared,
+		/// both in the place of Overridable, Overrides in the place of Shadows too, NotOverridable, Shared (of
+		/// a Sub New in the place of its visibility, which a Shared Sub New does not take),
 		/// Shadows and Overridable, which a MustOverride or Overrides member does not take; of a field Const,
 		/// in the place of Shared, which a Const does not take, and ReadOnly), and of a type its bases as written
 		/// (ExtendsText its Inherits statement, ImplementsText its Implements statement; none where empty).
@@ -445,15 +446,17 @@ namespace com.tormera.openapi.sci.model
 			{
 				string word = words[statement is TypeStatementSyntax ? 0 : 1];
 				SyntaxToken modifier = modifiers.FirstOrDefault(m => m.IsKind(SyntaxFacts.GetKeywordKind(word)));
-				// A Const, which is Shared already, takes the place of Shared.
+				// A Const, which is Shared already, takes the place of Shared; Shared, the place of a Sub New's access modifiers.
+				bool constructor = property == "Static" && statement is SubNewStatementSyntax;
 				SyntaxToken overridable = property == "$abstract" || property == "Override" ? modifiers.FirstOrDefault(m => m.IsKind(SyntaxKind.OverridableKeyword) || (property == "Override" && m.IsKind(SyntaxKind.ShadowsKeyword)))
-					: property == "Const" ? modifiers.FirstOrDefault(m => m.IsKind(SyntaxKind.SharedKeyword)) : default(SyntaxToken);
+					: property == "Const" ? modifiers.FirstOrDefault(m => m.IsKind(SyntaxKind.SharedKeyword)) : constructor ? modifiers.FirstOrDefault(m => SyntaxFacts.IsAccessibilityModifier(m.Kind())) : default(SyntaxToken);
 				SyntaxNode body = node.Parent is MethodBlockBaseSyntax || node.Parent is PropertyBlockSyntax ? node.Parent : null;
 				if (bool.TrueString.Equals(value) && modifier.RawKind == 0)
 				{
 					changes.Add(overridable.RawKind != 0 ? new SciSourceWriter.Change(path, overridable.Span, word) : modifiers.Count > 0 ? new SciSourceWriter.Change(path, new TextSpan(modifiers.Last().Span.End, 0), " " + word)
 						: new SciSourceWriter.Change(path, new TextSpan(statement.ChildTokens().First().SpanStart, 0), word + " "));
-					foreach (SyntaxToken other in property == "Override" ? modifiers.Where(m => m != overridable && (m.IsKind(SyntaxKind.OverridableKeyword) || m.IsKind(SyntaxKind.ShadowsKeyword))) : Enumerable.Empty<SyntaxToken>())
+					foreach (SyntaxToken other in property == "Override" ? modifiers.Where(m => m != overridable && (m.IsKind(SyntaxKind.OverridableKeyword) || m.IsKind(SyntaxKind.ShadowsKeyword)))
+						: constructor ? modifiers.Where(m => m != overridable && SyntaxFacts.IsAccessibilityModifier(m.Kind())) : Enumerable.Empty<SyntaxToken>())
 						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(other.SpanStart, other.GetNextToken().SpanStart), ""));
 					if (property == "$abstract" && body != null)
 						changes.Add(new SciSourceWriter.Change(path, TextSpan.FromBounds(node.Span.End, body.Span.End), ""));
@@ -477,7 +480,7 @@ namespace com.tormera.openapi.sci.model
 			}
 			else if (property == "Visibility")
 			{
-				if (!(statement is FieldDeclarationSyntax || statement is MethodBaseSyntax || statement is TypeStatementSyntax || statement is EnumStatementSyntax))
+				if (!(statement is FieldDeclarationSyntax || statement is MethodBaseSyntax || statement is TypeStatementSyntax || statement is EnumStatementSyntax) || statement is SubNewStatementSyntax && modifiers.Any(SyntaxKind.SharedKeyword))
 					return;
 				foreach (SyntaxToken modifier in modifiers)
 					if (modifier.IsKind(SyntaxKind.PublicKeyword) || modifier.IsKind(SyntaxKind.PrivateKeyword) || modifier.IsKind(SyntaxKind.ProtectedKeyword) || modifier.IsKind(SyntaxKind.FriendKeyword))
