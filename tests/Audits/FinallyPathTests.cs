@@ -26,5 +26,15 @@ namespace Elrevia.Together.Tests.Audits
 					+ "            catch (System.Exception) { return text.Trim(); } }",
 					"+MANR"));
 		}
+
+		/// <summary>An exception that leaves the method through a finally is no way out of a loop or past a call, as one a call outside a try throws is not.</summary>
+		[Fact]
+		public void ExceptionLeavingTheMethodKeepsLoopAndRecursionFindings()
+		{
+			Assert.Equal(new[] { "IL@T.cs:5", "IR@T.cs:6" },
+				m_velbero.Violations("public void Serve() { while (true) { try { System.Console.WriteLine(\"a\"); } finally { System.Console.WriteLine(\"b\"); } } }\n"
+					+ "        public void Again(int n) { try { System.Console.WriteLine(n); } finally { System.Console.WriteLine(\"f\"); } Again(n); }",
+					"+IL", "+IR"));
+		}
 	}
 }
