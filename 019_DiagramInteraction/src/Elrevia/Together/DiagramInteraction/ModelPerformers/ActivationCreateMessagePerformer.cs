@@ -11,8 +11,9 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 	/// whose predecessor the message is, and the message takes the activation's next free message
 	/// order (from a branched activation, whose messages are numbered in its anchor's chain, the
 	/// later messages of that chain, and the anchor's blocks that start after the message before
-	/// it, each move one number on) unless it already has a number (from an activation no message
-	/// started, the diagram's next free chain number, sent from a new
+	/// it, each move one number on; from a block, the order after the block's messages, the later
+	/// messages and blocks of its activation moving on likewise) unless it already has a number
+	/// (from an activation no message started, the diagram's next free chain number, sent from a new
 	/// activation of the sender below the ones it has where that activation already starts a chain).
 	/// </summary>
 	public class ActivationCreateMessagePerformer : DMCreateLinkPerformer
@@ -44,18 +45,19 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 			destination = InteractionModelUtil.CreateDestinationActivation(destination, parent, dstOrder);
 			Entity link = CreateLinkTemplate(parent, destination);
 			link.setObjectPropertyValue("ElementProperties", props);
-			if (props["ChainNumber"] == null && props["OrderNumber"] == null && parent.getPropertyValue("PredecessorUin") == null)
+			if (props["ChainNumber"] == null && props["OrderNumber"] == null && !InteractionModelUtil.HasPredecessor(parent))
 			{
 				props["ChainNumber"] = InteractionModelUtil.GetAvailableChainNumber(ModelSearchHelper.FindParentDiagram(parent)).ToString();
 			}
 			else if (props["ChainNumber"] == null && props["OrderNumber"] == null)
 			{
-				int order = InteractionModelUtil.GetAvailableMessageOrder(parent);
+				bool inBlock = "Conditional Block".Equals(parent.getUniqueName().getMetaclass());
+				int order = inBlock ? InteractionModelUtil.GetOrderNumber(parent) + InteractionModelUtil.CollectMessagesFromActivation(parent).Count + 1 : InteractionModelUtil.GetAvailableMessageOrder(parent);
 				props["OrderNumber"] = order.ToString();
-				if (parent.getObjectPropertyValue("Anchor_Activation") != null)
+				if (inBlock || parent.getObjectPropertyValue("Anchor_Activation") != null)
 				{
 					InteractionModelUtil.ValidateMessageOrderNumbers(parent, order, true);
-					Entity anchor = ModelAccess.getInstance().findElement((int)parent.getObjectPropertyValue("Anchor_Activation")) as Entity;
+					Entity anchor = inBlock ? InteractionModelUtil.FindParentByMetaclass(parent, "Activation", false) : ModelAccess.getInstance().findElement((int)parent.getObjectPropertyValue("Anchor_Activation")) as Entity;
 					foreach (Entity block in InteractionModelUtil.GetActivationStatementBlocks(anchor, true))
 					{
 						if (Convert.ToInt32(block.getPropertyValue("OrderNumber")) >= order - 1)
