@@ -9,7 +9,7 @@ namespace Elrevia.Together.Tests.Sources
 {
 	/// <summary>
 	/// A member renamed in the inspector from the program's start on a C# and a VB.NET project of a user's own: the members renamed
-	/// with it (overrides, an interface member's implementations, an explicit one too) keep their elements, also in the next start;
+	/// with it (overrides, an interface member's implementations, an explicit one too, and the chain an implementing override is of) keep their elements, also in the next start;
 	/// a class named by its name is the class, not its constructor.
 	/// </summary>
 	[Collection("Start")]
@@ -53,6 +53,21 @@ namespace Elrevia.Together.Tests.Sources
 			HostSession.ListActions("Animal", actions);
 			HostSession.ListActions("Dog", actions);
 			Assert.DoesNotContain("$create_operation\tnot applicable", actions.ToString());
+		}
+
+		[Fact]
+		public void A_CSharp_interface_member_renamed_renames_the_chain_of_an_override_implementing_it()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Cat.cs"), "namespace Pets\n{\n\tinterface IFeed\n\t{\n\t\tvoid Drink(int amount);\n\t}\n\n"
+				+ "\tclass Base\n\t{\n\t\tpublic virtual void Drink(int amount) { }\n\t\tpublic void Gulp(int amount) { }\n\t}\n\n"
+				+ "\tclass Cat : Base, IFeed\n\t{\n\t\tpublic override void Drink(int amount) { }\n\t}\n}\n");
+			string pets = HostSession.OpenProject(m_folder).getName() + ".Pets.";
+			int[] ids = Ids(pets + "Base.Drink", pets + "Cat.Drink");
+			Assert.False(NameRuleTests.Rename(pets + "IFeed.Drink", "Gulp"));
+			Assert.True(NameRuleTests.Rename(pets + "IFeed.Drink", "Sip"));
+			HostSession.OpenProject(m_folder);
+			Assert.Equal(ids, Ids(pets + "Base.Sip", pets + "Cat.Sip"));
+			Assert.Empty(StructMoveTests.Errors(m_folder, false));
 		}
 
 		[Fact]

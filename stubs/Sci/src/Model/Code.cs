@@ -681,7 +681,7 @@ namespace com.tormera.openapi.sci.model
 			// A keyword is written as a name escaped: [Set] in VB.NET, @event in C#.
 			string written = project.isVisualBasic() ? Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.IsReservedKeyword(Microsoft.CodeAnalysis.VisualBasic.SyntaxFacts.GetKeywordKind(name)) ? "[" + name + "]" : name
 				: Microsoft.CodeAnalysis.CSharp.SyntaxFacts.GetKeywordKind(name) != Microsoft.CodeAnalysis.CSharp.SyntaxKind.None ? "@" + name : name;
-			List<ISymbol> chain = (project.isVisualBasic() ? overriders() : implementers().Concat(overriders()).Distinct()).Prepend(symbol).ToList();
+			List<ISymbol> chain = ((Elrevia.SCI.SciElement)this).Implementers().Select(m => ((SciElementImpl)m).symbol).Prepend(symbol).ToList();
 			List<SciSourceWriter.Change> changes = project.isVisualBasic() ? chain.SelectMany(s => ((SciElementImpl)project.element(s)).renameVisualBasic(written)).ToList() : new List<SciSourceWriter.Change>();
 			foreach (SyntaxReference r in project.isVisualBasic() ? Enumerable.Empty<SyntaxReference>() : chain.SelectMany(s => s.DeclaringSyntaxReferences))
 				foreach (SyntaxToken token in SciSourceWriter.NameTokens(r.GetSyntax(), symbol))
@@ -745,7 +745,7 @@ namespace com.tormera.openapi.sci.model
 				Elrevia.SCI.SciElement top = (Elrevia.SCI.SciElement)project.element(root);
 				return top.Implementers().Where(m => !symbol.Equals(((SciElementImpl)m).symbol)).Prepend(top).ToArray();
 			}
-			return (project.isVisualBasic() ? overriders() : implementers().Concat(overriders()).Distinct()).Select(m => (Elrevia.SCI.SciElement)project.element(m)).ToArray();
+			return (project.isVisualBasic() ? overriders() : implementers().SelectMany(m => ((Elrevia.SCI.SciElement)project.element(m)).Implementers().Select(e => ((SciElementImpl)e).symbol).Prepend(m)).Concat(overriders()).Distinct()).Select(m => (Elrevia.SCI.SciElement)project.element(m)).ToArray();
 		}
 
 		/// <summary>The member's parameter types, as written.</summary>
@@ -1185,7 +1185,7 @@ namespace Elrevia.SCI
 {
 	public partial interface SciElement
 	{
-		/// <summary>The members a rename renames with the member and that take its name: those overriding it, and those implementing a C# interface's member, its explicit implementations (named by the interface, "Pets.IFeed.Eat") too; an override's, those of the member whose name it bears and that member.</summary>
+		/// <summary>The members a rename renames with the member and that take its name: those overriding it, and those implementing a C# interface's member (with an override among them, those of the member whose name it bears and that member), its explicit implementations (named by the interface, "Pets.IFeed.Eat") too; an override's, those of the member whose name it bears and that member.</summary>
 		SciElement[] Implementers();
 
 		/// <summary>A type moved out of the namespace or type of the name given into another, or into a type: the sources naming it qualified by that namespace or type name it qualified by its own (by its containing type's), and alone by its containing type's name.</summary>
