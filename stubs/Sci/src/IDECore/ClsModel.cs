@@ -60,7 +60,7 @@ namespace Elrevia.SCI.VS
 			return file;
 		}
 
-		/// <summary>Writes the file; one its project no longer holds (a file renamed or deleted since it was found) is made again.</summary>
+		/// <summary>Writes the file in its encoding; one its project no longer holds (a file renamed or deleted since it was found) is made again.</summary>
 		public void SetFileText(SciFile file, string text)
 		{
 			if (current(file.Project).FindFile(file.QualifiedName) == null)
@@ -70,7 +70,7 @@ namespace Elrevia.SCI.VS
 			}
 			if (fileChangeListener != null)
 				fileChangeListener(file, SciFileChangeKind.ContentChanged);
-			File.WriteAllText(file.QualifiedName, text);
+			File.WriteAllText(file.QualifiedName, text, com.tormera.openapi.sci.model.SciSourceWriter.EncodingOf(file.QualifiedName));
 			com.tormera.openapi.sci.SciModelAccess.followFiles();
 		}
 

@@ -1141,12 +1141,18 @@ namespace com.tormera.openapi.sci.model
 			SciModelAccess.reopen(project, created.ToArray());
 		}
 
-		/// <summary>Writes the text into the file, its lines ending as the file's first line ends (CRLF or LF), a new file's or one of one line as written.</summary>
+		/// <summary>Writes the text into the file, its lines ending as the file's first line ends (CRLF or LF), a new file's or one of one line as written, in the file's encoding.</summary>
 		internal static void WriteText(string path, string text)
 		{
 			string before = System.IO.File.Exists(path) ? System.IO.File.ReadAllText(path) : "";
 			int end = before.IndexOf('\n');
-			System.IO.File.WriteAllText(path, end < 0 ? text : System.Text.RegularExpressions.Regex.Replace(text, "\r?\n", end > 0 && before[end - 1] == '\r' ? "\r\n" : "\n"));
+			System.IO.File.WriteAllText(path, end < 0 ? text : System.Text.RegularExpressions.Regex.Replace(text, "\r?\n", end > 0 && before[end - 1] == '\r' ? "\r\n" : "\n"), EncodingOf(path));
+		}
+
+		/// <summary>The file's encoding: UTF-8, with its byte order mark where the file begins with one (a new file's without).</summary>
+		internal static System.Text.Encoding EncodingOf(string path)
+		{
+			return new System.Text.UTF8Encoding(System.IO.File.Exists(path) && System.IO.File.ReadAllBytes(path).Take(3).SequenceEqual(new byte[] { 0xEF, 0xBB, 0xBF }));
 		}
 
 		/// <summary>
