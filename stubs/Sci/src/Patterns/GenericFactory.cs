@@ -411,7 +411,7 @@ namespace com.tormera.openapi.sci.model
 			if ((rest.Trim().Length == 0 || SciSourceWriter.Left(project, file, before, rest, new string[0])) && file != path)
 				System.IO.File.Delete(file);
 			else
-				System.IO.File.WriteAllText(file, rest);
+				System.IO.File.WriteAllText(file, rest, SciSourceWriter.EncodingOf(file));
 			if (field != null)
 				return field.WithDeclaration(field.Declaration.WithVariables(Microsoft.CodeAnalysis.CSharp.SyntaxFactory.SingletonSeparatedList((Microsoft.CodeAnalysis.CSharp.Syntax.VariableDeclaratorSyntax)old))).ToFullString().Trim();
 			return (project.isVisualBasic() ? SciElementImpl.movedText(old) : old.ToFullString()).Trim();
