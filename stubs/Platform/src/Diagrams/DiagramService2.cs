@@ -223,7 +223,8 @@ namespace Elrevia.Together.InternalAPI.Diagram
 
     /// <summary>
     /// Element nodes on the diagram itself, and nodes that hold other elements, can be moved,
-    /// resized and linked and lay themselves out; nodes inside compartments cannot.
+    /// resized and linked and are laid out, by the node on the diagram itself that holds them;
+    /// nodes inside compartments cannot.
     /// </summary>
     public void assignShapeToElement(IDiagramElement element, IElementShape shape)
     {
@@ -243,9 +244,10 @@ namespace Elrevia.Together.InternalAPI.Diagram
         shape.Style.setDefaultStyle(style, false);
         shape.setPropertyValue("background_color", e.getReferenceProperty("background_color"));
         shape.setPropertyValue("foreground_color", e.getReferenceProperty("foreground_color"));
-        // Such a shape lays out its own parts again whenever one of them changes.
+        // One on the diagram itself lays out its own parts, and the nodes in it, again whenever one
+        // of them changes.
         System.Reflection.PropertyInfo layoutRoot = shape.GetType().GetProperty("LayoutRoot");
-        if (layoutRoot != null && layoutRoot.CanWrite)
+        if (layoutRoot != null && layoutRoot.CanWrite && e.container == root)
           layoutRoot.SetValue(shape, true, null);
       }
       if (e is IDiagramLink)
