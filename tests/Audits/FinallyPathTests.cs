@@ -27,13 +27,14 @@ namespace Elrevia.Together.Tests.Audits
 					"+MANR"));
 		}
 
-		/// <summary>An exception that leaves the method through a finally is no way out of a loop or past a call, as one a call outside a try throws is not.</summary>
+		/// <summary>An exception a call throws out of the method through a finally is no way out of a loop or past a call, as one outside a try is not; the finally's copy a return alone reaches takes nothing from the try's unreachable end.</summary>
 		[Fact]
 		public void ExceptionLeavingTheMethodKeepsLoopAndRecursionFindings()
 		{
-			Assert.Equal(new[] { "IL@T.cs:5", "IR@T.cs:6" },
+			Assert.Equal(new[] { "IL@T.cs:5", "IR@T.cs:6", "IR@T.cs:7" },
 				m_velbero.Violations("public void Serve() { while (true) { try { System.Console.WriteLine(\"a\"); } finally { System.Console.WriteLine(\"b\"); } } }\n"
-					+ "        public void Again(int n) { try { System.Console.WriteLine(n); } finally { System.Console.WriteLine(\"f\"); } Again(n); }",
+					+ "        public void Again(int n) { try { System.Console.WriteLine(n); } finally { System.Console.WriteLine(\"f\"); } Again(n); }\n"
+					+ "        public int Back(int n) { try { return Back(n); } finally { System.Console.WriteLine(\"f\"); } }",
 					"+IL", "+IR"));
 		}
 	}

@@ -847,8 +847,8 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
         /// the last, leaving the handlers outside it. With a finally, tryEnd is followed by a
         /// possible goto to a second copy of the finally body, placed after the first: an exception
         /// or a return that runs the finally takes that copy and goes on from it to the enclosing
-        /// handlers or the return target (an exception leaving the method goes no further), while
-        /// the statement after the try is reached only through the first copy.
+        /// handlers, the return target or End (an exception a call throws out of the method goes no
+        /// further), while the statement after the try is reached only through the first copy.
         /// </summary>
         private com.elrevia.velbero.dataflow.flowgraph.ITuple translateTry(com.elrevia.velbero.apt.AptTryStatement stmt, LabelTuple onBreak, LabelTuple onContinue, com.elrevia.velbero.dataflow.flowgraph.ITuple linkAfter) {
             APT_Stmt_Translator self = this;
@@ -899,15 +899,15 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
                 onAbrupt.insertAfter(tryEnd);
                 LabelTuple afterFinally = new LabelTuple(onAbrupt, stmt);
                 com.elrevia.velbero.dataflow.flowgraph.ITuple abrupt = self.translate(finallyC.getBody(), onBreak, onContinue, onAbrupt);
-                // After the second copy, an exception goes on to the enclosing error handlers, and a
-                // return inside the try to the enclosing return target; an exception that leaves the
-                // method is followed no further, as one a call outside a try may throw is not.
+                // After the second copy, an exception goes on to the enclosing error handlers, a
+                // return inside the try to the enclosing return target and a throw to End; an
+                // exception a call may throw is followed no further, as one outside a try is not.
                 LabelTuple[] outerHandlers = exceptions.findErrorHandler();
                 if ((outerHandlers.Length != 0)) {
                     abrupt = new PGotoTuple(outerHandlers, abrupt, finallyC);
                 }
-                LabelTuple leaves = curr.isFinallyUsedByReturn() ? null : new LabelTuple(abrupt, finallyC);
-                new GotoTuple((leaves == null ? exceptions.findReturnTarget(tEpilogue) : leaves), (leaves == null ? abrupt : leaves), finallyC);
+                LabelTuple leaves = curr.isFinallyUsedByReturn() || curr.isFinallyUsedByThrow() ? null : new LabelTuple(abrupt, finallyC);
+                new GotoTuple((leaves != null ? leaves : curr.isFinallyUsedByReturn() ? exceptions.findReturnTarget(tEpilogue) : tEnd), (leaves == null ? abrupt : leaves), finallyC);
                 // The normal completion may take the second copy too, so that copy sees every
                 // value, and its values are the ones the finally body's expressions keep. The first
                 // copy, for the normal completion alone, is translated with its labels made anew

@@ -378,13 +378,16 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph{
 			bool changed = true;
 			// Forward must-analysis: a block's out set is the intersection of its predecessors'
 			// outs plus its own calls. For example, preds {a,b} and {b,c} with gen {d} give {b,d}.
-			// Blocks without predecessors keep methGen.
+			// Blocks without predecessors keep methGen; an unreachable predecessor, which no path
+			// runs through, is left out.
 			while (changed)
 			{
 				changed = false;
 				for (BasicBlock blk = basicBlocks; blk != null; blk = blk.getNextBlock())
 				{
 					IBasicBlock[] preds = blk.getPredecessors();
+					if (preds != null)
+						preds = System.Array.FindAll(preds, pred => pred.isReachable());
 					if (preds != null && preds.Length != 0)
 					{
 						java.util.HashSet inset = new java.util.HashSet(((BasicBlock) preds[0]).methOut);

@@ -22,11 +22,18 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
         private LabelTuple finallyHandler;
         private com.elrevia.velbero.apt.AptClass[] exceptionTypes;
         private bool finallyUsedByReturn;
+        private bool finallyUsedByThrow;
         
         [com.ms.vjsharp.cor.JavaFlags(0)]
         public virtual bool isFinallyUsedByReturn()
         {
             return finallyUsedByReturn;
+        }
+        
+        /// <summary>Whether an exception thrown inside the try (a throw, or a call's declared one) goes to the finally handler.</summary>
+        public virtual bool isFinallyUsedByThrow()
+        {
+            return finallyUsedByThrow;
         }
         
         [com.ms.vjsharp.cor.JavaFlags(0)]
@@ -62,6 +69,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             }
             if (!ignoreFinally && finallyHandler != null)
             {
+                finallyUsedByThrow = true;
                 return finallyHandler;
             }
             ExceptionHandlingArea up = getUp();
