@@ -26,7 +26,7 @@ namespace Elrevia.Together.Tests.Interaction
 			Directory.Delete(m_folder, true);
 		}
 
-		private static IEnumerable<Entity> All(Entity parent)
+		internal static IEnumerable<Entity> All(Entity parent)
 		{
 			foreach (Entity child in parent.getChildEntities())
 			{
@@ -50,6 +50,25 @@ namespace Elrevia.Together.Tests.Interaction
 			Assert.Equal("$diagram.interaction.tbx.create_message_link: done", HostSession.Run("$diagram.interaction.tbx.create_message_link",
 				activation.getUniqueName().getID().ToString(), ((Entity)price.Destination).getParent().getUniqueName().getID().ToString()));
 			Assert.Equal(new[] { "1 Total", "block", "1.1 Price", "1.2 " + ((Entity)price.Destination).getParent().getName() }, BranchBlockUndoTests.Drawn(diagram, true));
+		}
+
+		/// <summary>
+		/// Dock.Unload lifts, then in a for block drops and notes under an if block and lifts again, last drops: a
+		/// message drawn from the if block to the crane comes after Note, 1.4, and the messages after it move one number on.
+		/// </summary>
+		[Fact]
+		public void Message_drawn_from_a_block_comes_after_the_block_messages()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Dock.cs"), "namespace Wharf\n{\n" +
+				"\tpublic class Crane { public void Lift() { } public void Drop() { } }\n\tpublic class Ledger { public void Note(string s) { } }\n" +
+				"\tpublic class Dock\n\t{\n\t\tprivate Crane crane = new Crane();\n\t\tprivate Ledger ledger = new Ledger();\n" +
+				"\t\tpublic void Unload(int count) { crane.Lift(); for (int i = 0; i < count; i++) { if (i % 2 == 0) { crane.Drop(); ledger.Note(\"even\"); } crane.Lift(); } crane.Drop(); }\n\t}\n}\n");
+			ReferenceCollection diagram = SdrTests.Generated(HostSession.OpenProject(m_folder).getName() + ".Wharf.Dock.Unload", "Dock.Unload");
+			Assert.Equal("$diagram.interaction.tbx.create_message_link: done", HostSession.Run("$diagram.interaction.tbx.create_message_link",
+				All(diagram).First(e => e.getPropertyValue("StatementType") == "if").getUniqueName().getID().ToString(),
+				All(diagram).First(e => e.getName() == "Wharf.Dock.crane").getUniqueName().getID().ToString()));
+			Assert.Equal(new[] { "1 Unload", "1.1 Lift", "block", "block", "1.2 Drop", "1.3 Note", "1.4 Wharf.Dock.crane", "1.5 Lift", "1.6 Drop" },
+				BranchBlockUndoTests.Drawn(diagram, true));
 		}
 
 		/// <summary>A switch's default label (VB.NET's Case Else) is a default block, not a case block.</summary>

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.InternalAPI.Undo;
+using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.ServiceProvider;
 using Xunit;
@@ -30,7 +32,10 @@ namespace Elrevia.Together.Tests.Interaction
 			Directory.Delete(m_folder, true);
 		}
 
-		/// <summary>The branched Add deleted, the case and default blocks move up with Hurry and Note, and an undo puts them back.</summary>
+		/// <summary>
+		/// The branched Add deleted, the case and default blocks move up with Hurry and Note, and an undo puts them back; the open
+		/// diagram draws the case block inside the switch block, as far right of it as when generated.
+		/// </summary>
 		[Fact]
 		public void Deleting_a_branched_message_moves_the_later_blocks_with_their_messages()
 		{
@@ -40,12 +45,25 @@ namespace Elrevia.Together.Tests.Interaction
 				"\t\tpublic void Unload(int count, string mode) { for (int i = 0; i < count; i++) { Crate fresh = new Crate(i); crates.Add(fresh); } " +
 				"switch (mode) { case \"fast\": crane.Hurry(); break; default: ledger.Note(mode); break; } }\n\t}\n}\n");
 			ReferenceCollection diagram = SdrTests.Generated(HostSession.OpenProject(m_folder).getName() + ".Wharf.Dock.Unload", "Dock.Unload");
+			int generated = Indent(diagram);
+			Assert.True(generated > 0);
 			Assert.Equal("$diagram.interaction.branch_with_prev: done", HostSession.Run("$diagram.interaction.branch_with_prev", Add(diagram)));
 			string[] branched = BranchBlockUndoTests.Drawn(diagram, true);
 			Assert.Equal("$delete: done", HostSession.Run("$delete", Add(diagram)));
 			Assert.Equal(new[] { "1 Unload", "block", "1.1 Crate", "block", "block", "1.2 Hurry", "block", "1.3 Note" }, BranchBlockUndoTests.Drawn(diagram, true));
+			Assert.Equal(generated, Indent(diagram));
 			((IUndoService)ServiceProvider.Instance.GetService(typeof(IUndoService))).Undo();
 			Assert.Equal(branched, BranchBlockUndoTests.Drawn(diagram, true));
+			Assert.Equal(generated, Indent(diagram));
+		}
+
+		/// <summary>How far right of the switch block the open diagram draws its case block.</summary>
+		private static int Indent(ReferenceCollection diagram)
+		{
+			IDiagramService view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID()).DiagramService;
+			Func<string, int> x = type => view.getDiagramElement(diagram.findReference(BlockOrderTests.All(diagram)
+				.First(e => !e.isDeleted() && e.getPropertyValue("StatementType") == type).getUniqueName().getID()).getUniqueName().getID()).Shape.DisplayBox.X;
+			return x("case") - x("switch");
 		}
 
 		/// <summary>The id of the diagram's Add message.</summary>
