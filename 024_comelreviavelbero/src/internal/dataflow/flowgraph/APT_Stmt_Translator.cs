@@ -906,8 +906,13 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
                 if ((outerHandlers.Length != 0)) {
                     abrupt = new PGotoTuple(outerHandlers, abrupt, finallyC);
                 }
-                LabelTuple leaves = curr.isFinallyUsedByReturn() || curr.isFinallyUsedByThrow() ? null : new LabelTuple(abrupt, finallyC);
-                new GotoTuple((leaves != null ? leaves : curr.isFinallyUsedByReturn() ? exceptions.findReturnTarget(tEpilogue) : tEnd), (leaves == null ? abrupt : leaves), finallyC);
+                if (curr.isFinallyUsedByReturn() || curr.isFinallyUsedByThrow()) {
+                    new GotoTuple((curr.isFinallyUsedByReturn() ? exceptions.findReturnTarget(tEpilogue) : tEnd), abrupt, finallyC);
+                }
+                else {
+                    LabelTuple leaves = new LabelTuple(abrupt, finallyC);
+                    new GotoTuple(leaves, leaves, finallyC);
+                }
                 // The normal completion may take the second copy too, so that copy sees every
                 // value, and its values are the ones the finally body's expressions keep. The first
                 // copy, for the normal completion alone, is translated with its labels made anew
