@@ -253,7 +253,8 @@ namespace com.tormera.openapi.sci.model
 
 		public Elrevia.SCI.SciMember NewMember(string text, Elrevia.SCI.SciClass container)
 		{
-			string kind = container is SciClassImpl && ((INamedTypeSymbol)((SciClassImpl)container).symbol).TypeKind == TypeKind.Interface ? "Interface" : container is SciClassImpl && ((INamedTypeSymbol)((SciClassImpl)container).symbol).TypeKind == TypeKind.Enum ? "Enum" : "Class", nl = System.Environment.NewLine;
+			TypeKind containerKind = container is SciClassImpl ? ((INamedTypeSymbol)((SciClassImpl)container).symbol).TypeKind : TypeKind.Class;
+			string kind = containerKind == TypeKind.Interface ? "Interface" : containerKind == TypeKind.Enum ? "Enum" : "Class", nl = System.Environment.NewLine;
 			Elrevia.SCI.SciClass holder = ((Elrevia.SCI.SciProject)Parse(kind + " SciTextMember" + nl + text + nl + "End " + kind)).FindClass("SciTextMember");
 			if (holder != null)
 				foreach (object member in holder.Members)
