@@ -43,15 +43,16 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 							Elrevia.Together.OpenAPI3.Model.Elements.Entity objElement = objMacro.GetValue() as Elrevia.Together.OpenAPI3.Model.Elements.Entity;
 							sValue = objElement.getPropertyValue("$name");
 							// A top-level source element outside the root element's namespace is
-							// qualified, so with namespace "A.B" and name "Foo" the macro becomes
-							// "A.B.Foo".
+							// qualified in the macro's plain form (a type), so with namespace "A.B"
+							// and name "Foo" "$#X$" becomes "A.B.Foo"; the other forms are names and
+							// take "Foo" below ("$~#X$" gives "foo").
 							if (Elrevia.Together.DesignPatterns.Core.Code.SourceMetaclasses.IsSourceTopNode(objElement.getUniqueName().getMetaclass())
 				&& GetLog().GetRootElement() != null
 				&& Elrevia.Together.DesignPatterns.Core.Code.SourceMetaclasses.IsSourceAndNamespace(objElement.getUniqueName().getMetaclass())) {
 								String sRootNamespace = GetLog().GetRootElement().getPropertyValue("Namespace");
 								String sNamespace = objElement.getPropertyValue("Namespace");
 								if (sNamespace != null && sNamespace.Length > 0 && !sNamespace.Equals(sRootNamespace)) {
-									sValue = sNamespace + "." + sValue;
+									sText = StringUtil.replace(sText, sKey, sNamespace + "." + sValue, true);
 								}
 							}
 						} else {
