@@ -10,7 +10,7 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 	/// Creates a message sent from an activation: the receiver gets an activation of its own for it,
 	/// whose predecessor the message is, and the message takes the activation's next free message
 	/// order (from a branched activation, whose messages are numbered in its anchor's chain, the
-	/// later messages of that chain, and the anchor's blocks that start after the message before
+	/// later messages of that chain, and the blocks of the anchor's activation that start after the message before
 	/// it, each move one number on; from a block, the order after the block's messages, the later
 	/// messages and blocks of its activation moving on likewise) unless it already has a number
 	/// (from an activation no message started, the diagram's next free chain number, sent from a new
@@ -57,7 +57,7 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 				if (inBlock || parent.getObjectPropertyValue("Anchor_Activation") != null)
 				{
 					InteractionModelUtil.ValidateMessageOrderNumbers(parent, order, true);
-					Entity anchor = inBlock ? InteractionModelUtil.FindParentByMetaclass(parent, "Activation", false) : ModelAccess.getInstance().findElement((int)parent.getObjectPropertyValue("Anchor_Activation")) as Entity;
+					Entity anchor = InteractionModelUtil.FindParentByMetaclass(inBlock ? parent : ModelAccess.getInstance().findElement((int)parent.getObjectPropertyValue("Anchor_Activation")) as Entity, "Activation", true);
 					foreach (Entity block in InteractionModelUtil.GetActivationStatementBlocks(anchor, true))
 					{
 						if (Convert.ToInt32(block.getPropertyValue("OrderNumber")) >= order - 1)
