@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using Elrevia.Stubs.Host;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.ModelView;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Start
+{
+	/// <summary>Synchronise Model View (menu 807) with the caret on a local's or a parameter's name, from the program's start: the member declaring it is selected.</summary>
+	[Collection("Start")]
+	public class CaretLocalTests : IDisposable
+	{
+		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "caretlocal-" + Guid.NewGuid().ToString("N"));
+
+		public void Dispose()
+		{
+			HostSession.CloseProject();
+			Directory.Delete(m_folder, true);
+		}
+
+		/// <summary>Opens the folder and, with the caret on the start of each written text in the file, asks 807 and checks the member (below the project) it selects.</summary>
+		private static void Selects(string folder, string file, params string[] caretsAndMembers)
+		{
+			HostSession.Start();
+			string name = HostSession.OpenProject(folder).getName(), text = File.ReadAllText(file);
+			for (int i = 0; i < caretsAndMembers.Length; i += 2)
+			{
+				Assert.Equal("807: done", HostSession.Menu(807, file + ":" + (text.IndexOf(caretsAndMembers[i]) + 1)));
+				Assert.Equal(ModelAccess.getInstance().FindByName(name + "." + caretsAndMembers[i + 1]).getUniqueName().getID(), ((IModelTree)ModelViewAccess.GetInstance().ModelViewTree).Selection.Selected);
+			}
+		}
+
+		[Fact]
+		public void Caret_on_a_locals_or_parameters_name_or_in_a_foreach_selects_its_method_in_CSharp_and_VB()
+		{
+			string cs = Path.Combine(m_folder, "Cs"), vb = Path.Combine(m_folder, "Vb");
+			Directory.CreateDirectory(cs);
+			Directory.CreateDirectory(vb);
+			File.WriteAllText(Path.Combine(cs, "Vessels.cs"), "namespace Quay.Fleet\n{\n\tpublic class Vessel\n\t{\n\t\tprivate System.Collections.ArrayList m_cargo;\n\t\tpublic int Weigh()\n\t\t{\n\t\t\tint total = 0;\n\t\t\tforeach (object o in m_cargo)\n\t\t\t{\n\t\t\t\ttotal += o.GetHashCode();\n\t\t\t}\n\t\t\treturn total;\n\t\t}\n\t\tpublic void Moor(string berth)\n\t\t{\n\t\t}\n\t}\n}\n");
+			File.WriteAllText(Path.Combine(vb, "Vb.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(vb, "Vessels.vb"), "Namespace Quay.Fleet\n    Public Class Vessel\n        Public Function Weigh() As Integer\n            Dim total As Integer = 0\n            Return total\n        End Function\n        Public Sub Moor(berth As String)\n        End Sub\n    End Class\nEnd Namespace\n");
+			Selects(cs, Path.Combine(cs, "Vessels.cs"), "int total", "Quay.Fleet.Vessel.Weigh", "total = 0", "Quay.Fleet.Vessel.Weigh", "total += o", "Quay.Fleet.Vessel.Weigh", "return total", "Quay.Fleet.Vessel.Weigh", "berth)", "Quay.Fleet.Vessel.Moor", "m_cargo;", "Quay.Fleet.Vessel.m_cargo");
+			Selects(vb, Path.Combine(vb, "Vessels.vb"), "total As", "Quay.Fleet.Vessel.Weigh", "Return total", "Quay.Fleet.Vessel.Weigh", "berth As", "Quay.Fleet.Vessel.Moor");
+		}
+
+		[Fact]
+		public void Caret_on_a_local_in_an_accessor_a_nested_class_or_a_partials_other_file_selects_the_member_around_it()
+		{
+			Directory.CreateDirectory(m_folder);
+			File.WriteAllText(Path.Combine(m_folder, "Hold.cs"), "namespace Quay\n{\n\tpublic partial class Hold\n\t{\n\t\tpublic void First() { }\n\t\tpublic void Second() { }\n\t\tpublic void Third() { }\n\t\tpublic int this[int slot] { get { int n = slot; return n; } }\n\t\tpublic class Crate { public void Open() { int lid = 1; } }\n\t}\n}\n");
+			File.WriteAllText(Path.Combine(m_folder, "Hold2.cs"), "namespace Quay { public partial class Hold { public void Load() { int k = 2; } } }\n");
+			Selects(m_folder, Path.Combine(m_folder, "Hold.cs"), "n = slot", "Quay.Hold.this", "lid", "Quay.Hold.Crate.Open");
+			Selects(m_folder, Path.Combine(m_folder, "Hold2.cs"), "k = 2", "Quay.Hold.Load");
+		}
+	}
+}
