@@ -1760,6 +1760,19 @@ public partial class SciToApt
 				    break;
 		        }
 
+			// A pointer's target (*p) and an address (&x) of an unsafe method.
+			case 80:
+			    {
+				    res = new com.elrevia.velbero.@internal.apt.AptIndirectExpressionImpl(scia, sciExpr, aptType, convertExpression(ops), null);
+				    break;
+		        }
+
+			case 79:
+			    {
+				    res = new com.elrevia.velbero.@internal.apt.AptAddressOfExpressionImpl(scia, sciExpr, aptType, convertExpression(ops));
+				    break;
+		        }
+
 			case 71:
 			    {             
 				    res = new com.elrevia.velbero.@internal.apt.AptExpressionImpl(scia, 154, sciExpr, aptType);

@@ -176,7 +176,7 @@ namespace com.elrevia.velbero.@internal.apt
 							{
 								AptVariable[] parameters = method.getParameters();
 								AptExpression[] args = callExpr.getArguments();
-								for (int i = 0; i < parameters.Length; i++)
+								for (int i = 0; i < parameters.Length && i < args.Length; i++)
 								{
 									if (args[i] == this)
 									{
