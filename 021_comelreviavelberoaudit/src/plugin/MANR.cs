@@ -434,12 +434,12 @@ namespace com.elrevia.velbero.audit.plugin
 			}
 			for (MANR.MethodGlobalData methodGlobalData = this.methods; methodGlobalData != null; methodGlobalData = methodGlobalData.next)
 			{
-				if (methodGlobalData.dereferenced.size() != 0)
+				if (methodGlobalData.dereferenced.size() != 0 && methodGlobalData.method.hasSources())
 				{
-					// A method's dereferenced results are reported only when the method also
-					// returns null or its result is compared with null somewhere. The null returns
-					// are listed as evidence if there are any; otherwise the null checks are
-					// listed.
+					// A method's dereferenced results are reported only when the method has
+					// sources (a library method has no position to report at) and also returns
+					// null or its result is compared with null somewhere. The null returns are
+					// listed as evidence if there are any; otherwise the null checks are listed.
 					if (methodGlobalData.returnsNull.size() != 0 || methodGlobalData.checkedForNull.size() != 0)
 					{
 						IAuditMessage methodMessage = message(methodGlobalData.method, "AuditMANR.2", new object[]
@@ -493,7 +493,13 @@ namespace com.elrevia.velbero.audit.plugin
 						int passedCount = parameterData.nullPassedFrom.size();
 						while (n < passedCount)
 						{
-							message(parameterMessage, (AptPosition)parameterData.nullPassedFrom.get(n), "AuditMANR.9", null);
+							// A null argument passed through the implicit cast to the parameter's
+							// type has no position and gets no line; the parameter is still
+							// reported.
+							if (parameterData.nullPassedFrom.get(n) != null)
+							{
+								message(parameterMessage, (AptPosition)parameterData.nullPassedFrom.get(n), "AuditMANR.9", null);
+							}
 							n++;
 						}
 						findIndirectDereferences(methodGlobalData.method, parameterData, parameterMessage, 0);
