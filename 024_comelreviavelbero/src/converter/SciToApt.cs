@@ -2780,7 +2780,9 @@ public partial class SciToApt
 
 		public virtual com.elrevia.velbero.apt.AptPackage[] getPackages()
 		{
-			System.Collections.Hashtable packages = new System.Collections.Hashtable();
+			// Kept in the order collected, so the packages, and the findings that follow them, come
+			// in the same order in every run.
+			System.Collections.Specialized.OrderedDictionary packages = new System.Collections.Specialized.OrderedDictionary();
 			com.tormera.openapi.sci.@enum.SciProjectEnumeration projects = converter.sciModel.projects();
 			while (projects.hasMoreElements())
 			{
@@ -2797,7 +2799,7 @@ public partial class SciToApt
 			return result;
 		}
 
-		private void collectPackages(com.tormera.openapi.sci.SciNamespace sciNamespace, System.Collections.Hashtable packages)
+		private void collectPackages(com.tormera.openapi.sci.SciNamespace sciNamespace, System.Collections.Specialized.OrderedDictionary packages)
 		{
 			System.Diagnostics.Debug.WriteLine(sciNamespace.getQualifiedName());
 			// Namespaces already collected are skipped, which stops repeat visits when projects
