@@ -676,11 +676,13 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
         
         /// <summary>
         /// A labelled break jumps to the LabelTuple recorded for its name in the label stack. If
-        /// the name is not found, or the break has no label, it jumps to onBreak; when onBreak is
-        /// null no tuple is added and linkAfter is returned.
+        /// the name is not found, or the break has no label, it jumps to onBreak, through the
+        /// finally of each try it leaves; when onBreak is null no tuple is added and linkAfter is
+        /// returned.
         /// </summary>
         private com.elrevia.velbero.dataflow.flowgraph.ITuple translateBreak(com.elrevia.velbero.apt.AptBranchStatement stmt, LabelTuple onBreak, com.elrevia.velbero.dataflow.flowgraph.ITuple linkAfter) {
             APT_Stmt_Translator self = this;
+            onBreak = exceptions.findBranchTarget(onBreak);
             com.elrevia.velbero.apt.AptLabel breakLab = stmt.getLabel();
             if ((breakLab != null)) {
                 LabelTuple breakLLab = self.findLabel(breakLab.getLabelName());
@@ -712,11 +714,12 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
         /// <summary>
         /// A labelled continue looks up the continue target bound to its name. The lookup stops at
         /// the first entry with that name, and if setupContinueLabel never bound it, because the
-        /// labelled statement is not a loop, the result is null and onContinue is used. With no
-        /// onContinue nothing is added.
+        /// labelled statement is not a loop, the result is null and onContinue is used, through the
+        /// finally of each try it leaves. With no onContinue nothing is added.
         /// </summary>
         private com.elrevia.velbero.dataflow.flowgraph.ITuple translateContinue(com.elrevia.velbero.apt.AptBranchStatement stmt, LabelTuple onContinue, com.elrevia.velbero.dataflow.flowgraph.ITuple linkAfter) {
             APT_Stmt_Translator self = this;
+            onContinue = exceptions.findBranchTarget(onContinue);
             com.elrevia.velbero.apt.AptLabel contLab = stmt.getLabel();
             if ((contLab != null)) {
                 LabelTuple contLLab = self.findLabelForContinue(contLab.getLabelName());
@@ -845,10 +848,11 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
         /// is inserted between linkAfter and tryEnd. Only then is the try body inserted right after
         /// linkAfter, ahead of the handlers. The protected area runs from the first body tuple to
         /// the last, leaving the handlers outside it. With a finally, tryEnd is followed by a
-        /// possible goto to a second copy of the finally body, placed after the first: an exception
-        /// or a return that runs the finally takes that copy and goes on from it to the enclosing
-        /// handlers, the return target or End (an exception a call throws out of the method goes no
-        /// further), while the statement after the try is reached only through the first copy.
+        /// possible goto to a second copy of the finally body, placed after the first: an exception,
+        /// a return, or a break or continue out of the try, that runs the finally takes that copy
+        /// and goes on from it to the enclosing handlers, the loop's exit or next step, the return
+        /// target or End (an exception a call throws out of the method goes no further), while the
+        /// statement after the try is reached only through the first copy.
         /// </summary>
         private com.elrevia.velbero.dataflow.flowgraph.ITuple translateTry(com.elrevia.velbero.apt.AptTryStatement stmt, LabelTuple onBreak, LabelTuple onContinue, com.elrevia.velbero.dataflow.flowgraph.ITuple linkAfter) {
             APT_Stmt_Translator self = this;
@@ -858,11 +862,12 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
             LabelTuple[] handUpds = null;
             com.elrevia.velbero.apt.AptClass[] catchTypes = null;
             JavaTry curr = new JavaTry(exceptions);
-            LabelTuple onAbrupt = new LabelTuple(null, stmt);
+            LabelTuple onAbrupt = new LabelTuple(null, finallyC);
             // With a finally clause the new area is given onAbrupt, where the copy of the finally
-            // body for exceptions and returns will begin.
+            // body for exceptions, returns, breaks and continues will begin. It is given the
+            // finally clause, by which a loop tells a call's exception to it from a way out.
             if ((finallyC != null)) {
-                curr.setupFinallyHandler(onAbrupt);
+                curr.setupFinallyHandler(onAbrupt, onBreak, onContinue);
             }
             // The new area is current while the catch bodies and the try body are translated, so
             // throws and returns inside them look through it first.
@@ -900,11 +905,16 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
                 LabelTuple afterFinally = new LabelTuple(onAbrupt, stmt);
                 com.elrevia.velbero.dataflow.flowgraph.ITuple abrupt = self.translate(finallyC.getBody(), onBreak, onContinue, onAbrupt);
                 // After the second copy, an exception goes on to the enclosing error handlers, a
-                // return inside the try to the enclosing return target and a throw to End; an
-                // exception a call may throw is followed no further, as one outside a try is not.
+                // break or continue to its loop's exit or next step, a return inside the try to
+                // the enclosing return target and a throw to End; an exception a call may throw is
+                // followed no further, as one outside a try is not.
                 LabelTuple[] outerHandlers = exceptions.findErrorHandler();
                 if ((outerHandlers.Length != 0)) {
                     abrupt = new PGotoTuple(outerHandlers, abrupt, finallyC);
+                }
+                LabelTuple[] branchesOn = curr.findBranchesOn();
+                if ((branchesOn.Length != 0)) {
+                    abrupt = new PGotoTuple(branchesOn, abrupt, finallyC);
                 }
                 if (curr.isFinallyUsedByReturn() || curr.isFinallyUsedByThrow()) {
                     new GotoTuple((curr.isFinallyUsedByReturn() ? exceptions.findReturnTarget(tEpilogue) : tEnd), abrupt, finallyC);

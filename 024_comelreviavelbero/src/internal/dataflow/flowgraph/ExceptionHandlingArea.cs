@@ -93,6 +93,13 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph{
 			return forReturn;
 		}
 		
+		/// <summary>
+		/// Where a break or continue to target goes; the base form passes the target through unchanged.
+		/// </summary>
+		virtual public com.elrevia.velbero.@internal.dataflow.tuples.LabelTuple findBranchTarget(com.elrevia.velbero.@internal.dataflow.tuples.LabelTuple target){
+			return target;
+		}
+		
 		[JavaFlags(0)]
 		virtual public com.elrevia.velbero.@internal.dataflow.tuples.LabelTuple[] findErrorHandler(){
 			return emptyArray;

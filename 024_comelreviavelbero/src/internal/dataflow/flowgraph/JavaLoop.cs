@@ -290,8 +290,9 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
         /// <summary>
         /// Scans the body tuples from bodyStart through bodyEnd and returns true at the first
         /// reachable tuple that has opcode 43 or a branch target outside both the body and the
-        /// condition. Jumps into the condition do not count. Tuples without a basic block are
-        /// skipped here, whereas isBodyReachable counts them as reachable.
+        /// condition. Jumps into the condition, and a call's possible jump to a finally, do not
+        /// count. Tuples without a basic block are skipped here, whereas isBodyReachable counts
+        /// them as reachable.
         /// </summary>
         [com.ms.vjsharp.cor.JavaFlags(18)]
         private bool hasBranchesOutsideOfBody()
@@ -317,7 +318,9 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                         for (int i = 0;i < targets.Length;i++)
                         {
                             int id = targets[i].getTupleId();
-                            if (id < bStart || id > bEnd)
+                            // A possible jump (opcode 47) to a finally, a call's exception, is no
+                            // way out, as a call's exception outside a try is not.
+                            if ((id < bStart || id > bEnd) && !(current.getCode() == 47 && targets[i].getAptObject() is com.elrevia.velbero.apt.AptFinallyClause))
                             {
                                 if (id < cStart || id > cEnd)
                                 {

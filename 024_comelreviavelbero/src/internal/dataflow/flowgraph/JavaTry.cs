@@ -2,7 +2,8 @@
  * Models a try statement as an exception handling area made of catch handler labels paired with
  * exception types, an optional finally label, and a link to the enclosing area. Each search asks
  * this area first and passes unanswered requests up the chain. A return that is routed through the
- * finally handler is remembered in finallyUsedByReturn.
+ * finally handler is remembered in finallyUsedByReturn, a break or continue leaving the try in
+ * finallyUsedByBreak and finallyUsedByContinue.
  */
 using System;
 using java.lang;
@@ -23,6 +24,14 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
         private com.elrevia.velbero.apt.AptClass[] exceptionTypes;
         private bool finallyUsedByReturn;
         private bool finallyUsedByThrow;
+        /// <summary>
+        /// The break and continue targets outside this try, and whether a branch inside it went to
+        /// one of them through the finally handler.
+        /// </summary>
+        private LabelTuple onBreak;
+        private LabelTuple onContinue;
+        private bool finallyUsedByBreak;
+        private bool finallyUsedByContinue;
         
         [com.ms.vjsharp.cor.JavaFlags(0)]
         public virtual bool isFinallyUsedByReturn()
@@ -120,6 +129,40 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             return getUp().findReturnTarget(forReturn);
         }
         
+        /// <summary>
+        /// A break or continue inside a try that has a finally, to a target outside the try, goes
+        /// to the finally handler, and that use is recorded for findBranchesOn; otherwise the
+        /// enclosing area decides.
+        /// </summary>
+        public override LabelTuple findBranchTarget(LabelTuple target)
+        {
+            if (finallyHandler != null && target != null && (target == onBreak || target == onContinue))
+            {
+                finallyUsedByBreak |= target == onBreak;
+                finallyUsedByContinue |= target == onContinue;
+                return finallyHandler;
+            }
+            return getUp().findBranchTarget(target);
+        }
+        
+        /// <summary>
+        /// The targets a break or continue reached through the finally handler, each where the
+        /// enclosing area sends it on after the finally (through its own finally, if any).
+        /// </summary>
+        public virtual LabelTuple[] findBranchesOn()
+        {
+            LabelTuple[] on = new LabelTuple[(finallyUsedByBreak ? 1 : 0) + (finallyUsedByContinue ? 1 : 0)];
+            if (finallyUsedByBreak)
+            {
+                on[0] = getUp().findBranchTarget(onBreak);
+            }
+            if (finallyUsedByContinue)
+            {
+                on[finallyUsedByBreak ? 1 : 0] = getUp().findBranchTarget(onContinue);
+            }
+            return on;
+        }
+        
         [com.ms.vjsharp.cor.JavaFlags(0)]
         public override LabelTuple[] findErrorHandler()
         {
@@ -156,9 +199,11 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
         }
         
         [com.ms.vjsharp.cor.JavaFlags(0)]
-        public virtual void  setupFinallyHandler(LabelTuple handler)
+        public virtual void  setupFinallyHandler(LabelTuple handler, LabelTuple onBreak, LabelTuple onContinue)
         {
             finallyHandler = handler;
+            this.onBreak = onBreak;
+            this.onContinue = onContinue;
         }
     }
 }

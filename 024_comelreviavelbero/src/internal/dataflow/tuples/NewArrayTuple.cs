@@ -1,8 +1,8 @@
 /*
  * Models array allocation, either with dimension operands or as a constant array whose element
  * values are given at construction. propagateValues refreshes every dimension operand and takes
- * the length range from operand 0, clipped to the array index domain. It then builds an array
- * object value of the tuple's type with that length. When isConstant is set it builds an
+ * the length range joined from all of them, clipped to the array index domain. It then builds an
+ * array object value of the tuple's type with that length. When isConstant is set it builds an
  * ArrayObjectConstant that also holds the stored values. Each stored value's low bound is then
  * added as an element. constrain records nothing, so operands are never narrowed backward from the
  * array.
@@ -55,11 +55,14 @@ public class NewArrayTuple : VarArgsTuple
         {
             AptValueDomain operandValue = null;
             int i = nopnds;
-            // Operands are walked from the last one down to index 0, so after the loop
-            // operandValue holds operand 0 alone. For new int[n][m], m is refreshed but only n's
-            // range, intersected with the index domain, becomes the length.
+            // Operands are walked from the last one down to index 0 and joined, since the one
+            // length the array keeps stands for each of its dimensions: new int[2, 4] gives 2..4,
+            // intersected with the index domain, so no index is held to the first dimension's.
             while (--i >= 0)
-                operandValue = updateOperandValue(i);
+            {
+                AptValueDomain size = updateOperandValue(i);
+                operandValue = operandValue == null ? size : operandValue.join(size);
+            }
             if (operandValue is AptIntegralDomain)
                 dim = (AptIntegralDomain)((AptIntegralDomain)operandValue).intersect(IntegralDomain.defaultDomainForArrayIndex());
         }
