@@ -30,7 +30,7 @@ namespace Elrevia.Together.Tests.Audits
 					"+AIOR", "+MAIOR", "+IL", "+MANR"));
 		}
 
-		/// <summary>A break or continue runs the finally of each try it leaves, from a catch too, and no other; it still reaches the loop's exit or next step.</summary>
+		/// <summary>A break or continue runs the finally of each try it leaves, from a catch too, and no other; it still reaches the loop's exit or next step, and only it does.</summary>
 		[Fact]
 		public void BranchRunsTheFinallyOfEachTryItLeaves()
 		{
@@ -39,7 +39,8 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public string Both(int n) { string s = null; while (true) { try { try { if (n > 3) break; n++; } finally { System.Console.WriteLine(); } } finally { s = \"o\"; } } return s.Trim(); }\n"
 					+ "        public string Outer(int n) { string s = null; try { while (true) { try { if (n > 3) break; n++; } finally { System.Console.WriteLine(); } } return s.Trim(); } finally { s = \"z\"; } }\n"
 					+ "        public string Caught(int n) { string s = null; while (true) { try { if (n > 3) throw new System.Exception(); n++; } catch (System.Exception) { break; } finally { s = \"c\"; } } return s.Trim(); }\n"
-					+ "        public string Next(int n) { string s = null; do { try { if (n > 3) { n += 2; continue; } n++; } finally { s = \"seen\"; } } while (n < 10); return s.Trim(); }",
+					+ "        public string Next(int n) { string s = null; do { try { if (n > 3) { n += 2; continue; } n++; } finally { s = \"seen\"; } } while (n < 10); return s.Trim(); }\n"
+					+ "        public string Set(int n) { string s = null; while (true) { try { if (n > 3) { s = \"x\"; break; } n++; } finally { n--; } } return s.Trim(); }",
 					"+MANR", "+ANR"));
 		}
 

@@ -848,11 +848,12 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
         /// is inserted between linkAfter and tryEnd. Only then is the try body inserted right after
         /// linkAfter, ahead of the handlers. The protected area runs from the first body tuple to
         /// the last, leaving the handlers outside it. With a finally, tryEnd is followed by a
-        /// possible goto to a second copy of the finally body, placed after the first: an exception,
-        /// a return, or a break or continue out of the try, that runs the finally takes that copy
-        /// and goes on from it to the enclosing handlers, the loop's exit or next step, the return
-        /// target or End (an exception a call throws out of the method goes no further), while the
-        /// statement after the try is reached only through the first copy.
+        /// possible goto to a second copy of the finally body, placed after the first: an exception
+        /// or a return that runs the finally takes that copy and goes on from it to the enclosing
+        /// handlers, the return target or End (an exception a call throws out of the method goes no
+        /// further); a break or a continue out of the try takes a copy of its own and goes on to
+        /// the loop's exit or next step, while the statement after the try is reached only through
+        /// the first copy.
         /// </summary>
         private com.elrevia.velbero.dataflow.flowgraph.ITuple translateTry(com.elrevia.velbero.apt.AptTryStatement stmt, LabelTuple onBreak, LabelTuple onContinue, com.elrevia.velbero.dataflow.flowgraph.ITuple linkAfter) {
             APT_Stmt_Translator self = this;
@@ -905,23 +906,18 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
                 LabelTuple afterFinally = new LabelTuple(onAbrupt, stmt);
                 com.elrevia.velbero.dataflow.flowgraph.ITuple abrupt = self.translate(finallyC.getBody(), onBreak, onContinue, onAbrupt);
                 // After the second copy, an exception goes on to the enclosing error handlers, a
-                // break or continue to its loop's exit or next step, a return inside the try to
-                // the enclosing return target and a throw to End; an exception a call may throw is
-                // followed no further, as one outside a try is not.
+                // return inside the try to the enclosing return target and a throw to End; an
+                // exception a call may throw is followed no further, as one outside a try is not.
                 LabelTuple[] outerHandlers = exceptions.findErrorHandler();
                 if ((outerHandlers.Length != 0)) {
                     abrupt = new PGotoTuple(outerHandlers, abrupt, finallyC);
                 }
-                LabelTuple[] branchesOn = curr.findBranchesOn();
-                if ((branchesOn.Length != 0)) {
-                    abrupt = new PGotoTuple(branchesOn, abrupt, finallyC);
-                }
                 if (curr.isFinallyUsedByReturn() || curr.isFinallyUsedByThrow()) {
-                    new GotoTuple((curr.isFinallyUsedByReturn() ? exceptions.findReturnTarget(tEpilogue) : tEnd), abrupt, finallyC);
+                    abrupt = new GotoTuple((curr.isFinallyUsedByReturn() ? exceptions.findReturnTarget(tEpilogue) : tEnd), abrupt, finallyC);
                 }
                 else {
                     LabelTuple leaves = new LabelTuple(abrupt, finallyC);
-                    new GotoTuple(leaves, leaves, finallyC);
+                    abrupt = new GotoTuple(leaves, leaves, finallyC);
                 }
                 // The normal completion may take the second copy too, so that copy sees every
                 // value, and its values are the ones the finally body's expressions keep. The first
@@ -932,6 +928,18 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
                 IJavaLoop[] savedLoops = loops;
                 JavaLoop savedLoop = currentLoop;
                 currentLoop = null;
+                // A break and a continue leaving the try each take a copy of their own after the
+                // second, entered as the first is, and go on from it to the loop's exit or next
+                // step (through the finally of an enclosing try they leave too).
+                LabelTuple[] branchHandlers = curr.getBranchHandlers();
+                LabelTuple[] branchTargets = new LabelTuple[] { onBreak, onContinue };
+                for (int i = 0; i < branchHandlers.Length; i++) {
+                    if ((branchHandlers[i] != null)) {
+                        branchHandlers[i].insertAfter(abrupt);
+                        clearLabels(finallyC.getBody());
+                        abrupt = new GotoTuple(exceptions.findBranchTarget(branchTargets[i]), self.translate(finallyC.getBody(), onBreak, onContinue, new PGotoTuple(toAbrupt, branchHandlers[i], finallyC)), finallyC);
+                    }
+                }
                 clearLabels(finallyC.getBody());
                 com.elrevia.velbero.dataflow.flowgraph.ITuple result = self.translate(finallyC.getBody(), onBreak, onContinue, new PGotoTuple(toAbrupt, tryEnd, finallyC));
                 loops = savedLoops;

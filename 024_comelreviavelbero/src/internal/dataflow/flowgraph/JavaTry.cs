@@ -2,8 +2,8 @@
  * Models a try statement as an exception handling area made of catch handler labels paired with
  * exception types, an optional finally label, and a link to the enclosing area. Each search asks
  * this area first and passes unanswered requests up the chain. A return that is routed through the
- * finally handler is remembered in finallyUsedByReturn, a break or continue leaving the try in
- * finallyUsedByBreak and finallyUsedByContinue.
+ * finally handler is remembered in finallyUsedByReturn; a break or continue leaving the try takes
+ * a label of its own, breakHandler or continueHandler.
  */
 using System;
 using java.lang;
@@ -25,13 +25,14 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
         private bool finallyUsedByReturn;
         private bool finallyUsedByThrow;
         /// <summary>
-        /// The break and continue targets outside this try, and whether a branch inside it went to
-        /// one of them through the finally handler.
+        /// The break and continue targets outside this try, and the labels where a break or
+        /// continue inside it to one of them takes a copy of the finally body of its own (null
+        /// while none has).
         /// </summary>
         private LabelTuple onBreak;
         private LabelTuple onContinue;
-        private bool finallyUsedByBreak;
-        private bool finallyUsedByContinue;
+        private LabelTuple breakHandler;
+        private LabelTuple continueHandler;
         
         [com.ms.vjsharp.cor.JavaFlags(0)]
         public virtual bool isFinallyUsedByReturn()
@@ -131,36 +132,28 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
         
         /// <summary>
         /// A break or continue inside a try that has a finally, to a target outside the try, goes
-        /// to the finally handler, and that use is recorded for findBranchesOn; otherwise the
-        /// enclosing area decides.
+        /// to the label of its copy of the finally body; otherwise the enclosing area decides.
         /// </summary>
         public override LabelTuple findBranchTarget(LabelTuple target)
         {
-            if (finallyHandler != null && target != null && (target == onBreak || target == onContinue))
+            if (finallyHandler != null && target != null && target == onBreak)
             {
-                finallyUsedByBreak |= target == onBreak;
-                finallyUsedByContinue |= target == onContinue;
-                return finallyHandler;
+                return breakHandler = breakHandler ?? new LabelTuple(null, finallyHandler.getAptObject());
+            }
+            if (finallyHandler != null && target != null && target == onContinue)
+            {
+                return continueHandler = continueHandler ?? new LabelTuple(null, finallyHandler.getAptObject());
             }
             return getUp().findBranchTarget(target);
         }
         
         /// <summary>
-        /// The targets a break or continue reached through the finally handler, each where the
-        /// enclosing area sends it on after the finally (through its own finally, if any).
+        /// The labels a break and a continue took to leave the try, in that order, null where none
+        /// did.
         /// </summary>
-        public virtual LabelTuple[] findBranchesOn()
+        public virtual LabelTuple[] getBranchHandlers()
         {
-            LabelTuple[] on = new LabelTuple[(finallyUsedByBreak ? 1 : 0) + (finallyUsedByContinue ? 1 : 0)];
-            if (finallyUsedByBreak)
-            {
-                on[0] = getUp().findBranchTarget(onBreak);
-            }
-            if (finallyUsedByContinue)
-            {
-                on[finallyUsedByBreak ? 1 : 0] = getUp().findBranchTarget(onContinue);
-            }
-            return on;
+            return new LabelTuple[] { breakHandler, continueHandler };
         }
         
         [com.ms.vjsharp.cor.JavaFlags(0)]
