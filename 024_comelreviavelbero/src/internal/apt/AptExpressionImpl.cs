@@ -132,7 +132,7 @@ namespace com.elrevia.velbero.@internal.apt
 		/// <summary>
 		/// Operands and arguments are compared by identity, not Equals. Example: in x += y the
 		/// parent has kind ASSIGN_ADD, so x yields true and y yields false; the operand of an
-		/// increment or decrement always counts as written.
+		/// increment or decrement, or of an address-of expression, always counts as written.
 		/// </summary>
 		public virtual bool isLValue()
 		{
@@ -161,6 +161,7 @@ namespace com.elrevia.velbero.@internal.apt
 					case AptObject_Fields.POST_INC: 
 					case AptObject_Fields.POST_DEC: 
 					case AptObject_Fields.PRE_DEC: 
+					case AptObject.ADDRESS_OF_EXPRESSION: 
 						return true;
 					
 					

@@ -324,7 +324,9 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 
         /// <summary>
         /// Translates the referenced expression and takes its address in an AddressOfTuple whose
-        /// temp is returned. A missing reference throws before any tuple is created.
+        /// temp is returned. A missing reference throws before any tuple is created. The reference
+        /// is marked as passed by reference, so, as after a ref argument, a variable whose address
+        /// is taken loses its known value.
         /// </summary>
         private
             com.elrevia.velbero.dataflow.flowgraph.IVal translateAdressOf(com.elrevia.velbero.apt.AptAddressOfExpression expr,
@@ -336,6 +338,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             {
                 throw new Exception("Undefined reference in address of expression");
             }
+            ((com.elrevia.velbero.@internal.apt.AptExpressionImpl) expr.getReference()).setBits(32768);
             com.elrevia.velbero.dataflow.flowgraph.IVal reference = translate(expr.getReference(), true, null, null);
             com.elrevia.velbero.@internal.dataflow.tuples.ExprTuple
                 tuple = new com.elrevia.velbero.@internal.dataflow.tuples.AddressOfTuple(reference, linkAfter, expr);
