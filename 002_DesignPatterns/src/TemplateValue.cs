@@ -42,18 +42,24 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 						if (objMacro.GetValue() is Elrevia.Together.OpenAPI3.Model.Elements.Entity) {
 							Elrevia.Together.OpenAPI3.Model.Elements.Entity objElement = objMacro.GetValue() as Elrevia.Together.OpenAPI3.Model.Elements.Entity;
 							sValue = objElement.getPropertyValue("$name");
-							// A top-level source element outside the root element's namespace is
-							// qualified in the macro's plain form (a type), so with namespace "A.B"
-							// and name "Foo" "$#X$" becomes "A.B.Foo"; the other forms are names and
+							// A source type is named in the macro's plain form (a type) by its
+							// enclosing types and, outside the root element's namespace, its namespace,
+							// so with namespace "A.B" and name "Foo" nested in "Bar" "$#X$" becomes
+							// "A.B.Bar.Foo" ("Bar.Foo" within "A.B"); the other forms are names and
 							// take "Foo" below ("$~#X$" gives "foo").
 							if (Elrevia.Together.DesignPatterns.Core.Code.SourceMetaclasses.IsSourceTopNode(objElement.getUniqueName().getMetaclass())
 				&& GetLog().GetRootElement() != null
 				&& Elrevia.Together.DesignPatterns.Core.Code.SourceMetaclasses.IsSourceAndNamespace(objElement.getUniqueName().getMetaclass())) {
 								String sRootNamespace = GetLog().GetRootElement().getPropertyValue("Namespace");
 								String sNamespace = objElement.getPropertyValue("Namespace");
-								if (sNamespace != null && sNamespace.Length > 0 && !sNamespace.Equals(sRootNamespace)) {
-									sText = StringUtil.replace(sText, sKey, sNamespace + "." + sValue, true);
+								String sType = sValue;
+								for (Entity objOuter = objElement.getParent(); Elrevia.Together.DesignPatterns.Core.Code.SourceMetaclasses.IsSourceTopNode(objOuter); objOuter = objOuter.getParent()) {
+									sType = objOuter.getPropertyValue("$name") + "." + sType;
 								}
+								if (sNamespace != null && sNamespace.Length > 0 && !sNamespace.Equals(sRootNamespace)) {
+									sType = sNamespace + "." + sType;
+								}
+								sText = StringUtil.replace(sText, sKey, sType, true);
 							}
 						} else {
 							sValue = objMacro.GetValue() as String;
