@@ -835,6 +835,17 @@ namespace com.tormera.openapi.sci.model
 			}
 			return false;
 		}
+
+		// A VB.NET Catch variable (or a function's value) has no declaring syntax: it stands where its name is written.
+		public override SciTextPositions getPositions()
+		{
+			return syntax() == null ? new SciTextPositionsImpl(symbol.Locations[0]) : base.getPositions();
+		}
+
+		public override SciFile getContainingFile()
+		{
+			return syntax() == null ? project.file(symbol.Locations[0].SourceTree) : base.getContainingFile();
+		}
 	}
 
 	public partial class SciParameterListImpl : SciParameterList
