@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Elrevia.Together.Tests.Start
 {
-	/// <summary>Synchronise Model View (menu 807) with the caret on a local's or a parameter's name, from the program's start: the member declaring it is selected.</summary>
+	/// <summary>Synchronise Model View (menu 807) with the caret on a local's or a parameter's name, in a lambda or a local function, from the program's start: the member declaring it is selected.</summary>
 	[Collection("Start")]
 	public class CaretLocalTests : IDisposable
 	{
@@ -52,6 +52,24 @@ namespace Elrevia.Together.Tests.Start
 			File.WriteAllText(Path.Combine(m_folder, "Hold2.cs"), "namespace Quay { public partial class Hold { public void Load() { int k = 2; } } }\n");
 			Selects(m_folder, Path.Combine(m_folder, "Hold.cs"), "n = slot", "Quay.Hold.this", "lid", "Quay.Hold.Crate.Open");
 			Selects(m_folder, Path.Combine(m_folder, "Hold2.cs"), "k = 2", "Quay.Hold.Load");
+		}
+
+		[Fact]
+		public void Caret_in_a_lambda_or_a_local_function_selects_the_method_around_it_a_partial_methods_parameter_its_method()
+		{
+			Directory.CreateDirectory(m_folder);
+			File.WriteAllText(Path.Combine(m_folder, "Vessels.cs"), "namespace Quay\n{\n\tpublic partial class Vessel\n\t{\n\t\tprivate System.Func<int, int> m_f = fx => fx;\n\t\tpublic int Weigh()\n\t\t{\n\t\t\tSystem.Func<int, int> f = px => { return px; };\n\t\t\tint Inner(int q) { return q; }\n\t\t\treturn f(1) + Inner(2);\n\t\t}\n\t\tpublic void Moor() { }\n\t\tpartial void Stow(int crate) { }\n\t}\n}\n");
+			File.WriteAllText(Path.Combine(m_folder, "Stow.cs"), "namespace Quay { public partial class Vessel { partial void Stow(int crate); } }\n");
+			Selects(m_folder, Path.Combine(m_folder, "Vessels.cs"), "px =>", "Quay.Vessel.Weigh", "Inner(", "Quay.Vessel.Weigh", " q)", "Quay.Vessel.Weigh", "return q", "Quay.Vessel.Weigh", "fx =>", "Quay.Vessel.m_f", " crate)", "Quay.Vessel.Stow");
+		}
+
+		[Fact]
+		public void Caret_on_a_VB_Catch_variable_or_a_lambdas_parameter_selects_the_function_around_it()
+		{
+			Directory.CreateDirectory(m_folder);
+			File.WriteAllText(Path.Combine(m_folder, "Vb.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(m_folder, "Vessels.vb"), "Namespace Quay\n    Public Class Vessel\n        Public Function Weigh() As Integer\n            Try\n            Catch ex As System.Exception\n            End Try\n            Dim f As System.Func(Of Integer, Integer) = Function(px) px + 1\n            Return f(1)\n        End Function\n    End Class\nEnd Namespace\n");
+			Selects(m_folder, Path.Combine(m_folder, "Vessels.vb"), " ex As", "Quay.Vessel.Weigh", "(px)", "Quay.Vessel.Weigh");
 		}
 	}
 }
