@@ -24,7 +24,7 @@ namespace Elrevia.Together.Tests.Patterns
 		{
 			Directory.CreateDirectory(m_folder);
 			HostSession.Start();
-			File.WriteAllText(Path.Combine(m_folder, "Machine.cs"), "namespace Quay.Core\n{\n    public abstract class Machine\n    {\n        public class Part\n        {\n        }\n    }\n}\n");
+			File.WriteAllText(Path.Combine(m_folder, "Machine.cs"), "namespace Quay.Core\n{\n    public abstract class Machine\n    {\n        public class Part\n        {\n        }\n    }\n    public class Lock\n    {\n    }\n}\n");
 			File.WriteAllText(Path.Combine(m_folder, "Yard.cs"), "namespace Quay.Ops\n{\n    public class Yard\n    {\n        public class Bay\n        {\n        }\n    }\n}\n");
 			File.WriteAllText(Path.Combine(m_folder, "Gate.cs"), "namespace Quay.Ops\n{\n    public class Gate\n    {\n    }\n}\n");
 			File.WriteAllText(Path.Combine(m_folder, "Shed.cs"), "public class Shed\n{\n}\n");
@@ -41,7 +41,7 @@ namespace Elrevia.Together.Tests.Patterns
 
 		/// <summary>
 		/// The field takes the supplier's qualified name as its type and its plain name, first letter
-		/// lowered, as its name and the link's supplier role; the sources compile.
+		/// lowered, as its name and the link's supplier role, escaped where it is a keyword; the sources compile.
 		/// </summary>
 		[Fact]
 		public void Association_to_a_class_of_another_namespace_names_the_field_by_the_plain_name()
@@ -53,6 +53,8 @@ namespace Elrevia.Together.Tests.Patterns
 			Assert.Equal("Quay.Core.Machine", field.getPropertyValue("TypeName"));
 			Assert.Equal("machine", Children(yard, "Association Link").Single().getPropertyValue("@supplierRole"));
 			Assert.Matches(@"private\s+Quay\.Core\.Machine\s+machine\s*;", File.ReadAllText(Path.Combine(m_folder, "Yard.cs")));
+			Link("Quay.Ops.Gate", "Quay.Core.Lock");
+			Assert.Matches(@"private\s+Quay\.Core\.Lock\s+@lock\s*;", File.ReadAllText(Path.Combine(m_folder, "Gate.cs")));
 			Assert.Empty(CompileErrors());
 		}
 

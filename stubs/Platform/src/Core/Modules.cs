@@ -395,11 +395,13 @@ namespace Elrevia.Together.ModelPerformers.Create
 		/// name and its parameters ("Params"; an indexer's "int index" unless set; a struct's constructor with them calls this()); a type with the
 		/// bases it extends and implements ("ExtendsText", "ImplementsText"); bodies empty, but one
 		/// that must return a value throws, and an abstract operation has none; a property or indexer
-		/// with the accessors it asks for ("Getter", "Setter"; both unless one is "False"). Null for other kinds.
+		/// with the accessors it asks for ("Getter", "Setter"; both unless one is "False"); a name that is a keyword escaped ("@lock"). Null for other kinds.
 		/// </summary>
 		private static string Declaration(Entity child, bool inInterface)
 		{
 			string nl = Environment.NewLine, metaclass = child.getUniqueName().getMetaclass(), name = child.getName();
+			if (Microsoft.CodeAnalysis.CSharp.SyntaxFacts.GetKeywordKind(name) != Microsoft.CodeAnalysis.CSharp.SyntaxKind.None)
+				name = "@" + name;
 			bool statics = Array.IndexOf(s_types, metaclass) < 0 && StaticClass(child.getParent());
 			string visibility = inInterface || metaclass == "Destructor" || name.Contains(".") || statics && metaclass == "Constructor" ? "" : (child.getPropertyValue("Visibility") ?? "public") + " ";
 			if (statics)
