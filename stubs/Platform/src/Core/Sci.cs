@@ -47,9 +47,10 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			com.tormera.openapi.sci.SciElement variable = sciObject as com.tormera.openapi.sci.SciElement;
 			if (variable is com.tormera.openapi.sci.SciParameter)
 				sciObject = (SciObject)(variable = ((com.tormera.openapi.sci.SciParameter)variable).getOwner());
-			if (variable != null && variable.getContainingClass() != null && (variable.getKind() == com.tormera.openapi.sci.SciElement_Kind.LOCAL_VARIABLE
-				|| variable is com.tormera.openapi.sci.SciOperation && !((SciClass)variable.getContainingClass()).Members.Cast<SciElement>().Any(m => m.Name == variable.getName())))
-				sciObject = ((SciClass)variable.getContainingClass()).Members.Cast<com.tormera.openapi.sci.SciElement>().Where(m => m.getContainingFile() == variable.getContainingFile() && m.getPositions().getStartOffset() <= variable.getPositions().getStartOffset()).OrderBy(m => m.getPositions().getStartOffset()).LastOrDefault() as SciObject;
+			SciClass owner = variable == null ? null : (SciClass)variable.getContainingClass();
+			if (owner != null && (variable.getKind() == com.tormera.openapi.sci.SciElement_Kind.LOCAL_VARIABLE
+				|| variable is com.tormera.openapi.sci.SciOperation && !owner.Members.Cast<SciElement>().Any(m => m.Name == variable.getName())))
+				sciObject = owner.Members.Cast<com.tormera.openapi.sci.SciElement>().Where(m => m.getContainingFile() == variable.getContainingFile() && m.getPositions().getStartOffset() <= variable.getPositions().getStartOffset()).OrderBy(m => m.getPositions().getStartOffset()).LastOrDefault() as SciObject;
 			SciElement element = sciObject is com.tormera.openapi.sci.SciAccessor ? (SciElement)((com.tormera.openapi.sci.SciAccessor)sciObject).getContainingMember() : sciObject as SciElement;
 			if (element == null || element.Project == null)
 				return null;

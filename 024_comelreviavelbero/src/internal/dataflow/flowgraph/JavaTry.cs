@@ -136,13 +136,16 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
         /// </summary>
         public override LabelTuple findBranchTarget(LabelTuple target)
         {
-            if (finallyHandler != null && target != null && target == onBreak)
+            if (finallyHandler != null && target != null)
             {
-                return breakHandler = breakHandler ?? new LabelTuple(null, finallyHandler.getAptObject());
-            }
-            if (finallyHandler != null && target != null && target == onContinue)
-            {
-                return continueHandler = continueHandler ?? new LabelTuple(null, finallyHandler.getAptObject());
+                if (target == onBreak)
+                {
+                    return breakHandler = breakHandler ?? new LabelTuple(null, finallyHandler.getAptObject());
+                }
+                if (target == onContinue)
+                {
+                    return continueHandler = continueHandler ?? new LabelTuple(null, finallyHandler.getAptObject());
+                }
             }
             return getUp().findBranchTarget(target);
         }
