@@ -16,14 +16,6 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers {
          if (activation == null || activation.isDeleted() == true) {
             return true;
          } 
-         // -1 means no anchor; otherwise the activation is first detached from the branched parent
-         // it hangs on.
-         int anchroId = InteractionModelUtil.GetObjectPropertyValueAsInteger(activation,"Anchor_Activation");
-         if (anchroId != -1 ) {
-			 Entity branchedParentActivation = ModelAccess.getInstance().findElement(anchroId) as Entity;
-			 InteractionModelUtil.RemoveBranchedActivation(branchedParentActivation,activation);
-		 }
-                                              
          // A DeleteCategory of 1 or 2 marks why this activation is being deleted, and each one
          // skips the matching cascade below.
          bool bDeleteActionMessages = InteractionModelUtil.CheckDeleteCategory(activation,1) == false;
@@ -51,6 +43,14 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers {
                callerMessage.delete();
             }
          }	  
+         // -1 means no anchor; otherwise the activation is detached from the branched parent it
+         // hangs on once its messages are gone, so that each of them renumbers its anchor's later
+         // messages with the ones still left in it.
+         int anchroId = InteractionModelUtil.GetObjectPropertyValueAsInteger(activation,"Anchor_Activation");
+         if (anchroId != -1 ) {
+			 Entity branchedParentActivation = ModelAccess.getInstance().findElement(anchroId) as Entity;
+			 InteractionModelUtil.RemoveBranchedActivation(branchedParentActivation,activation);
+		 }
          return base.Delete(activation);
       }
    }
