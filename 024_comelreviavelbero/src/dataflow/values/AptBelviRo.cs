@@ -39,6 +39,12 @@ namespace com.elrevia.velbero.dataflow.values
 		
 		AptIntegralDomain arrayLengthDomain();
 		
+		/// <summary>
+		/// The length range of one dimension of an array of several dimensions; arrayLengthDomain
+		/// where no length of that dimension is kept.
+		/// </summary>
+		AptIntegralDomain arrayLengthDomain(int dimension);
+		
 		com.elrevia.velbero.apt.AptType getCompileTimeType();
 		
 		AptBooleanDomain doEQ(AptBelviRo domain);

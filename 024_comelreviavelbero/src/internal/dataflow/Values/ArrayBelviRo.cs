@@ -31,10 +31,20 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// null may use notIn.
 		/// </summary>
 		protected internal /* internal */ SafeHashSet notIn;
+		/// <summary>
+		/// The range of each dimension's length of an array of several dimensions (new int[2, 4]
+		/// keeps 2 and 4), or null when lengthDomain stands for every dimension.
+		/// </summary>
+		protected internal /* internal */ AptIntegralDomain[] dimensionLengths;
 		
 		public override AptIntegralDomain arrayLengthDomain()
 		{
 			return lengthDomain;
+		}
+		
+		public override AptIntegralDomain arrayLengthDomain(int dimension)
+		{
+			return dimensionLengths != null && dimension < dimensionLengths.Length ? dimensionLengths[dimension] : lengthDomain;
 		}
 		
 		/// <summary> @return true iff this domain is an array reference domain.</summary>
@@ -70,7 +80,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		}
 		
 		/// <summary> Two ArrayBelviRos are equal if they are of the same general type (exact, nonnull, etc)
-		/// and have range in lengthDomain and the same compileType and run time types.
+		/// and have range in lengthDomain, the same lengths of their dimensions and the same
+		/// compileType and run time types.
 		/// </summary>
 		public override bool equals0(AptBelviRo element)
 		{
@@ -78,14 +89,29 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			{
 				ArrayBelviRo ae = (ArrayBelviRo) element;
                 // Unequal when the other domain is empty or not an array, the length ranges
-                // differ, the masks differ, or the runtime types differ; runtime types match when
-                // they are the same reference, including both null, or are Equals.
+                // differ, the masks differ, the runtime types differ, or the dimensions' lengths
+                // differ; runtime types match when they are the same reference, including both
+                // null, or are Equals.
                 return !(ae.isEmpty() || !ae.isArrayDomain() || !lengthDomain.equalsValue(ae.arrayLengthDomain()) ||
 				       mask != ae.mask ||
-				       (runtimeType != ae.runtimeType && (runtimeType == null || !runtimeType.Equals(ae.runtimeType))));
+				       (runtimeType != ae.runtimeType && (runtimeType == null || !runtimeType.Equals(ae.runtimeType))) ||
+				       !sameDimensionLengths(ae.dimensionLengths));
 			}
 			else
 				return false;
+		}
+		
+		/// <summary> Whether the lengths of the dimensions are the same as these, both null too.</summary>
+		private bool sameDimensionLengths(AptIntegralDomain[] lengths)
+		{
+			if (dimensionLengths == null || lengths == null)
+				return dimensionLengths == lengths;
+			if (dimensionLengths.Length != lengths.Length)
+				return false;
+			for (int i = 0; i < lengths.Length; i++)
+				if (!dimensionLengths[i].equalsValue(lengths[i]))
+					return false;
+			return true;
 		}
 		
 		public ArrayBelviRo(AptType compileType, AptType runtimeType, AptIntegralDomain lengthDomain):
@@ -229,9 +255,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// <summary> Treat "in" and "notIn" sets of array object domains as object of type SafeHashSet.</summary>
 		public override System.Object MemberwiseClone()
 		{
-			// Mask, types and the length domain reference are reused, while new set objects are
+			// Mask, types and the length domain references are reused, while new set objects are
 			// built for the element sets.
 			ArrayBelviRo aodomain = new ArrayBelviRo(mask, compileType, runtimeType, lengthDomain);
+			aodomain.dimensionLengths = dimensionLengths;
 			if (@in != null)
 			{
 				aodomain.@in = new SafeHashSet(@in);

@@ -39,6 +39,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return null;
 		}
 		
+		public virtual com.elrevia.velbero.dataflow.values.AptIntegralDomain arrayLengthDomain(int dimension)
+		{
+			return this.arrayLengthDomain();
+		}
+		
 		public virtual int getMask()
 		{
 			return this.mask;

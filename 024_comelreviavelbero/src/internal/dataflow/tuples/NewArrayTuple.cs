@@ -2,7 +2,8 @@
  * Models array allocation, either with dimension operands or as a constant array whose element
  * values are given at construction. propagateValues refreshes every dimension operand and takes
  * the length range joined from all of them, clipped to the array index domain. It then builds an
- * array object value of the tuple's type with that length. When isConstant is set it builds an
+ * array object value of the tuple's type with that length and, for several operands, each
+ * dimension's own length clipped the same way. When isConstant is set it builds an
  * ArrayObjectConstant that also holds the stored values. Each stored value's low bound is then
  * added as an element. constrain records nothing, so operands are never narrowed backward from the
  * array.
@@ -50,18 +51,24 @@ public class NewArrayTuple : VarArgsTuple
         // This default length range is used when there are no operands or when operand 0 is not
         // integral.
         AptIntegralDomain dim = IntegralDomain.defaultDomainForArrayIndex();
+        AptIntegralDomain[] lengths = null;
         int nopnds = nOperands();
         if (nopnds != 0)
         {
             AptValueDomain operandValue = null;
             int i = nopnds;
-            // Operands are walked from the last one down to index 0 and joined, since the one
-            // length the array keeps stands for each of its dimensions: new int[2, 4] gives 2..4,
-            // intersected with the index domain, so no index is held to the first dimension's.
+            if (nopnds > 1)
+                lengths = new AptIntegralDomain[nopnds];
+            // Operands are walked from the last one down to index 0 and joined into the one
+            // length the array keeps (new int[2, 4] gives 2..4), and each is kept as its
+            // dimension's length (2 and 4), intersected with the index domain, so each index is
+            // held to its own dimension.
             while (--i >= 0)
             {
                 AptValueDomain size = updateOperandValue(i);
                 operandValue = operandValue == null ? size : operandValue.join(size);
+                if (lengths != null)
+                    lengths[i] = size is AptIntegralDomain ? (AptIntegralDomain)((AptIntegralDomain)size).intersect(IntegralDomain.defaultDomainForArrayIndex()) : IntegralDomain.defaultDomainForArrayIndex();
             }
             if (operandValue is AptIntegralDomain)
                 dim = (AptIntegralDomain)((AptIntegralDomain)operandValue).intersect(IntegralDomain.defaultDomainForArrayIndex());
@@ -77,6 +84,7 @@ public class NewArrayTuple : VarArgsTuple
             !isConstant
             ? new ArrayBelviRo(BelviRo.OC_VALUE, getTypeReference(), getTypeReference(), dim)
             : new ArrayObjectConstant(getTypeReference(), dim, values);
+        result.dimensionLengths = lengths;
 
         // The values array is null for arrays with variable bounds, and then no elements are
         // added.
