@@ -2,8 +2,9 @@
  * Dataflow and expression rule that reports index values the value domains prove out of range. For
  * array element access it checks every index; for pointer indirection it checks the shift.
  * Unreachable expressions and empty or non-integral domains are skipped. An index whose whole
- * range is negative is reported with its domain. Otherwise the base's known length range decides,
- * or, when no length range is known, the first-dimension bounds of the base's compile-time type.
+ * range is negative is reported with its domain. Otherwise the base's known length range of the
+ * index's dimension decides, or, when no length range is known, the first-dimension bounds of the
+ * base's compile-time type.
  */
 using com.elrevia.velbero.apt;
 using com.elrevia.velbero.audit.impl;
@@ -24,8 +25,8 @@ namespace com.elrevia.velbero.audit.plugin
          if ( expr.isReachable() == false )
             return;
 
-         // Every index of a multi-dimensional access is tested, but only against the base's single
-         // length domain or its dimension-0 bounds.
+         // Every index of a multi-dimensional access is tested, each against the base's length
+         // domain of its own dimension, or against the base's dimension-0 bounds.
          AptExpression[] indices = expr.getIndex();
          for ( int i = 0; i < indices.Length; i++ )
          {
@@ -48,7 +49,7 @@ namespace com.elrevia.velbero.audit.plugin
                   AptValueDomain baseValueDomain = expr.getBase().getDomain();
                   if ( baseValueDomain is AptBelviRo )
                   {
-                     AptIntegralDomain baseIndexValue = ((AptBelviRo)baseValueDomain).arrayLengthDomain();
+                     AptIntegralDomain baseIndexValue = ((AptBelviRo)baseValueDomain).arrayLengthDomain( i );
                      if ( baseIndexValue != null )
                      {
                         // Compares the smallest possible index with the largest possible length.

@@ -28,7 +28,7 @@ namespace com.elrevia.velbero.audit.plugin
             if (shift != null)
             {
                 AptIntegralDomain idomain = shift.getDomain().asIntegral();
-                parent.processArrayAccess(expr, idomain, expr.getPointer());
+                parent.processArrayAccess(expr, idomain, expr.getPointer(), 0);
             }
         }
         
@@ -40,16 +40,16 @@ namespace com.elrevia.velbero.audit.plugin
             AptExpression[] index = expr.getIndex();
             int p2 = 0;
             // Every index of a multi-index access is checked against the same base expression's
-            // domain.
+            // domain, each against the length of its own dimension.
             while (p2 < index.Length)
             {
                 AptIntegralDomain idomain = index[p2].getDomain().asIntegral();
-                parent.processArrayAccess(expr, idomain, expr.getBase());
+                parent.processArrayAccess(expr, idomain, expr.getBase(), p2);
                 p2++;
             }
         }
         
-        private void processArrayAccess(AptExpression expr, AptIntegralDomain indexDomain, AptExpression @base)
+        private void processArrayAccess(AptExpression expr, AptIntegralDomain indexDomain, AptExpression @base, int dimension)
         {
             // A null or empty domain gives no message.
             if ((indexDomain != null) && !indexDomain.isEmpty())
@@ -66,7 +66,7 @@ namespace com.elrevia.velbero.audit.plugin
                 AptBelviRo belviRo = @base.getDomain().asObject();
                 if (belviRo != null)
                 {
-                    AptIntegralDomain length = belviRo.arrayLengthDomain();
+                    AptIntegralDomain length = belviRo.arrayLengthDomain(dimension);
                     if (length != null)
                     {
                         long lengthMax = length.getHighValue();
