@@ -575,6 +575,10 @@ namespace Elrevia.Together.InternalAPI.Diagram
       optimize(selection.SelectedDiagramElements);
     }
 
+    /// <summary>
+    /// Gives each resizable node of the list its preferred size and stores it in its bounds; a node
+    /// in a node keeps the place its bounds give in its container.
+    /// </summary>
     private void optimize(ICollection list)
     {
       foreach (IDiagramElement e in list)
@@ -585,7 +589,9 @@ namespace Elrevia.Together.InternalAPI.Diagram
         shape.UserSize = false;
         shape.Size = shape.getPreferredSize();
         Rectangle r = shape.DisplayBox;
-        e.setReferenceProperty("bounds", r.X + "," + r.Y + "," + r.Width + "," + r.Height);
+        string[] at = ((DiagramElement)e).container == root ? new string[] { r.X.ToString(), r.Y.ToString() } : (e.getReferenceProperty("bounds") ?? "").Split(',');
+        if (at.Length > 1)
+          e.setReferenceProperty("bounds", at[0] + "," + at[1] + "," + r.Width + "," + r.Height);
         e.setReferenceProperty("UserSize", bool.FalseString);
       }
     }

@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using Elrevia.Stubs.Host;
+using Elrevia.Together.OpenAPI3.Diagram;
+using Elrevia.Together.OpenAPI3.Diagram.Element;
+using Elrevia.Together.OpenAPI3.Diagram.Shape;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.Tests.Host;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Diagrams
+{
+	/// <summary>
+	/// Shape sizes optimised on diagrams of a user's C# project whose nodes hold nodes (made behind
+	/// the licence check): a deployment node holding a component, a composite state holding a
+	/// substate and a history, swimlanes holding activities.
+	/// </summary>
+	[Collection("Start")]
+	public class OptimizeNestedSizeTests : IDisposable
+	{
+		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "optimizenested-" + Guid.NewGuid().ToString("N"));
+		private readonly Entity m_project;
+
+		public OptimizeNestedSizeTests()
+		{
+			Directory.CreateDirectory(m_folder);
+			File.WriteAllText(Path.Combine(m_folder, "Proj.csproj"), "<Project />");
+			HostSession.Start();
+			m_project = HostSession.OpenProject(m_folder);
+		}
+
+		public void Dispose()
+		{
+			HostSession.CloseProject();
+			Directory.Delete(m_folder, true);
+		}
+
+		/// <summary>Each node's box on the open diagram by its name; the nodes held in a node are added to the list.</summary>
+		private static Dictionary<string, Rectangle> Boxes(string diagram, List<IDiagramNode> nested)
+		{
+			int id = ((ReferenceCollection)ModelAccess.getInstance().FindByName(diagram)).getUniqueName().getID();
+			Dictionary<string, Rectangle> boxes = new Dictionary<string, Rectangle>();
+			foreach (IDiagramNode node in DiagramManagerAccess.Manager.openDiagram(id).DiagramService.RootDiagramNode.Nodes)
+			{
+				boxes[node.ElementEntity.getName()] = node.Shape.DisplayBox;
+				foreach (IDiagramNode held in node.Nodes)
+				{
+					boxes[held.ElementEntity.getName()] = held.Shape.DisplayBox;
+					nested.Add(held);
+				}
+			}
+			return boxes;
+		}
+
+		[Fact]
+		public void Nodes_held_in_nodes_keep_their_place_at_their_preferred_size()
+		{
+			string[] diagrams =
+			{
+				ToolStateChooserTests.Diagram(m_project, "$create_deployment_diagram", "$create_node", "$create_node"),
+				ToolStateChooserTests.Diagram(m_project, "$create_statechart_diagram", "$create_state", "$create_state"),
+				ToolStateChooserTests.Diagram(m_project, "$create_activity_diagram", "$create_swimline", "$create_swimline", "$create_decision", "$create_end"),
+			};
+			HostSession.Run("$create_component", diagrams[0] + ".Node1");
+			HostSession.Run("$create_state", diagrams[1] + ".State1");
+			HostSession.Run("$create_history", diagrams[1] + ".State1");
+			HostSession.Run("$create_activity", diagrams[2] + ".Swimlane1");
+			HostSession.Run("$create_activity", diagrams[2] + ".Swimlane2");
+			Dictionary<string, Rectangle>[] made = diagrams.Select(d => Boxes(d, new List<IDiagramNode>())).ToArray();
+			for (int i = 0; i < diagrams.Length; i++)
+			{
+				List<IDiagramNode> nested = new List<IDiagramNode>();
+				HostSession.Run("$optimize_all_size", diagrams[i]);
+				Assert.Equal(made[i], Boxes(diagrams[i], nested));
+				foreach (IDiagramNode node in nested)
+				{
+					HostSession.Run("$optimize_selected_size", node.ElementEntity.getName());
+					Assert.Equal(((INodeShape)node.Shape).getPreferredSize(), ((INodeShape)node.Shape).Size);
+				}
+				Assert.NotEmpty(nested);
+				Assert.Equal(made[i], Boxes(diagrams[i], new List<IDiagramNode>()));
+			}
+			HostSession.OpenProject(m_folder);
+			for (int i = 0; i < diagrams.Length; i++)
+				Assert.Equal(made[i], Boxes(diagrams[i], new List<IDiagramNode>()));
+		}
+	}
+}
