@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Elrevia.Together.Tests.Start
 {
-	/// <summary>Synchronise Model View (menu 807) with the caret on a member's declaration, or on a local's or a parameter's name, in a lambda or a local function, from the program's start: the member declaring it is selected.</summary>
+	/// <summary>Synchronise Model View (menu 807) with the caret on a member's declaration, or on a local's or a parameter's name, in a lambda or a local function (one named as a member too), or in a partial method's body, from the program's start: the member declaring it is selected.</summary>
 	[Collection("Start")]
 	public class CaretSyncTests : IDisposable
 	{
@@ -77,6 +77,14 @@ namespace Elrevia.Together.Tests.Start
 			File.WriteAllText(Path.Combine(m_folder, "Vessels.cs"), "namespace Quay\n{\n\tpublic partial class Vessel\n\t{\n\t\tprivate System.Func<int, int> m_f = fx => fx;\n\t\tpublic int Weigh()\n\t\t{\n\t\t\tSystem.Func<int, int> f = px => { return px; };\n\t\t\tint Inner(int q) { return q; }\n\t\t\treturn f(1) + Inner(2);\n\t\t}\n\t\tpublic void Moor() { }\n\t\tpartial void Stow(int crate) { }\n\t}\n}\n");
 			File.WriteAllText(Path.Combine(m_folder, "Stow.cs"), "namespace Quay { public partial class Vessel { partial void Stow(int crate); } }\n");
 			Selects(m_folder, Path.Combine(m_folder, "Vessels.cs"), "px =>", "Quay.Vessel.Weigh", "Inner(", "Quay.Vessel.Weigh", " q)", "Quay.Vessel.Weigh", "return q", "Quay.Vessel.Weigh", "fx =>", "Quay.Vessel.m_f", " crate)", "Quay.Vessel.Stow");
+		}
+
+		[Fact]
+		public void Caret_on_a_local_function_named_as_a_member_or_in_a_partial_methods_body_selects_the_method_around_it()
+		{
+			Directory.CreateDirectory(m_folder);
+			File.WriteAllText(Path.Combine(m_folder, "Hold.cs"), "namespace Quay\n{\n\tpublic partial class Hold\n\t{\n\t\tpublic int Validate(int v) { return v; }\n\t\tpublic void Save() { bool Validate(string w) { return w.Length > 0; } Validate(\"x\"); }\n\t\tpartial void Stow(int crate);\n\t\tpublic void Moor() { }\n\t\tpartial void Stow(int crate) { int lid = crate; }\n\t}\n}\n");
+			Selects(m_folder, Path.Combine(m_folder, "Hold.cs"), "Validate(string", "Quay.Hold.Save", " w.Length", "Quay.Hold.Save", "Validate(int", "Quay.Hold.Validate", "lid =", "Quay.Hold.Stow");
 		}
 
 		[Fact]

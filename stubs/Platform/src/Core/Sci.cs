@@ -41,16 +41,21 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			return found != null && found.Name == entity.getName() ? found : null;
 		}
 
-		/// <summary>The model element standing for a source element: same project, same dotted name below the project, and of overloads the one with its parameters; an accessor's, its property's, indexer's or event's; a parameter's, its owner's; a local's, a lambda's or a local function's (an operation of no member's name), the member declaring it (the last of its class's members to start before it in its file).</summary>
+		/// <summary>The model element standing for a source element: same project, same dotted name below the project, and of overloads the one with its parameters; an accessor's, its property's, indexer's or event's; a parameter's, its owner's; a local's, a lambda's or a local function's (an operation whose scope is not its class; VB.NET's elements give none: one of no member's name), the member declaring it (the one its scopes lead out to; in VB.NET the last of its class's members to start before it in its file).</summary>
 		public Element FindModelNode(SciObject sciObject)
 		{
 			com.tormera.openapi.sci.SciElement variable = sciObject as com.tormera.openapi.sci.SciElement;
 			if (variable is com.tormera.openapi.sci.SciParameter)
 				sciObject = (SciObject)(variable = ((com.tormera.openapi.sci.SciParameter)variable).getOwner());
 			SciClass owner = variable == null ? null : (SciClass)variable.getContainingClass();
+			com.tormera.openapi.sci.SciScope scope = owner == null ? null : variable.getContainingScope();
 			if (owner != null && (variable.getKind() == com.tormera.openapi.sci.SciElement_Kind.LOCAL_VARIABLE
-				|| variable is com.tormera.openapi.sci.SciOperation && !owner.Members.Cast<SciElement>().Any(m => m.Name == variable.getName())))
-				sciObject = owner.Members.Cast<com.tormera.openapi.sci.SciElement>().Where(m => m.getContainingFile() == variable.getContainingFile() && m.getPositions().getStartOffset() <= variable.getPositions().getStartOffset()).OrderBy(m => m.getPositions().getStartOffset()).LastOrDefault() as SciObject;
+				|| variable is com.tormera.openapi.sci.SciOperation && (scope == null ? !owner.Members.Cast<SciElement>().Any(m => m.Name == variable.getName()) : scope != owner)))
+			{
+				while (scope != null && !(scope is com.tormera.openapi.sci.SciElement && ((com.tormera.openapi.sci.SciElement)scope).getContainingScope() == owner))
+					scope = scope.getContainingScope();
+				sciObject = scope as SciObject ?? owner.Members.Cast<com.tormera.openapi.sci.SciElement>().Where(m => m.getContainingFile() == variable.getContainingFile() && m.getPositions().getStartOffset() <= variable.getPositions().getStartOffset()).OrderBy(m => m.getPositions().getStartOffset()).LastOrDefault() as SciObject;
+			}
 			SciElement element = sciObject is com.tormera.openapi.sci.SciAccessor ? (SciElement)((com.tormera.openapi.sci.SciAccessor)sciObject).getContainingMember() : sciObject as SciElement;
 			if (element == null || element.Project == null)
 				return null;
