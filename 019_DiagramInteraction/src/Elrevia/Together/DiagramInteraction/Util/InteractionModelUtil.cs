@@ -2096,12 +2096,40 @@ namespace Elrevia.Together.DiagramInteraction.Util
 				if (newMsg == null)
 					return false;
 				message.setObjectPropertyValue("DeleteCategory", 16);
-				message.delete();
+				DeleteForCopy(message);
 				message = newMsg;
 			}
 			// The return value is true when the anchor is set afterwards.
 			message.setPropertyValue("branchingAnchorUid", anchorMessageUinStr);
 			return message.getPropertyValue("branchingAnchorUid") != null;
+		}
+
+		/// <summary>
+		/// Deletes the message for its copy. The copy, and the copies of the messages it holds, could
+		/// not take Creation or Destruction while the messages copied still stood at their objects'
+		/// first or last activations, and the delete takes each object's Constructed and Destructed
+		/// with its message: each such object is created and destroyed again by the message now
+		/// reaching its first or last activation.
+		/// </summary>
+		private static void DeleteForCopy(Entity message)
+		{
+			ArrayList created = new ArrayList(), destroyed = new ArrayList();
+			EntityEnumeration ents = ModelSearchHelper.FindParentDiagram(message).childEntities();
+			while (ents.hasMoreElements())
+			{
+				Entity child = ents.next();
+				if (bool.TrueString.Equals(child.getPropertyValue("Constructed")))
+					created.Add(child);
+				if (bool.TrueString.Equals(child.getPropertyValue("Destructed")))
+					destroyed.Add(child);
+			}
+			message.delete();
+			foreach (Entity objectus in created)
+				if (!bool.TrueString.Equals(objectus.getPropertyValue("Constructed")))
+					GetPredecessorMessage(FindFirstObjectActivation(objectus)).setPropertyValue("Creation", bool.TrueString);
+			foreach (Entity objectus in destroyed)
+				if (!bool.TrueString.Equals(objectus.getPropertyValue("Destructed")))
+					GetPredecessorMessage(FindLastObjectActivation(objectus)).setPropertyValue("Destruction", bool.TrueString);
 		}
 
 		public static bool BranchMessage(Reference message, Reference anchorMessage)
@@ -2133,7 +2161,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
 
 				newMsg.setPropertyValue("branchingAnchorUid", null);
 				message.setObjectPropertyValue("DeleteCategory", 16);
-				message.delete();
+				DeleteForCopy(message);
 				if (!source.isDeleted())
 					AddBranchedActivation(anchorSource, source);
 			}
