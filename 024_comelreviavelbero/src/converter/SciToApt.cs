@@ -745,7 +745,7 @@ public partial class SciToApt
                 }
                 case 26: 
                 {
-                    aptSt = convertCheckedStatement((com.tormera.openapi.sci.SciParametrizedStatement)sciSt);
+                    aptSt = convertStatement((com.tormera.openapi.sci.SciParametrizedStatement)sciSt);
                     break;
                 }
                 case 27: 
@@ -825,7 +825,7 @@ public partial class SciToApt
  		return (com.elrevia.velbero.apt.AptExpressionStatement[])res.ToArray(typeof(com.elrevia.velbero.apt.AptExpressionStatement));       
     }
     
-    ///convert using statements
+    ///convert using and fixed statements
     private com.elrevia.velbero.apt.AptStatement convertStatement(com.tormera.openapi.sci.SciParametrizedStatement sciSt) 
     {
         com.tormera.openapi.sci.SciObject sciVCast = sciSt.getParameterObject(); 
@@ -878,10 +878,6 @@ public partial class SciToApt
         return aptSt;
     }
 
-	private com.elrevia.velbero.apt.AptStatement convertCheckedStatement(com.tormera.openapi.sci.SciParametrizedStatement sciSt) 
-	{
-            return convertStatement(sciSt.getBodyStatement());
-    }    
     private com.elrevia.velbero.apt.AptStatement convertStatement(com.tormera.openapi.sci.SciAssertStatement sciSt) 
     {
         com.tormera.openapi.sci.SciExpression sciExprError = sciSt.getError();

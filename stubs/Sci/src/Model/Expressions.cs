@@ -141,6 +141,10 @@ namespace com.tormera.openapi.sci.model
 					return new SciRefImpl(project, e);
 				case SyntaxKind.SimpleMemberAccessExpression:
 					return new SciMemberAccessImpl(project, (MemberAccessExpressionSyntax)e);
+				case SyntaxKind.PointerMemberAccessExpression:
+					// p->b is (*p).b.
+					return new SciMemberAccessImpl(project, e, new SciExprImpl(project, ((MemberAccessExpressionSyntax)e).Expression, EXPRESSION_DEREFERENCE,
+						nodes(project, ((MemberAccessExpressionSyntax)e).Expression)), null);
 				case SyntaxKind.InvocationExpression:
 					return new SciCallImpl(project, e, EXPRESSION_INVOKE, ((InvocationExpressionSyntax)e).Expression, ((InvocationExpressionSyntax)e).ArgumentList, null, null);
 				case SyntaxKind.ObjectCreationExpression:
