@@ -209,7 +209,7 @@ namespace Elrevia.Together.DiagramClass.ModelPerformers
   {
   }
 
-  /// <summary>The class-diagram module's metadata of a class: the links a class may start and the kinds they may end at.</summary>
+  /// <summary>The class-diagram module's metadata of a class: the links a class may start, the kinds they may end at, and the association it may have to itself.</summary>
   public class ClassMetaData : Elrevia.Together.OpenAPI3.ModuleManager.Basics.NodeMetaData
   {
     public ClassMetaData() : base("Class")
@@ -219,6 +219,7 @@ namespace Elrevia.Together.DiagramClass.ModelPerformers
       addOutgoing("Generalization Link", new string[] { "Class" });
       addOutgoing("Implementation Link", new string[] { "Interface" });
       addOutgoing("Note Link", new string[] { "Note" });
+      addSelfLink("Association Link");
     }
   }
 }
