@@ -40,5 +40,15 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public int Past(bool f) { int[,] c = f ? new int[2, 4] : new int[4, 2]; return c[4, 0]; }",
 					"+AIOR"));
 		}
+
+		/// <summary>A rectangular array's Length is the product of its sizes: a flat copy's last index is no finding, one past it is.</summary>
+		[Fact]
+		public void LengthIsTheProductOfTheSizes()
+		{
+			Assert.Equal(new[] { "AIOR@T.cs:6" },
+				m_velbero.Violations("public int Flat() { int[,] cells = new int[3, 5]; int[] flat = new int[cells.Length]; return flat[14]; }\n"
+					+ "        public int Past() { int[,] cells = new int[3, 5]; int[] flat = new int[cells.Length]; return flat[15]; }",
+					"+AIOR"));
+		}
 	}
 }

@@ -40,6 +40,16 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				rv = ((AptBelviRo) op0v).arrayLengthDomain();
 			else
 				rv = null;
+			// An array of several dimensions holds the product of its dimensions' lengths, unknown
+			// where they are not kept.
+			if (rv != null && ((AptBelviRo) op0v).getCompileTimeType().getNumberOfArrayDimensions() > 1)
+			{
+				AptIntegralDomain[] lengths = op0v is ArrayBelviRo ? ((ArrayBelviRo) op0v).dimensionLengths : null;
+				AptIntegralDomain product = lengths == null ? null : lengths[0];
+				for (int i = 1; product != null && i < lengths.Length; i++)
+					product = product.doMUL(lengths[i]);
+				rv = product;
+			}
 			if (rv == null)
 				rv = com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.defaultDomainForArrayIndex();
 			setResultValue(rv);
