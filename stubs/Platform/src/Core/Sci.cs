@@ -41,7 +41,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			return found != null && found.Name == entity.getName() ? found : null;
 		}
 
-		/// <summary>The model element standing for a source element: same project, same dotted name below the project, and of overloads the one with its parameters; an accessor's, its property's, indexer's or event's; a parameter's, its owner's; a local's, a lambda's or a local function's (an operation whose scope is not its class; VB.NET's elements give none: one of no member's name), the member declaring it (the one its scopes lead out to; in VB.NET the last of its class's members to start before it in its file).</summary>
+		/// <summary>The model element standing for a source element: same project, same dotted name below the project, and of overloads the one with its parameters; an accessor's, its property's, indexer's or event's; a parameter's, its owner's; a local's, a lambda's or a local function's (an operation whose scope is not its class; one with none, as a VB.NET lambda in a field's initializer: one of no member's name), the member declaring it (the first of its scopes its class declares; where they lead to none, the last of its class's members to start before it in its file).</summary>
 		public Element FindModelNode(SciObject sciObject)
 		{
 			com.tormera.openapi.sci.SciElement variable = sciObject as com.tormera.openapi.sci.SciElement;
@@ -52,7 +52,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 			if (owner != null && (variable.getKind() == com.tormera.openapi.sci.SciElement_Kind.LOCAL_VARIABLE
 				|| variable is com.tormera.openapi.sci.SciOperation && (scope == null ? !owner.Members.Cast<SciElement>().Any(m => m.Name == variable.getName()) : scope != owner)))
 			{
-				while (scope != null && !(scope is com.tormera.openapi.sci.SciElement && ((com.tormera.openapi.sci.SciElement)scope).getContainingScope() == owner))
+				while (scope != null && !(scope is com.tormera.openapi.sci.SciElement && ((com.tormera.openapi.sci.SciElement)scope).getContainingClass() == owner))
 					scope = scope.getContainingScope();
 				sciObject = scope as SciObject ?? owner.Members.Cast<com.tormera.openapi.sci.SciElement>().Where(m => m.getContainingFile() == variable.getContainingFile() && m.getPositions().getStartOffset() <= variable.getPositions().getStartOffset()).OrderBy(m => m.getPositions().getStartOffset()).LastOrDefault() as SciObject;
 			}

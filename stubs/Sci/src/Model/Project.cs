@@ -247,7 +247,7 @@ namespace com.tormera.openapi.sci.model
 					return s;
 				}
 			}
-			return null;
+			return visualBasicScopeOf(n);
 		}
 
 		/// <summary>The model scope a syntax node itself stands for, or null.</summary>

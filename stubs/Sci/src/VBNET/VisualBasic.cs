@@ -55,6 +55,13 @@ namespace com.tormera.openapi.sci.model
 			}
 		}
 
+		/// <summary>The scope of a VB.NET node (a local's, a lambda's) in a method's or accessor's block: that method or accessor; none outside one.</summary>
+		internal SciScope visualBasicScopeOf(SyntaxNode n)
+		{
+			MethodBlockBaseSyntax block = n.Ancestors().OfType<MethodBlockBaseSyntax>().FirstOrDefault(b => b.BlockStatement != n);
+			return block == null ? null : declared(block.BlockStatement) as SciScope;
+		}
+
 		/// <summary>Whether the project's sources are VB.NET.</summary>
 		internal bool isVisualBasic()
 		{
