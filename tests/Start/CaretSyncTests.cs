@@ -95,5 +95,14 @@ namespace Elrevia.Together.Tests.Start
 			File.WriteAllText(Path.Combine(m_folder, "Vessels.vb"), "Namespace Quay\n    Public Class Vessel\n        Public Function Weigh() As Integer\n            Try\n            Catch ex As System.Exception\n            End Try\n            Dim f As System.Func(Of Integer, Integer) = Function(px) px + 1\n            Return f(1)\n        End Function\n    End Class\nEnd Namespace\n");
 			Selects(m_folder, Path.Combine(m_folder, "Vessels.vb"), " ex As", "Quay.Vessel.Weigh", "(px)", "Quay.Vessel.Weigh");
 		}
+
+		[Fact]
+		public void Caret_on_a_local_or_a_lambdas_parameter_in_a_VB_partial_methods_body_selects_that_method_not_the_member_before()
+		{
+			Directory.CreateDirectory(m_folder);
+			File.WriteAllText(Path.Combine(m_folder, "Vb.vbproj"), "<Project />");
+			File.WriteAllText(Path.Combine(m_folder, "Hold.vb"), "Namespace Quay\n    Partial Public Class Hold\n        Partial Private Sub Go(n As Integer)\n        End Sub\n        Public Sub Mid()\n        End Sub\n        Private Sub Go(n As Integer)\n            Dim k As Integer = n + 1\n            Dim f = Function(px) px + k\n        End Sub\n    End Class\nEnd Namespace\n");
+			Selects(m_folder, Path.Combine(m_folder, "Hold.vb"), " k As", "Quay.Hold.Go", "(px)", "Quay.Hold.Go");
+		}
 	}
 }
