@@ -292,7 +292,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
     /// layout engine, as a full layout does, once its update is done. One whose stored bounds give
     /// a place but no size (a node dropped in a node) gets its real size stored the same way, placed
     /// apart from the other nodes there, and its container lays out its children again, growing to
-    /// hold it.
+    /// hold it; the containers that hold it keep their new sizes in their bounds.
     /// </summary>
     internal void placeUnplaced(bool updated = false)
     {
@@ -312,6 +312,13 @@ namespace Elrevia.Together.InternalAPI.Diagram
           System.Reflection.MethodInfo layout = holder == null || ((DiagramElement)node).container == root ? null : holder.GetType().GetMethod("layout", Type.EmptyTypes);
           if (layout != null)
             layout.Invoke(holder, null);
+          for (DiagramElement c = ((DiagramElement)node).container; layout != null && c != root; c = c.container)
+          {
+            Rectangle r = c.Shape.DisplayBox;
+            string[] place = c.container == root ? new string[] { r.X.ToString(), r.Y.ToString() } : (c.getReferenceProperty("bounds") ?? "").Split(',');
+            if (place.Length > 1)
+              c.setReferenceProperty("bounds", place[0] + "," + place[1] + "," + r.Width + "," + r.Height);
+          }
         }
       }
       if (unplaced.Count == 0)
@@ -368,8 +375,10 @@ namespace Elrevia.Together.InternalAPI.Diagram
     private ArrayList unsized = new ArrayList();
 
     /// <summary>
-    /// The place in its container (given where it was dropped) where a node made in a node keeps a
-    /// gap to the container's other children: there, or moved down below those it would cover.
+    /// The place in its container's content area (given where it was dropped), relative to that
+    /// area, where a node made in a node keeps a gap to the container's other children: there,
+    /// pulled back left as far as it must to lie within the width the area takes with the node at
+    /// its top left (a container grows down to hold it), or moved down below those it would cover.
     /// </summary>
     private Point apartInContainer(DiagramElement node, Point at)
     {
@@ -378,11 +387,20 @@ namespace Elrevia.Together.InternalAPI.Diagram
         return at;
       Rectangle place = node.Shape.DisplayBox;
       Point origin = new Point(place.X - Math.Max(at.X, 0), place.Y - Math.Max(at.Y, 0));
+      IElementShape holder = node.container.shape;
+      System.Reflection.PropertyInfo content = holder.GetType().GetProperty("ContentShape");
+      System.Reflection.MethodInfo layout = holder.GetType().GetMethod("layout", Type.EmptyTypes);
+      IShape area = content == null ? null : content.GetValue(holder, null) as IShape;
+      if (area != null && layout != null)
+      {
+        ((INodeShape)node.Shape).Location = origin;
+        layout.Invoke(holder, null);
+        place.X = Math.Max(origin.X, Math.Min(place.X, area.DisplayBox.Right - (node.Shape.PaintBox.Right - origin.X)));
+      }
       ArrayList taken = new ArrayList();
       foreach (DiagramElement other in node.container.children)
         if (other != node && other is IDiagramNode && !unsized.Contains(other) && other.Shape != null && other.Shape.Visible)
           taken.Add(Rectangle.Inflate(other.Shape.DisplayBox, gap, gap));
-      int y = place.Y;
       for (bool moved = true; moved; )
       {
         moved = false;
@@ -393,8 +411,6 @@ namespace Elrevia.Together.InternalAPI.Diagram
             moved = true;
           }
       }
-      if (place.Y == y)
-        return at;
       ((INodeShape)node.Shape).Location = place.Location;
       return new Point(place.X - origin.X, place.Y - origin.Y);
     }

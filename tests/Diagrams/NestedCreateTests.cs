@@ -1,0 +1,79 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using Elrevia.Stubs.Host;
+using Elrevia.Together.OpenAPI3.Diagram;
+using Elrevia.Together.OpenAPI3.Diagram.Element;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.Tests.Host;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Diagrams
+{
+	/// <summary>
+	/// Nodes made in nodes that lie in nodes of a user's C# project (diagrams made behind the licence
+	/// check): a node in a deployment node holding a component, and a state in a substate of a
+	/// composite state, each beside another top-level node.
+	/// </summary>
+	[Collection("Start")]
+	public class NestedCreateTests : IDisposable
+	{
+		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "nestedcreate-" + Guid.NewGuid().ToString("N"));
+		private readonly Entity m_project;
+
+		public NestedCreateTests()
+		{
+			Directory.CreateDirectory(m_folder);
+			File.WriteAllText(Path.Combine(m_folder, "Proj.csproj"), "<Project />");
+			HostSession.Start();
+			m_project = HostSession.OpenProject(m_folder);
+		}
+
+		public void Dispose()
+		{
+			HostSession.CloseProject();
+			Directory.Delete(m_folder, true);
+		}
+
+		/// <summary>Each node of the open diagram with its box, a node held in a node inside its container's box, the top-level nodes apart.</summary>
+		private static string Checked(string diagram)
+		{
+			int id = ((ReferenceCollection)ModelAccess.getInstance().FindByName(diagram)).getUniqueName().getID();
+			IDiagramNode[] top = DiagramManagerAccess.Manager.openDiagram(id).DiagramService.RootDiagramNode.Nodes.Cast<IDiagramNode>().ToArray();
+			foreach (IDiagramNode node in top)
+				foreach (IDiagramNode other in top)
+					Assert.True(node == other || !node.Shape.DisplayBox.IntersectsWith(other.Shape.DisplayBox), node.Shape.DisplayBox + " " + other.Shape.DisplayBox);
+			return string.Join(" ", top.Select(Held));
+		}
+
+		private static string Held(IDiagramNode node)
+		{
+			Rectangle box = node.Shape.DisplayBox;
+			foreach (IDiagramNode held in node.Nodes)
+				Assert.True(box.Contains(held.Shape.DisplayBox), node.ElementEntity.getName() + box + " " + held.ElementEntity.getName() + held.Shape.DisplayBox);
+			return node.ElementEntity.getName() + box + "(" + string.Join(" ", node.Nodes.Cast<IDiagramNode>().Select(Held)) + ")";
+		}
+
+		[Fact]
+		public void Node_made_in_a_nested_node_lies_inside_it_and_its_containers_clear_of_their_neighbours()
+		{
+			string deployment = ToolStateChooserTests.Diagram(m_project, "$create_deployment_diagram", "$create_node", "$create_node");
+			string states = ToolStateChooserTests.Diagram(m_project, "$create_statechart_diagram", "$create_state", "$create_state");
+			HostSession.Run("$create_component", deployment + ".Node1");
+			HostSession.Run("$create_state", states + ".State1");
+			Assert.StartsWith("$create_node: done", HostSession.Run("$create_node", deployment + ".Node1"));
+			Assert.StartsWith("$create_component: done", HostSession.Run("$create_component", deployment + ".Node3"));
+			Assert.StartsWith("$create_state: done", HostSession.Run("$create_state", states + ".State1"));
+			Assert.StartsWith("$create_state: done", HostSession.Run("$create_state", states + ".State3"));
+			string[] made = { Checked(deployment), Checked(states) };
+			Assert.Matches(@"^Node1\S*\(.* Node3\S*\(Component2", made[0]);
+			Assert.Matches(@"^State1\S*\(State3\S*\(State5", made[1]);
+			HostSession.OpenProject(m_folder);
+			Assert.Equal(made, new[] { Checked(deployment), Checked(states) });
+			HostSession.Run("$optimize_all_size", deployment);
+			HostSession.Run("$optimize_all_size", states);
+			Assert.Equal(made, new[] { Checked(deployment), Checked(states) });
+		}
+	}
+}
