@@ -36,7 +36,9 @@ namespace com.tormera.openapi.sci.model
 				return new SciTypeImpl(project, null, null, true);
 			}
 			// A switch expression's arm (its value and the later arms') has the switch expression's type.
-			ITypeSymbol t = semantic.GetTypeInfo(syntax is SwitchExpressionArmSyntax ? syntax.Parent : syntax).Type;
+			TypeInfo info = semantic.GetTypeInfo(syntax is SwitchExpressionArmSyntax ? syntax.Parent : syntax);
+			// An initializer's type is the array it initializes (int[] a = {1, 2}), which the compiler gives as its converted type.
+			ITypeSymbol t = info.Type ?? (syntax.IsKind(SyntaxKind.ArrayInitializerExpression) ? info.ConvertedType : null);
 			// A numeric literal's type reads as the literal ("0"), as the conversion of 0 to an enum needs.
 			return t == null ? null : project.type(t, syntax.IsKind(SyntaxKind.NumericLiteralExpression) ? syntax : null);
 		}
