@@ -4,7 +4,8 @@
  * created together, so they are either both null, meaning elements are not tracked, or both
  * present. join0, intersect0 and the doADD/doSUB/doMUL operations each build a fresh result
  * through createDefaultDomain, which lets subclasses decide the result type. They then fill it
- * with new sets combined by union or retention. doIN answers a membership question for one
+ * with new sets combined by union or retention, join0 and intersect0 also with the nullness and
+ * length of the object-level join or intersection. doIN answers a membership question for one
  * constant value from these sets.
  */
 using com.ms.vjsharp.lang;
@@ -136,8 +137,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			{
 				ArrayBelviRo ado = (ArrayBelviRo) domain;
 				// The result type comes from createDefaultDomain, so a constant domain joined with
-				// a constant yields another constant.
+				// a constant yields another constant; its nullness and length are the object-level
+				// join's.
 				ArrayBelviRo nado = createDefaultDomain(ado);
+				BelviRo joined = (BelviRo) base.join0(domain);
+				nado.mask = joined.mask;
+				nado.lengthDomain = joined.arrayLengthDomain();
 				nado.@in = new SafeHashSet(@in);
 				nado.notIn = new SafeHashSet(notIn);
 				// Join widens: a value present on either side stays present, but only values
@@ -165,7 +170,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			if (@in != null && domain is ArrayBelviRo)
 			{
 				ArrayBelviRo ado = (ArrayBelviRo) domain;
+				// Its nullness and length are the object-level intersection's.
 				ArrayBelviRo nado = createDefaultDomain(ado);
+				BelviRo common = (BelviRo) base.intersect0(domain);
+				nado.mask = common.mask;
+				nado.lengthDomain = common.arrayLengthDomain();
 				nado.@in = new SafeHashSet(@in);
 				nado.notIn = new SafeHashSet(notIn);
 				// Intersect narrows the other way: present only if present on both, absent if
@@ -217,7 +226,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		protected internal /* internal */ virtual ArrayBelviRo createDefaultDomain(ArrayBelviRo domain)
 		{
             // The result starts with no element sets and the default array-index length range,
-            // whatever the inputs' lengths were; callers add the sets afterwards.
+            // whatever the inputs' lengths were; callers add the sets afterwards, and join0 and
+            // intersect0 the nullness and length of the object-level result.
             return new ArrayBelviRo(12, compileType, runtimeType, IntegralDomain.defaultDomainForArrayIndex());
 		}
 		

@@ -841,18 +841,20 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                         (com.elrevia.velbero.dataflow.values.AptValueDomain[])
                             constantList.toArray(new com.elrevia.velbero.dataflow.values.AptValueDomain[constantList.size()]);
                 }
-                // The array tuple gets an empty sizes array, so here its length comes only from
-                // the initializer data.
+                // The array tuple's sizes are the initializer's counts of elements, so here its
+                // length comes only from the initializer data.
                 com.elrevia.velbero.@internal.dataflow.tuples.NewArrayTuple
                     newArray =
                         new com.elrevia.velbero.@internal.dataflow.tuples.NewArrayTuple(
-                            new com.elrevia.velbero.dataflow.flowgraph.IVal[0], linkAfter, expr, constants,
+                            initializerSizes(initializer), linkAfter, expr, constants,
                             allConstant);
                 value = setupResultTemp(newArray);
                 // The two-argument overload emits an IndexingTuple and an AssignmentTuple for each
                 // element, addressed through the new array's temp.
                 translateArrayInitializer(
                     (com.elrevia.velbero.apt.AptArrayInitializerExpression) expr.getRightOperand(), value);
+                // As after translateNewArray, the assignment follows the new array.
+                linkAfter = newArray;
             }
             else
             {
@@ -1428,7 +1430,8 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                 newArray;
             com.elrevia.velbero.apt.AptExpression[]
                 dimensions = expr.getDimensions();
-            // With no dimension array, count is 0 and the tuple gets an empty sizes array.
+            // With no dimension array, count is 0 and the tuple gets an empty sizes array, or the
+            // initializer's counts of elements.
             int count = dimensions != null ? dimensions.Length : 0;
             com.elrevia.velbero.dataflow.flowgraph.IVal[]
                 sizes = new com.elrevia.velbero.dataflow.flowgraph.IVal[count];
@@ -1466,6 +1469,9 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                 constants =
                     (com.elrevia.velbero.dataflow.values.AptValueDomain[])
                         constantList.toArray(new com.elrevia.velbero.dataflow.values.AptValueDomain[constantList.size()]);
+                // Sizes left out (new int[] {1, 2}) are the initializer's counts of elements.
+                if (count == 0)
+                    sizes = initializerSizes(initializer);
             }
             newArray =
                 new com.elrevia.velbero.@internal.dataflow.tuples.NewArrayTuple(sizes, linkAfter, expr, constants,
@@ -1677,6 +1683,25 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             }
             return
                 vt.pseudo(expr.getType());
+        }
+
+        /// <summary>
+        /// The length of each dimension an initializer gives its array: the count of its elements,
+        /// then of its first element's while that is an initializer too ({{1, 2, 3}, {4, 5, 6}}
+        /// gives 2 and 3).
+        /// </summary>
+        private static
+            com.elrevia.velbero.dataflow.flowgraph.IVal[] initializerSizes(
+                com.elrevia.velbero.apt.AptArrayInitializerExpression expr)
+        {
+            System.Collections.ArrayList sizes = new System.Collections.ArrayList();
+            for (com.elrevia.velbero.apt.AptExpression e = expr; e is com.elrevia.velbero.apt.AptArrayInitializerExpression; )
+            {
+                com.elrevia.velbero.apt.AptExpression[] elements = ((com.elrevia.velbero.apt.AptArrayInitializerExpression) e).getInitializers();
+                sizes.Add(new com.elrevia.velbero.@internal.dataflow.values.I4Constant(elements.Length));
+                e = elements.Length != 0 ? elements[0] : null;
+            }
+            return (com.elrevia.velbero.dataflow.flowgraph.IVal[]) sizes.ToArray(typeof(com.elrevia.velbero.dataflow.flowgraph.IVal));
         }
 
         /// <summary>
