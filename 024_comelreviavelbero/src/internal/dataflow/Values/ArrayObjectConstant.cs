@@ -41,7 +41,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			if (domain.isConstant())
 			{
 				// The new constant carries no value and a default index-range length; the calling
-				// set operation fills in its element sets afterwards.
+				// set operation fills in its element sets afterwards (a join or intersection its
+				// nullness and length too).
 				return new ArrayObjectConstant(compileType, IntegralDomain.defaultDomainForArrayIndex(), null);
 			}
 			else
@@ -63,6 +64,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		public override System.Object MemberwiseClone()
 		{
 			ArrayObjectConstant aodomain = new ArrayObjectConstant(compileType, lengthDomain, value_Renamed);
+			aodomain.dimensionLengths = dimensionLengths;
 			if (@in != null)
 			{
 				// New set objects are built from the originals, so the copy does not share set

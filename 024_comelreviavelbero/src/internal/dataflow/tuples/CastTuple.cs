@@ -646,9 +646,12 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                      // the target, otherwise the target.
                      AptType type = (sourceType == null || !sourceType.isDerivedFrom(targetType))?targetType:sourceType;
 					
-                     // The length domain is carried over from the source. When the source has
-                     // none, the default domain for an array index is used instead.
+                     // The length domain, and each dimension's, is carried over from the source.
+                     // When the source has none, the default domain for an array index is used
+                     // instead.
                      result = BelviRo.build(sourceVal.getMask(), targetType, type, (sourceVal.arrayLengthDomain() != null) ? sourceVal.arrayLengthDomain() : IntegralDomain.defaultDomainForArrayIndex());
+                     if (sourceVal is ArrayBelviRo)
+                         ((ArrayBelviRo) result).dimensionLengths = ((ArrayBelviRo) sourceVal).dimensionLengths;
 					    ((BelviRo) result).setSymbolicValue(sourceVal.getSymbolicValue());
                  }
                  else if (op0 is AptObjectConstant && ((AptObjectConstant) op0).getValue() == null)

@@ -242,11 +242,16 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                                 else {
                                     com.elrevia.velbero.dataflow.values.AptValueDomain negated;
                                     // Inequality with a null constant builds an belviro with
-                                    // mask 8, keeping the inner value domain for a nullable op0
-                                    // and using the front-end type for both type slots otherwise.
+                                    // mask 8, keeping the inner value domain for a nullable op0,
+                                    // an array's lengths for an array op0, and using the
+                                    // front-end type for both type slots otherwise.
                                     if (op1oc.getValue() == null) {
                                         if (op0v is com.elrevia.velbero.dataflow.values.AptNullableDomain)
                                             negated = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(8, op0od.getCompileTimeType(), ((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0od).getValueDomain());
+                                        else if (op0v is com.elrevia.velbero.@internal.dataflow.values.ArrayBelviRo) {
+                                            negated = (com.elrevia.velbero.dataflow.values.AptValueDomain) ((com.elrevia.velbero.@internal.dataflow.values.ArrayBelviRo) op0v).MemberwiseClone();
+                                            ((com.elrevia.velbero.@internal.dataflow.values.BelviRo) negated).mask = 8;
+                                        }
                                         else 
                                             negated = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(8, op0od.frontEndType(), op0od.frontEndType());
                                     }
