@@ -16,7 +16,8 @@ namespace Elrevia.Together.Tests.Diagrams
 	/// <summary>
 	/// Shape sizes optimised on diagrams of a user's C# project whose nodes hold nodes (made behind
 	/// the licence check): a deployment node holding a component, a composite state holding a
-	/// substate and a history, swimlanes holding activities.
+	/// substate and a history, swimlanes holding activities; and nodes made in nodes that lie in
+	/// nodes, beside another top-level node.
 	/// </summary>
 	[Collection("Start")]
 	public class OptimizeNestedSizeTests : IDisposable
@@ -86,6 +87,46 @@ namespace Elrevia.Together.Tests.Diagrams
 			HostSession.OpenProject(m_folder);
 			for (int i = 0; i < diagrams.Length; i++)
 				Assert.Equal(made[i], Boxes(diagrams[i], new List<IDiagramNode>()));
+		}
+
+		/// <summary>Each node of the open diagram with its box, a node held in a node inside its container's box, the top-level nodes apart.</summary>
+		private static string Checked(string diagram)
+		{
+			int id = ((ReferenceCollection)ModelAccess.getInstance().FindByName(diagram)).getUniqueName().getID();
+			IDiagramNode[] top = DiagramManagerAccess.Manager.openDiagram(id).DiagramService.RootDiagramNode.Nodes.Cast<IDiagramNode>().ToArray();
+			foreach (IDiagramNode node in top)
+				foreach (IDiagramNode other in top)
+					Assert.True(node == other || !node.Shape.DisplayBox.IntersectsWith(other.Shape.DisplayBox), node.Shape.DisplayBox + " " + other.Shape.DisplayBox);
+			return string.Join(" ", top.Select(Held));
+		}
+
+		private static string Held(IDiagramNode node)
+		{
+			Rectangle box = node.Shape.DisplayBox;
+			foreach (IDiagramNode held in node.Nodes)
+				Assert.True(box.Contains(held.Shape.DisplayBox), node.ElementEntity.getName() + box + " " + held.ElementEntity.getName() + held.Shape.DisplayBox);
+			return node.ElementEntity.getName() + box + "(" + string.Join(" ", node.Nodes.Cast<IDiagramNode>().Select(Held)) + ")";
+		}
+
+		[Fact]
+		public void Node_made_in_a_nested_node_lies_inside_it_and_its_containers_clear_of_their_neighbours()
+		{
+			string deployment = ToolStateChooserTests.Diagram(m_project, "$create_deployment_diagram", "$create_node", "$create_node");
+			string states = ToolStateChooserTests.Diagram(m_project, "$create_statechart_diagram", "$create_state", "$create_state");
+			HostSession.Run("$create_component", deployment + ".Node1");
+			HostSession.Run("$create_state", states + ".State1");
+			Assert.StartsWith("$create_node: done", HostSession.Run("$create_node", deployment + ".Node1"));
+			Assert.StartsWith("$create_component: done", HostSession.Run("$create_component", deployment + ".Node3"));
+			Assert.StartsWith("$create_state: done", HostSession.Run("$create_state", states + ".State1"));
+			Assert.StartsWith("$create_state: done", HostSession.Run("$create_state", states + ".State3"));
+			string[] made = { Checked(deployment), Checked(states) };
+			Assert.Matches(@"^Node1\S*\(.* Node3\S*\(Component2", made[0]);
+			Assert.Matches(@"^State1\S*\(State3\S*\(State5", made[1]);
+			HostSession.OpenProject(m_folder);
+			Assert.Equal(made, new[] { Checked(deployment), Checked(states) });
+			HostSession.Run("$optimize_all_size", deployment);
+			HostSession.Run("$optimize_all_size", states);
+			Assert.Equal(made, new[] { Checked(deployment), Checked(states) });
 		}
 	}
 }
