@@ -17,7 +17,8 @@ namespace Elrevia.Together.Tests.Diagrams
 	/// Shape sizes optimised on diagrams of a user's C# project whose nodes hold nodes (made behind
 	/// the licence check): a deployment node holding a component, a composite state holding a
 	/// substate and a history, swimlanes holding activities; and nodes made in nodes that lie in
-	/// nodes, beside another top-level node.
+	/// nodes, beside another top-level node; and nodes cut from nodes and pasted on the diagram
+	/// or into another node.
 	/// </summary>
 	[Collection("Start")]
 	public class OptimizeNestedSizeTests : IDisposable
@@ -127,6 +128,25 @@ namespace Elrevia.Together.Tests.Diagrams
 			HostSession.Run("$optimize_all_size", deployment);
 			HostSession.Run("$optimize_all_size", states);
 			Assert.Equal(made, new[] { Checked(deployment), Checked(states) });
+		}
+
+		[Fact]
+		public void Node_cut_from_a_node_is_drawn_where_it_is_pasted()
+		{
+			string deployment = ToolStateChooserTests.Diagram(m_project, "$create_deployment_diagram", "$create_node", "$create_node");
+			string states = ToolStateChooserTests.Diagram(m_project, "$create_statechart_diagram", "$create_state", "$create_state");
+			HostSession.Run("$create_component", deployment + ".Node1");
+			HostSession.Run("$create_state", states + ".State1");
+			HostSession.Run("$create_state", states + ".State3");
+			Assert.StartsWith("$cut: done", HostSession.Run("$cut", deployment + ".Component1"));
+			Assert.StartsWith("$paste: done", HostSession.Run("$paste", deployment + ".Node2"));
+			Assert.StartsWith("$cut: done", HostSession.Run("$cut", states + ".State4"));
+			Assert.StartsWith("$paste: done", HostSession.Run("$paste", states));
+			string[] moved = { Checked(deployment), Checked(states) };
+			Assert.Matches(@"^Node1\S*\(\) Node2\S*\(Component1\S*\(\)\)$", moved[0]);
+			Assert.Matches(@"^State1\S*\(State3\S*\(\)\) State2\S*\(\) State4\S*\(\)$", moved[1]);
+			HostSession.OpenProject(m_folder);
+			Assert.Equal(moved, new[] { Checked(deployment), Checked(states) });
 		}
 	}
 }

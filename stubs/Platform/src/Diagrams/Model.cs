@@ -572,12 +572,23 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       return stem + n;
     }
 
-    /// <summary>An entity moved out of a package leaves the package's default diagram, where it showed at the top; one moved out of a diagram that held it leaves that diagram.</summary>
+    /// <summary>An entity moved out of a package leaves the package's default diagram, where it showed at the top; one moved out of a diagram that held it leaves that diagram; one moved out of a node a diagram draws is drawn where the diagram shows its new parent, as on opening, in a node as one dropped at its top left.</summary>
     internal void leavePackage(Entity entity, Entity former)
     {
       Reference held = former is ReferenceCollection && former != entity.getParent() ? ((ReferenceCollection)former).findReference(entity.getUniqueName().getID()) : null;
       if (held != null)
         held.delete();
+      foreach (ReferenceCollection diagram in former == null || former == entity.getParent() ? new ArrayList() : Diagrams)
+      {
+        Reference r = diagram.findReference(entity.getUniqueName().getID());
+        if (r == null || r.getParentReference() == diagram || r.getParentReference().getEntity() != former)
+          continue;
+        r.delete();
+        showHeld(diagram);
+        Reference shown = diagram.findReference(entity.getUniqueName().getID());
+        if (shown != null && shown.getParentReference() != diagram)
+          shown.setPropertyValue("bounds", "0,0,0,0");
+      }
       if (former != null && former != entity.getParent())
         foreach (Element sibling in new ArrayList(former.m_children))
         {
