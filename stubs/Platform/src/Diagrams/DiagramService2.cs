@@ -313,12 +313,7 @@ namespace Elrevia.Together.InternalAPI.Diagram
           if (layout != null)
             layout.Invoke(holder, null);
           for (DiagramElement c = ((DiagramElement)node).container; layout != null && c != root; c = c.container)
-          {
-            Rectangle r = c.Shape.DisplayBox;
-            string[] place = c.container == root ? new string[] { r.X.ToString(), r.Y.ToString() } : (c.getReferenceProperty("bounds") ?? "").Split(',');
-            if (place.Length > 1)
-              c.setReferenceProperty("bounds", place[0] + "," + place[1] + "," + r.Width + "," + r.Height);
-          }
+            storeSize(c);
         }
       }
       if (unplaced.Count == 0)
@@ -604,12 +599,21 @@ namespace Elrevia.Together.InternalAPI.Diagram
           continue;
         shape.UserSize = false;
         shape.Size = shape.getPreferredSize();
-        Rectangle r = shape.DisplayBox;
-        string[] at = ((DiagramElement)e).container == root ? new string[] { r.X.ToString(), r.Y.ToString() } : (e.getReferenceProperty("bounds") ?? "").Split(',');
-        if (at.Length > 1)
-          e.setReferenceProperty("bounds", at[0] + "," + at[1] + "," + r.Width + "," + r.Height);
+        storeSize((DiagramElement)e);
         e.setReferenceProperty("UserSize", bool.FalseString);
       }
+    }
+
+    /// <summary>
+    /// Stores a node's drawn size in its bounds: a top-level node with its drawn place, a node in a
+    /// node with the place its bounds give in its container.
+    /// </summary>
+    private void storeSize(DiagramElement e)
+    {
+      Rectangle r = e.Shape.DisplayBox;
+      string[] at = e.container == root ? new string[] { r.X.ToString(), r.Y.ToString() } : (e.getReferenceProperty("bounds") ?? "").Split(',');
+      if (at.Length > 1)
+        e.setReferenceProperty("bounds", at[0] + "," + at[1] + "," + r.Width + "," + r.Height);
     }
   }
 }
