@@ -148,5 +148,28 @@ namespace Elrevia.Together.Tests.Diagrams
 			HostSession.OpenProject(m_folder);
 			Assert.Equal(moved, new[] { Checked(deployment), Checked(states) });
 		}
+
+		[Fact]
+		public void Top_level_node_pasted_on_a_node_is_drawn_in_it_with_its_own_nodes()
+		{
+			string deployment = ToolStateChooserTests.Diagram(m_project, "$create_deployment_diagram", "$create_node", "$create_node");
+			string states = ToolStateChooserTests.Diagram(m_project, "$create_statechart_diagram", "$create_state", "$create_state");
+			HostSession.Run("$create_component", deployment + ".Node1");
+			HostSession.Run("$create_node", deployment + ".Node1");
+			HostSession.Run("$create_state", states + ".State1");
+			HostSession.Run("$create_history", states + ".State1");
+			Assert.StartsWith("$cut: done", HostSession.Run("$cut", deployment + ".Node1"));
+			Assert.StartsWith("$paste: done", HostSession.Run("$paste", deployment + ".Node2"));
+			Assert.StartsWith("$cut: done", HostSession.Run("$cut", states + ".State2"));
+			Assert.StartsWith("$paste: done", HostSession.Run("$paste", states + ".State1"));
+			string[] moved = { Checked(deployment), Checked(states) };
+			Assert.Matches(@"^Node2\S*\(Node1\S*\(Component1\S*\(\) Node3\S*\(\)\)\)$", moved[0]);
+			Assert.Matches(@"^State1\S*\(State3\S*\(\) History1\S*\(\) State2\S*\(\)\)$", moved[1]);
+			Dictionary<string, Rectangle> boxes = Boxes(states, new List<IDiagramNode>());
+			Assert.False(boxes["State2"].IntersectsWith(boxes["State3"]) || boxes["State2"].IntersectsWith(boxes["History1"]), moved[1]);
+			HostSession.OpenProject(m_folder);
+			Assert.Equal(moved, new[] { Checked(deployment), Checked(states) });
+			Assert.All(File.ReadAllLines(Path.Combine(m_folder, "together.model")).Where(l => l.Split('\t')[3].StartsWith("R")), l => Assert.Contains("\tbounds=", l));
+		}
 	}
 }

@@ -572,22 +572,24 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       return stem + n;
     }
 
-    /// <summary>An entity moved out of a package leaves the package's default diagram, where it showed at the top; one moved out of a diagram that held it leaves that diagram; one moved out of a node a diagram draws is drawn where the diagram shows its new parent, as on opening, in a node as one dropped at its top left.</summary>
+    /// <summary>An entity moved out of a package leaves the package's default diagram, where it showed at the top; one moved out of a diagram that held it leaves that diagram; one moved out of a node a diagram draws, or off the top of a diagram, is drawn where the diagram shows its new parent, as on opening, in a node as one dropped at its top left, with the nodes it holds likewise in it.</summary>
     internal void leavePackage(Entity entity, Entity former)
     {
       Reference held = former is ReferenceCollection && former != entity.getParent() ? ((ReferenceCollection)former).findReference(entity.getUniqueName().getID()) : null;
+      Hashtable kept = new Hashtable();
       if (held != null)
-        held.delete();
+        keep(held, kept).delete();
       foreach (ReferenceCollection diagram in former == null || former == entity.getParent() ? new ArrayList() : Diagrams)
       {
         Reference r = diagram.findReference(entity.getUniqueName().getID());
-        if (r == null || r.getParentReference() == diagram || r.getParentReference().getEntity() != former)
+        if (diagram != former && (r == null || r.getParentReference() == diagram || r.getParentReference().getEntity() != former))
           continue;
-        r.delete();
+        if (r != null)
+          keep(r, kept).delete();
         showHeld(diagram);
         Reference shown = diagram.findReference(entity.getUniqueName().getID());
         if (shown != null && shown.getParentReference() != diagram)
-          shown.setPropertyValue("bounds", "0,0,0,0");
+          place(shown, "0,0,0,0", kept);
       }
       if (former != null && former != entity.getParent())
         foreach (Element sibling in new ArrayList(former.m_children))
@@ -596,6 +598,23 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
           if (r != null && r.getParentReference() == sibling)
             r.delete();
         }
+    }
+
+    /// <summary>Keeps the bounds of the references a reference holds, by their entities' ids.</summary>
+    private static Reference keep(Reference r, Hashtable kept)
+    {
+      foreach (Reference held in r.m_childRefs)
+        kept[held.getEntity().getUniqueName().getID()] = keep(held, kept).getPropertyValue("bounds");
+      return r;
+    }
+
+    /// <summary>A node reference given its bounds (a place at its container's top left and no size: sized and placed apart when drawn), and each node it holds the bounds it had in it or likewise.</summary>
+    private static void place(Reference r, string bounds, Hashtable kept)
+    {
+      r.setPropertyValue("bounds", bounds);
+      foreach (Reference held in r.m_childRefs)
+        if (!(held.getEntity() is Link))
+          place(held, (string)kept[held.getEntity().getUniqueName().getID()] ?? "0,0,0,0", kept);
     }
 
     /// <summary>
