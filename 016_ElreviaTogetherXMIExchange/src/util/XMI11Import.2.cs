@@ -233,7 +233,7 @@ namespace Elrevia.Together.XMIExchange.util
 		/// <summary>
 		/// The file of each element imported whose type or parameter's type, or a type argument of one, a namespace of the project's
 		/// referenced assemblies, or another namespace of its sources, declares gets that namespace's using (VB.NET Imports), as a member
-		/// pasted gets the usings of its original's file.
+		/// pasted gets the usings of its original's file; before the generalization links are made, so that a VB.NET member's parameter types are bound when its class's Implements clauses are written.
 		/// </summary>
 		private static void importTypeNamespaces()
 		{

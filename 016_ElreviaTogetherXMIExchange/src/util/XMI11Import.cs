@@ -194,6 +194,7 @@ namespace Elrevia.Together.XMIExchange.util
 			setAttributeTypes();
 			setOperationNames();
 			setConstructors();
+			importTypeNamespaces();
 			createGeneralizations();
 			createAssociations();
 			setClassifierRoleBases();
@@ -204,7 +205,6 @@ namespace Elrevia.Together.XMIExchange.util
 			createDependencies();
 			createFlows();
 			setTaggedValues(1);
-			importTypeNamespaces();
 			// The flag is cleared only if every call above returns. An XMIException that escapes
 			// one of them leaves it set.
 			importRunning = false;
