@@ -250,6 +250,8 @@ namespace Elrevia.Together.InternalAPI.Diagram
         if (layoutRoot != null && layoutRoot.CanWrite && e.container == root)
           layoutRoot.SetValue(shape, true, null);
       }
+      else if (e is IDiagramNode && e.container != root && e.container.container != root && !unsized.Contains(e) && Unsized(e.getReferenceProperty("bounds")))
+        unsized.Add(e);
       if (e is IDiagramLink)
         rootShape.addLink(shape);
       else if (e.container != null && e.container.shape is IElementShapeContainer)
@@ -292,7 +294,10 @@ namespace Elrevia.Together.InternalAPI.Diagram
     /// layout engine, as a full layout does, once its update is done. One whose stored bounds give
     /// a place but no size (a node dropped in a node) gets its real size stored the same way, placed
     /// apart from the other nodes there, and its container lays out its children again, growing to
-    /// hold it; the containers that hold it keep their new sizes in their bounds.
+    /// hold it; the containers that hold it keep their new sizes in their bounds. An item made in the
+    /// compartment of a node that lies in a node (a shape that is not movable) keeps its place there
+    /// and is stored with its size the same way, so the node it grows and that node's containers are
+    /// laid out again and keep their new sizes.
     /// </summary>
     internal void placeUnplaced(bool updated = false)
     {
@@ -374,11 +379,12 @@ namespace Elrevia.Together.InternalAPI.Diagram
     /// area, where a node made in a node keeps a gap to the container's other children: there,
     /// pulled back left as far as it must to lie within the width the area takes with the node at
     /// its top left (a container grows down to hold it), or moved down below those it would cover.
+    /// An item in a compartment keeps the place it is given.
     /// </summary>
     private Point apartInContainer(DiagramElement node, Point at)
     {
       const int gap = 10;
-      if (node.container == root)
+      if (node.container == root || !node.Shape.Movable)
         return at;
       Rectangle place = node.Shape.DisplayBox;
       Point origin = new Point(place.X - Math.Max(at.X, 0), place.Y - Math.Max(at.Y, 0));
