@@ -55,10 +55,13 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// <summary>
 		/// Null matches only a null value. When both sides are string domains, the contents are
 		/// compared with Equals, so two separate "ab" strings match. Any other object must be the
-		/// same reference.
+		/// same reference. A constant of another kind, an array built from an initializer, is
+		/// the same value only when both are null.
 		/// </summary>
 		private bool isValueEquals(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
 		{
+			if (!(domain is com.elrevia.velbero.dataflow.values.AptObjectConstant))
+				return value == null && domain.isNull();
 			if (value == null)
 			{
 				return (value == ((com.elrevia.velbero.dataflow.values.AptObjectConstant)domain).getValue()) ? true : false;
