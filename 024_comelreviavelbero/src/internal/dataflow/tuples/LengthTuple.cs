@@ -72,6 +72,10 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 					// length range. For example, if a.length is found to be 3, a's domain now
 					// records length 3.
 					com.elrevia.velbero.@internal.dataflow.values.BelviRo newObj = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(domain.getMask(), domain.getCompileTimeType(), domain.frontEndType(), (AptIntegralDomain) value);
+					// An array of several dimensions keeps each dimension's length, whose product
+					// its Length is, so it is kept as it is.
+					if (domain is ArrayBelviRo && ((ArrayBelviRo) domain).dimensionLengths != null)
+						newObj = (com.elrevia.velbero.@internal.dataflow.values.BelviRo) ((ArrayBelviRo) domain).MemberwiseClone();
 					constrainOperand((com.elrevia.velbero.dataflow.flowgraph.IVar) op0, newObj, coll);
 				}
 			}
