@@ -90,6 +90,15 @@ namespace Elrevia.Together.InternalAPI.Diagram
       diagram.connecting = true;
       try
       {
+        // Each node on the diagram first lays out the nodes in it again, those its update put
+        // where their bounds say (a bar that keeps none at its lifeline's left edge) too, so the
+        // diagram's layout joins the links to the places they are drawn at.
+        foreach (IDiagramNode node in diagram.RootDiagramNode.Nodes)
+        {
+          System.Reflection.MethodInfo layout = node.Shape == null ? null : node.Shape.GetType().GetMethod("layout", Type.EmptyTypes);
+          if (layout != null)
+            layout.Invoke(node.Shape, null);
+        }
         factory.createDiagramLayout(diagram).layoutAll();
       }
       finally
