@@ -523,7 +523,7 @@ namespace com.tormera.openapi.sci.model
 		/// structure implements in its Implements statement. A base is added to the statement there is,
 		/// else on a statement of its own after the type's statement (an Implements after the Inherits),
 		/// named as the type's namespace sees it, and each member of the class with the name and parameters
-		/// of one the interface declares and no Implements clause gets one naming it; a base taken out takes
+		/// of one the interface declares or inherits and no Implements clause gets one naming it (through the interface); a base taken out takes
 		/// its statement with it when it is the only type the statement names, and an interface taken out
 		/// the names of its members from the Implements clauses of the members of the class and of the types that implemented it
 		/// only through the type (a clause naming no other with it).
@@ -541,10 +541,10 @@ namespace com.tormera.openapi.sci.model
 			{
 				string name = baseName(baseSymbol);
 				List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change> { statements.Count > 0 ? new SciSourceWriter.Change(path, new TextSpan(statements.Last().Span.End, 0), ", " + name) : newBaseStatement(block, (implements ? "Implements " : "Inherits ") + name) };
-				foreach (ISymbol member in implements ? baseSymbol.GetMembers() : Enumerable.Empty<ISymbol>())
+				foreach (ISymbol member in implements ? baseSymbol.GetMembers().Concat(baseSymbol.AllInterfaces.SelectMany(i => i.GetMembers())) : Enumerable.Empty<ISymbol>())
 					foreach (ISymbol own in ((INamedTypeSymbol)symbol).GetMembers().Where(m => CaseInsensitiveComparison.Equals(m.Name, member.Name) && m.Kind == member.Kind && parameterTypes(m) == parameterTypes(member)))
 						foreach (SyntaxNode d in own.DeclaringSyntaxReferences.Select(r => r.GetSyntax()).Select(n => n is MethodBlockBaseSyntax ? ((MethodBlockBaseSyntax)n).BlockStatement : n is PropertyBlockSyntax ? ((PropertyBlockSyntax)n).PropertyStatement : n is EventBlockSyntax ? ((EventBlockSyntax)n).EventStatement : n))
-							if ((d is MethodStatementSyntax || d is PropertyStatementSyntax || d is EventStatementSyntax) && !d.ChildNodes().OfType<ImplementsClauseSyntax>().Any())
+							if ((d is MethodStatementSyntax || d is PropertyStatementSyntax || d is EventStatementSyntax) && !d.ChildNodes().OfType<ImplementsClauseSyntax>().Any() && !changes.Any(c => c.Path == d.SyntaxTree.FilePath && c.Span.Start == d.Span.End))
 								changes.Add(new SciSourceWriter.Change(d.SyntaxTree.FilePath, new TextSpan(d.Span.End, 0), " Implements " + name + "." + member.Name));
 				SciSourceWriter.Write(project, changes);
 				return;
