@@ -242,7 +242,7 @@ namespace Elrevia.Together.XMIExchange.util
 			{
 				Entity element = (Entity)created.nextElement();
 				Elrevia.SCI.SciElement source = element == null || element.isDeleted() ? null : Elrevia.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciElement(element);
-				String usings = "", own = source == null ? null : ((com.tormera.openapi.sci.SciElement)source).getContainingNamespace().getQualifiedName();
+				String usings = "", own = source == null ? null : ((com.tormera.openapi.sci.SciElement)source).getQualifiedName();
 				for (int i = -1; source != null && (i < 0 || element.getPropertyValue("Parameters[" + i + "].TypeName") != null); i++)
 					foreach (String name in (element.getPropertyValue(i < 0 ? "TypeName" : "Parameters[" + i + "].TypeName") ?? "").Split('<', '>', '[', ']', '(', ')', ',', '?', ' '))
 					{
@@ -255,10 +255,13 @@ namespace Elrevia.Together.XMIExchange.util
 			}
 		}
 
-		/// <summary>The namespace of the project's sources that declares a type of the name (before its type arguments or array brackets), when it is not qualified and is not the element's own; else the namespace nearest the root of a referenced assembly of the project that declares one, when the project's sources declare none of the name; else null.</summary>
+		/// <summary>The namespace of the project's sources that declares a type of the name (before its type arguments or array brackets), when it is not qualified and neither the element (named in full) nor a class or namespace around it declares one; else the namespace nearest the root of a referenced assembly of the project that declares one, when the project's sources declare none of the name; else null.</summary>
 		private static String declaringNamespace(Elrevia.SCI.SciProject project, String type, String own)
 		{
 			String name = type == null ? "" : type.Split('<', '[', '(')[0].Trim(), library = null;
+			for (String scope = own; name.Length > 0 && name.IndexOf('.') < 0 && scope.Length > 0; scope = scope.Substring(0, Math.Max(0, scope.LastIndexOf('.'))))
+				if (project.FindClass(scope + "." + name) is Elrevia.SCI.SciClass declared && declared.Positions != null)
+					return null;
 			System.Collections.Generic.Queue<com.tormera.openapi.sci.SciNamespace> namespaces = new System.Collections.Generic.Queue<com.tormera.openapi.sci.SciNamespace>();
 			namespaces.Enqueue((com.tormera.openapi.sci.SciNamespace)project.RootNamespace);
 			while (name.Length > 0 && name.IndexOf('.') < 0 && namespaces.Count > 0)
@@ -266,7 +269,7 @@ namespace Elrevia.Together.XMIExchange.util
 				com.tormera.openapi.sci.SciNamespace ns = namespaces.Dequeue();
 				Elrevia.SCI.SciClass found = ns.getQualifiedName().Length == 0 ? null : project.FindClass(ns.getQualifiedName() + "." + name);
 				if (found != null && found.Positions != null)
-					return ns.getQualifiedName() == own ? null : ns.getQualifiedName();
+					return ns.getQualifiedName();
 				if (found != null && library == null)
 					library = ns.getQualifiedName();
 				for (com.tormera.openapi.sci.@enum.SciNamespaceEnumeration inner = ns.namespaces(); inner.hasMoreElements(); )
