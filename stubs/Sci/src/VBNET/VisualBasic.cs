@@ -525,7 +525,7 @@ namespace com.tormera.openapi.sci.model
 		/// named as the type's namespace sees it, and each member of the class with the name and parameters
 		/// of one the interface declares or inherits and no Implements clause gets one naming it (through the interface); a base taken out takes
 		/// its statement with it when it is the only type the statement names, and an interface taken out
-		/// the names of its members from the Implements clauses of the members of the class and of the types that implemented it
+		/// the names of its members (named through it or through an interface inheriting them) from the Implements clauses of the members of the class and of the types that implemented it
 		/// only through the type (a clause naming no other with it).
 		/// </summary>
 		internal void inheritVisualBasic(SciElementImpl type, bool inherits)
@@ -558,7 +558,7 @@ namespace com.tormera.openapi.sci.model
 				TextSpan span = types.Count == 1 ? statement.FullSpan : i == 0 ? TextSpan.FromBounds(types[0].SpanStart, types[1].SpanStart) : TextSpan.FromBounds(types[i - 1].Span.End, types[i].Span.End);
 				List<SciSourceWriter.Change> changes = new List<SciSourceWriter.Change> { new SciSourceWriter.Change(path, span, "") };
 				if (baseSymbol.TypeKind == TypeKind.Interface)
-					dropImplemented(leaving(baseSymbol).SelectMany(t => t.GetMembers()).SelectMany(m => m.DeclaringSyntaxReferences).SelectMany(r => r.GetSyntax().ChildNodes().OfType<ImplementsClauseSyntax>()), n => baseSymbol.Equals(project.semantic(n.SyntaxTree).GetTypeInfo(n.Left).Type?.OriginalDefinition), changes);
+					dropImplemented(leaving(baseSymbol).SelectMany(t => t.GetMembers()).SelectMany(m => m.DeclaringSyntaxReferences).SelectMany(r => r.GetSyntax().ChildNodes().OfType<ImplementsClauseSyntax>()), n => baseSymbol.Equals(project.semantic(n.SyntaxTree).GetTypeInfo(n.Left).Type?.OriginalDefinition) || baseSymbol.Equals(project.semantic(n.SyntaxTree).GetSymbolInfo(n).Symbol?.ContainingType?.OriginalDefinition), changes);
 				SciSourceWriter.Write(project, changes);
 				return;
 			}
