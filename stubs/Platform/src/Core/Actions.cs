@@ -536,7 +536,8 @@ namespace Elrevia.Together.Actions
 	/// Moves the cut element into the subject (the entity a reference shows; for a diagram, the element it lies in unless
 	/// the diagram holds elements of its kind itself, and the element is then shown on the diagram, as one made there), as the
 	/// PASTE_ELEMENT performer for the two kinds and the language allows; a copied one is copied there, as that performer
-	/// allows (a design node's performer copies it with the child nodes and links it takes).
+	/// allows (a design node's performer copies it with the child nodes and links it takes), and a copy made in a diagram or a node it
+	/// draws is drawn there with the nodes it holds.
 	/// </summary>
 	public partial class PasteAction : AbstractAction
 	{
@@ -585,6 +586,8 @@ namespace Elrevia.Together.Actions
 			Reference shown = diagram == null || pasted == null ? null : diagram.add(null, pasted, null);
 			if (shown != null)
 				shown.m_shownByModel = true;
+			if (CutAction.Copied && pasted != null)
+				ModelAccess.getInstance().showCopy(CutAction.Clipboard, pasted);
 			return pasted != null;
 		}
 	}

@@ -572,7 +572,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       return stem + n;
     }
 
-    /// <summary>An entity moved out of a package leaves the package's default diagram, where it showed at the top; one moved out of a diagram that held it leaves that diagram; one moved out of a node a diagram draws, or off the top of a diagram, is drawn where the diagram shows its new parent, as on opening, in a node as one dropped at its top left, with the nodes it holds likewise in it.</summary>
+    /// <summary>An entity moved out of a package leaves the package's default diagram, where it showed at the top; one moved out of a diagram that held it leaves that diagram; one moved out of a node a diagram draws, or off the top of a diagram, or into another diagram, is drawn where the diagram shows its new parent (showPlaced).</summary>
     internal void leavePackage(Entity entity, Entity former)
     {
       Reference held = former is ReferenceCollection && former != entity.getParent() ? ((ReferenceCollection)former).findReference(entity.getUniqueName().getID()) : null;
@@ -582,14 +582,11 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       foreach (ReferenceCollection diagram in former == null || former == entity.getParent() ? new ArrayList() : Diagrams)
       {
         Reference r = diagram.findReference(entity.getUniqueName().getID());
-        if (diagram != former && (r == null || r.getParentReference() == diagram || r.getParentReference().getEntity() != former))
+        if (diagram != former && diagram != DiagramOf(entity) && (r == null || r.getParentReference() == diagram || r.getParentReference().getEntity() != former))
           continue;
         if (r != null)
           keep(r, kept).delete();
-        showHeld(diagram);
-        Reference shown = diagram.findReference(entity.getUniqueName().getID());
-        if (shown != null && shown.getParentReference() != diagram)
-          place(shown, "0,0,0,0", kept);
+        showPlaced(diagram, entity, kept);
       }
       if (former != null && former != entity.getParent())
         foreach (Element sibling in new ArrayList(former.m_children))
@@ -606,6 +603,49 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
       foreach (Reference held in r.m_childRefs)
         kept[held.getEntity().getUniqueName().getID()] = keep(held, kept).getPropertyValue("bounds");
       return r;
+    }
+
+    /// <summary>The diagram an entity lies in (that holds it, or the node it lies in); null for one of no diagram.</summary>
+    private static ReferenceCollection DiagramOf(Entity entity)
+    {
+      Entity e = entity.getParent();
+      while (e != null && !(e is ReferenceCollection))
+        e = e.getParent();
+      return (ReferenceCollection)e;
+    }
+
+    /// <summary>An entity moved or copied into a diagram, or a node it draws, is drawn where the diagram shows its parent, as on opening: placed apart when drawn (in a node, as one dropped at its top left), with the nodes it holds where they stood in it or likewise.</summary>
+    private void showPlaced(ReferenceCollection diagram, Entity entity, Hashtable kept)
+    {
+      if (diagram == null)
+        return;
+      showHeld(diagram);
+      Reference shown = diagram.findReference(entity.getUniqueName().getID());
+      if (shown != null)
+        place(shown, shown.getParentReference() == diagram ? shown.getPropertyValue("bounds") : "0,0,0,0", kept);
+    }
+
+    /// <summary>A copy made in a diagram, or in a node it draws, is drawn there (showPlaced), with the nodes it holds where the original's stand in the original.</summary>
+    internal void showCopy(Entity original, Entity copy)
+    {
+      ReferenceCollection diagram = DiagramOf(original);
+      Reference shown = diagram == null ? null : diagram.findReference(original.getUniqueName().getID());
+      Hashtable kept = new Hashtable();
+      if (shown != null)
+        keep(shown, copy, kept);
+      showPlaced(DiagramOf(copy), copy, kept);
+    }
+
+    /// <summary>Keeps the bounds of the nodes a reference holds by the ids of their copies, the like-named nodes the copy holds.</summary>
+    private static void keep(Reference r, Entity copy, Hashtable kept)
+    {
+      foreach (Reference held in r.m_childRefs)
+        foreach (Element child in copy.m_children)
+          if (child is Entity && child.getName() == held.getEntity().getName())
+          {
+            kept[child.getUniqueName().getID()] = held.getPropertyValue("bounds");
+            keep(held, (Entity)child, kept);
+          }
     }
 
     /// <summary>A node reference given its bounds (a place at its container's top left and no size: sized and placed apart when drawn), and each node it holds the bounds it had in it or likewise.</summary>
