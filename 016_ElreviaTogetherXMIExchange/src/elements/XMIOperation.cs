@@ -20,7 +20,8 @@ namespace Elrevia.Together.XMIExchange.elements
         Entity constructorParent = null;
 
         // The parameters read in pass 1: a constructor is created with them, as a class takes
-        // one parameterless constructor only, and is given none after.
+        // one parameterless constructor only, an operation given them before it is named, as no
+        // two of one name take the same parameters; neither is given any after.
         internal System.Collections.Generic.List<XMIParameter> firstPassParameters = new System.Collections.Generic.List<XMIParameter>();
         bool parametersGiven = false;
 
@@ -218,18 +219,18 @@ namespace Elrevia.Together.XMIExchange.elements
                 Console.WriteLine("Class deleted !!!");
             }
 
+            string parameters = null;
+            foreach (XMIParameter parameter in firstPassParameters)
+            {
+                string text = parameter.getParameterText();
+                if (text != null)
+                    parameters = parameters == null ? text : parameters + ", " + text;
+            }
             // Special fix to support constructors
             if (pattern.Equals(name) || pattern.Equals(originalName) || pattern.Equals("New"))
             {
                 Diagnostic.print("Creating constructor");
                 Entity entityTemplate = null;
-                string parameters = null;
-                foreach (XMIParameter parameter in firstPassParameters)
-                {
-                    string text = parameter.getParameterText();
-                    if (text != null)
-                        parameters = parameters == null ? text : parameters + ", " + text;
-                }
                 if (parameters != null)
                 {
                     entityTemplate = ((Element)parent).getModel().createEntityTemplate();
@@ -256,6 +257,9 @@ namespace Elrevia.Together.XMIExchange.elements
                 }
 
                 myElement = ((Container)scope).createChildEntity(OPERATION, entityTemplate);
+                parametersGiven = parameters != null && myElement != null && ((PropertyMap)myElement).canSetPropertyValue("Params", parameters);
+                if (parametersGiven)
+                    ((PropertyMap)myElement).setPropertyValue("Params", parameters);
             } else {
                 throw new XMIException("xmi.import.error.cannot.create", OPERATION);
             }
@@ -275,12 +279,14 @@ namespace Elrevia.Together.XMIExchange.elements
         }
 
         /// <summary>
-        /// An operation's ownerScope "classifier" makes it Static, as it does an attribute.
+        /// An operation's ownerScope "classifier" makes it Static, and its visibility is set, as an attribute's are.
         /// </summary>
         public override Entity setProperty(string name, string value) {
             Entity result = base.setProperty(name, value);
             if ("ownerScope".Equals(name))
                 setOwnerScope(value);
+            else if ("visibility".Equals(name))
+                setVisibility(myElement, value);
             return result;
         }
 
