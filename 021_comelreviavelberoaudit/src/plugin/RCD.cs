@@ -96,9 +96,9 @@ namespace com.elrevia.velbero.audit.plugin
             if (type.getDeclaringClass() == null)
             {
                 AptMethod[] constructors = type.getConstructors();
-                // A class with no declared constructors counts as instantiable, and so does one
-                // with any non-private constructor.
-                if (constructors.Length == 0)
+                // A class with no declared instance constructor (a static one makes no instance)
+                // counts as instantiable, and so does one with any non-private constructor.
+                if (System.Linq.Enumerable.All(constructors, c => c.isStatic()))
                     return false;
                 for (int i = 0; i < constructors.Length; i++)
                     if (!constructors[i].isPrivate())

@@ -15,9 +15,9 @@ namespace com.elrevia.velbero.audit.plugin
             bool constantsOnly = countConstants(type.getFields()) + countConstants(type.getMethods()) > 0;
             if (constantsOnly) {
                 AptMethod[] constructors = type.getConstructors();
-                if (constructors.Length == 0) { 
+                if (constructors.Length == 0 && !type.isStruct()) { 
                     // With no explicit constructor, the implicit public one lets the class be
-                    // instantiated.
+                    // instantiated (a struct's cannot be declared private).
                     message(type, "AuditUCD.1", new object[] { type });
                 }
                 for (int i = 0; i < constructors.Length; ++i) {

@@ -149,7 +149,8 @@ public partial class SciToApt
 			while (elements.hasMoreElements())
 			{
 				com.tormera.openapi.sci.SciElement element = elements.nextSciElement();
-				if (element is com.tormera.openapi.sci.SciClass)
+				// A member that a class of the sources does not spell out (a default constructor) is none of its own.
+				if (element is com.tormera.openapi.sci.SciClass || (element.getPositions() == null && sciClass.getPositions() != null))
 				{
 					continue;
 				}

@@ -475,10 +475,12 @@ namespace com.tormera.openapi.sci.model
 		{
 		}
 
+		/// <summary>The case's value: a pattern label's constant (case 1 when f:), a value not known (kind 0) for any other pattern.</summary>
 		public virtual SciExpression getExpression()
 		{
 			CaseSwitchLabelSyntax c = syntax as CaseSwitchLabelSyntax;
-			return c == null ? null : expr(c.Value);
+			PatternSyntax p = c == null ? ((CasePatternSwitchLabelSyntax)syntax).Pattern : null;
+			return c != null ? expr(c.Value) : p is ConstantPatternSyntax ? expr(((ConstantPatternSyntax)p).Expression) : new SciExprImpl(project, p, 0, null);
 		}
 	}
 
