@@ -63,7 +63,7 @@ namespace Elrevia.Together.Tests.Engine
 		// one rule of each group the engine dispatches, firing on line 5 and quiet on a near case
 		// (or suppressed by a $SUP-ID$ comment after the statement)
 		[Theory]
-		[InlineData("PPA", "public int n;", "private int n;")]
+		[InlineData("PPA", "public int n; public void F() { }", "private int n; public void F() { }")]
 		[InlineData("NLC", "public int F(int a) { return a * 7; }", "public int F(int a) { return a * 1; }")]
 		[InlineData("SEB", "public void F() { }", "public void F() { F(); }")]
 		[InlineData("DBZ", "public int F() { int x = 0; return 10 / x; }", "public int F() { int x = 2; return 10 / x; }")]
