@@ -17,8 +17,9 @@ namespace Elrevia.Together.Tests.Diagrams
 	/// Shape sizes optimised on diagrams of a user's C# project whose nodes hold nodes (made behind
 	/// the licence check): a deployment node holding a component, a composite state holding a
 	/// substate and a history, swimlanes holding activities; and nodes made in nodes that lie in
-	/// nodes, beside another top-level node; and nodes cut from nodes and pasted on the diagram
-	/// or into another node.
+	/// nodes, beside another top-level node; nodes cut from nodes and pasted on the diagram
+	/// or into another node; compartment items made in a node that lies in a node; copies pasted
+	/// into a node, and a composite state cut and pasted onto another statechart diagram.
 	/// </summary>
 	[Collection("Start")]
 	public class OptimizeNestedSizeTests : IDisposable
@@ -90,23 +91,23 @@ namespace Elrevia.Together.Tests.Diagrams
 				Assert.Equal(made[i], Boxes(diagrams[i], new List<IDiagramNode>()));
 		}
 
-		/// <summary>Each node of the open diagram with its box, a node held in a node inside its container's box, the top-level nodes apart.</summary>
-		private static string Checked(string diagram)
+		/// <summary>Each node of the open diagram with its box, a node held in a node inside its container's box, the nodes held in one node clear of each other to the depth given (1: the top-level nodes).</summary>
+		private static string Checked(string diagram, int apart = 1)
 		{
 			int id = ((ReferenceCollection)ModelAccess.getInstance().FindByName(diagram)).getUniqueName().getID();
-			IDiagramNode[] top = DiagramManagerAccess.Manager.openDiagram(id).DiagramService.RootDiagramNode.Nodes.Cast<IDiagramNode>().ToArray();
-			foreach (IDiagramNode node in top)
-				foreach (IDiagramNode other in top)
-					Assert.True(node == other || !node.Shape.DisplayBox.IntersectsWith(other.Shape.DisplayBox), node.Shape.DisplayBox + " " + other.Shape.DisplayBox);
-			return string.Join(" ", top.Select(Held));
+			return Held(DiagramManagerAccess.Manager.openDiagram(id).DiagramService.RootDiagramNode, apart);
 		}
 
-		private static string Held(IDiagramNode node)
+		private static string Held(IDiagramNode node, int apart)
 		{
-			Rectangle box = node.Shape.DisplayBox;
-			foreach (IDiagramNode held in node.Nodes)
-				Assert.True(box.Contains(held.Shape.DisplayBox), node.ElementEntity.getName() + box + " " + held.ElementEntity.getName() + held.Shape.DisplayBox);
-			return node.ElementEntity.getName() + box + "(" + string.Join(" ", node.Nodes.Cast<IDiagramNode>().Select(Held)) + ")";
+			IDiagramNode[] held = node.Nodes.Cast<IDiagramNode>().ToArray();
+			foreach (IDiagramNode one in held)
+			{
+				Assert.True(node.Shape == null || node.Shape.DisplayBox.Contains(one.Shape.DisplayBox), node.ElementEntity.getName() + " " + one.ElementEntity.getName() + one.Shape.DisplayBox);
+				foreach (IDiagramNode other in held)
+					Assert.True(apart <= 0 || one == other || !one.Shape.DisplayBox.IntersectsWith(other.Shape.DisplayBox), one.ElementEntity.getName() + one.Shape.DisplayBox + " " + other.ElementEntity.getName() + other.Shape.DisplayBox);
+			}
+			return string.Join(" ", held.Select(n => n.ElementEntity.getName() + n.Shape.DisplayBox + "(" + Held(n, apart - 1) + ")"));
 		}
 
 		[Fact]
@@ -169,6 +170,45 @@ namespace Elrevia.Together.Tests.Diagrams
 			Assert.False(boxes["State2"].IntersectsWith(boxes["State3"]) || boxes["State2"].IntersectsWith(boxes["History1"]), moved[1]);
 			HostSession.OpenProject(m_folder);
 			Assert.Equal(moved, new[] { Checked(deployment), Checked(states) });
+			Assert.All(File.ReadAllLines(Path.Combine(m_folder, "together.model")).Where(l => l.Split('\t')[3].StartsWith("R")), l => Assert.Contains("\tbounds=", l));
+		}
+
+		[Fact]
+		public void Items_made_in_a_nested_node_grow_it_and_its_containers_in_this_start_and_the_next()
+		{
+			string states = ToolStateChooserTests.Diagram(m_project, "$create_statechart_diagram", "$create_state", "$create_state");
+			string usecases = ToolStateChooserTests.Diagram(m_project, "$create_use_case_diagram", "$create_system_boundary");
+			HostSession.Run("$create_state", states + ".State1");
+			HostSession.Run("$create_usecase", usecases + ".SystemBoundary1");
+			Assert.StartsWith("$create_internal_transition: done", HostSession.Run("$create_internal_transition", states + ".State3"));
+			Assert.StartsWith("$create_deferred_event: done", HostSession.Run("$create_deferred_event", states + ".State3"));
+			Assert.StartsWith("$create_extension_point: done", HostSession.Run("$create_extension_point", usecases + ".UseCase1"));
+			string[] made = { Checked(states, 0), Checked(usecases, 0) };
+			Assert.Matches(@"^State1\S*\(State3\S*\(InternalTransition1\S*\(\) DeferredEvent1\S*\(\)\)\)", made[0]);
+			Assert.Matches(@"^SystemBoundary1\S*\(UseCase1\S*\(Extension Point1\S*\(\)\)\)$", made[1]);
+			HostSession.OpenProject(m_folder);
+			Assert.Equal(made, new[] { Checked(states, 0), Checked(usecases, 0) });
+		}
+
+		[Fact]
+		public void Copies_pasted_into_a_node_and_a_composite_state_pasted_on_another_diagram_are_drawn_with_their_nodes()
+		{
+			string components = ToolStateChooserTests.Diagram(m_project, "$create_component_diagram", "$create_subsystem", "$create_component");
+			string states = ToolStateChooserTests.Diagram(m_project, "$create_statechart_diagram", "$create_state");
+			string other = ToolStateChooserTests.Diagram(m_project, "$create_statechart_diagram", "$create_state");
+			HostSession.Run("$create_component", components + ".Subsystem1");
+			HostSession.Run("$create_state", states + ".State1");
+			HostSession.Run("$create_state", states + ".State1");
+			Assert.StartsWith("$copy: done", HostSession.Run("$copy", components + ".Component1"));
+			Assert.StartsWith("$paste: done", HostSession.Run("$paste", components + ".Subsystem1"));
+			Assert.StartsWith("$paste: done", HostSession.Run("$paste", components + ".Subsystem1"));
+			Assert.StartsWith("$cut: done", HostSession.Run("$cut", states + ".State1"));
+			Assert.StartsWith("$paste: done", HostSession.Run("$paste", other));
+			string[] pasted = { Checked(components, int.MaxValue), Checked(other, int.MaxValue) };
+			Assert.Matches(@"^Subsystem1\S*\((Component(2|1|11)\S*\(\) ?){3}\) Component1\S*\(\)$", pasted[0]);
+			Assert.Matches(@"^State1\S*\(\) State1\S*\(State2\S*\(\) State3\S*\(\)\)$", pasted[1]);
+			HostSession.OpenProject(m_folder);
+			Assert.Equal(pasted, new[] { Checked(components, int.MaxValue), Checked(other, int.MaxValue) });
 			Assert.All(File.ReadAllLines(Path.Combine(m_folder, "together.model")).Where(l => l.Split('\t')[3].StartsWith("R")), l => Assert.Contains("\tbounds=", l));
 		}
 	}
