@@ -122,8 +122,8 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler {
 
 
         /// <summary>
-        /// Both neighbours must be separators; the sets differ, ',' only before and '.' both sides,
-        /// so "a.b" matches "b" but "b," does not.
+        /// Both neighbours must be separators, so "a.b" matches "b", and so do "b," in a parameter
+        /// list and "b[]" in an array type.
         /// </summary>
         private static bool IsWordBoundary(char precedent, char following) {
 
@@ -148,6 +148,8 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler {
                 precedent == '}') {
 
                 if (Char.IsWhiteSpace(following) ||
+                    following == ',' ||
+                    following == '[' ||
                     following == '.' ||
                     following == ';' ||
                     following == ':' ||
