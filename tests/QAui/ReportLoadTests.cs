@@ -18,7 +18,7 @@ namespace Elrevia.Together.Tests.QAui
 	/// <summary>
 	/// A saved audit report loaded back into the results pane, started behind the licence check (the
 	/// actions' CanApply refuses here): the rows at a file's first line, of C# and VB.NET files with
-	/// and without usings or Imports, a C# class in no namespace too. The user's QA folder is the project folder.
+	/// and without usings or Imports, a C# class in no namespace too, also one that starts its file. The user's QA folder is the project folder.
 	/// </summary>
 	public class ReportLoadTests : IDisposable
 	{
@@ -91,6 +91,18 @@ namespace Elrevia.Together.Tests.QAui
 			string[][][] rows = SaveAndLoad(m_folder, "PFC", "DBZ");
 
 			Assert.Equal(new[] { "Calc.cs PFC 1", "Global.cs PFC 1", "Kennel.cs DBZ 11", "Kennel.cs PFC 1" }, rows[0].Select(r => Path.GetFileName(r[4]) + " " + r[0] + " " + r[5]).OrderBy(r => r));
+			Assert.Equal(rows[0], rows[1]);
+		}
+
+		[Fact]
+		public void LoadedReportKeepsTheFileAsTheScopeOfAFileRowWhereAClassStartsTheFile()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Loose.cs"), "class Loose\n{\n    int Div(int a) { return a / 0; }\n}\n");
+			File.WriteAllText(Path.Combine(m_folder, "One.cs"), "class One { int Div(int a) { return a / 0; } }");
+
+			string[][][] rows = SaveAndLoad(m_folder, "PFC", "DBZ", "PJDC");
+
+			Assert.Equal(new[] { "Loose.cs DBZ Loose 3", "Loose.cs PFC  1", "Loose.cs PJDC Loose 1", "Loose.cs PJDC Loose 3", "One.cs DBZ One 1", "One.cs PFC  1", "One.cs PJDC One 1", "One.cs PJDC One 1" }, rows[0].Select(r => Path.GetFileName(r[4]) + " " + r[0] + " " + r[3] + " " + r[5]).OrderBy(r => r, StringComparer.Ordinal));
 			Assert.Equal(rows[0], rows[1]);
 		}
 

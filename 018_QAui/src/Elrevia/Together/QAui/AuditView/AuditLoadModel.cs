@@ -417,12 +417,13 @@ namespace Elrevia.Together.QAui.AuditView
           el = (SciElement)((com.tormera.openapi.sci.SciAccessor)el).getContainingMember();
         // The scope is the one a run gives a finding there: the nearest type or namespace around
         // the element, as the run's converter makes it, or that of the whole file as a compilation
-        // unit when nothing matched or the element has no place of its own (a namespace); the file
-        // itself when the report names it as the finding's resource (a whole-file finding, as LL's).
+        // unit when nothing matched, the element has no place of its own (a namespace) or the report
+        // names no resource (a finding on the file, as PFC's, also where a type starts the file); the
+        // file itself when the report names it as the finding's resource (a whole-file finding, as LL's).
         AptDeclaration converted = el == null ? null : converter.convertDeclaration((com.tormera.openapi.sci.SciObject)el);
         AptPosition at = converted == null ? null : converted.getPosition();
         AptCompilationUnit unit = converter.convertCompilationUnit((com.tormera.openapi.sci.SciFile)this.file);
-        if (at == null)
+        if (at == null || node.GetAttribute("resource") == null)
           at = unit.getPosition();
         this.declaration = unit.getName() == node.GetAttribute("resource") ? unit : at.getScope();
       }
