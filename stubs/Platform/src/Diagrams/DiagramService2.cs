@@ -293,8 +293,8 @@ namespace Elrevia.Together.InternalAPI.Diagram
     /// laid out by it instead, and a default diagram first filled (none of its nodes placed) by the
     /// layout engine, as a full layout does, once its update is done. One whose stored bounds give
     /// a place but no size (a node dropped in a node) gets its real size stored the same way, placed
-    /// apart from the other nodes there, and its container lays out its children again, growing to
-    /// hold it; the containers that hold it keep their new sizes in their bounds. An item made in the
+    /// apart from the other nodes there, and each container that holds it, the nearest first, lays out
+    /// its children again, growing to hold it, and keeps its new size in its bounds. An item made in the
     /// compartment of a node that lies in a node (a shape that is not movable) keeps its place there
     /// and is stored with its size the same way, so the node it grows and that node's containers are
     /// laid out again and keep their new sizes.
@@ -315,10 +315,13 @@ namespace Elrevia.Together.InternalAPI.Diagram
           node.setReferenceProperty("bounds", at.X + "," + at.Y + "," + size.Width + "," + size.Height);
           IElementShape holder = ((DiagramElement)node).container.shape;
           System.Reflection.MethodInfo layout = holder == null || ((DiagramElement)node).container == root ? null : holder.GetType().GetMethod("layout", Type.EmptyTypes);
-          if (layout != null)
-            layout.Invoke(holder, null);
           for (DiagramElement c = ((DiagramElement)node).container; layout != null && c != root; c = c.container)
+          {
+            System.Reflection.MethodInfo grow = c.shape == null ? null : c.shape.GetType().GetMethod("layout", Type.EmptyTypes);
+            if (grow != null)
+              grow.Invoke(c.shape, null);
             storeSize(c);
+          }
         }
       }
       if (unplaced.Count == 0)
