@@ -1,7 +1,7 @@
 // Stands in for the platform's model delta (Elrevia.Together.OpenAPI3.Model.Elements.ModelDelta):
 // what changed in the model since the diagrams were last brought up to date, found by comparing
-// the model with the state recorded at the last update, and the references taken off each diagram
-// since then.
+// the model with the state recorded at the last update and by the properties set since then, and the
+// references taken off each diagram since then.
 namespace Elrevia.Together.OpenAPI3.Model.Elements
 {
   using System;
@@ -91,6 +91,34 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     private ArrayList details = new ArrayList();
     private Hashtable removed = new Hashtable();
     private bool total = true, computed;
+    private Hashtable set = new Hashtable();
+    private Hashtable stamps = new Hashtable();
+    private long stamp;
+    private System.Runtime.CompilerServices.ConditionalWeakTable<object, object> taken = new System.Runtime.CompilerServices.ConditionalWeakTable<object, object>();
+
+    /// <summary>A property of the element was set, also to the value it had: its references are changed at the next update.</summary>
+    internal void propertySet(Element e)
+    {
+      set[e.getUniqueName().getID()] = true;
+      stamps[e.getUniqueName().getID()] = ++stamp;
+    }
+
+    /// <summary>The model's snapshot was taken (before a command).</summary>
+    internal void snapshotTaken(object snapshot)
+    {
+      taken.Remove(snapshot);
+      taken.Add(snapshot, stamp);
+    }
+
+    /// <summary>The snapshot was put back (an undo): the elements whose properties were set since it was taken are set back, their references changed at the next update.</summary>
+    internal void snapshotRestored(object snapshot)
+    {
+      object at;
+      if (taken.TryGetValue(snapshot, out at))
+        foreach (DictionaryEntry e in stamps)
+          if ((long)e.Value > (long)at)
+            set[e.Key] = true;
+    }
 
     /// <summary>The reference taken off the diagram is among its removed ones at the next update, also one shown since the last.</summary>
     internal void referenceRemoved(ReferenceCollection diagram, Reference r)
@@ -140,7 +168,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     /// <summary>
     /// Compares the model with the state of the previous call and keeps the differences until
     /// the next call; the first call asks for a total update. An element whose children changed
-    /// (a link made or removed under it) is changed too.
+    /// (a link made or removed under it) is changed too, and so is one a property of which was set
+    /// meanwhile, also to the value it had (as a message's order number is set again so that the
+    /// numbers of the messages under it are drawn anew), or set back by an undo.
     /// </summary>
     public void compute(ModelAccess model)
     {
@@ -197,6 +227,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
           deltas[d.Key] = delta;
       }
       removed.Clear();
+      set.Clear();
       total = !computed;
       computed = true;
       entities = nowEntities;
@@ -208,7 +239,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     private bool entityChanged(Hashtable refs, object refId, Hashtable nowEntities)
     {
       object entityId = refEntities[refId];
-      return entityId != null && entities[entityId] as string != nowEntities[entityId] as string;
+      return entityId != null && (entities[entityId] as string != nowEntities[entityId] as string || set.ContainsKey(entityId));
     }
 
     private static IList changedKeys(string before, string now)

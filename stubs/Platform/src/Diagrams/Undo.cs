@@ -63,6 +63,7 @@ namespace Elrevia.Together.InternalAPI.Util.Undo
     {
       ModelJournal journal = new ModelJournal();
       journal.snapshot = ModelAccess.getInstance().takeSnapshot();
+      ModelAccess.getInstance().getModelDelta().snapshotTaken(journal.snapshot);
       work();
       return journal;
     }
@@ -71,6 +72,7 @@ namespace Elrevia.Together.InternalAPI.Util.Undo
     public void Revert()
     {
       ModelAccess.getInstance().restoreSnapshot(snapshot);
+      ModelAccess.getInstance().getModelDelta().snapshotRestored(snapshot);
       if (files != null && files.CanUndo)
         files.Undo();
     }
