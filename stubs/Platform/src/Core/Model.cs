@@ -140,6 +140,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 				}
 			}
 			ModelAccess.getInstance().MarkChanged();
+			ModelAccess.getInstance().getModelDelta().propertySet(this);
 			string now = getPropertyValue(key);
 			if (source != null && now != old && key == "$name")
 				Rename((Entity)this, source, now);

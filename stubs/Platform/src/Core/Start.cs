@@ -205,6 +205,7 @@ namespace Elrevia.Together.Core.Undo
 				changes.Add(provider.StartSavingChanges());
 			}
 			object model = Elrevia.Together.OpenAPI3.Model.Elements.ModelAccess.getInstance().takeSnapshot();
+			Elrevia.Together.OpenAPI3.Model.Elements.ModelAccess.getInstance().getModelDelta().snapshotTaken(model);
 			Hashtable texts = new Hashtable();
 			m_before.Add(texts);
 			BeforeExecute(command);
@@ -258,6 +259,7 @@ namespace Elrevia.Together.Core.Undo
 					file.SetContent((string)change[1]);
 			}
 			Elrevia.Together.OpenAPI3.Model.Elements.ModelAccess.getInstance().restoreSnapshot(undo[0]);
+			Elrevia.Together.OpenAPI3.Model.Elements.ModelAccess.getInstance().getModelDelta().snapshotRestored(undo[0]);
 			Elrevia.Together.InternalAPI.Diagram.DiagramManager.Instance.update();
 		}
 	}
