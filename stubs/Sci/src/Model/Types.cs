@@ -22,6 +22,10 @@ namespace com.tormera.openapi.sci.model
 			typeQualificationStyle: SymbolDisplayTypeQualificationStyle.NameAndContainingTypesAndNamespaces,
 			genericsOptions: SymbolDisplayGenericsOptions.IncludeTypeParameters);
 
+		/// <summary>A VB.NET type as VB writes it, a multi-dimensional array's rank too ("Double(,)").</summary>
+		internal static readonly SymbolDisplayFormat VisualBasicFormat = SymbolDisplayFormat.VisualBasicErrorMessageFormat
+			.RemoveMiscellaneousOptions(SymbolDisplayMiscellaneousOptions.UseAsterisksInMultiDimensionalArrays);
+
 		internal SciTypeImpl(SciProjectImpl project, ITypeSymbol type, SyntaxNode syntax, bool nullType)
 		{
 			this.project = project;
@@ -71,7 +75,7 @@ namespace com.tormera.openapi.sci.model
 			{
 				return "null";
 			}
-			return syntax != null ? syntax.ToString() : (type == null ? null : type.ToDisplayString());
+			return syntax != null ? syntax.ToString() : (type == null ? null : type.ToDisplayString(type.Language == LanguageNames.VisualBasic ? VisualBasicFormat : null));
 		}
 
 		/// <summary>The fully qualified CLR name, with C# generic and rank suffixes ("System.Int32", "System.Int32[,]").</summary>
