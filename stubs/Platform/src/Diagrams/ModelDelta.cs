@@ -91,15 +91,14 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     private ArrayList details = new ArrayList();
     private Hashtable removed = new Hashtable();
     private bool total = true, computed;
-    private Hashtable set = new Hashtable();
+    // When a property of each element was last set, by a count; one set after the last update is changed.
     private Hashtable stamps = new Hashtable();
-    private long stamp;
+    private long stamp, computedAt;
     private System.Runtime.CompilerServices.ConditionalWeakTable<object, object> taken = new System.Runtime.CompilerServices.ConditionalWeakTable<object, object>();
 
     /// <summary>A property of the element was set, also to the value it had: its references are changed at the next update.</summary>
     internal void propertySet(Element e)
     {
-      set[e.getUniqueName().getID()] = true;
       stamps[e.getUniqueName().getID()] = ++stamp;
     }
 
@@ -115,9 +114,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     {
       object at;
       if (taken.TryGetValue(snapshot, out at))
-        foreach (DictionaryEntry e in stamps)
-          if ((long)e.Value > (long)at)
-            set[e.Key] = true;
+        foreach (object id in new ArrayList(stamps.Keys))
+          if ((long)stamps[id] > (long)at)
+            stamps[id] = ++stamp;
     }
 
     /// <summary>The reference taken off the diagram is among its removed ones at the next update, also one shown since the last.</summary>
@@ -227,7 +226,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
           deltas[d.Key] = delta;
       }
       removed.Clear();
-      set.Clear();
+      computedAt = stamp;
       total = !computed;
       computed = true;
       entities = nowEntities;
@@ -239,7 +238,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
     private bool entityChanged(Hashtable refs, object refId, Hashtable nowEntities)
     {
       object entityId = refEntities[refId];
-      return entityId != null && (entities[entityId] as string != nowEntities[entityId] as string || set.ContainsKey(entityId));
+      return entityId != null && (entities[entityId] as string != nowEntities[entityId] as string || stamps[entityId] is long set && set > computedAt);
     }
 
     private static IList changedKeys(string before, string now)
