@@ -130,7 +130,7 @@ namespace com.elrevia.sci.csharp
 								int memberKind = member.getKind();
 								// A final field reached through a type is treated as a constant
 								// value rather than as a variable.
-								if (com.tormera.openapi.sci.SciElement_Kind.ATTRIBUTE == memberKind && member.hasProperty(com.tormera.openapi.sci.SciElement_Property.FINAL))
+								if (com.tormera.openapi.sci.SciElement_Kind.ATTRIBUTE == memberKind && member.hasProperty(com.tormera.openapi.sci.SciElement_Property.FINAL) && !isInstance(member))
 								{
 									return new com.elrevia.sci.csharp.resolution.ResolutionValue((com.tormera.openapi.sci.SciAttribute) member);
 								}
@@ -224,7 +224,9 @@ namespace com.elrevia.sci.csharp
 							}
 							else if (isEventAccessible(member))
 							{
-								return new com.elrevia.sci.csharp.resolution.ResolutionVariable(member);
+								if (Resolver.getImmediatelyEnclosingDeclarationOf(containingScope) == containingClass && member is com.tormera.openapi.sci.SciAttribute)
+									return toResolutionVariable(member);
+								return new com.elrevia.sci.csharp.resolution.ResolutionEventAccess(member);
 							}
 						}					
 					}
