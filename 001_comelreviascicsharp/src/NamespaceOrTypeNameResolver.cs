@@ -52,6 +52,9 @@ namespace com.elrevia.sci.csharp
             //		namespace-or-type-name ::= namespace-name . type-name
             //
             int i = StringImpl.lastIndexOf(namespaceOrTypeName, NAME_SEPARATOR);
+            if (i < 0) {
+                return new ResolutionError();
+            }
             // The name splits at its last separator; for "A.B.C" the left part "A.B" is resolved
             // recursively and "C" is looked up in it.
             String namespaceOrTypeNamePartOfAlias = StringImpl.substring(namespaceOrTypeName, 0, i);

@@ -140,6 +140,16 @@ namespace Shop.Tools
         }
 
         [Fact]
+        public void AnEmptyNamespaceOrTypeNameIsAnError()
+        {
+            SciModel model = SciModelAccess.openFiles("test", file());
+            SciProjectImpl project = (SciProjectImpl)model.projects().nextSciProject();
+            SciScope scope = project.findExpression(project.findFile(file()), Source.IndexOf("Missing")).getContainingScope();
+            Assert.Equal(Resolution.ERROR, NamespaceOrTypeNameResolver.resolve("", scope, new CSharpSymTable()).getClassification());
+            Assert.Equal(Resolution.ERROR, NamespaceOrTypeNameResolver.resolve(".Text", scope, new CSharpSymTable()).getClassification());
+        }
+
+        [Fact]
         public void APositionOutsideTheFileOrTheLineIsRefused()
         {
             int row = Source.Substring(0, Source.IndexOf("Missing.Call")).Split('\n').Length;
