@@ -28,7 +28,7 @@ namespace com.elrevia.sci.csharp
 			SciClass immediatelyEnclosingDeclarationOf = Resolver.getImmediatelyEnclosingDeclarationOf(containingScope);
 			if (immediatelyEnclosingDeclarationOf == null)
 			{
-				return new ResolutionError();
+				return NameResolver.resolve(simpleName, containingScope);
 			}
 			// Method groups are returned only for kinds 1 and 2; for kind 4 a method group is an
 			// error.
