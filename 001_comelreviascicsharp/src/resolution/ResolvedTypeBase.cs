@@ -388,7 +388,7 @@ namespace com.elrevia.sci.csharp.resolution
 
 		/// <summary>
 		/// Walks the extends list depth first and recursively, so the direct bases come before
-		/// their own bases. Shared bases are added only once, although they are still walked again.
+		/// their own bases. Shared bases are added and walked only once.
 		/// </summary>
 		public static void addBaseTypes(java.util.ArrayList baseClasses, SciClass clazz)
 		{
@@ -397,7 +397,7 @@ namespace com.elrevia.sci.csharp.resolution
 			{
 				SciInheritance classInheritance = classIe.nextSciInheritance();
 				SciElement classRe = classInheritance.getReferencedElement();
-				if ((null != classRe) && (classRe is SciClass))
+				if ((null != classRe) && (classRe is SciClass) && !baseClasses.contains(classRe))
 				{
 					__addClass(baseClasses, (SciClass) classRe);
 					addBaseTypes(baseClasses, (SciClass) classRe);
