@@ -205,6 +205,17 @@ namespace Elrevia.Together.Tests.Patterns
 		}
 
 		[Fact]
+		public void CreateStubReturnsACharsDefaultFromACharOperation()
+		{
+			string source;
+			Entity square = Square(out source);
+			Child(Find(square.getParent(), "Interface", "IShape"), "Operation", "Initial").setPropertyValue("TypeName", "char");
+			Assert.Null(Apply("Create stub", square));
+
+			Assert.Contains("return '\\0';", System.IO.File.ReadAllText(source));
+		}
+
+		[Fact]
 		public void CreateProxyWritesMembersDelegatingToTheAttribute()
 		{
 			string source;

@@ -126,6 +126,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 						lname += "." + ename;
 					}
 
+					String dname = ename;
 					bool alocal = false;
 					EntityEnumeration enm = Container.childEntities();
 					// vbnames holds same-named members with the same parameter types, used to pick
@@ -154,7 +155,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 						
 						if("vbnet".Equals(language))
 						{
-							if(cname.Equals(ename))
+							if(cname.StartsWith(ename))
 							{
 								string cparam2 = Elrevia.Together.DesignPatterns.Model.Utils.ParametersUtil.ParametersTypeList(eparam, language, true);
 								string cparam3 = Elrevia.Together.DesignPatterns.Model.Utils.ParametersUtil.ParametersTypeList(cparam, language, true);
@@ -194,18 +195,18 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 						if (alocal)
 						{
 							String creturn = child.getPropertyValue("TypeName");
-							if(etype == null || etype.Length == 0)
+							if(creturn == null || creturn.Length == 0)
 							{
-								String shorttype = e.getPropertyValue("$shortType");
+								String shorttype = child.getPropertyValue("$shortType");
 								if(shorttype != null && shorttype.Length > 0)
-									etype = shorttype;
+									creturn = shorttype;
 							}
 							if(isoper)
 							{
 								if(!iface.getPropertyValue("Namespace").Equals(Container.getPropertyValue("Namespace")))
 								{
 									String returntype = child.getPropertyValue("ReturnTypeName");
-									if(returntype != null)
+									if(returntype != null && returntype.Length > 0)
 										creturn = returntype;
 								}
 							}
@@ -351,9 +352,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 							if( delegateName != null)
 							{
 								if(isoper)
-									body = CreateProxyOperationBody(language, delegateName, ename, eparam, etype, isvbsub);
+									body = CreateProxyOperationBody(language, delegateName, dname, eparam, etype, isvbsub);
 								else
-									body = CreateProxyPropertyBody(language, delegateName, ename, eparam, etype, isvbsub, isvbdefault);
+									body = CreateProxyPropertyBody(language, delegateName, dname, eparam, etype, isvbsub, isvbdefault);
 							}
 							else
 							{
@@ -463,7 +464,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 				}
 				else if(index > 0)
 				{ 
-					defaultValue = "0";
+					defaultValue = "char".Equals(typeName.ToLower()) ? "'\\0'" : "0";
 				}
 
 				body = "set{}\n";
@@ -509,7 +510,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 				}
 				else if(index > 0)
 				{ 
-					defaultValue = "0";
+					defaultValue = "char".Equals(typeName) ? "'\\0'" : "0";
 				}
 				if(!"void".Equals(typeName.ToLower()))
 				{
@@ -685,6 +686,6 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 		/// name; bool and Boolean must stay first to give index 0.
 		/// </summary>
 		private static String csValueTypes = " bool byte float uint char ulong ushort decimal int sbyte short double long "; //用来获取Default值的CS数据类型
-		private static String vbValueTypes = " Boolean Byte Char Double Integer Long Short Single ".ToLower();//VB.NET 数据类型
+		private static String vbValueTypes = " Boolean Byte Double Integer Long Short Single ".ToLower();//VB.NET 数据类型
 	}
 }
