@@ -107,8 +107,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 				// A null comment means the generated forwarding bodies get no comment lines.
 				return this.ProcessInterface(iface, attr, null);
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				AddError(ErrorSeverity.Error, e.Message, "");
 				return false;
 			}
 		}

@@ -129,8 +129,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
    		}
 
 		/// <summary>
-		/// Returns false on any exception, so a partial stub may remain without an error being
-		/// added.
+		/// Returns false on any exception, adding its message as an error.
 		/// </summary>
 		public override bool Apply()
 		{           
@@ -190,8 +189,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 					}
 				}
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				AddError(ErrorSeverity.Error, e.Message, "");
 				return false;
 			}
 		}
