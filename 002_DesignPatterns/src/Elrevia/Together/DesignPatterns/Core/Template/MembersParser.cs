@@ -49,6 +49,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 							numBracket--;
 							if(numBracket == 0)
 							{
+								state = 0;
 								buff.Append(c);
 								a1.Add(buff.ToString());
 								buff.Length = 0;
