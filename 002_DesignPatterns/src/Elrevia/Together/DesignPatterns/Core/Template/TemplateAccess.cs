@@ -48,9 +48,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 
                 // System Pattern Repository
                 string strPatternReposistoryRoot = AppEnvironment.GetInstance().GetInstallPath() + "\\templates\\CSHARP";  // //$NON-NLS-1$
-                // System folders load before user folders for each language. Hashtable.Add throws
-                // on a duplicate UPID, and the exception ends that folder's load without stopping
-                // the others, so the first template with a UPID wins.
+                // System folders load before user folders for each language. A template whose
+                // UPID is already loaded is skipped and the rest of its folder still loads,
+                // so the first template with a UPID wins.
                 loadTemplates1( strPatternReposistoryRoot + "\\MEMBER", "member", "csharp-member", "csharp", "cs" );
                 loadTemplates1( strPatternReposistoryRoot + "\\LINK", "link", "csharp-link", "csharp", "cs" );
                 loadTemplates1( strPatternReposistoryRoot + "\\CLASS", "class", "csharp-class", "csharp", "cs" );                    
@@ -150,7 +150,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
                             pattern = new TemplateClass(upidType + "/" + patternUPID, subFolders[i], sPropertyFile, language);
                             break;
                     }
-                    if (pattern != null)
+                    if (pattern != null && !m_templates.ContainsKey(pattern.UPID))
                     {
                         m_templates.Add(pattern.UPID, pattern);
                     }
