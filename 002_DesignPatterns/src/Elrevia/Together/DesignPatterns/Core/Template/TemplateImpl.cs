@@ -79,7 +79,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 		}
 
 		/// <summary>
-		/// Header load failures are swallowed, leaving a header whose property lookups throw later.
+		/// Header load failures are passed on to the caller of the constructor.
 		/// </summary>
 		private void init()
 		{
@@ -90,6 +90,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
