@@ -14,6 +14,8 @@ namespace Elrevia.Together.DesignPatterns.InternalAPI.Registry
 		public const char UPID_BRACKET_RIGHT = '}';
 		public const char UPID_DELIMITER = '-';
 
+		private static readonly System.Random s_random = new System.Random();
+
 		// This implementation is not well designed because
 		// it can fail at a certain point in time
 		// if the clock date time is wrong.
@@ -31,14 +33,18 @@ namespace Elrevia.Together.DesignPatterns.InternalAPI.Registry
 			// DateTime.Now reads could straddle a second or minute boundary.
 			System.DateTime dt = System.DateTime.Now;
 
-			System.Random random = new System.Random();
+			System.Random random = s_random;
 
 			int intLogonTimeInSeconds = dt.Hour * 3600 +
 			  000 + (dt.Minute * 60) + dt.Second; // HOUR * 3600 + MIN * 60 
 
 			// The upper bound is exclusive and equals seconds since midnight, so at 00:00:00 it is
 			// 0 and Next returns 0; at 13:05:07 it is 47107, giving 0..47106.
-			int intRandom = random.Next(intLogonTimeInSeconds);
+			int intRandom;
+			lock (random)
+			{
+				intRandom = random.Next(intLogonTimeInSeconds);
+			}
 
 			string strUPID = "";
 
