@@ -216,6 +216,19 @@ namespace Elrevia.Together.Tests.Patterns
 		}
 
 		[Fact]
+		public void CreateProxyForwardsAParameterWhoseTypeTakesTwoTypeArguments()
+		{
+			string source;
+			Entity square = Square(out source);
+			Entity put = Child(Find(square.getParent(), "Interface", "IShape"), "Operation", "Put");
+			put.setPropertyValue("TypeName", "void");
+			put.setPropertyValue("Params", "System.Collections.Generic.Dictionary<string, int> sizes");
+			Assert.Null(Apply("Create proxy", square, "interface", "IShape", "attribute", "inner"));
+
+			Assert.Contains("inner.Put(sizes)", System.IO.File.ReadAllText(source));
+		}
+
+		[Fact]
 		public void CreateProxyWritesMembersDelegatingToTheAttribute()
 		{
 			string source;

@@ -47,9 +47,9 @@ namespace Elrevia.Together.DesignPatterns.Model.Utils {
 			string result = "";
 			string p = param.Trim();
 			string[] ps;
-			// The split is on every comma, so a comma inside a generic argument or a default value
-			// starts a new parameter.
-			ps = p.Split(',');
+			// The split skips commas nested in <>, [] or (), but a comma inside a default value
+			// still starts a new parameter.
+			ps = splitParameters(p);
 
 			for (int i = 0; i < ps.Length; i++) {
 				
@@ -66,10 +66,10 @@ namespace Elrevia.Together.DesignPatterns.Model.Utils {
 				if ("vbnet".Equals(lang)) {
 
 					// VB.NET puts the array brackets on the name, so "int[] a" becomes "a() As
-					// Integer". Only the first bracket is found, so "int[][]" loses both ranks.
+					// Integer" and "int[][] a" becomes "a()() As Integer".
 					if (type.IndexOf('[') > 0) {
+						name += type.Substring(type.IndexOf('[')).Replace('[', '(').Replace(']', ')');
 						type = type.Substring(0, type.IndexOf('['));
-						name += "()";
 					}
 
 					if (decoration) {
@@ -112,6 +112,26 @@ namespace Elrevia.Together.DesignPatterns.Model.Utils {
 				return text.Substring(0, pos) + text.Substring(pos + keyword.Length + 1);
 			}
 			return null;
+		}
+
+		// splits on commas that are not nested in <>, [] or ()
+		private static string[] splitParameters(string text) {
+			ArrayList parts = new ArrayList();
+			int depth = 0;
+			int start = 0;
+			for (int i = 0; i < text.Length; i++) {
+				char c = text[i];
+				if (c == '<' || c == '[' || c == '(') {
+					depth++;
+				} else if ((c == '>' || c == ']' || c == ')') && depth > 0) {
+					depth--;
+				} else if (c == ',' && depth == 0) {
+					parts.Add(text.Substring(start, i - start));
+					start = i + 1;
+				}
+			}
+			parts.Add(text.Substring(start));
+			return (string[]) parts.ToArray(typeof(string));
 		}
 
 
@@ -251,7 +271,7 @@ namespace Elrevia.Together.DesignPatterns.Model.Utils {
 			string result = "";
 			string p = param.Trim();
 			string[] ps;
-			ps = p.Split(',');
+			ps = splitParameters(p);
 
 			for (int i = 0; i < ps.Length; i++) {
 				
@@ -286,7 +306,7 @@ namespace Elrevia.Together.DesignPatterns.Model.Utils {
 			string result = "";
 			string p = param.Trim();
 			string[] ps;
-			ps = p.Split(',');
+			ps = splitParameters(p);
 
 			for (int i = 0; i < ps.Length; i++) {
 				
