@@ -24,6 +24,7 @@ namespace Elrevia.Together.DesignPatterns.UI {
     private static string allTrees  = PatternResources.GetString("$dlg_pattern_wizard_all_trees");
     private         IContainer          components;
     private         PatternView         pwView                = null;
+    private         Font                f1, f2, f3;
     private         Element             lastModelElement      = null;
     private         Pattern             pwLastPattern         = null;
     private         string              lastUPID              = null;
@@ -80,8 +81,17 @@ namespace Elrevia.Together.DesignPatterns.UI {
     }
 
     protected override void Dispose( bool disposing ) {
+      if( disposing && pwView != null ) {
+        PatternRegistry.GetShortcutRepository().RemoveView( pwView );
+        pwView = null;
+      }
       if( disposing && (components != null) ) {
         components.Dispose();
+      }
+      if( disposing && f1 != null ) {
+        f1.Dispose();
+        f2.Dispose();
+        f3.Dispose();
       }
       base.Dispose( disposing );
     }
@@ -1024,9 +1034,11 @@ namespace Elrevia.Together.DesignPatterns.UI {
           } else {
             continue;
           }
-          Font f1 = new Font( rtbxErrors.Font.FontFamily, rtbxErrors.Font.Size, FontStyle.Bold | FontStyle.Underline );
-          Font f2 = new Font( rtbxErrors.Font.FontFamily, rtbxErrors.Font.Size, FontStyle.Regular );
-          Font f3 = new Font( rtbxErrors.Font.FontFamily, rtbxErrors.Font.Size, FontStyle.Regular );
+          if( f1 == null ) {
+            f1 = new Font( rtbxErrors.Font.FontFamily, rtbxErrors.Font.Size, FontStyle.Bold | FontStyle.Underline );
+            f2 = new Font( rtbxErrors.Font.FontFamily, rtbxErrors.Font.Size, FontStyle.Regular );
+            f3 = new Font( rtbxErrors.Font.FontFamily, rtbxErrors.Font.Size, FontStyle.Regular );
+          }
 
           rtbxErrors.SelectionFont = f1;
           if( error.Stage == PatternErrorStage.Load ) {
