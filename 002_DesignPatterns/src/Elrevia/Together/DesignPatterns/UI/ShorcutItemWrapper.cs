@@ -92,9 +92,9 @@ namespace Elrevia.Together.DesignPatterns.UI
 					foreach (string lang_1 in language.Split(new char[]{',' , ';'}))
 					{
 						lang = lang_1.Trim();
-						// The separator is added before the empty check, so an empty entry such as
-						// "cs,,vb" still yields a doubled comma.
-						if (result.Length > 0)
+						// An empty entry such as the one in "cs,,vb" adds neither a separator nor a
+						// name.
+						if (result.Length > 0 && lang.Length > 0)
 						{
 							result.Append(",");
 						}						
