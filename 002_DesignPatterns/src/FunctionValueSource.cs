@@ -67,9 +67,12 @@ internal class FunctionValueSource : ParameterValue {
                 // The parent's metaclass decides the result: a diagram parent is skipped for the
                 // diagram's own parent.
                 entity = entity.getParent();
+                if (entity == null) {
+                    return (new object[0]);
+                }
                 String metaclass = entity.getUniqueName().getMetaclass();
-                // Assumes the parent and its unique name are non-null; a top-level container would
-                // throw here.
+                // Assumes the parent's unique name is non-null; a top-level container yields no
+                // value.
                 if (metaclass.Equals("Package Diagram") || metaclass.Equals("Class Diagram")) {
                     return (new object[] { entity.getParent() });
                 }
@@ -119,7 +122,7 @@ internal class FunctionValueSource : ParameterValue {
                     // The property is read as "name=value;name=value"; splitting on both
                     // separators gives names at even and values at odd positions.
                     string parameterString = container.getPropertyValue("PatternParameters");
-                    if (parameterString.Length > 0) {
+                    if (parameterString != null && parameterString.Length > 0) {
                         string[] arr = parameterString.Split(new char[] { ';', '=' });
                         for (int i = 0; i < arr.Length; i += 2) {
                             // A repeated name adds each of its values; a trailing name with no
