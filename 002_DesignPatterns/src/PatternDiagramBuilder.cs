@@ -675,8 +675,8 @@ partial class PatternDiagramBuilder
 					}
 					String linkedMetaclass = linkedEntity.getUniqueName().getMetaclass();
 					IPatternMetaMetaclass linkedMetaMetaclass = this.GetPatternMetaclass(linkedMetaclass);
-					// linkedMetaMetaclass is not checked for null before this loop.
-					for (int index = 0; index < linkedMetaMetaclass.Count; index++)
+					// The loop is skipped when linkedMetaMetaclass is null.
+					for (int index = 0; linkedMetaMetaclass != null && index < linkedMetaMetaclass.Count; index++)
 					{
 						IPatternMetaProperty patternMetaProperty = linkedMetaMetaclass[index];
 						if (!"$name".Equals(patternMetaProperty.Name))
