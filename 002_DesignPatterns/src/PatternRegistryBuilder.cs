@@ -40,7 +40,7 @@ internal class PatternRegistryBuilder
 	
 	/// <summary>
 	/// Template files in the user folder are read after the installed ones, so a user file
-	/// overrides an installed one with the same UPID. Any error stops the scan silently.
+	/// overrides an installed one with the same UPID. A file that cannot be read is skipped silently.
 	/// </summary>
 	private void CollectDesignTemplates()
 	{
@@ -48,12 +48,16 @@ internal class PatternRegistryBuilder
 		{
 			string sSizePath = AppEnvironment.GetInstance().GetInstallPath();
 			sSizePath += "\\templets";
-			string[] arrXMLFiles=
+			string[] arrXMLFiles= new string[0];
+			if(Directory.Exists(sSizePath))
+				arrXMLFiles=
 						Directory.GetFiles(
 						sSizePath,
 						"*.xml" );
 			foreach( string sXMLFile in arrXMLFiles )
 			{
+				try
+				{
 				PatternDescriptor objHeader = new PatternDescriptor();
 				objHeader.Load( sXMLFile );
 				PatternRegistryBuilder.PatternEntry objShared = new PatternRegistryBuilder.PatternEntry();
@@ -62,11 +66,14 @@ internal class PatternRegistryBuilder
 				objShared.path = sXMLFile;
 
 				string sElementUPID = objHeader.GetProperty( "upid" );					
-				// Files without a UPID are ignored. A null property value would throw here and end
-				// the whole scan.
+				// Files without a UPID are ignored. A null property value would throw here and skip
+				// only this file.
 				if( sElementUPID.Length > 0 )
 				{
 					m_objItems[ sElementUPID ] = objShared;
+				}
+				} catch(Exception)
+				{
 				}
 			}
 
@@ -79,6 +86,8 @@ internal class PatternRegistryBuilder
 					sSizePath, "*.xml" );
 				foreach( string sXMLFile in arrXMLFiles )
 				{
+					try
+					{
 					PatternDescriptor objHeader = new PatternDescriptor();
 					objHeader.Load( sXMLFile );
 					PatternRegistryBuilder.PatternEntry objShared = new PatternRegistryBuilder.PatternEntry();
@@ -90,6 +99,9 @@ internal class PatternRegistryBuilder
 					if( sElementUPID.Length > 0 )
 					{
 						m_objItems[ sElementUPID ] = objShared;
+					}
+					} catch(Exception)
+					{
 					}
 				}
 			}
