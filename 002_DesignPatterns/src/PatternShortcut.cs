@@ -197,7 +197,10 @@ class PatternShortcut : GlobalizedObject, IShortcutItem
     objNode.SetId (nId);
     objNode.Name = PatternResources.GetFormattedString ("$dlg_pattern_orginizer_copy_item", Name);
     objNode.Type = Type;
-    objNode.RegistryItem = RegistryItem;
+    if (RegistryItem != null)
+    {
+      objNode.RegistryItem = RegistryItem;
+    }
     objNode.Visible = Visible;
     return objNode;
   }
@@ -272,11 +275,11 @@ class PatternShortcut : GlobalizedObject, IShortcutItem
       IShortcutItem item = this [i];
       if (PatternShortcutType.Folder.Equals (item.Type))
       {
-        order_items.Add ("1" + item.Name + i, item);
+        order_items.Add ("1" + item.Name + "|" + i, item);
       }
       else
       {
-        order_items.Add ("2" + item.Name + i, item);
+        order_items.Add ("2" + item.Name + "|" + i, item);
       }
     }
 
