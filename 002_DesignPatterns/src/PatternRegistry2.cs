@@ -85,7 +85,7 @@ class PatternRegistry2 : IPatternRegistry
   {
     // Keyed by name plus UPID so handlers come out sorted by name and same-named handlers do not
     // collide.
-    SortedList arrHandlers = new SortedList ();
+    SortedList arrHandlers = new SortedList (new SortedItemList.NameUpidComparer ());
     
     IDictionaryEnumerator enumerator = m_v_htRegistryItems.GetEnumerator ();
     while (enumerator.MoveNext ())
@@ -93,7 +93,7 @@ class PatternRegistry2 : IPatternRegistry
       IRegistryItem value = enumerator.Value as IRegistryItem;
       if (sUPID.Equals (value.Parent))
       {
-        arrHandlers.Add (value.Name + value.UPID, value);
+        arrHandlers.Add (new string[] {value.Name, "" + value.UPID}, value);
       }
     }
     

@@ -8,7 +8,7 @@ class SortedItemList : IRegistryItemCollection
   //
   // external
   //
-  private SortedList m_v_List = new SortedList ();
+  private SortedList m_v_List = new SortedList (new NameUpidComparer ());
 
   //
   // internal
@@ -27,14 +27,14 @@ class SortedItemList : IRegistryItemCollection
       {
         if (objFilter.CanPass (objItem))
         {
-          // Sort key is name followed by UPID, so items order by name and equal names stay
+          // Sort key pairs name with UPID, so items order by name and equal names stay
           // distinct.
-          m_v_List.Add (objItem.Name + objItem.UPID, objItem);
+          m_v_List.Add (new string[] {objItem.Name, "" + objItem.UPID}, objItem);
         }
       }
       else
       {
-        m_v_List.Add (objItem.Name + objItem.UPID, objItem);
+        m_v_List.Add (new string[] {objItem.Name, "" + objItem.UPID}, objItem);
       }
     }
   }
@@ -52,5 +52,18 @@ class SortedItemList : IRegistryItemCollection
   public IRegistryItemFilter Filter
   {
     get {return m_v_objFilter;}
+  }
+
+  internal class NameUpidComparer : IComparer
+  {
+    public int Compare (object x, object y)
+    {
+      string[] a = (string[]) x;
+      string[] b = (string[]) y;
+      int n = Comparer.Default.Compare (a[0], b[0]);
+      if (n == 0) n = string.CompareOrdinal (a[1], b[1]);
+      if (n == 0) n = string.CompareOrdinal (a[0], b[0]);
+      return n;
+    }
   }
 }
