@@ -112,7 +112,7 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 			get {
 				// Only a single argument can supply several values; templates and concatenations
 				// always give a one-element array holding Value.
-				if (GetArgumentCount() == 1) {
+				if (isTemplate == false && GetArgumentCount() == 1) {
 					return GetFirstArgument().GetValues();
 				} else {
 					object[] objValues = new object[1];
