@@ -70,6 +70,10 @@ internal class TransformApplier
 		while (nodeEnum.hasMoreElements())
 		{
 			var elt = nodeEnum.next();
+			if (elt == null)
+			{
+				continue;
+			}
 			var metaclass = elt.getUniqueName().getMetaclass();
 			if (elt != null  &&  MetaInfoRegistry.IsLinkMetaclass(metaclass))
 			{
