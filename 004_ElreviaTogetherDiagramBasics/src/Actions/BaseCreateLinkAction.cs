@@ -114,13 +114,13 @@ namespace Elrevia.Together.DiagramBasics.Actions
                     // Optional bend points of the drawn link; when absent, no points are stored.
                     IList points = context.GetParameter("$points") as IList;
 
-                    this.CreateLink(parent, 
+                    Entity newElement = this.CreateLink(parent, 
                                     stringElementToCreateMetaclass, 
                                     templateEntity, 
                                     templateRef, diagram, parentReference, points);
-                    // Success is reported once CreateLink has run, even if it created no entity or
-                    // reference.
-                    retVal = true;
+                    // Success is reported only when CreateLink created the link entity; a
+                    // reference is not made for every link (see isCreateReference).
+                    retVal = newElement != null;
                 }
                 else //create it in package
                 {
@@ -139,9 +139,9 @@ namespace Elrevia.Together.DiagramBasics.Actions
         /// <summary>
         /// Creates the model link, then adds a diagram reference under parentRef only if the entity
         /// exists, parentRef is set and isCreateReference agrees; points are saved only on a new
-        /// reference.
+        /// reference. Returns the new link entity, or null.
         /// </summary>
-        private Reference CreateLink(Entity parent, 
+        private Entity CreateLink(Entity parent, 
                                         string elementMetaclass, 
                                         Entity templateEntity, 
                                         Reference templateReference, 
@@ -163,7 +163,7 @@ namespace Elrevia.Together.DiagramBasics.Actions
                 }
             }
             
-            return reference;
+            return newElement;
         }
 
         //device for derived classes
@@ -195,9 +195,8 @@ namespace Elrevia.Together.DiagramBasics.Actions
             Entity source = this.GetEntity(participant);
             Entity template = context.Template;
             TemplateHelper.CreateTemplateForLink(ref template, source, null);
-            // Throws if the participant does not resolve to an entity, because source is not
-            // checked for null.
-            bool boolRetVal = source.canCreateChildEntity(
+            // Answers false if the participant does not resolve to an entity.
+            bool boolRetVal = source != null && source.canCreateChildEntity(
                stringElementToCreateMetaclass, template);
 
             return boolRetVal;
