@@ -37,8 +37,14 @@ namespace Elrevia.Together.DiagramBasics.Actions
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				System.Diagnostics.Trace.WriteLine(ex);
+				IDiagramView activeDiagramView = DiagramManagerAccess.Manager.ActiveDiagramView;
+				if(activeDiagramView != null)
+				{
+					activeDiagramView.Cursor = System.Windows.Forms.Cursors.Default;
+				}
 			}
 			return result;
 		}
