@@ -85,8 +85,14 @@ namespace Elrevia.Together.DiagramBasics.Actions
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				IDiagramView activeView = DiagramManagerAccess.Manager.ActiveDiagramView;
+				if(activeView != null)
+				{
+					activeView.Cursor = System.Windows.Forms.Cursors.Default;
+				}
+				System.Diagnostics.Trace.TraceError(e.ToString());
 			}
 			return result;
 		}
