@@ -34,6 +34,7 @@ internal class HideSelectedReferencesAction : BaseDiagramAction
     public override bool Apply(IActionContext context)
     {
         bool retval = false;
+        System.Exception failure = null;
         try
         {
             IDiagram diagram = DiagramManagerAccess.Manager.ActiveDiagram;
@@ -45,8 +46,18 @@ internal class HideSelectedReferencesAction : BaseDiagramAction
                 {
                     foreach (IDiagramElement diagramElement in selection)
                     {
-                        DesignPropUtil.SaveReferenceVisibility(
-                            diagramElement.ElementReference, false);
+                        try
+                        {
+                            DesignPropUtil.SaveReferenceVisibility(
+                                diagramElement.ElementReference, false);
+                        }
+                        catch (System.Exception e)
+                        {
+                            if (null == failure)
+                            {
+                                failure = e;
+                            }
+                        }
 
                     }
                 }
@@ -54,6 +65,10 @@ internal class HideSelectedReferencesAction : BaseDiagramAction
         }
         catch (System.Exception)
         {
+        }
+        if (null != failure)
+        {
+            throw new InvalidOperationException("Could not hide all selected elements.", failure);
         }
         return retval;
     }
