@@ -173,10 +173,10 @@ namespace Elrevia.Together.DiagramBasics.InplaceEditor {
 		///		resizes the control to the minimum size automatically.
 		/// </summary>
 		private void MakeMaximized(int maxWidth, int maxHeight) {
-			// Only acts during a corner drag; at other times the size is left alone. Each
+			// Only acts outside a corner drag; during a drag the size is left alone. Each
 			// dimension is raised to at least the given value, e.g. 100x80 with (120, 60) becomes
 			// 120x80.
-			if (!bResizing) return;
+			if (bResizing) return;
 			if (Size.Width < maxWidth || Size.Height < maxHeight) {
 				int w = (Size.Width < maxWidth ? maxWidth: Size.Width);
 				int h = (Size.Height < maxHeight ? maxHeight: Size.Height);
@@ -252,7 +252,7 @@ namespace Elrevia.Together.DiagramBasics.InplaceEditor {
 			ControlPaint.DrawSizeGrip(e.Graphics, Color.LightBlue, Width - 10, Height - 10, 10, 10);
 			// Width - 1 and Height - 1 are used because DrawRectangle covers one pixel more than
 			// its size; this keeps the right and bottom edges inside the control.
-			e.Graphics.DrawRectangle(new Pen(Color.Black), 0, 0, Width - 1, Height - 1);
+			e.Graphics.DrawRectangle(Pens.Black, 0, 0, Width - 1, Height - 1);
 		}
 
 		/// <summary>
