@@ -129,6 +129,7 @@ namespace Elrevia.Together.DiagramBasics.InplaceEditor {
 			// layout width, and 10 pixels of padding are added. Example: text measuring 52.3 gives
 			// 62.3, rounded up to 63 unless the minimum is larger.
 			float newWidth = g.MeasureString(textBox.Text, textBox.Font, 10000, format).Width + 10;
+			format.Dispose();
 			if (newWidth < minWidht) {
 				newWidth = minWidht;
 			}
