@@ -23,8 +23,8 @@ internal class LayoutDiagramAction : BaseDiagramAction
     }
 
     /// <summary>
-    /// Always returns false, and any exception is swallowed, in which case the progress indicator
-    /// and wait cursor may stay as they are.
+    /// Always returns false, and any exception is swallowed; the progress indicator
+    /// and wait cursor are cleared once the layout has been attempted.
     /// </summary>
     public override bool Apply(IActionContext context)
     {
@@ -50,14 +50,19 @@ internal class LayoutDiagramAction : BaseDiagramAction
                 {
                     view.Cursor = Cursors.WaitCursor;
                 }
-                diagram.layout();
-
-                // Clear the progress indicator.
-                progress.Stop();
-
-                if (view != null)
+                try
                 {
-                    view.Cursor = Cursors.Default;
+                    diagram.layout();
+                }
+                finally
+                {
+                    // Clear the progress indicator.
+                    progress.Stop();
+
+                    if (view != null)
+                    {
+                        view.Cursor = Cursors.Default;
+                    }
                 }
             }
         }
