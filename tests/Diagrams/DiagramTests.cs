@@ -183,6 +183,21 @@ namespace Elrevia.Together.Tests.Diagrams
 			Assert.Equal("to do", InplaceEditorManager.Instance.GetInplaceEditor(m_diagram.getUniqueName().getID()).Value);
 		}
 
+		/// <summary>The colours are design properties of a node on a diagram: the inspector offers them there, not on the element itself.</summary>
+		[Fact]
+		public void ColoursAreOfferedForAStateOnItsDiagramOnly()
+		{
+			string d = ModelAccess.QualifiedName(m_project.createChildReferenceCollection("State Diagram", null));
+			Elrevia.Stubs.Host.HostSession.Run("$create_state", d);
+			Element state = ModelAccess.getInstance().FindByName(d + ".State1");
+			ReferenceCollection diagram;
+			Element shown = Elrevia.Stubs.Host.HostSession.Subject(d + ".State1", out diagram);
+			Func<Element, bool> coloured = e => Elrevia.Together.OpenAPI3.Inspector.PropertyManagerAccess.PropertyManager.GetProperties(e)
+				.Cast<Elrevia.Together.OpenAPI3.Inspector.Basics.InspectorProperty>().Any(p => p.PropertyName == "foreground_color");
+			Assert.True(shown is Reference && coloured(shown));
+			Assert.False(coloured(state));
+		}
+
 		[Fact]
 		public void AddNewDiagramOffersNoKindWhileTheLicenceRefuses()
 		{

@@ -401,7 +401,7 @@ class SourceCodeDesignPropertyFactory : DesignPropertyFactory {
       /// </summary>
       protected override bool IsHidden() {
         bool hidden = false;
-        if (base.IsHidden()) {
+        if (!(ModelElement is Reference) || ModelElement is ReferenceCollection) {
           hidden = true;
         }
         else {
