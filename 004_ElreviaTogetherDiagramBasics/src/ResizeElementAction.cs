@@ -20,8 +20,8 @@ internal class OptimizeAllShapeSizesAction : BaseDiagramAction
 
     #region Apply(IActionContext)
     /// <summary>
-    /// Returns false on every path and swallows exceptions, so the cursor is not reset if the
-    /// optimization throws.
+    /// Returns false on every path; if the optimization throws, the cursor is reset and the
+    /// exception is passed on.
     /// </summary>
     public override bool Apply(IActionContext context)
     {
@@ -51,6 +51,9 @@ internal class OptimizeAllShapeSizesAction : BaseDiagramAction
         }
         catch (System.Exception)
         {
+            IDiagramView view = DiagramManagerAccess.Manager.ActiveDiagramView;
+            if (view != null) view.Cursor = Cursors.Default;
+            throw;
         }
         return retval;
     }
@@ -120,6 +123,9 @@ internal class OptimizeSelectedShapeSizesAction : BaseDiagramAction
         }
         catch (System.Exception)
         {
+            IDiagramView view = DiagramManagerAccess.Manager.ActiveDiagramView;
+            if (view != null) view.Cursor = Cursors.Default;
+            throw;
         }
 
         return retval;
