@@ -96,9 +96,9 @@ namespace Elrevia.Together.DiagramBasics.Shapes
       Rectangle DB;
             
       DB = this.DisplayBox;
-      Pen blackPen = new Pen(Color.Black,1);
-      
-      g.FillEllipse(new SolidBrush(Color.FromArgb(140,0,50,140)), DB );
+      using (Pen blackPen = new Pen(Color.Black,1))
+      using (SolidBrush fillBrush = new SolidBrush(Color.FromArgb(140,0,50,140)))
+        g.FillEllipse(fillBrush, DB );
     }
     
     public ITool Tool
