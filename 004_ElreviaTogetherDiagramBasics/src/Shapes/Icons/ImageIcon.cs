@@ -14,7 +14,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Icons
     {
       RectangleF box = getBounds(shapeBounds);
       g.DrawImage(this._image, box.X, box.Y, box.Width, box.Height);
-      g.DrawRectangle(new Pen(Color.Black), box.X, box.Y, box.Width - 1, box.Height - 1);
+      g.DrawRectangle(Pens.Black, box.X, box.Y, box.Width - 1, box.Height - 1);
     }
   }
 }
