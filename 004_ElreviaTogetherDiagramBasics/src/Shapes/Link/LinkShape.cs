@@ -175,8 +175,10 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Link
 
 		public override void dispose()
 		{
-			SourceShapeField.ShapeChanged -= myShapeChangedHandler;
-			DestinationShapeField.ShapeChanged -= myShapeChangedHandler;
+			if(SourceShapeField != null)
+				SourceShapeField.ShapeChanged -= myShapeChangedHandler;
+			if(DestinationShapeField != null)
+				DestinationShapeField.ShapeChanged -= myShapeChangedHandler;
 		}
 
 		/// <summary>
@@ -259,7 +261,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Link
 				if (Geom.LineContainsPoint(p1, p2, new Point(x, y)))
 					return true;
 			}
-			foreach(TextShape ts in LabelShapes)
+			foreach(ITextShape ts in LabelShapes)
 				if(ts.containsPoint(x, y)) 
 					return true;
 
@@ -429,7 +431,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Link
 						IDictionaryEnumerator dicEnum = tbl.GetEnumerator();
 						while (dicEnum.MoveNext())
 						{
-							TextShape ts = (TextShape)dicEnum.Value;
+							ITextShape ts = (ITextShape)dicEnum.Value;
 							list.Add(ts);
 						}
 					}
