@@ -39,6 +39,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
         private ExpandHandle expandHanlde = null;
 		private bool autoExpand = true;
 		private bool usePreferredAsMinimum = false;
+		private bool inMinimumSize = false;
 		private bool mayBeAsLine = true;
 		private bool asLine = false;
 		private bool emptyLine;
@@ -188,7 +189,15 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
             updateInsets();
             // With UsePreferredAsMinimum, the minimum follows the expanded or collapsed state
             // through getPreferredSize.
-            return usePreferredAsMinimum ? getPreferredSize(width) : minimumBaseSize(width);            
+            if (usePreferredAsMinimum && !inMinimumSize) {
+                inMinimumSize = true;
+                try {
+                    return getPreferredSize(width);
+                } finally {
+                    inMinimumSize = false;
+                }
+            }
+            return minimumBaseSize(width);
         }
        
         public override Size getMaximumSize(int width) {
