@@ -49,6 +49,10 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure
 
     private void createPens( IShapeStyle style, Boolean selected )
     {
+      if ( shadowBrush != null ) shadowBrush.Dispose();
+      if ( highlightBrush != null ) highlightBrush.Dispose();
+      if ( backgroundBrush != null ) backgroundBrush.Dispose();
+      if ( borderPen != null ) borderPen.Dispose();
       shadowBrush = new SolidBrush( style.ShadowColor );
       highlightBrush = new SolidBrush( Color.Gray );
       // A selected shape is filled with the selection background color instead of the normal one.
