@@ -34,8 +34,10 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure
 
       // Reusing PathTypes keeps the arcs as Bezier segments, so the shadow has the same outline
       // shape.
-      GraphicsPath pathShadow = new GraphicsPath( pointFs, path.PathTypes );
-      g.FillPath( ShadowBrush, pathShadow );
+      using ( GraphicsPath pathShadow = new GraphicsPath( pointFs, path.PathTypes ) )
+      {
+        g.FillPath( ShadowBrush, pathShadow );
+      }
     }
 
 
@@ -69,6 +71,8 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure
     /// <param name="bounds">the placement bounds of the shape</param>
     public override void calcGeometry( Rectangle bounds )
     {
+      if ( path != null )
+        path.Dispose();
       path = new GraphicsPath();
       // The left cap is a half ellipse 24 px wide, swept 180 degrees from the bottom (90) to the
       // top.
