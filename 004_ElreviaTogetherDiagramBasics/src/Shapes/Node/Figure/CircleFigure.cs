@@ -78,8 +78,8 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure
                                   size.Height + oldInsets.top + oldInsets.bottom );
 
         // The side is the diameter of a circle holding the content plus insets. For a 100x50
-        // content area with zero insets: sqrt(5000) * 1.414 = 100, so xDiff is 0 and yDiff is 25.
-        double side = Math.Sqrt( fullSize.Width * fullSize.Height ) * sqrt2;
+        // content area with zero insets: sqrt(12500) = 111.8, so xDiff is 5 and yDiff is 30.
+        double side = Math.Sqrt( (double)fullSize.Width * fullSize.Width + (double)fullSize.Height * fullSize.Height );
         xDiff = (int)( ( side - size.Width ) / 2 );
         yDiff = (int)( ( side - size.Height ) / 2 );
       }
