@@ -31,8 +31,8 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure
 				p = new PointF(p.X+shadowDistance, p.Y+shadowDistance);
 				arr[i] = p;
 			}
-			GraphicsPath gp = new GraphicsPath(arr, thePath.PathTypes);
-			g.FillPath(ShadowBrush, gp);
+			using(GraphicsPath gp = new GraphicsPath(arr, thePath.PathTypes))
+				g.FillPath(ShadowBrush, gp);
 		}
 
 		public override void paintBackground(IDiagramGraphics g, Rectangle bounds, IShapeStyle style, bool selected)
@@ -47,6 +47,8 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure
 
 		public override void calcGeometry(Rectangle bounds)
 		{
+			if(thePath != null)
+				thePath.Dispose();
 			thePath = new GraphicsPath();
 			
 			// Corners use 20x20 arc boxes, so radius 10; a box under 20 px on a side makes arcs
