@@ -38,8 +38,8 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml
     {
       // The fill always uses BackgroundColor, so selection does not change this figure's
       // background.
-      Brush backgroundBrush = new SolidBrush( style.BackgroundColor );
-      g.FillEllipse( backgroundBrush, radius );
+      using ( Brush backgroundBrush = new SolidBrush( style.BackgroundColor ) )
+        g.FillEllipse( backgroundBrush, radius );
     }
 
     /// <summary>
