@@ -49,6 +49,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml
       g.FillRectangle( backgroundBrush, leftArm );
       g.DrawRectangle( BorderPen, leftArm );
       g.FillEllipse( backgroundBrush, radius );
+      backgroundBrush.Dispose();
       // The stick figure is laid out in units of w from the ellipse's corner. It spans x from 3w
       // to 7w and y from 2w to 8w, and the arms sit at 4.85w.
       g.DrawEllipse( BorderPen, radius.X + w * 4, radius.Y + w * 2, w * 2, w * 2  ); //head
