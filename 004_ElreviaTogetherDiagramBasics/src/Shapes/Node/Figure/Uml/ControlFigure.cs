@@ -42,6 +42,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml
       // The fill always uses BackgroundColor, so selection does not change this figure's fill.
       Brush backgroundBrush = new SolidBrush( style.BackgroundColor );
       g.FillEllipse( backgroundBrush, shadowRect );
+      backgroundBrush.Dispose();
       // Both strokes start radius left of the top center. They end radius right of it, at h above
       // and h below the top edge, forming the arrowhead.
       g.DrawLine( BorderPen, shadowRect.X + shadowRect.Width / 2 - radius,
