@@ -44,6 +44,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml
       Brush backGroundBrush = new SolidBrush( style.BackgroundColor );
       g.FillEllipse( backGroundBrush, ellipseRect );
       g.FillRectangle( backGroundBrush, rect );
+      backGroundBrush.Dispose();
     }
 
     /// <summary>
