@@ -42,6 +42,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node.Figure.Uml
       // The fill always uses BackgroundColor, so selection does not change this figure's fill.
       Brush backgroundBrush = new SolidBrush( style.BackgroundColor );
       g.FillEllipse( backgroundBrush, radius );
+      backgroundBrush.Dispose();
 
       // These two strokes form the arrowhead on the top edge, spanning 2 * width horizontally and
       // h above and below.
