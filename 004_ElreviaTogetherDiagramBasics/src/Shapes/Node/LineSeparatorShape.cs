@@ -35,11 +35,14 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node {
 
         protected override void paintSelf(IDiagramGraphics g) {
             // The shadow is drawn first so the foreground line covers it where they overlap.
-            g.DrawLine(new Pen(Style.ShadowColor), Location.X + 1,
-                Location.Y + 1, Location.X + Size.Width, Location.Y + 1);
-            g.DrawLine(new Pen(Style.ForegroundColor, 1.5f),
-                Location.X, Location.Y, Location.X + Size.Width - 2,
-                Location.Y);
+            using (Pen shadowPen = new Pen(Style.ShadowColor))
+            using (Pen linePen = new Pen(Style.ForegroundColor, 1.5f)) {
+                g.DrawLine(shadowPen, Location.X + 1,
+                    Location.Y + 1, Location.X + Size.Width, Location.Y + 1);
+                g.DrawLine(linePen,
+                    Location.X, Location.Y, Location.X + Size.Width - 2,
+                    Location.Y);
+            }
         }
     }
 }
