@@ -86,9 +86,12 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node {
             } else if (textAlignment == RIGHT_ALIGNMENT) {
                 drawFormat.Alignment = StringAlignment.Far;
             }
-            g.DrawString(shapeText, Style.Font, new SolidBrush(color),
+            SolidBrush brush = new SolidBrush(color);
+            g.DrawString(shapeText, Style.Font, brush,
                 new RectangleF(new PointF(Location.X, Location.Y), new SizeF(
                 Size.Width, Size.Height)), drawFormat);
+            brush.Dispose();
+            drawFormat.Dispose();
         }
 
         private bool SizeToText(int width) {
@@ -110,6 +113,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node {
             }
             Size newSize = measureGraphics.MeasureString(shapeText, Style.Font,
                 width, format).ToSize();
+            format.Dispose();
             // need to add a little for some reason
             newSize = new Size(newSize.Width + 1, newSize.Height);
             // Reports whether the stored textSize changed.
