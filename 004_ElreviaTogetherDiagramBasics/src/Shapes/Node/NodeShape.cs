@@ -244,9 +244,11 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
 				{
 					// A transparent node with a border gets only a faint dashed outline (alpha 30)
 					// instead of its figure.
-					Pen pen = new Pen(Color.FromArgb(30, Color.Black));
-					pen.DashStyle = DashStyle.Dash;
-					g.DrawRectangle(pen, DisplayBox);
+					using(Pen pen = new Pen(Color.FromArgb(30, Color.Black)))
+					{
+						pen.DashStyle = DashStyle.Dash;
+						g.DrawRectangle(pen, DisplayBox);
+					}
 				}
 		}
 
