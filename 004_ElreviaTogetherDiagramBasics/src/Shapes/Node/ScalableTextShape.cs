@@ -49,16 +49,17 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
 
 		/// <summary>
 		/// The search starts with a pixel font as tall as the box and shrinks it by 1 px until the
-		/// text fits. If no height fits, it reaches a size of 0 or less, which Font rejects.
+		/// text fits. If no height fits, it stops at a size of 1 px.
 		/// </summary>
 		private Font getTextFont()
 		{
 			int height = this.Size.Height;
 			Font font = new Font(this.Style.FontName, (float)height, this.Style.FontStyle, GraphicsUnit.Pixel);
 			int tw = cGraphics.MeasureString(Text,font).ToSize().Width;
-			while ((tw) > this.Size.Width)
+			while ((tw) > this.Size.Width && height > 1)
 			{
 				height--;
+				font.Dispose();
 				font = new Font(this.Style.FontName, (float)height, this.Style.FontStyle, GraphicsUnit.Pixel);
 				tw = cGraphics.MeasureString(Text,font).ToSize().Width;
 			}
@@ -91,7 +92,11 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
 			bool tmpSelected = (this.Selected && ((g.Mode & 1) == 0));
 
 			Color cl = (tmpSelected)?this.Style.SelectionForegroundColor:this.Style.ForegroundColor;
-			g.DrawString(Text,f,new SolidBrush(cl),Location.X + dx, Location.Y + th);
+			using (SolidBrush brush = new SolidBrush(cl))
+			{
+				g.DrawString(Text,f,brush,Location.X + dx, Location.Y + th);
+			}
+			f.Dispose();
 		}
 	}
 }
