@@ -143,8 +143,12 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
 
         private void paintKnob(IDiagramGraphics g)
         {
-		    g.FillRectangle(new SolidBrush(Color.LightBlue), knobButton.X+X_ARROW_MARGIN, knobButton.Y, knobButton.Width-2*X_ARROW_MARGIN, knobButton.Height);
-		    g.DrawRectangle(new Pen(Color.Black), knobButton.X+X_ARROW_MARGIN, knobButton.Y, knobButton.Width-2*X_ARROW_MARGIN, knobButton.Height);
+		    using (SolidBrush brush = new SolidBrush(Color.LightBlue))
+		    using (Pen pen = new Pen(Color.Black))
+		    {
+		        g.FillRectangle(brush, knobButton.X+X_ARROW_MARGIN, knobButton.Y, knobButton.Width-2*X_ARROW_MARGIN, knobButton.Height);
+		        g.DrawRectangle(pen, knobButton.X+X_ARROW_MARGIN, knobButton.Y, knobButton.Width-2*X_ARROW_MARGIN, knobButton.Height);
+		    }
         }
 
         private void paintUpButton(IDiagramGraphics g)
@@ -152,7 +156,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
             Point[] up = new Point[]
             {
                 new Point(upButton.Left + 1, upButton.Bottom - 1),
-                new Point(upButton.Left + upButton.Width / 2, upButton.Top - 1),
+                new Point(upButton.Left + upButton.Width / 2, upButton.Top + 1),
                 new Point(upButton.Right - 1, upButton.Bottom - 1)
             };
             paintArrow(g, up);
@@ -172,8 +176,12 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
 
         private void paintArrow(IDiagramGraphics g, Point[] arrow)
         {
-            g.FillPolygon(new SolidBrush(Color.LightBlue), arrow);
-            g.DrawPolygon(new Pen(Color.Black), arrow);
+            using (SolidBrush brush = new SolidBrush(Color.LightBlue))
+            using (Pen pen = new Pen(Color.Black))
+            {
+                g.FillPolygon(brush, arrow);
+                g.DrawPolygon(pen, arrow);
+            }
         }
 	
 		public ScrollableShape SOwner
