@@ -98,18 +98,21 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
 			int bottom = target.Location.Y + target.Size.Height - insets.bottom;
 			int x = target.Location.X + insets.left;
 			int width = target.Size.Width - insets.left - insets.right;
-			// Gaps are counted over ShapeCount, which includes hidden children, so hidden shapes
-			// still reserve space.
-			int common = target.Size.Height - insets.top - insets.bottom - (target.ShapeCount - 1) * vgap;
+			// Gaps are counted over visible children only, once they are counted below.
+			int common = target.Size.Height - insets.top - insets.bottom;
 
 
-			int preferred = 0, minimum = 0, maximum = 0;
+			int preferred = 0, minimum = 0, maximum = 0, visible = 0;
 			foreach (INodeShapeEx child in target.Shapes) {
 				if (child.Visible) {
 					preferred = Sum(preferred, child.getPreferredSize(width).Height);
 					minimum = Sum(minimum, child.getMinimumSize(width).Height);
 					maximum = Sum(maximum, child.getMaximumSize(width).Height);
+					visible++;
 				}
+			}
+			if (visible > 0) {
+				common -= (visible - 1) * vgap;
 			}
 			// Even the minimum does not fit, so children are clipped at the bottom edge. Once the
 			// space runs out, later children get zero or negative height.
