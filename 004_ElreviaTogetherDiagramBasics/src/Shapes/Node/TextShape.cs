@@ -98,8 +98,10 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node {
                 ? Style.SelectionForegroundColor
                 : Style.ForegroundColor;
             string text = truncateText(shapeText, g, Size.Width, Style.Font);
-            g.DrawString(text, Style.Font, new SolidBrush(color), Location.X
-                + x, Location.Y + y);
+            using (SolidBrush brush = new SolidBrush(color)) {
+                g.DrawString(text, Style.Font, brush, Location.X
+                    + x, Location.Y + y);
+            }
         }
 
         // Shortens text wider than the available space and appends an ellipsis.
