@@ -236,8 +236,8 @@ namespace Elrevia.Together.DiagramBasics.Shapes
     {
       get { return this.style;}
       // Subscribes to the new style's changes and repaints at once. The previous style's handler
-      // is not removed here.
-      set { style = value;style.StyleChanged += new StyleChangedHandler(styleChanged);styleChanged();}
+      // is removed first.
+      set { if(style != null) style.StyleChanged -= new StyleChangedHandler(styleChanged);style = value;style.StyleChanged += new StyleChangedHandler(styleChanged);styleChanged();}
     }
 
     public virtual bool Selected
