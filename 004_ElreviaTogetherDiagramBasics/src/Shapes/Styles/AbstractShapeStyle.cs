@@ -213,7 +213,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Styles
 					return null;
 				}
 				// The Font is cached and rebuilt only after a name, size or style change.
-				if(fontWasChanged || fnt==null){
+				if(fontWasChanged || fnt==null || fnt.OriginalFontName != FontName || fnt.Size != FontSizePX || fnt.Style != FontStyle){
 					fnt = new Font(FontName,FontSizePX, FontStyle, GraphicsUnit.Pixel);
 					fontWasChanged = false;
 				}
@@ -295,12 +295,12 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Styles
 		}
 
 		/// <summary>
-		/// While the style is still inherited, the given style is first written locally. That write
+		/// While the style is still inherited, the inherited style is first written locally. That write
 		/// fixes the property to a local value before the bits are added or removed.
 		/// </summary>
 		public virtual void updateStyle(FontStyle style, bool toAdd){
 			if(doStyle){
-				FontStyle=style;
+				FontStyle=FontStyle;
 			}
 			if(toAdd){
 				FontStyle |= style;
@@ -442,7 +442,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Styles
 			}
 			set {
 				doLinePattern = false;
-				if(linePattern != null){
+				if(linePattern != value){
 					linePattern = value;
 					fireStyleChanged();
 				}
@@ -450,22 +450,32 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Styles
 		}
 
 		/// <summary>
-		/// Changing the size difference does not set fontWasChanged or notify listeners.
+		/// Changing the size difference sets fontWasChanged and notifies listeners.
 		/// </summary>
 		public virtual float FontSizeDiffPX {
 			set {
-				fontDiff = value;
+				if(fontDiff != value){
+					fontDiff = value;
+					fontWasChanged = true;
+					fireStyleChanged();
+				}
 			}
 		}
 		public virtual float FontSizeDiffPT {
 			set {
-				fontDiff = value / 72f * DEUtil.DpiY;
+				float temp = value / 72f * DEUtil.DpiY;
+				if(fontDiff != temp){
+					fontDiff = temp;
+					fontWasChanged = true;
+					fireStyleChanged();
+				}
 			}
 		}
 
 		protected void fireStyleChanged() {
-			if (sc != null) {
-				sc();
+			StyleChangedHandler handler = sc;
+			if (handler != null) {
+				handler();
 			}
 		}
 
