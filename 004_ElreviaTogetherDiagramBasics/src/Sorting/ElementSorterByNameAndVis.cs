@@ -133,7 +133,7 @@ namespace Elrevia.Together.DiagramBasics.Sorting
 							//compare names
 							string name1 = ((PropertyMap)e1).getPropertyValue("$name");
 							string name2 = ((PropertyMap)e2).getPropertyValue("$name");
-							return name1.CompareTo(name2);
+							return string.Compare(name1, name2);
 						}
 						else
 						{
@@ -147,7 +147,7 @@ namespace Elrevia.Together.DiagramBasics.Sorting
 							//compare names
 							string name1 = ((PropertyMap)e1).getPropertyValue("$name");
 							string name2 = ((PropertyMap)e2).getPropertyValue("$name");
-							return name1.CompareTo(name2);
+							return string.Compare(name1, name2);
 					}
 					else
 						{
