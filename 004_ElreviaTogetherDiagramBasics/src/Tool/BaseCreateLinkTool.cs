@@ -281,7 +281,9 @@ namespace Elrevia.Together.DiagramBasics.Tool
 				if (LastPoint != Point.Empty)
 					rubberBandPoints.Add(LastPoint);
 				RubberBand();
+				rubberBandPoints = null;
 			}
+			lastPoint = Point.Empty;
 			
 			if (DestNode != null)
 			{	// After finish creation still highlited May be because of deactivateTool changed Activated property when User click on new tool. highlight the DestNode after set Activated=false
@@ -291,6 +293,8 @@ namespace Elrevia.Together.DiagramBasics.Tool
 			{
 				HighlightUtil.removeHighlidht(DiagramView, SourceNode);
 			}
+			creationStarted = false;
+			firstMove = false;
 		}
 		#endregion
 
