@@ -41,15 +41,15 @@ namespace Elrevia.Together.DiagramBasics.Tool {
 			BaseDragTool mTool;
 			Point mDeltaLoc;
 			string mDescription;
-			private static IUndoContext[] _sm_UndoableContexts;
+			private IUndoContext[] _sm_UndoableContexts;
 			
 			public MoveCommand(BaseDragTool tool,Point deltaLoc) {
 				mDeltaLoc=deltaLoc;
 				mTool=tool;
 				mDescription=ResourcesAccess.ResManager.CoreResourceProvider().GetString("Command.Move.Text");
 				
-				// The context array is static and is replaced by every new command, so all move
-				// commands return the context of the most recently built one.
+				// Each command keeps its own context array, so every move command returns the
+				// context of the diagram it was built for.
 				_sm_UndoableContexts=new IUndoContext[1];// undo context is a certain diagram contanier, i.e. package, class and so on
 				_sm_UndoableContexts[0]=UndoContext.CreateContextForDiagram(mTool.DiagramService.DiagramReference);
 			}

@@ -115,9 +115,9 @@ namespace Elrevia.Together.DiagramBasics.Tool
         {
             private string myDescription;
             /// <summary>
-            /// Static, so each new command replaces the undo contexts of all earlier instances.
+            /// Each command keeps its own undo contexts, so a later command does not replace them.
             /// </summary>
-            private static IUndoContext[] myUndoContexts;
+            private IUndoContext[] myUndoContexts;
             private Point[] myPoints = null;
             private IDiagramLink myDiagramLink = null;
 
