@@ -23,10 +23,10 @@ namespace Elrevia.Together.DiagramBasics.Tool {
 			private MouseEventArgs mEvent;
 			private string mDescription;
 			/// <summary>
-			/// The context array is static and is replaced by each new command, so all resize
-			/// commands return the latest one's context.
+			/// The context array belongs to each command, so every resize command returns the
+			/// context of its own diagram.
 			/// </summary>
-			private static IUndoContext[] _sm_UndoableContexts;
+			private IUndoContext[] _sm_UndoableContexts;
 			private IDiagramService mDiagram;
 
 			public ResizeCommand(IDiagramService diagram,IHandle handle,MouseEventArgs evt) {
