@@ -350,8 +350,10 @@ namespace Elrevia.Together.DiagramBasics.Tool
         /// </summary>
         public virtual void OnScroll(System.Drawing.Point location, System.Drawing.Point delta)
         {
+            this.drawPolyLine();
             this.searchForNewNode(location.X, location.Y);
             this.DragPoint = new System.Drawing.Point(location.X + delta.X, location.Y + delta.Y);
+            this.GluePoint = defineGluePoint(this.DragPoint);
             this.drawPolyLine();
         }
 
