@@ -56,12 +56,14 @@ namespace Elrevia.Together.DiagramBasics.Tool
 
 			public void Execute()
 			{
-				// Every shape is shifted, including ones that are not Movable. moveElements, by
-				// contrast, skips shapes that are not Movable.
+				// Like moveElements, this skips shapes that are not Movable.
 				foreach (IDiagramElement diagElem in this.selectedElements)
 				{
 					IShape shape = diagElem.Shape;
-					shape.moveBy(this.deltaLoc);
+					if (shape.Movable)
+					{
+						shape.moveBy(this.deltaLoc);
+					}
 				}
 			}
 
@@ -69,10 +71,10 @@ namespace Elrevia.Together.DiagramBasics.Tool
 			private Point deltaLoc;
 			private string description;
 			/// <summary>
-			/// This field is static, so every instance shares it. Each new command overwrites the
-			/// undo context of any earlier command that is still held.
+			/// Each command keeps its own undo context, so a later command does not affect an
+			/// earlier one that is still held.
 			/// </summary>
-			private static IUndoContext[] undoContext;
+			private IUndoContext[] undoContext;
 
 		};
 
@@ -111,11 +113,14 @@ namespace Elrevia.Together.DiagramBasics.Tool
 			}
 			else
 			{
-				// A single element only gets an outline. Elements stays empty and CurrentParent
-				// keeps its old value.
+				// A single element gets an outline, is added to Elements and its container is
+				// taken as the drag origin.
 				if (data[0] is IDiagramElement)
 				{
-					badRects.Add(((IDiagramElement)data[0]).Shape.DisplayBox);
+					IDiagramElement singleElem = (IDiagramElement)data[0];
+					Elements.Add(singleElem);
+					badRects.Add(singleElem.Shape.DisplayBox);
+					this.CurrentParent = singleElem.ContainerHolder;
 				}
 			}
 		}
