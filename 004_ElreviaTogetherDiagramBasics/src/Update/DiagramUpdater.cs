@@ -531,7 +531,7 @@ namespace Elrevia.Together.DiagramBasics.Update
 					IDiagramNode container = ((IDiagramElement) diagElement).ContainerHolder;
 					string metaclass = ((IDiagramElement) diagElement).Metaclass;
 					
-					if (!containerList.Contains(container) || !metaclassList.Contains(metaclass))
+					if (!containsPair(containerList, metaclassList, container, metaclass))
 					{
 						SortingUtil.sortElementsInsideContainer(d, container, metaclass);
 						containerList.Add(container);
@@ -539,6 +539,18 @@ namespace Elrevia.Together.DiagramBasics.Update
 					}
 				}
 			}
+		}
+		
+		private static bool containsPair(IList containers, IList metaclasses, object container, string metaclass)
+		{
+			for (int i = 0; i < containers.Count; i++)
+			{
+				if (object.Equals(containers[i], container) && object.Equals(metaclasses[i], metaclass))
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 		
 		/// <summary>
