@@ -20,10 +20,13 @@ namespace Elrevia.Together.DiagramBasics.Util
     static DEUtil()
     {
       // Reads the screen DPI once from a temporary control when the class is first used. The
-      // Graphics and Control objects are not disposed here.
-      Graphics g = new Control().CreateGraphics();
-      _dpiX = g.DpiX;
-      _dpiY = g.DpiY;
+      // Graphics and Control objects are disposed once the values are read.
+      using (Control c = new Control())
+      using (Graphics g = c.CreateGraphics())
+      {
+        _dpiX = g.DpiX;
+        _dpiY = g.DpiY;
+      }
     }
 
     public static float DpiX
