@@ -394,7 +394,10 @@ namespace Elrevia.Together.DiagramBasics.Util
             if (element != null)
             {
               Element project = ModelSearchHelper.FindParentByMetaclass(element, "Project");
-              returnString.Append(project.getPropertyValue("$name"));
+              if (project != null)
+              {
+                returnString.Append(project.getPropertyValue("$name"));
+              }
             }
             break;
           // This overload knows NAME but not DIAGRAM. A DIAGRAM piece therefore falls to the
@@ -441,10 +444,13 @@ namespace Elrevia.Together.DiagramBasics.Util
             returnString.Append(DateTime.Today.ToLongDateString());
             break;
           case "PROJECT":
-            // Unlike the Entity overload, there is no null check here: ds and its DiagramReference
-            // must be set and must have a Project parent.
+            // Unlike the Entity overload, there is no null check on ds here: ds and its DiagramReference
+            // must be set. A missing Project parent expands to nothing.
             Element project = ModelSearchHelper.FindParentByMetaclass((Entity)ds.DiagramReference, "Project");
-            returnString.Append(project.getPropertyValue("$name"));
+            if (project != null)
+            {
+              returnString.Append(project.getPropertyValue("$name"));
+            }
             break;
           case "DIAGRAM":
             returnString.Append(((Element)ds.DiagramReference).getPropertyValue("$name"));
@@ -635,7 +641,8 @@ namespace Elrevia.Together.DiagramBasics.Util
     /// <param name="size">paper size</param>
     private static SizeF getPageBounds(IDiagramService ds, SizeF size, IDiagramGraphics g)
     {
-      Font font = new System.Drawing.Font("Microsoft Sans Serif", 9.75f);
+      Font defaultFont = new System.Drawing.Font("Microsoft Sans Serif", 9.75f);
+      Font font = defaultFont;
       bool printPageNumbers = true;
       bool printHeader = true;
       bool printFooter = true;
@@ -692,6 +699,7 @@ namespace Elrevia.Together.DiagramBasics.Util
       // DPI. For example, 15 px at 96 DPI is about 0.16 in. Digits are measured because the same
       // line height is used for page numbers.
       float fontSizeY = g.MeasureString("0123456789", font).Height / g.DpiY;
+      defaultFont.Dispose();
       if (printPageNumbers)
       {
         size.Height -= fontSizeY;
