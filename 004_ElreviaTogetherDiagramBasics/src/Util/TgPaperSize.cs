@@ -143,7 +143,7 @@ namespace Elrevia.Together.DiagramBasics.Util
       // nothing yields CUSTOM.
       for (int i = 0; i < ITEMS.Length; i++)
       {
-        if (defaultEquals(ITEMS[i].Size, size))
+        if (defaultEquals(new SizeF(ITEMS[i].InchWidth, ITEMS[i].InchHeight), size))
         {
           return ITEMS[i];
         }
