@@ -107,7 +107,7 @@ namespace Elrevia.Together.DiagramBasics.Util
       // end must always run to give it back.
       IntPtr hdc = g.GetHdc();
       IntPtr hPen = CreatePen(type, (int)pen.Width, ConvertColor(pen.Color));
-      SelectObject(hdc, hPen);
+      IntPtr oldPen = SelectObject(hdc, hPen);
       // The draw mode is set after the pen is selected and before drawing, so the shape is
       // combined with the existing pixels instead of overwriting them.
       SetROP2(hdc, _XOR_MODE);
@@ -115,6 +115,7 @@ namespace Elrevia.Together.DiagramBasics.Util
       Rectangle(hdc, left, top, right, bottom);
 
       // The pen is deleted only after drawing, because it must stay selected while Rectangle runs.
+      SelectObject(hdc, oldPen);
       DeleteObject(hPen);
       g.ReleaseHdc(hdc);
     }
@@ -124,11 +125,12 @@ namespace Elrevia.Together.DiagramBasics.Util
 
       IntPtr hdc = g.GetHdc();
       IntPtr hPen = CreatePen(type, (int)pen.Width, ConvertColor(pen.Color));
-      SelectObject(hdc, hPen);
+      IntPtr oldPen = SelectObject(hdc, hPen);
       SetROP2(hdc, _XOR_MODE);
 
       Ellipse(hdc, left, top, right, bottom);
 
+      SelectObject(hdc, oldPen);
       DeleteObject(hPen);
       g.ReleaseHdc(hdc);
     }
@@ -139,11 +141,12 @@ namespace Elrevia.Together.DiagramBasics.Util
 
       IntPtr hdc = g.GetHdc();
       IntPtr hPen = CreatePen(type, (int)pen.Width, ConvertColor(pen.Color));
-      SelectObject(hdc, hPen);
+      IntPtr oldPen = SelectObject(hdc, hPen);
       SetROP2(hdc, _XOR_MODE);
 
       Arc(hdc, left, top, right, bottom, sx, sy, ex, ey);
 
+      SelectObject(hdc, oldPen);
       DeleteObject(hPen);
       g.ReleaseHdc(hdc);
     }
@@ -154,11 +157,12 @@ namespace Elrevia.Together.DiagramBasics.Util
       IntPtr hbrush = CreateSolidBrush(ConvertColor(color));
       // The brush fills the interior, while the outline uses whatever pen the DC already has
       // selected.
-      SelectObject(hdc, hbrush);
+      IntPtr oldBrush = SelectObject(hdc, hbrush);
       SetROP2(hdc, _XOR_MODE);
 
       Rectangle(hdc, left, top, right, bottom);
 
+      SelectObject(hdc, oldBrush);
       DeleteObject(hbrush);
       g.ReleaseHdc(hdc);
     }
@@ -169,7 +173,7 @@ namespace Elrevia.Together.DiagramBasics.Util
 
       IntPtr hdc = g.GetHdc();
       IntPtr hPen = CreatePen(type, (int)pen.Width, ConvertColor(pen.Color));
-      SelectObject(hdc, hPen);
+      IntPtr oldPen = SelectObject(hdc, hPen);
       SetROP2(hdc, _XOR_MODE);
 
       //disregard - means in WIN32 we can ignore this parameter. In GDI+ this command
@@ -179,6 +183,7 @@ namespace Elrevia.Together.DiagramBasics.Util
       // draws from there.
       MoveToEx(hdc, x1, y1, lastPoint);
       LineTo(hdc, x2, y2);
+      SelectObject(hdc, oldPen);
       DeleteObject(hPen);
       g.ReleaseHdc(hdc);
     }
@@ -193,7 +198,7 @@ namespace Elrevia.Together.DiagramBasics.Util
 
       IntPtr hdc = g.GetHdc();
       IntPtr hPen = CreatePen(type, (int)pen.Width, ConvertColor(pen.Color));
-      SelectObject(hdc, hPen);
+      IntPtr oldPen = SelectObject(hdc, hPen);
       SetROP2(hdc, _XOR_MODE);
 
 
@@ -204,6 +209,7 @@ namespace Elrevia.Together.DiagramBasics.Util
       {
         LineTo(hdc, pts[i].X, pts[i].Y);
       }
+      SelectObject(hdc, oldPen);
       DeleteObject(hPen);
       g.ReleaseHdc(hdc);
     }
@@ -212,7 +218,7 @@ namespace Elrevia.Together.DiagramBasics.Util
     {
       // The alpha is forced to 0 so the packed int has a zero top byte, as GDI color values
       // require.
-      return System.Drawing.Color.FromArgb(0, clr.R, clr.G, clr.B).ToArgb();
+      return clr.R | (clr.G << 8) | (clr.B << 16);
     }
 
   }
