@@ -157,9 +157,8 @@ namespace Elrevia.Together.DiagramBasics.Util
 
 		public static Font scale(Font toScale, float myScale)
 		{
-			// The result is always in pixel units whatever unit the source font used, so its Size
-			// is treated as pixels before scaling.
-			return new Font(toScale.Name, scale(toScale.Size, myScale), toScale.Style, GraphicsUnit.Pixel);
+			// The result keeps the unit of the source font, so its Size is scaled in that unit.
+			return new Font(toScale.Name, scale(toScale.Size, myScale), toScale.Style, toScale.Unit);
 		}
 
 		/// <summary>
