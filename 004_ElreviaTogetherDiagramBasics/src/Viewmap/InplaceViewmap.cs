@@ -502,9 +502,9 @@ namespace Elrevia.Together.DiagramBasics.Viewmap
 
                 if (buff != null && buff.Match(str).Success)
                 {
-                    // The untrimmed input becomes the name. The command still redirects it to
+                    // The trimmed input becomes the name. The command still redirects it to
                     // Alias when an Alias is set.
-                    map["$name"] = str;
+                    map["$name"] = str.Trim();
                     CommandProcessorAccess.CommandProcessor.ExecuteUndoableCommand(new PropertySetCommand(reference, map));
                 }
                 else
