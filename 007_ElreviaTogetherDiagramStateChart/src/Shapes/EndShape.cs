@@ -37,16 +37,16 @@ namespace Elrevia.Together.DiagramStateChart.Shapes
         // Insetting by 3 on each side leaves a ring between the filled dot and the outer circle;
         // at 20 by 20 the dot is 14 by 14.
         Rectangle r = new Rectangle(bounds.X + 3, bounds.Y + 3, bounds.Width - 6, bounds.Height - 6);
-        g.FillEllipse(new SolidBrush(c), r);
+        using (SolidBrush brush = new SolidBrush(c)) g.FillEllipse(brush, r);
         // The outer ring is drawn in the fill colour with a 2 pixel pen, so it follows selection
         // too.
-        g.DrawEllipse(new Pen(c, 2), bounds);
+        using (Pen ringPen = new Pen(c, 2)) g.DrawEllipse(ringPen, bounds);
       }
       public override void paintBorder(OpenAPI3.Diagram.IDiagramGraphics g, Rectangle bounds, IShapeStyle style)
       {
         Rectangle r = new Rectangle(bounds.X + 3, bounds.Y + 3, bounds.Width - 6, bounds.Height - 6);
         // Outlines only the inner dot, in the foreground colour.
-        g.DrawEllipse(new Pen(style.ForegroundColor), r);
+        using (Pen borderPen = new Pen(style.ForegroundColor)) g.DrawEllipse(borderPen, r);
       }
     }
   }
