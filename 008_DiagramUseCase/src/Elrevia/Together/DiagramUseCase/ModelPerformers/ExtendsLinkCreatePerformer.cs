@@ -41,7 +41,7 @@ namespace Elrevia.Together.DiagramUseCase.ModelPerformers {
                         return true;
                     // The recursion follows chains of any length; it has no visited set, so it
                     // relies on no cycle existing already.
-                    if(containsCycle(source, destination))
+                    if(destination != null && containsCycle(source, destination))
                         return true;
                 }
             }
