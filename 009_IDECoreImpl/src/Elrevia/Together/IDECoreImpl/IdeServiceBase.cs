@@ -266,6 +266,7 @@ namespace Elrevia.Together.IDECoreImpl {
     }
 
     public void OpenDiagram(String fileName) {
+      HookWindowEvents();
       ProjectItem item = IdeProjectUtil.GetProjectItem(fileName);
       Window win = null;
       // Files outside every project are opened directly and remembered in editorWindows by file
@@ -288,7 +289,18 @@ namespace Elrevia.Together.IDECoreImpl {
     
     #region private methods
     
+    private void HookWindowEvents() {
+      if (windEvents != null)
+        return;
+      dteObject = (_DTE)ServiceProvider.Instance.GetService(typeof(_DTE));
+      if (dteObject == null)
+        return;
+      windEvents = dteObject.Events.get_WindowEvents(null);
+      windEvents.WindowActivated += new _dispWindowEvents_WindowActivatedEventHandler(editor_Closed);
+    }
+
     private ProjectItem GetProjectItem(SciObject scope) {
+      HookWindowEvents();
       // Deleted elements, and elements whose file is missing or deleted, yield no project item, so
       // selection requests for them do nothing.
       if (scope is SciElement && ((SciElement)scope).Deleted)
