@@ -99,8 +99,8 @@ internal class FileUndoProvider: IUndoProvider, INotificationListener
 	/// <returns></returns>
 	public string GetOriginalContentForFile(string filePath)
 	{
-		// Null if no original content was captured for the path. Entries are never removed, so the
-		// first captured content is kept for the life of the provider.
+		// Null if no original content was captured for the path. Entries are removed when the changes
+		// are cleared, so the first content captured since the last clear is kept.
 		return (string)m_originalFileContent[filePath];
 	}
 
@@ -113,6 +113,7 @@ internal class FileUndoProvider: IUndoProvider, INotificationListener
 		{
 			m_currentFileChanges.Clear();
 		}
+		m_originalFileContent.Clear();
 	}
 
 	public void Notify(NotificationEventArgs Args)
@@ -246,7 +247,7 @@ internal class FileUndoProvider: IUndoProvider, INotificationListener
 		{
 			string fileName = sciFile.QualifiedName;
 			// Deleting and then creating the same file counts as a modification of the original. A
-			// file that was modified and is then recreated becomes new.
+			// file that was modified and is then recreated stays modified.
 			if(m_deletedFiles.ContainsKey(fileName))
 			{
 				m_deletedFiles.Remove(fileName);
@@ -254,8 +255,7 @@ internal class FileUndoProvider: IUndoProvider, INotificationListener
 			}
 			else if(m_modifiedFiles.ContainsKey(fileName))
 			{
-				m_modifiedFiles.Remove(fileName);
-				m_newFiles[fileName] = sciFile;
+				m_modifiedFiles[fileName] = sciFile;
 			}
 			else
 			{
