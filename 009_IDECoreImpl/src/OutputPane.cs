@@ -94,7 +94,14 @@ internal class OutputPane : IIdeOutputPane
       {
         // The IDE pane is found by name on each call, so the wrapper works again after the pane
         // has been recreated under the same name.
-        objIdePane = objOuput.OutputWindowPanes.Item(m_sName);
+        try
+        {
+          objIdePane = objOuput.OutputWindowPanes.Item(m_sName);
+        }
+        catch (ArgumentException)
+        {
+          objIdePane = null;
+        }
         // When Item does not return a pane, a pane with this name is added, so writing never needs
         // the pane to exist first.
         if (objIdePane == null)
