@@ -25,6 +25,7 @@ internal class ProgressImpl : IIdeProgress
   private ProgressDialog dialog = null;
   private Timer m_oTimer = null;
   private bool modal;
+  private System.Windows.Forms.Form m_dummyForm = null;
 
   /// <summary>
   /// The status bar and dialog are scaled to at most 1000 steps; larger totals are mapped onto that
@@ -82,6 +83,7 @@ internal class ProgressImpl : IIdeProgress
       IdeService.Instance.AssignParent(dummyForm);
 
       dialog.Owner = dummyForm;
+      m_dummyForm = dummyForm;
 
       // If there is a delay, set up a timer
       if (delay > 0)
@@ -188,6 +190,12 @@ internal class ProgressImpl : IIdeProgress
     if ((dialog != null) && !CancelRequested)
     {
       dialog.Close();
+    }
+
+    if (m_dummyForm != null)
+    {
+      m_dummyForm.Dispose();
+      m_dummyForm = null;
     }
   }
 
