@@ -267,9 +267,7 @@ internal class ProjectImpl : IIdeProject
       ProjectItem objItem = IdeProjectUtil._1(file);
       if (objItem != null)
       {
-        // Remove takes the item out of the project first; Delete then removes the file on disk as
-        // well.
-        objItem.Remove();
+        // Delete takes the item out of the project and removes the file on disk as well.
         objItem.Delete();
       }
     }
@@ -289,7 +287,7 @@ internal class ProjectImpl : IIdeProject
   public void IncludeFolder(string folder)
   {
     // A folder already in the project is skipped with its whole subtree.
-    if (Contains(folder))
+    if (folder != null && Contains(folder))
     {
       return;
     }
