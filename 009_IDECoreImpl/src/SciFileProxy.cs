@@ -30,8 +30,10 @@ internal class SciFileProxy :IFileProxy
 	/// <returns>File content.</returns>
 	public string GetContent()
 	{
-		// Find returns null when the project no longer has the file, in which case GetText throws.
+		// Find returns null when the project no longer has the file, in which case the content is empty.
 		SciFile file = Find();
+		if(file == null)
+			return "";
 		
 		return file.GetText();
 	}
