@@ -125,6 +125,10 @@ namespace Elrevia.Together.JDiagramLayout
 		{
 			LayoutConverter self = this;
 			EdgeInfo edgeInfo = self.updateEdgeInfo(link);
+			if (edgeInfo == null)
+			{
+				return null;
+			}
 			BodyPredictionRequest request = LayoutAccess.getLayoutFactoryManager().getEventFactory().createBodyPredictionRequest(((GraphElementInfo) edgeInfo).getId(), new java.awt.Point(actPt.X,actPt.Y), segNo, isPoint);
 			edgeInfo = self.layoutManager.bodyPredictionUtil(request);
 			if (edgeInfo == null)
@@ -267,8 +271,11 @@ namespace Elrevia.Together.JDiagramLayout
 			catch (MethodCannotBeApplied e)
 			{
 			}
-			// If orderEdges threw, store is still null here and applyInfoStore dereferences it.
-			self.applyInfoStore(store, self.diagramElements, false, true);
+			// If orderEdges threw, store is still null here and nothing is applied.
+			if (store != null)
+			{
+				self.applyInfoStore(store, self.diagramElements, false, true);
+			}
 		}
 
 		public virtual void  doLayout(PrintOptions po, string  algName)
