@@ -237,7 +237,10 @@ namespace com.tormera.modules.impl.nlayout
 				
 				// если позиция подошла, то берём следующий лейбл
 				if (adjacentLabels.size() == 0)
+				{
 					labelDown = nextLabel(iter1);
+					repeatCounter = 0;
+				}
 				
 				// Start points are reused in a cycle, so each point is pushed outward again on
 				// later passes.
@@ -274,7 +277,10 @@ namespace com.tormera.modules.impl.nlayout
 					startPoint.x += ((labelUp.getX() < startPoint.x)?(-1):(1)) * (labelUp.getWidth() + 3);
 				
 				if (adjacentLabels.size() == 0)
+				{
 					labelUp = nextLabel(iter2);
+					repeatCounter = 0;
+				}
 
 				ith2 = (ith2 + 1) % pStartUp.size();
 			}
