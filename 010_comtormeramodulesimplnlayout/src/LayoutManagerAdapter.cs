@@ -342,9 +342,12 @@ namespace com.tormera.modules.impl.nlayout
 				return ;
 			
 			java.util.ArrayList notAddedVerticesInfo;
-			// Repeats the vertex pass until addVerticesToGraph reports nothing left unadded,
-			// fetching a fresh iterator from the store on each pass.
-			for (notAddedVerticesInfo = addVerticesToGraph(infoStore.getVerticesInfos(), false, false, null); !CollectionUtil.arrayIsEmpty(notAddedVerticesInfo); notAddedVerticesInfo = addVerticesToGraph(infoStore.getVerticesInfos(), false, false, null)){}
+			// Repeats the vertex pass over the infos left unadded until none is left or a pass
+			// adds none of them.
+			for (notAddedVerticesInfo = addVerticesToGraph(infoStore.getVerticesInfos(), false, false, null); !CollectionUtil.arrayIsEmpty(notAddedVerticesInfo); ) {
+				java.util.ArrayList left = addVerticesToGraph(notAddedVerticesInfo.iterator(), false, false, null);
+				notAddedVerticesInfo = (left != null && left.size() == notAddedVerticesInfo.size()) ? null : left;
+			}
 			
 			// Edges are added only after all vertices, because each edge is built against vertices
 			// already in myGraph. Edge infos that could not be turned into edges are returned by
@@ -387,8 +390,11 @@ namespace com.tormera.modules.impl.nlayout
 				while (vertexInfos.hasNext()) {
 					VertexInfo curInfo = (VertexInfo) vertexInfos.next();
 					Vertex vertex = HelperService.getVertexHelper().createVertexFromInfo(myGraph, curInfo, correctShape, placeNullPositionedVertexWithoutOverlapping);
-					// A vertex the helper cannot build is skipped without being recorded.
+					// A vertex the helper cannot build is recorded for the caller and skipped.
 					if (vertex == null) {
+						if (b == null)
+							b = new java.util.ArrayList();
+						b.add(curInfo);
 						continue;
 					}
 					

@@ -760,11 +760,12 @@ namespace com.tormera.modules.impl.nlayout
 			response = new com.tormera.modules.impl.nlayout.graph.info.InfoStoreImpl();
 			java.util.ArrayList verticesAvoidingOverlapping = this.addVerticesToGraph(createdElements.getVerticesInfos(), avoidVertexOverlapping, true, updatedAfterCreation);
 			// The helper returns vertices it could not place yet, such as those waiting for a
-			// parent, and they are retried. This repeats until it returns null, so a vertex that
-			// can never be placed keeps this loop running.
+			// parent, and they are retried. This repeats until it returns null or a pass places
+			// none of them, so a vertex that can never be placed is left out.
 			while ((verticesAvoidingOverlapping != null))
 			{
-				verticesAvoidingOverlapping = this.addVerticesToGraph(verticesAvoidingOverlapping.iterator(), avoidVertexOverlapping, true, updatedAfterCreation);
+				java.util.ArrayList left = this.addVerticesToGraph(verticesAvoidingOverlapping.iterator(), avoidVertexOverlapping, true, updatedAfterCreation);
+				verticesAvoidingOverlapping = (left != null && left.size() == verticesAvoidingOverlapping.size()) ? null : left;
 			}
 			java.util.ArrayList edgesAvoidingCollision = this.addEdgesToGraph(createdElements.getEdgesInfos(), updatedAfterCreation);
 			// Edges that could not be added on the first pass get exactly one retry, which happens

@@ -57,6 +57,17 @@ namespace Elrevia.Together.Tests.Layout
 			return d;
 		}
 
+		// a class diagram's layout manager with no vertices yet
+		static LayoutManager Empty(out LayoutFactoryManager f, out IdGenerator ids)
+		{
+			LServiceManagerImpl.install();
+			f = LayoutAccess.getLayoutFactoryManager();
+			LayoutManager m = f.getLayoutFactory().createLayoutManager(DiagramType.getDiagramType(DiagramType.CLASS), null);
+			ids = f.getIdentificationFactory().createIdGenerator();
+			m.setIdGenerator(ids);
+			return m;
+		}
+
 		static Dictionary<string, VertexInfo> ToMap(java.util.Iterator infos)
 		{
 			var map = new Dictionary<string, VertexInfo>();
@@ -283,6 +294,34 @@ namespace Elrevia.Together.Tests.Layout
 				Assert.True(outer.contains(Box(placed[children[i].ToString()])), "child " + i + " outside its parent");
 				for (int j = i + 1; j < children.Length; j++)
 					Assert.False(Box(placed[children[i].ToString()]).intersects(Box(placed[children[j].ToString()])));
+			}
+		}
+
+		[Fact]
+		public void InitialLayoutKeepsVerticesListedBeforeTheirParents()
+		{
+			LayoutFactoryManager f;
+			IdGenerator ids;
+			LayoutManager m = Empty(out f, out ids);
+			var nested = new GraphElementId[4];
+			for (int i = 0; i < nested.Length; i++)
+				nested[i] = ids.getWhiteId();
+			InfoStore created = f.getGraphElementFactory().createInfoStore();
+			// the innermost first, so each vertex is listed before the one that holds it
+			for (int i = nested.Length - 1; i >= 0; i--)
+			{
+				VertexInfo v = f.getGraphElementFactory().createVertexInfo(nested[i], new java.awt.Point(10 + 20 * i, 10 + 20 * i), new java.awt.Dimension(200 - 40 * i, 160 - 40 * i));
+				if (i > 0)
+					v.setParentId(nested[i - 1]);
+				created.addVertexInfo(v);
+			}
+			LayoutRequest request = f.getEventFactory().createLayoutRequest("Sugiyama");
+			request.setCreatedElements(created);
+			m.doInitialLayout(request);
+			for (int i = 1; i < nested.Length; i++)
+			{
+				var placed = ToMap(m.doInnerLayout(f.getEventFactory().createInnerLayoutRequest(nested[i - 1], "Sugiyama")).getInfoStore().getVerticesInfos());
+				Assert.True(placed.ContainsKey(nested[i].ToString()), "nested vertex " + i + " was lost");
 			}
 		}
 	}
