@@ -100,13 +100,13 @@ namespace com.tormera.modules.impl.nlayout
 
 				//set the parent's Size if needed...
 				if (!parentVertexIsGraph) { //if parent is Graph then no cosideration
-					// The parent's right and bottom edges come from the position and size captured
-					// before the loop, not from the parent's current size.
+					// The parent's right and bottom edges come from the position captured before
+					// the loop and the parent's current size.
 					int currentChildMaxX = v.getX() + v.getWidth();
 					int currentChildMaxY = v.getY() + v.getHeight();
 
-					int currentParentMaxX = parentPosition.x + parentSize.width;
-					int currentParentMaxY = parentPosition.y + parentSize.height;
+					int currentParentMaxX = parentPosition.x + parentVertex.getWidth();
+					int currentParentMaxY = parentPosition.y + parentVertex.getHeight();
 
 					// Growth only extends the right and bottom edges; a child sticking out to the
 					// left or top does not move the parent. Example: parent at x 0 width 100,

@@ -324,5 +324,36 @@ namespace Elrevia.Together.Tests.Layout
 				Assert.True(placed.ContainsKey(nested[i].ToString()), "nested vertex " + i + " was lost");
 			}
 		}
+
+		[Fact]
+		public void PartialLayoutGrowsTheParentOnlyToItsFarthestChild()
+		{
+			LayoutFactoryManager f;
+			IdGenerator ids;
+			LayoutManager m = Empty(out f, out ids);
+			GraphElementId parent = ids.getWhiteId();
+			m.vertexCreated(f.getGraphElementFactory().createVertexInfo(parent, new java.awt.Point(0, 0), new java.awt.Dimension(100, 100)), false);
+			PartialLayoutRequest request = f.getEventFactory().createPartialLayoutRequest();
+			var children = new GraphElementId[3];
+			for (int i = 0; i < children.Length; i++)
+			{
+				children[i] = ids.getWhiteId();
+				// dropped on one spot that sticks out past the parent's right side
+				VertexInfo v = f.getGraphElementFactory().createVertexInfo(children[i], new java.awt.Point(70, 10), new java.awt.Dimension(60, 30));
+				v.setParentId(parent);
+				m.vertexCreated(v, false);
+				request.getInfoStore().addVertexInfo(v);
+			}
+			var moved = ToMap(m.doPartialLayout(request).getVerticesInfos());
+			java.awt.Rectangle outer = Box(moved[parent.ToString()]);
+			int right = 0;
+			foreach (GraphElementId child in children)
+				if (moved.ContainsKey(child.ToString()))
+				{
+					Assert.True(outer.contains(Box(moved[child.ToString()])), "child outside its parent");
+					right = Math.Max(right, moved[child.ToString()].getX() + moved[child.ToString()].getWidth());
+				}
+			Assert.Equal(right, outer.x + outer.width);
+		}
 	}
 }
