@@ -328,7 +328,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 				Injection injection = (Injection) myInjections.elementAt(i);
 				if (injection.offset == - 1)
 				{
-					if (injection.attractorFlag && injection.attractorOffset >= injection.maxBound)
+					if (injection.attractorFlag && injection.attractorOffset > injection.maxBound)
 					{
 						int end = injection.maxBound;
 						if (i != myInjections.size() - 1)
