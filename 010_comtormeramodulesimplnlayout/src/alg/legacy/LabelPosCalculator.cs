@@ -174,6 +174,12 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		}
 		private void calcLinkAngle()
 		{
+			if (myLinkEnd.x == myLinkStart.x && myLinkEnd.y == myLinkStart.y)
+			{
+				// a link with coinciding ends has no direction, so its angle is taken as 0
+				myLinkAngle = 0.0;
+				return;
+			}
 			myLinkAngle = com.tormera.modules.impl.nlayout.alg.legacy.LabelPosCalculator.calcAngleForVector(new global::java.awt.Point(myLinkEnd.x - myLinkStart.x, myLinkStart.y - myLinkEnd.y));
 			// we calculate angle of the Link counterclockwise
 		}
