@@ -117,7 +117,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 				int l1, l2;
 				l1 = System.Math.Max(imin, cachedFrom);
 				l2 = System.Math.Min(imax, cachedTo);
-				if (2 * (l2 - l1) > imin - imax)
+				if (2 * (l2 - l1) > imax - imin)
 				{
 					int m;
 					m = left;
