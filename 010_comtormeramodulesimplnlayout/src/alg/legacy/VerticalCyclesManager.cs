@@ -114,6 +114,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 							continue;
 						if (link.myVertex == v)
 							continue;
+						if (!link.myVertex.tempFlag)
+							continue;
 						int destInd = link.myVertex.tempInt;
 						if (i1 <= destInd && destInd < i2)
 						{
