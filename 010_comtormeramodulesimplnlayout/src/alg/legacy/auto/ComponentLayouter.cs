@@ -535,25 +535,26 @@ rightBound = null;
 		{
 		int offset = src?edge.srcOffset:edge.dstOffset;
 		Vertex v = src?edge.vertex1:edge.vertex2;
+		bool grown = false;
 		if (pos <= 0)
 		{
-			iconWidth -= offset;
-			if (iconWidth > v.leftExt)
+			int leftWidth = iconWidth - offset;
+			if (leftWidth > v.leftExt)
 			{
-				v.leftExt = iconWidth;
-				return true;
+				v.leftExt = leftWidth;
+				grown = true;
 			}
 		}
-		else if (pos >= 0)
+		if (pos >= 0)
 		{
-			iconWidth -= v.getWidth() - offset;
-			if (iconWidth > v.rightExt)
+			int rightWidth = iconWidth - (v.getWidth() - offset);
+			if (rightWidth > v.rightExt)
 			{
-				v.rightExt = iconWidth;
-				return true;
+				v.rightExt = rightWidth;
+				grown = true;
 			}
 		}
-		return false;
+		return grown;
 	}
 	private void  assignIconSegments()
 		{
