@@ -953,7 +953,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 			// Edges starting on different levels compare source with target and target with
 			// source, so the sides are swapped.
 			bool otherSide = first.vertex1.level != second.vertex1.level;
-			int sourceOrder = compareNearInjections(first, true, second, otherSide);
+			int sourceOrder = compareNearInjections(first, true, second, !otherSide);
 			if (sourceOrder != 0)
 			{
 				bool ordered;
@@ -970,11 +970,11 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 				// apart instead.
 				if (!ordered && options.separateNearInjections)
 				{
-					separateInjections(first, true, second, otherSide);
+					separateInjections(first, true, second, !otherSide);
 				}
 			}
 
-			int targetOrder = compareNearInjections(first, false, second, !otherSide);
+			int targetOrder = compareNearInjections(first, false, second, otherSide);
 			if (targetOrder != 0)
 			{
 				bool ordered;
@@ -989,7 +989,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 
 				if (!ordered && options.separateNearInjections)
 				{
-					separateInjections(first, false, second, !otherSide);
+					separateInjections(first, false, second, otherSide);
 				}
 			}
 		}
@@ -1189,9 +1189,32 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 				}
 
 				((Rectangle)vertex).setX(newX);
+				foreach (Link link in vertex.myLinks)
+				{
+					if (link.myEdge.myGroup != null)
+					{
+						updateGroupSpan(link.myEdge.myGroup);
+					}
+				}
 			}
 
 			return true;
+		}
+
+		private static void updateGroupSpan(EdgesGroup group)
+		{
+			Edge[] groupEdges = group.myEdges;
+			int mostLeft = ((Rectangle)group.vertex2).getLeft() + group.dstOffset;
+			int mostRight = mostLeft;
+			for (int index = 0; index < groupEdges.Length; index++)
+			{
+				int injectionX = groupEdges[index].getSrcInjectionX();
+				mostLeft = System.Math.Min(mostLeft, injectionX);
+				mostRight = System.Math.Max(mostRight, injectionX);
+			}
+
+			group.mostLeft = mostLeft;
+			group.mostRight = mostRight;
 		}
 
 		private void prepareStraightRouting()
