@@ -444,7 +444,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 				// Component 1 is never moved; the others move relative to it.
 				for (int i = 2; i <= nComp; i++)
 				{
-					nodesOptimizationFlag = instance_this.execNodesOptimization(i);
+					nodesOptimizationFlag |= instance_this.execNodesOptimization(i);
 					continue;
 				}
 			}
