@@ -175,8 +175,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 		}
 
 		/// <summary>
-		/// Totals the heights of icons with horPos 3 on links from this level to level + side; a
-		/// directed icon adds its width as well. The result is a sum, not a maximum.
+		/// Finds the largest height of icons with horPos 3 on links from this level to level + side; a
+		/// directed icon adds its width as well. The result is a maximum, not a sum.
 		/// </summary>
 		private int countIconsBelow(int level, int side)
 		{
@@ -199,7 +199,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 							{
 								bool directed = ic.isDirected();
 								int iH = (!directed)?ic.getHeight():ic.getWidth() + ic.getHeight();
-								maxIconHeight += iH;
+								maxIconHeight = System.Math.Max(maxIconHeight, iH);
 							}
 						}
 					}
