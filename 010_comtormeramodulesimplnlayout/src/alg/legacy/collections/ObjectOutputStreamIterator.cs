@@ -27,14 +27,14 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.collections
 
         public virtual void put(object obj)
         {
-            // An IOException is swallowed, so a failed write is silent and the caller cannot tell
-            // which objects reached the stream.
+            // An IOException is rethrown so the caller learns that the write failed.
             try
             {
                 stream.writeObject(obj);
             }
             catch (java.io.IOException)
             {
+                throw;
             }
         }
 
