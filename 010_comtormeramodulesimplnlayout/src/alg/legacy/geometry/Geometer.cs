@@ -1231,8 +1231,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			int dx = xb - xa;
 			int dy = yb - ya;
 			// Alpha is the weight of the segment's start at the nearest point, clamped to the
-			// segment. A zero-length segment divides by zero, which gives NaN here.
-			double alpha = ((xb - x) * dx + (yb - y) * dy) / (double) (dx * dx + dy * dy) ;
+			// segment. A zero-length segment takes weight 0, which is its single point.
+			double alpha = (dx == 0 && dy == 0) ? 0 : ((xb - x) * dx + (yb - y) * dy) / (double) (dx * dx + dy * dy) ;
 			if (alpha < 0)
 			{
 				alpha = 0;
@@ -1394,16 +1394,16 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			{
 				return false;
 			}
-			int sav = mnLinesSpace;
-			// The spacing is swapped as a guard, but the point and edge checks below use the
-			// rectangle spacing, not the line spacing. Every exit restores the saved value.
-			mnLinesSpace = space;
+			int sav = mnRectanglesSpace;
+			// The rectangle spacing used by the point and edge checks below is swapped for the
+			// larger spacing. Every exit restores the saved value.
+			mnRectanglesSpace = space;
 			int x1 = grect.calculateX1();
 			int y1 = grect.calculateY1();
 			mPoint.set(x1, y1, null);
 			if (!mayCombine(mPoint, r))
 			{
-				mnLinesSpace = sav;
+				mnRectanglesSpace = sav;
 				return false;
 			}
 			int x2 = grect.calculateX2();
@@ -1411,7 +1411,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			mPoint.set(x2, y2, null);
 			if (!mayCombine(mPoint, r))
 			{
-				mnLinesSpace = sav;
+				mnRectanglesSpace = sav;
 				return false;
 			}
 			int x3 = grect.calculateX3();
@@ -1419,7 +1419,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			mPoint.set(x3, y3, null);
 			if (!mayCombine(mPoint, r))
 			{
-				mnLinesSpace = sav;
+				mnRectanglesSpace = sav;
 				return false;
 			}
 			int x4 = grect.calculateX4();
@@ -1427,34 +1427,34 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			mPoint.set(x4, y4, null);
 			if (!mayCombine(mPoint, r))
 			{
-				mnLinesSpace = sav;
+				mnRectanglesSpace = sav;
 				return false;
 			}
 			mLine.set(x1, y1, x2, y2, null);
 			if (!mayCombine(r, mLine))
 			{
-				mnLinesSpace = sav;
+				mnRectanglesSpace = sav;
 				return false;
 			}
 			mLine.set(x2, y2, x3, y3, null);
 			if (!mayCombine(r, mLine))
 			{
-				mnLinesSpace = sav;
+				mnRectanglesSpace = sav;
 				return false;
 			}
 			mLine.set(x3, y3, x4, y4, null);
 			if (!mayCombine(r, mLine))
 			{
-				mnLinesSpace = sav;
+				mnRectanglesSpace = sav;
 				return false;
 			}
 			mLine.set(x4, y4, x1, y1, null);
 			if (!mayCombine(r, mLine))
 			{
-				mnLinesSpace = sav;
+				mnRectanglesSpace = sav;
 				return false;
 			}
-			mnLinesSpace = sav;
+			mnRectanglesSpace = sav;
 			return true;
 		}
 		
