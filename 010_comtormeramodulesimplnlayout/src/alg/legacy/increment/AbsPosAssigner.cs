@@ -271,11 +271,11 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.increment
 
 			var minCrossings = int.MaxValue;
 			var bestPosition = -1;
-			// Tries every slot from 0 up to and including the first selected slot. Because
-			// selected vertices sit at the end of the level, this covers every gap between placed
-			// vertices. It relies on the level holding at least one selected vertex, at minimum
-			// the one being placed.
-			for (var position = 0; position == 0 || !absLevels[position - 1].isSelected(); position++)
+			// Tries every slot from 0 up to and including the slot of the vertex being placed.
+			// Because selected vertices not yet placed sit at the end of the level, this covers
+			// every gap between placed vertices. It relies on the level holding the vertex being
+			// placed.
+			for (var position = 0; position == 0 || absLevels[position - 1] != vertex; position++)
 			{
 				// minCrossings is passed as the limit so placeCrossings can stop early once this
 				// candidate cannot win. On equal scores the leftmost position is kept.
