@@ -1348,19 +1348,19 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 				// Sides use 1 left, 2 right, 3 top, 4 bottom. On a long-side-only box a point on a
 				// short side gives -1, leaving the side unresolved. A square box treats both pairs
 				// as long.
-				section = (onlyLongSide && (vertex.getWidth() >= vertex.getHeight()))?- 1:1;
+				section = (onlyLongSide && (vertex.getWidth() > vertex.getHeight()))?- 1:1;
 			}
 			else if (pointX == vertexRight && vertexTop < pointY && pointY < vertexBottom)
 			{
-				section = (onlyLongSide && (vertex.getWidth() >= vertex.getHeight()))?- 1:2;
+				section = (onlyLongSide && (vertex.getWidth() > vertex.getHeight()))?- 1:2;
 			}
 			else if (pointY == vertexTop && vertexLeft < pointX && pointX < vertexRight)
 			{
-				section = (onlyLongSide && (vertex.getWidth() <= vertex.getHeight()))?- 1:3;
+				section = (onlyLongSide && (vertex.getWidth() < vertex.getHeight()))?- 1:3;
 			}
 			else if (pointY == vertexBottom && vertexLeft < pointX && pointX < vertexRight)
 			{
-				section = (onlyLongSide && (vertex.getWidth() <= vertex.getHeight()))?- 1:4;
+				section = (onlyLongSide && (vertex.getWidth() < vertex.getHeight()))?- 1:4;
 			}
 			// Corner injections like upper right
 			else
