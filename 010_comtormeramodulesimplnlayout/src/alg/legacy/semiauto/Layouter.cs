@@ -72,6 +72,17 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			myVertices = verticesArray;
 			myEdges = edgesArray;
 			
+			// An edge with a missing end stops the whole layout before anything is changed.
+			for (int i = 0; i < myEdges.size(); i++)
+			{
+				Edge edge = (Edge) myEdges.elementAt(i);
+				
+				if (edge.vertex1 == null || edge.vertex2 == null)
+				{
+					return ;
+				}
+			}
+			
 			// Runs before the selection pass, because it may widen a containing vertex and that
 			// changes where links attach.
 			makeStraitLinesAbovePartitionalLines();
@@ -139,7 +150,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 							}
 						}
 						
-						if (edge.isSelected())
+						if (edge.isSelected() && nPoints > 0)
 						{
 							Point point1 = edge.getPointAt(0);
 							
