@@ -55,7 +55,7 @@ public abstract class LayoutUtil {
         }
       }
     }
-    if (simpleEdges != null)
+    if (simpleEdges != null && elementsBounds != null)
     {
       while (simpleEdges.hasNext())
       {
