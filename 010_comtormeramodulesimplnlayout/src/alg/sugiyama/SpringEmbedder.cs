@@ -214,7 +214,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama
                     int y2 = vertex1.getY();
                     // Two vertices on the same point give a distance of zero, and the division
                     // below then yields infinity or NaN before the int conversion.
-                    double num1 = java.lang.Math.sqrt((double)this.getDistanceSquared(x1, y1, x2, y2));
+                    double num1 = java.lang.Math.sqrt(this.getDistanceSquaredAsDouble(x1, y1, x2, y2));
                     // Edge pull is 3·ln(d / mean length): zero at the component's mean edge
                     // length, pulling when longer, pushing when shorter. With mean 100 and d 200,
                     // the pull is 3·ln 2 ≈ 2.08, split along the unit vector toward the neighbour.
@@ -231,15 +231,15 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama
                 Vertex vertex1 = (Vertex)vertexNeighbours1.@get(index);
                 int x2 = vertex1.getX();
                 int y2 = vertex1.getY();
-                // Squares are taken in int arithmetic, so coordinates more than about 46,000 apart
-                // overflow the sum.
-                int distanceSquared = this.getDistanceSquared(x1, y1, x2, y2);
+                // Squares are taken in double arithmetic, so distant coordinates do not overflow
+                // the sum.
+                double distanceSquared = this.getDistanceSquaredAsDouble(x1, y1, x2, y2);
                 double num1 = java.lang.Math.sqrt((double)distanceSquared);
                 // Repulsion falls off as 3/d², so at d = 2 it is only 0.75 and, once truncated to
                 // int, vanishes. Only vertices almost on top of each other push apart noticeably.
                 double num2 = 3.0 / (double)distanceSquared;
-                force.x += com.ms.vjsharp.util.Utilities.doubleToInt(num2 * ((float)(x2 - x1) / num1));
-                force.y += com.ms.vjsharp.util.Utilities.doubleToInt(num2 * ((float)(y2 - y1) / num1));
+                force.x += com.ms.vjsharp.util.Utilities.doubleToInt(num2 * ((float)(x1 - x2) / num1));
+                force.y += com.ms.vjsharp.util.Utilities.doubleToInt(num2 * ((float)(y1 - y2) / num1));
             }
         }
 
@@ -290,6 +290,13 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama
         private int getDistanceSquared(int x1, int y1, int x2, int y2)
         {
             return (x1 - x2) * (x1 - x2) + (y1 - y2) * (y1 - y2);
+        }
+
+        private double getDistanceSquaredAsDouble(int x1, int y1, int x2, int y2)
+        {
+            double dx = (double)x1 - (double)x2;
+            double dy = (double)y1 - (double)y2;
+            return dx * dx + dy * dy;
         }
 
         private void computeFruchtermanReingoldForce(Vertex vertex, int ccIndex, Point force)
