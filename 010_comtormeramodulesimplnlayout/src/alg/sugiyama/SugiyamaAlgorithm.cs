@@ -318,14 +318,13 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama {
 					layerNumbers[j] = ((java.lang.Integer) layerNumbersIt.next()).intValue();
 				}
 				
-				// Starting at 1 with the old value at MinValue forces at least one sweep; the loop
-				// stops when crossings reach 0 or stop changing between rounds.
-				int numberOfCrossings = 1;
+				// Starting at MaxValue with the old value at MinValue forces at least one sweep; the
+				// loop stops when crossings reach 0 or stop decreasing between rounds.
+				int numberOfCrossings = System.Int32.MaxValue;
 				int oldNumberOfCrossings = System.Int32.MinValue;
 				
-				// This can keep going if the crossing count oscillates between two values, since
-				// only an unchanged count ends it.
-				while (numberOfCrossings != oldNumberOfCrossings && numberOfCrossings != 0)
+				// Only a strictly falling crossing count keeps the loop going, so it always ends.
+				while ((numberOfCrossings < oldNumberOfCrossings || oldNumberOfCrossings == System.Int32.MinValue) && numberOfCrossings != 0)
 				{
 					//Down sweep
 					for (int j = 0; j < layerNumbers.Length; j++)
@@ -498,13 +497,13 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama {
 			{
 				result = 0.0F;
 			}
-			else if (cnodesSize % 2 == 0 || cnodesSize == 1)
+			else if (cnodesSize % 2 == 1)
 			{
 				result = (float) sGraph.getVertexRelativePosition(((GraphElement) ((Vertex) connectedNodesIds.get((cnodesSize - 1) / 2))).getId());
 			}
 			else
 			{
-				result = (float) (sGraph.getVertexRelativePosition(((GraphElement) ((Vertex) connectedNodesIds.get((cnodesSize - 1) / 2))).getId()) + sGraph.getVertexRelativePosition(((GraphElement) ((Vertex) connectedNodesIds.get(((cnodesSize - 1) / 2) - 1))).getId())) / 2;
+				result = (float) (sGraph.getVertexRelativePosition(((GraphElement) ((Vertex) connectedNodesIds.get(cnodesSize / 2))).getId()) + sGraph.getVertexRelativePosition(((GraphElement) ((Vertex) connectedNodesIds.get((cnodesSize / 2) - 1))).getId())) / 2;
 			}
 			
 			return result;
