@@ -34,12 +34,18 @@ public class PaintableEdge : Paintable {
     /// The right edge of the bounds, used to size the debug drawing area.
     /// </summary>
     public virtual int getPaintableXBound() {
+        if (_edge == null) {
+            return 0;
+        }
         Rectangle r = ((GraphElement)_edge).getBounds();
         int result = r.x + r.width;
         return result;
     }
 
     public virtual int getPaintableYBound() {
+        if (_edge == null) {
+            return 0;
+        }
         Rectangle r = ((GraphElement)_edge).getBounds();
         int result = r.y + r.height;
         return result;
