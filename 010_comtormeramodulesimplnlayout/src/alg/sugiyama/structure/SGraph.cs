@@ -734,6 +734,9 @@ public class SGraph {
 				// a cycle
 				dummy = addDummyVertex( startPointLayer - 1 , dummy , edge );
 			}
+			// ends on neighbouring layers need no dummy, so the original edge is kept as it is
+			if( dummy == start )
+				continue;
 			
 			// create a substitute edge to the beginning edge
 			// 
