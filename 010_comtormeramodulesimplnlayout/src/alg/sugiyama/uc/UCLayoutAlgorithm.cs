@@ -38,16 +38,14 @@ public class UCLayoutAlgorithm : Algorithm{
     int k;
     // Containers must be laid out and resized before components that cross container borders,
     // because those components read the container sizes.
-    if(!doLayoutInterior(request)){
-        return false;
-    }
-    for(k = 0; k < elementsInBoxes.size(); k++){
+    bool ok = doLayoutInterior(request);
+    for(k = 0; ok && k < elementsInBoxes.size(); k++){
         DifficultSBContent part = (DifficultSBContent)elementsInBoxes.get(k);
-        if(!doLayoutInterior(graph,part)){
-            return false;
-        }
+        ok = doLayoutInterior(graph,part);
     }
-    positionBoxes();
+    if(ok){
+        positionBoxes();
+    }
     // Restores the data that dealWithSubgraph nulled, after all layouts that relied on it being
     // null.
     dataSaver.restoreData();
@@ -58,6 +56,9 @@ public class UCLayoutAlgorithm : Algorithm{
       {
         graph.deleteEdge(((SimpleEdge)edges.get(j)).getId());
       }
+    }
+    if(!ok){
+        return false;
     }
     response.setGraph(graph);
     return true;
@@ -174,7 +175,9 @@ public class UCLayoutAlgorithm : Algorithm{
         }
         ManagerResponse subrep = LayoutAccess.getLayoutFactoryManager().getEventFactory().createManagerResponse();
         firstTime = firstTime && sugiyamaAlgorithm.doLayoutForGraphSubset(request, subrep, subGraph);
-        updateSubgraphPositions(subGraph, subrep.getGraph());
+        if(firstTime){
+            updateSubgraphPositions(subGraph, subrep.getGraph());
+        }
     }
     if(differentBoxes.size() == 0){
         return firstTime;
@@ -189,7 +192,9 @@ public class UCLayoutAlgorithm : Algorithm{
         }
         ManagerResponse subrep = LayoutAccess.getLayoutFactoryManager().getEventFactory().createManagerResponse();
         firstTime = firstTime && sugiyamaAlgorithm.doLayoutForGraphSubset(request, subrep, subGraph);
-        updateSubgraphPositions(subGraph, subrep.getGraph());
+        if(firstTime){
+            updateSubgraphPositions(subGraph, subrep.getGraph());
+        }
         // The container is sized to its children's bounds plus a gap of 10; children spanning 200
         // by 80 give a container of 210 by 90.
         Rectangle rectBounds = LayoutUtil.getGraphElementsCumulativeShape(subGraph.get((sbyte)1),null);
@@ -250,7 +255,9 @@ public class UCLayoutAlgorithm : Algorithm{
                     // Edges between two children stay inside the container; edges leaving it are
                     // cleared and mark the component once as holding crossing edges.
                     if(items.contains(anotherEnd.getId(),(sbyte)1)){
-                        items.addTo(edge,(sbyte)2);
+                        if(!items.contains(edge.getId(),(sbyte)2)){
+                            items.addTo(edge,(sbyte)2);
+                        }
                     }else{
                         dataSaver.saveAndNullData(edge);
                         if(flag) {
@@ -261,9 +268,11 @@ public class UCLayoutAlgorithm : Algorithm{
                 }
             }
         }
-        // Every component is added here, including those already added to elementsInBoxes, so
-        // those are packed and translated twice.
-        elementsInNoBoxes.add(part);
+        // Only components without crossing edges are added here; those with crossing edges are
+        // already in elementsInBoxes.
+        if(flag){
+            elementsInNoBoxes.add(part);
+        }
   }
 }
 }
