@@ -355,5 +355,15 @@ namespace Elrevia.Together.Tests.Layout
 				}
 			Assert.Equal(right, outer.x + outer.width);
 		}
+
+		[Fact]
+		public void PagingKeepsAnItemInsideItsAllowedRange()
+		{
+			var options = new com.tormera.modules.impl.nlayout.alg.legacy.Optioner(0, 2);
+			options.pagingFlag = true;
+			// a 100 wide item between 950 and 1100 on 1000 wide pages: it can start at 950 to 1000 only
+			int start = new com.tormera.modules.impl.nlayout.alg.legacy.Paging(options).paginate(960, 100, 950, 1100, false);
+			Assert.InRange(start, 950, 1000);
+		}
 	}
 }

@@ -62,7 +62,7 @@ namespace com {
                                         int before = lastPage * pageSize - size - margin;
                                         int after = (firstPage + 1) * pageSize + margin;
                                         if (before < minBound) {
-                                            result = after;
+                                            result = after <= maxBound ? after : result;
                                         }
                                         else if (after > maxBound) {
                                             result = before;
