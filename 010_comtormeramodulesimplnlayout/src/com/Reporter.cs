@@ -22,8 +22,9 @@ namespace com {
 
                                 public virtual bool open(string fileName) {
                                     try {
-                                        // If a stream is already open, it is replaced without
-                                        // being closed.
+                                        // If a stream is already open, it is closed before
+                                        // being replaced.
+                                        this.close();
                                         this.stream = new java.io.DataOutputStream(new java.io.BufferedOutputStream(new java.io.FileOutputStream(fileName), 128));
                                         return true;
                                     }
