@@ -1126,6 +1126,10 @@ namespace com.tormera.modules.nlayout.geometry
 			{
 				return null;
 			}
+			if (sizes.Length == 0)
+			{
+				return new java.awt.Point[0];
+			}
 			
 			// Store location for each size element
 			// (index=1 corresponds to the location of sizes[1])
