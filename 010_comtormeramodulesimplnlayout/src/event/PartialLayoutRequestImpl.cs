@@ -22,8 +22,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 			vertexToResizePermissionMap = null;
 			infoStore = null;
 			
-			// Only this constructor creates an info store; the boolean constructor leaves
-			// getInfoStore returning null.
+			// Each constructor creates an info store.
 			infoStore = new InfoStoreImpl();
 		}
 		public PartialLayoutRequestImpl(bool defaultResizePermission)
@@ -34,6 +33,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 			this.infoStore = null;
 			
 			this.defaultResizePermission = defaultResizePermission;
+			this.infoStore = new InfoStoreImpl();
 		}
 		/// <summary> Setter for default resize permission.
 		/// If there is no special info about certain element then this value specifies
