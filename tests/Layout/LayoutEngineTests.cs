@@ -365,5 +365,41 @@ namespace Elrevia.Together.Tests.Layout
 			int start = new com.tormera.modules.impl.nlayout.alg.legacy.Paging(options).paginate(960, 100, 950, 1100, false);
 			Assert.InRange(start, 950, 1000);
 		}
+
+		/// <summary>A graph of the layout engine's own classes: vertices 0..n-1 in a row, and the edges given as pairs.</summary>
+		static com.tormera.modules.nlayout.graph.Graph SmallGraph(int n, params int[] pairs)
+		{
+			LServiceManagerImpl.install();
+			LayoutFactoryManager f = LayoutAccess.getLayoutFactoryManager();
+			IdGenerator ids = f.getIdentificationFactory().createIdGenerator();
+			var graph = f.getGraphElementFactory().createGraph(ids.getWhiteId());
+			graph.setIdGenerator(ids);
+			var vertices = new com.tormera.modules.nlayout.graph.Vertex[n];
+			for (int i = 0; i < n; i++)
+			{
+				vertices[i] = f.getGraphElementFactory().createVertex(ids.getWhiteId(), new java.awt.Point(100 * i, 0), new java.awt.Dimension(60, 40));
+				graph.addVertex(vertices[i]);
+			}
+			for (int i = 0; i < pairs.Length; i += 2)
+				graph.addSimpleEdge(f.getGraphElementFactory().createSimpleEdge(ids.getWhiteId(), vertices[pairs[i]], vertices[pairs[i + 1]]));
+			return graph;
+		}
+
+		[Fact]
+		public void EdgeIteratorGivesEveryEdgeWhenAskedTwiceBeforeEachNext()
+		{
+			var graph = SmallGraph(4, 0, 1, 1, 2, 2, 3);
+			var ids = new java.util.ArrayList();
+			for (java.util.Iterator it = graph.simpleEdgesIds(); it.hasNext(); )
+				ids.add(it.next());
+			java.util.Iterator edges = graph.getEdges(ids);
+			int count = 0;
+			while (edges.hasNext() && edges.hasNext())
+			{
+				Assert.NotNull(edges.next());
+				count++;
+			}
+			Assert.Equal(3, count);
+		}
 	}
 }

@@ -911,11 +911,14 @@ namespace com.tormera.modules.impl.nlayout.graph {
             public readonly java.util.ArrayList edgeIds;
 
             /// <summary>
-            /// hasNext moves the iterator forward. Calling it twice skips an edge, and next()
-            /// returns the edge found by the last hasNext call without moving on.
+            /// hasNext finds the next edge and holds it until next() returns it, so repeated
+            /// hasNext calls keep the same edge.
             /// </summary>
             public virtual bool hasNext() {
-                advance();
+                if (currentEdge == null) {
+                    advance();
+                }
+
                 int found;
                 if (currentEdge == null) {
                     found = 0;
@@ -928,7 +931,12 @@ namespace com.tormera.modules.impl.nlayout.graph {
             }
 
             public virtual object next() {
+                if (currentEdge == null) {
+                    advance();
+                }
+
                 object result = (object) currentEdge;
+                currentEdge = null;
                 return result;
             }
 
