@@ -448,6 +448,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 			if (ListUtil.contains(excludedSet, nativeParentId))
 			{
 				ListUtil.add(excludedSet, vertex.getId());
+				ListUtil.remove(deffered, vertex);
 				return ;
 			}
 
