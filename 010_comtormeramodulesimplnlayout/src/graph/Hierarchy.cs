@@ -159,10 +159,16 @@ namespace com.tormera.modules.impl.nlayout.graph
 				Hierarchy.Node successorToBeRemoved = (Hierarchy.Node) postorderEnum.nextElement();
 				Debug.logMe("\tremoving:::successor.id = " + ((GraphElement)successorToBeRemoved.getUserObject()).getId() + "\n", false);
 				// Removal follows postorder, so descendants leave the register before their
-				// ancestors and the given vertex goes last. Only the map entries are removed. The
-				// Node objects and their child lists are left as they are.
+				// ancestors and the given vertex goes last. The map entries are removed here, and
+				// the given vertex is then taken off its parent's child list.
 				bool removeResult = roots.remove(((GraphElement) successorToBeRemoved.getUserObject()).getId()) != null;
 				Debug.logMe("\tremoving:::removeResult = " + (removeResult ? "true" : "false") + "\n", false);
+			}
+			GraphElementId parentId = GraphUtil.getElementId(((GraphElement) vertex.getUserObject()).getParent());
+			Hierarchy.Node parentNode = (parentId == null) ? null : (Hierarchy.Node) roots.get(parentId);
+			if (parentNode != null)
+			{
+				parentNode.remove(vertex);
 			}
 		}
 		
@@ -216,6 +222,14 @@ namespace com.tormera.modules.impl.nlayout.graph
 					childList = new java.util.ArrayList();
 				}
 				childList.add(child);
+			}
+			
+			public virtual void  remove(Hierarchy.Node child)
+			{
+				if (childList != null)
+				{
+					childList.remove(child);
+				}
 			}
 			
 			public virtual java.util.Enumeration  children()
@@ -391,9 +405,17 @@ namespace com.tormera.modules.impl.nlayout.graph
 						parentNode = new Hierarchy.Node(parentGraphElement);
 						enclosingInstance.roots.put(parentGraphElementId, parentNode);
 					}
-					// Every call appends the child again, so the same element processed twice is
-					// listed twice under its parent.
-					parentNode.add(node);
+					// The child is appended only if it is not already listed under its parent.
+					bool listed = false;
+					java.util.Enumeration siblings = parentNode.children();
+					while (siblings.hasMoreElements() && !listed)
+					{
+						listed = siblings.nextElement() == node;
+					}
+					if (!listed)
+					{
+						parentNode.add(node);
+					}
 				}
 			}
 			
