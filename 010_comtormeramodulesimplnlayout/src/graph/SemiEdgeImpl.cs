@@ -97,8 +97,8 @@ namespace com.tormera.modules.impl.nlayout.graph {
             }
 
             setBody(newBody);
-            // After setBody, myBody is expected to be non-null whenever a template was saved.
-            if (template != null)
+            // The saved template is reapplied only when setBody has left a body in place.
+            if (template != null && myBody != null)
             {
                 myBody.completeBody(template);
             }
