@@ -275,9 +275,12 @@ namespace com.tormera.modules.impl.nlayout.graph
                     representation.calculateDefaultBody(this);
                 }
             }
-            // This dereferences myBody unguarded, so the calculation above must always leave a
-            // body set, including when the representation is null.
-            myBody.completeBody(template);
+            // The calculation above may leave no body when the representation is null, and
+            // completion is skipped then.
+            if (myBody != null)
+            {
+                myBody.completeBody(template);
+            }
 
             positionLabels();
             updateAllIncidentSemiEdges();
