@@ -341,13 +341,17 @@ namespace com.tormera.modules.impl.nlayout.graph
 			else
 			{
 				siblings = structure.getChildrenIds(parentId);
-				if (siblings.hasNext())
+				result = null;
+				while (siblings.hasNext())
 				{
-					result = (com.tormera.modules.nlayout.identification.GraphElementId) siblings.next();
-				}
-				else
-				{
-					result = null;
+					if (com.ms.vjsharp.util.Utilities.callCompareTo((java.lang.Comparable) siblings.next(), nodeId) == 0)
+					{
+						if (siblings.hasNext())
+						{
+							result = (com.tormera.modules.nlayout.identification.GraphElementId) siblings.next();
+						}
+						break;
+					}
 				}
 			}
 			return result;
