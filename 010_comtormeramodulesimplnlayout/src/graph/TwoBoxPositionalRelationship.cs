@@ -201,6 +201,10 @@ namespace com.tormera.modules.impl.nlayout.graph
 			}
 			else if (xIntersection != null && yIntersection != null)
 			{
+				startDirection=INCREASE;
+				endDirection=INCREASE;
+				this.defaultPointForStartGroup=UNDEFINED_DEFAULT_POINT;
+				this.defaultPointForEndGroup=UNDEFINED_DEFAULT_POINT;
 			   TreeMap theAttachListOrderedBySide = new TreeMap();
 				java.util.Iterator sideAIterator = BoxInfo.getSidesIterator();
 				while (sideAIterator.hasNext())
