@@ -380,7 +380,6 @@ public class EdgeAttacher
           else if (s.getMax() > apr)
           {
             s.setMax(apr);
-            break;
           }
         }
       }
@@ -538,9 +537,9 @@ public class EdgeAttacher
       else
       {
         ArrayList rightList = !caseIsStart ? endIncidentEdgesForCaseRight : startIncidentEdgesForCaseRight;
-        // Unlike the left branch, this takes the last right edge, which is the farthest one, and
-        // not the nearest.
-        return !CollectionUtil.arrayIsEmpty(rightList) ? ((IncidentEdgeInfo)rightList.get(rightList.size() - 1)).getAttachPoint() : Utilities.floatToInt(attachSegment.getMax());
+        // Like the left branch, this takes the nearest right edge, which is the first one in the
+        // sorted list.
+        return !CollectionUtil.arrayIsEmpty(rightList) ? ((IncidentEdgeInfo)rightList.get(0)).getAttachPoint() : Utilities.floatToInt(attachSegment.getMax());
       }
     }
 
@@ -989,17 +988,17 @@ public class EdgeAttacher
     {
       ArrayList lih = new ArrayList();
       // This walks two sorted segment lists that cover ranges without gaps and cuts at every end
-      // point. The pieces it returns cover only the range from the first list's start to the
-      // smaller of the two ends.
+      // point. The pieces it returns cover only the range from the larger of the two starts to
+      // the smaller of the two ends.
       if (!list1.hasNext() || !list2.hasNext()) return lih;
       LineSegment curr1 = (LineSegment)list1.next(), curr2 = (LineSegment)list2.next() ;
-      float prev = curr1.getMin();
+      float prev = Math.max(curr1.getMin(), curr2.getMin());
       while (curr1 != null && curr2 != null)
       {
         float max1 = curr1.getMax(), max2 = curr2.getMax();
         if (max1 < max2)
         {
-          if (prev != max1)
+          if (prev < max1)
           {
             lih.add(new LineSegment(prev,max1));
             prev = max1;
@@ -1008,7 +1007,7 @@ public class EdgeAttacher
         }
         else
         {
-          if (prev != max2)
+          if (prev < max2)
           {
             lih.add(new LineSegment(prev,max2));
             prev = max2;
