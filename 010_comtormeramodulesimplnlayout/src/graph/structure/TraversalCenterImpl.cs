@@ -69,12 +69,13 @@ namespace com.tormera.modules.impl.nlayout.graph.structure
 
         private void recursiveSubTraverse(Graph graph, TraversedVertex tVertex, java.util.TreeMap visitedMap, GraphApplicableFunction actor)
         {
-            // The flag is set only after the descendants are processed. On a cycle the same vertex
-            // is re-entered before its flag is set, and the recursion does not end.
+            // The flag is set before the descendants are processed, so a vertex on a cycle is not
+            // re-entered and the recursion ends.
             if (((java.lang.Boolean)visitedMap.get(tVertex.getId())).booleanValue())
             {
                 return;
             }
+            visitedMap.put(tVertex.getId(), new java.lang.Boolean(true));
             java.util.ArrayList edgeList = graph.getOutgoingSimpleEdges(tVertex.getId());
             java.util.Iterator itor = edgeList.iterator();
             Vertex element = null;
@@ -119,6 +120,7 @@ namespace com.tormera.modules.impl.nlayout.graph.structure
                 startVertexIds = new java.util.ArrayList();
                 startVertexIds.add(graph.getVertex().getId());
             }
+            startVertexIds = new java.util.ArrayList(startVertexIds);
 
             java.util.TreeMap visitedMap = new java.util.TreeMap(); //key elt=vertex id, content = Boolean
             java.util.Iterator itor = graph.verticesIds();
@@ -152,8 +154,8 @@ namespace com.tormera.modules.impl.nlayout.graph.structure
             }
             else
             {
-                // Each id is taken off the front of the list as it is read, so the caller's
-                // startVertexIds list is emptied. The i-- keeps the index at 0.
+                // Each id is taken off the front of the list as it is read, so the local copy
+                // of startVertexIds is emptied. The i-- keeps the index at 0.
                 for (int i = 0; i < vertexIdArray.size(); i++)
                 {
                     GraphElementId id = (GraphElementId)vertexIdArray.get(i);
