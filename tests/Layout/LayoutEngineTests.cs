@@ -401,5 +401,20 @@ namespace Elrevia.Together.Tests.Layout
 			}
 			Assert.Equal(3, count);
 		}
+
+		[Fact]
+		public void DeletingTheOnlyEdgeBetweenTwoVerticesLeavesThemApart()
+		{
+			var graph = SmallGraph(3, 0, 1, 1, 2);
+			var ids = new List<GraphElementId>();
+			for (java.util.Iterator it = graph.verticesIds(); it.hasNext(); )
+				ids.Add((GraphElementId) it.next());
+			GraphElementId end = ids.First(id => graph.getVertexDegree(id) == 1);
+			var edge = (com.tormera.modules.nlayout.graph.GraphElement) graph.getIncidentSimpleEdges(end).get(0);
+			GraphElementId other = ((com.tormera.modules.nlayout.graph.GraphElement) ((com.tormera.modules.nlayout.graph.Edge) edge).getAnotherEndPoint(end)).getId();
+			Assert.True(graph.deleteEdge(edge.getId()));
+			Assert.Equal(0, graph.getIncidentVertices(end).size());
+			Assert.DoesNotContain(graph.getVertex(end), graph.getIncidentVertices(other).toArray());
+		}
 	}
 }

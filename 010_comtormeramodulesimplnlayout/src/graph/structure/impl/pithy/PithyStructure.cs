@@ -438,12 +438,33 @@ namespace com.tormera.modules.impl.nlayout.graph.structure.impl.pithy
 				res = false;
 			}
 			
-			// The incident-vertex links between the two ends are kept, since other parallel edges
-			// may still join them.
+			// The incident-vertex links between the two ends are kept only while other parallel edges
+			// still join them.
+			if (start != null && end != null && !privateIsJoined(start, edge.getStartVertex().getId(), edge.getEndVertex().getId()))
+			{
+				start.removeIncidentVertex(end);
+				end.removeIncidentVertex(start);
+			}
 			bool contains = (edgesMap.remove(edgeId) != null);
 			res = (res && contains);
 			
 			return res;
+		}
+		/// <summary> Checks if an edge incident to the given vertex still joins the two ids.</summary>
+		private bool privateIsJoined(PithyVertex vertex, GraphElementId startId, GraphElementId endId)
+		{
+			java.util.Iterator it = vertex.getIncidentEdges().iterator();
+			while (it.hasNext())
+			{
+				SimpleEdge e = (SimpleEdge) it.next();
+				GraphElementId s = e.getStartVertex().getId();
+				GraphElementId t = e.getEndVertex().getId();
+				if ((s.Equals(startId) && t.Equals(endId)) || (s.Equals(endId) && t.Equals(startId)))
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 		/// <summary> Deletes an element (edge or vertex) from the graph structure.
 		/// 
