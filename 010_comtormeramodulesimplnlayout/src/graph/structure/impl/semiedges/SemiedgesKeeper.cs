@@ -34,7 +34,9 @@ namespace com.tormera.modules.impl.nlayout.graph.structure.impl.semiedges
 			
 			// Returns false if a semi edge with the same id was already stored; it is replaced,
 			// yet the new one is still indexed at its ends.
-			bool res = (semiEdges.put(semiEdge.getId(), semiEdge) == null);
+			SemiEdge old = (SemiEdge) semiEdges.put(semiEdge.getId(), semiEdge);
+			bool res = (old == null);
+			privateRemoveFromIncident(old);
 			
 			privatePutToIncident(semiEdge);
 			return res;
