@@ -464,9 +464,9 @@ namespace com.tormera.modules.impl.nlayout.util.operation
 					object tempKey = it.next();
 					object tempObj = map.get(tempKey);
 					lb.append("(");
-					lb.append(tempKey);
+					lb.append(keyPrinter.print(tempKey));
 					lb.append(", ");
-					lb.append(tempObj);
+					lb.append(objPrinter.print(tempObj));
 					lb.append(")  ");
 				}
 				lb.append("\n");
