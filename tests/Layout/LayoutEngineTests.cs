@@ -416,5 +416,18 @@ namespace Elrevia.Together.Tests.Layout
 			Assert.Equal(0, graph.getIncidentVertices(end).size());
 			Assert.DoesNotContain(graph.getVertex(end), graph.getIncidentVertices(other).toArray());
 		}
+
+		[Fact]
+		public void ChainedIteratorsGoPastAnEmptyOne()
+		{
+			var items = new java.util.ArrayList();
+			items.add("a");
+			items.add("b");
+			var chain = new com.tormera.modules.impl.nlayout.util.operation.Iterators(new java.util.ArrayList().iterator(), items.iterator());
+			var seen = new List<object>();
+			while (chain.hasNext())
+				seen.Add(chain.next());
+			Assert.Equal(new object[] { "a", "b" }, seen);
+		}
 	}
 }

@@ -62,9 +62,8 @@ namespace com.tormera.modules.impl.nlayout.util.operation
 		}
 		
 		/// <summary>
-		/// Drops the current iterator once it is exhausted and takes the following one. Only one
-		/// iterator is taken per call, so an exhausted one further down the chain makes hasNext
-		/// return false early.
+		/// Drops the current iterator once it is exhausted and takes the following one. Exhausted
+		/// or null iterators further down the chain are skipped until one with elements is found.
 		/// </summary>
 		private void  makeTrueIterator()
 		{
@@ -72,9 +71,11 @@ namespace com.tormera.modules.impl.nlayout.util.operation
 				return ;
 			if (this.currentIterator != null && !this.currentIterator.hasNext())
 				this.currentIterator = null;
-			if (this.currentIterator == null && allIterators.hasNext())
+			while (this.currentIterator == null && allIterators.hasNext())
 			{
 				this.currentIterator = (java.util.Iterator) allIterators.next();
+				if (this.currentIterator != null && !this.currentIterator.hasNext())
+					this.currentIterator = null;
 			}
 		}
 		
