@@ -188,10 +188,9 @@ public class VBAttributePropertyPerformer : AttributePropertyPerformer
                     Boolean.TrueString.Equals(propVal));
                 break;
             case "Const":
-                // The base result is dropped and isSuccess stays false, so "Const" always returns
-                // null even when the base call applied the change.
-                base.SetValue(element, propName, propVal);
-                break;
+                // The base result is returned directly, as for the names above.
+                outp = base.SetValue(element, propName, propVal);
+                return outp;
             default:
                 isSuccess = false;
                 break;
