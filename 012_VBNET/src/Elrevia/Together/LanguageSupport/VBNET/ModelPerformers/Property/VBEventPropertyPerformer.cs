@@ -264,7 +264,8 @@ public class VBEventPropertyPerformer : SciPropertyPerformer
                 break;
             case "Params":
                 method.ParameterList.Text = propValue;
-                // isSuccess is never set for "Params", so a successful write still returns null.
+                // Counted as success once the text is written without throwing.
+                isSuccess = true;
                 break;
             default:
                 isSuccess = false;
