@@ -6,8 +6,7 @@ class ClassHierarchy
 {
   /// <summary>
   /// Checks direct extends and implements references first, then, when recursive, every base class
-  /// gathered along the way. There is no visited set here, so a cyclic hierarchy would recurse
-  /// without end.
+  /// gathered along the way. Each base class is searched once, so a cyclic hierarchy ends.
   /// </summary>
   internal static bool IsSubclassOf(SciClass subclass, SciClass superclass, bool recursive)
   {
@@ -36,9 +35,19 @@ class ClassHierarchy
 
     if (recursive)
     {
-      foreach (SciClass parent in parents)
+      ArrayList searched = new ArrayList();
+      searched.Add(subclass);
+      for (int i = 0; i < parents.Count; i++)
       {
-        if (IsSubclassOf(parent, superclass, recursive))
+        SciClass parent = (SciClass) parents[i];
+        if (searched.Contains(parent))
+        {
+          continue;
+        }
+
+        searched.Add(parent);
+        if (ContainsReference(parent.ExtendsList.Inheritences, superclass, parents)
+            || (parent.ImplementsList != null && ContainsReference(parent.ImplementsList.Inheritences, superclass, parents)))
         {
           return true;
         }
