@@ -117,22 +117,28 @@ internal class CodeFormatter
 		{
 			string line = line_.Trim();
 
+			if( line.Length == 0)
+			{
+				continue;
+			}
+
 			if( line.StartsWith("//"))	// if this is a comment, add it as is
 			{
 				// Comments are trimmed and reindented but not scanned for braces, so braces inside
 				// them do not change depth.
 				line = (after_prepend ? firstLineIndentation : indentation + new string('\t', currentIndentation)) + line;
+				after_prepend = false;
 				lines.Add( line);
 			}
 			else
 			{
 				StringBuilder sb = new StringBuilder( after_prepend ? firstLineIndentation : indentation + new string('\t', currentIndentation));
 				after_prepend = false;
-				// Scans the untrimmed line so original spacing between tokens is kept; braces
+				// Scans the trimmed line so original spacing between tokens is kept; braces
 				// inside string literals also split lines.
-				for( int point=0; point < line_.Length; point++)
+				for( int point=0; point < line.Length; point++)
 				{
-					char c = line_[point];
+					char c = line[point];
 
 					if( c != '}' && c != '{')
 					{
