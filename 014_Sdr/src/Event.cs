@@ -89,7 +89,7 @@ internal class LoopIteration : ProcessingEvent
 		// separators are not merged. For example, "i < n\n&& ok" becomes "i < n && ok".
 		if (oSB.Length > 1)
 		{
-			String[] oLines = oSB.ToString().Split(new char[] { ' ', '\t', '\n' });
+			String[] oLines = oSB.ToString().Split(new char[] { ' ', '\t', '\r', '\n' });
 			oSB = new System.Text.StringBuilder();
 			foreach (String line in oLines)
 			{

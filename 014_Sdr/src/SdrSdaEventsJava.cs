@@ -732,7 +732,7 @@ internal class ForeachIteration : ProcessingEvent
         // become one space and runs are not merged, so "a\n\tb" gives "a  b".
         if (textAtForEachStmt.Length > 1)
         {
-            String[] words = textAtForEachStmt.ToString().Split(new char[] { ' ', '\t', '\n' });
+            String[] words = textAtForEachStmt.ToString().Split(new char[] { ' ', '\t', '\r', '\n' });
             int l = words.Length;
 
             for (int tmpint = 0; tmpint < l; tmpint++)

@@ -520,5 +520,27 @@ namespace Elrevia.Together.Tests.Interaction
 			create = (Link)ModelAccess.getInstance().findElement(create.getUniqueName().getID());
 			Assert.Same(Child(made, "Constructor", 0), ((Link)Child(create, "Dependency Link", 0)).Destination);
 		}
+
+		/// <summary>
+		/// Loop headers written over two lines of a file with Windows line ends: the for and foreach
+		/// blocks of Tally.Count show their headers on one line, with no carriage return left in them.
+		/// </summary>
+		[Fact]
+		public void LoopHeadersOverTwoLinesOfACrlfFileShowNoLineBreak()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Tally.cs"),
+				"namespace Demo\r\n{\r\n\tpublic class Tally\r\n\t{\r\n\t\tprivate Adder adder = new Adder();\r\n" +
+				"\t\tpublic int Count(int n, int[] items)\r\n\t\t{\r\n\t\t\tint total = 0;\r\n" +
+				"\t\t\tfor (int i = 0; i < n\r\n\t\t\t\t&& total < 100; i++)\r\n\t\t\t\ttotal = adder.Add(total, i);\r\n" +
+				"\t\t\tforeach (int item in n > 0\r\n\t\t\t\t? items : items)\r\n\t\t\t\ttotal = adder.Add(total, item);\r\n" +
+				"\t\t\treturn total;\r\n\t\t}\r\n\t}\r\n}\r\n");
+			HostSession.OpenProject(m_folder);
+			Entity body = Child(Child(Generate("Tally.Count"), "Object", 1), "Activation", 0);
+			string loop = Child(body, "Conditional Block", 0).getPropertyValue("StatementExpression"), each = Child(body, "Conditional Block", 1).getPropertyValue("StatementExpression");
+			Assert.DoesNotContain("\r", loop);
+			Assert.DoesNotContain("\r", each);
+			Assert.Equal(new string[] { "int i = 0;i < n && total < 100;i++", "Int32 item in n > 0 ? items : items" },
+				new string[] { System.Text.RegularExpressions.Regex.Replace(loop, " +", " "), System.Text.RegularExpressions.Regex.Replace(each, " +", " ") });
+		}
 	}
 }
