@@ -322,7 +322,9 @@ internal class ObjectDescriptor
 
 	public override int GetHashCode()
 	{
-		return base.GetHashCode();
+		SciClass type = GetClass();
+		int classHash = type == null ? 0 : type.GetHashCode();
+		return unchecked(classHash * 31 + GetKey().GetHashCode());
 	}
 	#endregion package methods
 
