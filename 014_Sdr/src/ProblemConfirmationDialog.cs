@@ -170,6 +170,7 @@ internal class ProblemConfirmationDialog : Form
 
 		ProblemConfirmationDialog ProblemConfirmation = new ProblemConfirmationDialog( messageText);
 		DialogResult dr = ProblemConfirmation.ShowDialog();
+		ProblemConfirmation.Dispose();
 
 		// \u041d\u0430\u0436\u0430\u0442\u043e\u0020"\u041f\u0440\u0435\u0440\u0432\u0430\u0442\u044c"
 		if( dr == DialogResult.Abort)
