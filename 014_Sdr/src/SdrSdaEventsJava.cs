@@ -485,7 +485,7 @@ internal class ConditionalBranch : ProcessingEvent
         SciExpression sciExpCond = this.ifStatement.Condition;
         if (sciExpCond != null)
         {
-            textAtCond = sciExpCond.GetText();
+            textAtCond = sciExpCond.GetText() ?? "";
 
             String[] words = textAtCond.Split(new char[] { ' ', '\t', '\n' });
 
