@@ -123,6 +123,8 @@ unsafe internal partial class VSIdeServiceImpl: IdeServiceBase
 
         if ( Button == null ) throw new ArgumentException( "Invalid MenuItemId", "MenuItemId" );
         Button.Delete( Missing.Value );
+        m_IdMenu.Remove( MenuItemId );
+        m_IdDelegate.Remove( MenuItemId );
     }
     #endregion Menu Integration
 
