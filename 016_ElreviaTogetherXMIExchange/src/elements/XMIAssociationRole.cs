@@ -159,8 +159,8 @@ namespace Elrevia.Together.XMIExchange.elements
 			
 			myWriter.writeStartTag("UML", XMIAssociationRole.ASSOCIATIONENDROLE);
 			myWriter.writeAttribute("xmi.id", idref);
-			// Navigability, ordering and name are fixed here; the role and cardinality read above
-			// are not written.
+			// Navigability, ordering and name are fixed here; the role read above
+			// is not written.
 			myWriter.writeAttribute("name", "", true);
 			myWriter.writeAttribute("visibility", "public");
 			myWriter.writeAttribute("isSpecification", "false");
@@ -171,8 +171,9 @@ namespace Elrevia.Together.XMIExchange.elements
 			myWriter.writeAttribute("changeability", "changeable");
 			myWriter.writeCloseBrasket();
 			myWriter.writeStartTag("UML", "AssociationEnd.multiplicity", true);
-			// Both multiplicities are built from a null cardinality, whatever the link holds.
-			new XMIMultiplicity(myWriter, null).writeXMI11Element();
+			// The end multiplicity comes from the cardinality read above; the collaboration
+			// multiplicity is built from a null cardinality.
+			new XMIMultiplicity(myWriter, cardinality).writeXMI11Element();
 			myWriter.writeEndTag("UML", "AssociationEnd.multiplicity");
 			myWriter.writeStartTag("UML", XMIAssociationRole.ASSOCIATIONENDROLE_COLLABORATIONMULTIPLICITY, true);
 			new XMIMultiplicity(myWriter, null).writeXMI11Element();
