@@ -471,8 +471,8 @@ namespace Elrevia.Together.XMIExchange.elements
 				
 			// Set the operation
 			Diagnostic.print("Setting operation");
-			// The operation step runs even when createMessage failed; setMessageOperation would
-			// then use a null myElement.
+			// The operation step runs even when createMessage failed; the dependency link is then
+			// skipped because there is no message to hold it.
 			XMIAction action = XMI11Import.getAction(actionID);
 			if (action != null)
 			{
@@ -481,7 +481,7 @@ namespace Elrevia.Together.XMIExchange.elements
 				{
 					entity = getOperation(action.getName());
 				}
-				if (entity != null)
+				if (entity != null && myElement != null)
 				{
 					setMessageOperation(entity);
 				}
