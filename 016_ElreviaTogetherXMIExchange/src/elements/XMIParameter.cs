@@ -275,12 +275,11 @@ namespace Elrevia.Together.XMIExchange.elements
 				}
 				else
 				{
-					// Retries with the part from the last "." on. substring keeps the dot itself,
-					// so "a.b.Int" is tried as ".Int".
+					// Retries with the part after the last ".", so "a.b.Int" is tried as "Int".
 					int index = StringImpl.lastIndexOf(type, ".");
-					if (index > -1 && ((PropertyMap)parameter).canSetPropertyValue("ReturnTypeName", StringImpl.substring(type, index)))
+					if (index > -1 && ((PropertyMap)parameter).canSetPropertyValue("ReturnTypeName", StringImpl.substring(type, index + 1)))
 					{
-						((PropertyMap)parameter).setPropertyValue("ReturnTypeName", StringImpl.substring(type, index));
+						((PropertyMap)parameter).setPropertyValue("ReturnTypeName", StringImpl.substring(type, index + 1));
 					}
 					else
 					{
@@ -307,9 +306,10 @@ namespace Elrevia.Together.XMIExchange.elements
 						if (StringImpl.equals("vbnet", getProjectLanguage()))
 						{
 							string str = parameterName + " As ";
-							if (StringImpl.indexOf(value, str) > -1)
+							int pos = StringImpl.indexOf(value, str);
+							if (pos > -1)
 							{
-								pr.setValue(type);
+								pr.setValue(StringImpl.substring(value, 0, pos + StringImpl.length(str)) + type);
 							}
 						}
 						else
@@ -317,7 +317,7 @@ namespace Elrevia.Together.XMIExchange.elements
 							string str = " " + parameterName;
 							if (StringImpl.endsWith(value, str))
 							{
-								pr.setValue(type);
+								pr.setValue(type + str);
 							}
 						}
 					}
