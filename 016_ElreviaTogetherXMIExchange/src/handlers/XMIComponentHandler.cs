@@ -18,10 +18,10 @@ namespace Elrevia.Together.XMIExchange.handlers{
 		public XMIComponentHandler(Entity parent,bool isInterface):this(parent) 
 		{
 			// interface
-			if (isInterface && myRwiElement.canSetPropertyValue("@stereotype","interface"))
+			if (isInterface && XMI11Import.getPass() != 1 && myRwiElement.canSetPropertyValue("@stereotype","interface"))
 			{
 				// Runs only when the property may be set. In pass 1 nothing has been created yet,
-				// so myRwiElement may be null there.
+				// so myRwiElement is still the parent there and is left untouched.
 				myRwiElement.setPropertyValue("@stereotype","interface");
 			}
 		}
