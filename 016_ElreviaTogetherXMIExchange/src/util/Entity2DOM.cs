@@ -79,6 +79,8 @@ namespace Elrevia.Together.XMIExchange.util
                 xmiNode.appendChild(entityNode);
 
 
+                if (xmiExtensionNode.getDocumentElement() != null)
+                    xmiExtensionNode.removeChild(xmiExtensionNode.getDocumentElement());
                 xmiExtensionNode.appendChild(xmiNode);
 
                 OutputStreamWriter @out= new OutputStreamWriter(buf, "UTF8");
@@ -101,7 +103,7 @@ namespace Elrevia.Together.XMIExchange.util
                 e.printStackTrace();
             }
 
-            string res = StringImpl.createString(buf.toByteArray());
+            string res = buf.toString("UTF8");
 
             // The serializer writes an XML declaration first; searching for "<" from index 2 skips
             // that declaration's own "<" and keeps only the fragment. When no later "<" exists the

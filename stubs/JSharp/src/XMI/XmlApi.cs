@@ -24,6 +24,7 @@ namespace org.w3c.dom
 		internal XmlNode node;
 		internal Node(XmlNode node) { this.node = node; }
 		public virtual Node appendChild(Node child) { node.AppendChild(child.node); return child; }
+		public virtual Node removeChild(Node child) { node.RemoveChild(child.node); return child; }
 	}
 
 	public partial class Attr : Node
@@ -43,6 +44,7 @@ namespace org.w3c.dom
 		internal Document(XmlDocument document) : base(document) { }
 		public virtual Element createElement(string name) { return new Element(((XmlDocument)node).CreateElement(name)); }
 		public virtual Attr createAttribute(string name) { return new Attr(((XmlDocument)node).CreateAttribute(name)); }
+		public virtual Element getDocumentElement() { XmlElement root = ((XmlDocument)node).DocumentElement; return root == null ? null : new Element(root); }
 		internal XmlDocument xml { get { return (XmlDocument)node; } }
 	}
 }
