@@ -274,6 +274,20 @@ namespace Elrevia.Together.Tests.Caliber
 			Assert.Equal("", control.LoginPane.GetPassword());
 		}
 
+		/// <summary>Logging out and in again: the pane each switch drops is released, its timer stopped.</summary>
+		[Fact]
+		public void LoggingOutAndInAgainReleasesThePanesLeft()
+		{
+			RequirementPane requirements = Pane;
+			new LogoutCommand("", m_control).ExecuteImpl(new PaneContext());
+			Assert.True(requirements.IsDisposed);
+			LoginPane login = m_control.LoginPane;
+			login.Controls.Find("PasswordEdt", true)[0].Text = "secret";
+			new LoginCommand("", m_control).ExecuteImpl(new PaneContext());
+			Assert.True(login.IsDisposed);
+			Assert.NotNull(Find(Pane.CreateTraceCommand(), "Pay - UC101"));
+		}
+
 		private static MenuItem Item(Menu.MenuItemCollection items, string text)
 		{
 			foreach (MenuItem item in items)

@@ -47,6 +47,11 @@ namespace CaliberRmTgNet
         {
             // Dropping the other pane keeps the invariant that only one of login and reqPane is
             // non-null.
+            if(reqPane != null)
+            {
+                reqPane.StopTimer();
+                reqPane.Dispose();
+            }
             reqPane = null;
             login = new LoginPane();
             login.SetLoginHandler(new LoginCommand(StringResources.Instance().GetString("login_command_title"),
@@ -66,6 +71,8 @@ namespace CaliberRmTgNet
         {
             // Mirrors SwitchToLoginPane: the login pane is dropped before the requirements pane is
             // created.
+            if(login != null)
+                login.Dispose();
             login = null;
             reqPane = new RequirementPane();
             reqPane.SetLogoutCommand(new LogoutCommand(StringResources.Instance().GetString("logout_command_title"),
