@@ -311,6 +311,7 @@ namespace CaliberRmTgNet
                         System.IO.Directory.CreateDirectory(outputDir);
                     } catch(Exception ex) {
                         MessageBox.Show(ex.Message, StringResources.Instance().GetString("pane_title"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
                     }
                 }
             }
@@ -337,8 +338,9 @@ namespace CaliberRmTgNet
         /// Strips only one trailing '/' or '\'; "C:\a\\" becomes "C:\a\".
         /// </summary>
         private string RemoveEndSeparator(string normalizingPath) {
-            if (normalizingPath.EndsWith("/") // *nix 
-                || normalizingPath.EndsWith("\\")) { // MS Windows
+            if ((normalizingPath.EndsWith("/") // *nix 
+                || normalizingPath.EndsWith("\\")) // MS Windows
+                && normalizingPath != System.IO.Path.GetPathRoot(normalizingPath)) {
                 return normalizingPath.Substring(0, normalizingPath.Length-1);
             }
             return normalizingPath;
@@ -390,11 +392,12 @@ namespace CaliberRmTgNet
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void browse_Click(object sender, System.EventArgs e) {
-            FolderBrowserDialog folderDialog = new FolderBrowserDialog();
+            using (FolderBrowserDialog folderDialog = new FolderBrowserDialog()) {
             
-            // Display the dialog and handle result if the result is OK
-            if (folderDialog.ShowDialog() == DialogResult.OK)
-                this.outputDirTextBox.Text = folderDialog.SelectedPath;
+                // Display the dialog and handle result if the result is OK
+                if (folderDialog.ShowDialog() == DialogResult.OK)
+                    this.outputDirTextBox.Text = folderDialog.SelectedPath;
+            }
         }
 
         /// <summary>
