@@ -25,8 +25,8 @@ namespace CaliberRmTgNet
 		}
 
 		/// <summary>
-		/// Server names compare case-insensitively; a null Server on either side throws here,
-		/// although GetHashCode allows it.
+		/// Server names compare case-insensitively; a null Server is allowed here,
+		/// as GetHashCode allows it.
 		/// </summary>
 		public override bool Equals(object o)
 		{
@@ -35,7 +35,8 @@ namespace CaliberRmTgNet
 
 			RequirementId other = o as RequirementId;
 			return 
-				Object.Equals(other.Server.ToLower(), this.Server.ToLower()) &&
+				Object.Equals(other.Server != null ? other.Server.ToLower() : null,
+					this.Server != null ? this.Server.ToLower() : null) &&
 				other.Id == this.Id;
 		}
 
