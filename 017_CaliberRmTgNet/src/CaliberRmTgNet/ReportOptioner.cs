@@ -53,6 +53,7 @@ namespace CaliberRmTgNet
 			catch ( Exception e)
 			{
 				Logger.GetInstance().Debug(this,e.ToString());
+				System.Windows.Forms.MessageBox.Show("Report cannot be generated.\r\n"+e.Message,"CaliberRM Error",MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Error);
 			}
 		
 			// The output path is returned even when a transform failed, so the file may be missing
