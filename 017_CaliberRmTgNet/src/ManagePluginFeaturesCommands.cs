@@ -134,7 +134,7 @@ class GenerateReportCommand : CommandBase
 
         Entity root = ModelSearchHelper.GetEntity( elemNode.ModelElement() );
         Logger.GetInstance().Debug( this, "root for generation: " + root.ToString() );
-        GenReportDialog dlg = new GenReportDialog( root );
-        dlg.ShowDialog();
+        using( GenReportDialog dlg = new GenReportDialog( root ) )
+            dlg.ShowDialog();
     }
 }
