@@ -21,9 +21,9 @@ class MetaclassFilter
             if(mn == null || mn.Length == 0)
                 continue;
 
-            // Hashtable.Add throws on a duplicate name, so a repeated entry in the option fails
-            // the type initializer.
-            MetaclassExcludeSet.Add(mn, null);
+            // The indexer overwrites a duplicate name, so a repeated entry in the option is
+            // stored once.
+            MetaclassExcludeSet[mn] = null;
             Logger.GetInstance().Debug(null, "meta exclude '" + mn + "'");
         }
     }

@@ -288,6 +288,26 @@ namespace Elrevia.Together.Tests.Caliber
 			Assert.NotNull(Find(Pane.CreateTraceCommand(), "Pay - UC101"));
 		}
 
+		/// <summary>The exclude option naming the Project metaclass, which is always excluded, as the filter reads it at its start: a class is still linked.</summary>
+		[Fact]
+		public void AnExcludeOptionNamingTheProjectMetaclassStillLetsAClassBeLinked()
+		{
+			Config.GetInstance().SetProperty("ExcludeMetaclasses", "Project;Note");
+			try
+			{
+				typeof(MetaclassFilter).TypeInitializer.Invoke(null, null);
+				Entity ledger = Element(m_project, "Class", "Ledger");
+				Select(ledger);
+				Run(new LinkElementsToRequirementCommand("", Pane), Pane.CreateTraceCommand(), Find(Pane.CreateTraceCommand(), "Track delivery"));
+				Assert.Single(ModelReqAccess.GetInstance().GetElemRequirements(ledger));
+			}
+			finally
+			{
+				Config.GetInstance().SetProperty("ExcludeMetaclasses", null);
+				typeof(MetaclassFilter).TypeInitializer.Invoke(null, null);
+			}
+		}
+
 		private static MenuItem Item(Menu.MenuItemCollection items, string text)
 		{
 			foreach (MenuItem item in items)
