@@ -8,22 +8,25 @@ class RegistryOptionStore : IPropertyBag
 
     public string[] GetPropertyNames()
     {
-        return GetKey().GetValueNames();
+        using (RegistryKey key = GetKey())
+            return key.GetValueNames();
     }
 
     public string GetProperty(string Name)
     {
-        return (string) GetKey().GetValue(Name);
+        using (RegistryKey key = GetKey())
+            return (string) key.GetValue(Name);
     }
 
     public void SetProperty(string Name, string Value)
     {
         // A null value deletes the entry instead of storing it; deleting an absent name is not an
         // error.
-        if(Value != null)
-            GetKey().SetValue(Name, Value);
-        else
-            GetKey().DeleteValue(Name, false);
+        using (RegistryKey key = GetKey())
+            if(Value != null)
+                key.SetValue(Name, Value);
+            else
+                key.DeleteValue(Name, false);
     }
 
     private static RegistryKey GetKey()
