@@ -171,7 +171,7 @@ partial class SelectedElementsTree : TraceTreeView
 	{
 		ArrayList ret = new ArrayList();
 		foreach (int id in UmlIds)
-			if (ModelUtils.FindElement(id) != null)
+			if (ModelUtils.FindElement(id) != null && !ret.Contains(id))
 				ret.Add(id);
 		return ret;
 	}
