@@ -250,7 +250,9 @@ class UseCaseCollector : ITreeNodeFilter
             // tags.
             s = s.Replace("&nbsp;", " ");
             s = s.Replace("&nbsp", " ");
+            s = s.Replace("&gt;", ">");
             s = s.Replace("&gt", ">");
+            s = s.Replace("&lt;", "<");
             s = s.Replace("&lt", "<");
         }
         return s;
