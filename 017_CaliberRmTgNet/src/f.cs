@@ -73,7 +73,9 @@ internal class RequirementExportCommand : CommandBase
 
         // The ".crm" suffix gives the file an extension, so Process.Start can open it with the
         // handler registered for that extension rather than running it.
-        String filePath = Path.GetTempFileName() + ".crm";
+        String tempPath = Path.GetTempFileName();
+        File.Delete(tempPath);
+        String filePath = tempPath + ".crm";
         // This clears any file already at the ".crm" path so the new file starts empty.
         // File.Delete does not throw when the file is absent.
         File.Delete(filePath);
