@@ -76,6 +76,8 @@ internal class LoginPane : System.Windows.Forms.UserControl
 	{
 		if( disposing )
 		{
+			this.refreshTimer.Stop();
+			this.refreshTimer.Dispose();
 			if(components != null)
 			{
 				components.Dispose();
