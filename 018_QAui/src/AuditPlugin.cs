@@ -37,6 +37,7 @@ internal class AuditPlugin : ITogetherPluginSimplImpl, INotificationListener
 
 	public override void OnUnload()
 	{
+		UnregisterUpdateListener();
 	}
 
 	//Corresponding INotificationListener implementation

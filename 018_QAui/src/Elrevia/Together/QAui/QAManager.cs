@@ -52,6 +52,7 @@ namespace Elrevia.Together.QAui {
         }
 
         public override void OnUnload() {
+            NotificationDispatcher.Instance.UnsubscribeToCategory(EVENT_CATEGORY.SUPPORT, Id);
         }
 
         #region -- INotificationListener interface --
