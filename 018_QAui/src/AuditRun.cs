@@ -172,6 +172,7 @@ internal partial class AuditRun
 			{
 				System.Diagnostics.Debug.WriteLine( "Error during static analysis" );
 			}
+			throw;
 		}
 		finally
 		{

@@ -257,12 +257,13 @@ namespace Elrevia.Together.QAui.AuditView
 				// stop.
 				if (m_Progress == null)
 					m_Progress = new Progress(Type);
-				// Exceptions from the analyzers are traced and swallowed, so the caller gets no
-				// failure signal.
+				// Exceptions from the analyzers are traced and passed on, so the caller does not
+				// show a failed run as a completed one.
 				m_Analizer.run(m_Project, list, m_Progress, m_sPlatform);
 			} catch(Exception e)	{
 				if (Tracer.Debug && Tracer.MIN_LEVEL >= Tracer.ERROR)
 					Tracer.Trace(Tracer.ERROR, "Not catched exception:", e);
+				throw;
 			} finally {
 				m_Progress.stop();
 				if (Tracer.Debug && Tracer.MIN_LEVEL >= Tracer.INFO) 
