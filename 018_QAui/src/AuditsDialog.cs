@@ -1052,9 +1052,13 @@ internal class AuditsDialog : System.Windows.Forms.Form
 		dialog.Title = ResourceStrings.GetText("audit.save.set.title");
 		if (dialog.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
 		{
-			// Any existing file is deleted before saving, so the analyzer writes into a new file.
+			// Any existing file is copied aside and deleted before saving, so the analyzer writes
+			// into a new file; the copy is put back if the save fails.
+			string backup = null;
 			if (System.IO.File.Exists(dialog.FileName))
 			{
+				backup = System.IO.Path.GetTempFileName();
+				System.IO.File.Copy(dialog.FileName, backup, true);
 				System.IO.File.Delete(dialog.FileName);
 			}
 			try
@@ -1063,7 +1067,15 @@ internal class AuditsDialog : System.Windows.Forms.Form
 			}
 			catch (java.lang.Exception)
 			{
+				if (backup != null)
+				{
+					System.IO.File.Copy(backup, dialog.FileName, true);
+				}
 				IdeCoreAccess.IdeOutput.Add(ResourceStrings.GetTextWith1Arg("audit.save.set.error", dialog.FileName));
+			}
+			if (backup != null)
+			{
+				System.IO.File.Delete(backup);
 			}
 		}
 		pluginTree.Select();

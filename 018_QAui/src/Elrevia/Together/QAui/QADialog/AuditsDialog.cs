@@ -951,16 +951,21 @@ namespace Elrevia.Together.QAui.QADialog {
         fileDialog.FilterIndex = 3;
         fileDialog.Title = QAResources.GetString(m_sPrefix + "save.set.title");
         if (fileDialog.ShowDialog(this) == DialogResult.OK) {  
+          string backup = null;
           if (File.Exists(fileDialog.FileName)) {
+            backup = Path.GetTempFileName();
+            File.Copy(fileDialog.FileName, backup, true);
             File.Delete(fileDialog.FileName);
           }
           try {
             XMLConfigStorage.saveSettings(new java.io.File(fileDialog.FileName),new FactoryQAModel(qaRoot,false).getAnalizers()); 
           }
           catch(Exception ex) {
+            if (backup != null) { File.Copy(backup, fileDialog.FileName, true); }
             if (Tracer.Debug && Tracer.MIN_LEVEL >= Tracer.ERROR) { Tracer.Trace(Tracer.ERROR,ex); }
             IdeCoreAccess.IdeOutput.Add(QAResources.GetString(m_sPrefix + "save.set.error",fileDialog.FileName,ex.Message));  
           }
+          if (backup != null) { File.Delete(backup); }
         }
         pluginTree.Select();
       }
