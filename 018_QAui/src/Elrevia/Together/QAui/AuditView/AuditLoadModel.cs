@@ -405,6 +405,11 @@ namespace Elrevia.Together.QAui.AuditView
             else
               b = false;
           }
+          if (l == 1)
+          {
+            this.start = s;
+            this.end = s;
+          }
         }
         // First tries the element at start; if there is none, or it is a local variable (whose
         // scope a run gives only inside its method's body), it searches the file's object tree
