@@ -221,7 +221,10 @@ namespace com.tormera.modules.impl.nlayout.graph
 				{
 					childList = new java.util.ArrayList();
 				}
-				childList.add(child);
+				if (!childList.contains(child))
+				{
+					childList.add(child);
+				}
 			}
 			
 			public virtual void  remove(Hierarchy.Node child)
@@ -406,16 +409,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 						enclosingInstance.roots.put(parentGraphElementId, parentNode);
 					}
 					// The child is appended only if it is not already listed under its parent.
-					bool listed = false;
-					java.util.Enumeration siblings = parentNode.children();
-					while (siblings.hasMoreElements() && !listed)
-					{
-						listed = siblings.nextElement() == node;
-					}
-					if (!listed)
-					{
-						parentNode.add(node);
-					}
+					parentNode.add(node);
 				}
 			}
 			
