@@ -92,7 +92,7 @@ namespace Elrevia.Together.QAui.AuditView
 			{
 				// Each part is released once and the fields are cleared, so a second close does
 				// nothing.
-				toolBar.ReleaseResources();
+				toolBar.Dispose();
 			}
 			if(grid != null)
 			{
