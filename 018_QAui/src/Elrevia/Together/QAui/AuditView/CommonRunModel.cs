@@ -88,6 +88,12 @@ namespace Elrevia.Together.QAui.AuditView
 				if (Tracer.Debug && Tracer.MIN_LEVEL >= Tracer.ERROR)
 					Tracer.Trace(Tracer.ERROR, "Not catched exception:", e);
 				m_Progress.stop();
+				if (m_Project != null) {
+					m_Project.forgetModel();
+					m_Project = null;
+				}
+				m_Model = null;
+				bridge = null;
 				return false;
 			}
 		}
