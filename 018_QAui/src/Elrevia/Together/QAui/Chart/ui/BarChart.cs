@@ -296,7 +296,8 @@ namespace Elrevia.Together.QAui.Chart.ui
 		{			
 			// The fill colour comes from getBarPaint, which subclasses override to colour by
 			// value; the rectangle is shifted by the scroll offset.
-			g2.FillRectangle(new System.Drawing.SolidBrush(getBarPaint(point, val)),
+			using (System.Drawing.SolidBrush barBrush = new System.Drawing.SolidBrush(getBarPaint(point, val)))
+			g2.FillRectangle(barBrush,
 			    new Rectangle(myBarRects[point].X, myBarRects[point].Y + AutoScrollPosition.Y,
 				            myBarRects[point].Width, myBarRects[point].Height));
 		}
