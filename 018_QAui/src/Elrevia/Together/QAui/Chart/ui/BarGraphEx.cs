@@ -72,7 +72,7 @@ namespace Elrevia.Together.QAui.Chart.ui
 			{
 				double lower = Model.getLowerLimit(i);
 				int i1 = xChartToScreen(lower);
-			    Pen p = new Pen(COLOR_LOW, 1f);
+			    using (Pen p = new Pen(COLOR_LOW, 1f))
 			    pea.Graphics.DrawLine
 			        (p, i1, getChartRect().Y + AutoScrollPosition.Y, i1,
 			         getChartRect().Y + getChartRect().Height - 1 + AutoScrollPosition.Y);
@@ -81,7 +81,7 @@ namespace Elrevia.Together.QAui.Chart.ui
 			{
 				double upper = Model.getUpperLimit(i);
 				int i2 = xChartToScreen(upper);
-				Pen p = new Pen(COLOR_HIGH, 1f);
+				using (Pen p = new Pen(COLOR_HIGH, 1f))
 				pea.Graphics.DrawLine(p, i2, getChartRect().Y + AutoScrollPosition.Y, i2,
 				             getChartRect().Y + getChartRect().Height - 1 + AutoScrollPosition.Y);
 			}
