@@ -509,6 +509,7 @@ namespace Elrevia.Together.QAui.Chart.ui
 			// An empty chart skips the work. Otherwise the model flag is cleared so the next
 			// checkModel recomputes the ranges, and the layout is recomputed now for the new size,
 			// ignoring any failure.
+			base.OnResize(e);
 			if (Model.NumPoints > 0)
 			{
 				myIsModelValid = false;
@@ -533,8 +534,10 @@ namespace Elrevia.Together.QAui.Chart.ui
 			System.Drawing.Graphics g = pea.Graphics;
 			
 			// Отображение объекта Chart.
-			g.FillRectangle(new System.Drawing.SolidBrush(myBackground), 0, 0,
-				d.Width - 1, d.Height - 1);
+			using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(myBackground))
+			{
+				g.FillRectangle(brush, 0, 0, d.Width, d.Height);
+			}
 		}
 /*	-------------------------------------------------------------------------------------
 	END PAINTING METHODS
@@ -563,7 +566,10 @@ namespace Elrevia.Together.QAui.Chart.ui
 			int x = dx >= 0 ? r.X + dx : r.X + r.Width - w + dx;
 
 		    // The text is drawn with its top at r.Y, not vertically centred.
-		    g.DrawString(s, f, new System.Drawing.SolidBrush(c), x, r.Y);
+		    using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(c))
+		    {
+			    g.DrawString(s, f, brush, x, r.Y);
+		    }
 		}
 
 		public void drawStringCH(System.Drawing.Graphics g, string s, System.Drawing.Rectangle r, int dy)
