@@ -35,7 +35,7 @@ namespace Elrevia.Together.QAui.Chart.ui
 		/// <summary>
 		/// With mySz 160, myD is 96 and the axis is 80 pixels long, which is 5/3 of the 48 pixel
 		/// circle radius. recalcView also treats this as the largest allowed ratio between a
-		/// value's logarithm and the first axis's upper-limit logarithm before it shrinks the whole
+		/// value's logarithm and its axis's upper-limit logarithm before it shrinks the whole
 		/// chart.
 		/// </summary>
 		private static double K_AXIS_LEN_TO_MAX = 5.0d/3.0d; // factor to multiply to the physical length of the axis for it to match the value to fit.
@@ -80,6 +80,7 @@ namespace Elrevia.Together.QAui.Chart.ui
 			initKiviatChart();
 		}
 		internal KiviatChart(Elrevia.Together.QAui.Chart.Model.ChartSeries model): base(model){
+			InitializeComponent();
 			initKiviatChart();
 		}
 
@@ -134,7 +135,9 @@ namespace Elrevia.Together.QAui.Chart.ui
 			checkView();
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			g.TextRenderingHint = TextRenderingHint.AntiAlias;
-			g.FillRectangle(new SolidBrush(myBackground), 0, 0, this.Width, this.Height);
+			using (Brush background = new SolidBrush(myBackground)) {
+				g.FillRectangle(background, 0, 0, this.Width, this.Height);
+			}
 			// recalcView does not rebuild the axis array when there are no points, so drawing
 			// stops here after printing the control's name in the middle.
 			if (Model.NumPoints == 0) {
@@ -151,21 +154,29 @@ namespace Elrevia.Together.QAui.Chart.ui
 					points[i] = (PointF)myMinAreaPolygon[i];
 				}
 				gp.AddPolygon(points);
-				g.FillPath(new SolidBrush(myMinAreaPaint), gp);
+				using (Brush minArea = new SolidBrush(myMinAreaPaint)) {
+					g.FillPath(minArea, gp);
+				}
+				gp.Dispose();
 			}
 			// The red circle of diameter myD passes through every axis's upper-limit point,
 			// because both use the same scaled radius.
 			g.DrawEllipse(Pens.Red, myCenter.X - myD/2, myCenter.Y - myD/2, myD, myD);
 			int axisNo = Model.NumPoints;
 			if(axisNo == 2) {
-				int rr=2;g.FillEllipse(new SolidBrush(myAxisPaint), myCenter.X - rr, myCenter.Y-rr, rr*2, rr*2);
+				int rr=2;
+				using (Brush centre = new SolidBrush(myAxisPaint)) {
+					g.FillEllipse(centre, myCenter.X - rr, myCenter.Y-rr, rr*2, rr*2);
+				}
 			}
 			// Starting from the last axis's value point makes the first segment drawn close the
 			// value polygon back to axis 0.
 			Point pLast = myAxis[myAxis.Length-1].myPointVals;
 			for (int n = 0; n < axisNo; n++) {
 				g.DrawLine(Pens.Gray, myCenter.X , myCenter.Y , myAxis[n].myPointEnd.X, myAxis[n].myPointEnd.Y);
-				g.DrawString(Model.getPointLabel(n), Font, new SolidBrush(myPointLabelPaint), myAxis[n].myLegendRect.X, myAxis[n].myLegendRect.Y);
+				using (Brush labelPaint = new SolidBrush(myPointLabelPaint)) {
+					g.DrawString(Model.getPointLabel(n), Font, labelPaint, myAxis[n].myLegendRect.X, myAxis[n].myLegendRect.Y);
+				}
 				// Scale marks get a one-sided tick and the lower-limit point gets a tick on the
 				// other side; paintTick skips points at the centre, so a lower limit below 1.01
 				// shows no tick.
@@ -175,7 +186,10 @@ namespace Elrevia.Together.QAui.Chart.ui
 					paintTick(g, myAxis[n].markAt(j), tickPaint, CLOCKWISE);
 				}
 				paintTick(g, myAxis[n].myPointMin, tickPaint, ANTICLOCKWISE);
-				g.DrawLine(new Pen(new SolidBrush(getSeriesPaint())),  pLast.X, pLast.Y, myAxis[n].myPointVals.X, myAxis[n].myPointVals.Y);
+				tickPaint.Dispose();
+				using (Pen seriesPen = new Pen(getSeriesPaint())) {
+					g.DrawLine(seriesPen,  pLast.X, pLast.Y, myAxis[n].myPointVals.X, myAxis[n].myPointVals.Y);
+				}
 				pLast = myAxis[n].myPointVals;
 				double val = Model.getValue(n);
 				double lower = Model.getLowerLimit(n);
@@ -193,7 +207,9 @@ namespace Elrevia.Together.QAui.Chart.ui
 						col = myNormalPaint;
 					}
 				}
-				g.FillEllipse(new SolidBrush(col), myAxis[n].myPointVals.X-VALUE_RADIUS, myAxis[n].myPointVals.Y-VALUE_RADIUS, VALUE_RADIUS*2, VALUE_RADIUS*2);
+				using (Brush dot = new SolidBrush(col)) {
+					g.FillEllipse(dot, myAxis[n].myPointVals.X-VALUE_RADIUS, myAxis[n].myPointVals.Y-VALUE_RADIUS, VALUE_RADIUS*2, VALUE_RADIUS*2);
+				}
 				g.DrawEllipse(Pens.Black, myAxis[n].myPointVals.X-VALUE_RADIUS, myAxis[n].myPointVals.Y-VALUE_RADIUS, VALUE_RADIUS*2, VALUE_RADIUS*2);
 			}
 		}
@@ -234,6 +250,7 @@ namespace Elrevia.Together.QAui.Chart.ui
 			}else if(clock == CLOCKWISE) {
 				g2.DrawLine(pen, p.X-t_y, p.Y+t_x, p.X, p.Y);
 			}
+			pen.Dispose();
 		}
 		protected internal override Color getSeriesPaint(){
 			return Color.Black;
@@ -301,14 +318,14 @@ namespace Elrevia.Together.QAui.Chart.ui
 			// calculate the max&min area points
 			myMinAreaPolygon = new ArrayList();
 			double scale=1;
-			// The fit scale compares each value's log only with axis 0's upper-limit log. With
+			// The fit scale compares each value's log with its own axis's upper-limit log. With
 			// that limit at 100 and a value of 100000, the ratio is 2.5, above 5/3, so scale
 			// becomes 0.667 and every distance below shrinks by that factor; scale never rises
 			// above 1.
-			double lmax = Math.Log(Model.getUpperLimit(0)); 
 			for (int n = 0; n < axisNo; n++) {
+				double lmax = Math.Log(Model.getUpperLimit(n)); 
 				double val = Math.Log(Model.getValue(n)); 
-				if(val/lmax > K_AXIS_LEN_TO_MAX) {
+				if(lmax > 0 && val/lmax > K_AXIS_LEN_TO_MAX) {
 					double valNorm = K_AXIS_LEN_TO_MAX / (val/lmax);
 					scale = Math.Min(scale, valNorm);
 				}
@@ -358,6 +375,7 @@ namespace Elrevia.Together.QAui.Chart.ui
 				// This Graphics is used only to measure the label width in the point font.
 				Graphics g = this.CreateGraphics();
 				int W=(int)g.MeasureString(Model.getPointLabel(i), mf).Width;
+				g.Dispose();
 				myAxis[i].myLegendRect.Width = W;
 				myAxis[i].myLegendRect.Height = ascent;
 				// x-coordinate
@@ -381,9 +399,10 @@ namespace Elrevia.Together.QAui.Chart.ui
 		/// <returns>boolean</returns>
 		private bool isInSector(Point p, Axis a){
 			double dd = getAngle(p);
-			// Compares raw angles, both measured by the convention shared by transform and
-			// getAngle.
+			// Compares angles, both measured by the convention shared by transform and
+			// getAngle, taking the shorter way round the circle.
 			double d = Math.Abs(a.myAngle - dd);
+			d = Math.Min(d, 2 * Math.PI - d);
 			return d < myAngleDiff;
 		}
 		/// <summary>
