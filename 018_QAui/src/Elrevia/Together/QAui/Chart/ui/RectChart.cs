@@ -241,6 +241,10 @@ namespace Elrevia.Together.QAui.Chart.ui
 			// Получаем шрифт графика.
 			Font pFont = PointFont;
 			Font font = pFont == null?null:pFont;
+			if (font == null)
+			{
+				return;
+			}
 			
 			// Устанавливаем максимальную высоту точки.
 			int sh = (int) font.GetHeight();
@@ -304,6 +308,7 @@ namespace Elrevia.Together.QAui.Chart.ui
 			
 			// Рисуем ось Y.
 			g2.DrawLine(p, x, y, x2, y2);
+			p.Dispose();
 			
 			// Модель графика.
 			ChartSeries m = Model;
