@@ -245,8 +245,9 @@ namespace Elrevia.Together.QAui.Chart.ui{
 			public static Graphics CreateGraphics(Graphics oldGraphics)
 			{
 				IntPtr hDC = oldGraphics.GetHdc();
+				Graphics newGraphics = Graphics.FromHdc(hDC);
 				oldGraphics.ReleaseHdc(hDC);
-				return Graphics.FromHdc(hDC);
+				return newGraphics;
 			}
 			public static Point GetTextSize(Graphics graphics,Font graphicsFont,string text)
 			{
