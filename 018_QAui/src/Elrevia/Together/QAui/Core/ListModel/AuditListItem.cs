@@ -113,12 +113,12 @@ namespace Elrevia.Together.QAui.Core.ListModel
           // leaving "C:/src/ab". The cut is not aligned to a separator.
           if (Count > 0) {
             int j = 0;
-            // With no path of its own, the item starts from its first child's result and compares
-            // from the next child on. If that start is empty, the whole answer is empty.
+            // With no path of its own, the item starts from its first non-empty child result and
+            // compares from the next child on. If every child result is empty, the answer is empty.
             if (path.Length == 0) {
               for (int i = 0; i < Count; i++) {
                 string message = this[i].MaxPath;
-                if (message != null && message.Length >= 0) {
+                if (message != null && message.Length > 0) {
                   path = message;
                   j = i + 1;
                   break;
