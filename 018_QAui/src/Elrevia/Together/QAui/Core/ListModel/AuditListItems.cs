@@ -49,7 +49,7 @@ namespace Elrevia.Together.QAui.Core.ListModel
           int j = 0;
           for (int i = 0; i < Count; i++) {
             string message = this[i].MaxPath;
-            if (message != null && message.Length >= 0) {
+            if (message != null && message.Length > 0) {
               path = message;
               j = i + 1;
               break;
