@@ -117,13 +117,13 @@ namespace Elrevia.Together.QAui.Core.Registry {
     
 
     /// <summary>
-    /// Sorts children by name and recurses, but only when this level has at least two children.
+    /// Recurses into every child, and sorts children by name when this level has at least two children.
     /// </summary>
     public void sort() {
+      for (int i = 0; i < this.Count; i++) {
+        this[i].sort();
+      }
       if (Count > 1) {
-        for (int i = 0; i < this.Count; i++) {
-          this[i].sort();
-        }
       m_arrChildren.Sort(
                     new AuditItemComparer()
                         );
