@@ -81,7 +81,7 @@ namespace Elrevia.Together.QAui.MetricView
 							isOk = "class".Equals(type);
 						}
 						else
-							if (decl is AptMethod && "method".Equals(type))
+							if (decl is AptMethod)
 						{
 							isOk = "method".Equals(type);
 						}
