@@ -62,7 +62,7 @@ namespace Elrevia.Together.QAui.MetricView
 		public void Close(bool unloadModel)
 		{
 			FileInfo info = new FileInfo(fileName);
-			if ((info.Attributes & FileAttributes.Temporary) == FileAttributes.Temporary)
+			if (info.Exists && (info.Attributes & FileAttributes.Temporary) == FileAttributes.Temporary)
                 File.Delete(fileName);
 			manager.removeDocument(fileName);
 			myOpened = false;
@@ -75,7 +75,7 @@ namespace Elrevia.Together.QAui.MetricView
 
 		/// <summary>
 		/// Copies the file, overwriting any existing target, and clears Temporary on the copy so
-		/// Close will not delete it. If the copy throws, the error is only traced and FileName
+		/// Close will not delete it. If the copy throws, the error is traced and shown, and FileName
 		/// stays unchanged.
 		/// </summary>
 		public void SaveAs(string NewFileName)
@@ -100,6 +100,7 @@ namespace Elrevia.Together.QAui.MetricView
 			{
 				if (Tracer.Debug && Tracer.MIN_LEVEL >= Tracer.ERROR)
 					Tracer.Trace(Tracer.ERROR, e);
+				MessageBox.Show(e.Message, QAResources.GetString(Type + ".save.set.title"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 
@@ -144,6 +145,7 @@ namespace Elrevia.Together.QAui.MetricView
 					{
 						if (Tracer.Debug && Tracer.MIN_LEVEL >= Tracer.ERROR)
 							Tracer.Trace(Tracer.ERROR, e);
+						MessageBox.Show(e.Message, dialog.Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 				}
 			}
