@@ -63,9 +63,13 @@ namespace Elrevia.Together.QAui.MetricView
 
 				try
 				{
-					Open();
-					FillModel();
-					barGraphEx.Invalidate();
+					BarChartReader reader = new BarChartReader(FileName);
+					if (reader.ReadDocument())
+					{
+						barReader = reader;
+						FillModel();
+						barGraphEx.Invalidate();
+					}
 				}
 				catch(Exception e)
 				{

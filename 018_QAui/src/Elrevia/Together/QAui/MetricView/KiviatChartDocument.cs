@@ -67,9 +67,13 @@ namespace Elrevia.Together.QAui.MetricView
 
 				try
 				{
-					Open();
-					FillModel();
-					kiviatChart.Invalidate();
+					KiviatChartReader reader = new KiviatChartReader(FileName);
+					if (reader.ReadDocument())
+					{
+						kiviatReader = reader;
+						FillModel();
+						kiviatChart.Invalidate();
+					}
 				}
 				catch(Exception e)
 				{
