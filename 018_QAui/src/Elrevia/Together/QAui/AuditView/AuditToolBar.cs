@@ -86,6 +86,7 @@ namespace Elrevia.Together.QAui.AuditView
     /// </summary>
     internal void cleanup()
     {
+      components.Dispose();
       this.Dispose(true);
       this.m_objTable = null;
     }

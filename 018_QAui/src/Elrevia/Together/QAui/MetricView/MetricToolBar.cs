@@ -147,6 +147,7 @@ namespace Elrevia.Together.QAui.MetricView {
         internal void cleanup()
         {
             // Disposes the toolbar before the table reference is cleared.
+            components.Dispose();
             this.Dispose(true);
             m_objTable = null;
         }
