@@ -945,6 +945,7 @@ namespace Elrevia.Together.QAui.MetricView {
           String tip = firstItem.Text;
           Graphics g = myList.CreateGraphics();
           int txtWidth = (int)g.MeasureString(tip, firstItem.Font).Width;
+          g.Dispose();
           int imgWidth = firstItem.ImageIndex < 0 ? 0 : 
             firstItem.ImageList.Images[firstItem.ImageIndex].Width;
           int fullWidth = txtWidth + imgWidth;
