@@ -60,7 +60,7 @@ namespace Elrevia.Together.QAui.QADialog
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
             string rc = null;
-            if (value.GetType() == typeof(string))
+            if (value != null && value.GetType() == typeof(string))
             {
                 for (int i = 0; i < myData.GetLength(0); i++)
                 {
