@@ -259,7 +259,7 @@ namespace Elrevia.Together.QAui {
         /// <summary>
         /// Runs the work synchronously while it is held in the runner field. The finally clears the
         /// field even when Run throws, so a failed run does not block later runs. Errors, including
-        /// a rejected second run, are only traced.
+        /// a rejected second run, are traced and shown to the user.
         /// </summary>
         internal void RunQA(PerformQA work) {
             if( work == null ) {
@@ -283,6 +283,7 @@ namespace Elrevia.Together.QAui {
                 if (Tracer.Debug && Tracer.MIN_LEVEL >= Tracer.ERROR) {
                     Tracer.Trace(Tracer.ERROR, ex);
                 }
+                IdeService.Instance.ShowErrorMessageBox(null, ex.Message);
             }
         }
         
