@@ -152,15 +152,15 @@ internal partial class PrintAuditDialog : System.Windows.Forms.Form
         if (page!=null){
             if(helper.PrintNumbers)
                 ev.Graphics.DrawString(page.PageNumber, helper.PrintFont,
-                    new SolidBrush(Color.Black), helper.PageNumberPosition);
+                    Brushes.Black, helper.PageNumberPosition);
             if(helper.PrintHeader){
                 header = ResourceStrings.GetText("Printed.Audit.Results");
                 ev.Graphics.DrawString(header, helper.PrintFont,
-                    new SolidBrush(Color.Black), helper.getHeaderPosition(ev.Graphics, header));
+                    Brushes.Black, helper.getHeaderPosition(ev.Graphics, header));
             }
             if(helper.PrintFooter)
                 ev.Graphics.DrawString(helper.getFooter(null), helper.PrintFont,
-                    new SolidBrush(Color.Black), helper.getFooterPosition(ev.Graphics, null));
+                    Brushes.Black, helper.getFooterPosition(ev.Graphics, null));
 
             // Moves this page's slice of the grid onto the printable bounds. The clip is inset 1
             // pixel on each side so content from neighbouring pages does not bleed in.
@@ -622,9 +622,10 @@ internal partial class PrintAuditDialog : System.Windows.Forms.Form
     }
 
     private void pdBt_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) {
-        // Opens the menu at the mouse position on any button release, so a left click also offers
-        // the print and print-dialog choices.
-        pdBt.ContextMenu.Show(pdBt, new Point(e.X, e.Y));
+        // Opens the menu at the mouse position on a left button release, so a left click also offers
+        // the print and print-dialog choices; a right click uses the assigned context menu.
+        if (e.Button == MouseButtons.Left)
+            pdBt.ContextMenu.Show(pdBt, new Point(e.X, e.Y));
     }
 
     private void previewBox_Invalidated(object sender, System.Windows.Forms.InvalidateEventArgs e) {
