@@ -82,9 +82,11 @@ internal class BranchMessageWithNoneAction : BaseDiagramAction
                     return false;
                 }
             }
+
+            return true;
         }
 
-        return true;
+        return false;
     }
 
     public override bool Apply(IActionContext context)
