@@ -43,6 +43,7 @@ internal class ChooseOperationAction : EntityActionBase
                         msg.setPropertyValue("OperationId", oper.getUniqueName().getID().ToString());
                     }
                 }
+                dlg.Dispose();
             }
         }
 
