@@ -54,11 +54,13 @@ internal class ConditionalBlockAction : BaseCreateNodeActionWithSpecColors, IToo
         dialogResult = stmtTypeChooser.ShowDialog();
         if (dialogResult != System.Windows.Forms.DialogResult.OK)
         {
+            stmtTypeChooser.Dispose();
             InvokeInplace = false;
             return false;
         }
 
         String statementType = stmtTypeChooser.getValue();
+        stmtTypeChooser.Dispose();
         // Default, else, finally and try get no in-place editor, while other types such as "if"
         // do.
         InvokeInplace = !statementType.Equals("default")
