@@ -43,20 +43,22 @@ namespace Elrevia.Together.DiagramInteraction.Actions
                 // Read but not used; the dialog gets the object itself.
                 string type = objInstance.getPropertyValue("Instantiates");
                 string title = ResManager.CallerResourceProvider().GetString("instantiates_dialog_title");
-                ClassChooser dlg = new InstantiatesClassChooser(null, objInstance, title, "Help.Topic.ObjectInstantiatesDialog");
-                if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                using (ClassChooser dlg = new InstantiatesClassChooser(null, objInstance, title, "Help.Topic.ObjectInstantiatesDialog"))
                 {
-                    // Selections that do not resolve to a model entity change nothing and return
-                    // false.
-                    Entity selectedClass = ModelSearchHelper.GetEntity(dlg.SelectedElement);
-                    if (selectedClass != null)
+                    if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        string fqn = SciHelper.GetElementFQN(selectedClass);
-                        objInstance.setPropertyValue("Instantiates", fqn);
-                        // Runs after "Instantiates" is set so the object's messages are updated
-                        // against the newly chosen class.
-                        MethodSignatureRegex.UpdateMessageOperations(objInstance, selectedClass);
-                        retVal = true;
+                        // Selections that do not resolve to a model entity change nothing and return
+                        // false.
+                        Entity selectedClass = ModelSearchHelper.GetEntity(dlg.SelectedElement);
+                        if (selectedClass != null)
+                        {
+                            string fqn = SciHelper.GetElementFQN(selectedClass);
+                            objInstance.setPropertyValue("Instantiates", fqn);
+                            // Runs after "Instantiates" is set so the object's messages are updated
+                            // against the newly chosen class.
+                            MethodSignatureRegex.UpdateMessageOperations(objInstance, selectedClass);
+                            retVal = true;
+                        }
                     }
                 }
             }
