@@ -215,9 +215,9 @@ namespace Elrevia.Together.DiagramInteraction.Actions
 			{
 				if (curInstClass == null || !curInstClass.Equals(SciHelperAccess.SciHelper.GetElementFQN(element)))
 				{
-					// The check passes the current value, not the candidate, so it only tests that
-					// the property is settable at all.
-					if (context != null && context.canSetPropertyValue("Instantiates", curInstClass))
+					// The check passes the candidate's fully qualified name, the value that would
+					// be stored when this entry is applied.
+					if (context != null && context.canSetPropertyValue("Instantiates", SciHelperAccess.SciHelper.GetElementFQN(element)))
 					{
 						retval = ActionUtils.CanBeReferenced(context, element);
 					}
