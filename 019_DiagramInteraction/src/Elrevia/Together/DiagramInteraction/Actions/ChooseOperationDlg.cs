@@ -136,6 +136,10 @@ internal class OperationTreeModel : ElementTreeModel
 	private void AddContents(Entity entity, Hashtable dictionary,
 								  Hashtable resultMap, bool parent)
 	{
+		if (resultMap.ContainsKey(entity.getUniqueName().getID()))
+		{
+			return;
+		}
 	    IList resultList = new ArrayList();
 		resultMap[entity.getUniqueName().getID()] = resultList;
 		EntityEnumeration ches = entity.childEntities();
@@ -174,8 +178,8 @@ internal class OperationTreeModel : ElementTreeModel
 		Entity i = MethodSignatureRegex.GetSystemBaseType(entity);
 		if (i != null)
 		{
-		    // No guard against revisiting a type, so a cycle in the hierarchy would recurse
-		    // without end.
+		    // Types already visited are skipped on entry, so a cycle in the hierarchy cannot
+		    // recurse without end.
 		    AddContents(i, dictionary, resultMap, false);
 		}			
 	}
