@@ -407,10 +407,11 @@ namespace Elrevia.Together.DiagramInteraction.Actions
 		void ComputeAdjustments(string[] msgs, out int deltaWidth, out int deltaHeight)
 		{
 			Graphics currentPanelGraphics = Graphics.FromHwnd(Handle);
-			currentPanelGraphics.PageUnit = GraphicsUnit.Point;
+			currentPanelGraphics.PageUnit = GraphicsUnit.Pixel;
 
 			string longestMsg = FindLongestText(msgs);
 			Size textSize = currentPanelGraphics.MeasureString(longestMsg, text1Label.Font).ToSize();
+			currentPanelGraphics.Dispose();
 
 			// A negative result means the text already fits. With a text width of 300, Width 400
 			// and text1Label.Left 60, the result is 300 - 324 = -24, so the dialog is not widened.
