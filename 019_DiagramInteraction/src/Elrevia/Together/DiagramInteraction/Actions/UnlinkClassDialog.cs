@@ -411,6 +411,7 @@ namespace Elrevia.Together.DiagramInteraction.Actions
             Size size = graphics.MeasureString(s, text1Label.Font).ToSize();
             dx = size.Width - (this.Width - text1Label.Left - 16);
             dy = size.Height - text1Label.Height;
+            graphics.Dispose();
         }
 
         private void saveTextButton_Click(object sender, System.EventArgs e)
