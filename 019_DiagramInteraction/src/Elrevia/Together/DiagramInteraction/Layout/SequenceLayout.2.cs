@@ -87,6 +87,9 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
 			int delta = activationShape.DisplayBox.Y - oldPosition.Y;
 
 			Reference preceedingMessage = getPreceedingMessage(activation);
+			if (preceedingMessage == null) {
+				return;
+			}
 			if (delta != 0){
 				shiftRefs(preceedingMessage, delta);
 			}
@@ -579,7 +582,7 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
 					if (objectShapeBox.X < next_x) {
 						objectShape.Location = new Point(next_x, objectShapeBox.Y);
 					}
-					next_x = objectShapeBox.Right + 20;
+					next_x = objectShape.DisplayBox.Right + 20;
 				}
 			}
 		}
@@ -802,7 +805,7 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
 			}
 
 			SMessageLinkShape shapeWrapper = getDiagramShape(reference) as SMessageLinkShape;
-			if (shapeWrapper == null) {
+			if (shapeWrapper == null && "Message Link".Equals(reference.getUniqueName().getMetaclass())) {
 				return;
 			}
 
