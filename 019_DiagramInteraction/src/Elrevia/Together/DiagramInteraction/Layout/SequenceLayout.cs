@@ -815,7 +815,7 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
         if (r.X < minX)
           s.Location = new Point(minX, r.Y);
 
-        minX = r.Right + hObjectGap;
+        minX = s.DisplayBox.Right + hObjectGap;
       }
     }
  
@@ -1109,7 +1109,7 @@ namespace Elrevia.Together.DiagramInteraction.Layout {
         return;
 
       SMessageLinkShape s = getShapeForReference(block) as SMessageLinkShape;
-      if (s == null)
+      if (s == null && "Message Link".Equals(block.getUniqueName().getMetaclass()))
         return;
       
       IList subBlocks = null;
