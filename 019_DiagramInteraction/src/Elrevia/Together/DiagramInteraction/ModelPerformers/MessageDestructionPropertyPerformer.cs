@@ -32,9 +32,12 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers {
     /// Checks if the value can be set. This method triggers the check
     /// for the destructed property if the value to set is true 
     protected override bool CanSetValue (Element element, string propName, string propValue) {
-      // A null value clears the flag, and clearing is always allowed.
+      // A null value clears the flag, as does a false one where the flag is set; such clearing
+      // is always allowed.
       if (propValue == null) return true;
       Entity message = InteractionModelUtil.GetEntity (element);
+      if (!string.Equals (propValue, "true", StringComparison.OrdinalIgnoreCase)
+          && bool.TrueString.Equals (message.getPropertyValue (propName))) return true;
       Entity object2 = ((Link)message).Destination as Entity;
       Entity object1 = ModelSearchHelper.FindParentByMetaclass (object2, "Object");
       // Only the last activation on the receiving lifeline may carry a destruction message,
