@@ -341,8 +341,12 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers {
           // clears both. Comparing a string to a literal with == in C# compares the text.
           if ("Constructor" == currentDependencyOperation) {
               source.setPropertyValue("Creation", bool.TrueString);
+              if (bool.TrueString.Equals(source.getPropertyValue("Destruction")))
+                  source.setPropertyValue("Destruction", bool.FalseString);
           } else if ("Destructor" == currentDependencyOperation) {
               source.setPropertyValue("Destruction", bool.TrueString);
+              if (bool.TrueString.Equals(source.getPropertyValue("Creation")))
+                  source.setPropertyValue("Creation", bool.FalseString);
           } else {
               source.setPropertyValue("Creation", bool.FalseString);
               source.setPropertyValue("Destruction", bool.FalseString);
