@@ -136,9 +136,9 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers
 			switch ( propName )
 			{
 				case Properties.P_OPERATION:
-					if ( propValue == null || propValue.Trim().Length < 1 || ActionUtil.IsValidTemplate( propValue ) ||
-						SignatureProcessor.Instance.IsValidSignature( propValue, element as Entity ) )
-						canSet = true;
+					canSet = propValue == null || propValue.Trim().Length < 1 || ActionUtil.IsValidTemplate( propValue ) ||
+						SignatureProcessor.Instance.IsValidSignature( propValue, element as Entity ) ||
+						ActionUtil.GetClassObjectForLink( element as Entity ) == null;
 					break;
 				// An operation id is never refused here; an id that names no element clears the
 				// binding in SetValue.
