@@ -288,6 +288,7 @@ namespace Elrevia.Together.DiagramInteraction.Properties
 
       String maxLengthString = getMaxLengthString(text);
       Size maxSize = graph.MeasureString(maxLengthString, text1Label.Font).ToSize();
+      graph.Dispose();
 
       // Room runs from the label's left edge to the form edge less 16px: Width 400, Left 60 and
       // text 380px wide give 56.
