@@ -21,10 +21,10 @@ namespace Elrevia.Together.DiagramInteraction.SDA
 		private ReferenceCollection diagram=null;
 
 		/// <summary>
-		/// Maps each diagram element to the SDA element built for it. It stays null until the first
-		/// pair is added, so lookups before initSdaModel has run would fail.
+		/// Maps each diagram element to the SDA element built for it. It starts empty, so lookups
+		/// without a pair return null.
 		/// </summary>
-		private System.Collections.Hashtable correspondingPairs=null;
+		private System.Collections.Hashtable correspondingPairs=new System.Collections.Hashtable();
 		
 		private IList initialEventList = new System.Collections.ArrayList();
 		
@@ -201,8 +201,8 @@ namespace Elrevia.Together.DiagramInteraction.SDA
 				}
 				else 
 				{
-					// Any StatementType not listed leaves processingEvent null, and the assignment
-					// after the switch then throws.
+					// Any StatementType not listed leaves processingEvent null, and such a block
+					// is skipped after the switch.
 					string type = ((PropertyMap) el).getPropertyValue("StatementType");
 					switch (type) 
 					{
@@ -243,6 +243,10 @@ namespace Elrevia.Together.DiagramInteraction.SDA
 							processingEvent = new SdaTryBlockImpl(el);
 							break;
 					}
+				}
+				if (processingEvent == null)
+				{
+					continue;
 				}
 				// The parent is set before recursing, so every child knows its enclosing event
 				// when its own children are built.
