@@ -42,6 +42,10 @@ namespace Elrevia.Together.DiagramInteraction.SDA
 		
 		public Elrevia.Together.OpenAPI3.SDA.SdaObject getObject(Entity objectNode)
 		{
+			if (objectNode == null)
+			{
+				return null;
+			}
 			return correspondingPairs[objectNode] as Elrevia.Together.OpenAPI3.SDA.SdaObject;
 		}
 		

@@ -70,6 +70,10 @@ namespace Elrevia.Together.DiagramInteraction.SDA
         {
             // Yields null when the entity has no wrapper or its wrapper is not an SdaObject,
             // because of the as cast.
+            if (this.correspondingTable == null || objectNode == null)
+            {
+                return null;
+            }
             return this.correspondingTable[objectNode] as SdaObject;
         }
 
@@ -82,6 +86,10 @@ namespace Elrevia.Together.DiagramInteraction.SDA
 
         public SdaProcessingEvent getProcessingEvent( Element element )
         {
+            if (this.correspondingTable == null)
+            {
+                return null;
+            }
             // Resolve possibily hidden ActivationSegments
             if ("Activation".Equals( element.getUniqueName().getMetaclass() ))
             {
@@ -267,6 +275,8 @@ namespace Elrevia.Together.DiagramInteraction.SDA
                         case "try":
                             sdaSubEvent = new SdaTryBlockImpl( subEventNode );
                             break;
+                        default:
+                            continue;
                     }
                 }
 
