@@ -118,7 +118,7 @@ namespace Elrevia.Together.DiagramInteraction.SDA
                 // Computed only for a template class and only while nothing is cached; with no
                 // binding link it becomes an empty string, which is then cached, and for a
                 // non-template class it stays null.
-                if (myGenericParamsText == null && this.correspondingSciClass is SCI.SciTemplate)
+                if (myGenericParamsText == null && this.ObjectClass is SCI.SciTemplate)
                 {
                     myLinkInstantiation = InteractionModelUtil.GetBindingLink( this.CorrespondingElement );
                     myGenericParamsText = this.myLinkInstantiation != null ? myLinkInstantiation.getPropertyValue( SdaProperties.GENERIC_ARGUMENTS ) : "";
