@@ -168,6 +168,7 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
 				// Width and height are reduced by one so the right and bottom edges stay inside
 				// the display box.
 				g.DrawRectangle(pen, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
+				pen.Dispose();
 			}
 		}
 		
