@@ -41,11 +41,14 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
 		*/
 		public void assignMessage(IShape msg, bool forward)
 		{
-			// Assigning a message again only replaces its flag, but it also subscribes the
-			// handlers again.
+			// Assigning a message again only replaces its flag; the handlers are subscribed once.
+			bool known = relations.Contains(msg);
 			relations[msg] = forward;
-			msg.ShapeChanged += childChanger;
-			msg.ShapeDisposed += childDispener;
+			if (!known)
+			{
+				msg.ShapeChanged += childChanger;
+				msg.ShapeDisposed += childDispener;
+			}
 		}		
 		
 		/**
