@@ -100,7 +100,10 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
 			Point e = end;
 			s.Offset(dx, dy);
 			e.Offset(dx, dy);
-			g.DrawLine(new Pen(color), s.X, s.Y, e.X, e.Y);
+			using (Pen pen = new Pen(color))
+			{
+				g.DrawLine(pen, s.X, s.Y, e.X, e.Y);
+			}
 			call_shape.paint(g, s, e, color);
 		}
 		
