@@ -201,9 +201,8 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
                 _src = src;
                 _dst = dst;
                 _l2r = fromLeftToRight;
-                // The below argument is ignored here, so the artifact always draws the not-below
-                // shape.
-                _lca_below = false;
+                // The below argument selects whether the artifact draws the below shape.
+                _lca_below = below;
             }            
 
             public void paint(IDiagramGraphics g) 
@@ -231,6 +230,7 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
                 g.DrawLine(p, p1.X, p1.Y, p2.X, p2.Y);
                 g.DrawLine(p, p2.X, p2.Y,
                     (_lca_below && _l2r) ? _dst.X - 15: _dst.X, _dst.Y);
+                p.Dispose();
             }
         }
       
