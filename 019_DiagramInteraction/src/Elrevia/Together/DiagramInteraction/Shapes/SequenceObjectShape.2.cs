@@ -77,6 +77,7 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
 					g.DrawLine(dashpen, xPos, yPos, xPos, displayBox.Bottom - 40);
 					g.DrawLine(dashpen, xPos, displayBox.Bottom - 40, displayBox.Left + displayBox.Width/2, displayBox.Bottom - 20);
                 }
+                dashpen.Dispose();
             }
 
             //find all activation above the lifeline. Save in Hash
@@ -125,6 +126,7 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
                 // 30 give 115.
                 float middleX = bounds.X + bounds.Width/2.0f;
                 g.DrawLine(dashpen, middleX, bounds.Top, middleX, bounds.Bottom);             
+                dashpen.Dispose();
             }
         }
 
@@ -159,6 +161,7 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
                 // px wide in the shadow colour.
                 Rectangle newBounds = new Rectangle(bounds.X + dst, bounds.Y + dst, bounds.Width, bounds.Height);
                 paintCross(g, pen, newBounds);
+                pen.Dispose();
             }
             
             
@@ -166,6 +169,7 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
             {
                 Pen pen = new Pen(Color.Black, 4);
                 paintCross(g, pen, bounds);
+                pen.Dispose();
             }
 
             private void paintCross(IDiagramGraphics g,  Pen pen, Rectangle rect)
