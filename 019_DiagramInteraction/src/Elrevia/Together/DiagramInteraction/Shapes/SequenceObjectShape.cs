@@ -420,6 +420,7 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
 					g.DrawLine( p, child, br, child, b.Bottom-40 );
 					g.DrawLine( p, child, b.Bottom-40, b.Left+b.Width/2, b.Bottom-20 );
 				}
+				p.Dispose();
 			}
 			
 			/// <summary>
@@ -473,6 +474,7 @@ namespace Elrevia.Together.DiagramInteraction.Shapes
 				Rectangle b = Bounds;
 				float centerX = b.X + b.Width/2f;
 				g.DrawLine( p, centerX, b.Top, centerX, b.Bottom );
+				p.Dispose();
 			}
 			
 			public override void paintShadow( IDrawingGraphics g )
