@@ -281,11 +281,14 @@ namespace Elrevia.Together.DiagramInteraction.Signature
 
         private void CalculateDeltas(string[] strings, out int dx, out int dy)
         {
-            Graphics graphics = Graphics.FromHwnd(this.Handle);
-            graphics.PageUnit = GraphicsUnit.Pixel;
+            Size size;
+            using (Graphics graphics = Graphics.FromHwnd(this.Handle))
+            {
+                graphics.PageUnit = GraphicsUnit.Pixel;
 
-            string longestString = GetLongestString(strings);
-            Size size = graphics.MeasureString(longestString, this.text1Label.Font).ToSize();
+                string longestString = GetLongestString(strings);
+                size = graphics.MeasureString(longestString, this.text1Label.Font).ToSize();
+            }
 
             // Width 400, label left 60 and text 380 wide give dx 56 (16 is a right margin).
             dx = size.Width - (this.Width - this.text1Label.Left - 16);
