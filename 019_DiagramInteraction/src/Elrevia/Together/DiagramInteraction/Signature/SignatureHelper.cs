@@ -80,12 +80,12 @@ namespace Elrevia.Together.DiagramInteraction.Signature
 				//not contained, maybe in base class?
 				clazz.getUniqueName().getMetaclass();
                 EntityEnumeration otherElements = clazz.childEntities();
-				while (otherElements.hasMoreElements())
+				while (result == null && otherElements.hasMoreElements())
 				{
 					Entity element = otherElements.next();
 					string metaclass = element.getUniqueName().getMetaclass();
 					// Each generalization link's destination is searched with the same visited
-					// set; the value from the last link is kept.
+					// set; the search stops at the first link that yields a match.
 					if (metaclass == "Generalization Link")
 					{
 						result = InnerFindMethod(signature, ((Link)element).Destination as Entity, ignoreCase, classes);
@@ -327,7 +327,7 @@ namespace Elrevia.Together.DiagramInteraction.Signature
 						string type = (colonIndex == param.Length) ? "" : param.Substring(spaceIndex + 1);
 						if (type.Trim().Length == 0)
 						{
-							string param2 = param.Substring(spaceIndex);
+							string param2 = param.Substring(0, spaceIndex);
                             type = "param" + i;
 							param = type + ":" + param2;
 						}
