@@ -118,6 +118,7 @@ class OperationEditor : PropertyEditor, IExternalPropertyEditor, IPropertyValida
                         // A cancel suppresses the error message below but still rejects the value.
                         cancelled = true;
                     }                            
+                    dialog.Dispose();
                 }                      
                 else
                 {                           
@@ -133,6 +134,7 @@ class OperationEditor : PropertyEditor, IExternalPropertyEditor, IPropertyValida
                     {
                         cancelled = true;
                     }
+                    dialog.Dispose();
                 }
 			}	
 			// If a command produces no operation, the value is rejected and the error message is

@@ -230,7 +230,7 @@ namespace Elrevia.Together.DiagramInteraction.Signature
 							// The last argument is false on this path, where renaming the bound
 							// operation is possible. The branch below passes true, where only
 							// creation is offered.
-							CreateOperationDialog dialog = new CreateOperationDialog(link, value, false);
+							using(CreateOperationDialog dialog = new CreateOperationDialog(link, value, false))
 							if(DialogResult.OK == dialog.ShowDialog())
 							{
 								if(dialog.RenameRequested)
@@ -259,7 +259,7 @@ namespace Elrevia.Together.DiagramInteraction.Signature
 						else
 						{
 							// receiver object gets a new operation
-							CreateOperationDialog dialog = new CreateOperationDialog(link, value, true);
+							using(CreateOperationDialog dialog = new CreateOperationDialog(link, value, true))
 							if(DialogResult.OK == dialog.ShowDialog())
 							{
 								CreateMethodCommand command = new CreateMethodCommand(value, clazz, link);
