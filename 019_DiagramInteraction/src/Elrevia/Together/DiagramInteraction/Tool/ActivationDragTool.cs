@@ -107,7 +107,12 @@ namespace Elrevia.Together.DiagramInteraction.Tool
 				return true;
 			}
 
-			Entity message = getMessageByActivation(activationBeingDragged.ElementReference).getEntity();
+			Reference refMessage = getMessageByActivation(activationBeingDragged.ElementReference);
+			if (refMessage == null)
+			{
+				return false;
+			}
+			Entity message = refMessage.getEntity();
 			// True when the dragged activation is the message's destination, which tells
 			// CanRouteMessage which end moves.
 			bool ifMessageSourceActivation = ((Link)message).Destination.Equals(activation);
@@ -125,7 +130,12 @@ namespace Elrevia.Together.DiagramInteraction.Tool
 			IDiagramNode activation = Elements[0] as IDiagramNode;
 			IDiagramElement futureParent = this.FutureParent;
 
-			Entity message = getMessageByActivation(activation.ElementReference).getEntity();
+			Reference refMessage = getMessageByActivation(activation.ElementReference);
+			if (refMessage == null)
+			{
+				return;
+			}
+			Entity message = refMessage.getEntity();
 			Entity fromEnt = ((Link)message).Source as Entity;
 			Entity toEnt = ((Link)message).Destination as Entity;
 
@@ -213,7 +223,7 @@ namespace Elrevia.Together.DiagramInteraction.Tool
 				{
 					// The object casts force a reference identity comparison rather than a call to
 					// Equals.
-					if((object)(((Link)msg).Source as Reference) == (object)activation)
+					if((object)((Link)msg.getEntity()).Source == (object)activation.getEntity())
 					{
 						message = msg;
 						break;
