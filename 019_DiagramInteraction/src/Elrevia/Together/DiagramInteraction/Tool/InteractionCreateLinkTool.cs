@@ -65,7 +65,12 @@ namespace Elrevia.Together.DiagramInteraction.Tool
 						// The return goes to the source of the message that leads into the source
 						// node. That element's node in this diagram is found through its reference
 						// ID.
-						Entity o = ((Link)InteractionModelUtil.GetPredecessorMessage(this.SourceNode.ElementEntity)).Source as Entity;
+						object predecessor = InteractionModelUtil.GetPredecessorMessage(this.SourceNode.ElementEntity);
+						if (predecessor == null)
+						{
+							return;
+						}
+						Entity o = ((Link)predecessor).Source as Entity;
 						Reference origonRef = this.Diagram.DiagramReference.FindReferenceForOrigin(o);
 						this.DestNode =(IDiagramElement)(this.Diagram.getDiagramElement(origonRef.getUniqueName().getID()) as IDiagramNode);
 						endCreation(evt.X, evt.Y);

@@ -66,6 +66,7 @@ namespace Elrevia.Together.DiagramInteraction.Tool
                 // A return link goes back to the source of the message that leads to the source
                 // node, so that message must exist.
                 Entity pred = InteractionModelUtil.GetPredecessorMessage(((IDiagramElement)SourceNode).ElementEntity);
+                if(pred == null) return;
                 Entity ent = ((Link)pred).Source as Entity;
                    
                 // The model entity is mapped to its reference in this diagram to find the node
