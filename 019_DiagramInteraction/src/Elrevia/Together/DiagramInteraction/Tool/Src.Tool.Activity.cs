@@ -70,9 +70,10 @@ namespace Elrevia.Together.DiagramInteraction.Tool {
 
             IDiagramNode diagramNode = Elements[0] as IDiagramNode;
             Entity activation = diagramNode.ElementEntity;
-            // This assumes the activation has a predecessor message; when none is found, getEntity
-            // is called on null.
-            Entity msgEnt = getPredecessorMessage(diagramNode.ElementReference).getEntity();
+            // Without a predecessor message there is no message to reroute, so the target is valid.
+            Reference msgRef = getPredecessorMessage(diagramNode.ElementReference);
+            if(msgRef == null) return true;
+            Entity msgEnt = msgRef.getEntity();
             // True when the activation is the target of the message, so the destination end is
             // rerouted; otherwise the source end is.
             bool destParent = ((Link) msgEnt).Destination.Equals(activation);
@@ -87,9 +88,10 @@ namespace Elrevia.Together.DiagramInteraction.Tool {
         protected override void cutAndPasteElements(object[] data) {
             IDiagramNode activationNode = Elements[0] as IDiagramNode;
             IDiagramNode futureParentNode= FutureParent;
-            // Source and destination are read before the null check below, so a null link fails
-            // there and never reaches the check.
-            Entity link = getPredecessorMessage(activationNode.ElementReference).getEntity();
+            // Without a predecessor message there is nothing to reroute.
+            Reference linkRef = getPredecessorMessage(activationNode.ElementReference);
+            if(linkRef == null) return;
+            Entity link = linkRef.getEntity();
             Entity msgSrc = ((Link) link).Source as Entity;
             Entity msgDest = ((Link) link).Destination as Entity;            
                       
