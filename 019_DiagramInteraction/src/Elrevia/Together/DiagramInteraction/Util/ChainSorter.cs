@@ -18,7 +18,7 @@ namespace Elrevia.Together.DiagramInteraction.Util {
         /// <param name="elem2">Second entity involved in comparison.</param>
         public int Compare (object elem1, object elem2) {
 		
-			// Don't let compare return 0 unless they are the same object.
+			// The same object always compares equal.
 		    if ( elem1 == elem2 ) {
                 return 0;
             }
@@ -38,12 +38,13 @@ namespace Elrevia.Together.DiagramInteraction.Util {
 		int chain1 = Convert.ToInt32(entity1.getPropertyValue("ChainNumber"));
 		int chain2 = Convert.ToInt32(entity2.getPropertyValue("ChainNumber"));
 		
-		// Equal chain numbers return -1 rather than 0, so the result depends on argument order and
-		// distinct entities never compare equal.
-		if (chain1 <= chain2) {
+		// Equal chain numbers compare equal, so the result does not depend on argument order.
+		if (chain1 < chain2) {
 			return -1;
-		} else {
+		} else if (chain1 > chain2) {
 			return 1;					
+		} else {
+			return 0;
 		}
 	}
   }

@@ -543,7 +543,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
                 Entity origin1 = ref1.getEntity();
                 Entity origin2 = ref2.getEntity();
                 // On the same diagram the entities' own ChainNumber decides the order, and equal
-                // numbers compare as -1.
+                // numbers compare as 0.
                 if (isWithinSameDiagram(origin1, origin2))
                 {
                     int comparisonVal1 = System.Convert.ToInt32(origin1.getPropertyValue("ChainNumber"));
@@ -552,8 +552,10 @@ namespace Elrevia.Together.DiagramInteraction.Util
                     // for the same diagram, sort by chain number on the entity...like alpha order
                     if (comparisonVal1 > comparisonVal2)
                         return 1;
-                    else
+                    else if (comparisonVal1 < comparisonVal2)
                         return -1;
+                    else
+                        return 0;
                 }
 
                 // Different diagrams -- Step through number values -- 
@@ -626,8 +628,10 @@ namespace Elrevia.Together.DiagramInteraction.Util
 
                 if (orderVal1 > orderVal2)
                     return 1;
+                if (orderVal1 < orderVal2)
+                    return -1;
 
-                return -1;
+                return 0;
             }
 
 
