@@ -1466,9 +1466,10 @@ namespace Elrevia.Together.DiagramInteraction.Util
 				if ("Activation".Equals(metaclass) && newParent == ((Link) oldMessage).Destination as Entity)
 				{
 					newParent = newParent.getParent();
+					metaclass = newParent.getUniqueName().getMetaclass();
 				}
-				// Here metaclass still holds the kind of the original newParent, so a parent
-				// swapped in on the step above is not tested again.
+				// Here metaclass holds the kind of the current newParent, including a parent
+				// swapped in on the step above.
 				if("Object".Equals(metaclass))
 				{
 					srcActiv = CreateActivation(newParent, srcOrder);
