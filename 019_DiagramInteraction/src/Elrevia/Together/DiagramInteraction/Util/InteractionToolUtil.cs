@@ -162,6 +162,7 @@ namespace Elrevia.Together.DiagramInteraction.Util {
                  int statementOrderNumber= System.Convert.ToInt32(stOrdNum);
                  if (orderNumber==msgOrderNum) {
                      INodeShape stShape=InteractionDiagramUtil.FindShapeForEntity(diagram,statement) as INodeShape;
+                     if (stShape==null) continue;
                      int distance=topPosition-stShape.DisplayBox.Top;
                      if (distance>0 && distance<max) {
                          stmtOrderNo =statementOrderNumber +1;
@@ -302,7 +303,7 @@ namespace Elrevia.Together.DiagramInteraction.Util {
                 Entity entity= entities.next();
                 if (("Activation").Equals(entity.getUniqueName().getMetaclass())) {
                     IElementShape shape= InteractionDiagramUtil.FindShapeForEntity(diagram,entity);
-                    if (!(activation == entity)) {
+                    if (!(activation == entity) && shape!=null) {
                         if(isWithInRange(shape.DisplayBox.Y, sourcePointY,destinationPointY, false, false)) {
                             int number=Convert.ToInt32(entity.getPropertyValue("OrderNumber"));
                             if (verse) {
