@@ -18,8 +18,8 @@ namespace Elrevia.Together.DiagramInteraction.Util {
         /// <param name="elem2">Second entity involved in comparison.</param>
         public int Compare (object elem1, object elem2) {
 		
-		    // Reference equality, so only the same object (or two nulls) yields 0 and equal order
-		    // numbers never tie.
+		    // Reference equality, so the same object (or two nulls) yields 0 without further
+		    // comparison.
 		    if ( elem1 == elem2 ) {
                 return 0;
             }
@@ -53,12 +53,15 @@ namespace Elrevia.Together.DiagramInteraction.Util {
 		    orderStmt2 = Convert.ToInt32(entity2.getPropertyValue("StmtOrderNumber"));
 		}
 		
-		// Don't have compare return 0 unless they are the same object.
+		// Compare returns 0 only when both order number and statement order are equal.
 		if (order1 == order2) {
             // On equal order numbers the lower statement order comes first, e.g. order 3/stmt 1
-            // before order 3/stmt 2; equal pairs return -1 either way.
-            if (orderStmt1 <= orderStmt2){
+            // before order 3/stmt 2; equal pairs return 0.
+            if (orderStmt1 < orderStmt2){
                 return -1;
+            }
+            if (orderStmt1 == orderStmt2){
+                return 0;
             }
 			return 1;
 			
