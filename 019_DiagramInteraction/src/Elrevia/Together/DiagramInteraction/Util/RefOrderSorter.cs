@@ -20,7 +20,7 @@ namespace Elrevia.Together.DiagramInteraction.Util {
         /// <param name="elem2">Second entity involved in comparison.</param>
         public int Compare (object elem1, object elem2) {
 		
-		// Don't let compare return 0 unless they are the same object.
+		// The same object always compares as 0.
 		    if ( elem1 == elem2 ) {
                 return 0;
             }
@@ -52,13 +52,13 @@ namespace Elrevia.Together.DiagramInteraction.Util {
 		    orderStmt2 = (int)ref2.getObjectPropertyValue("StmtOrderNumber");
 		}
 		
-		// Ties on order number fall back to statement order, and equal pairs still get -1 so that
-		// 0 stays reserved for the same object.
+		// Ties on order number fall back to statement order; pairs equal in both
+		// compare as 0.
 		if (order1 == order2) {
-            if (orderStmt1 <= orderStmt2){
+            if (orderStmt1 < orderStmt2){
                 return -1;
             }
-			return 1;
+			return orderStmt1 == orderStmt2 ? 0 : 1;
 			
 		} else if (order1 <= order2) {
 			return -1;
