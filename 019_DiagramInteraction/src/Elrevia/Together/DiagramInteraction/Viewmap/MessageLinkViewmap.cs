@@ -242,7 +242,7 @@ namespace Elrevia.Together.DiagramInteraction.Viewmap
       {
         // The " //" separator is only needed when other parts come before the label. A bare label
         // is shown on its own.
-        if( !isEmpty(iteration) || !isEmpty(condition) || !isEmpty(retVal) || !isEmpty(argus) )
+        if( !isEmpty(sNo) || !isEmpty(iteration) || !isEmpty(condition) || !isEmpty(retVal) || !isEmpty(argus) || !isEmpty(message) )
         {
           sBuilder.Append(" //");
         }
@@ -298,7 +298,7 @@ internal class MessageLabelParser
     string argusPattern = @"\((?<args>\w*)\)";
     // Anchored at the start, so a sequence number such as "1.2" is taken only from the beginning
     // of the text.
-    string snPattern = @"^(?<sn>((\d\.)*\d))";
+    string snPattern = @"^(?<sn>((\d+\.)*\d+))";
     string retPattern = @"(?<ret>\w*):=";
     string labelPattern = @"\/\/\s*(?<label>[\w*\s*]*)";
     
