@@ -703,7 +703,7 @@ internal class InteractionDiagramActionProvider : BaseActionExtensionProvider
 		node_descriptor.SetUIResourceImage(ActionUIResource.SmallImage,
 			ResProvider.GetBitmap("tb_struct16"));
 		node_descriptor.SetUIResourceText(ActionUIResource.Description,
-			ResProvider.GetString("action_description_create_interface"));
+			ResProvider.GetString("action_description_create_struct"));
 	
 		AbstractAction.ActionInitializer action_initializer = new AbstractAction.ActionInitializer("$create_struct_for_object",ActionKind.DesignTime, node_descriptor);
 		action_initializer.UseAreas.Add(ActionUseArea.Toolbar);
