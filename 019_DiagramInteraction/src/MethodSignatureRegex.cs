@@ -89,9 +89,9 @@ internal sealed class MethodSignatureRegex
 				StringBuilder strBuilder = new StringBuilder();
 				if (param.Length > 0)
 				{
-					// Splitting on ',' relies on the pattern having no nested commas except inside
-					// array brackets; "int[,]" would be split into "int[" and "]".
-					string[] parArray = param.Split(',');
+					// Splitting on ',' skips commas nested inside array brackets, so "int[,]" stays
+					// one parameter.
+					string[] parArray = SplitParameters(param);
 					for (int i = 0; i < parArray.Length; i++)
 					{						
                        strBuilder.Append(Elrevia.Together.ModelPerformers.Basics.SciUtils.GetClsType(parArray[i], aContext)); 
@@ -486,7 +486,7 @@ internal sealed class MethodSignatureRegex
 			System.Text.StringBuilder builder = new System.Text.StringBuilder();
 			if (aSign.Length > 0)
 			{
-				string[] parArray = aSign.Split(',');
+				string[] parArray = SplitParameters(aSign);
 				for (int i = 0; i < parArray.Length; i++)
 				{						
 					if (aLanguage == "csharp") 
@@ -507,6 +507,32 @@ internal sealed class MethodSignatureRegex
 				}
 			} 
 			return builder.ToString();
+		}
+
+		private static string[] SplitParameters(string aText)
+		{
+			ArrayList parts = new ArrayList();
+			int depth = 0;
+			int start = 0;
+			for (int i = 0; i < aText.Length; i++)
+			{
+				char c = aText[i];
+				if (c == '[' || c == '(')
+				{
+					depth++;
+				}
+				else if (c == ']' || c == ')')
+				{
+					depth--;
+				}
+				else if (c == ',' && depth == 0)
+				{
+					parts.Add(aText.Substring(start, i - start));
+					start = i + 1;
+				}
+			}
+			parts.Add(aText.Substring(start));
+			return (string[])parts.ToArray(typeof(string));
 		}
 
 		public static bool IsQuotedName(string aName)
@@ -543,7 +569,8 @@ internal sealed class MethodSignatureRegex
 			string res = "";
 			if (IsQuotedName(aName))
 			{
-				res = aName.Substring(1, aName.Length - 2);
+				res = aName.Trim();
+				res = res.Substring(1, res.Length - 2);
 			}
 			return res;
 		}
@@ -678,10 +705,10 @@ internal sealed class MethodSignatureRegex
 			}
 			if (found == null)
 			{
-				// Generalization links are followed recursively, and the loop does not stop on a
-				// hit, so a later link's result, or null, overwrites an earlier match.
+				// Generalization links are followed recursively, and the loop stops at the first
+				// link whose base type yields a match.
 				EntityEnumeration links = aClass.childEntities();
-				while (links.hasMoreElements())
+				while (links.hasMoreElements() && found == null)
 				{
 					Entity link = links.next();
 					string metaclass = link.getUniqueName().getMetaclass();
