@@ -15,14 +15,15 @@ internal class PasteDependencyLinkPerformer : DMPasteLinkPerformer
 	{
 		// The old owner is read before the base move changes the parent.
 		Entity entity = ModelSearchHelper.GetEntity(element).getParent();
+		bool movedIsDependencyToType = MethodSignatureRegex.IsDependencyToType(ModelSearchHelper.GetEntity(element));
 		UniqueNameDescriptor uniqueNameDescriptor = base.Move(element, ref container, template);
 		EntityEnumeration entityEnumeration = container.children();
 		while (entityEnumeration.hasMoreElements())
 		{
 			Entity entity2 = entityEnumeration.next();
-			// Every other dependency-to-type link in the new container is removed, compared by
-			// uin.
-			if (!entity2.isDeleted() && !(entity2.getUniqueName().getUin() == uniqueNameDescriptor.getUin()) && "Dependency Link".Equals(entity2.getUniqueName().getMetaclass()) && MethodSignatureRegex.IsDependencyToType(entity2))
+			// When the moved link is a dependency-to-type link, every other such link in the new
+			// container is removed, compared by uin.
+			if (movedIsDependencyToType && !entity2.isDeleted() && !(entity2.getUniqueName().getUin() == uniqueNameDescriptor.getUin()) && "Dependency Link".Equals(entity2.getUniqueName().getMetaclass()) && MethodSignatureRegex.IsDependencyToType(entity2))
 			{
 				entity2.delete();
 			}
