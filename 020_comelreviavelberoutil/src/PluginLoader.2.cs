@@ -41,7 +41,7 @@ namespace com.elrevia.velbero.util
 			this.imports = imports;
 		}
 		
-		public override void  setImports(PluginLoader[] imports)
+		public virtual void  setImports(PluginLoader[] imports)
 		{
 			this.imports = imports;
 		}
