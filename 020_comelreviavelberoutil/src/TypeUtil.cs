@@ -30,7 +30,7 @@ namespace com.elrevia.velbero.util
 			// For example, one day after the epoch gives 864,000,000,000 ticks, which is
 			// 86,400,000 ms.
 			if (value is System.UInt64)
-				value = new java.lang.Long((long)((System.UInt64)value));
+				value = ((System.UInt64)value) > long.MaxValue ? (Object)new java.math.BigInteger(value.ToString()) : new java.lang.Long((long)((System.UInt64)value));
 			else if (value is System.Int64)
 				value = new java.lang.Long((long)((System.Int64)value));
 			else if (value is System.UInt32)

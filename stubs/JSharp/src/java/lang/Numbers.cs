@@ -339,3 +339,17 @@ namespace java.lang
 		public static readonly Class TYPE = Class.FromType(typeof(void));
 	}
 }
+
+namespace java.math
+{
+	public sealed partial class BigInteger : java.lang.Number
+	{
+		private readonly decimal value;
+		public BigInteger(string val) { value = decimal.Parse(val, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture); }
+		public override int intValue() { return (int)longValue(); }
+		public override long longValue() { return value < 0 ? (long)value : unchecked((long)(ulong)value); }
+		public override float floatValue() { return (float)value; }
+		public override double doubleValue() { return (double)value; }
+		public override string ToString() { return value.ToString(CultureInfo.InvariantCulture); }
+	}
+}
