@@ -29,9 +29,9 @@ namespace com.elrevia.velbero.util
       /// <summary>Returns the current time in 100-nanosecond ticks </summary>
       public static long nanoTime()
       {
-         // Ticks are 100-nanosecond units of local time; the difference between two calls can be
+         // Ticks are 100-nanosecond units of UTC time; the difference between two calls can be
          // passed to nanoToString.
-         return System.DateTime.Now.Ticks;
+         return System.DateTime.UtcNow.Ticks;
       }
 
       /// <summary>Formats a number of 100-nanosecond ticks as seconds </summary>
@@ -41,9 +41,9 @@ namespace com.elrevia.velbero.util
          {
             // Lazy initialization
             ourFormat = java.text.NumberFormat.getNumberInstance();
-            // The formatter is shared by all callers: one to four integer digits, exactly four
+            // The formatter is shared by all callers: at least one integer digit, exactly four
             // decimals, no grouping separators, and the default locale's decimal mark.
-            ourFormat.setMaximumIntegerDigits(4);
+            ourFormat.setMaximumIntegerDigits(int.MaxValue);
             ourFormat.setMinimumIntegerDigits(1);
             ourFormat.setMaximumFractionDigits(4);
             ourFormat.setMinimumFractionDigits(4);
