@@ -11,7 +11,7 @@ namespace com.elrevia.velbero.util
 		public WeakRef(System.Object o) : base(o)
 		{
 		}
-		public override System.Object get()
+		public System.Object get()
 		{
 			return base.Target;
 		}
