@@ -79,12 +79,18 @@ namespace com.elrevia.velbero.util
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/io/IOException;")]
 		public virtual void  save(java.io.File file)
 		{
-			// Passing null selects UTF-8 output; the writer is left unclosed when Save throws.
+			// Passing null selects UTF-8 output; the writer is closed even when Save throws.
 			System.Xml.XmlTextWriter xw = new System.Xml.XmlTextWriter(file.getAbsolutePath(), null);
-			xw.Formatting = System.Xml.Formatting.Indented;
-			document.Save(xw);
+			try
+			{
+				xw.Formatting = System.Xml.Formatting.Indented;
+				document.Save(xw);
+			}
 			
-			xw.Close();
+			finally
+			{
+				xw.Close();
+			}
 		}
 		[com.ms.vjsharp.cor.JavaFlags(4227073)]
 		public override System.String ToString()
