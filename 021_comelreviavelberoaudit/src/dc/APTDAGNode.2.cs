@@ -169,13 +169,16 @@ namespace com.elrevia.velbero.audit.dc
             if (sideEffect || node.sideEffect)
                 return false;
             
-            // A write in this node that the other node reads would make the result depend on their
+            // A write in this node that the other node reads or writes would make the result depend on their
             // order.
             java.util.Iterator iter = defined.iterator();
             
             while (iter.hasNext())
-                if (node.isUsed((AptVariable) iter.next()))
+            {
+                AptVariable v = (AptVariable) iter.next();
+                if (node.isUsed(v) || node.isDefined(v))
                     return false;
+            }
             
             // A read in this node of a variable the other node writes is the reverse conflict.
             iter = used.iterator();

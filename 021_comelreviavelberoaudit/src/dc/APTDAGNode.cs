@@ -93,7 +93,7 @@ namespace com.elrevia.velbero.audit.dc
 		
 		/// <summary>
 		/// Two nodes count as independent only if neither has side effects, nothing this node
-		/// writes is read by the other, and nothing this node reads is written by the other.
+		/// writes is read or written by the other, and nothing this node reads is written by the other.
 		/// </summary>
 		public virtual bool isParallel(APTDAGNode node)
 		{
@@ -103,7 +103,7 @@ namespace com.elrevia.velbero.audit.dc
 			System.Collections.IDictionaryEnumerator it = (System.Collections.IDictionaryEnumerator)_defined.GetEnumerator();
 			while (it.MoveNext())
 			{
-				if (node.isUsed((AptVariable)it.Key))
+				if (node.isUsed((AptVariable)it.Key) || node.isDefined((AptVariable)it.Key))
 					return false;
 			}
 			it = (System.Collections.IDictionaryEnumerator)_used.GetEnumerator();
