@@ -120,6 +120,8 @@ namespace com.elrevia.velbero.audit.dc
 			_sideEffects |= node._sideEffects;
 			foreach (object v in node._defined.Keys)
 				_defined[v] = "";
+			foreach (object v in node._used.Keys)
+				_used[v] = "";
 		}
 		
 		public virtual bool mayBeDefined(AptVariable v, bool isLocal, AptClass topType, AptClass varType)
