@@ -325,7 +325,7 @@ namespace com.elrevia.velbero.audit.dc
             
             // Always uses FUZZY, so x = x + 3 and y = y + 3 count as equal when the renaming is
             // consistent.
-            bool match = matchStructure(t1, t2, FUZZY);
+            bool match = matchTree(t1, t2, FUZZY) && matchStructure(t1, t2, FUZZY);
             return match;
         }
         
