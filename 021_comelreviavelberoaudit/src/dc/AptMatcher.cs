@@ -268,8 +268,10 @@ namespace com.elrevia.velbero.audit.dc
 
 		private bool equals(AptObject t1, AptObject t2, int mode)
 		{
+			// Nodes of different kinds are equal only where matchTree accepts them, as constants
+			// of one type.
 			if (t1.getKind() != t2.getKind())
-				return true;
+				return matchTree(t1, t2, mode);
 			if (t1 is AptVariable)
 			{
 				if (!compareVars((AptVariable) t1, (AptVariable) t2, mode))
