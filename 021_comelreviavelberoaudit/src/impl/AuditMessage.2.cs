@@ -14,8 +14,8 @@ namespace com.elrevia.velbero.audit.impl
 	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/core/plugin/audit/IAuditMessage;")]
 	public class AuditMessage:Message, IAuditMessage
 	{
-		private static readonly AutoFix[] NO_AUTOFIXES;
-		private static readonly IAuditMessage[] NO_SUBMESSAGES;
+		private static readonly AutoFix[] NO_AUTOFIXES = new AutoFix[0];
+		private static readonly IAuditMessage[] NO_SUBMESSAGES = new IAuditMessage[0];
 		private AptPosition m_position;
 		private SafeArrayList m_subMessages;
 		private SafeArrayList m_autoFixes;
@@ -108,10 +108,10 @@ namespace com.elrevia.velbero.audit.impl
 					line = m_position.getStartLine();
 					
 					AptDeclaration declaration = m_position.getScope();
-					// Walks up from the scope past any enclosing package declarations; the first
-					// non-package ancestor's name becomes the package attribute, or null if none
+					// Walks up from the scope to the enclosing package declaration; its name
+					// becomes the package attribute, or null if none
 					// remains.
-					while (declaration != null && (declaration is AptPackage))
+					while (declaration != null && !(declaration is AptPackage))
 						declaration = (AptDeclaration) declaration.getParent();
 					if (declaration != null)
 						packageName = declaration.getName();
@@ -119,8 +119,7 @@ namespace com.elrevia.velbero.audit.impl
 				
 				// escape < and >
 				java.lang.StringBuffer buf = new java.lang.StringBuffer();
-				// Only angle brackets are escaped; ampersands and quotes in the message pass
-				// through unchanged.
+				// Angle brackets, ampersands and double quotes in the message are escaped.
 				for (int i = 0, len = msg.Length; i < len; i++)
 				{
 					char a = msg[i];
@@ -133,6 +132,14 @@ namespace com.elrevia.velbero.audit.impl
 						
 						case '>': 
 							buf.append("&gt;");
+							break;
+						
+						case '&': 
+							buf.append("&amp;");
+							break;
+						
+						case '"': 
+							buf.append("&quot;");
 							break;
 						
 						default: 
@@ -193,16 +200,16 @@ namespace com.elrevia.velbero.audit.impl
             else if (!m_position.Equals(other.m_position))
                 // the position
                 return false;
-            // Values are compared element by element; a null element here would throw on Equals.
+            // Values are compared element by element; null elements match only null elements.
             if (values != null)
             {
                 if (other.values == null)
-                    return true;
+                    return false;
                 if (values.Length != other.values.Length)
                     return false;
                 for (int i = 0; i < values.Length; i++)
                 {
-                    if (!values[i].Equals(other.values[i]))
+                    if (values[i] == null ? other.values[i] != null : !values[i].Equals(other.values[i]))
                         return false;
                 }
             }

@@ -140,7 +140,7 @@ namespace com.elrevia.velbero.audit.impl
 						pkg = dec.getQualifiedName();
 				}
 				System.Text.StringBuilder nmsg = new System.Text.StringBuilder();
-				// Replaces < and > with entities before the text goes into the message attribute.
+				// Replaces <, >, & and " with entities before the text goes into the message attribute.
 				for (int i = 0, len = msg.Length; i < len; i++)
 				{
 					char c = msg[i];
@@ -153,6 +153,14 @@ namespace com.elrevia.velbero.audit.impl
 						
 						case '>': 
 							nmsg.Append("&gt;");
+							break;
+						
+						case '&': 
+							nmsg.Append("&amp;");
+							break;
+						
+						case '"': 
+							nmsg.Append("&quot;");
 							break;
 						
 						default: 
