@@ -13,7 +13,7 @@ namespace com.elrevia.velbero.audit.plugin {
 			"java.lang.Error",
 			"java.lang.Exception",
 			"java.lang.Throwable",
-			"java.lang.InterruptedException"
+			"java.lang.ThreadDeath"
 		};
 
 		public AUES() : base(5) {}
@@ -36,7 +36,7 @@ namespace com.elrevia.velbero.audit.plugin {
 				AptVariable param = catchClauses[i].getParameter();
 				AptClass catchType = param.getType().getReferencedClass();
 				// Catch clauses are checked against every entry in the list, including
-				// InterruptedException.
+				// ThreadDeath.
 				if (catchType != null && isExceptionClass(catchType, EXCEPTIONS.Length)) {
 					message(param, "AuditAUES.2", new object[] {catchType.getQualifiedName()});
 				}
