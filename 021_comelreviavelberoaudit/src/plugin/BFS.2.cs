@@ -31,7 +31,7 @@ namespace com.elrevia.velbero.audit.plugin {
 							while (++i < count && (ch = pattern[i]) >= '0' && ch <= '9') {
 								arg = arg * 10 + (ch - '0');
 							}
-							if (ch == ':' || ch == '}') {
+							if (ch == ':' || ch == ',' || ch == '}') {
 								while (ch != '}' && ++i < count) {
 									ch = pattern[i];
 								}

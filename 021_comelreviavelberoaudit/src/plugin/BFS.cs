@@ -90,7 +90,7 @@ namespace com.elrevia.velbero.audit.plugin
 		}
 
 		/// <summary>
-		/// Reads each { followed by decimal digits, then : or }, and skips to the closing }; with
+		/// Reads each { followed by decimal digits, then a colon, comma or }, and skips to the closing }; with
 		/// no digits the index is 0. Example: "{0} and {1}" with two arguments marks slots 0 and 1
 		/// and returns 2. Any other character after the digits, or a missing }, returns 0 at once.
 		/// An index with no matching argument gets AuditBFS.1 instead of a mark.
@@ -109,7 +109,7 @@ namespace com.elrevia.velbero.audit.plugin
 						else
 							break;
 
-					if (chr != ':' && chr != '}')
+					if (chr != ':' && chr != ',' && chr != '}')
 						return 0;
 
 					while (chr != '}' && (++pos) < len)
