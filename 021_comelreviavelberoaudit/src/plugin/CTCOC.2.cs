@@ -326,7 +326,7 @@ namespace com.elrevia.velbero.audit.plugin
 			public override bool applicable(AptVariable v)
 			{
 				AptType t = v.getType();
-				return t.getKind() == 123 || ((AptObject) v).getKind() == 125;
+				return t.getKind() == 123 || t.getKind() == 125;
 			}
 			[JavaFlags(4227076)]
 			[JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
