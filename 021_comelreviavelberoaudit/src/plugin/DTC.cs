@@ -50,9 +50,9 @@ namespace com.elrevia.velbero.audit.plugin
                 if (prev.casts == null)
                     casts = new AptCastExpression[maxCasts];
                 else
-                    casts = prev.casts;
-                // State n keeps its casts in slots 0 to n-1; states built from one another share
-                // one array instead of copying it.
+                    casts = (AptCastExpression[])prev.casts.Clone();
+                // State n keeps its casts in slots 0 to n-1; each state copies the array of the
+                // state it was built from.
                 casts[getId() - 1] = cast;
                 return;
             }
