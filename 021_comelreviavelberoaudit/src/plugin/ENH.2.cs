@@ -135,6 +135,8 @@ namespace com.elrevia.velbero.audit.plugin
 											return ;
 									}
 								}
+								else
+									return ;
 							}
 						}
 					}

@@ -170,6 +170,7 @@ namespace com.elrevia.velbero.audit.plugin
                                             return;
                                     }
                                 }
+                                else return;
                             }
                         }
                     }
