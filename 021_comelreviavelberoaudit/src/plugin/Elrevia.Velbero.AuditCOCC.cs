@@ -286,13 +286,13 @@ public class COCC
 							// check to see if we're in an additive method
 							String meth = m.getName();
 							AptExpression[] args = mce.getArguments();
-							// Takes the first argument as the element, so for put the key is the
-							// value recorded.
+							// Takes the last argument as the element, so for put the value and for
+							// an indexed add or set the element is recorded.
 							if (args.Length > 0 &&
 								("add".Equals(meth) || "put".Equals(meth) ||
 								"set".Equals(meth) || "push".Equals(meth)))
 							{
-								AptType rhst = args[0].getRuntimeType();
+								AptType rhst = args[args.Length - 1].getRuntimeType();
 								if (rhst.getKind() == CLASS_TYPE_KIND ||
 								    rhst.getKind() == ARRAY_TYPE_KIND)
 								{
