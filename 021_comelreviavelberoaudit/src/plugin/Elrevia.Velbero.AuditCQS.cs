@@ -67,11 +67,11 @@ public class CQS
 					ve = new CQS.VariableEffects();
 					m.setAuditData(ve);
 				}
-				// Writes are added to uses and reads to defs, so the naming is the reverse of the
-				// usual meaning.
+				// Writes are added to uses and returned reads to defs, so the naming is the reverse
+				// of the usual meaning.
 				if (expr.isLValue())
 				{
-					// A write after a read of the same field is reported, and so is a return of a
+					// A write after a return of the same field is reported, and so is a return of a
 					// field that was written.
 					if (ve.defs.contains(v))
 						message(expr, "AuditCQS.1", null);
@@ -85,7 +85,8 @@ public class CQS
 					{
 						message(expr, "AuditCQS.1", null);
 					}
-					ve.defs.add(v);
+					if (parent is AptReturnStatement)
+						ve.defs.add(v);
 				}
 			}
 		}
