@@ -377,12 +377,22 @@ namespace com.elrevia.velbero.audit.plugin
 						// derives from a common base and the retrieval is instanceof-guarded.
 						// Example: with common {A}, a retrieval of a base of A fits, while a
 						// retrieval of B extending A fits only when checked.
+						iter = cont.getPropagatedPutClass().iterator();
+						while (iter.hasNext())
+						{
+							ElementType pt = (ElementType) iter.next();
+							if (pt.type.getReferencedClass() != null)
+							{
+								dimensions = pt.type.getNumberOfArrayDimensions();
+								break;
+							}
+						}
 						iter = cont.getClass.iterator();
 						while (iter.hasNext())
 						{
 							ElementType et = (ElementType) iter.next();
 							bool compatible = false;
-							// dimensions is always 0 here, so a retrieved array type never fits.
+							// dimensions holds the array dimension shared by the stored types.
 							if (et.type.getNumberOfArrayDimensions() == dimensions)
 							{
                                 com.elrevia.velbero.apt.AptClass type = et.type.getReferencedClass();
@@ -450,9 +460,10 @@ namespace com.elrevia.velbero.audit.plugin
 									}
 								}
 							}
-							// The loop ends after the first retrieved type, so at most one report
-							// is produced per container.
-							break;
+							// The loop ends after the first incompatible retrieved type, so at most
+							// one report is produced per container.
+							if (!compatible)
+								break;
 						}
 					}
 				}
@@ -570,7 +581,7 @@ namespace com.elrevia.velbero.audit.plugin
 				}
 			}
 			
-			com.elrevia.velbero.apt.AptObject callObject = call;
+			com.elrevia.velbero.apt.AptObject callObject = call.getParent();
 			com.elrevia.velbero.apt.AptCastExpression cast = (callObject is com.elrevia.velbero.apt.AptCastExpression) ? (com.elrevia.velbero.apt.AptCastExpression) callObject : null;
 			if (cast != null)
 			{
