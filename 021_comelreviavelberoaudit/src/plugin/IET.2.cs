@@ -334,13 +334,18 @@ namespace com.elrevia.velbero.audit.plugin
                     AptClass c = v.getDeclaringClass();
                     AptDeclaration[] cc = c.getComponents();
 
-                    // ibgn tracks the index of the last constant that is not followed by a gap, so
+                    // ibgn tracks the index of the first constant of the current run, so
                     // when v is reached the run extends back to the start of the consecutive
                     // block.
                     for (int i = 0, ibgn = -1; i < cc.Length; i++)
                     {
                         if (cc[i] is AptVariable && isEnumConstant((AptVariable) cc[i]))
-                            ibgn = i;
+                        {
+                            if (ibgn < 0)
+                                ibgn = i;
+                        }
+                        else
+                            ibgn = -1;
 
                         if (cc[i] == v)
                         {
@@ -701,23 +706,24 @@ namespace com.elrevia.velbero.audit.plugin
                             if ((e = GetEnumSequenceType(cv[i])) == null)
                                 e = GetEnumBitmaskType(cv[i]);
 
-                            VarAssignment av = (VarAssignment) fv[i].getAuditData(java.lang.Class.FromType(typeof(VarAssignment)));
+                            AptVariable fp = fv[Math.Min(i, fv.Length - 1)];
+                            VarAssignment av = (VarAssignment) fp.getAuditData(java.lang.Class.FromType(typeof(VarAssignment)));
 
                             if (av == null || (av.@enum == zeroValue && (e == null || e.isGeometricProgression())))
-                                analyzeMethod(fv[i], new VarAssignment(expr, e));
+                                analyzeMethod(fp, new VarAssignment(expr, e));
                             else if (av.@enum != e && ((av.@enum != null && !av.@enum.isGeometricProgression()) ||
                                 e != zeroValue))
                             {
                                 if (e != null)
                                 {
-                                    IAuditMessage m = message(av.accessor, "AuditIET.5", new object[] { fv[i].getName() });
+                                    IAuditMessage m = message(av.accessor, "AuditIET.5", new object[] { fp.getName() });
 
                                     if (m != null)
                                         message(m, expr, "AuditIET.6", null);
                                 }
                                 else
                                 {
-                                    IAuditMessage m = message(expr, "AuditIET.5", new object[] { fv[i].getName() });
+                                    IAuditMessage m = message(expr, "AuditIET.5", new object[] { fp.getName() });
 
                                     if (m != null)
                                         message(m, av.accessor, "AuditIET.6", null);
