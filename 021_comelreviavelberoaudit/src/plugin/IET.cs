@@ -568,7 +568,7 @@ namespace com.elrevia.velbero.audit.plugin
                     // Arguments pair with parameters by position. Each argument's group is
                     // recorded on, or checked against, the callee's parameter, and
                     // setVariableProperty may queue the callee for the parameter pass.
-                    for (int i = 0; i < args.Length; ++i)
+                    for (int i = 0; i < args.Length && i < pars.Length; ++i)
                     {
                         AptType type = args[i].getType();
                         if (type != null && ((AptObject)type).getKind() == 407)
