@@ -45,7 +45,7 @@ namespace com.elrevia.velbero.audit.plugin
 				AptClass declaringClass = accessor.getDeclaringClass();
 				// Usages are recorded per class, so a reference to a member counts as a use of
 				// that member's declaring class.
-				AptClass accessedClass = ((AptObject) decl).getDeclaringClass();
+				AptClass accessedClass = decl is AptClass ? (AptClass) decl : ((AptObject) decl).getDeclaringClass();
 				addImport(declaringClass, accessedClass);
 			}
 		}
