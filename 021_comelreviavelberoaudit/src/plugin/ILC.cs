@@ -38,7 +38,7 @@ namespace com.elrevia.velbero.audit.plugin
 	{
 		/// <summary>
 		/// Compared with getLanguage() of a unit: Java units keep class-level couplings, while
-		/// other languages fall back to package names.
+		/// other languages keep package names as well.
 		/// </summary>
 		private const int JAVA_LANGUAGE = 1;
 
@@ -239,7 +239,7 @@ namespace com.elrevia.velbero.audit.plugin
 			int count = 0;
 			AptPackage cp = cls.getPackage();
 			System.String name = cls.getName();
-			for (int i = 0; i < imports.Length - 1; i++)
+			for (int i = 0; i < imports.Length; i++)
 			{
 				AptDeclaration imported = imports[i].getImportedDeclaration();
 				if ((imported is AptPackage) && (imported != cp))
@@ -257,8 +257,8 @@ namespace com.elrevia.velbero.audit.plugin
 		}
 		
 		/// <summary>
-		/// Java units collect the referenced class objects, and other languages collect package
-		/// qualified names. The recursion into inner classes means a reference made only inside a
+		/// Java units collect the referenced class objects, and other languages collect both the
+		/// class objects and package qualified names. The recursion into inner classes means a reference made only inside a
 		/// nested class still counts for the unit's imports.
 		/// </summary>
 		private void  getCouplingSet(AptCompilationUnit decl, java.util.HashSet couplings, AptClass cls)
@@ -272,6 +272,7 @@ namespace com.elrevia.velbero.audit.plugin
 				}
 				else
 				{
+					couplings.add(imported[i]);
 					if (imported[i].getPackage() != null)
 						couplings.add(imported[i].getPackage().getQualifiedName());
 				}
