@@ -60,7 +60,7 @@ namespace com.elrevia.velbero.audit.plugin
 			if (!findGroup(method))
 			{
 				MethodGroup grp = new MethodGroup(this, method);
-				System.Collections.ArrayList al = new System.Collections.ArrayList();
+				System.Collections.ArrayList al = (System.Collections.ArrayList) groups.get(method.getName()) ?? new System.Collections.ArrayList();
 				al.Add(grp);
 				groups.put(method.getName(), al);
 			}
