@@ -168,13 +168,13 @@ public class IOB : AuditRule
           {
             AptExpression offset=subexpr.getRightOperand();
 
-            // Form "index op X.length +/- 0". Only a literal offset of 0 is analysed; each
+            // Form "index op X.length +/- 1". Only a literal offset of 1 is analysed; each
             // comparison accepts one of the two operators.
             if (subexpr.getKind()==88 ||
                 subexpr.getKind()==86)
             {
               if (offset.getKind()==66 &&
-                  ((com.elrevia.velbero.apt.AptLiteralExpression)offset).getIntValue() == 0)
+                  ((com.elrevia.velbero.apt.AptLiteralExpression)offset).getIntValue() == 1)
               {
                 switch (cond.getKind())
                 {
