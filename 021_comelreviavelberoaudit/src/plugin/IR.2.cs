@@ -44,8 +44,7 @@ namespace com.elrevia.velbero.audit.plugin
 						// so the report is made once, against the starting method.
 						if (caller == callee)
 							message(caller, "AuditIR.1", m);
-						else
-							return true;
+						return true;
 					}
 					else if (!visited.ContainsKey(m))
 					{
@@ -57,6 +56,7 @@ namespace com.elrevia.velbero.audit.plugin
 							if (caller == callee)
 							{
 								message(caller, "AuditIR.1", m);
+								return true;
 							}
 							else
 							{
