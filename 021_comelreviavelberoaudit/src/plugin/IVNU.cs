@@ -32,7 +32,7 @@ namespace com.elrevia.velbero.audit.plugin
 			AptStatement body = stmt.getBody();
 			// A loop is reported only when some enclosing loop's index variable is used. A loop
 			// with no enclosing loop is never reported.
-			if (body == null || !indexVariableIsUsedIn(body, stmt))
+			if (body != null && !indexVariableIsUsedIn(body, stmt))
 			{
 				AptObject parent = stmt.getParent();
 				// All ancestors are searched, not just the direct parent, so loops nested at any
