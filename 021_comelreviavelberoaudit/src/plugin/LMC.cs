@@ -169,6 +169,8 @@ namespace com.elrevia.velbero.audit.plugin
             
             public int maxOut;
             
+            private bool settingMaxIn;
+            
             public Vertex(AptMethod method)
             {
                 this.@in = new SafeArrayList();
@@ -193,12 +195,20 @@ namespace com.elrevia.velbero.audit.plugin
             
             public void setMaxIn(int newMaxIn)
             {
-                if (newMaxIn > this.maxIn)
+                if ((newMaxIn > this.maxIn) && !this.settingMaxIn)
                 {
                     this.maxIn = newMaxIn;
-                    int p1 = this.@out.size();
-                    while ((p1 = (p1 - 1)) >= 0)
-                        ((Vertex)this.@out.@get(p1)).setMaxIn((int)(newMaxIn + 1));
+                    this.settingMaxIn = true;
+                    try
+                    {
+                        int p1 = this.@out.size();
+                        while ((p1 = (p1 - 1)) >= 0)
+                            ((Vertex)this.@out.@get(p1)).setMaxIn((int)(newMaxIn + 1));
+                    }
+                    finally
+                    {
+                        this.settingMaxIn = false;
+                    }
                 }
             }
             
