@@ -139,7 +139,8 @@ public class MANR : AuditRule {
 								for(int j = 0; ; target = overridemeth[j++]) {
 									MethodGlobalData.PassedToMethod mvd = new MethodGlobalData.PassedToMethod(getMethodData(target), call.getPosition(), i);
                       
-									data.@params[v.getParameterIndex()].passedTo.add(mvd);
+									if(i < mvd.called.@params.Length)
+										data.@params[v.getParameterIndex()].passedTo.add(mvd);
 
 									if(j == overridemeth.Length)
 										break;
