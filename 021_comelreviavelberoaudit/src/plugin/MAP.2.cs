@@ -87,7 +87,7 @@ public class MAP : AuditRule {
 				String arg = sig.argNames[j];
 				
 				// If the name isn't null then it maps to a var name
-				if(arg != null) {
+				if(arg != null && j < @params.Length) {
 					int k = 0;
 
 					for(; k < @params.Length; k++)
