@@ -69,7 +69,7 @@ namespace com.elrevia.velbero.audit.plugin
 		{
 			AptClass cl = expr.getClassBody();
 			// An anonymous class body can capture the enclosing instance.
-			if ((System.Object) cl != null && cl.isStatic())
+			if ((System.Object) cl != null && !cl.isStatic())
 			{
 				// Creation of an anonymous inner class - possibly not qualified
 				AptMethod md = ((AptObject) expr).getDeclaringMethod();
