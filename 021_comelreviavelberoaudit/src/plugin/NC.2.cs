@@ -46,7 +46,8 @@ namespace com.elrevia.velbero.audit.plugin
 			{
 
 				case AptObject.CLASS:
-				this.checkClass((AptClass) decl);
+				if (this.exceptionClasses)
+					this.checkClass((AptClass) decl);
 				this.checkInitCap(decl);
 				break;
 
@@ -90,9 +91,9 @@ namespace com.elrevia.velbero.audit.plugin
 
 				case AptObject.FIELD:
 		
-				// Any const, public or static field is treated as a constant for naming. Every
-				// other field must start lower case.
-				if (decl.isConst() || decl.isPublic() || decl.isStatic())
+				// Any const or static field, and any public .NET field, is treated as a constant for
+				// naming. Every other field must start lower case.
+				if (decl.isConst() || decl.isStatic() || (decl.isPublic() && decl.getLanguage() == AptObject.LANG_DOTNET))
 				{
 					if (decl.getLanguage() == AptObject.LANG_DOTNET)
 					this.checkInitCap(decl);
@@ -133,8 +134,8 @@ namespace com.elrevia.velbero.audit.plugin
 
 		private void checkI(AptDeclaration param)
 		{
-			// Every parameter name must start with a capital I.
-			if (param.getName()[0] != 'I')
+			// Every parameter name must start lower case.
+			if (param.getName().Length > 0 && !Character.isLowerCase(param.getName()[0]))
 				this.message(param, "AuditNC.9", null);
 		}
 
