@@ -58,10 +58,10 @@ namespace com.elrevia.velbero.audit.plugin
 						case 41: 
 						case 30: 
 						{
-							// The operand position is derived from isZero and not isOne, so a
-							// value of one on the left still reports position 2.
+							// The operand position is derived from isOne, so a value of one
+							// on the left reports position 1.
 							if (Util.isOne(left.getDomain()) || Util.isOne(right.getDomain()))
-								message(expr, "AuditONE.1", new System.Object[]{new java.lang.Integer(41), new java.lang.Integer(Util.isZero(left.getDomain()) ? 1 : 2)});
+								message(expr, "AuditONE.1", new System.Object[]{new java.lang.Integer(41), new java.lang.Integer(Util.isOne(left.getDomain()) ? 1 : 2)});
 							break;
 						}
 						

@@ -71,7 +71,7 @@ namespace com.elrevia.velbero.audit.plugin
                         if (Util.isOne(leftDomain) || Util.isOne(rightDomain))
                             message(expr, "AuditONE.1", 
                                     new Object[] {new java.lang.Integer(AptObject.MUL_EXPRESSION),
-                                    new java.lang.Integer(!Util.isZero(leftDomain) ? 2 : 1)});
+                                    new java.lang.Integer(!Util.isOne(leftDomain) ? 2 : 1)});
                         break;
                     }
                 case AptObject.DIV_EXPRESSION:
