@@ -67,7 +67,7 @@ namespace com.elrevia.velbero.audit.plugin
                             for (; i >= 0; --i)
                                 message(msg, (AptPosition)current.outsideFinally.get(i), "AuditONF.2", null);
                         }
-                        return;
+                        break;
                     }
                 }
             }
