@@ -44,7 +44,8 @@ namespace com.elrevia.velbero.audit.plugin
 				AptClass[] classes = ((AptPackage) file).getClasses();
 				if (classes.Length > 0)
 				{
-					// className is still null at this point.
+					// className holds the comment text at this point.
+					className = comment.getText();
 					int i = className.IndexOf((System.String) ((AptDeclaration) classes[0]).getName());
 					if (i < 0)
 						message(file, "AuditPFC.2", null);
