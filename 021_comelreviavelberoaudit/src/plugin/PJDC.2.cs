@@ -231,11 +231,10 @@ namespace com.elrevia.velbero.audit.plugin
                                 AptPackage pack = cls.getPackage();
                             
                                 // For exceptions from the method's own package or java.lang, the
-                                // tag name is compared with the qualified name once more. The
-                                // comparison is the same as the one above.
+                                // tag name may also be the simple class name.
                                 if (pack == meth.getPackage() ||
                                     StringImpl.equals(pack.getQualifiedName(), "java.lang"))
-                                    if (StringImpl.equals(cls.getQualifiedName(), name))
+                                    if (StringImpl.equals(cls.getName(), name))
                                     {
                                         exceps[k] = null;
                                         break;
