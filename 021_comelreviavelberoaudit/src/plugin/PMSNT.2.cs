@@ -38,8 +38,7 @@ namespace com.elrevia.velbero.audit.plugin
                 bool b1 = true;
                 bool b2 = true;
                 for (int j = i + 1; j < otherMethods.Length; ++j)
-                    if (!hit[j])
-                        if (StringImpl.equals(otherMethods[j].getName(), name))
+                    if (!hit[j] && StringImpl.equals(otherMethods[j].getName(), name))
                         {
                             if (!b1)
                             {
