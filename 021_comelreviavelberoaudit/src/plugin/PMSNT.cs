@@ -30,8 +30,7 @@ namespace com.elrevia.velbero.audit.plugin
 				bool found = true;
 				bool reported = true;
 				for (int j = i + 1; j < methods.Length; j++)
-					if (!methodsAlreadyProcessedList[j])
-						if (com.ms.vjsharp.lang.StringImpl.equals(methods[j].getName(), methodName))
+						if (!methodsAlreadyProcessedList[j] && com.ms.vjsharp.lang.StringImpl.equals(methods[j].getName(), methodName))
 						{
 							if (!found)
 							{
