@@ -33,11 +33,6 @@ namespace com.elrevia.velbero.audit.plugin
         /// </summary>
         public override void visitClass(AptClass type)
         {
-            // Top-level classes are skipped. Only classes whose parent is not the compilation unit
-            // are checked.
-            if (type.getParent().getKind() == (int) AptKind.kCOMPILATION_UNIT)
-                return;
-            
             AptVariable[] fields = type.getFields();
 
             for (int i = 0; i < fields.Length; ++i)
