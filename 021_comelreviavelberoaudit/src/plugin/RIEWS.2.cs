@@ -118,8 +118,7 @@ namespace com.elrevia.velbero.audit.plugin
                 condkind != (int) AptKind.kBYTE &&
                 condkind != (int) AptKind.kSHORT && 
                 condkind != (int) AptKind.kINT &&
-                condkind != (int) AptKind.kCHAR &&
-                condkind != (int) AptKind.kSTRING)
+                condkind != (int) AptKind.kCHAR)
                 return;
 
             AptIfStatement am = stmt;
