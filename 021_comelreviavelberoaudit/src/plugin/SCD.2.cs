@@ -86,7 +86,7 @@ namespace com.elrevia.velbero.audit.plugin
 
 		private bool isSerializable(AptClass type)
 		{
-			// Only directly inherited types are checked, not interfaces inherited further up.
+			// Inherited types are checked, including those inherited further up.
 			AptClass[] supers = type.getInherited();
 			for (int i = 0; i < supers.Length; i++)
 			{
@@ -95,8 +95,13 @@ namespace com.elrevia.velbero.audit.plugin
 				{
 					return true;
 				}
+				if (isSerializable(supers[i]))
+				{
+					return true;
+				}
 			}
-			return false;
+			AptClass parent = type.getSuperClass();
+			return parent != null && isSerializable(parent);
 		}
 	}
 }
