@@ -44,12 +44,12 @@ namespace com.elrevia.velbero.audit.plugin
 					if (left != null && left.isString() || right != null && right.isString())
 					{
 						IAuditMessage msg = message(expr, "AuditUE.1", null);
-						if (msg != null)
+						if (msg != null && expr.getKind() == AptBinaryExpression.EQ)
 						{
 							ESAutoFix fix = new ESAutoFix(msg, AuditRule.getAutoFixName(msg));
 							// The fix turns "a == b" into "a.equals(b)": the operator and the
 							// space around it are replaced by ".equals(" and a ")" goes after b.
-							// The fix does the same for !=, with no negation added.
+							// No fix is offered for !=, since it would also need a negation.
 							fix.remove(expr.getLeftOperand().getPosition().getEndOffset(), expr.getRightOperand().getPosition().getStartOffset());
 							fix.insert(".equals(");
 							fix.insertAfter(expr.getRightOperand().getPosition(), ")");
