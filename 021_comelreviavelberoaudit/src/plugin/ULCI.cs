@@ -60,6 +60,8 @@ namespace com.elrevia.velbero.audit.plugin
 						model.findClass("System.Collections.IDictionary"),
 						model.findClass("System.Collections.IList")};
 				}
+			if (interfaces == null)
+				return ;
 			// Generic instances are compared through their template, so a List of String still
 			// matches java.util.List.
 			if (c.getReferencedTemplate() is AptClass)
