@@ -58,7 +58,7 @@ public class USP : AuditRuleImpl
 				{
 					if (properties[i].isStatic())
 					{
-						if (!(type.Equals(properties[i].getType())))
+						if (!(type.Equals(properties[i].getType().getReferencedClass())))
 							numStaticNotSingleMethods ++;
 					}
 					else
