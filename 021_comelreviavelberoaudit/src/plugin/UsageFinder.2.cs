@@ -159,9 +159,9 @@ namespace com.elrevia.velbero.audit.plugin
         /// <param name="expr">Parsed code of the object creation</param>
         public override void visitObjectCreationExpression(AptObjectCreationExpression expr)
         {
-            // This check does not read isEJB, so object creation is reported in any class.
+            // Object creation is checked only inside an EJB class.
             AptClass clas = expr.getObjectClass();
-            if (clas != null)	//the constructor does not have an associated class!
+            if (isEJB && clas != null)	//the constructor does not have an associated class!
 					if (deprecatedTypes.contains(((AptDeclaration) clas).getQualifiedName()) || deprecatedPackages.contains(((AptDeclaration) ((AptObject) clas).getPackage()).getQualifiedName()))	//package check
 						message(expr, messageText, null);
         }
