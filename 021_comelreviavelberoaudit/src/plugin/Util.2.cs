@@ -145,7 +145,7 @@ namespace com.elrevia.velbero.audit.plugin {
                 case AptObject.LANGUAGE_JAVA:
                     return "readObject(java.io.ObjectInputStream)".Equals(method.getSignature())
                         || "writeObject(java.io.ObjectOutputStream)".Equals(method.getSignature())
-                        || "readResolve(java.lang.Object)".Equals(method.getSignature());
+                        || "readResolve()".Equals(method.getSignature());
             }
             return false;
         }
