@@ -120,11 +120,13 @@ public class Util
 		}
 		else
 		{
-			if( method.isStatic() || !hasFullInfo(method) || method.getOverridden().Length > 0
-				|| method.getOverriders().Length > 0)
+			if( method.isStatic() )
 				return false;
-			else
+			else if( !hasFullInfo(method) || method.getOverridden().Length > 0
+				|| method.getOverriders().Length > 0)
 				return true;
+			else
+				return false;
 		}
 	}
 
@@ -255,7 +257,7 @@ public class Util
 			string sig = method.getSignature();
 			return ("readObject(java.io.ObjectInputStream)".Equals(sig) 
 				|| "writeObject(java.io.ObjectOutputStream)".Equals(sig)
-				|| "readResolve(java.lang.Object)".Equals(sig));
+				|| "readResolve()".Equals(sig));
 			}
 		  default: 
 			return false;
