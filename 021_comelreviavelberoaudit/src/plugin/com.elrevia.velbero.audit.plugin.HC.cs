@@ -180,6 +180,7 @@ namespace com.elrevia.velbero.audit.plugin
 					continue;
 				}
 				java.util.Set common = getCommonPutClasses(container);
+				expectedDimensions = arrayDimensions;
 				if (common != null)
 				{
 					// Reports the put types as mutually incompatible, listing direct puts and then
@@ -220,8 +221,8 @@ namespace com.elrevia.velbero.audit.plugin
 						while (getIterator.hasNext())
 						{
 							HC.ElementType get = (HC.ElementType) getIterator.next();
-							// Only gets with the expected dimension count are checked. The first
-							// compatible get ends the scan without any report.
+							// Only gets with the expected dimension count are checked. A
+							// compatible get moves the scan on to the next get without any report.
 							if (get.type.getNumberOfArrayDimensions() == expectedDimensions)
 							{
 								com.elrevia.velbero.apt.AptClass getClassType = get.type.getReferencedClass();
@@ -241,7 +242,7 @@ namespace com.elrevia.velbero.audit.plugin
 								}
 								if (compatible)
 								{
-									break;
+									continue;
 								}
 							}
 							// The first get that is not compatible triggers one report for the
@@ -417,7 +418,7 @@ namespace com.elrevia.velbero.audit.plugin
 					return ;
 				}
 			}
-			com.elrevia.velbero.apt.AptObject expression = call;
+			com.elrevia.velbero.apt.AptObject expression = call.getParent();
 			if (expression is com.elrevia.velbero.apt.AptCastExpression)
 			{
 				com.elrevia.velbero.apt.AptCastExpression cast = (com.elrevia.velbero.apt.AptCastExpression) expression;
