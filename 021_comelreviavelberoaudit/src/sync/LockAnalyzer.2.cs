@@ -216,8 +216,8 @@ namespace com.elrevia.velbero.audit.sync {
                 return ;
             }
             MethodDesc desc = (MethodDesc)method.getAuditData(java.lang.Class.FromType(typeof(com.elrevia.velbero.audit.sync.MethodDesc)));
-            // synchronized(X.class) maps to the same vertex a synchronized method of the declaring
-            // class would use, not to the class named in the expression.
+            // Kind 78 is the this expression: synchronized(this) maps to the same vertex a
+            // synchronized method of the declaring class would use.
             if (lockExpr.getKind() == KIND_CLASS_ACCESS_EXPRESSION) {
                 monitor = !method.isStatic()?desc.cls.classMonitor:desc.cls.metaclassMonitor;
             } else {
@@ -402,7 +402,7 @@ namespace com.elrevia.velbero.audit.sync {
             list.add(new LockAnalyzer.EntryPoint("javax.servlet.Servlet","doGet", "(Ljavax/servlet/http/HttpServletRequest;Ljavax/servlet/http/HttpServletResponse;)V"));
             list.add(new LockAnalyzer.EntryPoint("javax.servlet.Servlet","init", "(Ljavax/servlet/ServletConfig;)V"));
             list.add(new LockAnalyzer.EntryPoint("javax.servlet.Servlet","destroy", "()V"));
-            list.add(new LockAnalyzer.EntryPoint("javax.servlet.Servlet","service", "(Ljavax/servlet/http/HttpServletRequest;Ljavax/servlet/http/HttpServletResponse;)V"));
+            list.add(new LockAnalyzer.EntryPoint("javax.servlet.Servlet","service", "(Ljavax/servlet/ServletRequest;Ljavax/servlet/ServletResponse;)V"));
             list.add(new LockAnalyzer.EntryPoint("javax.servlet.http.HttpServlet","doPost", "(Ljavax/servlet/http/HttpServletRequest;Ljavax/servlet/http/HttpServletResponse;)V"));
             list.add(new LockAnalyzer.EntryPoint("javax.servlet.http.HttpServlet","doGet", "(Ljavax/servlet/http/HttpServletRequest;Ljavax/servlet/http/HttpServletResponse;)V"));
             list.add(new LockAnalyzer.EntryPoint("javax.servlet.http.HttpServlet","init", "(Ljavax/servlet/ServletConfig;)V"));

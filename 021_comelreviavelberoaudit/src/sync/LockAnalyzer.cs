@@ -434,7 +434,7 @@ namespace com.elrevia.velbero.audit.sync
 			list.add(new EntryPoint("javax.servlet.Servlet", "doGet", "doGet(javax.servlet.http.HttpServletRequest,javax.servlet.http.HttpServletResponse)"));
 			list.add(new EntryPoint("javax.servlet.Servlet", "init", "init(javax.servlet.ServletConfig)"));
 			list.add(new EntryPoint("javax.servlet.Servlet", "destroy", "destroy()"));
-			list.add(new EntryPoint("javax.servlet.Servlet", "service", "service(javax.servlet.http.HttpServletRequest,javax.servlet.http.HttpServletResponse)"));
+			list.add(new EntryPoint("javax.servlet.Servlet", "service", "service(javax.servlet.ServletRequest,javax.servlet.ServletResponse)"));
 			list.add(new EntryPoint("javax.servlet.http.HttpServlet", "doPost", "doPost(javax.servlet.http.HttpServletRequest,javax.servlet.http.HttpServletResponse)"));
 			list.add(new EntryPoint("javax.servlet.http.HttpServlet", "doGet", "doGet(javax.servlet.http.HttpServletRequest,javax.servlet.http.HttpServletResponse)"));
 			list.add(new EntryPoint("javax.servlet.http.HttpServlet", "init", "init(javax.servlet.ServletConfig)"));
