@@ -73,14 +73,23 @@ namespace com.elrevia.velbero.audit.sync {
             }
             string path = registry.getStringValue("classlistpath", (string)null);
             if (path != null && path.Length > 0) {
+                java.io.BufferedReader reader = null;
                 try {
-                    java.io.BufferedReader reader = new java.io.BufferedReader(new java.io.FileReader(path));
+                    reader = new java.io.BufferedReader(new java.io.FileReader(path));
                     string line;
                     while ((line = reader.readLine()) != null) {
                         this.classNames.add(line);
                     }
                 } catch (java.io.IOException e) {
                     e.printStackTrace();
+                } finally {
+                    if (reader != null) {
+                        try {
+                            reader.close();
+                        } catch (java.io.IOException closeError) {
+                            closeError.printStackTrace();
+                        }
+                    }
                 }
             }
             this.useLockGraph = registry.getBooleanValue("uselockgraph", false);
