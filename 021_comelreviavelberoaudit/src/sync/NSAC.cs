@@ -54,8 +54,9 @@ public class NSAC : com.elrevia.velbero.audit.impl.AuditRuleImpl
 			String s=registry.getStringValue("classlistpath", null);
 			if (s!=null && s.Length>0) {
 				// On a read error the trace is printed and names already read are kept.
+				java.io.BufferedReader re=null;
 				try {
-					java.io.BufferedReader re=new java.io.BufferedReader(new java.io.FileReader(s));
+					re=new java.io.BufferedReader(new java.io.FileReader(s));
 					String clname;
 					do {
 						clname=re.readLine();
@@ -65,6 +66,14 @@ public class NSAC : com.elrevia.velbero.audit.impl.AuditRuleImpl
 					} while (clname!=null);
 				} catch (java.io.IOException ioe) {
 					((java.lang.Throwable) ioe).printStackTrace();
+				} finally {
+					if (re!=null) {
+						try {
+							re.close();
+						} catch (java.io.IOException cioe) {
+							((java.lang.Throwable) cioe).printStackTrace();
+						}
+					}
 				}
 			}
 			this.useLockGraph=registry.getBooleanValue("uselockgraph", true);
