@@ -50,7 +50,7 @@ namespace Elrevia.Together.GenDoc.DiagramDrawing
 		
 		/// <summary>
 		/// Writes the whole page, and the finally block always closes the stream, even when writing
-		/// throws. No exception reaches the caller.
+		/// throws. Any exception is passed on to the caller.
 		/// </summary>
 		public void  CreateImageMap()
 		{
@@ -61,7 +61,7 @@ namespace Elrevia.Together.GenDoc.DiagramDrawing
 			}
 			catch (System.Exception)
 			{
-
+				throw;
 			}
 			finally
 			{
@@ -156,14 +156,14 @@ namespace Elrevia.Together.GenDoc.DiagramDrawing
 		
 		/// <summary>
 		/// Picture folder relative to the docs root: the diagram's doc path up to and including its
-		/// first "/", plus "doc-files/". For example, "pkg/Diagram.html" gives "pkg/doc-files/". A
+		/// last "/", plus "doc-files/". For example, "pkg/Diagram.html" gives "pkg/doc-files/". A
 		/// path with no "/" after its first character gives "doc-files/".
 		/// </summary>
 		private System.String getSubDir()
 		{
 			DocPathResolver docPathResolver = new DocPathResolver(diagramEntity, GenDocOptioner.GetOutputFolder(), diagramEntity, optioner.NavViewType);
 			System.String path = docPathResolver.getElementDocPath();
-			int i = path.IndexOf("/");
+			int i = path.LastIndexOf("/");
 			if (i > 0)
 			{
 				path = path.Substring(0, (i + 1) - (0));
