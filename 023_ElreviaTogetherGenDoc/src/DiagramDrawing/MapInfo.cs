@@ -39,7 +39,9 @@ namespace Elrevia.Together.GenDoc.DiagramDrawing
 		{
 			MapInfo o1 = (MapInfo) first;
 			MapInfo o2 = (MapInfo) second;
-			if (o1.getRectangle().X <= o2.getRectangle().X)
+			if (o1.getRectangle().X == o2.getRectangle().X)
+				return 0;
+			if (o1.getRectangle().X < o2.getRectangle().X)
 				return 1;
 			else
 				return - 1;
