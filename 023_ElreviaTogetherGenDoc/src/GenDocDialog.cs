@@ -668,12 +668,13 @@ namespace Elrevia.Together.GenDoc
 			try
 			{
 				// Creates the folder anew after deletion or for the first time; an error is shown
-				// in a message box and the method carries on.
+				// in a message box and the dialog stays open.
 				System.IO.Directory.CreateDirectory( outputPath);
 			}
 			catch (Exception e2)
 			{
 				MessageBox.Show( e2.Message, StringUtility.getString( "pane_title"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
 			}
 
 			int selectedScope = HandleScopeSelection();
@@ -681,6 +682,10 @@ namespace Elrevia.Together.GenDoc
 			// scope used in the constructor.
 			Entity rootEntity = HandleContextForRoot( myContextElement, selectedScope);
 
+			if (myOptioner == null)
+			{
+				myOptioner = new GenDocOptioner( rootEntity);
+			}
 			myOptioner.OutputFolder = outputPath;
 			GenDocOptioner.SetOutputFolder( outputPath);
 			myOptioner.GenerationScope = selectedScope;
