@@ -134,8 +134,14 @@ namespace Elrevia.Together.GenDoc.DiagramDrawing
 			// The file name must match DiagramIMapWriter's imageFileName (diagramName + ".gif") in
 			// the same folder.
 			IO.FileStream imageFile = new IO.FileStream(dir+"\\"+diagramName+".gif", IO.FileMode.Create);
-			diagramImage.Save(imageFile,Drawing.Imaging.ImageFormat.Gif);
-			imageFile.Close();
+			try
+			{
+				diagramImage.Save(imageFile,Drawing.Imaging.ImageFormat.Gif);
+			}
+			finally
+			{
+				imageFile.Close();
+			}
 		}
 	}
 }

@@ -57,7 +57,14 @@ namespace Elrevia.Together.GenDoc.Navigation
             this.myTracer.traceTabbedKey("create_navigation_jar");
 			this.myTracer.traceString("\t"+outputFolder + "\\navigation.jar\n");
 			FileStream jarfile = new FileStream(outputFolder + "\\navigation.jar", FileMode.Create,FileAccess.Write,FileShare.Read);
-			jarfile.Write(appletJar,0,appletJar.GetLength(0));
+			try
+			{
+				jarfile.Write(appletJar,0,appletJar.GetLength(0));
+			}
+			finally
+			{
+				jarfile.Close();
+			}
 
 			//the tree images are still in css and images directories
 			//generate model tree
@@ -77,7 +84,6 @@ namespace Elrevia.Together.GenDoc.Navigation
 			using (FileStream minusFile = new FileStream(outputFolder + "\\false.gif", FileMode.Create))
 				minusImage.Save(minusFile,ImageFormat.Gif);
 
-			jarfile.Close();
 			this.myTracer.traceTabbedKey("generating_model_tree");
 			ModelTreeWriter treewriter = new ModelTreeWriter(optioner, this.myRootObject, this.myListener);
 			treewriter.generateContents(recurseSubpackages, diagramEntity);
