@@ -160,16 +160,17 @@ namespace Elrevia.Together.GenDoc.Util
 	                if(modelcentric) {
 						prefix =  StringUtility.processPackageName(getPackageFolder(ModelSearchHelper.FindParentByMetaclass((Entity)myElement, new String[] {"Package"})));
 						prefix =StringUtility.processBackSlashes(prefix + "/package-summary.html")+"#Ref"+getID(myElement); //$NON-NLS-1$ //$NON-NLS-2$
-					}else{
-						if(myDiagram != null){
-						    myDiagram.getPropertyValue("$name");
-						}
+					}else if(myDiagram != null){
 						// This branch reads the parent and the $file property of the diagram given
 						// to the constructor, so that diagram must be a ReferenceCollection with a
-						// parent.
+						// parent; without one, the diagram found by the model search is used.
 						prefix = StringUtility.processPackageName(getPackageFolder(myDiagram.getParent()));
 						prefix =StringUtility.processBackSlashes(prefix + "/" //$NON-NLS-1$
 						        + getFilename((ReferenceCollection)myDiagram ) + "#Ref" + getID(myElement)); //$NON-NLS-1$
+	                }else{
+						prefix = StringUtility.processPackageName(getPackageFolder(ownerDiagram.getParent()));
+						prefix =StringUtility.processBackSlashes(prefix + "/" //$NON-NLS-1$
+						        + getFilename((ReferenceCollection)ownerDiagram ) + "#Ref" + getID(myElement)); //$NON-NLS-1$
 	                }
 					return StringUtility.getRelativePath(prefix, fromFileName);
 				}
@@ -321,19 +322,20 @@ namespace Elrevia.Together.GenDoc.Util
 	        try{
 				parentheses = ""; //$NON-NLS-1$
 				EntityEnumeration chEntF = ((Entity)myElement).childEntities();
+				bool firstParam = true;
 				while(chEntF.hasMoreElements()) {
 	                Entity chEnt = chEntF.next();
 					if ("Parameter".Equals(chEnt.getUniqueName().getMetaclass())) { //$NON-NLS-1$
+						if (!firstParam) {
+							parentheses += "/"; //$NON-NLS-1$
+						}
+						firstParam = false;
 	    				String type = chEnt.getPropertyValue("$TypeRefElement"); //$NON-NLS-1$
 						Entity ent = type == null ? null : findEntity(type);
 						if (ent == null) {
 							parentheses += chEnt.getPropertyValue("$shortType"); //$NON-NLS-1$
 						} else {
 							parentheses += ent.getPropertyValue("$name"); //$NON-NLS-1$
-						}
-
-						if (chEntF.hasMoreElements()) {
-							parentheses += "/"; //$NON-NLS-1$
 						}
 					}
 				}
