@@ -328,10 +328,12 @@
     </xsl:choose>
   </xsl:template>
 
+  <!-- A page in the root named like a device (aux, con, nul, prn, com1-9, lpt1-9) before its first dot gets "_" in front, as the generator's links name it. -->
   <xsl:template name="in-folder">
     <xsl:param name="folder"/>
     <xsl:param name="file"/>
     <xsl:if test="string($folder) != ''"><xsl:value-of select="$folder"/>/</xsl:if>
+    <xsl:if test="string($folder) = '' and contains('|aux|con|nul|prn|com1|com2|com3|com4|com5|com6|com7|com8|com9|lpt1|lpt2|lpt3|lpt4|lpt5|lpt6|lpt7|lpt8|lpt9|', concat('|', translate(substring-before($file, '.'), 'ACLMNOPRTUX', 'aclmnoprtux'), '|'))">_</xsl:if>
     <xsl:value-of select="$file"/>
   </xsl:template>
 

@@ -49,8 +49,8 @@ namespace Elrevia.Together.GenDoc.Util
 			}
 			// Example: target "com/acme/X.html" from "a/b.html" gives "../com/acme/X.html".
 			result1 += processBackSlashes(toFileName);
-            // processExtraSymbols examines only the start of the combined path, either directly or
-            // after one leading "../".
+            // processExtraSymbols examines only the start of the combined path, after any leading
+            // "../" steps.
             result1 = processExtraSymbols(result1);
 			return result1;
 		}
@@ -98,7 +98,16 @@ namespace Elrevia.Together.GenDoc.Util
 
 			// Matching uses a lower-cased copy, while the result keeps the original casing.
 			String tmp = source.ToLower();
+			// Extra leading "../" steps are set aside so that at most one remains for the checks below.
+			String upPrefix = ""; //$NON-NLS-1$
+			while (tmp.StartsWith("../../")) { //$NON-NLS-1$
+				upPrefix += relPrefix;
+				tmp = tmp.Substring(3);
+				source = source.Substring(3);
+			}
 			if ( tmp.StartsWith("aux.")  || //$NON-NLS-1$
+				 tmp.StartsWith("con.")  || //$NON-NLS-1$
+				 tmp.StartsWith("nul.")  || //$NON-NLS-1$
 				 tmp.StartsWith("com1.") || //$NON-NLS-1$
 				 tmp.StartsWith("com2.") || //$NON-NLS-1$
 				 tmp.StartsWith("com3.") || //$NON-NLS-1$
@@ -121,6 +130,8 @@ namespace Elrevia.Together.GenDoc.Util
                 // e.g. "Com1.html" becomes "_Com1.html".
                 source = "_" + source; //$NON-NLS-1$
             } else if (tmp.StartsWith("../aux.")  || //$NON-NLS-1$
+				 tmp.StartsWith("../con.")  || //$NON-NLS-1$
+				 tmp.StartsWith("../nul.")  || //$NON-NLS-1$
 				 tmp.StartsWith("../com1.") || //$NON-NLS-1$
 				 tmp.StartsWith("../com2.") || //$NON-NLS-1$
 				 tmp.StartsWith("../com3.") || //$NON-NLS-1$
@@ -149,6 +160,7 @@ namespace Elrevia.Together.GenDoc.Util
             // "List_T_.html".
             source = source.Replace("<", "_"); //$NON-NLS-1$ //$NON-NLS-2$
             source = source.Replace(">", "_"); //$NON-NLS-1$ //$NON-NLS-2$
+            source = upPrefix + source;
             return source;
 		}
 
