@@ -78,7 +78,7 @@ namespace com.elrevia.velbero.apt
 
 		public virtual void visitSelfExpression( AptSelfExpression expr )
 		{
-			visit( expr );
+			visitExpression( expr );
 
 		}
 
