@@ -126,9 +126,9 @@ namespace com.elrevia.velbero.apt
         /// <param name="expr">Expression that should be visited.</param>
         public virtual void visitSelfExpression(AptSelfExpression expr)
         {
-            // Goes straight to visit rather than through visitExpression, so an override of
-            // visitExpression does not receive self-expressions.
-            visit(expr);
+            // Self-expressions take the plain expression path, so an override of visitExpression
+            // receives them too.
+            visitExpression(expr);
         }
 
         /// <summary> 
