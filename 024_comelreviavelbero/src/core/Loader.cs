@@ -133,6 +133,10 @@ namespace com.elrevia.velbero.core
 						usage();
 					this.userClassPath = args[++i];
 				}
+				else if (args[i].Length == 0)
+				{
+					usage();
+				}
 				else if (args[i][0] == '-')
 				{
 					skipAnalyzer.add(args[i].Substring(1, (args[i].Length) - (1)));
@@ -229,7 +233,10 @@ namespace com.elrevia.velbero.core
 			staticAnalyzer.getLog().addLogListener(this);
 			
 			if (!staticAnalyzer.init(exts, null, null))
-				     return false;
+			{
+				staticAnalyzer = null;
+				return false;
+			}
 			
 			IExtensionDescriptor[] extensions = staticAnalyzer.getExtensions();
 			log(SEVERITY_DEBUG, "Loader.extensionsLoaded", new System.Object[]{new java.lang.Integer(extensions.Length)});

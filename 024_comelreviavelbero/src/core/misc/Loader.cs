@@ -283,6 +283,10 @@ namespace com.elrevia.velbero.core.misc
                     }
                     configFile = new java.io.File(args[++i]);
                 }
+                else if (args[i].Length == 0)
+                {
+                    usage();
+                }
                 else if (args[i][0] == '-')
                 {
                     // The leading sign is dropped, so "-naming" stores "naming" as an analyzer or
