@@ -110,7 +110,7 @@ namespace com.elrevia.velbero.core.misc
         {
             // Converts the name first and then reuses the integer test.
             int aptLang = getAptLanguage(lang);
-            return containsLanguage(aptLangs, aptLang);
+            return (aptLang != -1) && containsLanguage(aptLangs, aptLang);
         }
     }
 }
