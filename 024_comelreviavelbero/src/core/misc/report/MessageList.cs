@@ -69,7 +69,7 @@ namespace com.elrevia.velbero.core.misc.report
                 IReportMessage message = (IReportMessage)myArrayList.get(i);
                 @out.println(message.ToString());
                 // The job control is updated once for each message written.
-                jobControl.update(count / 100.0d);
+                jobControl.update(1.0d / count);
 			}
 			@out.println("</audit>");
 		}
