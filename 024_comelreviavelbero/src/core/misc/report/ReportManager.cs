@@ -17,6 +17,7 @@ namespace com.elrevia.velbero.core.misc.report
 	{
 		public virtual void run(string projectName, IReporter[] reportersSelected, IMessageFilter[] filtersSelected, File output, List messageList, JobControl jobControl)
 		{
+			OutputStream stream = null;
 			try
 			{
 				// Parent directories are created first so the FileOutputStream below can open a
@@ -26,7 +27,7 @@ namespace com.elrevia.velbero.core.misc.report
 				{
 					new File(output.getParent()).mkdirs();
 				}
-				OutputStream stream = new BufferedOutputStream(new FileOutputStream(output));
+				stream = new BufferedOutputStream(new FileOutputStream(output));
 				// Filters run in array order, and each one receives the previous one's output; an
 				// empty filter array leaves a copy of the full list.
 				MessageList filteredMessageList = new MessageList(messageList);
@@ -57,17 +58,30 @@ namespace com.elrevia.velbero.core.misc.report
 					reportersSelected[i].generate(output, stream, filtered, projectName, jobControl);
 				}
 
-				// The stream is flushed and closed only when there is no job control or the job
-				// was not canceled.
+				// The stream is flushed only when there is no job control or the job was not
+				// canceled; it is closed in every case.
 				if (jobControl == null || !jobControl.isCanceled())
 				{
 					stream.flush();
-					stream.close();
 				}
 			}
 			catch (IOException exc)
 			{
 				exc.printStackTrace();
+			}
+			finally
+			{
+				if (stream != null)
+				{
+					try
+					{
+						stream.close();
+					}
+					catch (IOException exc)
+					{
+						exc.printStackTrace();
+					}
+				}
 			}
 		}
 	}
