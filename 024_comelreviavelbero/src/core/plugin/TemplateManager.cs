@@ -134,7 +134,7 @@ namespace com.elrevia.velbero.core.plugin
             IExtensionDescriptor inspector = analyzer.getInspector();
             if (inspector != null)
             {
-                fileName = inspector.find("docs/" + fileName).getFile();
+                fileName = inspector.find("docs/" + fileName).toExternalForm();
             }
             return this.formatTemplateFile(fileName, null, java.util.Locale.getDefault(), values);
         }
@@ -147,14 +147,14 @@ namespace com.elrevia.velbero.core.plugin
 
         public virtual String formatTemplateFile(String fileName, java.lang.ClassLoader loader, java.util.Locale locale, Object[] values)
         {
-            // The cache key is the unlocalized name, so the first locale loaded for a file is
-            // reused for all later locales.
-            String partialTemplate = (String)templateCache[fileName];
+            // The cache key combines the file name and the locale.
+            String cacheKey = fileName + "|" + locale.ToString();
+            String partialTemplate = (String)templateCache[cacheKey];
             if (partialTemplate == null)
             {
                 String localizedName = fileName;
-                // Lookup order: language only (e.g. x_en), then the full locale string (e.g.
-                // x_en_US), then the bare name. Each candidate gets the .tmpl suffix when loaded.
+                // Lookup order: the full locale string (e.g. x_en_US), then language only (e.g.
+                // x_en), then the bare name. Each candidate gets the .tmpl suffix when loaded.
                 String lang = locale.ToString();
                 if (lang.Length > 0)
                 {
@@ -164,10 +164,10 @@ namespace com.elrevia.velbero.core.plugin
                 {
                     localizedName += "___" + locale.getVariant();
                 }
-                java.io.InputStream stream = this.loadTemplateFile(loader, fileName + "_" + locale.getLanguage());
+                java.io.InputStream stream = this.loadTemplateFile(loader, localizedName);
                 if (stream == null)
                 {
-                    stream = this.loadTemplateFile(loader, localizedName);
+                    stream = this.loadTemplateFile(loader, fileName + "_" + locale.getLanguage());
                 }
                 if (stream == null)
                 {
@@ -180,23 +180,32 @@ namespace com.elrevia.velbero.core.plugin
                 }
                 try
                 {
-                    java.lang.StringBuffer builder = new java.lang.StringBuffer();
+                    java.io.ByteArrayOutputStream bytes = new java.io.ByteArrayOutputStream();
                     sbyte[] buffer = new sbyte[4096];
                     int bytesRead = stream.read(buffer, 0, 4096);
                     while (bytesRead >= 0)
                     {
-                        // Decodes each 4096-byte chunk separately, so a multi-byte character split
-                        // across chunks may be mis-decoded.
-                        builder.append(StringImpl.createString(buffer, 0, bytesRead));
+                        // Collects all bytes so the whole template is decoded in one pass.
+                        bytes.write(buffer, 0, bytesRead);
                         bytesRead = stream.read(buffer, 0, 4096);
                     }
-                    stream.close();
-                    partialTemplate = builder.ToString();
-                    templateCache[fileName] = partialTemplate;
+                    sbyte[] content = bytes.toByteArray();
+                    partialTemplate = StringImpl.createString(content, 0, content.Length);
+                    templateCache[cacheKey] = partialTemplate;
                 }
                 catch (java.io.IOException e)
                 {
                     e.printStackTrace();
+                }
+                finally
+                {
+                    try
+                    {
+                        stream.close();
+                    }
+                    catch (java.io.IOException)
+                    {
+                    }
                 }
             }
             // After an IOException, partialTemplate is still null and is passed on as such.
