@@ -158,9 +158,8 @@ namespace com.elrevia.velbero.core.plugin.report
 			for (int i = 0; i < arrayUsed; i++)
 			{
 				@out.println(array[i].ToString());
-				// Passes the same value on every pass, arrayUsed / 100.0, rather than a per-item
-				// fraction.
-				jobControl.update(arrayUsed / 100.0);
+				// Passes one item's share of the whole.
+				jobControl.update(1.0 / arrayUsed);
 			}
 			@out.println("</audit>");
 		}
