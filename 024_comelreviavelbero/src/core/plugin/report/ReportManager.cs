@@ -80,7 +80,7 @@ namespace com.elrevia.velbero.core.plugin.report
 			if (fileName == null)
 				fileName = "out.html";
 			// Null reporters and filters select every loaded reporter and filter.
-			this.run(model, new IProject[]{project}, null, null, null, new java.io.File(fileName), jobControl);
+			this.run(model, new IProject[]{project}, analyzers, null, null, new java.io.File(fileName), jobControl);
 		}
 
 		
@@ -135,14 +135,18 @@ namespace com.elrevia.velbero.core.plugin.report
 			else
 			{
 				// Without explicit analyzers, the inspectors required by the reporters and filters
-				// are looked up, but ca stays an empty list and cid is not passed on.
+				// are looked up and passed on in ca.
 				System.String[] desc = collectAnalyzersRequired(reportersSelected, filtersSelected);
 				com.elrevia.velbero.core.ICodeInspectorDescriptor[] cid = new com.elrevia.velbero.core.ICodeInspectorDescriptor[desc.Length];
 				for (int i = 0; i < cid.Length; i++)
 				{
 					cid[i] = analyzer.getCodeInspector(desc[i]);
 				}
-				ca = new java.util.ArrayList();
+				ca = new java.util.ArrayList(cid.Length);
+				for (int i = 0; i < cid.Length; i++)
+				{
+					ca.add(cid[i]);
+				}
 			}
 			
 			if (jobControl != null)
@@ -245,6 +249,8 @@ namespace com.elrevia.velbero.core.plugin.report
 			// 2) gets the project name for this report manager
 			System.String projectName = (projects == null || projects.Length <= 0)?com.elrevia.velbero.@internal.core.Messages.getString("ReportManager.[The_Project]_1"):projects[0].getProjectName();
 			
+			try
+			{
 			//
 			// 3) Filters the results
 			for (int i = 0; i < filtersSelected.Length; i++)
@@ -272,9 +278,12 @@ namespace com.elrevia.velbero.core.plugin.report
 				// 4b) report generated here
 				reportersSelected[i].generate(output, out_Renamed, ml, projectName, jobControl);
 			}
-			// The stream is left open when the job was canceled.
-			if (jobControl == null || !jobControl.isCanceled())
+			}
+			finally
+			{
+				// The stream is closed whether the job finished, was canceled or failed.
 				out_Renamed.close();
+			}
 		}
 
 		
