@@ -71,8 +71,8 @@ namespace com.elrevia.velbero.dataflow.flowgraph
       public const int PGOTO = 47;
 
       /// <summary>
-      /// PHI and RHO take 50 and 51, apart from the control codes. ASSUME through NOP continue from
-      /// 60.
+      /// PHI and RHO take 50 and 51, apart from the control codes. ASSUME through AS continue from
+      /// 60, and NOP is 67.
       /// </summary>
       public const int PHI = 50;
       public const int RHO = 51;
@@ -80,7 +80,7 @@ namespace com.elrevia.velbero.dataflow.flowgraph
       public const int REQUIRE = 61;
       public const int VAR = 62;
       public const int AS = 63;
-      public const int NOP = 64;
+      public const int NOP = 67;
 
       int getCode();
 
