@@ -49,9 +49,11 @@ namespace com.elrevia.velbero.dataflow.fsa
 					{
 						// replace by copying last and removing duplicate
 						_states[i] = _states[n - 1];
-						// Removing below the recent index can leave recent greater than n, after
-						// which changed() stays true and getRecent misreads.
+						// Removing below the recent index can leave recent greater than n, so
+						// recent is brought back within n.
 						n -= (short) 1;
+						if (recent > n)
+							recent = n;
 					}
 					else
 					{
