@@ -62,12 +62,13 @@ namespace com.elrevia.velbero.dataflow.fsa
 					{
 						states[i] = states[nStates - 1];
 						nStates--;
-						/* no need to change the recent state.
-						* This is guaranteed by sTo be already in the list
-						* and is not the current object being manipulated
-						* and at a different position from the current
-						* object.
+						/* the recent state is kept within the count,
+						* so it never passes the last state.
 						*/
+						if (recent > nStates)
+						{
+							recent = nStates;
+						}
 					}
 					else
 					{
