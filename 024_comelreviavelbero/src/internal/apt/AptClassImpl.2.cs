@@ -392,9 +392,9 @@ namespace com.elrevia.velbero.@internal.apt {
         public override void visitChildren(AptVisitor visitor) {
             AptCompilationUnit cu = (AptCompilationUnit) getCompilationUnit();
             // The compilation unit is visited once, through the first class reached, when
-            // class-level visiting is off. The Visited marker is attached to the unit but looked
-            // up on this class, so the guard does not block later classes.
-            if (cu != null && !((AptCompilationUnitImpl) cu).visitClasses && getAuditData(java.lang.Class.FromType(typeof(AptClassImpl.Visited))) == null) {
+            // class-level visiting is off. The Visited marker is attached to and looked up on
+            // the unit, so later classes skip it.
+            if (cu != null && !((AptCompilationUnitImpl) cu).visitClasses && ((AptDeclaration) cu).getAuditData(java.lang.Class.FromType(typeof(AptClassImpl.Visited))) == null) {
                 ((AptDeclaration) cu).setAuditData(new AptClassImpl.Visited(this));
                 visitor.visitDeclaration((AptDeclaration) cu);
             }
