@@ -96,10 +96,10 @@ namespace com.elrevia.velbero.@internal.apt {
                             ((java.util.ArrayList)buf).add(tag);
                             i = j;
                             // When text was consumed, i already sits on the next unread character,
-                            // so the loop continues without the extra i++. With empty text it
-                            // falls through so lineStart is updated and the position advances past
-                            // the '@'.
-                            if (k != j) continue; // don't bypass white space
+                            // so the loop continues without the extra i++. With empty text an
+                            // inline tag falls through so lineStart is updated and the position
+                            // advances past the '@'.
+                            if (k != j || lineStart) continue; // don't bypass white space
                         }
                     }
                     if (!Character.isWhitespace(c) && c != '*') lineStart = false;
