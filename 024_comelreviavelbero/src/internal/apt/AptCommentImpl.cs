@@ -176,13 +176,15 @@ namespace com.elrevia.velbero.@internal.apt
 							data.add( tag);
 							i = valueEnd;
 							// With a non-empty value the scan resumes right after it. With an
-							// empty value the code below runs, clearing onNewLine because c is
-							// '@', and i then moves one past valueEnd.
+							// empty value onNewLine is cleared because c is '@', and the scan
+							// also resumes at valueEnd, so a line break there is still seen.
 							if (valueBegin != valueEnd)
 							{
 								// means we had a value after the tag
 								continue;
 							}
+							onNewLine = false;
+							continue;
 						}
 					}
 					// This wasn't onNewLine if it was not an ignorable character.
