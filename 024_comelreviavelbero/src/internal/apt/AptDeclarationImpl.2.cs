@@ -115,8 +115,8 @@ namespace com.elrevia.velbero.@internal.apt
                 {
                     case com.elrevia.velbero.apt.AptLanguage.Java:
                         // Java with no access keyword in source means package access, recorded as
-                        // Internal. Only declared modifiers are checked here.
-                        if ((declaredModifiersMask & (Public | Private | Protected)) == 0)
+                        // Internal. Access already implied above counts as an access keyword.
+                        if ((modifiersMask & (Public | Private | Protected)) == 0)
                             modifiersMask |= Internal;
                         // Java instance methods that are not final are virtual by default.
                         if ((modifiersMask & (Static | Final)) == 0 &&
@@ -165,8 +165,8 @@ namespace com.elrevia.velbero.@internal.apt
                             }
                         }
 
-                        // A C# member with no declared access keyword defaults to private.
-                        if ((declaredModifiersMask & (Private | Protected | Internal | Public)) == 0)
+                        // A C# member with no declared or implied access keyword defaults to private.
+                        if ((modifiersMask & (Private | Protected | Internal | Public)) == 0)
                             modifiersMask |= Private;
                         break;
                     default: break;
