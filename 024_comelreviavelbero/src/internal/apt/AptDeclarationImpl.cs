@@ -297,10 +297,9 @@ namespace com.elrevia.velbero.@internal.apt
 							}
 						}
 						
-						// This tests the declared mask rather than the effective one, so when bits
-						// 1, 2, 4 and 8 are all undeclared the private bit is added even if an
-						// earlier step added public.
-						if ((declaredModifiersMask & 15) == 0)
+						// This tests the effective mask, so the private bit is added only when
+						// none of bits 1, 2, 4 and 8 is declared or was added by an earlier step.
+						if ((modifiersMask & 15) == 0)
 						{
 							// If no user specified visibility, then private visibility is the default
 							modifiersMask |= 2;
