@@ -17,7 +17,7 @@ namespace com.elrevia.velbero.@internal.apt
 
 		public virtual AptEvent getEvent()
 		{
-			return (AptEvent)getVariable();
+			return eventRef.getEvent();
 		}
 
 		public virtual AptMethod getMethod()
