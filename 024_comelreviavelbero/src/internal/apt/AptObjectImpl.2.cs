@@ -195,9 +195,9 @@ namespace com.elrevia.velbero.@internal.apt
 			  for (int i = 0; i < children.Length; i++)
 				if (!children[i].Equals(otherChildren[i]))
 				  return false;
-			  // Objects without children are never equal, even to themselves, so leaf nodes
+			  // Objects without children are equal only to themselves, so leaf nodes
 			  // compare by reference through the override only.
-			  return children.Length > 0;
+			  return children.Length > 0 || o == (object) this;
 			}
 		  }
 		}
