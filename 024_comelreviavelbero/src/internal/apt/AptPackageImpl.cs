@@ -62,7 +62,7 @@ namespace com.elrevia.velbero.@internal.apt
 
 		public virtual AptClass[] getClasses()
 		{
-			// The class list is computed once; a later setMembers call does not recompute it.
+			// The class list is computed once and recomputed after setMembers receives new references.
 			if (classes == null)
 			{
 				AptDeclaration[] members = getMembers();
@@ -123,11 +123,13 @@ namespace com.elrevia.velbero.@internal.apt
 			this.memberRefs = memberRefs;
 			// Clearing members makes the next getMembers call resolve the new references.
 			this.members = null;
+			this.classes = null;
 		}
 
 		public virtual void  setMembers(AptDeclaration[] members)
 		{
 			this.members = members;
+			this.classes = null;
 		}
 		public override bool hasSources()
 		{
