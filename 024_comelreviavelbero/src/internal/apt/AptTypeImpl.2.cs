@@ -603,7 +603,7 @@ namespace com.elrevia.velbero.@internal.apt
 			}
 			
 			// Class ancestry is checked only when both sides resolve to declarations; otherwise
-			// the method falls back to reference identity, not Equals.
+			// the method falls back to Equals.
 			com.elrevia.velbero.apt.AptClass superClass = type.getReferencedClass();
 			if (superClass != null && declaration != null)
 			{
@@ -613,7 +613,7 @@ namespace com.elrevia.velbero.@internal.apt
 					return ((com.elrevia.velbero.apt.AptClass) klass).isDerivedFrom(superClass);
 				}
 			}
-			return this == type;
+			return this.Equals(type);
 		}
 		
 		
@@ -880,7 +880,7 @@ namespace com.elrevia.velbero.@internal.apt
 					return isDerivedFrom(type);
 				}
 				
-				// The null type goes to classes, interfaces and delegates, but not to arrays or
+				// The null type goes to classes, interfaces, delegates and arrays, but not to
 				// structs.
 				case 122: 
 				{
@@ -890,6 +890,7 @@ namespace com.elrevia.velbero.@internal.apt
 						case 123: 
 						case 125:
 						case 127: 
+						case 129: 
 							return true;
 						
 						default: 

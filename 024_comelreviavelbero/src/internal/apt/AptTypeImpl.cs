@@ -880,6 +880,7 @@ namespace com.elrevia.velbero.@internal.apt {
                         case Primitives.CLASS:
                         case Primitives.INTERFACE:
                         case Primitives.DELEGATE:
+                        case Primitives.ARRAY:
                             return true;
                         default:
                             return false;
