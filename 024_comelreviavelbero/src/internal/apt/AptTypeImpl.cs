@@ -859,6 +859,8 @@ namespace com.elrevia.velbero.@internal.apt {
                 // assignable to a pointer to INT.
                 case Primitives.POINTER:
                     if (otherKind == Primitives.POINTER) {
+                        if (getElementType() == null)
+                            return type.getElementType() == null;
                         return getElementType().isAssignableTo(type.getElementType());
                     }
                     return false;
@@ -960,8 +962,8 @@ namespace com.elrevia.velbero.@internal.apt {
 
         /// <summary>
         /// Kind and dimension count must match. With an element type, the element types alone
-        /// decide. Without one, a null declaration on this side matches any declaration on the
-        /// other side.
+        /// decide. Without one, the declarations must be equal, and two null declarations count as
+        /// equal.
         /// </summary>
         public override bool Equals(object o) {
             if (o is AptTypeImpl) {
@@ -970,7 +972,7 @@ namespace com.elrevia.velbero.@internal.apt {
                     return false;
                 if (elementType != null)
                     return elementType.Equals(tmp.getElementType());
-                return declaration == null || declaration.Equals(tmp.declaration);
+                return object.Equals(declaration, tmp.declaration);
             }
             return false;
         }
