@@ -172,7 +172,7 @@ namespace com.elrevia.velbero.audit.impl
 				sb.Append("<testresult>\n\t<property name=\"id\" value=\"").Append(getAnalyzer().getId()).Append("\" />\n\t<property name=\"message\" value=\"")
                     .Append(nmsg).Append("\" />\n\t<property name=\"package\" value=\"")
 					.Append(pkg).Append("\" />\n\t<property name=\"url\" file=\"")
-                    .Append(fn).Append("\" line=\"").Append(ln).Append("\" />\n");
+                    .Append(System.Security.SecurityElement.Escape(fn)).Append("\" line=\"").Append(ln).Append("\" />\n");
 			}
 			else
 			{

@@ -134,7 +134,7 @@ namespace com.elrevia.velbero.audit.impl
          {
             DateFormat df = DateFormat.getDateInstance( DateFormat.SHORT );
             string date = df.format( new Date() );
-            log.log( 0, "<audit date=\"" + date + "\" projectname=\"" + project.getProjectName() + "\">\n" );
+            log.log( 0, "<audit date=\"" + date + "\" projectname=\"" + System.Security.SecurityElement.Escape(project.getProjectName()) + "\">\n" );
          }
          for ( int i = 0; i < messagesArray.Length; i++ )
             // print out even suppressed messages. Let ILog decide whether to

@@ -179,11 +179,18 @@ namespace com.elrevia.velbero.@internal.core.plugin.report
 
 		/// <summary>
 		/// Builds one attribute with a leading space: printAttr("ID", "A1") returns ` ID="A1"`,
-		/// with the value inserted as given.
+		/// with '&amp;', '&lt;' and '"' in the value escaped for XML.
 		/// </summary>
 		private System.String printAttr(System.String name, System.String value)
 		{
-			return SPACE + name + EQ + INV_COMMAS + value + INV_COMMAS;
+			System.String escaped = value;
+			if (escaped != null)
+			{
+				escaped = Util.replaceAll(escaped, "&", "&amp;");
+				escaped = Util.replaceAll(escaped, "<", "&lt;");
+				escaped = Util.replaceAll(escaped, "\"", "&quot;");
+			}
+			return SPACE + name + EQ + INV_COMMAS + escaped + INV_COMMAS;
 		}
 
 		public XmlSummaryReport()
