@@ -61,9 +61,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			if (element is ArrayBelviRo)
 			{
 				ArrayBelviRo other = (ArrayBelviRo) element;
-				// This calls lengthDomain.equals directly, so this domain must have a non-null
-				// length domain before it is compared.
-				return !other.isEmpty() && other.isArrayDomain() && this.lengthDomain.equals(other.arrayLengthDomain()) && this.mask == other.mask && this.runtimeType != null && this.runtimeType.Equals(other.runtimeType);
+				// A null length domain on this domain never compares equal.
+				return !other.isEmpty() && other.isArrayDomain() && this.lengthDomain != null && this.lengthDomain.equals(other.arrayLengthDomain()) && this.mask == other.mask && this.runtimeType != null && this.runtimeType.Equals(other.runtimeType);
 			}
 			return false;
 		}

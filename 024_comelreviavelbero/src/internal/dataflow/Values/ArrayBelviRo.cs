@@ -91,9 +91,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				ArrayBelviRo ae = (ArrayBelviRo) element;
                 // Unequal when the other domain is empty or not an array, the length ranges
                 // differ, the masks differ, the runtime types differ, or the dimensions' lengths
-                // differ; runtime types match when they are the same reference, including both
-                // null, or are Equals.
-                return !(ae.isEmpty() || !ae.isArrayDomain() || !lengthDomain.equalsValue(ae.arrayLengthDomain()) ||
+                // differ; length ranges and runtime types match when they are the same reference,
+                // including both null, or are equal.
+                return !(ae.isEmpty() || !ae.isArrayDomain() ||
+				       (lengthDomain != ae.arrayLengthDomain() && (lengthDomain == null || !lengthDomain.equalsValue(ae.arrayLengthDomain()))) ||
 				       mask != ae.mask ||
 				       (runtimeType != ae.runtimeType && (runtimeType == null || !runtimeType.Equals(ae.runtimeType))) ||
 				       !sameDimensionLengths(ae.dimensionLengths));
