@@ -43,6 +43,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return lengthDomain;
 		}
 		
+		/// <summary> Returns the given set, or an empty set when elements are not tracked.</summary>
+		private static SafeHashSet orEmpty(SafeHashSet s)
+		{
+			return s ?? new SafeHashSet();
+		}
+		
 		public override AptIntegralDomain arrayLengthDomain(int dimension)
 		{
 			return dimensionLengths != null && dimension < dimensionLengths.Length ? dimensionLengths[dimension] : lengthDomain;
@@ -149,8 +155,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				// Join widens: a value present on either side stays present, but only values
 				// absent on both sides stay absent; e.g. in {1} and {2} give {1,2}, and notIn
 				// {3,4} and {4} give {4}.
-				nado.@in.addAll(ado.@in);
-				nado.notIn.retainAll(ado.notIn);
+				nado.@in.addAll(orEmpty(ado.@in));
+				nado.notIn.retainAll(orEmpty(ado.notIn));
 				
 				return nado;
 			}
@@ -181,8 +187,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				// Intersect narrows the other way: present only if present on both, absent if
 				// absent on either; e.g. in {1,2} and {2,3} give {2}, and notIn {5} and {6} give
 				// {5,6}.
-				nado.@in.retainAll(ado.@in);
-				nado.notIn.addAll(ado.notIn);
+				nado.@in.retainAll(orEmpty(ado.@in));
+				nado.notIn.addAll(orEmpty(ado.notIn));
 				
 				return nado;
 			}
@@ -290,10 +296,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             //create columns
             if ((@in != null) || (ado.@in != null))
             {
-                nado.@in = new SafeHashSet(@in);
-                nado.notIn = new SafeHashSet(notIn);
-                nado.@in.addAll(ado.@in);
-                nado.notIn.retainAll(ado.notIn);
+                nado.@in = new SafeHashSet(orEmpty(@in));
+                nado.notIn = new SafeHashSet(orEmpty(notIn));
+                nado.@in.addAll(orEmpty(ado.@in));
+                nado.notIn.retainAll(orEmpty(ado.notIn));
             }
 
             return nado;
@@ -308,13 +314,13 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			//create columns
 			if (@in != null || ado.@in != null)
 			{
-				nado.@in = new SafeHashSet(@in);
-				nado.notIn = new SafeHashSet(notIn);
+				nado.@in = new SafeHashSet(orEmpty(@in));
+				nado.notIn = new SafeHashSet(orEmpty(notIn));
 				// Values present in the argument move from present to absent, and the argument's
 				// notIn is ignored; e.g. in {1,2,3} minus in {2} gives in {1,3} and adds 2 to
 				// notIn.
-				nado.@in.removeAll(ado.@in);
-				nado.notIn.addAll(ado.@in);
+				nado.@in.removeAll(orEmpty(ado.@in));
+				nado.notIn.addAll(orEmpty(ado.@in));
 			}
 			
 			return nado;
@@ -331,12 +337,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			//create columns
 			if (@in != null || ado.@in != null)
 			{
-				nado.@in = new SafeHashSet(@in);
-				nado.notIn = new SafeHashSet(notIn);
+				nado.@in = new SafeHashSet(orEmpty(@in));
+				nado.notIn = new SafeHashSet(orEmpty(notIn));
 				// Same combination as intersect0: present on both stays present, absent on either
 				// becomes absent.
-				nado.@in.retainAll(ado.@in);
-				nado.notIn.addAll(ado.notIn);
+				nado.@in.retainAll(orEmpty(ado.@in));
+				nado.notIn.addAll(orEmpty(ado.notIn));
 			}
 			
 			return nado;
