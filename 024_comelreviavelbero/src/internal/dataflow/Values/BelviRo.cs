@@ -150,14 +150,14 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			int domainMask = domain.getMask();
 			int newMask = this.mask & domainMask;
 			// A surely-contains bit is restored when the narrowed set may still hold that kind of
-			// value and this side surely held it. For example, the null constant (5) intersected
+			// value and either side surely held it. For example, the null constant (5) intersected
 			// with mask 12 gives 5 & 12 = 4, then bit 1 is put back to give 5, which is still the
 			// null constant.
-			if (((newMask & 4) != 0) && (((this.mask | newMask) & 1) != 0))
+			if (((newMask & 4) != 0) && (((this.mask | domainMask) & 1) != 0))
 			{
 				newMask |= 1;
 			}
-			if (((newMask & 8) != 0) && (((this.mask | newMask) & 2) != 0))
+			if (((newMask & 8) != 0) && (((this.mask | domainMask) & 2) != 0))
 			{
 				newMask |= 2;
 			}
