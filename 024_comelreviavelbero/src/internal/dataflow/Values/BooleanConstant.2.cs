@@ -196,7 +196,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public override bool isFullDomain()
 		{
-			return true;
+			return false;
 		}
 
 		public override AptValueDomain join(AptValueDomain domain)
