@@ -182,7 +182,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
         public override bool isFullDomain()
         {
-            return true;
+            return false;
         }
 
         public BooleanConstant(bool value)
