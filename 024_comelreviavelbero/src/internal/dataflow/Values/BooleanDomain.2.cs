@@ -80,7 +80,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public virtual AptBooleanDomain doAND(AptBooleanDomain domain)
 		{
-			return build(this.mask & domain.getMask());
+			int otherMask = domain.getMask();
+			return build((this.mask & otherMask & 5) | ((this.mask | otherMask) & 10));
 		}
 
 		public virtual AptBooleanDomain doEQ(AptBooleanDomain domain)
@@ -139,7 +140,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public virtual AptBooleanDomain doOR(AptBooleanDomain domain)
 		{
-			return build(this.mask | domain.getMask());
+			int otherMask = domain.getMask();
+			return build(((this.mask | otherMask) & 5) | (this.mask & otherMask & 10));
 		}
 
 		public override bool equals(AptValueDomain domain)
