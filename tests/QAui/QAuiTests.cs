@@ -6,12 +6,15 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Elrevia.Stubs.Host;
+using Elrevia.Together.InternalAPI.QA;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Config;
 using Elrevia.Together.OpenAPI3.IDECore.MessagePane;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.QAui;
 using Elrevia.Together.QAui.AuditView;
+using Elrevia.Together.QAui.Chart.ui;
+using Elrevia.Together.QAui.MetricView;
 using Elrevia.Together.QAui.QADialog;
 using Xunit;
 
@@ -84,6 +87,22 @@ namespace Elrevia.Together.Tests.QAui
 		private void RunDivisionByZero()
 		{
 			QAManagerAccess.Manager.RunQA(RunDialog("DBZ", tree => { }));
+		}
+
+		// a kiviat chart file as the metrics pane writes it, opened as the IDE opens a chart document
+		// and shown in a window 300 by 240
+		private KiviatChart ShowKiviat(Form window, string nodes)
+		{
+			string file = Path.Combine(m_folder, "chart.mtskiviat");
+			File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"UTF-8\"?><root><Chart type=\"kiviat\" name=\"Calc\" fullName=\"Demo.Calc\"/>" + nodes + "</root>");
+			ChartDocument document = (ChartDocument)((IQADocumentManager)Elrevia.Together.OpenAPI3.ServiceProvider.ServiceProvider.Instance.GetService(typeof(IQADocumentManager))).getDocument(file);
+			document.Open();
+			KiviatChart chart = (KiviatChart)document.GetControl();
+			window.ClientSize = new System.Drawing.Size(300, 240);
+			window.Controls.Add(chart);
+			window.Show();
+			chart.Refresh();
+			return chart;
 		}
 
 		[Fact]
@@ -172,6 +191,34 @@ namespace Elrevia.Together.Tests.QAui
 
 				Assert.Empty(((TreeView)dialog.Controls.Find("pluginTree", true)[0]).Nodes);
 				Assert.False(((Button)dialog.Controls.Find("btn_Start", true)[0]).Enabled);
+			}
+		}
+
+		[Fact]
+		public void KiviatChartShowsAValueFarAboveItsOwnLimitInsideTheChart()
+		{
+			using (Form window = new Form())
+			{
+				KiviatChart chart = ShowKiviat(window, "<node name=\"LOC\" fullName=\"Lines Of Code\" value=\"300\" lower=\"0\" upper=\"1000\"/><node name=\"NOA\" fullName=\"Number Of Attributes\" value=\"1000\" lower=\"0\" upper=\"10\"/>");
+
+				bool shown = false;
+				for (int x = 0; x < chart.Width && !shown; x++)
+					for (int y = 0; y < chart.Height && !shown; y++)
+						shown = "NOA = 1000".Equals(chart.getToolTipText(new System.Drawing.Point(x, y)));
+				Assert.True(shown);
+			}
+		}
+
+		[Fact]
+		public void KiviatChartNamesTheFirstAxisOnBothSidesOfIt()
+		{
+			using (Form window = new Form())
+			{
+				KiviatChart chart = ShowKiviat(window, "<node name=\"LOC\" fullName=\"Lines Of Code\" value=\"300\" lower=\"0\" upper=\"1000\"/><node name=\"NOA\" fullName=\"Number Of Attributes\" value=\"4\" lower=\"0\" upper=\"10\"/>");
+				System.Drawing.Point centre = chart.myCenter;
+
+				Assert.Equal("Lines Of Code", chart.getToolTipText(new System.Drawing.Point(centre.X - 60, centre.Y - 10)));
+				Assert.Equal("Lines Of Code", chart.getToolTipText(new System.Drawing.Point(centre.X - 60, centre.Y + 10)));
 			}
 		}
 	}
