@@ -8,8 +8,8 @@ namespace Elrevia.Together.Tests.Audits
 	/// <summary>
 	/// What the command-line audit prints for plain, correct C#: switches and loops left by break and
 	/// continue, constants, static classes, a finally reached when the try throws, ??,
-	/// Substring's length, operators, an Equals override, out and ref parameters,
-	/// extension methods.
+	/// Substring's length, operators, an Equals override, out and ref parameters, overloads declared
+	/// apart, a static property of its class's type, calls in a finally, extension methods.
 	/// </summary>
 	public class PlainCodeTests : System.IDisposable
 	{
@@ -131,6 +131,51 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public static int Abs(int v) { return (v < 0) ? -v : v; }\n"
 					+ "        public string Name() { return name; }\n    }\n}\n",
 					"ULVFP", "EVNU", "OSNBU"));
+		}
+
+		[Fact]
+		public void OverloadsApartAreReportedForEachName()
+		{
+			Assert.Equal(new[] { "PMSNT 7: Overloads not declared together: A", "PMSNT 8: Overloads not declared together: B" },
+				Messages("namespace Demo\n{\n    public class T\n    {\n"
+					+ "        public int A(int x) { return x; }\n"
+					+ "        public int B(int x) { return x; }\n"
+					+ "        public int A(string s) { return s.Length; }\n"
+					+ "        public int B(string s) { return s.Length; }\n"
+					+ "    }\n}\n",
+					"PMSNT"));
+		}
+
+		[Fact]
+		public void StaticPropertyOfItsOwnTypeIsNoUtilityMember()
+		{
+			Assert.Equal(new[] { "USP 7: Utility class with public constructor or mutable state: class Units" },
+				Messages("namespace Demo\n{\n    public class Unit\n    {\n"
+					+ "        public static Unit Value { get { return new Unit(); } }\n    }\n"
+					+ "    public class Units\n    {\n"
+					+ "        public static Unit Make() { return new Unit(); }\n    }\n}\n",
+					"USP"));
+		}
+
+		[Fact]
+		public void EveryMethodCalledInFinallyAndAfterAThrowIsReported()
+		{
+			Assert.Equal(new[] { "ONF 13: Method called in finally and elsewhere", "ONF 22: Method called in finally and elsewhere" },
+				Messages("namespace Demo\n{\n    public class R\n    {\n"
+					+ "        public void Close() { }\n"
+					+ "        public void Flush() { }\n"
+					+ "        public void Read(int n) { if (n < 0) { throw new System.ArgumentException(\"n\"); } }\n    }\n"
+					+ "    public class T\n    {\n"
+					+ "        public void A(R r, int n)\n        {\n"
+					+ "            try { r.Read(n); } finally { r.Close(); }\n        }\n"
+					+ "        public void B(R r, int n)\n        {\n"
+					+ "            r.Read(n);\n            r.Close();\n        }\n"
+					+ "        public void C(R r, int n)\n        {\n"
+					+ "            try { r.Read(n); } finally { r.Flush(); }\n        }\n"
+					+ "        public void D(R r, int n)\n        {\n"
+					+ "            r.Read(n);\n            r.Flush();\n        }\n"
+					+ "    }\n}\n",
+					"ONF"));
 		}
 
 		[Fact]
