@@ -9,7 +9,8 @@ namespace Elrevia.Together.Tests.Audits
 	/// What the command-line audit prints for plain, correct C#: switches and loops left by break and
 	/// continue, constants, static classes, a finally reached when the try throws, ??,
 	/// Substring's length, operators, an Equals override, out and ref parameters, overloads declared
-	/// apart, a static property of its class's type, calls in a finally, extension methods.
+	/// apart, a static property of its class's type, calls in a finally, a class list read from a file,
+	/// extension methods.
 	/// </summary>
 	public class PlainCodeTests : System.IDisposable
 	{
@@ -176,6 +177,22 @@ namespace Elrevia.Together.Tests.Audits
 					+ "            r.Read(n);\n            r.Flush();\n        }\n"
 					+ "    }\n}\n",
 					"ONF"));
+		}
+
+		[Fact]
+		public void ClassListFileIsClosedAfterTheRun()
+		{
+			string list = Path.Combine(m_velbero.Dir, "classes.txt");
+			File.WriteAllText(list, "Demo.Counter\n");
+			string text = m_velbero.Run("namespace Demo\n{\n    public class Counter\n    {\n"
+					+ "        public int Count;\n        public void Add() { Count++; }\n    }\n"
+					+ "    public class User\n    {\n"
+					+ "        private readonly Counter counter = new Counter();\n        public void Go() { counter.Add(); }\n    }\n}\n",
+					"+NSAC", "--p", "classlistpath=" + list, "--p", "uselockgraph=false");
+			Assert.Contains("T.cs:11: Call to a non-thread-safe class without synchronization", text);
+			using (new FileStream(list, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+			{
+			}
 		}
 
 		[Fact]
