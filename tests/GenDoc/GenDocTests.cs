@@ -138,6 +138,20 @@ namespace Elrevia.Together.Tests.GenDoc
 		}
 
 		[Fact]
+		public void A_class_in_no_package_named_like_a_device_has_a_page_that_a_diagram_of_a_package_links_to()
+		{
+			Entity con = ModelAccess.getInstance().CreateEntity(m_project, "Class", "Con");
+			con.setPropertyValue("$registrationClass", "rc:Class");
+			((ReferenceCollection)m_diagram).addReference(con, null);
+
+			string output = Generate(m_project, GenDocOptioner.SCOPE_ALL);
+
+			Assert.True(File.Exists(Path.Combine(output, "_Con.html")));
+			Assert.Contains("HREF = \"../../_Con.html\"", File.ReadAllText(Path.Combine(output, "shapes/doc-files/ClassDiagram1.html")));
+			AssertLinksResolve(output);
+		}
+
+		[Fact]
 		public void Documentation_of_a_package_leaves_the_other_packages_out()
 		{
 			string output = Generate(m_shapes, GenDocOptioner.SCOPE_CURRENT);
