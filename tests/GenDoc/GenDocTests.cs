@@ -152,6 +152,18 @@ namespace Elrevia.Together.Tests.GenDoc
 		}
 
 		[Fact]
+		public void The_image_map_of_a_diagram_in_a_subpackage_names_the_picture_saved_beside_it()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Square.cs"), "namespace Geometry.Flat { public class Square { } }");
+
+			string output = Generate(HostSession.OpenProject(m_folder), GenDocOptioner.SCOPE_ALL);
+
+			string map = Path.Combine(output, "Geometry/Flat/doc-files/PackageDiagram1.html");
+			Assert.Contains("var imageFileName = \"Geometry/Flat/doc-files/PackageDiagram1.gif\";", File.ReadAllText(map));
+			Assert.True(File.Exists(Path.Combine(output, "Geometry/Flat/doc-files/PackageDiagram1.gif")));
+		}
+
+		[Fact]
 		public void Documentation_of_a_package_leaves_the_other_packages_out()
 		{
 			string output = Generate(m_shapes, GenDocOptioner.SCOPE_CURRENT);
