@@ -34,5 +34,19 @@ namespace Elrevia.Together.Tests.Audits
 			Assert.Equal(new[] { "DC [severity 1] " + file + ":8: Duplicated code", file + ":8: Duplicated code: 1", file + ":33: Duplicated code: 2" },
 				text.Split('\n').Where(l => l.Length > 0).ToArray());
 		}
+
+		[Fact]
+		public void BodiesWritingOneFieldInAnotherOrderAreNotReported()
+		{
+			string Body(string name, string first, string second)
+			{
+				string rest = string.Concat(Enumerable.Range(1, 11).Select(i => "            d = d " + "+-*"[i % 3] + " " + i + ";\n"));
+				return "    public class " + name + "\n    {\n        private int a, b, c, d;\n\n        public void M(int v)\n        {\n"
+					+ "            a = " + first + ";\n            a = " + second + ";\n" + rest + "            if (v > 0) d = 0;\n        }\n    }\n";
+			}
+			string text = m_velbero.Run("namespace Demo\n{\n" + Body("Orders", "b + c", "-b") + Body("Invoices", "-b", "b + c") + "}\n", "+DC", "--p", "depth=3");
+
+			Assert.Empty(text.Split('\n').Where(l => l.Length > 0));
+		}
 	}
 }
