@@ -47,5 +47,19 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public bool B() { object o = Get(); return o is string; }\n    }\n}\n",
 					"CTCOC", "EVC"));
 		}
+
+		[Fact]
+		public void CastRepeatedInOneBranchIsNotCountedAgainstTheOtherBranch()
+		{
+			string text = m_velbero.Run("namespace Demo\n{\n    public class T\n    {\n"
+				+ "        public int A(object o, bool f, int k)\n        {\n            int n = ((string)o).Length;\n"
+				+ "            if (f)\n                for (int i = 0; i < k; i++)\n                    n += ((string)o).Length;\n"
+				+ "            else\n                n += ((System.IComparable)o).GetHashCode();\n            return n;\n        }\n"
+				+ "        public int B(object o) { return ((string)o).Length + ((System.IComparable)o).GetHashCode() + ((System.ICloneable)o).GetHashCode(); }\n"
+				+ "    }\n}\n", "+DTC", "--p", "maxcasts=2");
+			string file = Path.Combine(m_velbero.Dir, "T.cs") + ":";
+			Assert.Equal(new[] { "DTC 15: Variable cast to several types", "- 15: Variable cast to several types", "- 15: Variable cast to several types" },
+				text.Split('\n').Where(l => l.Contains(file)).Select(l => (l.StartsWith(file) ? "-" : l.Substring(0, l.IndexOf(' '))) + " " + l.Substring(l.IndexOf(file) + file.Length)).ToArray());
+		}
 	}
 }
