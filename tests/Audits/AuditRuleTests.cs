@@ -59,5 +59,39 @@ namespace Elrevia.Together.Tests.Audits
 			Assert.Equal(new[] { "File comment does not name the first class" }, Header("/* Demo */\n"));
 			Assert.Equal(new[] { "File comment missing: T.cs" }, Header(""));
 		}
+
+		[Fact]
+		public void FormatItemWithAnAlignmentIsChecked()
+		{
+			Assert.Equal(new[] { "5: Bad format string: 1", "5: Bad format string: 2" },
+				Messages("BFS", "public string F(int a, int b) { return string.Format(\"{0,5} {2}\", a, b); }",
+					"public string G(int a, int b) { return string.Format(\"{0,-8:N2} {1:X}\", a, b); }"));
+		}
+
+		[Fact]
+		public void OverloadFittingAnEarlierGroupOfItsNameIsReported()
+		{
+			Assert.Equal(new[] { "5: Ambiguous overloaded methods: Put", "T.cs:5: Ambiguous overloaded methods: Put", "T.cs:7: Ambiguous overloaded methods" },
+				Messages("IMCM", "public void Put(object key, int n) { }", "public void Put(int count) { }", "private void Put(string key, int n) { }")
+					.Select(l => l.Replace(Path.Combine(m_velbero.Dir, "T.cs"), "T.cs")).ToArray());
+		}
+
+		[Fact]
+		public void ExceptionThrownInATryWithACatchAllIsHandled()
+		{
+			Assert.Empty(Messages("ENH", "public class Bad : System.Exception { }", "public class Other : System.Exception { }",
+				"public static int N(int k) { try { if (k < 0) throw new Bad(); } catch { k = 0; } return k; }",
+				"public static int M(int k) { try { return N(k); } catch (Other e) { return 0; } }"));
+		}
+
+		[Fact]
+		public void ChainOfForwardingMethodsGoesOnIntoACycle()
+		{
+			Assert.Equal(new[] { "7: Long chain of forwarding methods", "T.cs:8: Long chain of forwarding methods", "T.cs:9: Long chain of forwarding methods",
+				"T.cs:5: Long chain of forwarding methods", "T.cs:6: Long chain of forwarding methods" },
+				Messages("LMC", "public int A(int n) { return B(n); }", "public int B(int n) { return A(n); }",
+					"public int Z(int n) { return Y(n); }", "public int Y(int n) { return X(n); }", "public int X(int n) { return A(n); }")
+					.Select(l => l.Replace(Path.Combine(m_velbero.Dir, "T.cs"), "T.cs")).ToArray());
+		}
 	}
 }
