@@ -123,6 +123,33 @@ namespace Elrevia.Together.Tests.Engine
 		}
 
 		[Fact]
+		public void SummaryReportIsWellFormedForAPathHoldingAnAmpersand()
+		{
+			string file = Path.Combine(m_velbero.Dir, "summary.xml");
+			string source = Path.Combine(m_velbero.Dir, "R&D", "Calc.cs");
+			Directory.CreateDirectory(Path.GetDirectoryName(source));
+			File.WriteAllText(source, Calc);
+			m_velbero.Run("namespace Other\n{\n}\n", "+DBZ", "--report", "--f", file);
+			XElement project = XElement.Load(file);
+			Assert.Equal(new[] { source + ":8" }, project.Descendants("violation").Select(v => v.Attribute("file").Value + ":" + v.Attribute("line").Value));
+		}
+
+		[Fact]
+		public void InterfaceMembersArePublic()
+		{
+			Assert.Equal(new[] { "MNOM@T.cs:5" }, m_velbero.Violations(
+				"public interface IKind { const int Any = -1; int Kind(); } public interface IShape : IKind { int Kinds(); }", "+FUTV", "+MNOM"));
+		}
+
+		[Fact]
+		public void NullReturnedAsAnArrayIsNoIncompatibleCast()
+		{
+			const string methods = "public object Find(bool a) { if (a) { return #; } return new int[1]; } public int Count() { int[] v = (int[]) Find(true); return v.Length; }";
+			Assert.Equal(new[] { "MIC@T.cs:5" }, m_velbero.Violations(methods.Replace("#", "\"none\""), "+MIC"));
+			Assert.Empty(m_velbero.Violations(methods.Replace("#", "null"), "+MIC"));
+		}
+
+		[Fact]
 		public void XmlOutputFileListsTheViolations()
 		{
 			string file = Path.Combine(m_velbero.Dir, "audit.xml");
