@@ -542,5 +542,34 @@ namespace Elrevia.Together.Tests.Interaction
 			Assert.Equal(new string[] { "int i = 0;i < n && total < 100;i++", "Int32 item in n > 0 ? items : items" },
 				new string[] { System.Text.RegularExpressions.Regex.Replace(loop, " +", " "), System.Text.RegularExpressions.Regex.Replace(each, " +", " ") });
 		}
+
+		/// <summary>
+		/// Owner.Play calls Run on a dog typed by IDog, which extends IWalk and IRun, IRun extending
+		/// IWalk too: the operation chooser on the Run message lists IWalk's Walk under IWalk, though
+		/// IWalk is reached twice.
+		/// </summary>
+		[Fact]
+		public void OperationChooserListsTheOperationsOfAnInterfaceReachedTwice()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Kennel.cs"),
+				"namespace Demo\n{\n\tpublic interface IWalk { void Walk(); }\n\tpublic interface IRun : IWalk { void Run(); }\n" +
+				"\tpublic interface IDog : IWalk, IRun { }\n" +
+				"\tpublic class Owner\n\t{\n\t\tprivate IDog dog;\n\t\tpublic void Play() { dog.Run(); }\n\t}\n}\n");
+			HostSession.OpenProject(m_folder);
+			Entity run = Message(Child(Child(Generate("Owner.Play"), "Object", 1), "Activation", 0), 0);
+			System.Collections.ArrayList listed = new System.Collections.ArrayList();
+			Running("$diagram.interaction.choose_operation", run, form =>
+			{
+				foreach (TreeNode type in Find<TreeView>(form).Nodes)
+				{
+					string line = type.Text + ":";
+					foreach (TreeNode node in type.Nodes)
+						line += " " + node.Text;
+					listed.Add(line);
+				}
+				return (Button)form.CancelButton;
+			});
+			Assert.Contains("Demo.IWalk: Walk()", listed.ToArray());
+		}
 	}
 }
