@@ -571,5 +571,27 @@ namespace Elrevia.Together.Tests.Interaction
 			});
 			Assert.Contains("Demo.IWalk: Walk()", listed.ToArray());
 		}
+
+		/// <summary>
+		/// A free label given to the Ring message Door.Open sends is drawn after its number and
+		/// operation, set off by " //".
+		/// </summary>
+		[Fact]
+		public void MessageLabelIsDrawnApartFromItsOperation()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Door.cs"),
+				"namespace Demo\n{\n\tpublic class Bell\n\t{\n\t\tpublic void Ring() { }\n\t}\n" +
+				"\tpublic class Door\n\t{\n\t\tprivate Bell bell = new Bell();\n\t\tpublic void Open() { bell.Ring(); }\n\t}\n}\n");
+			HostSession.OpenProject(m_folder);
+			ReferenceCollection diagram = Generate("Door.Open");
+			Entity ring = Message(Child(Child(diagram, "Object", 1), "Activation", 0), 0);
+			ring.setPropertyValue("@label", "twice");
+			HostSession.CloseProject();
+			HostSession.OpenProject(m_folder);
+			diagram = (ReferenceCollection)ModelAccess.getInstance().findElement(diagram.getUniqueName().getID());
+			IDiagramView view = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+			Elrevia.Together.DiagramBasics.Shapes.Link.LinkShape shape = (Elrevia.Together.DiagramBasics.Shapes.Link.LinkShape)Shape(view, diagram, ring);
+			Assert.Equal("1.1:Ring():void //twice", ((ITextShape)shape.LabelShapes[0]).Text);
+		}
 	}
 }
