@@ -121,6 +121,31 @@ namespace Elrevia.Together.Tests.Interaction
 				}
 		}
 
+		/// <summary>
+		/// Paint(int[,]):void typed into the Operation property of the message Game.Start sends to a
+		/// Board, which lacks it: created from the dialog, Paint is written into Board with its one
+		/// two-dimensional array parameter.
+		/// </summary>
+		[Fact]
+		public void OperationCreatedFromTheOperationPropertyKeepsATwoDimensionalArrayParameter()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Game.cs"),
+				"namespace Demo\n{\n\tpublic class Board\n\t{\n\t\tpublic void Fill(int n) { }\n\t}\n" +
+				"\tpublic class Game\n\t{\n\t\tprivate Board board = new Board();\n\t\tpublic void Start() { board.Fill(2); }\n\t}\n}\n");
+			HostSession.OpenProject(m_folder);
+			Entity fill = Child(Child(Child(SdrTests.Generated(Path.GetFileName(m_folder) + ".Demo.Game.Start", "Game.Start"), "Object", 1), "Activation"), "Message Link");
+			int validated = 0;
+			foreach (IProperty property in PropertyManager.GetProperties(fill))
+				if (property.Descriptor.PropertyName == "Operation")
+				{
+					validated++;
+					IPropertyValidator validator = ((PropertyEditor)((InspectorProperty)property).Editor).Validator;
+					Assert.True(SdrTests.Answering(() => validator.CanSetValue("Paint(int[,]):void"), form => SdrTests.Find<Button>(form, "Create") ?? SdrTests.Find<Button>(form)));
+				}
+			Assert.Equal(1, validated);
+			Assert.Contains("Paint(int[,] p0)", File.ReadAllText(Path.Combine(m_folder, "Game.cs")));
+		}
+
 		/// <summary>Every action 019 registers has its description; those the Place message's menu offers have their menu texts.</summary>
 		[Fact]
 		public void ModuleActionsHaveTheirTexts()
