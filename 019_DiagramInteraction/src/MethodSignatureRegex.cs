@@ -91,7 +91,7 @@ internal sealed class MethodSignatureRegex
 				{
 					// Splitting on ',' skips commas nested inside array brackets, so "int[,]" stays
 					// one parameter.
-					string[] parArray = SplitParameters(param);
+					string[] parArray = Elrevia.Together.DiagramBasics.InplaceEditor.ParameterParserUtil.SplitParameters(param);
 					for (int i = 0; i < parArray.Length; i++)
 					{						
                        strBuilder.Append(Elrevia.Together.ModelPerformers.Basics.SciUtils.GetClsType(parArray[i], aContext)); 
@@ -486,7 +486,7 @@ internal sealed class MethodSignatureRegex
 			System.Text.StringBuilder builder = new System.Text.StringBuilder();
 			if (aSign.Length > 0)
 			{
-				string[] parArray = SplitParameters(aSign);
+				string[] parArray = Elrevia.Together.DiagramBasics.InplaceEditor.ParameterParserUtil.SplitParameters(aSign);
 				for (int i = 0; i < parArray.Length; i++)
 				{						
 					if (aLanguage == "csharp") 
@@ -507,32 +507,6 @@ internal sealed class MethodSignatureRegex
 				}
 			} 
 			return builder.ToString();
-		}
-
-		private static string[] SplitParameters(string aText)
-		{
-			ArrayList parts = new ArrayList();
-			int depth = 0;
-			int start = 0;
-			for (int i = 0; i < aText.Length; i++)
-			{
-				char c = aText[i];
-				if (c == '[' || c == '(')
-				{
-					depth++;
-				}
-				else if (c == ']' || c == ')')
-				{
-					depth--;
-				}
-				else if (c == ',' && depth == 0)
-				{
-					parts.Add(aText.Substring(start, i - start));
-					start = i + 1;
-				}
-			}
-			parts.Add(aText.Substring(start));
-			return (string[])parts.ToArray(typeof(string));
 		}
 
 		public static bool IsQuotedName(string aName)

@@ -88,9 +88,10 @@ namespace Elrevia.Together.DiagramBasics.InplaceEditor
     }
 
     /// <summary>
-    /// Splits at the commas that are not inside brackets of a generic type.
+    /// Splits at the commas that are not inside brackets: of a generic type, an array's rank or a
+    /// parameter list.
     /// </summary>
-    private static string[] SplitParameters(string parameters)
+    public static string[] SplitParameters(string parameters)
     {
       System.Collections.ArrayList parts = new System.Collections.ArrayList();
       int depth = 0, start = 0;
