@@ -160,17 +160,14 @@ namespace Elrevia.Together.GenDoc.Util
 	                if(modelcentric) {
 						prefix =  StringUtility.processPackageName(getPackageFolder(ModelSearchHelper.FindParentByMetaclass((Entity)myElement, new String[] {"Package"})));
 						prefix =StringUtility.processBackSlashes(prefix + "/package-summary.html")+"#Ref"+getID(myElement); //$NON-NLS-1$ //$NON-NLS-2$
-					}else if(myDiagram != null){
+					}else{
 						// This branch reads the parent and the $file property of the diagram given
 						// to the constructor, so that diagram must be a ReferenceCollection with a
 						// parent; without one, the diagram found by the model search is used.
-						prefix = StringUtility.processPackageName(getPackageFolder(myDiagram.getParent()));
+						Entity diagram = myDiagram != null ? myDiagram : ownerDiagram;
+						prefix = StringUtility.processPackageName(getPackageFolder(diagram.getParent()));
 						prefix =StringUtility.processBackSlashes(prefix + "/" //$NON-NLS-1$
-						        + getFilename((ReferenceCollection)myDiagram ) + "#Ref" + getID(myElement)); //$NON-NLS-1$
-	                }else{
-						prefix = StringUtility.processPackageName(getPackageFolder(ownerDiagram.getParent()));
-						prefix =StringUtility.processBackSlashes(prefix + "/" //$NON-NLS-1$
-						        + getFilename((ReferenceCollection)ownerDiagram ) + "#Ref" + getID(myElement)); //$NON-NLS-1$
+						        + getFilename((ReferenceCollection)diagram ) + "#Ref" + getID(myElement)); //$NON-NLS-1$
 	                }
 					return StringUtility.getRelativePath(prefix, fromFileName);
 				}
