@@ -94,7 +94,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public override double minTypeValue()
 		{
-			return Double.MAX_VALUE;
+			return -Double.MAX_VALUE;
 		}
 
 		public override AptFloatingPointDomain selfDefault()
