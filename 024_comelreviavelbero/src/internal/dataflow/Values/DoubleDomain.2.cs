@@ -22,7 +22,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public override double minTypeValue()
 		{
-			return Double.MIN_VALUE;
+			return -Double.MAX_VALUE;
 		}
 
 		public override double maxTypeValue()
@@ -52,11 +52,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public static DoubleDomain getDefault()
 		{
-			return new DoubleDomain(Double.MIN_VALUE, Double.MAX_VALUE);
+			return new DoubleDomain(-Double.MAX_VALUE, Double.MAX_VALUE);
 		}
 
 		/// <summary>
-		/// Low above high encodes the empty range, with the bounds swapped compared to getDefault.
+		/// Low above high encodes the empty range.
 		/// </summary>
 		public static DoubleDomain getEmpty()
 		{
