@@ -6,9 +6,13 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	using System.Runtime.Remoting.Contexts;
 
 	/// <summary>
-	/// Adds nothing to DecimalDomain, so isEmpty still returns false.
+	/// Overrides isEmpty of DecimalDomain so that it returns true.
 	/// </summary>
 	public class EmptyDecimalDomain : DecimalDomain
 	{
+		public override bool isEmpty()
+		{
+			return true;
+		}
 	}
 }
