@@ -91,7 +91,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public override double minTypeValue()
 		{
-			return Float.MIN_VALUE;
+			return -Float.MAX_VALUE;
 		}
 
 		public override AptFloatingPointDomain selfDefault()
