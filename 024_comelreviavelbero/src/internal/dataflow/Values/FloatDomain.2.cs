@@ -14,7 +14,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
     {
         public override double minTypeValue()
         {
-            return (double)java.lang.Float.MIN_VALUE;
+            return (double)(-java.lang.Float.MAX_VALUE);
         }
 
         public override double maxTypeValue()
@@ -50,7 +50,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
         /// </summary>
         public static FloatDomain getDefault()
         {
-            return new FloatDomain(java.lang.Float.MIN_VALUE, java.lang.Float.MAX_VALUE);
+            return new FloatDomain(-java.lang.Float.MAX_VALUE, java.lang.Float.MAX_VALUE);
         }
 
         /// <summary>
