@@ -270,10 +270,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		public static int invertMask(int mask)
 		{
 			// Swaps the sign of the infinity flags, e.g. 9 (contains and may be +Infinity) becomes
-			// 18. Each pair is flipped by XOR only when at least one of its bits is set.
-			if ((mask & 3) != 0)
+			// 18. Each pair is flipped by XOR only when exactly one of its bits is set.
+			if ((mask & 3) != 0 && (mask & 3) != 3)
 				mask ^= 3;
-			if ((mask & 24) != 0)
+			if ((mask & 24) != 0 && (mask & 24) != 24)
 				mask ^= 24;
 			return mask;
 		}
