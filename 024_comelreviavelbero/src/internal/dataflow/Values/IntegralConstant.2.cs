@@ -114,7 +114,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                         // minTypeValue / -1 is the one quotient that overflows. In I4, -2147483648
                         // / -1 = 2147483648, which does not fit, so bounds is 1.
                         int bounds = left != ((AptIntegralDomain)this).minTypeValue() || right != -1L ? 2 : 1;
-                        return self.makeConstant(left / right, bounds);
+                        return self.makeConstant(right == -1L ? unchecked(-left) : left / right, bounds);
                     }
                 }
             }
@@ -140,7 +140,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                     {
                         // A remainder is never larger in magnitude than its operands, so it is
                         // always flagged in bounds.
-                        return self.makeConstant(self.getLongValue() % right, 2);
+                        return self.makeConstant(right == -1L ? 0L : self.getLongValue() % right, 2);
                     }
                 }
             }
@@ -190,6 +190,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                 {
                     // The cast to ulong makes the right shift fill with zeros instead of copying
                     // the sign bit.
+                    if (((AptValueDomain)this).getValueType() == 5)
+                    {
+                        return self.makeConstant((long)((uint)self.getLongValue() >> (int)domain.getLowValue()), 2);
+                    }
                     return self.makeConstant((long)((ulong)self.getLongValue() >> (int)domain.getLowValue()), 2);
                 }
             }

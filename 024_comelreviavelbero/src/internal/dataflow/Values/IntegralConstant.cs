@@ -74,7 +74,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			// -128, -128 / -1 = 128.
 			int outOfBounds = ((thisValue == minTypeValue()) && (thatValue == - (1))) ? 1 : 0;
 			
-			return self.buildSelf(thisValue / thatValue, outOfBounds);
+			return self.buildSelf((thatValue == - (1)) ? unchecked(- thisValue) : thisValue / thatValue, outOfBounds);
 		}
 		
 		public override AptIntegralDomain doMOD(AptIntegralDomain domain)
@@ -89,7 +89,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				return self.buildSelfEmptyDomain();
 			
 			// The remainder is never flagged, and its sign follows the dividend; e.g. -7 % 3 = -1.
-			return self.buildSelf(self.getLongValue() % thatValue, 0);
+			return self.buildSelf((thatValue == - (1)) ? 0 : self.getLongValue() % thatValue, 0);
 		}
 		
 		public override AptIntegralDomain doShiftLeft(AptIntegralDomain domain)
@@ -123,6 +123,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			
 			// The cast to ulong fills the vacated high bits with zeros; e.g. -1 shifted right by
 			// 60 gives 15.
+			if (getValueType() == 5)
+				return self.buildSelf((long) ((uint) self.getLongValue() >> ((System.Int32) domain.getLowValue())), 0);
 			return self.buildSelf((long) ((ulong) self.getLongValue() >> ((System.Int32) domain.getLowValue())), 0);
 		}
 
