@@ -916,7 +916,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 					return this;
 				// High bits are the same as the sign bit. Everything else is a
 				// straightforward shift
-				long zeroBit = (long) ((ulong) ((~getZeroBitMask()) & typeValueMask()) >> shift_amt);
+				long zeroBit = (~getZeroBitMask()) >> shift_amt;
 				zeroBit = ~zeroBit;
 				long onesBit = (long) ((ulong) getOnesBitMask() >> shift_amt);
 				long low = getLowValue() >> shift_amt;
@@ -1260,7 +1260,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             if (getLowValue() == minTypeValue())
             {
                 low = minTypeValue();
-                high = getHighValue();
+                high = maxTypeValue();
                 outOfBounds = 3;
             }
             else

@@ -1312,10 +1312,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                 if (offset == 0)
                     return this; // it's a noop
 
-                // The mask of bits that may be one is shifted right and complemented back. This
-                // turns the vacated top positions into known zeros. For example, an 8-bit mask
-                // 0x0F gives ~0x0F&0xFF=0xF0, >>2 is 0x3C, and complementing gives low byte 0xC3.
-                long newZeros = (long)((ulong)((getZeroBitMask() ^ -1L) & typeValueMask()) >> offset) ^ -1L;
+                // The mask of bits that may be one is shifted right with its sign and complemented
+                // back, so the vacated top positions are known zeros only when the sign bit is. For
+                // example, an 8-bit mask 0x8F gives ~0x8F=0x70, >>2 is 0x1C, and complementing
+                // gives low byte 0xE3.
+                long newZeros = ((getZeroBitMask() ^ -1L) >> offset) ^ -1L;
                 long newOnes = (long)((ulong)getOnesBitMask() >> offset);
                 // An arithmetic right shift by a fixed amount keeps order, so shifting each bound
                 // gives the new bounds. For example, [-9,20] >> 2 gives [-3,5].
