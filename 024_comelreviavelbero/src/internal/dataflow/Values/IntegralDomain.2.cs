@@ -242,7 +242,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 						long tmpD = lval * rlval;
 						if (tmpD > 0)
 						{
-							if (!(hval != 0 && tmpC / lval != rhval) && tmpD / rlval == lval)
+							if (!(hval != 0 && tmpC / hval != rhval) && tmpD / rlval == lval)
 							{
 								low = tmpNewLow;
 								high = Math.Max(tmpC, tmpD);
@@ -257,7 +257,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 					long tmp2 = hval * rhval;
 					if (tmp1 / lval == rhval)
 					{
-						if (!(hval != 0 && tmp2 / hval != rlval))
+						if (!(hval != 0 && tmp2 / hval != rhval))
 						{
 							low = tmp1;
 							high = tmp2;
@@ -390,7 +390,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 						int tmpD = lval * rlval;
 						if (tmpD > 0)
 						{
-							if (!(hval != 0 && tmpC / lval != rhval) && tmpD / rlval == lval)
+							if (!(hval != 0 && tmpC / hval != rhval) && tmpD / rlval == lval)
 							{
 								low = tmpNewLow;
 								high = Math.Max(tmpC, tmpD);
@@ -405,7 +405,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 					int tmp2 = hval * rhval;
 					if (tmp1 / lval == rhval)
 					{
-						if (!(hval != 0 && tmp2 / hval != rlval))
+						if (!(hval != 0 && tmp2 / hval != rhval))
 						{
 							low = tmp1;
 							high = tmp2;
@@ -447,6 +447,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 						low = tmp1;
 						high = tmp2;
 					}
+				}
+				if (low < minTypeValue() || high > maxTypeValue())
+				{
+					low = minTypeValue();
+					high = maxTypeValue();
 				}
 			}
 			
@@ -665,6 +670,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 					{
 						low = lval + rlval;
 						high = hval + rhval;
+						if (low < minTypeValue() || high > maxTypeValue())
+						{
+							low = minTypeValue();
+							high = maxTypeValue();
+						}
 					}
 					else
 					{
@@ -838,6 +848,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 					{
 						low = lval - rhval;
 						high = hval - rlval;
+						if (low < minTypeValue() || high > maxTypeValue())
+						{
+							low = minTypeValue();
+							high = maxTypeValue();
+						}
 					}
 					else
 					{
@@ -973,7 +988,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                     return this;
                 // High bits are known zero. Everything else is a straight shift
                 long zeroBit = ~((long) ((ulong) (~getZeroBitMask()) >> shift_amt));
-                long onesBit = (long) ((ulong) getOnesBitMask() >> shift_amt);
+                long onesBit = (long) ((ulong) (getOnesBitMask() & typeValueMask()) >> shift_amt);
 				long low;
 				long high;
 
@@ -986,8 +1001,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                 }
                 else
                 {
-                    long tmplow = (long) ((ulong) getLowValue() >> shift_amt);
-                    long tmphigh = (long) ((ulong) getHighValue() >> shift_amt);
+                    long tmplow = (long) ((ulong) (getLowValue() & typeValueMask()) >> shift_amt);
+                    long tmphigh = (long) ((ulong) (getHighValue() & typeValueMask()) >> shift_amt);
                     // Reading values as unsigned can reverse their order, so the two shifted
                     // bounds are sorted again.
                     low = Math.Min(tmplow, tmphigh);

@@ -461,11 +461,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                                 long lowest = Math.Min(newHighValue, newLowValue);
                                 long newLow1 = (genHighValue * domainHighValue); // this might gain a potential overflow!!!
                                 long newHigh1 = (genLowValue * domainLowValue);    // this might gain a potential overflow!!!
-                                // When genHighValue is 0, newLow1 is 0, and dividing it by
-                                // genLowValue would not give domainHighValue. So that case is
-                                // accepted directly.
+                                // When genHighValue is 0, newLow1 is 0, and it cannot be divided
+                                // back by genHighValue. So that case is accepted directly.
                                 if (newHigh1 > 0 &&
-                                    (genHighValue == 0L || newLow1 / genLowValue == domainHighValue) &&
+                                    (genHighValue == 0L || newLow1 / genHighValue == domainHighValue) &&
                                     newHigh1 / domainLowValue == genLowValue)
                                 {
                                     // no overflow error
@@ -484,7 +483,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                             // The first product is divided back by genLowValue. The second test is
                             // skipped when genHighValue is 0, which avoids dividing by zero.
                             if ((newHighValue / genLowValue) == domainHighValue &&
-                                (genHighValue == 0L || newLowValue / genHighValue == domainLowValue))
+                                (genHighValue == 0L || newLowValue / genHighValue == domainHighValue))
                             {
                                 // no overflow error
                                 newLow = newHighValue;
@@ -668,7 +667,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                                 long newLow1 = genHighValue * domainHighValue;
                                 long newHigh1 = genLowValue * domainLowValue;
                                 if (newHigh1 > 0 &&
-                                    (genHighValue == 0 || newLow1 / genLowValue == domainHighValue) &&
+                                    (genHighValue == 0 || newLow1 / genHighValue == domainHighValue) &&
                                     newHigh1 / domainLowValue == genLowValue)
                                 {
                                     newLow = lowest;
@@ -682,7 +681,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                             newHighValue = genLowValue * domainHighValue;
                             newLowValue = genHighValue * domainHighValue;
                             if ((newHighValue / genLowValue) == domainHighValue &&
-                                (genHighValue == 0 || newLowValue / genHighValue == domainLowValue))
+                                (genHighValue == 0 || newLowValue / genHighValue == domainHighValue))
                             {
                                 // no overflow error
                                 newLow = newHighValue;
@@ -729,6 +728,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                                 newLow = newHighValue;
                                 newHigh = newLowValue;
                             }
+                        }
+
+                        if (newLow < minTypeValue() || newHigh > maxTypeValue())
+                        {
+                            newLow = minTypeValue();
+                            newHigh = maxTypeValue();
                         }
 
                         break;
@@ -994,6 +999,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                             {
                                 newLow = genLowValue + domainLowValue;
                                 newHigh = genHighValue + domainHighValue;
+
+                                if (newLow < minTypeValue() || newHigh > maxTypeValue())
+                                {
+                                    newLow = minTypeValue();
+                                    newHigh = maxTypeValue();
+                                }
                             }
                             else
                             {
@@ -1214,6 +1225,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                                 // doADD's int branch.
                                 newLow = genLowValue - domainHighValue;
                                 newHigh = genHighValue - domainLowValue;
+
+                                if (newLow < minTypeValue() || newHigh > maxTypeValue())
+                                {
+                                    newLow = minTypeValue();
+                                    newHigh = maxTypeValue();
+                                }
                             }
                             else
                             {
@@ -1420,15 +1437,15 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                 // no type mask, so the vacated top positions of the 64-bit value become known
                 // zero.
                 long newZeros = (long)((ulong)(getZeroBitMask() ^ -1L) >> offset) ^ -1L;
-                long newOnes = (long)((ulong)getOnesBitMask() >> offset);
+                long newOnes = (long)((ulong)(getOnesBitMask() & typeValueMask()) >> offset);
                 long newLowValue;
                 long newHighValue;
-                // When the range stays on one side of zero, each bound is shifted as an unsigned
-                // 64-bit value, and min and max restore the order.
+                // When the range stays on one side of zero, each bound is cut to the type's mask
+                // and shifted as an unsigned value, and min and max restore the order.
                 if (getLowValue() >= 0L || getHighValue() < 0L)
                 {
-                    long newLow = (long)((ulong)getLowValue() >> offset);
-                    long newHigh = (long)((ulong)getHighValue() >> offset);
+                    long newLow = (long)((ulong)(getLowValue() & typeValueMask()) >> offset);
+                    long newHigh = (long)((ulong)(getHighValue() & typeValueMask()) >> offset);
                     newLowValue = min(newLow, newHigh);
                     newHighValue = max(newLow, newHigh);
                 }
@@ -1830,9 +1847,9 @@ namespace com.elrevia.velbero.@internal.dataflow.values
         {
             IntegralDomain currentDomain = this;
 
-            // When the low is at the type minimum, the low is kept, the high is left unchanged and
-            // the code is set to 2. Otherwise both bounds move down by one, for example [3,8]
-            // gives [2,7].
+            // When the low is at the type minimum, the low is kept, the high is widened to
+            // maxTypeValue and the code is set to 2. Otherwise both bounds move down by one, for
+            // example [3,8] gives [2,7].
             long newLow;
             long newHigh;
             int op = 0;
@@ -1841,7 +1858,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             if (getLowValue() == minTypeValue())
             {
                 newLow = minTypeValue();
-                newHigh = getHighValue();
+                newHigh = maxTypeValue();
                 op = 2;
             }
             else
