@@ -3,9 +3,9 @@
  * mask, compileType and the mayBeNull and mayBeNonNull queries, paired with an inner value domain
  * describing what the value may hold when present. Comparisons first settle the cases that
  * nullness alone decides. They then hand both inner domains to the matching boolean, integral or
- * floating-point operation, and keep that answer only when it is definitely false or neither side
- * may be null. Arithmetic, bitwise and logical operators either return a null constant when
- * nullness forces it, or wrap the inner result with a merged mask, and fall back to BadDomain when
+ * floating-point operation, and keep that answer only when a null side cannot change it.
+ * Arithmetic, bitwise and logical operators either return a null constant when nullness forces
+ * it, or wrap the inner result with a merged mask, and fall back to BadDomain when
  * the inner kinds do not match. Static factories build defaults from a type, unwrapping a nullable
  * type to its first template parameter and mapping its kind to a code for ValueDomain.getDefault.
  */
@@ -153,12 +153,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 				else if (thisValue is AptFloatingPointDomain && otherValue is AptFloatingPointDomain) {
 					result = ((AptFloatingPointDomain) thisValue).doEQ(((AptFloatingPointDomain) otherValue));
 				}
-				// A definitely-false inner answer is returned whatever the nullness. For example,
+				// A definitely-false inner answer is returned unless both sides may be null. For example,
 				// integral ranges [1,2] and [5,6] can never be equal. A possibly-true answer is
 				// returned only when neither side may be null; otherwise the unknown default is
 				// returned.
 				if (result != null) {
-					if (!result.mayBeTrue()) {
+					if (!result.mayBeTrue() && (!mayBeNull() || !domain.mayBeNull())) {
 						return result;
 					}
 					if (!mayBeNull() && !domain.mayBeNull()) {
@@ -173,8 +173,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 		/// <summary>
 		/// Same structure as doEQ with the constant answers inverted: two definitely-null sides
 		/// give false, and a definitely null side against a definitely non-null side gives true. An
-		/// inner answer that cannot be true is returned as is; any other inner answer is returned
-		/// only when neither side may be null.
+		/// inner answer is returned only when neither side may be null.
 		/// </summary>
 		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doNE(com.elrevia.velbero.dataflow.values.AptBelviRo domain) {
 			if (!mayBeNonNull() && !domain.mayBeNonNull()) {
@@ -201,9 +200,6 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 					result = ((AptFloatingPointDomain) thisValue).doNE(((AptFloatingPointDomain) otherValue));
 				}
 				if (result != null) {
-					if (!result.mayBeTrue()) {
-						return result;
-					}
 					if (!mayBeNull() && !domain.mayBeNull()) {
 						return result;
 					}
@@ -233,8 +229,9 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 				else if (thisValue is AptFloatingPointDomain && otherValue is AptFloatingPointDomain) {
 					result = ((AptFloatingPointDomain) thisValue).doGT(((AptFloatingPointDomain) otherValue));
 				}
-				// Same filter as doEQ. For example, inner ranges [1,3] against [5,9] give a GT
-				// that cannot be true, and that answer is returned even if a side may be null.
+				// A definitely-false inner answer is returned whatever the nullness. For example,
+				// inner ranges [1,3] against [5,9] give a GT that cannot be true, and that answer is
+				// returned even if a side may be null.
 				if (result != null) {
 					if (!result.mayBeTrue()) {
 						return result;
@@ -641,13 +638,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 		}
 		
 		/// <summary>
-		/// When both sides are definitely null, the result is a nullable constant holding false
-		/// rather than a null constant as in doAND and doOR. No constant operand can decide XOR on
-		/// its own, so there is no short cut.
+		/// When both sides are definitely null, the result is a null constant, as in doAND and
+		/// doOR. No constant operand can decide XOR on its own, so there is no short cut.
 		/// </summary>
 		public virtual com.elrevia.velbero.dataflow.values.AptValueDomain doXOR(com.elrevia.velbero.dataflow.values.AptNullableDomain domain) {
 			if (!mayBeNonNull() && !domain.mayBeNonNull()) {
-				return NullableConstant.build(compileType, BooleanConstant.forFalse());
+				return NullableConstant.build(compileType, null);
 			}
 			AptValueDomain thisValue = getValueDomain();
 			AptValueDomain otherValue = domain.getValueDomain();
@@ -658,13 +654,13 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 		}
 		
 		/// <summary>
-		/// A definitely-null operand yields a nullable constant holding false. Otherwise the inner
+		/// A definitely-null operand yields a null constant. Otherwise the inner
 		/// boolean is negated and the result keeps this mask; a non-boolean inner domain gives
 		/// BadDomain.
 		/// </summary>
 		public virtual com.elrevia.velbero.dataflow.values.AptValueDomain doNOT() {
 			if (!mayBeNonNull()) {
-				return NullableConstant.build(compileType, BooleanConstant.forFalse());
+				return NullableConstant.build(compileType, null);
 			}
 			AptValueDomain thisValue = getValueDomain();
 			if (thisValue is AptBooleanDomain) {
