@@ -17,7 +17,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		{
 		}
 		
-		public virtual bool isStringType()
+		public override bool isStringDomain()
 		{
 			return true;
 		}
