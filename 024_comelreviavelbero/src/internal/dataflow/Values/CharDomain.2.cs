@@ -75,12 +75,14 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public static IntegralDomain build(char l, char h, char c, char s)
 		{
-			// Marks bits outside valueMask(h) as known zero, then clears the known-zero bits from
-			// the high bound. This must run before the constant test below, which relies on c.
+			// Marks bits outside valueMask(h) as known zero, then holds the high bound to the bits
+			// not known zero. This must run before the constant test below, which relies on c.
 			c = (char)(c | valueMask(h) ^ -1);
-			h = (char)(h & (c ^ -1));
+			if (h > (char)(c ^ -1))
+				h = (char)(c ^ -1);
 			// The low bound can never be below the bits that are known to be one.
-			l = (char)(l | s);
+			if (l < s)
+				l = s;
 			// When every one of the 16 bits is known either zero or one, the ones mask itself is
 			// the single value.
 			if ((c | s) == 65535)

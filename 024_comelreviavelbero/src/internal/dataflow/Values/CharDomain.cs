@@ -61,10 +61,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			// Adds to c every bit that IntegralDomain.valueMask(h) leaves clear, and keeps the
 			// result in 16 bits through the char cast.
 			c = (char) (c | IntegralDomain.valueMask((int) h) ^ - 1);
-			// The high bound loses every bit recorded in c.
-			h = (char) (h & (c ^ - 1));
-			// The low bound gains every bit recorded in s.
-			l |= s;
+			// The high bound is held to the bits not recorded in c.
+			if (h > (char) (c ^ - 1))
+				h = (char) (c ^ - 1);
+			// The low bound is raised to at least the bits recorded in s.
+			if (l < s)
+				l = s;
 			// Once each of the 16 bits lies in c or s, s is taken as the single value. Equal
 			// bounds also give a constant.
 			if ((c | s) == valueMask)

@@ -83,10 +83,16 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             {
                 s = (sbyte)((sbyte)s | 128);
             }
-            // Tightens the bounds with the known bits: high loses its known-zero bits and low
-            // gains its known-one bits.
-            h = (sbyte)((sbyte)h & ((sbyte)c ^ -1));
-            l = (sbyte)((sbyte)l | (sbyte)s);
+            // Tightens the bounds with the known bits: high is held to the bits not known zero and
+            // low to at least the known-one bits, where the bound and the mask share a sign.
+            if (h > (c ^ -1) && (h ^ c) < 0)
+            {
+                h = (sbyte)(c ^ -1);
+            }
+            if (l < s && (l ^ s) >= 0)
+            {
+                l = s;
+            }
             // When every bit is known the value is fixed. For example c = -16 (0xF0) and s = 15
             // (0x0F) give c|s = -1, which yields the constant 15.
             if ((sbyte)((sbyte)c | (sbyte)s) == -1)

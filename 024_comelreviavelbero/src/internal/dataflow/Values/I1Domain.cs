@@ -1,7 +1,8 @@
 /*
  * Holds an 8-bit signed range plus known-zero and known-one bit masks, and build normalises these
- * before choosing between a constant and a range. Normalisation clears known-zero bits from the
- * high bound and sets known-one bits in the low bound.
+ * before choosing between a constant and a range. Normalisation holds the high bound to at most
+ * the complement of the known-zero bits and the low bound to at least the known-one bits, where
+ * the bound and the mask share a sign.
  */
 using System;
 using com.elrevia.velbero.apt;
@@ -84,8 +85,14 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			{
 				s |= unchecked((sbyte)(1 << 7));
 			}
-			h &= (sbyte)(c ^ - 1);
-			l |= s;
+			if (h > (c ^ - 1) && (h ^ c) < 0)
+			{
+				h = (sbyte)(c ^ - 1);
+			}
+			if (l < s && (l ^ s) >= 0)
+			{
+				l = s;
+			}
 			// When every bit is known, s alone is the value, e.g. c = -6 and s = 5 give
 			// I1Constant(5).
 			if ((c | s) == - 1)

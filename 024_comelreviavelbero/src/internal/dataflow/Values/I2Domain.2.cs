@@ -82,10 +82,17 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             {
                 s = (short)((short)s | 32768);
             }
-            // High drops the known-zero bits and low gains the known-one bits, narrowing the range
-            // to what the masks allow.
-            h = (short)((short)h & ((short)c ^ -1));
-            l = (short)((short)l | (short)s);
+            // High is held to the bits not known zero and low to at least the known-one bits,
+            // where the bound and the mask share a sign, narrowing the range to what the masks
+            // allow.
+            if (h > (c ^ -1) && (h ^ c) < 0)
+            {
+                h = (short)(c ^ -1);
+            }
+            if (l < s && (l ^ s) >= 0)
+            {
+                l = s;
+            }
             // If c|s covers all 16 bits then s is the only possible value.
             if ((short)((short)c | (short)s) == -1)
             {

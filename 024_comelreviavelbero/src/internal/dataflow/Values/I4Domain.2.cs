@@ -81,9 +81,16 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             {
                 s = (int)(s | -2147483648L);
             }
-            // Known bits clamp the bounds: high loses known zeros and low gains known ones.
-            h = (int)(h & ((int)c ^ -1));
-            l = (int)(l | (int)s);
+            // Known bits clamp the bounds where the bound and the mask share a sign: high is held
+            // to the bits not known zero and low to at least the known ones.
+            if (h > (c ^ -1) && (h ^ c) < 0)
+            {
+                h = c ^ -1;
+            }
+            if (l < s && (l ^ s) >= 0)
+            {
+                l = s;
+            }
             // If all 32 bits are known, s is the single value.
             if ((int)((int)c | (int)s) == -1)
             {

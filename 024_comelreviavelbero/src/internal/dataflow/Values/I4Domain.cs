@@ -1,7 +1,8 @@
 /*
  * Holds a 32-bit signed range plus known-zero and known-one bit masks, and build normalises them
- * before picking a constant or a range. Known-zero bits are cleared from the high bound and
- * known-one bits are set in the low bound.
+ * before picking a constant or a range. The high bound is held to at most the complement of the
+ * known-zero bits and the low bound to at least the known-one bits, where the bound and the mask
+ * share a sign.
  */
 using System;
 
@@ -87,8 +88,14 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				// long, then narrowed to int.MinValue.
 				s |= unchecked((int) ((long) 1 << 31));
 			}
-			h &= (c ^ - 1);
-			l |= s;
+			if (h > (c ^ - 1) && (h ^ c) < 0)
+			{
+				h = c ^ - 1;
+			}
+			if (l < s && (l ^ s) >= 0)
+			{
+				l = s;
+			}
 			// When every bit is known zero or one, s alone is the value, e.g. c = -6 and s = 5
 			// give I4Constant(5).
 			if ((c | s) == - 1)

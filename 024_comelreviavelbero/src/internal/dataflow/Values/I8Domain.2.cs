@@ -80,9 +80,16 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             {
                 s |= long.MinValue;
             }
-            // Known bits clamp the bounds: high loses known zeros and low gains known ones.
-            h &= c ^ -1L;
-            l |= s;
+            // Known bits clamp the bounds where the bound and the mask share a sign: high is held
+            // to the bits not known zero and low to at least the known ones.
+            if (h > (c ^ -1L) && (h ^ c) < 0L)
+            {
+                h = c ^ -1L;
+            }
+            if (l < s && (l ^ s) >= 0L)
+            {
+                l = s;
+            }
             // When every bit is known, s is the only value.
             if ((c | s) == -1L)
             {

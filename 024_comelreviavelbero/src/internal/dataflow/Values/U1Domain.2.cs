@@ -69,12 +69,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		public static IntegralDomain build(short l, short h, short c, short s)
 		{
-			// Bits above the highest bit of h are marked known-zero, and known-zero bits are then
-			// cleared from h.
+			// Bits above the highest bit of h are marked known-zero, and h is then held to the bits
+			// not known zero.
 			c = (short) (c | ((int) valueMask(h)) ^ - 1);
-			h &= (short) (c ^ - 1);
+			if (h > (c ^ - 1)) h = (short) (c ^ - 1);
 			// Known-one bits raise the lower bound. Example: l=0, s=4 gives l=4.
-			l = (short) (l | s);
+			if (l < s) l = s;
 			// If every bit is known, the value is a constant s; if l equals h, it is the constant
 			// l.
 			if ((c | s) == - 1)

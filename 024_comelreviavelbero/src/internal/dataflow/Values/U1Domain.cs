@@ -64,11 +64,17 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		public static com.elrevia.velbero.@internal.dataflow.values.IntegralDomain build(short l, short h, short c, short s)
 		{
-			// Marks as known zero every bit outside IntegralDomain.valueMask(h). It then clears
-			// those bits from the high bound and forces the known-one bits into the low bound.
+			// Marks as known zero every bit outside IntegralDomain.valueMask(h). No value is above
+			// the bits not known zero, nor below the known-one bits, so the bounds are held to them.
 			c |= (short) ((int) com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.valueMask(h) ^ -1);
-			h &= (short) (c ^ -1);
-			l |= s;
+			if (h > (c ^ -1))
+			{
+				h = (short) (c ^ -1);
+			}
+			if (l < s)
+			{
+				l = s;
+			}
 			// When every bit is known, the value is s. For example, c = -4 and s = 3 give c | s =
 			// -1, so the result is U1Constant(3).
 			if ((c | s) == -1)

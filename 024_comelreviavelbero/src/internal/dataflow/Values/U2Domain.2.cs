@@ -69,10 +69,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		public static IntegralDomain build(int l, int h, int c, int s)
 		{
-			// Bits above the highest bit of h become known-zero; then h drops those bits.
+			// Bits above the highest bit of h become known-zero; then h is held to the bits not
+			// known zero and l to at least the known-one bits.
 			c |= ((int) valueMask(h)) ^ - 1;
-			h &= (c ^ - 1);
-			l |= s;
+			if (h > (c ^ - 1)) h = c ^ - 1;
+			if (l < s) l = s;
 			// All bits known means the constant s; equal bounds give the constant l.
 			if ((c | s) == - 1)
 				return new U2Constant(s);

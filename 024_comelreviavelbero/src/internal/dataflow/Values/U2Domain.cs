@@ -64,11 +64,17 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		public static com.elrevia.velbero.@internal.dataflow.values.IntegralDomain build(int l, int h, int c, int s)
 		{
-			// Bits outside IntegralDomain.valueMask(h) become known zero. The high bound then
-			// loses every known-zero bit, and the low bound gains every known-one bit.
+			// Bits outside IntegralDomain.valueMask(h) become known zero. The high bound is then
+			// held to the bits not known zero, and the low bound to at least the known-one bits.
 			c |= (int) com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.valueMask(h) ^ -1;
-			h &= c ^ -1;
-			l |= s;
+			if (h > (c ^ -1))
+			{
+				h = c ^ -1;
+			}
+			if (l < s)
+			{
+				l = s;
+			}
 			// For example, c = -256 and s = 255 give c | s = -1, so every bit is known and the
 			// result is U2Constant(255).
 			if ((c | s) == -1)

@@ -72,10 +72,16 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		public static IntegralDomain build(long l, long h, long c, long s)
 		{
 			c |= IntegralDomain.valueMask(h) ^ -1L;
-			// Clears from the high bound every bit known to be zero. The next line raises the low
-			// bound by the bits known to be one: with s = 4, a low bound of 0 becomes 4.
-			h &= c ^ -1L;
-			l |= s;
+			// Holds the high bound to the bits not known to be zero, and raises the low bound to the
+			// bits known to be one: with s = 4, a low bound of 0 becomes 4.
+			if (h > (c ^ -1L))
+			{
+				h = c ^ -1L;
+			}
+			if (l < s)
+			{
+				l = s;
+			}
 			// When every bit is known to be either zero or one, s alone is the value. For example,
 			// s = 5 with c = ~5 gives U4Constant(5).
 			if ((c | s) == -1L)
