@@ -92,7 +92,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		public static U1Domain getDefault()
 		{
-			return new U1Domain(0, 255, 0, 0);
+			return new U1Domain(0, 255, 255 ^ - 1, 0);
 		}
 		
 		public U1Domain(short l, short h, short c, short s)

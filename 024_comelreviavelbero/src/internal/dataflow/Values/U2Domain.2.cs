@@ -90,7 +90,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		public static U2Domain getDefault()
 		{
-			return new U2Domain(0, 65535, 0, 0);
+			return new U2Domain(0, 65535, 65535 ^ - 1, 0);
 		}
 		
 		public U2Domain(int l, int h, int c, int s)

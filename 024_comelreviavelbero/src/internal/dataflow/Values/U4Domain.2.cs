@@ -90,7 +90,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		public static U4Domain getDefault()
 		{
-			return new U4Domain(0, unchecked((long) 0xffffffff), 0, 0);
+			return new U4Domain(0, unchecked((long) 0xffffffff), unchecked((long) 0xffffffff) ^ - 1, 0);
 		}
 		
 		public U4Domain(long l, long h, long c, long s)
