@@ -77,11 +77,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				long sv = valueMask(h);
 				c |= (sv ^ - 1);
 			}
-			// A negative h marks bit value 128 as known-one before bounds are adjusted.
-			if (h < 0)
-				s = s | 128;
-			h &= (c ^ - 1);
-			l |= s;
+			// A negative l marks the top bit as known-one before bounds are adjusted.
+			if (l < 0)
+				s = s | System.Int64.MinValue;
+			if ((ulong) h > (ulong) (c ^ - 1)) h = c ^ - 1;
+			if ((ulong) l < (ulong) s) l = s;
 			// All bits known gives the constant s; equal bounds give the constant l.
 			if ((c | s) == - 1)
 				return new U8Constant(s);
