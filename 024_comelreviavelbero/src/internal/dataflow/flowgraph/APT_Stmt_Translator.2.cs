@@ -902,7 +902,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
                 newTuple = new com.elrevia.velbero.@internal.dataflow.tuples.NewTuple(arguments, lastTuple, statement);
             } else {
                 // No explicit argument, just use plain constructor.
-                newTuple = new com.elrevia.velbero.@internal.dataflow.tuples.NewTuple(null, lastTuple, statement);
+                newTuple = new com.elrevia.velbero.@internal.dataflow.tuples.NewTuple(null, failLabel, statement);
             }
 
             // Introduce a temporary variable to hold the new exception.
