@@ -638,7 +638,8 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
                 }
             }
             else {
-                endLab = new LabelTuple(null, stmt);
+                endLab = new LabelTuple(linkAfter, stmt);
+                linkAfter = endLab;
             }
             for (int i = 0; i < ls.Length; i++) {
                 if (ls[i].isDefault()) {
@@ -1007,7 +1008,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
                 exn_c = new NewTuple(args, lastTuple, stmt);
             }
             else {
-                exn_c = new NewTuple(null, lastTuple, stmt);
+                exn_c = new NewTuple(null, toThose, stmt);
             }
             // The temporary holds the new object so the ThrowTuple has a variable to throw, and
             // the handler is chosen from the object's type reference.
