@@ -927,6 +927,11 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 		/// Returns the AST of the first internal tuple in this
 		/// block
 		public virtual AptObject getFirstAST() {
+			return getFirstAST(new HashSet());
+		}
+
+		private AptObject getFirstAST(HashSet seen) {
+			seen.add(this);
 			ITuple p,t;
 			p = null;
 			t = m_FirstTuple;
@@ -941,12 +946,12 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 			// handle case where no ast in this block
 			if(m_Successors != null) {
 				// Blocks with only labels or gotos defer to their first successor, stopping at a
-				// reachable successor or a direct self-loop.
+				// reachable successor or a block already passed through.
 				if(m_Successors[0].isReachable()) {
 					return null;
 				}
-				if(m_Successors[0] != this)
-					return m_Successors[0].getFirstAST();
+				if(!seen.contains(m_Successors[0]))
+					return ((BasicBlock) m_Successors[0]).getFirstAST(seen);
 			}
 
 			return null;

@@ -1158,10 +1158,16 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 		/// <summary>
 		/// Returns the AST object of the first tuple that is neither a label nor a goto. If the
 		/// block holds only those, it follows the first successor, but only when that successor is
-		/// not reachable and is not this block.
+		/// not reachable, is not this block and was not already passed through.
 		/// </summary>
 		public virtual com.elrevia.velbero.apt.AptObject getFirstAST()
 		{
+			return getFirstAST(new java.util.HashSet());
+		}
+		
+		private com.elrevia.velbero.apt.AptObject getFirstAST(java.util.HashSet seen)
+		{
+			seen.add(this);
 			com.elrevia.velbero.dataflow.flowgraph.ITuple prev = null;
 			com.elrevia.velbero.dataflow.flowgraph.ITuple curr = firstTuple;
 			while (prev != lastTuple)
@@ -1179,9 +1185,9 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 				{
 					return null;
 				}
-				if (successors[0] != this)
+				if (successors[0] != this && !seen.contains(successors[0]))
                 {
-                    return successors[0].getFirstAST();
+                    return ((BasicBlock) successors[0]).getFirstAST(seen);
                 }
 			}
 			return null;
