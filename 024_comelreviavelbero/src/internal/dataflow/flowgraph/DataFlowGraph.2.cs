@@ -406,7 +406,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 				}
 			}
 			
-			// This stays null until the first terminal block is seen, and is reset to null when a
+			// This stays null until the first terminal block is seen, and is emptied when a
 			// terminal block has an empty set; null is published as an empty array.
 			HashSet alwaysCalled = null;
 			for (BasicBlock block = basicBlocks; block != null; block = (BasicBlock) block.getNextBlock())
@@ -418,7 +418,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 						alwaysCalled = new HashSet(block.methOut);
 					else if (block.methOut.size() == 0)
 						//this is not a local return..
-						alwaysCalled = null;
+						alwaysCalled = new HashSet();
 					else
 					{
 						Iterator iter = alwaysCalled.iterator();
