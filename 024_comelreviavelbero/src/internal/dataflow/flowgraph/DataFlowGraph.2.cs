@@ -676,9 +676,9 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 							// a copy is available only if it reaches along every path. A block
 							// with no predecessors gets the empty set.
 							if (i == 0)
-								newIn.or(pblock.asgIn);
+								newIn.or(pblock.asgOut);
 							else
-								newIn.and(pblock.asgIn);
+								newIn.and(pblock.asgOut);
 						}
 					}
 					

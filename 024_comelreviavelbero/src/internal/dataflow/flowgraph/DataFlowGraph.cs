@@ -624,7 +624,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph{
 		/// <see cref="com.elrevia.velbero.dataflow.flowgraph.IDataFlowGraph.doCopyPropagation()"/>
 		virtual public void  doCopyPropagation(){
 			// Forward must-analysis over copying assignments, one bit per entry in copyings. A
-			// block's new set is the intersection of its predecessors' asgIn sets; a block with no
+			// block's new set is the intersection of its predecessors' asgOut sets; a block with no
 			// predecessors gets an empty set. asgOut is then (in minus kill) plus gen. Once no set
 			// changes, each block runs its own propagation.
 			DataFlowGraph self=this;
@@ -648,9 +648,9 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph{
 						{
 							BasicBlock pred = (BasicBlock) preds[i];
 							if (i == 0)
-								inset.or(pred.asgIn);
+								inset.or(pred.asgOut);
 							else
-								inset.and(pred.asgIn);
+								inset.and(pred.asgOut);
 						}
 					}
 					
