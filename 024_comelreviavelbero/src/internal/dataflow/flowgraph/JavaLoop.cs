@@ -136,10 +136,10 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                     if (thisLoop.isBodyReachable())
                     {
                         int condKind = thisLoop.conditionKind();
-                        // Kind 28 maps the two results the other way round: 2 means endless and 1
+                        // Kind 28 maps the two results the same way: 1 means endless and 2
                         // means run once.
-                        foreverLoop = condKind == 2?true:false;
-                        executeOnceLoop = condKind == 1?true:false;
+                        foreverLoop = condKind == 1?true:false;
+                        executeOnceLoop = condKind == 2?true:false;
                         zeroIterationsLoop = false;
                     }
                     else
