@@ -185,11 +185,14 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
         [com.ms.vjsharp.cor.JavaFlags(0)]
         public override void  refineArea()
         {
-            // handlers must have been set by setupHandlers, since a null array throws here; each
+            // handlers may be null when setupHandlers was never called; otherwise each
             // label is replaced by its redirection before the base class refines the area.
-            for (int i = 0;i < handlers.Length;i++)
+            if (handlers != null)
             {
-                handlers[i] = handlers[i].getRedirection();
+                for (int i = 0;i < handlers.Length;i++)
+                {
+                    handlers[i] = handlers[i].getRedirection();
+                }
             }
             base.refineArea();
         }
