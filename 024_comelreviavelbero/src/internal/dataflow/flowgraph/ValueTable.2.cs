@@ -122,10 +122,9 @@ public  class ValueTable : com.elrevia.velbero.dataflow.flowgraph.IValueTable
             thisVar = null;
             superVar = null;
         }
-        // Points at the last special slot, not the first regular one, so numberOfSpecialVars is
-        // one less than the slots in use and findUserVariable also scans that last slot; without
-        // the implicit object this is the last pseudo variable.
-        iFirstRegVar = nVariables - 1;
+        // Points at the first regular slot, so numberOfSpecialVars counts every special and pseudo
+        // slot and findUserVariable scans none of them.
+        iFirstRegVar = nVariables;
 
         AptType returnType;
         returnType = method.getReturnType();
@@ -166,9 +165,8 @@ public  class ValueTable : com.elrevia.velbero.dataflow.flowgraph.IValueTable
 
         switch (((com.elrevia.velbero.apt.AptObject) typeRef).getKind())
         {
-          // Kinds 116 and 117 both give the long pseudo variable, although translateType gives
-          // them different value types, 6 and 7, and kind 113 maps to the double entry here while
-          // its value type is 4.
+          // Kinds 116 and 117 give the int and long pseudo variables, matching value types 6 and 7
+          // from translateType, and kind 113 maps to the double entry, whose value type is 4.
           case 108 : return unknown;
           case 109 : return @void;
           case 110 : return @bool;
@@ -177,7 +175,7 @@ public  class ValueTable : com.elrevia.velbero.dataflow.flowgraph.IValueTable
           case 113 : return @double;
           case 114 : return @enum;
           case 115 : return @float;
-          case 116 : return @long;
+          case 116 : return @int;
           case 117 : return @long;
           case 118 : return @short;
           case 119 : return pseudoType10;
