@@ -387,9 +387,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			// propagation.
 			specialFlags = specialFlags & ~ASSIGN_TO_ZERO;
 			
-			// The result value is read before setResultValue replaces it. The null test therefore
-			// applies to the value held from the previous pass, not to the new right-hand side.
-			com.elrevia.velbero.dataflow.values.AptValueDomain result_value = getResultValue();
+			// The null test applies to the new right-hand side, which setResultValue stores as the
+			// result value below.
+			com.elrevia.velbero.dataflow.values.AptValueDomain result_value = new_value;
 
 			if ((result_value is com.elrevia.velbero.dataflow.values.AptBelviRo) && ((com.elrevia.velbero.dataflow.values.AptBelviRo) result_value).isNull())
 			{

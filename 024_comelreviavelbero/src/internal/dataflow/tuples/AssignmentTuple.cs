@@ -1,7 +1,7 @@
 /*
  * Models an assignment as a dataflow node whose single operand value becomes the result. Only one
  * constructor binds a result variable. propagateValues copies the operand's range forward and
- * records in ASSIGN_TO_ZERO whether the earlier result was a null object. constrain works the
+ * records in ASSIGN_TO_ZERO whether the value assigned is a null object. constrain works the
  * other way: it hands a known result back to the operand variable, first stepping it by one for
  * post-increment or post-decrement of local and static variables.
  */
@@ -88,10 +88,10 @@ public class AssignmentTuple : ExprTuple {
 		}
 
 		AptValueDomain newResult = leftValue;
-		// The flag is cleared first so it reflects only this pass. The value tested is the result
-		// from before setResultValue below replaces it.
+		// The flag is cleared first so it reflects only this pass. The value tested is the new
+		// result that setResultValue below stores.
 		this.flags &=~ ASSIGN_TO_ZERO;
-		AptValueDomain resultValue = this.getResultValue();
+		AptValueDomain resultValue = newResult;
 
 		if (resultValue is AptBelviRo &&
 				((AptBelviRo)resultValue).isNull()) {
