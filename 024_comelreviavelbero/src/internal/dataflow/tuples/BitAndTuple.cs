@@ -186,10 +186,11 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                     {
                         if (value.isConstant())
                         {
-                            // Both the result and the other operand's value are cast to
-                            // NullableConstant, so each must be one here.
+                            // The result is cast to NullableConstant, so it must be one here; the
+                            // other operand's inner value is used only when it is a NullableConstant.
                             AptValueDomain valueDom1 = ((NullableConstant) value).getValueDomain();
-                            AptValueDomain valueDom2 = ((NullableConstant) op1v).getValueDomain();
+                            AptValueDomain valueDom2 = op1v is NullableConstant ?
+                                    ((NullableConstant) op1v).getValueDomain() : null;
                             // op0 takes the result's value when the result's inner value is true
                             // or the other operand's inner value is true.
                             if ( (valueDom1 is BooleanConstant &&
