@@ -182,7 +182,8 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                             // The result and the other operand's value are both cast to
                             // NullableConstant here.
                             AptValueDomain valueDom1 = ((NullableConstant) value).getValueDomain();
-                            AptValueDomain valueDom2 = ((NullableConstant) op1v).getValueDomain();
+                            AptValueDomain valueDom2 = op1v is NullableConstant ?
+                                    ((NullableConstant) op1v).getValueDomain() : null;
                             // op0 takes the result's value in three cases: the result's inner
                             // value is false, the other's inner value is false, or the other has
                             // no inner domain while the result has one.
@@ -190,7 +191,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                                     !((BooleanConstant) valueDom1).getValue()) ||
                                     (valueDom2 is BooleanConstant &&
                                     !((BooleanConstant) valueDom2).getValue() ||
-                                    (valueDom2 == null && valueDom1 != null) ))
+                                    (valueDom2 == null && valueDom1 != null && op1v is NullableConstant) ))
                             {
                                 ExprTuple.constrainOperand(op0, value, coll);
                             }
