@@ -898,7 +898,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 					AptBelviRo opObjectValue = (AptBelviRo) opValue;
 					AptType fet = opObjectValue.frontEndType();
 					AptType rt = getTypeReference();
-					AptType ost = fet.isDerivedFrom(rt)?fet:rt;
+					AptType ost = (fet == null || !fet.isDerivedFrom(rt))?rt:fet;
 					if (opValue is AptObjectConstant)
 					{
 						// A constant string operand yields a StringConstant of the target type
@@ -937,7 +937,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				else if (opValue is AptObjectConstant && ((AptObjectConstant) opValue).getValue() == null)
 				{
 					// A null constant stays a null constant under the target type.
-					d = new com.elrevia.velbero.@internal.dataflow.values.ObjectConstant(null, getTypeReference());
+					d = new com.elrevia.velbero.@internal.dataflow.values.ObjectConstant(getTypeReference(), null);
 				}
 				else
 				{
