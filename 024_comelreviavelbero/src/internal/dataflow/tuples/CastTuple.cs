@@ -656,7 +656,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                  }
                  else if (op0 is AptObjectConstant && ((AptObjectConstant) op0).getValue() == null)
                  {
-                     result = new ObjectConstant(null, getTypeReference());
+                     result = new ObjectConstant(getTypeReference(), null);
                  }
                  else
                  {
