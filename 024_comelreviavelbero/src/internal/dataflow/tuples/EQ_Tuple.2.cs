@@ -221,7 +221,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                         }
                     }
                 }
-                else if (optype == com.elrevia.velbero.dataflow.flowgraph.IVal_Fields.TYPE_BOOLEAN)
+                else if (optype == com.elrevia.velbero.dataflow.flowgraph.IVal_Fields.TYPE_BOOLEAN && op1v is AptBooleanDomain)
                 {
                     AptBooleanDomain op1bd;
                     // The cast expects the other operand to be boolean. A false request constrains
