@@ -149,11 +149,13 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                     AptFloatingPointDomain op1domain = (AptFloatingPointDomain) op1v;
                     System.Double idx0Min = op1domain.getLowValue();
                     // Skipped at Double.MaxValue, where adding the shift would overflow to
-                    // infinity.
-                    if (idx0Min != System.Double.MaxValue) {
-                        // The low bound is shifted by low / 2e15 instead of by 1. Example: a low
+                    // infinity, and at an infinite low.
+                    if (idx0Min != System.Double.MaxValue && !System.Double.IsInfinity(idx0Min)) {
+                        // The low bound is shifted up by |low| / 2e15, or by the smallest double
+                        // when that is zero, instead of by 1. Example: a low
                         // of 4.0 becomes 4.0 + 2e-15.
-                        System.Double more = idx0Min / 2e+15;
+                        System.Double more = System.Math.Abs(idx0Min) / 2e+15;
+                        if (more == 0) more = System.Double.Epsilon;
                         idx0Min = idx0Min + more;
                     }
                     System.Double idx0Max = op1domain.maxTypeValue();
