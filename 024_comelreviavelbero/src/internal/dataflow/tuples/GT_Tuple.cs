@@ -183,9 +183,10 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			double lb = rdm1.getLowValue();
 			if (lb != double.MaxValue)
 			{
-				// Floating values have no fixed step, so the low value is raised by lb / 2e15; for
-				// example, 4.0 becomes 4.0 + 2e-15. double.MaxValue is not adjusted.
-				double adj = lb / 2e15;
+				// Floating values have no fixed step, so the low value is raised by |lb| / 2e15, or by
+				// the smallest double when that is zero; for example, 4.0 becomes 4.0 + 2e-15.
+				// double.MaxValue is not adjusted.
+				double adj = double.IsInfinity(lb) ? 0 : Math.Max(Math.Abs(lb) / 2e15, double.Epsilon);
 				lb += adj;
 			}
 			double ub = rdm1.maxTypeValue();
