@@ -88,10 +88,10 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                     AptIntegralDomain cp = (AptIntegralDomain) operand_value;
                     constrainOperand((IVar) operandVar, ((AptValueDomain) newv).intersect(cp), coll);
                 }
-                else
+                else if (value is AptFloatingPointDomain)
                 {
-                    // Any non-integral requested value is taken to be floating point, and the
-                    // operand value must be floating point too.
+                    // A floating-point requested value takes the same step, and the operand value
+                    // must be floating point too.
                     AptFloatingPointDomain newv = ((AptFloatingPointDomain) value).doINC();
                     AptFloatingPointDomain cp = (AptFloatingPointDomain) operand_value;
                     constrainOperand((IVar) operandVar, ((AptValueDomain) newv).intersect(cp), coll);

@@ -76,7 +76,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                     }
                     ExprTuple.constrainOperand((IVar) op0, ((AptValueDomain) newValue).intersect(op0domain), coll);
                 }
-                else {
+                else if ((((System.Object) value is AptFloatingPointDomain))) {
                     // Same inverse step for floating-point results.
                     AptValueDomain newValue = ((AptFloatingPointDomain) value).doDEC();
                     AptFloatingPointDomain op0domain = (AptFloatingPointDomain) op0v;
