@@ -183,13 +183,14 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 						double val1min = val1.minTypeValue();
 						double val1high = val1.getHighValue();
 						// There is no next-lower double to step to, so high is lowered by a
-						// relative amount. For example, a high of 2.0E+3 is reduced by 1.0E-12.
-						// The step is skipped when high is -Double.MAX_VALUE.
-						if (val1high != -java.lang.Double.MAX_VALUE)
+						// relative amount, or by the smallest double when that is zero. For
+						// example, a high of 2.0E+3 is reduced by 1.0E-12.
+						// The step is skipped when high is -Double.MAX_VALUE or infinite.
+						if (val1high != -java.lang.Double.MAX_VALUE && !double.IsInfinity(val1high))
 						{
 							double doublePrecision = 2.0E+15; // epsilon = 10e-15.7 (53 bits), round up; approximately
 							
-							double val1Delta = val1high / doublePrecision;
+							double val1Delta = System.Math.Max(System.Math.Abs(val1high) / doublePrecision, double.Epsilon);
 							val1high -= val1Delta;
 						}
 						constrainOperand(op0, FloatingPointDomain.intersectRange(val0, (double) val1min, (double) val1high), coll);

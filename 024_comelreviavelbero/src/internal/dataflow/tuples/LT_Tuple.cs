@@ -167,13 +167,13 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		{
 			double op1low = rdm1.minTypeValue();
 			double op1high = rdm1.getHighValue();
-			// Instead of the integral minus one, the upper bound is lowered by op1high divided by
-			// 2E+15. For example, 10.0 becomes 10.0 - 5E-15. A bound of -Double.MAX_VALUE is left
-			// as it stands.
-			if (op1high != - java.lang.Double.MAX_VALUE)
+			// Instead of the integral minus one, the upper bound is lowered by |op1high| divided by
+			// 2E+15, or by the smallest double when that is zero. For example, 10.0 becomes
+			// 10.0 - 5E-15. A bound of -Double.MAX_VALUE or an infinite one is left as it stands.
+			if (op1high != - java.lang.Double.MAX_VALUE && !double.IsInfinity(op1high))
 			{
 				double epsilon = 2E+15;
-				double small = op1high / epsilon;
+				double small = Math.Max(Math.Abs(op1high) / epsilon, double.Epsilon);
 				op1high -= small;
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.FloatingPointDomain.intersectRange(rdm0, op1low, op1high);
