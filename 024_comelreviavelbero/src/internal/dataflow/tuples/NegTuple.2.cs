@@ -57,7 +57,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 					AptIntegralDomain intersectedVal = (AptIntegralDomain) operValue;
 					constrainOperand((IVar) operVal, negValue.intersect(intersectedVal), coll);
 				}
-				else
+				else if (value is AptFloatingPointDomain)
 				{
 					AptFloatingPointDomain negfValue = ((AptFloatingPointDomain) value).doNEG();
 					// A floating result narrows the operand only when the operand domain is also
