@@ -53,14 +53,15 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			{
 				AptIntegralDomain valuei = (AptIntegralDomain) value;
 				AptIntegralDomain mainDom = (AptIntegralDomain) leftVal;
-				// For a constant, the low value is the shift count.
-				long shiftValue = ((AptIntegralDomain) rVal).getLowValue();
+				// For a constant, the low value is the shift count, taken modulo the operand's
+				// width as in doShiftLeft.
+				long shiftValue = ((AptIntegralDomain) rVal).getLowValue() % mainDom.bitSize();
 
 				AptIntegralDomain tgt = IntegralDomain.build(valuei.getValueType(), 
                     mainDom.getLowValue(),
 					mainDom.getHighValue(),
-					(long) ((ulong) valuei.getZeroBitMask() >> (int) shiftValue), 
-                    (long) ((ulong) valuei.getOnesBitMask() >> (int) shiftValue),
+					(long) ((ulong) (valuei.getZeroBitMask() & valuei.typeValueMask()) >> (int) shiftValue), 
+                    (long) ((ulong) (valuei.getOnesBitMask() & valuei.typeValueMask()) >> (int) shiftValue),
 					3);
 				// The operand's current domain is intersected, so it can only shrink.
 				constrainOperand(op, tgt.intersect(mainDom), coll);

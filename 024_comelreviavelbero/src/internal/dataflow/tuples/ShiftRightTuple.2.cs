@@ -59,10 +59,12 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                 // operator
                 if (shiftValue >= 0)
                 {
+                    // The count is taken modulo the operand's width, as in doShiftRight.
+                    shiftValue %= mainDom.bitSize();
                     // The known-bit masks move left by s. The low s bits of x become unknown.
                     AptIntegralDomain tgt = IntegralDomain.build(valuei.getValueType(), 
                         valuei.getLowValue() << (int) shiftValue,
-                        (valuei.getHighValue() << (int) shiftValue) | ((1 << (int) shiftValue) - 1),
+                        (valuei.getHighValue() << (int) shiftValue) | ((1L << (int) shiftValue) - 1),
                         valuei.getZeroBitMask() << (int) shiftValue, 
                         valuei.getOnesBitMask() << (int) shiftValue, 
                         3);
