@@ -94,17 +94,19 @@ public class ShiftLeftTuple : ExprTuple
             AptIntegralDomain result = (AptIntegralDomain)value;
             // The cast expects the left operand's value to be integral whenever the result is.
             AptIntegralDomain current = (AptIntegralDomain)op0v;
-            // Because the count is constant, its low value is the count itself.
-            long op1 = ((AptIntegralDomain)op1v).getLowValue();
+            // Because the count is constant, its low value is the count itself. It is taken modulo
+            // the operand's width, as in doShiftLeft.
+            long op1 = ((AptIntegralDomain)op1v).getLowValue() % current.bitSize();
             // Bit k of the result came from bit k - count of the operand, so the masks move right
             // by the count. With count 2, a result ones mask of 1100 in binary gives an operand
-            // ones mask of 0011. The bounds are not derived from the result: the operand's current
-            // low and high are kept.
+            // ones mask of 0011. The masks are first cut to the type's width, so the sign
+            // extension of a narrower type's mask moves no bits in from above. The bounds are not
+            // derived from the result: the operand's current low and high are kept.
             AptIntegralDomain operand = IntegralDomain.build(result.getValueType(),
                                                               current.getLowValue(),
                                                               current.getHighValue(),
-                                                              result.getZeroBitMask() >>> (int)op1,
-                                                              result.getOnesBitMask() >>> (int)op1,
+                                                              (result.getZeroBitMask() & result.typeValueMask()) >>> (int)op1,
+                                                              (result.getOnesBitMask() & result.typeValueMask()) >>> (int)op1,
                                                               2);
             // Intersecting with the current value means the constraint can only narrow the
             // operand, never widen it.

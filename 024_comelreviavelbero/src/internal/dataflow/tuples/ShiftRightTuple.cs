@@ -98,6 +98,9 @@ public class ShiftRightTuple : ExprTuple
             // A negative constant count produces no constraint at all.
             if (op1 >= 0)
             {
+                // The count is taken modulo the operand's width, as in doShiftRight, so an int
+                // shifted by 40 is shifted by 8.
+                op1 %= current.bitSize();
                 // The low bound is the result's low shifted back, and the high bound also sets
                 // every bit the shift discarded. With count 2 and a result in [3, 5], the low is 3
                 // << 2 = 12 and the high is (5 << 2) | 3 = 23. Every value in [12, 23] shifted
@@ -105,7 +108,7 @@ public class ShiftRightTuple : ExprTuple
                 AptIntegralDomain operand = IntegralDomain.build(result.getValueType(),
                                                                   result.getLowValue() << (int)op1,
                                                                   (result.getHighValue() << (int)op1) |
-                                                                  ((1 << (int)op1) - 1),
+                                                                  ((1L << (int)op1) - 1),
                                                                   result.getZeroBitMask() << (int)op1,
                                                                   result.getOnesBitMask() << (int)op1,
                                                                   2);
