@@ -209,7 +209,8 @@ public class SwitchTuple:ControlTuple {
       {
 	for (int i=1 ; i<this.targets().Length ; ++i)
 	  {
-	    getTarget(i).basicBlock().setAsReachable();
+	    if (getTarget(i).basicBlock() != null)
+	      getTarget(i).basicBlock().setAsReachable();
 	  }
       }
   }

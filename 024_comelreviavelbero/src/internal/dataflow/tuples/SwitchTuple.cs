@@ -178,9 +178,10 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			}
 			else
 			{
-				// Without an integral switch value, every case block is marked.
+				// Without an integral switch value, every existing case block is marked.
 				for (int i = 1; i < targets().Length; i++) {
-					getTarget(i).basicBlock().setAsReachable();
+					if (getTarget(i).basicBlock() != null)
+						getTarget(i).basicBlock().setAsReachable();
 				}
 			}
 		}
