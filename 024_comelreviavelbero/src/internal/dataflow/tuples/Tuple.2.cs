@@ -390,7 +390,13 @@ public abstract class Tuple:ReferenceToApt, ITuple {
 	    if (loop != 0)
 	      output.print(",");
 	    if (container[loop] != null)
-	      continue;
+	      {
+		if (container[loop] is Var)
+		  ((Var)container[loop]).printBrief(output);
+		else
+		  output.print(container[loop]);
+		continue;
+	      }
 	    output.println("########### NULL OPERAND " + loop);
 	  }
 	output.println(); 
