@@ -299,7 +299,11 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				for (int i = 0; i < value.Length; i++) {
 					if (i != 0)
 						buffer.append(",");
-					if (value[i] == null)
+					if (value[i] is com.elrevia.velbero.@internal.dataflow.flowgraph.Var)
+						buffer.append(((com.elrevia.velbero.@internal.dataflow.flowgraph.Var) value[i]).printBrief());
+					else if (value[i] != null)
+						buffer.append(value[i]);
+					else
 						buffer.append("########### NULL OPERAND ").append(i).append("\n");
 				}
 				buffer.append("\n");
