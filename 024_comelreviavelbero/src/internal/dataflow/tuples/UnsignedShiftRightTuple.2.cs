@@ -74,13 +74,15 @@ public class UnsignedShiftRightTuple:ExprTuple {
 
 	if (shiftValue >= 0)
 	  {
+	    // The count is taken modulo the operand's width, as in doUnsignedShiftRight.
+	    shiftValue %= leftInt.bitSize();
 	    /* The result is shifted back to the left: the vacated low bits may
 	     * hold any value, so the upper bound gets them all set.
 	     */
 	    long lowerVal = valueInt.getLowValue() << ((int) shiftValue);
 	    // The result range is shifted back, and the vacated low bits may hold anything. For
 	    // example, a result in [2,3] with shift 2 gives a left operand in [8,15].
-	    long upperVal = (valueInt.getHighValue() << ((int) shiftValue)) | ((1 << ((int) shiftValue)) - 1);
+	    long upperVal = (valueInt.getHighValue() << ((int) shiftValue)) | ((1L << ((int) shiftValue)) - 1);
 	    // The shifted masks leave the low bits marked neither one nor zero, so those bits are
 	    // unknown.
 	    long mask_0 = (valueInt.getZeroBitMask() << ((int) shiftValue));
