@@ -78,8 +78,10 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 					// negative count skips constraining.
 					if (shiftAmount >= 0)
 					{
+						// The count is taken modulo the operand's width, as in doUnsignedShiftRight.
+						shiftAmount %= op.bitSize();
 						// constrain opv to op type AND don't have zeroes on top bits
-						AptValueDomain adjValue = IntegralDomain.build(constr.getValueType(), constr.getLowValue() << (int) shiftAmount, constr.getHighValue() << (int) shiftAmount | ((1 << (int) shiftAmount) - 1), constr.getZeroBitMask() << (int) shiftAmount, constr.getOnesBitMask() << (int) shiftAmount, 2);
+						AptValueDomain adjValue = IntegralDomain.build(constr.getValueType(), constr.getLowValue() << (int) shiftAmount, constr.getHighValue() << (int) shiftAmount | ((1L << (int) shiftAmount) - 1), constr.getZeroBitMask() << (int) shiftAmount, constr.getOnesBitMask() << (int) shiftAmount, 2);
 						// Intersecting with the operand's current domain means the constraint can
 						// only narrow what is already known.
 						ExprTuple.constrainOperand(op0, ((AptIntegralDomain) adjValue).intersect(op), coll);
