@@ -36,5 +36,15 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public int Low(int p) { int x = p & 0xF0; for (int i = 0; i < 10; i++) x = x + 16; return 10 / (x & 0x0F); }",
 					"+IL", "+EVC", "+DBZ"));
 		}
+
+		[Fact]
+		public void RightShiftByFortyInABranchNarrowsALongByFortyAndAnIntByEight()
+		{
+			// (x >> 40) == 1 holds for a long in [2^40, 2^41 - 1] and for an int in [256, 511].
+			Assert.Equal(new string[0],
+				m_velbero.Violations("public int Long(long x) { if ((x >> 40) == 1) { if (x > 0x10000000400L) return 1; } return 0; }\n"
+					+ "        public int Int(int x) { if ((x >> 40) == 1) { if (x > 0x150) return 1; } return 0; }",
+					"+EVAZ", "+EVC"));
+		}
 	}
 }
