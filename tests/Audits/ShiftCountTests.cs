@@ -46,5 +46,14 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public int Int(int x) { if ((x >> 40) == 1) { if (x > 0x150) return 1; } return 0; }",
 					"+EVAZ", "+EVC"));
 		}
+
+		[Fact]
+		public void LeftShiftInABranchLeavesTheBitsShiftedOutUnknown()
+		{
+			// (x << 8) < 0 tells bit 23 of x and nothing of bits 24 to 31.
+			Assert.Equal(new string[0],
+				m_velbero.Violations("public int Top(int x) { if ((x << 8) < 0) { if ((x & 0x7F000000) == 0x7F000000) return 1; } return 0; }",
+					"+EVAZ", "+EVC"));
+		}
 	}
 }
