@@ -55,5 +55,15 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public void Thrown() { try { while (true) { throw new System.Exception(); } } finally { System.Console.WriteLine(); } }",
 					"+IL"));
 		}
+
+		/// <summary>A switch whose last label has no statements leaves the switch there, so the case before it stays reachable and the value set before the switch stays in use.</summary>
+		[Fact]
+		public void EmptyLastSwitchSectionGoesOnAfterTheSwitch()
+		{
+			Assert.Equal(new[] { "EVNU@T.cs:6" },
+				m_velbero.Violations("public int Empty(int n) { int k = 3; switch (n) { case 1: k = 2; break; default: } return k; }\n"
+					+ "        public int Full(int n) { int k = 3; switch (n) { case 1: k = 2; break; default: k = 4; break; } return k; }",
+					"+SU", "+EVNU"));
+		}
 	}
 }
