@@ -37,5 +37,16 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public int Back(int n) { try { return Back(n); } finally { System.Console.WriteLine(\"f\"); } }",
 					"+IL", "+IR"));
 		}
+
+		/// <summary>A copy made before a try still holds after its finally, so comparing the two variables gives the same result each time; not where a finally or a catch changes the copy.</summary>
+		[Fact]
+		public void CopyHoldsAcrossTheTryUnlessAFinallyOrCatchChangesIt()
+		{
+			Assert.Equal(new[] { "CSR@T.cs:5" },
+				m_velbero.Violations("public int Kept(int n) { int m = n; try { System.Console.WriteLine(); } finally { System.Console.WriteLine(); } if (m == n) { return 1; } return 0; }\n"
+					+ "        public int Changed(int n) { int m = n; try { System.Console.WriteLine(); } finally { m = 2; } if (m == n) { return 1; } return 0; }\n"
+					+ "        public int Caught(int n) { int m = n; try { System.Console.WriteLine(); } catch (System.Exception) { m = 2; } if (m == n) { return 1; } return 0; }",
+					"+CSR"));
+		}
 	}
 }
