@@ -7,7 +7,7 @@ namespace Elrevia.Together.Tests.Audits
 {
 	/// <summary>
 	/// What the command-line audit prints for money code: methods holding decimal and uint literals,
-	/// string concatenations with a number.
+	/// string concatenations with a number, a negated double that may be either infinity.
 	/// </summary>
 	public class DecimalLiteralTests : System.IDisposable
 	{
@@ -53,6 +53,18 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public int More(int total) { int count = 0; total += count; return total; }\n"
 					+ "    }\n}\n",
 					"ONE"));
+		}
+
+		[Fact]
+		public void NegatedValueThatMayBeEitherInfinityIsStillFound()
+		{
+			Assert.Equal(new[] { "FIN 8: Floating-point result may be NaN or infinite", "FIN 8: Floating-point result may be NaN or infinite",
+					"FIN 8: Floating-point result may be NaN or infinite", "FIN 9: Floating-point result may be NaN or infinite" },
+				Messages("namespace Demo\n{\n    public class T\n    {\n"
+					+ "        public double Neg(double d, double zero)\n        {\n            zero = 0.0;\n"
+					+ "            double q = d + 1.0 / zero + -1.0 / zero;\n"
+					+ "            return -q;\n        }\n    }\n}\n",
+					"FIN"));
 		}
 	}
 }
