@@ -32,5 +32,13 @@ namespace Elrevia.Together.Tests.Audits
 				text.Split('\n').Where(l => l.Contains(" [severity ")).Select(l => l.Substring(0, l.IndexOf(' ')) + " "
 					+ l.Substring(l.IndexOf(file) + file.Length).TrimEnd('\r')).ToArray());
 		}
+
+		[Fact]
+		public void LongMinimumDividedOrTakenModuloByMinusOneFoldsWithoutStoppingTheAnalysis()
+		{
+			Assert.Equal(new[] { "DBZ@T.cs:5", "DBZ@T.cs:6" },
+				m_velbero.Violations("public long Div() { long x = 1L << 63; long y = x / -1; return 10 / (y - x); }\n"
+					+ "        public long Mod() { long x = 1L << 63; long y = x % -1; return 10 / y; }", "+DBZ"));
+		}
 	}
 }
