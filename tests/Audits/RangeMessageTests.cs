@@ -40,5 +40,13 @@ namespace Elrevia.Together.Tests.Audits
 				m_velbero.Violations("public long Div() { long x = 1L << 63; long y = x / -1; return 10 / (y - x); }\n"
 					+ "        public long Mod() { long x = 1L << 63; long y = x % -1; return 10 / y; }", "+DBZ"));
 		}
+
+		[Fact]
+		public void ByteSumDifferenceAndProductPastTheTypeLimitsMayTakeAnyByteValue()
+		{
+			Assert.Empty(m_velbero.Violations("public bool Add(int p) { byte b = (byte)(p & 0x3F); b += 250; return b > 249; }\n"
+				+ "        public bool Sub(int p) { byte b = (byte)(p & 0x3F); b -= 100; return b < 200; }\n"
+				+ "        public bool Mul(int p) { byte b = (byte)((p & 3) + 26); b *= 10; return b > 200; }", "+CSR"));
+		}
 	}
 }
