@@ -48,5 +48,11 @@ namespace Elrevia.Together.Tests.Audits
 				+ "        public bool Sub(int p) { byte b = (byte)(p & 0x3F); b -= 100; return b < 200; }\n"
 				+ "        public bool Mul(int p) { byte b = (byte)((p & 3) + 26); b *= 10; return b > 200; }", "+CSR"));
 		}
+
+		[Fact]
+		public void DecrementOfARangeFromTheMinimumMayWrapToTheMaximum()
+		{
+			Assert.Empty(m_velbero.Violations("public bool Dec(int x) { if (x <= 5) { x--; return x == 2147483647; } return false; }", "+CSR"));
+		}
 	}
 }
