@@ -54,5 +54,11 @@ namespace Elrevia.Together.Tests.Audits
 		{
 			Assert.Empty(m_velbero.Violations("public bool Dec(int x) { if (x <= 5) { x--; return x == 2147483647; } return false; }", "+CSR"));
 		}
+
+		[Fact]
+		public void SignedShiftRightMayCarryTheSignIntoTheTopBits()
+		{
+			Assert.Empty(m_velbero.Violations("public bool Shift(int p) { int y = p >> 4; return (y & 0x40000000) == 0; }", "+CSR", "+EVAZ"));
+		}
 	}
 }
