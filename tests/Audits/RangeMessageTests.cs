@@ -60,5 +60,12 @@ namespace Elrevia.Together.Tests.Audits
 		{
 			Assert.Empty(m_velbero.Violations("public bool Shift(int p) { int y = p >> 4; return (y & 0x40000000) == 0; }", "+CSR", "+EVAZ"));
 		}
+
+		[Fact]
+		public void KnownBitsHoldTheBoundsOnlyToValuesTheRangeStillHas()
+		{
+			Assert.Empty(m_velbero.Violations("public bool Low(int p) { int x = (p & 0xF) | 4; if (x + 1 > 9) { return x == 12; } return false; }\n"
+				+ "        public int High(int p) { int x = p & 0x17; if (x + 1 < 10) { return 10 / x; } return 0; }", "+CSR", "+DBZ"));
+		}
 	}
 }
