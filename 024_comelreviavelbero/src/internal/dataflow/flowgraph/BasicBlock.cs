@@ -1158,7 +1158,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 		/// <summary>
 		/// Returns the AST object of the first tuple that is neither a label nor a goto. If the
 		/// block holds only those, it follows the first successor, but only when that successor is
-		/// not reachable, is not this block and was not already passed through.
+		/// not reachable and was not already passed through, this block included.
 		/// </summary>
 		public virtual com.elrevia.velbero.apt.AptObject getFirstAST()
 		{
@@ -1185,7 +1185,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 				{
 					return null;
 				}
-				if (successors[0] != this && !seen.contains(successors[0]))
+				if (!seen.contains(successors[0]))
                 {
                     return ((BasicBlock) successors[0]).getFirstAST(seen);
                 }
