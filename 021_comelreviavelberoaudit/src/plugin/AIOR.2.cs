@@ -36,9 +36,9 @@ namespace com.elrevia.velbero.audit.plugin
 				else
 				{
 					AptValueDomain arr = expr.getBase().getDomain();
-					if (arr is AptBelviRo)
+					if (arr is AptObjectDomain)
 					{
-						AptIntegralDomain lengthDomain = ((AptBelviRo) arr).arrayLengthDomain();
+						AptIntegralDomain lengthDomain = ((AptObjectDomain) arr).arrayLengthDomain();
 						if (lengthDomain != null)
 						{
 							long highValue = lengthDomain.getHighValue();

@@ -47,9 +47,9 @@ namespace com.elrevia.velbero.audit.plugin
                else
                {
                   AptValueDomain baseValueDomain = expr.getBase().getDomain();
-                  if ( baseValueDomain is AptBelviRo )
+                  if ( baseValueDomain is AptObjectDomain )
                   {
-                     AptIntegralDomain baseIndexValue = ((AptBelviRo)baseValueDomain).arrayLengthDomain( i );
+                     AptIntegralDomain baseIndexValue = ((AptObjectDomain)baseValueDomain).arrayLengthDomain( i );
                      if ( baseIndexValue != null )
                      {
                         // Compares the smallest possible index with the largest possible length.
@@ -65,7 +65,7 @@ namespace com.elrevia.velbero.audit.plugin
                         // used: a message is given when the whole index range lies above the high
                         // bound or below the low bound. With bounds 0..9, an index of 10..12 is
                         // reported but 9..12 is not.
-                        AptType type = ( (AptBelviRo)baseValueDomain ).getCompileTimeType();
+                        AptType type = ( (AptObjectDomain)baseValueDomain ).getCompileTimeType();
                         if ( type != null && type.getNumberOfArrayDimensions() > 0 )
                            if ( lowIndex > type.getHighArrayBound( 0 ) )
                               message( expr, "AuditAIOR.1", null );
@@ -102,9 +102,9 @@ namespace com.elrevia.velbero.audit.plugin
             {
                // Same test as for arrays, with the pointer's domain as the base.
                AptValueDomain baseValueDomain = pointer.getDomain();
-               if ( baseValueDomain is AptBelviRo )
+               if ( baseValueDomain is AptObjectDomain )
                {
-                  AptIntegralDomain baseIndexValue = ((AptBelviRo)baseValueDomain).arrayLengthDomain();
+                  AptIntegralDomain baseIndexValue = ((AptObjectDomain)baseValueDomain).arrayLengthDomain();
                   if ( baseIndexValue != null )
                   {
                      long baseIndex = baseIndexValue.getHighValue();
@@ -113,7 +113,7 @@ namespace com.elrevia.velbero.audit.plugin
                   }
                   else
                   {
-                     AptType type = ( (AptBelviRo)baseValueDomain ).getCompileTimeType();
+                     AptType type = ( (AptObjectDomain)baseValueDomain ).getCompileTimeType();
                      if ( type != null && type.getNumberOfArrayDimensions() > 0 )
                         if ( lowIndex > type.getHighArrayBound( 0 ) )
                            message( expr, "AuditAIOR.1", null );

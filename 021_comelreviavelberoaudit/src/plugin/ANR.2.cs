@@ -25,7 +25,7 @@ namespace com.elrevia.velbero.audit.plugin
 			if (reference == null || !expr.isReachable())
 				return ;
 			AptValueDomain domain = reference.getDomain();
-			if (domain is AptBelviRo && ((AptBelviRo) domain).isNull())
+			if (domain is AptObjectDomain && ((AptObjectDomain) domain).isNull())
 				message(reference, "AuditANR.1", null);
 		}
 	}

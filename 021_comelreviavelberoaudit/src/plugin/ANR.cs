@@ -26,7 +26,7 @@ namespace com.elrevia.velbero.audit.plugin
          AptValueDomain value = reference.getDomain();
          // Only a domain known to be null is reported, so a value that may or may not be null
          // passes; the message is placed on the reference rather than on the whole access.
-         if ( value is AptBelviRo && ((AptBelviRo)value).isNull() )
+         if ( value is AptObjectDomain && ((AptObjectDomain)value).isNull() )
             message( reference, "AuditANR.1", null );
       }
 
@@ -42,7 +42,7 @@ namespace com.elrevia.velbero.audit.plugin
          if ( reference.getType().isNullable() && expr.getType().isBuitlinType() )
          {
             AptValueDomain value = reference.getDomain();
-            if ( value is AptBelviRo && ((AptBelviRo)value).isNull() )
+            if ( value is AptObjectDomain && ((AptObjectDomain)value).isNull() )
                message( expr, "AuditANR.1", null );
          }
       }

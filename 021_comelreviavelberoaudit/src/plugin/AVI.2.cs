@@ -47,14 +47,14 @@ namespace com.elrevia.velbero.audit.plugin {
 						{new java.lang.Integer(i), method, argValue, parValue} );					
 					}
 				} 
-				else if ( argValue is AptBelviRo && parValue is AptBelviRo )
+				else if ( argValue is AptObjectDomain && parValue is AptObjectDomain )
 				{
-					int parMask = ((AptBelviRo)parValue).getMask();
+					int parMask = ((AptObjectDomain)parValue).getMask();
 					// The parameter is checked only when bit 4 of its mask is clear; the
 					// argument's bits 8 and 1 choose between the two messages.
 					if ( ( parMask & 4 ) == 0 )
 					{
-						int argMask = ((AptBelviRo)argValue).getMask();
+						int argMask = ((AptObjectDomain)argValue).getMask();
 						if ( ( argMask & 8 ) == 0 )
 						{
 							message ( expr, "AuditAVI.3", 

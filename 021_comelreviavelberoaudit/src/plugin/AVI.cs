@@ -142,12 +142,12 @@ namespace com.elrevia.velbero.audit.plugin
 						(minmax.getLowValue() > argint.getLowValue() && argint.getLowValue() > -128)) {
 						message(expr, "AuditAVI.2", new Object[] { new java.lang.Integer(i), method, args[i], minVal });
 					}
-				} else if (argVal is AptBelviRo && minVal is AptBelviRo) {
+				} else if (argVal is AptObjectDomain && minVal is AptObjectDomain) {
 					// Only expected masks without bit 4 are checked. An argument mask without bit
 					// 8 then gives AuditAVI.3; otherwise, a mask with bit 1 gives AuditAVI.4.
-					int minMask = ((AptBelviRo)minVal).getMask();
+					int minMask = ((AptObjectDomain)minVal).getMask();
 					if ((minMask & 4) == 0) {
-						int srcMask = ((AptBelviRo)argVal).getMask();
+						int srcMask = ((AptObjectDomain)argVal).getMask();
 						if ((srcMask & 8) == 0)
 							message(expr, "AuditAVI.3", new Object[] { new java.lang.Integer(i), method });
 						else if ((srcMask & 1) != 0)

@@ -189,7 +189,7 @@ namespace com.elrevia.velbero.audit.plugin
 			return false;
 		}
 		/// <summary>
-		/// The field may be on either side, and the other side must have an belviro known to
+		/// The field may be on either side, and the other side must have an object domain known to
 		/// be null. If the left side is the field, only the right side is checked.
 		/// </summary>
 		private bool isNullAndField(AptBinaryExpression e, AptVariable field)
@@ -199,17 +199,17 @@ namespace com.elrevia.velbero.audit.plugin
 			if (lhs is AptVariableAccessExpression && ((AptObject) field).Equals(lhs.getReferencedVariable()))
 			{
 				AptValueDomain rhsValueDomain = rhs.getDomain();
-				if (rhsValueDomain is AptBelviRo)
+				if (rhsValueDomain is AptObjectDomain)
 				{
-					return ((AptBelviRo) rhsValueDomain).isNull();
+					return ((AptObjectDomain) rhsValueDomain).isNull();
 				}
 			}
 			else if (rhs is AptVariableAccessExpression && ((AptObject) field).Equals(rhs.getReferencedVariable()))
 			{
 				AptValueDomain lhsValueDomain = lhs.getDomain();
-				if (lhsValueDomain is AptBelviRo)
+				if (lhsValueDomain is AptObjectDomain)
 				{
-					return ((AptBelviRo) lhsValueDomain).isNull();
+					return ((AptObjectDomain) lhsValueDomain).isNull();
 				}
 			}
 			return false;

@@ -38,7 +38,7 @@ namespace com.elrevia.velbero.audit.plugin
 				}
 				else
 				{
-					AptBelviRo d0 = expr.getBase().getDomain().asObject();
+					AptObjectDomain d0 = expr.getBase().getDomain().asObject();
 					if (d0 != null)
 					{
 						AptIntegralDomain d2 = d0.arrayLengthDomain();

@@ -63,10 +63,10 @@ namespace com.elrevia.velbero.audit.plugin
                     this.message(expr, "AuditMAIOR.1", null);
                     return;
                 }
-                AptBelviRo belviRo = @base.getDomain().asObject();
-                if (belviRo != null)
+                AptObjectDomain objectDomain = @base.getDomain().asObject();
+                if (objectDomain != null)
                 {
-                    AptIntegralDomain length = belviRo.arrayLengthDomain(dimension);
+                    AptIntegralDomain length = objectDomain.arrayLengthDomain(dimension);
                     if (length != null)
                     {
                         long lengthMax = length.getHighValue();
@@ -77,7 +77,7 @@ namespace com.elrevia.velbero.audit.plugin
                     }
                     else
                     {
-                        AptType type = belviRo.getCompileTimeType();
+                        AptType type = objectDomain.getCompileTimeType();
                         if ((type != null) && type.getNumberOfArrayDimensions() > 0)
                         {
                             // Without a length domain, the type's first-dimension bound is the

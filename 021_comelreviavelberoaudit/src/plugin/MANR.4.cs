@@ -44,7 +44,7 @@ public class MANR : AuditRule {
 			return;
 
 		// Collect variables that are dereferenced, and null passed in-to methods.
-		AptBelviRo dom = @ref.getDomain().asObject();
+		AptObjectDomain dom = @ref.getDomain().asObject();
 			
 		// A domain that is definitely null is skipped here; only a value that may or may not be
 		// null is recorded.
@@ -104,7 +104,7 @@ public class MANR : AuditRule {
 			AptMethod[] overridemeth = method.getOverriders();
 						
 			for(int i = 0; i < args.Length; i++) {			
-				AptBelviRo dom = args[i].getDomain().asObject();
+				AptObjectDomain dom = args[i].getDomain().asObject();
 
 				if(dom != null) {
 					if(dom.containsNull()) {
@@ -161,7 +161,7 @@ public class MANR : AuditRule {
 		AptExpression expr = stmt.getReturnExpression();
 		
 		if(expr != null) {
-			AptBelviRo dom = expr.getDomain().asObject();
+			AptObjectDomain dom = expr.getDomain().asObject();
 
 			// Any return that may yield null is recorded; analyzeMethod only reports it when some
 			// caller also dereferences the result.

@@ -95,10 +95,10 @@ namespace com.elrevia.velbero.audit.plugin
 		/// </summary>
 		private void processReference(AptExpression @ref, AptExpression expr)
 		{
-			AptBelviRo aptBelviRo = @ref.getDomain().asObject();
-			if (aptBelviRo != null && !aptBelviRo.isNull())
+			AptObjectDomain aptObjectDomain = @ref.getDomain().asObject();
+			if (aptObjectDomain != null && !aptObjectDomain.isNull())
 			{
-				if (aptBelviRo.containsNull())
+				if (aptObjectDomain.containsNull())
 				{
 					// For a cast such as ((T)v).m(), the variable named in the message is taken
 					// from the cast's operand.
@@ -115,12 +115,12 @@ namespace com.elrevia.velbero.audit.plugin
 						message(@ref, "AuditMANR.1", null);
 					}
 				}
-				else if (aptBelviRo.mayBeNull())
+				else if (aptObjectDomain.mayBeNull())
 				{
 					// The symbolic value shows where a maybe-null value came from: either a method
 					// call's result, or the expression itself when the variable still holds its
 					// incoming value.
-					AptExpression symbolicValue = ((AptValueDomain)aptBelviRo).getSymbolicValue();
+					AptExpression symbolicValue = ((AptValueDomain)aptObjectDomain).getSymbolicValue();
 					if (symbolicValue is AptMethodCallExpression)
 					{
 						AptMethod method = ((AptMethodCallExpression)symbolicValue).getMethod();
@@ -194,13 +194,13 @@ namespace com.elrevia.velbero.audit.plugin
 				AptMethod[] overriders = method.getOverriders();
 				for (int i = 0; i < arguments.Length; i++)
 				{
-					AptBelviRo aptBelviRo = arguments[i].getDomain().asObject();
-					if (aptBelviRo != null)
+					AptObjectDomain aptObjectDomain = arguments[i].getDomain().asObject();
+					if (aptObjectDomain != null)
 					{
 						// An argument whose domain contains null is a null source for parameter i;
 						// the index check skips arguments beyond the callee's declared parameter
 						// count.
-						if (aptBelviRo.containsNull())
+						if (aptObjectDomain.containsNull())
 						{
 							AptMethod target = method;
 							int index = 0;
@@ -218,9 +218,9 @@ namespace com.elrevia.velbero.audit.plugin
 								target = overriders[index++];
 							}
 						}
-						else if (aptBelviRo.mayBeNull())
+						else if (aptObjectDomain.mayBeNull())
 						{
-							AptExpression symbolicValue = ((AptValueDomain)aptBelviRo).getSymbolicValue();
+							AptExpression symbolicValue = ((AptValueDomain)aptObjectDomain).getSymbolicValue();
 							// A maybe-null argument that is an unchanged formal parameter of the
 							// caller adds a forwarding edge from that caller parameter to
 							// parameter i of each possible callee. isDereferenced and
@@ -268,8 +268,8 @@ namespace com.elrevia.velbero.audit.plugin
 			AptExpression returnExpression = stmt.getReturnExpression();
 			if (returnExpression != null)
 			{
-				AptBelviRo aptBelviRo = returnExpression.getDomain().asObject();
-				if (aptBelviRo != null && aptBelviRo.containsNull())
+				AptObjectDomain aptObjectDomain = returnExpression.getDomain().asObject();
+				if (aptObjectDomain != null && aptObjectDomain.containsNull())
 				{
 					MANR.MethodGlobalData methodGlobalData = createMethodData(returnExpression.getDeclaringMethod());
 					methodGlobalData.returnsNull.add(stmt.getPosition());
@@ -295,13 +295,13 @@ namespace com.elrevia.velbero.audit.plugin
 		}
 
 		/// <summary>
-		/// True only when the operand's domain is an belviro known to be null; any other
+		/// True only when the operand's domain is an object domain known to be null; any other
 		/// domain gives false.
 		/// </summary>
 		private bool isNullOperand(AptExpression operand)
 		{
 			AptValueDomain domain = operand.getDomain();
-			return domain is AptBelviRo ? ((AptBelviRo)domain).isNull() : false;
+			return domain is AptObjectDomain ? ((AptObjectDomain)domain).isNull() : false;
 		}
 
 		public override void visitBinaryExpression(AptBinaryExpression expr)

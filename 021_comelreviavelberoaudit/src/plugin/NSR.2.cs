@@ -234,7 +234,7 @@ namespace com.elrevia.velbero.audit.plugin
 					AptExpression r = ((AptAccessExpression) obj).getReference();
 					if (this.refToVar(r, v))
 					{
-						AptBelviRo od = r.getDomain().asObject();
+						AptObjectDomain od = r.getDomain().asObject();
                         // If we are unsure about the values, or if there could be no null variables then ignore this event.
                         if (od == null || !od.mayBeNull() || od.containsNull())
                             return state;

@@ -448,7 +448,7 @@ namespace com.elrevia.velbero.audit.plugin
 						// Only a domain that may be null but does not contain null goes on. An
 						// unknown domain, one that cannot be null, or one that contains null
 						// returns the state unchanged.
-						AptBelviRo domain = expr.getDomain().asObject();
+						AptObjectDomain domain = expr.getDomain().asObject();
 
 						// unknown or reference to non-null 
 						if (domain == null || !domain.mayBeNull() || domain.containsNull()) {

@@ -27,9 +27,9 @@ namespace com.elrevia.velbero.audit.plugin
 				AptExpression expr = ((AptReturnStatement) stmt).getReturnExpression();
 				if (expr != null)
 				{
-					// asObject is checked for null, so a returned value without an belviro
+					// asObject is checked for null, so a returned value without an object domain
 					// is skipped.
-					AptBelviRo domain = expr.getDomain().asObject();
+					AptObjectDomain domain = expr.getDomain().asObject();
                     if ((domain != null) && domain.containsNull())
                     {
                         message(stmt, "AuditRZLA.1", (object[])null);

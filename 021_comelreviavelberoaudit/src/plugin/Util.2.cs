@@ -31,8 +31,8 @@ namespace com.elrevia.velbero.audit.plugin {
 
         public static bool isNull(com.elrevia.velbero.dataflow.values.AptValueDomain val) {
             return val.isConstant()
-                && val is com.elrevia.velbero.dataflow.values.AptBelviRo
-                && !((com.elrevia.velbero.dataflow.values.AptBelviRo)val).mayBeNonNull();
+                && val is com.elrevia.velbero.dataflow.values.AptObjectDomain
+                && !((com.elrevia.velbero.dataflow.values.AptObjectDomain)val).mayBeNonNull();
         }
         public static bool isNull(AptObject ast) {
             return ast.getKind() == Const.AST_NullExpression;

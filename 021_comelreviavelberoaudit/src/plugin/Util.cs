@@ -68,9 +68,9 @@ public class Util
 	
 	public static bool isNull(AptValueDomain val)
 	{
-		// True only for a constant belviro that cannot be non-null.
-		return val.isConstant() && val is AptBelviRo
-			&& !((AptBelviRo)val).mayBeNonNull();
+		// True only for a constant object domain that cannot be non-null.
+		return val.isConstant() && val is AptObjectDomain
+			&& !((AptObjectDomain)val).mayBeNonNull();
 	}
 
 	public static bool isNull(AptObject apt)

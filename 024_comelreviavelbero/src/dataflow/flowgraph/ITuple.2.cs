@@ -5,7 +5,7 @@ namespace com.elrevia.velbero.dataflow.flowgraph
    using AptFloatingPointDomain = com.elrevia.velbero.dataflow.values.AptFloatingPointDomain;
    using AptIntegralDomain = com.elrevia.velbero.dataflow.values.AptIntegralDomain;
    using AptObjectConstant = com.elrevia.velbero.dataflow.values.AptObjectConstant;
-   using AptBelviRo = com.elrevia.velbero.dataflow.values.AptBelviRo;
+   using AptObjectDomain = com.elrevia.velbero.dataflow.values.AptObjectDomain;
    using AptValueDomain = com.elrevia.velbero.dataflow.values.AptValueDomain;
    // 
    // Implements a tuple, a single assignment instruction

@@ -3,7 +3,7 @@ namespace com.elrevia.velbero.dataflow.values
    using System;
    using com.elrevia.velbero.apt;
    // 
-   // An AptBelviRo is used to track whether EPO's have the
+   // An AptObjectDomain is used to track whether EPO's have the
    // value 'null' (CONTAINS_NULL) or can never have the value
    // 'null' (MAY_BE_NULL).  For constant strings, the value
    // of the string is also stored.
@@ -20,7 +20,7 @@ namespace com.elrevia.velbero.dataflow.values
    // 2.  varmask = contains_null | contains_non_null | contains_null & contains_non_null
    // 
    [com.ms.vjsharp.cor.JavaInterface(), com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptValueDomain;")]
-   public interface AptBelviRo : AptValueDomain
+   public interface AptObjectDomain : AptValueDomain
    {
       /// <summary>
       /// The flags are separate bits that combine with OR. For example, the header's constmask is
@@ -46,10 +46,10 @@ namespace com.elrevia.velbero.dataflow.values
       AptType getCompileTimeType();
 
       // 
-      // aptBelviRo transfer functions for boolean operations
+      // aptObjectDomain transfer functions for boolean operations
       // 
-      AptBooleanDomain doEQ(AptBelviRo domain);
-      AptBooleanDomain doNE(AptBelviRo domain);
+      AptBooleanDomain doEQ(AptObjectDomain domain);
+      AptBooleanDomain doNE(AptObjectDomain domain);
    }
 
 }

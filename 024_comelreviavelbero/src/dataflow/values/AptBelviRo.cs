@@ -10,7 +10,7 @@ namespace com.elrevia.velbero.dataflow.values
 	
 	[JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptValueDomain;")]
 	[JavaInterface]
-	public interface AptBelviRo : AptValueDomain
+	public interface AptObjectDomain : AptValueDomain
 	{
 		/// <summary>
 		/// The four flags are distinct powers of two, so any set of them fits in one int; for
@@ -47,9 +47,9 @@ namespace com.elrevia.velbero.dataflow.values
 		
 		com.elrevia.velbero.apt.AptType getCompileTimeType();
 		
-		AptBooleanDomain doEQ(AptBelviRo domain);
+		AptBooleanDomain doEQ(AptObjectDomain domain);
 		
-		AptBooleanDomain doNE(AptBelviRo domain);
+		AptBooleanDomain doNE(AptObjectDomain domain);
 		
 		object MemberwiseClone();
 	}

@@ -1,6 +1,6 @@
 /*
- * Extends the belviro with the operators of a nullable value. Binary operations take a
- * second AptNullableDomain and unary ones take none, while equality comes from AptBelviRo as
+ * Extends the object domain with the operators of a nullable value. Binary operations take a
+ * second AptNullableDomain and unary ones take none, while equality comes from AptObjectDomain as
  * doEQ and doNE. Comparisons yield an AptBooleanDomain, but arithmetic, bitwise, shift and logical
  * operations yield only the general AptValueDomain, so callers narrow each result with the is and
  * as methods of AptValueDomain.
@@ -10,9 +10,9 @@ namespace com.elrevia.velbero.dataflow.values
 	
 	using com.ms.vjsharp.cor;
 	
-	[JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptBelviRo;")]
+	[JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptObjectDomain;")]
 	[JavaInterface]
-	public interface AptNullableDomain : AptBelviRo
+	public interface AptNullableDomain : AptObjectDomain
 	{
 		/// <summary>
 		/// Returns a general AptValueDomain, unlike the three typed nullableAs accessors that

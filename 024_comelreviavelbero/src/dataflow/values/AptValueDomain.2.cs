@@ -32,7 +32,7 @@ namespace com.elrevia.velbero.dataflow.values
       AptDecimalDomain asDecimal();
       AptFloatingPointDomain asFloatingPoint();
       AptIntegralDomain asIntegral();
-      AptBelviRo asObject();
+      AptObjectDomain asObject();
       AptStructDomain asStruct();
       AptMethodDomain asMethod();
 

@@ -43,7 +43,7 @@ namespace com.elrevia.velbero.dataflow.values
 		
 		AptIntegralDomain asIntegral();
 		
-		AptBelviRo asObject();
+		AptObjectDomain asObject();
 		
 		AptStructDomain asStruct();
 		

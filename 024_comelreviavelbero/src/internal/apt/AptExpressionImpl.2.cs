@@ -32,10 +32,10 @@ namespace com.elrevia.velbero.@internal.apt
 
 		public virtual AptType getRuntimeType()
 		{
-			// When dataflow left an belviro, its front-end type is reported, which can be
+			// When dataflow left an object domain, its front-end type is reported, which can be
 			// narrower than the static type; every other domain, including none, falls back to the
 			// static type.
-			return !(domain is AptBelviRo) ? type : ((AptBelviRo)domain).frontEndType();
+			return !(domain is AptObjectDomain) ? type : ((AptObjectDomain)domain).frontEndType();
 		}
 
 		public virtual AptDeclaration getReferencedDeclaration()

@@ -73,14 +73,14 @@ namespace com.elrevia.velbero.@internal.apt
 			return this.getType();
 		}
 		/// <summary>
-		/// Uses the front-end type of an belviro when the data-flow result supplies one, and
+		/// Uses the front-end type of an object domain when the data-flow result supplies one, and
 		/// otherwise the static type given at construction.
 		/// </summary>
 		public virtual AptType getRuntimeType()
 		{
-			if (this.domain is AptBelviRo)
+			if (this.domain is AptObjectDomain)
 			{
-				AptType result = ((AptBelviRo) this.domain).frontEndType();
+				AptType result = ((AptObjectDomain) this.domain).frontEndType();
 				if (result != null)
 				{
 					return result;

@@ -4,7 +4,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	using AptType = com.elrevia.velbero.apt.AptType;
 	using AptIntegralDomain = com.elrevia.velbero.dataflow.values.AptIntegralDomain;
-	using AptBelviRo = com.elrevia.velbero.dataflow.values.AptBelviRo;
+	using AptObjectDomain = com.elrevia.velbero.dataflow.values.AptObjectDomain;
 	using AptValueDomain = com.elrevia.velbero.dataflow.values.AptValueDomain;
 	using JavaFlags = com.ms.vjsharp.cor.JavaFlags;
 	using PrintStream = java.io.PrintStream;
@@ -14,10 +14,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	using System.Runtime.Remoting.Contexts;
 
 	/// <summary>
-	/// Belviro for arrays. It adds the set of possible lengths as an integral domain, which
+	/// Object domain for arrays. It adds the set of possible lengths as an integral domain, which
 	/// may be null.
 	/// </summary>
-	public class ArrayBelviRo : BelviRo
+	public class ArrayDomain : ObjectDomain
 	{
 		private AptIntegralDomain lengthDomain;
 
@@ -56,23 +56,23 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// and the masks match. A null runtime type never compares equal, even to another null.
 		/// </summary>
 		[JavaFlags(0)]
-		public override bool equals0(AptBelviRo element)
+		public override bool equals0(AptObjectDomain element)
 		{
-			if (element is ArrayBelviRo)
+			if (element is ArrayDomain)
 			{
-				ArrayBelviRo other = (ArrayBelviRo) element;
+				ArrayDomain other = (ArrayDomain) element;
 				// A null length domain on this domain never compares equal.
 				return !other.isEmpty() && other.isArrayDomain() && this.lengthDomain != null && this.lengthDomain.equals(other.arrayLengthDomain()) && this.mask == other.mask && this.runtimeType != null && this.runtimeType.Equals(other.runtimeType);
 			}
 			return false;
 		}
 
-		public ArrayBelviRo(AptType compileType, AptType runtimeType, AptIntegralDomain lengthDomain) : base(compileType, runtimeType)
+		public ArrayDomain(AptType compileType, AptType runtimeType, AptIntegralDomain lengthDomain) : base(compileType, runtimeType)
 		{
 			this.lengthDomain = lengthDomain;
 		}
 
-		public ArrayBelviRo(int mask, AptType compileType, AptType runtimeType, AptIntegralDomain lengthDomain) : base(mask, compileType, runtimeType)
+		public ArrayDomain(int mask, AptType compileType, AptType runtimeType, AptIntegralDomain lengthDomain) : base(mask, compileType, runtimeType)
 		{
 			this.lengthDomain = lengthDomain;
 		}

@@ -1,5 +1,5 @@
 /*
- * Extends the belviro with array facts: the possible range of the length and, optionally,
+ * Extends the object domain with array facts: the possible range of the length and, optionally,
  * two sets of element values, in (known present) and notIn (known absent). The two sets are
  * created together, so they are either both null, meaning elements are not tracked, or both
  * present. join0, intersect0 and the doADD/doSUB/doMUL operations each build a fresh result
@@ -20,7 +20,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	/// <summary> Describes an array reference value.</summary>
 
-    public class ArrayBelviRo : BelviRo, AptArrayBelviRo
+    public class ArrayDomain : ObjectDomain, AptArrayDomain
 	{
 		/// <summary> The range of the length values; may be constant 0.
 		/// </summary>
@@ -62,7 +62,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		
 		/// <summary> Return an integer code indicating whether this domain is for an
-		/// AptBelviRo, an AptIntegerDomain or an AptBooleanDomain.
+		/// AptObjectDomain, an AptIntegerDomain or an AptBooleanDomain.
 		/// </summary>
 		public override int getValueType()
 		{
@@ -86,15 +86,15 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return buf.ToString();
 		}
 		
-		/// <summary> Two ArrayBelviRos are equal if they are of the same general type (exact, nonnull, etc)
+		/// <summary> Two ArrayDomains are equal if they are of the same general type (exact, nonnull, etc)
 		/// and have range in lengthDomain, the same lengths of their dimensions and the same
 		/// compileType and run time types.
 		/// </summary>
-		public override bool equals0(AptBelviRo element)
+		public override bool equals0(AptObjectDomain element)
 		{
-			if (element is ArrayBelviRo)
+			if (element is ArrayDomain)
 			{
-				ArrayBelviRo ae = (ArrayBelviRo) element;
+				ArrayDomain ae = (ArrayDomain) element;
                 // Unequal when the other domain is empty or not an array, the length ranges
                 // differ, the masks differ, the runtime types differ, or the dimensions' lengths
                 // differ; length ranges and runtime types match when they are the same reference,
@@ -122,13 +122,13 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return true;
 		}
 		
-		public ArrayBelviRo(AptType compileType, AptType runtimeType, AptIntegralDomain lengthDomain):
+		public ArrayDomain(AptType compileType, AptType runtimeType, AptIntegralDomain lengthDomain):
 			base(compileType, runtimeType)
 		{
 			this.lengthDomain = lengthDomain;
 		}
 
-        public ArrayBelviRo(int mask, AptType compileType, AptType runtimeType, AptIntegralDomain lengthDomain)
+        public ArrayDomain(int mask, AptType compileType, AptType runtimeType, AptIntegralDomain lengthDomain)
             : base(mask, compileType, runtimeType)
         {
             this.lengthDomain = lengthDomain;
@@ -138,16 +138,16 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// with cross-mapings that share solution sets.  This type of domain
 		/// should never be returned to users.
 		/// </summary>
-		public override AptValueDomain join0(AptBelviRo domain)
+		public override AptValueDomain join0(AptObjectDomain domain)
 		{
-			if (@in != null && domain is ArrayBelviRo)
+			if (@in != null && domain is ArrayDomain)
 			{
-				ArrayBelviRo ado = (ArrayBelviRo) domain;
+				ArrayDomain ado = (ArrayDomain) domain;
 				// The result type comes from createDefaultDomain, so a constant domain joined with
 				// a constant yields another constant; its nullness and length are the object-level
 				// join's.
-				ArrayBelviRo nado = createDefaultDomain(ado);
-				BelviRo joined = (BelviRo) base.join0(domain);
+				ArrayDomain nado = createDefaultDomain(ado);
+				ObjectDomain joined = (ObjectDomain) base.join0(domain);
 				nado.mask = joined.mask;
 				nado.lengthDomain = joined.arrayLengthDomain();
 				nado.@in = new SafeHashSet(@in);
@@ -172,14 +172,14 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// position to continue to track values. If either does not track a constant
 		/// value, or the constant value does not overlap, then no constant is tracked by the result.
 		/// </summary>
-		public override AptBelviRo intersect0(AptBelviRo domain)
+		public override AptObjectDomain intersect0(AptObjectDomain domain)
 		{
-			if (@in != null && domain is ArrayBelviRo)
+			if (@in != null && domain is ArrayDomain)
 			{
-				ArrayBelviRo ado = (ArrayBelviRo) domain;
+				ArrayDomain ado = (ArrayDomain) domain;
 				// Its nullness and length are the object-level intersection's.
-				ArrayBelviRo nado = createDefaultDomain(ado);
-				BelviRo common = (BelviRo) base.intersect0(domain);
+				ArrayDomain nado = createDefaultDomain(ado);
+				ObjectDomain common = (ObjectDomain) base.intersect0(domain);
 				nado.mask = common.mask;
 				nado.lengthDomain = common.arrayLengthDomain();
 				nado.@in = new SafeHashSet(@in);
@@ -225,17 +225,17 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			}
 		}
 		
-		/// <summary> Used internally to create an empty array belviro
+		/// <summary> Used internally to create an empty array object domain
 		/// with the properties of the specified domain. Called from within
 		/// the join, intersect and mutually-exclusive-union methods to ensure that
 		/// the returned domain is of the appropriate subtype.
 		/// </summary>
-		protected internal /* internal */ virtual ArrayBelviRo createDefaultDomain(ArrayBelviRo domain)
+		protected internal /* internal */ virtual ArrayDomain createDefaultDomain(ArrayDomain domain)
 		{
             // The result starts with no element sets and the default array-index length range,
             // whatever the inputs' lengths were; callers add the sets afterwards, and join0 and
             // intersect0 the nullness and length of the object-level result.
-            return new ArrayBelviRo(12, compileType, runtimeType, IntegralDomain.defaultDomainForArrayIndex());
+            return new ArrayDomain(12, compileType, runtimeType, IntegralDomain.defaultDomainForArrayIndex());
 		}
 		
 		/// <summary> Add an element to the ".in" set. Create the set if it doesn't already exist.
@@ -274,7 +274,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		{
 			// Mask, types and the length domain references are reused, while new set objects are
 			// built for the element sets.
-			ArrayBelviRo aodomain = new ArrayBelviRo(mask, compileType, runtimeType, lengthDomain);
+			ArrayDomain aodomain = new ArrayDomain(mask, compileType, runtimeType, lengthDomain);
 			aodomain.dimensionLengths = dimensionLengths;
 			if (@in != null)
 			{
@@ -286,12 +286,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
         #region AptArrayValues Members
 
-        public virtual AptArrayBelviRo doADD(AptArrayBelviRo domain)
+        public virtual AptArrayDomain doADD(AptArrayDomain domain)
         {
-            ArrayBelviRo ado = (ArrayBelviRo)domain;
+            ArrayDomain ado = (ArrayDomain)domain;
             // Unlike join0, sets are built when either side tracks elements, combined as a union
             // of present values and only the common absent values.
-            ArrayBelviRo nado = createDefaultDomain(ado);
+            ArrayDomain nado = createDefaultDomain(ado);
 
             //create columns
             if ((@in != null) || (ado.@in != null))
@@ -306,10 +306,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
         }
 
 		/// <summary> Given two array object domains, return the difference of their "in" and "notin" sets.</summary>
-		public virtual AptArrayBelviRo doSUB(AptArrayBelviRo domain)
+		public virtual AptArrayDomain doSUB(AptArrayDomain domain)
 		{
-			ArrayBelviRo ado = (ArrayBelviRo) domain;
-			ArrayBelviRo nado = createDefaultDomain(ado);
+			ArrayDomain ado = (ArrayDomain) domain;
+			ArrayDomain nado = createDefaultDomain(ado);
 			
 			//create columns
 			if (@in != null || ado.@in != null)
@@ -329,10 +329,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// <summary> Given two array object domains, 
 		/// return their intersection.
 		/// </summary>
-		public virtual AptArrayBelviRo doMUL(AptArrayBelviRo domain)
+		public virtual AptArrayDomain doMUL(AptArrayDomain domain)
 		{
-			ArrayBelviRo ado = (ArrayBelviRo) domain;
-			ArrayBelviRo nado = createDefaultDomain(ado);
+			ArrayDomain ado = (ArrayDomain) domain;
+			ArrayDomain nado = createDefaultDomain(ado);
 			
 			//create columns
 			if (@in != null || ado.@in != null)

@@ -2,7 +2,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	using AptType = com.elrevia.velbero.apt.AptType;
 	using AptIntegralDomain = com.elrevia.velbero.dataflow.values.AptIntegralDomain;
-	using AptBelviRo = com.elrevia.velbero.dataflow.values.AptBelviRo;
+	using AptObjectDomain = com.elrevia.velbero.dataflow.values.AptObjectDomain;
 	using JavaInterfaces = com.ms.vjsharp.cor.JavaInterfaces;
 	using System.Runtime.Remoting;
 	using System.Runtime.CompilerServices;
@@ -12,8 +12,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	/// <summary>
 	/// Array domain that holds one known array value, or null.
 	/// </summary>
-	[JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptBelviRo;")]
-	public class ArrayObjectConstant : ArrayBelviRo, AptBelviRo
+	[JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptObjectDomain;")]
+	public class ArrayObjectConstant : ArrayDomain, AptObjectDomain
 	{
 		private object constantValue;
 

@@ -16,7 +16,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	/// <summary> Describes a constant array reference; tracks which runtime type is passed.</summary>
 
-	public class ArrayObjectConstant:ArrayBelviRo, AptArrayBelviRo
+	public class ArrayObjectConstant:ArrayDomain, AptArrayDomain
 	{
 		private System.Object value_Renamed;
 		
@@ -31,12 +31,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			this.value_Renamed = value;
 		}
 		
-		/// <summary> Used internally to create an empty array belviro
+		/// <summary> Used internally to create an empty array object domain
 		/// with the properties of the specified domain. Called from within
 		/// the join, intersect and mutually-exclusive-union methods to ensure that
 		/// the returned domain is of the appropriate subtype.
 		/// </summary>
-		protected internal override ArrayBelviRo createDefaultDomain(ArrayBelviRo domain)
+		protected internal override ArrayDomain createDefaultDomain(ArrayDomain domain)
 		{
 			if (domain.isConstant())
 			{

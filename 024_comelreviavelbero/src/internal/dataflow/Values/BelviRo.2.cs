@@ -11,7 +11,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	/// Nullness lives in the mask bits: 1 contains null, 2 contains non-null, 4 may be null, 8 may
 	/// be non-null.
 	/// </summary>
-	public class BelviRo:ValueDomain, AptBelviRo
+	public class ObjectDomain:ValueDomain, AptObjectDomain
 	{
 		public int mask;
 		public AptType compileType;
@@ -42,7 +42,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return false;
 		}
 		
-		public override AptBelviRo asObject()
+		public override AptObjectDomain asObject()
 		{
 			return this;
 		}
@@ -79,7 +79,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return ((mask & (1 | 2 | 8)) == 1) ? true:false;
 		}
 		
-		public BelviRo(int mask, AptType compileType, AptType runtimeType)
+		public ObjectDomain(int mask, AptType compileType, AptType runtimeType)
 		{
 			this.mask = mask;
 			this.compileType = compileType;
@@ -90,7 +90,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// <summary>
 		/// Mask 12 means may be null and may be non-null, with neither contains bit set.
 		/// </summary>
-		public BelviRo(AptType compileType, AptType runtimeType):this(12, compileType, runtimeType)
+		public ObjectDomain(AptType compileType, AptType runtimeType):this(12, compileType, runtimeType)
 		{
 		}
 		
@@ -109,11 +109,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return 14;
 		}
 		
-		public virtual bool equals0(AptBelviRo element)
+		public virtual bool equals0(AptObjectDomain element)
 		{
-			if (element is BelviRo)
+			if (element is ObjectDomain)
 			{
-				BelviRo d = (BelviRo) element;
+				ObjectDomain d = (ObjectDomain) element;
 				// A null runtimeType equals only another null runtimeType; array domains never
 				// compare equal here.
 				return (d.isEmpty() || d.isArrayDomain() || mask != d.mask || (runtimeType != d.runtimeType && (runtimeType == null || !runtimeType.Equals((System.Object) d.runtimeType))))?false:true;
@@ -121,7 +121,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return false;
 		}
 		
-		public virtual AptBelviRo intersect0(AptBelviRo domain)
+		public virtual AptObjectDomain intersect0(AptObjectDomain domain)
 		{
 			// The narrower type is the one assignable to the other; unrelated types give null.
 			AptType t = narrowerType(frontEndType(),domain.frontEndType());
@@ -148,7 +148,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return (isArray)?build(p_mask, ctype, t, alength):build(p_mask, ctype, t);
 		}
 		
-		public virtual AptValueDomain join0(AptBelviRo domain)
+		public virtual AptValueDomain join0(AptObjectDomain domain)
 		{
 			// Join widens: the common type is the one the other is assignable to, and masks are
 			// ORed.
@@ -169,7 +169,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return (isArray)?build(p_mask, ctype, t, alength):build(p_mask, ctype, t);
 		}
 		
-		public virtual AptBooleanDomain doEQ(AptBelviRo domain)
+		public virtual AptBooleanDomain doEQ(AptObjectDomain domain)
 		{
 			// Comparing with a null constant is decided only when this domain cannot be null;
 			// otherwise the result is unknown.
@@ -178,7 +178,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return BooleanDomain.getDefault();
 		}
 		
-		public virtual AptBooleanDomain doNE(AptBelviRo domain)
+		public virtual AptBooleanDomain doNE(AptObjectDomain domain)
 		{
 			if (domain.isConstant() && domain.isNull() && !mayBeNull())
 				return BooleanConstant.forTrue();
@@ -192,7 +192,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		public override void  printBrief(java.io.PrintStream @out)
 		{
-			@out.print("Belviro: may be NULL =" + (mayBeNull()?"true":"false") + " may be non null =" + (mayBeNonNull()?"true":"false") + " containsNull =" + (containsNull()?"true":"false") + " containsNonNull =" + (containsNonNull()?"true":"false") + " Compile time type is " + (compileType != null?compileType.getTypeName():"NULL") + " Runtime time type is " + (runtimeType != null?runtimeType.getTypeName():"NULL"));
+			@out.print("Object domain: may be NULL =" + (mayBeNull()?"true":"false") + " may be non null =" + (mayBeNonNull()?"true":"false") + " containsNull =" + (containsNull()?"true":"false") + " containsNonNull =" + (containsNonNull()?"true":"false") + " Compile time type is " + (compileType != null?compileType.getTypeName():"NULL") + " Runtime time type is " + (runtimeType != null?runtimeType.getTypeName():"NULL"));
 		}
 		
 		public static AptType commonType(AptType t1, AptType t2)
@@ -203,30 +203,30 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return t1.isAssignableTo(t2)?t2:(t2.isAssignableTo(t1)?t1:null);
 		}
 		
-		public static BelviRo build(int mask, AptType compileType, AptType runtimeType)
+		public static ObjectDomain build(int mask, AptType compileType, AptType runtimeType)
 		{
 			// String runtime types always get a StringDomain, so doADD stays available after
 			// intersect and join.
 			if (runtimeType != null && runtimeType.isString())
 				return new StringDomain(mask, compileType, runtimeType);
-			return new BelviRo(mask, compileType, runtimeType);
+			return new ObjectDomain(mask, compileType, runtimeType);
 		}
 		
-		public static BelviRo build(int mask, AptType compileType, AptType runtimeType, AptIntegralDomain lengthDomain)
+		public static ObjectDomain build(int mask, AptType compileType, AptType runtimeType, AptIntegralDomain lengthDomain)
 		{
-			return new ArrayBelviRo(mask, compileType, runtimeType, lengthDomain);
+			return new ArrayDomain(mask, compileType, runtimeType, lengthDomain);
 		}
 		
-		public static BelviRo getDefault(AptType type)
+		public static ObjectDomain getDefault(AptType type)
 		{
-			// A null type gives a plain belviro; array types get the default array-index
+			// A null type gives a plain object domain; array types get the default array-index
 			// length range.
-			return (type == null)?new BelviRo(12, type, type):((type.getNumberOfArrayDimensions() == 0)?((type.isString())?new StringDomain(12, type, type):new BelviRo(12, type, type)):new ArrayBelviRo(12, type, type, (AptIntegralDomain) IntegralDomain.defaultDomainForArrayIndex()));
+			return (type == null)?new ObjectDomain(12, type, type):((type.getNumberOfArrayDimensions() == 0)?((type.isString())?new StringDomain(12, type, type):new ObjectDomain(12, type, type)):new ArrayDomain(12, type, type, (AptIntegralDomain) IntegralDomain.defaultDomainForArrayIndex()));
 		}
 		
-		public static BelviRo getEmpty(AptType type)
+		public static ObjectDomain getEmpty(AptType type)
 		{
-			return (type != null && type.isString())?(BelviRo) new EmptyStringDomain(type):(BelviRo) new EmptyBelviRo(type, type);
+			return (type != null && type.isString())?(ObjectDomain) new EmptyStringDomain(type):(ObjectDomain) new EmptyObjectDomain(type, type);
 		}
 		
 		private static AptType narrowerType(AptType t1, AptType t2)

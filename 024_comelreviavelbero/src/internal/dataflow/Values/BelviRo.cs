@@ -4,13 +4,13 @@
  * the constant and string subclasses build on. The mask bits are read by containsNull (1),
  * containsNonNull (2), mayBeNull (4) and mayBeNonNull (8). Intersection ANDs the masks and narrows
  * the types, and join ORs the masks and widens them. The static build, getDefault and getEmpty
- * factories choose StringDomain, NullableDomain, ArrayBelviRo or a plain BelviRo from
+ * factories choose StringDomain, NullableDomain, ArrayDomain or a plain ObjectDomain from
  * the type, so results keep their specialised behaviour.
  */
 namespace com.elrevia.velbero.@internal.dataflow.values
 {
-	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptBelviRo;")]
-	public class BelviRo : ValueDomain, com.elrevia.velbero.dataflow.values.AptBelviRo
+	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptObjectDomain;")]
+	public class ObjectDomain : ValueDomain, com.elrevia.velbero.dataflow.values.AptObjectDomain
 	{
 		/// <summary> Nullness mask of a newly created object. </summary>
 		public const int OC_VALUE = NORMAL;
@@ -59,7 +59,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return false;
 		}
 		
-		public override com.elrevia.velbero.dataflow.values.AptBelviRo asObject()
+		public override com.elrevia.velbero.dataflow.values.AptObjectDomain asObject()
 		{
 			return this;
 		}
@@ -99,7 +99,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		}
 		
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public BelviRo(int mask, com.elrevia.velbero.apt.AptType compileType, com.elrevia.velbero.apt.AptType runtimeType)
+		public ObjectDomain(int mask, com.elrevia.velbero.apt.AptType compileType, com.elrevia.velbero.apt.AptType runtimeType)
 		{
 			this.mask = mask;
 			this.compileType = compileType;
@@ -110,7 +110,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// Mask 12 means the set may be null and may be non-null, with neither surely contained.
 		/// </summary>
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public BelviRo(com.elrevia.velbero.apt.AptType compileType, com.elrevia.velbero.apt.AptType runtimeType) : this(12, compileType, runtimeType)
+		public ObjectDomain(com.elrevia.velbero.apt.AptType compileType, com.elrevia.velbero.apt.AptType runtimeType) : this(12, compileType, runtimeType)
 		{
 		}
 		
@@ -130,11 +130,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		}
 		
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public virtual bool equals0(com.elrevia.velbero.dataflow.values.AptBelviRo element)
+		public virtual bool equals0(com.elrevia.velbero.dataflow.values.AptObjectDomain element)
 		{
-			if (element is com.elrevia.velbero.@internal.dataflow.values.BelviRo)
+			if (element is com.elrevia.velbero.@internal.dataflow.values.ObjectDomain)
 			{
-				com.elrevia.velbero.@internal.dataflow.values.BelviRo other = ((com.elrevia.velbero.@internal.dataflow.values.BelviRo) element);
+				com.elrevia.velbero.@internal.dataflow.values.ObjectDomain other = ((com.elrevia.velbero.@internal.dataflow.values.ObjectDomain) element);
 				return (!other.isEmpty() && !other.isArrayDomain() && this.mask == other.mask && (this.runtimeType == other.runtimeType || (this.runtimeType != null && this.runtimeType.Equals((object) other.runtimeType)))) ? true : false;
 			}
 			else
@@ -144,7 +144,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		}
 		
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public virtual com.elrevia.velbero.dataflow.values.AptBelviRo intersect0(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public virtual com.elrevia.velbero.dataflow.values.AptObjectDomain intersect0(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			// Bits 4 and 8 survive only where both sides allow them.
 			int domainMask = domain.getMask();
@@ -188,13 +188,13 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			}
 			if (isArrayDomain)
 			{
-				return com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(newMask, commonCompileTimeType, commonRuntimeType, commonSizeDomain);
+				return com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(newMask, commonCompileTimeType, commonRuntimeType, commonSizeDomain);
 			}
-			return com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(newMask, commonCompileTimeType, commonRuntimeType);
+			return com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(newMask, commonCompileTimeType, commonRuntimeType);
 		}
 		
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public virtual com.elrevia.velbero.dataflow.values.AptValueDomain join0(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public virtual com.elrevia.velbero.dataflow.values.AptValueDomain join0(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			int domainMask = domain.getMask();
 			// Join keeps every bit that either side has. For example, the null constant (5) joined
@@ -204,8 +204,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			bool isArrayDomain = this.isArrayDomain() && domain.isArrayDomain();
 			// commonType picks the wider of two related types, so a join's types only widen or
 			// become null.
-			com.elrevia.velbero.apt.AptType commonRuntimeType = com.elrevia.velbero.@internal.dataflow.values.BelviRo.commonType(this.frontEndType(), domain.frontEndType());
-			com.elrevia.velbero.apt.AptType commonCompileTimeType = com.elrevia.velbero.@internal.dataflow.values.BelviRo.commonType(this.compileType, domain.getCompileTimeType());
+			com.elrevia.velbero.apt.AptType commonRuntimeType = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.commonType(this.frontEndType(), domain.frontEndType());
+			com.elrevia.velbero.apt.AptType commonCompileTimeType = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.commonType(this.compileType, domain.getCompileTimeType());
 			com.elrevia.velbero.dataflow.values.AptIntegralDomain commonSizeDomain = null;
 			if (isArrayDomain)
 			{
@@ -226,12 +226,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			}
 			if (isArrayDomain)
 			{
-				return com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(newMask, commonCompileTimeType, commonRuntimeType, commonSizeDomain);
+				return com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(newMask, commonCompileTimeType, commonRuntimeType, commonSizeDomain);
 			}
-			return com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(newMask, commonCompileTimeType, commonRuntimeType);
+			return com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(newMask, commonCompileTimeType, commonRuntimeType);
 		}
 		
-		public virtual com.elrevia.velbero.dataflow.values.AptBooleanDomain doEQ(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public virtual com.elrevia.velbero.dataflow.values.AptBooleanDomain doEQ(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			// Decides == only against the null constant when this set can never be null, giving
 			// false; every other case is the unknown default.
@@ -242,7 +242,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return com.elrevia.velbero.@internal.dataflow.values.BooleanDomain.getDefault();
 		}
 		
-		public virtual com.elrevia.velbero.dataflow.values.AptBooleanDomain doNE(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public virtual com.elrevia.velbero.dataflow.values.AptBooleanDomain doNE(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			if (domain.isConstant() && domain.isNull() && !mayBeNull())
 			{
@@ -258,15 +258,15 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		public override string printBrief(int language)
 		{
-			return new java.lang.StringBuffer().append("Belviro: may be NULL =").append(this.mayBeNull()).append("; may be non null =").append(this.mayBeNonNull()).append("; containsNull =").append(this.containsNull()).append("; containsNonNull =").append(this.containsNonNull()).append("; Compile time type is ").append((this.compileType != null) ? this.compileType.getTypeName(language) : "NULL").append("; Runtime time type is ").append((this.runtimeType != null) ? this.runtimeType.getTypeName(language) : "NULL").ToString();
+			return new java.lang.StringBuffer().append("Object domain: may be NULL =").append(this.mayBeNull()).append("; may be non null =").append(this.mayBeNonNull()).append("; containsNull =").append(this.containsNull()).append("; containsNonNull =").append(this.containsNonNull()).append("; Compile time type is ").append((this.compileType != null) ? this.compileType.getTypeName(language) : "NULL").append("; Runtime time type is ").append((this.runtimeType != null) ? this.runtimeType.getTypeName(language) : "NULL").ToString();
 		}
 		
 		/// <summary>
 		/// Picks the subclass from the runtime type. String types get a StringDomain, and nullable
 		/// types get a NullableDomain with null in place of the runtime type. Any other type, or a
-		/// null type, gets a plain BelviRo.
+		/// null type, gets a plain ObjectDomain.
 		/// </summary>
-		public static com.elrevia.velbero.@internal.dataflow.values.BelviRo build(int mask, com.elrevia.velbero.apt.AptType compileType, com.elrevia.velbero.apt.AptType runtimeType)
+		public static com.elrevia.velbero.@internal.dataflow.values.ObjectDomain build(int mask, com.elrevia.velbero.apt.AptType compileType, com.elrevia.velbero.apt.AptType runtimeType)
 		{
 			if (runtimeType != null)
 			{
@@ -279,29 +279,29 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 					return new com.elrevia.velbero.@internal.dataflow.values.NullableDomain(mask, compileType, null);
 				}
 			}
-			return new com.elrevia.velbero.@internal.dataflow.values.BelviRo(mask, compileType, runtimeType);
+			return new com.elrevia.velbero.@internal.dataflow.values.ObjectDomain(mask, compileType, runtimeType);
 		}
 		
-		public static com.elrevia.velbero.@internal.dataflow.values.BelviRo build(int mask, com.elrevia.velbero.apt.AptType compileType, com.elrevia.velbero.dataflow.values.AptValueDomain value)
+		public static com.elrevia.velbero.@internal.dataflow.values.ObjectDomain build(int mask, com.elrevia.velbero.apt.AptType compileType, com.elrevia.velbero.dataflow.values.AptValueDomain value)
 		{
 			return new com.elrevia.velbero.@internal.dataflow.values.NullableDomain(mask, compileType, value);
 		}
 		
-		public static com.elrevia.velbero.@internal.dataflow.values.BelviRo build(int mask, com.elrevia.velbero.apt.AptType compileType, com.elrevia.velbero.apt.AptType runtimeType, com.elrevia.velbero.dataflow.values.AptIntegralDomain lengthDomain)
+		public static com.elrevia.velbero.@internal.dataflow.values.ObjectDomain build(int mask, com.elrevia.velbero.apt.AptType compileType, com.elrevia.velbero.apt.AptType runtimeType, com.elrevia.velbero.dataflow.values.AptIntegralDomain lengthDomain)
 		{
-			return new com.elrevia.velbero.@internal.dataflow.values.ArrayBelviRo(mask, compileType, runtimeType, lengthDomain);
+			return new com.elrevia.velbero.@internal.dataflow.values.ArrayDomain(mask, compileType, runtimeType, lengthDomain);
 		}
 		
 		/// <summary>
 		/// Gives the default set for a declared type, with mask 12. Array types are checked first,
-		/// so an array of strings becomes an ArrayBelviRo with the default array-index length
-		/// rather than a StringDomain. A null type gives a plain BelviRo with null types.
+		/// so an array of strings becomes an ArrayDomain with the default array-index length
+		/// rather than a StringDomain. A null type gives a plain ObjectDomain with null types.
 		/// </summary>
-		public static com.elrevia.velbero.@internal.dataflow.values.BelviRo getDefault(com.elrevia.velbero.apt.AptType type)
+		public static com.elrevia.velbero.@internal.dataflow.values.ObjectDomain getDefault(com.elrevia.velbero.apt.AptType type)
 		{
 			if (type == null)
 			{
-				return new com.elrevia.velbero.@internal.dataflow.values.BelviRo(12, type, type);
+				return new com.elrevia.velbero.@internal.dataflow.values.ObjectDomain(12, type, type);
 			}
 			if (type.getNumberOfArrayDimensions() == 0)
 			{
@@ -313,16 +313,16 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				{
 					return com.elrevia.velbero.@internal.dataflow.values.NullableDomain.getDefault(type);
 				}
-				return new com.elrevia.velbero.@internal.dataflow.values.BelviRo(12, type, type);
+				return new com.elrevia.velbero.@internal.dataflow.values.ObjectDomain(12, type, type);
 			}
-			return new com.elrevia.velbero.@internal.dataflow.values.ArrayBelviRo(12, type, type, (com.elrevia.velbero.dataflow.values.AptIntegralDomain) com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.defaultDomainForArrayIndex());
+			return new com.elrevia.velbero.@internal.dataflow.values.ArrayDomain(12, type, type, (com.elrevia.velbero.dataflow.values.AptIntegralDomain) com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.defaultDomainForArrayIndex());
 		}
 		
 		/// <summary>
 		/// Unlike getDefault, this does not check array dimensions. String and nullable types get
-		/// their own empty sets, and every other type gets an EmptyBelviRo.
+		/// their own empty sets, and every other type gets an EmptyObjectDomain.
 		/// </summary>
-		public static com.elrevia.velbero.@internal.dataflow.values.BelviRo getEmpty(com.elrevia.velbero.apt.AptType type)
+		public static com.elrevia.velbero.@internal.dataflow.values.ObjectDomain getEmpty(com.elrevia.velbero.apt.AptType type)
 		{
 			if (type != null)
 			{
@@ -335,7 +335,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 					return com.elrevia.velbero.@internal.dataflow.values.NullableDomain.getEmpty(type);
 				}
 			}
-			return new com.elrevia.velbero.@internal.dataflow.values.EmptyBelviRo(type, type);
+			return new com.elrevia.velbero.@internal.dataflow.values.EmptyObjectDomain(type, type);
 		}
 		
 		/// <summary>

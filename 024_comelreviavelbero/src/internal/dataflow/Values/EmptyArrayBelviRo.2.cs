@@ -3,7 +3,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	using AptType = com.elrevia.velbero.apt.AptType;
 	using AptBooleanDomain = com.elrevia.velbero.dataflow.values.AptBooleanDomain;
 	using AptIntegralDomain = com.elrevia.velbero.dataflow.values.AptIntegralDomain;
-	using AptBelviRo = com.elrevia.velbero.dataflow.values.AptBelviRo;
+	using AptObjectDomain = com.elrevia.velbero.dataflow.values.AptObjectDomain;
 	using AptValueDomain = com.elrevia.velbero.dataflow.values.AptValueDomain;
 	using System.Runtime.Remoting;
 	using System.Runtime.CompilerServices;
@@ -14,20 +14,20 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	/// Array domain with mask 0, which holds no value. The length domain is the default domain for
 	/// array indexes.
 	/// </summary>
-	public class EmptyArrayBelviRo : ArrayBelviRo
+	public class EmptyArrayDomain : ArrayDomain
 	{
-		public EmptyArrayBelviRo(AptType compileType, AptType runtimeType) : base(0, compileType, runtimeType, (AptIntegralDomain) IntegralDomain.defaultDomainForArrayIndex())
+		public EmptyArrayDomain(AptType compileType, AptType runtimeType) : base(0, compileType, runtimeType, (AptIntegralDomain) IntegralDomain.defaultDomainForArrayIndex())
 		{
 		}
 
-		public virtual AptBooleanDomain propagateEQ(AptBelviRo domain)
+		public virtual AptBooleanDomain propagateEQ(AptObjectDomain domain)
 		{
 			// Comparing against an empty domain has no outcome, so both results are the empty
 			// boolean domain.
 			return BooleanDomain.getEmpty();
 		}
 
-		public virtual AptBooleanDomain propagateNE(AptBelviRo domain)
+		public virtual AptBooleanDomain propagateNE(AptObjectDomain domain)
 		{
 			return BooleanDomain.getEmpty();
 		}

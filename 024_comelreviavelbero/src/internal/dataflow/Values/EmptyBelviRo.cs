@@ -1,29 +1,29 @@
 /*
- * Belviro with no possible values, built by passing 0 with the given compile and runtime
- * types to BelviRo. isEmpty always answers true. Equality and inequality against any object
+ * Object domain with no possible values, built by passing 0 with the given compile and runtime
+ * types to ObjectDomain. isEmpty always answers true. Equality and inequality against any object
  * domain give the empty boolean domain.
  */
 namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	using com.elrevia.velbero.dataflow.values;
 	using AptBooleanDomain = com.elrevia.velbero.dataflow.values.AptBooleanDomain;
-	using AptBelviRo = com.elrevia.velbero.dataflow.values.AptBelviRo;
+	using AptObjectDomain = com.elrevia.velbero.dataflow.values.AptObjectDomain;
 	using AptType = com.elrevia.velbero.apt.AptType;
 	
-	public class EmptyBelviRo : BelviRo
+	public class EmptyObjectDomain : ObjectDomain
 	{
-		public EmptyBelviRo(AptType compileType, AptType runtimeType):base(0, compileType, runtimeType)
+		public EmptyObjectDomain(AptType compileType, AptType runtimeType):base(0, compileType, runtimeType)
 		{
 		}
         /// <summary>
         /// Returns a new BooleanDomain with mask 0, whatever the operand; the argument is never
         /// read.
         /// </summary>
-        public virtual AptBooleanDomain propagateEQ(AptBelviRo domain)
+        public virtual AptBooleanDomain propagateEQ(AptObjectDomain domain)
 		{
             return BooleanDomain.getEmpty();
 		}
-        public virtual AptBooleanDomain propagateNE(AptBelviRo domain)
+        public virtual AptBooleanDomain propagateNE(AptObjectDomain domain)
 		{
             return BooleanDomain.getEmpty();
 		}

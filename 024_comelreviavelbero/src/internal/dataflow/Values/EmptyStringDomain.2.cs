@@ -2,7 +2,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	using AptType = com.elrevia.velbero.apt.AptType;
 	using AptBooleanDomain = com.elrevia.velbero.dataflow.values.AptBooleanDomain;
-	using AptBelviRo = com.elrevia.velbero.dataflow.values.AptBelviRo;
+	using AptObjectDomain = com.elrevia.velbero.dataflow.values.AptObjectDomain;
 	using AptValueDomain = com.elrevia.velbero.dataflow.values.AptValueDomain;
 	using System.Runtime.Remoting;
 	using System.Runtime.CompilerServices;
@@ -23,14 +23,14 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return true;
 		}
 
-		public virtual AptBooleanDomain propagateEQ(AptBelviRo domain)
+		public virtual AptBooleanDomain propagateEQ(AptObjectDomain domain)
 		{
 			// Neither equality nor inequality can hold for an empty set, so both return the empty
 			// boolean domain.
 			return BooleanDomain.getEmpty();
 		}
 
-		public virtual AptBooleanDomain propagateNE(AptBelviRo domain)
+		public virtual AptBooleanDomain propagateNE(AptObjectDomain domain)
 		{
 			return BooleanDomain.getEmpty();
 		}

@@ -1,12 +1,12 @@
 /*
  * String domain that uses one type for both constructor arguments and always reports empty. EQ and
- * NE propagation against any belviro give a new BooleanDomain with mask 0, whose isEmpty is
+ * NE propagation against any object domain give a new BooleanDomain with mask 0, whose isEmpty is
  * true.
  */
 namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	using AptBooleanDomain = com.elrevia.velbero.dataflow.values.AptBooleanDomain;
-	using AptBelviRo = com.elrevia.velbero.dataflow.values.AptBelviRo;
+	using AptObjectDomain = com.elrevia.velbero.dataflow.values.AptObjectDomain;
 	using AptType = com.elrevia.velbero.apt.AptType;
 	
 	public class EmptyStringDomain : StringDomain
@@ -21,11 +21,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// <summary>
 		/// The argument is never read, so even a null operand gives the empty boolean domain.
 		/// </summary>
-		public virtual AptBooleanDomain propagateEQ(AptBelviRo domain)
+		public virtual AptBooleanDomain propagateEQ(AptObjectDomain domain)
 		{
 			return BooleanDomain.getEmpty();
 		}
-		public virtual AptBooleanDomain propagateNE(AptBelviRo domain)
+		public virtual AptBooleanDomain propagateNE(AptObjectDomain domain)
 		{
 			return BooleanDomain.getEmpty();
 		}

@@ -153,7 +153,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// value, this object is returned unchanged; every other case is left to the base.
 		/// </summary>
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public override com.elrevia.velbero.dataflow.values.AptBelviRo intersect0(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public override com.elrevia.velbero.dataflow.values.AptObjectDomain intersect0(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			
 			NullableConstant thisObject = this;
@@ -172,7 +172,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// constant joins to this object itself, and otherwise the base decides.
 		/// </summary>
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public override com.elrevia.velbero.dataflow.values.AptValueDomain join0(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public override com.elrevia.velbero.dataflow.values.AptValueDomain join0(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			
 			NullableConstant thisObject = this;
@@ -190,7 +190,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// unequal even if the base would judge them otherwise.
 		/// </summary>
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public override bool equals0(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public override bool equals0(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			
 			NullableConstant thisObject = this;
@@ -208,7 +208,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// example 3 == 3 through the integral doEQ. Mixed families give
 		/// BooleanDomain.getDefault().
 		/// </summary>
-		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doEQ(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doEQ(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			if (domain.isConstant())
 			{
@@ -256,7 +256,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// Mirror of doEQ with every result inverted. Both null gives false, exactly one null gives
 		/// true, and two non-null values go to the family's doNE.
 		/// </summary>
-		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doNE(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doNE(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			if (domain.isConstant())
 			{
@@ -971,7 +971,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// tests run in order and the first one that matches decides. If that branch cannot compare
 		/// the two, the method returns false rather than trying a later branch.
 		/// </summary>
-		private bool isValueEquals(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		private bool isValueEquals(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			// Here the other domain is itself a bare integral domain, not wrapped in a nullable
 			// one, and it equals this value only if this value is integral too.
@@ -1028,11 +1028,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				{
 					return true;
 				}
-				else if (getValueDomain() is com.elrevia.velbero.dataflow.values.AptBelviRo)
+				else if (getValueDomain() is com.elrevia.velbero.dataflow.values.AptObjectDomain)
 				{
-					// A wrapped value that is itself an belviro matches only if it is also
+					// A wrapped value that is itself an object domain matches only if it is also
 					// definitely null, meaning isNull holds and mayBeNull does not.
-					return ((com.elrevia.velbero.dataflow.values.AptBelviRo) getValueDomain()).isNull() && !((com.elrevia.velbero.dataflow.values.AptBelviRo) getValueDomain()).mayBeNull();
+					return ((com.elrevia.velbero.dataflow.values.AptObjectDomain) getValueDomain()).isNull() && !((com.elrevia.velbero.dataflow.values.AptObjectDomain) getValueDomain()).mayBeNull();
 				}
 			}
 			

@@ -1,5 +1,5 @@
 /*
- * Models a nullable value for the dataflow analysis as an BelviRo, which supplies the integer
+ * Models a nullable value for the dataflow analysis as an ObjectDomain, which supplies the integer
  * mask, compileType and the mayBeNull and mayBeNonNull queries, paired with an inner value domain
  * describing what the value may hold when present. Comparisons first settle the cases that
  * nullness alone decides. They then hand both inner domains to the matching boolean, integral or
@@ -16,11 +16,11 @@ using com.elrevia.velbero.apt;
 namespace com.elrevia.velbero.@internal.dataflow.values {
 /// <summary>
 /// Inherits the mask field, compileType and the fallback equality, intersect, join and
-/// equality-comparison logic from BelviRo. This subclass adds the inner value domain and takes
+/// equality-comparison logic from ObjectDomain. This subclass adds the inner value domain and takes
 /// over those operations only when the other operand is also a NullableDomain.
 /// </summary>
 [com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptNullableDomain;")]
-	public class NullableDomain : com.elrevia.velbero.@internal.dataflow.values.BelviRo, com.elrevia.velbero.dataflow.values.AptNullableDomain {
+	public class NullableDomain : com.elrevia.velbero.@internal.dataflow.values.ObjectDomain, com.elrevia.velbero.dataflow.values.AptNullableDomain {
 		/// <summary>
 		/// Inner domain for the present value; it may be null. equals0 treats two null inner
 		/// domains as equal, while intersect0 and join0 hand any case with a null inner domain to
@@ -34,7 +34,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			return 21;
 		}
 		/// <summary>
-		/// compileType is passed twice to the base constructor, so both type slots in BelviRo
+		/// compileType is passed twice to the base constructor, so both type slots in ObjectDomain
 		/// receive the same type; the inner value domain is stored exactly as given, including
 		/// null.
 		/// </summary>
@@ -79,7 +79,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 		/// base equality.
 		/// </summary>
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public override bool equals0(com.elrevia.velbero.dataflow.values.AptBelviRo element) {
+		public override bool equals0(com.elrevia.velbero.dataflow.values.AptObjectDomain element) {
 			if (element is com.elrevia.velbero.@internal.dataflow.values.NullableDomain) {
 				com.elrevia.velbero.@internal.dataflow.values.NullableDomain other = (com.elrevia.velbero.@internal.dataflow.values.NullableDomain) element;
 				return !other.isEmpty() && mask == other.mask && ((getValueDomain() == null && other.getValueDomain() == null) || (getValueDomain() != null && getValueDomain().equalsValue(other.getValueDomain())));
@@ -93,7 +93,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 		/// Every other case goes to the base intersection.
 		/// </summary>
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public override com.elrevia.velbero.dataflow.values.AptBelviRo intersect0(com.elrevia.velbero.dataflow.values.AptBelviRo domain) {
+		public override com.elrevia.velbero.dataflow.values.AptObjectDomain intersect0(com.elrevia.velbero.dataflow.values.AptObjectDomain domain) {
 			if (domain is com.elrevia.velbero.@internal.dataflow.values.NullableDomain) {
 				com.elrevia.velbero.@internal.dataflow.values.NullableDomain other = (com.elrevia.velbero.@internal.dataflow.values.NullableDomain) domain;
 				if (getValueDomain() != null && other.getValueDomain() != null) {
@@ -110,7 +110,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 		/// domain or a non-nullable argument goes to the base join.
 		/// </summary>
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public override com.elrevia.velbero.dataflow.values.AptValueDomain join0(com.elrevia.velbero.dataflow.values.AptBelviRo domain) {
+		public override com.elrevia.velbero.dataflow.values.AptValueDomain join0(com.elrevia.velbero.dataflow.values.AptObjectDomain domain) {
 			if (domain is com.elrevia.velbero.@internal.dataflow.values.NullableDomain) {
 				com.elrevia.velbero.@internal.dataflow.values.NullableDomain other = (com.elrevia.velbero.@internal.dataflow.values.NullableDomain) domain;
 				if (getValueDomain() != null && other.getValueDomain() != null) {
@@ -126,7 +126,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 		/// definitely null, the result is true. A definitely non-null side against a definitely
 		/// null side gives false, and this is checked in both orders.
 		/// </summary>
-		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doEQ(com.elrevia.velbero.dataflow.values.AptBelviRo domain) {
+		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doEQ(com.elrevia.velbero.dataflow.values.AptObjectDomain domain) {
 			if (!mayBeNonNull() && !domain.mayBeNonNull()) {
 				return BooleanConstant.forTrue();
 			}
@@ -167,7 +167,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 				}
 				return BooleanDomain.getDefault();
 			}
-			// A non-nullable argument is compared by the base BelviRo logic.
+			// A non-nullable argument is compared by the base ObjectDomain logic.
 			return base.doEQ(domain);
 		}
 		/// <summary>
@@ -175,7 +175,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 		/// give false, and a definitely null side against a definitely non-null side gives true. An
 		/// inner answer is returned only when neither side may be null.
 		/// </summary>
-		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doNE(com.elrevia.velbero.dataflow.values.AptBelviRo domain) {
+		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doNE(com.elrevia.velbero.dataflow.values.AptObjectDomain domain) {
 			if (!mayBeNonNull() && !domain.mayBeNonNull()) {
 				return BooleanConstant.forFalse();
 			}
@@ -337,7 +337,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 		/// <summary>
 		/// Arithmetic returns a null constant of this instance's compileType as soon as either side
 		/// is definitely null. Otherwise, matching integral or floating-point inner domains are
-		/// added, and BelviRo.build wraps the sum with the mask from buildBinaryMask. Mixed
+		/// added, and ObjectDomain.build wraps the sum with the mask from buildBinaryMask. Mixed
 		/// kinds, booleans or a missing inner domain give BadDomain.
 		/// </summary>
 		public virtual com.elrevia.velbero.dataflow.values.AptValueDomain doADD(com.elrevia.velbero.dataflow.values.AptNullableDomain domain) {
@@ -347,10 +347,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			AptValueDomain thisValue = getValueDomain();
 			AptValueDomain otherValue = domain.getValueDomain();
 			if (thisValue is AptIntegralDomain && otherValue is AptIntegralDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doADD(((AptIntegralDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doADD(((AptIntegralDomain) otherValue)));
 			}
 			if (thisValue is AptFloatingPointDomain && otherValue is AptFloatingPointDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptFloatingPointDomain) thisValue).doADD(((AptFloatingPointDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptFloatingPointDomain) thisValue).doADD(((AptFloatingPointDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -366,10 +366,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			AptValueDomain thisValue = getValueDomain();
 			AptValueDomain otherValue = domain.getValueDomain();
 			if (thisValue is AptIntegralDomain && otherValue is AptIntegralDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doSUB(((AptIntegralDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doSUB(((AptIntegralDomain) otherValue)));
 			}
 			if (thisValue is AptFloatingPointDomain && otherValue is AptFloatingPointDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptFloatingPointDomain) thisValue).doSUB(((AptFloatingPointDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptFloatingPointDomain) thisValue).doSUB(((AptFloatingPointDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -384,10 +384,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			AptValueDomain thisValue = getValueDomain();
 			AptValueDomain otherValue = domain.getValueDomain();
 			if (thisValue is AptIntegralDomain && otherValue is AptIntegralDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doMUL(((AptIntegralDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doMUL(((AptIntegralDomain) otherValue)));
 			}
 			if (thisValue is AptFloatingPointDomain && otherValue is AptFloatingPointDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptFloatingPointDomain) thisValue).doMUL(((AptFloatingPointDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptFloatingPointDomain) thisValue).doMUL(((AptFloatingPointDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -403,10 +403,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			AptValueDomain thisValue = getValueDomain();
 			AptValueDomain otherValue = domain.getValueDomain();
 			if (thisValue is AptIntegralDomain && otherValue is AptIntegralDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doDIV(((AptIntegralDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doDIV(((AptIntegralDomain) otherValue)));
 			}
 			if (thisValue is AptFloatingPointDomain && otherValue is AptFloatingPointDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptFloatingPointDomain) thisValue).doDIV(((AptFloatingPointDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptFloatingPointDomain) thisValue).doDIV(((AptFloatingPointDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -422,10 +422,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			AptValueDomain thisValue = getValueDomain();
 			AptValueDomain otherValue = domain.getValueDomain();
 			if (thisValue is AptIntegralDomain && otherValue is AptIntegralDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doMOD(((AptIntegralDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doMOD(((AptIntegralDomain) otherValue)));
 			}
 			if (thisValue is AptFloatingPointDomain && otherValue is AptFloatingPointDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptFloatingPointDomain) thisValue).doMOD(((AptFloatingPointDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptFloatingPointDomain) thisValue).doMOD(((AptFloatingPointDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -442,7 +442,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			AptValueDomain thisValue = getValueDomain();
 			AptValueDomain otherValue = domain.getValueDomain();
 			if (thisValue is AptIntegralDomain && otherValue is AptIntegralDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doBAND(((AptIntegralDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doBAND(((AptIntegralDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -457,7 +457,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			AptValueDomain thisValue = getValueDomain();
 			AptValueDomain otherValue = domain.getValueDomain();
 			if (thisValue is AptIntegralDomain && otherValue is AptIntegralDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doBOR(((AptIntegralDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doBOR(((AptIntegralDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -472,7 +472,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			AptValueDomain thisValue = getValueDomain();
 			AptValueDomain otherValue = domain.getValueDomain();
 			if (thisValue is AptIntegralDomain && otherValue is AptIntegralDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doBXOR(((AptIntegralDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doBXOR(((AptIntegralDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -488,7 +488,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			AptValueDomain thisValue = getValueDomain();
 			AptValueDomain otherValue = domain.getValueDomain();
 			if (thisValue is AptIntegralDomain && otherValue is AptIntegralDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doShiftLeft(((AptIntegralDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doShiftLeft(((AptIntegralDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -503,7 +503,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			AptValueDomain thisValue = getValueDomain();
 			AptValueDomain otherValue = domain.getValueDomain();
 			if (thisValue is AptIntegralDomain && otherValue is AptIntegralDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doShiftRight(((AptIntegralDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doShiftRight(((AptIntegralDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -518,7 +518,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			AptValueDomain thisValue = getValueDomain();
 			AptValueDomain otherValue = domain.getValueDomain();
 			if (thisValue is AptIntegralDomain && otherValue is AptIntegralDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doUnsignedShiftRight(((AptIntegralDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptIntegralDomain) thisValue).doUnsignedShiftRight(((AptIntegralDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -534,10 +534,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			}
 			AptValueDomain thisValue = getValueDomain();
 			if (thisValue is AptIntegralDomain) {
-				return BelviRo.build(getMask(), compileType, ((AptIntegralDomain) thisValue).doNEG());
+				return ObjectDomain.build(getMask(), compileType, ((AptIntegralDomain) thisValue).doNEG());
 			}
 			if (thisValue is AptFloatingPointDomain) {
-				return BelviRo.build(getMask(), compileType, ((AptFloatingPointDomain) thisValue).doNEG());
+				return ObjectDomain.build(getMask(), compileType, ((AptFloatingPointDomain) thisValue).doNEG());
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -552,7 +552,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			}
 			AptValueDomain thisValue = getValueDomain();
 			if (thisValue is AptIntegralDomain) {
-				return BelviRo.build(getMask(), compileType, ((AptIntegralDomain) thisValue).doCOM());
+				return ObjectDomain.build(getMask(), compileType, ((AptIntegralDomain) thisValue).doCOM());
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -567,10 +567,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			}
 			AptValueDomain thisValue = getValueDomain();
 			if (thisValue is AptIntegralDomain) {
-				return BelviRo.build(getMask(), compileType, ((AptIntegralDomain) thisValue).doDEC());
+				return ObjectDomain.build(getMask(), compileType, ((AptIntegralDomain) thisValue).doDEC());
 			}
 			if (thisValue is AptFloatingPointDomain) {
-				return BelviRo.build(getMask(), compileType, ((AptFloatingPointDomain) thisValue).doDEC());
+				return ObjectDomain.build(getMask(), compileType, ((AptFloatingPointDomain) thisValue).doDEC());
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -584,10 +584,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			}
 			AptValueDomain thisValue = getValueDomain();
 			if (thisValue is AptIntegralDomain) {
-				return BelviRo.build(getMask(), compileType, ((AptIntegralDomain) thisValue).doINC());
+				return ObjectDomain.build(getMask(), compileType, ((AptIntegralDomain) thisValue).doINC());
 			}
 			if (thisValue is AptFloatingPointDomain) {
-				return BelviRo.build(getMask(), compileType, ((AptFloatingPointDomain) thisValue).doINC());
+				return ObjectDomain.build(getMask(), compileType, ((AptFloatingPointDomain) thisValue).doINC());
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -612,7 +612,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			// Otherwise both inner domains must be boolean. The inner AND is wrapped with the
 			// merged mask, as in the arithmetic operators.
 			if (thisValue is AptBooleanDomain && otherValue is AptBooleanDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptBooleanDomain) thisValue).doAND(((AptBooleanDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptBooleanDomain) thisValue).doAND(((AptBooleanDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -632,7 +632,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 				return new NullableConstant(compileType, BooleanConstant.forTrue());
 			}
 			if (thisValue is AptBooleanDomain && otherValue is AptBooleanDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptBooleanDomain) thisValue).doOR(((AptBooleanDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptBooleanDomain) thisValue).doOR(((AptBooleanDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -648,7 +648,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			AptValueDomain thisValue = getValueDomain();
 			AptValueDomain otherValue = domain.getValueDomain();
 			if (thisValue is AptBooleanDomain && otherValue is AptBooleanDomain) {
-				return BelviRo.build(buildBinaryMask(domain), compileType, ((AptBooleanDomain) thisValue).doXOR(((AptBooleanDomain) otherValue)));
+				return ObjectDomain.build(buildBinaryMask(domain), compileType, ((AptBooleanDomain) thisValue).doXOR(((AptBooleanDomain) otherValue)));
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -664,7 +664,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 			}
 			AptValueDomain thisValue = getValueDomain();
 			if (thisValue is AptBooleanDomain) {
-				return BelviRo.build(getMask(), compileType, ((AptBooleanDomain) thisValue).doNOT());
+				return ObjectDomain.build(getMask(), compileType, ((AptBooleanDomain) thisValue).doNOT());
 			}
 			return com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
 		}
@@ -692,14 +692,14 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 		/// Default domain for a type: the fixed mask 12 with the default inner domain that
 		/// getDefaultValue derives from the type.
 		/// </summary>
-		public static com.elrevia.velbero.@internal.dataflow.values.BelviRo getDefault(com.elrevia.velbero.apt.AptType type) {
+		public static com.elrevia.velbero.@internal.dataflow.values.ObjectDomain getDefault(com.elrevia.velbero.apt.AptType type) {
 			return new com.elrevia.velbero.@internal.dataflow.values.NullableDomain(12, type, com.elrevia.velbero.@internal.dataflow.values.NullableDomain.getDefaultValue(type));
 		}
 		
 		/// <summary>
 		/// Same as getDefault, but the caller chooses the mask.
 		/// </summary>
-		public static com.elrevia.velbero.@internal.dataflow.values.BelviRo buildDefault(int mask, com.elrevia.velbero.apt.AptType type) {
+		public static com.elrevia.velbero.@internal.dataflow.values.ObjectDomain buildDefault(int mask, com.elrevia.velbero.apt.AptType type) {
 			return new com.elrevia.velbero.@internal.dataflow.values.NullableDomain(mask, type, com.elrevia.velbero.@internal.dataflow.values.NullableDomain.getDefaultValue(type));
 		}
 		
@@ -707,7 +707,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values {
 		/// The empty case is built as an EmptyNullableDomain for the type, not as a NullableDomain
 		/// with some particular mask.
 		/// </summary>
-		public static com.elrevia.velbero.@internal.dataflow.values.BelviRo getEmpty(com.elrevia.velbero.apt.AptType type) {
+		public static com.elrevia.velbero.@internal.dataflow.values.ObjectDomain getEmpty(com.elrevia.velbero.apt.AptType type) {
 			return new com.elrevia.velbero.@internal.dataflow.values.EmptyNullableDomain(type);
 		}
 		

@@ -8,7 +8,7 @@
 namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptObjectConstant;")]
-	public class ObjectAntiConstant : BelviRo, com.elrevia.velbero.dataflow.values.AptObjectConstant
+	public class ObjectAntiConstant : ObjectDomain, com.elrevia.velbero.dataflow.values.AptObjectConstant
 	{
 		/// <summary>
 		/// The excluded value; when it is null, the set is every non-null object.
@@ -30,7 +30,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// value or a non-string value compares by reference, two string domains compare by Equals,
 		/// and two AptValueDomain values compare by equalsValue.
 		/// </summary>
-		private bool isValueEquals(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		private bool isValueEquals(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			if (value == null)
 			{
@@ -49,7 +49,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return (value == ((com.elrevia.velbero.@internal.dataflow.values.ObjectConstant)domain).getValue()) ? true : false;
 		}
 		
-		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doEQ(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doEQ(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			// Two anti-constants may or may not hold equal objects, so the answer is the unknown
 			// default.
@@ -72,7 +72,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return domain.doEQ(this);
 		}
 		
-		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doNE(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doNE(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			if (domain.isAntiConstant())
 			{

@@ -8,9 +8,9 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 {
  
 	/// <summary>
-	/// Belviro pinned to one known reference, with null as the usual case.
+	/// Object domain pinned to one known reference, with null as the usual case.
 	/// </summary>
-	public class ObjectConstant:BelviRo, AptObjectConstant
+	public class ObjectConstant:ObjectDomain, AptObjectConstant
 	{
 		
 		private static ObjectConstant _nullObject;
@@ -26,7 +26,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// A non-constant operand is handed the comparison, so the result comes from its own,
 		/// looser rules.
 		/// </summary>
-		public override AptBooleanDomain doEQ(AptBelviRo domain)
+		public override AptBooleanDomain doEQ(AptObjectDomain domain)
 		{
 			if (!domain.isConstant())
 				return domain.doEQ(this);
@@ -37,7 +37,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				return BooleanConstant.forFalse();
 		}
 		
-		public override AptBooleanDomain doNE(AptBelviRo domain)
+		public override AptBooleanDomain doNE(AptObjectDomain domain)
 		{
 			if (!domain.isConstant())
 				return domain.doNE(this);

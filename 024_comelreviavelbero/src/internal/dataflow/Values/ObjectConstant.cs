@@ -1,14 +1,14 @@
 /*
- * Represents a single known object value, null or not, and sharpens the mask-based belviro
+ * Represents a single known object value, null or not, and sharpens the mask-based object domain
  * with exact comparisons. intersect0, join0 and equals0 work on the stored value when the other
- * side is also a constant, and otherwise fall back to BelviRo. doEQ and doNE give an exact
+ * side is also a constant, and otherwise fall back to ObjectDomain. doEQ and doNE give an exact
  * answer between two constants. Against an anti-constant of the same value they give a definite
  * result, and any other domain is left to decide.
  */
 namespace com.elrevia.velbero.@internal.dataflow.values
 {
 	[com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/velbero/dataflow/values/AptObjectConstant;")]
-	public class ObjectConstant : BelviRo, com.elrevia.velbero.dataflow.values.AptObjectConstant
+	public class ObjectConstant : ObjectDomain, com.elrevia.velbero.dataflow.values.AptObjectConstant
 	{
 		[com.ms.vjsharp.cor.JavaFlags(0)]
 		public object value;
@@ -18,7 +18,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		}
 		
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public override com.elrevia.velbero.dataflow.values.AptBelviRo intersect0(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public override com.elrevia.velbero.dataflow.values.AptObjectDomain intersect0(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			// Two equal constants intersect to the same single value; unequal ones go through the
 			// base class's mask and type rules.
@@ -30,7 +30,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		}
 		
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public override com.elrevia.velbero.dataflow.values.AptValueDomain join0(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public override com.elrevia.velbero.dataflow.values.AptValueDomain join0(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			// Joining equal constants keeps the constant. Joining two different non-null constants
 			// falls back to the base join, which ORs their masks (10 | 10 = 10) and drops the
@@ -43,7 +43,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		}
 		
 		[com.ms.vjsharp.cor.JavaFlags(0)]
-		public override bool equals0(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public override bool equals0(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			if (domain.isConstant())
 			{
@@ -58,7 +58,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// same reference. A constant of another kind, an array built from an initializer, is
 		/// the same value only when both are null.
 		/// </summary>
-		private bool isValueEquals(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		private bool isValueEquals(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			if (!(domain is com.elrevia.velbero.dataflow.values.AptObjectConstant))
 				return value == null && domain.isNull();
@@ -73,7 +73,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return (value == ((com.elrevia.velbero.dataflow.values.AptObjectConstant)domain).getValue()) ? true : false;
 		}
 		
-		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doEQ(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doEQ(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			// Between two constants the answer is exact.
 			if (domain.isConstant())
@@ -97,7 +97,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return domain.doEQ(this);
 		}
 		
-		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doNE(com.elrevia.velbero.dataflow.values.AptBelviRo domain)
+		public override com.elrevia.velbero.dataflow.values.AptBooleanDomain doNE(com.elrevia.velbero.dataflow.values.AptObjectDomain domain)
 		{
 			if (domain.isConstant())
 			{

@@ -7,9 +7,9 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 {
  
 	/// <summary>
-	/// Belviro for string values, adding concatenation through doADD.
+	/// Object domain for string values, adding concatenation through doADD.
 	/// </summary>
-	public class StringDomain:BelviRo
+	public class StringDomain:ObjectDomain
 	{
 		
 		public StringDomain(int mask, AptType compileType, AptType runtimeType):base(mask, compileType, runtimeType)
@@ -47,17 +47,17 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 					p_mask |= 8;
 				// build is used so the result stays a StringDomain when the right-hand type is a
 				// string.
-				return BelviRo.build(p_mask, compileType, d.frontEndType());
+				return ObjectDomain.build(p_mask, compileType, d.frontEndType());
 			}
 			return BadDomain.get();
 		}
 		
-		public static BelviRo getEmpty(AptType type)
+		public static ObjectDomain getEmpty(AptType type)
 		{
 			return new EmptyStringDomain(type);
 		}
 		
-		public static BelviRo getDefault(AptType type)
+		public static ObjectDomain getDefault(AptType type)
 		{
 			return new StringDomain(12, type, type);
 		}

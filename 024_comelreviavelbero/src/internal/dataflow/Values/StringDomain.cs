@@ -2,11 +2,11 @@
  * A set of strings described only by nullness and types, with a concatenation rule that never
  * tracks contents. Adding a string constant, another string set or anything else produces a new
  * set whose mask comes from the operands' nullness. Because contents are not tracked, doADDLeft
- * gives the same result as doADD. getValueType reports 16 instead of the belviro's 14.
+ * gives the same result as doADD. getValueType reports 16 instead of the object domain's 14.
  */
 namespace com.elrevia.velbero.@internal.dataflow.values
 {
-	public class StringDomain : com.elrevia.velbero.@internal.dataflow.values.BelviRo
+	public class StringDomain : com.elrevia.velbero.@internal.dataflow.values.ObjectDomain
 	{
 		public StringDomain(int mask, com.elrevia.velbero.apt.AptType compileType, com.elrevia.velbero.apt.AptType runtimeType) : base(mask, compileType, runtimeType)
 		{
@@ -50,7 +50,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				{
 					newMask |= 8;
 				}
-				return com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(newMask, compileType, other.frontEndType());
+				return com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(newMask, compileType, other.frontEndType());
 			}
 			// A non-string operand gives a surely non-null string set (mask 10), typed by this
 			// set's compile-time type.
@@ -62,12 +62,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return doADD(domain);
 		}
 		
-		public static com.elrevia.velbero.@internal.dataflow.values.BelviRo getEmpty(com.elrevia.velbero.apt.AptType type)
+		public static com.elrevia.velbero.@internal.dataflow.values.ObjectDomain getEmpty(com.elrevia.velbero.apt.AptType type)
 		{
 			return new com.elrevia.velbero.@internal.dataflow.values.EmptyStringDomain(type);
 		}
 		
-		public static com.elrevia.velbero.@internal.dataflow.values.BelviRo getDefault(com.elrevia.velbero.apt.AptType type)
+		public static com.elrevia.velbero.@internal.dataflow.values.ObjectDomain getDefault(com.elrevia.velbero.apt.AptType type)
 		{
 			// The default string set may be null or non-null (mask 12).
 			return new com.elrevia.velbero.@internal.dataflow.values.StringDomain(12, type, type);

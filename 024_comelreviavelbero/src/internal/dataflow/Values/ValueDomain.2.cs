@@ -92,7 +92,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             return null;
         }
 
-        public virtual AptBelviRo asObject()
+        public virtual AptObjectDomain asObject()
         {
             return null;
         }
@@ -133,7 +133,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
         /// <summary>
         /// Maps a value type code to the default domain of that type. Codes 14 and 15 both give an
-        /// belviro for the given type, and 16 gives a string domain; any code outside 0 to 18
+        /// object domain for the given type, and 16 gives a string domain; any code outside 0 to 18
         /// throws.
         /// </summary>
         public static ValueDomain getDefault(int code, AptType type)
@@ -199,11 +199,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                 }
                 case 14:
                 {
-                    return BelviRo.getDefault(type);
+                    return ObjectDomain.getDefault(type);
                 }
                 case 15:
                 {
-                    return BelviRo.getDefault(type);
+                    return ObjectDomain.getDefault(type);
                 }
                 case 16:
                 {
@@ -291,11 +291,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                 }
                 case 14:
                 {
-                    return BelviRo.getEmpty(type);
+                    return ObjectDomain.getEmpty(type);
                 }
                 case 15:
                 {
-                    return BelviRo.getEmpty(type);
+                    return ObjectDomain.getEmpty(type);
                 }
                 case 16:
                 {
@@ -346,7 +346,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                 case 16:
                 case 15:
                 {
-                    return ((BelviRo)this).intersect0((AptBelviRo)element);
+                    return ((ObjectDomain)this).intersect0((AptObjectDomain)element);
                 }
                 case 13:
                 {
@@ -407,7 +407,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                 case 16:
                 case 15:
                 {
-                    return ((BelviRo)this).join0((AptBelviRo)element);
+                    return ((ObjectDomain)this).join0((AptObjectDomain)element);
                 }
                 case 13:
                 {
@@ -469,11 +469,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                 case 14:
                 case 16:
                 {
-                    return ((BelviRo)this).equals0((AptBelviRo)element);
+                    return ((ObjectDomain)this).equals0((AptObjectDomain)element);
                 }
                 case 15:
                 {
-                    return ((ArrayBelviRo)this).equals0((AptBelviRo)element);
+                    return ((ArrayDomain)this).equals0((AptObjectDomain)element);
                 }
                 // Non-identical boolean domains always compare unequal here, because identical
                 // ones already returned true above.

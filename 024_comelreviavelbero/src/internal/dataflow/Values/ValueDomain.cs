@@ -20,7 +20,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	[com.ms.vjsharp.cor.JavaInterfaces("3;com/elrevia/velbero/dataflow/values/AptValueDomain;com/elrevia/velbero/dataflow/flowgraph/IVal;System/ICloneable;")]
 	public abstract class ValueDomain : AptValueDomain, IVal, ICloneable
 	{
-		/// <summary> Nullness mask of a reference known to point at an object (BelviRo bits 2 and 8). </summary>
+		/// <summary> Nullness mask of a reference known to point at an object (ObjectDomain bits 2 and 8). </summary>
 		public const int NORMAL = 10;
  
 		/// <summary>
@@ -106,7 +106,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return null;
 		}
 
-		public virtual AptBelviRo asObject()
+		public virtual AptObjectDomain asObject()
 		{
 			return null;
 		}
@@ -152,7 +152,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		/// <summary>
 		/// Maps a type code to the widest domain of that type. Codes 1 to 9 take their bounds from
 		/// an AptRangeType when one is given, with both masks zero. Codes 14, 15 and 19 all give an
-		/// BelviRo. Every code from 0 to 21 has a case, so only a code outside that range
+		/// ObjectDomain. Every code from 0 to 21 has a case, so only a code outside that range
 		/// reaches the throw.
 		/// </summary>
 		public static ValueDomain getDefault(int code, AptType type)
@@ -254,13 +254,13 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 				case 14:
 				case 19:
-					return BelviRo.getDefault(type);
+					return ObjectDomain.getDefault(type);
 
 				case 21:
 					return NullableDomain.getDefault(type);
 
 				case 15:
-					return BelviRo.getDefault(type);
+					return ObjectDomain.getDefault(type);
 
 				case 16:
 					return StringDomain.getDefault(type);
@@ -333,13 +333,13 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 				case 14:
 				case 19:
-					return BelviRo.getEmpty(type);
+					return ObjectDomain.getEmpty(type);
 
 				case 21:
 					return NullableDomain.getEmpty(type);
 
 				case 15:
-					return BelviRo.getEmpty(type);
+					return ObjectDomain.getEmpty(type);
 
 				case 16:
 					return StringDomain.getEmpty(type);
@@ -392,9 +392,9 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				case 16:
 
 				case 21:
-					if (element is AptBelviRo)
+					if (element is AptObjectDomain)
 					{
-						return ((BelviRo) this).intersect0((AptBelviRo) element);
+						return ((ObjectDomain) this).intersect0((AptObjectDomain) element);
 					}
 					break;
 
@@ -483,9 +483,9 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				case 16:
 
 				case 21:
-					if (element is AptBelviRo)
+					if (element is AptObjectDomain)
 					{
-						return ((BelviRo) this).join0((AptBelviRo) element);
+						return ((ObjectDomain) this).join0((AptObjectDomain) element);
 					}
 					break;
 
@@ -567,12 +567,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				case 16:
 
 				case 21:
-					return ((BelviRo) this).equals0((AptBelviRo) element);
+					return ((ObjectDomain) this).equals0((AptObjectDomain) element);
 
-				// Code 15 compares through ArrayBelviRo here, while intersect and join send
-				// the same code through BelviRo.
+				// Code 15 compares through ArrayDomain here, while intersect and join send
+				// the same code through ObjectDomain.
 				case 15:
-					return ((ArrayBelviRo) this).equals0((AptBelviRo) element);
+					return ((ArrayDomain) this).equals0((AptObjectDomain) element);
 
 				// Distinct boolean domains never compare equal here, so for code 13 intersect and
 				// join skip the equal-value shortcut and reach BooleanDomain's own methods unless

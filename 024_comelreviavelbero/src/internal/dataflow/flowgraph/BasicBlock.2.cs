@@ -424,18 +424,18 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 							* and to answer the instanceOf bits. For anything else, we
 							* reload the value
 							*/
-						if (val is BelviRo && !val.isConstant()) {
-							BelviRo tmpO = (BelviRo)val;
+						if (val is ObjectDomain && !val.isConstant()) {
+							ObjectDomain tmpO = (ObjectDomain)val;
 							int mask = tmpO.getMask();
 							// Bits in 10 are ORed into the mask, widening the state while the
 							// compile-time type is kept; arrays also keep their length domain.
 							mask |= 10;
-							if (val is ArrayBelviRo) {
+							if (val is ArrayDomain) {
 								/* Array types retain length information */
-								val = BelviRo.build(mask, tmpO.getCompileTimeType(),
+								val = ObjectDomain.build(mask, tmpO.getCompileTimeType(),
 									tmpO.frontEndType(), tmpO.arrayLengthDomain());
 							}else {
-								val = BelviRo.build(mask, tmpO.getCompileTimeType(),
+								val = ObjectDomain.build(mask, tmpO.getCompileTimeType(),
 									tmpO.frontEndType());
 							}
 						}else {

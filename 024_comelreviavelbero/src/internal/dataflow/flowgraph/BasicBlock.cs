@@ -485,16 +485,16 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 						com.elrevia.velbero.dataflow.values.AptValueDomain newValueDomain = @out[mv.getVarIndex()];
 						// for reference types we don't make it entirely empty but
 						// instead we add a bit to indicate that the reference has been changed.
-						if (newValueDomain is BelviRo && !newValueDomain.isConstant())
+						if (newValueDomain is ObjectDomain && !newValueDomain.isConstant())
 						{
-							BelviRo belviRo = (BelviRo) newValueDomain;
-							// For a non-constant belviro the mask is ORed with 10 and the
+							ObjectDomain objectDomain = (ObjectDomain) newValueDomain;
+							// For a non-constant object domain the mask is ORed with 10 and the
 							// domain is rebuilt with the same compile-time type, keeping the array
 							// length domain for arrays and the inner value domain for nullable
 							// domains.
-							int mask = belviRo.getMask();
+							int mask = objectDomain.getMask();
 							mask |= 10;
-							newValueDomain = (newValueDomain is ArrayBelviRo)?BelviRo.build(mask, belviRo.getCompileTimeType(), belviRo.frontEndType(), ((ArrayBelviRo) belviRo).arrayLengthDomain()):(newValueDomain is NullableDomain)?BelviRo.build(mask, belviRo.getCompileTimeType(), ((NullableDomain) belviRo).getValueDomain()):BelviRo.build(mask, belviRo.getCompileTimeType(), belviRo.frontEndType());
+							newValueDomain = (newValueDomain is ArrayDomain)?ObjectDomain.build(mask, objectDomain.getCompileTimeType(), objectDomain.frontEndType(), ((ArrayDomain) objectDomain).arrayLengthDomain()):(newValueDomain is NullableDomain)?ObjectDomain.build(mask, objectDomain.getCompileTimeType(), ((NullableDomain) objectDomain).getValueDomain()):ObjectDomain.build(mask, objectDomain.getCompileTimeType(), objectDomain.frontEndType());
 						}
 						else
 						{
@@ -502,7 +502,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 							// we know it does not hold now because of the side effect.
 							newValueDomain = mv.defaultDomain();
 						}
-						// Any other value, including a constant belviro, is replaced by the
+						// Any other value, including a constant object domain, is replaced by the
 						// variable's default domain.
 						@out[mv.getVarIndex()] = newValueDomain;
 					}

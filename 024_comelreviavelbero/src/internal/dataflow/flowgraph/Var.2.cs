@@ -90,7 +90,7 @@ public  abstract class Var : com.elrevia.velbero.dataflow.flowgraph.IVar
     {
         AptType typeRef;
         typeRef = null;
-        // Kinds 4 and 5 are the implicit object references; they get an belviro with no type
+        // Kinds 4 and 5 are the implicit object references; they get an object domain with no type
         // whatever their value type.
         if (this.getVariableKind() == 4
             ||
@@ -98,7 +98,7 @@ public  abstract class Var : com.elrevia.velbero.dataflow.flowgraph.IVar
         {
             typeRef = null;
             return
-                com.elrevia.velbero.@internal.dataflow.values.BelviRo
+                com.elrevia.velbero.@internal.dataflow.values.ObjectDomain
                 .build(8, typeRef, typeRef);
         }
         if (this.isUser())
@@ -130,7 +130,7 @@ public  abstract class Var : com.elrevia.velbero.dataflow.flowgraph.IVar
         {
             typeRef = null;
             return
-                com.elrevia.velbero.@internal.dataflow.values.BelviRo
+                com.elrevia.velbero.@internal.dataflow.values.ObjectDomain
                 .build(8, typeRef, typeRef);
         }
         if (this.isUser())

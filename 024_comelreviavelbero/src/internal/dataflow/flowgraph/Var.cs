@@ -87,14 +87,14 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 		/// <summary> Get default value domain.</summary>
 		public virtual com.elrevia.velbero.@internal.dataflow.values.ValueDomain defaultDomain()
 		{
-			// this and super get an belviro built with null types instead of one derived
+			// this and super get an object domain built with null types instead of one derived
 			// from their value type.
 			if (getVariableKind() == SpecialVariable.THIS || getVariableKind() == SpecialVariable.SUPER)
 			{
 				AptType type = null;
 				
 				
-				return BelviRo.build(ValueDomain.NORMAL, type, type);
+				return ObjectDomain.build(ValueDomain.NORMAL, type, type);
 			}
 			
 			AptType typeRef = null;
@@ -121,7 +121,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 				AptType type = null;
 				
 				
-				return com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(com.elrevia.velbero.@internal.dataflow.values.ValueDomain.NORMAL, type, type);
+				return com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(com.elrevia.velbero.@internal.dataflow.values.ValueDomain.NORMAL, type, type);
 			}
 			AptType typeRef = null;
 			if (isTrackable())

@@ -46,11 +46,11 @@ namespace com.elrevia.velbero.@internal.dataflow.known
 			// have an index range to check against.
 			if (!type.isArray())
 			{
-				param1 = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(objectMask, type, type);
+				param1 = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(objectMask, type, type);
 			}
 			else
 			{
-				param1 = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(objectMask, type, type, com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.defaultDomainForArrayIndex());
+				param1 = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(objectMask, type, type, com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.defaultDomainForArrayIndex());
 			}
 
 			// A negative paramNo means the domain describes the return value rather than a
@@ -238,10 +238,10 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			{
 				adder = ((com.elrevia.velbero.dataflow.values.AptFloatingPointDomain) left).doADD((com.elrevia.velbero.dataflow.values.AptFloatingPointDomain) right);
 			}
-			else if ((left is com.elrevia.velbero.dataflow.values.AptBelviRo) && (right is com.elrevia.velbero.dataflow.values.AptBelviRo))
+			else if ((left is com.elrevia.velbero.dataflow.values.AptObjectDomain) && (right is com.elrevia.velbero.dataflow.values.AptObjectDomain))
 			{
-				com.elrevia.velbero.dataflow.values.AptBelviRo ol = (com.elrevia.velbero.dataflow.values.AptBelviRo) left;
-				com.elrevia.velbero.dataflow.values.AptBelviRo or = (com.elrevia.velbero.dataflow.values.AptBelviRo) right;
+				com.elrevia.velbero.dataflow.values.AptObjectDomain ol = (com.elrevia.velbero.dataflow.values.AptObjectDomain) left;
+				com.elrevia.velbero.dataflow.values.AptObjectDomain or = (com.elrevia.velbero.dataflow.values.AptObjectDomain) right;
 				
 				// Only the left operand decides string concatenation; when the left side is a
 				// non-string object the result is BadDomain, whatever the right side is.
@@ -391,7 +391,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			// result value below.
 			com.elrevia.velbero.dataflow.values.AptValueDomain result_value = new_value;
 
-			if ((result_value is com.elrevia.velbero.dataflow.values.AptBelviRo) && ((com.elrevia.velbero.dataflow.values.AptBelviRo) result_value).isNull())
+			if ((result_value is com.elrevia.velbero.dataflow.values.AptObjectDomain) && ((com.elrevia.velbero.dataflow.values.AptObjectDomain) result_value).isNull())
 			{
 				specialFlags = specialFlags | ASSIGN_TO_ZERO;
 			}
@@ -624,15 +624,15 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			switch (backEndType())
 			{
 				
-				case 14:  if (value is com.elrevia.velbero.dataflow.values.AptBelviRo)
+				case 14:  if (value is com.elrevia.velbero.dataflow.values.AptObjectDomain)
 						{
-							com.elrevia.velbero.dataflow.values.AptBelviRo v1 = (com.elrevia.velbero.dataflow.values.AptBelviRo) value;
+							com.elrevia.velbero.dataflow.values.AptObjectDomain v1 = (com.elrevia.velbero.dataflow.values.AptObjectDomain) value;
 							com.elrevia.velbero.apt.AptType v1t = (v1).frontEndType();
 							// Without a known static type, the source tells nothing, so the
 							// default domain of the target type is used.
 							if (v1t == null)
 							{
-								cast_result = com.elrevia.velbero.@internal.dataflow.values.BelviRo.getDefault(requestedType);
+								cast_result = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.getDefault(requestedType);
 							}
 							else if (v1t.isDerivedFrom(requestedType))
 							{
@@ -642,7 +642,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 								}
 								else
 								{
-									cast_result = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(v1.getMask(), requestedType, v1t);
+									cast_result = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(v1.getMask(), requestedType, v1t);
 								}
 								((com.elrevia.velbero.@internal.dataflow.values.ValueDomain) cast_result).setSymbolicValue(((com.elrevia.velbero.dataflow.values.AptValueDomain) v1).getSymbolicValue());
 							}
@@ -654,18 +654,18 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 							{
 								// A non-constant value of an unrelated type keeps its mask with
 								// bit 4 added, and its dynamic type becomes the target type.
-								cast_result = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(v1.getMask() | 4, requestedType, requestedType);
+								cast_result = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(v1.getMask() | 4, requestedType, requestedType);
 							}
 						}
 						else
 						{
-							cast_result = com.elrevia.velbero.@internal.dataflow.values.BelviRo.getDefault(requestedType);
+							cast_result = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.getDefault(requestedType);
 						}
 						break;
 				
-				case 16:  if (value is com.elrevia.velbero.dataflow.values.AptBelviRo)
+				case 16:  if (value is com.elrevia.velbero.dataflow.values.AptObjectDomain)
 						{
-							com.elrevia.velbero.dataflow.values.AptBelviRo v1 = (com.elrevia.velbero.dataflow.values.AptBelviRo) value;
+							com.elrevia.velbero.dataflow.values.AptObjectDomain v1 = (com.elrevia.velbero.dataflow.values.AptObjectDomain) value;
 							com.elrevia.velbero.apt.AptType v1t = (v1).frontEndType();
 							if (v1t == null)
 							{
@@ -681,7 +681,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 								}
 								else
 								{
-									cast_result = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(v1.getMask(), requestedType, v1t);
+									cast_result = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(v1.getMask(), requestedType, v1t);
 								}
 								((com.elrevia.velbero.@internal.dataflow.values.ValueDomain) cast_result).setSymbolicValue(((com.elrevia.velbero.dataflow.values.AptValueDomain) v1).getSymbolicValue());
 							}
@@ -691,7 +691,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 							}
 							else
 							{
-								cast_result = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build( v1.getMask() | 4, requestedType, requestedType);
+								cast_result = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build( v1.getMask() | 4, requestedType, requestedType);
 							}
 						}
 						else
@@ -703,17 +703,17 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				// Array-like casts test isAssignableTo rather than isDerivedFrom. They keep the
 				// source array-length domain, or use the default index domain when the source has
 				// none.
-				case 15:  if (value is com.elrevia.velbero.@internal.dataflow.values.BelviRo)
+				case 15:  if (value is com.elrevia.velbero.@internal.dataflow.values.ObjectDomain)
 						{
-							com.elrevia.velbero.@internal.dataflow.values.BelviRo v1 = (com.elrevia.velbero.@internal.dataflow.values.BelviRo) value;
+							com.elrevia.velbero.@internal.dataflow.values.ObjectDomain v1 = (com.elrevia.velbero.@internal.dataflow.values.ObjectDomain) value;
 							com.elrevia.velbero.apt.AptType v1t = (v1).frontEndType();
 							if (v1t == null)
 							{
-								cast_result = com.elrevia.velbero.@internal.dataflow.values.BelviRo.getDefault(requestedType);
+								cast_result = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.getDefault(requestedType);
 							}
 							else if (v1t.isAssignableTo(requestedType))
 							{
-								cast_result = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(v1.getMask(), requestedType, v1t, (v1.arrayLengthDomain() != null) ? v1.arrayLengthDomain() : com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.defaultDomainForArrayIndex());
+								cast_result = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(v1.getMask(), requestedType, v1t, (v1.arrayLengthDomain() != null) ? v1.arrayLengthDomain() : com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.defaultDomainForArrayIndex());
 								((com.elrevia.velbero.@internal.dataflow.values.ValueDomain) cast_result).setSymbolicValue(((com.elrevia.velbero.@internal.dataflow.values.ValueDomain) v1).getSymbolicValue());
 							}
 							else if (value is com.elrevia.velbero.dataflow.values.AptObjectConstant)
@@ -722,12 +722,12 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 							}
 							else
 							{
-								cast_result = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build( v1.getMask() | 4, requestedType, requestedType, (v1.arrayLengthDomain() != null) ? v1.arrayLengthDomain() : com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.defaultDomainForArrayIndex());
+								cast_result = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build( v1.getMask() | 4, requestedType, requestedType, (v1.arrayLengthDomain() != null) ? v1.arrayLengthDomain() : com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.defaultDomainForArrayIndex());
 							}
 						}
 						else
 						{
-							cast_result = com.elrevia.velbero.@internal.dataflow.values.BelviRo.getDefault(requestedType);
+							cast_result = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.getDefault(requestedType);
 						}
 						break;
 				

@@ -107,7 +107,7 @@ namespace com.elrevia.velbero.@internal.dataflow.known
       }
     }
 
-    private void buildBelviRo ( int operandNo, AptType type, XMLParser.Element el )
+    private void buildObjectDomain ( int operandNo, AptType type, XMLParser.Element el )
     {
       // The default mask applies when there is no element or when maybenull is neither "yes" nor
       // "no".
@@ -126,9 +126,9 @@ namespace com.elrevia.velbero.@internal.dataflow.known
       if (type.isArray())
       {
         // Array types also carry a default index domain, and nullable types get their own domain
-        // kind. Everything else gets a plain belviro whose static and dynamic types are both
+        // kind. Everything else gets a plain object domain whose static and dynamic types are both
         // the declared type.
-        domain = BelviRo.build(mask, type, type, IntegralDomain.defaultDomainForArrayIndex());
+        domain = ObjectDomain.build(mask, type, type, IntegralDomain.defaultDomainForArrayIndex());
       }
       else if (type.isNullable()) 
       {
@@ -136,7 +136,7 @@ namespace com.elrevia.velbero.@internal.dataflow.known
       }
       else
       {
-        domain = BelviRo.build(mask, type, type);
+        domain = ObjectDomain.build(mask, type, type);
       }
       // Index -1 stands for the return value; any other index fills that parameter's slots.
       if (operandNo >= 0) 
@@ -203,13 +203,13 @@ namespace com.elrevia.velbero.@internal.dataflow.known
         case 507:
         case 500:
         case 502:
-          buildBelviRo(operandNo, type, el);
+          buildObjectDomain(operandNo, type, el);
           return;
-        // Array kinds get an belviro. For primitive element kinds the parameter class
+        // Array kinds get an object domain. For primitive element kinds the parameter class
         // becomes the matching primitive array class; other element kinds leave the class for the
         // signature parsing to fill.
         case 506:
-          buildBelviRo(operandNo, type, el);
+          buildObjectDomain(operandNo, type, el);
           if (operandNo >= 0)
           {
             int innerType = type.getElementType().getKind();

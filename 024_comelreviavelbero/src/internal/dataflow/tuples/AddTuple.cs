@@ -38,8 +38,8 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
       {
         resultVal = ((AptFloatingPointDomain)val1).doADD((AptFloatingPointDomain)val2);
       }
-      else if (val1 is AptArrayBelviRo && val2 is AptArrayBelviRo){
-        resultVal = ((AptArrayBelviRo)val1).doADD((AptArrayBelviRo)val2);
+      else if (val1 is AptArrayDomain && val2 is AptArrayDomain){
+        resultVal = ((AptArrayDomain)val1).doADD((AptArrayDomain)val2);
       }
       else if (val1 is AptPointerDomain && val2 is AptIntegralDomain)
       {
@@ -49,12 +49,12 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
       {
         resultVal = ((AptNullableDomain)val1).doADD((AptNullableDomain)val2);
       }
-      else if (val1 is AptBelviRo)
+      else if (val1 is AptObjectDomain)
       {
-        AptBelviRo obj1 = (AptBelviRo)val1;
+        AptObjectDomain obj1 = (AptObjectDomain)val1;
         // A string on the left is concatenated with any right operand; a constant string domain is
         // handled as a StringConstant, and any other as a StringDomain.
-        if (((AptBelviRo)val1).isStringDomain()) {
+        if (((AptObjectDomain)val1).isStringDomain()) {
           if (val1.isConstant()) {
             resultVal = ((StringConstant)val1).doADD(val2);
           } else {
@@ -65,7 +65,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
           // A pointer-typed object plus an integer keeps the pointer's mask and type; the offset
           // itself is not tracked.
           if (type != null && type.isPointer()) {
-            resultVal = BelviRo.build(obj1.getMask(), type, type);
+            resultVal = ObjectDomain.build(obj1.getMask(), type, type);
           } else {
             resultVal = BadDomain.get();
           }
@@ -73,9 +73,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
           resultVal = BadDomain.get();
         }
       }
-      else if (val2 is AptBelviRo)
+      else if (val2 is AptObjectDomain)
       {
-        AptBelviRo obj2 = (AptBelviRo)val2;
+        AptObjectDomain obj2 = (AptObjectDomain)val2;
         // Mirrors the left-hand case: the string is on the right, so its doADDLeft is used to keep
         // the operand order.
         if (obj2.isStringDomain())
@@ -90,7 +90,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
         {
           AptType type = obj2.frontEndType();
           if (type != null && type.isPointer()) {
-            resultVal = BelviRo.build(obj2.getMask(), type, type);
+            resultVal = ObjectDomain.build(obj2.getMask(), type, type);
           } else {
             resultVal = BadDomain.get();
           }

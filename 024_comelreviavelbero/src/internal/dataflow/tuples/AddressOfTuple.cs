@@ -1,5 +1,5 @@
 /*
- * Dataflow step for taking an address: it builds the result as an belviro whose type wraps
+ * Dataflow step for taking an address: it builds the result as an object domain whose type wraps
  * the operand's front-end type, and it never narrows its operand.
  */
 using System;
@@ -35,7 +35,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
       }
 
       // Uses mask 10, the same mask KnownMethod gives a domain for maybenull "no".
-      AptValueDomain newVal = BelviRo.build(10, resultType, baseType);
+      AptValueDomain newVal = ObjectDomain.build(10, resultType, baseType);
       setResultValue(newVal);
     }
 

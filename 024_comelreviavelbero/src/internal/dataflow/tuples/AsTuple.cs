@@ -58,15 +58,15 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
             {
                 case ObjectBackEndType:
                 {
-                    if (op0value is AptBelviRo)
+                    if (op0value is AptObjectDomain)
                     {
-                        AptBelviRo aod = (AptBelviRo) op0value;
+                        AptObjectDomain aod = (AptObjectDomain) op0value;
                         AptType type = aod.frontEndType();
                         // An operand with no front-end type gives no basis for the check, so the
                         // result is the target type's default domain.
                         if (type == null)
                         {
-                            newResult = BelviRo.getDefault(ttype);
+                            newResult = ObjectDomain.getDefault(ttype);
                         }
                         else if (type.isDerivedFrom(ttype))
                         {
@@ -80,9 +80,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                                                                     ((AptObjectConstant)
                                                                     op0value).getValue());
                             } else {
-                                newResult = BelviRo.build(aod.getMask(), ttype, type);
+                                newResult = ObjectDomain.build(aod.getMask(), ttype, type);
                             }
-                            ((BelviRo) newResult).setSymbolicValue(
+                            ((ObjectDomain) newResult).setSymbolicValue(
                                 aod.getSymbolicValue());
                         }
                         else if (op0value is AptObjectConstant)
@@ -93,21 +93,21 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                         } else {
                             // A non-constant domain of a non-derived type keeps its mask bits with
                             // NullMask added, and is typed purely as the target type.
-                            newResult = BelviRo.build(aod.getMask() | NullMask,
+                            newResult = ObjectDomain.build(aod.getMask() | NullMask,
                                             ttype, ttype);
                         }
                     } else {
                         // Operands that are not object domains fall back to the target type's
                         // default domain.
-                        newResult = BelviRo.getDefault(ttype);
+                        newResult = ObjectDomain.getDefault(ttype);
                     }
                     break;
                 }
                 case StringBackEndType:
                 {
-                    if (op0value is AptBelviRo)
+                    if (op0value is AptObjectDomain)
                     {
-                        AptBelviRo aod = (AptBelviRo) op0value;
+                        AptObjectDomain aod = (AptObjectDomain) op0value;
                         AptType type = aod.frontEndType();
                         if (type == null)
                         {
@@ -123,16 +123,16 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                                                                     (string) ((AptObjectConstant)
                                                                      op0value).getValue());
                             } else {
-                                newResult = BelviRo.build(aod.getMask(), ttype, type);
+                                newResult = ObjectDomain.build(aod.getMask(), ttype, type);
                             }
-                            ((BelviRo) newResult).setSymbolicValue(
+                            ((ObjectDomain) newResult).setSymbolicValue(
                                 aod.getSymbolicValue());
                         }
                         else if (op0value is AptObjectConstant)
                         {
                             newResult = new StringConstant(ttype, null);
                         } else {
-                            newResult = BelviRo.build(aod.getMask() |
+                            newResult = ObjectDomain.build(aod.getMask() |
                                             NullMask, ttype, ttype);
                         }
                     } else {
@@ -143,27 +143,27 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 
                 case ReferenceBackEndType:
                 {
-                    // This branch tests for the concrete BelviRo rather than AptBelviRo,
+                    // This branch tests for the concrete ObjectDomain rather than AptObjectDomain,
                     // and checks isAssignableTo rather than isDerivedFrom.
-                    if (op0value is BelviRo)
+                    if (op0value is ObjectDomain)
                     {
-                        BelviRo aod = (BelviRo) op0value;
+                        ObjectDomain aod = (ObjectDomain) op0value;
                         AptType type = aod.frontEndType();
                         if (type == null)
                         {
-                            newResult = BelviRo.getDefault(ttype);
+                            newResult = ObjectDomain.getDefault(ttype);
                         }
                         else if (type.isAssignableTo(ttype))
                         {
                             // The array length domain is carried across. When the operand has
                             // none, the default array-index domain is used, so the built domain
                             // always gets one.
-                            newResult = BelviRo.build(
+                            newResult = ObjectDomain.build(
                                             aod.getMask(), ttype, type,
                                             aod.arrayLengthDomain() != null ?
                                                 aod.arrayLengthDomain() :
                                                 IntegralDomain.defaultDomainForArrayIndex());
-                            ((BelviRo) newResult).setSymbolicValue(
+                            ((ObjectDomain) newResult).setSymbolicValue(
                                 aod.getSymbolicValue());
                         }
                         else if (op0value is AptObjectConstant)
@@ -172,14 +172,14 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                         } else {
                             // Same fallback as the non-constant case of the object branch, but it
                             // also carries an array length domain chosen the same way as above.
-                            newResult = BelviRo.build(aod.getMask() |
+                            newResult = ObjectDomain.build(aod.getMask() |
                                             NullMask, ttype, ttype,
                                             aod.arrayLengthDomain() != null ?
                                                 aod.arrayLengthDomain() :
                                                 IntegralDomain.defaultDomainForArrayIndex());
                         }
                     } else {
-                        newResult = BelviRo.getDefault(ttype);
+                        newResult = ObjectDomain.getDefault(ttype);
                     }
                     break;
                 }

@@ -93,8 +93,8 @@ public class AssignmentTuple : ExprTuple {
 		this.flags &=~ ASSIGN_TO_ZERO;
 		AptValueDomain resultValue = newResult;
 
-		if (resultValue is AptBelviRo &&
-				((AptBelviRo)resultValue).isNull()) {
+		if (resultValue is AptObjectDomain &&
+				((AptObjectDomain)resultValue).isNull()) {
 			this.flags |= ASSIGN_TO_ZERO;
 		}
 

@@ -37,7 +37,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 					// For nullable operands, the fixed integral domain is wrapped in an object
 					// domain that reuses operand 0's mask and compile-time type, so only the inner
 					// value changes.
-					value = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0v).getMask(), ((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0v).getCompileTimeType(), com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.build(((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0v).getValueDomain().getValueType(), 0, 0, 0, 0, 0));
+					value = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0v).getMask(), ((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0v).getCompileTimeType(), com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.build(((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0v).getValueDomain().getValueType(), 0, 0, 0, 0, 0));
 				}
 				else
 				{

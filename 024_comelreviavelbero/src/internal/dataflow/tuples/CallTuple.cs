@@ -68,12 +68,12 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			{
 				value = knownInfo.propagateValues(this);
 			}
-			// knownInfo may return null. A direct init call then gets an belviro over its
+			// knownInfo may return null. A direct init call then gets an object domain over its
 			// own type reference.
 			if (value == null)
 			{
 				if (isDirectInit)
-					value = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(10, getTypeReference(), getTypeReference());
+					value = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(10, getTypeReference(), getTypeReference());
 				else
 					value = com.elrevia.velbero.@internal.dataflow.values.ValueDomain.getDefault(backEndType(), getTypeReference());
 			}

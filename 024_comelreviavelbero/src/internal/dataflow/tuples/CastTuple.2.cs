@@ -852,16 +852,16 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				
 				case AptType.OBJECT:  // object
 				
-				if (opValue is AptBelviRo)
+				if (opValue is AptObjectDomain)
 				{
-					AptBelviRo opObjectValue = (AptBelviRo) opValue;
+					AptObjectDomain opObjectValue = (AptObjectDomain) opValue;
 					AptType fet = opObjectValue.frontEndType();
 					AptType rt = getTypeReference();
 					// With no front-end type on the operand, nothing more specific than the target
 					// type is known.
 					if (fet == null)
 					{
-						d = com.elrevia.velbero.@internal.dataflow.values.BelviRo.getDefault(rt);
+						d = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.getDefault(rt);
 					}
 					else
 					{
@@ -876,16 +876,16 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 						}
 						else
 						{
-							d = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(opObjectValue.getMask(), rt, ost);
+							d = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(opObjectValue.getMask(), rt, ost);
 						}
 					}
-					((com.elrevia.velbero.@internal.dataflow.values.BelviRo) d).setSymbolicValue(((AptValueDomain) opObjectValue).getSymbolicValue());
+					((com.elrevia.velbero.@internal.dataflow.values.ObjectDomain) d).setSymbolicValue(((AptValueDomain) opObjectValue).getSymbolicValue());
 				}
 				else
 				{
 					// A non-object operand cast to an object type only gives the default domain of
 					// the target type.
-					d = com.elrevia.velbero.@internal.dataflow.values.BelviRo.getDefault(getTypeReference());
+					d = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.getDefault(getTypeReference());
 				}
 				break;
 				
@@ -893,9 +893,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				
 				case AptType.STRING:  // String
 				
-				if (opValue is AptBelviRo)
+				if (opValue is AptObjectDomain)
 				{
-					AptBelviRo opObjectValue = (AptBelviRo) opValue;
+					AptObjectDomain opObjectValue = (AptObjectDomain) opValue;
 					AptType fet = opObjectValue.frontEndType();
 					AptType rt = getTypeReference();
 					AptType ost = (fet == null || !fet.isDerivedFrom(rt))?rt:fet;
@@ -907,9 +907,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 					}
 					else
 					{
-						d = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(opObjectValue.getMask(), rt, ost);
+						d = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(opObjectValue.getMask(), rt, ost);
 					}
-					((com.elrevia.velbero.@internal.dataflow.values.BelviRo) d).setSymbolicValue(((AptValueDomain) opObjectValue).getSymbolicValue());
+					((com.elrevia.velbero.@internal.dataflow.values.ObjectDomain) d).setSymbolicValue(((AptValueDomain) opObjectValue).getSymbolicValue());
 				}
 				else
 				{
@@ -921,9 +921,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				
 				case AptType.ARRAY:  // array
 				
-				if (opValue is com.elrevia.velbero.@internal.dataflow.values.BelviRo)
+				if (opValue is com.elrevia.velbero.@internal.dataflow.values.ObjectDomain)
 				{
-					com.elrevia.velbero.@internal.dataflow.values.BelviRo objectValue = (com.elrevia.velbero.@internal.dataflow.values.BelviRo) opValue;
+					com.elrevia.velbero.@internal.dataflow.values.ObjectDomain objectValue = (com.elrevia.velbero.@internal.dataflow.values.ObjectDomain) opValue;
 					AptType ft = objectValue.frontEndType();
 					AptType rt = getTypeReference();
 					// The operand's own type is kept only when it is known and derives from the
@@ -931,7 +931,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 					AptType mt = (ft == null || !ft.isDerivedFrom(rt))?rt:ft;
 					// A known array length domain is carried across. Otherwise the default domain
 					// for an array index is used.
-					d = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(objectValue.getMask(), rt, mt, objectValue.arrayLengthDomain() != null?objectValue.arrayLengthDomain():com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.defaultDomainForArrayIndex());
+					d = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(objectValue.getMask(), rt, mt, objectValue.arrayLengthDomain() != null?objectValue.arrayLengthDomain():com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.defaultDomainForArrayIndex());
 					((com.elrevia.velbero.@internal.dataflow.values.ValueDomain) d).setSymbolicValue(((com.elrevia.velbero.@internal.dataflow.values.ValueDomain) objectValue).getSymbolicValue());
 				}
 				else if (opValue is AptObjectConstant && ((AptObjectConstant) opValue).getValue() == null)
@@ -941,7 +941,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				}
 				else
 				{
-					d = com.elrevia.velbero.@internal.dataflow.values.BelviRo.getDefault(getTypeReference());
+					d = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.getDefault(getTypeReference());
 				}
 				break;
 				

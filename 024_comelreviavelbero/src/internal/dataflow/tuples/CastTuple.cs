@@ -534,16 +534,16 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
              // Object target, reached for casts between reference types and for boxing an integer.
              case AptType.TYPE_OBJECT:
                  // Reference source: keeps the source's mask and retypes the value to the target.
-                 if (op0 is AptBelviRo)
+                 if (op0 is AptObjectDomain)
                  {
-                     AptBelviRo sourceVal = (AptBelviRo) op0;
+                     AptObjectDomain sourceVal = (AptObjectDomain) op0;
                      AptType sourceType = sourceVal.frontEndType();
                      AptType targetType = getTypeReference();
 					
                      // Without a known front-end type for the source, nothing more precise can be
-                     // said, so the default belviro is used.
+                     // said, so the default object domain is used.
                      if (sourceType == null)
-                         result = BelviRo.getDefault(targetType);
+                         result = ObjectDomain.getDefault(targetType);
                      else
                      {
                          // ft keeps the more specific type. If the source type derives from the
@@ -558,16 +558,16 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                          {
                              result = new ObjectConstant(targetType, ((AptObjectConstant) op0).getValue());
                              if (((AptObjectConstant) op0).getValue() != null)
-                                 ((BelviRo) result).runtimeType = ft;
+                                 ((ObjectDomain) result).runtimeType = ft;
                          }
                          else
                          {
                              // A range keeps the source mask, with targetType as the declared type
                              // and ft as the front-end type.
-                             result = BelviRo.build(sourceVal.getMask(), targetType, ft);
+                             result = ObjectDomain.build(sourceVal.getMask(), targetType, ft);
                          }
                      }
-					    ((BelviRo) result).setSymbolicValue(sourceVal.getSymbolicValue());
+					    ((ObjectDomain) result).setSymbolicValue(sourceVal.getSymbolicValue());
                  }
                  else if (op0 is AptIntegralDomain)
                  {
@@ -577,14 +577,14 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                      AptType srcType = integralVal.frontEndType();
 					
                      if (srcType == null)
-                         result = BelviRo.getDefault(type);
+                         result = ObjectDomain.getDefault(type);
                      else
                      {
                          // A constant zero cast to a pointer type becomes the null object
                          // constant. Any other constant is boxed by storing the integral domain
                          // itself as the payload, which objectAsIntegral unwraps when the object
                          // is later cast back to an integer. A non-constant integer builds an
-                         // belviro with the fixed mask 10.
+                         // object domain with the fixed mask 10.
                          if (integralVal.isConstant())
                          {
                              if (integralVal.getLowValue() == 0L && type.isPointer())
@@ -593,23 +593,23 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                                  result = new ObjectConstant(type, integralVal);
                          }
                          else
-                             result = BelviRo.build(10, type, srcType);
+                             result = ObjectDomain.build(10, type, srcType);
                      }
-					    ((BelviRo) result).setSymbolicValue(integralVal.getSymbolicValue());
+					    ((ObjectDomain) result).setSymbolicValue(integralVal.getSymbolicValue());
                  }
 					
-                 // Any source kind not handled above ends in the default belviro for the
+                 // Any source kind not handled above ends in the default object domain for the
                  // target type.
                  if (result == null)
-                     result = BelviRo.getDefault(getTypeReference());
+                     result = ObjectDomain.getDefault(getTypeReference());
 					break;
 				
              // String target: object sources are retyped as in the object case, and anything else
              // gets the default string domain.
              case AptType.TYPE_STRING:
-                 if (op0 is AptBelviRo)
+                 if (op0 is AptObjectDomain)
                  {
-                     AptBelviRo source = (AptBelviRo) op0;
+                     AptObjectDomain source = (AptObjectDomain) op0;
                      AptType src = source.frontEndType();
                      AptType type = getTypeReference();
                      // Same front-end rule as the object case, except that a missing source type
@@ -624,9 +624,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                      }
                      else
                      {
-                         result = BelviRo.build(source.getMask(), type, ft);
+                         result = ObjectDomain.build(source.getMask(), type, ft);
                      }
-					    ((BelviRo) result).setSymbolicValue(source.getSymbolicValue());
+					    ((ObjectDomain) result).setSymbolicValue(source.getSymbolicValue());
                  }
                  else
                  {
@@ -637,9 +637,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
 				
              // Array target: keeps the source's mask and its known array length.
              case AptType.TYPE_ARRAY:
-                 if (op0 is BelviRo)
+                 if (op0 is ObjectDomain)
                  {
-                     BelviRo sourceVal = (BelviRo) op0;
+                     ObjectDomain sourceVal = (ObjectDomain) op0;
                      AptType sourceType = sourceVal.frontEndType();
                      AptType targetType = getTypeReference();
                      // Front-end type follows the same rule: the source type when it derives from
@@ -649,10 +649,10 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                      // The length domain, and each dimension's, is carried over from the source.
                      // When the source has none, the default domain for an array index is used
                      // instead.
-                     result = BelviRo.build(sourceVal.getMask(), targetType, type, (sourceVal.arrayLengthDomain() != null) ? sourceVal.arrayLengthDomain() : IntegralDomain.defaultDomainForArrayIndex());
-                     if (sourceVal is ArrayBelviRo)
-                         ((ArrayBelviRo) result).dimensionLengths = ((ArrayBelviRo) sourceVal).dimensionLengths;
-					    ((BelviRo) result).setSymbolicValue(sourceVal.getSymbolicValue());
+                     result = ObjectDomain.build(sourceVal.getMask(), targetType, type, (sourceVal.arrayLengthDomain() != null) ? sourceVal.arrayLengthDomain() : IntegralDomain.defaultDomainForArrayIndex());
+                     if (sourceVal is ArrayDomain)
+                         ((ArrayDomain) result).dimensionLengths = ((ArrayDomain) sourceVal).dimensionLengths;
+					    ((ObjectDomain) result).setSymbolicValue(sourceVal.getSymbolicValue());
                  }
                  else if (op0 is AptObjectConstant && ((AptObjectConstant) op0).getValue() == null)
                  {
@@ -660,8 +660,8 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                  }
                  else
                  {
-                     // Any other source gives the default belviro for the target type.
-                     result = BelviRo.getDefault(getTypeReference());
+                     // Any other source gives the default object domain for the target type.
+                     result = ObjectDomain.getDefault(getTypeReference());
                  }
 					break;
 				
@@ -765,9 +765,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
 						constraint = _this.booleanToNullable((AptBooleanDomain) value, val.getCompileTimeType());
 					}
 				}
-				else if (op0val is AptBelviRo)
+				else if (op0val is AptObjectDomain)
 				{
-					AptBelviRo val = (AptBelviRo) op0val;
+					AptObjectDomain val = (AptObjectDomain) op0val;
 					AptType type = val.getCompileTimeType();
 					// A reference operand is narrowed by a known truth value only when its
 					// compile-time type is a pointer type and the result is boolean.
@@ -775,7 +775,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
 					{
 						AptBooleanDomain boolVal = (AptBooleanDomain) value;
 						// Packs four facts about the boolean result into one bit each for
-						// BelviRo.build. Example: a result where only containsFalse and
+						// ObjectDomain.build. Example: a result where only containsFalse and
 						// mayBeFalse hold gives 1 | 4 = 5.
 						int tempAux = 0;
 						if (boolVal.containsFalse())
@@ -786,7 +786,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
 							tempAux |= 4;
 						if (boolVal.mayBeTrue())
 							tempAux |= 8;
-						constraint = BelviRo.build(tempAux, type, type);
+						constraint = ObjectDomain.build(tempAux, type, type);
 					}
 				}
 					// The mapped result may include values the operand never had, so it is
@@ -1658,9 +1658,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
 		{
 			// Only object domains with a known front-end type are examined. Everything else gets
 			// the default boolean domain, which allows both values.
-			if (op0 is AptBelviRo)
+			if (op0 is AptObjectDomain)
 			{
-				AptBelviRo val = (AptBelviRo) op0;
+				AptObjectDomain val = (AptObjectDomain) op0;
 				AptType type = val.frontEndType();
 				if (type == null)
 				{
@@ -1771,7 +1771,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
 					break;
 			}
 			// Wrapping step. A constant becomes a NullableConstant holding the converted constant.
-			// A range becomes an belviro built with the fixed mask 10 under toType.
+			// A range becomes an object domain built with the fixed mask 10 under toType.
 			if (val != null)
 			{
 				if (op0.isConstant())
@@ -1780,7 +1780,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
 				}
 				else
 				{
-					val = BelviRo.build(10, toType, val);
+					val = ObjectDomain.build(10, toType, val);
 				}
 			}
 			return val;
@@ -1848,7 +1848,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
 				}
 				else
 				{
-					val = BelviRo.build(10, toType, val);
+					val = ObjectDomain.build(10, toType, val);
 				}
 			}
 			return val;
@@ -1876,7 +1876,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
 					break;
 			}
 			// Same wrapping rule as integralToNullable: a constant goes into a NullableConstant,
-			// and a range into an belviro with mask 10.
+			// and a range into an object domain with mask 10.
 			if (val != null)
 			{
 				if (op0.isConstant())
@@ -1885,7 +1885,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
 				}
 				else
 				{
-					val = BelviRo.build(10, toType, val);
+					val = ObjectDomain.build(10, toType, val);
 				}
 			}
 			return val;

@@ -31,14 +31,14 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
             else if (opValue is com.elrevia.velbero.dataflow.values.AptNullableDomain) {
                 value = ((com.elrevia.velbero.dataflow.values.AptNullableDomain) opValue).doDEC();
             }
-            else if (opValue is com.elrevia.velbero.dataflow.values.AptBelviRo) {
-                com.elrevia.velbero.dataflow.values.AptBelviRo oop = (com.elrevia.velbero.dataflow.values.AptBelviRo) opValue;
+            else if (opValue is com.elrevia.velbero.dataflow.values.AptObjectDomain) {
+                com.elrevia.velbero.dataflow.values.AptObjectDomain oop = (com.elrevia.velbero.dataflow.values.AptObjectDomain) opValue;
                 com.elrevia.velbero.apt.AptType t = oop.frontEndType();
                 // A pointer-typed object gets a fresh domain built from its mask, with its
                 // front-end type in both type arguments; a null or non-pointer type leaves the
                 // value unchanged.
                 if (t != null && t.isPointer())
-                    value = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(oop.getMask(), t, t);
+                    value = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(oop.getMask(), t, t);
                 else 
                     value = opValue;
             }

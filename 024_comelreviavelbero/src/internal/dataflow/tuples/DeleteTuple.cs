@@ -1,6 +1,6 @@
 /*
  * Models a delete of one operand. propagateValues sets no result value. When the operand's value
- * is an belviro, it passes operand 0 a fresh belviro built from mask 5 and that
+ * is an object domain, it passes operand 0 a fresh object domain built from mask 5 and that
  * value's compile-time type, so later steps see the operand in that state. constrain is empty, so
  * a known result narrows nothing.
  */
@@ -19,11 +19,11 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
         public override void  propagateValues() {
             com.elrevia.velbero.dataflow.values.AptValueDomain op = updateOperandValue(0);
             // Non-object values are left as they are.
-            if (op is com.elrevia.velbero.dataflow.values.AptBelviRo) {
-                com.elrevia.velbero.dataflow.values.AptBelviRo opv = (com.elrevia.velbero.dataflow.values.AptBelviRo) op;
+            if (op is com.elrevia.velbero.dataflow.values.AptObjectDomain) {
+                com.elrevia.velbero.dataflow.values.AptObjectDomain opv = (com.elrevia.velbero.dataflow.values.AptObjectDomain) op;
                 com.elrevia.velbero.apt.AptType type = opv.getCompileTimeType();
                 int mask = 5;
-                com.elrevia.velbero.dataflow.values.AptValueDomain result = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(mask, type, type);
+                com.elrevia.velbero.dataflow.values.AptValueDomain result = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(mask, type, type);
                 // The two-argument updateOperandValue passes the new domain to operand 0 instead
                 // of reading its value.
                 updateOperandValue(0, result);

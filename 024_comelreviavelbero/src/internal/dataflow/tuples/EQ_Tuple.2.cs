@@ -81,9 +81,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                 {
                     resultValue = ((AptBooleanDomain) leftOperandDomain).doEQ((AptBooleanDomain) rightOperandDomain);
                 }
-                else if (leftOperandDomain is AptBelviRo && rightOperandDomain is AptBelviRo)
+                else if (leftOperandDomain is AptObjectDomain && rightOperandDomain is AptObjectDomain)
                 {
-                    resultValue = ((AptBelviRo) leftOperandDomain).doEQ((AptBelviRo) rightOperandDomain);
+                    resultValue = ((AptObjectDomain) leftOperandDomain).doEQ((AptObjectDomain) rightOperandDomain);
                 }
                 else
                 {
@@ -236,7 +236,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                 {
                     // constraint for equality between class, interface, or array types vars and
                     // null constants
-                    if (op1v is AptObjectConstant && ((AptObjectConstant) op1v).getValue() == null && op0v is AptBelviRo)
+                    if (op1v is AptObjectConstant && ((AptObjectConstant) op1v).getValue() == null && op0v is AptObjectDomain)
                     {
                         // References are narrowed only against the null constant. Requesting true
                         // constrains the variable to that null constant.
@@ -248,10 +248,10 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                         {
                             // add to the set all namespecs of classes, to which this variable type
                             // can resolved statically, and are not null 
-                            AptBelviRo domain = (AptBelviRo) op0v;
+                            AptObjectDomain domain = (AptObjectDomain) op0v;
                             // Requesting false replaces the variable's range with a KIND_SET
                             // domain built from its front-end type.
-                            AptBelviRo exco = BelviRo.build(com.elrevia.velbero.dataflow.flowgraph.IVal_Fields.KIND_SET, domain.frontEndType(), domain.frontEndType());
+                            AptObjectDomain exco = ObjectDomain.build(com.elrevia.velbero.dataflow.flowgraph.IVal_Fields.KIND_SET, domain.frontEndType(), domain.frontEndType());
                             constrainVar(op0, exco, coll);
                         }
                     }

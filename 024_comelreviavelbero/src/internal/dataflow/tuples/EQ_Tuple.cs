@@ -44,14 +44,14 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
             else if (lv is com.elrevia.velbero.dataflow.values.AptBooleanDomain && rv is com.elrevia.velbero.dataflow.values.AptBooleanDomain) {
                 value = ((com.elrevia.velbero.dataflow.values.AptBooleanDomain) lv).doEQ((com.elrevia.velbero.dataflow.values.AptBooleanDomain) rv);
             }
-            else if (lv is com.elrevia.velbero.dataflow.values.AptNullableDomain && rv is com.elrevia.velbero.dataflow.values.AptBelviRo) {
-                value = ((com.elrevia.velbero.dataflow.values.AptNullableDomain) lv).doEQ((com.elrevia.velbero.dataflow.values.AptBelviRo) rv);
+            else if (lv is com.elrevia.velbero.dataflow.values.AptNullableDomain && rv is com.elrevia.velbero.dataflow.values.AptObjectDomain) {
+                value = ((com.elrevia.velbero.dataflow.values.AptNullableDomain) lv).doEQ((com.elrevia.velbero.dataflow.values.AptObjectDomain) rv);
             }
-            else if (rv is com.elrevia.velbero.dataflow.values.AptNullableDomain && lv is com.elrevia.velbero.dataflow.values.AptBelviRo) {
-                value = ((com.elrevia.velbero.dataflow.values.AptNullableDomain) rv).doEQ((com.elrevia.velbero.dataflow.values.AptBelviRo) lv);
+            else if (rv is com.elrevia.velbero.dataflow.values.AptNullableDomain && lv is com.elrevia.velbero.dataflow.values.AptObjectDomain) {
+                value = ((com.elrevia.velbero.dataflow.values.AptNullableDomain) rv).doEQ((com.elrevia.velbero.dataflow.values.AptObjectDomain) lv);
             }
-            else if (lv is com.elrevia.velbero.dataflow.values.AptBelviRo && rv is com.elrevia.velbero.dataflow.values.AptBelviRo) {
-                value = ((com.elrevia.velbero.dataflow.values.AptBelviRo) lv).doEQ((com.elrevia.velbero.dataflow.values.AptBelviRo) rv);
+            else if (lv is com.elrevia.velbero.dataflow.values.AptObjectDomain && rv is com.elrevia.velbero.dataflow.values.AptObjectDomain) {
+                value = ((com.elrevia.velbero.dataflow.values.AptObjectDomain) lv).doEQ((com.elrevia.velbero.dataflow.values.AptObjectDomain) rv);
             }
             else if (lv is com.elrevia.velbero.dataflow.values.AptPointerDomain && rv is com.elrevia.velbero.dataflow.values.AptPointerDomain) {
                 value = ((com.elrevia.velbero.dataflow.values.AptPointerDomain) lv).doEQ((com.elrevia.velbero.dataflow.values.AptPointerDomain) rv);
@@ -211,9 +211,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                                             whichNulls = ((com.elrevia.velbero.@internal.dataflow.values.NullableDomain) op0v_nullform).buildBinaryMask(op1v_nullform);
                                         
                                         // The integral part uses the same range rules as the plain
-                                        // integral case, wrapped in an belviro of op0's
+                                        // integral case, wrapped in an object domain of op0's
                                         // compile-time type.
-                                        constrainOperand(op0, com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(whichNulls, op0v_nullform.getCompileTimeType(), newOp0v_intduo), coll);
+                                        constrainOperand(op0, com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(whichNulls, op0v_nullform.getCompileTimeType(), newOp0v_intduo), coll);
                                     }
                                 }
                                 else if (op0v_nullform.getValueDomain() is com.elrevia.velbero.dataflow.values.AptBooleanDomain && op1v_nullform.getValueDomain() is com.elrevia.velbero.dataflow.values.AptBooleanDomain && op1v_nullform.isConstant()) {
@@ -221,39 +221,39 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                                     // nullable value, while inequality uses the combined mask with
                                     // op1's inner boolean negated.
                                     if (requestedResult) {
-                                        constrainOperand(op0, com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(op1v_nullform.getMask(), op0v_nullform.getCompileTimeType(), op1v_nullform), coll);
+                                        constrainOperand(op0, com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(op1v_nullform.getMask(), op0v_nullform.getCompileTimeType(), op1v_nullform), coll);
                                     }
                                     else {
-                                        constrainOperand(op0, com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(((com.elrevia.velbero.@internal.dataflow.values.NullableDomain) op0v_nullform).buildBinaryMask(op1v_nullform), op0v_nullform.getCompileTimeType(), ((com.elrevia.velbero.dataflow.values.AptBooleanDomain) op1v_nullform.getValueDomain()).doNOT()), coll);
+                                        constrainOperand(op0, com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(((com.elrevia.velbero.@internal.dataflow.values.NullableDomain) op0v_nullform).buildBinaryMask(op1v_nullform), op0v_nullform.getCompileTimeType(), ((com.elrevia.velbero.dataflow.values.AptBooleanDomain) op1v_nullform.getValueDomain()).doNOT()), coll);
                                     }
                                 }
                                 break;
                             }
                             // For the remaining value types, and for type 21 when op0 or op1 isn't
                             // nullable, an object constant on the right can narrow an
-                            // belviro variable.
-                            if (op1v is com.elrevia.velbero.dataflow.values.AptObjectConstant && op0v is com.elrevia.velbero.dataflow.values.AptBelviRo) {
+                            // object domain variable.
+                            if (op1v is com.elrevia.velbero.dataflow.values.AptObjectConstant && op0v is com.elrevia.velbero.dataflow.values.AptObjectDomain) {
                                 com.elrevia.velbero.dataflow.values.AptObjectConstant op1oc = (com.elrevia.velbero.dataflow.values.AptObjectConstant) op1v;
-                                com.elrevia.velbero.dataflow.values.AptBelviRo op0od = (com.elrevia.velbero.dataflow.values.AptBelviRo) op0v;
+                                com.elrevia.velbero.dataflow.values.AptObjectDomain op0od = (com.elrevia.velbero.dataflow.values.AptObjectDomain) op0v;
                                 if (requestedResult) {
                                     // Equality pins op0 to the constant itself.
                                     constrainVar(op0, op1v, coll);
                                 }
                                 else {
                                     com.elrevia.velbero.dataflow.values.AptValueDomain negated;
-                                    // Inequality with a null constant builds an belviro with
+                                    // Inequality with a null constant builds an object domain with
                                     // mask 8, keeping the inner value domain for a nullable op0,
                                     // an array's lengths for an array op0, and using the
                                     // front-end type for both type slots otherwise.
                                     if (op1oc.getValue() == null) {
                                         if (op0v is com.elrevia.velbero.dataflow.values.AptNullableDomain)
-                                            negated = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(8, op0od.getCompileTimeType(), ((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0od).getValueDomain());
-                                        else if (op0v is com.elrevia.velbero.@internal.dataflow.values.ArrayBelviRo) {
-                                            negated = (com.elrevia.velbero.dataflow.values.AptValueDomain) ((com.elrevia.velbero.@internal.dataflow.values.ArrayBelviRo) op0v).MemberwiseClone();
-                                            ((com.elrevia.velbero.@internal.dataflow.values.BelviRo) negated).mask = 8;
+                                            negated = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(8, op0od.getCompileTimeType(), ((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0od).getValueDomain());
+                                        else if (op0v is com.elrevia.velbero.@internal.dataflow.values.ArrayDomain) {
+                                            negated = (com.elrevia.velbero.dataflow.values.AptValueDomain) ((com.elrevia.velbero.@internal.dataflow.values.ArrayDomain) op0v).MemberwiseClone();
+                                            ((com.elrevia.velbero.@internal.dataflow.values.ObjectDomain) negated).mask = 8;
                                         }
                                         else 
-                                            negated = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(8, op0od.frontEndType(), op0od.frontEndType());
+                                            negated = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(8, op0od.frontEndType(), op0od.frontEndType());
                                     }
                                     else {
                                         // Inequality with any other constant is recorded as an

@@ -24,7 +24,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 	using FloatingPointDomain = com.elrevia.velbero.@internal.dataflow.values.FloatingPointDomain;
 	using IntegralDomain = com.elrevia.velbero.@internal.dataflow.values.IntegralDomain;
 	using NullableDomain = com.elrevia.velbero.@internal.dataflow.values.NullableDomain;
-	using BelviRo = com.elrevia.velbero.@internal.dataflow.values.BelviRo;
+	using ObjectDomain = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain;
 	using ValueDomain = com.elrevia.velbero.@internal.dataflow.values.ValueDomain;
 	using AptExpression = com.elrevia.velbero.apt.AptExpression;
 	
@@ -148,7 +148,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				        break;
 
     				// For nullable operands the inner domains are narrowed and then wrapped again
-    				// with BelviRo.build, keeping op0's compile-time type. Inner domains that
+    				// with ObjectDomain.build, keeping op0's compile-time type. Inner domains that
     				// are neither both integral nor both floating-point add nothing.
     				AptNullableDomain ndom = (AptNullableDomain) op0v;
     				AptNullableDomain nC = (AptNullableDomain) op1v;
@@ -160,14 +160,14 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
     						// The mask is op1's own when op1 is constant and forNE is false;
     						// otherwise buildBinaryMask builds it from both operands.
     						int newMask = nC.isConstant() && !forNE?nC.getMask():((NullableDomain) ndom).buildBinaryMask(nC);
-    						constrainOperand(op0, BelviRo.build(newMask, ndom.getCompileTimeType(), makeFloatingConstraint((AptFloatingPointDomain) ndom.getValueDomain(), (AptFloatingPointDomain) nC.getValueDomain())), coll);
+    						constrainOperand(op0, ObjectDomain.build(newMask, ndom.getCompileTimeType(), makeFloatingConstraint((AptFloatingPointDomain) ndom.getValueDomain(), (AptFloatingPointDomain) nC.getValueDomain())), coll);
     					}
                         break;
     				}
 
 
     				int newMask2 = nC.isConstant() && !forNE?nC.getMask():((NullableDomain) ndom).buildBinaryMask(nC);
-					constrainOperand(op0, BelviRo.build(newMask2, ndom.getCompileTimeType(), makeIntegralConstraint((AptIntegralDomain) ndom.getValueDomain(), (AptIntegralDomain) nC.getValueDomain())), coll);
+					constrainOperand(op0, ObjectDomain.build(newMask2, ndom.getCompileTimeType(), makeIntegralConstraint((AptIntegralDomain) ndom.getValueDomain(), (AptIntegralDomain) nC.getValueDomain())), coll);
 				    break;
 			}
 		}

@@ -22,7 +22,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 	using FloatingPointDomain = com.elrevia.velbero.@internal.dataflow.values.FloatingPointDomain;
 	using IntegralDomain = com.elrevia.velbero.@internal.dataflow.values.IntegralDomain;
 	using NullableDomain = com.elrevia.velbero.@internal.dataflow.values.NullableDomain;
-	using BelviRo = com.elrevia.velbero.@internal.dataflow.values.BelviRo;
+	using ObjectDomain = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain;
 	using ValueDomain = com.elrevia.velbero.@internal.dataflow.values.ValueDomain;
 	using AptExpression = com.elrevia.velbero.apt.AptExpression;
 	
@@ -154,13 +154,13 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
     						// The mask is op1's own when op1 is constant and forNE is false;
     						// otherwise buildBinaryMask builds it from both operands.
     						int newMask = nC.isConstant() && !forNE?nC.getMask():((NullableDomain) ndom).buildBinaryMask(nC);
-    						constrainOperand(op0, BelviRo.build(newMask, ndom.getCompileTimeType(), makeFloatingConstraint((AptFloatingPointDomain) ndom.getValueDomain(), (AptFloatingPointDomain) nC.getValueDomain())), coll);
+    						constrainOperand(op0, ObjectDomain.build(newMask, ndom.getCompileTimeType(), makeFloatingConstraint((AptFloatingPointDomain) ndom.getValueDomain(), (AptFloatingPointDomain) nC.getValueDomain())), coll);
     					}
                         break;
     				}
 
     				int newMask2 = nC.isConstant() && !forNE?nC.getMask():((NullableDomain) ndom).buildBinaryMask(nC);
-					constrainOperand(op0, BelviRo.build(newMask2, ndom.getCompileTimeType(), makeIntegralConstraint((AptIntegralDomain) ndom.getValueDomain(), (AptIntegralDomain) nC.getValueDomain())), coll);
+					constrainOperand(op0, ObjectDomain.build(newMask2, ndom.getCompileTimeType(), makeIntegralConstraint((AptIntegralDomain) ndom.getValueDomain(), (AptIntegralDomain) nC.getValueDomain())), coll);
 				    break;
 
             }

@@ -42,8 +42,8 @@ public class IN_Tuple : ExprTuple
     
     // Any other pairing of operand kinds gives the unknown boolean, so neither branch is ruled
     // out.
-    if (leftVal is AptIntegralDomain && rightVal is AptArrayBelviRo)
-      resVal = ((AptArrayBelviRo)rightVal).doIN ((AptIntegralDomain)leftVal);
+    if (leftVal is AptIntegralDomain && rightVal is AptArrayDomain)
+      resVal = ((AptArrayDomain)rightVal).doIN ((AptIntegralDomain)leftVal);
     else
       resVal = BooleanDomain.getDefault();
     
@@ -79,7 +79,7 @@ public class IN_Tuple : ExprTuple
 				     AptValueDomain setDomain, AptValueDomain mbrDomain,
 				     ConstraintCollection coll, bool contains) {
 	  
-    if (mbrDomain.isIntegral() && setDomain is AptArrayBelviRo) {
+    if (mbrDomain.isIntegral() && setDomain is AptArrayDomain) {
       long low = ((AptIntegralDomain)mbrDomain).getLowValue();
       long high = ((AptIntegralDomain)mbrDomain).getHighValue();
       
@@ -89,7 +89,7 @@ public class IN_Tuple : ExprTuple
       if (low == high) {
 	// Object.MemberwiseClone is protected, so it is called through reflection to make a shallow
 	// copy of setDomain; addElement or removeElement is then applied to that copy.
-	AptArrayBelviRo objDomain = (AptArrayBelviRo)typeof(object)
+	AptArrayDomain objDomain = (AptArrayDomain)typeof(object)
 	  .GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic)
 	  .Invoke(setDomain, null);
 

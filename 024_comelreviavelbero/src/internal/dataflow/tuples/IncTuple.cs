@@ -1,7 +1,7 @@
 /*
  * Computes the value of an increment and, working backwards from a required result, narrows the
  * operand. propagateValues picks the operand's domain kind and calls that domain's doINC. An
- * belviro of pointer type is rebuilt with the same mask and type, and any other value passes
+ * object domain of pointer type is rebuilt with the same mask and type, and any other value passes
  * through unchanged. constrain undoes the step by applying doDEC to the required result, then
  * intersects that with the operand's current value and records it for the operand variable.
  */
@@ -48,13 +48,13 @@ public class IncTuple : ExprTuple
 	    if (operandVal is AptNullableDomain)
 		resVal = ((AptNullableDomain)operandVal).doINC();
 	    else
-		if (operandVal is AptBelviRo) {
-		    AptBelviRo vals = (AptBelviRo)operandVal;
+		if (operandVal is AptObjectDomain) {
+		    AptObjectDomain vals = (AptObjectDomain)operandVal;
 		    AptType type = vals.frontEndType();
-		    // A pointer increment keeps the same mask and type, so a new belviro is built
+		    // A pointer increment keeps the same mask and type, so a new object domain is built
 		    // from them; object domains that are not pointers pass through as they are.
 		    if (type != null && type.isPointer()) {
-			resVal = BelviRo.build(vals.getMask(), type, type);
+			resVal = ObjectDomain.build(vals.getMask(), type, type);
 		    } else {
 			resVal = operandVal;
 		    }

@@ -2,7 +2,7 @@
  * Computes the value read through a pointer, which may come with a second shift operand.
  * propagateValues takes the element type of the pointer's front-end type, or of this node's own
  * type reference when the pointer type is unknown, and yields the default value for that element
- * type. If neither gives an element type, or the pointer value is not an belviro, the result
+ * type. If neither gives an element type, or the pointer value is not an object domain, the result
  * is the bad domain. constrain is empty.
  */
 using com.elrevia.velbero.apt;
@@ -41,8 +41,8 @@ public class IndirectTuple : ExprTuple {
 
     AptValueDomain resVal = null;
     
-    if (pointerDom is AptBelviRo) {
-      AptType pointerType = ((AptBelviRo)pointerDom).frontEndType();
+    if (pointerDom is AptObjectDomain) {
+      AptType pointerType = ((AptObjectDomain)pointerDom).frontEndType();
 
       AptType selfType = this.getTypeReference();
 

@@ -6,9 +6,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
     using IVal = com.elrevia.velbero.dataflow.flowgraph.IVal;
     using ITuple = com.elrevia.velbero.dataflow.flowgraph.ITuple;
     using AptBooleanConstant = com.elrevia.velbero.dataflow.values.AptBooleanConstant;
-    using AptBelviRo = com.elrevia.velbero.dataflow.values.AptBelviRo;
+    using AptObjectDomain = com.elrevia.velbero.dataflow.values.AptObjectDomain;
     using BooleanDomain = com.elrevia.velbero.@internal.dataflow.values.BooleanDomain;
-    using BelviRo = com.elrevia.velbero.@internal.dataflow.values.BelviRo;
+    using ObjectDomain = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain;
     using ConstraintCollection = com.elrevia.velbero.@internal.dataflow.flowgraph.ConstraintCollection;
     using Var = com.elrevia.velbero.@internal.dataflow.flowgraph.Var;
     using BooleanConstant = com.elrevia.velbero.@internal.dataflow.values.BooleanConstant;
@@ -38,8 +38,8 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
             //Try to compute the result.
             AptValueDomain newResultValue;
             // Only object domains can be decided; any other value gives an unknown boolean.
-            if ((((System.Object) val is AptBelviRo))) {
-                AptBelviRo op = (AptBelviRo) val;
+            if ((((System.Object) val is AptObjectDomain))) {
+                AptObjectDomain op = (AptObjectDomain) val;
                 // The null test must come first, because a value that can only be null is never an
                 // instance, even when its static type matches.
                 if (!op.mayBeNonNull()) {
@@ -79,10 +79,10 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                 if (op0var.getVariableKind() == 2 || op0var.getVariableKind() == 3) {
                     // Only a true outcome narrows the operand to checkedType; a false outcome says
                     // nothing about its type, since the value may simply be null.
-                    if (outcome && (((System.Object) op0v is AptBelviRo))) {
+                    if (outcome && (((System.Object) op0v is AptObjectDomain))) {
                         AptValueDomain newValue;
-                        AptBelviRo op0domain = (AptBelviRo) op0v;
-                        newValue = ((AptValueDomain) op0domain).intersect(BelviRo.build(8, checkedType, checkedType));
+                        AptObjectDomain op0domain = (AptObjectDomain) op0v;
+                        newValue = ((AptValueDomain) op0domain).intersect(ObjectDomain.build(8, checkedType, checkedType));
                         coll.push(op0var, newValue);
                     }
                 }

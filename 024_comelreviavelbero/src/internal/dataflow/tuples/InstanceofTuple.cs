@@ -2,7 +2,7 @@
  * Evaluates a type test against the type taken from the instanceof expression at construction, and
  * narrows the tested variable when the test holds. propagateValues gives a boolean constant when
  * the operand's value settles the test, and the unknown boolean otherwise. constrain acts on the
- * true branch only. There it intersects an belviro operand of kind 2 or 3 with an object
+ * true branch only. There it intersects an object domain operand of kind 2 or 3 with an object
  * domain built with mask 8 for the checked type, and pushes the result for that variable.
  */
 using com.elrevia.velbero.apt;
@@ -49,8 +49,8 @@ public class InstanceofTuple : ExprTuple {
 	  resVal = BooleanConstant.forTrue();
 	else
 	  resVal = BooleanConstant.forFalse();
-    } else if (value is AptBelviRo) {
-	AptBelviRo vd = (AptBelviRo)value;
+    } else if (value is AptObjectDomain) {
+	AptObjectDomain vd = (AptObjectDomain)value;
 	// A value that cannot be non-null always gives false. A true result needs both a derived type
 	// and no chance of null, so a possibly-null value of the right type stays unknown.
 	if (! vd.mayBeNonNull()) {
@@ -83,11 +83,11 @@ public class InstanceofTuple : ExprTuple {
 	  variable.getVariableKind() == 3) {
 	// The false branch adds no constraint, so only a passed test narrows the variable.
 	if (whichConstraint) {
-	  if (comparedToValue is AptBelviRo) {
+	  if (comparedToValue is AptObjectDomain) {
 
 	    AptValueDomain objDomain;
-	    AptBelviRo od = (AptBelviRo)comparedToValue;
-	    objDomain = od.intersect(BelviRo.build(8, checkedType, checkedType));
+	    AptObjectDomain od = (AptObjectDomain)comparedToValue;
+	    objDomain = od.intersect(ObjectDomain.build(8, checkedType, checkedType));
 
 	    coll.push (variable, objDomain);
 	  }

@@ -6,13 +6,13 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 	using AptBooleanDomain = com.elrevia.velbero.dataflow.values.AptBooleanDomain;
 	using AptFloatingPointDomain = com.elrevia.velbero.dataflow.values.AptFloatingPointDomain;
 	using AptIntegralDomain = com.elrevia.velbero.dataflow.values.AptIntegralDomain;
-	using AptBelviRo = com.elrevia.velbero.dataflow.values.AptBelviRo;
+	using AptObjectDomain = com.elrevia.velbero.dataflow.values.AptObjectDomain;
 	using AptValueDomain = com.elrevia.velbero.dataflow.values.AptValueDomain;
 	using BooleanConstant = com.elrevia.velbero.@internal.dataflow.values.BooleanConstant;
 	using BooleanDomain = com.elrevia.velbero.@internal.dataflow.values.BooleanDomain;
 	using FloatingPointDomain = com.elrevia.velbero.@internal.dataflow.values.FloatingPointDomain;
 	using IntegralDomain = com.elrevia.velbero.@internal.dataflow.values.IntegralDomain;
-	using BelviRo = com.elrevia.velbero.@internal.dataflow.values.BelviRo;
+	using ObjectDomain = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain;
 	using ConstraintCollection = com.elrevia.velbero.@internal.dataflow.flowgraph.ConstraintCollection;
 	using IVal = com.elrevia.velbero.dataflow.flowgraph.IVal;
 	using IVar = com.elrevia.velbero.dataflow.flowgraph.IVar;

@@ -162,7 +162,7 @@ public class LE_Tuple : ExprTuple
 		    // The rebuilt nullable domain keeps ndm0's compile-time type and wraps the narrowed
 		    // inner range.
 		    ExprTuple.constrainOperand (op0,
-						BelviRo.build(mask,
+						ObjectDomain.build(mask,
 								   ndm0.getCompileTimeType(),
 								   makeIntegralConstraint((AptIntegralDomain)ndm0.getValueDomain(),
 											  (AptIntegralDomain)ndm1.getValueDomain())), 
@@ -179,7 +179,7 @@ public class LE_Tuple : ExprTuple
 		    }
 
 		    ExprTuple.constrainOperand (op0,
-						BelviRo.build(mask,
+						ObjectDomain.build(mask,
 								   ndm0.getCompileTimeType(),
 								   makeFloatingConstraint((AptFloatingPointDomain)ndm0.getValueDomain(),
 											  (AptFloatingPointDomain)ndm1.getValueDomain())), 

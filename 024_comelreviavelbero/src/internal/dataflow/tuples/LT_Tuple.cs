@@ -132,7 +132,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 								mask = ((com.elrevia.velbero.@internal.dataflow.values.NullableDomain) druv).buildBinaryMask(druop1v);
 							// The wrapped range is narrowed like a plain integral one, then
 							// rewrapped with the chosen mask and op0's compile-time type.
-							constrainOperand(op0, com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(mask, druv.getCompileTimeType(), makeIntegralConstraint((AptIntegralDomain) valueOp0v, (AptIntegralDomain) valueOp1v)), coll);
+							constrainOperand(op0, com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(mask, druv.getCompileTimeType(), makeIntegralConstraint((AptIntegralDomain) valueOp0v, (AptIntegralDomain) valueOp1v)), coll);
 						}
 						else if (valueOp0v is AptFloatingPointDomain && valueOp1v is AptFloatingPointDomain)
 						{
@@ -141,7 +141,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 								mask = druop1v.getMask();
 							else
 								mask = ((com.elrevia.velbero.@internal.dataflow.values.NullableDomain) druv).buildBinaryMask(druop1v);
-							constrainOperand(op0, com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(mask, druv.getCompileTimeType(), makeFloatingConstraint((AptFloatingPointDomain) valueOp0v, (AptFloatingPointDomain) valueOp1v)), coll);
+							constrainOperand(op0, com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(mask, druv.getCompileTimeType(), makeFloatingConstraint((AptFloatingPointDomain) valueOp0v, (AptFloatingPointDomain) valueOp1v)), coll);
 						}
 					}
 					break;

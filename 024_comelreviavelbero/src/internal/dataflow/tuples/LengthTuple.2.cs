@@ -2,10 +2,10 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 {
 	
 	using AptIntegralDomain = com.elrevia.velbero.dataflow.values.AptIntegralDomain;
-	using AptBelviRo = com.elrevia.velbero.dataflow.values.AptBelviRo;
+	using AptObjectDomain = com.elrevia.velbero.dataflow.values.AptObjectDomain;
 	using AptValueDomain = com.elrevia.velbero.dataflow.values.AptValueDomain;
 	using IntegralDomain = com.elrevia.velbero.@internal.dataflow.values.IntegralDomain;
-	using BelviRo = com.elrevia.velbero.@internal.dataflow.values.BelviRo;
+	using ObjectDomain = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain;
 	using Var = com.elrevia.velbero.@internal.dataflow.flowgraph.Var;
 	using ConstraintCollection = com.elrevia.velbero.@internal.dataflow.flowgraph.ConstraintCollection;
 	using IVar = com.elrevia.velbero.dataflow.flowgraph.IVar;
@@ -30,7 +30,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		/// <summary> Propagate value of operands through this tuple to produce
 		/// its result value.
 		/// </summary>
-		/// <seealso cref="BelviRo.arrayLengthDomain">
+		/// <seealso cref="ObjectDomain.arrayLengthDomain">
 		/// </seealso>
 		public override void  propagateValues()
 		{
@@ -45,10 +45,10 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
             // Only value types 15 and 16 are asked for an array length domain; any other type
             // takes the fallback below.
             if (leftVal.getValueType() == 15 || leftVal.getValueType() == 16)
-				lengthOut = ((AptBelviRo) leftVal).arrayLengthDomain();
+				lengthOut = ((AptObjectDomain) leftVal).arrayLengthDomain();
 			else
 				lengthOut = null;
-			// The fallback also applies when the belviro itself has no known length, so the
+			// The fallback also applies when the object domain itself has no known length, so the
 			// result is never null.
 			if (lengthOut == null)
 				lengthOut = IntegralDomain.defaultDomainForArrayIndex();
@@ -70,17 +70,17 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				return ;
 			IVal operand0 = operand(0);
 			// The new length must be integral, and the operand must be a variable whose current
-			// value is an belviro. Otherwise nothing is narrowed.
+			// value is an object domain. Otherwise nothing is narrowed.
 			if (operand0 is IVar && value is AptIntegralDomain)
 			{
 				AptValueDomain operand0Val = operandValue(0);
-				if (operand0Val is BelviRo)
+				if (operand0Val is ObjectDomain)
 				{
-					BelviRo operand0BelviRo = (BelviRo) operand0Val;
-					// A new belviro is built that keeps the operand's mask and types but
+					ObjectDomain operand0ObjectDomain = (ObjectDomain) operand0Val;
+					// A new object domain is built that keeps the operand's mask and types but
 					// carries the given length range. Narrowing the operand with it narrows only
 					// the array's length.
-					BelviRo lengthConstrainDomain = BelviRo.build(operand0BelviRo.getMask(), operand0BelviRo.getCompileTimeType(), operand0BelviRo.frontEndType(), (AptIntegralDomain) value);
+					ObjectDomain lengthConstrainDomain = ObjectDomain.build(operand0ObjectDomain.getMask(), operand0ObjectDomain.getCompileTimeType(), operand0ObjectDomain.frontEndType(), (AptIntegralDomain) value);
 					
 					constrainOperand((IVar) operand0, lengthConstrainDomain, coll);
 				}

@@ -1,6 +1,6 @@
 /*
  * Computes the possible values of an array-length expression and, once that length is known,
- * writes it back into the array variable's belviro. propagateValues derives the result from
+ * writes it back into the array variable's object domain. propagateValues derives the result from
  * the operand's current domain. constrain later takes a known result and narrows the operand, so
  * it relies on operandValue(0) still holding the domain propagateValues saw.
  */
@@ -33,18 +33,18 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			if (voidValues())
 				return ;
 			AptValueDomain rv;
-			// Only operands whose value type is 15 or 16 are cast to AptBelviRo. Any other
-			// kind, and an belviro with no recorded length, fall through to the default
+			// Only operands whose value type is 15 or 16 are cast to AptObjectDomain. Any other
+			// kind, and an object domain with no recorded length, fall through to the default
 			// array-index range below.
 			if (op0v.getValueType() == 15 || op0v.getValueType() == 16)
-				rv = ((AptBelviRo) op0v).arrayLengthDomain();
+				rv = ((AptObjectDomain) op0v).arrayLengthDomain();
 			else
 				rv = null;
 			// An array of several dimensions holds the product of its dimensions' lengths, unknown
 			// where they are not kept.
-			if (rv != null && ((AptBelviRo) op0v).getCompileTimeType().getNumberOfArrayDimensions() > 1)
+			if (rv != null && ((AptObjectDomain) op0v).getCompileTimeType().getNumberOfArrayDimensions() > 1)
 			{
-				AptIntegralDomain[] lengths = op0v is ArrayBelviRo ? ((ArrayBelviRo) op0v).dimensionLengths : null;
+				AptIntegralDomain[] lengths = op0v is ArrayDomain ? ((ArrayDomain) op0v).dimensionLengths : null;
 				AptIntegralDomain product = lengths == null ? null : lengths[0];
 				for (int i = 1; product != null && i < lengths.Length; i++)
 					product = product.doMUL(lengths[i]);
@@ -65,17 +65,17 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			if (op0 is com.elrevia.velbero.dataflow.flowgraph.IVar && value is AptIntegralDomain)
 			{
 				AptValueDomain obj = operandValue(0);
-				if (obj is com.elrevia.velbero.@internal.dataflow.values.BelviRo)
+				if (obj is com.elrevia.velbero.@internal.dataflow.values.ObjectDomain)
 				{
-					com.elrevia.velbero.@internal.dataflow.values.BelviRo domain = (com.elrevia.velbero.@internal.dataflow.values.BelviRo) obj;
-					// Rebuilds the belviro with the same mask and types but with the known
+					com.elrevia.velbero.@internal.dataflow.values.ObjectDomain domain = (com.elrevia.velbero.@internal.dataflow.values.ObjectDomain) obj;
+					// Rebuilds the object domain with the same mask and types but with the known
 					// length range. For example, if a.length is found to be 3, a's domain now
 					// records length 3.
-					com.elrevia.velbero.@internal.dataflow.values.BelviRo newObj = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(domain.getMask(), domain.getCompileTimeType(), domain.frontEndType(), (AptIntegralDomain) value);
+					com.elrevia.velbero.@internal.dataflow.values.ObjectDomain newObj = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(domain.getMask(), domain.getCompileTimeType(), domain.frontEndType(), (AptIntegralDomain) value);
 					// An array of several dimensions keeps each dimension's length, whose product
 					// its Length is, so it is kept as it is.
-					if (domain is ArrayBelviRo && ((ArrayBelviRo) domain).dimensionLengths != null)
-						newObj = (com.elrevia.velbero.@internal.dataflow.values.BelviRo) ((ArrayBelviRo) domain).MemberwiseClone();
+					if (domain is ArrayDomain && ((ArrayDomain) domain).dimensionLengths != null)
+						newObj = (com.elrevia.velbero.@internal.dataflow.values.ObjectDomain) ((ArrayDomain) domain).MemberwiseClone();
 					constrainOperand((com.elrevia.velbero.dataflow.flowgraph.IVar) op0, newObj, coll);
 				}
 			}

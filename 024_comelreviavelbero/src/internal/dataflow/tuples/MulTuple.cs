@@ -41,8 +41,8 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
                 rv = ((AptIntegralDomain)op0v).doMUL((AptIntegralDomain)op1v);
             else if (op0v is AptFloatingPointDomain && op1v is AptFloatingPointDomain)
                 rv = ((AptFloatingPointDomain)op0v).doMUL((AptFloatingPointDomain)op1v);
-            else if (op0v is AptArrayBelviRo && op1v is AptArrayBelviRo)
-                rv = ((AptArrayBelviRo)op0v).doMUL((AptArrayBelviRo)op1v);
+            else if (op0v is AptArrayDomain && op1v is AptArrayDomain)
+                rv = ((AptArrayDomain)op0v).doMUL((AptArrayDomain)op1v);
             else if (op0v is AptNullableDomain && op1v is AptNullableDomain)
                 rv = ((AptNullableDomain)op0v).doMUL((AptNullableDomain)op1v);
             else

@@ -6,7 +6,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 	using AptBooleanDomain = com.elrevia.velbero.dataflow.values.AptBooleanDomain;
 	using AptFloatingPointDomain = com.elrevia.velbero.dataflow.values.AptFloatingPointDomain;
 	using AptIntegralDomain = com.elrevia.velbero.dataflow.values.AptIntegralDomain;
-	using AptBelviRo = com.elrevia.velbero.dataflow.values.AptBelviRo;
+	using AptObjectDomain = com.elrevia.velbero.dataflow.values.AptObjectDomain;
 	using AptValueDomain = com.elrevia.velbero.dataflow.values.AptValueDomain;
 	using BooleanConstant = com.elrevia.velbero.@internal.dataflow.values.BooleanConstant;
 	using BooleanDomain = com.elrevia.velbero.@internal.dataflow.values.BooleanDomain;
@@ -93,9 +93,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			{
 				neOut = ((AptBooleanDomain) leftVal).doNE((AptBooleanDomain) rightVal);
 			}
-			else if (leftVal is AptBelviRo && rightVal is AptBelviRo)
+			else if (leftVal is AptObjectDomain && rightVal is AptObjectDomain)
 			{
-				neOut = ((AptBelviRo) leftVal).doNE((AptBelviRo) rightVal);
+				neOut = ((AptObjectDomain) leftVal).doNE((AptObjectDomain) rightVal);
 			}
 			else
 				neOut = BooleanDomain.getDefault();

@@ -34,7 +34,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			AptValueDomain op1v = updateOperandValue(1);
 			if (voidValues())
 				return ;
-			// Branches are tried in order. A nullable domain compared with an belviro calls
+			// Branches are tried in order. A nullable domain compared with an object domain calls
 			// the nullable side's doNE in either operand order, so the nullable domain is the
 			// receiver whichever side it is on.
 			AptValueDomain rv;
@@ -50,12 +50,12 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				rv = ((AptBooleanDomain) op0v).doNE((AptBooleanDomain) op1v);
 			else if (op0v is AptPointerDomain && op1v is AptPointerDomain)
 				rv = ((AptPointerDomain) op0v).doNE((AptPointerDomain) op1v);
-			else if (op0v is AptNullableDomain && op1v is AptBelviRo)
-				rv = ((AptNullableDomain) op0v).doNE((AptBelviRo) op1v);
-			else if (op1v is AptNullableDomain && op0v is AptBelviRo)
-				rv = ((AptNullableDomain) op1v).doNE((AptBelviRo) op0v);
-			else if (op0v is AptBelviRo && op1v is AptBelviRo)
-				rv = ((AptBelviRo) op0v).doNE((AptBelviRo) op1v);
+			else if (op0v is AptNullableDomain && op1v is AptObjectDomain)
+				rv = ((AptNullableDomain) op0v).doNE((AptObjectDomain) op1v);
+			else if (op1v is AptNullableDomain && op0v is AptObjectDomain)
+				rv = ((AptNullableDomain) op1v).doNE((AptObjectDomain) op0v);
+			else if (op0v is AptObjectDomain && op1v is AptObjectDomain)
+				rv = ((AptObjectDomain) op0v).doNE((AptObjectDomain) op1v);
 			else
 				rv = com.elrevia.velbero.@internal.dataflow.values.BooleanDomain.getDefault();
 			setResultValue(rv);

@@ -33,9 +33,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			}
 			if (voidValues())
 				return ;
-			// The length domain travels inside the belviro, so later tuples can reason about
+			// The length domain travels inside the object domain, so later tuples can reason about
 			// the array size.
-			BelviRo od = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(10, getTypeReference(), getTypeReference(), lengthDom);
+			ObjectDomain od = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(10, getTypeReference(), getTypeReference(), lengthDom);
 			setResultValue(od);
 		}
 		

@@ -80,9 +80,9 @@ public class NewArrayTuple : VarArgsTuple
 
         // Both variants pass the same length range dim. Only the constant variant also receives
         // the values array.
-        ArrayBelviRo result =
+        ArrayDomain result =
             !isConstant
-            ? new ArrayBelviRo(BelviRo.OC_VALUE, getTypeReference(), getTypeReference(), dim)
+            ? new ArrayDomain(ObjectDomain.OC_VALUE, getTypeReference(), getTypeReference(), dim)
             : new ArrayObjectConstant(getTypeReference(), dim, values);
         result.dimensionLengths = lengths;
 

@@ -27,11 +27,11 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				updateOperandValue(nops);
 			((BasicBlock) this.basicBlock()).updateValuesForCall();
 			
-			// A result already set is kept. A fresh belviro is built only when none exists
+			// A result already set is kept. A fresh object domain is built only when none exists
 			// yet.
 			AptValueDomain vdom = resultValue();
 			if (vdom == null)
-				vdom = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(10, getTypeReference(), getTypeReference());
+				vdom = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(10, getTypeReference(), getTypeReference());
 			
 			setResultValue(vdom);
 		}

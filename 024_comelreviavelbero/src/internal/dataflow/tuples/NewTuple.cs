@@ -51,7 +51,7 @@ public class NewTuple : VarArgsTuple
         if (result == null)
         {
             // The default object value uses the tuple's type reference for both type arguments.
-            result = BelviRo.build(BelviRo.OC_VALUE, getTypeReference(), getTypeReference());
+            result = ObjectDomain.build(ObjectDomain.OC_VALUE, getTypeReference(), getTypeReference());
         }
         setResultValue(result);
     }

@@ -36,13 +36,13 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			// When both operands are variables and one of them is the other or is listed among the
 			// other's symbolic values (x - x, or x - y with y known to hold x), the difference is
 			// known without looking at ranges. The result is then built directly from zero
-			// arguments, wrapped in an belviro with op0's mask and compile-time type when
+			// arguments, wrapped in an object domain with op0's mask and compile-time type when
 			// both sides are nullable.
 			if (operand(0) is com.elrevia.velbero.dataflow.flowgraph.IVar && operand(1) is com.elrevia.velbero.dataflow.flowgraph.IVar
 				&& (hasSymbolicValue(operand(0), 1) || hasSymbolicValue(operand(1), 0)))
 			{
 				if (op0 is com.elrevia.velbero.dataflow.values.AptNullableDomain && op1 is com.elrevia.velbero.dataflow.values.AptNullableDomain)
-					result = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0).getMask(), ((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0).getCompileTimeType(), com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.build(((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0).getValueDomain().getValueType(), 0L, 0L, 0L, 0L, 0));
+					result = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0).getMask(), ((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0).getCompileTimeType(), com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.build(((com.elrevia.velbero.dataflow.values.AptNullableDomain) op0).getValueDomain().getValueType(), 0L, 0L, 0L, 0L, 0));
 				else
 					result = com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.build(op0.getValueType(), 0L, 0L, 0L, 0L, 0);
 			}
@@ -52,20 +52,20 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				result = ((com.elrevia.velbero.dataflow.values.AptFloatingPointDomain)op0).doSUB((com.elrevia.velbero.dataflow.values.AptFloatingPointDomain) op1);
 			else if (op0 is com.elrevia.velbero.dataflow.values.AptPointerDomain && op1 is com.elrevia.velbero.dataflow.values.AptPointerDomain)
 				result = ((com.elrevia.velbero.dataflow.values.AptPointerDomain)op0).doSUB((com.elrevia.velbero.dataflow.values.AptPointerDomain) op1);
-			else if (op0 is com.elrevia.velbero.dataflow.values.AptArrayBelviRo && op1 is com.elrevia.velbero.dataflow.values.AptArrayBelviRo)
-				result = ((com.elrevia.velbero.dataflow.values.AptArrayBelviRo)op0).doSUB((com.elrevia.velbero.dataflow.values.AptArrayBelviRo) op1);
+			else if (op0 is com.elrevia.velbero.dataflow.values.AptArrayDomain && op1 is com.elrevia.velbero.dataflow.values.AptArrayDomain)
+				result = ((com.elrevia.velbero.dataflow.values.AptArrayDomain)op0).doSUB((com.elrevia.velbero.dataflow.values.AptArrayDomain) op1);
 			else if (op0 is com.elrevia.velbero.dataflow.values.AptNullableDomain && op1 is com.elrevia.velbero.dataflow.values.AptNullableDomain)
 				result = ((com.elrevia.velbero.dataflow.values.AptNullableDomain)op0).doSUB((com.elrevia.velbero.dataflow.values.AptNullableDomain) op1);
-			else if (op0 is com.elrevia.velbero.dataflow.values.AptBelviRo && op1 is com.elrevia.velbero.dataflow.values.AptIntegralDomain) {
+			else if (op0 is com.elrevia.velbero.dataflow.values.AptObjectDomain && op1 is com.elrevia.velbero.dataflow.values.AptIntegralDomain) {
 				// An object minus an integral offset keeps object form: if the object's front-end
-				// type is a pointer, a fresh belviro is built with the same mask and that
+				// type is a pointer, a fresh object domain is built with the same mask and that
 				// pointer type in both type slots; otherwise op0 passes through unchanged, as it
 				// does for any operand pair not matched above.
-				com.elrevia.velbero.dataflow.values.AptBelviRo @object = (com.elrevia.velbero.dataflow.values.AptBelviRo) op0;
+				com.elrevia.velbero.dataflow.values.AptObjectDomain @object = (com.elrevia.velbero.dataflow.values.AptObjectDomain) op0;
 				com.elrevia.velbero.apt.AptType base_ = @object.frontEndType();
                 
 				if (base_ != null && base_.isPointer())
-					result = com.elrevia.velbero.@internal.dataflow.values.BelviRo.build(@object.getMask(), base_, base_);
+					result = com.elrevia.velbero.@internal.dataflow.values.ObjectDomain.build(@object.getMask(), base_, base_);
 				else
 					result = op0;
 			}

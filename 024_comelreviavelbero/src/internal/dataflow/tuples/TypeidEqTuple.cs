@@ -44,9 +44,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 					}
 				}
 			}
-			else if (op is AptBelviRo)
+			else if (op is AptObjectDomain)
 			{
-				AptBelviRo odom = (AptBelviRo) op;
+				AptObjectDomain odom = (AptObjectDomain) op;
 				// An object that can never be non-null can never match, so the check is false.
 				if (!odom.mayBeNonNull())
 				{
@@ -81,14 +81,14 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				Var var = (Var) op0;
 				if (var.getVariableKind() == 2 || var.getVariableKind() == 3)
 				{
-					if (check && op0v is AptBelviRo)
+					if (check && op0v is AptObjectDomain)
 					{
 						AptValueDomain newValue;
-						AptBelviRo objDomain = (AptBelviRo) op0v;
+						AptObjectDomain objDomain = (AptObjectDomain) op0v;
 						
 						// Intersecting keeps what was already known about the operand while
 						// restricting it to the checked type as both compile and runtime type.
-						newValue = objDomain.intersect(BelviRo.build(8, checkedType, checkedType));
+						newValue = objDomain.intersect(ObjectDomain.build(8, checkedType, checkedType));
 
 						coll.push(var, newValue);
 					}
