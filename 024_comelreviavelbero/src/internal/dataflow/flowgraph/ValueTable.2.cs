@@ -237,9 +237,9 @@ public  class ValueTable : com.elrevia.velbero.dataflow.flowgraph.IValueTable
             
 			if (v is UserVariable)
             {
-                UserVariable uusarVar = (UserVariable)v;
-				if (uusarVar.getKey() == key)
-					return uusarVar;
+                UserVariable userVar = (UserVariable)v;
+				if (userVar.getKey() == key)
+					return userVar;
             }
 		}
 		return null;
