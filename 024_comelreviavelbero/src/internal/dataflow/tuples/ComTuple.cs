@@ -50,8 +50,8 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                 if (idm.getLowValue() == idm.getHighValue()) {
                     // XOR with -1 flips every bit, which is the complement; for a result of 5 the
                     // operand must be -6, since ~(-6) is 5.
-                    long antication = idm.getLowValue() ^ - (long) (1);
-                    com.elrevia.velbero.dataflow.values.AptIntegralDomain requested = com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.build(op0.getValueType(), antication, antication, ((long) antication ^ - (long) (1)), antication, 0);
+                    long complement = idm.getLowValue() ^ - (long) (1);
+                    com.elrevia.velbero.dataflow.values.AptIntegralDomain requested = com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.build(op0.getValueType(), complement, complement, ((long) complement ^ - (long) (1)), complement, 0);
                     constrainOperand((com.elrevia.velbero.dataflow.flowgraph.IVar) op0, requested.intersect(idm0), coll);
                 }
             }
