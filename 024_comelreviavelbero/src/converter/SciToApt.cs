@@ -1346,27 +1346,27 @@ public partial class SciToApt
 
 
     
-	private com.elrevia.velbero.@internal.apt.AptTypeImpl convertType(com.tormera.openapi.sci.SciType aktype) 
+	private com.elrevia.velbero.@internal.apt.AptTypeImpl convertType(com.tormera.openapi.sci.SciType sciType) 
 	{
 		// A missing type is logged and mapped to Bad rather than returning null, so callers can
 		// compare against Bad without a null check.
-		if(aktype == null) 
+		if(sciType == null) 
 		{
 			error("Undefined type");
 			return com.elrevia.velbero.@internal.apt.AptTypeImpl.Bad;
 		}
 
-		if(aktype.isNull())
+		if(sciType.isNull())
 		{
             		return com.elrevia.velbero.@internal.apt.AptTypeImpl.Null;
         	}
 		
 		// The cast to SciReference runs before the built-in lookup, so every non-null SciType
 		// given to this method has to be a SciReference.
-		com.tormera.openapi.sci.SciElement decl = ((com.tormera.openapi.sci.SciReference)aktype).getReferencedElement();
+		com.tormera.openapi.sci.SciElement decl = ((com.tormera.openapi.sci.SciReference)sciType).getReferencedElement();
 
-		System.String typeName = aktype.getCanonicalText();
-		System.String typeText = aktype.getText();
+		System.String typeName = sciType.getCanonicalText();
+		System.String typeText = sciType.getText();
 		
 		if (typeName == null || typeName.Length == 0) 
 		{
@@ -1389,7 +1389,7 @@ public partial class SciToApt
 		if(start >= 0)
 			typeName = typeName.Substring(0, start);
 		
-		System.String lang = ((com.tormera.openapi.sci.SciObject)aktype).getLanguage();
+		System.String lang = ((com.tormera.openapi.sci.SciObject)sciType).getLanguage();
 		// Built-in names are looked up in a separate table for each language. Any other language
 		// always falls through to the declaration-based kind below. The language strings are
 		// compared with ==, which is reference equality on string; these comparisons rely on the
@@ -1419,13 +1419,13 @@ public partial class SciToApt
 						kind = 500;
 						break;
 				}
-				aptType = new com.elrevia.velbero.@internal.apt.AptTypeImpl(scia, kind, aktype, new SciDeclarationReference(this, decl), null, 0);
+				aptType = new com.elrevia.velbero.@internal.apt.AptTypeImpl(scia, kind, sciType, new SciDeclarationReference(this, decl), null, 0);
 			} 
 			else 
 			{
 				// A type parameter refers to no declaration: a bad type that keeps its written name.
 				error("Failed to convert type '" + (typeName) + "'");
-				aptType = new com.elrevia.velbero.@internal.apt.AptTypeImpl(scia, 400, aktype, null, null, 0);
+				aptType = new com.elrevia.velbero.@internal.apt.AptTypeImpl(scia, 400, sciType, null, null, 0);
 			}
 		}
 		// An array type wraps the element type. It keeps the element's declaration reference and
