@@ -838,7 +838,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 					falseCount = 0;
 					count = (count / 2) + 1;
 					totalLoops++;
-					// kludge for #491 : we detect infinite
+					// kludge : we detect infinite
 					// loop we give up ...
 					if (propagatableValues != null && totalLoops > propagatableValues.Length + 5)
 					{
