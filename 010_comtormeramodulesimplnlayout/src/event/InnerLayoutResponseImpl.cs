@@ -34,8 +34,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 		{
 			// Returns the stored reference itself, so changes made by a caller show up in this
 			// response.
-			InfoStore twresult_Renamed = this.graphElementsInfo;
-			return twresult_Renamed;
+			return this.graphElementsInfo;
 		}
 		/// <summary> Sets info store containing info about
 		/// graph elements modified during layout performed. All elements
@@ -75,8 +74,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 		{
 			// Null until setOccupiedAreaSize is called. The rectangle is shared, not copied, so a
 			// caller that edits it changes this response too.
-			Rectangle twresult_Renamed = this.occupiedAreaSize;
-			return twresult_Renamed;
+			return this.occupiedAreaSize;
 		}
 		/// <summary> Setter for occupied area size.
 		/// 

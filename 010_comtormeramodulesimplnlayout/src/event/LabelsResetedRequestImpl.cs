@@ -60,8 +60,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 		/// </returns>
 		public virtual ArrayList getLabelsInfos()
 		{
-			ArrayList twresult_Renamed = this.labelsInfos;
-			return twresult_Renamed;
+			return this.labelsInfos;
 		}
 		
 		/// <summary> Returns array of reset labels infos.
@@ -73,8 +72,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 		public virtual ArrayList getLabelsInfosArray()
 		{
 			// Despite the name, returns the same list reference as getLabelsInfos, not an array.
-			ArrayList twresult_Renamed = this.labelsInfos;
-			return twresult_Renamed;
+			return this.labelsInfos;
 		}
 		
 		/// <summary> Returns edge to be processed as id.
@@ -94,8 +92,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 		
 		override public System.String ToString()
 		{
-			System.String twresult_Renamed = "";
-			return twresult_Renamed;
+			return "";
 		}
 	}
 }

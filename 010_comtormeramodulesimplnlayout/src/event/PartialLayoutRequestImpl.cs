@@ -163,8 +163,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 		
 		override public System.String ToString()
 		{
-			System.String twresult_Renamed = "";
-			return twresult_Renamed;
+			return "";
 		}
 	}
 }

@@ -86,8 +86,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 		public virtual int getPageWidth()
 		{
 			// Throws if the page size is null; call isValid first.
-			int twresult_Renamed = this.pageSize.width;
-			return twresult_Renamed;
+			return this.pageSize.width;
 		}
 		
 		/// <summary> Returns page height in pixels.
@@ -98,8 +97,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 		/// </returns>
 		public virtual int getPageHeight()
 		{
-			int twresult_Renamed = this.pageSize.height;
-			return twresult_Renamed;
+			return this.pageSize.height;
 		}
 		
 		/// <summary> Sets field size in pixels.
@@ -167,8 +165,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 		public virtual int getFieldWidth()
 		{
 			// Throws if the field size is null.
-			int twresult_Renamed = this.fieldSize.width;
-			return twresult_Renamed;
+			return this.fieldSize.width;
 		}
 		
 		/// <summary> Returns field height in pixels.
@@ -179,8 +176,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 		/// </returns>
 		public virtual int getFieldHeight()
 		{
-			int twresult_Renamed = this.fieldSize.height;
-			return twresult_Renamed;
+			return this.fieldSize.height;
 		}
 		
 		/// <summary> Checks if page and field information is available.
@@ -196,8 +192,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 		
 		override public System.String ToString()
 		{
-			System.String twresult_Renamed = "";
-			return twresult_Renamed;
+			return "";
 		}
 	}
 }

@@ -519,8 +519,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 		
 		override public System.String ToString()
 		{
-			System.String twresult_Renamed = "";
-			return twresult_Renamed;
+			return "";
 		}
 	}
 }
