@@ -181,11 +181,11 @@ namespace com.tormera.modules.impl.nlayout.@event
 				java.util.Iterator nextIt = (!eIt.hasNext())?iIt:eIt;
 				
 				Edge e = graph.getEdge((GraphElementId) nextIt.next());
-				EdgeInfo twresult_Renamed = e.getInfo();
+				EdgeInfo info = e.getInfo();
 				// Every returned info is marked unsynchronized, so each edge visited here counts
 				// as changed. The flag is set on the edge's own info object.
-				twresult_Renamed.setSynchronized(false);
-				return twresult_Renamed;
+				info.setSynchronized(false);
+				return info;
 			}
 			
 			public virtual bool hasNext()
@@ -227,10 +227,10 @@ namespace com.tormera.modules.impl.nlayout.@event
 			{
 				Vertex v = graph.getVertex((GraphElementId) it.next());
 				
-				VertexInfo twresult_Renamed = v.getInfo();
+				VertexInfo info = v.getInfo();
 				// Marks the vertex info unsynchronized as a side effect of iterating.
-				twresult_Renamed.setSynchronized(false);
-				return twresult_Renamed;
+				info.setSynchronized(false);
+				return info;
 			}
 			
 			public virtual bool hasNext()

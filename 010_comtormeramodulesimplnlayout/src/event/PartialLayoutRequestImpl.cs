@@ -100,13 +100,13 @@ namespace com.tormera.modules.impl.nlayout.@event
 		/// </param>
 		public virtual bool isVertexAllowedToBeResized(GraphElementId vertexId)
 		{
-			bool twresult_Renamed;
+			bool allowed;
 			System.Object result;
 			// With no overrides recorded, every vertex gets the default, so changing the default
 			// changes the answer for all of them.
 			if (vertexToResizePermissionMap == null)
 			{
-				twresult_Renamed = defaultResizePermission;
+				allowed = defaultResizePermission;
 			}
 			else
 			{
@@ -114,16 +114,16 @@ namespace com.tormera.modules.impl.nlayout.@event
 				
 				if (result == null)
 				{
-					twresult_Renamed = defaultResizePermission;
+					allowed = defaultResizePermission;
 				}
 				else
 				{
 					// The map only ever holds Boolean values, put there by forbid and allow, so
 					// this cast holds.
-					twresult_Renamed = ((java.lang.Boolean) result).booleanValue();
+					allowed = ((java.lang.Boolean) result).booleanValue();
 				}
 			}
-			return twresult_Renamed;
+			return allowed;
 		}
 		/// <summary> Checks if a vertex cannot be resized.
 		/// If there is no disallowing to resise a vertex for <code>vertexId</code>

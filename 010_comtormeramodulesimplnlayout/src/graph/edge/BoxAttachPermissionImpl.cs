@@ -318,19 +318,19 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 				return null;
 			}
 			
-			LineSegment twresult_Renamed = null;
+			LineSegment absSegment = null;
 			if (side == SIDE_LEFT || (side == SIDE_RIGHT))
 			{
 				// Vertical sides scale by height. For example, y=100, height=50 and a segment of
 				// 0.2..0.6 give 110..130. The cast truncates toward zero.
-				twresult_Renamed = new LineSegment(rect.y + (int) (rect.height * sector.getMin()), rect.y + (int) (rect.height * sector.getMax()));
+				absSegment = new LineSegment(rect.y + (int) (rect.height * sector.getMin()), rect.y + (int) (rect.height * sector.getMax()));
 			}
 			else if (side == SIDE_TOP || (side == SIDE_BOTTOM))
 			{
 				// Horizontal sides scale by width from rect.x.
-				twresult_Renamed = new LineSegment(rect.x + (int) (rect.width * sector.getMin()), rect.x + (int) (rect.width * sector.getMax()));
+				absSegment = new LineSegment(rect.x + (int) (rect.width * sector.getMin()), rect.x + (int) (rect.width * sector.getMax()));
 			}
-			return twresult_Renamed;
+			return absSegment;
 		}
 		
 		/// <summary> Converts relative side coordinates to absolute side coordinates.
