@@ -12,8 +12,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
         {
             // All arrays start null; the levels array must be sized before buildLevels runs, and
             // the link flags are built in orderVertices.
-            fg = null;
-            fh = null;
+            myVertices = null;
+            absLevels = null;
             levelHasInnerLinks = null;
 
             options = optioner;
@@ -27,7 +27,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
          */
         public Vertex[][] getLevels()
         {
-            return fh;
+            return absLevels;
         }
 
 
@@ -41,13 +41,13 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
             // Two passes per level: count first to size the array, then fill it. Each vertex
             // records its index in absPos, which the later reordering keeps in sync. Cost is
             // levels times vertices.
-            for (int level = 0; level < fh.Length; level++)
+            for (int level = 0; level < absLevels.Length; level++)
             {
                 int count = 0;
 
-                for (int index = 0; index < fg.Length; index++)
+                for (int index = 0; index < myVertices.Length; index++)
                 {
-                    if (fg[index].level == level)
+                    if (myVertices[index].level == level)
                     {
                         count++;
                     }
@@ -56,17 +56,17 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
                 Vertex[] levelVertices = new Vertex[count];
                 int position = 0;
 
-                for (int index = 0; index < fg.Length; index++)
+                for (int index = 0; index < myVertices.Length; index++)
                 {
-                    if (fg[index].level == level)
+                    if (myVertices[index].level == level)
                     {
-                        fg[index].absPos = position;
-                        levelVertices[position] = fg[index];
+                        myVertices[index].absPos = position;
+                        levelVertices[position] = myVertices[index];
                         position++;
                     }
                 }
 
-                fh[level] = levelVertices;
+                absLevels[level] = levelVertices;
             }
         }
 
@@ -79,7 +79,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
          */
         private void orderVertices()
         {
-            int levelCount = fh.Length;
+            int levelCount = absLevels.Length;
             levelHasInnerLinks = new bool[levelCount];
 
             for (int level = 0; level < levelHasInnerLinks.Length; level++)
@@ -87,9 +87,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
                 levelHasInnerLinks[level] = false;
             }
 
-            for (int index = 0; index < fg.Length; index++)
+            for (int index = 0; index < myVertices.Length; index++)
             {
-                Vertex vertex = fg[index];
+                Vertex vertex = myVertices[index];
                 // A fresh Bary per vertex drops values left from any earlier ordering.
                 vertex.myBary = new Bary();
 
@@ -124,7 +124,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 
             // A single level has no neighbour levels, so only ordering runs there, with direction
             // 0 and seed 0.
-            if (fh.Length == 1)
+            if (absLevels.Length == 1)
             {
                 reduceCrossings(0, 0, true, false, 0);
             } else
@@ -137,7 +137,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
                     bool ordering = options.BCMethodPhasesHOrdering[phase];
                     bool mixing = options.BCMethodPhasesMixing[phase];
 
-                    for (int level = 0; level < fh.Length; level++)
+                    for (int level = 0; level < absLevels.Length; level++)
                     {
                         int direction = directed ? -1 : 0;
                         // Seeds 2*phase and 2*phase+1 give each sweep its own fixed random
@@ -145,7 +145,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
                         reduceCrossings(level, direction, ordering, mixing, 2 * phase);
                     }
 
-                    for (int level = fh.Length - 1; level >= 0; level--)
+                    for (int level = absLevels.Length - 1; level >= 0; level--)
                     {
                         reduceCrossings(level, directed ? 1 : 0, ordering, mixing, 2 * phase + 1);
                     }
@@ -161,7 +161,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
          */
         private bool reduceCrossings(int level, int direction, bool ordering, bool mixing, int seed)
         {
-            Vertex[] vertices = fh[level];
+            Vertex[] vertices = absLevels[level];
 
             // Empty and one-vertex levels have nothing to reorder.
             if (vertices.Length <= 1)
@@ -401,7 +401,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
                 return 0;
             }
 
-            Vertex[] vertices = fh[level];
+            Vertex[] vertices = absLevels[level];
             int delta = 0;
 
             // For each same-level link from the left block, the change depends on where the linked

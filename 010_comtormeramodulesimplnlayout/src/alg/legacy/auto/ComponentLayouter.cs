@@ -55,9 +55,9 @@ public sealed partial class ComponentLayouter : AbstractComponentLayouter
 	public ComponentLayouter(Optioner optioner)
 		{
 incrementLayouter = null;
-uy = null;
+myVertices = null;
 allEdges = null;
-va = null;
+absLevels = null;
 rightBound = null;
 		myOptioner = optioner;
 		dummyManager = new DummyVerticesManager();
@@ -72,9 +72,9 @@ rightBound = null;
 	public  ComponentLayouter(Optioner optioner, DummyVerticesManager dummyVerticesManager)
 		{
 incrementLayouter = null;
-uy = null;
+myVertices = null;
 allEdges = null;
-va = null;
+absLevels = null;
 rightBound = null;
 		myOptioner = optioner;
 		dummyManager = dummyVerticesManager;
@@ -112,23 +112,23 @@ rightBound = null;
 	/// </summary>
 	public override void  doLayout(Vertex[] vertices, Edge[] edges, RightBound startX, int startY)
 		{
-		uy = vertices;
+		myVertices = vertices;
 		allEdges = edges;
 		rightBound = startX;
 		topY = startY;
 
-		levelsAssigner.assignLevels(uy, allEdges);
-		dummyManager.start(uy, allEdges);
+		levelsAssigner.assignLevels(myVertices, allEdges);
+		dummyManager.start(myVertices, allEdges);
 		dummyManager.createDummyVertices();
-		uy = dummyManager.getVertices();
+		myVertices = dummyManager.getVertices();
 		allEdges = dummyManager.getEdges();
-		absPosAssigner.assignAbsPos(uy, allEdges, levelsAssigner.getLevelCount());
-		va = absPosAssigner.getLevels();
+		absPosAssigner.assignAbsPos(myVertices, allEdges, levelsAssigner.getLevelCount());
+		absLevels = absPosAssigner.getLevels();
 		this.layout();
 
 		if (incrementLayouter != null)
 		{
-			incrementLayouter.doLayout(uy, allEdges, rightBound, topY);
+			incrementLayouter.doLayout(myVertices, allEdges, rightBound, topY);
 		}
 	}
 	/// <summary>
@@ -137,9 +137,9 @@ rightBound = null;
 	/// </summary>
 	public void  doLayoutForIncrement(Vertex[] vertices, Edge[] edges, Vertex[][] levels, RightBound startX, int startY)
 		{
-		uy = vertices;
+		myVertices = vertices;
 		allEdges = edges;
-		va = levels;
+		absLevels = levels;
 		rightBound = startX;
 		topY = startY;
 		this.layout();
@@ -148,7 +148,7 @@ rightBound = null;
 		{
 		// Injection sides must be known before extents, which count only the links attached on
 		// each side.
-		injectionsAssigner.assignInjectionsSides(uy, allEdges, va);
+		injectionsAssigner.assignInjectionsSides(myVertices, allEdges, absLevels);
 		if (myOptioner.bOrthogonalMode)
 			this.createEdgesGroups();
 		this.calculateExtents();
@@ -169,18 +169,18 @@ rightBound = null;
 		// only ever grows an extent, so each pass can only widen the layout.
 		do 
 		{
-			yCoordsAssigner.assignYCoords(uy, allEdges, va, topY);
-			xCoordsAssigner.assignXCoords(uy, allEdges, va, rightBound);
-			injectionsAssigner.assignInjections(uy, allEdges, va);
+			yCoordsAssigner.assignYCoords(myVertices, allEdges, absLevels, topY);
+			xCoordsAssigner.assignXCoords(myVertices, allEdges, absLevels, rightBound);
+			injectionsAssigner.assignInjections(myVertices, allEdges, absLevels);
 		}
 		while (this.adjustExtentsForIcons());
 
 		int i;
 		// Routing expects every vertex marked as processed and every edge and its icons marked as
 		// unprocessed.
-		for (i = 0; i < uy.Length; i++)
+		for (i = 0; i < myVertices.Length; i++)
 		{
-			uy[i].process();
+			myVertices[i].process();
 		}
 		int j;
 		for (j = 0; j < allEdges.Length; j++)
@@ -193,22 +193,22 @@ rightBound = null;
 				edge.getIconAt(k).unprocess();
 			}
 		}
-		linksRouter.routeLinks(uy, allEdges, va, topY);
+		linksRouter.routeLinks(myVertices, allEdges, absLevels, topY);
 		// Segments must be found while edges are still split at dummies; removeDummyVertices
 		// rebases them onto the joined edge.
 		this.assignIconSegments();
 
 		dummyManager.removeDummyVertices();
-		uy = dummyManager.getVertices();
+		myVertices = dummyManager.getVertices();
 		allEdges = dummyManager.getEdges();
-		bendsOptimizer.removeUselessPoints(uy, allEdges);
+		bendsOptimizer.removeUselessPoints(myVertices, allEdges);
 		linesManager.clear();
 		// The lines manager is filled when bends are optimized or icons are placed with lines
 		// taken into account.
 		if (myOptioner.optimizeBends || !myOptioner.stupidIcons)
-			Service.addToLinesManager(linesManager, uy, allEdges, false);
+			Service.addToLinesManager(linesManager, myVertices, allEdges, false);
 		if (myOptioner.optimizeBends)
-			bendsOptimizer.optimizeBends(uy, allEdges);
+			bendsOptimizer.optimizeBends(myVertices, allEdges);
 		iconsPlacer.placeIcons(allEdges);
 
 		int minDx = System.Int32.MaxValue;
@@ -240,7 +240,7 @@ rightBound = null;
 			// sees zero shift.
 			if (	!myOptioner.pagingFlag)
 			{
-				Service.shift(uy, allEdges, t4, b4);
+				Service.shift(myVertices, allEdges, t4, b4);
 
 			}
 			else
@@ -270,9 +270,9 @@ rightBound = null;
 		}
 		{
 			int i2;
-			for (i2 = 0; i2 < uy.Length; i2++)
+			for (i2 = 0; i2 < myVertices.Length; i2++)
 			{
-				Vertex vertex = uy[i2];
+				Vertex vertex = myVertices[i2];
 
 				Service.createEdgesGroups(vertex, 3);
 				Service.createEdgesGroups(vertex, 4);
@@ -284,9 +284,9 @@ rightBound = null;
 		{
 		{
 			int i;
-			for (i = 0; i < uy.Length; i++)
+			for (i = 0; i < myVertices.Length; i++)
 			{
-				Vertex vertex = uy[i];
+				Vertex vertex = myVertices[i];
 				// Sides are 3 top, 4 bottom, 1 left and 2 right. rightMediumExt is reset here and
 				// then filled only by addMediumIconsSpace.
 				vertex.topExt = this.calculateExtent(vertex, 3);
@@ -425,7 +425,7 @@ rightBound = null;
 				}
 
 				int count = x2 - x1;
-				Vertex[] level = this.va[v1.level];
+				Vertex[] level = this.absLevels[v1.level];
 				// Starts negative so the sum measures only the gap between the two vertices'
 				// facing extents.
 				int ext = - v1.getWidth() - v1.rightExt - v2.leftExt;

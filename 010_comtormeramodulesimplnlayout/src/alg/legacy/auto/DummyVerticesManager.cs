@@ -17,7 +17,7 @@ public sealed partial class DummyVerticesManager
 	private int dummyCount;
 	public void  start(Vertex[] vertices, Edge[] edges)
 		{
-		fj = vertices;
+		currentVertices = vertices;
 		currentEdges = edges;
 		dummyCount = 0;
 	}
@@ -33,16 +33,16 @@ public sealed partial class DummyVerticesManager
 			return ;
 
 		{
-			Vertex[] newVertices = new Vertex[fj.Length + dvCount];
+			Vertex[] newVertices = new Vertex[currentVertices.Length + dvCount];
 			{
 				
 				int i;
-				for (i = 0; i < fj.Length; i++)
-					newVertices[i] = fj[i];
+				for (i = 0; i < currentVertices.Length; i++)
+					newVertices[i] = currentVertices[i];
 			}
 			;
-			_2 = fj;
-			fj = newVertices;
+			savedVertices = currentVertices;
+			currentVertices = newVertices;
 		}
 		;
 		{
@@ -109,7 +109,7 @@ public sealed partial class DummyVerticesManager
 
 							newVertex.setSelected(v1.isSelected() || v2.isSelected());
 
-							fj[fj.Length - dvCount + createdVertices] = newVertex;
+							currentVertices[currentVertices.Length - dvCount + createdVertices] = newVertex;
 							createdVertices++;
 						}
 					}
@@ -119,14 +119,14 @@ public sealed partial class DummyVerticesManager
 
 					int iL = l2 - dir;
 
-					// Points one before this edge's first dummy, so fj[dvi + 1] is the next dummy;
-					// fj[dvi] is unused while ll == l1.
-					int dvi = fj.Length - dvCount + createdVertices - dist;
+					// Points one before this edge's first dummy, so currentVertices[dvi + 1] is the next dummy;
+					// currentVertices[dvi] is unused while ll == l1.
+					int dvi = currentVertices.Length - dvCount + createdVertices - dist;
 
 					for (int ll = l1; ll != l2; ll += dir)
 					{
-						Vertex vR = ll == l1?v1:fj[dvi];          // the dumy vertex before the edge segment
-						Vertex vR1 = ll == l2 - dir?v2:fj[dvi + 1]; // the dumy vertex after the edge segment
+						Vertex vR = ll == l1?v1:currentVertices[dvi];          // the dumy vertex before the edge segment
+						Vertex vR1 = ll == l2 - dir?v2:currentVertices[dvi + 1]; // the dumy vertex after the edge segment
 
 						Edge edgeR;
 						if (ll == l1)
@@ -318,14 +318,14 @@ public sealed partial class DummyVerticesManager
 		}
 		;
 
-		fj = _2;
+		currentVertices = savedVertices;
 		currentEdges = savedEdges;
 		dummyCount = 0;
 	}
 	
 	public Vertex[] getVertices()
 		{
-		Vertex[] _ret = fj;
+		Vertex[] _ret = currentVertices;
 		return _ret;
 	}
 	
@@ -413,9 +413,9 @@ public sealed partial class DummyVerticesManager
 	}
 
 	public DummyVerticesManager() {
-		fj = null;
+		currentVertices = null;
 		currentEdges = null;
-		_2 = null;
+		savedVertices = null;
 		savedEdges = null;
 		dummyCount = 0;
 }

@@ -10,9 +10,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 
         public InjectionsAssigner(Optioner optioner)
         {
-            fp = null;
+            myVertices = null;
             edges = null;
-            fr = null;
+            absLevels = null;
             passNumber = 0;
             attractorCounter = 0;
             this.optioner = optioner;
@@ -25,9 +25,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
         /// </summary>
         public void assignInjectionsSides(Vertex[] vertices, Edge[] edges, Vertex[][] levels)
         {
-            fp = vertices;
+            myVertices = vertices;
             this.edges = edges;
-            fr = levels;
+            absLevels = levels;
 
             for (int i = 0; i < this.edges.Length; i++)
             {
@@ -44,16 +44,16 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
         /// </summary>
         public void assignInjections(Vertex[] vertices, Edge[] edges, Vertex[][] levels)
         {
-            fp = vertices;
+            myVertices = vertices;
             this.edges = edges;
-            fr = levels;
+            absLevels = levels;
             passNumber = 1;
 
             while (passNumber <= optioner.nInjectionsAssignerPasses)
             {
-                for (int i = 0; i < fp.Length; i++)
+                for (int i = 0; i < myVertices.Length; i++)
                 {
-                    Vertex vertex = fp[i];
+                    Vertex vertex = myVertices[i];
                     assignTopBottomInjections(vertex, 3);
                     assignTopBottomInjections(vertex, 4);
                     assignLeftRightInjections(vertex, 1);
@@ -434,7 +434,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
             int top = owner.getTop();
             int height = owner.getHeight();
             int far = way != 2 ? int.MaxValue : int.MinValue;
-            Vertex[] aLevel = fr[ownerLevel];
+            Vertex[] aLevel = absLevels[ownerLevel];
 
             for (int curOrder = minOrder + 1; curOrder < maxOrder; curOrder++)
             {
@@ -488,7 +488,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
             else
             {
                 int edgeLevel = edgeSrc.level;
-                Vertex[] aLevel = fr[edgeLevel];
+                Vertex[] aLevel = absLevels[edgeLevel];
                 int edgeSrcOrder = edgeSrc.absPos;
                 int edgeDstOrder = edgeDst.absPos;
                 int minOrder = java.lang.Math.min(edgeSrcOrder, edgeDstOrder);

@@ -14,7 +14,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
         {
             vertices = null;
             edges = null;
-            vk = null;
+            componentVertices = null;
             graph = null;
             this.optioner = optioner;
             componentsManager = new ComponentsManager(this.optioner);
@@ -46,7 +46,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
             {
                 componentsManager.chooseComponent(i);
                 componentsManager.buildLinksList();
-                vk = componentsManager.getVertices();
+                componentVertices = componentsManager.getVertices();
                 graph = componentsManager.getEdges();
 
                 if (transposed)
@@ -58,11 +58,11 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
                 {
                     // In transposed mode each component gets a new bound and starts after the
                     // largest x used so far.
-                    componentLayouter.doLayout(vk, graph, new RightBound(optioner, curX), descRightBound.getMaxX(0, int.MaxValue));
+                    componentLayouter.doLayout(componentVertices, graph, new RightBound(optioner, curX), descRightBound.getMaxX(0, int.MaxValue));
                 }
                 else
                 {
-                    componentLayouter.doLayout(vk, graph, descRightBound, curX);
+                    componentLayouter.doLayout(componentVertices, graph, descRightBound, curX);
                 }
 
                 // Transposing back must precede adjusting and bounding, which work in final

@@ -15,17 +15,17 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto {
         private com.tormera.modules.impl.nlayout.alg.legacy.collections.HashMap allAfterMap;
         private com.tormera.modules.impl.nlayout.alg.legacy.collections.HashMap allBeforeMap;
         /// <summary>
-        /// While frozen, setOrder records constraints without reordering fu, and current, process
-        /// and unprocess throw; melt re-sorts fu once against all constraints.
+        /// While frozen, setOrder records constraints without reordering pendingList, and current, process
+        /// and unprocess throw; melt re-sorts pendingList once against all constraints.
         /// </summary>
         private bool frozen;
         /// <summary>
-        /// Marks the object unprocessed and puts it at the front of the pending list fu without
+        /// Marks the object unprocessed and puts it at the front of the pendingList without
         /// consulting constraints, so order holds only once setOrder or melt repositions it.
         /// </summary>
         public void @add(Processible obj) {
             obj.unprocess();
-            fu.pushFront((object)obj);
+            pendingList.pushFront((object)obj);
         }
 
         /// <summary>
@@ -66,20 +66,20 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto {
             }
             // Pending objects from the other queue go after this queue's pending ones; no
             // reordering is done across the two sets.
-            com.tormera.modules.impl.nlayout.alg.legacy.collections.InputIterator pendingIterator = queue.fu.begin();
+            com.tormera.modules.impl.nlayout.alg.legacy.collections.InputIterator pendingIterator = queue.pendingList.begin();
             while (!pendingIterator.atEnd()) {
-                fu.pushBack(pendingIterator.@get());
+                pendingList.pushBack(pendingIterator.@get());
                 pendingIterator.advance();
             }
-            com.tormera.modules.impl.nlayout.alg.legacy.collections.InputIterator processedIterator = queue.fv.begin();
+            com.tormera.modules.impl.nlayout.alg.legacy.collections.InputIterator processedIterator = queue.processedList.begin();
             while (!processedIterator.atEnd()) {
-                fv.pushBack(processedIterator.@get());
+                processedList.pushBack(processedIterator.@get());
                 processedIterator.advance();
             }
         }
 
         public com.tormera.modules.impl.nlayout.alg.legacy.collections.InputIterator begin() {
-            com.tormera.modules.impl.nlayout.alg.legacy.collections.InputIterator iterator = fu.begin();
+            com.tormera.modules.impl.nlayout.alg.legacy.collections.InputIterator iterator = pendingList.begin();
             return iterator;
         }
 
@@ -91,15 +91,15 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto {
         }
 
         /// <summary>
-        /// Rebuilds fu by reinserting each pending object through insertOrdered, so constraints
+        /// Rebuilds pendingList by reinserting each pending object through insertOrdered, so constraints
         /// recorded while frozen take effect; throws if not frozen.
         /// </summary>
         public void melt() {
             if (!frozen) {
                 throw new java.lang.RuntimeException("LAQ007");
             }
-            com.tormera.modules.impl.nlayout.alg.legacy.collections.DList pending = fu;
-            fu = new com.tormera.modules.impl.nlayout.alg.legacy.collections.DList();
+            com.tormera.modules.impl.nlayout.alg.legacy.collections.DList pending = pendingList;
+            pendingList = new com.tormera.modules.impl.nlayout.alg.legacy.collections.DList();
             com.tormera.modules.impl.nlayout.alg.legacy.collections.InputIterator iterator = pending.begin();
             while (!iterator.atEnd()) {
                 insertOrdered(iterator.@get());
@@ -204,18 +204,18 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto {
                         outerIterator.advance();
                     }
                 }
-                // Only pending objects are repositioned; each must be in fu exactly once, else the
+                // Only pending objects are repositioned; each must be in pendingList exactly once, else the
                 // call throws. Both are removed before either is reinserted so that insertOrdered
                 // never sees a stale copy.
                 if (!frozen) {
                     if (!first.isProcessed()) {
-                        removedFirst = fu.@remove((object)first);
+                        removedFirst = pendingList.@remove((object)first);
                         if (removedFirst != 1) {
                             throw new java.lang.RuntimeException("LAQ013");
                         }
                     }
                     if (!second.isProcessed()) {
-                        removedSecond = fu.@remove((object)second);
+                        removedSecond = pendingList.@remove((object)second);
                         if (removedSecond != 1) {
                             throw new java.lang.RuntimeException("LAQ014");
                         }
@@ -318,8 +318,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto {
                 throw new java.lang.RuntimeException("LAQ016");
             }
             Processible result;
-            if (!fu.isEmpty()) {
-                result = (Processible)fu.front();
+            if (!pendingList.isEmpty()) {
+                result = (Processible)pendingList.front();
             }
             else {
                 result = null;
@@ -328,26 +328,26 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto {
         }
 
         /// <summary>
-        /// Moves the front pending object to the processed list fv; calling it with nothing pending
+        /// Moves the front pending object to the processedList; calling it with nothing pending
         /// depends on DList.popFront.
         /// </summary>
         public void process() {
             if (frozen) {
                 throw new java.lang.RuntimeException("LAQ017");
             }
-            Processible processed = (Processible)fu.popFront();
+            Processible processed = (Processible)pendingList.popFront();
             processed.process();
-            fv.@add((object)processed);
+            processedList.@add((object)processed);
         }
 
         /// <summary>
-        /// The object must be in fv exactly once, otherwise this throws.
+        /// The object must be in processedList exactly once, otherwise this throws.
         /// </summary>
         public void unprocess(Processible obj) {
             if (frozen) {
                 throw new java.lang.RuntimeException("LAQ018");
             }
-            if (fv.@remove((object)obj) != 1) {
+            if (processedList.@remove((object)obj) != 1) {
                 throw new java.lang.RuntimeException("LAQ019");
             }
             obj.unprocess();
@@ -355,42 +355,42 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto {
         }
 
         /// <summary>
-        /// Pops from the back of fv, so the most recently processed objects are reinserted first.
+        /// Pops from the back of processedList, so the most recently processed objects are reinserted first.
         /// </summary>
         public void unprocessAll() {
             if (frozen) {
                 throw new java.lang.RuntimeException("LAQ020");
             }
-            while (fv.size() != 0) {
-                Processible obj = (Processible)fv.popBack();
+            while (processedList.size() != 0) {
+                Processible obj = (Processible)processedList.popBack();
                 obj.unprocess();
                 insertOrdered(obj);
             }
         }
 
         public int processedObjectCount() {
-            int count = fv.size();
+            int count = processedList.size();
             return count;
         }
 
         public int size() {
-            int count = fu.size();
+            int count = pendingList.size();
             return count;
         }
 
         /// <summary>
         /// Objects with no predecessors go to the front. Otherwise the object is placed right after
-        /// the last pending object that must precede it; for fu = [a, b, c] where only a precedes
+        /// the last pending object that must precede it; for pendingList = [a, b, c] where only a precedes
         /// it, it lands between a and b.
         /// </summary>
         private void insertOrdered(object obj) {
             com.tormera.modules.impl.nlayout.alg.legacy.collections.HashSet before = (com.tormera.modules.impl.nlayout.alg.legacy.collections.HashSet)allBeforeMap.@get(obj);
             if (before == null) {
-                fu.pushFront(obj);
+                pendingList.pushFront(obj);
             }
             else {
-                com.tormera.modules.impl.nlayout.alg.legacy.collections.DListIterator position = fu.begin();
-                com.tormera.modules.impl.nlayout.alg.legacy.collections.DListIterator iterator = fu.begin();
+                com.tormera.modules.impl.nlayout.alg.legacy.collections.DListIterator position = pendingList.begin();
+                com.tormera.modules.impl.nlayout.alg.legacy.collections.DListIterator iterator = pendingList.begin();
                 while (!iterator.atEnd()) {
                     if (before.count(iterator.@get()) != 0) {
                         position = new com.tormera.modules.impl.nlayout.alg.legacy.collections.DListIterator(iterator);
@@ -398,7 +398,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto {
                     }
                     iterator.advance();
                 }
-                fu.insert(position, obj);
+                pendingList.insert(position, obj);
             }
         }
 
@@ -448,8 +448,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto {
 
         [com.ms.vjsharp.cor.JavaFlags(0)]
         public LayoutingQueue() {
-            fu = new com.tormera.modules.impl.nlayout.alg.legacy.collections.DList();
-            fv = new com.tormera.modules.impl.nlayout.alg.legacy.collections.DList();
+            pendingList = new com.tormera.modules.impl.nlayout.alg.legacy.collections.DList();
+            processedList = new com.tormera.modules.impl.nlayout.alg.legacy.collections.DList();
             directAfterMap = new com.tormera.modules.impl.nlayout.alg.legacy.collections.HashMap();
             directBeforeMap = new com.tormera.modules.impl.nlayout.alg.legacy.collections.HashMap();
             allAfterMap = new com.tormera.modules.impl.nlayout.alg.legacy.collections.HashMap();

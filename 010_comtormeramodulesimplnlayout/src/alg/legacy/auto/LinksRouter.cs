@@ -32,7 +32,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 			crossQueue = null;
 			conflictIgnorer = new HashSetIgnorer();
 			allEdges = null;
-			gu = null;
+			absLevels = null;
 			levelsTop = null;
 			levelsBottom = null;
 			options = optioner;
@@ -64,13 +64,13 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 		public void routeLinks(Vertex[] vertices, Edge[] edges, Vertex[][] levels, int startY)
 		{
 			allEdges = edges;
-			gu = levels;
-			verticalRouter.setLevels(gu);
-			horizontalRouter.setLevels(gu);
-			selfConnectRouter.setLevels(gu);
-			levelsTop = new int[gu.Length];
-			levelsBottom = new int[gu.Length];
-			for (int level = 0; level < gu.Length; level++)
+			absLevels = levels;
+			verticalRouter.setLevels(absLevels);
+			horizontalRouter.setLevels(absLevels);
+			selfConnectRouter.setLevels(absLevels);
+			levelsTop = new int[absLevels.Length];
+			levelsBottom = new int[absLevels.Length];
+			for (int level = 0; level < absLevels.Length; level++)
 			{
 				// Placeholder extents for levels that have not been placed yet; assignYLevel
 				// replaces them before they are read.
@@ -84,7 +84,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 			verticalRouter.setLevelsBottom(levelsBottom);
 			horizontalRouter.setLevelsBottom(levelsBottom);
 			selfConnectRouter.setLevelsBottom(levelsBottom);
-			for (int level = -1; level < gu.Length; level++)
+			for (int level = -1; level < absLevels.Length; level++)
 			{
 				route(level);
 			}
@@ -99,14 +99,14 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 		{
 			upperLevel = level;
 			lowerLevel = upperLevel + 1;
-			if (upperLevel != -1 && lowerLevel != gu.Length)
+			if (upperLevel != -1 && lowerLevel != absLevels.Length)
 			{
 				// The lower level is placed nSpaceV below the actual bottom of the upper level.
 				// The top pseudo level keeps the startY placement.
 				yAssigner.assignYCoords(lowerLevel, levelsBottom[upperLevel] + options.nSpaceV);
 			}
 
-			if (lowerLevel != gu.Length)
+			if (lowerLevel != absLevels.Length)
 			{
 				assignYLevel(lowerLevel);
 			}
@@ -163,12 +163,12 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 					linesManager.clear();
 					for (int index = upperLevel; index <= lowerLevel; index++)
 					{
-						if (index == -1 || index == gu.Length)
+						if (index == -1 || index == absLevels.Length)
 						{
 							continue;
 						}
 
-						foreach (Vertex vertex in gu[index])
+						foreach (Vertex vertex in absLevels[index])
 						{
 							if (!vertex.isDummy)
 							{
@@ -304,7 +304,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 			}
 
 			lowerQueue = new LayoutingQueue();
-			if (upperLevel != gu.Length - 1)
+			if (upperLevel != absLevels.Length - 1)
 			{
 				getEdgesForQueue(lowerQueue, upperLevel + 1, upperLevel + 1, 3);
 				getEdgesForQueue(lowerQueue, upperLevel + 1, upperLevel + 1, 4);
@@ -312,7 +312,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 			}
 
 			crossQueue = new LayoutingQueue();
-			if (upperLevel != -1 && upperLevel != gu.Length - 1)
+			if (upperLevel != -1 && upperLevel != absLevels.Length - 1)
 			{
 				getEdgesForQueue(crossQueue, upperLevel, upperLevel + 1, -1);
 			}
@@ -361,7 +361,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 
 		private void getEdgesForQueue(LayoutingQueue target, int fromLevel, int toLevel, int way)
 		{
-			foreach (Vertex vertex in gu[fromLevel])
+			foreach (Vertex vertex in absLevels[fromLevel])
 			{
 				foreach (Link link in vertex.myLinks)
 				{
@@ -1166,7 +1166,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 			}
 			else
 			{
-				Vertex[] levelVertices = gu[vertex.level];
+				Vertex[] levelVertices = absLevels[vertex.level];
 				int position = vertex.absPos;
 				int minX = position <= 0 ? int.MinValue : ((Rectangle)levelVertices[position - 1]).getRight() + options.nSpaceH / 2;
 				int maxX = position >= levelVertices.Length - 1 ? int.MaxValue : ((Rectangle)levelVertices[position + 1]).getLeft() - options.nSpaceH / 2;
@@ -1226,7 +1226,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 		/// </summary>
 		private void assignYLevel(int level)
 		{
-			Vertex[] levelVertices = gu[level];
+			Vertex[] levelVertices = absLevels[level];
 			int top = int.MaxValue;
 			int bottom = int.MinValue;
 			for (int index = 0; index < levelVertices.Length; index++)
@@ -1278,7 +1278,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 		/// </summary>
 		private void computeStartY()
 		{
-			if (lowerLevel == gu.Length)
+			if (lowerLevel == absLevels.Length)
 			{
 				return;
 			}
@@ -1401,7 +1401,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 			Vertex lower = edge.vertex2;
 			if (upper.level == lower.level)
 			{
-				Vertex[] levelVertices = gu[upper.level];
+				Vertex[] levelVertices = absLevels[upper.level];
 				int way = edge.way;
 				int from = System.Math.Min(upper.absPos, lower.absPos);
 				int to = System.Math.Max(upper.absPos, lower.absPos);
@@ -1472,7 +1472,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 					// The line slants to the right, so the upper neighbours to the right and the
 					// lower neighbours to the left are the ones it may pass. The scan stops at the
 					// first rectangle that lies beyond the span by more than nRectanglesSpace.
-					Vertex[] upperVertices = gu[upperLevel];
+					Vertex[] upperVertices = absLevels[upperLevel];
 					for (int index = upper.absPos + 1; index < upperVertices.Length; index++)
 					{
 						Vertex neighbour = upperVertices[index];
@@ -1487,7 +1487,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 						}
 					}
 
-					Vertex[] lowerVertices = gu[lowerLevel];
+					Vertex[] lowerVertices = absLevels[lowerLevel];
 					for (int index = lower.absPos - 1; index >= 0; index--)
 					{
 						Vertex neighbour = lowerVertices[index];
@@ -1504,7 +1504,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 				}
 				else if (upperX > lowerX)
 				{
-					Vertex[] upperVertices = gu[upperLevel];
+					Vertex[] upperVertices = absLevels[upperLevel];
 					for (int index = upper.absPos - 1; index >= 0; index--)
 					{
 						Vertex neighbour = upperVertices[index];
@@ -1519,7 +1519,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 						}
 					}
 
-					Vertex[] lowerVertices = gu[lowerLevel];
+					Vertex[] lowerVertices = absLevels[lowerLevel];
 					for (int index = lower.absPos + 1; index < lowerVertices.Length; index++)
 					{
 						Vertex neighbour = lowerVertices[index];
@@ -1925,7 +1925,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 		/// </summary>
 		private void expandHorizontalPipe(int level, int amount)
 		{
-			if (level >= gu.Length - 1)
+			if (level >= absLevels.Length - 1)
 			{
 				throw new System.Exception("LNRT011");
 			}

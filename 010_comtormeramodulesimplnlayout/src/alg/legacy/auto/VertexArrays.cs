@@ -2,19 +2,19 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 {
     public sealed partial class LayoutingQueue
     {
-        private collections.DList fu;
-        private collections.DList fv;
+        private collections.DList pendingList;
+        private collections.DList processedList;
     }
 
     public partial class LinksRouter
     {
-        private Vertex[][] gu;
+        private Vertex[][] absLevels;
     }
 
     public sealed partial class AbsPosAssigner
     {
-        private Vertex[] fg;
-        private Vertex[][] fh;
+        private Vertex[] myVertices;
+        private Vertex[][] absLevels;
 
         /// <summary>
         /// Groups the vertices by their levels and orders each level to reduce crossings; each
@@ -22,8 +22,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
         /// </summary>
         public void assignAbsPos(Vertex[] vertices, Edge[] edges, int levelCount)
         {
-            fg = vertices;
-            fh = new Vertex[levelCount][];
+            myVertices = vertices;
+            absLevels = new Vertex[levelCount][];
             buildLevels();
             orderVertices();
         }
@@ -31,25 +31,25 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 
     public sealed partial class InjectionsAssigner
     {
-        private Vertex[] fp;
-        private Vertex[][] fr;
+        private Vertex[] myVertices;
+        private Vertex[][] absLevels;
     }
 
     public sealed partial class ComponentLayouter
     {
-        private Vertex[] uy;
-        private Vertex[][] va;
+        private Vertex[] myVertices;
+        private Vertex[][] absLevels;
     }
 
     public sealed partial class Layouter
     {
-        private Vertex[] vk;
+        private Vertex[] componentVertices;
     }
 
     public sealed partial class DummyVerticesManager
     {
-        private Vertex[] fj;
-        private Vertex[] _2;
+        private Vertex[] currentVertices;
+        private Vertex[] savedVertices;
     }
 
     public partial class LevelsAssigner
