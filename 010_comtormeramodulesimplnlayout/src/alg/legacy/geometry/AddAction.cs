@@ -15,7 +15,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		public AddAction()
 		{
 			this.lattice = null;
-			this.vo = null;
+			this.element = null;
 		}
 
 		//"lattice" refers to the lattice to modify, set it by using this function
@@ -26,7 +26,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 
 		public void setElement(Element element)
 		{
-			this.vo = element;
+			this.element = element;
 		}
 
 		//when an element is moved to new location, use this function to add each element to the lattice
@@ -34,7 +34,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		{
 			// The same element may be added to many cells, once for each cell the action is
 			// applied to.
-			this.lattice.add(this.vo, row, col);
+			this.lattice.add(this.element, row, col);
 		}
 
 		public bool getContinueFlag()

@@ -18,8 +18,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		{
 			this.geometer = null;
 			this.lattice = null;
-			this.kv = null;
-			this._2 = null;
+			this.element = null;
+			this.reason = null;
 		}
 
 		//sets the mark of the current check
@@ -37,7 +37,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		}
 		public void setElement(Element element)
 		{
-			this.kv = element;
+			this.element = element;
 		}
 
 		//start the check and clear the conflicting element
@@ -45,7 +45,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		{
 			// Must be called before each check, or a reason left over from an earlier check would
 			// stop the new one at once.
-			this._2 = null;
+			this.reason = null;
 		}
 
 		public void process(int row, int col)
@@ -62,9 +62,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 					{
 						//if the geometer does not allow combining the element with this member,
 						//	remember the member as the reason and stop
-						if(!this.geometer.mayCombine(this.kv, element))
+						if(!this.geometer.mayCombine(this.element, element))
 						{
-							this._2 = element;
+							this.reason = element;
 							break;
 						}
 						// The mark is set only after the test passes, so a conflicting element
@@ -82,7 +82,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			// Returns false as soon as a conflicting element has been recorded, which ends the
 			// scan over further cells.
 			int i;
-			if(this._2 != null)
+			if(this.reason != null)
 			{
 				i = 0;
 			}
@@ -104,7 +104,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		// Returns the element that could not be combined with the checked element
 		public Element getReason()
 		{
-			Element element = this._2;
+			Element element = this.reason;
 			return element;
 		}
 

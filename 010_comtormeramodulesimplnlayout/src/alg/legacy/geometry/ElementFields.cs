@@ -57,13 +57,13 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 
     public sealed partial class CheckAction
     {
-        private Element kv;
-        private Element _2;
+        private Element element;
+        private Element reason;
     }
 
     public sealed partial class AddAction
     {
-        private Element vo;
+        private Element element;
     }
 
     public sealed partial class RemoveAction
