@@ -117,9 +117,7 @@ namespace com.tormera.modules.nlayout.geometry
 		/// </summary>
 		public virtual System.Double getCos()
 		{
-			System.Double value_Renamed = this.cos;
-			System.Double ret_val = value_Renamed;
-			return ret_val;
+			return this.cos;
 		}
 		
 		/// <summary>
@@ -139,9 +137,7 @@ namespace com.tormera.modules.nlayout.geometry
 		/// </summary>
 		public virtual System.Double getSin()
 		{
-			System.Double value_Renamed = this.sin;
-			System.Double ret_val = value_Renamed;
-			return ret_val;
+			return this.sin;
 		}
 		
 		/// <summary>
