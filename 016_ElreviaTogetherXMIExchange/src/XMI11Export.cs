@@ -936,7 +936,7 @@ namespace Elrevia.Together.XMIExchange
           isCompatible = false ;
       }
 
-      //Fix for #11442
+      //check for an object outside an interaction diagram
       if ("Object".Equals(metaclass) &&
           !"Interaction Diagram".Equals(parentDiagramMetaclass)) {
         isCompatible = false;

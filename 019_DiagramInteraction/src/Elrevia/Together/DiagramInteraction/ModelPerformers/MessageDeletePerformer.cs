@@ -167,7 +167,7 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers {
       if (deletedByActivation && object2 != null) {
         // The branch list is copied into an array first, because deleting each branch would change
         // the list while it is being walked.
-        IList branches = object2.getObjectPropertyValue("Branched_Activations") as IList;//Bugid:9792 branches are children now
+        IList branches = object2.getObjectPropertyValue("Branched_Activations") as IList;//branches are children now
         if (branches!=null){
           Entity[] deletables=new Entity[branches.Count] ;
           branches.CopyTo(deletables,0);
@@ -177,7 +177,7 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers {
             actual.setObjectPropertyValue("DeleteCategory", 2);
             actual.delete();
           }
-        }//bug 9657, pos num would be recalculated with zero
+        }//pos num would be recalculated with zero
           // The activation's own order number is read before it is deleted, so the following
           // siblings are renumbered from the right position.
           int childCount = Convert.ToInt32(object2.getPropertyValue("OrderNumber"));

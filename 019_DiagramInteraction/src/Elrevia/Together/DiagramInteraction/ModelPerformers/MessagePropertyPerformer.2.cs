@@ -286,7 +286,6 @@ namespace Elrevia.Together.DiagramInteraction.ModelPerformers {
             // source and destination object both must have defined parents
             // there exists a propertyValue in the text field, but no operation link could be found within
             // the model. There exists only one way now, create a synchron call message with the property name
-            // - bug 8132
            base.SetValue(element, propName, MethodSignatureRegex.QuoteName(propValue));            
           } else if (MethodSignatureRegex.MatchesMethodName(propValue, selectedMessage)) {
             // valid operation path can be created, because operation exists on destination class
