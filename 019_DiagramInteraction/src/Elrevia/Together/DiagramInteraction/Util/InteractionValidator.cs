@@ -274,7 +274,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
 
                     if ((!activationHasPredecessor) && (activationHasMessageChildren != false))
                     {
-                        // @see IR: [YOUCQ00134009] - gets applied recursively
+                        // gets applied recursively
                         validateMessagesRecursively(child, true, refColl, sortedRefList);
                     }
                     else if (activationHasPredecessor)
