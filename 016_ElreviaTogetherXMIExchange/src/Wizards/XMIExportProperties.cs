@@ -8,9 +8,9 @@ namespace Elrevia.Together.XMIExchange.Wizards
 		/// <summary>
 		/// The metamodel of the exported project's model.
 		/// </summary>
-		public virtual MetaModelua getMetaModel()
+		public virtual MetaModel getMetaModel()
 		{
-			return new MetaModelua(getModel());
+			return new MetaModel(getModel());
 		}
 	}
 

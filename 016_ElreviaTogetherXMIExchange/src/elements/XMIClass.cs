@@ -140,7 +140,7 @@ namespace Elrevia.Together.XMIExchange.elements
                         // metaclass leaves ole null, and no generalization is written.
                         if (ole==null) //can happen if baseclass isn't
                         {              //in current model
-                            MetaModelua metaModel = InterchangeUtils.getExportData().getMetaModel();
+                            MetaModel metaModel = InterchangeUtils.getExportData().getMetaModel();
 
                             if (myElement.getUniqueName().getMetaclass().Equals(CLASS))
                                 ole = metaModel.getMetaclass("Class");

@@ -5,11 +5,11 @@ namespace Elrevia.Together.XMIExchange.util
 	/// <summary>
 	/// The metamodel of a model: its metaclasses, as elements that a generalization can name.
 	/// </summary>
-	public class MetaModelua
+	public class MetaModel
 	{
 		private Elrevia.Together.OpenAPI3.Model.Elements.Model myModel;
 
-		public MetaModelua(Elrevia.Together.OpenAPI3.Model.Elements.Model model)
+		public MetaModel(Elrevia.Together.OpenAPI3.Model.Elements.Model model)
 		{
 			myModel = model;
 		}
