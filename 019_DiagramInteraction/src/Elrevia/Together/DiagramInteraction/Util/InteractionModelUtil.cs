@@ -1095,10 +1095,10 @@ namespace Elrevia.Together.DiagramInteraction.Util
 		private static int CalculateOrderNumber(int[] msgSeq, Entity destActivation)
 		{
 			ArrayList activations = new ArrayList();
-			EntityEnumeration eee = destActivation.childEntities();
-			while (eee.hasMoreElements())
+			EntityEnumeration children = destActivation.childEntities();
+			while (children.hasMoreElements())
 			{
-				Entity sub = eee.next();
+				Entity sub = children.next();
 				string metaclass = sub.getUniqueName().getMetaclass();
 				if ("Activation".Equals(metaclass) && GetOrderNumber(sub) != 0)
 				{
@@ -1127,10 +1127,10 @@ namespace Elrevia.Together.DiagramInteraction.Util
 			Entity retVal = GetPredecessorMessage(toBePlaced);
 			if (retVal == null)
 			{
-				EntityEnumeration eee = toBePlaced.childEntities();
-				while (eee.hasMoreElements())
+				EntityEnumeration children = toBePlaced.childEntities();
+				while (children.hasMoreElements())
 				{
-					Entity child = eee.next();
+					Entity child = children.next();
 					if ("Message Link".Equals(child.getUniqueName().getMetaclass()))
 					{
 						retVal = child;
@@ -2335,10 +2335,10 @@ namespace Elrevia.Together.DiagramInteraction.Util
 		public static int GetAvailableActivationOrder(Entity parent)
 		{
 			int maxOrder = 1;
-			EntityEnumeration eee = parent.childEntities();
-			while(eee.hasMoreElements())
+			EntityEnumeration children = parent.childEntities();
+			while(children.hasMoreElements())
 			{
-				Entity child = eee.next();
+				Entity child = children.next();
 				string metaclass = child.getUniqueName().getMetaclass();
 				if ("Activation".Equals(metaclass))
 				{
@@ -2366,10 +2366,10 @@ namespace Elrevia.Together.DiagramInteraction.Util
 		public static int GetAvailableStatementOrder(Entity parent, int orderNum)
 		{
 			int maxOrder = 1;
-			EntityEnumeration eee = parent.childEntities();
-			while(eee.hasMoreElements())
+			EntityEnumeration children = parent.childEntities();
+			while(children.hasMoreElements())
 			{
-				Entity child = eee.next();
+				Entity child = children.next();
 				string metaclass = child.getUniqueName().getMetaclass();
 				if ("Conditional Block".Equals(metaclass))
 				{
@@ -2416,10 +2416,10 @@ namespace Elrevia.Together.DiagramInteraction.Util
 		/// </summary>
 		public static bool IsChainStarts(Entity activation)
 		{
-			EntityEnumeration eee = activation.childEntities();
-			while(eee.hasMoreElements())
+			EntityEnumeration children = activation.childEntities();
+			while(children.hasMoreElements())
 			{
-				Entity sub = eee.next();
+				Entity sub = children.next();
 				string metaclass = sub.getUniqueName().getMetaclass();
 				if ("Message Link".Equals(metaclass))
 				{
