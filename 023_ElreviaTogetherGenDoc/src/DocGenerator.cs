@@ -46,7 +46,7 @@ namespace Elrevia.Together.GenDoc
 		Entity root;
 		Entity diagram;
 		bool generateURFileArtifacts;
-		String mxloutput;
+		String xmloutput;
 
 		public DocGenerator(GenDocOptioner optioner)
 		{
@@ -115,7 +115,7 @@ namespace Elrevia.Together.GenDoc
 
 				// Passing this registers the generator as the export listener, so exportEntity and
 				// exportMessage advance the progress bar while the model XML is written.
-				mxloutput = goptioner.GetModelXmlFile(this);
+				xmloutput = goptioner.GetModelXmlFile(this);
 				
 				if (!staged && goptioner.GenerateImages)
 				{
@@ -224,13 +224,13 @@ namespace Elrevia.Together.GenDoc
 
 				tracer.traceTabbedKey("time_consuming");
 
-				XmlDocument mxldoc = new XmlDocument();
-				mxldoc.Load(mxloutput);
+				XmlDocument xmldoc = new XmlDocument();
+				xmldoc.Load(xmloutput);
 				tracer.traceTabbedKey("done");
 
 				
-				XmlElement docelem  = mxldoc.DocumentElement;
-				XPathNavigator mxlnavigator = docelem.CreateNavigator();
+				XmlElement docelem  = xmldoc.DocumentElement;
+				XPathNavigator xmlnavigator = docelem.CreateNavigator();
 
 				XslTransform transform = new XslTransform();
 
@@ -357,7 +357,7 @@ namespace Elrevia.Together.GenDoc
 
                 tracer.traceTabbedKey("time_consuming");
 
-                transform.Transform(mxlnavigator, arguments, mxwriter, xresolver);
+                transform.Transform(xmlnavigator, arguments, mxwriter, xresolver);
  
 				tracer.traceTabbedKey("done");
 			}
