@@ -10,7 +10,7 @@ using Elrevia.Together.QAui.Gate;
 namespace Elrevia.Together.QAui.AuditView {
 /// <summary>
 /// Shows the findings of an audit run in a list, with a tree on the left when grouped. Every tree
-/// node's Tag holds the AuditListItems of one group, and mh and mi always point to the list model
+/// node's Tag holds the AuditListItems of one group, and listModel and listItems always point to the list model
 /// now on screen.
 /// </summary>
 internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
@@ -30,11 +30,11 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 	private System.Windows.Forms.Panel listPanel;
 	private System.Windows.Forms.ContextMenu contextMenu;
 	private AuditRunModel model;
-	private AuditListModel mh;
-	private AuditListItems mi;
+	private AuditListModel listModel;
+	private AuditListItems listItems;
 	private System.Windows.Forms.Panel panel1;
 	private System.Windows.Forms.Splitter splitter1;
-	private AuditListItems vod;
+	private AuditListItems runItems;
 	private AuditItem root;
 	private AuditListItem violation;
 
@@ -73,7 +73,7 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 	internal AuditViewTable(AuditRunModel model) : base()
 	{
 		this.model = model;
-		this.vod = model.List;
+		this.runItems = model.List;
 		this.root = model.Root;
 		InitializeComponent();
 		this.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -89,14 +89,14 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 	{
 		this.Dispose(true);
 		this.model = null;
-		this.mh = null;
-		this.mi = null;
+		this.listModel = null;
+		this.listItems = null;
 	}
 		
 	public void Refresh(CommonRunModel model) 
 	{
 		this.model = (AuditRunModel)model;
-		this.vod = this.model.List;
+		this.runItems = this.model.List;
 		this.root = model.Root;
 		// Regroups by the current groupedColumn, so every list model is rebuilt from the new run's
 		// items.
@@ -109,24 +109,24 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 	//
 	private void createInitialGroups() 
 	{
-		// Builds a fresh model and listener and copies each item of vod with its direct children
+		// Builds a fresh model and listener and copies each item of runItems with its direct children
 		// only; deeper levels are not copied.
-		this.mh = new AuditListModel(this.mh);
-		this.mi = new AuditListItems(this.mh);
-		for (int i = 0; i < vod.Count; i++)
+		this.listModel = new AuditListModel(this.listModel);
+		this.listItems = new AuditListItems(this.listModel);
+		for (int i = 0; i < runItems.Count; i++)
 		{
-			AuditListItem v = vod[i];
-			AuditListItem item = new AuditListItem(v, this.mh);
+			AuditListItem v = runItems[i];
+			AuditListItem item = new AuditListItem(v, this.listModel);
 			for (int j = 0; j < v.Count; j++)
 			{
-				item.Add(new AuditListItem(v[j], this.mh));
+				item.Add(new AuditListItem(v[j], this.listModel));
 			}
-			this.mi.Add(item);
+			this.listItems.Add(item);
 		}
 	}
 
 	/// <summary>
-	/// Rebuilds columns and rows from mh and mi. With b false, the stored sort is not reapplied, so
+	/// Rebuilds columns and rows from listModel and listItems. With b false, the stored sort is not reapplied, so
 	/// an expand or collapse keeps the current row order.
 	/// </summary>
 	private void resetItems(bool b)
@@ -137,19 +137,19 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 		this.list.Columns.Clear();
 
 		int i;
-		// Columns are taken from mh because each group's model carries its own column set.
-		for (i = 0; i < this.mh.ColumnModel.Count; i++)
+		// Columns are taken from listModel because each group's model carries its own column set.
+		for (i = 0; i < this.listModel.ColumnModel.Count; i++)
 		{
-			this.list.Columns.Add(this.mh.ColumnModel[i].ColumnHeader);
+			this.list.Columns.Add(this.listModel.ColumnModel[i].ColumnHeader);
 		}
 			
 		// re-evaluate source vector
 		// starte with applying an (optional) sort order onto...
 		if (b && this.sortedColumn >= 0)
 		{
-			this.mi.Sort(this.sortedColumn, this.sortedDir);
+			this.listItems.Sort(this.sortedColumn, this.sortedDir);
 		}
-		System.Collections.ArrayList v = this.mi.GetListViewItems();
+		System.Collections.ArrayList v = this.listItems.GetListViewItems();
 
 		for (i = 0; i < v.Count; i++)
 		{
@@ -417,12 +417,12 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 				if (e.X < 17 && itm.ImageIndex != NON_COLLAPSABLE_IMAGE_INDEX)
 				{
 					// groups are just in level 0 until now
-					AuditListItem vItem = this.mh.GetAuditItem(this.list.TopItem);
+					AuditListItem vItem = this.listModel.GetAuditItem(this.list.TopItem);
 						
 					this.list.BeginUpdate();
 					// expand, collapse in source model..
 					// ...important, so we are able to reconstruct the list when resorting
-					AuditListItem vSource = this.mh.GetAuditItem(itm);
+					AuditListItem vSource = this.listModel.GetAuditItem(itm);
 					// The state is kept on the model item because resetItems rebuilds every row
 					// from it.
 					if (itm.ImageIndex == EXPANDED_IMAGE_INDEX) 
@@ -440,7 +440,7 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 					// Scrolling to the last row and then back to the remembered row brings that
 					// row to the top again.
 					this.list.EnsureVisible(this.list.Items.Count-1);
-					this.list.EnsureVisible(this.list.Items.IndexOf(this.mh.GetListItem(vItem)));
+					this.list.EnsureVisible(this.list.Items.IndexOf(this.listModel.GetListItem(vItem)));
 					this.list.EndUpdate();
 					return;
 				}
@@ -461,7 +461,7 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 				{
 					// Kept in a field so the menu handlers act on the row that was clicked. Those
 					// handlers are only added when Message is not null.
-					this.violation = this.mh.GetAuditItem(itm);
+					this.violation = this.listModel.GetAuditItem(itm);
 					if ((this.violation != null) && 
 						( this.violation.AuditMessage != null ) ) 
 					{
@@ -493,7 +493,7 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 		{
 			for (int i = 0; i < this.list.SelectedItems.Count; i++ )
 			{
-				this.violation = this.mh.GetAuditItem(this.list.SelectedItems[i]);
+				this.violation = this.listModel.GetAuditItem(this.list.SelectedItems[i]);
 				this.copyToClipboard(buffer);
 			}
 		}
@@ -521,7 +521,7 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 			for ( int i = 0; i < violation.Columns; i++ )
 			{
 				// Sub-item i is assumed to belong to column i of the current model.
-				string name = this.mh.ColumnModel[i].Header;
+				string name = this.listModel.ColumnModel[i].Header;
 				string value = this.violation.GetColumn(i);
 				buffer.Append(name);
 				buffer.Append(" : ");
@@ -546,7 +546,7 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 		if ( this.list.SelectedItems.Count > 0 )
 		{
 			System.Windows.Forms.ListViewItem itm = this.list.SelectedItems[0];
-			AuditListItem item = this.mh.GetAuditItem(itm); 
+			AuditListItem item = this.listModel.GetAuditItem(itm); 
 			if (item.AuditMessage != null ) 
 			{
 				Opener.Open(item.AuditMessage);
@@ -568,12 +568,12 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 	{
 		VsStyleMenuItem menuItem = new Elrevia.Together.InternalAPI.UI.VsStyleMenuItem(QAResources.GetString("audit.table.group.groupBy"));
 		VsStyleMenuItem itm = null;
-		for ( int i = 0; i < this.mh.ColumnModel.Count; i++ )
+		for ( int i = 0; i < this.listModel.ColumnModel.Count; i++ )
 		{
 			// The column already grouped by is left out of the menu.
 			if ( i != this.groupedColumn )
 			{
-				string header = QAResources.GetString("audit.table.group." + mh.ColumnModel[i].Id);
+				string header = QAResources.GetString("audit.table.group." + listModel.ColumnModel[i].Id);
 				itm = new Elrevia.Together.InternalAPI.UI.VsStyleMenuItem(header, 
 					new System.EventHandler(this.ActionGroupBy));
 				menuItem.MenuItems.Add(itm);
@@ -595,14 +595,14 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 		System.Windows.Forms.MenuItem itm = sender as System.Windows.Forms.MenuItem;
 		this.groupedColumn = -1;
 		this.groupedHeader = "";
-		for (int i = 0; i < this.mh.ColumnModel.Count; i++)
+		for (int i = 0; i < this.listModel.ColumnModel.Count; i++)
 		{
-			string itmText = QAResources.GetString("audit.table.group." + mh.ColumnModel[i].Id);
+			string itmText = QAResources.GetString("audit.table.group." + listModel.ColumnModel[i].Id);
 			// Matches by localized label, so if two columns share a label, the first one wins.
 			if ( itmText.Equals(itm.Text) ) 
 			{
 				this.groupedColumn = i;
-				this.groupedHeader = this.mh.ColumnModel[i].Header;
+				this.groupedHeader = this.listModel.ColumnModel[i].Header;
 				break;
 			}
 		}
@@ -632,9 +632,9 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 		// them up as specified
 		//
 		System.Collections.SortedList l = new System.Collections.SortedList();
-		for ( int i = 0; i < this.vod.Count; i++ ) 
+		for ( int i = 0; i < this.runItems.Count; i++ ) 
 		{
-			AuditListItem record = this.vod[i];
+			AuditListItem record = this.runItems[i];
 			IComparable key = record.GetValue(this.groupedColumn);
 			System.Collections.ArrayList recordsWithKey = null;
 			if ( !l.ContainsKey(key))
@@ -654,9 +654,9 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 		//
 		System.Windows.Forms.TreeNode rootNode = new System.Windows.Forms.TreeNode(this.groupedHeader);
 		this.tree.Nodes.Add(rootNode);
-		this.mh = new AuditListModel(this.mh);
-		this.mi = new AuditListItems(this.mh);
-		rootNode.Tag = this.mi;
+		this.listModel = new AuditListModel(this.listModel);
+		this.listItems = new AuditListItems(this.listModel);
+		rootNode.Tag = this.listItems;
 		//
 		// ...for each key
 		//
@@ -670,19 +670,19 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 			string unfoldedKey = ((AuditListItem)recordsWithKey[0]).GetColumn(this.groupedColumn);
 			System.Windows.Forms.TreeNode newNode = new System.Windows.Forms.TreeNode(unfoldedKey);
 			rootNode.Nodes.Add(newNode);
-			this.mh = new AuditListModel(this.mh);
-			this.mi = new AuditListItems(this.mh);
-			newNode.Tag = this.mi;
+			this.listModel = new AuditListModel(this.listModel);
+			this.listItems = new AuditListItems(this.listModel);
+			newNode.Tag = this.listItems;
 
 			for ( int j = 0; j < recordsWithKey.Count; j++ ) 
 			{
 				AuditListItem record = recordsWithKey[j] as AuditListItem;
-				AuditListItem item = new AuditListItem(record, this.mh);
+				AuditListItem item = new AuditListItem(record, this.listModel);
 				for (int k = 0; k < record.Count; k++)
 				{
-					item.Add(new AuditListItem(record[k], this.mh));
+					item.Add(new AuditListItem(record[k], this.listModel));
 				}
-				this.mi.Add(item);
+				this.listItems.Add(item);
 			}
 		}
 		rootNode.Expand();
@@ -690,8 +690,8 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 		//
 		// select top node and activate it
 		//
-		this.mi = rootNode.Tag as AuditListItems;
-		this.mh = mi.Model;
+		this.listItems = rootNode.Tag as AuditListItems;
+		this.listModel = listItems.Model;
 		this.resetItems(true);
 			
 		this.tree.EndUpdate();			
@@ -707,8 +707,8 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 	{
 		// Every tree node's Tag is an AuditListItems, so selecting a node switches the list to
 		// that group.
-		this.mi = e.Node.Tag as AuditListItems;
-		this.mh = this.mi.Model;
+		this.listItems = e.Node.Tag as AuditListItems;
+		this.listModel = this.listItems.Model;
 		this.resetItems(true);
 	}
 
@@ -766,11 +766,11 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 		System.IO.Directory.CreateDirectory(folder);
 		XDocument doc = new XDocument(folder + "\\report.xml", "root", "UTF-8");
 		doc.Clear();
-		string maxPath = this.vod.MaxPath;
+		string maxPath = this.runItems.MaxPath;
 		doc.Root.AddNode("project").SetAttribute("path", maxPath);
-		for (int i = 0; i < this.vod.Count; i++)
+		for (int i = 0; i < this.runItems.Count; i++)
 		{
-			this.vod[i].AddNode(doc.Root, maxPath, this.model.Language);
+			this.runItems[i].AddNode(doc.Root, maxPath, this.model.Language);
 		}
 		if (!doc.Save())
 		{
@@ -796,7 +796,7 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 		for ( int i = 0; i < this.list.SelectedItems.Count; i++ )
 		{
 			System.Windows.Forms.ListViewItem itm = this.list.SelectedItems[i] as System.Windows.Forms.ListViewItem;
-			AuditListItem violItem = this.mh.GetAuditItem(itm); 
+			AuditListItem violItem = this.listModel.GetAuditItem(itm); 
 			if ( violItem != null )
 			{
 				// Every auto-fix of each selected finding is applied, in selection order.
@@ -826,7 +826,7 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 	{
 		get 
 		{
-			return this.mi;
+			return this.listItems;
 		}
 	}
 
@@ -865,7 +865,7 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 			}
 			if ( this.sortedColumn >= 0 )
 			{
-				this.mi.Sort(this.sortedColumn, this.sortedDir);
+				this.listItems.Sort(this.sortedColumn, this.sortedDir);
 			}
 			return ii;
 		}
@@ -882,7 +882,7 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 			for ( int i = 0; i < this.list.SelectedItems.Count; i++ )
 			{
 				System.Windows.Forms.ListViewItem itm = this.list.SelectedItems[i] as System.Windows.Forms.ListViewItem;
-				AuditListItem violItm = this.mh.GetAuditItem(itm);
+				AuditListItem violItm = this.listModel.GetAuditItem(itm);
 				if ( violItm != null )
 				{
 					AuditListItem newItem = new AuditListItem(violItm, ih);
@@ -895,7 +895,7 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 			}
 			if ( this.sortedColumn >= 0 )
 			{
-				this.mi.Sort(this.sortedColumn, this.sortedDir);
+				this.listItems.Sort(this.sortedColumn, this.sortedDir);
 			}
 			return ii;
 		}
@@ -912,8 +912,8 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 		if (this.enableButton != null)
 		{
 			// Print and Save are enabled only when the run has at least one item.
-			this.enableButton.Invoke("Print", this.vod.Count > 0);
-			this.enableButton.Invoke("Save", this.vod.Count > 0);
+			this.enableButton.Invoke("Print", this.runItems.Count > 0);
+			this.enableButton.Invoke("Save", this.runItems.Count > 0);
 			this.enableButton.Invoke("Restart", true);
 			this.enableButton.Invoke("Refresh", true);
 			this.enableButton.Invoke("Fix", false);
