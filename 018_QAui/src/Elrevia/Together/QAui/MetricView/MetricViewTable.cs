@@ -427,8 +427,8 @@ namespace Elrevia.Together.QAui.MetricView {
     /// once it closes.
     /// </summary>
     internal void OnSave() {
-      using (SaveMetric smptd = new SaveMetric(this)) {
-              smptd.ShowDialog(IdeService.Instance.MainIDEWindow);
+      using (SaveMetric saveDialog = new SaveMetric(this)) {
+              saveDialog.ShowDialog(IdeService.Instance.MainIDEWindow);
       }
     } // End OnSave
 
