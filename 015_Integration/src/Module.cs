@@ -280,39 +280,39 @@ internal partial class Module {
     // QueryInterface go through that owner, so all interfaces share one count. The other
     // interfaces use their own offsets: 44 for XVsInstProd, 40 for XVsOleCmdTarget, and 28 for the
     // enumerator and data object.
-    return aqe((CCmdTarget*)((byte*)p - 36));
+    return ExternalAddRef((CCmdTarget*)((byte*)p - 36));
   }
 
   public static unsafe uint PackageRelease(CPackage.XVsPkg* p) {
-    return aqf((CCmdTarget*)((byte*)p - 36));
+    return ExternalRelease((CCmdTarget*)((byte*)p - 36));
   }
 
   public static unsafe int PackageQueryInterface(CPackage.XVsPkg* p, _GUID* iid, void** ppvObj) {
-    return (int)aqg((CCmdTarget*)((byte*)p - 36), iid, ppvObj);
+    return (int)ExternalQueryInterface((CCmdTarget*)((byte*)p - 36), iid, ppvObj);
   }
 
   public static unsafe uint InstProdAddRef(CPackage.XVsInstProd* p) {
-    return aqe((CCmdTarget*)((byte*)p - 44));
+    return ExternalAddRef((CCmdTarget*)((byte*)p - 44));
   }
 
   public static unsafe uint InstProdRelease(CPackage.XVsInstProd* p) {
-    return aqf((CCmdTarget*)((byte*)p - 44));
+    return ExternalRelease((CCmdTarget*)((byte*)p - 44));
   }
 
   public static unsafe int InstProdQueryInterface(CPackage.XVsInstProd* p, _GUID* iid, void** ppvObj) {
-    return (int)aqg((CCmdTarget*)((byte*)p - 44), iid, ppvObj);
+    return (int)ExternalQueryInterface((CCmdTarget*)((byte*)p - 44), iid, ppvObj);
   }
 
   public static unsafe uint CmdTargetAddRef(CPackage.XVsOleCmdTarget* p) {
-    return aqe((CCmdTarget*)((byte*)p - 40));
+    return ExternalAddRef((CCmdTarget*)((byte*)p - 40));
   }
 
   public static unsafe uint CmdTargetRelease(CPackage.XVsOleCmdTarget* p) {
-    return aqf((CCmdTarget*)((byte*)p - 40));
+    return ExternalRelease((CCmdTarget*)((byte*)p - 40));
   }
 
   public static unsafe int CmdTargetQueryInterface(CPackage.XVsOleCmdTarget* p, _GUID* iid, void** ppvObj) {
-    return (int)aqg((CCmdTarget*)((byte*)p - 40), iid, ppvObj);
+    return (int)ExternalQueryInterface((CCmdTarget*)((byte*)p - 40), iid, ppvObj);
   }
 
   public static unsafe int PackageQueryClose(CPackage.XVsPkg* p, int* __unnamed000) {
@@ -396,7 +396,7 @@ internal partial class Module {
     // example, uID 35 is looked up in block 3. Type 6 is RT_STRING.
     HRSRC__* hResourceInfo = FindResourceW(hInstance, (char*)(ushort)((uID >> 4) + 1), (char*)6);
     if (hResourceInfo != null) {
-      pImage = yy(hInstance, hResourceInfo, uID);
+      pImage = _AtlGetStringResourceImage(hInstance, hResourceInfo, uID);
       if (pImage != null) {
         *bstrText = SysAllocStringLen((char*)((byte*)pImage + 2), pImage->nLength);
       }
@@ -416,7 +416,7 @@ internal partial class Module {
     if (hResource == null) {
       return null;
     }
-    return yy(hInstance, hResource, id);
+    return _AtlGetStringResourceImage(hInstance, hResource, id);
   }
 
   public static unsafe void FreeMemory(void* p) {
@@ -424,10 +424,10 @@ internal partial class Module {
   }
 
   public static unsafe ATL.ax* CopyString(ATL.ax* p, ATL.ax* strSrc) {
-    // The CStringData header sits 16 bytes before the character pointer. zb works on the header,
+    // The CStringData header sits 16 bytes before the character pointer. CloneData works on the header,
     // and the result is turned back into a character pointer.
     ATL.CStringData* pData = (ATL.CStringData*)(*(int*)strSrc - 16);
-    *(int*)p = (int)((byte*)zb(pData) + 16);
+    *(int*)p = (int)((byte*)CloneData(pData) + 16);
     return p;
   }
 
@@ -471,15 +471,15 @@ internal partial class Module {
   }
 
   public static unsafe uint EnumFormatAddRef(CTbxEnumFormatEtc.XCEnumFORMATETC* p) {
-    return aqe((CCmdTarget*)((byte*)p - 28));
+    return ExternalAddRef((CCmdTarget*)((byte*)p - 28));
   }
 
   public static unsafe uint EnumFormatRelease(CTbxEnumFormatEtc.XCEnumFORMATETC* p) {
-    return aqf((CCmdTarget*)((byte*)p - 28));
+    return ExternalRelease((CCmdTarget*)((byte*)p - 28));
   }
 
   public static unsafe int EnumFormatQueryInterface(CTbxEnumFormatEtc.XCEnumFORMATETC* p, _GUID* iid, void** ppvObj) {
-    return (int)aqg((CCmdTarget*)((byte*)p - 28), iid, ppvObj);
+    return (int)ExternalQueryInterface((CCmdTarget*)((byte*)p - 28), iid, ppvObj);
   }
 
   public static unsafe int EnumFormatSkip(CTbxEnumFormatEtc.XCEnumFORMATETC* p, uint __unnamed000) {
@@ -507,7 +507,7 @@ internal partial class Module {
     if (hInst == null) {
       return 0;
     }
-    return aal(p, hInst, nID);
+    return LoadString(p, hInst, nID);
   }
 
   public static unsafe char* GetStringBuffer(ATL.ax* p, int nLength) {
@@ -530,7 +530,7 @@ internal partial class Module {
     }
     // Shared data is copied into a new buffer, not resized in place.
     if (*(int*)((byte*)pData + 12) > 1) {
-      aao(p, nLength);
+      Fork(p, nLength);
     } else {
       int nCurAllocated = *(int*)((byte*)pData + 8);
       if (nCurAllocated < nLength) {
@@ -545,7 +545,7 @@ internal partial class Module {
         if (nGrowBy < nLength) {
           nGrowBy = nLength;
         }
-        aap(p, nGrowBy);
+        Reallocate(p, nGrowBy);
       }
     }
   }
@@ -557,11 +557,11 @@ internal partial class Module {
     } else {
       nLength = (int)wcslen(pszSrc);
     }
-    aar(p, pszSrc, nLength);
+    SetString(p, pszSrc, nLength);
   }
 
   public static unsafe void AppDestroy(CTgVsPkgApp* p) {
-    aqs((CWinApp*)p);
+    CWinAppDestructor((CWinApp*)p);
   }
 
   public static unsafe int DllGetClassObject(_GUID* rclsid, _GUID* riid, void** ppv) {
@@ -573,7 +573,7 @@ internal partial class Module {
   }
 
   public static int DllRegisterServer() {
-    aqt(1);
+    UpdateRegistryAll(1);
     return S_OK;
   }
 
@@ -598,15 +598,15 @@ internal partial class Module {
   }
 
   public static unsafe uint DataObjectAddRef(CToolboxItem.XCDataObject* p) {
-    return aqe((CCmdTarget*)((byte*)p - 28));
+    return ExternalAddRef((CCmdTarget*)((byte*)p - 28));
   }
 
   public static unsafe uint DataObjectRelease(CToolboxItem.XCDataObject* p) {
-    return aqf((CCmdTarget*)((byte*)p - 28));
+    return ExternalRelease((CCmdTarget*)((byte*)p - 28));
   }
 
   public static unsafe int DataObjectQueryInterface(CToolboxItem.XCDataObject* p, _GUID* iid, void** ppvObj) {
-    return (int)aqg((CCmdTarget*)((byte*)p - 28), iid, ppvObj);
+    return (int)ExternalQueryInterface((CCmdTarget*)((byte*)p - 28), iid, ppvObj);
   }
 
   public static unsafe int ReadToolboxItemInfo(tagSTGMEDIUM* stgm, tagTBX_ITEM_INFO* tbxItemInfo) {
@@ -688,7 +688,7 @@ internal partial class Module {
     *(int*)((byte*)p + 20) = 0;
     *(sbyte*)((byte*)p + 4) = 0;
     uint ptrlen = strlen(_Ptr);
-    zq(p, _Ptr, ptrlen);
+    assign(p, _Ptr, ptrlen);
     return p;
   }
 
@@ -937,8 +937,8 @@ internal partial class Module {
       SetEventAdapter((gp*)((byte*)p + 36), null);
       GetDiagramDocument((gq*)((byte*)p + 40)).Close();
       SetDiagramDocument((gq*)((byte*)p + 40), null);
-      akk((ATL.s*)((byte*)p + 44));
-      akt((ATL.l*)((byte*)p + 48));
+      CComPtrRelease((ATL.s*)((byte*)p + 44));
+      CComPtrRelease((ATL.l*)((byte*)p + 48));
     } catch (Exception) {
     }
     return S_OK;

@@ -173,7 +173,7 @@ internal unsafe partial class Module {
     return null;
   }
 
-  public static ATL.ATLSTRINGRESOURCEIMAGE* yy(HINSTANCE__* hInstance, HRSRC__* hResource, uint id) {
+  public static ATL.ATLSTRINGRESOURCEIMAGE* _AtlGetStringResourceImage(HINSTANCE__* hInstance, HRSRC__* hResource, uint id) {
     return null;
   }
 
@@ -200,25 +200,25 @@ internal unsafe partial class Module {
   }
 
   /// <summary>COleObjectFactory::UpdateRegistryAll: registration happens only inside Windows.</summary>
-  public static void aqt(int bRegister) {
+  public static void UpdateRegistryAll(int bRegister) {
   }
 
   /// <summary>CWinApp destructor.</summary>
-  public static void aqs(CWinApp* p) {
+  public static void CWinAppDestructor(CWinApp* p) {
   }
 
   /// <summary>CCmdTarget::ExternalAddRef.</summary>
-  public static uint aqe(CCmdTarget* p) {
+  public static uint ExternalAddRef(CCmdTarget* p) {
     return (uint)Interlocked.Increment(ref p->m_dwRef);
   }
 
   /// <summary>CCmdTarget::ExternalRelease.</summary>
-  public static uint aqf(CCmdTarget* p) {
+  public static uint ExternalRelease(CCmdTarget* p) {
     return (uint)Interlocked.Decrement(ref p->m_dwRef);
   }
 
   /// <summary>CCmdTarget::ExternalQueryInterface: the interface maps live in the shell's build.</summary>
-  public static int aqg(CCmdTarget* p, _GUID* iid, void** ppvObj) {
+  public static int ExternalQueryInterface(CCmdTarget* p, _GUID* iid, void** ppvObj) {
     *ppvObj = null;
     return E_NOINTERFACE;
   }
@@ -263,27 +263,27 @@ internal unsafe partial class Module {
   }
 
   /// <summary>Releases the smart pointers (CComPtr) of a document.</summary>
-  public static void akk(ATL.s* p) {
+  public static void CComPtrRelease(ATL.s* p) {
     p->p = 0;
   }
 
-  public static void akt(ATL.l* p) {
+  public static void CComPtrRelease(ATL.l* p) {
     p->p = 0;
   }
 
   /// <summary>CStringData::AddRef-style clone: shared data gains a reference.</summary>
-  public static ATL.CStringData* zb(ATL.CStringData* pData) {
+  public static ATL.CStringData* CloneData(ATL.CStringData* pData) {
     Interlocked.Increment(ref pData->nRefs);
     return pData;
   }
 
   /// <summary>CStringT::LoadString: no string table here.</summary>
-  public static int aal(ATL.ah* p, HINSTANCE__* hInst, uint nID) {
+  public static int LoadString(ATL.ah* p, HINSTANCE__* hInst, uint nID) {
     return 0;
   }
 
   /// <summary>CSimpleStringT::Fork: copies shared data into a private buffer of nLength.</summary>
-  public static void aao(ATL.ax* p, int nLength) {
+  public static void Fork(ATL.ax* p, int nLength) {
     ATL.CStringData* pOld = (ATL.CStringData*)(p->p - 16);
     ATL.CStringData* pNew = AllocStringData(nLength);
     memmove(pNew + 1, pOld + 1, (uint)((pOld->nDataLength + 1) * 2));
@@ -293,7 +293,7 @@ internal unsafe partial class Module {
   }
 
   /// <summary>CSimpleStringT::Reallocate.</summary>
-  public static void aap(ATL.ax* p, int nLength) {
+  public static void Reallocate(ATL.ax* p, int nLength) {
     ATL.CStringData* pOld = (ATL.CStringData*)(p->p - 16);
     ATL.CStringData* pNew = AllocStringData(nLength);
     memmove(pNew + 1, pOld + 1, (uint)((pOld->nDataLength + 1) * 2));
@@ -303,7 +303,7 @@ internal unsafe partial class Module {
   }
 
   /// <summary>CSimpleStringT::SetString.</summary>
-  public static void aar(ATL.ax* p, char* pszSrc, int nLength) {
+  public static void SetString(ATL.ax* p, char* pszSrc, int nLength) {
     char* buffer = GetStringBuffer(p, nLength);
     if (nLength > 0) memmove(buffer, pszSrc, (uint)(nLength * 2));
     buffer[nLength] = '\0';
@@ -319,7 +319,7 @@ internal unsafe partial class Module {
   }
 
   /// <summary>basic_string::assign(const char*, size).</summary>
-  public static std.ct* zq(std.ct* p, sbyte* _Ptr, uint _Count) {
+  public static std.ct* assign(std.ct* p, sbyte* _Ptr, uint _Count) {
     sbyte* dest = p->_Buf;
     if (_Count >= 16) {
       dest = (sbyte*)@new(_Count + 1);
