@@ -24,7 +24,7 @@ unsafe internal class IdeNative
 
     public static void ShowModelExplorer( ModelViewWindow* Window, bool Activate )
     {
-        Module.apj( Window, Activate );
+        Module.ModelViewWindowShow( Window, Activate );
     }
 
     public static DialogResult CloseDiagram( string FileName, SaveChanges SaveFlag )

@@ -113,10 +113,10 @@ internal partial class Module {
 
   public static unsafe uint MessagePaneRelease(MessagePaneWindow* p) {
     int refcount = InterlockedDecrement((int*)((byte*)p + 12));
-    // The window is torn down by vl before its memory is deleted, and only when the count reaches
+    // The window is torn down by MessagePaneWindowDestructor before its memory is deleted, and only when the count reaches
     // zero.
     if ((refcount == 0) && (p != null)){
-      vl(p);
+      MessagePaneWindowDestructor(p);
       delete((MessagePaneWindow*)p);
     }
     return (uint)refcount;
@@ -332,7 +332,7 @@ internal partial class Module {
     if ((grfFlags & 1) != 0 || (grfFlags & 2) != 0) {
       uint dispid = (uint)*(int*)((byte*)pPackage + 48);
       if ((0 != dispid)) {
-        retVal = acl(dispid, grfFlags);
+        retVal = ResetDefaults(dispid, grfFlags);
       }
     }
     return retVal;
@@ -994,9 +994,9 @@ internal partial class Module {
 
   public static unsafe int DocumentOnShow(Document* p, int fShow) {
     try {
-      // acg runs only when the frame is shown, not when it is hidden.
+      // ToolboxRefreshOnShow runs only when the frame is shown, not when it is hidden.
       if (1 == fShow) {  // Only do this when the window becomes visible
-        acg();
+        ToolboxRefreshOnShow();
       }
     } catch (Exception) {
     }
@@ -1105,7 +1105,7 @@ internal partial class Module {
       }
     }
     // The caption is the new file name without its extension.
-    akb((Document*)((byte*)p - 24), System.IO.Path.GetFileNameWithoutExtension(new string(pszMkDocumentNew)));
+    DocumentSetCaption((Document*)((byte*)p - 24), System.IO.Path.GetFileNameWithoutExtension(new string(pszMkDocumentNew)));
     return S_OK;
   }
 
@@ -1363,7 +1363,7 @@ internal partial class Module {
       // string.Equals is ordinal and case-sensitive, so only the lowercase ".tgs" extension opens
       // the model view. An extension like ".TGS" does not match.
       if (License.IsValid && string.Equals(".tgs", System.IO.Path.GetExtension(new string(pszMkDocument)))){
-        apj(GetModelViewWindow(), true);
+        ModelViewWindowShow(GetModelViewWindow(), true);
       }
     } catch (Exception){}
     // Returns this same HRESULT on every path, including after an exception. No document view or
@@ -1440,10 +1440,10 @@ internal partial class Module {
   }
 
   public static unsafe uint ModelViewRelease(ModelViewWindow* p) {
-    // The count here is at offset 8. The window is torn down by apf before deletion.
+    // The count here is at offset 8. The window is torn down by ModelViewWindowDestructor before deletion.
     int refcount = InterlockedDecrement((int*)((byte*)p + 8));
     if ((refcount == 0) && (p != null)){
-      apf(p);
+      ModelViewWindowDestructor(p);
       delete((ModelViewWindow*)p);
     }
     return (uint)refcount;
@@ -1459,7 +1459,7 @@ internal partial class Module {
       ModelViewWindow* window;
       try{
         if (p != null) {
-          window = apm(p);
+          window = ModelViewWindowConstructor(p);
         } else {
           window = null;
         }

@@ -224,7 +224,7 @@ internal unsafe partial class Module {
   }
 
   /// <summary>IVsPackage::ResetDefaults forwarded to the shell's profile store.</summary>
-  public static int acl(uint dispid, uint grfFlags) {
+  public static int ResetDefaults(uint dispid, uint grfFlags) {
     return S_OK;
   }
 
@@ -234,32 +234,32 @@ internal unsafe partial class Module {
   }
 
   /// <summary>Refreshes the shell's toolbox when a document window is shown.</summary>
-  public static void acg() {
+  public static void ToolboxRefreshOnShow() {
   }
 
   /// <summary>ModelViewWindow constructor over the 56-byte block.</summary>
-  public static ModelViewWindow* apm(ModelViewWindow* p) {
+  public static ModelViewWindow* ModelViewWindowConstructor(ModelViewWindow* p) {
     *p = default(ModelViewWindow);
     p->m_cRef = 1;
     return p;
   }
 
   /// <summary>Shows (and optionally activates) the model view tool window.</summary>
-  public static void apj(ModelViewWindow* p, [MarshalAs(UnmanagedType.U1)] bool activate) {
+  public static void ModelViewWindowShow(ModelViewWindow* p, [MarshalAs(UnmanagedType.U1)] bool activate) {
     p->m_Shown = activate ? 2 : 1;
   }
 
   /// <summary>ModelViewWindow destructor.</summary>
-  public static void apf(ModelViewWindow* p) {
+  public static void ModelViewWindowDestructor(ModelViewWindow* p) {
     p->m_Shown = 0;
   }
 
   /// <summary>MessagePaneWindow destructor.</summary>
-  public static void vl(MessagePaneWindow* p) {
+  public static void MessagePaneWindowDestructor(MessagePaneWindow* p) {
   }
 
   /// <summary>Sets the caption of a document window frame.</summary>
-  public static void akb(Document* p, string caption) {
+  public static void DocumentSetCaption(Document* p, string caption) {
   }
 
   /// <summary>Releases the smart pointers (CComPtr) of a document.</summary>
