@@ -145,11 +145,11 @@ internal partial class Module {
   }
 
   public static void SetGlobalFlag() {
-    kz = true;
+    inOwnStartUp = true;
   }
 
   public static void ResetGlobalFlag() {
-    kz = false;
+    inOwnStartUp = false;
   }
 
   public static unsafe void KeeperShowErrorMessage(CModelFilesKeeper* p, char* Message) {
@@ -1450,7 +1450,7 @@ internal partial class Module {
   }
 
   public static unsafe ModelViewWindow* GetModelViewWindow() {
-    if (null == (ModelViewWindow*)tv) {
+    if (null == (ModelViewWindow*)modelViewWindow) {
       // Creates the model view window once, on first request, and keeps it for later calls. The
       // 56-byte block is released again if the construction call throws, so a failed first call
       // leaves the cached pointer null and a later call tries again.
@@ -1470,9 +1470,9 @@ internal partial class Module {
           delete((ModelViewWindow*)p);
         }
       }
-      tv = window;
+      modelViewWindow = window;
     }
-    return (ModelViewWindow*)tv;
+    return (ModelViewWindow*)modelViewWindow;
   }
 
   public static unsafe void FreeHandle(jv* p) {

@@ -17,9 +17,9 @@ internal unsafe partial class Module {
   private const int CLASS_E_CLASSNOTAVAILABLE = unchecked((int)0x80040111);
 
   /// <summary>Set while the package runs its own start-up (SetGlobalFlag / ResetGlobalFlag).</summary>
-  private static bool kz;
+  private static bool inOwnStartUp;
   /// <summary>The model view window, created on first request.</summary>
-  private static void* tv;
+  private static void* modelViewWindow;
 
   private static readonly Hashtable s_Sections = new Hashtable();
 
