@@ -1,5 +1,5 @@
 // Stands in for the ATL, MFC and C++ standard library classes (atlbase.h, atlstr.h, afxwin.h,
-// <vector>, <string>, <map>) that Module.cs in 015_Integration reaches through raw pointers.
+// <vector>, <string>, <map>) that Module.cs in Elrevia.Together.Integration reaches through raw pointers.
 // The decompiler named the template instances with short letters; each is an opaque slot whose
 // first 4 bytes hold the pointer or GCHandle that Module.cs reads. ATL's CComVariant is the only
 // CComVariant: the unqualified uses in Module.cs resolve to it through `using ATL;`.

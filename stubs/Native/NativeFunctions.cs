@@ -1,5 +1,5 @@
 // Stands in for the C runtime, Win32, OLE automation, MFC and ATL functions (and the two native
-// globals) that Module.cs in 015_Integration calls. Memory, strings, BSTRs, reference counts,
+// globals) that Module.cs in Elrevia.Together.Integration calls. Memory, strings, BSTRs, reference counts,
 // critical sections and key states do their work in managed code; the calls into the Visual
 // Studio shell and MFC's class factories, string tables and registration answer as a package
 // with no shell around it (nothing registered, no string resources, no interfaces beyond

@@ -1,4 +1,4 @@
-// Stands in for the native C++ classes of the Visual Studio package in 015_Integration (the MFC
+// Stands in for the native C++ classes of the Visual Studio package in Elrevia.Together.Integration (the MFC
 // application, the IVsPackage object and its interface maps, the document and tool windows, the
 // toolbox data objects, the editor factories) whose methods Module.cs implements over raw
 // pointers. Fields are named where the managed files use them; offsets follow the 32-bit build.

@@ -1,4 +1,4 @@
-// Stands in for the native half of the Visual Studio package in 015_Integration and the shell
+// Stands in for the native half of the Visual Studio package in Elrevia.Together.Integration and the shell
 // services it calls (IVsTrackSelectionEx, IVsToolbox, IVsFileChangeEx, IVsUIShell,
 // IVsQueryEditQuerySave2, IVsUIShellOpenDocument), which IdeNative forwards to. Outside the IDE
 // no shell window holds a document or a toolbox: the state the package keeps for the shell is

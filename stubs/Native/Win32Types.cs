@@ -1,5 +1,5 @@
 // Stands in for the Win32, COM and OLE structures (windows.h, objidl.h, oaidl.h, vsshell.h)
-// that the native half of the Visual Studio package in 015_Integration handles through raw
+// that the native half of the Visual Studio package in Elrevia.Together.Integration handles through raw
 // pointers. Fields are declared only where the managed code reads or writes them by name;
 // the rest are opaque handles. The package is a 32-bit shell: the layouts follow its offsets.
 

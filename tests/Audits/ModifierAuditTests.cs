@@ -8,7 +8,7 @@ namespace Elrevia.Together.Tests.Audits
 {
 	/// <summary>
 	/// What the command-line audit is handed of C# declarations and calls (modifiers as written, a
-	/// call through a delegate variable, auto-property accessors), and the type 001 gives a generic
+	/// call through a delegate variable, auto-property accessors), and the type com.elrevia.sci.csharp gives a generic
 	/// delegate's call.
 	/// </summary>
 	public class ModifierAuditTests : System.IDisposable

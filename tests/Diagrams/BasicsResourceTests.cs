@@ -10,7 +10,7 @@ using PropertyManager = Elrevia.Together.OpenAPI3.Inspector.PropertyManagerAcces
 
 namespace Elrevia.Together.Tests.Diagrams
 {
-	/// <summary>004's string table and the core's, as the start loads the modules on a project with one class.</summary>
+	/// <summary>DiagramBasics' string table and the core's, as the start loads the modules on a project with one class.</summary>
 	[Collection("Start")]
 	public class BasicsResourceTests : IDisposable
 	{
@@ -30,7 +30,7 @@ namespace Elrevia.Together.Tests.Diagrams
 			Directory.Delete(m_folder, true);
 		}
 
-		/// <summary>Every action 004 registers has its description; some show their menu and toolbox texts, 019's association tool the one it reads from 004.</summary>
+		/// <summary>Every action DiagramBasics registers has its description; some show their menu and toolbox texts, DiagramInteraction's association tool the one it reads from DiagramBasics.</summary>
 		[Fact]
 		public void ModuleActionsHaveTheirTexts()
 		{
@@ -52,7 +52,7 @@ namespace Elrevia.Together.Tests.Diagrams
 			Assert.Equal("Do Full Layout|Zoom In|Show Hidden...|Aggregation|Association|Aggregation", texts);
 		}
 
-		/// <summary>The values of 004's link type editor show 004's texts, those of 019's synchronization editor the core's.</summary>
+		/// <summary>The values of DiagramBasics' link type editor show DiagramBasics' texts, those of DiagramInteraction's synchronization editor the core's.</summary>
 		[Fact]
 		public void EditorValuesShowTheirTexts()
 		{

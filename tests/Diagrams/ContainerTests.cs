@@ -14,7 +14,7 @@ namespace Elrevia.Together.Tests.Diagrams
 {
 	/// <summary>
 	/// Containers of a user's C# project from the start, diagrams made behind the licence check as
-	/// the model makes them: nodes made in a system boundary and a composite state, and 002's
+	/// the model makes them: nodes made in a system boundary and a composite state, and DesignPatterns'
 	/// namespace chooser. Namespace Shop holds Order.
 	/// </summary>
 	[Collection("Start")]

@@ -17,7 +17,7 @@ using Xunit;
 namespace Elrevia.Together.Tests.GenDoc
 {
 	/// <summary>
-	/// The jobs of 016, 002 and 023 that read each package's default diagram, run behind the licence
+	/// The jobs of XMIExchange, DesignPatterns and GenDoc that read each package's default diagram, run behind the licence
 	/// check on a project the start opens: an interface in namespace Shop, a class implementing it and
 	/// a class shown on no diagram.
 	/// </summary>

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Elrevia.Together.Tests.Interaction
 {
-	/// <summary>Sequence and collaboration diagrams (019) through the module's actions and its SDA model.</summary>
+	/// <summary>Sequence and collaboration diagrams (DiagramInteraction) through the module's actions and its SDA model.</summary>
 	[Collection("Start")]
 	public class InteractionTests : IDisposable
 	{

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Elrevia.Together.Tests.Interaction
 {
-	/// <summary>Sequence diagrams generated from C# methods by the round trip module (014).</summary>
+	/// <summary>Sequence diagrams generated from C# methods by the round trip module (Sdr).</summary>
 	[Collection("Start")]
 	public class SdrTests : IDisposable
 	{

@@ -16,7 +16,7 @@ using PropertyManager = Elrevia.Together.OpenAPI3.Inspector.PropertyManagerAcces
 
 namespace Elrevia.Together.Tests.Interaction
 {
-	/// <summary>019's strings, images and dialogs on a sequence diagram generated from OrderService.Place.</summary>
+	/// <summary>DiagramInteraction's strings, images and dialogs on a sequence diagram generated from OrderService.Place.</summary>
 	[Collection("Start")]
 	public class SequenceResourceTests : IDisposable
 	{
@@ -79,7 +79,7 @@ namespace Elrevia.Together.Tests.Interaction
 		}
 
 		/// <summary>
-		/// Unlinking the object o from Order asks with the question icon 019 ships (the size of its
+		/// Unlinking the object o from Order asks with the question icon DiagramInteraction ships (the size of its
 		/// box); the Add message, its operation unlinked, is drawn in a later run with its argument
 		/// against "undefined".
 		/// </summary>
@@ -146,7 +146,7 @@ namespace Elrevia.Together.Tests.Interaction
 			Assert.Contains("Paint(int[,] p0)", File.ReadAllText(Path.Combine(m_folder, "Game.cs")));
 		}
 
-		/// <summary>Every action 019 registers has its description; those the Place message's menu offers have their menu texts.</summary>
+		/// <summary>Every action DiagramInteraction registers has its description; those the Place message's menu offers have their menu texts.</summary>
 		[Fact]
 		public void ModuleActionsHaveTheirTexts()
 		{

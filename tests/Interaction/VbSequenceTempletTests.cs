@@ -8,8 +8,8 @@ using Xunit;
 namespace Elrevia.Together.Tests.Interaction
 {
 	/// <summary>
-	/// A VB.NET method's body read by the jobs that read code: its sequence diagram (014) and a templet
-	/// saved from its class (002), on a VB.NET project of a user's own opened by the start, behind the
+	/// A VB.NET method's body read by the jobs that read code: its sequence diagram (Sdr) and a templet
+	/// saved from its class (DesignPatterns), on a VB.NET project of a user's own opened by the start, behind the
 	/// licence check.
 	/// </summary>
 	[Collection("Start")]

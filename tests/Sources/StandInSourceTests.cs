@@ -38,7 +38,7 @@ namespace Elrevia.Together.Tests.Sources
 		}
 
 		/// <summary>
-		/// A C# delegate's return type is its TypeName, as 002's templets and 016's XMI read and write it: set in
+		/// A C# delegate's return type is its TypeName, as DesignPatterns' templets and XMIExchange's XMI read and write it: set in
 		/// the model (with its Params) it is written into the declaration, and a templet saved from it and an XMI
 		/// export imported into a new project give it back.
 		/// </summary>

@@ -54,7 +54,7 @@ namespace Elrevia.Together.DiagramClass
 
   /// <summary>
   /// The diagram actions of class and package diagrams and of the types they show, as the other
-  /// diagram modules register theirs: the platform's paste and 004's Show Hidden on the diagram, its cut, copy, paste, delete and open source on types, delete from view on their shortcuts
+  /// diagram modules register theirs: the platform's paste and DiagramBasics' Show Hidden on the diagram, its cut, copy, paste, delete and open source on types, delete from view on their shortcuts
   /// (open source on members too, delete on the links drawn), and the platform's create actions of members, at their priorities, on
   /// the C# types that may hold them (a VB.NET class's field, function and property, an interface's function and property).
   /// </summary>

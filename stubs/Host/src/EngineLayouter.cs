@@ -1,4 +1,4 @@
-// The platform's layout engine link filled with the layout engine's diagram bridge (010's LayoutConverter).
+// The platform's layout engine link filled with the layout engine's diagram bridge (com.tormera.modules.impl.nlayout's LayoutConverter).
 using System.Collections;
 using Elrevia.Together.InternalAPI.Diagram;
 using Elrevia.Together.JDiagramLayout;

@@ -1,5 +1,5 @@
-// The program's start, doing the IDE's part: the package's licence start (015 through 013), the IDE's
-// automation object and service, the IDE core start (009, which starts the platform and loads every
+// The program's start, doing the IDE's part: the package's licence start (Integration through License), the IDE's
+// automation object and service, the IDE core start (IDECoreImpl, which starts the platform and loads every
 // plug-in), the package's message panes, a project folder opened as the solution, actions listed and
 // run on model elements, on the diagrams that hold them or at a caret in a file, and main menu ids
 // dispatched as the package does.
@@ -47,7 +47,7 @@ namespace Elrevia.Stubs.Host
 
 		/// <summary>
 		/// What the start says once started: the licence's answer, the product's official name as the
-		/// IDE asks the package (015) for its About box, and which plug-ins loaded or why not (a plug-in
+		/// IDE asks the package (Integration) for its About box, and which plug-ins loaded or why not (a plug-in
 		/// that registered no module while the licence refuses was refused by the licence).
 		/// </summary>
 		public static unsafe void Started(TextWriter output)

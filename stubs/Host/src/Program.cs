@@ -13,7 +13,7 @@ namespace Elrevia.Stubs.Host
 	{
 		private const string Usage = "usage: together <project folder> [--actions [element] | --run <action> [element [destination]] [--run ...] | --menu <id> [file:offset] | --png <diagram> <file.png>]";
 
-		/// <summary>Where the requirements plug-in (017) reads its options; the installer writes its InstallDir there.</summary>
+		/// <summary>Where the requirements plug-in (CaliberRmTgNet) reads its options; the installer writes its InstallDir there.</summary>
 		private const string CaliberOptionsKey = "Software\\ExampleVendor\\CaliberRM for Together VS .NET\\2.0\\Options";
 
 		[STAThread]
@@ -62,7 +62,7 @@ namespace Elrevia.Stubs.Host
 			return 0;
 		}
 
-		/// <summary>The installer's part: the folder the program runs from is where the plug-ins' files ship (017's Report).</summary>
+		/// <summary>The installer's part: the folder the program runs from is where the plug-ins' files ship (CaliberRmTgNet's Report).</summary>
 		private static void Install()
 		{
 			using (RegistryKey options = Registry.CurrentUser.CreateSubKey(CaliberOptionsKey))

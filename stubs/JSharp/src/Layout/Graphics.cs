@@ -1,5 +1,5 @@
 // Stands in for the J# class library's java.awt.Graphics and java.awt.Font, as far as the layout
-// engine (010) draws its graph for debugging: a drawing surface is handed in from outside.
+// engine (com.tormera.modules.impl.nlayout) draws its graph for debugging: a drawing surface is handed in from outside.
 namespace java.awt
 {
 	public abstract partial class Graphics

@@ -1,5 +1,5 @@
 // Stands in for the J# class library's java.io.ObjectOutputStream, as far as the layout engine
-// (010) writes objects to a stream: each object is written with the .NET binary serializer.
+// (com.tormera.modules.impl.nlayout) writes objects to a stream: each object is written with the .NET binary serializer.
 namespace java.io
 {
 	public partial class ObjectOutputStream : OutputStream

@@ -1,4 +1,4 @@
-// Stands in for the XML parts of the J# class library used by the XMI exchange (016): the SAX
+// Stands in for the XML parts of the J# class library used by the XMI exchange (XMIExchange): the SAX
 // input source, the DOM document builder (javax.xml.parsers, org.w3c.dom) and the Xerces DOM
 // serializer (org.apache.xml.serialize), over System.Xml. Called members only.
 using System.Xml;

@@ -1,6 +1,6 @@
 // Stands in for the platform's basic model performers (Elrevia.Together.ModelBasics.BasicPerformers):
 // the bases a plug-in derives from to act after an element is created or a property set, or before
-// an element is deleted. Only the members the requirements plug-in (017) overrides.
+// an element is deleted. Only the members the requirements plug-in (CaliberRmTgNet) overrides.
 using Elrevia.Together.OpenAPI3.Model.Elements;
 
 namespace Elrevia.Together.ModelBasics.BasicPerformers

@@ -1,4 +1,4 @@
-// Stands in for the platform parts the requirements plug-in (017) calls beyond the others' stubs:
+// Stands in for the platform parts the requirements plug-in (CaliberRmTgNet) calls beyond the others' stubs:
 // the IDE-style menu item with no handler, the int forms of action resources and use areas, the
 // selection event codes, the icon keys' further fields, an element's icon, the model's element
 // lookup, and a multi-valued property whose values can be

@@ -78,7 +78,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		/// Whether the declaration is the one the element stands for among the overloads of its name:
 		/// a type, a field, property or event, or a method, constructor or indexer whose parameters
 		/// have the element's ("Params") modifiers and types (a constructor static as the element is: a new one in a static class or module is),
-		/// as 002, 014 and 019 tell overloads apart (names, default values and spacing aside).
+		/// as DesignPatterns, Sdr and DiagramInteraction tell overloads apart (names, default values and spacing aside).
 		/// </summary>
 		internal static bool Declares(Entity entity, com.tormera.openapi.sci.SciElement source)
 		{
@@ -251,7 +251,7 @@ namespace Elrevia.Together.OpenAPI3.SCI
 		}
 
 		/// <summary>
-		/// What the project's code (002, 016, 019, 023) reads of a declaration: "True" for each modifier
+		/// What the project's code (DesignPatterns, XMIExchange, DiagramInteraction, GenDoc) reads of a declaration: "True" for each modifier
 		/// flag it has (none where it has not; an abstract member keeps the Virtual it had, to be virtual
 		/// again once it is no longer abstract); of a type, its namespace ("" for the global one) and the
 		/// bases it extends and the interfaces it implements as written ("A, B"; none where it names

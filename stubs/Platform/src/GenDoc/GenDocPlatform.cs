@@ -1,4 +1,4 @@
-// Stands in for the platform parts the documentation generator (023) calls: model containers and
+// Stands in for the platform parts the documentation generator (GenDoc) calls: model containers and
 // diagram references (Elrevia.Together.OpenAPI3.Model.*), meta categories, multi-valued
 // properties, the designer configuration per project (OpenAPI3.Config), the model optimizer and
 // command processor (OpenAPI3.Model, OpenAPI3.Commands) and the debug monitor (InternalAPI.Diagnostics).

@@ -1,4 +1,4 @@
-// Stands in for the platform interfaces that the Visual Studio package (015_Integration) hands to
+// Stands in for the platform interfaces that the Visual Studio package (Elrevia.Together.Integration) hands to
 // the IDE: diagram documents and the model view (InternalAPI.Diagram, InternalAPI.ModelView), the
 // property inspector (OpenAPI3.Inspector), the selection (OpenAPI3.Selection, the model explorer's), the option pages
 // (OpenAPI3.Config), and the dispatcher's unsubscription by listener id.

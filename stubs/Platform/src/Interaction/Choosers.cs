@@ -1,8 +1,8 @@
-// Stands in for the platform's element trees and choosers as the interaction diagrams (019) use them:
+// Stands in for the platform's element trees and choosers as the interaction diagrams (DiagramInteraction) use them:
 // a tree model whose roots are given by id and whose nodes list the children a model chooses and
 // names, a tree view over it that can be sorted and selected by id, and a chooser dialog around such
 // a tree that takes the selected element when the chooser accepts it (one made with a title alone,
-// as 002's NamespaceChooser, over the whole model's tree).
+// as DesignPatterns' NamespaceChooser, over the whole model's tree).
 namespace Elrevia.Together.OpenAPI3.ModelView
 {
 	public enum ModelViewSortType

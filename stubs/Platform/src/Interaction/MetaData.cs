@@ -1,4 +1,4 @@
-// Stands in for the platform's model metadata calls the interaction diagrams (019) make: link
+// Stands in for the platform's model metadata calls the interaction diagrams (DiagramInteraction) make: link
 // kinds allowed to several kinds of destination, named one by one.
 namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 {

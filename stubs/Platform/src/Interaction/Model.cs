@@ -1,4 +1,4 @@
-// Stands in for platform model members the interaction diagrams (019) call: lookups of the
+// Stands in for platform model members the interaction diagrams (DiagramInteraction) call: lookups of the
 // diagram and enclosing references of an element, elements by unique-name string through the
 // model, the source element of any element, link templates, batches with loose arguments, and the
 // property cache of an element (the in-memory model keeps none, so clearing leaves every value as

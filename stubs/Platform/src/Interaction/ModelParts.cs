@@ -1,4 +1,4 @@
-// Stands in for the platform model parts the interaction diagrams (019) call: the veto a property
+// Stands in for the platform model parts the interaction diagrams (DiagramInteraction) call: the veto a property
 // change may meet, the (re)loading of a diagram's references, and the template of a new link.
 namespace Elrevia.Together.OpenAPI3.Model.Elements
 {

@@ -1,4 +1,4 @@
-// Stands in for the platform's performer bases the interaction diagrams (019) derive from: the
+// Stands in for the platform's performer bases the interaction diagrams (DiagramInteraction) derive from: the
 // hooks the model calls after a delete, a reference creation, a change of link ends, and the last
 // step of a new link's create performer before the link is committed; the copy,
 // move and reference-creation rules; the registration class of an element. Each default does what

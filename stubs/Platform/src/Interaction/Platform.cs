@@ -1,4 +1,4 @@
-// Stands in for the platform names the interaction diagrams (019) use for action descriptor slots,
+// Stands in for the platform names the interaction diagrams (DiagramInteraction) use for action descriptor slots,
 // use areas, descriptor infos, property attributes and resource kinds; for the subjects an action was
 // registered for; for the clipboard's map from copied to created elements; for whether a diagram takes
 // an element; for the design storage's save and delete; and for the IDE opening an element's source.

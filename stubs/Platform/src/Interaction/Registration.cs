@@ -1,5 +1,5 @@
 // Stands in for the registration calls of the platform's module API that the interaction diagrams
-// (019) make: modules and performers known by interface, performers under three to six loose keys,
+// (DiagramInteraction) make: modules and performers known by interface, performers under three to six loose keys,
 // reference updaters of links and nodes, layout factories of diagram kinds, icons with all their
 // qualifiers. Layout factories and reference updaters are kept for lookup like the other
 // registrations (first key: the metaclass).

@@ -1,5 +1,5 @@
 // Stands in for the platform's performer helpers (Elrevia.Together.ModelPerformers.Basics.SciUtils)
-// that the interaction diagrams (019) call: a type as written in C# or VB.NET, given by its CLS name,
+// that the interaction diagrams (DiagramInteraction) call: a type as written in C# or VB.NET, given by its CLS name,
 // so that signatures compare alike across the languages.
 namespace Elrevia.Together.ModelPerformers.Basics
 {

@@ -1,5 +1,5 @@
 // Members of the platform's diagram API (Elrevia.Together.OpenAPI3.Diagram.*) that the layout
-// engine's bridge (010, Elrevia.Together.JDiagramLayout.LayoutConverter) reads and writes: a
+// engine's bridge (com.tormera.modules.impl.nlayout, Elrevia.Together.JDiagramLayout.LayoutConverter) reads and writes: a
 // diagram element's reference id, a link shape's end points and bends, a node's link attach box.
 namespace Elrevia.Together.OpenAPI3.Diagram.Element
 {

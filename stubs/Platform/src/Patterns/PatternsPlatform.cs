@@ -1,4 +1,4 @@
-// Stands in for the platform parts the pattern module (002) builds on: dynamic action lists,
+// Stands in for the platform parts the pattern module (DesignPatterns) builds on: dynamic action lists,
 // toolbox action state, element chooser filtering, the design model's property/delete performers
 // and its diagram-storage element. Called members only.
 namespace Elrevia.Together.OpenAPI3.Actions

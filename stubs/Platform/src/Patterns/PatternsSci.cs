@@ -1,5 +1,5 @@
 // Stands in for the platform's helpers between the source model and the UML model that the design
-// patterns (002) call: the model element a source element stands for, its link properties kept as
+// patterns (DesignPatterns) call: the model element a source element stands for, its link properties kept as
 // doc-comment tags, dependency links the model draws by itself, bounds written as "x,y,w,h",
 // and the UML model read again from the sources once code has been pasted into them.
 namespace Elrevia.Together.ModelPerformers.Basics

@@ -1,4 +1,4 @@
-// Stands in for the platform parts the QA user interface (018_QAui) calls: the plug-in base class
+// Stands in for the platform parts the QA user interface (Elrevia.Together.QAui) calls: the plug-in base class
 // (OpenAPI3.Extensibility.TogetherPlugin), the XML document helper (InternalAPI.Util.XmlUtil),
 // the property sheet (InternalAPI.UI.PropertySheet), the undo manager contract, the diagram paint
 // options, the VS-style menu item and the list sort order.

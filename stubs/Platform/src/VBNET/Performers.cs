@@ -1,5 +1,5 @@
 // Stands in for the platform's performer library (Elrevia.Together.ModelPerformers.*): the create,
-// child-list, copy/cut and paste performers of source-code elements that the language modules (012)
+// child-list, copy/cut and paste performers of source-code elements that the language modules (LanguageSupport.VBNET)
 // extend and register, and the shortcut helper of the design model.
 namespace Elrevia.Together.ModelPerformers.Create
 {

@@ -1,5 +1,5 @@
 // Stands in for the platform's performer library (Elrevia.Together.ModelPerformers.Properties): the
-// property performers of source-code elements that the language modules (011, 012) extend. A change
+// property performers of source-code elements that the language modules (LanguageSupport.CSharp, LanguageSupport.VBNET) extend. A change
 // asks CanSetValue first; SetValue stores the value and gives the property set.
 namespace Elrevia.Together.OpenAPI3.Model.Utils.Properties
 {

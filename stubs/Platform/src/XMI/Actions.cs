@@ -1,4 +1,4 @@
-// Stands in for the platform's action descriptors as the XMI exchange (016) names them: a group
+// Stands in for the platform's action descriptors as the XMI exchange (XMIExchange) names them: a group
 // placed inside a parent group, the code editor use area and the display text resource.
 namespace Elrevia.Together.OpenAPI3.Actions.Utils
 {

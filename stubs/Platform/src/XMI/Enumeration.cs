@@ -1,5 +1,5 @@
 // Stands in for the platform's common base of the model's enumerations (entities, properties,
-// reference collections), as the XMI exchange (016) walks them.
+// reference collections), as the XMI exchange (XMIExchange) walks them.
 namespace Elrevia.Together.OpenAPI3.Model.Enums
 {
 	public partial interface Enumeration

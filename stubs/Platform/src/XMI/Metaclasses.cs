@@ -1,5 +1,5 @@
 // Stands in for the platform's metaclass name constants of classes, components and constructors,
-// and Enumeration.nextElement on the model's entity enumerations, as the XMI exchange (016) uses them.
+// and Enumeration.nextElement on the model's entity enumerations, as the XMI exchange (XMIExchange) uses them.
 namespace Elrevia.Together.OpenAPI3.Model.Elements
 {
 	public partial class Class

@@ -1,7 +1,7 @@
-// Stands in for the platform model members the XMI exchange (016) calls: the model of an element
+// Stands in for the platform model members the XMI exchange (XMIExchange) calls: the model of an element
 // and its lookups by qualified name and unique name, named properties with their values,
 // multi-valued properties, and the property-map, container and model interfaces used through
-// casts. Only what 016 calls.
+// casts. Only what XMIExchange calls.
 using System.Collections;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 

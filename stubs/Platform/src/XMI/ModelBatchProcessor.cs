@@ -1,5 +1,5 @@
 // Stands in for the platform's batch processor: an object whose execute runs as one model batch
-// of the transaction helper (used by the XMI exchange, 016).
+// of the transaction helper (used by the XMI exchange, XMIExchange).
 namespace Elrevia.Together.OpenAPI3.Model.Utils.Batch
 {
 	public partial interface ModelBatchProcessor

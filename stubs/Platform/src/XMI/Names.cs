@@ -1,4 +1,4 @@
-// Stands in for the platform's namespace rule on names, as the XMI import (016) meets it when it
+// Stands in for the platform's namespace rule on names, as the XMI import (XMIExchange) meets it when it
 // names the elements it creates: an entity cannot take the name another entity of its kind under
 // the same parent already bears, nor a member or nested type one another member of its type bears
 // (links and patterns, named after their kind, are exempt; methods overload).

@@ -1,5 +1,5 @@
 // Stand-in for the platform's C# front end (com.elrevia.sci.jcparser): the symbol table it hands
-// to the resolver (001): the members, constructors and nested classes of a class, read from the
+// to the resolver (com.elrevia.sci.csharp): the members, constructors and nested classes of a class, read from the
 // source-code model.
 namespace com.elrevia.sci.jcparser
 {

@@ -1,5 +1,5 @@
 // Stand-in for the platform's C# front end (com.elrevia.sci.jcparser): the factory through which
-// the resolver (001) turns the types it works out back into model type references.
+// the resolver (com.elrevia.sci.csharp) turns the types it works out back into model type references.
 namespace com.elrevia.sci.jcparser
 {
 	using com.elrevia.sci.csharp;

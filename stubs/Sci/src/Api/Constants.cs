@@ -1,6 +1,6 @@
 // Stand-in for the platform's source-code model constants (com.tormera.openapi.sci): element
 // kinds, element properties, statement kinds, directive kinds and argument passing modes, with the
-// numbers the converter (024 SciToApt) and the resolver (001) rely on.
+// numbers the converter (com.elrevia.velbero SciToApt) and the resolver (com.elrevia.sci.csharp) rely on.
 namespace com.tormera.openapi.sci
 {
 	public partial class SciElement_Kind

@@ -1,5 +1,5 @@
 // Stand-in for the platform's source-code model (com.tormera.openapi.sci): expressions. The kind
-// numbers are the ones the converter (024 SciToApt) and the resolver (001) rely on.
+// numbers are the ones the converter (com.elrevia.velbero SciToApt) and the resolver (com.elrevia.sci.csharp) rely on.
 namespace com.tormera.openapi.sci
 {
 	using com.tormera.openapi.sci.@enum;

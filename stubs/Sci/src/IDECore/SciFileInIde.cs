@@ -1,5 +1,5 @@
 // Stand-in for the parts of the platform's source-code model (Elrevia.SCI) that the IDE core
-// (009_IDECoreImpl) and the QA user interface (018_QAui) call on a file: its qualified name, whether
+// (Elrevia.Together.IDECoreImpl) and the QA user interface (Elrevia.Together.QAui) call on a file: its qualified name, whether
 // it is deleted, deleting it, the element or object at a text offset, and its item in the IDE's
 // solution.
 namespace Elrevia.SCI

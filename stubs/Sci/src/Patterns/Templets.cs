@@ -1,5 +1,5 @@
 // Stands in for what the platform's source model reads and writes of a declaration for the model
-// properties a templet of the design patterns (002) keeps: the usings (Imports) of the file that
+// properties a templet of the design patterns (DesignPatterns) keeps: the usings (Imports) of the file that
 // declares a type ("$usinglist"), and a field's initial value ("InitialValue") written into its declaration.
 namespace Elrevia.SCI
 {

@@ -1,5 +1,5 @@
 // Stand-in for the parts of the platform's .NET source-code model (Elrevia.SCI) that the QA user
-// interface (018_QAui) calls: scopes and their objects, class parts, files by qualified name, the
+// interface (Elrevia.Together.QAui) calls: scopes and their objects, class parts, files by qualified name, the
 // element at a position, member kinds, the language helper, the model's change event, and the
 // model following its files as they change on disk.
 namespace Elrevia.SCI

@@ -1,5 +1,5 @@
 // Stand-in for the parts of the platform's .NET source-code model (Elrevia.SCI) that the sequence
-// diagram round trip (014_Sdr) reads while tracing a method body: if/try/catch/foreach parts,
+// diagram round trip (Elrevia.Together.Sdr) reads while tracing a method body: if/try/catch/foreach parts,
 // method bodies, parameters and signatures, declared elements, base types, statement kinds and the
 // language helper (constructor initializers, primitive types, presentable member names).
 namespace Elrevia.SCI

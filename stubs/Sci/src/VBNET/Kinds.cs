@@ -1,4 +1,4 @@
-// Stands in for members of the source-code model (Elrevia.SCI) that the VB.NET module (012) names.
+// Stands in for members of the source-code model (Elrevia.SCI) that the VB.NET module (LanguageSupport.VBNET) names.
 namespace Elrevia.SCI
 {
 	public partial class SciElementKind
