@@ -13,9 +13,9 @@ namespace com.elrevia.velbero.audit.plugin
 		{
 		}
 
-		private class k : AptAuditData
+		private class ExternalAccess : AptAuditData
 		{
-			public k()
+			public ExternalAccess()
 			{
 			}
 
@@ -31,9 +31,9 @@ namespace com.elrevia.velbero.audit.plugin
 			}
 		}
 
-		private class l : AptAuditData
+		private class AnyAccess : AptAuditData
 		{
-			public l()
+			public AnyAccess()
 			{
 			}
 
@@ -54,23 +54,23 @@ namespace com.elrevia.velbero.audit.plugin
 			AptDeclaration decl = expr.getReferencedDeclaration();
 			if ((System.Object) decl != null)
 			{
-				// Marker l records that the declaration is referenced at all.
-				if (decl.getAuditData(java.lang.Class.FromType(typeof(l))) == null)
-					decl.setAuditData(new l());
-				// Marker k records a reference from a class other than the declaring one, which
+				// Marker AnyAccess records that the declaration is referenced at all.
+				if (decl.getAuditData(java.lang.Class.FromType(typeof(AnyAccess))) == null)
+					decl.setAuditData(new AnyAccess());
+				// Marker ExternalAccess records a reference from a class other than the declaring one, which
 				// means the member must stay visible.
-				if (decl.getAuditData(java.lang.Class.FromType(typeof(k))) == null && (System.Object) ((AptObject) decl).getDeclaringClass() != (System.Object) expr.getDeclaringClass())
+				if (decl.getAuditData(java.lang.Class.FromType(typeof(ExternalAccess))) == null && (System.Object) ((AptObject) decl).getDeclaringClass() != (System.Object) expr.getDeclaringClass())
 				{
-					decl.setAuditData(new k());
+					decl.setAuditData(new ExternalAccess());
 				}
 			}
 		}
 
 		public override void  analyzeVariable(AptVariable var)
 		{
-			// A non-private field used only inside its own class (l set, k absent) is reported as
+			// A non-private field used only inside its own class (AnyAccess set, ExternalAccess absent) is reported as
 			// able to become private.
-			if (var.isObjectField() && !var.isPrivate() && Util.hasFullInfo(var) && ((System.Object) var.getAuditData(java.lang.Class.FromType(typeof(k))) == null && (System.Object) var.getAuditData(java.lang.Class.FromType(typeof(l))) != null))
+			if (var.isObjectField() && !var.isPrivate() && Util.hasFullInfo(var) && ((System.Object) var.getAuditData(java.lang.Class.FromType(typeof(ExternalAccess))) == null && (System.Object) var.getAuditData(java.lang.Class.FromType(typeof(AnyAccess))) != null))
 			{
 				fix(var, message(var, "AuditMCP.2", new System.Object[]{var}));
 			}
@@ -80,7 +80,7 @@ namespace com.elrevia.velbero.audit.plugin
 		{
 			// Same test for methods, except overriding or polymorphic methods and the main method,
 			// whose visibility is fixed elsewhere.
-			if (!method.isPrivate() && Util.hasFullInfo(method) && !Util.isPolymorpic(method) && !Util.isMainMethod(method) && ((System.Object) method.getAuditData(java.lang.Class.FromType(typeof(k))) == null && (System.Object) method.getAuditData(java.lang.Class.FromType(typeof(l))) != null))
+			if (!method.isPrivate() && Util.hasFullInfo(method) && !Util.isPolymorpic(method) && !Util.isMainMethod(method) && ((System.Object) method.getAuditData(java.lang.Class.FromType(typeof(ExternalAccess))) == null && (System.Object) method.getAuditData(java.lang.Class.FromType(typeof(AnyAccess))) != null))
 			{
 				fix(method, message(method, "AuditMCP.1", new System.Object[]{method}));
 			}
