@@ -17,9 +17,9 @@ namespace com.elrevia.velbero.audit.plugin
 		{
 		}
 		
-		private class p : AptAuditData
+		private class Used : AptAuditData
 		{
-			public p()
+			public Used()
 			{
 			}
 			
@@ -50,10 +50,10 @@ namespace com.elrevia.velbero.audit.plugin
 			if ((System.Object) decl != null)
 			{
 				//Look for existing auditData
-				p pd = (p) decl.getAuditData(java.lang.Class.FromType(typeof(p)));
-				// Marker p means the declaration was referenced somewhere.
-				if (pd == null)
-					decl.setAuditData(new p());
+				Used flag = (Used) decl.getAuditData(java.lang.Class.FromType(typeof(Used)));
+				// Marker Used means the declaration was referenced somewhere.
+				if (flag == null)
+					decl.setAuditData(new Used());
 			}
 		}
 		// visitAccessExpression
@@ -71,7 +71,7 @@ namespace com.elrevia.velbero.audit.plugin
 			if (!methods || method.isDestructor() || method.isConstructor() || !Util.hasFullInfo(method) || Util.isReadWriteMethod(method) || Util.isMainMethod(method) || method.isDelegate())
 				return ;
 			//if no AuditData, this method was not used - report this!
-			if (method.getAuditData(java.lang.Class.FromType(typeof(p))) == null)
+			if (method.getAuditData(java.lang.Class.FromType(typeof(Used))) == null)
 			{
 				message(method, "AuditMNU.1", new System.Object[]{method});
 			}
@@ -82,7 +82,7 @@ namespace com.elrevia.velbero.audit.plugin
 			if (!fields || !Util.hasFullInfo(field) || !field.isObjectField())
 				return ;
 			//if no AuditData, this field was not used - report this!
-			if (field.getAuditData(java.lang.Class.FromType(typeof(p))) == null && !field.getName().Equals("serialVersionUID") && !field.getName().Equals("serialPersistentFields"))
+			if (field.getAuditData(java.lang.Class.FromType(typeof(Used))) == null && !field.getName().Equals("serialVersionUID") && !field.getName().Equals("serialPersistentFields"))
 			{
 				message(field, "AuditMNU.2", new System.Object[]{field});
 			}
