@@ -14,9 +14,9 @@ namespace com.elrevia.velbero.audit.plugin
 		{
 		}
 
-		private class q : AptAuditData
+		private class InstanceAccess : AptAuditData
 		{
-			public q()
+			public InstanceAccess()
 			{
 			}
 
@@ -40,16 +40,16 @@ namespace com.elrevia.velbero.audit.plugin
 			{
 				// Variable belongs to a class, and accessed with no explicit object
 				AptMethod md = ((AptObject) expr).getDeclaringMethod();
-				if ((System.Object) md != null && md.getAuditData(java.lang.Class.FromType(typeof(q))) == null)
-					md.setAuditData(new q());
+				if ((System.Object) md != null && md.getAuditData(java.lang.Class.FromType(typeof(InstanceAccess))) == null)
+					md.setAuditData(new InstanceAccess());
 			}
 		}
 		// visitAccessExpression
 		public override void  visitSelfExpression(AptSelfExpression expr)
 		{
 			AptMethod md = ((AptObject) expr).getDeclaringMethod();
-			if ((System.Object) md != null && md.getAuditData(java.lang.Class.FromType(typeof(q))) == null)
-				md.setAuditData(new q());
+			if ((System.Object) md != null && md.getAuditData(java.lang.Class.FromType(typeof(InstanceAccess))) == null)
+				md.setAuditData(new InstanceAccess());
 		}
 		
 		public override void  visitMethodCallExpression(AptMethodCallExpression expr)
@@ -60,8 +60,8 @@ namespace com.elrevia.velbero.audit.plugin
 			{
 				// A call to a method with no explicit object
 				AptMethod md = ((AptObject) expr).getDeclaringMethod();
-				if ((System.Object) md != null && md.getAuditData(java.lang.Class.FromType(typeof(q))) == null)
-					md.setAuditData(new q());
+				if ((System.Object) md != null && md.getAuditData(java.lang.Class.FromType(typeof(InstanceAccess))) == null)
+					md.setAuditData(new InstanceAccess());
 			}
 		}
 		// visitMethodCallExpression
@@ -73,19 +73,19 @@ namespace com.elrevia.velbero.audit.plugin
 			{
 				// Creation of an anonymous inner class - possibly not qualified
 				AptMethod md = ((AptObject) expr).getDeclaringMethod();
-				if ((System.Object) md != null && md.getAuditData(java.lang.Class.FromType(typeof(q))) == null)
-					md.setAuditData(new q());
+				if ((System.Object) md != null && md.getAuditData(java.lang.Class.FromType(typeof(InstanceAccess))) == null)
+					md.setAuditData(new InstanceAccess());
 			}
 		}
 		
 		public override void  analyzeMethod(AptMethod method)
 		{
-			// A method that never sets q uses no instance state and may become static; overrides,
+			// A method that never sets InstanceAccess uses no instance state and may become static; overrides,
 			// accessors and default constructors must stay instance methods. A property, indexer or
 			// event accessor cannot be static on its own; bodiless methods (kind 309) are left out too.
 			if (method.isStatic() || method.isDelegate() || (((AptObject) method).getKind() == 309 && method.getBody() == null) || ((AptObject) method).getParent() is AptProperty || ((AptObject) method).getParent() is AptEvent || Util.isPolymorpic(method) || Util.isDefaultConstructor(method) || Util.isReadWriteMethod(method))
 				return ;
-			if (method.getAuditData(java.lang.Class.FromType(typeof(q))) == null)
+			if (method.getAuditData(java.lang.Class.FromType(typeof(InstanceAccess))) == null)
 			{
 				IAuditMessage msg = message(method, "AuditMNUI.1", new System.Object[]{method});
 				if ((System.Object) msg != null)
