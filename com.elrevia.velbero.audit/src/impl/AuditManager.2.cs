@@ -21,7 +21,7 @@ public partial class AuditManager : com.elrevia.velbero.core.ICodeInspector
 	/// fields immediately before Util.safeRun, so those fields always describe the most recent call
 	/// only.
 	/// </summary>
-	private static readonly TemplateManager ao = (TemplateManager) new TemplateManagerSupport(AuditManager.getClassLoader());
+	private static readonly TemplateManager templateManager = (TemplateManager) new TemplateManagerSupport(AuditManager.getClassLoader());
 	[JavaFlags(8)] public static AnalyzerLauncher analyzerLauncher = new AnalyzerLauncher();
 	[JavaFlags(8)] public static VisitorLauncher visitorLauncher = new VisitorLauncher();
 	[JavaFlags(8)] public static DataflowLauncher dataflowLauncher = new DataflowLauncher();
@@ -141,11 +141,11 @@ public partial class AuditManager : com.elrevia.velbero.core.ICodeInspector
 		[JavaFlags(0)] public DataflowAnalyzer dataflowAnalyzer;
 		[JavaFlags(0)] public FSA[] fsa;
 		[JavaFlags(0)] public ArrayList declList;
-		private AuditManager ap;
+		private AuditManager manager;
 
 		public CodeVisitor(AuditManager a, com.elrevia.velbero.apt.AptAnalyzer[] declAnalyzers, com.elrevia.velbero.apt.AptAnalyzer[] stmtAnalyzers, com.elrevia.velbero.apt.AptAnalyzer[] exprAnalyzers, DataflowAnalyzer dataflowAnalyzer, FSA[] fsa) : base()
 		{
-			ap = a;
+			manager = a;
 			ObjectImpl.getClass(a);
 			declList = new ArrayList();
 			this.declAnalyzers = declAnalyzers;
@@ -218,7 +218,7 @@ public partial class AuditManager : com.elrevia.velbero.core.ICodeInspector
 		{
 			if (decl != null && !decl.isUnsafe())
 			{
-				int attrLevel = ap.inheritedAttributes.size();
+				int attrLevel = manager.inheritedAttributes.size();
 				com.elrevia.velbero.apt.AptCompoundStatement body = null;
 				declList.add(decl);
 
@@ -247,11 +247,11 @@ public partial class AuditManager : com.elrevia.velbero.core.ICodeInspector
 				// gathered by CountMethods, so a full traversal adds up to about 1.0.
 				if (decl is com.elrevia.velbero.apt.AptMethod)
 				{
-					if (ap.jobControl != null)
+					if (manager.jobControl != null)
 					{
-						if (ap.jobControl.isCanceled())
+						if (manager.jobControl.isCanceled())
 							throw new CancelTraverseException();
-						ap.jobControl.update(ap.delta);
+						manager.jobControl.update(manager.delta);
 					}
 
 					// Declarations found inside a method body go into a fresh list and are
@@ -268,7 +268,7 @@ public partial class AuditManager : com.elrevia.velbero.core.ICodeInspector
 					decl.visitChildren(this);
 				}
 
-				ap.pop(attrLevel);
+				manager.pop(attrLevel);
 			}
 		}
 
@@ -276,7 +276,7 @@ public partial class AuditManager : com.elrevia.velbero.core.ICodeInspector
 		{
 			if (stmt != null && !stmt.isUnsafe())
 			{
-				int attrLevel = ap.inheritedAttributes.size();
+				int attrLevel = manager.inheritedAttributes.size();
 
 				for (int i = 0; i < stmtAnalyzers.Length; ++i)
 				{
@@ -292,7 +292,7 @@ public partial class AuditManager : com.elrevia.velbero.core.ICodeInspector
 				}
 
 				stmt.visitChildren(this);
-				ap.pop(attrLevel);
+				manager.pop(attrLevel);
 			}
 		}
 
@@ -300,7 +300,7 @@ public partial class AuditManager : com.elrevia.velbero.core.ICodeInspector
 		{
 			if (expr != null)
 			{
-				int attrLevel = ap.inheritedAttributes.size();
+				int attrLevel = manager.inheritedAttributes.size();
 
 				for (int i = 0; i < exprAnalyzers.Length; ++i)
 				{
@@ -316,7 +316,7 @@ public partial class AuditManager : com.elrevia.velbero.core.ICodeInspector
 				}
 
 				expr.visitChildren(this);
-				ap.pop(attrLevel);
+				manager.pop(attrLevel);
 			}
 		}
 
@@ -423,7 +423,7 @@ public partial class AuditManager : com.elrevia.velbero.core.ICodeInspector
 
 	public static TemplateManager getTemplateManager()
 	{
-		return ao;
+		return templateManager;
 	}
 
 	/// <summary>
@@ -498,7 +498,7 @@ public partial class AuditManager : com.elrevia.velbero.core.ICodeInspector
 				continue;
 			}
 
-			AuditRule auditRule = _1(log, descriptor);
+			AuditRule auditRule = createAudit(log, descriptor);
 			if (auditRule == null)
 				continue;
 
