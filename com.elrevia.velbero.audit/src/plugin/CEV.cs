@@ -115,12 +115,12 @@ namespace com.elrevia.velbero.audit.plugin
 			public AptVariable decl;
 			[EditorBrowsable(EditorBrowsableState.Never)]
 			[JavaFlags(32770)]
-			private CEV u;
+			private CEV outer;
 			
 			[JavaFlags(0)]
 			public Constant(CEV a, AptExpression value, AptVariable decl)
 			{
-				u = a;
+				outer = a;
 				if (a == null)
 					ObjectImpl.getClass(a);
 				this.value = value;
