@@ -786,36 +786,36 @@ namespace com.elrevia.velbero.audit.plugin
         public partial class Enum : AptAuditData
         {
             private int ihash;
-            private java.util.ArrayList al;
-            private AptVariable[] cv;
+            private java.util.ArrayList myList;
+            private AptVariable[] myVarsArray;
 
             public override AptVariable[] getConstants()
             {
                 // The array is built once and cached; adding members after the first call would
                 // not show in it.
-                if (cv == null)
-                    cv = (AptVariable[]) al.toArray(new AptVariable[al.size()]);
+                if (myVarsArray == null)
+                    myVarsArray = (AptVariable[]) myList.toArray(new AptVariable[myList.size()]);
 				
-                return cv;
+                return myVarsArray;
             }
 
-            private bool ap;
+            private bool myIsArithmeticalProgression;
 
             public override bool isArithmeticalProgression()
             {
-                return ap;
+                return myIsArithmeticalProgression;
             }
 
-            private bool gp;
+            private bool myIsGeometricProgression;
 
             public override bool isGeometricProgression()
             {
-                return gp;
+                return myIsGeometricProgression;
             }
 
             public override bool isProgression()
             {
-                return ap | gp;
+                return myIsArithmeticalProgression | myIsGeometricProgression;
             }
 
             public override int getValue(AptExpression expr)
@@ -855,11 +855,11 @@ namespace com.elrevia.velbero.audit.plugin
 
             public Enum()
             {
-                al = new SafeArrayList();
+                myList = new SafeArrayList();
                 // Both flags start true and nothing shown here clears them, so every group counts
                 // as a progression and as a bitmask.
-                ap = true;
-                gp = true;
+                myIsArithmeticalProgression = true;
+                myIsGeometricProgression = true;
             }
         }
 
