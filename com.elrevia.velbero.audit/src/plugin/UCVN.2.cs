@@ -25,12 +25,12 @@ namespace com.elrevia.velbero.audit.plugin
 		/// Maps a type name to the set of one-character names accepted for variables of that type;
 		/// filled only by setParameters.
 		/// </summary>
-		private java.util.HashMap _1;
+		private java.util.HashMap allowed;
 
 		public UCVN() : 
 				base(AuditRule.VARIABLE)
 		{
-			_1 = new java.util.HashMap();
+			allowed = new java.util.HashMap();
 		}
 
 		/// <summary> 
@@ -55,11 +55,11 @@ namespace com.elrevia.velbero.audit.plugin
                     String typename = parameters[n].getId();
                     // Reuses an existing set, so a type listed twice gets the union of both name
                     // lists.
-                    java.util.HashSet typenames = (java.util.HashSet)_1.get(typename);
+                    java.util.HashSet typenames = (java.util.HashSet)allowed.get(typename);
                     if (typenames == null)
                     {
                         typenames = new java.util.HashSet();
-                        _1.put(typename, typenames);
+                        allowed.put(typename, typenames);
                     }
                     // Commas and spaces both separate names, so "i, j,k" yields i, j and k; empty
                     // tokens never appear.
@@ -80,7 +80,7 @@ namespace com.elrevia.velbero.audit.plugin
             // Only one-character names are checked; longer and empty names pass without a message.
             if (StringImpl.length(var.getName()) != 1)
                 return;
-            java.util.HashSet typenames = (java.util.HashSet)_1.get(var.getType().getTypeName());
+            java.util.HashSet typenames = (java.util.HashSet)allowed.get(var.getType().getTypeName());
             if (typenames != null && typenames.contains(var.getName()))
                 return;
             // The third value is null when the type has no configured names, which
