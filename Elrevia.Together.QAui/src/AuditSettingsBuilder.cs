@@ -8,7 +8,7 @@ class AuditSettingsBuilder
 {
 	private ArrayList descriptors;
 	private AuditListModel model;
-	private AuditLogListener vod;
+	private AuditLogListener logListener;
 
 	/// <summary>
 	/// With selected true, only enabled checks are kept; with false, all are kept. The root node
@@ -24,14 +24,14 @@ class AuditSettingsBuilder
 	{
 		get 
 		{
-			return this.vod;
+			return this.logListener;
 		}
 	}
 
 	private void CreateViolationsDataModel()
 	{
 		this.model = new AuditListModel(this.model);
-		this.vod = new AuditLogListener(this.model);
+		this.logListener = new AuditLogListener(this.model);
 	}
 
 	private void Select(AuditRegistryItem qaRoot, bool selected) 
