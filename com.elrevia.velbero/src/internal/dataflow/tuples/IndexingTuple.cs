@@ -72,7 +72,7 @@ public class IndexingTuple : ExprTuple
 	  } else
 	    indexVal  = (AptIntegralDomain)indexVal.intersect (IntegralDomain.defaultDomainForArrayIndex());
 	  
-	  ((BasicBlock)aq).setCurrentValue (rightVariable, indexVal);
+	  ((BasicBlock)block).setCurrentValue (rightVariable, indexVal);
 	}
 	break;
       }

@@ -43,9 +43,9 @@ public class ReturnTuple : ControlTuple
      */
     public override void propagateValues()
     {
-        // The operand is refreshed only when ar is not null. The constructor without a return
+        // The operand is refreshed only when operandArray is not null. The constructor without a return
         // value never calls setupOperand.
-        if (ar != null)
+        if (operandArray != null)
         {
             updateOperandValue(0);
         }

@@ -17,12 +17,12 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 
 
 		/// <summary>
-		/// Refreshes the switch value and every case value, so at covers all slots read by
+		/// Refreshes the switch value and every case value, so operandValueArray covers all slots read by
 		/// computeConstraints and markReachableBlocks.
 		/// </summary>
 		public override void  propagateValues()
 		{
-			for (int i = 0; i < ar.Length; i++) {
+			for (int i = 0; i < operandArray.Length; i++) {
 				updateOperandValue(i);
 			}
 		}
@@ -79,7 +79,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 
 
 		/// <summary>
-		/// Grows target and ar by one element each and appends the label and case value at the new
+		/// Grows target and operandArray by one element each and appends the label and case value at the new
 		/// last index, so the n-th pushed case lands in slot n. The copy makes each push linear in
 		/// the number of cases. Both arrays must have equal length, which the constructor ensures
 		/// by starting each with one element.
@@ -92,14 +92,14 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
             
 			for (int i = 0; i < oldSize; i++) {
 				newTarget[i] = target[i];
-				newArg[i] = ar[i];
+				newArg[i] = operandArray[i];
 			}
             
 			newTarget[oldSize] = label;
 			newArg[oldSize] = expr;
             
 			target = newTarget;
-			ar = newArg;
+			operandArray = newArg;
 		}
 
 

@@ -10,15 +10,15 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		{
 			if (hasSymbolicValue(v, operandNumber) || v.getVariableKind() == 6)
 				return false;
-			if (au == null)
-				au = new com.elrevia.velbero.dataflow.flowgraph.IVar[ar.Length][];
-			com.elrevia.velbero.dataflow.flowgraph.IVar[] old = au[operandNumber];
+			if (symbolicValueArray == null)
+				symbolicValueArray = new com.elrevia.velbero.dataflow.flowgraph.IVar[operandArray.Length][];
+			com.elrevia.velbero.dataflow.flowgraph.IVar[] old = symbolicValueArray[operandNumber];
 			int n = old == null ? 0 : old.Length;
 			com.elrevia.velbero.dataflow.flowgraph.IVar[] values = new com.elrevia.velbero.dataflow.flowgraph.IVar[n + 1];
 			if (old != null)
 				System.Array.Copy(old, values, n);
 			values[n] = v;
-			au[operandNumber] = values;
+			symbolicValueArray[operandNumber] = values;
 			return true;
 		}
 	}

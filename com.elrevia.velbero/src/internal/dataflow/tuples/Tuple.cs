@@ -1,10 +1,10 @@
 /*
  * Base for all flow-graph nodes. Tuples form a doubly linked list through prev and next, set by
  * the constructor via insertAfter and undone by removeFromList. Each tuple keeps its operands in
- * ar, their value domains in the parallel array at, optional symbolic values per operand in au,
- * its basic block in aq and status flags in mask. Subclasses store operands with setupOperand or
- * setupOperands first, then fill at through updateOperandValue during value propagation, which
- * reads current variable values from aq; the constraint, reachability and debug-print passes read
+ * operandArray, their value domains in the parallel array operandValueArray, optional symbolic values per operand in symbolicValueArray,
+ * its basic block in block and status flags in mask. Subclasses store operands with setupOperand or
+ * setupOperands first, then fill operandValueArray through updateOperandValue during value propagation, which
+ * reads current variable values from block; the constraint, reachability and debug-print passes read
  * these arrays afterwards.
  */
 namespace com.elrevia.velbero.@internal.dataflow.tuples
@@ -45,47 +45,47 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 
 		public virtual com.elrevia.velbero.dataflow.flowgraph.IVal[] operands()
 		{
-			return ar;
+			return operandArray;
 		}
 
 
 		public virtual int nOperands()
 		{
-			if (ar == null)
+			if (operandArray == null)
 				return 0;
-			return ar.Length;
+			return operandArray.Length;
 		}
 
 
 		public virtual com.elrevia.velbero.dataflow.flowgraph.IVal operand(int operandNumber)
 		{
-			return ar[operandNumber];
+			return operandArray[operandNumber];
 		}
 
 
 		public virtual com.elrevia.velbero.dataflow.values.AptValueDomain[] operandValues()
 		{
-			return at;
+			return operandValueArray;
 		}
 
 
 		public virtual com.elrevia.velbero.dataflow.values.AptValueDomain operandValue(int operandNumber)
 		{
-			return at[operandNumber];
+			return operandValueArray[operandNumber];
 		}
 
 
 		public virtual com.elrevia.velbero.dataflow.flowgraph.IVar[][] operandsSymbolicValues()
 		{
-			return au;
+			return symbolicValueArray;
 		}
 
 
 		public virtual com.elrevia.velbero.dataflow.flowgraph.IVar[] operandSymbolicValues(int operandNumber)
 		{
-			if (au == null)
+			if (symbolicValueArray == null)
 				return null;
-			return au[operandNumber];
+			return symbolicValueArray[operandNumber];
 		}
 
 
@@ -101,7 +101,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				return false;
 			if (((com.elrevia.velbero.dataflow.flowgraph.IVar) v).getVariableKind() == 6)
 				return false;
-			if (v == ar[operandNumber])
+			if (v == operandArray[operandNumber])
 				return true;
             
 			com.elrevia.velbero.dataflow.flowgraph.IVar[] values = operandSymbolicValues(operandNumber);
@@ -122,9 +122,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		/// </summary>
 		public virtual com.elrevia.velbero.dataflow.flowgraph.IVar operandSymbolicValue(int operandNumber, int valueNumber)
 		{
-			if (au == null || au[operandNumber] == null)
+			if (symbolicValueArray == null || symbolicValueArray[operandNumber] == null)
 				return null;
-			return au[operandNumber][valueNumber];
+			return symbolicValueArray[operandNumber][valueNumber];
 		}
 
 
@@ -134,13 +134,13 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		/// </summary>
 		public virtual void  clearOperandsSymbolicValues()
 		{
-			au = null;
+			symbolicValueArray = null;
 		}
 
 
 		public virtual com.elrevia.velbero.dataflow.flowgraph.IBasicBlock basicBlock()
 		{
-			return aq;
+			return block;
 		}
 
 
@@ -263,13 +263,13 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			// A missing neighbour prints as id -1.
 			buffer.append(" prev =").append(prev != null ? prev.getTupleId() : -1).append(" next =").append(next != null ? next.getTupleId() : -1).append(" at line ").append(line).append(" file = ").append(file).append("\n");
 			buffer.append("Code = ").append(getCode()).append(" (").append(mnemo()).append(") used = ").append(isUsed()).append(" side effect = ").append(hasSideEffect()).append("\n");
-			buffer.append(printValues(ar, "Operands:"));
-			buffer.append(printValues(at, "Operands Values"));
+			buffer.append(printValues(operandArray, "Operands:"));
+			buffer.append(printValues(operandValueArray, "Operands Values"));
 
-			if (au != null) {
+			if (symbolicValueArray != null) {
 				buffer.append("Operands Symbolic Values:\n");
-				for (int i = 0; i < au.Length; i++) {
-					com.elrevia.velbero.dataflow.flowgraph.IVar[] values = au[i];
+				for (int i = 0; i < symbolicValueArray.Length; i++) {
+					com.elrevia.velbero.dataflow.flowgraph.IVar[] values = symbolicValueArray[i];
 					buffer.append(" . For operand[").append(i).append("] ");
 					if (values != null) {
 						for (int j = 0; j < values.Length; j++) {
@@ -370,19 +370,19 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 
 
 		/// <summary>
-		/// A null at means no values have been computed; that counts as all-constant only when the
+		/// A null operandValueArray means no values have been computed; that counts as all-constant only when the
 		/// tuple has no operands. Any entry still null counts as not constant: a two-operand tuple
-		/// whose at holds one constant and one null yields false.
+		/// whose operandValueArray holds one constant and one null yields false.
 		/// </summary>
 		public virtual bool allOperandValuesAreConstant()
 		{
-			if (at != null) {
-				for (int i = 0; i < at.Length; i++)
-					if (at[i] == null || !at[i].isConstant())
+			if (operandValueArray != null) {
+				for (int i = 0; i < operandValueArray.Length; i++)
+					if (operandValueArray[i] == null || !operandValueArray[i].isConstant())
 						return false;
 			}
 			else
-				return ar == null;
+				return operandArray == null;
 			return true;
 		}
 
@@ -430,7 +430,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 
 		public virtual void  setBasicBlock(com.elrevia.velbero.dataflow.flowgraph.IBasicBlock basicBlockValue)
 		{
-			aq = basicBlockValue;
+			block = basicBlockValue;
 		}
 
 		/// <summary>
@@ -468,9 +468,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		public virtual com.elrevia.velbero.dataflow.values.AptValueDomain updateOperandValue(int operandNumber)
 		{
 			// For a Var operand of value kind 1, the current value comes from this tuple's basic
-			// block, falling back to the variable's default domain when the block has none, so aq
+			// block, falling back to the variable's default domain when the block has none, so block
 			// must be set before this call. Any other operand is itself a value domain and is
-			// stored as is. at is created on first use with the length of ar, so operands must be
+			// stored as is. operandValueArray is created on first use with the length of operandArray, so operands must be
 			// set up first.
 			com.elrevia.velbero.dataflow.flowgraph.IVal op = operand(operandNumber);
 			com.elrevia.velbero.dataflow.values.AptValueDomain value = null;
@@ -479,7 +479,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				if (op is com.elrevia.velbero.@internal.dataflow.flowgraph.Var) {
 					com.elrevia.velbero.@internal.dataflow.flowgraph.Var var = (com.elrevia.velbero.@internal.dataflow.flowgraph.Var) op;
                 
-					value = ((com.elrevia.velbero.@internal.dataflow.flowgraph.BasicBlock) aq).getCurrentValue(var);
+					value = ((com.elrevia.velbero.@internal.dataflow.flowgraph.BasicBlock) block).getCurrentValue(var);
 					if (value == null)
 						value = var.defaultDomain();
 				}
@@ -492,9 +492,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 			}
 			else
 				value = (com.elrevia.velbero.dataflow.values.AptValueDomain) op;
-			if (at == null)
-				this.at = new com.elrevia.velbero.dataflow.values.AptValueDomain[ar.Length];
-			at[operandNumber] = value;
+			if (operandValueArray == null)
+				this.operandValueArray = new com.elrevia.velbero.dataflow.values.AptValueDomain[operandArray.Length];
+			operandValueArray[operandNumber] = value;
 			return value;
 		}
 
@@ -504,11 +504,11 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
         public virtual com.elrevia.velbero.dataflow.values.AptValueDomain updateOperandValue(int operandNumber, com.elrevia.velbero.dataflow.values.AptValueDomain value)
 		{
 			
-			// Stores a value chosen by the caller without consulting the block; at is allocated
+			// Stores a value chosen by the caller without consulting the block; operandValueArray is allocated
 			// the same way as in the other overload.
-			if (at == null)
-				this.at = new com.elrevia.velbero.dataflow.values.AptValueDomain[ar.Length];
-			at[operandNumber] = value;
+			if (operandValueArray == null)
+				this.operandValueArray = new com.elrevia.velbero.dataflow.values.AptValueDomain[operandArray.Length];
+			operandValueArray[operandNumber] = value;
 			return value;
 		}
 
@@ -519,18 +519,18 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		[com.ms.vjsharp.cor.JavaFlags(4)]
         public virtual void  setupOperands(com.elrevia.velbero.dataflow.flowgraph.IVal leftOperand, com.elrevia.velbero.dataflow.flowgraph.IVal rightOperand)
 		{
-			// Replaces the operand array without touching at, so values computed earlier keep
+			// Replaces the operand array without touching operandValueArray, so values computed earlier keep
 			// their old slots and length.
-			this.ar = new com.elrevia.velbero.dataflow.flowgraph.IVal[2];
-			this.ar[0] = leftOperand;
-			this.ar[1] = rightOperand;
+			this.operandArray = new com.elrevia.velbero.dataflow.flowgraph.IVal[2];
+			this.operandArray[0] = leftOperand;
+			this.operandArray[1] = rightOperand;
 		}
 		/// <exclude/>
 		[com.ms.vjsharp.cor.JavaFlags(4)]
         public virtual void  setupOperand(com.elrevia.velbero.dataflow.flowgraph.IVal operandVal)
 		{
-			this.ar = new com.elrevia.velbero.dataflow.flowgraph.IVal[1];
-			this.ar[0] = operandVal;
+			this.operandArray = new com.elrevia.velbero.dataflow.flowgraph.IVal[1];
+			this.operandArray[0] = operandVal;
 		}
 
 
@@ -551,19 +551,19 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		Tuple next;
 		/// <exclude/>
 		[com.ms.vjsharp.cor.JavaFlags(4)]
-		public com.elrevia.velbero.dataflow.flowgraph.IBasicBlock aq;
+		public com.elrevia.velbero.dataflow.flowgraph.IBasicBlock block;
 		/// <exclude/>
 		[com.ms.vjsharp.cor.JavaFlags(4)]
-		public com.elrevia.velbero.dataflow.flowgraph.IVal[] ar;
+		public com.elrevia.velbero.dataflow.flowgraph.IVal[] operandArray;
 		/// <summary>
-		/// Operand value domains, index-aligned with ar, and null until updateOperandValue first
+		/// Operand value domains, index-aligned with operandArray, and null until updateOperandValue first
 		/// runs.
 		/// </summary>
-		com.elrevia.velbero.dataflow.values.AptValueDomain[] at;
+		com.elrevia.velbero.dataflow.values.AptValueDomain[] operandValueArray;
 		/// <summary>
-		/// Symbolic values per operand, index-aligned with ar; this class only reads and clears it.
+		/// Symbolic values per operand, index-aligned with operandArray; this class only reads and clears it.
 		/// </summary>
-		com.elrevia.velbero.dataflow.flowgraph.IVar[][] au;
+		com.elrevia.velbero.dataflow.flowgraph.IVar[][] symbolicValueArray;
 		int mask;
 
 

@@ -23,7 +23,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		{
 			// Replaces the slot in place; the index must lie within the array given to the
 			// constructor, or the array access throws.
-			this.ar[operandNumber] = value;
+			this.operandArray[operandNumber] = value;
 		}
 		
 		/// <summary> Obtain the type checked method declaration corresponding to this call.
@@ -74,13 +74,13 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		{
 			// The array reference is stored, not duplicated, so the caller's array and later
 			// setOperand calls share the same slots.
-			this.ar = operands;
+			this.operandArray = operands;
 		}
 		
 		public /* internal */ VarArgsTuple(IVal[] operands, int backEndTypeValue, ITuple prevTuple, AptObject associatedObject):
 			base(backEndTypeValue, prevTuple, associatedObject)
 		{
-			this.ar = operands;
+			this.operandArray = operands;
 		}
 		/// <summary>
 		/// Shared zero-length result for calls without a declaration; being empty, it cannot be

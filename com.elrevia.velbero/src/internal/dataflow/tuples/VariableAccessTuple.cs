@@ -41,7 +41,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				// the block, replacing it with its default domain.
 				if (expr.isPassedByRef())
 				{
-					((BasicBlock) aq).setCurrentValue(var, ((Var) var).defaultDomain());
+					((BasicBlock) block).setCurrentValue(var, ((Var) var).defaultDomain());
 				}
 			}
 		}
@@ -95,7 +95,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		{
 			// Reads live from the block, so the answer follows later block updates, unlike the
 			// snapshot in av.
-			return ((BasicBlock) aq).getCurrentValue(var);
+			return ((BasicBlock) block).getCurrentValue(var);
 		}
 
 		public override int getCode()
