@@ -1,6 +1,6 @@
 /*
  * Models a read of a variable that neither defines a result variable nor transfers control. During
- * propagation it snapshots the variable's current value from its basic block into av and tags that
+ * propagation it snapshots the variable's current value from its basic block into currentValue and tags that
  * domain with the reading expression as its symbolic value. For a by-reference pass, it then
  * resets the block's current value for the variable to its default domain. resultValue returns the
  * snapshot.
@@ -31,12 +31,12 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		{
 			// The snapshot is taken before any reset below, so the result reflects the value at
 			// the point of the read.
-			av = getResultValue();
+			currentValue = getResultValue();
 			AptObject aptObj = getAptObject();
 			if (aptObj is AptExpression)
 			{
 				AptExpression expr = (AptExpression) aptObj;
-				((ValueDomain) av).setSymbolicValue(expr);
+				((ValueDomain) currentValue).setSymbolicValue(expr);
 				// Passing by reference discards what is known about the variable for the rest of
 				// the block, replacing it with its default domain.
 				if (expr.isPassedByRef())
@@ -61,7 +61,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		
 		public override AptValueDomain resultValue()
 		{
-			return av;
+			return currentValue;
 		}
 		
 		public override bool transfersControl()
@@ -83,7 +83,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		/// <summary>
 		/// Holds the value captured by the last propagateValues run; null until it has run.
 		/// </summary>
-		private AptValueDomain av;
+		private AptValueDomain currentValue;
 		private IVar var;
 		
 		/// <summary> Obtain the value of a var stored in the resulting domain. Used during the
@@ -94,7 +94,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 		public AptValueDomain getResultValue()
 		{
 			// Reads live from the block, so the answer follows later block updates, unlike the
-			// snapshot in av.
+			// snapshot in currentValue.
 			return ((BasicBlock) block).getCurrentValue(var);
 		}
 
