@@ -30,7 +30,7 @@ namespace com.elrevia.velbero.@internal.core.plugin.audit
 			return name;
 		}
 
-		private void at(AptPosition pos)
+		private void recordFilePath(AptPosition pos)
 		{
 			if (filePath == null)
 				filePath = pos.getFilePath();
@@ -45,7 +45,7 @@ namespace com.elrevia.velbero.@internal.core.plugin.audit
 		/// <summary> Inserts the text before the start of the position. </summary>
 		public virtual void insert(AptPosition pos, string text)
 		{
-			at(pos);
+			recordFilePath(pos);
 			add(OP_INSERT, pos.getStartOffset(), pos.getStartOffset(), text);
 		}
 
@@ -58,13 +58,13 @@ namespace com.elrevia.velbero.@internal.core.plugin.audit
 		/// <summary> Inserts the text after the end of the position. </summary>
 		public virtual void insertAfter(AptPosition pos, string text)
 		{
-			at(pos);
+			recordFilePath(pos);
 			add(OP_INSERT, pos.getEndOffset(), pos.getEndOffset(), text);
 		}
 
 		public virtual void remove(AptPosition pos)
 		{
-			at(pos);
+			recordFilePath(pos);
 			add(OP_REMOVE, pos.getStartOffset(), pos.getEndOffset(), "");
 		}
 
@@ -76,7 +76,7 @@ namespace com.elrevia.velbero.@internal.core.plugin.audit
 		/// <summary> Removes the position's text and the white space that follows it. </summary>
 		public virtual void removeWithSpace(AptPosition pos)
 		{
-			at(pos);
+			recordFilePath(pos);
 			add(OP_REMOVE, pos.getStartOffset(), -pos.getEndOffset() - 1, "");
 		}
 
