@@ -1,5 +1,5 @@
 /*
- * Describes a char range from l to h together with two bit masks, c and s, which getZeroBitMask
+ * Describes a char range from low to high together with two bit masks, zeroBits and oneBits, which getZeroBitMask
  * and getOnesBitMask return. build tightens a candidate's fields against each other before storing
  * them. When a single value remains, it returns a CharConstant instead of a range.
  */
@@ -17,19 +17,19 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		}
 		override public long getHighValue()
 		{
-			return (int) h;
+			return (int) high;
 		}
 		override public long getLowValue()
 		{
-			return (int) l;
+			return (int) low;
 		}
 		override public long getOnesBitMask()
 		{
-			return (int) s;
+			return (int) oneBits;
 		}
 		override public long getZeroBitMask()
 		{
-			return (int) c;
+			return (int) zeroBits;
 		}
 		override public long maxTypeValue()
 		{
@@ -52,29 +52,29 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return 9;
 		}
 		private const char valueMask = '\uFFFF';
-		private char l;
-		private char h;
-		private char c;
-		private char s;
-		public static IntegralDomain build(char l, char h, char c, char s)
+		private char low;
+		private char high;
+		private char zeroBits;
+		private char oneBits;
+		public static IntegralDomain build(char low, char high, char zeroBits, char oneBits)
 		{
-			// Adds to c every bit that IntegralDomain.valueMask(h) leaves clear, and keeps the
+			// Adds to zeroBits every bit that IntegralDomain.valueMask(high) leaves clear, and keeps the
 			// result in 16 bits through the char cast.
-			c = (char) (c | IntegralDomain.valueMask((int) h) ^ - 1);
-			// The high bound is held to the bits not recorded in c.
-			if (h > (char) (c ^ - 1))
-				h = (char) (c ^ - 1);
-			// The low bound is raised to at least the bits recorded in s.
-			if (l < s)
-				l = s;
-			// Once each of the 16 bits lies in c or s, s is taken as the single value. Equal
+			zeroBits = (char) (zeroBits | IntegralDomain.valueMask((int) high) ^ - 1);
+			// The high bound is held to the bits not recorded in zeroBits.
+			if (high > (char) (zeroBits ^ - 1))
+				high = (char) (zeroBits ^ - 1);
+			// The low bound is raised to at least the bits recorded in oneBits.
+			if (low < oneBits)
+				low = oneBits;
+			// Once each of the 16 bits lies in zeroBits or oneBits, oneBits is taken as the single value. Equal
 			// bounds also give a constant.
-			if ((c | s) == valueMask)
-				return new CharConstant(s);
-			else if (l == h)
-				return new CharConstant(l);
+			if ((zeroBits | oneBits) == valueMask)
+				return new CharConstant(oneBits);
+			else if (low == high)
+				return new CharConstant(low);
 			else
-				return new CharDomain(l, h, c, s);
+				return new CharDomain(low, high, zeroBits, oneBits);
 		}
 		public static CharDomain getEmpty()
 		{
@@ -86,12 +86,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			// The whole char range, with no bit recorded in either mask.
 			return new CharDomain('\0', '\uFFFF', '\0', '\0');
 		}
-		public CharDomain(char l, char h, char c, char s)
+		public CharDomain(char low, char high, char zeroBits, char oneBits)
 		{
-			this.l = l;
-			this.h = h;
-			this.c = c;
-			this.s = s;
+			this.low = low;
+			this.high = high;
+			this.zeroBits = zeroBits;
+			this.oneBits = oneBits;
 		}
 	}
 }

@@ -14,10 +14,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	{
 		private const sbyte valueMask = -1;
 
-		private sbyte l;
-		private sbyte h;
-		private sbyte c;
-		private sbyte s;
+		private sbyte low;
+		private sbyte high;
+		private sbyte zeroBits;
+		private sbyte oneBits;
 
 		public override int bitSize()
 		{
@@ -26,22 +26,22 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public override long getHighValue()
 		{
-			return this.h;
+			return this.high;
 		}
 
 		public override long getLowValue()
 		{
-			return this.l;
+			return this.low;
 		}
 
 		public override long getOnesBitMask()
 		{
-			return this.s;
+			return this.oneBits;
 		}
 
 		public override long getZeroBitMask()
 		{
-			return this.c;
+			return this.zeroBits;
 		}
 
 		public override long maxTypeValue()
@@ -70,42 +70,42 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return (int) IntegralTypeConstants.INT8;
 		}
 
-		public static IntegralDomain build(sbyte l, sbyte h, sbyte c, sbyte s)
+		public static IntegralDomain build(sbyte low, sbyte high, sbyte zeroBits, sbyte oneBits)
 		{
-			// For a non-negative low bound, the complement of IntegralDomain.valueMask(h) is added
+			// For a non-negative low bound, the complement of IntegralDomain.valueMask(high) is added
 			// to the known-zero bits.
-			if (l >= 0)
+			if (low >= 0)
 			{
-				int mask = IntegralDomain.valueMask(h);
-				c |= (sbyte)(mask ^ - 1);
+				int mask = IntegralDomain.valueMask(high);
+				zeroBits |= (sbyte)(mask ^ - 1);
 			}
 			// A negative high bound means every value is negative, so the sign bit 0x80 becomes a
 			// known one.
-			if (h < 0)
+			if (high < 0)
 			{
-				s |= unchecked((sbyte)(1 << 7));
+				oneBits |= unchecked((sbyte)(1 << 7));
 			}
-			if (h > (c ^ - 1) && (h ^ c) < 0)
+			if (high > (zeroBits ^ - 1) && (high ^ zeroBits) < 0)
 			{
-				h = (sbyte)(c ^ - 1);
+				high = (sbyte)(zeroBits ^ - 1);
 			}
-			if (l < s && (l ^ s) >= 0)
+			if (low < oneBits && (low ^ oneBits) >= 0)
 			{
-				l = s;
+				low = oneBits;
 			}
-			// When every bit is known, s alone is the value, e.g. c = -6 and s = 5 give
+			// When every bit is known, oneBits alone is the value, e.g. zeroBits = -6 and oneBits = 5 give
 			// I1Constant(5).
-			if ((c | s) == - 1)
+			if ((zeroBits | oneBits) == - 1)
 			{
-				return new I1Constant(s);
+				return new I1Constant(oneBits);
 			}
 
 			// handle constants
-			else if (l == h)
+			else if (low == high)
 			{
-				return new I1Constant(l);
+				return new I1Constant(low);
 			}
-			return new I1Domain(l,h,c,s);
+			return new I1Domain(low,high,zeroBits,oneBits);
 		}
 
 		public static I1Domain getEmpty()
@@ -119,12 +119,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return new I1Domain(System.SByte.MinValue, System.SByte.MaxValue, (sbyte) 0, (sbyte) 0);
 		}
 
-		public I1Domain(sbyte l, sbyte h, sbyte c, sbyte s)
+		public I1Domain(sbyte low, sbyte high, sbyte zeroBits, sbyte oneBits)
 		{
-			this.l = l;
-			this.h = h;
-			this.c = c;
-			this.s = s;
+			this.low = low;
+			this.high = high;
+			this.zeroBits = zeroBits;
+			this.oneBits = oneBits;
 		}
 	}
 }

@@ -16,10 +16,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	{
 		private const short valueMask = -1;
 
-		private short l;
-		private short h;
-		private short c;
-		private short s;
+		private short low;
+		private short high;
+		private short zeroBits;
+		private short oneBits;
 
 		public override int bitSize()
 		{
@@ -28,22 +28,22 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public override long getHighValue()
 		{
-			return this.h;
+			return this.high;
 		}
 
 		public override long getLowValue()
 		{
-			return this.l;
+			return this.low;
 		}
 
 		public override long getOnesBitMask()
 		{
-			return this.s;
+			return this.oneBits;
 		}
 
 		public override long getZeroBitMask()
 		{
-			return this.c;
+			return this.zeroBits;
 		}
 
 		public override long maxTypeValue()
@@ -72,42 +72,42 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return (int) IntegralTypeConstants.INT16;
 		}
 
-		public static IntegralDomain build(short l, short h, short c, short s)
+		public static IntegralDomain build(short low, short high, short zeroBits, short oneBits)
 		{
-			if (l >= 0)
+			if (low >= 0)
 			{
-				// For a non-negative low bound, the complement of IntegralDomain.valueMask(h)
+				// For a non-negative low bound, the complement of IntegralDomain.valueMask(high)
 				// joins the known-zero bits.
-				int mask = IntegralDomain.valueMask(h);
-				c |= (short) (mask ^ - 1);
+				int mask = IntegralDomain.valueMask(high);
+				zeroBits |= (short) (mask ^ - 1);
 			}
-			if (h < 0)
+			if (high < 0)
 			{
 				// A negative high bound makes the sign bit 1 << 15, which is -32768 as a short, a
 				// known one.
-				s |= unchecked((short) (1 << 15));
+				oneBits |= unchecked((short) (1 << 15));
 			}
-			if (h > (c ^ - 1) && (h ^ c) < 0)
+			if (high > (zeroBits ^ - 1) && (high ^ zeroBits) < 0)
 			{
-				h = (short) (c ^ - 1);
+				high = (short) (zeroBits ^ - 1);
 			}
-			if (l < s && (l ^ s) >= 0)
+			if (low < oneBits && (low ^ oneBits) >= 0)
 			{
-				l = s;
+				low = oneBits;
 			}
-			// When every bit is known zero or one, s alone is the value, e.g. c = -6 and s = 5
+			// When every bit is known zero or one, oneBits alone is the value, e.g. zeroBits = -6 and oneBits = 5
 			// give I2Constant(5).
-			if ((c | s) == - 1)
+			if ((zeroBits | oneBits) == - 1)
 			{
-				return new I2Constant(s);
+				return new I2Constant(oneBits);
 			}
 
 			// handle constants
-			else if (l == h)
+			else if (low == high)
 			{
-				return new I2Constant(l);
+				return new I2Constant(low);
 			}
-			return new I2Domain(l,h,c,s);
+			return new I2Domain(low,high,zeroBits,oneBits);
 		}
 
 		public static I2Domain getEmpty()
@@ -121,12 +121,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return new I2Domain(System.Int16.MinValue, System.Int16.MaxValue, (short) 0, (short) 0);
 		}
 
-		public I2Domain(short l, short h, short c, short s)
+		public I2Domain(short low, short high, short zeroBits, short oneBits)
 		{
-			this.l = l;
-			this.h = h;
-			this.c = c;
-			this.s = s;
+			this.low = low;
+			this.high = high;
+			this.zeroBits = zeroBits;
+			this.oneBits = oneBits;
 		}
 	}
 }

@@ -17,10 +17,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	{
 		private const int valueMask = -1;
 
-		private int l;
-		private int h;
-		private int c;
-		private int s;
+		private int low;
+		private int high;
+		private int zeroBits;
+		private int oneBits;
 
 		public override int bitSize()
 		{
@@ -29,22 +29,22 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public override long getHighValue()
 		{
-			return this.h;
+			return this.high;
 		}
 
 		public override long getLowValue()
 		{
-			return this.l;
+			return this.low;
 		}
 
 		public override long getOnesBitMask()
 		{
-			return this.s;
+			return this.oneBits;
 		}
 
 		public override long getZeroBitMask()
 		{
-			return this.c;
+			return this.zeroBits;
 		}
 
 		public override long maxTypeValue()
@@ -73,44 +73,44 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return (int) IntegralTypeConstants.INT32;
 		}
 
-		public static IntegralDomain build(int l, int h, int c, int s)
+		public static IntegralDomain build(int low, int high, int zeroBits, int oneBits)
 		{
-			if (l >= 0)
+			if (low >= 0)
 			{
-				// For a non-negative low bound, the complement of IntegralDomain.valueMask(h)
+				// For a non-negative low bound, the complement of IntegralDomain.valueMask(high)
 				// joins the known-zero bits.
-				int mask = IntegralDomain.valueMask(h);
-				c |= (mask ^ - 1);
+				int mask = IntegralDomain.valueMask(high);
+				zeroBits |= (mask ^ - 1);
 			}
-			if (h < 0)
+			if (high < 0)
 			{
 				// A negative high bound makes the sign bit a known one; 1 << 31 is formed as a
 				// long, then narrowed to int.MinValue.
-				s |= unchecked((int) ((long) 1 << 31));
+				oneBits |= unchecked((int) ((long) 1 << 31));
 			}
-			if (h > (c ^ - 1) && (h ^ c) < 0)
+			if (high > (zeroBits ^ - 1) && (high ^ zeroBits) < 0)
 			{
-				h = c ^ - 1;
+				high = zeroBits ^ - 1;
 			}
-			if (l < s && (l ^ s) >= 0)
+			if (low < oneBits && (low ^ oneBits) >= 0)
 			{
-				l = s;
+				low = oneBits;
 			}
-			// When every bit is known zero or one, s alone is the value, e.g. c = -6 and s = 5
+			// When every bit is known zero or one, oneBits alone is the value, e.g. zeroBits = -6 and oneBits = 5
 			// give I4Constant(5).
-			if ((c | s) == - 1)
+			if ((zeroBits | oneBits) == - 1)
 			{
-				return new I4Constant(s);
+				return new I4Constant(oneBits);
 			}
 			else
 			{
 				// handle constants
-				if (l == h)
+				if (low == high)
 				{
-					return new I4Constant(l);
+					return new I4Constant(low);
 				}
 			}
-			return new I4Domain(l,h,c,s);
+			return new I4Domain(low,high,zeroBits,oneBits);
 		}
 
 		public static I4Domain getEmpty()
@@ -124,12 +124,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return new I4Domain(System.Int32.MinValue, System.Int32.MaxValue, 0, 0);
 		}
 
-		public I4Domain(int l, int h, int c, int s)
+		public I4Domain(int low, int high, int zeroBits, int oneBits)
 		{
-			this.l = l;
-			this.h = h;
-			this.c = c;
-			this.s = s;
+			this.low = low;
+			this.high = high;
+			this.zeroBits = zeroBits;
+			this.oneBits = oneBits;
 		}
 	}
 }

@@ -16,10 +16,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	{
 		private const long valueMask = -1L;
 
-		private long l;
-		private long h;
-		private long c;
-		private long s;
+		private long low;
+		private long high;
+		private long zeroBits;
+		private long oneBits;
 
 		public override int bitSize()
 		{
@@ -28,22 +28,22 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public override long getHighValue()
 		{
-			return this.h;
+			return this.high;
 		}
 
 		public override long getLowValue()
 		{
-			return this.l;
+			return this.low;
 		}
 
 		public override long getOnesBitMask()
 		{
-			return this.s;
+			return this.oneBits;
 		}
 
 		public override long getZeroBitMask()
 		{
-			return this.c;
+			return this.zeroBits;
 		}
 
 		public override long maxTypeValue()
@@ -72,41 +72,41 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return (int) IntegralTypeConstants.INT64;
 		}
 
-		public static IntegralDomain build(long l, long h, long c, long s)
+		public static IntegralDomain build(long low, long high, long zeroBits, long oneBits)
 		{
-			if (l >= 0)
+			if (low >= 0)
 			{
-				// For a non-negative low bound, the complement of IntegralDomain.valueMask(h)
+				// For a non-negative low bound, the complement of IntegralDomain.valueMask(high)
 				// joins the known-zero bits.
-				long mask = IntegralDomain.valueMask(h);
-				c |= (mask ^ - 1);
+				long mask = IntegralDomain.valueMask(high);
+				zeroBits |= (mask ^ - 1);
 			}
-			if (h < 0)
+			if (high < 0)
 			{
 				// A negative high bound makes the sign bit, Int64.MinValue, a known one.
-				s |= Int64.MinValue;
+				oneBits |= Int64.MinValue;
 			}
-			if (h > (c ^ - 1) && (h ^ c) < 0)
+			if (high > (zeroBits ^ - 1) && (high ^ zeroBits) < 0)
 			{
-				h = c ^ - 1;
+				high = zeroBits ^ - 1;
 			}
-			if (l < s && (l ^ s) >= 0)
+			if (low < oneBits && (low ^ oneBits) >= 0)
 			{
-				l = s;
+				low = oneBits;
 			}
-			// When every bit is known zero or one, s alone is the value, e.g. c = -6 and s = 5
+			// When every bit is known zero or one, oneBits alone is the value, e.g. zeroBits = -6 and oneBits = 5
 			// give I8Constant(5).
-			if ((c | s) == - 1)
+			if ((zeroBits | oneBits) == - 1)
 			{
-				return new I8Constant(s);
+				return new I8Constant(oneBits);
 			}
 
 			// handle constants
-			else if (l == h)
+			else if (low == high)
 			{
-				return new I8Constant(l);
+				return new I8Constant(low);
 			}
-			return new I8Domain(l,h,c,s);
+			return new I8Domain(low,high,zeroBits,oneBits);
 		}
 
 		public static I8Domain getEmpty()
@@ -120,12 +120,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return new I8Domain(System.Int64.MinValue, System.Int64.MaxValue, 0, 0);
 		}
 
-		public I8Domain(long l, long h, long c, long s)
+		public I8Domain(long low, long high, long zeroBits, long oneBits)
 		{
-			this.l = l;
-			this.h = h;
-			this.c = c;
-			this.s = s;
+			this.low = low;
+			this.high = high;
+			this.zeroBits = zeroBits;
+			this.oneBits = oneBits;
 		}
 	}
 }

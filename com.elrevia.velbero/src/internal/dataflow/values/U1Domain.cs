@@ -1,5 +1,5 @@
 /*
- * An 8-bit integral range bounded by l and h, where c holds bits known to be zero and s holds bits
+ * An 8-bit integral range bounded by low and high, where zeroBits holds bits known to be zero and oneBits holds bits
  * known to be one, as returned by getZeroBitMask and getOnesBitMask. build normalises a candidate
  * from these four values and collapses it to a U1Constant when only one value remains.
  */
@@ -8,10 +8,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	public class U1Domain : IntegralDomain
 	{
 		private const sbyte valueMask = (sbyte) -1;
-		private short l;
-		private short h;
-		private short c;
-		private short s;
+		private short low;
+		private short high;
+		private short zeroBits;
+		private short oneBits;
 		public override int bitSize()
 		{
 			return 8;
@@ -19,22 +19,22 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		public override long getHighValue()
 		{
-			return this.h;
+			return this.high;
 		}
 		
 		public override long getLowValue()
 		{
-			return this.l;
+			return this.low;
 		}
 		
 		public override long getOnesBitMask()
 		{
-			return this.s;
+			return this.oneBits;
 		}
 		
 		public override long getZeroBitMask()
 		{
-			return this.c;
+			return this.zeroBits;
 		}
 		
 		public override long maxTypeValue()
@@ -62,31 +62,31 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return 2;
 		}
 		
-		public static com.elrevia.velbero.@internal.dataflow.values.IntegralDomain build(short l, short h, short c, short s)
+		public static com.elrevia.velbero.@internal.dataflow.values.IntegralDomain build(short low, short high, short zeroBits, short oneBits)
 		{
-			// Marks as known zero every bit outside IntegralDomain.valueMask(h). No value is above
+			// Marks as known zero every bit outside IntegralDomain.valueMask(high). No value is above
 			// the bits not known zero, nor below the known-one bits, so the bounds are held to them.
-			c |= (short) ((int) com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.valueMask(h) ^ -1);
-			if (h > (c ^ -1))
+			zeroBits |= (short) ((int) com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.valueMask(high) ^ -1);
+			if (high > (zeroBits ^ -1))
 			{
-				h = (short) (c ^ -1);
+				high = (short) (zeroBits ^ -1);
 			}
-			if (l < s)
+			if (low < oneBits)
 			{
-				l = s;
+				low = oneBits;
 			}
-			// When every bit is known, the value is s. For example, c = -4 and s = 3 give c | s =
+			// When every bit is known, the value is oneBits. For example, zeroBits = -4 and oneBits = 3 give zeroBits | oneBits =
 			// -1, so the result is U1Constant(3).
-			if ((c | s) == -1)
+			if ((zeroBits | oneBits) == -1)
 			{
-				return new com.elrevia.velbero.@internal.dataflow.values.U1Constant(s);
+				return new com.elrevia.velbero.@internal.dataflow.values.U1Constant(oneBits);
 			}
-			else if (l == h)
+			else if (low == high)
 			{
 				// Equal bounds also leave a single value.
-				return new com.elrevia.velbero.@internal.dataflow.values.U1Constant(l);
+				return new com.elrevia.velbero.@internal.dataflow.values.U1Constant(low);
 			}
-			return new com.elrevia.velbero.@internal.dataflow.values.U1Domain(l, h, c, s);
+			return new com.elrevia.velbero.@internal.dataflow.values.U1Domain(low, high, zeroBits, oneBits);
 		}
 		
 		public static com.elrevia.velbero.@internal.dataflow.values.U1Domain getEmpty()
@@ -97,16 +97,16 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		public static com.elrevia.velbero.@internal.dataflow.values.U1Domain getDefault()
 		{
-			// The full range 0–255; c = -256 marks every bit above the low eight as known zero.
+			// The full range 0–255; zeroBits = -256 marks every bit above the low eight as known zero.
 			return new com.elrevia.velbero.@internal.dataflow.values.U1Domain((short) 0, (short) 255, (short) -256, (short) 0);
 		}
 		
-		public U1Domain(short l, short h, short c, short s)
+		public U1Domain(short low, short high, short zeroBits, short oneBits)
 		{
-			this.l = l;
-			this.h = h;
-			this.c = c;
-			this.s = s;
+			this.low = low;
+			this.high = high;
+			this.zeroBits = zeroBits;
+			this.oneBits = oneBits;
 		}
 	}
 }

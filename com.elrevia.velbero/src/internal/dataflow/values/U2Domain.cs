@@ -1,5 +1,5 @@
 /*
- * A 16-bit integral range with bounds l and h, known-zero bits c and known-one bits s. It mirrors
+ * A 16-bit integral range with bounds low and high, known-zero bits zeroBits and known-one bits oneBits. It mirrors
  * the 8-bit range domain but uses int fields and 65535 as the type mask. build tightens the bounds
  * against the bit masks and returns a U2Constant whenever only one value remains.
  */
@@ -8,10 +8,10 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	public class U2Domain : IntegralDomain
 	{
 		private const short valueMask = (short) -1;
-		private int l;
-		private int h;
-		private int c;
-		private int s;
+		private int low;
+		private int high;
+		private int zeroBits;
+		private int oneBits;
 		public override int bitSize()
 		{
 			return 16;
@@ -19,22 +19,22 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		public override long getHighValue()
 		{
-			return this.h;
+			return this.high;
 		}
 		
 		public override long getLowValue()
 		{
-			return this.l;
+			return this.low;
 		}
 		
 		public override long getOnesBitMask()
 		{
-			return this.s;
+			return this.oneBits;
 		}
 		
 		public override long getZeroBitMask()
 		{
-			return this.c;
+			return this.zeroBits;
 		}
 		
 		public override long maxTypeValue()
@@ -62,30 +62,30 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return 4;
 		}
 		
-		public static com.elrevia.velbero.@internal.dataflow.values.IntegralDomain build(int l, int h, int c, int s)
+		public static com.elrevia.velbero.@internal.dataflow.values.IntegralDomain build(int low, int high, int zeroBits, int oneBits)
 		{
-			// Bits outside IntegralDomain.valueMask(h) become known zero. The high bound is then
+			// Bits outside IntegralDomain.valueMask(high) become known zero. The high bound is then
 			// held to the bits not known zero, and the low bound to at least the known-one bits.
-			c |= (int) com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.valueMask(h) ^ -1;
-			if (h > (c ^ -1))
+			zeroBits |= (int) com.elrevia.velbero.@internal.dataflow.values.IntegralDomain.valueMask(high) ^ -1;
+			if (high > (zeroBits ^ -1))
 			{
-				h = c ^ -1;
+				high = zeroBits ^ -1;
 			}
-			if (l < s)
+			if (low < oneBits)
 			{
-				l = s;
+				low = oneBits;
 			}
-			// For example, c = -256 and s = 255 give c | s = -1, so every bit is known and the
+			// For example, zeroBits = -256 and oneBits = 255 give zeroBits | oneBits = -1, so every bit is known and the
 			// result is U2Constant(255).
-			if ((c | s) == -1)
+			if ((zeroBits | oneBits) == -1)
 			{
-				return new com.elrevia.velbero.@internal.dataflow.values.U2Constant(s);
+				return new com.elrevia.velbero.@internal.dataflow.values.U2Constant(oneBits);
 			}
-			else if (l == h)
+			else if (low == high)
 			{
-				return new com.elrevia.velbero.@internal.dataflow.values.U2Constant(l);
+				return new com.elrevia.velbero.@internal.dataflow.values.U2Constant(low);
 			}
-			return new com.elrevia.velbero.@internal.dataflow.values.U2Domain(l, h, c, s);
+			return new com.elrevia.velbero.@internal.dataflow.values.U2Domain(low, high, zeroBits, oneBits);
 		}
 		
 		public static com.elrevia.velbero.@internal.dataflow.values.U2Domain getEmpty()
@@ -96,17 +96,17 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 		
 		public static com.elrevia.velbero.@internal.dataflow.values.U2Domain getDefault()
 		{
-			// The full range 0–65535; c = -65536 marks every bit above the low sixteen as known
+			// The full range 0–65535; zeroBits = -65536 marks every bit above the low sixteen as known
 			// zero.
 			return new com.elrevia.velbero.@internal.dataflow.values.U2Domain(0, 65535, -65536, 0);
 		}
 		
-		public U2Domain(int l, int h, int c, int s)
+		public U2Domain(int low, int high, int zeroBits, int oneBits)
 		{
-			this.l = l;
-			this.h = h;
-			this.c = c;
-			this.s = s;
+			this.low = low;
+			this.high = high;
+			this.zeroBits = zeroBits;
+			this.oneBits = oneBits;
 		}
 	}
 }

@@ -1,6 +1,6 @@
 /*
- * Holds the possible values of an unsigned 32-bit variable as four parts: a low bound l, a high
- * bound h, a mask c of bits known to be zero and a mask s of bits known to be one. build tightens
+ * Holds the possible values of an unsigned 32-bit variable as four parts: the bounds low and high,
+ * a mask zeroBits of bits known to be zero and a mask oneBits of bits known to be one. build tightens
  * these parts against each other and returns a U4Constant when they pin down one value. getEmpty
  * and getDefault give the two extreme starting domains.
  */
@@ -17,7 +17,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	public class U4Domain : IntegralDomain
 	{
 		private const int valueMask = -1;
-		private long l, h, c, s;
+		private long low, high, zeroBits, oneBits;
 
 		public override int bitSize()
 		{
@@ -26,22 +26,22 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public override long getHighValue()
 		{
-			return h;
+			return high;
 		}
 
 		public override long getLowValue()
 		{
-			return l;
+			return low;
 		}
 
 		public override long getOnesBitMask()
 		{
-			return s;
+			return oneBits;
 		}
 
 		public override long getZeroBitMask()
 		{
-			return c;
+			return zeroBits;
 		}
 
 		public override long maxTypeValue()
@@ -69,30 +69,30 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return 6;
 		}
 
-		public static IntegralDomain build(long l, long h, long c, long s)
+		public static IntegralDomain build(long low, long high, long zeroBits, long oneBits)
 		{
-			c |= IntegralDomain.valueMask(h) ^ -1L;
+			zeroBits |= IntegralDomain.valueMask(high) ^ -1L;
 			// Holds the high bound to the bits not known to be zero, and raises the low bound to the
-			// bits known to be one: with s = 4, a low bound of 0 becomes 4.
-			if (h > (c ^ -1L))
+			// bits known to be one: with oneBits = 4, a low bound of 0 becomes 4.
+			if (high > (zeroBits ^ -1L))
 			{
-				h = c ^ -1L;
+				high = zeroBits ^ -1L;
 			}
-			if (l < s)
+			if (low < oneBits)
 			{
-				l = s;
+				low = oneBits;
 			}
-			// When every bit is known to be either zero or one, s alone is the value. For example,
-			// s = 5 with c = ~5 gives U4Constant(5).
-			if ((c | s) == -1L)
+			// When every bit is known to be either zero or one, oneBits alone is the value. For example,
+			// oneBits = 5 with zeroBits = ~5 gives U4Constant(5).
+			if ((zeroBits | oneBits) == -1L)
 			{
-				return new U4Constant(s);
+				return new U4Constant(oneBits);
 			}
-			else if (l == h)
+			else if (low == high)
 			{
-				return new U4Constant(l);
+				return new U4Constant(low);
 			}
-			return new U4Domain(l, h, c, s);
+			return new U4Domain(low, high, zeroBits, oneBits);
 		}
 
 		public static U4Domain getEmpty()
@@ -103,17 +103,17 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public static U4Domain getDefault()
 		{
-			// Covers the full range 0..4294967295. c = -4294967296 marks the upper 32 bits of the
+			// Covers the full range 0..4294967295. zeroBits = -4294967296 marks the upper 32 bits of the
 			// long as known to be zero.
 			return new U4Domain(0L, 4294967295L, -4294967296L, 0L);
 		}
 
-		public U4Domain(long l, long h, long c, long s)
+		public U4Domain(long low, long high, long zeroBits, long oneBits)
 		{
-			this.l = l;
-			this.h = h;
-			this.c = c;
-			this.s = s; 
+			this.low = low;
+			this.high = high;
+			this.zeroBits = zeroBits;
+			this.oneBits = oneBits; 
 		}
 	}
 }

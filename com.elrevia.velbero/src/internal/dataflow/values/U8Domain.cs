@@ -17,7 +17,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 	public class U8Domain : IntegralDomain
 	{
 		private const long valueMask = -1L;
-		private long l, h, c, s;
+		private long low, high, zeroBits, oneBits;
 		
 		public override int bitSize()
 		{
@@ -26,22 +26,22 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 
 		public override long getHighValue()
 		{
-			return h;
+			return high;
 		}
 	
 		public override long getLowValue()
 		{
-			return l;
+			return low;
 		}
 
 		public override long getOnesBitMask()
 		{
-			return s;
+			return oneBits;
 		}
 
 		public override long getZeroBitMask()
 		{
-			return c;
+			return zeroBits;
 		}
 	
 		public override long maxTypeValue()
@@ -70,20 +70,20 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return 8;
 		}
 
-		public static IntegralDomain build(long l, long h, long c, long s)
+		public static IntegralDomain build(long low, long high, long zeroBits, long oneBits)
 		{
 			// Uses the masks exactly as passed. If every bit is known to be zero or one, the value
-			// is s; if the bounds are equal, the low bound is the value; otherwise all four parts
+			// is oneBits; if the bounds are equal, the low bound is the value; otherwise all four parts
 			// are stored unchanged.
-			if ((c | s) == -1L)
+			if ((zeroBits | oneBits) == -1L)
 			{
-				return new U8Constant(s);
+				return new U8Constant(oneBits);
 			}
-			else if (l == h)
+			else if (low == high)
 			{
-				return new U8Constant(l);
+				return new U8Constant(low);
 			}
-			return new U8Domain(l, h, c, s);
+			return new U8Domain(low, high, zeroBits, oneBits);
 		}
 
 		public static U8Domain getEmpty()
@@ -98,12 +98,12 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 			return new U8Domain(0L, long.MaxValue, 0L, 0L);
 		}
 
-		public U8Domain(long l, long h, long c, long s)
+		public U8Domain(long low, long high, long zeroBits, long oneBits)
 		{
-			this.l = l;
-			this.h = h;
-			this.c = c;
-			this.s = s;
+			this.low = low;
+			this.high = high;
+			this.zeroBits = zeroBits;
+			this.oneBits = oneBits;
 		}
 	}
 }
