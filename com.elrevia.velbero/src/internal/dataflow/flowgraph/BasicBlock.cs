@@ -128,7 +128,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 		/// Scratch state for edge building; cleanup sets it to null, so successor and predecessor
 		/// building must run before cleanup.
 		/// </summary>
-		private BasicBlock.Info d;
+		private BasicBlock.Info info;
 		
 		/// <summary>
 		/// The first tuple alone forms the block until appendTuple extends it; when a previous
@@ -158,7 +158,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 			defIn = new TupleSet();
 			defOut = new TupleSet();
 			defGen = new TupleSet();
-			d = new BasicBlock.Info();
+			info = new BasicBlock.Info();
 		}
 		
 		/// <summary>
@@ -185,7 +185,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 			this.asgIn = this.asgOut = this.asgGen = this.asgKill = null;
 			this.vdefIn = this.vdefGen = this.vdefUse = null;
 			this.defIn = this.defOut = this.defGen = null;
-			d = null;
+			info = null;
 		}
 		
 		/// <summary>
@@ -244,9 +244,9 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 			BasicBlock targetBB = (BasicBlock) t.basicBlock();
 			// Because the mark is the source block rather than a flag, marks left by other blocks
 			// never block the count here.
-			if (targetBB != null && targetBB.d.blockMark != this)
+			if (targetBB != null && targetBB.info.blockMark != this)
 			{
-				targetBB.d.blockMark = this;
+				targetBB.info.blockMark = this;
 				return 1;
 			}
 			return 0;
@@ -263,12 +263,12 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 			if (t != null)
 			{
 				BasicBlock targetBB = (BasicBlock) t.basicBlock();
-				if (targetBB != null && targetBB.d.blockMark == this)
+				if (targetBB != null && targetBB.info.blockMark == this)
 				{
-					targetBB.d.blockMark = null;
+					targetBB.info.blockMark = null;
 					// predCount here counts incoming edges; createPredeccessors later turns it
 					// into an array size.
-					targetBB.d.predCount = targetBB.d.predCount + 1;
+					targetBB.info.predCount = targetBB.info.predCount + 1;
 					successors[idx] = targetBB;
 					return idx + 1;
 				}
@@ -284,10 +284,10 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 		[JavaFlags(16)]
 		public void  createPredeccessors()
 		{
-			if (d.predCount != 0)
+			if (info.predCount != 0)
 			{
-				this.predecessors = new com.elrevia.velbero.dataflow.flowgraph.IBasicBlock[d.predCount];
-				d.predCount = 0;
+				this.predecessors = new com.elrevia.velbero.dataflow.flowgraph.IBasicBlock[info.predCount];
+				info.predCount = 0;
 			}
 		}
 		
@@ -301,7 +301,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 					BasicBlock succ = (BasicBlock) successors[i];
 					// predCount advances as the fill cursor and ends equal to the array length, so
 					// every slot is filled once all blocks have run this.
-					succ.predecessors[succ.d.predCount++] = this;
+					succ.predecessors[succ.info.predCount++] = this;
 				}
 			}
 		}
