@@ -17,7 +17,7 @@ public partial class SciToApt
     private System.Collections.Hashtable fieldMap;
     private System.Collections.Hashtable objMap;
     private System.Collections.Hashtable mapSciLabels = new System.Collections.Hashtable();
-    private AssignMap m;
+    private AssignMap assignMap;
     private bool m_generateImplicitCastExpression;
     private bool isOnUses;
     private com.elrevia.velbero.apt.AptMethod m_aptMethod;
@@ -35,7 +35,7 @@ public partial class SciToApt
 	{
         this.m_unresolvedMethod = new SciMethodReference(this, null);
         this.sciModel = model;
-        this.m  = new AssignMap(this);
+        this.assignMap  = new AssignMap(this);
         this.subclassMap = new System.Collections.Hashtable();
         this.fieldMap = new System.Collections.Hashtable();
         this.objMap = new System.Collections.Hashtable();
@@ -2856,7 +2856,7 @@ public partial class SciToApt
 			System.Collections.Hashtable savedFieldMap = converter.fieldMap;
 			converter.fieldMap = new System.Collections.Hashtable();
 			converter.m_aptMethod = method;
-			com.elrevia.velbero.apt.AptCompoundStatement body = converter.m.getMethodBody(method);
+			com.elrevia.velbero.apt.AptCompoundStatement body = converter.assignMap.getMethodBody(method);
 			converter.m_aptMethod = savedMethod;
 			converter.fieldMap = savedFieldMap;
 			return body;
