@@ -19,12 +19,12 @@ namespace com.elrevia.velbero.@internal.core
 
       public override string getValue()
       {
-         return _1;
+         return value;
       }
 
       public override bool setValue(string newValue)
       {
-         _1 = (newValue == null)?"":newValue;
+         value = (newValue == null)?"":newValue;
          // Always reports success, because every input is accepted, null included.
          return true;
       }
@@ -32,14 +32,14 @@ namespace com.elrevia.velbero.@internal.core
       public override string ToString()
       {
          // Renders as "id: value". For example, an id of name with value x gives "name: x".
-         return new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(((Parameter)this).getId()).append(": ").ToString()).append(_1).ToString();
+         return new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(((Parameter)this).getId()).append(": ").ToString()).append(value).ToString();
       }
 
       [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
       public override object MemberwiseClone()
       {
          StringParameter clone = (StringParameter)base.MemberwiseClone();
-         clone._1 = com.ms.vjsharp.lang.StringImpl.createString(_1);
+         clone.value = com.ms.vjsharp.lang.StringImpl.createString(value);
          return clone;
       }
    }
