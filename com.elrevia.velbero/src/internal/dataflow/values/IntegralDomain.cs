@@ -2250,7 +2250,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
         /// </summary>
         /// <returns> The integral domain
         /// </returns>
-        public static IntegralDomain build(int type, long l, long h, long c, long s, int oob)
+        public static IntegralDomain build(int type, long low, long high, long zeroBits, long oneBits, int oob)
         {
             // Picks the concrete domain class by value type. The casts keep only the low bits of
             // the bounds and masks: for example, an I1 bound of 200 becomes -56. U1 goes through
@@ -2261,49 +2261,49 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             {
                 case com.elrevia.velbero.dataflow.values.AptValueDomain_Fields.SAPT_I1:
                     {
-                        iv = I1Domain.build((sbyte)l, (sbyte)h, (sbyte)c, (sbyte)s);
+                        iv = I1Domain.build((sbyte)low, (sbyte)high, (sbyte)zeroBits, (sbyte)oneBits);
                         break;
                     }
                 case com.elrevia.velbero.dataflow.values.AptValueDomain_Fields.SAPT_I2:
                     {
-                        iv = I2Domain.build((short)l, (short)h, (short)c, (short)s);
+                        iv = I2Domain.build((short)low, (short)high, (short)zeroBits, (short)oneBits);
                         break;
                     }
                 case com.elrevia.velbero.dataflow.values.AptValueDomain_Fields.SAPT_I4:
                     {
-                        iv = I4Domain.build((int)l, (int)h, (int)c, (int)s);
+                        iv = I4Domain.build((int)low, (int)high, (int)zeroBits, (int)oneBits);
                         break;
                     }
                 case com.elrevia.velbero.dataflow.values.AptValueDomain_Fields.SAPT_I8:
                     {
-                        iv = I8Domain.build(l, h, c, s);
+                        iv = I8Domain.build(low, high, zeroBits, oneBits);
                         break;
                     }
 
                 case com.elrevia.velbero.dataflow.values.AptValueDomain_Fields.SAPT_U1:
                     {
-                        iv = U1Domain.build((short)l, (short)h, (short)c, (short)s);
+                        iv = U1Domain.build((short)low, (short)high, (short)zeroBits, (short)oneBits);
                         break;
                     }
                 case com.elrevia.velbero.dataflow.values.AptValueDomain_Fields.SAPT_U2:
                     {
-                        iv = U2Domain.build((int)l, (int)h, (int)c, (int)s);
+                        iv = U2Domain.build((int)low, (int)high, (int)zeroBits, (int)oneBits);
                         break;
                     }
                 case com.elrevia.velbero.dataflow.values.AptValueDomain_Fields.SAPT_U4:
                     {
-                        iv = U4Domain.build(l, h, c, s);
+                        iv = U4Domain.build(low, high, zeroBits, oneBits);
                         break;
                     }
                 case com.elrevia.velbero.dataflow.values.AptValueDomain_Fields.SAPT_U8:
                     {
-                        iv = U8Domain.build(l, h, c, s);
+                        iv = U8Domain.build(low, high, zeroBits, oneBits);
                         break;
                     }
 
                 case com.elrevia.velbero.dataflow.values.AptValueDomain_Fields.SAPT_CHAR:
                     {
-                        iv = CharDomain.build((char)l, (char)h, (char)c, (char)s);
+                        iv = CharDomain.build((char)low, (char)high, (char)zeroBits, (char)oneBits);
                         break;
                     }
 
