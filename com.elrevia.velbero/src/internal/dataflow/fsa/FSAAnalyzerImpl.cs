@@ -508,9 +508,9 @@ namespace com.elrevia.velbero.@internal.dataflow.fsa
 				/// transferInfo[i] always refer to the same assignment.
 				/// </summary>
 				[JavaFlags(0x0)]
-				public AssignmentInfo(MethodContext b, Var[] vars, ITuple tList, FSA a)
+				public AssignmentInfo(MethodContext owner, Var[] vars, ITuple tList, FSA a)
 				{
-					outer = b;
+					outer = owner;
 					
 					// count items
 					int count = 0;
@@ -634,9 +634,9 @@ namespace com.elrevia.velbero.@internal.dataflow.fsa
 				private MethodContext outer;
 				
 				[JavaFlags(0x0)]
-				public ChangeSet(MethodContext a)
+				public ChangeSet(MethodContext owner)
 				{
-					outer = a;
+					outer = owner;
 					this.items = new MethodContext.ChangeSet.ChangeItem[INIT_SIZE];
 					this.used = 0;
 				}
@@ -721,9 +721,9 @@ namespace com.elrevia.velbero.@internal.dataflow.fsa
 					/// Records that at tuple t the state of v moved from from to to.
 					/// </summary>
 					[JavaFlags(0x0)]
-					public ChangeItem(ChangeSet a, Var v, ITuple t, FSAState from, FSAState to)
+					public ChangeItem(ChangeSet changeSet, Var v, ITuple t, FSAState from, FSAState to)
 					{
-						outer = a;
+						outer = changeSet;
 						this.v = v;
 						this.t = t;
 						this.from = from;
