@@ -254,11 +254,11 @@ namespace com.elrevia.velbero.@internal.apt
 				}
 			}
 
-			public OperandCollector(AptExpressionImpl a, SafeArrayList b)
+			public OperandCollector(AptExpressionImpl outer, SafeArrayList operands)
 			{
-				outer = a;
-				ObjectImpl.getClass(a);
-				operands = b;
+				this.outer = outer;
+				ObjectImpl.getClass(outer);
+				this.operands = operands;
 			}
 		}
 		#endregion Inner Types
