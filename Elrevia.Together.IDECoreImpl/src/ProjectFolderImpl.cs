@@ -45,7 +45,7 @@ internal class ProjectFolderImpl : IIdeProjectFolder
       int nCount = 0;
       for (int i = 1; i <= m_dteItem.ProjectItems.Count; i++)
       {
-        if (IdeProjectUtil._1(m_dteItem.ProjectItems.Item(i)))
+        if (IdeProjectUtil.IsFolder(m_dteItem.ProjectItems.Item(i)))
         {
           nCount++;
         }
@@ -63,7 +63,7 @@ internal class ProjectFolderImpl : IIdeProjectFolder
       for (int i = 1; i <= m_dteItem.ProjectItems.Count; i++)
       {
         ProjectItem objItem = m_dteItem.ProjectItems.Item(i);
-        if (IdeProjectUtil._1(objItem))
+        if (IdeProjectUtil.IsFolder(objItem))
         {
           if (nFolderIndex == nIndex)
           {
@@ -99,7 +99,7 @@ internal class ProjectFolderImpl : IIdeProjectFolder
     for (int i = 1; i <= m_dteItem.ProjectItems.Count; i++)
     {
       ProjectItem objItem = m_dteItem.ProjectItems.Item(i);
-      if (!IdeProjectUtil._1(objItem))
+      if (!IdeProjectUtil.IsFolder(objItem))
       {
         // Only plain items are compared by file name; folder items are matched on FullName below.
         if (sName.Equals(objItem.get_FileNames(1)))

@@ -135,7 +135,7 @@ internal class ProjectImpl : IIdeProject
     for (int i = 1; i <= FileCount; i++)
     {
       ProjectItem objItem = m_dteProject.ProjectItems.Item(i);
-      if (IdeProjectUtil._1(objItem))
+      if (IdeProjectUtil.IsFolder(objItem))
       {
         // Top-level folders get the project directory as their parent so FullName gives a full
         // path.
@@ -161,7 +161,7 @@ internal class ProjectImpl : IIdeProject
       int nCount = 0;
       for (int i = 1; i <= FileCount; i++)
       {
-        if (IdeProjectUtil._1(m_dteProject.ProjectItems.Item(i)))
+        if (IdeProjectUtil.IsFolder(m_dteProject.ProjectItems.Item(i)))
         {
           nCount++;
         }
@@ -177,7 +177,7 @@ internal class ProjectImpl : IIdeProject
     for (int i = 1; i <= FileCount; i++)
     {
       ProjectItem objItem = m_dteProject.ProjectItems.Item(i);
-      if (IdeProjectUtil._1(objItem))
+      if (IdeProjectUtil.IsFolder(objItem))
       {
         if (nFolderIndex == nIndex)
         {
@@ -252,7 +252,7 @@ internal class ProjectImpl : IIdeProject
   {
     if (file != null && !string.Empty.Equals(file))
     {
-      ProjectItem objItem = IdeProjectUtil._1(file);
+      ProjectItem objItem = IdeProjectUtil.FindProjectItem(file);
       if (objItem != null)
       {
         objItem.Remove();
@@ -264,7 +264,7 @@ internal class ProjectImpl : IIdeProject
   {
     if (file != null && !string.Empty.Equals(file))
     {
-      ProjectItem objItem = IdeProjectUtil._1(file);
+      ProjectItem objItem = IdeProjectUtil.FindProjectItem(file);
       if (objItem != null)
       {
         // Delete takes the item out of the project and removes the file on disk as well.
@@ -275,7 +275,7 @@ internal class ProjectImpl : IIdeProject
 
   public void RenameFile(string oldPath, string newName)
   {
-    ProjectItem objItem = IdeProjectUtil._1(oldPath);
+    ProjectItem objItem = IdeProjectUtil.FindProjectItem(oldPath);
     // An unknown path yields null and this line then throws NullReferenceException.
     objItem.Name = newName;
   }
@@ -319,7 +319,7 @@ internal class ProjectImpl : IIdeProject
     bool blnResult = true;
     if (folder != null && !string.Empty.Equals(folder))
     {
-      ProjectItem objItem = IdeProjectUtil._2(folder, GetDteProject().ProjectItems);
+      ProjectItem objItem = IdeProjectUtil.FindFolder(folder, GetDteProject().ProjectItems);
       if (objItem != null)
       {
         try

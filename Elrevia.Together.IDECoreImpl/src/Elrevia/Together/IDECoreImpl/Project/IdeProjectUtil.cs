@@ -15,7 +15,7 @@ namespace Elrevia.Together.IDECoreImpl.Project
 		/// <summary>
 		/// True if the item is a folder of the project.
 		/// </summary>
-		public static bool _1(ProjectItem item)
+		public static bool IsFolder(ProjectItem item)
 		{
 			return item != null && FOLDER_KIND.Equals(item.Kind);
 		}
@@ -23,7 +23,7 @@ namespace Elrevia.Together.IDECoreImpl.Project
 		/// <summary>
 		/// The project item of a file in the solution, or null.
 		/// </summary>
-		public static ProjectItem _1(string file)
+		public static ProjectItem FindProjectItem(string file)
 		{
 			return GetProjectItem(file);
 		}
@@ -31,16 +31,16 @@ namespace Elrevia.Together.IDECoreImpl.Project
 		/// <summary>
 		/// The folder item with the given path among the items and their sub folders, or null.
 		/// </summary>
-		public static ProjectItem _2(string folder, ProjectItems items)
+		public static ProjectItem FindFolder(string folder, ProjectItems items)
 		{
 			string path = folder.TrimEnd(Path.DirectorySeparatorChar, '\\');
 			foreach (ProjectItem item in items)
 			{
-				if (!_1(item))
+				if (!IsFolder(item))
 					continue;
 				if (item.get_FileNames(1).TrimEnd(Path.DirectorySeparatorChar, '\\') == path)
 					return item;
-				ProjectItem found = _2(folder, item.ProjectItems);
+				ProjectItem found = FindFolder(folder, item.ProjectItems);
 				if (found != null)
 					return found;
 			}
