@@ -156,12 +156,12 @@ internal class ClassContext : ProcessingContext
 /// </summary>
 internal class ProcessingEventFactory
 {
-	internal static DefaultBlock _1(ProcessingContext context, SciStatement statement)
+	internal static DefaultBlock Create(ProcessingContext context, SciStatement statement)
 	{
 		return new DefaultBlock(statement, new BlockContext(context));
 	}
 
-	internal static ConditionalBranch _1(ProcessingContext context, SciIfStatement statement)
+	internal static ConditionalBranch Create(ProcessingContext context, SciIfStatement statement)
 	{
 		ConditionalBranch branch = new ConditionalBranch(statement, new BlockContext(context));
 		if (statement.ElseStatement != null)
@@ -169,37 +169,37 @@ internal class ProcessingEventFactory
 		return branch;
 	}
 
-	internal static LoopIteration _1(ProcessingContext context, SciLoopStatement statement)
+	internal static LoopIteration Create(ProcessingContext context, SciLoopStatement statement)
 	{
 		return new LoopIteration(statement, new BlockContext(context));
 	}
 
-	internal static ForeachIteration _1(ProcessingContext context, SciForeachStatement statement)
+	internal static ForeachIteration Create(ProcessingContext context, SciForeachStatement statement)
 	{
 		return new ForeachIteration(statement, new BlockContext(context));
 	}
 
-	internal static TryBlock _1(ProcessingContext context, SciTryStatement statement)
+	internal static TryBlock Create(ProcessingContext context, SciTryStatement statement)
 	{
 		return new TryBlock(statement, new BlockContext(context));
 	}
 
-	internal static FinallyBlock _2(ProcessingContext context, SciTryStatement statement)
+	internal static FinallyBlock CreateFinally(ProcessingContext context, SciTryStatement statement)
 	{
 		return new FinallyBlock(statement, new BlockContext(context));
 	}
 
-	internal static CatchBlock _1(ProcessingContext context, SciCatchBlockStatement statement)
+	internal static CatchBlock Create(ProcessingContext context, SciCatchBlockStatement statement)
 	{
 		return new CatchBlock(statement, new BlockContext(context));
 	}
 
-	internal static SwitchBlock _1(ProcessingContext context, SciSwitchStatement statement)
+	internal static SwitchBlock Create(ProcessingContext context, SciSwitchStatement statement)
 	{
 		return new SwitchBlock(statement, new BlockContext(context));
 	}
 
-	internal static CaseBlock _1(ProcessingContext context, SciCaseStatement statement)
+	internal static CaseBlock Create(ProcessingContext context, SciCaseStatement statement)
 	{
 		return new CaseBlock(statement, new BlockContext(context));
 	}

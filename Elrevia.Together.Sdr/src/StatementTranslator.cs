@@ -120,7 +120,7 @@ class StatementTranslator
 		// log entry.
 		if( SciStatementKind.Default == g.Kind)
 		{
-			DefaultBlock dw = ProcessingEventFactory._1(
+			DefaultBlock dw = ProcessingEventFactory.Create(
 				context.GetContext(), g);
 			if( dw != null)
 			{
@@ -240,7 +240,7 @@ class StatementTranslator
 		}
 
 		ConditionalBranch dw =
-			ProcessingEventFactory._1( context.GetContext(), g);
+			ProcessingEventFactory.Create( context.GetContext(), g);
 		if( dw != null)
 		{
 			context.AddEvent( dw);
@@ -263,7 +263,7 @@ class StatementTranslator
 	internal object TranslateLoop( SciLoopStatement g)
 	{
 		LoopIteration dw =
-			ProcessingEventFactory._1( context.GetContext(), g);
+			ProcessingEventFactory.Create( context.GetContext(), g);
 		if( dw != null)
 		{
 			context.AddEvent( dw);
@@ -285,7 +285,7 @@ class StatementTranslator
 	internal object TranslateForeach( SciForeachStatement g)
 	{
 		ForeachIteration dw =
-			ProcessingEventFactory._1(
+			ProcessingEventFactory.Create(
 				context.GetContext(), g);
 		if( dw != null)
 		{
@@ -315,7 +315,7 @@ class StatementTranslator
 	internal object TranslateTry( SciTryStatement g)
 	{
 		ProcessingEvent dw =
-			ProcessingEventFactory._1( context.GetContext(), g);
+			ProcessingEventFactory.Create( context.GetContext(), g);
 		if( dw != null)
 		{
 			context.AddEvent( dw);
@@ -339,7 +339,7 @@ class StatementTranslator
 		if( finallyBlock != null)
 		{
 			dw =
-				ProcessingEventFactory._2( context.GetContext(), g);
+				ProcessingEventFactory.CreateFinally( context.GetContext(), g);
 			if( dw != null)
 			{
 				context.AddEvent( dw);
@@ -357,7 +357,7 @@ class StatementTranslator
 	internal object TranslateCatchBlock( SciCatchBlockStatement g)
 	{
 		CatchBlock dw =
-			ProcessingEventFactory._1( context.GetContext(), g);
+			ProcessingEventFactory.Create( context.GetContext(), g);
 		if( dw != null)
 		{
 			context.AddEvent( dw);
@@ -379,7 +379,7 @@ class StatementTranslator
 		}
 
 		SwitchBlock dw =
-			ProcessingEventFactory._1( context.GetContext(), g);
+			ProcessingEventFactory.Create( context.GetContext(), g);
 		if( dw != null)
 		{
 			context.AddEvent( dw);
@@ -429,7 +429,7 @@ class StatementTranslator
 		}
 
 		CaseBlock dw =
-			ProcessingEventFactory._1( context.GetContext(), g);
+			ProcessingEventFactory.Create( context.GetContext(), g);
 		if( dw != null)
 		{
 			context.AddEvent( dw);
