@@ -233,7 +233,7 @@ internal class ProcessingEventBuilder
 		this.typeName = typeName;
 	}
 
-	internal object _1(SciExpression expression)
+	internal object Build(SciExpression expression)
 	{
 		if (expression == null)
 			return null;

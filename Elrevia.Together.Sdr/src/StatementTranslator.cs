@@ -215,7 +215,7 @@ class StatementTranslator
 
 		object dw = new ProcessingEventBuilder(
 			context, nameString,
-			typeString)._1( var.InitialValue);
+			typeString).Build( var.InitialValue);
 		if( dw != null)
 		{
 			context.AddEvent( (ProcessingEvent) dw);
@@ -517,7 +517,7 @@ class StatementTranslator
 		if( g.Kind == SciExpressionKind.New)
 		{
 			MessageCall dw = (MessageCall) new ProcessingEventBuilder(
-				context, (string) null)._1( g);
+				context, (string) null).Build( g);
 			if( dw != null)
 			{
 				context.AddEvent( dw);
@@ -599,7 +599,7 @@ class StatementTranslator
 		if( lValueName != null)
 		{
 			dw = new ProcessingEventBuilder(
-				context, lValueName)._1( g.RValue);
+				context, lValueName).Build( g.RValue);
 		}
 		else
 		{
@@ -667,7 +667,7 @@ class StatementTranslator
 			this.TranslateExpression( operand);
 		}
 		object dw =
-			new ProcessingEventBuilder( context)._1( (SciExpression) g);
+			new ProcessingEventBuilder( context).Build( (SciExpression) g);
 		if( dw != null)
 		{
 			context.AddEvent( (ProcessingEvent) dw);
@@ -701,7 +701,7 @@ class StatementTranslator
 	private void TranslateMessageExpression( SciExpression g)
 	{
 		object dw =
-			new ProcessingEventBuilder( context)._1( g);
+			new ProcessingEventBuilder( context).Build( g);
 		if( dw != null)
 		{
 			context.AddEvent( (ProcessingEvent) dw);
