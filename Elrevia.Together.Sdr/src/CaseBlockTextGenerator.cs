@@ -10,7 +10,7 @@ internal class CaseBlockTextGenerator: BlockTextGenerator
 		}
 		public override string getText(OperationBodyContext opBodyContext)
 		{
-		string processed = base._1( opBodyContext);
+		string processed = base.GetChildrenText( opBodyContext);
 
 		// No braces or break are added; the nested text follows the label directly.
 		return "case " + caseBlock.Expression + " : " + processed;

@@ -8,7 +8,7 @@ internal class CatchBlockTextGenerator: BlockTextGenerator
 		}
 	public override string getText(OperationBodyContext opBodyContext)
 		{
-		string processed = _1( opBodyContext);
+		string processed = GetChildrenText( opBodyContext);
 
 		SdaCatchBlock sdaEvent = (SdaCatchBlock)getSdaProcessingEvent();
 		string parameter = sdaEvent.Parameter;

@@ -8,7 +8,7 @@ internal class FinallyBlockTextGenerator: BlockTextGenerator
 		}
 	public override string getText(OperationBodyContext opBodyContext)
 		{
-		string processed = _1( opBodyContext);
+		string processed = GetChildrenText( opBodyContext);
 
 		// Emits only the finally block; its try and catches come from other events.
 		return "finally{" + processed + "}";

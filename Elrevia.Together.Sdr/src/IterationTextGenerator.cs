@@ -9,7 +9,7 @@ internal class IterationTextGenerator: BlockTextGenerator
 		}
 	public override string getText(OperationBodyContext opBodyContext)
 		{
-		string processed = _1( opBodyContext);
+		string processed = GetChildrenText( opBodyContext);
 
 		string loopText = null;
 		SdaIteration sdaEvt = (SdaIteration)getSdaProcessingEvent();

@@ -10,7 +10,7 @@ internal class SwitchBlockTextGenerator: BlockTextGenerator
 	}
 	public override string getText(OperationBodyContext opBodyContext)
 	{
-	string processed = base._1( opBodyContext);
+	string processed = base.GetChildrenText( opBodyContext);
 
 	// Case and default labels come from the nested text, produced by their own generators.
 	return "switch (" + switchBlock.Expression + "){" +

@@ -8,7 +8,7 @@ internal class TryBlockTextGenerator: BlockTextGenerator
 		}
 	public override string getText(OperationBodyContext opBodyContext)
 		{
-		string processed = _1( opBodyContext);
+		string processed = GetChildrenText( opBodyContext);
 
 		// Catch and finally blocks are produced separately and follow this text.
 		return "try{" + processed + "}";

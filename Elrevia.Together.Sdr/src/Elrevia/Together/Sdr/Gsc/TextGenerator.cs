@@ -34,10 +34,10 @@ internal class TextGenerator : IOperationTextSource
 
 	public virtual string getText(OperationBodyContext opBodyContext)
 	{
-		return _1(opBodyContext);
+		return GetChildrenText(opBodyContext);
 	}
 
-	internal string _1(OperationBodyContext opBodyContext)
+	internal string GetChildrenText(OperationBodyContext opBodyContext)
 	{
 		StringBuilder text = new StringBuilder();
 		foreach (IOperationTextSource child in children)
