@@ -14,7 +14,7 @@ namespace Elrevia.Together.DiagramInteraction.Util
 		/// Maps old UINs to new UINs during a message copy. It is created lazily and set to null
 		/// again once the outermost copy finishes.
 		/// </summary>
-		private static Hashtable lk;
+		private static Hashtable uidPairsCache;
 
 		public static bool HasOutgoingMessages(Entity parent)
 		{
@@ -2176,26 +2176,26 @@ namespace Elrevia.Together.DiagramInteraction.Util
 
 		public static void addUIDPairToCache(string oldUID, string newUID)
 		{
-			if (lk == null)
+			if (uidPairsCache == null)
 			{
-				lk = new Hashtable();
+				uidPairsCache = new Hashtable();
 			}
-			lk[oldUID] = newUID;
+			uidPairsCache[oldUID] = newUID;
 		}
 
 		public static void clearUIDPairsCache()
 		{
-			lk.Clear();
-			lk = null;
+			uidPairsCache.Clear();
+			uidPairsCache = null;
 		}
 
 		public static string getUIDFromCache(string oldUid)
 		{
-			if (lk == null)
+			if (uidPairsCache == null)
 			{
 				return null;
 			}
-			return lk[oldUid] as string;
+			return uidPairsCache[oldUid] as string;
 		}
 
 	
