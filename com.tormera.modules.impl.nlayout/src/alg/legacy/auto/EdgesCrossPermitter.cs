@@ -85,11 +85,11 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
             }
             else if (level1 == level3 && level2 == level4)
             {
-                result = jeep(edge1, edge2, true);
+                result = sameLevelsCheck(edge1, edge2, true);
             }
             else if (level1 == level4 && level2 == level3)
             {
-                result = jeep(edge1, edge2, false);
+                result = sameLevelsCheck(edge1, edge2, false);
             }
             else
             {
@@ -141,21 +141,21 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
         /// Permits the crossing when the two edges swap their left-right order between ends, e.g.
         /// sources 10 &lt; 20 but targets 30 &gt;= 25.
         /// </summary>
-        private static bool jeep(Edge jeep, Edge other, bool srcFlag)
+        private static bool sameLevelsCheck(Edge edge, Edge other, bool srcFlag)
         {
-            int jeepSrcX = jeep.getSrcInjectionX();
-            int jeepDstX = jeep.getDstInjectionX();
+            int edgeSrcX = edge.getSrcInjectionX();
+            int edgeDstX = edge.getDstInjectionX();
             int start = other.getInjectionX(srcFlag);
             int finish = other.getInjectionX(!srcFlag);
             bool result;
 
-            if (jeepSrcX < start)
+            if (edgeSrcX < start)
             {
-                result = !(jeepDstX < finish);
+                result = !(edgeDstX < finish);
             }
             else
             {
-                result = !(jeepDstX > finish);
+                result = !(edgeDstX > finish);
             }
             return result;
         }
@@ -271,7 +271,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 
         /// <summary>
         /// Both edges join the same two x positions; permitted when their y order flips between the
-        /// two ends, as in jeep.
+        /// two ends, as in sameLevelsCheck.
         /// </summary>
         private static bool vertexLevelCheck(Edge edge1, Edge edge2, bool cross)
         {
