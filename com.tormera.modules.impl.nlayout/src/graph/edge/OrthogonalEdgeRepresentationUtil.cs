@@ -792,9 +792,9 @@ namespace com.tormera.modules.impl.nlayout.graph.edge {
         /// <summary>
         /// orient true places the first value as x and the second as y; false swaps them.
         /// </summary>
-        private java.awt.Point createPoint(int malfunctionc, int c, bool orient) {
-            java.awt.Point res = orient == true ? new java.awt.Point(malfunctionc, c) :
-                                                  new java.awt.Point(c, malfunctionc);
+        private java.awt.Point createPoint(int coordinate, int otherCoordinate, bool orient) {
+            java.awt.Point res = orient == true ? new java.awt.Point(coordinate, otherCoordinate) :
+                                                  new java.awt.Point(otherCoordinate, coordinate);
             return res;
         }
 
