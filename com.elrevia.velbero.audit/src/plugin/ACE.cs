@@ -26,12 +26,12 @@ namespace com.elrevia.velbero.audit.plugin
 
          switch ( parent.getKind() )
          {
-            case 10 :
-            case 3  :
-            case 24 :
-            case 28 :
-            case 9  :
-            case 6  :
+            case AptObject.FOR_STATEMENT :
+            case AptObject.WHILE_STATEMENT  :
+            case AptObject.DO_STATEMENT :
+            case AptObject.UNTIL_STATEMENT :
+            case AptObject.IF_STATEMENT  :
+            case AptObject.SWITCH_STATEMENT  :
                if ( expr.getParent() is AptExpression )
                   message( expr, "AuditACE.2", null );
                else

@@ -30,7 +30,7 @@ namespace com.elrevia.velbero.audit.plugin
          if ( parent is AptDeclarationStatement )
          {
             parent = parent.getParent();
-            if ( parent.getKind() == 10 &&
+            if ( parent.getKind() == AptObject.FOR_STATEMENT &&
                  isViolation( (AptLoopStatement)parent, expr ) == true )
             {
                message( expr, "AuditAFLV.1", new object[]{ decl.getName() } );

@@ -18,7 +18,7 @@ namespace com.elrevia.velbero.audit.plugin
 
       public override void visitVariableAccessExpression( AptVariableAccessExpression expr )
       {
-         if ( expr.getKind() == 141 &&
+         if ( expr.getKind() == AptObject.FORMAL_PARAMETER_ACCESS_EXPRESSION &&
               expr.isLValue() == true )
          {
             AptVariable var = expr.getReferencedVariable();

@@ -16,7 +16,7 @@ namespace com.elrevia.velbero.audit.plugin
 
       public override void visitLiteralExpression( AptLiteralExpression expr )
       {
-         if ( expr.getKind() == 200 )
+         if ( expr.getKind() == AptObject.STRING_LITERAL_EXPRESSION )
          {
             string value = (string) expr.getValue();
             // Either character alone is enough, and each literal is reported at most once.

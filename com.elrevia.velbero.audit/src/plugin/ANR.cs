@@ -20,7 +20,7 @@ namespace com.elrevia.velbero.audit.plugin
       {
          AptExpression reference = expr.getReference();
          // An access without a reference expression has nothing to dereference.
-         if ( reference == null || expr.isReachable() == false || expr.getKind() == 178 )
+         if ( reference == null || expr.isReachable() == false || expr.getKind() == AptObject.ADDRESS_OF_EXPRESSION )
             return;
 
          AptValueDomain value = reference.getDomain();

@@ -42,11 +42,11 @@ namespace com.elrevia.velbero.audit.plugin
 			if (decl == null || !decl.isStatic()) 
 				return false;
 
-			if (((AptObject)@base).getKind() == 143 || ((AptObject)@base).getKind() == 142)
+			if (((AptObject)@base).getKind() == AptObject.THIS_EXPRESSION || ((AptObject)@base).getKind() == AptObject.SUPER_EXPRESSION)
 				return false;
 
 			AptDeclaration baseDecl;
-			if (((AptObject)@base).getKind() == 154)
+			if (((AptObject)@base).getKind() == AptObject.TYPEOF_EXPRESSION)
 				baseDecl = @base.getType().getReferencedDeclaration();
 			else
  				baseDecl = @base.getReferencedDeclaration();

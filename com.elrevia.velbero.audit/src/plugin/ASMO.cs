@@ -43,7 +43,7 @@ namespace com.elrevia.velbero.audit.plugin
 		/// </summary>
 		private bool checkAccess(AptDeclaration decl, AptExpression @base) {
 			if (decl != null && decl.isStatic()) {
-				if (((AptObject)@base).getKind() == 143 || ((AptObject)@base).getKind() == 142)
+				if (((AptObject)@base).getKind() == AptObject.THIS_EXPRESSION || ((AptObject)@base).getKind() == AptObject.SUPER_EXPRESSION)
 					return true;
 				
 				AptDeclaration baseDecl = @base.getReferencedDeclaration();

@@ -33,7 +33,7 @@ namespace com.elrevia.velbero.audit.plugin
 			AptExpression first	 = param[0];
 			AptExpression second = param[1];
 			
-			if (((AptObject)second).getKind() == 119/*BINARY*/ && 
+			if (((AptObject)second).getKind() == AptObject.SUB_EXPRESSION && 
 				first.Equals(((AptBinaryExpression)second).getRightOperand()) &&
 				!(first is AptLiteralExpression))
 			{
@@ -62,8 +62,8 @@ namespace com.elrevia.velbero.audit.plugin
 			
 			// Reports AuditAVI.6 only for the pairing of runtime type kind 407 on the first
 			// argument and 406 on the second.
-			if (((AptObject)first.getRuntimeType()).getKind() == 407 &&
-				((AptObject)second.getRuntimeType()).getKind() == 406) {
+			if (((AptObject)first.getRuntimeType()).getKind() == AptObject.INT_TYPE &&
+				((AptObject)second.getRuntimeType()).getKind() == AptObject.CHAR_TYPE) {
 				message(call, "AuditAVI.6", null);
 				return;
 			}

@@ -43,7 +43,7 @@ namespace com.elrevia.velbero.audit.plugin
 					// Only a literal format is checked, and a call with exactly one array argument
 					// after the format is skipped. Unused arguments are reported by zero-based
 					// index.
-					if (((AptObject)param[0]).getKind() == 200/*LANGUAGE_LITERAL*/)
+					if (((AptObject)param[0]).getKind() == AptObject.STRING_LITERAL_EXPRESSION)
 						if (param.Length != 2 || !param[1].getDeclaredType().isArray()) {
 							String formatStr = ((AptLiteralExpression)param[0]).getStringValue();
 							bool[] placeholder = new bool[param.Length - 1];
@@ -63,9 +63,9 @@ namespace com.elrevia.velbero.audit.plugin
 		/// Recursively unwraps nested casts and returns null when what remains is not a literal.
 		/// </summary>
 		private AptLiteralExpression skipCast(AptExpression p) {
-			if (((AptObject)p).getKind() == 145/*CAST*/)
+			if (((AptObject)p).getKind() == AptObject.IMPLICIT_CAST_EXPRESSION)
 				return skipCast(((AptUnaryExpression)(AptCastExpression)p).getOperand());
-			if (((AptObject)p).getKind() == 200/*LANGUAGE_LITERAL*/)
+			if (((AptObject)p).getKind() == AptObject.STRING_LITERAL_EXPRESSION)
 				return (AptLiteralExpression)p;
 			return null;
 		}
@@ -76,7 +76,7 @@ namespace com.elrevia.velbero.audit.plugin
 		/// the format are used.
 		/// </summary>
 		private AptExpression[] getFormatParameters(AptExpression[] param) {
-			if (((AptObject)param[1]).getKind() == 101/*ARRAYCREATION*/) {
+			if (((AptObject)param[1]).getKind() == AptObject.ARRAY_CREATION_EXPRESSION) {
 				AptArrayCreationExpression arrayCreation = (AptArrayCreationExpression)param[1];
 				AptArrayInitializerExpression initializer = arrayCreation.getInitializer();
 				if (initializer != null)

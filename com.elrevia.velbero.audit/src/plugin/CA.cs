@@ -53,7 +53,7 @@ namespace com.elrevia.velbero.audit.plugin
 				{
 					ast = ast.getParent();
 					
-					if (ast.getKind() == 103)
+					if (ast.getKind() == AptObject.ASSIGNMENT_EXPRESSION)
 					{
 						return ;
 					}
@@ -80,26 +80,26 @@ namespace com.elrevia.velbero.audit.plugin
 			{
 				
 				// These kinds are accepted without searching their operands.
-				case 102: 
-				case 137: 
-				case 101: 
-				case 138: 
+				case AptObject.ARRAY_ACCESS_EXPRESSION: 
+				case AptObject.METHOD_CALL_EXPRESSION: 
+				case AptObject.ARRAY_CREATION_EXPRESSION: 
+				case AptObject.OBJECT_CREATION_EXPRESSION: 
 					return true;
 				
 				
 				
-				case 103: 
-				case 107: 
-				case 112: 
-				case 114: 
-				case 111: 
-				case 113: 
-				case 105: 
-				case 106: 
-				case 104: 
-				case 109: 
-				case 110: 
-				case 108: 
+				case AptObject.ASSIGNMENT_EXPRESSION: 
+				case AptObject.ASSIGNMENT_ADD_EXPRESSION: 
+				case AptObject.ASSIGNMENT_BAND_EXPRESSION: 
+				case AptObject.ASSIGNMENT_BOR_EXPRESSION: 
+				case AptObject.ASSIGNMENT_BSR_EXPRESSION: 
+				case AptObject.ASSIGNMENT_BXOR_EXPRESSION: 
+				case AptObject.ASSIGNMENT_DIV_EXPRESSION: 
+				case AptObject.ASSIGNMENT_MOD_EXPRESSION: 
+				case AptObject.ASSIGNMENT_MUL_EXPRESSION: 
+				case AptObject.ASSIGNMENT_SL_EXPRESSION: 
+				case AptObject.ASSIGNMENT_SR_EXPRESSION: 
+				case AptObject.ASSIGNMENT_SUB_EXPRESSION: 
 					
 					// For a = b = c, the inner b = c and its parent both have the simple kind, so
 					// with strict off it passes and its operands are still searched. With strict
@@ -112,10 +112,10 @@ namespace com.elrevia.velbero.audit.plugin
 					break;
 				
 				// These kinds count as nested whatever strict says.
-				case 151: 
-				case 150: 
-				case 153: 
-				case 152: 
+				case AptObject.PRE_DEC_EXPRESSION: 
+				case AptObject.PRE_INC_EXPRESSION: 
+				case AptObject.POST_DEC_EXPRESSION: 
+				case AptObject.POST_INC_EXPRESSION: 
 					
 					return false;
 				}
@@ -138,7 +138,7 @@ namespace com.elrevia.velbero.audit.plugin
 		/// <summary> Returns true if the AST node is a simple assignment expression.</summary>
 		private bool  isSimpleAssignment(AptObject ast)
 		{
-			return ast.getKind() == 103;
+			return ast.getKind() == AptObject.ASSIGNMENT_EXPRESSION;
 		}
 	}
 }

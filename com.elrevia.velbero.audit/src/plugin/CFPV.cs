@@ -23,7 +23,7 @@ namespace com.elrevia.velbero.audit.plugin
 		
 		public override void  visitBinaryExpression(AptBinaryExpression expr)
 		{
-			if (expr.getKind() == 134 || expr.getKind() == 135)
+			if (expr.getKind() == AptObject.EQ_EXPRESSION || expr.getKind() == AptObject.NE_EXPRESSION)
 			{
 				if (isFloatType(expr.getLeftOperand()) || isFloatType(expr.getRightOperand()))
 				{
@@ -58,7 +58,7 @@ namespace com.elrevia.velbero.audit.plugin
 		private bool  isFloatType(AptType type)
 		{
 			// Only these two type kinds count as floating.
-			return type.getKind() == 411 || type.getKind() == 412;
+			return type.getKind() == AptObject.FLOAT_TYPE || type.getKind() == AptObject.DOUBLE_TYPE;
 		}
 	}
 }

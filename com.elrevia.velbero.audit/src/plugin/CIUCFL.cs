@@ -32,7 +32,7 @@ namespace com.elrevia.velbero.audit.plugin
 		
         public override void visitLoopStatement(AptLoopStatement stmt)
         {
-            if (stmt.getKind() != 10 || max < 0L)
+            if (stmt.getKind() != AptObject.FOR_STATEMENT || max < 0L)
                 return;
             // With max 2, three initializers are reported. The else branch makes a loop with both
             // lists too long report only once.

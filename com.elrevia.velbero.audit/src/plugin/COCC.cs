@@ -85,7 +85,7 @@ namespace com.elrevia.velbero.audit.plugin
 			}
 			else
 			{
-				if (c1.getKind() == 302)
+				if (c1.getKind() == AptObject.INTERFACE_DECLARATION)
 				{
 					AptClass[] c1S = c1.getDescendants();
 					for (int i = 0; i < (System.Int32) c1S.Length; i++)
@@ -99,7 +99,7 @@ namespace com.elrevia.velbero.audit.plugin
 				}
 				else
 				{
-					if (c2.getKind() == 302)
+					if (c2.getKind() == AptObject.INTERFACE_DECLARATION)
 					{
 						AptClass[] c2S = c2.getDescendants();
 						for (int i = 0; i < (System.Int32) c2S.Length; i++)
@@ -548,7 +548,7 @@ namespace com.elrevia.velbero.audit.plugin
 											if (args.Length == 1)
 											{
 												AptType argType = args[0].getRuntimeType();
-												if (!(argType.getKind() == 400 || assignmenttype.getKind() == 400 || argType.isAssignableTo(assignmenttype)))
+												if (!(argType.getKind() == AptObject.BAD_TYPE || assignmenttype.getKind() == AptObject.BAD_TYPE || argType.isAssignableTo(assignmenttype)))
 												{
 													outer.message(expr, "AuditCOCC.3", new System.Object[]{argType, assignmenttype});
 												}
@@ -556,7 +556,7 @@ namespace com.elrevia.velbero.audit.plugin
 											assignmenttype = assignmenttype.getElementType();
 										}
 										// A cast target of kind 400 skips the check entirely.
-										if (assignmenttype.getKind() != 400)
+										if (assignmenttype.getKind() != AptObject.BAD_TYPE)
 										{
 											ContainerState cstate = (ContainerState) state;
 											Iterator iter = cstate.types.iterator();
@@ -632,7 +632,7 @@ namespace com.elrevia.velbero.audit.plugin
 								if (rhs is AptArrayAccessExpression && ((AptArrayAccessExpression) rhs).getBase().getReferencedVariable() == v)
 								{
 									AptType assignmenttype = cast.getType();
-									if (assignmenttype.getKind() != 400)
+									if (assignmenttype.getKind() != AptObject.BAD_TYPE)
 									{
 										ContainerState cstate = (ContainerState) state;
 										Iterator iter = cstate.types.iterator();
@@ -708,7 +708,7 @@ namespace com.elrevia.velbero.audit.plugin
 			}
 			public virtual bool applicableType(AptType type)
 			{
-				return type.getKind() == 500 || type.getKind() == 502 || type.getKind() == 507;
+				return type.getKind() == AptObject.CLASS_TYPE || type.getKind() == AptObject.INTERFACE_TYPE || type.getKind() == AptObject.POINTER_TYPE;
 			}
 			[JavaFlags(0)]
 			public ContainerFSA(COCC a, AptModel model)

@@ -174,14 +174,14 @@ namespace com.elrevia.velbero.audit.plugin
 		private bool checkNull(AptExpression e, AptVariable field)
 		{
 			CQS rule = this;
-			if (e is AptBinaryExpression && ((AptObject) e).getKind() == 134)
+			if (e is AptBinaryExpression && ((AptObject) e).getKind() == AptObject.EQ_EXPRESSION)
 			{
 				return rule.isNullAndField((AptBinaryExpression) e, field);
 			}
-			if (e is AptUnaryExpression && ((AptObject) e).getKind() == 149)
+			if (e is AptUnaryExpression && ((AptObject) e).getKind() == AptObject.LNOT_EXPRESSION)
 			{
 				AptExpression operand = ((AptUnaryExpression) e).getOperand();
-				if (operand is AptBinaryExpression && ((AptObject) operand).getKind() == 135)
+				if (operand is AptBinaryExpression && ((AptObject) operand).getKind() == AptObject.NE_EXPRESSION)
 				{
 					return rule.isNullAndField((AptBinaryExpression) operand, field);
 				}

@@ -18,12 +18,12 @@ namespace com.elrevia.velbero.audit.plugin {
             CSC cSC = this;
 
             switch (expr.getKind()) {
-            case 126:
-            case 132:
-            case 133:
-            case 134:
-            case 135:
-            case 125:
+            case AptObject.GT_EXPRESSION:
+            case AptObject.LE_EXPRESSION:
+            case AptObject.GE_EXPRESSION:
+            case AptObject.EQ_EXPRESSION:
+            case AptObject.NE_EXPRESSION:
+            case AptObject.LT_EXPRESSION:
 
                 // Either order counts: unsigned with signed, or signed with unsigned. For example,
                 // a left operand that is nullable over an unsigned type and a signed right operand

@@ -22,7 +22,7 @@ namespace com.elrevia.velbero.audit.plugin {
         }
 
         private bool holdStringLiteral(AptExpression[] args) {
-            return args.Length == 1 && args[0].getKind() == 200;
+            return args.Length == 1 && args[0].getKind() == AptObject.STRING_LITERAL_EXPRESSION;
         }
     }
 }

@@ -40,7 +40,7 @@ namespace com.elrevia.velbero.audit.plugin {
 
                 // An argument of kind 145 is treated as a cast and unwrapped, so x.equals((T) x)
                 // still matches its target.
-                if (aptExpression2.getKind() == 145)
+                if (aptExpression2.getKind() == AptObject.IMPLICIT_CAST_EXPRESSION)
                     aptExpression2 = ((AptUnaryExpression) (AptCastExpression) aptExpression2).getOperand();
 
                 // A target with side effects is not reported on this branch even when it equals
@@ -64,12 +64,12 @@ namespace com.elrevia.velbero.audit.plugin {
                     return;
 
                 switch (expr.getKind()) {
-                case 125:
-                case 126:
-                case 132:
-                case 133:
-                case 134:
-                case 135:
+                case AptObject.LT_EXPRESSION:
+                case AptObject.GT_EXPRESSION:
+                case AptObject.LE_EXPRESSION:
+                case AptObject.GE_EXPRESSION:
+                case AptObject.EQ_EXPRESSION:
+                case AptObject.NE_EXPRESSION:
                     this.message((AptObject) expr, "AuditCSR.1", (object[])null);
                     break;
                 }

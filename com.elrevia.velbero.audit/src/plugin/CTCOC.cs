@@ -47,7 +47,7 @@ namespace com.elrevia.velbero.audit.plugin {
             if (c1.isDerivedFrom(c2) || c2.isDerivedFrom(c1))
                 return true;
 
-            if (c1.getKind() == 302 || c1.getLanguage() == 32) {
+            if (c1.getKind() == AptObject.INTERFACE_DECLARATION || c1.getLanguage() == 32) {
                 AptClass[] aptClasses = c1.getDescendants();
 
                 for (int index = 0; index < aptClasses.Length; ++index)
@@ -55,7 +55,7 @@ namespace com.elrevia.velbero.audit.plugin {
                         return true;
             }
 
-            if (c2.getKind() == 302 || c2.getLanguage() == 32) {
+            if (c2.getKind() == AptObject.INTERFACE_DECLARATION || c2.getLanguage() == 32) {
                 AptClass[] aptClasses = c2.getDescendants();
 
                     for (int index = 0; index < aptClasses.Length; ++index)
@@ -421,7 +421,7 @@ namespace com.elrevia.velbero.audit.plugin {
             /// any other kind are left alone.
             /// </summary>
             public virtual bool applicable(AptType type) {
-                return type.getKind() == 500 || type.getKind() == 502 || (type.getKind() == 501 || type.getKind() == 507);
+                return type.getKind() == AptObject.CLASS_TYPE || type.getKind() == AptObject.INTERFACE_TYPE || (type.getKind() == AptObject.STRUCT_TYPE || type.getKind() == AptObject.POINTER_TYPE);
             }
 
             /// <summary>

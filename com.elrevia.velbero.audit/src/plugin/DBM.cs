@@ -38,8 +38,8 @@ namespace com.elrevia.velbero.audit.plugin{
         public override void  visitBinaryExpression(AptBinaryExpression expr) {
             switch (expr.getKind()) {
                 
-                case 135:
-                case 134:
+                case AptObject.NE_EXPRESSION:
+                case AptObject.EQ_EXPRESSION:
                 {
                     AptIntegralDomain leftDom = getIntegralDomain(expr.getLeftOperand());
                     AptIntegralDomain rightDom = getIntegralDomain(expr.getRightOperand());

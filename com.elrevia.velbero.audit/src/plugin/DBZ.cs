@@ -23,13 +23,13 @@ namespace com.elrevia.velbero.audit.plugin{
         public DBZ(): base(4098) {}
 
         public override void  visitAssignmentExpression(AptAssignmentExpression expr) {
-            if ((expr.getKind() == 105) || (expr.getKind() == 106)) 
+            if ((expr.getKind() == AptObject.ASSIGNMENT_DIV_EXPRESSION) || (expr.getKind() == AptObject.ASSIGNMENT_MOD_EXPRESSION)) 
 			if (checkDivisor(expr.getRightOperand()))
                     message(expr, "AuditDBZ.1", null);
         }
         
         public override void  visitBinaryExpression(AptBinaryExpression expr) {
-            if ((expr.getKind() == 116) || (expr.getKind() == 168) || (expr.getKind() == 117)) 
+            if ((expr.getKind() == AptObject.DIV_EXPRESSION) || (expr.getKind() == AptObject.INT_DIV_EXPRESSION) || (expr.getKind() == AptObject.MOD_EXPRESSION)) 
 			if (checkDivisor(expr.getRightOperand()))
                     message(expr, "AuditDBZ.1", null);
         }
