@@ -22,7 +22,7 @@ namespace com.elrevia.velbero.audit.plugin{
         public override void  visitVariable(AptVariable field) {
             // Other variable kinds, and variables with no declaring class, return early, before
             // getDeclaringClass is dereferenced below.
-            if ((field.getKind() != 306) || (field.getDeclaringClass() == null))
+            if ((field.getKind() != AptObject.FIELD_DECLARATION) || (field.getDeclaringClass() == null))
                 return ;
             
 			if (field.getDeclaringClass().isClass() && !field.isPrivate() && field.isStatic() && field.isFinal()) 

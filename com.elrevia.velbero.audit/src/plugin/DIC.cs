@@ -32,7 +32,7 @@ namespace com.elrevia.velbero.audit.plugin{
             do {
                 q = p.getParent();
                 p = q;
-            } while ((q != null) && (p.getKind() == 130));
+            } while ((q != null) && (p.getKind() == AptObject.LAND_EXPRESSION));
             if (p is AptIfStatement)
                 return (AptIfStatement) p;
             return null;
@@ -67,7 +67,7 @@ namespace com.elrevia.velbero.audit.plugin{
 					// A type of kind 400 is skipped. Example: if the tested type is String, a cast
 					// to Integer is reported, while a cast to Object is not, because String is
 					// assignable to Object.
-					if ((checkedType != null) && (checkedType.getKind() != 400) && !checkedType.isAssignableTo(expr.getType())) {
+					if ((checkedType != null) && (checkedType.getKind() != AptObject.BAD_TYPE) && !checkedType.isAssignableTo(expr.getType())) {
 						IAuditMessage msg = message(expr, "AuditDIC.1", new Object[]{expr.getType()});
 						if (msg != null)
 						message(msg, checkedExpr, "AuditDIC.2", new Object[]{checkedType});

@@ -127,7 +127,7 @@ namespace com.elrevia.velbero.audit.plugin
             {
                 AptType type = v.getType();
                 int kind = type.getKind();
-                return kind == 500 || kind == 502 || kind == 507;
+                return kind == AptObject.CLASS_TYPE || kind == AptObject.INTERFACE_TYPE || kind == AptObject.POINTER_TYPE;
             }
             /* package */
             public TypeSetFSA(com.elrevia.velbero.audit.plugin.DTC owner)

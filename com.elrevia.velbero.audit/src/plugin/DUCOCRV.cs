@@ -115,7 +115,7 @@ namespace com.elrevia.velbero.audit.plugin
                         AptExpression cond = ifStmt.getCondition();
                         // Only conditions of this one binary kind are examined; any other
                         // condition leaves the if ignored and the walk goes on upward.
-                        if (((AptObject)cond).getKind() == 134)
+                        if (((AptObject)cond).getKind() == AptObject.EQ_EXPRESSION)
                         {
                             AptBinaryExpression binexpr = (AptBinaryExpression)cond;
                             AptExpression left = binexpr.getLeftOperand();

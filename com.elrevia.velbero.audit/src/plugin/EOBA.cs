@@ -17,20 +17,20 @@ namespace com.elrevia.velbero.audit.plugin
 
         public override void visitBinaryExpression(com.elrevia.velbero.apt.AptBinaryExpression expr)
         {
-            if (expr.getKind() == 134 || expr.getKind() == 135)
+            if (expr.getKind() == com.elrevia.velbero.apt.AptObject.EQ_EXPRESSION || expr.getKind() == com.elrevia.velbero.apt.AptObject.NE_EXPRESSION)
             {
                 com.elrevia.velbero.apt.AptExpression left = expr.getLeftOperand();
                 com.elrevia.velbero.apt.AptExpression right = expr.getRightOperand();
 
                 // When both operands have kind 145 they are cast expressions, and the check looks
                 // at their operands instead, one level deep.
-                if (left.getKind() == 145 && right.getKind() == 145)
+                if (left.getKind() == com.elrevia.velbero.apt.AptObject.IMPLICIT_CAST_EXPRESSION && right.getKind() == com.elrevia.velbero.apt.AptObject.IMPLICIT_CAST_EXPRESSION)
                 {
                     left = ((com.elrevia.velbero.apt.AptCastExpression)left).getOperand();
                     right = ((com.elrevia.velbero.apt.AptCastExpression)right).getOperand();
                 }
 
-                if (left.getKind() == 208 || right.getKind() == 208)
+                if (left.getKind() == com.elrevia.velbero.apt.AptObject.BOOLEAN_LITERAL_EXPRESSION || right.getKind() == com.elrevia.velbero.apt.AptObject.BOOLEAN_LITERAL_EXPRESSION)
                 {
                     this.message(expr, "AuditEOBA.1", null);
                 }

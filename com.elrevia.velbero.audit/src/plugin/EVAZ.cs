@@ -24,7 +24,7 @@ namespace com.elrevia.velbero.audit.plugin
 			if (expr.isReachable())
 			{
 				AptValueDomain resultDomain = expr.getDomain();
-				if (resultDomain != null && Util.isZero(resultDomain) && expr.getKind() != 103)
+				if (resultDomain != null && Util.isZero(resultDomain) && expr.getKind() != com.elrevia.velbero.apt.AptObject.ASSIGNMENT_EXPRESSION)
 				{
 					message(expr, "AuditEVAZ.1", null);
 				}

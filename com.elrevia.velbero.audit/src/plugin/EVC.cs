@@ -31,7 +31,7 @@ namespace com.elrevia.velbero.audit.plugin
         public override void visitAssignmentExpression(AptAssignmentExpression expr)
         {
             EVC _plugin = this;
-            if (expr.getKind() != 103)
+            if (expr.getKind() != AptObject.ASSIGNMENT_EXPRESSION)
                 _plugin.checkExpressionValue(expr);
         }
 

@@ -34,7 +34,7 @@ namespace com.elrevia.velbero.audit.plugin
         {
             int kind = expr.getType().getKind();
 
-            if (expr.isReachable() && !expr.isUsed() && !expr.hasSideEffect() && kind != 401 && kind != 400)
+            if (expr.isReachable() && !expr.isUsed() && !expr.hasSideEffect() && kind != AptObject.VOID_TYPE && kind != AptObject.BAD_TYPE)
             {
                 AptValueDomain domain = expr.getDomain();
                 // With the checks above passed, a value that is neither null nor zero is always

@@ -127,15 +127,15 @@ namespace com.elrevia.velbero.audit.plugin
 						int ival = ((java.lang.Integer)value2).intValue();
 						switch (initVal.getKind())
 						{
-						case 147:
+						case AptObject.MINUS_EXPRESSION:
 						{ 
 							return -ival;
 						}
-						case 148:
+						case AptObject.BNOT_EXPRESSION:
 						{ 
 							return ~ival;
 						}
-						case 146:
+						case AptObject.PLUS_EXPRESSION:
 						{ 
 							return ival;
 						}
@@ -203,7 +203,7 @@ namespace com.elrevia.velbero.audit.plugin
             }
             // Only variables of kind 306 that pass isEnumConstant and have a declaring class are
             // scanned.
-            if (var.getKind() == 306 && isEnumConstant(var) && var.getDeclaringClass() != null)
+            if (var.getKind() == AptObject.FIELD_DECLARATION && isEnumConstant(var) && var.getDeclaringClass() != null)
 			{
 				AptDeclaration[] components = var.getDeclaringClass().getComponents();
 				EnumData root = null;
@@ -294,10 +294,10 @@ namespace com.elrevia.velbero.audit.plugin
 		{
 			if (var.isFinal() && var.isStatic() || var.isConst() && var.isStatic() && var.getDeclaringClass() != null)
 			{
-				if ((var.getType()).getKind() == 407)
+				if ((var.getType()).getKind() == AptObject.INT_TYPE)
 				{
 					AptExpression init = var.getInitValue();
-					return init != null && ((init.getKind() == 203) || init is AptUnaryExpression && ((AptUnaryExpression)(object)init).getOperand().getKind() == 203);
+					return init != null && ((init.getKind() == AptObject.INT_LITERAL_EXPRESSION) || init is AptUnaryExpression && ((AptUnaryExpression)(object)init).getOperand().getKind() == AptObject.INT_LITERAL_EXPRESSION);
 				}
 			}
 			return false;

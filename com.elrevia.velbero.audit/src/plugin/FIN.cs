@@ -25,7 +25,7 @@ namespace com.elrevia.velbero.audit.plugin
         public override void visitBinaryExpression(AptBinaryExpression expr)
         {
             FIN plugin = this;
-            if (expr.getKind() != 103)
+            if (expr.getKind() != AptObject.ASSIGNMENT_EXPRESSION)
                 plugin.checkExpression(expr);
         }
 

@@ -20,7 +20,7 @@ namespace com.elrevia.velbero.audit.plugin
 		public override void analyzeVariable(AptVariable var)
 		{
 			// Variables of kind 306 whose type is an enum are exempt.
-			if (var.getKind() == 306 && var.getType().isEnum())
+			if (var.getKind() == AptObject.FIELD_DECLARATION && var.getType().isEnum())
 				return;
 			if (Util.hasFullInfo(var) && var.isObjectField() && var.isValueUsed() && !var.isValueSet())
 			{

@@ -575,7 +575,7 @@ namespace com.elrevia.velbero.audit.plugin
 					// The last argument is the element stored, such as the value of put(key,
 					// value) or the element of set(index, e); types of kind 400 are not recorded.
 					com.elrevia.velbero.apt.AptType type = args[args.Length - 1].getRuntimeType();
-					if (type.getKind() != 400)
+					if (type.getKind() != com.elrevia.velbero.apt.AptObject.BAD_TYPE)
 						getContainerClass(tgtDecl).putClass.add(new ElementType(type, call));
 					return ;
 				}
@@ -586,7 +586,7 @@ namespace com.elrevia.velbero.audit.plugin
 			if (cast != null)
 			{
 				com.elrevia.velbero.apt.AptType type = cast.getType();
-                if (type.getKind() == 400)
+                if (type.getKind() == com.elrevia.velbero.apt.AptObject.BAD_TYPE)
                 {
                     return;
                 }
@@ -603,7 +603,7 @@ namespace com.elrevia.velbero.audit.plugin
 					if (args.Length == 1)
 					{
 						com.elrevia.velbero.apt.AptType argType = args[0].getRuntimeType();
-						if (argType.getKind() != 400 && !argType.isAssignableTo(type))
+						if (argType.getKind() != com.elrevia.velbero.apt.AptObject.BAD_TYPE && !argType.isAssignableTo(type))
 							message(call, "AuditCOCC.3", new System.Object[] { argType, type });
 					}
 					type = type.getElementType();

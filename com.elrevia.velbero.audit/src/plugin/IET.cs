@@ -71,7 +71,7 @@ namespace com.elrevia.velbero.audit.plugin
         /// </summary>
         private void  setVariableProperty(AptDeclaration decl, VarAssignment prop)
         {
-            if (((AptObject) decl).getKind() == 305)
+            if (((AptObject) decl).getKind() == AptObject.FORMAL_PARAMETER_DECLARATION)
             {
                 AptMethod m = ((AptObject) decl).getDeclaringMethod();
                 if (m != null)
@@ -298,18 +298,18 @@ namespace com.elrevia.velbero.audit.plugin
         {
             switch (((AptObject)expr).getKind())
             {
-                case 139:
+                case AptObject.FIELD_ACCESS_EXPRESSION:
                     EnumData e = EnumData.locateEnum(expr);
                     if (e != null && e.isGeometricProgression())
                         return e;
                     break;
-                case 203:
+                case AptObject.INT_LITERAL_EXPRESSION:
                     if (((AptLiteralExpression)expr).getIntValue() == 0)
                         return ZERO_VALUE;
                     break;
-                case 148:
+                case AptObject.BNOT_EXPRESSION:
                     return getEnumMask(((AptUnaryExpression)expr).getOperand());
-                case 129:
+                case AptObject.BOR_EXPRESSION:
                     EnumData lo = getEnumMask(((AptBinaryExpression)expr).getLeftOperand());
                     EnumData ro = getEnumMask(((AptBinaryExpression)expr).getRightOperand());
                     // Equal sides give that value, including two ZERO_VALUE or two null results.
@@ -384,7 +384,7 @@ namespace com.elrevia.velbero.audit.plugin
                 {
                     if (ro.isConstant())
                     {
-                        if (((AptObject) (AptBinaryExpression) expr).getKind() == 129)
+                        if (((AptObject) (AptBinaryExpression) expr).getKind() == AptObject.BOR_EXPRESSION)
                         {
                             EnumData lhsEnumDomain = enumChecker.getEnumMask(lo);
                             EnumData rhsEnumDomain = enumChecker.getEnumMask(ro);
@@ -404,7 +404,7 @@ namespace com.elrevia.velbero.audit.plugin
                 }
                 AptType ty = ro.getType();
                 // Only operands whose type has kind 407 are tracked.
-                if (ty != null && ((AptObject)ty).getKind() == 407)
+                if (ty != null && ((AptObject)ty).getKind() == AptObject.INT_TYPE)
                 {
                     AptDeclaration decl = lo.getReferencedDeclaration();
                     if (decl != null)
@@ -415,13 +415,13 @@ namespace com.elrevia.velbero.audit.plugin
                         // progression group and then a mask group. Any other kind ends the check.
                         switch (((AptObject)(AptBinaryExpression)expr).getKind())
                         {
-                            case 129:
-                            case 128:
-                            case 127:
+                            case AptObject.BOR_EXPRESSION:
+                            case AptObject.BXOR_EXPRESSION:
+                            case AptObject.BAND_EXPRESSION:
                                 enumType = enumChecker.getEnumMask(ro);
                                 break;
-                            case 134:
-                            case 135:
+                            case AptObject.EQ_EXPRESSION:
+                            case AptObject.NE_EXPRESSION:
                                 enumType = enumChecker.getEnum(ro);
                                 if (enumType == null)
                                     enumType = enumChecker.getEnumMask(ro);
@@ -452,7 +452,7 @@ namespace com.elrevia.velbero.audit.plugin
                 AptExpression lo = ((AptBinaryExpression)(AptAssignmentExpression) expr).getLeftOperand();
                 AptExpression ro = ((AptBinaryExpression)(AptAssignmentExpression) expr).getRightOperand();
                 AptType ty = ro.getType();
-                if (ty != null && ((AptObject)ty).getKind() == 407)
+                if (ty != null && ((AptObject)ty).getKind() == AptObject.INT_TYPE)
                 {
                     AptDeclaration decl = lo.getReferencedDeclaration();
                     if (decl != null)
@@ -463,14 +463,14 @@ namespace com.elrevia.velbero.audit.plugin
                         // 114 accept only a mask group. Other kinds are not tracked.
                         switch (((AptObject)expr).getKind())
                         {
-                            case 103:
+                            case AptObject.ASSIGNMENT_EXPRESSION:
                                 enumType = enumChecker.getEnum(ro);
                                 if (enumType == null)
                                     enumType = enumChecker.getEnumMask(ro);
                                 break;
-                            case 112:
-                            case 113:
-                            case 114:
+                            case AptObject.ASSIGNMENT_BAND_EXPRESSION:
+                            case AptObject.ASSIGNMENT_BXOR_EXPRESSION:
+                            case AptObject.ASSIGNMENT_BOR_EXPRESSION:
                                 enumType = enumChecker.getEnumMask(ro);
                                 break;
                             default:
@@ -495,7 +495,7 @@ namespace com.elrevia.velbero.audit.plugin
                 AptType type = expr.getType();
                 // Final variables and variables declared in interfaces are skipped. Only other
                 // initializers of a kind-407 type set or check the record.
-                if ((!var.isFinal() && !((AptObject)var).getDeclaringClass().isInterface()) && (type != null && ((AptObject)type).getKind() == 407))
+                if ((!var.isFinal() && !((AptObject)var).getDeclaringClass().isInterface()) && (type != null && ((AptObject)type).getKind() == AptObject.INT_TYPE))
                 {
                     VarAssignment enumDomain = (VarAssignment) var.getAuditData(java.lang.Class.FromType(typeof(IET.VarAssignment)));
                     EnumData enumType = enumChecker.getEnum(expr);
@@ -516,7 +516,7 @@ namespace com.elrevia.velbero.audit.plugin
             else if (((AptObject)expr).getParent() is AptReturnStatement)
             {
                 AptType type = expr.getType();
-                if (type != null && ((AptObject)type).getKind() == 407)
+                if (type != null && ((AptObject)type).getKind() == AptObject.INT_TYPE)
                 {
                     EnumData enumType = enumChecker.getEnum(expr);
                     if (enumType == null)
@@ -571,7 +571,7 @@ namespace com.elrevia.velbero.audit.plugin
                     for (int i = 0; i < args.Length && i < pars.Length; ++i)
                     {
                         AptType type = args[i].getType();
-                        if (type != null && ((AptObject)type).getKind() == 407)
+                        if (type != null && ((AptObject)type).getKind() == AptObject.INT_TYPE)
                         {
                             EnumData enumType = enumChecker.getEnum(args[i]);
                             if (enumType == null)
@@ -595,7 +595,7 @@ namespace com.elrevia.velbero.audit.plugin
             else if (((AptObject)expr).getParent() is AptSwitchStatement)
             {
                 AptType ty = expr.getType();
-                if (ty != null && ((AptObject)ty).getKind() == 407)
+                if (ty != null && ((AptObject)ty).getKind() == AptObject.INT_TYPE)
                 {
                     // Only a selector that refers to a declaration is tracked. Its record is
                     // compared with every case label that has a condition.

@@ -37,7 +37,7 @@ namespace com.elrevia.velbero.audit.plugin
                             AptMethodCallExpression call = (AptMethodCallExpression) expr;
                             AptMethod md = call.getMethod();
                             AptExpression trg = call.getTarget();
-                            if (trg != null && ((com.elrevia.velbero.apt.AptObject)trg).getKind() == 142 && md != null && ((System.Object) md.getName()).Equals("finalize"))
+                            if (trg != null && ((com.elrevia.velbero.apt.AptObject)trg).getKind() == com.elrevia.velbero.apt.AptObject.SUPER_EXPRESSION && md != null && ((System.Object) md.getName()).Equals("finalize"))
                             {
                                 if (statements.Length == 1)
                                     message(method, "AuditIFM.3", new Object[]{method});

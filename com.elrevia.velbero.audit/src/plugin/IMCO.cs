@@ -525,7 +525,7 @@ namespace com.elrevia.velbero.audit.plugin
                 // has exactly this automaton's className. The null check keeps getQualifiedName
                 // from being called on a type that has no referenced class.
                 AptType type = v.getType();
-                return ((type.getKind() == 500 || type.getKind() == 502)
+                return ((type.getKind() == AptObject.CLASS_TYPE || type.getKind() == AptObject.INTERFACE_TYPE)
                         && type.getReferencedClass() != null
                         && type.getReferencedClass().getQualifiedName().Equals(className));
             }

@@ -42,7 +42,7 @@ namespace com.elrevia.velbero.audit.plugin
                     {
                         message(methods[i], "AuditIMMD.3", new object[] { type });
                     }
-                    else if ("main(java.lang.String[])".Equals(methods[i].getSignature()) && methods[i].isStatic() && methods[i].isPublic() && methods[i].getReturnType() != null && methods[i].getReturnType().getKind() == 401)
+                    else if ("main(java.lang.String[])".Equals(methods[i].getSignature()) && methods[i].isStatic() && methods[i].isPublic() && methods[i].getReturnType() != null && methods[i].getReturnType().getKind() == AptObject.VOID_TYPE)
                     {
                         // A well-formed main (exactly this signature, public, static, with return
                         // kind 401) is reported with AuditIMMD.2 only when position checking is on

@@ -125,7 +125,7 @@ namespace com.elrevia.velbero.audit.plugin
         /// </summary>
         private AptExpression lengthOfArray(AptExpression expr, int i)
         {
-            if (expr.getKind() == 155)
+            if (expr.getKind() == AptObject.SIZEOF_EXPRESSION)
             {
                 if (expr is AptArrayAccessExpression)
                 {
@@ -146,11 +146,11 @@ namespace com.elrevia.velbero.audit.plugin
                 AptExpression left = binary.getLeftOperand();
                 AptExpression right = binary.getRightOperand();
 
-                if (left.getKind() == 155 && right.getKind() != 155)
+                if (left.getKind() == AptObject.SIZEOF_EXPRESSION && right.getKind() != AptObject.SIZEOF_EXPRESSION)
                 {
                     return ((AptAccessExpression)left).getReference();
                 }
-                else if (right.getKind() == 155 && left.getKind() != 155)
+                else if (right.getKind() == AptObject.SIZEOF_EXPRESSION && left.getKind() != AptObject.SIZEOF_EXPRESSION)
                 {
                     return ((AptAccessExpression)right).getReference();
                 }
@@ -188,8 +188,8 @@ namespace com.elrevia.velbero.audit.plugin
                             // Against another array it is reported with AuditIOB.2 and stopped
                             // only at level 2 or above; at lower levels it falls through to
                             // INDEX_CHECKED.
-                            case 125 :
-                            case 135 :
+                            case AptObject.LT_EXPRESSION :
+                            case AptObject.NE_EXPRESSION :
                                 if (!array.Equals(arrayBase))
                                 {
                                     if (level >= 2)
@@ -210,7 +210,7 @@ namespace com.elrevia.velbero.audit.plugin
                                 }
                                 break;
 
-                            case 132 :
+                            case AptObject.LE_EXPRESSION :
                                 // Kind 132 passes without a report only for languages 4 and 16.
                                 // For any other language it is handled like 134.
                                 if (cond.getLanguage() != 4 && cond.getLanguage() != 16)
@@ -219,9 +219,9 @@ namespace com.elrevia.velbero.audit.plugin
                                 }
                                 break;
 
-                            case 134 :
-                            case 126 :
-                            case 133 :
+                            case AptObject.EQ_EXPRESSION :
+                            case AptObject.GT_EXPRESSION :
+                            case AptObject.GE_EXPRESSION :
                                 // These kinds are reported with AuditIOB.3 at any level and stop
                                 // processing.
                                 message(cond, "AuditIOB.3", null);
@@ -246,7 +246,7 @@ namespace com.elrevia.velbero.audit.plugin
                         // Kinds 152 and 150 are compared with a bound from lengthOfArray. For 125
                         // and 135, only kind 150 gets the same-array or other-array handling of
                         // the plain index case; kind 152 is reported like 134.
-                        if (kind == 152 || kind == 150)
+                        if (kind == AptObject.POST_INC_EXPRESSION || kind == AptObject.PRE_INC_EXPRESSION)
                         {
                             AptExpression array = lengthOfArray(right, i);
 
@@ -254,9 +254,9 @@ namespace com.elrevia.velbero.audit.plugin
                             {
                                 switch (condition.getKind())
                                 {
-                                    case 125 :
-                                    case 135 :
-                                        if (kind != 150)
+                                    case AptObject.LT_EXPRESSION :
+                                    case AptObject.NE_EXPRESSION :
+                                        if (kind != AptObject.PRE_INC_EXPRESSION)
                                         {
                                             goto case 134;
                                         }
@@ -280,44 +280,44 @@ namespace com.elrevia.velbero.audit.plugin
                                         }
                                         break;
 
-                                    case 134 :
-                                    case 132 :
-                                    case 126 :
-                                    case 133 :
+                                    case AptObject.EQ_EXPRESSION :
+                                    case AptObject.LE_EXPRESSION :
+                                    case AptObject.GT_EXPRESSION :
+                                    case AptObject.GE_EXPRESSION :
                                         message(cond, "AuditIOB.3", null);
                                         return STOP;
                                 }
                             }
                         }
-                        else if (kind == 153 || kind == 151)
+                        else if (kind == AptObject.POST_DEC_EXPRESSION || kind == AptObject.PRE_DEC_EXPRESSION)
                         {
                             // Kinds 153 and 151 are examined only against the literal 0 (kind
                             // 203). With kind 151, for example, 133 is allowed, 135 and 126 are
                             // reported, and 134, 132 and 125 are always reported; kind 153
                             // reverses the first two.
-                            if (right.getKind() == 203 && ((AptLiteralExpression)right).getIntValue() == 0)
+                            if (right.getKind() == AptObject.INT_LITERAL_EXPRESSION && ((AptLiteralExpression)right).getIntValue() == 0)
                             {
                                 switch (condition.getKind())
                                 {
-                                    case 133 :
-                                        if (kind != 151)
+                                    case AptObject.GE_EXPRESSION :
+                                        if (kind != AptObject.PRE_DEC_EXPRESSION)
                                         {
                                             message(cond, "AuditIOB.3", null);
                                             return STOP;
                                         }
                                         break;
 
-                                    case 135 :
-                                    case 126 :
-                                        if (kind != 153)
+                                    case AptObject.NE_EXPRESSION :
+                                    case AptObject.GT_EXPRESSION :
+                                        if (kind != AptObject.POST_DEC_EXPRESSION)
                                         {
                                             goto case 134;
                                         }
                                         break;
 
-                                    case 134 :
-                                    case 132 :
-                                    case 125 :
+                                    case AptObject.EQ_EXPRESSION :
+                                    case AptObject.LE_EXPRESSION :
+                                    case AptObject.LT_EXPRESSION :
                                         message(cond, "AuditIOB.3", null);
                                         return STOP;
                                 }

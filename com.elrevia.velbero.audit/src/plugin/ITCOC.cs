@@ -112,7 +112,7 @@ namespace com.elrevia.velbero.audit.plugin
 						if (args.Length == 1)
 						{
 							exprType = args[0].getRuntimeType();
-							if (exprType.getKind() != 400 && !this.isConvertableTo(exprType, resultType) && !exprType.isAssignableTo(resultType))
+							if (exprType.getKind() != AptObject.BAD_TYPE && !this.isConvertableTo(exprType, resultType) && !exprType.isAssignableTo(resultType))
 							{
 								this.message(expr, "AuditITCOC.2", new object[] { exprType, resultType });
 							}
@@ -133,7 +133,7 @@ namespace com.elrevia.velbero.audit.plugin
 					// An assignable runtime type is reported as always true unless the kind is 124
 					// and the static type does not derive from the checked type. In that case the
 					// check falls through to the never-true test.
-					if (expr.getKind() != 124 || expr.getExpression().getType().isDerivedFrom(resultType))
+					if (expr.getKind() != AptObject.AS_EXPRESSION || expr.getExpression().getType().isDerivedFrom(resultType))
 					{
 						this.message(expr, "AuditITCOC.1", new object[] { exprType, resultType });
 						return;
@@ -149,7 +149,7 @@ namespace com.elrevia.velbero.audit.plugin
 
 		private static bool applicableType(AptType type)
 		{
-			if (type.getKind() != 500 && type.getKind() != 502 && type.getKind() != 507)
+			if (type.getKind() != AptObject.CLASS_TYPE && type.getKind() != AptObject.INTERFACE_TYPE && type.getKind() != AptObject.POINTER_TYPE)
 			{
 				return false;
 			}
@@ -158,7 +158,7 @@ namespace com.elrevia.velbero.audit.plugin
 
 		private static bool isOkTypes(AptType exprType, AptType targetType)
 		{
-			if (targetType == null || exprType == null || targetType.isString() || !applicableType(targetType) || exprType.getKind() == 400)
+			if (targetType == null || exprType == null || targetType.isString() || !applicableType(targetType) || exprType.getKind() == AptObject.BAD_TYPE)
 			{
 				return false;
 			}

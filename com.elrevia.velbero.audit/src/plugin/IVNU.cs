@@ -25,7 +25,7 @@ namespace com.elrevia.velbero.audit.plugin
 		public override void visitLoopStatement(AptLoopStatement stmt)
 		{
 			// Only analyze for loops.
-			if (stmt.getKind() != 10)
+			if (stmt.getKind() != AptObject.FOR_STATEMENT)
 			{
 				return;
 			}

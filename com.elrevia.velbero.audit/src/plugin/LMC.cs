@@ -41,10 +41,10 @@ namespace com.elrevia.velbero.audit.plugin
                 // Only a body of exactly one statement qualifies: kind 19 is read as an
                 // AptExpressionStatement, kind 7 as an AptReturnStatement.
                 if ((statements.Length == 1) &&
-                    ((statements[0].getKind() == 19) ||
-                     (statements[0].getKind() == 7)))
+                    ((statements[0].getKind() == AptObject.EXPRESSION_STATEMENT) ||
+                     (statements[0].getKind() == AptObject.RETURN_STATEMENT)))
                 {
-                    AptExpression rhs = (statements[0].getKind() != 19) ?
+                    AptExpression rhs = (statements[0].getKind() != AptObject.EXPRESSION_STATEMENT) ?
                         (((AptReturnStatement)statements[0]).getReturnExpression()) : (((AptExpressionStatement)statements[0]).getExpression());
                     if (rhs is AptMethodCallExpression)
                     {
@@ -66,7 +66,7 @@ namespace com.elrevia.velbero.audit.plugin
                     && (statements.Length == 3)
                     && (statements[0] is AptDeclarationStatement)
                     && (statements[1] is AptExpressionStatement)
-                    && (((AptExpressionStatement)statements[1]).getExpression().getKind() == 103)
+                    && (((AptExpressionStatement)statements[1]).getExpression().getKind() == AptObject.ASSIGNMENT_EXPRESSION)
                     && (statements[2] is AptReturnStatement))
                 {
                     AptAssignmentExpression asgExpr = (AptAssignmentExpression)
