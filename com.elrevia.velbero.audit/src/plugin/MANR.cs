@@ -165,7 +165,7 @@ namespace com.elrevia.velbero.audit.plugin
 					// treated as a lazily set field. A dereference inside the method that recorded
 					// the guarded assignment is not counted. initializeMethod is null until
 					// visitBinaryExpression has recorded such an assignment.
-					if (@ref.getKind() == 139 && ((AptAccessExpression)@ref).getReference() == null)
+					if (@ref.getKind() == AptObject.FIELD_ACCESS_EXPRESSION && ((AptAccessExpression)@ref).getReference() == null)
 					{
 						AptVariable referencedVariable2 = @ref.getReferencedVariable();
 						if (referencedVariable2 != null && referencedVariable2.getInitializer() == null)
@@ -311,8 +311,8 @@ namespace com.elrevia.velbero.audit.plugin
 				// For kinds 134 and 135, a definitely null operand on either side is looked for.
 				// If the other side came from a method call, the position is recorded as a null
 				// check on that method only, not on its overriders.
-				case 134:
-				case 135:
+				case AptObject.EQ_EXPRESSION:
+				case AptObject.NE_EXPRESSION:
 					{
 						AptExpression aptExpression = null;
 						if (isNullOperand(expr.getLeftOperand()))
@@ -340,10 +340,10 @@ namespace com.elrevia.velbero.audit.plugin
 					}
 				// A kind 103 expression assigning an unqualified variable is recorded as a lazy
 				// initialization when an if statement testing that same variable guards it.
-				case 103:
+				case AptObject.ASSIGNMENT_EXPRESSION:
 					{
 						AptExpression leftOperand = expr.getLeftOperand();
-						if (leftOperand.getKind() == 139 && ((AptAccessExpression)leftOperand).getReference() == null)
+						if (leftOperand.getKind() == AptObject.FIELD_ACCESS_EXPRESSION && ((AptAccessExpression)leftOperand).getReference() == null)
 						{
 							AptObject value = expr.getParent();
 							if (value is AptExpressionStatement)
@@ -365,7 +365,7 @@ namespace com.elrevia.velbero.audit.plugin
 									AptExpression condition = ((AptIfStatement)value).getCondition();
 									// A kind 134 condition must compare the assigned operand, on
 									// either side, with a definitely null operand.
-									if (condition.getKind() == 134)
+									if (condition.getKind() == AptObject.EQ_EXPRESSION)
 									{
 										AptBinaryExpression aptBinaryExpression = (AptBinaryExpression)condition;
 										if ((aptBinaryExpression.getLeftOperand().Equals(leftOperand) && isNullOperand(aptBinaryExpression.getRightOperand())) || (aptBinaryExpression.getRightOperand().Equals(leftOperand) && isNullOperand(aptBinaryExpression.getLeftOperand())))
@@ -382,7 +382,7 @@ namespace com.elrevia.velbero.audit.plugin
 											}
 										}
 									}
-									else if (condition.getKind() == 149)
+									else if (condition.getKind() == AptObject.LNOT_EXPRESSION)
 									{
 										// A kind 149 condition must apply to the assigned operand,
 										// compared before any cast.

@@ -76,7 +76,7 @@ namespace com.elrevia.velbero.audit.plugin {
 			MCS rule = this;
 			// Only calls with no explicit target, or with a target of kind 143, are checked; calls
 			// on any other target are ignored.
-			if (expr.getTarget() == null || expr.getTarget().getKind() == 143) 
+			if (expr.getTarget() == null || expr.getTarget().getKind() == AptObject.THIS_EXPRESSION) 
 				rule.checkAccess(expr, expr.getReferencedDeclaration());
 		}
 
@@ -86,7 +86,7 @@ namespace com.elrevia.velbero.audit.plugin {
 		public override void visitObjectCreationExpression(AptObjectCreationExpression expr)
 		{
 			MCS rule = this;
-			if (expr.getTarget() == null || expr.getTarget().getKind() == 143) 
+			if (expr.getTarget() == null || expr.getTarget().getKind() == AptObject.THIS_EXPRESSION) 
 			{
 				AptMethod method = expr.getMethod();
 				// A creation counts only when the constructor's declaring class is an inner class
@@ -135,7 +135,7 @@ namespace com.elrevia.velbero.audit.plugin {
 			// Static, abstract and constructor methods are excluded, as are methods matched by
 			// Util.isPolymorpic, methods of inner classes and inner methods, bodiless methods (kind
 			// 309) and property, indexer or event accessors, which cannot be static on their own.
-			if (((AptDeclaration)method).isStatic() || ((AptDeclaration)method).isAbstract() || method.isConstructor() || (((AptObject)method).getKind() == 309 && method.getBody() == null) || ((AptObject)method).getParent() is AptProperty || ((AptObject)method).getParent() is AptEvent || Util.isPolymorpic(method) || Util.isInnerClass(((AptObject)method).getDeclaringClass()) || Util.isInnerMethod(method)) 
+			if (((AptDeclaration)method).isStatic() || ((AptDeclaration)method).isAbstract() || method.isConstructor() || (((AptObject)method).getKind() == AptObject.METHOD_DECLARATION && method.getBody() == null) || ((AptObject)method).getParent() is AptProperty || ((AptObject)method).getParent() is AptEvent || Util.isPolymorpic(method) || Util.isInnerClass(((AptObject)method).getDeclaringClass()) || Util.isInnerMethod(method)) 
 				return ;
 			// Reported only when no visit marked the method as reaching instance state.
 			if (((AptDeclaration)method).getAuditData(java.lang.Class.FromType(typeof(NonStaticAccess))) == null) 

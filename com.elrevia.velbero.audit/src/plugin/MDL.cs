@@ -69,7 +69,7 @@ namespace com.elrevia.velbero.audit.plugin {
 			// Inverting the zero mask gives the bits that may be set, e.g. a zero mask with only
 			// the low eight bits clear yields 0xFF.
 			long requiredMask = operandDomain.getZeroBitMask() ^ - 1L;
-			if (((AptObject)castType).getKind() == 402 && requiredMask == 65535L) 
+			if (((AptObject)castType).getKind() == AptObject.BYTE_TYPE && requiredMask == 65535L) 
 				return ;
 			if (requiredMask != - 1L) 
 			{

@@ -71,7 +71,7 @@ namespace com.elrevia.velbero.audit.plugin {
 
   		private AptExpression skipCast(AptExpression ex)
 		{
-			if (((AptObject)ex).getKind() == 145) 
+			if (((AptObject)ex).getKind() == AptObject.IMPLICIT_CAST_EXPRESSION) 
 				ex = ((AptUnaryExpression)((AptCastExpression)ex)).getOperand();
 			return ex;
 		}
@@ -81,13 +81,13 @@ namespace com.elrevia.velbero.audit.plugin {
 			switch(((AptObject)expr).getKind()) 
 			{
 				// Kinds 130 and 131 always count as logical.
-				case 130:
-				case 131:
+				case AptObject.LAND_EXPRESSION:
+				case AptObject.LOR_EXPRESSION:
 					return true;
 
 				// Kinds 127 and 129 count only when the expression has boolean type.
-				case 127:
-				case 129:
+				case AptObject.BAND_EXPRESSION:
+				case AptObject.BOR_EXPRESSION:
 					if (expr.getType().isBooleanType()) 
 						return true;
 					return false;

@@ -83,7 +83,7 @@ namespace com.elrevia.velbero.audit.plugin
 			// A method that never sets InstanceAccess uses no instance state and may become static; overrides,
 			// accessors and default constructors must stay instance methods. A property, indexer or
 			// event accessor cannot be static on its own; bodiless methods (kind 309) are left out too.
-			if (method.isStatic() || method.isDelegate() || (((AptObject) method).getKind() == 309 && method.getBody() == null) || ((AptObject) method).getParent() is AptProperty || ((AptObject) method).getParent() is AptEvent || Util.isPolymorpic(method) || Util.isDefaultConstructor(method) || Util.isReadWriteMethod(method))
+			if (method.isStatic() || method.isDelegate() || (((AptObject) method).getKind() == AptObject.METHOD_DECLARATION && method.getBody() == null) || ((AptObject) method).getParent() is AptProperty || ((AptObject) method).getParent() is AptEvent || Util.isPolymorpic(method) || Util.isDefaultConstructor(method) || Util.isReadWriteMethod(method))
 				return ;
 			if (method.getAuditData(java.lang.Class.FromType(typeof(InstanceAccess))) == null)
 			{

@@ -26,12 +26,12 @@ public class MSCOR : AuditRuleImpl
    {
       if (!expr.isReachable()) return;
       switch (expr.getKind()){
-         case 120 : 
-         case 121 : 
-         case 122 :
-         case 109 :
-         case 110 :
-         case 111 : 
+         case AptObject.SL_EXPRESSION : 
+         case AptObject.SR_EXPRESSION : 
+         case AptObject.BSR_EXPRESSION :
+         case AptObject.ASSIGNMENT_SL_EXPRESSION :
+         case AptObject.ASSIGNMENT_SR_EXPRESSION :
+         case AptObject.ASSIGNMENT_BSR_EXPRESSION : 
             AptIntegralDomain shift = getAsIntegral(expr.getRightOperand().getDomain());
             if (shift != null && !shift.isEmpty())
             {
@@ -63,8 +63,8 @@ public class MSCOR : AuditRuleImpl
          type = (AptType) type.getTemplateParameters()[0];
       switch (type.getKind())
       {
-         case 409 :
-         case 410 : return true;
+         case AptObject.LONG_TYPE :
+         case AptObject.ULONG_TYPE : return true;
          default : return false;
       }
    }

@@ -38,19 +38,19 @@ public class MSOL : AuditRuleImpl
          message(stmt, "AuditMSOL.1", null);
       // Kind 17 and pseudo statements neither trigger a report nor move the reference line;
       // statements that check rejects only because of their loop or using parent still update it.
-      if (stmt.getKind() != 17 && !stmt.isPseudo())
+      if (stmt.getKind() != AptObject.COMPOUND_STATEMENT && !stmt.isPseudo())
          prevStmtLine = line;
    }
    
    private bool check(AptStatement stmt)
    {
-      if (stmt.getKind() == 17 || stmt.isPseudo())
+      if (stmt.getKind() == AptObject.COMPOUND_STATEMENT || stmt.isPseudo())
          return false;
       // Inside a loop or using statement only the body is checked, so other children of those
       // parents are not reported.
-      if (stmt.getParent().getKind() == 10)
+      if (stmt.getParent().getKind() == AptObject.FOR_STATEMENT)
          return stmt == ((com.elrevia.velbero.apt.AptLoopStatement) stmt.getParent()).getBody();
-      if (stmt.getParent().getKind() == 22)
+      if (stmt.getParent().getKind() == AptObject.USING_STATEMENT)
          return stmt == ((com.elrevia.velbero.apt.AptUsingStatement) stmt.getParent()).getBody();
       return true;
    }

@@ -23,11 +23,11 @@ public class MVDOS : AuditRuleImpl {
 
    /** visitor method */
    public override void visitStatement(AptStatement stmt) {
-      if (stmt.getKind() == 20) {
+      if (stmt.getKind() == AptObject.DECLARATION_STATEMENT) {
          AptObject parent = stmt.getParent();
          // A declaration statement directly under a kind 10 parent is never reported, whatever its
          // count.
-         if (parent != null && parent.getKind() == 10)
+         if (parent != null && parent.getKind() == AptObject.FOR_STATEMENT)
             return; // looks like C++ that allowed multiple declarations in "for" loop
          AptDeclaration[] decls = ((AptDeclarationStatement) stmt).getDeclarations();
          // A null or single-entry declaration list passes.

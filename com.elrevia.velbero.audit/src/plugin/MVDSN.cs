@@ -40,13 +40,13 @@ public class MVDSN : AuditRuleImpl {
              ((outerDecl = ((AptPackage) parent).findMember(name)) != null)) {
 
             // A kind 311 declaration whose lookup finds its own declaring class is skipped.
-            if (outerDecl == cls && decl.getKind() == 311)
+            if (outerDecl == cls && decl.getKind() == AptObject.CONSTRUCTOR_DECLARATION)
                continue;
 
             // Same-kind matches pass when the kind is 306 or both share a declaring class, so decl
             // finding itself is never reported.
             if (getKind(outerDecl) != kind ||
-                (kind != 306 && cls != outerDecl.getDeclaringClass())) {
+                (kind != AptObject.FIELD_DECLARATION && cls != outerDecl.getDeclaringClass())) {
                if (message == null)
                   message = this.message(decl, "AuditMVDSN.1", null);
                this.message(message, outerDecl, "AuditMVDSN.2", new object [] {outerDecl});
@@ -59,7 +59,7 @@ public class MVDSN : AuditRuleImpl {
       int kind = decl.getKind();
       // Kinds 304 and 305 are compared as 306, so a 304 declaration matching a 306 member counts
       // as the same kind.
-      if (kind == 304 || kind == 305)
+      if (kind == AptObject.LOCAL_VARIABLE_DECLARATION || kind == AptObject.FORMAL_PARAMETER_DECLARATION)
          return 306;
       return kind;
    }

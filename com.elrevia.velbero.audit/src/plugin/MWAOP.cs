@@ -111,8 +111,8 @@ public class MWAOP : AuditRuleImpl
       // boolean type, so a comparison of non-boolean values under a logical operator is not
       // reported.
       if ((!(expr is AptBinaryExpression)
-         || ((com.elrevia.velbero.apt.AptObject) expr).getKind() != 134)
-         && ((com.elrevia.velbero.apt.AptObject) expr).getKind() != 135)
+         || ((com.elrevia.velbero.apt.AptObject) expr).getKind() != AptObject.EQ_EXPRESSION)
+         && ((com.elrevia.velbero.apt.AptObject) expr).getKind() != AptObject.NE_EXPRESSION)
          return false;
       AptExpression left = ((AptBinaryExpression) expr).getLeftOperand();
       AptExpression right = ((AptBinaryExpression) expr).getRightOperand();
@@ -161,7 +161,7 @@ public class MWAOP : AuditRuleImpl
    {
       // Only one level is removed; the operand of a nested cast is still a kind 145 cast and
       // matches no group.
-      if (((com.elrevia.velbero.apt.AptObject) ex).getKind() == 145)
+      if (((com.elrevia.velbero.apt.AptObject) ex).getKind() == AptObject.IMPLICIT_CAST_EXPRESSION)
          ex = ((AptCastExpression) ex).getOperand();
       return ex;
    }
@@ -177,13 +177,13 @@ public class MWAOP : AuditRuleImpl
          return false;
       switch (((com.elrevia.velbero.apt.AptObject) expr).getKind())
       {
-         case 118:
-         case 119:
-         case 115:
-         case 116:
-         case 168:
-         case 117:
-         case 166:
+         case AptObject.ADD_EXPRESSION:
+         case AptObject.SUB_EXPRESSION:
+         case AptObject.MUL_EXPRESSION:
+         case AptObject.DIV_EXPRESSION:
+         case AptObject.INT_DIV_EXPRESSION:
+         case AptObject.MOD_EXPRESSION:
+         case AptObject.POWER_EXPRESSION:
             return true;
          default:
             return false;
@@ -199,9 +199,9 @@ public class MWAOP : AuditRuleImpl
          return false;
       switch (((com.elrevia.velbero.apt.AptObject) expr).getKind())
       {
-         case 121:
-         case 120:
-         case 122:
+         case AptObject.SR_EXPRESSION:
+         case AptObject.SL_EXPRESSION:
+         case AptObject.BSR_EXPRESSION:
             return true;
          default:
             return false;
@@ -217,9 +217,9 @@ public class MWAOP : AuditRuleImpl
          return false;
       switch (((com.elrevia.velbero.apt.AptObject) expr).getKind())
       {
-         case 127:
-         case 128:
-         case 129:
+         case AptObject.BAND_EXPRESSION:
+         case AptObject.BXOR_EXPRESSION:
+         case AptObject.BOR_EXPRESSION:
             return true;
          default:
             return false;
@@ -235,12 +235,12 @@ public class MWAOP : AuditRuleImpl
          return false;
       switch (((com.elrevia.velbero.apt.AptObject) expr).getKind())
       {
-         case 126 :
-         case 125:
-         case 133 :
-         case 132 :
-         case 134 :
-         case 135 :
+         case AptObject.GT_EXPRESSION :
+         case AptObject.LT_EXPRESSION:
+         case AptObject.GE_EXPRESSION :
+         case AptObject.LE_EXPRESSION :
+         case AptObject.EQ_EXPRESSION :
+         case AptObject.NE_EXPRESSION :
             return true;
          default:
             return false;
@@ -256,8 +256,8 @@ public class MWAOP : AuditRuleImpl
          return false;
       switch (((com.elrevia.velbero.apt.AptObject) expr).getKind())
       {
-         case 130 :
-         case 131 :
+         case AptObject.LAND_EXPRESSION :
+         case AptObject.LOR_EXPRESSION :
             return true;
          default:
             return false;

@@ -43,16 +43,16 @@ public class NC : AuditRuleImpl{
       }
       switch (decl.getKind())
       {
-         case 315 :
+         case AptObject.MODULE_DECLARATION :
             if (decl.getLanguage() != 16)
                checkPascalCasing(decl);
             break;
-         case 301 :
+         case AptObject.CLASS_DECLARATION :
             if (((AptClass) decl).isAnonymous()) return; // anonymous
             checkExceptionClass((AptClass) decl);      
             checkPascalCasing(decl);
             break;
-         case 300 :
+         case AptObject.PACKAGE_DECLARATION :
             if (myCheckNameSpace)
                if (decl.getLanguage() == 2 || 
                    decl.getLanguage() == 4 ||
@@ -63,14 +63,14 @@ public class NC : AuditRuleImpl{
                else
                   checkLowerCasing(decl);
             break;
-         case 310 :
+         case AptObject.PROPERTY_DECLARATION :
             if (!"this".Equals(decl.getName())) checkPascalCasing(decl);
             break;
-         case 307 :
-         case 503 :
+         case AptObject.ENUM_DECLARATION :
+         case AptObject.ENUM_TYPE :
             checkPascalCasing(decl);
             break;
-         case 309 :
+         case AptObject.METHOD_DECLARATION :
             if (decl.getLanguage() == 2 || 
                 decl.getLanguage() == 4 ||
                 decl.getLanguage() == 8 ||
@@ -87,11 +87,11 @@ public class NC : AuditRuleImpl{
             else
                checkCamelCasing(decl);
             break;
-         case 304 :
-         case 305 :
+         case AptObject.LOCAL_VARIABLE_DECLARATION :
+         case AptObject.FORMAL_PARAMETER_DECLARATION :
             checkCamelCasing(decl);
             break;
-         case 306 :
+         case AptObject.FIELD_DECLARATION :
             if (decl.getLanguage() == 2 || 
                 decl.getLanguage() == 4 ||
                 decl.getLanguage() == 8 ||
@@ -114,7 +114,7 @@ public class NC : AuditRuleImpl{
                   checkCamelCasing(decl);
             }
             break;
-         case 302:
+         case AptObject.INTERFACE_DECLARATION:
             checkInterfaceDeclaration(decl);
             break;
       }

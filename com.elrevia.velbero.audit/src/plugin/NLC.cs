@@ -158,12 +158,12 @@ namespace com.elrevia.velbero.audit.plugin
 			// while one with value 1 or -1 is not.
 			switch(expr.getKind())
 			{
-				case 203:
-				case 204:
+				case AptObject.INT_LITERAL_EXPRESSION:
+				case AptObject.LONG_LITERAL_EXPRESSION:
 					longValue = expr.getLongValue();
 					return (longValue!=0 && longValue!=1 && longValue!=-1);
-				case 205:
-				case 206:
+				case AptObject.FLOAT_LITERAL_EXPRESSION:
+				case AptObject.DOUBLE_LITERAL_EXPRESSION:
 					doubleValue = expr.getDoubleValue();
 					// The comparison is exact, so 1.0 is accepted but a value such as 0.999 is
 					// reported.

@@ -56,7 +56,7 @@ namespace com.elrevia.velbero.audit.plugin
 			AptExpression cond = stmt.getCondition();
 			// Only kind 149 conditions go on, and the cast to AptUnaryExpression below relies on
 			// this test.
-			if (cond.getKind() != 149)
+			if (cond.getKind() != AptObject.LNOT_EXPRESSION)
 				return;
 			AptExpression operand = ((AptUnaryExpression)stmt.getCondition()).getOperand();
 			int kind = operand.getKind();
@@ -65,13 +65,13 @@ namespace com.elrevia.velbero.audit.plugin
 			// returns without a message. Example: kind 135 with translated kind 5 fails both inner
 			// tests, then hits the switch default and returns.
 			if (stmt.getElseStatement() == null) {
-				if (kind != 135 || operand.getTranslatedKind() != -1) {
-					if (kind != 134 || operand.getTranslatedKind() != -1) {
+				if (kind != AptObject.NE_EXPRESSION || operand.getTranslatedKind() != -1) {
+					if (kind != AptObject.EQ_EXPRESSION || operand.getTranslatedKind() != -1) {
 						switch (kind) {
-						case 126:
-						case 125:
-						case 133:
-						case 132:
+						case AptObject.GT_EXPRESSION:
+						case AptObject.LT_EXPRESSION:
+						case AptObject.GE_EXPRESSION:
+						case AptObject.LE_EXPRESSION:
 							break;
 						default:
 							return;

@@ -264,7 +264,7 @@ namespace com.elrevia.velbero.audit.plugin
 			public override FSAState start(AptVariable v, AptExpression init)
 			{ 
 				if (init is AptAssignmentExpression && ((AptAssignmentExpression)init
-					).getRightOperand().getKind() == 124) {
+					).getRightOperand().getKind() == AptObject.AS_EXPRESSION) {
 					VarState chkstate = new VarState(CHECKED) { @checked = new SafeArrayList() };
 					chkstate.@checked.add(init);
 					return chkstate;
@@ -290,26 +290,26 @@ namespace com.elrevia.velbero.audit.plugin
 			public override FSAState stepTrue(AptVariable v, FSAState state, AptExpression cond)
 			{
 				switch (cond.getKind()) {
-					case 145 :
+					case AptObject.IMPLICIT_CAST_EXPRESSION :
 						if (cond.getLanguage() == 32)
 							return unaryCheckForNull(v, state, cond.getExpressionBeforeCast(), true);
 						break;
-					case 135 :
+					case AptObject.NE_EXPRESSION :
 						return  binaryCheckForNull(v, state, cond, true);
-					case 134 :
+					case AptObject.EQ_EXPRESSION :
 						return binaryCheckForNull(v, state, cond, false);
-					case 149 : 
+					case AptObject.LNOT_EXPRESSION : 
 						AptExpression operand = cond.getOperands()[0];
 						switch (operand.getKind()) {
-							case 145 :	
+							case AptObject.IMPLICIT_CAST_EXPRESSION :	
 								// The language test here is made on the outer condition, not on
 								// its operand.
 								if (cond.getLanguage() == 32)
 									return unaryCheckForNull(v, state, operand.getExpressionBeforeCast(), false);
 								break;
-							case 135 :
+							case AptObject.NE_EXPRESSION :
 								return  binaryCheckForNull(v, state, operand, false);
-							case 134 :
+							case AptObject.EQ_EXPRESSION :
 								return  binaryCheckForNull(v, state, operand, true);
 						}
 						break;
@@ -325,27 +325,27 @@ namespace com.elrevia.velbero.audit.plugin
 			public override FSAState stepFalse(AptVariable v, FSAState state, AptExpression cond)
 			{ 
 				switch (cond.getKind()) { 
-					case 145 : 
+					case AptObject.IMPLICIT_CAST_EXPRESSION : 
 						if (cond.getLanguage() == 32)
 							return unaryCheckForNull(v, state, cond.getExpressionBeforeCast(), false);
 						break;
-					case 134 :
+					case AptObject.EQ_EXPRESSION :
 						return binaryCheckForNull(v, state, cond, true);
-					case 135 :
+					case AptObject.NE_EXPRESSION :
 						return binaryCheckForNull(v, state, cond, false);
 
-					case 149 : {
+					case AptObject.LNOT_EXPRESSION : {
 						AptExpression operand = cond.getOperands()[0];
 						switch(operand.getKind()) {
-							case 145 :	
+							case AptObject.IMPLICIT_CAST_EXPRESSION :	
 								if (cond.getLanguage() == 32)
 									 return	unaryCheckForNull(v, state, operand.getExpressionBeforeCast(), true);
 								break;
 
-							case 134 :
+							case AptObject.EQ_EXPRESSION :
 								return binaryCheckForNull(v, state, operand, false);
 
-							case 135 :
+							case AptObject.NE_EXPRESSION :
 								return binaryCheckForNull(v, state, operand, true);
 						}
 					}
@@ -501,7 +501,7 @@ namespace com.elrevia.velbero.audit.plugin
 						// assignment recorded, which visitMethod reports with AuditNSR.6. Any
 						// other assigned value makes the variable VALID and drops its earlier
 						// history.
-						if (assignment.getRightOperand().getKind() == 124) {
+						if (assignment.getRightOperand().getKind() == AptObject.AS_EXPRESSION) {
 							VarState chkstate = new VarState(CHECKED) { @checked = new SafeArrayList() };
 							chkstate.@checked.add(assignment);
 							return chkstate;  

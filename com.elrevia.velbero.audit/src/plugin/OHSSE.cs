@@ -239,8 +239,8 @@ namespace com.elrevia.velbero.audit.plugin
 			{
 				switch (expr.getParent().getKind())
 				{
-					case 153:
-					case 152: 
+					case AptObject.POST_DEC_EXPRESSION:
+					case AptObject.POST_INC_EXPRESSION: 
 						return false;
 					default:
 						return true;
@@ -255,8 +255,8 @@ namespace com.elrevia.velbero.audit.plugin
 			{
 				switch (expr.getParent().getKind())
 				{
-					case 153:
-					case 152:
+					case AptObject.POST_DEC_EXPRESSION:
+					case AptObject.POST_INC_EXPRESSION:
 						return true;
 				}
 			}

@@ -75,10 +75,10 @@ PCC this_Renamed = this;
 			switch (((com.elrevia.velbero.apt.AptObject) expr).getKind())
 			{
 				
-				case 150:
-				case 151:
-				case 152:
-				case 153: 
+				case com.elrevia.velbero.apt.AptObject.PRE_INC_EXPRESSION:
+				case com.elrevia.velbero.apt.AptObject.PRE_DEC_EXPRESSION:
+				case com.elrevia.velbero.apt.AptObject.POST_INC_EXPRESSION:
+				case com.elrevia.velbero.apt.AptObject.POST_DEC_EXPRESSION: 
 					break;
 				
 				default:
@@ -152,15 +152,15 @@ PCC this_Renamed = this;
 			switch (((com.elrevia.velbero.apt.AptObject) expr).getKind())
 			{
 				
-				case 139:
+				case com.elrevia.velbero.apt.AptObject.FIELD_ACCESS_EXPRESSION:
 					inner = ((com.elrevia.velbero.apt.AptVariableAccessExpression) expr).getReference();
 					break;
 				
-				case 102:
+				case com.elrevia.velbero.apt.AptObject.ARRAY_ACCESS_EXPRESSION:
 					inner = ((com.elrevia.velbero.apt.AptArrayAccessExpression) expr).getBase();
 					break;
 				
-				case 170:
+				case com.elrevia.velbero.apt.AptObject.INDIRECT_EXPRESSION:
 					inner = ((com.elrevia.velbero.apt.AptIndirectExpression) expr).getPointer();
 					break;
 				

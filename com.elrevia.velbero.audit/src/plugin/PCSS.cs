@@ -48,12 +48,12 @@ PCSS this_Renamed = this;
 			switch (id)
 			{
 				
-				case 125:
-				case 126:
-				case 132:
-				case 133:
-				case 134:
-				case 135: 
+				case AptObject.LT_EXPRESSION:
+				case AptObject.GT_EXPRESSION:
+				case AptObject.LE_EXPRESSION:
+				case AptObject.GE_EXPRESSION:
+				case AptObject.EQ_EXPRESSION:
+				case AptObject.NE_EXPRESSION: 
 					return true;
 				
 			}

@@ -41,7 +41,7 @@ PDBB this_Renamed = this;
 			if (stmt == null)
 				return false;
 			
-			if (((AptObject) stmt).getKind() != 20)
+			if (((AptObject) stmt).getKind() != AptObject.DECLARATION_STATEMENT)
 				return false;
 			
 			AptDeclarationStatement d = (AptDeclarationStatement) stmt;

@@ -43,10 +43,10 @@ namespace com.elrevia.velbero.audit.plugin
 			switch (((AptObject) operand).getKind())
 			{
 				
-				case 118: 
-				case 119: 
-				case 115: 
-				case 120: 
+				case AptObject.ADD_EXPRESSION: 
+				case AptObject.SUB_EXPRESSION: 
+				case AptObject.MUL_EXPRESSION: 
+				case AptObject.SL_EXPRESSION: 
 					if (!this_Renamed.isTypeInt(operand.getType()) || !this_Renamed.isTypeLong(expr.getType()))
 						return ;
 					com.elrevia.velbero.dataflow.values.AptIntegralDomain domain = this_Renamed.getAsIntegral(operand.getDomain());
@@ -82,8 +82,8 @@ namespace com.elrevia.velbero.audit.plugin
 			switch (((AptObject) type).getKind())
 			{
 				
-				case 409: 
-				case 410: 
+				case AptObject.LONG_TYPE: 
+				case AptObject.ULONG_TYPE: 
 					return true;
 				
 			}
@@ -97,8 +97,8 @@ namespace com.elrevia.velbero.audit.plugin
 			switch (((AptObject) type).getKind())
 			{
 				
-				case 407: 
-				case 408: 
+				case AptObject.INT_TYPE: 
+				case AptObject.UINT_TYPE: 
 					return true;
 				
 			}

@@ -144,7 +144,7 @@ PJDC this_Renamed = this;
 			AptCommentTag[] tags = comment.getTags();
 			// Passing mode 0 requires @return for every method whose return type kind is not 401,
 			// whatever the method's visibility.
-			if (checkReturn && ((AptObject) method.getReturnType()).getKind() != 401)
+			if (checkReturn && ((AptObject) method.getReturnType()).getKind() != AptObject.VOID_TYPE)
 				this_Renamed.checkTag(method, comment, "@return", 1, 0);
 			if (checkParam)
 			{
@@ -161,7 +161,7 @@ PJDC this_Renamed = this;
 					int index = 0;
 					for (; index < tags.Length; index++)
 					{
-						if (tags[index].getKind() == 3 && com.ms.vjsharp.lang.StringImpl.startsWith(tags[index].getValue(), parameters[j].getName()))
+						if (tags[index].getKind() == AptCommentTag.PARAM && com.ms.vjsharp.lang.StringImpl.startsWith(tags[index].getValue(), parameters[j].getName()))
 						{
 							if (orderedScan && position > index)
 							{
@@ -188,7 +188,7 @@ PJDC this_Renamed = this;
 				AptClass[] exceptions = method.getExceptions();
 				for (int j = 0; j < tags.Length; j++)
 				{
-					if (tags[j].getKind() != 2)
+					if (tags[j].getKind() != AptCommentTag.THROWS)
 						continue;
 					if (orderedScan && position >= 0 && com.ms.vjsharp.lang.StringImpl.compareTo(tags[position].getValue(), tags[j].getValue()) > 0)
 					{
