@@ -27,7 +27,7 @@ namespace com.elrevia.velbero.audit.plugin
     		
     		AptStatement alt = stmt.getElseStatement();
     		// An else branch whose statement kind is 9 is not checked at all.
-    		if (alt != null && alt.getKind() != 9)
+    		if (alt != null && alt.getKind() != AptObject.IF_STATEMENT)
     			checkBody(alt);
     	}
     	
@@ -42,7 +42,7 @@ namespace com.elrevia.velbero.audit.plugin
     			return;
     		
     		int kind = stmt.getKind();
-    		if (kind != 17 && kind != 18)
+    		if (kind != AptObject.COMPOUND_STATEMENT && kind != AptObject.EMPTY_STATEMENT)
     		{
     			// message can return null, so the autofix is attached only when a message was
     			// actually created.

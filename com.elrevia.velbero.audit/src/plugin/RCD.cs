@@ -36,7 +36,7 @@ namespace com.elrevia.velbero.audit.plugin
             if (type.isAbstract())
                 return;
 
-            if (type.getKind() == 315 && type.getLanguage() == 16)
+            if (type.getKind() == AptObject.MODULE_DECLARATION && type.getLanguage() == 16)
                 return;
 
             if (type.isPublic() && checkPublic && !hasUsefulMembers(type))

@@ -27,20 +27,20 @@ namespace com.elrevia.velbero.audit.plugin
     		int kind = expr.getKind();
     		switch (kind)
     		{
-    		case 135: 
-    		case 134: 
-    		case 125: 
-    		case 126: 
-    		case 132: 
-    		case 133: 
+    		case AptObject.NE_EXPRESSION: 
+    		case AptObject.EQ_EXPRESSION: 
+    		case AptObject.LT_EXPRESSION: 
+    		case AptObject.GT_EXPRESSION: 
+    		case AptObject.LE_EXPRESSION: 
+    		case AptObject.GE_EXPRESSION: 
     			AptIntegralDomain left = getIntegralDomain(expr.getLeftOperand().getDomain());
     			AptIntegralDomain right = getIntegralDomain(expr.getRightOperand().getDomain());
     			// For kinds 126 and 132, the left low bound must equal the right high bound; for
     			// kinds 125 and 133, the left high bound must equal the right low bound. For
     			// example, left 5..9 and right 0..5 under kind 126 report.
     			if (left != null && right != null)
-    				if ((kind == 126 || kind == 132) && left.getLowValue() == right.getHighValue()
-    					|| (kind == 125 || kind == 133) && left.getHighValue() == right.getLowValue())
+    				if ((kind == AptObject.GT_EXPRESSION || kind == AptObject.LE_EXPRESSION) && left.getLowValue() == right.getHighValue()
+    					|| (kind == AptObject.LT_EXPRESSION || kind == AptObject.GE_EXPRESSION) && left.getHighValue() == right.getLowValue())
     					message(expr, "AuditRICEC.1", null);
     			break;
     		}

@@ -50,14 +50,14 @@ namespace com.elrevia.velbero.audit.plugin
     		int kind = bexpr.getKind();
     		// Kind 131 needs both sub-expressions to reduce to the same selector. Kind 134 with a
     		// constant operand counts one case and yields the other operand.
-    		if (kind == 131)
+    		if (kind == AptObject.LOR_EXPRESSION)
     		{
     			AptExpression left = getSelector(bexpr.getLeftOperand());
     			AptExpression right = getSelector(bexpr.getRightOperand());
     			if (left != null && left.Equals(right))
 					return left;
     		}
-    		else if (kind == 134)
+    		else if (kind == AptObject.EQ_EXPRESSION)
     		{
     			if (bexpr.getLeftOperand().isConstant())
     			{
@@ -88,9 +88,9 @@ namespace com.elrevia.velbero.audit.plugin
     		int kind = selector.getType().getKind();
     		// For language 1, only selectors whose type kind is one of the five listed pass;
     		// selectors in other languages pass with any type.
-    		if (selector.getLanguage() == 1 && kind != 402
-    		        && kind != 406 && kind != 404 
-    		        && kind != 407 && kind != 409)
+    		if (selector.getLanguage() == 1 && kind != AptObject.BYTE_TYPE
+    		        && kind != AptObject.CHAR_TYPE && kind != AptObject.SHORT_TYPE 
+    		        && kind != AptObject.INT_TYPE && kind != AptObject.LONG_TYPE)
     			return;
     		
     		AptIfStatement s = stmt;

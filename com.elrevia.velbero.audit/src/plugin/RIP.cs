@@ -72,7 +72,7 @@ namespace com.elrevia.velbero.audit.plugin
 
                 // Declarations of kind 300 are looked up in the list themselves; imported classes
                 // go through processClass, which tests their package instead.
-                if (decl.getKind() == 300)
+                if (decl.getKind() == AptObject.PACKAGE_DECLARATION)
                 {
                     if (deprecatedPackages.Contains(decl))
                     {

@@ -48,7 +48,7 @@ namespace com.elrevia.velbero.audit.plugin {
 						AptObject parent = call.getParent();
 						if (parent != null) {
 							int parentKind = parent.getKind();
-							if (parentKind == 19 || parentKind == 134) {
+							if (parentKind == AptObject.EXPRESSION_STATEMENT || parentKind == AptObject.EQ_EXPRESSION) {
 								AptExpression target = call.getTarget();
 								if (target != null) {
 									AptDeclaration decl = target.getReferencedDeclaration();

@@ -71,7 +71,7 @@ namespace com.elrevia.velbero.audit.plugin {
 			}
 			if (parentObj is AptDeclaration) {
 				AptDeclaration decl = (AptDeclaration) parentObj;
-				return decl.getKind() == 306 && (decl.getModifiers() & 8388608) == 8388608;
+				return decl.getKind() == AptObject.FIELD_DECLARATION && (decl.getModifiers() & 8388608) == 8388608;
 			}
 			return false;
 		}
@@ -82,7 +82,7 @@ namespace com.elrevia.velbero.audit.plugin {
 			if (decl != null && notCheckedMethods.contains(decl.getName())) {
 				return ;
 			}
-			if (literal.getKind() == 200 && !isResourceString(literal)) {
+			if (literal.getKind() == AptObject.STRING_LITERAL_EXPRESSION && !isResourceString(literal)) {
 				String str = literal.getStringValue();
 				if (suppressionComment != null) {
 					AptComment comment = literal.getCommentAfter();

@@ -23,7 +23,7 @@ namespace com.elrevia.velbero.audit.plugin {
 			AptExpression selector = stmt.getSelector();
 			// A selector of kind 170 is unwrapped, so the declaration checked is that of its
 			// reference expression.
-			if (((AptObject) selector).getKind() == 170) {
+			if (((AptObject) selector).getKind() == AptObject.INDIRECT_EXPRESSION) {
 				selector = ((AptAccessExpression) selector).getReference();
 			}
 			AptDeclaration varDecl = selector.getReferencedDeclaration();

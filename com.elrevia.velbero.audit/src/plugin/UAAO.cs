@@ -22,7 +22,7 @@ namespace com.elrevia.velbero.audit.plugin {
 		}
 		
 		public override void  visitAssignmentExpression(AptAssignmentExpression expr) {
-			if (((AptObject) expr).getKind() != 103)
+			if (((AptObject) expr).getKind() != AptObject.ASSIGNMENT_EXPRESSION)
 				return ;
 			
 			if (!(((AptBinaryExpression) expr).getRightOperand() is AptBinaryExpression))
@@ -34,18 +34,18 @@ namespace com.elrevia.velbero.audit.plugin {
 			if (accessSameInstance(right.getLeftOperand(), ((AptBinaryExpression) expr).getLeftOperand())) {
 				switch (((AptObject) right).getKind()) {
 					
-					case 118: 
-					case 119: 
-					case 115: 
-					case 166: 
-					case 116: 
-					case 117: 
-					case 120: 
-					case 121: 
-					case 122: 
-					case 127: 
-					case 129: 
-					case 128: 
+					case AptObject.ADD_EXPRESSION: 
+					case AptObject.SUB_EXPRESSION: 
+					case AptObject.MUL_EXPRESSION: 
+					case AptObject.POWER_EXPRESSION: 
+					case AptObject.DIV_EXPRESSION: 
+					case AptObject.MOD_EXPRESSION: 
+					case AptObject.SL_EXPRESSION: 
+					case AptObject.SR_EXPRESSION: 
+					case AptObject.BSR_EXPRESSION: 
+					case AptObject.BAND_EXPRESSION: 
+					case AptObject.BOR_EXPRESSION: 
+					case AptObject.BXOR_EXPRESSION: 
 						break;
 					
 					default: 
@@ -57,15 +57,15 @@ namespace com.elrevia.velbero.audit.plugin {
 				// Form x = y op x: only these kinds qualify, and kind 118 is dropped when the
 				// assignment's type is a string.
 				switch (((AptObject) right).getKind()) {
-					case 118: 
+					case AptObject.ADD_EXPRESSION: 
 						if (((AptExpression) expr).getType().isString())
 							return ;
 						break;
 					
-					case 115: 
-					case 127: 
-					case 129: 
-					case 128: 
+					case AptObject.MUL_EXPRESSION: 
+					case AptObject.BAND_EXPRESSION: 
+					case AptObject.BOR_EXPRESSION: 
+					case AptObject.BXOR_EXPRESSION: 
 						break;
 					
 					default: 
@@ -86,7 +86,7 @@ namespace com.elrevia.velbero.audit.plugin {
 			
 			// When both sides are kind 170 accesses, their references are compared instead, and a
 			// missing reference on either side means no match.
-			if (((AptObject) expr1).getKind() == 170 && ((AptObject) expr2).getKind() == 170) {
+			if (((AptObject) expr1).getKind() == AptObject.INDIRECT_EXPRESSION && ((AptObject) expr2).getKind() == AptObject.INDIRECT_EXPRESSION) {
 				expr1 = ((AptAccessExpression) expr1).getReference();
 				expr2 = ((AptAccessExpression) expr2).getReference();
 				if (expr1 == null || expr2 == null) {
@@ -107,7 +107,7 @@ namespace com.elrevia.velbero.audit.plugin {
 				int expr1Kind = ((AptObject) expr1).getKind();
 				int expr2Kind = ((AptObject) expr2).getKind();
 				
-				if (expr1Kind == 139 && expr1Kind == expr2Kind) {
+				if (expr1Kind == AptObject.FIELD_ACCESS_EXPRESSION && expr1Kind == expr2Kind) {
 					AptExpression expr1Ref = ((AptAccessExpression) ((AptVariableAccessExpression) expr1)).getReference();
 					AptExpression expr2Ref = ((AptAccessExpression) ((AptVariableAccessExpression) expr2)).getReference();
 					if ((expr1Ref == null || expr1Ref is AptSelfExpression) && (expr2Ref == null || expr2Ref is AptSelfExpression)) {

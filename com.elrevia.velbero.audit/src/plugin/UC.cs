@@ -54,9 +54,9 @@ namespace com.elrevia.velbero.audit.plugin {
 			}
 			
 			switch (parent.getKind()) {
-				case 137: 
-				case 100: 
-				case 138: 
+				case AptObject.METHOD_CALL_EXPRESSION: 
+				case AptObject.CONSTRUCTOR_INVOCATION_EXPRESSION: 
+				case AptObject.OBJECT_CREATION_EXPRESSION: 
 					// Under parents of kind 137, 100 or 138, the cast is considered only when both
 					// types are the same object; otherwise it is left alone.
 					if (castType != exprType) {
@@ -68,9 +68,9 @@ namespace com.elrevia.velbero.audit.plugin {
 			if (isEqualsCast(exprType, castType)
 			    || (
 			    	exprType.isAssignableTo(castType) && !isBuiltinType(castType) 
-			    		&& (parent.getKind() != 136 
-					    		&& parent.getKind() != 134 
-					           	&& parent.getKind() != 135 
+			    		&& (parent.getKind() != AptObject.CONDITIONAL_EXPRESSION 
+					    		&& parent.getKind() != AptObject.EQ_EXPRESSION 
+					           	&& parent.getKind() != AptObject.NE_EXPRESSION 
 					           	&& !(parent is AptMethodCallExpression))
 				)) {
 				createMessage(expr);

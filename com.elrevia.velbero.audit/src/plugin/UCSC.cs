@@ -37,13 +37,13 @@ namespace com.elrevia.velbero.audit.plugin {
 				return ;
 			}
 			// The kinds are tested in order, so a cast gets at most one message.
-			if (((AptObject) expr).getKind() == 144) {
+			if (((AptObject) expr).getKind() == AptObject.CAST_EXPRESSION) {
 				message(expr, "AuditUCSC.1", null);
 			}
-			else if (((AptObject) expr).getKind() == 176 && avoidConstCast) {
+			else if (((AptObject) expr).getKind() == AptObject.CONST_CAST_EXPRESSION && avoidConstCast) {
 				message(expr, "AuditUCSC.2", null);
 			}
-			else if (((AptObject) expr).getKind() == 177 && avoidReinterpretCast) {
+			else if (((AptObject) expr).getKind() == AptObject.REINTERPRET_CAST_EXPRESSION && avoidReinterpretCast) {
 				message(expr, "AuditUCSC.3", null);
 			}
 		}

@@ -18,7 +18,7 @@ namespace com.elrevia.velbero.audit.plugin
 		}
 		public override void  visitBinaryExpression(AptBinaryExpression expr)
 		{
-			if (expr.getKind() != 135 && expr.getKind() != 134)
+			if (expr.getKind() != com.elrevia.velbero.apt.AptObject.NE_EXPRESSION && expr.getKind() != com.elrevia.velbero.apt.AptObject.EQ_EXPRESSION)
 				return ;
 			if (Util.isNull(expr.getLeftOperand()) || Util.isNull(expr.getRightOperand()))
 				return ;

@@ -27,7 +27,7 @@ namespace com.elrevia.velbero.audit.plugin
 			switch (expr.getKind())
 			{
 				
-				case 127: case 148: case 129: case 128: case 112: case 114: case 113: 
+				case AptObject.BAND_EXPRESSION: case AptObject.BNOT_EXPRESSION: case AptObject.BOR_EXPRESSION: case AptObject.BXOR_EXPRESSION: case AptObject.ASSIGNMENT_BAND_EXPRESSION: case AptObject.ASSIGNMENT_BOR_EXPRESSION: case AptObject.ASSIGNMENT_BXOR_EXPRESSION: 
 					return true;
 				
 				default: 

@@ -19,7 +19,7 @@ namespace com.elrevia.velbero.audit.plugin
         }
         public override void visitLiteralExpression(AptLiteralExpression expr)
         {
-            if (expr.getKind() != 204 && expr.getKind() != 203 && expr.getKind() != 205 && expr.getKind() != 206)
+            if (expr.getKind() != com.elrevia.velbero.apt.AptObject.LONG_LITERAL_EXPRESSION && expr.getKind() != com.elrevia.velbero.apt.AptObject.INT_LITERAL_EXPRESSION && expr.getKind() != com.elrevia.velbero.apt.AptObject.FLOAT_LITERAL_EXPRESSION && expr.getKind() != com.elrevia.velbero.apt.AptObject.DOUBLE_LITERAL_EXPRESSION)
                 return;
             System.String s = expr.getText();
             int p = s.LastIndexOf('l');

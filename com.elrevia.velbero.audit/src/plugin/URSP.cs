@@ -26,12 +26,12 @@ namespace com.elrevia.velbero.audit.plugin
 
 			// Bare returns, binary expressions and kind 136 are never checked, so return (a + b)
 			// is not reported.
-			if (expr == null || expr is AptBinaryExpression || expr.getKind() == 136)
+			if (expr == null || expr is AptBinaryExpression || expr.getKind() == com.elrevia.velbero.apt.AptObject.CONDITIONAL_EXPRESSION)
 				return ;
 
 			// For a cast, the parentheses are counted on its operand, and the autofix applies to
 			// that operand.
-			if (expr.getKind() == 145)
+			if (expr.getKind() == com.elrevia.velbero.apt.AptObject.IMPLICIT_CAST_EXPRESSION)
 				expr = ((AptCastExpression) expr).getOperand();
 
 			// Example: return (a); has one pair and is reported.

@@ -156,7 +156,7 @@ namespace com.elrevia.velbero.audit.plugin
 			switch (type.getParent().getKind())
 			{
 				
-				case 0: case 1: case 300:
+				case AptObject.MODEL: case AptObject.COMPILATION_UNIT: case AptObject.PACKAGE_DECLARATION:
                     uF.inEjbClass = getEJBRole(type) != null;
 					break;
 				

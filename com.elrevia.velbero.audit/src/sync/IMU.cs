@@ -62,11 +62,11 @@ namespace com.elrevia.velbero.audit.sync
 				}
 				if (target != null)
 				{
-					if (target.getKind() == 145)
+					if (target.getKind() == AptObject.IMPLICIT_CAST_EXPRESSION)
 					{
 						target = ((AptUnaryExpression) target).getOperand();
 					}
-					if (target.getKind() != 143)
+					if (target.getKind() != AptObject.THIS_EXPRESSION)
 					{
 						// ignore static synchronized methods
 						AptObject parent = call;

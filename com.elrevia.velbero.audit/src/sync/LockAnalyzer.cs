@@ -83,7 +83,7 @@ namespace com.elrevia.velbero.audit.sync
 				{
 					attr |= 2;
 				}
-				if (expr.getReference() != null && expr.getReference().getKind() == 142)
+				if (expr.getReference() != null && expr.getReference().getKind() == AptObject.SUPER_EXPRESSION)
 				{
 					attr |= 8;
 				}
@@ -103,7 +103,7 @@ namespace com.elrevia.velbero.audit.sync
 			AptMethod calling = expr.getDeclaringMethod();
 			// Creating a System.Threading.ThreadStart makes the method named by its first argument
 			// a thread entry point, instead of recording a call.
-			if (called != null && called.getKind() == 313)
+			if (called != null && called.getKind() == AptObject.DELEGATE_DECLARATION)
 			{
 				if ("System.Threading.ThreadStart".Equals(called.getQualifiedName()))
 				{
@@ -170,7 +170,7 @@ namespace com.elrevia.velbero.audit.sync
 				return ;
 			MethodDesc methodDesc = (MethodDesc)method.getAuditData(java.lang.Class.FromType(typeof(MethodDesc)));
 
-			if (expr.getKind() == 143)
+			if (expr.getKind() == AptObject.THIS_EXPRESSION)
 			{
 				// "static { synchronized(ThisClass.class) {} }"
 				monitor = !method.isStatic() ? methodDesc.cls.classMonitor : methodDesc.cls.metaclassMonitor;

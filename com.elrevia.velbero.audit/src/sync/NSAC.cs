@@ -100,7 +100,7 @@ public class NSAC : com.elrevia.velbero.audit.impl.AuditRuleImpl
 					}
 				
 					AptObject to=call.getTarget();
-					if (to!=null && to.getKind()!=140 && to.getKind()!=141) {
+					if (to!=null && to.getKind()!=AptObject.LOCAL_VARIABLE_ACCESS_EXPRESSION && to.getKind()!=AptObject.FORMAL_PARAMETER_ACCESS_EXPRESSION) {
 						if (useLockGraph) {
 							suspiciousCalls.add(call);
 						} else {
