@@ -95,44 +95,44 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             {
                 // Both kinds go to translatePropertyAccess, but only kind 161 can be turned into a
                 // direct variable read there. Kind 162 always ends up as a full call.
-                case 161:
-                case 162:
+                case com.elrevia.velbero.apt.AptObject.GET_PROPERTY_EXPRESSION:
+                case com.elrevia.velbero.apt.AptObject.SET_PROPERTY_EXPRESSION:
                     return translatePropertyAccess((com.elrevia.velbero.apt.AptMethodCallExpression) expr, valueUsed,
                         yesBranch, noBranch);
                 // Three kinds share the call path. They differ only in what translateMethodCall
                 // reads from the node.
-                case 137:
-                case 163:
-                case 164:
+                case com.elrevia.velbero.apt.AptObject.METHOD_CALL_EXPRESSION:
+                case com.elrevia.velbero.apt.AptObject.ADD_EVENT_EXPRESSION:
+                case com.elrevia.velbero.apt.AptObject.REMOVE_EVENT_EXPRESSION:
                     return translateMethodCall((com.elrevia.velbero.apt.AptMethodCallExpression) expr, valueUsed,
                         yesBranch, noBranch);
-                case 138:
+                case com.elrevia.velbero.apt.AptObject.OBJECT_CREATION_EXPRESSION:
                     return translateNew((com.elrevia.velbero.apt.AptObjectCreationExpression) expr, valueUsed,
                         yesBranch, noBranch);
-                case 101:
+                case com.elrevia.velbero.apt.AptObject.ARRAY_CREATION_EXPRESSION:
                     return translateNewArray((com.elrevia.velbero.apt.AptArrayCreationExpression) expr, valueUsed,
                         yesBranch, noBranch);
-                case 102:
+                case com.elrevia.velbero.apt.AptObject.ARRAY_ACCESS_EXPRESSION:
                     return translateArrayReference((com.elrevia.velbero.apt.AptArrayAccessExpression) expr, valueUsed,
                         yesBranch, noBranch);
-                case 136:
+                case com.elrevia.velbero.apt.AptObject.CONDITIONAL_EXPRESSION:
                     return translateConditional((com.elrevia.velbero.apt.AptConditionalExpression) expr, valueUsed,
                         yesBranch, noBranch);
-                case 156:
+                case com.elrevia.velbero.apt.AptObject.ARRAY_INITIALIZER_EXPRESSION:
                     return translateArrayInitializer((com.elrevia.velbero.apt.AptArrayInitializerExpression) expr);
-                case 139:
+                case com.elrevia.velbero.apt.AptObject.FIELD_ACCESS_EXPRESSION:
                     return translateFieldReference((com.elrevia.velbero.apt.AptVariableAccessExpression) expr, valueUsed,
                         yesBranch, noBranch);
-                case 170:
+                case com.elrevia.velbero.apt.AptObject.INDIRECT_EXPRESSION:
                     return translateIndirect((com.elrevia.velbero.apt.AptIndirectExpression) expr, valueUsed,
                         yesBranch, noBranch);
-                case 178:
+                case com.elrevia.velbero.apt.AptObject.ADDRESS_OF_EXPRESSION:
                     return translateAdressOf((com.elrevia.velbero.apt.AptAddressOfExpression) expr, valueUsed,
                         yesBranch, noBranch);
                 // Gives the value table's super variable, or a new untyped pseudo variable when
                 // the table has none, so this case always returns a non-null value. No tuple is
                 // emitted and branch labels are ignored.
-                case 142:
+                case com.elrevia.velbero.apt.AptObject.SUPER_EXPRESSION:
                 {
                     com.elrevia.velbero.dataflow.flowgraph.IVar superVar = vt.getSuperVar();
                     if (superVar == null)
@@ -144,7 +144,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                 // Same pattern as kind 142, but with the table's this variable.
                 // translateFieldReference also checks for kind 143 when it decides whether a
                 // receiver can be skipped.
-                case 143:
+                case com.elrevia.velbero.apt.AptObject.THIS_EXPRESSION:
                 {
                     com.elrevia.velbero.dataflow.flowgraph.IVar thisVar = vt.getThisVar();
                     if (thisVar == null)
@@ -153,28 +153,28 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                     }
                     return thisVar;
                 }
-                case 100:
+                case com.elrevia.velbero.apt.AptObject.CONSTRUCTOR_INVOCATION_EXPRESSION:
                     return translateConstructorCall((com.elrevia.velbero.apt.AptConstructorInvocationExpression) expr,
                         valueUsed, yesBranch, noBranch);
-                case 140:
-                case 141:
+                case com.elrevia.velbero.apt.AptObject.LOCAL_VARIABLE_ACCESS_EXPRESSION:
+                case com.elrevia.velbero.apt.AptObject.FORMAL_PARAMETER_ACCESS_EXPRESSION:
                     return translateSimpleReference((com.elrevia.velbero.apt.AptVariableAccessExpression) expr, valueUsed,
                         yesBranch, noBranch);
-                case 155:
+                case com.elrevia.velbero.apt.AptObject.SIZEOF_EXPRESSION:
                     return translateSizeofExpression((com.elrevia.velbero.apt.AptAccessExpression) expr, valueUsed,
                         yesBranch, noBranch);
-                case 123:
-                case 124:
-                case 211:
+                case com.elrevia.velbero.apt.AptObject.IS_EXPRESSION:
+                case com.elrevia.velbero.apt.AptObject.AS_EXPRESSION:
+                case com.elrevia.velbero.apt.AptObject.TYPEID_EQ_EXPRESSION:
                     return translateCheckTypeExpression((com.elrevia.velbero.apt.AptInstanceofExpression) expr,
                         valueUsed, yesBranch, noBranch);
                 // Gives a new untyped pseudo variable with no tuple, so nothing about this node's
                 // operands enters the chain.
-                case 160:
+                case com.elrevia.velbero.apt.AptObject.CLASS_ACCESS_EXPRESSION:
                     return vt.pseudo(null);
                 // Only a variable-access target is translated, and as a field reference. Any other
                 // target gives a bare pseudo variable without translating the target.
-                case 165:
+                case com.elrevia.velbero.apt.AptObject.METHOD_ACCESS_EXPRESSION:
                 {
                     com.elrevia.velbero.apt.AptDeclarationAccessExpression declarationAccess =
                         (com.elrevia.velbero.apt.AptDeclarationAccessExpression) expr;
@@ -187,12 +187,12 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                     return vt.pseudo(null);
                 }
                 // Gives a bare untyped pseudo variable with no tuple, like kind 160.
-                case 154:
+                case com.elrevia.velbero.apt.AptObject.TYPEOF_EXPRESSION:
                     return vt.pseudo(null);
                 // With a yes label, this emits an IfTuple that tests a new pseudo variable and
                 // records expr's parent as its node, then returns that pseudo variable. Without a
                 // yes label it breaks out and gets BadDomain.
-                case 179:
+                case com.elrevia.velbero.apt.AptObject.BAD_EXPRESSION:
                     if (yesBranch != null)
                     {
                         com.elrevia.velbero.dataflow.flowgraph.IVal condition = vt.pseudo(null);
@@ -264,15 +264,15 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             com.elrevia.velbero.dataflow.flowgraph.IVal result;
             switch (expr.getKind())
             {
-                case 211:
+                case com.elrevia.velbero.apt.AptObject.TYPEID_EQ_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.TypeidEqTuple(operand, linkAfter, expr);
                     result = setupResultTemp(tuple);
                     break;
-                case 123:
+                case com.elrevia.velbero.apt.AptObject.IS_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.InstanceofTuple(operand, linkAfter, expr);
                     result = setupResultTemp(tuple);
                     break;
-                case 124:
+                case com.elrevia.velbero.apt.AptObject.AS_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.AsTuple(operand, expr.getCheckedType(),
                         linkAfter, expr);
                     result = setupResultTemp(tuple);
@@ -371,23 +371,23 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             com.elrevia.velbero.dataflow.flowgraph.IVal result;
             switch (expr.getKind())
             {
-                case 146:
+                case com.elrevia.velbero.apt.AptObject.PLUS_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.UplTuple(operand, linkAfter, expr);
                     result = setupResultTemp(tuple);
                     break;
-                case 147:
+                case com.elrevia.velbero.apt.AptObject.MINUS_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.NegTuple(operand, linkAfter, expr);
                     result = setupResultTemp(tuple);
                     break;
-                case 148:
+                case com.elrevia.velbero.apt.AptObject.BNOT_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.ComTuple(operand, linkAfter, expr);
                     result = setupResultTemp(tuple);
                     break;
-                case 149:
+                case com.elrevia.velbero.apt.AptObject.LNOT_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.NotTuple(operand, linkAfter, expr);
                     result = setupResultTemp(tuple);
                     break;
-                case 150:
+                case com.elrevia.velbero.apt.AptObject.PRE_INC_EXPRESSION:
                     // When the operand is a variable, setResultVar makes the IncTuple write back
                     // into it, and that variable is the expression's value. Otherwise a temp holds
                     // the result, so a non-variable operand gets no write-back.
@@ -402,7 +402,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                         result = setupResultTemp(tuple);
                     }
                     break;
-                case 151:
+                case com.elrevia.velbero.apt.AptObject.PRE_DEC_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.DecTuple(operand, linkAfter, expr);
                     result = operand;
                     if (operand is com.elrevia.velbero.dataflow.flowgraph.IVar)
@@ -418,7 +418,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                 // case, an AssignmentTuple from the operand is created before the IncTuple and
                 // bound to its own temp, and that temp is the result. For example, with x holding
                 // 5, the temp is set from x before the IncTuple updates x.
-                case 152:
+                case com.elrevia.velbero.apt.AptObject.POST_INC_EXPRESSION:
                     if (valueUsed || yesBranch != null)
                     {
                         com.elrevia.velbero.@internal.dataflow.tuples.AssignmentTuple
@@ -448,7 +448,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                         result = setupResultTemp(tuple);
                     }
                     break;
-                case 153:
+                case com.elrevia.velbero.apt.AptObject.POST_DEC_EXPRESSION:
                     // Mirrors case 152 with a DecTuple and a different number passed to the
                     // AssignmentTuple.
                     if (valueUsed || yesBranch != null)
@@ -473,7 +473,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                         result = setupResultTemp(tuple);
                     }
                     break;
-                case 173:
+                case com.elrevia.velbero.apt.AptObject.DELETE_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.DeleteTuple(operand, linkAfter, expr);
                     result = setupResultTemp(tuple);
                     break;
@@ -513,11 +513,11 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                                   getKindName(expr.getKind()));
             }
             int kind = expr.getKind();
-            if (kind == 130)
+            if (kind == com.elrevia.velbero.apt.AptObject.LAND_EXPRESSION)
             {
                 return translateAnd(expr, valueUsed, yesBranch, noBranch);
             }
-            if (kind == 131)
+            if (kind == com.elrevia.velbero.apt.AptObject.LOR_EXPRESSION)
             {
                 return translateOr(expr, valueUsed, yesBranch, noBranch);
             }
@@ -530,68 +530,68 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             com.elrevia.velbero.@internal.dataflow.tuples.ExprTuple tuple;
             switch (kind)
             {
-                case 166:
+                case com.elrevia.velbero.apt.AptObject.POWER_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.PowTuple(left, right, linkAfter, expr);
                     break;
-                case 115:
+                case com.elrevia.velbero.apt.AptObject.MUL_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.MulTuple(left, right, linkAfter, expr);
                     break;
                 // Kinds 116 and 168 both become a DivTuple.
-                case 116:
-                case 168:
+                case com.elrevia.velbero.apt.AptObject.DIV_EXPRESSION:
+                case com.elrevia.velbero.apt.AptObject.INT_DIV_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.DivTuple(left, right, linkAfter, expr);
                     break;
-                case 117:
+                case com.elrevia.velbero.apt.AptObject.MOD_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.ModTuple(left, right, linkAfter, expr);
                     break;
-                case 118:
+                case com.elrevia.velbero.apt.AptObject.ADD_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.AddTuple(left, right, linkAfter, expr);
                     break;
-                case 119:
+                case com.elrevia.velbero.apt.AptObject.SUB_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.SubTuple(left, right, linkAfter, expr);
                     break;
-                case 120:
+                case com.elrevia.velbero.apt.AptObject.SL_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.ShiftLeftTuple(left, right, linkAfter, expr);
                     break;
-                case 121:
+                case com.elrevia.velbero.apt.AptObject.SR_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.ShiftRightTuple(left, right, linkAfter, expr);
                     break;
-                case 122:
+                case com.elrevia.velbero.apt.AptObject.BSR_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.UnsignedShiftRightTuple(left, right, linkAfter, expr);
                     break;
-                case 125:
+                case com.elrevia.velbero.apt.AptObject.LT_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.LT_Tuple(left, right, linkAfter, expr);
                     break;
-                case 126:
+                case com.elrevia.velbero.apt.AptObject.GT_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.GT_Tuple(left, right, linkAfter, expr);
                     break;
-                case 132:
+                case com.elrevia.velbero.apt.AptObject.LE_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.LE_Tuple(left, right, linkAfter, expr);
                     break;
-                case 133:
+                case com.elrevia.velbero.apt.AptObject.GE_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.GE_Tuple(left, right, linkAfter, expr);
                     break;
-                case 134:
+                case com.elrevia.velbero.apt.AptObject.EQ_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.EQ_Tuple(left, right, linkAfter, expr);
                     break;
-                case 135:
+                case com.elrevia.velbero.apt.AptObject.NE_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.NE_Tuple(left, right, linkAfter, expr);
                     break;
-                case 127:
+                case com.elrevia.velbero.apt.AptObject.BAND_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.BitAndTuple(left, right, linkAfter, expr);
                     break;
-                case 128:
+                case com.elrevia.velbero.apt.AptObject.BXOR_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.BitXorTuple(left, right, linkAfter, expr);
                     break;
-                case 129:
+                case com.elrevia.velbero.apt.AptObject.BOR_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.BitOrTuple(left, right, linkAfter, expr);
                     break;
-                case 169:
+                case com.elrevia.velbero.apt.AptObject.IN_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.IN_Tuple(left, right, linkAfter, expr);
                     break;
                 // CommaTuple receives both operand values. Both sides have already been translated
                 // above, so both sides' tuples are in the chain.
-                case 174:
+                case com.elrevia.velbero.apt.AptObject.COMMA_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.CommaTuple(left, right, linkAfter, expr);
                     break;
                 default:
@@ -806,7 +806,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             // right side that is an initializer node. Any other combination translates the right
             // side as an ordinary expression.
             if (
-                expr.getKind() == 103 && target.getValueType() == 15 &&
+                expr.getKind() == com.elrevia.velbero.apt.AptObject.ASSIGNMENT_EXPRESSION && target.getValueType() == 15 &&
                 expr.getRightOperand() is com.elrevia.velbero.apt.AptArrayInitializerExpression)
             {
                 com.elrevia.velbero.apt.AptArrayInitializerExpression
@@ -877,44 +877,44 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             // 4 and a value of 3 give 7 in resultVar.
             switch (expr.getKind())
             {
-                case 103:
+                case com.elrevia.velbero.apt.AptObject.ASSIGNMENT_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.AssignmentTuple(value, linkAfter,
                         (com.elrevia.velbero.apt.AptExpression) expr);
                     break;
-                case 107:
+                case com.elrevia.velbero.apt.AptObject.ASSIGNMENT_ADD_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.AddTuple(resultVar, value, linkAfter, expr);
                     break;
-                case 108:
+                case com.elrevia.velbero.apt.AptObject.ASSIGNMENT_SUB_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.SubTuple(resultVar, value, linkAfter, expr);
                     break;
-                case 104:
+                case com.elrevia.velbero.apt.AptObject.ASSIGNMENT_MUL_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.MulTuple(resultVar, value, linkAfter, expr);
                     break;
-                case 167:
+                case com.elrevia.velbero.apt.AptObject.ASSIGNMENT_POWER_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.PowTuple(resultVar, value, linkAfter, expr);
                     break;
-                case 105:
+                case com.elrevia.velbero.apt.AptObject.ASSIGNMENT_DIV_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.DivTuple(resultVar, value, linkAfter, expr);
                     break;
-                case 106:
+                case com.elrevia.velbero.apt.AptObject.ASSIGNMENT_MOD_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.ModTuple(resultVar, value, linkAfter, expr);
                     break;
-                case 110:
+                case com.elrevia.velbero.apt.AptObject.ASSIGNMENT_SR_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.ShiftRightTuple(resultVar, value, linkAfter, expr);
                     break;
-                case 111:
+                case com.elrevia.velbero.apt.AptObject.ASSIGNMENT_BSR_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.UnsignedShiftRightTuple(resultVar, value, linkAfter, expr);
                     break;
-                case 109:
+                case com.elrevia.velbero.apt.AptObject.ASSIGNMENT_SL_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.ShiftLeftTuple(resultVar, value, linkAfter, expr);
                     break;
-                case 112:
+                case com.elrevia.velbero.apt.AptObject.ASSIGNMENT_BAND_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.BitAndTuple(resultVar, value, linkAfter, expr);
                     break;
-                case 113:
+                case com.elrevia.velbero.apt.AptObject.ASSIGNMENT_BXOR_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.BitXorTuple(resultVar, value, linkAfter, expr);
                     break;
-                case 114:
+                case com.elrevia.velbero.apt.AptObject.ASSIGNMENT_BOR_EXPRESSION:
                     tuple = new com.elrevia.velbero.@internal.dataflow.tuples.BitOrTuple(resultVar, value, linkAfter, expr);
                     break;
                 default:
@@ -949,53 +949,53 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             switch (expr.getKind())
             {
                 // Kind 207 gives an ObjectConstant of the node's type with a null payload.
-                case 207:
+                case com.elrevia.velbero.apt.AptObject.NULL_LITERAL_EXPRESSION:
                     constant =
                         new com.elrevia.velbero.@internal.dataflow.values.ObjectConstant(expr.getType(), null);
                     break;
-                case 208:
+                case com.elrevia.velbero.apt.AptObject.BOOLEAN_LITERAL_EXPRESSION:
                     constant = com.elrevia.velbero.@internal.dataflow.values.BooleanConstant.forValue(expr.getBooleanValue());
                     break;
-                case 200:
+                case com.elrevia.velbero.apt.AptObject.STRING_LITERAL_EXPRESSION:
                     constant =
                         new com.elrevia.velbero.@internal.dataflow.values.StringConstant(expr.getType(),
                             expr.getStringValue());
                     break;
-                case 201:
+                case com.elrevia.velbero.apt.AptObject.CHAR_LITERAL_EXPRESSION:
                     constant = new com.elrevia.velbero.@internal.dataflow.values.CharConstant(expr.getCharValue());
                     break;
-                case 203:
+                case com.elrevia.velbero.apt.AptObject.INT_LITERAL_EXPRESSION:
                     constant =
                         new com.elrevia.velbero.@internal.dataflow.values.I4Constant(expr.getIntValue());
                     break;
                 // The int is widened to long before the mask, so a negative value becomes its
                 // unsigned 32-bit form. For example, -1 becomes 4294967295 and 5 stays 5.
-                case 158:
+                case com.elrevia.velbero.apt.AptObject.UINT_LITERAL_EXPRESSION:
                     constant =
                         new com.elrevia.velbero.@internal.dataflow.values.U4Constant(expr.getIntValue() &
                                                                                       4294967295L);
                     break;
-                case 204:
+                case com.elrevia.velbero.apt.AptObject.LONG_LITERAL_EXPRESSION:
                     constant =
                         new com.elrevia.velbero.@internal.dataflow.values.I8Constant(expr.getLongValue());
                     break;
-                case 159:
+                case com.elrevia.velbero.apt.AptObject.ULONG_LITERAL_EXPRESSION:
                     constant =
                         new com.elrevia.velbero.@internal.dataflow.values.U8Constant(expr.getLongValue());
                     break;
                 // The double value is narrowed to float, so digits beyond float precision are
                 // lost.
-                case 205:
+                case com.elrevia.velbero.apt.AptObject.FLOAT_LITERAL_EXPRESSION:
                     constant =
                         new com.elrevia.velbero.@internal.dataflow.values.FloatConstant(
                             (float) expr.getDoubleValue());
                     break;
-                case 206:
+                case com.elrevia.velbero.apt.AptObject.DOUBLE_LITERAL_EXPRESSION:
                     constant =
                         new com.elrevia.velbero.@internal.dataflow.values.DoubleConstant(
                             expr.getDoubleValue());
                     break;
-                case 202:
+                case com.elrevia.velbero.apt.AptObject.DECIMAL_LITERAL_EXPRESSION:
                     constant = com.elrevia.velbero.@internal.dataflow.values.ValueDomain.getDefault(ValueTable.translateType(expr.getType()), expr.getType());
                     break;
                 default:
@@ -1161,7 +1161,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                 com.elrevia.velbero.@internal.dataflow.tuples.LabelTuple yesBranch,
                 com.elrevia.velbero.@internal.dataflow.tuples.LabelTuple noBranch)
         {
-            if (expr.getKind() == 161)
+            if (expr.getKind() == com.elrevia.velbero.apt.AptObject.GET_PROPERTY_EXPRESSION)
             {
                 com.elrevia.velbero.apt.AptMethod
                     method = expr.getMethod();
@@ -1175,11 +1175,11 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                             statements = body.getStatements();
                         // A single statement of kind 7 is taken to be a return statement and cast
                         // to that class. Any other body shape falls through to the full call.
-                        if (statements.Length == 1 && statements[0].getKind() == 7)
+                        if (statements.Length == 1 && statements[0].getKind() == com.elrevia.velbero.apt.AptObject.RETURN_STATEMENT)
                         {
                             com.elrevia.velbero.apt.AptExpression
                                 returned = ((com.elrevia.velbero.apt.AptReturnStatement) statements[0]).getReturnExpression();
-                            if (returned.getKind() == 139)
+                            if (returned.getKind() == com.elrevia.velbero.apt.AptObject.FIELD_ACCESS_EXPRESSION)
                             {
                                 // The inlined read goes through translateSimpleReference, so no
                                 // CallTuple and no exception edges are emitted for it.
@@ -1605,7 +1605,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                 }
                 // A receiver of kind 143 is dropped as well, so a read through that kind is
                 // treated like an unqualified one and no receiver tuples are emitted.
-                if (reference == null || reference.getKind() == 143)
+                if (reference == null || reference.getKind() == com.elrevia.velbero.apt.AptObject.THIS_EXPRESSION)
                 {
                     value = vt.findUserVariable(variable);
                     reference = null;
