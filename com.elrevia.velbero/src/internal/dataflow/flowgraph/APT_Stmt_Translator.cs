@@ -349,73 +349,73 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph {
             // Each kind code is routed to its translator, with stmt cast to the type that
             // translator expects. An unknown code throws an Error that carries the code.
             switch (stmt.getKind()) {
-                case 3:
+                case com.elrevia.velbero.apt.AptObject.WHILE_STATEMENT:
                     result = self.translateWhile(((com.elrevia.velbero.apt.AptLoopStatement)(stmt)), linkAfter);
                     break;
-                case 28:
-                case 24:
+                case com.elrevia.velbero.apt.AptObject.UNTIL_STATEMENT:
+                case com.elrevia.velbero.apt.AptObject.DO_STATEMENT:
                     result = self.translateDo(((com.elrevia.velbero.apt.AptLoopStatement)(stmt)), linkAfter);
                     break;
                 // The for translator passes the outer break and continue targets only to its
                 // initializers; its body gets the loop's own targets.
-                case 10:
+                case com.elrevia.velbero.apt.AptObject.FOR_STATEMENT:
                     result = self.translateFor(((com.elrevia.velbero.apt.AptLoopStatement)(stmt)), onBreak, onContinue, linkAfter);
                     break;
-                case 11:
+                case com.elrevia.velbero.apt.AptObject.FOREACH_STATEMENT:
                     result = self.translateForeach(((com.elrevia.velbero.apt.AptForeachStatement)(stmt)), linkAfter);
                     break;
-                case 9:
+                case com.elrevia.velbero.apt.AptObject.IF_STATEMENT:
                     result = self.translateIf(((com.elrevia.velbero.apt.AptIfStatement)(stmt)), onBreak, onContinue, linkAfter);
                     break;
                 // A switch is given no onBreak, because it supplies its own end label as the break
                 // target of its groups.
-                case 6:
+                case com.elrevia.velbero.apt.AptObject.SWITCH_STATEMENT:
                     result = self.translateSwitch(((com.elrevia.velbero.apt.AptSwitchStatement)(stmt)), onContinue, linkAfter);
                     break;
-                case 23:
+                case com.elrevia.velbero.apt.AptObject.SWITCH_GROUP:
                     result = self.translateSwitchGroup(((com.elrevia.velbero.apt.AptSwitchGroup)(stmt)), onBreak, onContinue, linkAfter);
                     break;
-                case 17:
+                case com.elrevia.velbero.apt.AptObject.COMPOUND_STATEMENT:
                     result = self.translateCompound(((com.elrevia.velbero.apt.AptCompoundStatement)(stmt)), onBreak, onContinue, linkAfter);
                     break;
                 // This kind produces no tuples, and the chain end passes through unchanged.
-                case 18:
+                case com.elrevia.velbero.apt.AptObject.EMPTY_STATEMENT:
                     result = linkAfter;
                     break;
-                case 12:
+                case com.elrevia.velbero.apt.AptObject.BREAK_STATEMENT:
                     result = self.translateBreak(((com.elrevia.velbero.apt.AptBranchStatement)(stmt)), onBreak, linkAfter);
                     break;
-                case 25:
+                case com.elrevia.velbero.apt.AptObject.CONTINUE_STATEMENT:
                     result = self.translateContinue(((com.elrevia.velbero.apt.AptBranchStatement)(stmt)), onContinue, linkAfter);
                     break;
-                case 22:
+                case com.elrevia.velbero.apt.AptObject.USING_STATEMENT:
                     result = self.translateUsing(((com.elrevia.velbero.apt.AptUsingStatement)(stmt)), onBreak, onContinue, linkAfter);
                     break;
-                case 7:
+                case com.elrevia.velbero.apt.AptObject.RETURN_STATEMENT:
                     result = self.translateReturn(((com.elrevia.velbero.apt.AptReturnStatement)(stmt)), linkAfter);
                     break;
-                case 20:
+                case com.elrevia.velbero.apt.AptObject.DECLARATION_STATEMENT:
                     result = self.translateDeclaration(((com.elrevia.velbero.apt.AptDeclarationStatement)(stmt)), linkAfter);
                     break;
-                case 19:
+                case com.elrevia.velbero.apt.AptObject.EXPRESSION_STATEMENT:
                     result = self.translateExpression(((com.elrevia.velbero.apt.AptExpressionStatement)(stmt)), linkAfter);
                     break;
-                case 5:
+                case com.elrevia.velbero.apt.AptObject.SYNCHRONIZED_STATEMENT:
                     result = self.translateSynchronized(((com.elrevia.velbero.apt.AptSynchronizedStatement)(stmt)), onBreak, onContinue, linkAfter);
                     break;
-                case 29:
+                case com.elrevia.velbero.apt.AptObject.WITH_STATEMENT:
                     result = self.translateWith(((com.elrevia.velbero.apt.AptWithStatement)(stmt)), onBreak, onContinue, linkAfter);
                     break;
-                case 4:
+                case com.elrevia.velbero.apt.AptObject.TRY_STATEMENT:
                     result = self.translateTry(((com.elrevia.velbero.apt.AptTryStatement)(stmt)), onBreak, onContinue, linkAfter);
                     break;
-                case 8:
+                case com.elrevia.velbero.apt.AptObject.THROW_STATEMENT:
                     result = self.translateThrow(((com.elrevia.velbero.apt.AptThrowStatement)(stmt)), linkAfter);
                     break;
-                case 26:
+                case com.elrevia.velbero.apt.AptObject.ASSERT_STATEMENT:
                     result = self.translateAssert(((com.elrevia.velbero.apt.AptAssertStatement)(stmt)), linkAfter);
                     break;
-                case 13:
+                case com.elrevia.velbero.apt.AptObject.GOTO_STATEMENT:
                     result = self.translateGoto(((com.elrevia.velbero.apt.AptBranchStatement)(stmt)), linkAfter);
                     break;
                 default:
