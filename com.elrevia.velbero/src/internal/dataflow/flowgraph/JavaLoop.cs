@@ -56,7 +56,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
         public virtual bool entryIsReachable()
         {
             com.elrevia.velbero.dataflow.flowgraph.IBasicBlock block;
-            if (loopStmt.getKind() == 24 || loopStmt.getKind() == 28)
+            if (loopStmt.getKind() == com.elrevia.velbero.apt.AptObject.DO_STATEMENT || loopStmt.getKind() == com.elrevia.velbero.apt.AptObject.UNTIL_STATEMENT)
             {
                 block = bodyStart.basicBlock();
                 return block == null || block.isReachable()?true:false;
@@ -115,7 +115,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                 // For kind 24, a reachable body with result 1 from conditionKind (no branch leaves
                 // the condition) means endless, and result 2 (a way out but no jump back) means
                 // run once; an unreachable body means never entered.
-                if (loopStmt.getKind() == 24)
+                if (loopStmt.getKind() == com.elrevia.velbero.apt.AptObject.DO_STATEMENT)
                 {
                     if (thisLoop.isBodyReachable())
                     {
@@ -131,7 +131,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                         foreverLoop = false;
                     }
                 }
-                else if (loopStmt.getKind() == 28)
+                else if (loopStmt.getKind() == com.elrevia.velbero.apt.AptObject.UNTIL_STATEMENT)
                 {
                     if (thisLoop.isBodyReachable())
                     {
@@ -149,7 +149,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                         foreverLoop = false;
                     }
                 }
-                else if (loopStmt.getKind() == 11)
+                else if (loopStmt.getKind() == com.elrevia.velbero.apt.AptObject.FOREACH_STATEMENT)
                 {
                 }
                 else
@@ -277,7 +277,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
             {
                 if (!gotIn)
                 {
-                    if (loopStmt.getKind() == 24 || loopStmt.getKind() == 28)
+                    if (loopStmt.getKind() == com.elrevia.velbero.apt.AptObject.DO_STATEMENT || loopStmt.getKind() == com.elrevia.velbero.apt.AptObject.UNTIL_STATEMENT)
                     {
                         return 2;
                     }
