@@ -97,7 +97,7 @@ namespace com.elrevia.velbero.@internal.dataflow.known
         // Free methods use the package name as key only when the package kind is 300; otherwise
         // the key stays the empty string set here.
         String qName = "";
-        if (pckg != null && pckg.getKind() == 300 ) 
+        if (pckg != null && pckg.getKind() == AptObject.PACKAGE_DECLARATION ) 
           qName = pckg.getQualifiedName();
         java.util.HashMap methodsMap = (java.util.HashMap)namespaceMap.get(qName);
         if (methodsMap != null)

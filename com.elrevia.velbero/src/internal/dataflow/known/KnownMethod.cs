@@ -157,86 +157,86 @@ namespace com.elrevia.velbero.@internal.dataflow.known
       // only a type code and a class, and only for parameters.
       switch(type.getKind())
       {
-        case 402:
+        case AptObject.BYTE_TYPE:
           buildIntegralDomain(operandNo, 1, java.lang.Byte.TYPE, sbyte.MinValue, sbyte.MaxValue, el);
           return;
-        case 406:
+        case AptObject.CHAR_TYPE:
           buildIntegralDomain(operandNo, 9, java.lang.Character.TYPE, 0, char.MaxValue, el);
           return;
-        case 404:
+        case AptObject.SHORT_TYPE:
           buildIntegralDomain(operandNo, 3, java.lang.Short.TYPE, short.MinValue, short.MaxValue, el);
           return;
-        case 407:
+        case AptObject.INT_TYPE:
           buildIntegralDomain(operandNo, 5, java.lang.Integer.TYPE, int.MinValue, int.MaxValue, el);
           return;
-        case 409:
+        case AptObject.LONG_TYPE:
           buildIntegralDomain(operandNo, 7, java.lang.Long.TYPE, long.MinValue, long.MaxValue, el);
           return;
-        case 412:
+        case AptObject.DOUBLE_TYPE:
           if (operandNo >= 0)
           {
             operandRTTypes[operandNo] = 11;
             operandClasses[operandNo] = java.lang.Double.TYPE;
           }
           return;
-        case 411:
+        case AptObject.FLOAT_TYPE:
           if (operandNo >= 0)
           {
             operandRTTypes[operandNo] = 10;
             operandClasses[operandNo] = java.lang.Float.TYPE;
           }
           return;
-        case 413:
+        case AptObject.BOOLEAN_TYPE:
           if (operandNo >= 0)
           {
             operandRTTypes[operandNo] = 13;
             operandClasses[operandNo] = java.lang.Boolean.TYPE;
           }
           return;
-        case 401:
+        case AptObject.VOID_TYPE:
           if (operandNo >= 0)
           {
             operandRTTypes[operandNo] = 17;
             operandClasses[operandNo] = java.lang.Void.TYPE;
           }
           return;
-        case 507:
-        case 500:
-        case 502:
+        case AptObject.POINTER_TYPE:
+        case AptObject.CLASS_TYPE:
+        case AptObject.INTERFACE_TYPE:
           buildObjectDomain(operandNo, type, el);
           return;
         // Array kinds get an object domain. For primitive element kinds the parameter class
         // becomes the matching primitive array class; other element kinds leave the class for the
         // signature parsing to fill.
-        case 506:
+        case AptObject.ARRAY_TYPE:
           buildObjectDomain(operandNo, type, el);
           if (operandNo >= 0)
           {
             int innerType = type.getElementType().getKind();
             switch(innerType)
             {
-              case 402:
+              case AptObject.BYTE_TYPE:
                 operandClasses[operandNo] = com.ms.vjsharp.lang.ObjectImpl.getClass(new sbyte[0]);
                 return;
-              case 406:
+              case AptObject.CHAR_TYPE:
                 operandClasses[operandNo] = com.ms.vjsharp.lang.ObjectImpl.getClass(new char[0]);
                 return;
-              case 404:
+              case AptObject.SHORT_TYPE:
                 operandClasses[operandNo] = com.ms.vjsharp.lang.ObjectImpl.getClass(new short[0]);
                 return;
-              case 407:
+              case AptObject.INT_TYPE:
                 operandClasses[operandNo] = com.ms.vjsharp.lang.ObjectImpl.getClass(new int[0]);
                 return;
-              case 409:
+              case AptObject.LONG_TYPE:
                 operandClasses[operandNo] = com.ms.vjsharp.lang.ObjectImpl.getClass(new long[0]);
                 return;
-              case 412:
+              case AptObject.DOUBLE_TYPE:
                 operandClasses[operandNo] = com.ms.vjsharp.lang.ObjectImpl.getClass(new double[0]);
                 return;
-              case 411:
+              case AptObject.FLOAT_TYPE:
                 operandClasses[operandNo] = com.ms.vjsharp.lang.ObjectImpl.getClass(new float[0]);
                 return;
-              case 413:
+              case AptObject.BOOLEAN_TYPE:
                 operandClasses[operandNo] = com.ms.vjsharp.lang.ObjectImpl.getClass(new bool[0]);
                 return;
             }

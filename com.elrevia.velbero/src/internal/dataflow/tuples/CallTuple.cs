@@ -118,7 +118,7 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
 				knownInfo = (com.elrevia.velbero.@internal.dataflow.known.KnownMethod) ((com.elrevia.velbero.apt.AptMethod) decl).getKnownInfo();
 				// isDirectInit is set only for a method declaration of this kind reached through a
 				// method call expression.
-				if (decl.getKind() == 311 && associatedObject is com.elrevia.velbero.apt.AptMethodCallExpression)
+				if (decl.getKind() == com.elrevia.velbero.apt.AptObject.CONSTRUCTOR_DECLARATION && associatedObject is com.elrevia.velbero.apt.AptMethodCallExpression)
 				{
 					isDirectInit = ((com.elrevia.velbero.apt.AptMethodCallExpression) associatedObject).isDirectInitCall();
 				}
