@@ -691,7 +691,7 @@ namespace com.elrevia.velbero.@internal.apt
             AptDeclaration[] members = this.getMembers();
             for (int i = 0; i < members.Length; i++)
             {
-                if (members[i].getKind() == 312)
+                if (members[i].getKind() == AptObject.DESTRUCTOR_DECLARATION)
                 {
                     return (AptMethod)members[i];
                 }
@@ -944,17 +944,17 @@ namespace com.elrevia.velbero.@internal.apt
         public virtual bool isClass()
         {
             // Both 301 and 315 count as class kinds.
-            return this.kind == 301 || this.kind == 315;
+            return this.kind == AptObject.CLASS_DECLARATION || this.kind == AptObject.MODULE_DECLARATION;
         }
 
         public virtual bool isInterface()
         {
-            return this.kind == 302;
+            return this.kind == AptObject.INTERFACE_DECLARATION;
         }
 
         public virtual bool isStruct()
         {
-            return this.kind == 303;
+            return this.kind == AptObject.STRUCT_DECLARATION;
         }
 
         /// <summary>

@@ -152,7 +152,7 @@ namespace com.elrevia.velbero.@internal.apt
 				// Any declaration under a parent of kind 307 gets CALLED_ALWAYS. An
 				// AptEnumConstantImpl also gets 49, which the predicates below read as public,
 				// static and final.
-				if (parentKind == 307)
+				if (parentKind == AptObject.ENUM_DECLARATION)
 				{
 					modifiersMask |= CALLED_ALWAYS;
 					if (this is AptEnumConstantImpl)
@@ -161,7 +161,7 @@ namespace com.elrevia.velbero.@internal.apt
 				// Under a parent of kind 302, methods and properties get 33792, classes become
 				// static, and other members get 2096 (static, final and 2048). Every member then
 				// loses the internal bit 8 and becomes public.
-				if (parentKind == 302)
+				if (parentKind == AptObject.INTERFACE_DECLARATION)
 				{
 					if (this is AptMethod || this is AptProperty)
 					{
@@ -179,7 +179,7 @@ namespace com.elrevia.velbero.@internal.apt
 					modifiersMask |= 1;
 				}
 				// An interface (kind 302) is abstract without saying so.
-				if (getKind() == 302)
+				if (getKind() == AptObject.INTERFACE_DECLARATION)
 				{
 					modifiersMask |= 1024;
 				}
@@ -199,11 +199,11 @@ namespace com.elrevia.velbero.@internal.apt
 						// gets BY_REF, which isVirtual reads.
 						if ((modifiersMask & 50) == 0)
 						{
-							if (kind == 309)
+							if (kind == AptObject.METHOD_DECLARATION)
 								modifiersMask |= BY_REF;
 						}
 						
-						if ((parentKind == 301) && (getKind() == 307))
+						if ((parentKind == AptObject.CLASS_DECLARATION) && (getKind() == AptObject.ENUM_DECLARATION))
 						{
 							modifiersMask |= 16;
 						}
@@ -212,9 +212,9 @@ namespace com.elrevia.velbero.@internal.apt
 					case 32: 
 						// Language 32: kinds 301, 303 and 307 under a parent of kind 301 or 303
 						// become static.
-						if (parentKind == 301 || parentKind == 303)
+						if (parentKind == AptObject.CLASS_DECLARATION || parentKind == AptObject.STRUCT_DECLARATION)
 						{
-							if (getKind() == 301 || getKind() == 303 || getKind() == 307)
+							if (getKind() == AptObject.CLASS_DECLARATION || getKind() == AptObject.STRUCT_DECLARATION || getKind() == AptObject.ENUM_DECLARATION)
 								modifiersMask |= 16;
 						}
 						
@@ -222,7 +222,7 @@ namespace com.elrevia.velbero.@internal.apt
 						{
 							// A variable under parent kind 300, 1 or 0, or with no parent, gets
 							// static, or gets the internal bit if it is already static.
-							if (parentKind == 300 || parentKind == 1 || parentKind == 0 || parentKind == - 1)
+							if (parentKind == AptObject.PACKAGE_DECLARATION || parentKind == AptObject.COMPILATION_UNIT || parentKind == AptObject.MODEL || parentKind == - 1)
 							{
 								if ((modifiersMask & 16) == 16)
 									modifiersMask |= 8;
@@ -309,10 +309,10 @@ namespace com.elrevia.velbero.@internal.apt
 						// static, as do kind 309 declarations under a parent of kind 315.
 						switch (parentKind)
 						{
-							case 301: 
-							case 315: 
-							case 303: 
-								if (getKind() == 301 || getKind() == 303 || getKind() == 307)
+							case AptObject.CLASS_DECLARATION: 
+							case AptObject.MODULE_DECLARATION: 
+							case AptObject.STRUCT_DECLARATION: 
+								if (getKind() == AptObject.CLASS_DECLARATION || getKind() == AptObject.STRUCT_DECLARATION || getKind() == AptObject.ENUM_DECLARATION)
 									modifiersMask |= 16;
 								break;
 							
@@ -320,14 +320,14 @@ namespace com.elrevia.velbero.@internal.apt
 								break;
 						}
 						
-						if (parentKind == 315)
+						if (parentKind == AptObject.MODULE_DECLARATION)
 						{
-							if (getKind() == 309)
+							if (getKind() == AptObject.METHOD_DECLARATION)
 								modifiersMask |= 16;
 						}
 						
 						// In these languages kind 313 always gets 33792.
-						if (getKind() == 313)
+						if (getKind() == AptObject.DELEGATE_DECLARATION)
 							modifiersMask |= 33792;
 						
 						break;

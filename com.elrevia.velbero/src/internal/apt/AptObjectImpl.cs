@@ -229,7 +229,7 @@ namespace com.elrevia.velbero.@internal.apt
 			{
 				// Ancestors are matched by kind code 300 rather than by type, and the cast assumes
 				// every node of that kind is an AptPackage.
-				if (parent.getKind() == 300)
+				if (parent.getKind() == AptObject.PACKAGE_DECLARATION)
 				{
 					return (AptPackage) parent;
 				}

@@ -30,23 +30,23 @@ namespace com.elrevia.velbero.@internal.apt
 		}
 		public virtual bool isLocalVariable()
 		{
-			return this.kind == 304;
+			return this.kind == AptObject.LOCAL_VARIABLE_DECLARATION;
 		}
 		public virtual bool isFormalParameter()
 		{
-			return this.kind == 305;
+			return this.kind == AptObject.FORMAL_PARAMETER_DECLARATION;
 		}
 		public virtual bool isObjectField()
 		{
-			return this.kind == 306;
+			return this.kind == AptObject.FIELD_DECLARATION;
 		}
 		public virtual bool isEvent()
 		{
-			return this.kind == 308;
+			return this.kind == AptObject.EVENT_DECLARATION;
 		}
 		public virtual bool isProperty()
 		{
-			return this.kind == 310;
+			return this.kind == AptObject.PROPERTY_DECLARATION;
 		}
 		public virtual AptExpression getInitializer()
 		{
