@@ -24,7 +24,7 @@ namespace com.elrevia.velbero.@internal.apt
 			this.reference = reference;
 			// decl stays null when there is no reference or the kind is 155; for those nodes
 			// getReferencedDeclaration returns null.
-			if (reference != null && kind != 155)
+			if (reference != null && kind != com.elrevia.velbero.apt.AptObject.SIZEOF_EXPRESSION)
 			{
 				decl = reference.getType().getReferencedDeclaration();
 			}

@@ -29,7 +29,7 @@ namespace com.elrevia.velbero.@internal.apt
 				// For kind 141, a target marked with the OUTPUT or BY_REF bits always counts as a
 				// side effect. Otherwise a variable declared in another method counts, while one
 				// declared in this method, or a missing variable, does not.
-				case 141:
+				case com.elrevia.velbero.apt.AptObject.FORMAL_PARAMETER_ACCESS_EXPRESSION:
 					if (((AptExpressionImpl) lop).areBitsSet(OUTPUT) || ((AptExpressionImpl) lop).areBitsSet(BY_REF))
 					{
 						return true;
@@ -38,7 +38,7 @@ namespace com.elrevia.velbero.@internal.apt
 					return (var == null || var.getDeclaringMethod() == getDeclaringMethod())?false: true;
 
 				// Kind 140 uses only the declaring-method test.
-				case 140:
+				case com.elrevia.velbero.apt.AptObject.LOCAL_VARIABLE_ACCESS_EXPRESSION:
 					AptVariable varx = ((AptVariableAccessExpression) lop).getVariable();
 					return (varx == null || varx.getDeclaringMethod() == getDeclaringMethod())?false: true;
 

@@ -20,7 +20,7 @@ namespace com.elrevia.velbero.@internal.apt
 	{
 		public virtual bool isImplicitCast()
 		{
-			return kind == 145;
+			return kind == com.elrevia.velbero.apt.AptObject.IMPLICIT_CAST_EXPRESSION;
 		}
 
 		public override void visit(AptVisitor visitor)
@@ -30,7 +30,7 @@ namespace com.elrevia.velbero.@internal.apt
 
 		public override AptType getRuntimeType()
 		{
-			if (kind == 145)
+			if (kind == com.elrevia.velbero.apt.AptObject.IMPLICIT_CAST_EXPRESSION)
 			{
                 // In language 32, an implicit cast whose operand has a constant integral domain
                 // with high value 0 keeps the cast's own runtime type. Every other implicit cast
@@ -108,7 +108,7 @@ namespace com.elrevia.velbero.@internal.apt
             {
                 underlyingType = (AptType)getType().getTemplateParameters()[0];
             }
-			return (underlyingType.isBuitlinType() || underlyingType.getKind() == 503) &&
+			return (underlyingType.isBuitlinType() || underlyingType.getKind() == com.elrevia.velbero.apt.AptObject.ENUM_TYPE) &&
                 operand.isConstant();
 		}
 	}

@@ -67,36 +67,36 @@ namespace com.elrevia.velbero.@internal.apt
 				switch (binaryExpr.getKind())
 				{
 					
-					case 118 : 
+					case AptObject.ADD_EXPRESSION : 
 						return evaluateExpression(binaryExpr.getLeftOperand(), antiloop) + evaluateExpression(binaryExpr.getRightOperand(), antiloop);
 					
-					case 119 : 
+					case AptObject.SUB_EXPRESSION : 
 						return evaluateExpression(binaryExpr.getLeftOperand(), antiloop) - evaluateExpression(binaryExpr.getRightOperand(), antiloop);
 					
-					case 115 : 
+					case AptObject.MUL_EXPRESSION : 
 						return evaluateExpression(binaryExpr.getLeftOperand(), antiloop) * evaluateExpression(binaryExpr.getRightOperand(), antiloop);
 					
-					case 116 : 
+					case AptObject.DIV_EXPRESSION : 
 						return evaluateExpression(binaryExpr.getLeftOperand(), antiloop) / evaluateExpression(binaryExpr.getRightOperand(), antiloop);
 					
-					case 117 : 
+					case AptObject.MOD_EXPRESSION : 
 						return evaluateExpression(binaryExpr.getLeftOperand(), antiloop) % evaluateExpression(binaryExpr.getRightOperand(), antiloop);
 					
-					case 120 : 
+					case AptObject.SL_EXPRESSION : 
 						// The shift count is the right operand truncated to int, so 1 with a count
 						// of 3 gives 8; C# uses only the low six bits of a long shift count.
 						return evaluateExpression(binaryExpr.getLeftOperand(), antiloop) << (int) evaluateExpression(binaryExpr.getRightOperand(), antiloop);
 					
-					case 121 : 
+					case AptObject.SR_EXPRESSION : 
 						return evaluateExpression(binaryExpr.getLeftOperand(), antiloop) >> (int) evaluateExpression(binaryExpr.getRightOperand(), antiloop);
 					
-					case 127 : 
+					case AptObject.BAND_EXPRESSION : 
 						return evaluateExpression(binaryExpr.getLeftOperand(), antiloop) & evaluateExpression(binaryExpr.getRightOperand(), antiloop);
 					
-					case 128 : 
+					case AptObject.BXOR_EXPRESSION : 
 						return evaluateExpression(binaryExpr.getLeftOperand(), antiloop) ^ evaluateExpression(binaryExpr.getRightOperand(), antiloop);
 					
-					case 129 : 
+					case AptObject.BOR_EXPRESSION : 
 						return evaluateExpression(binaryExpr.getLeftOperand(), antiloop) | evaluateExpression(binaryExpr.getRightOperand(), antiloop);
 					}
 			}
@@ -106,15 +106,15 @@ namespace com.elrevia.velbero.@internal.apt
 				switch (unaryExpr.getKind())
 				{
 					
-					case 144 : 
-					case 145 : 
-					case 146 : 
+					case AptObject.CAST_EXPRESSION : 
+					case AptObject.IMPLICIT_CAST_EXPRESSION : 
+					case AptObject.PLUS_EXPRESSION : 
 						return evaluateExpression(unaryExpr.getOperand(), antiloop);
 					
-					case 147 :
+					case AptObject.MINUS_EXPRESSION :
 						return - evaluateExpression(unaryExpr.getOperand(), antiloop);
 					
-					case 148 : 
+					case AptObject.BNOT_EXPRESSION : 
 						// XOR with -1 flips every bit, so an operand of 5 gives -6.
 						return (evaluateExpression(unaryExpr.getOperand(), antiloop)) ^ - 1;
 					}

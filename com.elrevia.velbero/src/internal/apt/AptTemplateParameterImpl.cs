@@ -37,8 +37,8 @@ namespace com.elrevia.velbero.@internal.apt
 				{
 					switch (((AptTemplateParameterConstraintImpl) constraint).getKind())
 					{
-						case 601:
-						case 603:
+						case com.elrevia.velbero.apt.AptObject.CLASS_CONSTRAINT:
+						case com.elrevia.velbero.apt.AptObject.NEW_CONSTRAINT:
 						{
 							continue;
 						}
@@ -68,8 +68,8 @@ namespace com.elrevia.velbero.@internal.apt
 				{
 					switch (((AptTemplateParameterConstraintImpl) constraint).getKind())
 					{
-						case 602:
-						case 603:
+						case com.elrevia.velbero.apt.AptObject.STRUCT_CONSTRAINT:
+						case com.elrevia.velbero.apt.AptObject.NEW_CONSTRAINT:
 						{
 							continue;
 						}

@@ -71,7 +71,7 @@ namespace com.elrevia.velbero.@internal.apt
 		public virtual bool isSelfVariable()
 		{
 			// True only for kind 139 with either no base or a self expression as the base.
-			return this.kind == 139 && (this.@base == null || this.@base is AptSelfExpression);
+			return this.kind == AptObject.FIELD_ACCESS_EXPRESSION && (this.@base == null || this.@base is AptSelfExpression);
 		}
 	}
 }
