@@ -1498,7 +1498,7 @@ public partial class SciToApt
 			// Parent kinds 48 to 51 are increment and decrement forms, so the property is read
 			// through the getter and written back through the setter, with the getter access as
 			// the setter's argument.
-			if (parentKind == 51 || parentKind == 49 || parentKind == 50 || parentKind == 48) 
+			if (parentKind == com.tormera.openapi.sci.SciExpression.EXPRESSION_POST_DECREMENT || parentKind == com.tormera.openapi.sci.SciExpression.EXPRESSION_PRE_DECREMENT || parentKind == com.tormera.openapi.sci.SciExpression.EXPRESSION_POST_INCREMENT || parentKind == com.tormera.openapi.sci.SciExpression.EXPRESSION_PRE_INCREMENT) 
 			{
 				com.tormera.openapi.sci.SciAccessor getAcs = getSciAccessor(11, sciProp);
 				com.tormera.openapi.sci.SciAccessor setAcs1 = getSciAccessor(12, sciProp);
@@ -1512,7 +1512,7 @@ public partial class SciToApt
      	{
 			// Under a parent of kind 2, the event is reached through its kind 17 accessor.
 			// Everywhere else it is reached through the kind 18 accessor.
-			if(parent != null && parent.getKind() == 2) 
+			if(parent != null && parent.getKind() == com.tormera.openapi.sci.SciExpression.EXPRESSION_PLUS_ASSIGN) 
 			 {
 				com.tormera.openapi.sci.SciAccessor addAcs = getSciAccessor(17, sciProp);
 				return new com.elrevia.velbero.@internal.apt.AptEventAccessExpressionImpl(scia, 163, expr, type, aptScope, new SciEventReference(this, addAcs), args);
@@ -1722,7 +1722,7 @@ public partial class SciToApt
         {
 			// The instanceof operands come in a fixed order: first the tested expression, then the
 			// type expression. Reading them out of order would swap them.
-			case 37: 
+			case com.tormera.openapi.sci.SciExpression.EXPRESSION_TYPECOMPATIBLE: 
 		    	{
 			    	com.elrevia.velbero.apt.AptExpression _type = convertExpression(ops);
 					com.tormera.openapi.sci.SciTypeExpression crea = (com.tormera.openapi.sci.SciTypeExpression)ops.nextSciExpression();
@@ -1750,7 +1750,7 @@ public partial class SciToApt
                 	break;
             	}
 
-			case 60:
+			case com.tormera.openapi.sci.SciExpression.EXPRESSION_SIZEOF:
 			    {             
 				    res = new com.elrevia.velbero.@internal.apt.AptAccessExpressionImpl(scia, 155, sciExpr, aptType, convertExpression(ops));
 				    break;
@@ -1769,7 +1769,7 @@ public partial class SciToApt
 				    break;
 		        }
 
-			case 71:
+			case com.tormera.openapi.sci.SciExpression.EXPRESSION_TYPEOF:
 			    {             
 				    res = new com.elrevia.velbero.@internal.apt.AptExpressionImpl(scia, 154, sciExpr, aptType);
 				    break;
@@ -1781,7 +1781,7 @@ public partial class SciToApt
 				    break;
 		        }
 			        
-			case 21:
+			case com.tormera.openapi.sci.SciExpression.EXPRESSION_ARRAY_CREATION:
 				{
 				    System.Collections.ArrayList ae = new System.Collections.ArrayList();
             		com.elrevia.velbero.apt.AptArrayInitializerExpression arrinit = null;
@@ -1818,7 +1818,7 @@ public partial class SciToApt
 		            break;
 				}
 				
-        	case 20:
+        	case com.tormera.openapi.sci.SciExpression.EXPRESSION_NEW_OBJECT:
         	{
                 com.tormera.openapi.sci.SciFunctionCallExpression cce = (com.tormera.openapi.sci.SciFunctionCallExpression)ops.nextSciExpression();
                 com.tormera.openapi.sci.@enum.SciExpressionEnumeration argexpr = cce.operands();
@@ -1841,7 +1841,7 @@ public partial class SciToApt
     		}
 
 
-            case 16: 
+            case com.tormera.openapi.sci.SciExpression.EXPRESSION_REFERENCE: 
 	            {    
 					System.String id = sciExpr.getText();
 					System.String lang = sciExpr.getLanguage();
@@ -1877,7 +1877,7 @@ public partial class SciToApt
 			        }
                     break;
                 }
-                case 18:
+                case com.tormera.openapi.sci.SciExpression.EXPRESSION_ASSIGNED_TYPE:
                 {
                 	// A type written as an expression (the int of int.MaxValue) is an access to its class.
                 	com.tormera.openapi.sci.SciElement typeDecl = ((com.tormera.openapi.sci.SciReference)sciExpr).getReferencedElement();
@@ -1890,7 +1890,7 @@ public partial class SciToApt
                 	}
                 	break;
                 }
-                case 54: 
+                case com.tormera.openapi.sci.SciExpression.EXPRESSION_MEMBER_ACCESS: 
                 {
                 	com.tormera.openapi.sci.SciMemberAccessExpression mexp = (com.tormera.openapi.sci.SciMemberAccessExpression)sciExpr;
                 	com.tormera.openapi.sci.SciExpression objExpr = mexp.getObjectExpression();
@@ -1948,7 +1948,7 @@ public partial class SciToApt
 					return null;
 				}
 
-				case 52:
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_PARENTHESIZED:
 				{
 					// Nested parentheses are collapsed into one expression that records its depth.
 					// For example, ((x)) yields x with a count of 2.
@@ -1956,7 +1956,7 @@ public partial class SciToApt
 					while (true) 
 					{
 						sciExpr = ops.nextSciExpression();
-						if (sciExpr.getKind() != 52) 
+						if (sciExpr.getKind() != com.tormera.openapi.sci.SciExpression.EXPRESSION_PARENTHESIZED) 
 						{
 							res = convertExpression(sciExpr);
 							((com.elrevia.velbero.@internal.apt.AptExpressionImpl)res).setNumberOfParentheses(parentheses);
@@ -1968,57 +1968,57 @@ public partial class SciToApt
 					break;
 				}
 				
-				case 51: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_POST_DECREMENT: 
 				{
 					res = convertUnaryExpression(153, sciExpr, aptType, ops);
 					break;
 				}
-				case 50: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_POST_INCREMENT: 
 				{
 					res = convertUnaryExpression(152, sciExpr, aptType, ops);
 					break;
                 }
-				case 49: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_PRE_DECREMENT: 
 				{
 					res = convertUnaryExpression(151, sciExpr, aptType, ops);
 					break;
                 }
-				case 48: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_PRE_INCREMENT: 
 				{
 					res = convertUnaryExpression(150, sciExpr, aptType, ops);
 					break;
                 }
-				case 47:
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_NEGATE:
 				{ 
 					res = convertUnaryExpression(147, sciExpr, aptType, ops);
 					break;
                 }
-				case 46: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_UNARY_PLUS: 
 				{
 					res = convertUnaryExpression(146, sciExpr, aptType, ops);
 					break;
                 }
-				case 45: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_REMAINDER: 
 				{
 					res = convertBinaryExpression(117, sciExpr, aptType, ops);
 					break;
                 }
-				case 44: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_MULTIPLY: 
 				{
 					res = convertBinaryExpression(115, sciExpr, aptType, ops);
 					break;
                 }
-				case 43: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_DIVIDE: 
 				{
 					res = convertBinaryExpression(116, sciExpr, aptType, ops);
 					break;
                 }
-				case 42: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_MINUS: 
 				{
 					res = convertBinaryExpression(119, sciExpr, aptType, ops);
 					break;
                 }
-				case 41: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_PLUS: 
 				{
 					res =  convertBinaryExpression(118, sciExpr, aptType, ops);
 					break;
@@ -2028,67 +2028,67 @@ public partial class SciToApt
 					res = convertBinaryExpression(122, sciExpr, aptType, ops);
 					break;
                 }
-				case 39: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_RIGHT_SHIFT: 
 				{
 					res = convertBinaryExpression(121, sciExpr, aptType, ops);
 					break;
                 }
-				case 38: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_LEFT_SHIFT: 
 				{
 					res =  convertBinaryExpression(120, sciExpr, aptType, ops);
 					break;
                 }
-				case 36: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_RELATIONALLESSOREQUAL: 
 				{
 					res = convertBinaryExpression(132, sciExpr, aptType, ops);
 					break;
                 }
-				case 35: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_RELATIONALGREATEROREQUAL: 
 				{
 					res = convertBinaryExpression(133, sciExpr, aptType, ops);
 					break;
                 }
-				case 34: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_RELATIONALLESS: 
 				{
 					res = convertBinaryExpression(125, sciExpr, aptType, ops);
 					break;
                 }
-				case 33: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_RELATIONALGREATER: 
 				{
 					res = convertBinaryExpression(126, sciExpr, aptType, ops);
 					break;
 				}
-				case 32: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_NOTEQUAL: 
 				{
 					res = convertBinaryExpression(135, sciExpr, aptType, ops);
 					break;
 				}
-				case 31: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_EQUAL: 
 				{
 					res = convertBinaryExpression(134, sciExpr, aptType, ops);
 					break;
 				}
-				case 30: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_COMPLEMENT: 
 				{
 					res = convertUnaryExpression(148, sciExpr, aptType, ops);
 					break;
 				}
-				case 29: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_EXCLUSIVE_OR: 
 				{
 					res = convertBinaryExpression(128, sciExpr, aptType, ops);
 					break;
 				}
-				case 28: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_AND: 
 				{
 					res = convertBinaryExpression(127, sciExpr, aptType, ops);
 					break;
 				}
-				case 27: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_OR: 
 				{
 					res = convertBinaryExpression(129, sciExpr, aptType, ops);
 					break;
 				}
-				case 26: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_LOGICAL_NOT: 
 				{
 					res = convertUnaryExpression(149, sciExpr, aptType, ops);
 					break;
@@ -2098,24 +2098,24 @@ public partial class SciToApt
 					res = convertBinaryExpression(128, sciExpr, aptType, ops);
 					break;
 				}
-				case 24: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_CONDITIONAL_AND: 
 				{
 					res = convertBinaryExpression(130, sciExpr, aptType, ops);
 					break;
 				}
-				case 23: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_CONDITIONAL_OR: 
 				{
 					res = convertBinaryExpression(131, sciExpr, aptType, ops);
 					break;
 				}
 				
-				case 22: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_ELEMENT_ACCESS: 
 				{
 					com.elrevia.velbero.apt.AptExpression sciarr = convertExpression(ops);
 					res = new com.elrevia.velbero.@internal.apt.AptArrayAccessExpressionImpl(scia, sciExpr, aptType, sciarr, convertExpressions(ops));
 					break;
                 }
-				case 19: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_CONDITIONAL: 
 				{
 					com.elrevia.velbero.apt.AptExpression _e1 = convertExpression(ops);
 					com.elrevia.velbero.apt.AptExpression _e2 =  convertExpression(ops);
@@ -2123,7 +2123,7 @@ public partial class SciToApt
 					res = new com.elrevia.velbero.@internal.apt.AptConditionalExpressionImpl(scia, sciExpr, aptType, _e1, _e2, _e3);
 					break;
                 }
-				case 15: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_CAST: 
 				{
 					// The first operand is the target type, which aptType already carries, so it
 					// is skipped.
@@ -2131,7 +2131,7 @@ public partial class SciToApt
 					res = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 144, sciExpr, aptType, convertExpression(ops));
 					break;
 				}
-				case 63: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_AS: 
 				{
 					ops.nextSciExpression();
 					res = new com.elrevia.velbero.@internal.apt.AptAsExpressionImpl(scia, sciExpr, aptType, convertExpression(ops));
@@ -2139,13 +2139,13 @@ public partial class SciToApt
 				}
 
 				
-				case 14: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_LITERAL: 
 				{
 					res =  convertLiteral((com.tormera.openapi.sci.SciConstantExpression)sciExpr, aptType, null);
 					break;
 				}                        
                 
-				case 13: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_INVOKE: 
 				{                        	
                     com.tormera.openapi.sci.SciExpression expr1 = ops.nextSciExpression();
                     com.tormera.openapi.sci.SciReferenceExpression rexpr = null;
@@ -2212,17 +2212,17 @@ public partial class SciToApt
                     
                 }
 
-				case 12: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_EXCLUSIVE_OR_ASSIGN: 
 				{
 					res = convertAssignment(113, aptType, sciExpr);
 					break;
 				}
-				case 11: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_OR_ASSIGN: 
 				{
 					res = convertAssignment(114, aptType, sciExpr);
 					break;
 				}
-				case 10: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_AND_ASSIGN: 
 				{
 					res = convertAssignment(112, aptType, sciExpr);
 					break;
@@ -2232,42 +2232,42 @@ public partial class SciToApt
 					res = convertAssignment(111, aptType, sciExpr);
 					break;
 				}
-				case 8: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_RIGHT_SHIFT_ASSIGN: 
 				{
 					res = convertAssignment(110, aptType, sciExpr);
 					break;
 				}
-				case 7: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_LEFT_SHIFT_ASSIGN: 
 				{
 					res = convertAssignment(109, aptType, sciExpr);
 					break;
 				}
-				case 6: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_REMAINDER_ASSIGN: 
 				{
 					res = convertAssignment(106, aptType, sciExpr);
 					break;
 				}
-				case 5: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_DIVIDE_ASSIGN: 
 				{
 					res = convertAssignment(105, aptType, sciExpr);
 					break;
 				}
-				case 4: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_MULTIPLY_ASSIGN: 
 				{
 					res = convertAssignment(104, aptType, sciExpr);
 					break;
 				}
-				case 3: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_MINUS_ASSIGN: 
 				{
 					res = convertAssignment(108, aptType, sciExpr);
 					break;
 				}
-				case 2: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_PLUS_ASSIGN: 
 				{
 					res = convertAssignment(107, aptType, sciExpr);
 					break;
 				}
-				case 1: 
+				case com.tormera.openapi.sci.SciExpression.EXPRESSION_ASSIGNMENT: 
 				{
 					res = convertAssignment(103, aptType, sciExpr);
 					break;
