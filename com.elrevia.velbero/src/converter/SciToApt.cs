@@ -1150,7 +1150,7 @@ public partial class SciToApt
 			// Unary operands of any built-in kind other than 407, 408, 411, 412 and 413 are
 			// wrapped in a cast to Int, so narrow operands are promoted before the operator is
 			// applied; an increment or decrement (150 to 153) keeps its variable.
-			if (kind < 150 && operandKind != 407 && operandKind != 408 && operandKind != 412 && operandKind != 413 && operandKind != 411)
+			if (kind < 150 && operandKind != com.elrevia.velbero.apt.AptObject.INT_TYPE && operandKind != com.elrevia.velbero.apt.AptObject.UINT_TYPE && operandKind != com.elrevia.velbero.apt.AptObject.DOUBLE_TYPE && operandKind != com.elrevia.velbero.apt.AptObject.BOOLEAN_TYPE && operandKind != com.elrevia.velbero.apt.AptObject.FLOAT_TYPE)
 				operand = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Int, operand);
 		}
 		return new com.elrevia.velbero.@internal.apt.AptUnaryExpressionImpl(scia, kind, expr, type, operand, m_generateImplicitCastExpression);
@@ -1177,24 +1177,24 @@ public partial class SciToApt
 			// right of kind 410 wraps the left in a cast to kind 410.
 			switch (aptTypeKind) 
 			{
-				case 407: 
+				case com.elrevia.velbero.apt.AptObject.INT_TYPE: 
 					switch (aptType1Kind) 
 					{
-						case 411: 
+						case com.elrevia.velbero.apt.AptObject.FLOAT_TYPE: 
 							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
 							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
 							break;
-						case 409: 
-						case 410: 
-						case 412: 
+						case com.elrevia.velbero.apt.AptObject.LONG_TYPE: 
+						case com.elrevia.velbero.apt.AptObject.ULONG_TYPE: 
+						case com.elrevia.velbero.apt.AptObject.DOUBLE_TYPE: 
 							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType1, opr);
 							break; 
-						case 407: 
+						case com.elrevia.velbero.apt.AptObject.INT_TYPE: 
 							break;
 						// Mixing kinds 407 and 408 casts both operands to Long, not to either
 						// operand's own type. The same rule is applied in the mirrored branch
 						// below.
-						case 408: 
+						case com.elrevia.velbero.apt.AptObject.UINT_TYPE: 
 							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Long, opr);
 							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Long, opr1);
 							break;
@@ -1203,21 +1203,21 @@ public partial class SciToApt
 							break;
 					}
 					break; 
-				case 408: 
+				case com.elrevia.velbero.apt.AptObject.UINT_TYPE: 
 					switch (aptType1Kind) 
 					{
-						case 411: 
+						case com.elrevia.velbero.apt.AptObject.FLOAT_TYPE: 
 							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
 							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
 							break;
-						case 409: 
-						case 410: 
-						case 412: 
+						case com.elrevia.velbero.apt.AptObject.LONG_TYPE: 
+						case com.elrevia.velbero.apt.AptObject.ULONG_TYPE: 
+						case com.elrevia.velbero.apt.AptObject.DOUBLE_TYPE: 
 							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType1, opr);
 							break; 
-						case 408: 
+						case com.elrevia.velbero.apt.AptObject.UINT_TYPE: 
 							break;
-						case 407: 
+						case com.elrevia.velbero.apt.AptObject.INT_TYPE: 
 							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Long, opr);
 							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Long, opr1);
 							break;
@@ -1226,47 +1226,47 @@ public partial class SciToApt
 							break;
 					} 
 					break; 
-				case 409: 
+				case com.elrevia.velbero.apt.AptObject.LONG_TYPE: 
 					switch (aptType1Kind) 
 					{
-						case 411: 
+						case com.elrevia.velbero.apt.AptObject.FLOAT_TYPE: 
 							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
 							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
 							break;
-						case 410: 
-						case 412: 
+						case com.elrevia.velbero.apt.AptObject.ULONG_TYPE: 
+						case com.elrevia.velbero.apt.AptObject.DOUBLE_TYPE: 
 							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType1, opr);
 							break; 
-						case 409: 
+						case com.elrevia.velbero.apt.AptObject.LONG_TYPE: 
 							break; 
 						default: 
 							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType, opr1);
 							break;
 					} 
 					break; 
-				case 410: 
+				case com.elrevia.velbero.apt.AptObject.ULONG_TYPE: 
 					switch (aptType1Kind) 
 					{
-						case 411: 
+						case com.elrevia.velbero.apt.AptObject.FLOAT_TYPE: 
 							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
 							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
 							break;
-						case 412: 
+						case com.elrevia.velbero.apt.AptObject.DOUBLE_TYPE: 
 							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType1, opr);
 							break; 
-						case 410: 
+						case com.elrevia.velbero.apt.AptObject.ULONG_TYPE: 
 							break; 
 						default: 
 							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType, opr1);
 							break;
 					} 
 					break; 
-				case 411: 
+				case com.elrevia.velbero.apt.AptObject.FLOAT_TYPE: 
 					switch (aptType1Kind) 
 					{
-						case 411: 
+						case com.elrevia.velbero.apt.AptObject.FLOAT_TYPE: 
 							break; 
-						case 412: 
+						case com.elrevia.velbero.apt.AptObject.DOUBLE_TYPE: 
 							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
 							break; 
 						default: 
@@ -1277,8 +1277,8 @@ public partial class SciToApt
 							break;
 					} 
 					break; 
-				case 412: 
-					if (aptType1Kind != 412) 
+				case com.elrevia.velbero.apt.AptObject.DOUBLE_TYPE: 
+					if (aptType1Kind != com.elrevia.velbero.apt.AptObject.DOUBLE_TYPE) 
 					{
 						opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
 					}
@@ -1286,15 +1286,15 @@ public partial class SciToApt
 				default: 
 					switch (aptType1Kind) 
 					{
-						case 411: 
+						case com.elrevia.velbero.apt.AptObject.FLOAT_TYPE: 
 							opr1 = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr1);
 							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, com.elrevia.velbero.@internal.apt.AptTypeImpl.Double, opr);
 							break;
-						case 407: 
-						case 408: 
-						case 409: 
-						case 410: 
-						case 412: 
+						case com.elrevia.velbero.apt.AptObject.INT_TYPE: 
+						case com.elrevia.velbero.apt.AptObject.UINT_TYPE: 
+						case com.elrevia.velbero.apt.AptObject.LONG_TYPE: 
+						case com.elrevia.velbero.apt.AptObject.ULONG_TYPE: 
+						case com.elrevia.velbero.apt.AptObject.DOUBLE_TYPE: 
 							opr = new com.elrevia.velbero.@internal.apt.AptCastExpressionImpl(scia, 145, null, aptType1, opr);
 							break; 
 						// Two operand kinds that both fall outside 407 to 412 are both cast to
@@ -1648,46 +1648,46 @@ public partial class SciToApt
   		}
     	switch (type.getKind()) 
     	{
-    		case 402: 
-    		case 403: 
-    		case 404: 
-    		case 405: 
-    		case 407: 
+    		case com.elrevia.velbero.apt.AptObject.BYTE_TYPE: 
+    		case com.elrevia.velbero.apt.AptObject.UBYTE_TYPE: 
+    		case com.elrevia.velbero.apt.AptObject.SHORT_TYPE: 
+    		case com.elrevia.velbero.apt.AptObject.USHORT_TYPE: 
+    		case com.elrevia.velbero.apt.AptObject.INT_TYPE: 
     		kind = 203; 
     		break;
-    		case 408: 
+    		case com.elrevia.velbero.apt.AptObject.UINT_TYPE: 
     		kind = 158; 
     		break;
-    		case 409: 
+    		case com.elrevia.velbero.apt.AptObject.LONG_TYPE: 
     		kind = 204; 
     		break;
-			case 410: 
+			case com.elrevia.velbero.apt.AptObject.ULONG_TYPE: 
     		kind = 159; 
     		break;
-    		case 411: 
+    		case com.elrevia.velbero.apt.AptObject.FLOAT_TYPE: 
     		kind = 205; 
     		break;    	
-    		case 412: 
+    		case com.elrevia.velbero.apt.AptObject.DOUBLE_TYPE: 
     		kind = 206; 
     		break;
-	    	case 406: 
+	    	case com.elrevia.velbero.apt.AptObject.CHAR_TYPE: 
     		kind = 201; 
     		break;
-	    	case 416: 
+	    	case com.elrevia.velbero.apt.AptObject.NULL_TYPE: 
     		kind = 207; 
     		break;
     		// A kind 500 type gets kind 200 only when it is a string. Any other reference type
     		// keeps the default kind 210.
-    		case 500: 
+    		case com.elrevia.velbero.apt.AptObject.CLASS_TYPE: 
     		if(type.isString()) 
     		{
     			kind = 200;  
     		}
     		break;
-    		case 413: 
+    		case com.elrevia.velbero.apt.AptObject.BOOLEAN_TYPE: 
     		kind = 208; 
     		break;
-    		case 415: 
+    		case com.elrevia.velbero.apt.AptObject.DECIMAL_TYPE: 
     		kind = 202; 
     		break;
  		}
@@ -2902,7 +2902,7 @@ public partial class SciToApt
 				int kind = current.getKind();
 				// The scope is the nearest ancestor, including the object itself, whose kind is
 				// one of the declaration kinds listed. It is null when there is none.
-				if (kind != 313 && kind != 301 && kind != 302 && kind != 303 && kind != 307 && kind != 300)
+				if (kind != com.elrevia.velbero.apt.AptObject.DELEGATE_DECLARATION && kind != com.elrevia.velbero.apt.AptObject.CLASS_DECLARATION && kind != com.elrevia.velbero.apt.AptObject.INTERFACE_DECLARATION && kind != com.elrevia.velbero.apt.AptObject.STRUCT_DECLARATION && kind != com.elrevia.velbero.apt.AptObject.ENUM_DECLARATION && kind != com.elrevia.velbero.apt.AptObject.PACKAGE_DECLARATION)
 				{
 					continue;
 				}
