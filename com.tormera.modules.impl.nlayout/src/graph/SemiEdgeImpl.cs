@@ -393,7 +393,7 @@ namespace com.tormera.modules.impl.nlayout.graph {
             public virtual bool checkCondition(com.tormera.modules.nlayout.graph.edge.EdgeSegment edgeSegment)
             {
                 // Only segments of type 5 are measured. doAction casts them to EdgeSegmentLine.
-                return edgeSegment != null && edgeSegment.getType() == 5;
+                return edgeSegment != null && edgeSegment.getType() == com.tormera.modules.nlayout.graph.edge.EdgeSegment_Fields.esLine;
             }
 
             public virtual void doAction(java.util.Iterator segs, com.tormera.modules.nlayout.graph.edge.EdgeSegment edgeSegment)
