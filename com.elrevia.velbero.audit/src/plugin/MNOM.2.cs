@@ -46,6 +46,10 @@ namespace com.elrevia.velbero.audit.plugin
 					pos1++; pos2++;
 					continue;
 				}
+				else if (pos1 + 1 < maxl1 && pos2 + 1 < maxl2 && s1[pos1 + 1] == s2[pos2] && s1[pos1] == s2[pos2 + 1])
+				{
+					pos1 += 2; pos2 += 2;
+				}
 				else if (pos1 + 1 < maxl1 && s1[pos1 + 1] == s2[pos2])
 				{
 					pos1 += 2;
@@ -55,10 +59,6 @@ namespace com.elrevia.velbero.audit.plugin
 				{
 					pos2 += 2;
 					pos1++;
-				}
-				else if (pos1 + 1 < maxl1 && pos2 + 1 < maxl2 && s1[pos1 + 1] == s2[pos2] && s1[pos1] == s2[pos2 + 1])
-				{
-					pos1 += 2; pos2 += 2;
 				}
 				else
 				{

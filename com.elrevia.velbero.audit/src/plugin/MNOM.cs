@@ -73,9 +73,15 @@ namespace com.elrevia.velbero.audit.plugin {
 				}
 				else
 				{
-					// a has an extra character here, so it is skipped, e.g. at index 4 of getNmae
+					// Two adjacent characters swapped, e.g. at index 4 of getNmae against getName.
+					if (i + 1 < aLen && j + 1 < bLen && a[i + 1] == b[j] && a[i] == b[j + 1]) 
+					{
+						i += 2;
+						j += 2;
+					}
+					// a has an extra character here, so it is skipped, e.g. at index 5 of getNaame
 					// against getName.
-					if (i + 1 < aLen && a[i + 1] == b[j]) 
+					else if (i + 1 < aLen && a[i + 1] == b[j]) 
 					{
 						i += 2;
 						j++;
@@ -84,11 +90,6 @@ namespace com.elrevia.velbero.audit.plugin {
 					{
 						j += 2;
 						i++;
-					}
-					else if (i + 1 < aLen && j + 1 < bLen && a[i + 1] == b[j] && a[i] == b[j + 1]) 
-					{
-						i += 2;
-						j += 2;
 					}
 					else 
 					{
