@@ -55,7 +55,7 @@ namespace com.elrevia.velbero.audit.plugin
 								ESAutoFix fix = new ESAutoFix(msg, AuditRule.getAutoFixName(msg));
 								// The fix rewrites the cast prefix to a cast to the interface, and
 								// that interface is named by its simple name.
-								fix.remove(expr.getPosition().getStartOffset(), ((AptCastExpression) expr).getPosition().getStartOffset() - 1);
+								fix.remove(expr.getPosition().getStartOffset(), ((AptCastExpression) expr).getOperand().getPosition().getStartOffset());
 								fix.insert("(" + declaringClass.getName() + ")");
 							}
 							return ;
