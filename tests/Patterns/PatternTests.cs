@@ -507,6 +507,21 @@ namespace Elrevia.Together.Tests.Patterns
 		}
 
 		[Fact]
+		public void ImplementationsStillCheckedKeepsOnlyTheImplementationBoundToTheRole()
+		{
+			ReferenceCollection diagram = HostProject("namespace Shapes\n{\n    public interface IShape\n    {\n    }\n\n"
+				+ "    public class Square : IShape\n    {\n    }\n\n    public class Circle : IShape\n    {\n    }\n}\n");
+			string shapes = ((Entity)diagram.getParent()).getName() + ".Shapes.";
+			Elrevia.Together.DesignPatterns.Core.Harvesting.Participants participants = new Elrevia.Together.DesignPatterns.Core.Harvesting.Participants();
+			participants.Add("_Concrete", (Entity)ModelAccess.getInstance().FindByName(shapes + "Square"));
+			Elrevia.Together.DesignPatterns.Core.Harvesting.Fact implementations = new Elrevia.Together.DesignPatterns.Core.Harvesting.ImplementationsFact("_Concrete", true);
+
+			Assert.True(implementations.accept((Entity)ModelAccess.getInstance().FindByName(shapes + "IShape"), participants));
+			Assert.Equal(1, implementations.EntityCount);
+			Assert.Equal("Square", implementations.getEntity(0).getPropertyValue("$name"));
+		}
+
+		[Fact]
 		public void TransformMakesTheDiagramsClassesAgainInAPackage()
 		{
 			ReferenceCollection diagram = HostProject(CarAndEngine, "Shop.Car", "Shop.Engine");

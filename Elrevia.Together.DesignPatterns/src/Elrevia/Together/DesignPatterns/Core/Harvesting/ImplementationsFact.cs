@@ -41,7 +41,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Harvesting
 				return false;
 			
 			Entity anc = getAncestor( entity );
-			scanImplementations( anc, entity );
+			scanImplementations( anc, entity, participants );
 			return true;
 		}
 
@@ -67,7 +67,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Harvesting
 			}
 			return e;
 		}
-		private void scanImplementations( Entity e, Entity wanted )
+		private void scanImplementations( Entity e, Entity wanted, Participants participants )
 		{
 			EntityEnumeration children = e.children();
 			while( children.hasMoreElements() )
@@ -80,7 +80,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Harvesting
 				// so types nested inside a class are not scanned.
 				if( "Package".Equals( metaclass ) )
 				{
-					scanImplementations( child, wanted );
+					scanImplementations( child, wanted, participants );
 				}
 				else if( "Class".Equals( metaclass ) || "Interface".Equals( metaclass )  )
 				{
@@ -103,7 +103,23 @@ namespace Elrevia.Together.DesignPatterns.Core.Harvesting
 							{
 								if( wanted.getUniqueName().getID() == dest.getUniqueName().getID() )
 								{
-									addEntity( child );
+									if( _stillCheck == null )
+									{
+										addEntity( child );
+									}
+									else
+									{
+										//further check the role bindings is correct
+										for( int i = participants.Count - 1; i >= 0; i -- )
+										{
+											if( _stillCheck.Equals( participants.GetRole( i ) )
+												&& participants.GetEntity( i ).getUniqueName().getID() == child.getUniqueName().getID() )
+											{
+												addEntity( child );
+												break;
+											}
+										}
+									}
 								}
 							}
 						}
