@@ -400,9 +400,9 @@ namespace Elrevia.Together.DiagramBasics.Util
               }
             }
             break;
-          // This overload knows NAME but not DIAGRAM. A DIAGRAM piece therefore falls to the
-          // default branch and is copied as plain text.
+          // DIAGRAM, like NAME, gives the name of the element printed (the diagram).
           case "NAME":
+          case "DIAGRAM":
             if (element != null)
             {
               returnString.Append(element.getPropertyValue("$name"));
