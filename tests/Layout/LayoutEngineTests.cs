@@ -366,6 +366,15 @@ namespace Elrevia.Together.Tests.Layout
 			Assert.InRange(start, 950, 1000);
 		}
 
+		[Fact]
+		public void LegacyLayoutReportsMovedVerticesAndNewEdgeBodies()
+		{
+			Diagram d = Build();
+			LayoutResponse response = d.Manager.doLayout(d.Factories.getEventFactory().createLayoutRequest("Legacy"));
+			Assert.True(response.wereVertexPositionsChanged());
+			Assert.True(response.wereEdgeStructuresChanged());
+		}
+
 		/// <summary>A graph of the layout engine's own classes: vertices 0..n-1 in a row, and the edges given as pairs.</summary>
 		static com.tormera.modules.nlayout.graph.Graph SmallGraph(int n, params int[] pairs)
 		{

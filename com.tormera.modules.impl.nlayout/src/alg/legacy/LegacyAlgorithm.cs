@@ -174,6 +174,9 @@ namespace com {
 
                                     // set the result in the response
                                     response.setGraph(graph);
+                                    response.setVertexPositionsChanged(true);
+                                    response.setEdgeStructuresChanged(true);
+                                    response.setResult(true);
                                     // The method always returns true. Failures inside the layouter
                                     // surface as exceptions rather than as a false result.
                                     return true;
