@@ -375,6 +375,26 @@ namespace Elrevia.Together.Tests.Layout
 			Assert.True(response.wereEdgeStructuresChanged());
 		}
 
+		[Fact]
+		public void BendingPastAnAdornmentKeepsItAtTheEdgeStart()
+		{
+			var graph = SmallGraph(2, 0, 1);
+			var ids = new java.util.ArrayList();
+			for (java.util.Iterator it = graph.simpleEdgesIds(); it.hasNext(); )
+				ids.add(it.next());
+			var edge = graph.getEdge((GraphElementId) ids.get(0));
+			var box = new com.tormera.modules.impl.nlayout.graph.edge.EdgeSegmentRotatedBoxImpl(new java.awt.Point(64, 20), new java.awt.Dimension(8, 8));
+			var line = new com.tormera.modules.impl.nlayout.graph.edge.EdgeSegmentLineImpl(new java.awt.Point(60, 20), new java.awt.Point(100, 20));
+			var body = new java.util.ArrayList();
+			body.add(box);
+			body.add(line);
+			edge.setBody(body);
+			// segment 0 is the adornment, so the bend falls on the line after it
+			Assert.True(new com.tormera.modules.impl.nlayout.graph.edge.LinearEdgeRepresentationUtil().bend(edge, new java.awt.Point(80, 60), 0));
+			Assert.IsAssignableFrom<EdgeSegmentRotatedBox>(edge.getBody().getSegmentWithNo(0));
+			Assert.IsAssignableFrom<EdgeSegmentLine>(edge.getBody().getSegmentWithNo(1));
+		}
+
 		/// <summary>A graph of the layout engine's own classes: vertices 0..n-1 in a row, and the edges given as pairs.</summary>
 		static com.tormera.modules.nlayout.graph.Graph SmallGraph(int n, params int[] pairs)
 		{

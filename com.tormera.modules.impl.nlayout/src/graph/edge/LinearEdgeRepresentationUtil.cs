@@ -56,7 +56,8 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 				return false;
 			
 			com.tormera.modules.nlayout.graph.edge.EdgeSegment actionSegmentClaimant = null;
-			for (int i = segmentNo; i < body.getSegmentsAmount(); i++)
+			int i;
+			for (i = segmentNo; i < body.getSegmentsAmount(); i++)
 			{
 				actionSegmentClaimant = body.getSegmentWithNo(i);
 				if (actionSegmentClaimant.getType() == com.tormera.modules.nlayout.graph.edge.EdgeSegment_Fields.esLine)
@@ -76,9 +77,9 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			com.tormera.modules.nlayout.graph.edge.EdgeSegmentLine newLS = new EdgeSegmentLineImpl(new java.awt.Point(es.getOutPoint()), new java.awt.Point(bendPoint));
 			es.setOutPoint(new java.awt.Point(bendPoint));
 			
-			// The new segment is inserted at segmentNo, not at the index where the line was found,
-			// which can differ if non-line segments were skipped.
-			body.addSegment(segmentNo, (com.tormera.modules.nlayout.graph.edge.EdgeSegment) newLS);
+			// The new segment is inserted at the index where the line was found, just before it,
+			// past any non-line segments that were skipped.
+			body.addSegment(i, (com.tormera.modules.nlayout.graph.edge.EdgeSegment) newLS);
 			
 			com.tormera.modules.nlayout.graph.edge.EdgeSegment firstSeg = body.getFirstCoreSegment();//the firsr core segment
 			com.tormera.modules.nlayout.graph.edge.EdgeSegment lastSeg = body.getLastCoreSegment();//the las core segment
