@@ -39,8 +39,9 @@ namespace com.elrevia.sci.csharp
         {
             //A boxing conversion permits any value-type 
             //to be converted to type Object, System.ValueType, 
-            //or any interface type implemented by the value-type.
-            if (!(CSharpLanguage.isValueType(fromType)))
+            //or any interface type implemented by the value-type. An array of a value-type
+            //refers to that type's struct, yet is no value-type.
+            if (!(CSharpLanguage.isValueType(fromType)) || fromType.isArray())
                 return (false);
             // These null checks come after isValueType has already been given fromType, so they
             // only guard the cast below for toType.
@@ -73,8 +74,29 @@ namespace com.elrevia.sci.csharp
         /// </returns>
         public static bool canIdentityConversion(com.tormera.openapi.sci.SciType fromType, com.tormera.openapi.sci.SciType toType)
         {
-            // An array refers to its element type's class, so int[] is no int only by isArray.
-            return isEquals(fromType, toType) && fromType.isArray() == toType.isArray();
+            // An array refers to its element type's class, so int[] is no int only by isArray, and
+            // no int[,] only by its dimensions.
+            return isEquals(fromType, toType) && fromType.isArray() == toType.isArray() && (!fromType.isArray() || getDimensions(fromType).Equals(getDimensions(toType)));
+        }
+        /// <summary> The rank specifiers of an array type: "[][,]" for int[][,].
+        /// </summary>
+        private static System.String getDimensions(com.tormera.openapi.sci.SciType arrayType)
+        {
+            System.String text = arrayType.getCanonicalText();
+            return text.Substring(text.IndexOf('[', text.LastIndexOf('>') + 1));
+        }
+        /// <summary> The element type of an array type: int[] for int[][] and int for int[,]; null
+        /// when the innermost element type is no class, as for a type parameter.
+        /// </summary>
+        private static com.tormera.openapi.sci.SciType getElementType(com.tormera.openapi.sci.SciType arrayType)
+        {
+            com.tormera.openapi.sci.SciClass element = ((com.tormera.openapi.sci.SciReference) arrayType).getReferencedElement() as com.tormera.openapi.sci.SciClass;
+            if (element == null)
+                return null;
+            System.String dimensions = getDimensions(arrayType);
+            dimensions = dimensions.Substring(dimensions.IndexOf(']') + 1);
+            com.tormera.openapi.sci.SciType type = arrayType.getProject().newTypeReference(element);
+            return dimensions.Length == 0 ? type : arrayType.getProject().newArrayTypeReference(type, dimensions);
         }
         /// <summary> Checks whether the type typeL is equals to the type typeR.
         /// </summary>
@@ -189,24 +211,34 @@ namespace com.elrevia.sci.csharp
         /// </returns>
         public static bool canImplicitReferenceConversion(com.tormera.openapi.sci.SciType fromType, com.tormera.openapi.sci.SciType toType)
         {
-            //A reference conversion exists from any reference-type to type object.
-            if (CSharpLanguage.isReferenceType(fromType) && CSharpLanguage.isObject(toType))
+            //A reference conversion exists from any reference-type (an array-type too) to type object.
+            if ((CSharpLanguage.isReferenceType(fromType) || fromType.isArray()) && CSharpLanguage.isObject(toType))
                 return true;
             //A reference conversion exists from a class-type S to a class-type T 
-            //if S is derived from T.
-            if (CSharpLanguage.isClassType(fromType) && CSharpLanguage.isDerived(fromType, toType))
+            //if S is derived from T. An array refers to its element type's class, so these
+            //three rules are for non-array types only.
+            if (!fromType.isArray() && !toType.isArray() && CSharpLanguage.isClassType(fromType) && CSharpLanguage.isDerived(fromType, toType))
                 return true;
             //A reference conversion exists from a class-type S to an interface-type T provided
             //S implements T.
-            if (CSharpLanguage.isClassType(fromType) && CSharpLanguage.isImplements(fromType, toType))
+            if (!fromType.isArray() && !toType.isArray() && CSharpLanguage.isClassType(fromType) && CSharpLanguage.isImplements(fromType, toType))
                 return true;
             //A reference conversion exists from an interface-type S to an interface-type T if S either
             //is the same as T or is derived from T.
-            if (CSharpLanguage.isInterfaceType(fromType) && CSharpLanguage.isInterfaceType(toType) && CSharpLanguage.isDerived(fromType, toType))
+            if (!fromType.isArray() && !toType.isArray() && CSharpLanguage.isInterfaceType(fromType) && CSharpLanguage.isInterfaceType(toType) && CSharpLanguage.isDerived(fromType, toType))
                 return true;
-            //An array-type is taken as convertible to any other array-type.
+            //A reference conversion exists from an array-type S to an array-type T of the same rank
+            //if the element type of S has a reference conversion to that of T; an element type that
+            //is a type parameter is taken as fitting.
             if (fromType.isArray() && toType.isArray())
-                return true;
+            {
+                System.String fromDimensions = getDimensions(fromType);
+                System.String toDimensions = getDimensions(toType);
+                com.tormera.openapi.sci.SciType fromElement = getElementType(fromType);
+                com.tormera.openapi.sci.SciType toElement = getElementType(toType);
+                return fromDimensions.Substring(0, fromDimensions.IndexOf(']')).Equals(toDimensions.Substring(0, toDimensions.IndexOf(']')))
+                    && (fromElement == null || toElement == null || canImplicitReferenceConversion(fromElement, toElement));
+            }
             //A reference conversion exists from any array-type to System.Array and the 
             //interfaces it implements, and from a one-dimensional one to IList<T> and its bases.
             if (fromType.isArray() && CSharpLanguage.isSystemArray(toType))

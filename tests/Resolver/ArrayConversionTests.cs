@@ -1,0 +1,62 @@
+using System.IO;
+using com.elrevia.sci.csharp.example;
+using Xunit;
+
+namespace Elrevia.Together.Tests.Resolver
+{
+    public class ArrayConversionTests : System.IDisposable
+    {
+        private const string Source = @"using System;
+namespace Zoo
+{
+    public class Animal { }
+    public class Cat : Animal { }
+    public class Keeper
+    {
+        void Take(string[] s) { }
+        void Take(object o) { }
+        void Flat(int[] a) { }
+        void Flat(object o) { }
+        void Grid(Animal[] a) { }
+        void Grid(object o) { }
+        void Log(Animal a) { }
+        void Log(object o) { }
+        void Keep(Animal[] a) { }
+        void Keep(object o) { }
+        void Sort(IComparable c) { }
+        void Sort(object o) { }
+        void Run(int[] ia, int[,] ib, Cat[,] cats, Cat[] row, Cat cat)
+        {
+            Take(ia);
+            Flat(ib);
+            Grid(cats);
+            Log(row);
+            Keep(cat);
+            Sort(ia);
+        }
+    }
+}";
+
+        private readonly string path = Path.Combine(Path.GetTempPath(), "ArrayConversionTests_Zoo.cs");
+
+        public void Dispose()
+        {
+            File.Delete(path);
+        }
+
+        [Theory]
+        [InlineData("Take(ia)", "method Zoo.Keeper.Take(System.Object)")]
+        [InlineData("Flat(ib)", "method Zoo.Keeper.Flat(System.Object)")]
+        [InlineData("Grid(cats)", "method Zoo.Keeper.Grid(System.Object)")]
+        [InlineData("Log(row)", "method Zoo.Keeper.Log(System.Object)")]
+        [InlineData("Keep(cat)", "method Zoo.Keeper.Keep(System.Object)")]
+        [InlineData("Sort(ia)", "method Zoo.Keeper.Sort(System.Object)")]
+        public void AnArrayConvertsOnlyToAnArrayOfTheSameRankWithConvertibleElementsAndNotAsItsElementType(string call, string element)
+        {
+            File.WriteAllText(path, Source);
+            string before = Source.Substring(0, Source.IndexOf(call + ";") + 1);
+            string report = Resolve.describe(new[] { path }, before.Split('\n').Length, before.Length - before.LastIndexOf('\n'));
+            Assert.Contains("refers to: " + element + "\n", report);
+        }
+    }
+}
