@@ -39,6 +39,8 @@ namespace Shop
             var w = b + s;
             var x = u + i;
             var y = -u;
+            var nb = -b;
+            var pu = +u;
             var z = i++;
             var t = typeof(Book);
             var e = jag[0];
@@ -117,6 +119,8 @@ namespace Shop.Tools
         [InlineData("var w = b + s", "+", "System.Int32")]
         [InlineData("var x = u + i", "+", "System.Int64")]
         [InlineData("var y = -u", "-", "System.Int64")]
+        [InlineData("var nb = -b", "-", "System.Int32")]
+        [InlineData("var pu = +u", "+", "System.UInt32")]
         [InlineData("var z = i++", "++", "System.Int32")]
         [InlineData("var t = typeof", "typeof", "System.Type")]
         [InlineData("var e = jag[0]", "[", "System.Int32[]")]

@@ -182,12 +182,12 @@ namespace com.elrevia.sci.csharp.resolution
 				return this;
 			}
 			IResolvedType result;
-			// Under unary minus these small types and uint become long, so negating uint.MaxValue
-			// still fits. Without minus they become int. Any other numeric type is returned
-			// unchanged.
-			if (qn.Equals("System.SByte") || qn.Equals("System.Byte") || qn.Equals("System.Int16") || qn.Equals("System.UInt16") || qn.Equals("System.Char") || qn.Equals("System.UInt32"))
+			// These small types become int. Under unary minus uint becomes long, so negating
+			// uint.MaxValue still fits; without minus it stays uint. Any other numeric type is
+			// returned unchanged.
+			if (qn.Equals("System.SByte") || qn.Equals("System.Byte") || qn.Equals("System.Int16") || qn.Equals("System.UInt16") || qn.Equals("System.Char") || (unaryMinus && qn.Equals("System.UInt32")))
 			{
-				if (unaryMinus)
+				if (qn.Equals("System.UInt32"))
 				{
 					result = FactoryResolvedType.newResolvedType("System.Int64", sciProject, scopeFrom);
 				}
