@@ -186,6 +186,22 @@ namespace Elrevia.Together.Tests.XMI
 			}
 		}
 
+		// An object flow with a stereotype, in the Together ControlCenter variant that writes flows:
+		// the file is well formed and the flow carries the stereotype.
+		[Fact]
+		public void ExportWritesTheStereotypeOfAnObjectFlowOnTheFlow()
+		{
+			Entity project = Project("Kitchen");
+			Drawn(project, "Activity Diagram", "Activity", "Cook", "Object", "Meal", "Object Flow");
+			Entity cook = Child(Child(project, "Activity Diagram", null), "Activity", "Cook");
+			Child(cook, "Object Flow", null).setPropertyValue("@stereotype", "serves");
+			XmlDocument xmi = new XmlDocument();
+			xmi.Load(Export(project, 3));
+			XmlElement flow = (XmlElement)xmi.GetElementsByTagName("UML:Flow").Cast<XmlElement>().Single();
+			XmlElement stereotype = xmi.GetElementsByTagName("UML:Stereotype").Cast<XmlElement>().Single(s => s.GetAttribute("name") == "serves");
+			Assert.Equal(stereotype.GetAttribute("xmi.id"), flow.GetAttribute("stereotype"));
+		}
+
 		[Fact]
 		public void ImportDialogTellsOfAMissingFileOrOneThatIsNoXml()
 		{

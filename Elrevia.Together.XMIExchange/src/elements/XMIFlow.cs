@@ -126,13 +126,13 @@ namespace Elrevia.Together.XMIExchange.elements
             // The target attribute
             myWriter.writeAttribute("target", targetID);
             
+            // The stereotype is an attribute of the Flow tag, so it is written before the tag is
+            // closed.
+            writeStereotype();
+            
             // Passing true closes the tag here, so the Flow element has no nested body in the
             // output.
             myWriter.writeCloseBrasket(true);
-            
-            // The stereotype is written after the Flow tag is already closed, so it does not end
-            // up inside it.
-            writeStereotype();
         }
         
         /// <summary>
