@@ -202,6 +202,21 @@ namespace Elrevia.Together.Tests.XMI
 			Assert.Equal(stereotype.GetAttribute("xmi.id"), flow.GetAttribute("stereotype"));
 		}
 
+		// A note linked from a node of a deployment diagram is no association of the node.
+		[Fact]
+		public void ExportWritesNoAssociationForANoteLinkOfANode()
+		{
+			Entity project = Project("Plant");
+			Drawn(project, "Deployment Diagram", "Node", "Server", "Note", "rack", "Note Link");
+			for (int variant = 0; variant < XMIExportDialog.VARIANTS.Length; variant++)
+			{
+				XmlDocument xmi = new XmlDocument();
+				xmi.Load(Export(project, variant));
+				Assert.Single(xmi.GetElementsByTagName("UML:Node"));
+				Assert.Empty(xmi.GetElementsByTagName("UML:Association"));
+			}
+		}
+
 		[Fact]
 		public void ImportDialogTellsOfAMissingFileOrOneThatIsNoXml()
 		{

@@ -276,14 +276,20 @@ namespace Elrevia.Together.XMIExchange.elements
 									else
 									{
 										// Elements the Rose-specific format cannot represent are
-										// reported as incompatible instead of being written.
+										// reported as incompatible instead of being written. Other
+										// exports write them as their own kind among the owned
+										// elements; a kind with no XMI element is not written.
 										if (XMI11Export.isRoseSpecificExport())
 										{
 											XMI11Export.addIncompatibleElement(child,null);
 										}
 										else
 										{
-											XMI11Export.addAssociation(new XMIAssociation(this.myWriter,child,this.myDiagram));
+											XMIElement other = ElementWriter.writeElement(this.myWriter,child,this.myDiagram,false);
+											if (other != null)
+											{
+												this.myNodes.addElement(other);
+											}
 										}
 									}
 								}
