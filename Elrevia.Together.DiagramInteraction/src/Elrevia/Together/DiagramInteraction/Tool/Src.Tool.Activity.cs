@@ -26,10 +26,19 @@ namespace Elrevia.Together.DiagramInteraction.Tool {
     public class ActivationDragTool:NodeDragTool {
 
         /// <summary>
-        /// pressPoint is never assigned in the code shown, so every order calculation below reads
-        /// its default Y value of zero.
+        /// The point where the activation is dropped, set on mouse up; the order calculations below read
+        /// its Y value.
         /// </summary>
         private Point pressPoint;
+        
+        /// <summary>
+        /// Keeps the drop point before the base tool moves or reroutes the activation.
+        /// </summary>
+        /// <param name="evt">Contains the cursor location.</param>
+        public override void MouseUp(MouseEventArgs evt) {
+            pressPoint = new Point(evt.X, evt.Y);
+            base.MouseUp(evt);
+        }
         
         /// <summary>
         /// If the activation is moved it is necessary to move also the associated message link to the new location.
