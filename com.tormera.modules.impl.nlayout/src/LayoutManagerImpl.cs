@@ -589,10 +589,13 @@ namespace com.tormera.modules.impl.nlayout
 					continue;
 				}
 				// The vertex is set at the guide point only so the shape corrector can compute a
-				// legal location from it. The real move is done by moveWithSuccessors, which also
-				// moves the vertex's successors.
+				// legal location from it. It is then put back at its old place, and the real move
+				// is done by moveWithSuccessors, which moves its successors by the same amount.
+				int v_x = vertex.getX();
+				int v_y = vertex.getY();
 				vertex.setPosition(guidePoint.x, guidePoint.y);
 				java.awt.Rectangle shape = com.tormera.modules.impl.nlayout.graph.ShapeCorrector.correctShape(this.myGraph, vertex, com.tormera.modules.impl.nlayout.graph.GraphUtil.getElementId((com.tormera.modules.nlayout.graph.GraphElement)vertex.getParent()));
+				vertex.setPosition(v_x, v_y);
 				updatedElements.replenish(this.myGraph.moveWithSuccessors(vertexId, shape.getLocation()));
 			}
 			response = new com.tormera.modules.impl.nlayout.graph.info.InfoStoreImpl();

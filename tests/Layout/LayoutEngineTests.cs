@@ -298,6 +298,24 @@ namespace Elrevia.Together.Tests.Layout
 		}
 
 		[Fact]
+		public void ArrangingAVertexToAGuidePointTakesItsChildAlong()
+		{
+			LayoutFactoryManager f;
+			IdGenerator ids;
+			LayoutManager m = Empty(out f, out ids);
+			GraphElementId parent = ids.getWhiteId(), child = ids.getWhiteId();
+			m.vertexCreated(f.getGraphElementFactory().createVertexInfo(parent, new java.awt.Point(10, 10), new java.awt.Dimension(200, 160)), false);
+			VertexInfo inner = f.getGraphElementFactory().createVertexInfo(child, new java.awt.Point(30, 40), new java.awt.Dimension(60, 40));
+			inner.setParentId(parent);
+			m.vertexCreated(inner, false);
+			var moved = new java.util.ArrayList();
+			moved.add(parent);
+			var placed = ToMap(m.arrangeVertives(moved, new java.awt.Point(400, 300)).getVerticesInfos());
+			Assert.Equal(new java.awt.Point(400, 300), Box(placed[parent.ToString()]).getLocation());
+			Assert.Equal(new java.awt.Point(420, 330), Box(placed[child.ToString()]).getLocation());
+		}
+
+		[Fact]
 		public void InitialLayoutKeepsVerticesListedBeforeTheirParents()
 		{
 			LayoutFactoryManager f;
