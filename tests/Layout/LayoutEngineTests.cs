@@ -433,6 +433,18 @@ namespace Elrevia.Together.Tests.Layout
 		}
 
 		[Fact]
+		public void AnEdgeWithOnlyAnEndIsValidAndNoLoop()
+		{
+			LServiceManagerImpl.install();
+			LayoutFactoryManager f = LayoutAccess.getLayoutFactoryManager();
+			IdGenerator ids = f.getIdentificationFactory().createIdGenerator();
+			var end = f.getGraphElementFactory().createVertex(ids.getWhiteId(), new java.awt.Point(0, 0), new java.awt.Dimension(60, 40));
+			var edge = (com.tormera.modules.nlayout.graph.Edge) f.getGraphElementFactory().createSimpleEdge(ids.getWhiteId(), null, end);
+			Assert.True(((com.tormera.modules.nlayout.graph.GraphElement) edge).isValid());
+			Assert.False(edge.isLoop());
+		}
+
+		[Fact]
 		public void EdgeIteratorGivesEveryEdgeWhenAskedTwiceBeforeEachNext()
 		{
 			var graph = SmallGraph(4, 0, 1, 1, 2, 2, 3);

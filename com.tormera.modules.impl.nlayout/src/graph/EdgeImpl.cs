@@ -288,8 +288,8 @@ namespace com.tormera.modules.impl.nlayout.graph
 		// [public method]
 		public virtual bool isLoop()
 		{
-			// Throws when myStart is null, which isValid allows as long as myEnd is set.
-			bool ret = myStart.Equals(myEnd);
+			// An edge without a start, which isValid allows as long as myEnd is set, is no loop.
+			bool ret = myStart != null && myStart.Equals(myEnd);
 			return ret;
 		}
 
