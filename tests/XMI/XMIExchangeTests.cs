@@ -298,5 +298,41 @@ namespace Elrevia.Together.Tests.XMI
 			else
 				Assert.True(shape.isDeleted());
 		}
+
+		// The user cancels the dialog a name clash shows: the import ends and the package already
+		// there stays with its class.
+		[Fact]
+		public void CancelOnANameClashKeepsThePackageAlreadyThere()
+		{
+			string file = Export(SampleModel(), 0);
+			Entity target = Project("Clash");
+			Entity existing = Models.CreateEntity(target, "Package", "shapes");
+			Entity shape = Models.CreateEntity(existing, "Class", "Shape");
+			int choice = XMI11Import.getReplacementType();
+			XMI11Import.setReplacementType(0);
+			using (Timer timer = new Timer())
+			{
+				timer.Interval = 50;
+				timer.Tick += delegate
+				{
+					foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+						if (form is RenameDlg)
+							form.DialogResult = DialogResult.Cancel;
+				};
+				timer.Start();
+				try
+				{
+					XMI11Import.importXMI(new XMIImportData(target, file));
+				}
+				finally
+				{
+					XMI11Import.setReplacementType(choice);
+				}
+			}
+			Assert.False(existing.isDeleted());
+			Assert.Same(existing, shape.getParent());
+			Assert.False(shape.isDeleted());
+			Assert.Equal(new[] { "shapes" }, Children(target, "Package"));
+		}
 	}
 }

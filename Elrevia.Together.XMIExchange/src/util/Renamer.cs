@@ -99,11 +99,11 @@ public class Renamer
             RenameDlg replaceOrRenamePackage = new RenameDlg(message);
             System.Windows.Forms.DialogResult result = replaceOrRenamePackage.ShowDialog();
             
-            // Cancel deletes the element and aborts the whole import by throwing. Because it
-            // throws before the checkbox is read, Cancel is never remembered.
+            // Cancel keeps the element already there and aborts the whole import by throwing;
+            // the import then removes what it created. Because it throws before the checkbox is
+            // read, Cancel is never remembered.
             if (result.Equals(DialogResult.Cancel))
             {
-                element.delete(); // not to leave any thing behind
                 Diagnostic.print("Cancel import from RenameDlg"); //$NON-NLS-1$
                 throw new CancelException("canceled");
             }
