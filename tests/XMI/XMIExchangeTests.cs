@@ -334,5 +334,20 @@ namespace Elrevia.Together.Tests.XMI
 			Assert.False(shape.isDeleted());
 			Assert.Equal(new[] { "shapes" }, Children(target, "Package"));
 		}
+
+		// A message style with more fields after its sequence number, as other tools write it: the
+		// messages take the numbers alone.
+		[Fact]
+		public void SequenceNumbersAreReadFromMessageStylesWithMoreFields()
+		{
+			Entity target = Project("Talk");
+			XMI11Import.importXMI(new XMIImportData(target, Export(SampleModel(), 0)));
+			Entity first = Child(Child(target, "Package", "shapes"), "Class", "Circle"), second = Child(Child(target, "Package", "shapes"), "Class", "Point");
+			XMI11Import.addMessageReference(first, "Message, SQN= 2,Color=red,Font=Arial,");
+			XMI11Import.addMessageReference(second, "Message, SQN= 1.2,Color=red,Font=Arial,");
+			typeof(XMI11Import).GetMethod("setSequenceNumbers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+			Assert.Equal("2", first.getPropertyValue("SequenceNumber"));
+			Assert.Equal("1.2", second.getPropertyValue("SequenceNumber"));
+		}
 	}
 }

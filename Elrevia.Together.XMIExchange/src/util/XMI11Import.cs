@@ -907,14 +907,14 @@ namespace Elrevia.Together.XMIExchange.util
                 return;
             }
             Diagnostic.print("addMessageReference(" + reference.getEntity().getUniqueName().getName() + ", " + style + ")");
-            // The text after the last "SQN=" is cut at its last comma and trimmed. For example,
+            // The text after the last "SQN=" is cut at its first comma and trimmed. For example,
             // "Message,SQN=1.2,x" gives "1.2". The map is keyed by that number, so two messages
             // with the same number keep only the later one.
             int position = style.LastIndexOf("SQN=");
             if (position > - 1)
             {
                 String number = style.Substring(position + 4);
-                position = number.LastIndexOf(",");
+                position = number.IndexOf(",");
                 if (position > 0)
                 {
                     number = number.Substring(0, position).Trim();
@@ -936,7 +936,7 @@ namespace Elrevia.Together.XMIExchange.util
             if (position > - 1)
             {
                 String number = style.Substring(position + 4);
-                position = number.LastIndexOf(",");
+                position = number.IndexOf(",");
                 if (position > 0)
                 {
                     number = number.Substring(0, position).Trim();
