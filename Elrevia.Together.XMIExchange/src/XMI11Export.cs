@@ -562,6 +562,8 @@ namespace Elrevia.Together.XMIExchange
     /// </summary>
     /// <returns>Current message collector. Could be null if no current one.</returns>
     public static XMICollaboration getCurrentCollaboration() {
+			if (_collaborationStack.empty())
+				return null;
 			XMICollaboration curMessageCollection = (XMICollaboration) _collaborationStack.peek();
 			if (curMessageCollection != null)
 				return curMessageCollection;

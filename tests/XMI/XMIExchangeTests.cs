@@ -6,6 +6,7 @@ using System.Xml;
 using Elrevia.Stubs.Host;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
+using Elrevia.Together.XMIExchange;
 using Elrevia.Together.XMIExchange.util;
 using Elrevia.Together.XMIExchange.Wizards;
 using Xunit;
@@ -297,6 +298,14 @@ namespace Elrevia.Together.Tests.XMI
 			}
 			else
 				Assert.True(shape.isDeleted());
+		}
+
+		// Once an export is written, no collaboration is current any more.
+		[Fact]
+		public void NoCollaborationIsCurrentOnceTheExportIsWritten()
+		{
+			Export(SampleModel(), 0);
+			Assert.Null(XMI11Export.getCurrentCollaboration());
 		}
 
 		// The user cancels the dialog a name clash shows: the import ends and the package already
