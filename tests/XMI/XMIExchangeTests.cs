@@ -7,6 +7,7 @@ using Elrevia.Stubs.Host;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.XMIExchange;
+using Elrevia.Together.XMIExchange.elements;
 using Elrevia.Together.XMIExchange.util;
 using Elrevia.Together.XMIExchange.Wizards;
 using Xunit;
@@ -306,6 +307,27 @@ namespace Elrevia.Together.Tests.XMI
 		{
 			Export(SampleModel(), 0);
 			Assert.Null(XMI11Export.getCurrentCollaboration());
+		}
+
+		// A signal event written in the Unisys variant refers to the signal written for it among
+		// the export's signals.
+		[Fact]
+		public void UnisysSignalEventRefersToItsSignal()
+		{
+			Entity project = Project("Bell");
+			Export(project, 1);
+			string file = Path.Combine(project.getPropertyValue("$path"), "event.xml");
+			XMLWriter writer = new XMLWriter(file, new XMIExportProperties().getEncodingForJava());
+			writer.write("<XMI xmlns:UML='href://org.omg/UML/1.3'>");
+			new XMIEvent(writer, XMIEvent.SIGNALEVENT, "ring").writeXMI11Element();
+			((XMIElementCollector)typeof(XMI11Export).GetField("_signalCollector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).write(writer);
+			writer.write("</XMI>");
+			writer.close();
+			XmlDocument xmi = new XmlDocument();
+			xmi.Load(file);
+			XmlElement signal = xmi.GetElementsByTagName("UML:Signal").Cast<XmlElement>().Single();
+			XmlElement reference = xmi.GetElementsByTagName("Behavioral_Elements.Common_Behavior.Signal").Cast<XmlElement>().Single();
+			Assert.Equal(signal.GetAttribute("xmi.id"), reference.GetAttribute("xmi.idref"));
 		}
 
 		// The user cancels the dialog a name clash shows: the import ends and the package already

@@ -71,10 +71,10 @@ namespace Elrevia.Together.XMIExchange.elements
 				myWriter.writeStartTag("UML", SIGNALEVENT_SIGNAL, true);
 				if (XMI11Export.isUnisysExport())
 				{
-					// The Unisys dialect writes an idref to this event's model ID instead of an
-					// inline Signal element.
+					// The Unisys dialect writes an idref to the signal, which the export writes
+					// among its signals, instead of an inline Signal element.
 					myWriter.writeStartTag("Behavioral_Elements.Common_Behavior.Signal");
-					myWriter.writeAttribute("xmi.idref", XMI11Export.getModelID(this));
+					myWriter.writeAttribute("xmi.idref", xMISignal.getId());
 					myWriter.writeCloseBrasket(true);
 				}
 				else
