@@ -1478,13 +1478,13 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                     allConstant);
             com.elrevia.velbero.dataflow.flowgraph.IVar
                 result = setupResultTemp(newArray);
+            linkAfter = newArray;
             if (initializer != null)
             {
                 // Element stores go through result, the new array's temp, with one IndexingTuple
-                // and AssignmentTuple per element.
+                // and AssignmentTuple per element, linked after the new array.
                 translateArrayInitializer(initializer, result);
             }
-            linkAfter = newArray;
             return
                 applyCasts(result, expr, valueUsed, yesBranch, noBranch);
         }
