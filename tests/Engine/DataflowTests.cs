@@ -35,6 +35,7 @@ namespace Elrevia.Together.Tests.Engine
 		// the array is allocated, then each element stored into it, then the array assigned to a
 		[Theory]
 		[InlineData("int F(int x) { int[] a = new int[] { x, 2 }; return a[0]; }")]
+		[InlineData("int F(int x) { int[] a = { x, 2 }; return a[0]; }")]
 		public void ArrayIsAllocatedBeforeItsElementsAreStored(string method)
 		{
 			Assert.Equal(new[] { "NEWARR", "IDX", "ASG", "IDX", "ASG", "ASG", "IDX", "ASG", "RETURN" }, Tuples(method));

@@ -849,12 +849,12 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                             initializerSizes(initializer), linkAfter, expr, constants,
                             allConstant);
                 value = setupResultTemp(newArray);
+                // As in translateNewArray, the element stores follow the new array.
+                linkAfter = newArray;
                 // The two-argument overload emits an IndexingTuple and an AssignmentTuple for each
                 // element, addressed through the new array's temp.
                 translateArrayInitializer(
                     (com.elrevia.velbero.apt.AptArrayInitializerExpression) expr.getRightOperand(), value);
-                // As after translateNewArray, the assignment follows the new array.
-                linkAfter = newArray;
             }
             else
             {
