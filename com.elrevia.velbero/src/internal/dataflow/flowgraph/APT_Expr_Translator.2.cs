@@ -762,12 +762,12 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 			IVar arrayVar = expr_Translator.newTempVariable(newArray);
 			com.elrevia.velbero.apt.AptArrayInitializerExpression initializer;
 			initializer = expr.getInitializer();
+			this.linkAfter = newArray;
 			// Initializer elements are stored into the temp that holds the new array.
 			if (initializer != null)
 			{
 				expr_Translator.initializeArray(initializer, arrayVar);
 			}
-			this.linkAfter = newArray;
 			return expr_Translator.branch(arrayVar, (com.elrevia.velbero.apt.AptExpression)expr, valueUsed, yesBranch, noBranch);
 		}
 
