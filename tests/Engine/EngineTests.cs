@@ -150,6 +150,12 @@ namespace Elrevia.Together.Tests.Engine
 		}
 
 		[Fact]
+		public void NullableDividedByAnIntIsNoConstant()
+		{
+			Assert.Empty(m_velbero.Violations("public int? F(int b) { int? a = 6; return a / b; }", "+EVC"));
+		}
+
+		[Fact]
 		public void XmlOutputFileListsTheViolations()
 		{
 			string file = Path.Combine(m_velbero.Dir, "audit.xml");

@@ -61,8 +61,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples
             // type mismatch -- should never happen
             else
             {
-                // On a mismatch the left operand's range becomes the result unchanged.
-                resultValue = leftOperandDomain;
+                // On a mismatch the quotient is not known, so the result is the bad domain, as in
+                // ModTuple.
+                resultValue = com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
             }
             
             // memorize the resulted value

@@ -31,9 +31,9 @@ namespace com.elrevia.velbero.@internal.dataflow.tuples {
                 value = ((com.elrevia.velbero.dataflow.values.AptNullableDomain) leftV).doDIV((com.elrevia.velbero.dataflow.values.AptNullableDomain) rightV);
             }
             else {
-                // Mismatched or other domain kinds give the left operand's value as the result, so
-                // for a left value of 7 the result is 7 whatever the right side holds.
-                value = leftV;
+                // Mismatched or other domain kinds give the bad domain, as in ModTuple, since the
+                // quotient is not known.
+                value = com.elrevia.velbero.@internal.dataflow.values.BadDomain.get();
             }
             setResultValue(value);
         }
