@@ -255,7 +255,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                 // method with this constant as the argument.
                 if (!((AptValueDomain)domain).isConstant())
                 {
-                    return domain.doGE(this);
+                    return domain.doGT(this);
                 }
                 else
                 {
