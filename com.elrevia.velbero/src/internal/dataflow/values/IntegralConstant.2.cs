@@ -270,7 +270,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             {
                 if (!((AptValueDomain)domain).isConstant())
                 {
-                    return domain.doLE(this);
+                    return domain.doLT(this);
                 }
                 else
                 {
