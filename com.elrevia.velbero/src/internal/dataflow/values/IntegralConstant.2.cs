@@ -284,7 +284,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             {
                 if (!((AptValueDomain)domain).isConstant())
                 {
-                    return domain.doGT(this);
+                    return domain.doGE(this);
                 }
                 else
                 {
@@ -307,7 +307,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
             {
                 if (!((AptValueDomain)domain).isConstant())
                 {
-                    return domain.doLT(this);
+                    return domain.doLE(this);
                 }
                 else
                 {
