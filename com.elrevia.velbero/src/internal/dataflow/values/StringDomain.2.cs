@@ -49,7 +49,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
 				// string.
 				return ObjectDomain.build(p_mask, compileType, d.frontEndType());
 			}
-			return BadDomain.get();
+			return new StringDomain(10, compileType, compileType);
 		}
 		
 		public static ObjectDomain getEmpty(AptType type)
