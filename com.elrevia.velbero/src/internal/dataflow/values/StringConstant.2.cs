@@ -43,8 +43,8 @@ namespace com.elrevia.velbero.@internal.dataflow.values
                     p_mask |= 4;
 				return new StringDomain(p_mask, runtimeType, d.frontEndType());
 			}
-			// Operands that are not strings give the bad domain instead of throwing.
-			return BadDomain.get();
+			// Operands that are not strings give a surely non-null string set (mask 10).
+			return new StringDomain(10, runtimeType, runtimeType);
 		}
 	}
 }
