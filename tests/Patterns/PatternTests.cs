@@ -267,6 +267,21 @@ namespace Elrevia.Together.Tests.Patterns
 		}
 
 		[Fact]
+		public void CodeTemplateWhoseTextFileIsGoneIsRefusedWithTheReason()
+		{
+			string source;
+			Entity square = SquareSource(out source);
+			string folder = System.IO.Path.GetDirectoryName(source);
+			System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "Getter.properties"), "defaultName=Value\ncreatedMetaclasses=Operation\n");
+			IPattern template = new Elrevia.Together.DesignPatterns.Core.Template.TemplateMember("csharp-member/Getter", System.IO.Path.Combine(folder, "Getter.member"), System.IO.Path.Combine(folder, "Getter"), "csharp");
+			template.GetProperties()["$container"] = square.getUniqueName().getID();
+
+			Assert.False(template.Prepare());
+			Assert.False(template.CanApply());
+			Assert.Contains("Getter.member", Errors(template));
+		}
+
+		[Fact]
 		public void WizardAppliesTheChosenTempletOnTheDiagram()
 		{
 			Entity project = NewProject();

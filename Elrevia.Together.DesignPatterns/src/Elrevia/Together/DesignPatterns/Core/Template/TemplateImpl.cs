@@ -98,8 +98,8 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 		{
 			get
 			{
-				// The file is read once and cached; if reading fails the text stays null and is
-				// tried again on the next access.
+				// The file is read once and cached; if reading fails the error is added, the text
+				// stays null and is tried again on the next access.
 				if (null == m_sTempText)
 				{
 					try
@@ -108,8 +108,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 						m_sTempText = osr.ReadToEnd();
 						osr.Close();
 					}
-					catch (Exception)
+					catch (Exception e)
 					{
+						AddError(1, e.Message, "");
 					}
 				}
 				return m_sTempText;
@@ -310,7 +311,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 
 		public override bool Prepare()
 		{
-			if (base.Prepare())
+			if (base.Prepare() && null != Text)
 			{
 				// name
 				this.loadNameParameter();
@@ -381,7 +382,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 
 		public override bool CanApply()
 		{
-			if(!base.CanApply())
+			if(!base.CanApply() || null == Text)
 				return false;
 
 			bool result = true;
