@@ -156,6 +156,16 @@ namespace Elrevia.Together.Tests.Diagrams
 		}
 
 		[Fact]
+		public void Member_put_on_a_class_diagram_that_draws_none_leaves_no_node_without_a_shape()
+		{
+			ReferenceCollection diagram = Find("Wild").createChildReferenceCollection("Class Diagram", null);
+			Reference feed = diagram.addReference(Find("Wild.Keeper.Feed"), null);
+
+			IDiagramService service = DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID()).DiagramService;
+			Assert.Null(service.getDiagramElement(feed.getUniqueName().getID()));
+		}
+
+		[Fact]
 		public void Observer_with_participants_named_as_types_of_another_kind_makes_none_and_says_so()
 		{
 			ReferenceCollection board = Find("Barn").createChildReferenceCollection("Class Diagram", null);

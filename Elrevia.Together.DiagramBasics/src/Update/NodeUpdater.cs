@@ -352,6 +352,11 @@ namespace Elrevia.Together.DiagramBasics.Update
 				// there is a problem to create diagram node so don't
 				// add it to diagram.
 			}
+			// A node already put in its container but given no shape is taken out again.
+			if (!bAdded && node.Diagram.getDiagramElement(node.EntityId) == node)
+			{
+				((IDiagramModel) node.Diagram).removeDiagramElement(node);
+			}
 			return bAdded;
 		}
 		
