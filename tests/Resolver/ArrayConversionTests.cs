@@ -1,5 +1,10 @@
 using System.IO;
+using com.elrevia.sci.csharp;
 using com.elrevia.sci.csharp.example;
+using com.elrevia.sci.csharp.resolution;
+using com.elrevia.sci.jcparser;
+using com.tormera.openapi.sci;
+using com.tormera.openapi.sci.model;
 using Xunit;
 
 namespace Elrevia.Together.Tests.Resolver
@@ -57,6 +62,17 @@ namespace Zoo
             string before = Source.Substring(0, Source.IndexOf(call + ";") + 1);
             string report = Resolve.describe(new[] { path }, before.Split('\n').Length, before.Length - before.LastIndexOf('\n'));
             Assert.Contains("refers to: " + element + "\n", report);
+        }
+
+        [Fact]
+        public void AnArrayWrittenAsElementTextAndRankConvertsToTheModelsArrayOfTheSameType()
+        {
+            File.WriteAllText(path, Source);
+            SciProjectImpl project = (SciProjectImpl)SciModelAccess.openFiles("test", path).projects().nextSciProject();
+            SciScope scope = project.findExpression(project.findFile(path), Source.IndexOf("Take(ia)")).getContainingScope();
+            SciType ints = project.newArrayTypeReference(project.newTypeReference(project.findKnownClass("System.Int32")), "[]");
+
+            Assert.True(FactoryResolvedType.newArrayType("int", "[]", scope).isImplicitConversionExist(FactoryResolvedType.newResolvedType(ints), new CSharpSymTable()));
         }
     }
 }

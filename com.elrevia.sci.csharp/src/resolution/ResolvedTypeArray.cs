@@ -334,6 +334,11 @@ namespace com.elrevia.sci.csharp.resolution
 				return false;
 			}
 			ResolvedTypeArray rta = (ResolvedTypeArray) typeConvertTo;
+			// A model-backed target has no element type nor its text, so its model type is checked.
+			if (rta.sciArrayType != null)
+			{
+				return this.isImplicitConversionExist(rta.sciArrayType, symTable);
+			}
 			if (!rta.isDimensionsTheSame(this.getCanonicalDimensions()))
 			{
 				return false;
