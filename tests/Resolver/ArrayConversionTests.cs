@@ -30,6 +30,8 @@ namespace Zoo
         void Keep(object o) { }
         void Sort(IComparable c) { }
         void Sort(object o) { }
+        void Widen(long[] a) { }
+        void Widen(object o) { }
         void Run(int[] ia, int[,] ib, Cat[,] cats, Cat[] row, Cat cat)
         {
             Take(ia);
@@ -38,6 +40,7 @@ namespace Zoo
             Log(row);
             Keep(cat);
             Sort(ia);
+            Widen(new int[3]);
         }
     }
 }";
@@ -56,6 +59,7 @@ namespace Zoo
         [InlineData("Log(row)", "method Zoo.Keeper.Log(System.Object)")]
         [InlineData("Keep(cat)", "method Zoo.Keeper.Keep(System.Object)")]
         [InlineData("Sort(ia)", "method Zoo.Keeper.Sort(System.Object)")]
+        [InlineData("Widen(new int[3])", "method Zoo.Keeper.Widen(System.Object)")]
         public void AnArrayConvertsOnlyToAnArrayOfTheSameRankWithConvertibleElementsAndNotAsItsElementType(string call, string element)
         {
             File.WriteAllText(path, Source);
@@ -73,6 +77,20 @@ namespace Zoo
             SciType ints = project.newArrayTypeReference(project.newTypeReference(project.findKnownClass("System.Int32")), "[]");
 
             Assert.True(FactoryResolvedType.newArrayType("int", "[]", scope).isImplicitConversionExist(FactoryResolvedType.newResolvedType(ints), new CSharpSymTable()));
+        }
+
+        [Fact]
+        public void AnArrayConvertsToNoArrayWhoseElementsItsOwnConvertToOnlyByWidening()
+        {
+            File.WriteAllText(path, Source);
+            SciProjectImpl project = (SciProjectImpl)SciModelAccess.openFiles("test", path).projects().nextSciProject();
+            SciScope scope = project.findExpression(project.findFile(path), Source.IndexOf("Take(ia)")).getContainingScope();
+            SciType ints = project.newArrayTypeReference(project.newTypeReference(project.findKnownClass("System.Int32")), "[]");
+            // The element type of a params long[][] parameter, long[], as an argument is checked against.
+            IResolvedType longs = ResolvedTypeArray.getElementType(project.newArrayTypeReference(project.newTypeReference(project.findKnownClass("System.Int64")), "[][]"));
+
+            Assert.False(FactoryResolvedType.newArrayType("int", "[]", scope).isImplicitConversionExist(longs, new CSharpSymTable()));
+            Assert.False(FactoryResolvedType.newResolvedType(ints).isImplicitConversionExist(longs, new CSharpSymTable()));
         }
     }
 }

@@ -267,8 +267,8 @@ namespace com.elrevia.sci.csharp.resolution
 			return r.Equals(anotherDimensions);
 		}
 		/// <summary>
-		/// Conversion from another array needs equal dimensions and an implicit conversion between
-		/// the base element types. Non-arrays and a null symbol table give false.
+		/// Conversion from another array needs equal dimensions and an identity or reference
+		/// conversion between the base element types. Non-arrays and a null symbol table give false.
 		/// </summary>
 		public override bool isImplicitConversionExistFrom(SciType typeConvertFrom, SciSymTable symTable)
 		{
@@ -303,7 +303,7 @@ namespace com.elrevia.sci.csharp.resolution
 			{
 				return false;
 			}
-			return baseElementTypeOfArray.isImplicitConversionExistFrom(baseElementTypeFromArray, symTable);
+			return isElementConversionExist(baseElementTypeFromArray, ResolvedTypeRefElement.newSciTypeFromSciClass(baseElementTypeOfArray.getReferencedElement() as SciClass));
 		}
 		/// <summary>
 		/// Array to non-array converts only to System.Object, System.Array or System.ICloneable,
@@ -353,7 +353,7 @@ namespace com.elrevia.sci.csharp.resolution
 			{
 				return false;
 			}
-			return baseElement.isImplicitConversionExist(anotherBaseElement, symTable);
+			return isElementConversionExist(ResolvedTypeRefElement.newSciTypeFromSciClass(baseElement.getReferencedElement() as SciClass), ResolvedTypeRefElement.newSciTypeFromSciClass(anotherBaseElement.getReferencedElement() as SciClass));
 		}
 		
 		/// <summary>
@@ -394,7 +394,17 @@ namespace com.elrevia.sci.csharp.resolution
 			{
 				return false;
 			}
-			return baseElement.isImplicitConversionExist(anotherBaseElement, symTable);
+			return isElementConversionExist(ResolvedTypeRefElement.newSciTypeFromSciClass(baseElement.getReferencedElement() as SciClass), anotherBaseElement);
+		}
+		
+		/// <summary>
+		/// Arrays of the same rank convert only where their base element types are the same or
+		/// convert by reference, so int[] converts to no long[] nor object[]. A base element type
+		/// that names no class gives false.
+		/// </summary>
+		private static bool isElementConversionExist(SciType fromElement, SciType toElement)
+		{
+			return fromElement != null && toElement != null && (ImplicitConversions.canIdentityConversion(fromElement, toElement) || ImplicitConversions.canImplicitReferenceConversion(fromElement, toElement));
 		}
 		
 		public override SciElement getReferencedElement()
