@@ -32,6 +32,8 @@ namespace Zoo
         void Sort(object o) { }
         void Widen(long[] a) { }
         void Widen(object o) { }
+        void Count(System.Collections.IList l) { }
+        void Tally(params System.Collections.IList[] l) { }
         void Run(int[] ia, int[,] ib, Cat[,] cats, Cat[] row, Cat cat)
         {
             Take(ia);
@@ -41,6 +43,8 @@ namespace Zoo
             Keep(cat);
             Sort(ia);
             Widen(new int[3]);
+            Count(new int[3]);
+            Tally(new int[3]);
         }
     }
 }";
@@ -60,6 +64,8 @@ namespace Zoo
         [InlineData("Keep(cat)", "method Zoo.Keeper.Keep(System.Object)")]
         [InlineData("Sort(ia)", "method Zoo.Keeper.Sort(System.Object)")]
         [InlineData("Widen(new int[3])", "method Zoo.Keeper.Widen(System.Object)")]
+        [InlineData("Count(new int[3])", "method Zoo.Keeper.Count(System.Collections.IList)")]
+        [InlineData("Tally(new int[3])", "method Zoo.Keeper.Tally(System.Collections.IList[])")]
         public void AnArrayConvertsOnlyToAnArrayOfTheSameRankWithConvertibleElementsAndNotAsItsElementType(string call, string element)
         {
             File.WriteAllText(path, Source);

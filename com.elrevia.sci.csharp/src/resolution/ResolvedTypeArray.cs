@@ -306,8 +306,9 @@ namespace com.elrevia.sci.csharp.resolution
 			return isElementConversionExist(baseElementTypeFromArray, ResolvedTypeRefElement.newSciTypeFromSciClass(baseElementTypeOfArray.getReferencedElement() as SciClass));
 		}
 		/// <summary>
-		/// Array to non-array converts only to System.Object, System.Array or System.ICloneable,
-		/// matched by qualified name. Array to array needs equal dimensions and convertible base
+		/// Array to non-array converts to System.Object, System.Array or System.ICloneable, matched
+		/// by qualified name, or as the model's array of the same type converts by reference (to
+		/// IList, IEnumerable<T>). Array to array needs equal dimensions and convertible base
 		/// elements.
 		/// </summary>
 		public override bool isImplicitConversionExist(IResolvedType typeConvertTo, SciSymTable symTable)
@@ -331,7 +332,8 @@ namespace com.elrevia.sci.csharp.resolution
 					referenceQualifiedName.Equals("System.ICloneable"))
 				return true;
 				
-				return false;
+				SciType sciTypeConvTo = ResolvedTypeRefElement.newSciTypeFromSciClass(possibleHierarchyTop as SciClass);
+				return sciTypeConvTo != null && this.isImplicitConversionExist(sciTypeConvTo, symTable);
 			}
 			ResolvedTypeArray rta = (ResolvedTypeArray) typeConvertTo;
 			// A model-backed target has no element type nor its text, so its model type is checked.
@@ -378,7 +380,9 @@ namespace com.elrevia.sci.csharp.resolution
 					referenceQualifiedName.Equals("System.ICloneable"))
 					return true;
 				
-				return false;
+				IResolvedType elementType = this.getBaseElementType(symTable);
+				SciType sciElementType = elementType == null ? null : ResolvedTypeRefElement.newSciTypeFromSciClass(elementType.getReferencedElement() as SciClass);
+				return sciElementType != null && ImplicitConversions.canImplicitReferenceConversion(sciElementType.getProject().newArrayTypeReference(sciElementType, dimensions), typeConvertTo);
 			}
 			if (!isDimensionsTheSame(typeConvertTo))
 			{
