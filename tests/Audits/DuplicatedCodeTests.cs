@@ -48,5 +48,15 @@ namespace Elrevia.Together.Tests.Audits
 
 			Assert.Empty(text.Split('\n').Where(l => l.Length > 0));
 		}
+
+		[Fact]
+		public void StatementsOfOneFormListTheVariablesTheyReadInTheSameOrder()
+		{
+			string dir = m_velbero.Source("class T { int a, b, c, d, e, f; void M() { a = b - c * d + e / f; f = e - d * c + b / a; } }");
+			var model = new com.elrevia.velbero.converter.SciToApt(com.tormera.openapi.sci.SciModelAccess.openFolder(dir)).convertModel();
+			var dag = new com.elrevia.velbero.audit.dc.APTDAG(model.findClass("T").getMethods()[0].getBody().getStatements());
+
+			Assert.Equal(new[] { "b c d e f", "e d c b a" }, new[] { 0, 1 }.Select(n => string.Join(" ", dag.getUsed(n).Select(v => v.getName()))).ToArray());
+		}
 	}
 }

@@ -53,8 +53,8 @@ namespace com.elrevia.velbero.audit.dc
         /// </returns>
         public virtual AptVariable[] getUsed()
         {
-            // Returns a fresh array each time; the order follows HashSet iteration and is not
-            // stable between nodes.
+            // Returns a fresh array each time, in the order the statement first meets the
+            // variables, so two statements of one form list them alike.
             return (AptVariable[]) used.toArray(new AptVariable[used.size()]);
         }
         /// <summary>   Retrieves the array of all variables defined by this node's statement.
@@ -65,8 +65,7 @@ namespace com.elrevia.velbero.audit.dc
         /// </returns>
         public virtual AptVariable[] getDefined()
         {
-            // Same as getUsed: a new array in HashSet order, so two nodes may list matching
-            // variables at different positions.
+            // Same as getUsed: a new array in the order the variables are first met.
             return (AptVariable[]) defined.toArray(new AptVariable[defined.size()]);
         }
         /// <summary>   A HashSet, containing all variables that is defined by this node's
@@ -96,8 +95,8 @@ namespace com.elrevia.velbero.audit.dc
         /// </summary>
         public APTDAGNode()
         {
-            used = new java.util.HashSet();
-            defined = new java.util.HashSet();
+            used = new java.util.LinkedHashSet();
+            defined = new java.util.LinkedHashSet();
         }
 
         /// <summary>   Initializes this DataDependenceGraph node with the specified
@@ -108,8 +107,8 @@ namespace com.elrevia.velbero.audit.dc
         /// </param>
         public APTDAGNode(AptStatement stmt)
         {
-            used = new java.util.HashSet();
-            defined = new java.util.HashSet();
+            used = new java.util.LinkedHashSet();
+            defined = new java.util.LinkedHashSet();
             
             this.stmt = stmt;
             // The root statement counts as read and not written; writes are found only inside

@@ -29,11 +29,11 @@ namespace com.elrevia.velbero.audit.dc
 		private const int LAST_INCREMENT_DECREMENT_KIND = 153;
 
 		/// <summary>
-		/// Hashtables used as sets keyed by variable, each value an empty string, so a variable met
-		/// twice is stored once.
+		/// Ordered dictionaries used as sets keyed by variable, each value an empty string, so a
+		/// variable met twice is stored once, in the order first met.
 		/// </summary>
-		private System.Collections.IDictionary _used = new System.Collections.Hashtable();
-		private System.Collections.IDictionary _defined = new System.Collections.Hashtable();
+		private System.Collections.IDictionary _used = new System.Collections.Specialized.OrderedDictionary();
+		private System.Collections.IDictionary _defined = new System.Collections.Specialized.OrderedDictionary();
 		private System.Boolean _sideEffects;
 		private AptStatement _stmt;
 		
@@ -59,7 +59,8 @@ namespace com.elrevia.velbero.audit.dc
 		}
 		
 		/// <summary>
-		/// Copies the keys into a new array in the Hashtable's key order, not source order.
+		/// Copies the keys into a new array in the order the statement first meets them, so two
+		/// statements of one form list their variables alike.
 		/// </summary>
 		public virtual AptVariable[] getUsed()
 		{
