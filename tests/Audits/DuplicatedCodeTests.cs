@@ -58,5 +58,31 @@ namespace Elrevia.Together.Tests.Audits
 
 			Assert.Equal(new[] { "b c d e f", "e d c b a" }, new[] { 0, 1 }.Select(n => string.Join(" ", dag.getUsed(n).Select(v => v.getName()))).ToArray());
 		}
+
+		/// <summary>
+		/// What DC prints, with a dataflow rule run first, for two classes whose method M runs the same
+		/// if, which writes count, and seven statements after it, in the first class after a statement
+		/// of its own.
+		/// </summary>
+		string[] RunAfter(string first, string statement)
+		{
+			string Body(string name, string start)
+			{
+				string rest = string.Concat(Enumerable.Range(1, 7).Select(i => "            " + string.Format(statement, "+-*"[i % 3], i) + "\n"));
+				return "    public class " + name + "\n    {\n        private int total, count;\n        private Box box;\n\n"
+					+ "        private int Bump() { total++; box = new Box(); return total; }\n\n        public void M(int v)\n        {\n"
+					+ start + "            if (v > 0) { count = count * 3; count = count + 1; }\n" + rest + "        }\n    }\n";
+			}
+			string text = m_velbero.Run("namespace Demo\n{\n    public class Box { public int size; }\n" + Body("Orders", "            " + first + "\n") + Body("Invoices", "") + "}\n",
+				"+DBZ", "+DC", "--p", "depth=3");
+			return text.Split('\n').Where(l => l.Length > 0).ToArray();
+		}
+
+		[Fact]
+		public void RunReadingAFieldThatACallBeforeItWritesIsNotWidened()
+		{
+			Assert.NotEmpty(RunAfter("int k = 5;", "total = total {0} box.size + {1};"));
+			Assert.Empty(RunAfter("int k = Bump();", "total = total {0} box.size + {1};"));
+		}
 	}
 }

@@ -97,6 +97,7 @@ namespace com.elrevia.velbero.audit.dc
         {
             used = new java.util.LinkedHashSet();
             defined = new java.util.LinkedHashSet();
+            definedTypes = new java.util.HashSet();
         }
 
         /// <summary>   Initializes this DataDependenceGraph node with the specified
@@ -109,6 +110,7 @@ namespace com.elrevia.velbero.audit.dc
         {
             used = new java.util.LinkedHashSet();
             defined = new java.util.LinkedHashSet();
+            definedTypes = new java.util.HashSet();
             
             this.stmt = stmt;
             // The root statement counts as read and not written; writes are found only inside
@@ -202,6 +204,7 @@ namespace com.elrevia.velbero.audit.dc
             sideEffect |= node.sideEffect;
             defined.addAll(node.defined);
             used.addAll(node.used);
+            definedTypes.addAll(node.definedTypes);
         }
         
         /// <summary>   Tests wheter this node might define the specified variable.
@@ -385,7 +388,7 @@ namespace com.elrevia.velbero.audit.dc
             used.add(v);
         }
         
-        /// <summary>   Records a variable this statement defines. </summary>
+        /// <summary>   Records a variable this statement defines, and its outermost class. </summary>
         /// <param name="v">    the variable to calculate
         /// </param>
         private void  calculateDefinedTypes(AptVariable v)
@@ -393,6 +396,7 @@ namespace com.elrevia.velbero.audit.dc
             // The sets hold each variable once; repeated writes to it within one statement leave
             // defined unchanged.
             defined.add(v);
+            definedTypes.add(APTDAG.getTopType(v));
         }
     }
 }

@@ -34,6 +34,10 @@ namespace com.elrevia.velbero.audit.dc
 		/// </summary>
 		private System.Collections.IDictionary _used = new System.Collections.Specialized.OrderedDictionary();
 		private System.Collections.IDictionary _defined = new System.Collections.Specialized.OrderedDictionary();
+		/// <summary>
+		/// The outermost classes of the variables this node writes, kept the same way.
+		/// </summary>
+		private System.Collections.IDictionary _definedTypes = new System.Collections.Hashtable();
 		private System.Boolean _sideEffects;
 		private AptStatement _stmt;
 		
@@ -123,12 +127,22 @@ namespace com.elrevia.velbero.audit.dc
 				_defined[v] = "";
 			foreach (object v in node._used.Keys)
 				_used[v] = "";
+			foreach (object t in node._definedTypes.Keys)
+				_definedTypes[t] = "";
 		}
 		
 		public virtual bool mayBeDefined(AptVariable v, bool isLocal, AptClass topType, AptClass varType)
 		{
 			if (isDefined(v))
 				return true;
+			// A node with side effects may also write a variable that is not local when its class,
+			// or the class it points to, is related either way to a class whose variables the node
+			// writes.
+			if (!isLocal && _sideEffects)
+				foreach (AptClass definedType in _definedTypes.Keys)
+					if (topType.isDerivedFrom(definedType) || definedType.isDerivedFrom(topType)
+						|| (varType != null && (varType.isDerivedFrom(definedType) || definedType.isDerivedFrom(varType))))
+						return true;
 			return false;
 		}
 		
@@ -225,9 +239,13 @@ namespace com.elrevia.velbero.audit.dc
 			_used[var] = "";
 		}
 
+		/// <summary>
+		/// Records a variable this statement writes, and its outermost class.
+		/// </summary>
 		private  void  addDefined(AptVariable var)
 		{
 			_defined[var] = "";
+			_definedTypes[APTDAG.getTopType(var)] = "";
 		}
 	}
 }
