@@ -84,5 +84,12 @@ namespace Elrevia.Together.Tests.Audits
 			Assert.NotEmpty(RunAfter("int k = 5;", "total = total {0} box.size + {1};"));
 			Assert.Empty(RunAfter("int k = Bump();", "total = total {0} box.size + {1};"));
 		}
+
+		[Fact]
+		public void CallBeforeARunMayWriteAFieldOfABuiltInTypeButNotAParameter()
+		{
+			Assert.Empty(RunAfter("int k = Bump();", "total = total {0} {1};"));
+			Assert.NotEmpty(RunAfter("int k = Bump();", "count = count {0} v + {1};"));
+		}
 	}
 }

@@ -174,19 +174,19 @@ namespace com.elrevia.velbero.audit.dc
 			return type;
 		}
 		
-		/// <summary>   Retrieves true if v is an object field of a built-in type.
+		/// <summary>   Retrieves true if v is no object field and of a built-in type.
 		/// </summary>
 		/// <param name="v">    the object
 		/// 
 		/// </param>
-		/// <returns>   true if v is an object field of a built-in type,
+		/// <returns>   true if v is no object field and of a built-in type,
 		/// false otherwise
 		/// </returns>
 		private bool isLocalVariable(AptVariable v)
 		{
-			// Only object fields of a built-in type count as local; mayBeDefined skips the
-			// side-effect type test for these.
-			if (!v.isObjectField())
+			// Only locals and parameters of a built-in type count as local, as no call can write
+			// them; mayBeDefined skips the side-effect type test for these.
+			if (v.isObjectField())
 				return false;
 			return v.getType().isBuitlinType();
 		}

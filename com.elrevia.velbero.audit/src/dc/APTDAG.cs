@@ -90,12 +90,12 @@ namespace com.elrevia.velbero.audit.dc
 		}
 		
 		/// <summary>
-		/// True only for an object field whose type reports isBuitlinType; any other variable gives
-		/// false.
+		/// True only for a variable that is no object field and whose type reports isBuitlinType, as a
+		/// local or parameter of type int, which no call can write; any other variable gives false.
 		/// </summary>
 		private bool isLocal(AptVariable v)
 		{
-			if (!v.isObjectField())
+			if (v.isObjectField())
 				return false;
 			return v.getType().isBuitlinType();
 		}
