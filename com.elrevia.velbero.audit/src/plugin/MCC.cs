@@ -2,8 +2,9 @@
  * Reports methods that could be declared const because they never change their own object.
  * Visitors put the shared nonConstAccessFlag on the enclosing method when it assigns to,
  * increments or decrements a field of its own object. They also put it there when the method calls
- * a method of its own class or one reached through such a field. analyzeMethod then reports every
- * eligible method left unmarked, so all marks must be set before it runs.
+ * a method that is not const, or is virtual, of its own class or of one reached through such a
+ * field. analyzeMethod then reports every eligible method left unmarked, so all marks must be set
+ * before it runs.
  */
 using System;
 using com.elrevia.velbero.apt;
@@ -63,12 +64,12 @@ namespace com.elrevia.velbero.audit.plugin
             AptExpression target = expr.getTarget();
             // A call counts as an own-object call when its target is null or a null literal in a
             // class that is or derives from the callee's class, or when its target is itself a
-            // self-field access. The mark is set only when the enclosing method is not const or is
+            // self-field access. The mark is set only when the called method is not const or is
             // virtual.
             if (((target == null || target.getKind() == AptObject.NULL_LITERAL_EXPRESSION) &&
                 isSelfComponentAccess(expr, refCls)) ||
                 (target != null && isSelfFieldAccess(target)))
-                if (met != null && (!met.isConst() || met.isVirtual()))
+                if (met != null && (!refMet.isConst() || refMet.isVirtual()))
                 {
                     met.setAuditData(nonConstAccessFlag);
                     return;
