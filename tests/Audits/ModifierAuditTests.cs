@@ -1,6 +1,8 @@
 using System.IO;
 using System.Linq;
 using com.elrevia.sci.csharp.example;
+using com.elrevia.velbero.apt;
+using com.elrevia.velbero.core.audit;
 using Elrevia.Together.Tests.Engine;
 using Xunit;
 
@@ -66,6 +68,51 @@ namespace Elrevia.Together.Tests.Audits
 				+ "        public TOut Map<TOut>(System.Func<T, TOut> f) { return f(Item); }\n    }\n}\n");
 			string report = Resolve.describe(new[] { Path.Combine(m_velbero.Dir, "Box.cs") }, 6, 65);
 			Assert.Equal("expression: f(Item)\nrefers to: parameter f\ntype: TOut\n", report);
+		}
+
+		/// <summary>
+		/// Keeps, for each change of modifiers a rule asks for, the member's name and the access
+		/// modifiers the change leaves it; it makes no fix.
+		/// </summary>
+		sealed class ModifierChanges : com.elrevia.velbero.core.misc.audit.RefactoringAutofixBridge
+		{
+			internal readonly System.Collections.Generic.List<string> asked = new System.Collections.Generic.List<string>();
+			public AutoFix createChangeModifiersAutofix(string name, AptVariable declaration, int toRemove, int toAdd) { return createChangeModifiersAutofix(name, (AptDeclaration) declaration, toRemove, toAdd); }
+			public AutoFix createChangeModifiersAutofix(string name, AptDeclaration declaration, int toRemove, int toAdd)
+			{
+				asked.Add(declaration.getName() + " " + ((declaration.getModifiers() & ~toRemove | toAdd) & (AptModifier.PUBLIC | AptModifier.PRIVATE | AptModifier.PROTECTED | AptModifier.INTERNAL)));
+				return null;
+			}
+			public AutoFix createChangeStaticAccesToBaseAutofix(string name, AptExpression access, AptClass declaringClass) { return null; }
+			public AutoFix createChangeAccesToStaticBaseAutofix(string name, AptExpression expression, AptDeclaration declaration) { return null; }
+			public AutoFix createReEnumerateAutofix(string name, int initValue, AptVariable[] constants) { return null; }
+			public AutoFix createAddParenthesesAutofix(string name, AptExpression[] expressions) { return null; }
+			public AutoFix createRemoveAutofix(string name, AptDeclaration declaration) { return null; }
+			public AutoFix createRemoveAutofix(string name, AptVariable variable) { return null; }
+			public AutoFix createAddBracesAutofix(string name, AptStatement stmt) { return null; }
+			public AutoFix createAddCastAutofix(string name, AptExpression expression, string fqName) { return null; }
+			public AutoFix createReplaceEQExpressionByEqualsAutofix(string name, AptBinaryExpression expr) { return null; }
+			public AutoFix createReplaceCastAutofix(string name, AptCastExpression expression, string fqName) { return null; }
+			public AutoFix createReplaceCastAutofix(string name, AptCastExpression expression, AptClass aptClass) { return null; }
+			public AutoFix createLongLiteralExpressionAutofix(string name, AptLiteralExpression expr) { return null; }
+			public AutoFix createRemoveParenthesesAutofix(string name, AptExpression expr) { return null; }
+			public AutoFix createAddCommentAutofix(string name, AptPosition pos, string text) { return null; }
+		}
+
+		[Fact]
+		public void MemberThatCouldBePrivateIsLeftPrivateAloneByItsFix()
+		{
+			var changes = new ModifierChanges();
+			com.elrevia.velbero.core.misc.audit.RefactoringAutofixFactory.setAutofixBridge(changes);
+			try
+			{
+				Members("MCP", "internal int count;", "public int shown;", "protected internal int Next() { return count++; }", "public int Run() { return Next() + shown; }");
+			}
+			finally
+			{
+				com.elrevia.velbero.core.misc.audit.RefactoringAutofixFactory.setAutofixBridge(null);
+			}
+			Assert.Equal(new[] { "count " + AptModifier.PRIVATE, "Next " + AptModifier.PRIVATE }, changes.asked);
 		}
 	}
 }

@@ -87,8 +87,8 @@ namespace com.elrevia.velbero.audit.plugin
 		}
 		
 		/// <summary>
-		/// Offers an autofix that prepends "private " at the declaration; with no message nothing
-		/// is inserted.
+		/// Offers an autofix that prepends "private " at the declaration and removes its public,
+		/// protected and internal modifiers; with no message nothing is changed.
 		/// </summary>
 		private void  fix(AptDeclaration decl, IAuditMessage msg)
 		{
@@ -99,8 +99,9 @@ namespace com.elrevia.velbero.audit.plugin
 				af.insert(((AptObject) decl).getPosition(), "private ");
 				for (int i = 0; i < mods.Length; i++)
 				{
-					if ((mods[i].getModifier() & 5) != 0)
+					if ((mods[i].getModifier() & 13) != 0)
 					{
+						af.removeWithSpace(mods[i].getPosition());
 					}
 				}
 			}

@@ -107,10 +107,10 @@ namespace com.elrevia.velbero.audit.plugin
                 // declaration.
                 if (!var.isSingleDeclaration())
                     return;
-                RefactoringAutofixFactory.changeModifiers(m, getAutoFixName(m), var, AptModifier.PROTECTED, AptModifier.PRIVATE);
+                RefactoringAutofixFactory.changeModifiers(m, getAutoFixName(m), var, AptModifier.PUBLIC | AptModifier.PROTECTED | AptModifier.INTERNAL, AptModifier.PRIVATE);
             }
             else
-                RefactoringAutofixFactory.changeModifiers(m, getAutoFixName(m), member, AptModifier.PROTECTED, AptModifier.PRIVATE);
+                RefactoringAutofixFactory.changeModifiers(m, getAutoFixName(m), member, AptModifier.PUBLIC | AptModifier.PROTECTED | AptModifier.INTERNAL, AptModifier.PRIVATE);
         }
 
     }
