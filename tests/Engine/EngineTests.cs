@@ -99,6 +99,28 @@ namespace Elrevia.Together.Tests.Engine
 			Assert.Equal(new[] { AptObject.CLASS_ACCESS_EXPRESSION + " String" }, calls.found);
 		}
 
+		/// <summary> The mnemonics of the tuples of class T's one method, in list order, leaving out labels, no-ops and variable reads. </summary>
+		List<string> Tuples(string method)
+		{
+			string dir = m_velbero.Source("class T { " + method + " }");
+			AptModel model = new com.elrevia.velbero.converter.SciToApt(com.tormera.openapi.sci.SciModelAccess.openFolder(dir)).convertModel();
+			var graph = new com.elrevia.velbero.@internal.dataflow.flowgraph.DataFlowGraph(model.findClass("T").getMethods()[0]);
+			var found = new List<string>();
+			for (com.elrevia.velbero.dataflow.flowgraph.ITuple tuple = graph.getTupleList(); tuple != null; tuple = tuple.getNext())
+				if (tuple.mnemo() != "LABEL" && tuple.mnemo() != "NOP" && tuple.mnemo() != "VAR")
+					found.Add(tuple.mnemo());
+			return found;
+		}
+
+		// the array is allocated, then each element stored into it, then the array assigned to a
+		[Theory]
+		[InlineData("int F(int x) { int[] a = new int[] { x, 2 }; return a[0]; }")]
+		[InlineData("int F(int x) { int[] a = { x, 2 }; return a[0]; }")]
+		public void ArrayIsAllocatedBeforeItsElementsAreStored(string method)
+		{
+			Assert.Equal(new[] { "NEWARR", "IDX", "ASG", "IDX", "ASG", "ASG", "IDX", "ASG", "RETURN" }, Tuples(method));
+		}
+
 		[Fact]
 		public void ParameterChangesTheResultAndIsSavedAndReadBack()
 		{
