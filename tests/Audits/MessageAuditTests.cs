@@ -7,7 +7,8 @@ namespace Elrevia.Together.Tests.Audits
 {
 	/// <summary>
 	/// What the command-line audit's messages name (an unread local variable, a type parameter's
-	/// type), and that accessors are not reported as able to be static.
+	/// type, a namespace, which has no position), and that accessors are not reported as able to be
+	/// static.
 	/// </summary>
 	public class MessageAuditTests : System.IDisposable
 	{
@@ -38,6 +39,13 @@ namespace Elrevia.Together.Tests.Audits
 		{
 			Assert.Equal(new[] { "UCVN 5: One-character variable name: k (type K" },
 				Members(new[] { "UCVN" }, "public void F(K k) { }").Select(m => m.Substring(0, m.IndexOf(", allowed"))).ToArray());
+		}
+
+		[Fact]
+		public void NamespaceNamedInLowerCaseIsReportedWithoutAPosition()
+		{
+			string text = m_velbero.Run("namespace tools\n{\n    public class T\n    {\n    }\n}\n", "+NC");
+			Assert.Equal(new[] { "NC [severity 1] : Naming conventions" }, text.Split('\n').Where(l => l.Contains(" [severity ")).ToArray());
 		}
 
 		[Fact]

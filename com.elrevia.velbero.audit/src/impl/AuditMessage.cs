@@ -42,7 +42,7 @@ namespace com.elrevia.velbero.audit.impl
 			this.templateFormatter = templateFormatter;
 			this.position = position;
 			this.audit = audit;
-			int lsl = position.getStartLine();
+			int lsl = position == null ? 0 : position.getStartLine();
 		}
 		
 		public virtual AptPosition getPosition()
@@ -121,7 +121,7 @@ namespace com.elrevia.velbero.audit.impl
 		{
 			System.String msg = getMessage(m);
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
-			System.String path = position.getFilePath();
+			System.String path = position == null ? null : position.getFilePath();
 			if (isXML)
 			{
 				System.String pkg = null;
