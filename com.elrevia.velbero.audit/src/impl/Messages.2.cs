@@ -7,11 +7,11 @@ namespace com.elrevia.velbero.audit.impl
 	
 	/// <summary>
 	/// Static-only lookup of localized message strings; the private constructor blocks
-	/// instantiation.
+	/// instantiation elsewhere; one instance is made here only to locate the bundle.
 	/// </summary>
 	public class Messages
 	{
-		private static readonly PropertyLoader LOADER;
+		private static readonly PropertyLoader LOADER = new PropertyLoader(new Messages(), "com.elrevia.velbero.audit.AuditPluginMessages");
 		public static String getString(String key)
 		{
 			return LOADER.getString(key);
