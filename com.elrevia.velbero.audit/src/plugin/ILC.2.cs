@@ -56,10 +56,12 @@ namespace com.elrevia.velbero.audit.plugin
 			if (accessedClass != declaringClass)
 			{
 				ImportCoupling ic = (ImportCoupling) ((AptDeclaration) declaringClass).getAuditData(java.lang.Class.FromType(typeof(ImportCoupling)));
-				// A fresh ImportCoupling made here is not stored back through any call shown, so
-				// its additions are visible only if getAuditData hands out the stored object.
+				// A fresh ImportCoupling is stored on the class, so later calls add to the same set.
 				if (ic == null)
+				{
 					ic = new ImportCoupling();
+					((AptDeclaration) declaringClass).setAuditData(ic);
+				}
 				ic.imports.add(accessedClass);
 			}
 		}
