@@ -155,7 +155,8 @@ namespace com.elrevia.velbero.audit.plugin
 
         /// <summary>
         /// Matches when pair has the wanted kind, the same parameter count and a compatible first
-        /// parameter; later parameters are not compared.
+        /// parameter; later parameters are not compared. For NEW and DELETE the first parameter is
+        /// the size or the pointer, so the one after it is compared instead.
         /// </summary>
         private bool compareSignature(AptMethod @operator, AptMethod pair, int kind)
         {
@@ -165,10 +166,11 @@ namespace com.elrevia.velbero.audit.plugin
                 AptVariable[] vars2 = pair.getParameters();
                 if (vars1.Length == vars2.Length)
                 {
-                    // Two parameterless operators always match.
-                    if (vars1.Length == 0) return true;
-                    AptType type1 = vars1[0].getType();
-                    AptType type2 = vars2[0].getType();
+                    int first = (kind == NEW || kind == DELETE) ? 1 : 0;
+                    // Two operators with no parameter to compare always match.
+                    if (vars1.Length <= first) return true;
+                    AptType type1 = vars1[first].getType();
+                    AptType type2 = vars2[first].getType();
                     // One pointer level is stripped, so a pointer to a class matches that class
                     // itself.
                     if (type1.isPointer())
