@@ -797,7 +797,8 @@ internal class AuditViewTable : System.Windows.Forms.UserControl, IViewQA
 		{
 			System.Windows.Forms.ListViewItem itm = this.list.SelectedItems[i] as System.Windows.Forms.ListViewItem;
 			AuditListItem violItem = this.listModel.GetAuditItem(itm); 
-			if ( violItem != null )
+			if ( ( violItem != null ) && 
+				( violItem.AuditMessage != null ) )
 			{
 				// Every auto-fix of each selected finding is applied, in selection order.
 				AutoFix[] aFix = violItem.AuditMessage.getAutoFixes();
