@@ -235,9 +235,12 @@ public class UCLayoutAlgorithm : Algorithm{
             }
             ArrayList children = graph.getChildren(vertex.getId());
             if((children == null) || (children.size() == 0)){
-                // Leaf vertices have their data saved and cleared so that later steps treat them
-                // as unsubstituted.
-                dataSaver.saveAndNullData(vertex);
+                // Leaf vertices at the top level have their data saved and cleared so that later
+                // steps treat them as unsubstituted. A container's leaf child is left to its
+                // container, which saves its data and substitutes the container for it.
+                if(vertex.getParent() == graph){
+                    dataSaver.saveAndNullData(vertex);
+                }
                 continue;
             }
             DifficultSBContent items = new DifficultSBContent(factory.createGraphSubset(),(Vertex)vertex,dataSaver);
@@ -259,7 +262,11 @@ public class UCLayoutAlgorithm : Algorithm{
                             items.addTo(edge,(sbyte)2);
                         }
                     }else{
-                        dataSaver.saveAndNullData(edge);
+                        // An edge leaving two containers is met from each; it is saved only the
+                        // first time, while it still holds its own data.
+                        if(edge.getData() != null){
+                            dataSaver.saveAndNullData(edge);
+                        }
                         if(flag) {
                             elementsInBoxes.add(part);
                             flag = false;
