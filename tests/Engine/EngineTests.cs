@@ -178,6 +178,13 @@ namespace Elrevia.Together.Tests.Engine
 		}
 
 		[Fact]
+		public void ConstantFieldAsAConditionBranchesOnItsValue()
+		{
+			Assert.Equal(new[] { "SU@T.cs:5" }, m_velbero.Violations(
+				"const bool Off = false; public int F(int x) { if (Off) { x = 0; } return 10 / x; }", "+DBZ", "+SU"));
+		}
+
+		[Fact]
 		public void XmlOutputFileListsTheViolations()
 		{
 			string file = Path.Combine(m_velbero.Dir, "audit.xml");

@@ -1594,10 +1594,11 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
                         initValue = variable.getInitValue();
                     if (initValue != null && initValue.isConstant())
                     {
-                        // This early return skips applyCasts, so a constant field used as a
-                        // condition gets no IfTuple here.
+                        // The constant stands for the field, and applyCasts still adds the
+                        // IfTuple when the field is used as a condition.
                         return
-                            translate(initValue, true, null, null);
+                            applyCasts(translate(initValue, true, null, null), expr,
+                                valueUsed, yesBranch, noBranch);
                     }
                     // A constant field that has no constant initial value drops its receiver, so
                     // it is read like an unqualified variable below.
