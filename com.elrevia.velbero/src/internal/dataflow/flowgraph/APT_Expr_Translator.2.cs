@@ -842,7 +842,7 @@ namespace com.elrevia.velbero.@internal.dataflow.flowgraph
 					AptExpression expression = initValue;
 					if (initValue != null && expression.isConstant())
 					{
-						return this.translate(expression, true, null, null);
+						return expr_Translator.branch(this.translate(expression, true, null, null), (com.elrevia.velbero.apt.AptExpression)expr, valueUsed, yesBranch, noBranch);
 					}
 					reference = null;
 				}
