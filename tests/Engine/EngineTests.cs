@@ -185,6 +185,13 @@ namespace Elrevia.Together.Tests.Engine
 		}
 
 		[Fact]
+		public void MinimumNegatedOnOneBranchOverflowsWhenNegatedAgainAfterIt()
+		{
+			Assert.Equal(new[] { "IOU@T.cs:5", "IOU@T.cs:5" }, m_velbero.Violations(
+				"public int F(bool c) { int x = -2147483647; x--; if (c) { x = -x; } return -x; }", "+IOU"));
+		}
+
+		[Fact]
 		public void XmlOutputFileListsTheViolations()
 		{
 			string file = Path.Combine(m_velbero.Dir, "audit.xml");

@@ -131,11 +131,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
         public virtual AptIntegralDomain join0(AptIntegralDomain domain)
         {
             // Joins by taking the wider bounds and keeping a known bit only where both sides agree
-            // (AND of each mask). The codes are ORed so that either side's code is kept. For
+            // (AND of each mask). Two like codes are kept, and unlike ones give 2 (may be). For
             // example, constant 5 (ones 101) joined with constant 7 (ones 111) gives [5,7] with
             // ones 101. The result always takes this domain's value type; the other operand's type
             // is not checked.
-            return build(getValueType(), min(getLowValue(), domain.getLowValue()), max(getHighValue(), domain.getHighValue()), getZeroBitMask() & domain.getZeroBitMask(), getOnesBitMask() & domain.getOnesBitMask(), getOutOfBounds() | domain.getOutOfBounds());
+            return build(getValueType(), min(getLowValue(), domain.getLowValue()), max(getHighValue(), domain.getHighValue()), getZeroBitMask() & domain.getZeroBitMask(), getOnesBitMask() & domain.getOnesBitMask(), getOutOfBounds() == domain.getOutOfBounds() ? getOutOfBounds() : 2);
         }
         /// <summary> Compute a intersect of two integral domains
         /// 
@@ -145,10 +145,11 @@ namespace com.elrevia.velbero.@internal.dataflow.values
         /// </returns>
         public virtual AptIntegralDomain intersect0(AptIntegralDomain domain)
         {
-            // Intersects by taking the narrower bounds and ORing the masks, and ANDs the codes.
+            // Intersects by taking the narrower bounds and ORing the masks; a code of 2 (may be)
+            // gives way to the other side's.
             // For example, [0,10] with [5,20] gives [5,10]. Ranges that do not overlap, such as
             // [0,3] with [5,9], give low 5 and high 3, which isEmpty reports as empty.
-            return build(getValueType(), max(getLowValue(), domain.getLowValue()), min(getHighValue(), domain.getHighValue()), getZeroBitMask() | domain.getZeroBitMask(), getOnesBitMask() | domain.getOnesBitMask(), getOutOfBounds() & domain.getOutOfBounds());
+            return build(getValueType(), max(getLowValue(), domain.getLowValue()), min(getHighValue(), domain.getHighValue()), getZeroBitMask() | domain.getZeroBitMask(), getOnesBitMask() | domain.getOnesBitMask(), getOutOfBounds() == 2 ? domain.getOutOfBounds() : getOutOfBounds());
         }
         /// <summary> Grab the highest value less than the one given in a list of values
         /// 
@@ -2173,8 +2174,7 @@ namespace com.elrevia.velbero.@internal.dataflow.values
         /// </returns>
         public virtual int getOutOfBounds()
         {
-            // This file uses codes 0, 1 and 2. join0 ORs them, intersect0 ANDs them, and equals0
-            // compares only bit 0.
+            // This file uses codes 0 (not), 1 (is) and 2 (may be out of bounds).
             return outOfBounds;
         }
 
