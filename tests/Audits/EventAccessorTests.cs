@@ -24,5 +24,16 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public int Prop { get { return 10 / 0; } }",
 					"+DBZ", "+NLC", "+AFP", "+MCS", "+MNUI", "+NC"));
 		}
+
+		[Fact]
+		public void EventAccessorsUsedThroughTheEventAreUsed()
+		{
+			Assert.Equal(new[] { "MNU@T.cs:8", "MNU@T.cs:8" },
+				m_velbero.Violations("System.EventHandler h;\n"
+					+ "        event System.EventHandler Changed { add { h += value; } remove { h -= value; } }\n"
+					+ "        public void Hook(System.EventHandler k) { Changed += k; Changed -= k; }\n"
+					+ "        event System.EventHandler Other { add { h += value; } remove { h -= value; } }",
+					"+MNU"));
+		}
 	}
 }

@@ -270,6 +270,11 @@ public partial class SciToApt
     
     private com.elrevia.velbero.apt.AptEvent convertDeclaration(com.tormera.openapi.sci.SciElement cDecl) 
     {
+		com.elrevia.velbero.apt.AptEvent aptVar = (com.elrevia.velbero.apt.AptEvent)this.objMap[cDecl];
+		if (aptVar != null) 
+		{
+			return aptVar;
+		}
     	com.elrevia.velbero.apt.AptMethod get = null, set = null;
     	com.elrevia.velbero.apt.AptType type;
     	
@@ -300,7 +305,7 @@ public partial class SciToApt
 			type = convertType(((com.tormera.openapi.sci.SciVariable)(com.tormera.openapi.sci.SciAttribute)cDecl).getType());
 	    }
 
-		com.elrevia.velbero.apt.AptEvent aptVar = 
+		aptVar = 
 		new com.elrevia.velbero.@internal.apt.AptEventImpl(scia, cDecl, getAptAttributes(cDecl), getAptModifiers(cDecl), type, get, set);
 		objMap[cDecl] = aptVar;
 		return aptVar;
