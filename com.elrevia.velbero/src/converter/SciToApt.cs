@@ -808,7 +808,7 @@ public partial class SciToApt
 
             // Statements inside a kind 30 block carry bit 0x10000. The surrounding flag is
             // restored when the block ends.
-            if (this.isOnUses)
+            if (this.isOnUses && aptSt != null)
             ((com.elrevia.velbero.@internal.apt.AptStatementImpl)aptSt).setBits(0x10000);
         return aptSt;
     }
