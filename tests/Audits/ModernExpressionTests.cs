@@ -4,8 +4,9 @@ using Xunit;
 namespace Elrevia.Together.Tests.Audits
 {
 	/// <summary>
-	/// What the command-line audit prints for code with await, is-patterns, switch expressions and ?.:
-	/// the statements holding them are reached, the variables they read are used.
+	/// What the command-line audit prints for code with await, is-patterns, switch expressions, ?. and
+	/// tuples: the statements holding them are reached, the variables they read are used, a tuple is
+	/// of its value type.
 	/// </summary>
 	public class ModernExpressionTests : System.IDisposable
 	{
@@ -40,6 +41,16 @@ namespace Elrevia.Together.Tests.Audits
 					+ "        public int? Null() { string t = null; return t?.Length; }\n"
 					+ "        public void Set(int unused) { state = 1; }",
 					"+ULVFP", "+SU", "+ANR"));
+		}
+
+		[Fact]
+		public void TupleIsItsValueTupleNotAnArray()
+		{
+			Assert.Equal(new[] { "ITCOC@T.cs:7" },
+				m_velbero.Violations("public System.IComparable Pair((int, int) val) { return (System.IComparable)val; }\n"
+					+ "        public System.IComparable Triple((int, string, int) val) { return (System.IComparable)val; }\n"
+					+ "        public System.IComparable Array(int[] val) { return (System.IComparable)val; }",
+					"+ITCOC"));
 		}
 	}
 }

@@ -1379,9 +1379,14 @@ public partial class SciToApt
 		}
 		int numDims = 0;
 		int fromPos = typeName.LastIndexOf('>') + 1;
+		// A tuple's elements, "(int, string)", and VB.NET's type arguments, "(Of String, Integer)",
+		// end at a ')'; a VB.NET array rank, "(,)", holds nothing but commas.
+		int close = typeName.LastIndexOf(')');
+		if (close > 0 && typeName[close - 1] != '(' && typeName[close - 1] != ',')
+			fromPos = System.Math.Max(fromPos, close + 1);
 		int pos;
 		int start = -1;
-		// Every '[' or ',' in the type name after its type arguments is counted as one dimension, and the name is cut at
+		// Every '[' or ',' in the type name after its type arguments or tuple elements is counted as one dimension, and the name is cut at
 		// the first one. For example, "int[,]" gives numDims 2 and the base name "int". Once no
 		// '[' remains, the scan continues over commas only.
 		while ((pos = typeName.IndexOf('[', fromPos)) >= 0 || (pos = typeName.IndexOf(',', fromPos)) >= 0) 
