@@ -149,7 +149,7 @@ namespace com.elrevia.velbero.audit.impl
 					}
 				}
 				
-				result.append("<testresult>\n" + "\t<property name=\"id\" value=\"").append(getAnalyzer().getId()).append("\" />\n" + "\t<property name=\"message\" value=\"").append((System.Object) buf).append("\" />\n" + "\t<property name=\"package\" value=\"").append(packageName).append("\" />\n" + "\t<property name=\"url\" file=\"").append(filePath).append("\" line=\"").append(line).append("\" />\n");
+				result.append("<testresult>\n" + "\t<property name=\"id\" value=\"").append(getAnalyzer().getId()).append("\" />\n" + "\t<property name=\"message\" value=\"").append((System.Object) buf).append("\" />\n" + "\t<property name=\"package\" value=\"").append(packageName).append("\" />\n" + "\t<property name=\"url\" file=\"").append(System.Security.SecurityElement.Escape(filePath)).append("\" line=\"").append(line).append("\" />\n");
 			}
 			else
 			{
